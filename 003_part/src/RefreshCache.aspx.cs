@@ -1,0 +1,108 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Text;
+
+using Lorrolio.CRMS.Entities.ConstantEnum;
+
+using Lorrolio.CRMS.Entities.SystemSetting;
+using Lorrolio.CRMS.BLL.SystemSetting;
+using Lorrolio.CRMS.BLL.System;
+using Lorrolio.CRMS.DAL.DBA;
+using Lorrolio.CRMS.Common;
+using System.Collections.Generic;
+using System.C1.Web.C1WebChart;
+using System.C1.Web.C1WebGrid;
+
+public partial class RefreshCache : PageBase
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Response.Expires = -1;
+
+        string url = "~/LoginPage.aspx";
+        // 强制退出系统
+        
+        if (Session["UserInfo"] != null)
+        {
+            EMPLOYEE model = Session["UserInfo"] as EMPLOYEE;
+            if (model != null)
+            {
+                if (om.IsForcedExit(model.USER_ID))
+                {
+                    DisplayClientMessageByLanKey("COMMON_ForceLogout");
+                    if (Session["UserInfo"] != null)
+                    {
+                        om.RemoveLoginedUser(model.USER_ID);
+                    }
+                    Session.Remove("UserInfo");
+                    Session.Abandon();
+                    HttpContext.Current.Response.Cookies.Remove("CRM62");
+                    System.Text.StringBuilder strQuitScript = new System.Text.StringBuilder();
+                    strQuitScript.AppendFormat("<script>window.top.location.href='{0}';</script>", Page.ResolveUrl(url));
+                    Page.ClientScript.RegisterStartupScript(typeof(System.String), "QuitKey", strQuitScript.ToString());
+                    return;
+                }
+            }
+
+            // 判断互斥登录
+            // 读会话信息
+            string loginedUsr = string.Empty;
+            if (Session["LoginGuid"] != null)
+            {
+                loginedUsr = Session["LoginGuid"].ToString();
+            }
+
+            if (string.IsNullOrEmpty(om.GetLoginGuid(model.USER_ID)))
+            {
+                DisplayClientMessageByLanKey("COMMON_LoginedOrLogout");
+                Session.Remove("UserInfo");
+                Session.Abandon();
+                HttpContext.Current.Response.Cookies.Remove("CRM62");
+                System.Text.StringBuilder strQuitScript = new System.Text.StringBuilder();
+                strQuitScript.AppendFormat("<script>window.top.location.href='{0}';</script>", Page.ResolveUrl(url));
+                Page.ClientScript.RegisterStartupScript(typeof(System.String), "QuitKey", strQuitScript.ToString());
+                return;
+            }
+
+            if ((om.GetLoginGuid(model.USER_ID)) != loginedUsr)
+            {
+                DisplayClientMessageByLanKey("COMMON_OtherLoginForceLogout");
+                Session.Remove("UserInfo");
+                Session.Abandon();
+                HttpContext.Current.Response.Cookies.Remove("CRM62");
+                System.Text.StringBuilder strQuitScript = new System.Text.StringBuilder();
+                strQuitScript.AppendFormat("<script>window.top.location.href='{0}';</script>", Page.ResolveUrl(url));
+                Page.ClientScript.RegisterStartupScript(typeof(System.String), "QuitKey", strQuitScript.ToString());
+                return;
+            }
+            else
+            {
+                // 刷新客户端登陆状态
+                om.RefreshLoginedStatus(model.USER_ID);
+                // 登陆验证保存最新的cookie信息
+                string newCookie = model.USER_ID + "|" + loginedUsr.ToString();
+                HttpCookie cookieLockScr = new HttpCookie("CRM62", newCookie.ToString());
+                cookieLockScr.Expires = DateTime.Now.AddHours(24);
+                HttpContext.Current.Response.Cookies.Add(cookieLockScr);
+            }
+            return;
+        }
+        else
+        {
+            // 请求客户端关闭登陆状态
+            DisplayClientMessageByLanKey("COMMON_LoginedOrLogout");
+            HttpContext.Current.Response.Cookies.Remove("CRM62");
+            System.Text.StringBuilder strQuitScript = new System.Text.StringBuilder();
+            strQuitScript.AppendFormat("<script>window.top.location.href='{0}';</script>", Page.ResolveUrl(url));
+            Page.ClientScript.RegisterStartupScript(typeof(System.String), "QuitKey", strQuitScript.ToString());
+            return;
+        }
+    }
+
+    RegisterClientBll om = new RegisterClientBll();
+}

@@ -1,0 +1,4 @@
+public partial class ClosePage
+{
+    protected System.Web.UI.HtmlControls.HtmlForm form1;
+}

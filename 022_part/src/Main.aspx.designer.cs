@@ -1,0 +1,4 @@
+public partial class Main
+{
+    protected System.Web.UI.HtmlControls.HtmlForm form1;
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+public partial class CustomerRelation_ContactmanAttachInfo : System.Web.UI.Page
+{
+    /// <summary>
+    /// This page has no load logic.
+    /// </summary>
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using Lorrolio.CRMS.BLL.CustomerServiceCenter;
+using Lorrolio.CRMS.BLL.SystemSetting;
+
+public partial class CustomerServiceCenter_Usercontrols_WaitProcess : System.Web.UI.UserControl
+{
+    /// <summary>
+    /// Load is empty, so the panel depends only on its markup and sets no data or permission check
+    /// of its own.
+    /// </summary>
+    protected void Page_Load(object sender, EventArgs e)
+    {
+      
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+
+public class GetRowType
+{
+    /// <summary>
+    /// Null, or a value equal to none of the three, gives FourRow.
+    /// </summary>
+    public static RowType GetType(object obj)
+    {
+        RowType type = RowType.FourRow;
+        if (obj != null)
+        {
+            // Equals is only true when obj is a boxed RowType; a plain int such as 1 does not
+            // match and falls back to FourRow.
+            if (obj.Equals(RowType.OneRow))
+            {
+                type = RowType.OneRow;
+            }
+            if (obj.Equals(RowType.TwoRow))
+            {
+                type = RowType.TwoRow;
+            }
+            if (obj.Equals(RowType.FourRow))
+            {
+                type = RowType.FourRow;
+            }
+        }
+        return type;
+    }
+}
+
+/// <summary>
+/// 页面布局类型
+/// </summary>
+public enum RowType
+{
+    /// <summary>
+    /// 一列布局
+    /// </summary>
+    OneRow = 1,
+
+    /// <summary>
+    /// 两列布局
+    /// </summary>
+    TwoRow = 2,
+
+    /// <summary>
+    /// 四列布局
+    /// </summary>
+    FourRow = 4
+}

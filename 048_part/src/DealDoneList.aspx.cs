@@ -1,0 +1,155 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Microsoft.Reporting.WebForms;
+using System.Data;
+using System.Text;
+using System.Collections.Generic;
+
+using Lorrolio.CRMS.BLL.SalesBehavior;
+using Lorrolio.CRMS.BLL.CRMSetting;
+using Lorrolio.CRMS.Entities;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.BLL;
+using ConstantEnum = Lorrolio.CRMS.Entities.ConstantEnum;
+
+public partial class Reports_DealDoneList : PageBase
+{
+    OrderBL orderBl = new OrderBL();
+
+    #region Event
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Response.Expires = -1;
+
+        if (!IsPostBack)
+        {
+            AuthorizationReview(ConstantEnum.UserControl.DEAL_DONE_LIST);
+            rptResult.ShowExportControls = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.DEAL_DONE_LIST, ConstantEnum.Operate.EXPORT);
+            txtStartDT.Text = DateTimeEx.GetFirstofMonthDate(DateTime.Now).ToShortDateString();
+            txtEndDT.Text = DateTime.Now.ToShortDateString();
+            txtEscOwner.Text = UserInfo.EMP_NAME;
+            BindGrid();
+        }
+    }
+
+    /// <summary>
+    /// 动态生成Grid
+    /// </summary>
+    private void BindGrid()
+    {
+        string sortStr = "";
+
+        if (this.ViewState["sortStr"] != null)
+        {
+            sortStr = this.ViewState["sortStr"].ToString();
+        }
+        StringBuilder strWhere = new StringBuilder();
+
+
+        if (this.ViewState["strWhere"] == null)
+        {
+            string sSalesDate = "";
+            if (txtStartDT.Text.Trim() != "")//订单生效日期
+            {
+                strWhere.AppendFormat(" AND S.SO_EFFECTDT>=N'{0}' ", txtStartDT.Text.Trim().Replace("'", "''"));
+                sSalesDate = txtStartDT.Text.Trim() + " -- ";
+            }
+            if (txtEndDT.Text.Trim() != "")//订单生效日期
+            {
+                strWhere.AppendFormat(" AND S.SO_EFFECTDT<N'{0}' ", Convert.ToDateTime(txtEndDT.Text.Trim()).AddDays(1).ToShortDateString());
+                if (sSalesDate != "")
+                {
+                    sSalesDate += txtEndDT.Text.Trim();
+                }
+                else
+                {
+                    sSalesDate = " -- " + txtEndDT.Text.Trim();
+                }
+            }
+
+            if (!string.IsNullOrEmpty(txtEscOwner.Text.Trim()))//销售人员
+            {
+                strWhere.Append(" AND E.EMP_NAME LIKE N'%" + FilterSql(txtEscOwner.Text) + "%' ");
+            }
+            if (hfLoad.Value == "0")
+            {
+                //销售人员只能看到自己的所有来往
+                strWhere.AppendFormat(" AND SR.SRF_EMP_NO = N'{0}' ", UserInfo.EMP_EMP_NO);
+            }
+            else
+            {
+                if (!Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SALES_STATUS_SEARCH_LIST,ConstantEnum.Operate.SEARCH))//销售状况明细表监控查询权限
+                {                    
+                        strWhere.AppendFormat(" AND dbo.GetSRFEmpRel(SR.SRF_KEY,N'{0}')>0 ", UserInfo.EMP_EMP_NO);
+                }     
+            }
+            this.ViewState["strWhere"] = strWhere.ToString();
+        }
+        else
+        {
+            strWhere.Append(this.ViewState["strWhere"].ToString());
+        }
+        
+        DataTable dtPage = new DataTable();
+        dtPage = orderBl.GetDealDoneList(strWhere.ToString(), sortStr);
+        //绑定标签总数
+        if (dtPage.Rows.Count > 0)
+        {
+            KYlbl_totals.Text = getPartMullanague(dtPage.Rows.Count.ToString());
+            KYlbl_totals.Visible = true;
+        }
+        else
+        {
+            KYlbl_totals.Visible = false;
+        }
+        rptResult.Visible = true;
+
+
+        ReportParameter[] paras = new ReportParameter[]
+        { 
+            new ReportParameter("Title", GetMutillanguage("SMENUFUNC_MENUTEXT_10008_2")),//已成交列表
+            new ReportParameter("Header_No", GetMutillanguage("SalesBehavior_Item")),//序号
+            new ReportParameter("Header_CustName", GetMutillanguage("CustomerResource_CustName")),//客户名称
+            new ReportParameter("Header_EmpName", GetMutillanguage("SalesBehavior_lblSalesman")),//销售负责人
+            new ReportParameter("Header_DoneNum", GetMutillanguage("Report_WonTimes")),//成交次数
+            new ReportParameter("Header_DoneAmount", GetMutillanguage("Report_WonAmount")),//成交金额   
+            new ReportParameter("Footer_lblTotal", GetMutillanguageWithColon("Report_Amount")),//金额
+            new ReportParameter("CurrencyFormat",FormatManager.FORMAT_CURRENCY),//金额格式
+        };
+        rptResult.LocalReport.SetParameters(paras);
+
+        ReportDataSource rds = new ReportDataSource("DealDone_DT_List", dtPage);
+        rptResult.LocalReport.DataSources.Clear();
+        rptResult.LocalReport.DataSources.Add(rds);
+        rptResult.LocalReport.Refresh();
+    }
+
+    /// <summary>
+    /// 查询
+    /// </summary>
+    protected void btnSearch_Click(object sender, EventArgs e)
+    {
+        hfLoad.Value = "1"; 
+        this.ViewState.Remove("strWhere");
+        this.ViewState.Remove("filterList");
+        BindGrid();
+    }
+
+    /// <summary>
+    /// 获取部分语言
+    /// </summary>
+    /// <param name="val"></param>
+    /// <returns></returns>
+    private string getPartMullanague(string val)
+    {
+        string _multiLanguageAll = GetMutillanguage("COMMON_GridView_Paging_Text");
+        string _first = _multiLanguageAll.Split('/')[0];
+        string _muLanguageText = string.Format(_first, val);
+        return _muLanguageText;
+    }
+
+    #endregion
+}

@@ -1,0 +1,105 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="CustIncomeManager.aspx.cs" Inherits="CustomerResource_CustomerManage_CustIncomeManager" %>
+<%@ Register Assembly="ValraLix" Namespace="ValraLix" TagPrefix="cc1" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head id="Head1" runat="server">
+    <title>无标题页</title>
+</head>
+<body style="height:378px;">
+    <form id="form1" runat="server">
+        <div>
+            <table border="0" cellpadding="0" cellspacing="0" style="width: 100%; height: auto; margin-top:10px">
+                <tr>
+                    <td>
+                        <asp:GridView ID="grList" runat="server" AllowPaging="False" PageSize="7" AllowSorting="True"
+                            Width="100%" AutoGenerateColumns="False" CssClass="gridView" BorderColor="#C8C8C8" BorderStyle="Solid" BorderWidth="1px" BackColor="White" BorderRadius="4px" EnableModelValidation="True" 
+                            OnRowDataBound="grList_RowDataBound">
+                            <PagerStyle HorizontalAlign="Center" />
+                            <Columns>
+                                <asp:TemplateField>
+                                    <ItemTemplate>
+                                        <asp:Label ID="lblSerail" runat="server" Text="<%#Container.DataItemIndex+1 %>"></asp:Label>
+                                    </ItemTemplate>
+                                </asp:TemplateField>
+                                <asp:TemplateField>
+                                    <HeaderTemplate>
+                                        <input id="chkAll" onclick="doCheckAll(this,'cbItem');" type="checkbox" />
+                                    </HeaderTemplate>
+                                    <ItemTemplate>
+                                        <asp:Label ID="lblNO" runat="server" Text='<%# Bind("CI_KEY") %>' Visible="False"></asp:Label>
+                                        <div align="center">
+                                            <asp:CheckBox ID="cbItem" runat="server" />
+                                        </div>
+                                    </ItemTemplate>
+                                </asp:TemplateField>
+                                
+                                <asp:TemplateField HeaderText="客户公司名称">
+                                    <ItemTemplate>
+                                        <asp:Label ID="lbCustName" runat="server" Width="100%" Text='<%#Eval("CustName")%>'
+                                            ToolTip='<%#Eval("CustName")%>'></asp:Label>
+                                    </ItemTemplate>
+                                </asp:TemplateField>
+                                
+                                <asp:TemplateField HeaderText="客户收入(ᵡ万元)">
+                                    <ItemTemplate>
+                                        <asp:Label Width="100%" ID="lbIncome" runat="server" Text='<%#Eval("CI_FST_GUARANTOR_INCOME")%>'></asp:Label>
+                                    </ItemTemplate>
+                                </asp:TemplateField>
+                                
+                                <asp:TemplateField HeaderText="查询日期">
+                                    <ItemTemplate>
+                                        <asp:Label Width="100%" ID="lbIncomePrice" runat="server" Text='<%#Eval("CI_SND_GUARANTOR_INCOME")%>'></asp:Label>
+                                    </ItemTemplate>
+                                </asp:TemplateField>
+                                
+                                <asp:TemplateField HeaderText="更新日期">
+                                    <ItemTemplate>
+                                        <asp:Label Width="100%" ID="lbStartTime" runat="server" Text='<%#Eval("CI_LST_MAINT_DT")%>'></asp:Label>
+                                    </ItemTemplate>
+                                </asp:TemplateField>
+                                <asp:BoundField HeaderText="客户代理编号" DataField="CI_CUST_KEY" Visible="false" >
+                                    <ItemStyle Width="0"/>
+                                </asp:BoundField>
+                                
+                                <asp:BoundField HeaderText="客户收入记录编号" DataField="CI_KEY" Visible="false" >
+                                    <ItemStyle Width="0"/>
+                                </asp:BoundField>
+                                
+                                <asp:TemplateField HeaderText="操作">
+                                    <ItemTemplate >
+                                        <asp:ImageButton ID="imgEdit" runat="server" ToolTip='修改' ImageUrl="~/Image/Customer/edit.gif"
+                                            OnClick="imgEdit_Click" Visible="true" />
+                                        <asp:HyperLink ID="hlDetails" runat="server" Text='<img src="../../../Image/SalesChance/ico_details.gif" border="0" alt="客户的详细信息" />'></asp:HyperLink>
+                                    </ItemTemplate>
+                                </asp:TemplateField>
+                            </Columns>
+                        </asp:GridView>
+                    </td>
+                </tr>
+            </table>
+            <div style="height: 40px; line-height: 40px;">
+                <div style="float: right;">
+                    <asp:Label ID="Label1" Text="总计:" runat="server"></asp:Label>
+                    <asp:Label ID="lbCount" runat="server" Visible="False"></asp:Label>
+                    <asp:TextBox ID="txtCount" runat="server" BackColor="White" BorderColor="White" BorderWidth="0px"
+                        Columns="10" Font-Bold="True" ForeColor="Red" ReadOnly="true" Font-Names="Consolas"
+                        Font-Size="10pt"></asp:TextBox>
+                </div>
+            </div>
+            <div style="display: none">
+                <cc1:AspNetPager ID="pagerItem" FirstPageText="首页" LastPageText="尾页" NextPageText="下一页" PageSize="7"
+                    PrevPageText="上一页" Width="100%" ShowCustomInfoSection="Right" CustomInfoHTML="第%currentPageIndex%页/共%PageCount%页&nbsp;&nbsp;共计%RecordCount%条&nbsp;&nbsp; "
+                    runat="server" CustomInfoSectionWidth="25%" ShowInputBox="Always" UrlPaging="False" ShowPageIndex="False"
+                    ShowPageIndexBox="Never" PageIndexBoxType="DropDownList" OnPageChanged="pagerItem_PageChanged">
+                </cc1:AspNetPager>
+                <asp:Button ID="btnNew" runat="server" Text="新建" CssClass="button" OnClick="btnNew_Click" />
+                <asp:Button ID="btnDelete" runat="server" Text="共享" CssClass="button" OnClick="btnDelete_Click" />
+                <asp:Button ID="btnCancel" runat="server" Text="推荐" CssClass="button" Visible="False" OnClientClick="return doCancel();" />
+                <asp:Button ID="btnPostBask" runat="server" Text="" OnClick="btnPostBask_Click" Style="display: none;"/>
+                <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
+            </div>
+        </div>
+    </form>
+</body>
+</html>

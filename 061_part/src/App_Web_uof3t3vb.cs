@@ -1,0 +1,946 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Lorrolio.CRMS.Common;
+
+/// <summary>
+///SalesBehavior_SelectContract 的摘要说明
+/// </summary>
+public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IRequiresSessionState
+{
+    protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+    
+    /// <summary>
+    /// lblCustType 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel lblCustType;
+    
+    /// <summary>
+    /// txtContractNO 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.TextBox txtContractNO;
+    
+    /// <summary>
+    /// lblRelationMgr 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel lblRelationMgr;
+    
+    /// <summary>
+    /// ddlContractStatus 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.DropDownList ddlContractStatus;
+    
+    /// <summary>
+    /// lblSalesman 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel lblSalesman;
+    
+    /// <summary>
+    /// txtContactSignor 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.TextBox txtContactSignor;
+    
+    /// <summary>
+    /// btnSearchEMP 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.Button btnSearchEMP;
+
+    /// <summary>
+    /// lblCityOrCounty 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel lblCityOrCounty;
+    
+    /// <summary>
+    /// txtExpiryStart 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.MinDate txtExpiryStart;
+    
+    /// <summary>
+    /// txtExpiryEnd 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.MaxDate txtExpiryEnd;
+    
+    /// <summary>
+    /// KYlabel2 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel KYlabel2;
+    
+    /// <summary>
+    /// txtCustName 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.TextBox txtCustName;
+    
+    /// <summary>
+    /// KYlabel1 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel KYlabel1;
+    
+    /// <summary>
+    /// MinefectDate 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.MinDate MinefectDate;
+    
+    /// <summary>
+    /// MaxefectDate 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.MaxDate MaxefectDate;
+    
+    /// <summary>
+    /// btnSearch 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYButton btnSearch;
+    
+    /// <summary>
+    /// Reset1 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYButton Reset1;
+    
+    /// <summary>
+    /// gvContractList 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYGridView gvContractList;
+    
+    /// <summary>
+    /// pageItem 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::ValraLix.AspNetPager pageItem;
+    
+    /// <summary>
+    /// btnClose 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYButton btnClose;
+    
+    /// <summary>
+    /// hfLoad 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.HiddenField hfLoad;
+    
+    /// <summary>
+    /// hfSortField 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.HtmlControls.HtmlInputHidden hfSortField;
+    
+    /// <summary>
+    /// hfSortDirection 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.HtmlControls.HtmlInputHidden hfSortDirection;
+    
+    /// <summary>
+    /// form1 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    
+    /// <summary>
+    /// Profile 属性。
+    /// </summary>
+    protected System.Web.Profile.DefaultProfile Profile {
+        get {
+            return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
+        }
+    }
+    
+    /// <summary>
+    /// ApplicationInstance 属性。
+    /// </summary>
+    protected ASP.global_asax ApplicationInstance {
+        get {
+            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+        }
+    }
+    
+    /// <summary>
+    /// Page_Load
+    /// </summary>
+    protected void Page_Load(object sender, System.EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            AuthorizationReview(Lorrolio.CRMS.Entities.ConstantEnum.UserControl.合同查询);
+            ShowModalDialogClientReturn(btnSearchEMP, "COMMON_LABEL_EMP_SELECT", "SystemSetting/SelectEmployee_sub.aspx?SearchType=single", 863, 650, "txtContactSignor|txtContactSignor");
+            UIHelper.BindCodesToDdl(ddlContractStatus, "ContractStatus_CD", true);
+            InitLanguage();
+            if (Request.QueryString.Count > 0)
+            {
+                hfLoad.Value = "1";
+                if (Request.QueryString["custkey"] != null)
+                {
+                    string custkey = Request.QueryString["custkey"];
+                    Lorrolio.CRMS.Entities.CustomerResource.Cust model = new Lorrolio.CRMS.BLL.CustomerResource.CustBLL().GetModel(custkey);
+                    if (model != null)
+                    {
+                        this.txtCustName.Text = model.CUS_NM_LINE;
+                        this.txtCustName.Enabled = false;
+                    }
+                    string qryFilter = string.Format(" AND SC_CUST_KEY = N'{0}' ", custkey.Replace("'", "''"));
+                    this.ViewState["qryFilter"] = qryFilter;
+
+                    this.ViewState["ShowAll"] = "1";
+                    this.ViewState["UpdateAuth"] = Lorrolio.CRMS.Common.Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.合同查询, Lorrolio.CRMS.Entities.ConstantEnum.Operate.修改) ? "1" : "0";
+                    this.ViewState["DelAuth"] = Lorrolio.CRMS.Common.Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.合同查询, Lorrolio.CRMS.Entities.ConstantEnum.Operate.删除) ? "1" : "0";
+                }
+            }
+            initGrid(1);
+            this.gvContractList.Columns[0].Visible = false;
+            this.gvContractList.Columns[1].Visible = false;
+        }
+    }
+
+    private void initGrid(int Index)
+    {
+        int RecordsCount = 0;
+        Lorrolio.CRMS.BLL.SalesBehavior.ContractBL contrbl = new Lorrolio.CRMS.BLL.SalesBehavior.ContractBL();
+        DataTable dt = new DataTable();
+        int gdPageSize = PageBase.DefaultPageSize;
+        string strWhere = "";
+        string sortStr = "";
+
+        if (this.ViewState["ShowAll"] == null)
+        {
+            this.ViewState["UpdateAuth"] = Lorrolio.CRMS.Common.Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.合同查询, Lorrolio.CRMS.Entities.ConstantEnum.Operate.修改) ? "1" : "0";
+            this.ViewState["DelAuth"] = Lorrolio.CRMS.Common.Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.合同查询, Lorrolio.CRMS.Entities.ConstantEnum.Operate.删除) ? "1" : "0";
+            this.ViewState["ShowAll"] = Lorrolio.CRMS.Common.Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.销售机会, Lorrolio.CRMS.Entities.ConstantEnum.Operate.查看本部门) ? "1" : "0";
+        }
+
+        if (this.ViewState["sortStr"] != null)
+        {
+            sortStr = this.ViewState["sortStr"].ToString();
+        }
+        if (this.ViewState["strWhere"] != null)
+        {
+            strWhere = this.ViewState["strWhere"].ToString();
+        }
+        else
+        {
+            if (Request.QueryString["rmdType"] != null && !IsPostBack)
+            {
+                strWhere = "  and SC_NO in(select SCP_SC_NO from SALES_CONT_PAY pay where cast(convert(char(8),SCP_PAY_DT,112) as datetime)>='" + Method.FixToDateTime(DateTime.Now).ToShortDateString() + "' and " + " exists(select 1 from SETREMID where SR_ID=6 and " +
+                    " SR_FG=1 and pay.SCP_PAY_DT<= dateadd(day,SETREMID.SR_BEF_DAY,'" + Method.FixToDateTime(DateTime.Now).ToShortDateString() + "') ) ) " +
+                    " and SC_STATUS=2 and d.SRF_EMP_NO =N'" + UserInfo.EMP_EMP_NO + "' ";
+            }
+            else
+            {
+                strWhere = conditionstr();
+            }
+            this.ViewState["strWhere"] = strWhere;
+        }
+        dt = contrbl.GetList(Index, strWhere, sortStr, ref RecordsCount, UserInfo.EMP_EMP_NO);
+        GetMutillanguageDataTable(dt, new string[] { "CDE_CODE_DESCR" });
+        gvContractList.DataSource = dt;
+        gvContractList.DataBind();
+
+        pageItem.CurrentPageIndex = Index;
+        pageItem.PageSize = gdPageSize;
+        pageItem.RecordCount = RecordsCount;
+        pageItem.CustomInfoText = string.Format(GetMutillanguage("COMMON_GridView_Paging_Text"), pageItem.RecordCount,
+            pageItem.PageCount);
+    }
+
+    private void InitLanguage()
+    {
+        gvContractList.Columns[2].HeaderText = GetMutillanguage("SalesBehavior_ContractNo");
+        gvContractList.Columns[3].HeaderText = GetMutillanguage("SalesBehavior_ContractSubject");
+        gvContractList.Columns[4].HeaderText = GetMutillanguage("SalesBehavior_ContractSignDT");
+        gvContractList.Columns[5].HeaderText = GetMutillanguage("SalesBehavior_signor");
+        gvContractList.Columns[6].HeaderText = GetMutillanguage("SalesBehavior_Opportunity_Subject");
+        gvContractList.Columns[7].HeaderText = GetMutillanguage("SalesBehavior_ContractStatus");
+    }
+    /// <summary>
+    /// 按查询按扭
+    /// </summary>
+    protected void btnSearch_Click(object sender, EventArgs e)
+    {
+        hfLoad.Value = "1";
+        this.ViewState.Remove("strWhere");
+        ResetSort();
+        this.ViewState.Remove("UpdateAuth");
+        this.ViewState.Remove("DelAuth");
+        this.ViewState.Remove("ShowAll");
+        initGrid(1);
+    }
+
+    protected void gvContractList_RowDataBound(object sender, GridViewRowEventArgs e)
+    {
+       
+
+    }
+
+
+    private string conditionstr()
+    {
+        StringBuilder strWhere = new StringBuilder();
+        strWhere.Append(" and 1=1 ");
+
+        if (this.ViewState["qryFilter"] != null)
+        {
+            strWhere.Append(this.ViewState["qryFilter"].ToString());
+        }
+
+        if (txtContractNO.Text.Trim() != "")
+        {
+            strWhere.Append(" and a.SC_NO like N'%" + Lorrolio.CRMS.Common.Method.FilterSql(txtContractNO.Text.Trim()) + "%'");
+        }
+        if (this.ddlContractStatus.SelectedIndex != 0)
+        {
+            strWhere.Append(" and SC_STATUS=" + this.ddlContractStatus.SelectedValue);
+        }
+        if (this.txtContactSignor.Text != "")
+        {
+            strWhere.Append(" and c.EMP_NAME like N'%" + Lorrolio.CRMS.Common.Method.FilterSql(txtContactSignor.Text.Trim()) + "%'");
+        }
+        if (txtExpiryStart.Text.Trim() != "")
+        {
+            strWhere.Append(" and SC_EFFE_DT>='" + Lorrolio.CRMS.Common.Method.FixToDateTime(txtExpiryStart.Text.Trim()).ToShortDateString() + "'");
+        }
+        if (txtExpiryEnd.Text.Trim() != "")
+        {
+            strWhere.Append(" and SC_EFFE_DT<'" + Lorrolio.CRMS.Common.Method.FixToDateTime(txtExpiryEnd.Text.Trim()).AddDays(1).ToString(Lorrolio.CRMS.Common.DateTimeEx.DATETIME_SHORT_FORMART) + "'");
+        }
+        if (MinefectDate.Text.Trim() != "")
+        {
+            strWhere.Append(" and SC_SIGNED_DT>='" + Lorrolio.CRMS.Common.Method.FixToDateTime(MinefectDate.Text.Trim()).ToShortDateString() + "'");
+        }
+        if (MaxefectDate.Text.Trim() != "")
+        {
+            strWhere.Append(" and SC_SIGNED_DT<'" + Lorrolio.CRMS.Common.Method.FixToDateTime(MaxefectDate.Text.Trim()).AddDays(1).ToString(Lorrolio.CRMS.Common.DateTimeEx.DATETIME_SHORT_FORMART) + "'");
+        }
+        if (this.txtCustName.Text != "")
+        {
+            strWhere.Append(" and cst.CUS_NM_LINE like N'%" + Lorrolio.CRMS.Common.Method.FilterSql(txtCustName.Text.Trim()) + "%'");
+        }
+        if (hfLoad.Value == "0")
+        {
+            //是否仅查看本人关联单据
+            strWhere.Append(" and d.SRF_EMP_NO=N'" + base.UserInfo.EMP_EMP_NO + "'");
+        }
+
+        bool ShowAll = this.ViewState["ShowAll"].ToString() == "1";
+
+        //是否查看本部门
+        if (!ShowAll)
+        {
+            strWhere.AppendFormat(" and dbo.GetSRFEmpRel(d.SRF_KEY,N'{0}')>0  ", base.UserInfo.EMP_EMP_NO);
+        }
+
+        return strWhere.ToString();
+    }
+
+    protected void ibtnEdit_Click(object sender, ImageClickEventArgs e)
+    {
+        ResetSort();
+        initGrid(1);
+    }
+
+    protected void pageItem_PageChanged(object src, ValraLix.PageChangedEventArgs e)
+    {
+        pageItem.CurrentPageIndex = e.NewPageIndex;
+        initGrid(e.NewPageIndex);
+    }
+
+    /// <summary>
+    /// 检索供选择的删除事件
+    /// </summary>
+    protected void btnDelete_Click(object sender, EventArgs e)
+    {
+
+        for (int i = 0; i < gvContractList.Rows.Count; i++)
+        {
+            GridViewRow row = gvContractList.Rows[i];
+            LinkButton lkid = (LinkButton)row.FindControl("Contract_KEYLink");
+            CheckBox ckb = (CheckBox)row.FindControl("chkSelect");
+            Lorrolio.CRMS.BLL.SalesBehavior.ContractBL bll = new Lorrolio.CRMS.BLL.SalesBehavior.ContractBL();
+            if (ckb != null && ckb.Checked == true)
+            {
+
+                Lorrolio.CRMS.Entities.SalesBehavior.Contract model = bll.GetModel(lkid.Text.Trim());
+                if (model != null)
+                {
+                    if (model.SC_STATUS == 2)
+                    {
+                        DisplayClientMessageByLanKey("COMMON_Message_StateChangedWarn");
+                        break;
+                    }
+                    //先删除附件
+                    if (DeleteContractAttachmentFile(lkid.Text.Trim()))
+                    {
+                        bll.Del(lkid.Text.Trim());
+                        //删除流程附属信息
+                        Lorrolio.CRMS.BLL.FlowAudit.AuditFlowBLL wv_bll_flow = new Lorrolio.CRMS.BLL.FlowAudit.AuditFlowBLL();
+                        wv_bll_flow.DeleteAudit(lkid.Text.Trim(),3);
+
+                        WriteBusinessLog(Lorrolio.CRMS.Entities.ConstantEnum.LogClass.合同管理, lkid.Text.Trim(), Lorrolio.CRMS.Entities.ConstantEnum.LogEditType.删除);
+                    }
+                }
+            }
+        }
+        initGrid(1);
+    }
+
+    private bool DeleteContractAttachmentFile(string ContractNo)
+    {
+        try
+        {
+            Lorrolio.CRMS.BLL.SystemSetting.AttachmentBl TableBll = new Lorrolio.CRMS.BLL.SystemSetting.AttachmentBl();
+            DataTable dt = TableBll.GetItems(ContractNo, 2);
+            string fileName = "";
+            for (int i = 0; i < dt.Rows.Count; i++)
+            {
+                fileName = base.UploadMapPath + "/" + dt.Rows[i]["AT_FILE_URL"].ToString();
+                if (System.IO.File.Exists(fileName))
+                {
+                    System.IO.File.Delete(fileName);
+                }
+            }
+            return true;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+
+    }
+
+    protected void btnNew_Click(object sender, EventArgs e)
+    {
+        ResetSort();
+        initGrid(1);
+    }
+    /// <summary>
+    /// 合同号的LINK
+    /// </summary>
+    protected void Contract_KEYLink_Click(object sender, EventArgs e)
+    {
+        LinkButton b = (LinkButton)sender;
+
+        Lorrolio.CRMS.BLL.SalesBehavior.ContractBL bll = new Lorrolio.CRMS.BLL.SalesBehavior.ContractBL();
+        Lorrolio.CRMS.Entities.SalesBehavior.Contract Model = bll.GetModel(b.Text);
+        Session.Remove("SearchContract");
+        if (Model != null)
+        {
+            Session["SearchContract"] = Model;
+            Response.Write("<script>window.returnValue=true;window.close()</script>");
+        }
+        else
+        {
+            initGrid(1);
+        }
+    }
+
+    protected void gvContractList_Sorting(object sender, GridViewSortEventArgs e)
+    {
+        foreach (DataControlField dcf in gvContractList.Columns)
+        {
+            if (dcf.SortExpression == hfSortField.Value)
+            {
+                dcf.HeaderStyle.Font.Bold = false;
+            }
+            if (dcf.SortExpression == e.SortExpression)
+            {
+                dcf.HeaderStyle.Font.Bold = true;
+            }
+        }
+        if (hfSortField.Value == e.SortExpression)
+            hfSortDirection.Value = hfSortDirection.Value == "0" ? "1" : "0";
+        else
+        {
+            hfSortField.Value = e.SortExpression;
+            hfSortDirection.Value = "0";
+        }
+        string _sortCol = "";
+        if (hfSortDirection.Value == "1")
+            _sortCol = " DESC ";
+
+        string _sortStr = hfSortField.Value + _sortCol;
+
+        this.ViewState["sortStr"] = _sortStr;
+
+        initGrid(1);
+    }
+
+    /// <summary>
+    /// 重置排序按钮
+    /// </summary>
+    private void ResetSort()
+    {
+        foreach (DataControlField dcf in gvContractList.Columns)
+        {
+            if (dcf.SortExpression == hfSortField.Value)
+            {
+                dcf.HeaderStyle.Font.Bold = false;
+                break;
+            }
+        }
+        hfSortField.Value = "";
+        hfSortDirection.Value = "0";
+        this.ViewState["sortStr"] = "";
+    }
+}
+/// <summary>
+///商品添加页面
+/// </summary>
+public class SalesBehavior_QuotProduct : PageBase, System.Web.SessionState.IRequiresSessionState
+{
+    Lorrolio.CRMS.BLL.SalesBehavior.QuotationBL quotBl = new Lorrolio.CRMS.BLL.SalesBehavior.QuotationBL();
+    #region 控件声明
+
+    /// <summary>
+    /// lblPartNumber 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel lblPartNumber;
+    
+    /// <summary>
+    /// txtPartNumber 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.TextBox txtPartNumber;
+    
+    /// <summary>
+    /// KYlabel1 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel KYlabel1;
+    
+    /// <summary>
+    /// txtproductname 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.TextBox txtproductname;
+    
+    /// <summary>
+    /// btnSearchProd 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.Button btnSearchProd;
+    
+    /// <summary>
+    /// Required1 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYRequiredFieldValidator Required1;
+    
+    /// <summary>
+    /// KYlabel3 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel KYlabel3;
+    
+    /// <summary>
+    /// txtProductSpec 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.TextBox txtProductSpec;
+    
+    /// <summary>
+    /// lblPrice 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel lblPrice;
+    
+    /// <summary>
+    /// txtPrice 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::SandTrap.WebControls.NumberBox txtPrice;
+    
+    /// <summary>
+    /// KYlabel2 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel KYlabel2;
+    
+    /// <summary>
+    /// txtunit 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.TextBox txtunit;
+    
+    /// <summary>
+    /// lblQty 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel lblQty;
+    
+    /// <summary>
+    /// txtQty 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.TextBox txtQty;
+    
+    /// <summary>
+    /// vailqty 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYRegularExpressionValidator vailqty;
+    
+    /// <summary>
+    /// lblInstruction 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYlabel lblInstruction;
+    
+    /// <summary>
+    /// txtInstruction 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.TextBox txtInstruction;
+    
+    /// <summary>
+    /// lblMsg 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.Label lblMsg;
+    
+    /// <summary>
+    /// hfChk 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.HiddenField hfChk;
+    
+    /// <summary>
+    /// hfNote 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.WebControls.HiddenField hfNote;
+    
+    /// <summary>
+    /// btnSave 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYButton btnSave;
+    
+    /// <summary>
+    /// btnClose 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::Lorrolio.CRMS.Common.Controls.KYButton btnClose;
+    
+    /// <summary>
+    /// form1 控件。
+    /// </summary>
+    /// <remarks>
+    /// 自动生成的字段。
+    /// 若要进行修改，请将字段声明从设计器文件移到代码隐藏文件。
+    /// </remarks>
+    protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+    
+    /// <summary>
+    /// Profile 属性。
+    /// </summary>
+    protected System.Web.Profile.DefaultProfile Profile {
+        get {
+            return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
+        }
+    }
+    
+    /// <summary>
+    /// ApplicationInstance 属性。
+    /// </summary>
+    protected ASP.global_asax ApplicationInstance {
+        get {
+            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+        }
+    }
+    #endregion
+
+
+    /// <summary>
+    /// 页面初始化
+    /// </summary>
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        Response.Expires = -1;
+        if (!Page.IsPostBack)
+        {
+            this.hfNote.Value = GetMutillanguage("SystemSetting_ComparePrice");
+            BindData(Request.QueryString["op"]);
+            this.txtPartNumber.Attributes["readOnly"] = "readOnly";
+            this.txtProductSpec.Attributes["readOnly"] = "readOnly";
+            ShowModalDialogClientReturn(btnSearchProd, "COMMON_LABEL_PROD_SELECT", "SystemSetting/SelectProduct_sub.aspx?SearchType=single", 863, 630, "txtPartNumber|txtproductname|txtPrice|txtunit|txtProductSpec|txtProductSpec", "Required1");
+            AutoCompleteAsyn.SetAttribute(txtproductname, this.txtPartNumber.ID, this.Required1.ID, "QuotProduct", "GetProductInfoByName", "CheckProductData", "'txtPartNumber','txtproductname','txtProductSpec'");
+
+            int wv_iDigitNum = Lorrolio.CRMS.BLL.CRMSetting.FormatManager.GetSystemDigitNumForQty();
+            string wv_regexRule = "";
+            if (wv_iDigitNum > 0)
+            {
+                wv_regexRule = "1," + wv_iDigitNum;
+            }
+            wv_regexRule = wv_regexRule.TrimEnd(',');
+            this.vailqty.ValidationExpression = @"^(([1-9]\d{0,8})|(0))(\.\d{" + wv_regexRule + "})?$";
+            this.vailqty.ErrTip = string.Format(GetMutillanguage("SalesBehavior_QtyDigitNumValidMsg"), Lorrolio.CRMS.BLL.CRMSetting.FormatManager.GetErrorMsgForInvalidQty());
+
+        }
+    }
+
+
+    protected void btnSave_Click(object sender, EventArgs e)
+    {
+        lblMsg.Text = "";
+        string wv_priceStr = Convert.ToDecimal(this.txtPrice.Text.Trim()).ToString();
+        decimal price = Method.FixToDec(wv_priceStr);
+
+        string wv_qtyStr = string.IsNullOrEmpty(this.txtQty.Text.Trim()) ? "" : Lorrolio.CRMS.BLL.CRMSetting.FormatManager.FormatQty(Method.FixToDec(this.txtQty.Text.Trim()));
+        decimal qty = Method.FixToDec(wv_qtyStr);
+
+        decimal Amt = price * qty;
+        if (Amt > 922337203685477)
+        {
+            lblMsg.Text = GetMutillanguage("SalesBehavior_TotalAmountValid");
+            return;
+        }
+
+        List<Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM> product_in_quot = new List<Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM>();
+        if (this.Session["quotList"] != null)
+        {
+            product_in_quot = this.Session["quotList"] as List<Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM>;
+        }
+
+        if (this.ViewState["idx"] != null)
+        {
+            int idx = Method.FixToInt(this.ViewState["idx"].ToString());
+            product_in_quot[idx].QUIT_PROD_NO = txtPartNumber.Text.Trim();
+            product_in_quot[idx].QUIT_PROD_NAME = this.txtproductname.Text.Trim();
+            product_in_quot[idx].QUIT_PRICE = price;
+            product_in_quot[idx].QUIT_UNIT = this.txtunit.Text.Trim();
+            product_in_quot[idx].QUIT_QTY = qty;
+            product_in_quot[idx].QUIT_AMT = Amt;
+            product_in_quot[idx].QUIT_REMARK = this.txtInstruction.Text.Trim();
+            product_in_quot[idx].QUIT_STATUS = product_in_quot[idx].QUIT_STATUS == (int)Lorrolio.CRMS.Entities.ConstantEnum.RowAddEditOrg.行新增数据 ? (int)Lorrolio.CRMS.Entities.ConstantEnum.RowAddEditOrg.行新增数据 : (int)Lorrolio.CRMS.Entities.ConstantEnum.RowAddEditOrg.行修改数据;
+        }
+        else
+        {
+            Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM wv_QuotItem = new Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM();
+            int maxQuitKey = 1;
+            if (product_in_quot.Count > 0)
+            {
+                maxQuitKey = product_in_quot[product_in_quot.Count - 1].QUIT_KEY + 1;
+            }
+            wv_QuotItem.QUIT_KEY = maxQuitKey;
+            wv_QuotItem.QUIT_SEQ = maxQuitKey;
+            wv_QuotItem.QUIT_QUOT_NO = "";
+            wv_QuotItem.QUIT_PROD_NO = txtPartNumber.Text.Trim();
+            wv_QuotItem.QUIT_PROD_NAME = this.txtproductname.Text.Trim();
+            wv_QuotItem.QUIT_PRICE = price;
+            wv_QuotItem.QUIT_UNIT = this.txtunit.Text.Trim();
+            wv_QuotItem.QUIT_QTY = qty;
+            wv_QuotItem.QUIT_AMT = Amt;
+            wv_QuotItem.QUIT_REMARK = this.txtInstruction.Text.Trim();
+            wv_QuotItem.QUIT_STATUS = (int)Lorrolio.CRMS.Entities.ConstantEnum.RowAddEditOrg.行新增数据;
+            wv_QuotItem.PROD_SPEC = this.txtProductSpec.Text.Trim();
+            product_in_quot.Add(wv_QuotItem);
+        }
+        this.Session["quotList"] = product_in_quot;
+        ExecuteClientFunction("CloseWindow()");
+    }
+
+    private void BindData(string op)
+    {
+        if (op == "0")    // 查看
+        {
+            UIHelper.ChangeControlsEnable(this, false);
+            btnSave.Visible = false;
+            btnSearchProd.Enabled = false;
+            CloseConfirm(btnClose,"COMMON_Button_Close","", false);
+            initData();
+        }
+        else
+        {
+            CloseConfirm(btnClose, "COMMON_Button_Cancel", "COMMON_Cancel_Message", true);
+            if (op == "2")     // 修改
+            {
+                initData();
+            }
+        }
+    }
+
+    /// <summary>
+    /// 初始化数据
+    /// </summary>
+    private void initData()
+    {
+        string quitKey = Request.QueryString["quitKey"];
+        if (this.Session["quotList"] != null)
+        {
+            List<Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM> lstQuotItem = this.Session["quotList"] as List<Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM>;
+            foreach (Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM qi in lstQuotItem)
+            {
+                if (qi.QUIT_KEY.ToString() == quitKey)
+                {
+                    this.ViewState["idx"] = lstQuotItem.IndexOf(qi);
+                    txtPartNumber.Text = qi.QUIT_PROD_NO;
+                    this.txtproductname.Text = qi.QUIT_PROD_NAME;
+                    this.txtPrice.Amount = qi.QUIT_PRICE;
+                    this.txtQty.Text = Lorrolio.CRMS.BLL.CRMSetting.FormatManager.FormatQty(qi.QUIT_QTY);
+                    this.txtunit.Text = qi.QUIT_UNIT;
+                    this.txtInstruction.Text = qi.QUIT_REMARK;
+                    this.txtProductSpec.Text = qi.PROD_SPEC;
+                    break;
+                }
+            }
+        }
+    }
+}

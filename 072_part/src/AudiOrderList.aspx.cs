@@ -1,0 +1,90 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Data;
+using Lorrolio.CRMS.BLL;
+using Lorrolio.CRMS.BLL.MarketingManagement;
+using Lorrolio.CRMS.DAL.SystemSetting;
+using System.Text;
+using Lorrolio.CRMS.Common;
+
+public partial class MarketingManagement_Orders_AudiOrderList : PageBase
+{
+    Lorrolio.CRMS.BLL.MarketingManagement.OrderBLL order = new Lorrolio.CRMS.BLL.MarketingManagement.OrderBLL();
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!IsPostBack)
+        {
+            AuthorizationReview(Function.ORDER_AUDI);
+            DataBinding(1);
+        }
+    }
+
+
+
+    private string whereStr()
+    {
+        string empID = UserInfo.EmployeeID;
+        string orderNo = txtOrderNumber.Text;
+        string custName = txtCustomerName.Text;
+
+        string postDate = txtStartDate.Text.Trim() == "" ? "1900-01-01" : Convert.ToDateTime(txtStartDate.Text).ToShortDateString();
+        string ePosttDate = txtEndDate.Text.Trim() == "" ? DateTime.Now.ToShortDateString() : txtEndDate.Text;
+        StringBuilder str;
+        string dateTime = Convert.ToDateTime(ePosttDate).AddDays(1).ToShortDateString();
+        str = new StringBuilder();
+        str.Append("a.ODMT_CHECKED=4");
+        str.Append(" and a.ODMT_STATUS=0 and a.ODMT_COMPLETE=0 ");
+        str.Append(" and a.ODMT_AUDI='" + UserInfo.EmployeeID + "'");
+        str.Append(" and a.ODMT_NO like '%" + orderNo.Replace("'", "''") + "%'");
+        str.Append(" and a.ODMT_CUST_NAME like '%" + custName.Replace("'", "''") + "%'");
+        str.Append(" and a.ODMT_CREATE_DT between '" + postDate + "' and '" + dateTime + "'");
+        string where = str.ToString();
+
+        return where;
+    }
+
+    private void DataBinding(int NewPageIndex)
+    {
+        int count;
+        string where = whereStr();
+
+        DataTable dt = order.searchOrder(where, NewPageIndex, anpLink.PageSize, out count);
+        anpLink.RecordCount = count;
+        gvOrder.DataSource = dt;
+        gvOrder.DataBind();
+        anpLink.CurrentPageIndex = NewPageIndex; //要放在绑定数据源之后
+        anpLink.CustomInfoText = string.Format(GetMessageByKey("COMMON_PAGE_CUSTOMER_TEXT"), anpLink.RecordCount, anpLink.PageCount);
+    }
+
+    protected void btnSearch_Click(object sender, EventArgs e)
+    {
+        DataBinding(1);
+    }
+
+    protected void anpLink_PageChanged(object src, ValraLix.PageChangedEventArgs e)
+    {
+        DataBinding(e.NewPageIndex);
+    }
+    protected void gvOrder_RowDataBound(object sender, GridViewRowEventArgs e)
+    {
+        if (e.Row.RowType == DataControlRowType.DataRow)
+        {
+            Label labOrderNo = e.Row.Cells[0].FindControl("lblOrderNo") as Label;
+            LinkButton lbtnOrderNo = e.Row.Cells[0].FindControl("lbtnOrderNo") as LinkButton;
+            if (!object.Equals(labOrderNo, null) && !object.Equals(lbtnOrderNo, null))
+            {
+                string type = "MarketingManagement/Orders/AudiOrder.aspx?orderNumber=" + labOrderNo.Text.Trim();
+                PageBase.ShowModalDialog2(lbtnOrderNo, "ORDER_AUDI", type, 800, 600, true);
+            }
+        }
+    }
+
+    protected void lbtnOrderNo_Click(object sender, EventArgs e)
+    {
+        DataBinding(anpLink.CurrentPageIndex);
+    }
+}

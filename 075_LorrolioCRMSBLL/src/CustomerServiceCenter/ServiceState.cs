@@ -1,0 +1,26 @@
+namespace Lorrolio.CRMS.BLL.CustomerServiceCenter
+{
+    /// <summary>
+    /// 服务状态
+    /// </summary>
+    public enum ServiceState
+    {
+        /// <summary>
+        /// 待受理
+        /// </summary>
+        NewRequest = 0, 
+       /// <summary>
+        /// 已受理
+       /// </summary>
+        HasSubmit=1,
+        /// <summary>
+        /// 处理中
+        /// </summary>
+        NeedExecute=2,
+       /// <summary>
+        /// 完结
+       /// </summary>
+        Finished = 3 
+    }
+     
+}

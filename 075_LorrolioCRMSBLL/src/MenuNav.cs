@@ -1,0 +1,33 @@
+using System.Xml.XPath;
+using System.Data;
+using Lorrolio.CRMS.DAL;
+
+namespace Lorrolio.CRMS.BLL
+{
+	/// <summary>
+	/// 菜单导航
+	/// </summary>
+	public class MenuNav
+	{
+		/// <summary>
+		/// 输出弹出菜单所需数据
+		/// </summary>
+		/// <param name="userId">用户工号</param>
+		/// <returns></returns>
+		public static DataTable GetData(string userId)
+		{
+			return MenuNvaDA.GetData(userId);
+		}
+
+        /// <summary>
+        /// 输出弹出菜单所需的子菜单数据
+        /// </summary>
+        /// <param name="menuCode">上级菜单代号</param>
+        /// <param name="userId">用户工号</param>
+        /// <returns></returns>
+        public static DataTable GetSubMenuData(decimal menuCode, string userId)
+        {
+            return MenuNvaDA.GetSubMenuData(menuCode, userId);
+        }
+	}
+}

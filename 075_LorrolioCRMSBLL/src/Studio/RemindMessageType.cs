@@ -1,0 +1,39 @@
+namespace Lorrolio.CRMS.BLL.Studio
+{
+    /// <summary>
+    /// Members have no explicit values, so they number 0 to 6 in declaration order; inserting or
+    /// reordering changes any stored number.
+    /// </summary>
+    public enum RemindMessageType
+    {
+        /// <summary>
+        /// 客户生日
+        /// </summary>
+        CustomerBirthday,
+        /// <summary>
+        /// 服务流程
+        /// </summary>
+        ServiceProcess,
+        /// <summary>
+        /// 今日缴费
+        /// </summary>
+        TodayPayment,
+        /// <summary>
+        /// 客户投诉
+        /// </summary>
+        CustomerProblem ,
+        /// <summary>
+        /// 客户预约
+        /// </summary>
+        CustomerBooking,
+        /// <summary>
+        /// 重要告警
+        /// </summary>
+        ImportantAlert,
+        /// <summary>
+        /// 循环告警
+        /// </summary>
+        CircleAlertMessage
+         
+    }
+}

@@ -1,0 +1,17 @@
+namespace Lorrolio.CRMS.Common
+{
+	/// <summary>
+	/// Values start at one, so a default zero matches no operation.
+	/// </summary>
+	public enum Operate
+	{
+		Execute=1,
+		Review=2,
+		Create=3,
+		Update=4,
+		Delete=5,
+		Check=6,
+		Approve=7,
+        Print=8
+	}
+}

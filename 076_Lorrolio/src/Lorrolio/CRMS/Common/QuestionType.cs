@@ -1,0 +1,14 @@
+using System;
+
+namespace Lorrolio.CRMS.Common
+{
+    /// <summary>
+    /// Zero is Single, so an unset value reads as single-choice.
+    /// </summary>
+    public enum QuestionType : int
+    {
+        Single = 0,
+        Multi = 1,
+        Text = 2
+    }
+}

@@ -1,0 +1,5 @@
+namespace ValraLix
+{
+    /// 处理页改变事件的委托
+    public delegate void PageChangedEventHandler(object src, PageChangedEventArgs e);
+}

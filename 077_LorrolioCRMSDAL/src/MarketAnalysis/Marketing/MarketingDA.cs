@@ -1,0 +1,504 @@
+using System;
+using System.Data;
+using System.Collections;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities;
+
+namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
+{
+    /// <summary>
+    /// 市场分析——市场营销功能类
+    /// </summary>
+    public class MarketingDA
+    {
+        public static SqlHelper database = SqlHelper.GetInstance();
+
+        public DataTable GetDataTable(string strSQL)
+        {
+            DataTable t = new DataTable();
+            database.LoadData(strSQL, ref t);
+            return t;
+        }
+
+        /// <summary>
+        /// 获取所有市场活动
+        /// </summary>
+        /// <returns></returns>
+        public DataTable GetAllMarketing()
+        {
+            string SQL = "Select * from Marketing";
+            return this.GetDataTable(SQL);
+        }
+        /// <summary>
+        /// 获取所有市场部门
+        /// </summary>
+        /// <returns></returns>
+        public DataTable GetAllDepartment()
+        {
+            string SQL = "Select * from Department";
+            return this.GetDataTable(SQL);
+        }
+        /// <summary>
+        /// 获取对应部门的员工信息
+        /// </summary>
+        /// <returns></returns>
+        public DataTable GetEmpByDeptNo(string DeptNo)
+        {
+            DeptNo = DeptNo.Replace("'", "''");
+            string SQL = string.Format("Select * from EMPLOYEE Where EMP_DEPT_NO='{0}' and EMP_EMP_NO<>'1' and EMP_DEL_FG=0 and EMP_EMP_NO IN (select user_emp_key from users where user_state_cd=0 and user_del_fg=0)", DeptNo);
+            return this.GetDataTable(SQL);
+        }
+
+        /// <summary>
+        /// 插入市场数据
+        /// </summary>
+        /// <param name="htData">市场数据哈希表</param>
+        /// <returns></returns>
+        public bool InsertMarketData(Hashtable htData, string strEmpNo, string marketKey)
+        {
+            SqlParameter[] param = MatchSQLParms(htData);
+            string sql = @"insert into MARKETING 
+                            (MKT_KEY,MKT_NAME,MKT_STATUS_CD,MKT_TYPE_CD,MKT_TARGET,MKT_GOAL,
+                            MKT_DESC,MKT_BEGIN_DATE,MKT_END_DATE,MKT_EXPECTED_CHARGE,
+                            MKT_REAL_CHARGE,MKT_EXPECTED_OPPORTUNITIES,MKT_REAL_OPPORTUNITIES,
+                            MKT_CHARGE_DEPT,MKT_CHARGE_EMP_NO,MKT_CREATE_BY,MKT_CREATE_DT,
+                            MKT_LST_MAINT_BY,MKT_LST_MAINT_DT,MKT_AUDI_EMP_NO)
+                            VALUES
+                            (@MKT_KEY,@MKT_NAME,@MKT_STATUS_CD,@MKT_TYPE_CD,@MKT_TARGET,@MKT_GOAL,
+                            @MKT_DESC,@MKT_BEGIN_DATE,@MKT_END_DATE,@MKT_EXPECTED_CHARGE,
+                            @MKT_REAL_CHARGE,@MKT_EXPECTED_OPPORTUNITIES,@MKT_REAL_OPPORTUNITIES,
+                            @MKT_CHARGE_DEPT,@MKT_CHARGE_EMP_NO,@MKT_CREATE_BY,@MKT_CREATE_DT,
+                            @MKT_LST_MAINT_BY,@MKT_LST_MAINT_DT,@MKT_AUDI_EMP_NO)";
+            SqlConnection Conn = (SqlConnection)database.Conn;
+            Conn.Open();
+            SqlTransaction tran = Conn.BeginTransaction();
+            try
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param);
+                string[] str = strEmpNo.Split('|');
+                foreach (string str1 in str)
+                {
+                    sql = @"insert into marketing_emp_rel (MER_MKT_KEY,MER_EMP_NO) values(@MER_MKT_KEY,@MER_EMP_NO)";
+                    SqlParameter[] param1 = new SqlParameter[2]{
+                new SqlParameter("@MER_EMP_NO", SqlDbType.NVarChar,18),
+                new SqlParameter("@MER_MKT_KEY", SqlDbType.NVarChar,18)};
+                    param1[0].Value = str1;
+                    param1[1].Value = marketKey;
+                    database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param1);
+                }
+                tran.Commit();
+                return true;
+            }
+            catch
+            {
+                tran.Rollback();
+                return false;
+            }
+            finally
+            {
+                Conn.Close();
+            }
+        }
+
+        /// <summary>
+        /// 更新市场数据
+        /// </summary>
+        /// <param name="htData">市场数据哈希表</param>
+        /// <returns></returns>
+        public bool UpdateMarketData(Hashtable htData, string strEmpNo, string marketKey)
+        {
+            SqlParameter[] param = MatchSQLParms(htData);
+            //更新
+            string sql = @"UPDATE MARKETING SET 
+                            MKT_NAME=@MKT_NAME,MKT_STATUS_CD=@MKT_STATUS_CD,MKT_TYPE_CD=@MKT_TYPE_CD,
+                            MKT_TARGET=@MKT_TARGET,MKT_GOAL=@MKT_GOAL,MKT_DESC=@MKT_DESC,MKT_BEGIN_DATE=@MKT_BEGIN_DATE,
+                            MKT_END_DATE=@MKT_END_DATE,MKT_EXPECTED_CHARGE=@MKT_EXPECTED_CHARGE,
+                            MKT_REAL_CHARGE=@MKT_REAL_CHARGE,MKT_EXPECTED_OPPORTUNITIES=@MKT_EXPECTED_OPPORTUNITIES,
+                            MKT_REAL_OPPORTUNITIES=@MKT_REAL_OPPORTUNITIES,MKT_CHARGE_DEPT=@MKT_CHARGE_DEPT,
+                            MKT_CHARGE_EMP_NO=@MKT_CHARGE_EMP_NO,MKT_LST_MAINT_BY=@MKT_LST_MAINT_BY,MKT_LST_MAINT_DT=@MKT_LST_MAINT_DT,
+                            MKT_AUDI_EMP_NO=@MKT_AUDI_EMP_NO
+                            WHERE MKT_KEY=@MKT_KEY";
+            SqlConnection Conn = (SqlConnection)database.Conn;
+            Conn.Open();
+            SqlTransaction tran = Conn.BeginTransaction();
+            try
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param);
+                //删除员工关系数据
+                sql = "DELETE FROM MARKETING_EMP_REL WHERE MER_MKT_KEY=@MER_MKT_KEY";
+                SqlParameter[] param2 = new SqlParameter[1]{new SqlParameter("@MER_MKT_KEY",SqlDbType.NVarChar,18)};
+                param2[0].Value = marketKey;
+                database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param2);
+                //更新员工关系数据
+                string[] str = strEmpNo.Split('|');
+                foreach (string str1 in str)
+                {
+                    sql = @"insert into marketing_emp_rel (MER_MKT_KEY,MER_EMP_NO) values(@MER_MKT_KEY,@MER_EMP_NO)";
+                    SqlParameter[] param1 = new SqlParameter[2]{
+                new SqlParameter("@MER_EMP_NO", SqlDbType.NVarChar,18),
+                new SqlParameter("@MER_MKT_KEY", SqlDbType.NVarChar,18)};
+                    param1[0].Value = str1;
+                    param1[1].Value = marketKey;
+                    database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param1);
+                }
+                tran.Commit();
+                return true;
+            }
+            catch
+            {
+                tran.Rollback();
+                return false;
+            }
+            finally
+            {
+                Conn.Close();
+            }
+
+        }
+        /// <summary>
+        /// 获取对应市场关系员工的数据
+        /// </summary>
+        /// <param name="MarketKey">市场主键</param>
+        /// <returns></returns>
+        public DataTable GetAllEmpRel(string MarketKey)
+        {
+            string sql = @"SELECT MER_MKT_KEY,EMP_EMP_NO,EMP_NAME 
+                            from marketing_emp_rel INNER JOIN EMPLOYEE ON EMP_EMP_NO=MER_EMP_NO
+                            WHERE MER_MKT_KEY=@MarketKey";
+            SqlParameter[] param = { new SqlParameter("@MarketKey", SqlDbType.NVarChar,18) };
+            param[0].Value = MarketKey;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, param);
+            if (dt.Rows.Count == 0)
+            {
+                dt.Rows.Add(dt.NewRow());
+            }
+            return dt;
+        }
+
+
+        private SqlParameter[] MatchSQLParms(Hashtable htParms)
+        {
+            SqlParameter[] parms = new SqlParameter[htParms.Count];
+            int count = 0;
+            foreach (DictionaryEntry de in htParms)
+            {
+                SqlParameter parm = new SqlParameter();
+                string strKey = de.Key as string;
+                parm.ParameterName = "@" + strKey;
+
+                if (strKey == "MKT_STATUS_CD" || strKey == "MKT_TYPE_CD" || strKey == "MKT_EXPECTED_OPPORTUNITIES" || strKey == "MKT_REAL_OPPORTUNITIES")
+                {
+                    parm.SqlDbType = SqlDbType.Int;
+                    if (string.Equals(de.Value.ToString(), string.Empty))
+                        parm.Value = DBNull.Value;
+                    else
+                        parm.Value = Convert.ToInt32(de.Value);
+                }
+                else if (strKey == "MKT_EXPECTED_CHARGE" || strKey == "MKT_REAL_CHARGE")
+                {
+                    parm.SqlDbType = SqlDbType.Money;
+                    if (string.Equals(de.Value.ToString(), string.Empty))
+                        parm.Value = DBNull.Value;
+                                            else 
+                    parm.Value = Convert.ToDecimal(de.Value);
+                }
+                else if (strKey == "MKT_BEGIN_DATE" || strKey == "MKT_END_DATE" || strKey == "MKT_CREATE_DT" || strKey == "MKT_LST_MAINT_DT")
+                {
+                    parm.SqlDbType = SqlDbType.DateTime;
+                    if (string.Equals(de.Value.ToString(), string.Empty))
+                        parm.Value = DBNull.Value;
+                    else
+                        parm.Value = Convert.ToDateTime(de.Value);
+                }
+                else
+                {
+                    parm.SqlDbType = SqlDbType.NVarChar;
+                    parm.Size = 500;
+                    parm.Value = de.Value as string;
+                }
+                parms[count] = parm;
+                count++;
+            }
+            return parms;
+        }
+
+        /// <summary>
+        /// 查找市场信息
+        /// </summary>
+        /// <param name="parms">市场信息哈希表</param>
+        /// <returns></returns>
+        public DataTable SearchMarket(Hashtable parms,int currentPage,out int recordsCount,out int pageCount)
+        {
+            String strSql = @"select MKT_KEY,MKT_NAME,CDE_CODE_DESCR as MKT_STATUS_CD,MKT_STATUS_CD as StatusValue,
+                            MKT_BEGIN_DATE,MKT_END_DATE,MKT_EXPECTED_CHARGE,MKT_REAL_CHARGE,MKT_EXPECTED_OPPORTUNITIES,
+                            MKT_REAL_OPPORTUNITIES,EMP_NAME AS MKT_CHARGE_EMP_NO 
+                            from MARKETING
+                            INNER JOIN CODE_DESCR ON CDE_INT_TYP_CD='MKT_STATUS_CD' and CDE_CODE=MKT_STATUS_CD
+                            inner join EMPLOYEE ON EMP_EMP_NO=MKT_CHARGE_EMP_NO 
+                            WHERE @MKT_NAME AND @MKT_STATUS_CD AND @MKT_BEGIN_DATE AND @MKT_END_DATE AND @MKT_KEY AND @MKT_TYPE_CD";
+            int count = 0;
+            foreach (DictionaryEntry de in parms)
+            {
+                string strKey = de.Key as string;
+                string[] keys = strKey.Split(',');
+                if ((de.Value as string) != "" && (de.Value as string) != "-1" && (de.Value as string) != "%" && (de.Value as string) != "%%")
+                {
+                    string value = Convert.ToString(de.Value).Replace("'", "''");
+                    if (strSql.IndexOf("@" + keys[1]) >= 0)
+                        strSql = strSql.Replace("@" + keys[1], keys[1] + " " + keys[0] + " '" + value + "'");
+                    else
+                        strSql = strSql + " and " + keys[1] + " " + keys[0] + " '" + value + "'";
+                }
+                else
+                {
+                    strSql = strSql.Replace("@" + keys[1], "1 = 1");
+                }
+                count++;
+            }
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.VarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = strSql;
+            param[1].Value = 10;
+            param[2].Value = currentPage;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = "MKT_KEY";
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            recordsCount = (int)param[3].Value;
+            pageCount = (int)param[4].Value;
+            Service service = new Service("", Function.MARKET_SEARCH);
+            service.SetReportSQL(SQLType.Insert, "Pagination", param);
+            return t;
+        }
+        /// <summary>
+        /// 删除市场活动
+        /// </summary>
+        /// <param name="MarketKey">市场KEY</param>
+        /// <returns>删除成功/失败</returns>
+        public bool DeleteMarket(string MarketKey)
+        {
+            SqlConnection Conn = (SqlConnection)database.Conn;
+            Conn.Open();
+            SqlTransaction tran = Conn.BeginTransaction();
+            try
+            {
+                string sql = @"DELETE FROM marketing WHERE MKT_KEY=@MarketKey";
+                SqlParameter[] param1 = new SqlParameter[1] { new SqlParameter("@MarketKey", SqlDbType.NVarChar, 18) };
+                param1[0].Value = MarketKey;
+                database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param1);
+
+                sql = @"DELETE FROM MARKETING_EMP_REL WHERE MER_MKT_KEY=@MarketKey";
+                SqlParameter[] param2 = new SqlParameter[1] { new SqlParameter("@MarketKey", SqlDbType.NVarChar, 18) };
+                param2[0].Value = MarketKey;
+                database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param2);
+                tran.Commit();
+                return true;
+            }
+            catch
+            {
+                tran.Rollback();
+                return false;
+            }
+            finally
+            {
+                Conn.Close();
+            }
+        }
+        /// <summary>
+        /// 获取市场主档表信息
+        /// </summary>
+        /// <param name="MarketKey">市场KEY</param>
+        /// <returns>市场主档信息</returns>
+        public DataTable GetMarketMasterData(string MarketKey)
+        {
+            string sql = @"select MKT_KEY,MKT_NAME,CDE_CODE_DESCR as MKT_STATUS_CD,MKT_STATUS_CD as StatusValue,MKT_TYPE_CD,MKT_TARGET,MKT_GOAL,
+                            MKT_DESC,MKT_BEGIN_DATE,MKT_END_DATE,MKT_EXPECTED_CHARGE,
+                            MKT_REAL_CHARGE,MKT_EXPECTED_OPPORTUNITIES,MKT_REAL_OPPORTUNITIES,EMP_NAME AS MKT_AUDI_EMP,MKT_AUDI_EMP_NO,MKT_AUDI_MEMO,
+                            MKT_CHARGE_DEPT,MKT_CHARGE_EMP_NO from MARKETING
+			                INNER JOIN CODE_DESCR ON CDE_INT_TYP_CD='MKT_STATUS_CD' and CDE_CODE=MKT_STATUS_CD
+                            LEFT JOIN EMPLOYEE ON EMP_EMP_NO=MKT_AUDI_EMP_NO
+                            WHERE MKT_KEY=@MarketKey";
+            SqlParameter[] param1 = new SqlParameter[1] { new SqlParameter("@MarketKey", SqlDbType.NVarChar, 18) };
+            param1[0].Value = MarketKey;
+            DataTable DT = null;
+            database.LoadData(CommandType.Text, sql, ref DT, param1);
+            return DT;
+        }
+        /// <summary>
+        /// 发布市场活动
+        /// </summary>
+        /// <param name="MarketKey">市场KEY</param>
+        /// <param name="EmpNo">操作员工号</param>
+        /// <returns>成功/失败</returns>
+        public bool PostAudi(string MarketKey,string EmpNo)
+        {
+            string sql = @"UPDATE MARKETING SET MKT_STATUS_CD=1,MKT_LST_MAINT_BY=@MKT_LST_MAINT_BY,MKT_LST_MAINT_DT=@MKT_LST_MAINT_DT WHERE MKT_KEY=@MKT_KEY";
+            SqlParameter[] param1 = new SqlParameter[3]{
+                new SqlParameter("@MKT_KEY",SqlDbType.NVarChar,18),
+                new SqlParameter("@MKT_LST_MAINT_BY",SqlDbType.NVarChar,18),
+                new SqlParameter("@MKT_LST_MAINT_DT",SqlDbType.DateTime)
+            };
+            param1[0].Value = MarketKey;
+            param1[1].Value = EmpNo;
+            param1[2].Value = DateTime.Now;
+            try
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, sql, param1);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 市场活动审核
+        /// </summary>
+        /// <param name="MarketKey">市场KEY</param>
+        /// <param name="AudiStatus">审核状态</param>
+        /// <param name="AudiMemo">审核意见</param>
+        /// <param name="EmpNo">操作员工号</param>
+        /// <returns>成功/失败</returns>
+        public bool Audi(string MarketKey, bool AudiStatus, string AudiMemo, string EmpNo)
+        {
+            string sql = @"UPDATE MARKETING SET MKT_STATUS_CD=@MKT_STATUS_CD,MKT_AUDI_MEMO=@AUDIMEMO,MKT_LST_MAINT_BY=@MKT_LST_MAINT_BY,MKT_LST_MAINT_DT=@MKT_LST_MAINT_DT WHERE MKT_KEY=@MKT_KEY";
+            SqlParameter[] param1 = new SqlParameter[5]{
+                new SqlParameter("@MKT_STATUS_CD",SqlDbType.Int),
+                new SqlParameter("@AUDIMEMO",SqlDbType.NVarChar,500),
+                new SqlParameter("@MKT_KEY",SqlDbType.NVarChar,18),
+                new SqlParameter("@MKT_LST_MAINT_BY",SqlDbType.NVarChar,18),
+                new SqlParameter("@MKT_LST_MAINT_DT",SqlDbType.DateTime)
+            };
+            if(AudiStatus)
+                param1[0].Value = 3;
+            else
+                param1[0].Value = 2;
+            param1[1].Value = AudiMemo.Length > 500 ? AudiMemo.Substring(0, 500) : AudiMemo;
+            param1[2].Value = MarketKey;
+            param1[3].Value = EmpNo;
+            param1[4].Value = DateTime.Now;
+            try
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, sql, param1);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 市场活动执行
+        /// </summary>
+        /// <param name="MarketKey">市场KEY</param>
+        /// <param name="EmpNo">操作员工号</param>
+        /// <returns>成功/失败</returns>
+        public bool Exec(string MarketKey, string EmpNo)
+        {
+            string sql = @"UPDATE MARKETING SET MKT_STATUS_CD=@MKT_STATUS_CD,MKT_LST_MAINT_BY=@MKT_LST_MAINT_BY,MKT_LST_MAINT_DT=@MKT_LST_MAINT_DT WHERE MKT_KEY=@MKT_KEY";
+            SqlParameter[] param1 = new SqlParameter[4]{
+                new SqlParameter("@MKT_STATUS_CD",SqlDbType.Int),
+                new SqlParameter("@MKT_KEY",SqlDbType.NVarChar,18),
+                new SqlParameter("@MKT_LST_MAINT_BY",SqlDbType.NVarChar,18),
+                new SqlParameter("@MKT_LST_MAINT_DT",SqlDbType.DateTime)
+            };
+            param1[0].Value = 4;
+            param1[1].Value = MarketKey;
+            param1[2].Value = EmpNo;
+            param1[3].Value = DateTime.Now;
+            try
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, sql, param1);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 市场活动完成
+        /// </summary>
+        /// <param name="MarketKey">市场KEY</param>
+        /// <param name="EmpNo">操作员工号</param>
+        /// <param name="RealCharge">实际费用</param>
+        /// <param name="RealOpp">实际机会数</param>
+        /// <returns>成功/失败</returns>
+        public bool Finish(string MarketKey, string EmpNo, string RealCharge, string RealOpp)
+        {
+            string sql = @"UPDATE MARKETING SET MKT_STATUS_CD=@MKT_STATUS_CD,
+                            MKT_REAL_CHARGE=@MKT_REAL_CHARGE,MKT_REAL_OPPORTUNITIES=@MKT_REAL_OPPORTUNITIES,
+                            MKT_LST_MAINT_BY=@MKT_LST_MAINT_BY,MKT_LST_MAINT_DT=@MKT_LST_MAINT_DT 
+                            WHERE MKT_KEY=@MKT_KEY";
+            SqlParameter[] param1 = new SqlParameter[6]{
+                new SqlParameter("@MKT_STATUS_CD",SqlDbType.Int),
+                new SqlParameter("@MKT_KEY",SqlDbType.NVarChar,18),
+                new SqlParameter("@MKT_LST_MAINT_BY",SqlDbType.NVarChar,18),
+                new SqlParameter("@MKT_LST_MAINT_DT",SqlDbType.DateTime),
+                new SqlParameter("@MKT_REAL_CHARGE",SqlDbType.Decimal),
+                new SqlParameter("@MKT_REAL_OPPORTUNITIES",SqlDbType.Int)
+            };
+            param1[0].Value = 5;
+            param1[1].Value = MarketKey;
+            param1[2].Value = EmpNo;
+            param1[3].Value = DateTime.Now;
+            param1[4].Value = RealCharge == "" ? 0 : Convert.ToDecimal(RealCharge);
+            param1[5].Value = RealOpp == "" ? 0 : Convert.ToInt32(RealOpp);
+            try
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, sql, param1);
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+        /// <summary>
+        /// 获取已审核市场
+        /// </summary>
+        public DataTable GetEffectiveMarketing()
+        {
+            string sql = "select MKT_KEY,MKT_NAME from marketing where mkt_status_cd>=4";
+            DataTable Dt = null;
+            try
+            {
+                database.LoadData(sql, ref Dt);
+                return Dt;
+            }
+            catch
+            {
+                return null;
+            }
+        }
+        /// <summary>
+        /// 获取实际转化机会数
+        /// </summary>
+        /// <param name="MarketKey">市场键</param>
+        /// <returns></returns>
+        public int GetRealOpp(string MarketKey)
+        {
+            string sql = @"SELECT COUNT(SRF_NO) FROM SALES_REFERRL a
+                            inner join CUST b on b.CUST_KEY=a.SRF_CUST_KEY
+                             WHERE b.CUS_ORIGIN_CD=2 AND b.CUS_ORIGIN_IFO=@MarketKey";
+            SqlParameter[] param = { new SqlParameter("@MarketKey", SqlDbType.NVarChar,18) };
+            param[0].Value = MarketKey;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, param);
+            if (dt.Rows.Count > 0)
+            {
+                if (dt.Rows[0][0] == System.DBNull.Value)
+                    return 0;
+                return Convert.ToInt32(dt.Rows[0][0]);
+            }
+
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+
+using Lorrolio.CRMS.Common;
+
+namespace Lorrolio.CRMS.DAL
+{
+    public class MenuNvaDA
+    {
+        private static string sql = string.Empty;
+        private static SqlHelper help = SqlHelper.GetInstance();
+
+        /// <summary>
+        /// 说明：得到这个user对应的主菜单及子菜单
+        /// </summary>
+        public static DataTable GetData(string userId)
+        {
+            try
+            {
+                // DISTINCT turns the many submenu rows that share a main menu into one row per
+                // menutitle and menukey pair.
+                sql = @"select distinct menutitle,menukey from dbo.USER_SMENU ,dbo.SMENUFUNC where uc_prog = review_prog and user_id = @USER_ID  order by menukey ";
+                SqlParameter[] pms = new SqlParameter[]{
+                        new SqlParameter("@USER_ID",SqlDbType.NVarChar)
+                    };
+                // A null userId is sent as DBNull, and user_id = NULL matches no row, so the
+                // result is empty rather than an error.
+                pms[0].Value = (object)userId ?? DBNull.Value;
+                DataTable dt = null;
+                help.LoadData(CommandType.Text, sql, out dt, pms);
+                return dt;
+            }
+            catch
+            {
+                // Any failure gives null instead of an exception, so callers must check for null
+                // as well as an empty table.
+                return null;
+            }
+
+        }
+
+        /// <summary>
+        /// 说明：得到这个user对应的主菜单及子菜单
+        /// </summary>
+        public static DataTable GetData(decimal menuCode, string userId)
+        {
+            // Rows for 'common' come back along with the user's own rows; ordering by menukey and
+            // then ptcode keeps each menu's entries together.
+            string sql = @"select USER_SMENU.*,ptcode,menutext,menutitle,menukey,menucode,href 
+                    from dbo.USER_SMENU ,dbo.SMENUFUNC 
+                    where uc_prog = review_prog and user_id in(@USER_ID,'common')  
+                    order by menukey,ptcode";
+            SqlParameter[] pms = new SqlParameter[]{
+                        new SqlParameter("@USER_ID",SqlDbType.NVarChar)
+                    };
+            pms[0].Value = (object)userId ?? DBNull.Value;
+            DataTable dt = null;
+            help.LoadData(CommandType.Text, sql, out dt, pms);
+            return dt;        
+        }
+
+        public static DataTable GetDataRefUserID(decimal menuCode, string userId)
+        {
+            // A row matches only when both the menu code and the user match.
+            sql = @"SELECT * FROM SMENUFUNC WHERE MENUCODE=@MENUCODE AND USER_ID=@USER_ID ORDER BY PTCODE";
+            SqlParameter[] pms = new SqlParameter[]{
+                        new SqlParameter("@MENUCODE",SqlDbType.Decimal),
+                        new SqlParameter("@USER_ID",SqlDbType.NVarChar,20)
+                    };
+            pms[0].Value = menuCode;
+            pms[1].Value = userId;
+            DataTable dt = null;
+            help.LoadData(CommandType.Text, sql, out dt, pms);
+            return dt;
+
+        }
+        /// <summary>
+        /// 说明：得到这个user对应的子菜单
+        /// </summary>
+        public static DataTable GetSubMenuData(decimal menuCode, string userId)
+        {
+            // These are the same rows as GetData, common entries included, and exceptions
+            // propagate here.
+            DataTable dt = GetData(menuCode, userId);
+            return dt;
+        }
+
+    }
+}
