@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.ComponentModel;
 using System.Collections.Specialized;
-using System.Web.Design;
 
 namespace ValraLix
 {
