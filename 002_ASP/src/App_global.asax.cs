@@ -4,7 +4,7 @@ using System;
 
 namespace ASP
 {
-    public class global_asax : System.Web.HttpApplication
+    public class Global : System.Web.HttpApplication
     {
         //启动应用程序时引发
         void Application_Start(object sender, EventArgs e) 

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Test.aspx.cs" Inherits="CustomerResource_CustomerManage_Test" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_Test" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 

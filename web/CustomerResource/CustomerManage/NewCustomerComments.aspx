@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="NewCustomerComments.aspx.cs"
+<%@ Page Language="C#" AutoEventWireup="true"
     Inherits="CustomerResource_CustomerManage_NewCustomerComments" %>
 
 <%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo"

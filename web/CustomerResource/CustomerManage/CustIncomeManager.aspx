@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="CustIncomeManager.aspx.cs" Inherits="CustomerResource_CustomerManage_CustIncomeManager" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_CustIncomeManager" %>
 <%@ Register Assembly="ValraLix" Namespace="ValraLix" TagPrefix="cc1" %>
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 

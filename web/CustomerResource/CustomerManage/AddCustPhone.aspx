@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="AddCustPhone.aspx.cs" Inherits="CustomerResource_CustomerManage_AddCustPhone" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_AddCustPhone" %>
 
 <%@ Register Src="../../UserControls/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
 
