@@ -1,0 +1,117 @@
+#!/usr/bin/env bash
+# Starts the CRM on this machine: PostgreSQL (a cluster of the project's own under .run/pg),
+# the SQL Server stand-in (stubs/SqlServer) in front of it, fastcgi-mono-server4 on web/ and
+# nginx on 127.0.0.1:$SITE_PORT.   ./start.sh [start|stop|status]
+set -euo pipefail
+ROOT=$(cd "$(dirname "$0")" && pwd)
+RUN=$ROOT/.run
+SITE_PORT=${SITE_PORT:-8080}
+PG_PORT=${PG_PORT:-54329}
+SQL_PORT=${SQL_PORT:-14330}
+FCGI_PORT=${FCGI_PORT:-9100}
+mkdir -p "$RUN"; chmod 777 "$RUN"
+PGDATA_DIR=$RUN
+if [ "$(id -u)" = 0 ] && ! runuser -u postgres -- test -w "$RUN"; then
+  # The checkout lies where the postgres user can't reach: the cluster goes under /var/tmp.
+  PGDATA_DIR=/var/tmp/crms-$(echo "$ROOT" | md5sum | cut -c1-8)
+fi
+PGBIN=$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -n 1)
+export MONO_IOMAP=all
+
+pidof_file() { [ -f "$RUN/$1.pid" ] && kill -0 "$(cat "$RUN/$1.pid")" 2>/dev/null; }
+
+wait_port() { # host port seconds
+  for _ in $(seq 1 $(( $3 * 5 ))); do
+    (exec 3<>/dev/tcp/$1/$2) 2>/dev/null && return 0
+    sleep 0.2
+  done
+  echo "nothing answers on $1:$2" >&2; return 1
+}
+
+as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
+
+start_pg() {
+  mkdir -p "$PGDATA_DIR"; chmod 777 "$PGDATA_DIR"
+  if [ ! -f "$PGDATA_DIR/pg/PG_VERSION" ]; then
+    mkdir -p "$PGDATA_DIR/pg"; [ "$(id -u)" = 0 ] && chown postgres "$PGDATA_DIR/pg"
+    as_pg "$PGBIN/initdb" -D "$PGDATA_DIR/pg" -U postgres --auth=trust -E UTF8 --locale=C.UTF-8 >"$PGDATA_DIR/initdb.log"
+  fi
+  if ! as_pg "$PGBIN/pg_ctl" -D "$PGDATA_DIR/pg" status >/dev/null 2>&1; then
+    as_pg "$PGBIN/pg_ctl" -D "$PGDATA_DIR/pg" -l "$PGDATA_DIR/pg.log" -w \
+      -o "-p $PG_PORT -k $PGDATA_DIR -c listen_addresses=127.0.0.1" start >/dev/null
+  fi
+  as_pg "$PGBIN/psql" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres -tAc "select 1 from pg_database where datname='crms'" | grep -q 1 \
+    || as_pg "$PGBIN/createdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres crms
+}
+
+start_sql() {
+  pidof_file sqlserver && return 0
+  local dll="$ROOT/stubs/SqlServer/bin/Release/net10.0/SqlServerStandIn.dll"
+  [ -f "$dll" ] || dotnet build -c Release -v q "$ROOT/stubs/SqlServer/SqlServer.csproj" >/dev/null
+  nohup dotnet "$dll" --port "$SQL_PORT" --db "$ROOT/db" --user crms --password crms \
+    --pg "Host=127.0.0.1;Port=$PG_PORT;Username=postgres;Database=crms" >"$RUN/sqlserver.log" 2>&1 &
+  echo $! >"$RUN/sqlserver.pid"
+  wait_port 127.0.0.1 "$SQL_PORT" 120
+}
+
+start_site() {
+  if ! pidof_file fastcgi; then
+    mkdir -p "$ROOT/web/App_Data"
+    (cd "$ROOT/web" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:$FCGI_PORT \
+      /loglevels=Error /printlog=true >"$RUN/fastcgi.log" 2>&1 & echo $! >"$RUN/fastcgi.pid")
+    wait_port 127.0.0.1 "$FCGI_PORT" 60
+  fi
+  if ! pidof_file nginx; then
+    cat >"$RUN/nginx.conf" <<CONF
+worker_processes 1;
+pid $RUN/nginx.pid;
+error_log $RUN/nginx.error.log;
+events { worker_connections 256; }
+http {
+  include /etc/nginx/mime.types;
+  access_log $RUN/nginx.access.log;
+  client_body_temp_path $RUN/nginx-body;
+  fastcgi_temp_path $RUN/nginx-fastcgi;
+  proxy_temp_path $RUN/nginx-proxy;
+  uwsgi_temp_path $RUN/nginx-uwsgi;
+  scgi_temp_path $RUN/nginx-scgi;
+  client_max_body_size 20m;
+  server {
+    listen 127.0.0.1:$SITE_PORT;
+    root $ROOT/web;
+    index LoginPage.aspx;
+    location / {
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_param PATH_INFO "";
+      fastcgi_read_timeout 300;
+      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+    }
+  }
+}
+CONF
+    nginx -c "$RUN/nginx.conf" -g "daemon on;" 2>>"$RUN/nginx.error.log"
+    wait_port 127.0.0.1 "$SITE_PORT" 30
+  fi
+}
+
+stop_all() {
+  [ -f "$RUN/nginx.pid" ] && { kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true; rm -f "$RUN/nginx.pid"; }
+  for p in fastcgi sqlserver; do
+    if pidof_file $p; then kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true; fi
+    rm -f "$RUN/$p.pid"
+  done
+  pkill -f "fastcgi-mono-server4.exe /applications=/:$ROOT/web" 2>/dev/null || true
+  if [ -f "$PGDATA_DIR/pg/PG_VERSION" ]; then as_pg "$PGBIN/pg_ctl" -D "$PGDATA_DIR/pg" -m fast stop >/dev/null 2>&1 || true; fi
+}
+
+case "${1:-start}" in
+  start)
+    start_pg; start_sql; start_site
+    # The first request compiles the site; wait for ASP.NET to answer.
+    curl -s -o /dev/null -m 300 "http://127.0.0.1:$SITE_PORT/LoginPage.aspx" || true
+    echo "The CRM is at http://127.0.0.1:$SITE_PORT/LoginPage.aspx" ;;
+  stop) stop_all; echo "stopped" ;;
+  status) for p in sqlserver fastcgi nginx; do pidof_file $p && echo "$p running" || echo "$p stopped"; done ;;
+  *) echo "usage: $0 [start|stop|status]" >&2; exit 2 ;;
+esac
