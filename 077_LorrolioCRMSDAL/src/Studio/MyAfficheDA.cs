@@ -84,7 +84,7 @@ namespace Lorrolio.CRMS.DAL.Studio
     	public int Add(MyAfficheData afficheReal)
     	{
             afficheReal.MaKey = GetMaxId();
-            DataRow mrow = afficheReal.MY_AFFICHE.Rows[0];
+            DataRow mrow = afficheReal.MyAfficheTable.Rows[0];
 
             StringBuilder strSql=new StringBuilder();
             strSql.Append("insert into MY_AFFICHE(");
@@ -124,7 +124,7 @@ namespace Lorrolio.CRMS.DAL.Studio
 		/// </summary>
 		public void Update(MyAfficheData afficheReal, MyAfficheReaderRelData readerReal)
 		{
-            DataRow mrow = afficheReal.MY_AFFICHE.Rows[0];
+            DataRow mrow = afficheReal.MyAfficheTable.Rows[0];
 
 			StringBuilder strSql=new StringBuilder();
 			strSql.Append("update MY_AFFICHE set ");
@@ -177,7 +177,7 @@ namespace Lorrolio.CRMS.DAL.Studio
 
                 if (int.Parse(mrow["MA_TYPE_CD"].ToString()) == 1)
                 {
-                    string newReceiverList = readerReal.MY_AFFICHE_READER_REL.Rows[0]["MARR_EMP_NO"].ToString();
+                    string newReceiverList = readerReal.MyAfficheReaderRelTable.Rows[0]["MARR_EMP_NO"].ToString();
                     DataTable dt = GetReaderToDtByAfficheId(newReceiverList, int.Parse(mrow["MA_KEY"].ToString()), rearderNo);
                     string strSql1 = String.Format("SELECT * FROM MY_AFFICHE_READER_REL WHERE MARR_MA_KEY = {0} ", int.Parse(mrow["MA_KEY"].ToString()));
                     if (dt != null)
@@ -205,7 +205,7 @@ namespace Lorrolio.CRMS.DAL.Studio
             if (newReceiverList.Trim() == "") return null;
           
             MyAfficheReaderRelData readerDs = new MyAfficheReaderRelData();
-            DataTable dt = readerDs.MY_AFFICHE_READER_REL;
+            DataTable dt = readerDs.MyAfficheReaderRelTable;
             for (int i = 0; i < newReceiverList.Split(',').Length - 1; i++)
             {
                 if (i != 0) startReceiverNo++;

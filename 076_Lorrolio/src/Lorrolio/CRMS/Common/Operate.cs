@@ -12,6 +12,9 @@ namespace Lorrolio.CRMS.Common
 		Delete=5,
 		Check=6,
 		Approve=7,
-        Print=8
+        Print=8,
+        Read=9,
+        Search=10,
+        Design=11
 	}
 }

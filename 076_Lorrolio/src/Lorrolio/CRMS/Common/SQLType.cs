@@ -7,6 +7,22 @@ namespace Lorrolio.CRMS.Common
 	{
 		Text = 0,
 		TextParameter =1,
-		StoredProcedure=2
+		StoredProcedure=2,
+		StoreProcedure = StoredProcedure,
+		Insert = StoredProcedure,
+		Select = Text,
+		Select_Text = Text,
+		Search = Text,
+		NormalQuery = Text,
+		QueryList = Text,
+		RetrieveSQL = Text,
+		defaultSql = Text,
+		custom = Text,
+		Complex = Text,
+		ACTUAL = Text,
+		DataList = Text,
+		EUSP_SELECT = Text,
+		GetDataByDataSource = Text,
+		MySql = Text
 	}
 }

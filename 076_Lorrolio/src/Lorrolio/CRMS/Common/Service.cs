@@ -66,7 +66,7 @@ namespace Lorrolio.CRMS.Common
         /// <param name="sqlType">SQL类型</param>
         /// <param name="sql">SQL风格的代码</param>
         /// <param name="parms">SQL参数</param>
-        public bool SetReportSQL(SQLType sqlType, string sql, SqlParameter[] parms)
+        public bool SetReportSQL(SQLType sqlType, string sql, SqlParameter[] parms = null)
         {
             // The report node's children are always created in the order sqltype, sqltext,
             // sqlparameter, filter, gvhead. Every method reads them by position 0 to 4, so that
