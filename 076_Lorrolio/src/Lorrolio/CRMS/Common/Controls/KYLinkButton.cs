@@ -1,0 +1,30 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace Lorrolio.CRMS.Common.Controls
+{
+    /// <summary>
+    /// 链接按钮：未设置 Text 时显示语言键 LanguageKey 对应的多语言文字
+    /// </summary>
+    public class KYLinkButton : LinkButton
+    {
+        /// <summary>
+        /// 语言键
+        /// </summary>
+        public string LanguageKey
+        {
+            get { return (string)ViewState["LanguageKey"] ?? string.Empty; }
+            set { ViewState["LanguageKey"] = value; }
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (Text.Length == 0 && LanguageKey.Length > 0 && !HasControls())
+            {
+                Text = MutiLanguageHelper.GetMutillanguage(LanguageKey);
+            }
+            base.Render(writer);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace Lorrolio.CRMS.Common.Controls
+{
+    /// <summary>
+    /// 验证控件：未设置 Text 时显示警告图片，提示为 语言键 LanguageKey 对应的多语言文字
+    /// </summary>
+    public class KYRequiredFieldValidator : RequiredFieldValidator
+    {
+        /// <summary>
+        /// 语言键
+        /// </summary>
+        public string LanguageKey
+        {
+            get { return (string)ViewState["LanguageKey"] ?? string.Empty; }
+            set { ViewState["LanguageKey"] = value; }
+        }
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            KYValidatorText.Apply(this, null, LanguageKey);
+            base.Render(writer);
+        }
+    }
+}
