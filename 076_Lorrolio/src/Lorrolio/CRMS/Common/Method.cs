@@ -12,7 +12,7 @@ namespace Lorrolio.CRMS.Common
 	/// <summary>
 	/// Method 的摘要说明
 	/// </summary>
-	public class Method
+	public static partial class Method
 	{		
 		/// <summary>
 		/// 转换成字符型

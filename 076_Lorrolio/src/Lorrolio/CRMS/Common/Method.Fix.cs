@@ -1,0 +1,115 @@
+using System;
+using System.Web;
+
+namespace Lorrolio.CRMS.Common
+{
+    /// <summary>
+    /// Method 的类型转换与请求取值部分 (页面以 Method.FixToInt(x) 或 x.FixToInt() 调用)
+    /// </summary>
+    public static partial class Method
+    {
+        /// <summary>
+        /// 转换成整型，空值或无法转换时返回0
+        /// </summary>
+        public static int FixToInt(this object obj)
+        {
+            if (obj == null || obj == DBNull.Value) return 0;
+            int val;
+            if (int.TryParse(obj.ToString().Trim(), out val)) return val;
+            decimal dec;
+            if (decimal.TryParse(obj.ToString().Trim(), out dec)) return (int)dec;
+            return 0;
+        }
+
+        /// <summary>
+        /// 转换成短整型，空值或无法转换时返回0
+        /// </summary>
+        public static short FixToShort(this object obj)
+        {
+            return (short)FixToInt(obj);
+        }
+
+        /// <summary>
+        /// 转换成decimal，空值或无法转换时返回0
+        /// </summary>
+        public static decimal FixToDec(this object obj)
+        {
+            if (obj == null || obj == DBNull.Value) return 0;
+            decimal val;
+            if (decimal.TryParse(obj.ToString().Trim(), out val)) return val;
+            return 0;
+        }
+
+        /// <summary>
+        /// 转换成double，空值或无法转换时返回0
+        /// </summary>
+        public static double FixToDouble(this object obj)
+        {
+            if (obj == null || obj == DBNull.Value) return 0;
+            double val;
+            if (double.TryParse(obj.ToString().Trim(), out val)) return val;
+            return 0;
+        }
+
+        /// <summary>
+        /// 转换成日期，空值或无法转换时返回DateTime.MinValue
+        /// </summary>
+        public static DateTime FixToDateTime(this object obj)
+        {
+            if (obj == null || obj == DBNull.Value) return DateTime.MinValue;
+            if (obj is DateTime) return (DateTime)obj;
+            DateTime val;
+            if (DateTime.TryParse(obj.ToString().Trim(), out val)) return val;
+            return DateTime.MinValue;
+        }
+
+        /// <summary>
+        /// 转换成字符串，空值返回string.Empty
+        /// </summary>
+        public static string FixToString(this object obj)
+        {
+            if (obj == null || obj == DBNull.Value) return string.Empty;
+            return obj.ToString();
+        }
+
+        /// <summary>
+        /// 过滤SQL语句中的单引号
+        /// </summary>
+        public static string FilterSql(string str)
+        {
+            if (string.IsNullOrEmpty(str)) return string.Empty;
+            return str.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// 取当前请求的QueryString值，没有时返回string.Empty
+        /// </summary>
+        public static string QueryString(string key)
+        {
+            HttpContext context = HttpContext.Current;
+            if (context == null || context.Request.QueryString[key] == null) return string.Empty;
+            return context.Request.QueryString[key].Trim();
+        }
+
+        /// <summary>
+        /// 取当前请求的QueryString整型值，没有或无法转换时返回0
+        /// </summary>
+        public static int QueryStringToInt(string key)
+        {
+            return FixToInt(QueryString(key));
+        }
+
+        /// <summary>
+        /// 访问来源 (Cookie "ACCESS_FROM")
+        /// </summary>
+        public static string AccessFromCookie
+        {
+            get
+            {
+                HttpContext context = HttpContext.Current;
+                if (context == null || context.Request.Cookies["ACCESS_FROM"] == null) return string.Empty;
+                return HttpUtility.UrlDecode(context.Request.Cookies["ACCESS_FROM"].Value);
+            }
+        }
+    }
+}
