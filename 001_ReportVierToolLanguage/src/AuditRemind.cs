@@ -12,7 +12,7 @@ using Lorrolio.CRMS.BLL.Studio;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SalesBehavior;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.Entities.Studio;
 using Lorrolio.CRMS.Entities.MarketAnalysis;

@@ -17,7 +17,9 @@ using System.Web.UI.WebControls;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SystemSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using SysInfo = Lorrolio.CRMS.Entities.SystemSetting.SysInfo;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.SystemSetting;

@@ -11,7 +11,7 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Entities.SystemSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Entities.Protection;
 using Lorrolio.CRMS.Common.Member;
 using Lorrolio.CRMS.BLL.Protection;

@@ -7,7 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using Lorrolio.CRMS.Entities.SystemSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.BLL.System;
 

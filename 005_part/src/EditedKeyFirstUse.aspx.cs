@@ -9,7 +9,8 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.Protection;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using System.Text;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
 using Lorrolio.CRMS.BLL.Protection;
 
 public partial class Protection_EditedKeyFirstUse : PageBase

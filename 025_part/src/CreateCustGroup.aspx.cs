@@ -16,7 +16,7 @@ using Lorrolio.CRMS.Entities.MarketAnalysis;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.MarketAnalysis;
 using Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 
 public partial class MarketAnalysis_CreateCustGroup : PageBase
 {

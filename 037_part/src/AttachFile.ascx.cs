@@ -12,7 +12,7 @@ using System.IO;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 
 /// <summary>
 /// 通用附件上传控件

@@ -10,7 +10,7 @@ using System.Xml.Linq;
 using Lorrolio.CRMS.BLL.KnowledgeWarehouse;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.KnowledgeWarehouse;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Common;
 
 public partial class KnowledgeWarehouse_DocTree : PageBase

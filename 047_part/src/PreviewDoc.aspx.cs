@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 using Lorrolio.CRMS.BLL.CustomerShare;
 using Lorrolio.CRMS.Entities.CustomerShare;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using ConstantEnum = Lorrolio.CRMS.Entities.ConstantEnum;
 using ValraLix;
 public partial class KnowledgeWarehouse_PreviewDoc : PageBase
 {

@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using ConstantEnum = Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.BLL.KnowledgeWarehouse;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.KnowledgeWarehouse;

@@ -3,7 +3,7 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Common.Service;
 using Lorrolio.CRMS.Entities;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Entities.FlowAudit;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using System;

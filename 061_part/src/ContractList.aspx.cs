@@ -19,7 +19,7 @@ using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Common;
 using System.Web.Profile;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.BLL.FlowAudit;
 using Lorrolio.CRMS.Common.Controls;
 

@@ -17,7 +17,9 @@ using Lorrolio.CRMS.BLL.SalesBehavior;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.BLL.CustomerResource;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using Lorrolio.CRMS.BLL;
 
 public partial class SalesBehavior_RequirementInfo : PageBase

@@ -2,7 +2,8 @@ using System;
 using System.Web.Profile;
 using System.Data;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using Lorrolio.CRMS.Common;
 
 public partial class SystemSetting_CustFollowUpCycle : PageBase

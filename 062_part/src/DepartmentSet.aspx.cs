@@ -9,6 +9,7 @@ using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.BLL.SystemSetting;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 public partial class SystemSetting_DepartmentSet : PageBase
 {
     DepartmentSetBL deptBL = new DepartmentSetBL();

@@ -10,7 +10,7 @@ using Lorrolio.CRMS.BLL;
 using System.Text;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Entities.CustomerResource;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 
 
 public partial class ImportMapped : PageBase

@@ -12,7 +12,7 @@ using Lorrolio.CRMS.Entities.PrintTool;
 using Lorrolio.CRMS.Entities.SuperData;
 using Lorrolio.CRMS.BLL.User;
 using Lorrolio.CRMS.BLL.SuperData;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.RoleInfo;

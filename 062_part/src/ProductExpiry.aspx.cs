@@ -6,7 +6,9 @@ using System.Web.UI.WebControls;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using SysInfo = Lorrolio.CRMS.Entities.SystemSetting.SysInfo;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
 

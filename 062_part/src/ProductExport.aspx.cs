@@ -17,7 +17,7 @@ using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.CRMSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using ValraLix;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.BLL.SystemSetting;

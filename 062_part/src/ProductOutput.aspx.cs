@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using ValraLix;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using System.Data.SqlClient;
 

@@ -10,7 +10,9 @@ using System.Text;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using Lorrolio.CRMS.BLL.SystemSetting;
 
 /// <summary>

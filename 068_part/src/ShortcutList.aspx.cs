@@ -10,7 +10,8 @@ using System.Web.UI.WebControls.WebParts;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
 
 public partial class SystemSetting_ShortcutList : PageBase

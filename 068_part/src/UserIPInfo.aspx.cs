@@ -10,7 +10,8 @@ using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
 
 public partial class SystemSetting_UserIPInfo : PageBase

@@ -14,7 +14,9 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using System.Collections.Generic;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using Lorrolio.CRMS.BLL.SearchPlan;
 using Lorrolio.CRMS.Entities;
 

@@ -5,7 +5,8 @@ using ASP;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using System.Web.UI.WebControls;
 
 

@@ -4,7 +4,8 @@ using System.Web;
 using System.Text;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Entities.CustomerResource;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using Lorrolio.CRMS.Common;
 
 using Lorrolio.CRMS.Common.BasePages;

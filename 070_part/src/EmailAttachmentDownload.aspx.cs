@@ -10,7 +10,7 @@ using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using System.Net.Mail;
 using Lorrolio.CRMS.Entities;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.Common;
 

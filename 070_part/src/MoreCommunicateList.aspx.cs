@@ -9,7 +9,9 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using System.Text;
 
 public partial class CustomerResource_MoreCommunicateList : PageBase

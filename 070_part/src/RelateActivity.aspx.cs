@@ -5,7 +5,8 @@ using System.Web.UI.WebControls;
 using Lorrolio.CRMS.Common;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using System.Data;
 
 

@@ -6,7 +6,7 @@ using System.Web.UI.WebControls;
 using ASP;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using System.Data;
 
 using Lorrolio.CRMS.Entities;

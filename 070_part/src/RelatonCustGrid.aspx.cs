@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.BLL.OrganizationAndStaff;
 

@@ -10,7 +10,7 @@ using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Common.ExceptionHandling;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Common;
 
 public partial class CustomerResource_SendSMS : PageBase

@@ -7,7 +7,7 @@ using System.Data;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.BLL.CustomerService;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Entities.CustomerResource;

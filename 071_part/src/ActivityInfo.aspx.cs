@@ -15,7 +15,8 @@ using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.Entities.CustomerService;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 using System.Web.UI.WebControls.WebParts;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using Lorrolio.CRMS.Entities.SystemSetting;
 
 

@@ -14,7 +14,9 @@ using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
-using Lorrolio.CRMS.Entities.ConstantEnum;
+using static Lorrolio.CRMS.Entities.ConstantEnum;
+using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using Lorrolio.CRMS.BLL.CustomerResource;
 
 public partial class SalesBehavior_CostInfo : PageBase

@@ -17,6 +17,10 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using System.Data;
 using Lorrolio.CRMS.BLL.FlowAudit;
+using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
+using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
+using LogClass = Lorrolio.CRMS.Entities.ConstantEnum.LogClass;
+using LogEditType = Lorrolio.CRMS.Entities.ConstantEnum.LogEditType;
 
 public partial class SalesBehavior_OrderList : PageBase
 {
