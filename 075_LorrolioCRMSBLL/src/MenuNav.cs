@@ -29,5 +29,21 @@ namespace Lorrolio.CRMS.BLL
         {
             return MenuNvaDA.GetSubMenuData(menuCode, userId);
         }
+
+        /// <summary>
+        /// 用户有权限的顶层菜单
+        /// </summary>
+        public static DataTable GetTopMenu(string userId)
+        {
+            return MenuNvaDA.GetTopMenu(userId);
+        }
+
+        /// <summary>
+        /// 用户有权限的子菜单
+        /// </summary>
+        public static DataTable GetSubMenu(string userId)
+        {
+            return MenuNvaDA.GetSubMenu(userId);
+        }
 	}
 }

@@ -86,5 +86,37 @@ namespace Lorrolio.CRMS.DAL
             return dt;
         }
 
+            private const string MENU_BY_RIGHT = @"SELECT M.MENU_ID, M.MENU_PARENT_ID, M.MENU_TEXT, M.MENU_URL, M.MENU_ORDER
+ FROM MENU M WHERE M.MENU_VALID_FG = 1 AND EXISTS (SELECT 1 FROM USERS U INNER JOIN USER_GROUP G ON G.UG_ID = U.USER_GRP_ID
+ WHERE U.USER_ID = @USER_ID AND (G.UG_ALL_RIGHT_FG = 1 OR EXISTS (SELECT 1 FROM USER_GROUP_MENU GM WHERE GM.UGM_UG_ID = G.UG_ID AND GM.UGM_MENU_ID = M.MENU_ID))) ";
+
+        /// <summary>
+        /// 说明：得到这个user有权限的顶层菜单 (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL)
+        /// </summary>
+        public static DataTable GetTopMenu(string userId)
+        {
+            SqlParameter[] pms = new SqlParameter[]{
+                        new SqlParameter("@USER_ID",SqlDbType.NVarChar,20)
+                    };
+            pms[0].Value = (object)userId ?? DBNull.Value;
+            DataTable dt = null;
+            help.LoadData(CommandType.Text, MENU_BY_RIGHT + " AND M.MENU_PARENT_ID = 0 ORDER BY M.MENU_ORDER, M.MENU_ID", ref dt, pms);
+            return dt;
+        }
+
+        /// <summary>
+        /// 说明：得到这个user有权限的子菜单 (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL)
+        /// </summary>
+        public static DataTable GetSubMenu(string userId)
+        {
+            SqlParameter[] pms = new SqlParameter[]{
+                        new SqlParameter("@USER_ID",SqlDbType.NVarChar,20)
+                    };
+            pms[0].Value = (object)userId ?? DBNull.Value;
+            DataTable dt = null;
+            help.LoadData(CommandType.Text, MENU_BY_RIGHT + " AND M.MENU_PARENT_ID <> 0 ORDER BY M.MENU_PARENT_ID, M.MENU_ORDER, M.MENU_ID", ref dt, pms);
+            return dt;
+        }
+
     }
 }

@@ -38,6 +38,15 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
             set { _user_grp_id = value; }
             get { return _user_grp_id; }
         }
+        private string _user_grp_name;
+        /// <summary>
+        /// 用户组名称
+        /// </summary>
+        public string USER_GRP_NAME
+        {
+            set { _user_grp_name = value; }
+            get { return _user_grp_name; }
+        }
         private int _user_state_cd;
         /// <summary>
         /// 用户状态

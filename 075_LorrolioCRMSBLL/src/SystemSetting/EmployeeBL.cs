@@ -1,0 +1,70 @@
+using System;
+using Lorrolio.CRMS.DAL.SystemSetting;
+using Lorrolio.CRMS.Entities.SystemSetting;
+
+namespace Lorrolio.CRMS.BLL.SystemSetting
+{
+    /// <summary>
+    /// 业务逻辑类 EmployeeBL (员工与登录用户)
+    /// </summary>
+    public class EmployeeBL
+    {
+        private readonly EmployeeDAL dal = new EmployeeDAL();
+
+        /// <summary>
+        /// 登录验证：用户是否存在，密码(MD5)是否正确，用户是否可用
+        /// </summary>
+        /// <param name="userName">登录帐号</param>
+        /// <param name="password">MD5后的密码</param>
+        /// <param name="msg">失败时返回提示信息的多语言键</param>
+        /// <param name="user">成功时返回的用户信息</param>
+        public bool LoginUser(string userName, string password, ref string msg, ref EMPLOYEE user)
+        {
+            EMPLOYEE model = dal.GetModelByUser(userName);
+            if (model == null)
+            {
+                msg = "LoginPage_ErrorMsg_UserNotExist";
+                return false;
+            }
+            if (!string.Equals(model.USER_PASSWORD, password, StringComparison.OrdinalIgnoreCase))
+            {
+                msg = "LoginPage_ErrorMsg_PasswordError";
+                return false;
+            }
+            if (model.USER_STATE_CD != 0)
+            {
+                msg = "LoginPage_ErrorMsg_UserSuspended";
+                return false;
+            }
+            msg = string.Empty;
+            user = model;
+            return true;
+        }
+
+        /// <summary>
+        /// 登录验证 (外部服务调用；accessIndex 为在线版的访问标识，单一数据库时不参与验证)
+        /// </summary>
+        public bool LoginUser(string userName, string password, out string msg, out EMPLOYEE user, string accessIndex = null)
+        {
+            msg = string.Empty;
+            user = null;
+            return LoginUser(userName, password, ref msg, ref user);
+        }
+
+        /// <summary>
+        /// 按员工编号取实体
+        /// </summary>
+        public EMPLOYEE GetModel(string empNo)
+        {
+            return dal.GetModel(empNo);
+        }
+
+        /// <summary>
+        /// 按登录帐号取实体
+        /// </summary>
+        public EMPLOYEE GetModelByUser(string userId)
+        {
+            return dal.GetModelByUser(userId);
+        }
+    }
+}
