@@ -1,0 +1,18 @@
+-- 公司资料与注册信息 (RegisterClientBll, CompanyInfoBL, CompanyDA)
+CREATE TABLE COMPANY_INFO (
+    CP_NAME             nvarchar(200)  NOT NULL,
+    CP_ADDR             nvarchar(200)  NULL,
+    CP_TEL              nvarchar(50)   NULL,
+    CP_FAX              nvarchar(50)   NULL,
+    CP_ZIP              nvarchar(20)   NULL,
+    CP_EMAIL            nvarchar(100)  NULL,
+    CP_HOMEPAGE         nvarchar(200)  NULL,
+    CP_BANK_NAME        nvarchar(200)  NULL,
+    CP_PAYMENT_ACCOUNT  nvarchar(100)  NULL,
+    CP_LOGO_URL         nvarchar(200)  NULL,
+    CP_LOGO             varbinary(max) NULL,
+    CP_INFO             ntext          NULL,
+    CP_SERVICE_NO       nvarchar(100)  NULL,
+    CP_MACHINE_CODE     nvarchar(50)   NULL,
+    CP_REG_CODE         nvarchar(200)  NULL
+)

@@ -1,0 +1,25 @@
+-- 员工 (EMPLOYEE 实体、EmployeeData、EmployeeBL)
+CREATE TABLE EMPLOYEE (
+    EMP_EMP_NO            nvarchar(20)   NOT NULL PRIMARY KEY,
+    EMP_NAME              nvarchar(50)   NOT NULL,
+    EMP_DEPT_NO           int            NULL,
+    EMP_JOB_CD            int            NULL,
+    EMP_SEX_CD            int            NULL,
+    EMP_ETHNIC_IND_CD     int            NULL,
+    EMP_DOB               datetime       NULL,
+    EMP_ADDR              nvarchar(200)  NULL,
+    EMP_PHONE_NO          nvarchar(50)   NULL,
+    EMP_PHONE_EXT         nvarchar(20)   NULL,
+    EMP_MOBILE_PHONE_NO   nvarchar(50)   NULL,
+    EMP_PHONE_SMSSERVICE  tinyint        NOT NULL DEFAULT 0,
+    EMP_EMAIL             nvarchar(100)  NULL,
+    EMP_STATUS_CD         int            NOT NULL DEFAULT 1,
+    EMP_HOMEPAGE_STYLE_CD int            NOT NULL DEFAULT 1,
+    EMP_DEFAULT           nvarchar(50)   NULL,
+    EMP_REMARK            nvarchar(500)  NULL,
+    EMP_DEL_FG            bit            NOT NULL DEFAULT 0,
+    EMP_CREATE_BY         nvarchar(20)   NULL,
+    EMP_CREATE_DT         datetime       NOT NULL DEFAULT GETDATE(),
+    EMP_LST_MAINT_BY      nvarchar(20)   NULL,
+    EMP_LST_MAINT_DT      datetime       NOT NULL DEFAULT GETDATE()
+)
