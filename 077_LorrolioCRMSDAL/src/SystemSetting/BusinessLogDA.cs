@@ -1,0 +1,44 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.Common;
+
+namespace Lorrolio.CRMS.DAL.SystemSetting
+{
+    /// <summary>
+    /// 日志数据访问类：BUSINESS_LOG（业务日志 LOG_CLASS_ID&lt;&gt;0，登录日志 LOG_CLASS_ID=0）
+    /// </summary>
+    public class BusinessLogDA
+    {
+        public static SqlHelper database = SqlHelper.GetInstance();
+
+        private const string INSERT_SQL = "INSERT INTO BUSINESS_LOG (LOG_CLASS_ID, LOG_RECORD_KEY, LOG_EMP_NO, LOG_OPERATE_TYPE, LOG_OPERATE_DT, LOG_IP) "
+            + "VALUES (@LOG_CLASS_ID, @LOG_RECORD_KEY, @LOG_EMP_NO, @LOG_OPERATE_TYPE, @LOG_OPERATE_DT, @LOG_IP); SELECT @@IDENTITY AS LOG_ID";
+        private const string LOGOUT_SQL = "UPDATE BUSINESS_LOG SET LOG_LOGOUT_DT = @LOG_LOGOUT_DT WHERE LOG_ID = @LOG_ID";
+
+        /// <summary>
+        /// 新增一条日志，返回 LOG_ID
+        /// </summary>
+        public int Add(int classId, string recordKey, string empNo, int operateType, DateTime operateDT, string ip)
+        {
+            DataSet ds = new DataSet();
+            database.LoadDataWithParam(INSERT_SQL, ds, "BUSINESS_LOG",
+                new SqlParameter("@LOG_CLASS_ID", classId),
+                new SqlParameter("@LOG_RECORD_KEY", (object)recordKey ?? DBNull.Value),
+                new SqlParameter("@LOG_EMP_NO", (object)empNo ?? DBNull.Value),
+                new SqlParameter("@LOG_OPERATE_TYPE", operateType),
+                new SqlParameter("@LOG_OPERATE_DT", operateDT),
+                new SqlParameter("@LOG_IP", (object)ip ?? DBNull.Value));
+            return Convert.ToInt32(ds.Tables["BUSINESS_LOG"].Rows[0]["LOG_ID"]);
+        }
+
+        /// <summary>
+        /// 登录日志记下退出时间
+        /// </summary>
+        public int UpdateLogoutTime(int logId, DateTime logoutDT)
+        {
+            return database.ExecuteNonqueryWithParam(LOGOUT_SQL,
+                new SqlParameter("@LOG_LOGOUT_DT", logoutDT), new SqlParameter("@LOG_ID", logId));
+        }
+    }
+}
