@@ -12,7 +12,8 @@ namespace SqlServerStandIn.Engine
 
         public PgEngine(string pgConnectionString, string dbFolder, string user, string password)
         {
-            Pg = pgConnectionString; _user = user; _password = password;
+            Pg = new NpgsqlConnectionStringBuilder(pgConnectionString) { IncludeErrorDetail = true }.ConnectionString;
+            _user = user; _password = password;
             CreateDatabaseIfMissing();
             using (var c = new NpgsqlConnection(Pg))
             {
@@ -64,6 +65,16 @@ namespace SqlServerStandIn.Engine
         public ISession OpenSession(string database, string user) => new Session(this);
 
         const string Setup = @"
+DO $$ BEGIN CREATE COLLATION tsql_ci (provider = icu, locale = 'und-u-ks-level2', deterministic = false); EXCEPTION WHEN duplicate_object THEN NULL; END $$;
+DO $$ DECLARE ops text[] := ARRAY['=', '<>', '<', '>', '<=', '>=']; i int; t text; BEGIN
+  -- SQL Server compares a string with a number by converting the string to the number
+  FOR i IN 1..6 LOOP FOREACH t IN ARRAY ARRAY['integer', 'bigint', 'numeric'] LOOP
+    IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = ops[i] AND oprleft = 'text'::regtype AND oprright = t::regtype) THEN
+      EXECUTE format('CREATE FUNCTION tsql_cmp%s_t_%s(a text, b %s) RETURNS boolean LANGUAGE sql IMMUTABLE AS $f$ SELECT CAST(a AS %s) %s b $f$', i, t, t, t, ops[i]);
+      EXECUTE format('CREATE OPERATOR %s (LEFTARG = text, RIGHTARG = %s, FUNCTION = tsql_cmp%s_t_%s)', ops[i], t, i, t);
+      EXECUTE format('CREATE FUNCTION tsql_cmp%s_%s_t(a %s, b text) RETURNS boolean LANGUAGE sql IMMUTABLE AS $f$ SELECT a %s CAST(b AS %s) $f$', i, t, t, ops[i], t);
+      EXECUTE format('CREATE OPERATOR %s (LEFTARG = %s, RIGHTARG = text, FUNCTION = tsql_cmp%s_%s_t)', ops[i], t, i, t);
+    END IF; END LOOP; END LOOP; END $$;
 CREATE TABLE IF NOT EXISTS _tsql_columns (tbl text, col text, ord int, typ text, nullable boolean, is_identity boolean, is_key boolean, PRIMARY KEY (tbl, col));
 CREATE TABLE IF NOT EXISTS _tsql_procs (name text PRIMARY KEY, body text);
 CREATE OR REPLACE FUNCTION tsql_str(v text, style int) RETURNS text LANGUAGE sql IMMUTABLE AS $$ SELECT v $$;

@@ -144,7 +144,25 @@ namespace SqlServerStandIn.Engine
 
         // ---------------- statements ----------------
 
+        // errors SQL Server ends the statement with, not the batch
+        static readonly HashSet<int> StatementErrors = new HashSet<int> { 2627, 2601, 547, 515, 8152, 8134, 8115 };
+
         Flow Exec(TSqlStatement s, Frame f, string text)
+        {
+            if (s is InsertStatement or UpdateStatement or DeleteStatement)
+                try { var r = Exec1(s, f, text); _error = 0; return r; }
+                catch (TsqlException e) when (StatementErrors.Contains(e.Number))
+                {
+                    _error = e.Number; _rowCount = 0;
+                    _out.Add(new SqlError { Number = e.Number, Severity = e.Severity, Message = e.Message, Procedure = f.Proc });
+                    return Flow.Normal;
+                }
+            var flow = Exec1(s, f, text);
+            if (!(s is IfStatement or WhileStatement or BeginEndBlockStatement or TryCatchStatement or ReturnStatement or RaiseErrorStatement)) _error = 0;
+            return flow;
+        }
+
+        Flow Exec1(TSqlStatement s, Frame f, string text)
         {
             switch (s)
             {
@@ -167,6 +185,7 @@ namespace SqlServerStandIn.Engine
                             e = new BinaryExpression { FirstExpression = sv.Variable, SecondExpression = sv.Expression, BinaryExpressionType = sv.AssignmentKind switch
                             { AssignmentKind.AddEquals => BinaryExpressionType.Add, AssignmentKind.SubtractEquals => BinaryExpressionType.Subtract, AssignmentKind.MultiplyEquals => BinaryExpressionType.Multiply, _ => BinaryExpressionType.Divide } };
                         v.Value = Types.Coerce(Eval(e, f), v.TypeName);
+                        _rowCount = 1;
                         break;
                     }
                 case IfStatement i:
@@ -337,7 +356,10 @@ namespace SqlServerStandIn.Engine
                 string name = Translator.TableName(sel.Into);
                 string sql = "CREATE " + (name.StartsWith("#") ? "TEMP " : "") + "TABLE " + Translator.Id(name) + " AS " + t.Select(sel);
                 if (_schemaOnly) return;
-                _rowCount = Pg(sql, t.Args);
+                Pg(sql, t.Args);
+                _rowCount = Convert.ToInt32(Eval(new ScalarSubquery { QueryExpression = new QuerySpecification {
+                    SelectElements = { new SelectScalarExpression { Expression = new FunctionCall { FunctionName = new Identifier { Value = "count" } } } },
+                    FromClause = new FromClause { TableReferences = { new NamedTableReference { SchemaObject = sel.Into } } } } }, f));
                 if (!_noCount) _out.Add(new RowCount { Count = _rowCount });
                 return;
             }
@@ -366,13 +388,16 @@ namespace SqlServerStandIn.Engine
         static Func<NpgsqlDataReader, int, (uint, short, int)> MakeFieldInfo()
         {
             // Npgsql keeps the RowDescription (table oid, attribute number, type modifier) internal.
-            var fi = typeof(NpgsqlDataReader).GetField("RowDescription", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            const System.Reflection.BindingFlags all = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+            var rd = typeof(NpgsqlDataReader).GetField("RowDescription", all);
+            var item = rd?.FieldType.GetProperties(all).FirstOrDefault(p => p.Name == "Item" && p.GetIndexParameters().Length == 1 && p.GetIndexParameters()[0].ParameterType == typeof(int));
+            var fdType = item?.PropertyType;
+            var oid = fdType?.GetProperty("TableOID", all); var att = fdType?.GetProperty("ColumnAttributeNumber", all); var mod = fdType?.GetProperty("TypeModifier", all);
+            if (oid == null || att == null || mod == null) return (r, i) => (0u, (short)0, -1);
             return (r, i) =>
             {
-                dynamic fd = fi?.GetValue(r)?.GetType().GetProperty("Item")?.GetValue(fi.GetValue(r), new object[] { i });
-                if (fd == null) return (0u, (short)0, -1);
-                var t = fd.GetType();
-                return ((uint)t.GetProperty("TableOID").GetValue(fd), (short)t.GetProperty("ColumnAttributeNumber").GetValue(fd), (int)t.GetProperty("TypeModifier").GetValue(fd));
+                var fd = item.GetValue(rd.GetValue(r), new object[] { i });
+                return ((uint)oid.GetValue(fd), (short)att.GetValue(fd), (int)mod.GetValue(fd));
             };
         }
 
@@ -530,7 +555,7 @@ namespace SqlServerStandIn.Engine
             {
                 if (cd.ComputedColumnExpression != null) throw Translator.Unsupported(cd);
                 var type = Types.Parse(cd.DataType);
-                var sb = new StringBuilder(Translator.Id(cd.ColumnIdentifier) + " " + Types.PgType(type));
+                var sb = new StringBuilder(Translator.Id(cd.ColumnIdentifier) + " " + Types.PgType(type) + (Types.IsString(type.Name) ? " COLLATE tsql_ci" : ""));
                 bool identity = cd.IdentityOptions != null;
                 bool nullable = !identity && !keys.Contains(cd.ColumnIdentifier.Value);
                 if (identity)

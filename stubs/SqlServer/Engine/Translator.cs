@@ -184,7 +184,8 @@ namespace SqlServerStandIn.Engine
                     return Expr(i.Expression) + (i.NotDefined ? " NOT IN (" : " IN (")
                         + (i.Subquery != null ? Query(i.Subquery.QueryExpression) : string.Join(", ", i.Values.Select(Expr))) + ")";
                 case LikePredicate l:
-                    return "CAST(" + Expr(l.FirstExpression) + " AS text)" + (l.NotDefined ? " NOT LIKE " : " LIKE ") + Expr(l.SecondExpression)
+                    // string columns compare case-insensitively (collation tsql_ci, as SQL Server's default); LIKE needs ILIKE under "C"
+                    return "CAST(" + Expr(l.FirstExpression) + " AS text) COLLATE \"C\"" + (l.NotDefined ? " NOT ILIKE " : " ILIKE ") + Expr(l.SecondExpression)
                         + " ESCAPE " + (l.EscapeExpression != null ? Expr(l.EscapeExpression) : "''");
                 case ExistsPredicate e: return "EXISTS (" + Query(e.Subquery.QueryExpression) + ")";
                 case SubqueryComparisonPredicate s:
@@ -280,7 +281,7 @@ namespace SqlServerStandIn.Engine
 
         static string DatePart(ScalarExpression e)
         {
-            string n = e is ColumnReferenceExpression c ? c.MultiPartIdentifier.Identifiers.Last().Value : e is StringLiteral s ? s.Value : null;
+            string n = e is ColumnReferenceExpression c ? c.MultiPartIdentifier.Identifiers.Last().Value : e is Literal s ? s.Value : null;
             if (n == null || !DateParts.TryGetValue(n, out var p)) throw new TsqlException(155, $"'{n}' is not a recognized datepart option.");
             return p;
         }
@@ -291,6 +292,7 @@ namespace SqlServerStandIn.Engine
             var a = f.Parameters;
             string A(int i) => Expr(a[i]);
             string T(int i) => "CAST(" + Expr(a[i]) + " AS text)";
+            string C(int i) => "CAST(" + Expr(a[i]) + " AS text) COLLATE \"C\"";   // substring searches need a deterministic collation
             string over = "";
             if (f.OverClause != null)
             {
@@ -310,11 +312,11 @@ namespace SqlServerStandIn.Engine
                 case "isnull": return "COALESCE(" + A(0) + ", " + A(1) + ")";
                 case "len": return "length(rtrim(" + T(0) + "))";
                 case "datalength": return "octet_length(" + T(0) + ")";
-                case "charindex": return a.Count > 2 ? "tsql_charindex(" + T(0) + ", " + T(1) + ", " + A(2) + ")" : "strpos(" + T(1) + ", " + T(0) + ")";
+                case "charindex": return a.Count > 2 ? "tsql_charindex(" + C(0) + ", " + C(1) + ", " + A(2) + ")" : "strpos(" + C(1) + ", " + C(0) + ")";
                 case "substring": return "substr(" + T(0) + ", " + A(1) + ", " + A(2) + ")";
                 case "ltrim": case "rtrim": case "upper": case "lower": case "reverse": return name + "(" + T(0) + ")";
                 case "trim": return "btrim(" + T(0) + ")";
-                case "replace": return "replace(" + T(0) + ", " + T(1) + ", " + T(2) + ")";
+                case "replace": return "replace(" + C(0) + ", " + C(1) + ", " + C(2) + ")";
                 case "replicate": return "repeat(" + T(0) + ", " + A(1) + ")";
                 case "space": return "repeat(' ', " + A(0) + ")";
                 case "stuff": return "overlay(" + T(0) + " placing " + T(3) + " from " + A(1) + " for " + A(2) + ")";
@@ -332,7 +334,7 @@ namespace SqlServerStandIn.Engine
                 case "newid": return "gen_random_uuid()";
                 case "scope_identity": return Param("@@identity");
                 case "ident_current": return Param("@@identity");
-                case "isnumeric": return "tsql_isnumeric(" + T(0) + ")";
+                case "isnumeric": return "tsql_isnumeric(" + C(0) + ")";
                 case "isdate": return "tsql_isdate(" + T(0) + ")";
                 case "round": return "round(CAST(" + A(0) + " AS numeric), " + A(1) + ")";
                 case "ceiling": return "ceil(" + A(0) + ")";

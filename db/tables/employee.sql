@@ -1,0 +1,20 @@
+CREATE TABLE [dbo].[EMPLOYEE] (
+    [EMP_EMP_NO] nvarchar(20) NOT NULL PRIMARY KEY,
+    [EMP_NAME] nvarchar(50) NULL,
+    [EMP_DEPT_NO] nvarchar(20) NULL,
+    [EMP_JOB_CD] nvarchar(20) NULL,
+    [EMP_STATUS_CD] nvarchar(20) NULL,
+    [EMP_ADDR] nvarchar(200) NULL,
+    [EMP_PHONE_NO] nvarchar(50) NULL,
+    [EMP_PHONE_EXT] int NULL,
+    [EMP_PHONE_SMSSERVICE] bit NOT NULL DEFAULT 0,
+    [EMP_MOBILE_PHONE_NO] nvarchar(50) NULL,
+    [EMP_EMAIL] nvarchar(100) NULL,
+    [EMP_DEFAULT] bit NOT NULL DEFAULT 0,
+    [EMP_DEL_FG] bit NOT NULL DEFAULT 0,
+    [EMP_REMARK] nvarchar(500) NULL,
+    [EMP_CREATE_BY] nvarchar(20) NULL,
+    [EMP_CREATE_DT] datetime NULL DEFAULT getdate(),
+    [EMP_LST_MAINT_BY] nvarchar(20) NULL,
+    [EMP_LST_MAINT_DT] datetime NULL DEFAULT getdate()
+)
