@@ -3,7 +3,7 @@ using System.Data;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.CustomerData;
 
-using Lorrolio.CRMS.DAL.CustomerData;
+using Lorrolio.CRMS.DAL.CustomerResource;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Common;
 

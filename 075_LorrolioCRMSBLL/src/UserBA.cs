@@ -4,7 +4,7 @@ using System.Data;
 using Lorrolio.CRMS.DAL;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.CustomerData;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using Lorrolio.CRMS.Common;
 
 namespace Lorrolio.CRMS.BLL

@@ -3,7 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.DAL.MarketingManagement;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 
 namespace Lorrolio.CRMS.BLL.MarketingManagement
 {

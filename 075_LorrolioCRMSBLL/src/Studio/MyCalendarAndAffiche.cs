@@ -11,6 +11,7 @@ namespace Lorrolio.CRMS.BLL.Studio
     using Lorrolio.CRMS.BLL.SystemSetting;
     using Lorrolio.CRMS.Entities.SystemSetting;
     using Lorrolio.CRMS.DAL.SMSService;
+    using Employee = Lorrolio.CRMS.DAL.SystemSetting.Employee;
 
     /// <summary>
     /// 时间管理类

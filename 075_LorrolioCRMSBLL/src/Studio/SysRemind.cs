@@ -3,7 +3,7 @@ using System.Data;
 using System.Text;
 using Lorrolio.CRMS.DAL.Studio;
 using Lorrolio.CRMS.Entities.Studio;
-using Lorrolio.CRMS.BLL.CustomerBasic;
+using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Entities.CustomerData;
 namespace Lorrolio.CRMS.BLL.Studio
 {

@@ -4,7 +4,7 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
 	using System.Data;
 	using System.Web;
 	using Lorrolio.CRMS.Common;
-	using Lorrolio.CRMS.Common.Resources.ResourceManager;
+	using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 	using Lorrolio.CRMS.Entities.SystemSetting;
 	using Lorrolio.CRMS.DAL.SystemSetting;
 

@@ -6,7 +6,7 @@ using Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup;
 using Lorrolio.CRMS.Entities.CustomerGroupData;
 using System.Text;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 
 namespace Lorrolio.CRMS.BLL.MarketAnalysis.CustomerGroup
 {

@@ -3,8 +3,7 @@ using System.Collections;
 using Lorrolio.CRMS.DAL.MarketAnalysis.Marketing;
 
 //Entity
-using Lorrolio.CRMS.Entities.MarketAnalysis.Marketing;
-using Lorrolio.CRMS.BLL.MarketAnalysis.BorderView;
+using Lorrolio.CRMS.Entities.MarketingData;
 
 namespace Lorrolio.CRMS.BLL.MarketAnalysis.Marketing
 {

@@ -70,6 +70,7 @@ namespace Lorrolio.CRMS.Common
         SaleChanceReport = 30100,
         SalesTask = 30110,
         T8_3_D_TrackQuery = 30120,
+        CustomerLiaison = 30130,
         CR040030 = CPTG,
         MARKET_SEARCH = 40100,
         ProdMgmt = 40110,
@@ -77,5 +78,6 @@ namespace Lorrolio.CRMS.Common
         QuotSearch = 50090,
         SL200 = 50100,
         合同查询 = 50110,
+        OfficeAffiche_Query = 60050,
 	}
 }

@@ -9,6 +9,9 @@ namespace Lorrolio.CRMS.Common
     {
         Single = 0,
         Multi = 1,
-        Text = 2
+        Text = 2,
+        SingleQuestion = Single,
+        MultiQuestion = Multi,
+        TextQuestion = Text
     }
 }
