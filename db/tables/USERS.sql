@@ -8,5 +8,7 @@ CREATE TABLE USERS (
     USER_ROLE_ID    int           NULL,
     USER_STATE_CD   int           NOT NULL DEFAULT 0,
     USER_KEY_LOGIN  bit           NOT NULL DEFAULT 0,
-    USER_DEL_FG     bit           NOT NULL DEFAULT 0
+    USER_DEL_FG     bit           NOT NULL DEFAULT 0,
+    USER_REMARK     nvarchar(200) NULL,
+    USER_LST_MAINT_DT datetime    NULL DEFAULT GETDATE()
 )
