@@ -13,7 +13,6 @@ using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Entities.Protection;
-using Lorrolio.CRMS.Common.Member;
 using Lorrolio.CRMS.BLL.Protection;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.BLL.CustomSearch;

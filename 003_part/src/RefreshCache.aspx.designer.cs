@@ -39,9 +39,9 @@ public partial class RefreshCache {
     /// <summary>
     /// ApplicationInstance 属性。
     /// </summary>
-    protected new global::ASP.global_asax ApplicationInstance {
+    protected new global::ASP.Global ApplicationInstance {
         get {
-            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((global::ASP.Global)(this.Context.ApplicationInstance));
         }
     }
 }
