@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-public partial class CustomerService_MoreRequstList : Lorrolio.CRMS.BLL.Common.PageBase
+public partial class CustomerService_MoreRequstList : global::PageBase
 {
     private Lorrolio.CRMS.BLL.CustomerResource.CustBLL cutbll = new Lorrolio.CRMS.BLL.CustomerResource.CustBLL();
 

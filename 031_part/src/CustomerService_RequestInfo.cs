@@ -30,7 +30,7 @@ using Lorrolio.CRMS.Entities.SalesBehavior;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using System.Collections.Generic;
 
-public class CustomerService_RequestInfo : Lorrolio.CRMS.Common.PageBase, System.Web.SessionState.IRequiresSessionState {
+public class CustomerService_RequestInfo : global::PageBase, System.Web.SessionState.IRequiresSessionState {
     
     #region Fields
     

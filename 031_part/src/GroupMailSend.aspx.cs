@@ -21,7 +21,7 @@ using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.Entities.CustomerResource;
 using System.Web.Profile;
 
-public partial class CustomerService_GroupMailSend : Lorrolio.CRMS.Common.PageBase
+public partial class CustomerService_GroupMailSend : global::PageBase
 {
     CustBLL custbll = new CustBLL();
     Lorrolio.CRMS.Entities.SystemSetting.SelectCondition condition = new Lorrolio.CRMS.Entities.SystemSetting.SelectCondition();

@@ -5,7 +5,6 @@ using System.Data;
 using System.Text;
 using System.Web.UI.WebControls;
 using Lorrolio.CRMS.Entities.CustomerData;
-using Lorrolio.CRMS.Web.UI;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Resources;
 using ValraLix;

@@ -6,9 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.CustomerResource.ContactMan;
-using Lorrolio.CRMS.Web.UI;
 
-public partial class CustomerRelation_ContactManComments : Lorrolio.CRMS.Web.UI.UserControlBase
+public partial class CustomerRelation_ContactManComments : global::UserControlBase
 {
     public string LinkManId//联系人
     {

@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-public class AddPlanOrTask : Lorrolio.CRMS.Common.PageBase, IRequiresSessionState
+public class AddPlanOrTask : global::PageBase, IRequiresSessionState
 {
     protected System.Web.UI.WebControls.TextBox txtTheme;
     protected System.Web.UI.HtmlControls.HtmlInputText txtStartDate;

@@ -13,7 +13,7 @@ using System.Xml;
 using Lorrolio.CRMS.Entities;
 using System.Collections.Generic;
 
-public partial class SystemSetting_SystemInit : Lorrolio.CRMS.Common.PageBase
+public partial class SystemSetting_SystemInit : global::PageBase
 {
     #region 变量
 

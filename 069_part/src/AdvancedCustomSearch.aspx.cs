@@ -11,7 +11,7 @@ using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.CustomSearch;
 using Lorrolio.CRMS.Common.Controls;
 
-public partial class CustomerResource_AdvancedCustomSearch : Lorrolio.CRMS.Common.PageBase, System.Web.SessionState.IRequiresSessionState
+public partial class CustomerResource_AdvancedCustomSearch : global::PageBase, System.Web.SessionState.IRequiresSessionState
 {
     public int QueryID
     {

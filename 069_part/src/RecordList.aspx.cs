@@ -16,7 +16,7 @@ using Lorrolio.CRMS.BLL.CustomerResource;
 using System.IO;
 using ValraLix;
 
-public partial class CustomerResource_RecordList : Lorrolio.CRMS.Common.PageBase
+public partial class CustomerResource_RecordList : global::PageBase
 {
     private RecordingBL recordBll = new RecordingBL();
 
