@@ -1,0 +1,83 @@
+using System;
+using System.Data;
+using System.Globalization;
+using System.Threading;
+using Lorrolio.CRMS.BLL;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.Common
+{
+    [Collection("site")]
+    public class LanguageTests
+    {
+        [Fact]
+        public void LoginPageString_InDefaultLanguage()
+        {
+            // The login page's button text, seeded in the default language (2052).
+            Assert.Equal(2052, LanguageSetBA.GetDefaultLan());
+            Assert.Equal("登录", MutiLanguageHelper.GetMutillanguage("LoginPage_Button_Login", 2052));
+        }
+
+        [Fact]
+        public void StringByKeyAndLcid_FallsBackToDefaultLanguageThenKey()
+        {
+            // A string saved the way the dictionary screens save one (LanguageSetBA), in Chinese and English only.
+            string key = "_test_" + Guid.NewGuid().ToString("N");
+            DataTable values = new DataTable();
+            values.Columns.Add("Lan_ID", typeof(int));
+            values.Columns.Add("Lan_Value", typeof(string));
+            values.Rows.Add(2052, "测试");
+            values.Rows.Add(1033, "Test ");
+            Assert.True(new LanguageSetBA().InsertMutiLangValue(key, values));
+
+            Assert.Equal("Test ", MutiLanguageHelper.GetMutillanguage(key, 1033));
+            Assert.Equal("测试", MutiLanguageHelper.GetMutillanguage(key, 1028));   // no 1028 row: default language
+            Assert.Equal(key + "x", MutiLanguageHelper.GetMutillanguage(key + "x", 1033)); // no row at all: the key
+
+            CultureInfo before = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                // Without an LCID the current culture decides, as Global sets it per request.
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(2052);
+                Assert.Equal("测试：", MutiLanguageHelper.GetMutillanguageWithColon(key));
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(1033);
+                Assert.Equal("Test ", MutiLanguageHelper.GetMutillanguage(key));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = before;
+            }
+        }
+
+        [Fact]
+        public void UpdatedString_IsSeenAtOnce()
+        {
+            string key = "_test_" + Guid.NewGuid().ToString("N");
+            DataTable values = new DataTable();
+            values.Columns.Add("Lan_ID", typeof(int));
+            values.Columns.Add("Lan_Value", typeof(string));
+            values.Rows.Add(2052, "旧");
+            LanguageSetBA bll = new LanguageSetBA();
+            Assert.True(bll.InsertMutiLangValue(key, values));
+            Assert.Equal("旧", MutiLanguageHelper.GetMutillanguage(key, 2052));
+
+            values.Rows[0]["Lan_Value"] = "新";
+            Assert.True(bll.UpdateMutiLangValue(key, values));
+            Assert.Equal("新", MutiLanguageHelper.GetMutillanguage(key, 2052));
+            DataTable edit = bll.GetMutiLangValue(key);
+            Assert.Equal("新", edit.Select("Lan_ID = 2052")[0]["Lan_Value"]);
+        }
+
+        [Fact]
+        public void LoginLanguageList_HoldsTheValidLanguages()
+        {
+            string err = "";
+            DataSet ds = new LanguageSetBA().GetAllValidLanguage(ref err);
+            Assert.Equal("", err);
+            Assert.Equal(new[] { "2052", "1033", "1028" }, Array.ConvertAll(ds.Tables[0].Select(), r => r["Lan_ID"].ToString()));
+            Assert.True(LanguageSetBA.CheckLanValid(1033));
+            Assert.False(LanguageSetBA.CheckLanValid(1041));
+        }
+    }
+}
