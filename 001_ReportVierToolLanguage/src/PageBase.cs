@@ -939,7 +939,7 @@ public class PageBase : System.Web.UI.Page
     /// </summary>
     /// <param name="dt"></param>
     /// <param name="columns">指定列的名字，空值为缺省列名转换</param>
-    protected void GetMutillanguageDataTable(DataTable dt, string[] columns)
+    protected void GetMutillanguageDataTable(DataTable dt, params string[] columns)
     {
         MutiLanguageHelper.GetMutillanguageDataTable(dt, columns);
     }

@@ -71,6 +71,21 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
 		}
 
 		/// <summary>
+		/// 取代码定义，说明(CDE_CODE_DESCR)按指定语言翻译
+		/// </summary>
+		/// <param name="typeID">代码种类的类型代码</param>
+		/// <param name="lang">语言(LCID)</param>
+		public CodeDescrData GetCodeDescrByTypeID(string typeID, int lang)
+		{
+			CodeDescrData data = codeDescDA.GetCodeDescrByTypeID(typeID);
+			foreach (System.Data.DataRow row in data.Tables[0].Rows)
+			{
+				row["CDE_CODE_DESCR"] = Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage(row["CDE_CODE_DESCR"].ToString(), lang);
+			}
+			return data;
+		}
+
+		/// <summary>
 		/// 获得定义代码的描述，如:"0002"
 		/// </summary>
 		/// <param name="typeID">代码种类的类型代码</param>

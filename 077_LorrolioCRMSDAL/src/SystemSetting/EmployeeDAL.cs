@@ -13,11 +13,12 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
     {
         private static SqlHelper database = SqlHelper.GetInstance();
 
-        private const string SELECT_MODEL = @"SELECT E.*, U.USER_ID, U.USER_PASSWORD, U.USER_GRP_ID, U.USER_STATE_CD, U.USER_KEY_LOGIN,
- G.UG_GROUP_NAME, D.DEPT_NAME
+        private const string SELECT_MODEL = @"SELECT E.*, U.USER_ID, U.USER_PASSWORD, U.USER_GRP_ID, U.USER_STATE_CD, U.USER_KEY_LOGIN, U.USER_ROLE_ID,
+ G.UG_GROUP_NAME, D.DEPT_NAME, R.UR_DESC
  FROM EMPLOYEE E INNER JOIN USERS U ON U.USER_EMP_KEY = E.EMP_EMP_NO
  LEFT JOIN USER_GROUP G ON G.UG_ID = U.USER_GRP_ID
- LEFT JOIN DEPT D ON D.DEPT_ID = E.EMP_DEPT_NO ";
+ LEFT JOIN DEPT D ON D.DEPT_ID = E.EMP_DEPT_NO
+ LEFT JOIN user_role R ON R.UR_ID = U.USER_ROLE_ID ";
 
         /// <summary>
         /// 按登录帐号取用户(含员工资料)
@@ -56,6 +57,8 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             model.USER_GRP_ID = Method.FixToInt(row["USER_GRP_ID"]);
             model.USER_GRP_NAME = Method.FixToString(row["UG_GROUP_NAME"]);
             model.USER_STATE_CD = Method.FixToInt(row["USER_STATE_CD"]);
+            model.RoleID = Method.FixToString(row["USER_ROLE_ID"]);
+            model.RoleName = Method.FixToString(row["UR_DESC"]);
             model.USER_KEY_LOGIN = row["USER_KEY_LOGIN"] != DBNull.Value && Convert.ToBoolean(row["USER_KEY_LOGIN"]);
             model.EMP_EMP_NO = Method.FixToString(row["EMP_EMP_NO"]);
             model.EMP_NAME = Method.FixToString(row["EMP_NAME"]);

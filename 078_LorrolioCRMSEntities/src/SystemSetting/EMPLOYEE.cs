@@ -245,5 +245,34 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
             set { _status = value; }
             get { return _status; }
         }
+
+        #region 旧版用户信息(UserDO)的名称
+        private string _roleid;
+        /// <summary>
+        /// 角色编号 (USERS.USER_ROLE_ID)
+        /// </summary>
+        public string RoleID
+        {
+            set { _roleid = value; }
+            get { return _roleid; }
+        }
+        private string _rolename;
+        /// <summary>
+        /// 角色名称
+        /// </summary>
+        public string RoleName
+        {
+            set { _rolename = value; }
+            get { return _rolename; }
+        }
+        public string EmployeeID { get { return _emp_emp_no; } }
+        public string UserID { get { return _user_id; } }
+        public string EmployeeName { get { return _emp_name; } }
+        public string PhoneNo { get { return _emp_phone_no; } }
+        public string PhoneEXT { get { return _emp_phone_ext; } }
+        public string DepartmantName { get { return _emp_dept_text; } }
+        public string JobName { get { return _emp_job_name; } }
+        public string Address { get { return _emp_addr; } }
+        #endregion
     }
 }
