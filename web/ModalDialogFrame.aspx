@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ModalDialogFrame" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head id="Head1" runat="server">
+    <title><%# title %></title>
+    <script type="text/javascript">
+        function LoadPage(url) {
+            document.getElementById('frmDialog').src = url;
+        }
+    </script>
+</head>
+<body style="margin: 0px;">
+    <form id="form1" runat="server">
+        <iframe id="frmDialog" name="frmDialog" width="100%" height="100%" frameborder="0" style="position: absolute; height: 100%;"></iframe>
+    </form>
+</body>
+</html>

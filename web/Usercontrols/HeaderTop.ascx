@@ -1,0 +1,8 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="Usercontrols_HeaderTop" %>
+<div>
+    <asp:Label ID="lblUser" runat="server"></asp:Label>
+    <asp:Label ID="lblRegisterInfo" runat="server"></asp:Label>
+    <div id="myAdv" runat="server"></div>
+    <asp:DropDownList ID="ddlLanguage" runat="server"></asp:DropDownList>
+    <input id="btnSubmit" runat="server" type="button" value="OK" onserverclick="btnSubmit_ServerClick" />
+</div>
