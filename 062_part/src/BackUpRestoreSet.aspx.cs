@@ -251,8 +251,8 @@ public partial class SystemSetting_BackUpRestoreSet : PageBase
                     string url = "~/LoginPage.aspx";
                     Page.RegisterStartupScript("ad", "<script>alert('" + GetMutillanguageForScript("COMMON_Execute_SuccessAndReLogin") + "');window.top.location.href='" + url + "';</script>");
                     System.Web.Security.FormsAuthentication.SignOut();
-                    System.Web.HttpContext.Current.Cache.Remove(Cache.SYSTEMRIGHTS.ToString());
-                    System.Web.HttpContext.Current.Cache.Remove(Cache.USERRIGHTS.ToString());
+                    System.Web.HttpContext.Current.Cache.Remove(Lorrolio.CRMS.Entities.ConstantEnum.Cache.SYSTEMRIGHTS.ToString());
+                    System.Web.HttpContext.Current.Cache.Remove(Lorrolio.CRMS.Entities.ConstantEnum.Cache.USERRIGHTS.ToString());
                     if (!string.IsNullOrEmpty(AccessFrom))
                     {
                         System.Web.HttpContext.Current.Cache.Remove(AccessFrom);
