@@ -315,7 +315,8 @@ namespace Lorrolio.CRMS.Entities
             SpecialCharges = 281,
             new_orderlist = 30070,
             searchmanage_pro = 282,
-            order = 283
+            order = 283,
+            MYAA = 284
         }
 
         public enum Operate
@@ -818,8 +819,9 @@ namespace Lorrolio.CRMS.Entities
 
         public class SalesBehavior
         {
-            public const int WinOpp = 1;
-            public const int UnWin = 2;
+            /// <summary>SALES_REFERRL.SRF_PHASE: 2 when an order or contract is made (ProjectChancePhase.order).</summary>
+            public const int WinOpp = 2;
+            public const int UnWin = 1;
 
             public enum AttachmentType
             {
