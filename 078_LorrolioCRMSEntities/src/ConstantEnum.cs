@@ -785,9 +785,9 @@ namespace Lorrolio.CRMS.Entities
 
         public enum FeeStatus
         {
-            New,
-            Effective,
-            Offset
+            New = 0,
+            Effective = 1,
+            Offset = 2
         }
 
         public enum AttachMementType
@@ -1165,7 +1165,7 @@ namespace Lorrolio.CRMS.Entities
 
         public enum AwokeType
         {
-            _4_WON_CONTRACT
+            _4_WON_CONTRACT = 4
         }
 
         public enum CRMSettingsEnum
