@@ -81,7 +81,6 @@ public partial class UserInformation : PageBase
             DisplayClientMessage("基本信息更新失败");
         }
 
-        UserBA user = new UserBA();
-        this.UserInfo = user.GetMyUserByID(this.User_ID);
+        this.UserInfo = new Lorrolio.CRMS.BLL.SystemSetting.EmployeeBL().GetModelByUser(this.User_ID);
     }
 }

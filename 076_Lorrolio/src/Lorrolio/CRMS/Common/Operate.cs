@@ -15,6 +15,11 @@ namespace Lorrolio.CRMS.Common
         Print=8,
         Read=9,
         Search=10,
-        Design=11
+        Design=11,
+        // The names 022's flow pages use for the operations above.
+        Add=Create,
+        Modify=Update,
+        O_Write=Create,
+        O_Query=Search
 	}
 }

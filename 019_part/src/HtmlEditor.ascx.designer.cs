@@ -1,0 +1,4 @@
+public partial class Usercontrols_HtmlEditor
+{
+    protected global::Usercontrols_CKEditor CKEditor1;
+}

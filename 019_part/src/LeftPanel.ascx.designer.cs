@@ -1,0 +1,4 @@
+public partial class Usercontrols_LeftPanel
+{
+    protected global::Usercontrols_ShrinkPanel spnlCommonUse;
+}
