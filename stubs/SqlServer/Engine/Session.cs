@@ -747,7 +747,7 @@ namespace SqlServerStandIn.Engine
             string name = Convert.ToString(args.FirstOrDefault(a => a.Name.Equals("@procedure_name", StringComparison.OrdinalIgnoreCase))?.Value ?? args.FirstOrDefault()?.Value);
             var rs = new ResultSet();
             void Col(string n, string type, int len = -1) => rs.Columns.Add(new ColumnInfo { Name = n, SqlType = type, MaxLength = len });
-            Col("PARAMETER_NAME", "nvarchar", 128); Col("PARAMETER_TYPE", "smallint"); Col("DATA_TYPE", "smallint"); Col("MANAGED_DATA_TYPE", "int");
+            Col("PARAMETER_NAME", "nvarchar", 128); Col("PARAMETER_TYPE", "smallint"); Col("DATA_TYPE", "smallint"); Col("MANAGED_DATA_TYPE", "smallint");
             Col("CHARACTER_MAXIMUM_LENGTH", "int"); Col("NUMERIC_PRECISION", "smallint"); Col("NUMERIC_SCALE", "smallint");
             Col("TYPE_CATALOG_NAME", "nvarchar", 128); Col("TYPE_SCHEMA_NAME", "nvarchar", 128); Col("TYPE_NAME", "nvarchar", 128);
             Col("XML_CATALOGNAME", "nvarchar", 128); Col("XML_SCHEMANAME", "nvarchar", 128); Col("XML_SCHEMACOLLECTIONNAME", "nvarchar", 128); Col("SS_DATETIME_PRECISION", "smallint");
@@ -756,18 +756,21 @@ namespace SqlServerStandIn.Engine
             {
                 void Row(string pname, short dir, TsqlType t)
                 {
-                    (short ole, object len) = t.Name switch
+                    // OLE DB type, SqlDbType (what SqlCommand.DeriveParameters reads), length
+                    (short ole, short managed, object len) = t.Name switch
                     {
-                        "int" => ((short)3, (object)DBNull.Value), "bigint" => ((short)20, DBNull.Value), "smallint" => ((short)2, DBNull.Value), "tinyint" => ((short)17, DBNull.Value),
-                        "bit" => ((short)11, DBNull.Value), "decimal" or "numeric" => ((short)131, DBNull.Value), "money" or "smallmoney" => ((short)6, DBNull.Value),
-                        "float" => ((short)5, DBNull.Value), "real" => ((short)4, DBNull.Value), "datetime" or "smalldatetime" or "datetime2" => ((short)135, DBNull.Value),
-                        "date" => ((short)133, DBNull.Value), "uniqueidentifier" => ((short)72, DBNull.Value),
-                        "char" or "varchar" => ((short)129, t.Length), "nchar" or "nvarchar" or "sysname" => ((short)130, t.Length),
-                        "text" => ((short)201, 2147483647), "ntext" => ((short)203, 1073741823), "image" => ((short)205, 2147483647),
-                        "binary" or "varbinary" => ((short)128, t.Length), _ => ((short)12, DBNull.Value)
+                        "int" => ((short)3, (short)8, (object)DBNull.Value), "bigint" => ((short)20, (short)0, DBNull.Value), "smallint" => ((short)2, (short)16, DBNull.Value),
+                        "tinyint" => ((short)17, (short)20, DBNull.Value), "bit" => ((short)11, (short)2, DBNull.Value), "decimal" or "numeric" => ((short)131, (short)5, DBNull.Value),
+                        "money" => ((short)6, (short)9, DBNull.Value), "smallmoney" => ((short)6, (short)17, DBNull.Value),
+                        "float" => ((short)5, (short)6, DBNull.Value), "real" => ((short)4, (short)13, DBNull.Value), "datetime" => ((short)135, (short)4, DBNull.Value),
+                        "smalldatetime" => ((short)135, (short)15, DBNull.Value), "date" => ((short)133, (short)31, DBNull.Value), "uniqueidentifier" => ((short)72, (short)14, DBNull.Value),
+                        "char" => ((short)129, (short)3, t.Length), "varchar" => ((short)129, (short)22, Math.Max(t.Length, 0)),
+                        "nchar" => ((short)130, (short)10, t.Length), "nvarchar" or "sysname" => ((short)130, (short)12, Math.Max(t.Length, 0)),
+                        "text" => ((short)201, (short)18, 2147483647), "ntext" => ((short)203, (short)11, 1073741823), "image" => ((short)205, (short)7, 2147483647),
+                        "binary" => ((short)128, (short)1, t.Length), "varbinary" => ((short)128, (short)21, Math.Max(t.Length, 0)), _ => ((short)12, (short)23, DBNull.Value)
                     };
                     bool dec = t.Name is "decimal" or "numeric";
-                    rs.Rows.Add(new object[] { pname, dir, ole, DBNull.Value, len, dec ? (object)(short)t.Precision : t.Name == "int" ? (short)10 : DBNull.Value, dec ? (object)(short)t.Scale : DBNull.Value,
+                    rs.Rows.Add(new object[] { pname, dir, ole, managed, len, (short)(dec ? t.Precision : t.Name == "int" ? 10 : 0), (short)(dec ? t.Scale : 0),
                         DBNull.Value, DBNull.Value, t.Name, DBNull.Value, DBNull.Value, DBNull.Value, t.Name is "datetime" ? (object)(short)3 : DBNull.Value });
                 }
                 Row("@RETURN_VALUE", 4, Types.Parse("int"));
