@@ -859,7 +859,7 @@ namespace SqlServerStandIn.Engine
                     var m = Regex.Match(e.MessageText, "\"([^\"]+)\"");
                     return new TsqlException(208, $"Invalid object name '{(m.Success ? m.Groups[1].Value : e.MessageText)}'.");
                 case "42703":
-                    var c = Regex.Match(e.MessageText, "column \"?([^\" ]+)\"? does not exist");
+                    var c = Regex.Match(e.MessageText, "column \"?([^\" ]+)\"?");
                     return new TsqlException(207, $"Invalid column name '{(c.Success ? c.Groups[1].Value.Split('.').Last() : e.MessageText)}'.");
                 case "42702": return new TsqlException(209, "Ambiguous column name: " + e.MessageText);
                 case "22001": return new TsqlException(8152, "String or binary data would be truncated.");
