@@ -148,6 +148,7 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
         Dictionary<string, CatTable> _tables = new Dictionary<string, CatTable>();
         Dictionary<(uint, short), CatColumn> _byAttr = new Dictionary<(uint, short), CatColumn>();
         Dictionary<string, bool> _stringCols = new Dictionary<string, bool>();
+        Dictionary<string, string[]> _funcs = new Dictionary<string, string[]>();
 
         public Catalog(string pg) { _pg = pg; }
 
@@ -178,13 +179,18 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
                 bool s = Types.IsString(col.Type.Name);
                 strings[k] = strings.TryGetValue(k, out var prev) ? prev && s : s;
             }
-            lock (_lock) { _tables = tables; _byAttr = byAttr; _stringCols = strings; }
+            var funcs = new Dictionary<string, string[]>();
+            using (var cmd = new NpgsqlCommand("SELECT proname, proargtypes::regtype[]::text[] FROM pg_proc WHERE pronamespace = 'public'::regnamespace AND proname NOT LIKE 'tsql\\_%'", c))
+            using (var r = cmd.ExecuteReader())
+                while (r.Read()) funcs[r.GetString(0)] = (string[])r.GetValue(1);
+            lock (_lock) { _tables = tables; _byAttr = byAttr; _stringCols = strings; _funcs = funcs; }
         }
 
         public void Reload() { using var c = new NpgsqlConnection(_pg); c.Open(); Reload(c); }
 
         public CatTable Table(string lowerName) { lock (_lock) return _tables.TryGetValue(lowerName, out var t) ? t : null; }
         public CatColumn Column(uint tableOid, short attnum) { lock (_lock) return _byAttr.TryGetValue((tableOid, attnum), out var c) ? c : null; }
+        public string[] FunctionArgs(string lowerName) { lock (_lock) return _funcs.TryGetValue(lowerName, out var a) ? a : null; }
         public bool IsStringColumn(string name) { lock (_lock) return _stringCols.TryGetValue(name.ToLowerInvariant(), out var s) && s; }
     }
 }

@@ -219,6 +219,7 @@ namespace SqlServerStandIn.Engine
                     foreach (var o in dp.Objects) Pg("DELETE FROM _tsql_procs WHERE name = $1", new[] { new Variable("", null, Translator.TableName(o)) });
                     break;
                 case CreateTableStatement ct: CreateTable(ct, f); break;
+                case FunctionStatementBody fn: CreateFunction(fn); break;
                 case CreateViewStatement cv:
                     {
                         var t = NewTranslator(f);
@@ -601,6 +602,59 @@ namespace SqlServerStandIn.Engine
                 Pg("INSERT INTO _tsql_columns (tbl, col, ord, typ, nullable, is_identity, is_key) VALUES ($1, $2, $3, $4, $5::boolean, $6::boolean, $7::boolean)", row);
             _engine.Catalog.Reload(_c);
         }
+
+        /// <summary>A T-SQL scalar function becomes a PL/pgSQL function (it runs inside queries, row by row).</summary>
+        void CreateFunction(FunctionStatementBody fn)
+        {
+            if (!(fn.ReturnType is ScalarFunctionReturnType rt)) throw Translator.Unsupported(fn.ReturnType);
+            var declared = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            var vars = new Dictionary<string, Variable>(StringComparer.OrdinalIgnoreCase);
+            foreach (var p in fn.Parameters) vars[p.VariableName.Value] = new Variable(p.VariableName.Value, Types.Parse(p.DataType).ToString(), null);
+            var t = new Translator(_engine.Catalog, n => vars.TryGetValue(n, out var v) ? v : null) { PlPgSql = true };
+            var body = new StringBuilder();
+            void Stmt(TSqlStatement s)
+            {
+                switch (s)
+                {
+                    case DeclareVariableStatement d:
+                        foreach (var e in d.Declarations)
+                        {
+                            var type = Types.Parse(e.DataType);
+                            vars[e.VariableName.Value] = new Variable(e.VariableName.Value, type.ToString(), null);
+                            declared[Translator.PlVar(e.VariableName.Value)] = Types.PgType(type);
+                            if (e.Value != null) body.Append(Translator.PlVar(e.VariableName.Value) + " := " + t.Expr(e.Value) + ";\n");
+                        }
+                        break;
+                    case SetVariableStatement sv: body.Append(Translator.PlVar(sv.Variable.Name) + " := " + t.Expr(sv.Expression) + ";\n"); break;
+                    case SelectStatement sel when sel.QueryExpression is QuerySpecification qs && qs.SelectElements.All(e => e is SelectSetVariable):
+                        var targets = new List<string>();
+                        body.Append(t.QuerySpec(qs, targets) + " INTO " + string.Join(", ", targets.Select(Translator.PlVar)) + ";\n");
+                        break;
+                    case IfStatement i:
+                        body.Append("IF " + t.Bool(i.Predicate) + " THEN\n"); Stmt(i.ThenStatement);
+                        if (i.ElseStatement != null) { body.Append("ELSE\n"); Stmt(i.ElseStatement); }
+                        body.Append("END IF;\n");
+                        break;
+                    case WhileStatement w: body.Append("WHILE " + t.Bool(w.Predicate) + " LOOP\n"); Stmt(w.Statement); body.Append("END LOOP;\n"); break;
+                    case BeginEndBlockStatement b: foreach (var x in b.StatementList.Statements) Stmt(x); break;
+                    case ReturnStatement r: body.Append("RETURN " + t.Expr(r.Expression) + ";\n"); break;
+                    case BreakStatement: body.Append("EXIT;\n"); break;
+                    case ContinueStatement: body.Append("CONTINUE;\n"); break;
+                    case PredicateSetStatement: break;
+                    default: throw Translator.Unsupported(s);
+                }
+            }
+            foreach (var s in fn.StatementList.Statements) Stmt(s);
+            string name = Translator.Id(fn.Name.BaseIdentifier);
+            string args = string.Join(", ", fn.Parameters.Select(p => Translator.PlVar(p.VariableName.Value) + " " + PlType(Types.Parse(p.DataType))));
+            Pg($"DROP FUNCTION IF EXISTS {name}", null);
+            Pg($"CREATE FUNCTION {name}({args}) RETURNS {PlType(Types.Parse(rt.DataType))} LANGUAGE plpgsql AS $tsql$\n"
+               + (declared.Count > 0 ? "DECLARE\n" + string.Concat(declared.Select(d => d.Key + " " + d.Value + ";\n")) : "")
+               + "BEGIN\n" + body + "RETURN NULL;\nEND $tsql$", null);
+            _engine.Catalog.Reload(_c);
+        }
+
+        static string PlType(TsqlType t) => Types.IsString(t.Name) ? "text" : Types.PgType(t);
 
         void SaveProc(SchemaObjectName name, string body, bool create)
         {

@@ -24,8 +24,13 @@ namespace SqlServerStandIn.Engine
         public static string TableName(SchemaObjectName n) => n.BaseIdentifier.Value.ToLowerInvariant();
         public string Table(SchemaObjectName n) => Id(n.BaseIdentifier.Value);
 
+        /// <summary>Inside a PL/pgSQL function body (T-SQL scalar function) variables are PL/pgSQL variables.</summary>
+        public bool PlPgSql;
+        public static string PlVar(string name) => "tv_" + name.TrimStart('@').ToLowerInvariant();
+
         string Param(string name)
         {
+            if (PlPgSql) return PlVar(name);
             if (!_argIndex.TryGetValue(name, out int i))
             {
                 var v = _var(name) ?? throw new TsqlException(137, $"Must declare the scalar variable \"{name}\".");
@@ -114,6 +119,7 @@ namespace SqlServerStandIn.Engine
 
         string TypedParam(string name)
         {
+            if (PlPgSql) return PlVar(name);
             string p = Param(name);
             if (p.Contains("::")) return p;
             var v = Args[_argIndex[name] - 1];
@@ -351,8 +357,9 @@ namespace SqlServerStandIn.Engine
                 case "db_name": return "'CRMS'";
                 case "user_name": case "suser_sname": case "system_user": case "host_name": case "app_name": return "'dbo'";
             }
-            // user-defined scalar function
-            return Id(f.FunctionName) + "(" + string.Join(", ", a.Select(Expr)) + ")";
+            // user-defined scalar function: arguments converted to the declared types, as SQL Server does
+            var types = _cat.FunctionArgs(name);
+            return Id(f.FunctionName) + "(" + string.Join(", ", a.Select((x, i) => types != null && i < types.Length ? "CAST(" + Expr(x) + " AS " + types[i] + ")" : Expr(x))) + ")";
         }
 
         // ---------------- static typing (for '+') ----------------
