@@ -75,6 +75,11 @@ DO $$ DECLARE ops text[] := ARRAY['=', '<>', '<', '>', '<=', '>=']; i int; t tex
       EXECUTE format('CREATE FUNCTION tsql_cmp%s_%s_t(a %s, b text) RETURNS boolean LANGUAGE sql IMMUTABLE AS $f$ SELECT a %s CAST(b AS %s) $f$', i, t, t, ops[i], t);
       EXECUTE format('CREATE OPERATOR %s (LEFTARG = %s, RIGHTARG = text, FUNCTION = tsql_cmp%s_%s_t)', ops[i], t, i, t);
     END IF; END LOOP; END LOOP; END $$;
+DO $$ BEGIN
+  -- '+' of two strings whose types the translator could not see (temp tables, views): concatenation
+  IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '+' AND oprleft = 'text'::regtype AND oprright = 'text'::regtype) THEN
+    CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
+  END IF; END $$;
 CREATE TABLE IF NOT EXISTS _tsql_columns (tbl text, col text, ord int, typ text, nullable boolean, is_identity boolean, is_key boolean, PRIMARY KEY (tbl, col));
 CREATE TABLE IF NOT EXISTS _tsql_procs (name text PRIMARY KEY, body text);
 CREATE OR REPLACE FUNCTION tsql_str(v text, style int) RETURNS text LANGUAGE sql IMMUTABLE AS $$ SELECT v $$;

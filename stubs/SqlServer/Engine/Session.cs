@@ -687,7 +687,7 @@ namespace SqlServerStandIn.Engine
                         int rv = CallProc(name, args, out var outputs);
                         foreach (var (sp, target) in outTargets)
                         {
-                            var o = string.IsNullOrEmpty(sp.Name) ? outputs.ElementAtOrDefault(args.IndexOf(sp)) : outputs.FirstOrDefault(x => x.Name.Equals(sp.Name, StringComparison.OrdinalIgnoreCase));
+                            var o = outputs.FirstOrDefault(x => x.Name.Equals(sp.Name, StringComparison.OrdinalIgnoreCase));
                             if (o != null) { var v = Var(f, target); v.Value = Types.Coerce(o.Value, v.TypeName); }
                         }
                         if (spec.Variable != null) Var(f, spec.Variable.Name).Value = rv;
@@ -727,6 +727,7 @@ namespace SqlServerStandIn.Engine
                 var arg = args.FirstOrDefault(a => string.Equals(a.Name, pname, StringComparison.OrdinalIgnoreCase))
                           ?? (pos < args.Count && string.IsNullOrEmpty(args[pos].Name) ? args[pos] : null);
                 pos++;
+                if (arg != null && string.IsNullOrEmpty(arg.Name)) arg.Name = pname;   // positional: the output comes back under the declared name
                 object value;
                 if (arg != null && !(arg.Value is DefaultLiteral)) value = Types.Coerce(arg.Value, type);
                 else if (p.Value != null) value = Types.Coerce(Eval(p.Value, f), type);

@@ -182,7 +182,8 @@ namespace SqlServerStandIn.Engine
                         _ => throw Unsupported(c)
                     };
                     return Expr(c.FirstExpression) + " " + op + " " + Expr(c.SecondExpression);
-                case BooleanIsNullExpression isn: return Expr(isn.Expression) + (isn.IsNot ? " IS NOT NULL" : " IS NULL");
+                case BooleanIsNullExpression isn:
+                    return (isn.Expression is VariableReference iv ? TypedParam(iv.Name) : Expr(isn.Expression)) + (isn.IsNot ? " IS NOT NULL" : " IS NULL");
                 case BooleanTernaryExpression t:
                     return Expr(t.FirstExpression) + (t.TernaryExpressionType == BooleanTernaryExpressionType.NotBetween ? " NOT BETWEEN " : " BETWEEN ")
                         + Expr(t.SecondExpression) + " AND " + Expr(t.ThirdExpression);

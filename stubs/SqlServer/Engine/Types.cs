@@ -150,6 +150,7 @@ namespace SqlServerStandIn.Engine
         public static ColumnInfo Column(string name, string pgType, int typmod, List<object[]> rows, int ordinal)
         {
             var c = new ColumnInfo { Name = name, IsExpression = true };
+            pgType = System.Text.RegularExpressions.Regex.Replace(pgType, @"\(\d+(,\d+)?\)", "");   // "timestamp(3) without time zone"
             switch (pgType)
             {
                 case "integer": c.SqlType = "int"; break;
