@@ -219,6 +219,7 @@ namespace SqlServerStandIn.Engine
                     foreach (var o in dp.Objects) Pg("DELETE FROM _tsql_procs WHERE name = $1", new[] { new Variable("", null, Translator.TableName(o)) });
                     break;
                 case CreateTableStatement ct: CreateTable(ct, f); break;
+                case FunctionStatementBody fn: CreateFunction(fn); break;
                 case CreateViewStatement cv:
                     {
                         var t = NewTranslator(f);
@@ -602,6 +603,59 @@ namespace SqlServerStandIn.Engine
             _engine.Catalog.Reload(_c);
         }
 
+        /// <summary>A T-SQL scalar function becomes a PL/pgSQL function (it runs inside queries, row by row).</summary>
+        void CreateFunction(FunctionStatementBody fn)
+        {
+            if (!(fn.ReturnType is ScalarFunctionReturnType rt)) throw Translator.Unsupported(fn.ReturnType);
+            var declared = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            var vars = new Dictionary<string, Variable>(StringComparer.OrdinalIgnoreCase);
+            foreach (var p in fn.Parameters) vars[p.VariableName.Value] = new Variable(p.VariableName.Value, Types.Parse(p.DataType).ToString(), null);
+            var t = new Translator(_engine.Catalog, n => vars.TryGetValue(n, out var v) ? v : null) { PlPgSql = true };
+            var body = new StringBuilder();
+            void Stmt(TSqlStatement s)
+            {
+                switch (s)
+                {
+                    case DeclareVariableStatement d:
+                        foreach (var e in d.Declarations)
+                        {
+                            var type = Types.Parse(e.DataType);
+                            vars[e.VariableName.Value] = new Variable(e.VariableName.Value, type.ToString(), null);
+                            declared[Translator.PlVar(e.VariableName.Value)] = Types.PgType(type);
+                            if (e.Value != null) body.Append(Translator.PlVar(e.VariableName.Value) + " := " + t.Expr(e.Value) + ";\n");
+                        }
+                        break;
+                    case SetVariableStatement sv: body.Append(Translator.PlVar(sv.Variable.Name) + " := " + t.Expr(sv.Expression) + ";\n"); break;
+                    case SelectStatement sel when sel.QueryExpression is QuerySpecification qs && qs.SelectElements.All(e => e is SelectSetVariable):
+                        var targets = new List<string>();
+                        body.Append(t.QuerySpec(qs, targets) + " INTO " + string.Join(", ", targets.Select(Translator.PlVar)) + ";\n");
+                        break;
+                    case IfStatement i:
+                        body.Append("IF " + t.Bool(i.Predicate) + " THEN\n"); Stmt(i.ThenStatement);
+                        if (i.ElseStatement != null) { body.Append("ELSE\n"); Stmt(i.ElseStatement); }
+                        body.Append("END IF;\n");
+                        break;
+                    case WhileStatement w: body.Append("WHILE " + t.Bool(w.Predicate) + " LOOP\n"); Stmt(w.Statement); body.Append("END LOOP;\n"); break;
+                    case BeginEndBlockStatement b: foreach (var x in b.StatementList.Statements) Stmt(x); break;
+                    case ReturnStatement r: body.Append("RETURN " + t.Expr(r.Expression) + ";\n"); break;
+                    case BreakStatement: body.Append("EXIT;\n"); break;
+                    case ContinueStatement: body.Append("CONTINUE;\n"); break;
+                    case PredicateSetStatement: break;
+                    default: throw Translator.Unsupported(s);
+                }
+            }
+            foreach (var s in fn.StatementList.Statements) Stmt(s);
+            string name = Translator.Id(fn.Name.BaseIdentifier);
+            string args = string.Join(", ", fn.Parameters.Select(p => Translator.PlVar(p.VariableName.Value) + " " + PlType(Types.Parse(p.DataType))));
+            Pg($"DROP FUNCTION IF EXISTS {name}", null);
+            Pg($"CREATE FUNCTION {name}({args}) RETURNS {PlType(Types.Parse(rt.DataType))} LANGUAGE plpgsql AS $tsql$\n"
+               + (declared.Count > 0 ? "DECLARE\n" + string.Concat(declared.Select(d => d.Key + " " + d.Value + ";\n")) : "")
+               + "BEGIN\n" + body + "RETURN NULL;\nEND $tsql$", null);
+            _engine.Catalog.Reload(_c);
+        }
+
+        static string PlType(TsqlType t) => Types.IsString(t.Name) ? "text" : Types.PgType(t);
+
         void SaveProc(SchemaObjectName name, string body, bool create)
         {
             Pg("INSERT INTO _tsql_procs (name, body) VALUES ($1, $2) ON CONFLICT (name) DO UPDATE SET body = EXCLUDED.body",
@@ -633,7 +687,7 @@ namespace SqlServerStandIn.Engine
                         int rv = CallProc(name, args, out var outputs);
                         foreach (var (sp, target) in outTargets)
                         {
-                            var o = string.IsNullOrEmpty(sp.Name) ? outputs.ElementAtOrDefault(args.IndexOf(sp)) : outputs.FirstOrDefault(x => x.Name.Equals(sp.Name, StringComparison.OrdinalIgnoreCase));
+                            var o = outputs.FirstOrDefault(x => x.Name.Equals(sp.Name, StringComparison.OrdinalIgnoreCase));
                             if (o != null) { var v = Var(f, target); v.Value = Types.Coerce(o.Value, v.TypeName); }
                         }
                         if (spec.Variable != null) Var(f, spec.Variable.Name).Value = rv;
@@ -673,6 +727,7 @@ namespace SqlServerStandIn.Engine
                 var arg = args.FirstOrDefault(a => string.Equals(a.Name, pname, StringComparison.OrdinalIgnoreCase))
                           ?? (pos < args.Count && string.IsNullOrEmpty(args[pos].Name) ? args[pos] : null);
                 pos++;
+                if (arg != null && string.IsNullOrEmpty(arg.Name)) arg.Name = pname;   // positional: the output comes back under the declared name
                 object value;
                 if (arg != null && !(arg.Value is DefaultLiteral)) value = Types.Coerce(arg.Value, type);
                 else if (p.Value != null) value = Types.Coerce(Eval(p.Value, f), type);
@@ -747,7 +802,7 @@ namespace SqlServerStandIn.Engine
             string name = Convert.ToString(args.FirstOrDefault(a => a.Name.Equals("@procedure_name", StringComparison.OrdinalIgnoreCase))?.Value ?? args.FirstOrDefault()?.Value);
             var rs = new ResultSet();
             void Col(string n, string type, int len = -1) => rs.Columns.Add(new ColumnInfo { Name = n, SqlType = type, MaxLength = len });
-            Col("PARAMETER_NAME", "nvarchar", 128); Col("PARAMETER_TYPE", "smallint"); Col("DATA_TYPE", "smallint"); Col("MANAGED_DATA_TYPE", "int");
+            Col("PARAMETER_NAME", "nvarchar", 128); Col("PARAMETER_TYPE", "smallint"); Col("DATA_TYPE", "smallint"); Col("MANAGED_DATA_TYPE", "smallint");
             Col("CHARACTER_MAXIMUM_LENGTH", "int"); Col("NUMERIC_PRECISION", "smallint"); Col("NUMERIC_SCALE", "smallint");
             Col("TYPE_CATALOG_NAME", "nvarchar", 128); Col("TYPE_SCHEMA_NAME", "nvarchar", 128); Col("TYPE_NAME", "nvarchar", 128);
             Col("XML_CATALOGNAME", "nvarchar", 128); Col("XML_SCHEMANAME", "nvarchar", 128); Col("XML_SCHEMACOLLECTIONNAME", "nvarchar", 128); Col("SS_DATETIME_PRECISION", "smallint");
@@ -756,18 +811,21 @@ namespace SqlServerStandIn.Engine
             {
                 void Row(string pname, short dir, TsqlType t)
                 {
-                    (short ole, object len) = t.Name switch
+                    // OLE DB type, SqlDbType (what SqlCommand.DeriveParameters reads), length
+                    (short ole, short managed, object len) = t.Name switch
                     {
-                        "int" => ((short)3, (object)DBNull.Value), "bigint" => ((short)20, DBNull.Value), "smallint" => ((short)2, DBNull.Value), "tinyint" => ((short)17, DBNull.Value),
-                        "bit" => ((short)11, DBNull.Value), "decimal" or "numeric" => ((short)131, DBNull.Value), "money" or "smallmoney" => ((short)6, DBNull.Value),
-                        "float" => ((short)5, DBNull.Value), "real" => ((short)4, DBNull.Value), "datetime" or "smalldatetime" or "datetime2" => ((short)135, DBNull.Value),
-                        "date" => ((short)133, DBNull.Value), "uniqueidentifier" => ((short)72, DBNull.Value),
-                        "char" or "varchar" => ((short)129, t.Length), "nchar" or "nvarchar" or "sysname" => ((short)130, t.Length),
-                        "text" => ((short)201, 2147483647), "ntext" => ((short)203, 1073741823), "image" => ((short)205, 2147483647),
-                        "binary" or "varbinary" => ((short)128, t.Length), _ => ((short)12, DBNull.Value)
+                        "int" => ((short)3, (short)8, (object)DBNull.Value), "bigint" => ((short)20, (short)0, DBNull.Value), "smallint" => ((short)2, (short)16, DBNull.Value),
+                        "tinyint" => ((short)17, (short)20, DBNull.Value), "bit" => ((short)11, (short)2, DBNull.Value), "decimal" or "numeric" => ((short)131, (short)5, DBNull.Value),
+                        "money" => ((short)6, (short)9, DBNull.Value), "smallmoney" => ((short)6, (short)17, DBNull.Value),
+                        "float" => ((short)5, (short)6, DBNull.Value), "real" => ((short)4, (short)13, DBNull.Value), "datetime" => ((short)135, (short)4, DBNull.Value),
+                        "smalldatetime" => ((short)135, (short)15, DBNull.Value), "date" => ((short)133, (short)31, DBNull.Value), "uniqueidentifier" => ((short)72, (short)14, DBNull.Value),
+                        "char" => ((short)129, (short)3, t.Length), "varchar" => ((short)129, (short)22, Math.Max(t.Length, 0)),
+                        "nchar" => ((short)130, (short)10, t.Length), "nvarchar" or "sysname" => ((short)130, (short)12, Math.Max(t.Length, 0)),
+                        "text" => ((short)201, (short)18, 2147483647), "ntext" => ((short)203, (short)11, 1073741823), "image" => ((short)205, (short)7, 2147483647),
+                        "binary" => ((short)128, (short)1, t.Length), "varbinary" => ((short)128, (short)21, Math.Max(t.Length, 0)), _ => ((short)12, (short)23, DBNull.Value)
                     };
                     bool dec = t.Name is "decimal" or "numeric";
-                    rs.Rows.Add(new object[] { pname, dir, ole, DBNull.Value, len, dec ? (object)(short)t.Precision : t.Name == "int" ? (short)10 : DBNull.Value, dec ? (object)(short)t.Scale : DBNull.Value,
+                    rs.Rows.Add(new object[] { pname, dir, ole, managed, len, (short)(dec ? t.Precision : t.Name == "int" ? 10 : 0), (short)(dec ? t.Scale : 0),
                         DBNull.Value, DBNull.Value, t.Name, DBNull.Value, DBNull.Value, DBNull.Value, t.Name is "datetime" ? (object)(short)3 : DBNull.Value });
                 }
                 Row("@RETURN_VALUE", 4, Types.Parse("int"));
@@ -856,7 +914,7 @@ namespace SqlServerStandIn.Engine
                     var m = Regex.Match(e.MessageText, "\"([^\"]+)\"");
                     return new TsqlException(208, $"Invalid object name '{(m.Success ? m.Groups[1].Value : e.MessageText)}'.");
                 case "42703":
-                    var c = Regex.Match(e.MessageText, "column \"?([^\" ]+)\"? does not exist");
+                    var c = Regex.Match(e.MessageText, "column \"?([^\" ]+)\"?");
                     return new TsqlException(207, $"Invalid column name '{(c.Success ? c.Groups[1].Value.Split('.').Last() : e.MessageText)}'.");
                 case "42702": return new TsqlException(209, "Ambiguous column name: " + e.MessageText);
                 case "22001": return new TsqlException(8152, "String or binary data would be truncated.");
