@@ -68,13 +68,18 @@ namespace SqlServerStandIn.Engine
 DO $$ BEGIN CREATE COLLATION tsql_ci (provider = icu, locale = 'und-u-ks-level2', deterministic = false); EXCEPTION WHEN duplicate_object THEN NULL; END $$;
 DO $$ DECLARE ops text[] := ARRAY['=', '<>', '<', '>', '<=', '>=']; i int; t text; BEGIN
   -- SQL Server compares a string with a number by converting the string to the number
-  FOR i IN 1..6 LOOP FOREACH t IN ARRAY ARRAY['integer', 'bigint', 'numeric'] LOOP
+  FOR i IN 1..6 LOOP FOREACH t IN ARRAY ARRAY['smallint', 'integer', 'bigint', 'numeric'] LOOP
     IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = ops[i] AND oprleft = 'text'::regtype AND oprright = t::regtype) THEN
       EXECUTE format('CREATE FUNCTION tsql_cmp%s_t_%s(a text, b %s) RETURNS boolean LANGUAGE sql IMMUTABLE AS $f$ SELECT CAST(a AS %s) %s b $f$', i, t, t, t, ops[i]);
       EXECUTE format('CREATE OPERATOR %s (LEFTARG = text, RIGHTARG = %s, FUNCTION = tsql_cmp%s_t_%s)', ops[i], t, i, t);
       EXECUTE format('CREATE FUNCTION tsql_cmp%s_%s_t(a %s, b text) RETURNS boolean LANGUAGE sql IMMUTABLE AS $f$ SELECT a %s CAST(b AS %s) $f$', i, t, t, ops[i], t);
       EXECUTE format('CREATE OPERATOR %s (LEFTARG = %s, RIGHTARG = text, FUNCTION = tsql_cmp%s_%s_t)', ops[i], t, i, t);
     END IF; END LOOP; END LOOP; END $$;
+DO $$ BEGIN
+  -- '+' of two strings whose types the translator could not see (temp tables, views): concatenation
+  IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '+' AND oprleft = 'text'::regtype AND oprright = 'text'::regtype) THEN
+    CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
+  END IF; END $$;
 CREATE TABLE IF NOT EXISTS _tsql_columns (tbl text, col text, ord int, typ text, nullable boolean, is_identity boolean, is_key boolean, PRIMARY KEY (tbl, col));
 CREATE TABLE IF NOT EXISTS _tsql_procs (name text PRIMARY KEY, body text);
 CREATE OR REPLACE FUNCTION tsql_str(v text, style int) RETURNS text LANGUAGE sql IMMUTABLE AS $$ SELECT v $$;
@@ -148,6 +153,7 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
         Dictionary<string, CatTable> _tables = new Dictionary<string, CatTable>();
         Dictionary<(uint, short), CatColumn> _byAttr = new Dictionary<(uint, short), CatColumn>();
         Dictionary<string, bool> _stringCols = new Dictionary<string, bool>();
+        Dictionary<string, string[]> _funcs = new Dictionary<string, string[]>();
 
         public Catalog(string pg) { _pg = pg; }
 
@@ -178,13 +184,18 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
                 bool s = Types.IsString(col.Type.Name);
                 strings[k] = strings.TryGetValue(k, out var prev) ? prev && s : s;
             }
-            lock (_lock) { _tables = tables; _byAttr = byAttr; _stringCols = strings; }
+            var funcs = new Dictionary<string, string[]>();
+            using (var cmd = new NpgsqlCommand("SELECT proname, proargtypes::regtype[]::text[] FROM pg_proc WHERE pronamespace = 'public'::regnamespace AND proname NOT LIKE 'tsql\\_%'", c))
+            using (var r = cmd.ExecuteReader())
+                while (r.Read()) funcs[r.GetString(0)] = (string[])r.GetValue(1);
+            lock (_lock) { _tables = tables; _byAttr = byAttr; _stringCols = strings; _funcs = funcs; }
         }
 
         public void Reload() { using var c = new NpgsqlConnection(_pg); c.Open(); Reload(c); }
 
         public CatTable Table(string lowerName) { lock (_lock) return _tables.TryGetValue(lowerName, out var t) ? t : null; }
         public CatColumn Column(uint tableOid, short attnum) { lock (_lock) return _byAttr.TryGetValue((tableOid, attnum), out var c) ? c : null; }
+        public string[] FunctionArgs(string lowerName) { lock (_lock) return _funcs.TryGetValue(lowerName, out var a) ? a : null; }
         public bool IsStringColumn(string name) { lock (_lock) return _stringCols.TryGetValue(name.ToLowerInvariant(), out var s) && s; }
     }
 }
