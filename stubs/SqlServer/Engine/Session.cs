@@ -29,6 +29,7 @@ namespace SqlServerStandIn.Engine
         bool _noCount, _fmtOnly, _noBrowse;
         List<ExecResult> _out;
         bool _schemaOnly;
+        int _tryDepth;
 
         public Session(PgEngine engine)
         {
@@ -151,7 +152,7 @@ namespace SqlServerStandIn.Engine
         {
             if (s is InsertStatement or UpdateStatement or DeleteStatement)
                 try { var r = Exec1(s, f, text); _error = 0; return r; }
-                catch (TsqlException e) when (StatementErrors.Contains(e.Number))
+                catch (TsqlException e) when (StatementErrors.Contains(e.Number) && _tryDepth == 0)
                 {
                     _error = e.Number; _rowCount = 0;
                     _out.Add(new SqlError { Number = e.Number, Severity = e.Severity, Message = e.Message, Procedure = f.Proc });
@@ -259,10 +260,12 @@ namespace SqlServerStandIn.Engine
                 case PrintStatement p: _out.Add(new InfoMessage { Number = 0, Message = Convert.ToString(Eval(p.Expression, f), CultureInfo.InvariantCulture) }); break;
                 case RaiseErrorStatement re: RaiseError(re, f); break;
                 case TryCatchStatement tc:
-                    try { return Run(tc.TryStatements.Statements, f, text); }
-                    catch (Exception e) when (e is TsqlException or PostgresException)
                     {
-                        var m = e as TsqlException ?? Map((PostgresException)e);
+                        TsqlException m;
+                        _tryDepth++;
+                        try { return Run(tc.TryStatements.Statements, f, text); }
+                        catch (Exception e) when (e is TsqlException or PostgresException) { m = e as TsqlException ?? Map((PostgresException)e); }
+                        finally { _tryDepth--; }
                         _error = m.Number;
                         f.Vars["@@error_message"] = new Variable("@@error_message", "nvarchar(4000)", m.Message);
                         f.Vars["@@error_number"] = new Variable("@@error_number", "int", m.Number);
@@ -289,6 +292,8 @@ namespace SqlServerStandIn.Engine
                 case "@@spid": return new Variable(name, "int", 51);
                 case "@@version": return new Variable(name, "nvarchar(200)", "Microsoft SQL Server 2008 (stand-in on PostgreSQL)");
                 case "@@servername": return new Variable(name, "nvarchar(128)", "CRMS");
+                case "@@error_message": return new Variable(name, "nvarchar(4000)", DBNull.Value);
+                case "@@error_number": return new Variable(name, "int", DBNull.Value);
             }
             return null;
         }
@@ -846,6 +851,7 @@ namespace SqlServerStandIn.Engine
             msg = Regex.Replace(msg, @"%[-+ 0#]*\d*(?:\.\d+)?[dis]|%%", m => m.Value == "%%" ? "%" : k < args.Count ? Convert.ToString(args[k++], CultureInfo.InvariantCulture) : "(null)");
             int number = first is string ? 50000 : Convert.ToInt32(first);
             if (sev <= 10) _out.Add(new InfoMessage { Number = number, Message = msg });
+            else if (_tryDepth > 0) throw new TsqlException(number, msg, (byte)sev);
             else { _error = number; _out.Add(new SqlError { Number = number, Severity = (byte)sev, State = (byte)state, Message = msg, Procedure = f.Proc }); }
         }
 

@@ -355,6 +355,10 @@ namespace SqlServerStandIn.Engine
                     return "CAST(count(" + arg + ")" + over + " AS " + (name == "count" ? "int" : "bigint") + ")";
                 case "object_id":
                     return "CAST(to_regclass(tsql_objname(" + T(0) + ")) AS oid)";
+                case "error_message": return Param("@@error_message");
+                case "error_number": return Param("@@error_number");
+                case "error_severity": return "16";
+                case "error_state": case "error_line": return "1";
                 case "db_name": return "'CRMS'";
                 case "user_name": case "suser_sname": case "system_user": case "host_name": case "app_name": return "'dbo'";
             }
