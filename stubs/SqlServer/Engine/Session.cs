@@ -104,6 +104,8 @@ namespace SqlServerStandIn.Engine
             try { a(); }
             catch (TsqlException e) { _error = e.Number; _out.Add(new SqlError { Number = e.Number, Severity = e.Severity, Message = e.Message }); }
             catch (PostgresException e) { var t = Map(e); _error = t.Number; _out.Add(new SqlError { Number = t.Number, Message = t.Message }); }
+            catch (Exception e) when (e is InvalidCastException or FormatException or OverflowException or ArgumentException or InvalidOperationException)
+            { _error = 8180; _out.Add(new SqlError { Number = 8180, Message = e.Message }); }
         }
 
         // ---------------- parsing ----------------
