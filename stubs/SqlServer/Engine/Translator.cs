@@ -75,10 +75,14 @@ namespace SqlServerStandIn.Engine
                     {
                         BinaryQueryExpressionType.Union => "UNION", BinaryQueryExpressionType.Except => "EXCEPT", _ => "INTERSECT"
                     };
-                    return Query(b.FirstQueryExpression) + " " + op + (b.All ? " ALL " : " ") + Query(b.SecondQueryExpression) + OrderBy(b.OrderByClause);
+                    return Operand(b.FirstQueryExpression) + " " + op + (b.All ? " ALL " : " ") + Operand(b.SecondQueryExpression) + OrderBy(b.OrderByClause);
             }
             throw Unsupported(q);
         }
+
+        // a UNION member with its own TOP (LIMIT) or ORDER BY needs parentheses in PostgreSQL
+        string Operand(QueryExpression q) =>
+            q is QuerySpecification qs && (qs.TopRowFilter != null || qs.OrderByClause != null) ? "(" + Query(q) + ")" : Query(q);
 
         /// <summary>SELECT list; with assign != null, variable assignments are collected there (SELECT @v = ...).</summary>
         public string QuerySpec(QuerySpecification q, List<string> assign)
