@@ -152,7 +152,7 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
         readonly object _lock = new object();
         Dictionary<string, CatTable> _tables = new Dictionary<string, CatTable>();
         Dictionary<(uint, short), CatColumn> _byAttr = new Dictionary<(uint, short), CatColumn>();
-        Dictionary<string, bool> _stringCols = new Dictionary<string, bool>();
+        Dictionary<string, bool> _stringCols = new Dictionary<string, bool>(), _numberCols = new Dictionary<string, bool>();
         Dictionary<string, string[]> _funcs = new Dictionary<string, string[]>();
 
         public Catalog(string pg) { _pg = pg; }
@@ -178,17 +178,20 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
                         if (col != null) byAttr[((uint)r.GetValue(0), r.GetInt16(2))] = col;
                     }
             var strings = new Dictionary<string, bool>();
+            var numbers = new Dictionary<string, bool>();
             foreach (var col in tables.Values.SelectMany(t => t.Columns))
             {
                 string k = col.Name.ToLowerInvariant();
                 bool s = Types.IsString(col.Type.Name);
                 strings[k] = strings.TryGetValue(k, out var prev) ? prev && s : s;
+                bool n = Types.IsNumber(col.Type.Name);
+                numbers[k] = numbers.TryGetValue(k, out var prevN) ? prevN && n : n;
             }
             var funcs = new Dictionary<string, string[]>();
             using (var cmd = new NpgsqlCommand("SELECT proname, proargtypes::regtype[]::text[] FROM pg_proc WHERE pronamespace = 'public'::regnamespace AND proname NOT LIKE 'tsql\\_%'", c))
             using (var r = cmd.ExecuteReader())
                 while (r.Read()) funcs[r.GetString(0)] = (string[])r.GetValue(1);
-            lock (_lock) { _tables = tables; _byAttr = byAttr; _stringCols = strings; _funcs = funcs; }
+            lock (_lock) { _tables = tables; _byAttr = byAttr; _stringCols = strings; _numberCols = numbers; _funcs = funcs; }
         }
 
         public void Reload() { using var c = new NpgsqlConnection(_pg); c.Open(); Reload(c); }
@@ -196,6 +199,7 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
         public CatTable Table(string lowerName) { lock (_lock) return _tables.TryGetValue(lowerName, out var t) ? t : null; }
         public CatColumn Column(uint tableOid, short attnum) { lock (_lock) return _byAttr.TryGetValue((tableOid, attnum), out var c) ? c : null; }
         public string[] FunctionArgs(string lowerName) { lock (_lock) return _funcs.TryGetValue(lowerName, out var a) ? a : null; }
+        public bool IsNumberColumn(string name) { lock (_lock) return _numberCols.TryGetValue(name.ToLowerInvariant(), out var n) && n; }
         public bool IsStringColumn(string name) { lock (_lock) return _stringCols.TryGetValue(name.ToLowerInvariant(), out var s) && s; }
     }
 }

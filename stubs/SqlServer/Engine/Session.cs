@@ -469,7 +469,9 @@ namespace SqlServerStandIn.Engine
             {
                 case ValuesInsertSource v when v.IsDefaultValues: sb.Append(" DEFAULT VALUES"); break;
                 case ValuesInsertSource v:
-                    sb.Append(" VALUES ").Append(string.Join(", ", v.RowValues.Select(rv => "(" + string.Join(", ", rv.ColumnValues.Select(t.Expr)) + ")")));
+                    var targets = cols.Count > 0 ? cols.Select(c => cat?.Columns.FirstOrDefault(x => x.Name.Equals(c, StringComparison.OrdinalIgnoreCase))).ToList() : cat?.Columns.Cast<CatColumn>().ToList();
+                    sb.Append(" VALUES ").Append(string.Join(", ", v.RowValues.Select(rv => "(" + string.Join(", ", rv.ColumnValues.Select((x, i) =>
+                        t.Value(x, targets != null && i < targets.Count && targets[i] != null && Types.IsNumber(targets[i].Type.Name)))) + ")")));
                     break;
                 case SelectInsertSource s: sb.Append(' ').Append(t.Query(s.Select)); break;
                 default: throw Translator.Unsupported(ins.InsertSource);
@@ -522,7 +524,8 @@ namespace SqlServerStandIn.Engine
             {
                 if (!(sc is AssignmentSetClause a) || a.Column == null) throw Translator.Unsupported(sc);
                 string col = Translator.Id(a.Column.MultiPartIdentifier.Identifiers.Last());
-                string val = t.Expr(a.NewValue);
+                var target = _engine.Catalog.Table(table)?.Columns.FirstOrDefault(x => x.Name.Equals(a.Column.MultiPartIdentifier.Identifiers.Last().Value, StringComparison.OrdinalIgnoreCase));
+                string val = t.Value(a.NewValue, target != null && Types.IsNumber(target.Type.Name));
                 if (a.AssignmentKind == AssignmentKind.AddEquals) val = t.Expr(a.Column) + " + " + val;
                 sets.Add(col + " = " + val);
             }

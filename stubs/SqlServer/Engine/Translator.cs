@@ -185,7 +185,7 @@ namespace SqlServerStandIn.Engine
                         BooleanComparisonType.NotLessThan => ">=", BooleanComparisonType.NotGreaterThan => "<=",
                         _ => throw Unsupported(c)
                     };
-                    return Expr(c.FirstExpression) + " " + op + " " + Expr(c.SecondExpression);
+                    return Value(c.FirstExpression, IsNumberColumn(c.SecondExpression)) + " " + op + " " + Value(c.SecondExpression, IsNumberColumn(c.FirstExpression));
                 case BooleanIsNullExpression isn:
                     return (isn.Expression is VariableReference iv ? TypedParam(iv.Name) : Expr(isn.Expression)) + (isn.IsNot ? " IS NOT NULL" : " IS NULL");
                 case BooleanTernaryExpression t:
@@ -193,7 +193,7 @@ namespace SqlServerStandIn.Engine
                         + Expr(t.SecondExpression) + " AND " + Expr(t.ThirdExpression);
                 case InPredicate i:
                     return Expr(i.Expression) + (i.NotDefined ? " NOT IN (" : " IN (")
-                        + (i.Subquery != null ? Query(i.Subquery.QueryExpression) : string.Join(", ", i.Values.Select(Expr))) + ")";
+                        + (i.Subquery != null ? Query(i.Subquery.QueryExpression) : string.Join(", ", i.Values.Select(v => Value(v, IsNumberColumn(i.Expression))))) + ")";
                 case LikePredicate l:
                     // string columns compare case-insensitively (collation tsql_ci, as SQL Server's default); LIKE needs ILIKE under "C"
                     return "CAST(" + Expr(l.FirstExpression) + " AS text) COLLATE \"C\"" + (l.NotDefined ? " NOT ILIKE " : " ILIKE ") + Expr(l.SecondExpression)
@@ -208,6 +208,13 @@ namespace SqlServerStandIn.Engine
         }
 
         // ---------------- scalar expressions ----------------
+
+        bool IsNumberColumn(ScalarExpression e) =>
+            e is ColumnReferenceExpression c && c.ColumnType == ColumnType.Regular && _cat.IsNumberColumn(c.MultiPartIdentifier.Identifiers.Last().Value);
+
+        /// <summary>A value meant for a number: SQL Server turns '' into 0 where PostgreSQL refuses it.</summary>
+        public string Value(ScalarExpression e, bool number) =>
+            number && e is StringLiteral s && s.Value.Trim().Length == 0 ? "0" : Expr(e);
 
         public string Expr(ScalarExpression e)
         {

@@ -57,6 +57,8 @@ namespace SqlServerStandIn.Engine
             if (t.Name is "char" or "nchar" or "binary" && t.Length == 0) t.Length = 1;
         }
 
+        public static bool IsNumber(string name) => name is "int" or "bigint" or "smallint" or "tinyint" or "bit" or "decimal" or "numeric" or "money" or "smallmoney" or "float" or "real";
+
         public static bool IsString(string name) => name is "char" or "varchar" or "nchar" or "nvarchar" or "text" or "ntext" or "sysname" or "xml";
 
         public static string PgType(TsqlType t) => t.Name switch
