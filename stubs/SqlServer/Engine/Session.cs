@@ -915,8 +915,8 @@ namespace SqlServerStandIn.Engine
             switch (e.SqlState)
             {
                 case "23505":
-                    return cons.EndsWith("_pkey")
-                        ? new TsqlException(2627, $"Violation of PRIMARY KEY constraint '{cons}'. Cannot insert duplicate key in object 'dbo.{table}'. {e.Detail}", 14)
+                    return cons.EndsWith("_pkey") || cons.EndsWith("_key")
+                        ? new TsqlException(2627, $"Violation of {(cons.EndsWith("_pkey") ? "PRIMARY" : "UNIQUE")} KEY constraint '{cons}'. Cannot insert duplicate key in object 'dbo.{table}'. {e.Detail}", 14)
                         : new TsqlException(2601, $"Cannot insert duplicate key row in object 'dbo.{table}' with unique index '{cons}'. {e.Detail}", 14);
                 case "23503":
                     return new TsqlException(547, $"The statement conflicted with the FOREIGN KEY constraint \"{cons}\". The conflict occurred in database \"CRMS\", table \"dbo.{table}\". {e.Detail}");
