@@ -169,7 +169,7 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
                     tab.Columns.Add(new CatColumn { Table = t, Name = r.GetString(1), Ordinal = r.GetInt32(2), Type = Types.Parse(r.GetString(3)), Nullable = r.GetBoolean(4), Identity = r.GetBoolean(5), Key = r.GetBoolean(6) });
                 }
             var byAttr = new Dictionary<(uint, short), CatColumn>();
-            using (var cmd = new NpgsqlCommand("SELECT c.oid, c.relname, a.attnum, a.attname FROM pg_class c JOIN pg_attribute a ON a.attrelid = c.oid WHERE c.relnamespace = 'public'::regnamespace AND c.relkind = 'r' AND a.attnum > 0", c))
+            using (var cmd = new NpgsqlCommand("SELECT c.oid, c.relname, a.attnum, a.attname FROM pg_class c JOIN pg_attribute a ON a.attrelid = c.oid WHERE c.relnamespace = 'public'::regnamespace AND c.relkind IN ('r', 'v') AND a.attnum > 0", c))
             using (var r = cmd.ExecuteReader())
                 while (r.Read())
                     if (tables.TryGetValue(r.GetString(1), out var tab))

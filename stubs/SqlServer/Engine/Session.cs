@@ -226,8 +226,15 @@ namespace SqlServerStandIn.Engine
                 case CreateViewStatement cv:
                     {
                         var t = NewTranslator(f);
-                        string sql = "CREATE VIEW " + t.Table(cv.SchemaObjectName) + (cv.Columns.Count > 0 ? "(" + string.Join(", ", cv.Columns.Select(Translator.Id)) + ")" : "") + " AS " + t.Select(cv.SelectStatement);
-                        Pg(sql, t.Args);
+                        string select = t.Select(cv.SelectStatement);
+                        Pg("CREATE VIEW " + t.Table(cv.SchemaObjectName) + (cv.Columns.Count > 0 ? "(" + string.Join(", ", cv.Columns.Select(Translator.Id)) + ")" : "") + " AS " + select, t.Args);
+                        // the view's columns keep the declared types of the columns they come from
+                        string view = Translator.TableName(cv.SchemaObjectName);
+                        ResultSet rs = null;
+                        Query(select, t.Args, r => rs = ReadResult(r, OutputNames(cv.SelectStatement.QueryExpression)), true);
+                        for (int i = 0; i < cv.Columns.Count && i < rs.Columns.Count; i++) rs.Columns[i].Name = cv.Columns[i].Value;
+                        SaveColumns(view, rs.Columns.Select(c => (c.Name, new TsqlType { Name = c.SqlType, Length = c.SqlType is "char" or "varchar" or "nchar" or "nvarchar" or "binary" or "varbinary" ? c.MaxLength : 0,
+                            Precision = c.Precision, Scale = c.Scale }, c.Nullable, false, false)).ToList());
                         break;
                     }
                 case CreateIndexStatement ci:
@@ -243,7 +250,12 @@ namespace SqlServerStandIn.Engine
                     _engine.Catalog.Reload(_c);
                     break;
                 case DropViewStatement dv:
-                    foreach (var o in dv.Objects) Pg("DROP VIEW " + (dv.IsIfExists ? "IF EXISTS " : "") + Translator.Id(o.BaseIdentifier), null);
+                    foreach (var o in dv.Objects)
+                    {
+                        Pg("DROP VIEW " + (dv.IsIfExists ? "IF EXISTS " : "") + Translator.Id(o.BaseIdentifier), null);
+                        Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, Translator.TableName(o)) });
+                    }
+                    _engine.Catalog.Reload(_c);
                     break;
                 case TruncateTableStatement tt: Pg("TRUNCATE TABLE " + Translator.Id(tt.TableName.BaseIdentifier), null); break;
                 case PredicateSetStatement ps:
@@ -560,8 +572,7 @@ namespace SqlServerStandIn.Engine
                 if (c is UniqueConstraintDefinition u && u.IsPrimaryKey) foreach (var k in u.Columns) keys.Add(k.Column.MultiPartIdentifier.Identifiers.Last().Value);
             foreach (var cd in ct.Definition.ColumnDefinitions)
                 if (cd.Constraints.Any(c => c is UniqueConstraintDefinition u && u.IsPrimaryKey)) keys.Add(cd.ColumnIdentifier.Value);
-            var catRows = new List<Variable[]>();
-            int ord = 0;
+            var catRows = new List<(string, TsqlType, bool, bool, bool)>();
             foreach (var cd in ct.Definition.ColumnDefinitions)
             {
                 if (cd.ComputedColumnExpression != null) throw Translator.Unsupported(cd);
@@ -588,8 +599,7 @@ namespace SqlServerStandIn.Engine
                         case CheckConstraintDefinition: break;
                     }
                 defs.Add(sb.ToString());
-                catRows.Add(new[] { new Variable("", null, name), new Variable("", null, cd.ColumnIdentifier.Value), new Variable("", "int", ++ord), new Variable("", null, type.ToString()),
-                    new Variable("", null, nullable ? "t" : "f"), new Variable("", null, identity ? "t" : "f"), new Variable("", null, keys.Contains(cd.ColumnIdentifier.Value) ? "t" : "f") });
+                catRows.Add((cd.ColumnIdentifier.Value, type, nullable, identity, keys.Contains(cd.ColumnIdentifier.Value)));
             }
             foreach (var c in ct.Definition.TableConstraints)
                 switch (c)
@@ -606,10 +616,18 @@ namespace SqlServerStandIn.Engine
             if (keys.Count == 1 && !ct.Definition.ColumnDefinitions.Any(cd => cd.Constraints.Any(c => c is UniqueConstraintDefinition u && u.IsPrimaryKey)))
                 defs.Add("PRIMARY KEY (" + Translator.Id(keys.First()) + ")");
             Pg("CREATE " + (temp ? "TEMP " : "") + "TABLE " + Translator.Id(name) + " (" + string.Join(", ", defs) + ")", t.Args);
-            if (temp) return;
-            Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, name) });
-            foreach (var row in catRows)
-                Pg("INSERT INTO _tsql_columns (tbl, col, ord, typ, nullable, is_identity, is_key) VALUES ($1, $2, $3, $4, $5::boolean, $6::boolean, $7::boolean)", row);
+            if (!temp) SaveColumns(name, catRows);
+        }
+
+        /// <summary>Keeps the declared T-SQL columns of a table or view in the catalog.</summary>
+        void SaveColumns(string table, List<(string name, TsqlType type, bool nullable, bool identity, bool key)> cols)
+        {
+            Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, table) });
+            int ord = 0;
+            foreach (var c in cols)
+                Pg("INSERT INTO _tsql_columns (tbl, col, ord, typ, nullable, is_identity, is_key) VALUES ($1, $2, $3, $4, $5::boolean, $6::boolean, $7::boolean)",
+                    new[] { new Variable("", null, table), new Variable("", null, c.name), new Variable("", "int", ++ord), new Variable("", null, c.type.ToString()),
+                            new Variable("", null, c.nullable ? "t" : "f"), new Variable("", null, c.identity ? "t" : "f"), new Variable("", null, c.key ? "t" : "f") });
             _engine.Catalog.Reload(_c);
         }
 
