@@ -215,9 +215,9 @@ namespace SqlServerStandIn.Engine
                 case BreakStatement: return Flow.Break;
                 case ContinueStatement: return Flow.Continue;
                 case ExecuteStatement ex: Execute(ex, f); break;
-                case CreateProcedureStatement cp: SaveProc(cp.ProcedureReference.Name, text.Substring(cp.StartOffset, cp.FragmentLength), true); break;
-                case AlterProcedureStatement ap: SaveProc(ap.ProcedureReference.Name, text.Substring(ap.StartOffset, ap.FragmentLength), false); break;
-                case CreateOrAlterProcedureStatement ca: SaveProc(ca.ProcedureReference.Name, text.Substring(ca.StartOffset, ca.FragmentLength), false); break;
+                case CreateProcedureStatement cp: SaveProc(cp.ProcedureReference.Name, text.Substring(cp.StartOffset, cp.FragmentLength)); break;
+                case AlterProcedureStatement ap: SaveProc(ap.ProcedureReference.Name, text.Substring(ap.StartOffset, ap.FragmentLength)); break;
+                case CreateOrAlterProcedureStatement ca: SaveProc(ca.ProcedureReference.Name, text.Substring(ca.StartOffset, ca.FragmentLength)); break;
                 case DropProcedureStatement dp:
                     foreach (var o in dp.Objects) Pg("DELETE FROM _tsql_procs WHERE name = $1", new[] { new Variable("", null, Translator.TableName(o)) });
                     break;
@@ -684,7 +684,7 @@ namespace SqlServerStandIn.Engine
 
         static string PlType(TsqlType t) => Types.IsString(t.Name) ? "text" : Types.PgType(t);
 
-        void SaveProc(SchemaObjectName name, string body, bool create)
+        void SaveProc(SchemaObjectName name, string body)
         {
             Pg("INSERT INTO _tsql_procs (name, body) VALUES ($1, $2) ON CONFLICT (name) DO UPDATE SET body = EXCLUDED.body",
                 new[] { new Variable("", null, Translator.TableName(name)), new Variable("", null, body) });
