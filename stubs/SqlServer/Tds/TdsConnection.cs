@@ -294,6 +294,7 @@ namespace SqlServerStandIn.Tds
                 var args = ps.Where(x => !x.isDefault || x.p.IsOutput).Select(x => x.p).ToList();
                 ok = Results(() => _session.ExecuteProcedure(name, args, Options), true, out error, out status, out outputs);
             }
+            _pendingDone = null;
             if (!ok) return false;
 
             _w.Byte(TokReturnStatus);
@@ -303,14 +304,24 @@ namespace SqlServerStandIn.Tds
                 string oname = o.Name ?? "";
                 int ordinal = ps.FindIndex(x => string.Equals(x.p.Name.TrimStart('@'), oname.TrimStart('@'), StringComparison.OrdinalIgnoreCase));
                 var type = ordinal >= 0 ? ps[ordinal].type : TdsType.ForValue(o.Value);
-                _w.Byte(TokReturnValue);
-                _w.UShort(Math.Max(ordinal, 0));
-                _w.BVarChar(ordinal >= 0 ? ps[ordinal].p.Name : oname.StartsWith("@") ? oname : "@" + oname);
-                _w.Byte(1);          // output parameter
-                _w.Int(0);           // user type
-                _w.UShort(1);        // flags: nullable
-                type.Write(_w);
-                type.WriteValue(_w, o.Value);
+                var t = new TdsWriter(null);
+                try
+                {
+                    t.Byte(TokReturnValue);
+                    t.UShort(Math.Max(ordinal, 0));
+                    t.BVarChar(ordinal >= 0 ? ps[ordinal].p.Name : oname.StartsWith("@") ? oname : "@" + oname);
+                    t.Byte(1);          // output parameter
+                    t.Int(0);           // user type
+                    t.UShort(1);        // flags: nullable
+                    type.Write(t);
+                    type.WriteValue(t, o.Value);
+                    t.CopyTo(_w);
+                }
+                catch (Exception ex) when (ex is FormatException or InvalidCastException or OverflowException)
+                {
+                    Error(new SqlError { Number = 8114, Message = $"Error converting output parameter {oname} to {type.SqlName}: {ex.Message}" });
+                    error = true;
+                }
             }
             SyncTransaction();
             Done(TokDoneProc, (error ? DoneError : 0) | (last ? 0 : DoneMore), 0, 0);
@@ -346,7 +357,8 @@ namespace SqlServerStandIn.Tds
                         case ResultSet rs:
                             if (rs.Columns.Count == 0) break;
                             FlushPendingDone();
-                            if (!WriteResultSet(rs)) return false;
+                            if (!WriteResultSet(rs, out var bad)) return false;
+                            if (bad != null) return Fail(bad, out error);
                             StatementDone(inProc, DoneCount, CmdSelect, rs.Rows.Count);
                             break;
                         case RowCount rc:
@@ -358,10 +370,7 @@ namespace SqlServerStandIn.Tds
                         case OutputValue ov: outputs.Add(ov.Param); break;
                         case SqlError err:
                             FlushPendingDone();
-                            Error(err);
-                            error = true;
-                            if (!inProc) _pendingDone = (DoneError, 0, 0);
-                            return true;
+                            return Fail(err, out error);
                     }
                 }
                 return true;
@@ -378,6 +387,14 @@ namespace SqlServerStandIn.Tds
             return ok && !error;
         }
 
+        bool Fail(SqlError err, out bool error)
+        {
+            Error(err);
+            error = true;
+            _pendingDone = (DoneError, 0, 0);   // a batch ends with it; a procedure call drops it
+            return true;
+        }
+
         void StatementDone(bool inProc, int status, int cmd, long count)
         {
             if (inProc) Done(TokDoneInProc, status | DoneMore, cmd, count);
@@ -390,18 +407,25 @@ namespace SqlServerStandIn.Tds
             _pendingDone = null;
         }
 
-        bool WriteResultSet(ResultSet rs)
+        /// <summary>Writes a result set; false when cancelled by attention. A value that does not fit its
+        /// column's type ends the rows with an error (each row is built apart, so the stream stays whole).</summary>
+        bool WriteResultSet(ResultSet rs, out SqlError bad)
         {
+            bad = null;
             var cols = rs.Columns;
-            var types = cols.Select((c, i) => TdsType.ForColumn(c, rs.Rows.Select(row => row[i]))).ToArray();
+            var types = new TdsType[cols.Count];
             _w.Byte(TokColMetadata);
             _w.UShort(cols.Count);
             for (int i = 0; i < cols.Count; i++)
             {
                 var c = cols[i];
+                // a column is sent NOT NULL only when no row holds a NULL in it
+                bool nullable = c.Nullable || rs.Rows.Any(row => row[i] == null || row[i] is DBNull);
+                types[i] = TdsType.ForColumn(c, rs.Rows.Select(row => row[i]));
+                if (!nullable) types[i] = types[i].NotNull();
                 bool updateable = c.BaseTable != null && !c.IsIdentity && !c.IsExpression;
-                int flags = (c.Nullable ? 0x1 : 0) | (updateable ? 0x4 : 0) | (c.IsIdentity ? 0x10 : 0)
-                          | (c.IsExpression ? 0x20 : 0) | (c.IsKey ? 0x4000 : 0);
+                int flags = (nullable ? 0x1 : 0) | (updateable ? 0x4 : 0) | (c.IsIdentity ? 0x10 : 0)
+                          | (c.IsExpression ? 0x20 : 0);
                 _w.Int(0);
                 _w.UShort(flags);
                 types[i].Write(_w);
@@ -435,11 +459,23 @@ namespace SqlServerStandIn.Tds
                 });
             }
             int n = 0;
+            var t = new TdsWriter(null);
             foreach (var row in rs.Rows)
             {
                 if ((++n & 63) == 0 && _cancel) return false;
-                _w.Byte(TokRow);
-                for (int i = 0; i < types.Length; i++) types[i].WriteValue(_w, row[i]);
+                t.Clear();
+                t.Byte(TokRow);
+                int i = 0;
+                try
+                {
+                    for (; i < types.Length; i++) types[i].WriteValue(t, row[i]);
+                }
+                catch (Exception ex) when (ex is FormatException or InvalidCastException or OverflowException or ArgumentException)
+                {
+                    bad = new SqlError { Number = 245, Message = $"Conversion failed for column '{cols[i].Name}' ({types[i].SqlName}): {ex.Message}" };
+                    return true;
+                }
+                t.CopyTo(_w);
             }
             return true;
         }
@@ -474,12 +510,12 @@ namespace SqlServerStandIn.Tds
             {
                 case 5:   // TM_BEGIN_XACT
                     r.Byte();   // isolation level
-                    Begin(r.BVarChar());
+                    Begin(XactName(r));
                     break;
                 case 7:   // TM_COMMIT_XACT
                 case 8:   // TM_ROLLBACK_XACT
                 {
-                    string name = r.BVarChar();
+                    string name = XactName(r);
                     bool beginAgain = !r.AtEnd && (r.Byte() & 1) != 0;
                     if (request == 8 && name.Length > 0 && name != _transactionName)
                     {   // rollback to a savepoint: the transaction stays open
@@ -490,12 +526,12 @@ namespace SqlServerStandIn.Tds
                     if (request == 7) _session.Commit(); else _session.Rollback();
                     TransactionEnv(request == 7 ? EnvCommitTran : EnvRollbackTran, 0, old);
                     _toldTransaction = 0;
-                    if (beginAgain) { r.Byte(); Begin(r.BVarChar()); }
+                    if (beginAgain) { r.Byte(); Begin(XactName(r)); }
                     break;
                 }
                 case 9:   // TM_SAVE_XACT
                 {
-                    string name = r.BVarChar();
+                    string name = XactName(r);
                     if (!RunTransactionSql($"SAVE TRANSACTION [{name}]")) return;
                     break;
                 }
@@ -504,6 +540,9 @@ namespace SqlServerStandIn.Tds
             Done(TokDone, 0, 0, 0);
             _w.Flush();
         }
+
+        /// <summary>A transaction name in a transaction manager request: its length is in bytes.</summary>
+        static string XactName(TdsReader r) => r.AtEnd ? "" : r.Unicode(r.Byte() / 2);
 
         void Begin(string name)
         {

@@ -102,7 +102,9 @@ namespace SqlServerStandIn.Tds
         }
 
         public int Count => _len;
-        public byte[] ToArray() => _buf.AsSpan(0, _len).ToArray();
+        public void Clear() => _len = 0;
+        /// <summary>Copies what this buffer writer holds to another writer.</summary>
+        public void CopyTo(TdsWriter w) => w.Bytes(_buf.AsSpan(0, _len));
 
         public void Bytes(ReadOnlySpan<byte> v)
         {

@@ -38,6 +38,25 @@ namespace SqlServerStandIn.Tds
         bool IsLong => Type is Text or NText or Image;
         public bool IsPlp => (IsUShortLen && Length == 0xFFFF) || Type == Xml;
 
+        static byte NullableOf(byte t) => t switch
+        {
+            Int1 or Int2 or Int4 or Int8 => IntN, Bit => BitN, Flt4 or Flt8 => FltN,
+            Money or Money4 => MoneyN, DateTime or DateTim4 => DateTimN, _ => t
+        };
+
+        /// <summary>The type for a NOT NULL column: SqlClient reads such a column in its fixed-length form
+        /// (INT4 rather than INTN, ...), without a length byte before each value.</summary>
+        public TdsType NotNull()
+        {
+            byte t = Type switch
+            {
+                IntN => Length switch { 1 => Int1, 2 => Int2, 4 => Int4, _ => Int8 },
+                BitN => Bit, FltN => Length == 4 ? Flt4 : Flt8, MoneyN => Length == 4 ? Money4 : Money,
+                DateTimN => Length == 4 ? DateTim4 : DateTime, _ => Type
+            };
+            return t == Type ? this : new TdsType { Type = t, Length = FixedLength(t) };
+        }
+
         static int FixedLength(byte t) => t switch
         {
             Null => 0, Int1 or Bit => 1, Int2 => 2, Int4 or DateTim4 or Flt4 or Money4 => 4,
@@ -315,49 +334,57 @@ namespace SqlServerStandIn.Tds
                 w.UShort(b.Length); w.Bytes(b);
                 return;
             }
-            if (isNull) { w.Byte(0); return; }
             var ci = CultureInfo.InvariantCulture;
+            byte kind = NullableOf(Type);
+            if (kind is IntN or BitN or FltN or MoneyN or DateTimN)
+            {
+                int len = FixedLength(Type);
+                if (len < 0)
+                {
+                    if (isNull) { w.Byte(0); return; }
+                    w.Byte((byte)(len = Length));
+                }
+                else if (isNull) throw new InvalidCastException("NULL in a NOT NULL column");
+                switch (kind)
+                {
+                    case IntN:
+                        if (len == 1) w.Byte(Convert.ToByte(v, ci));
+                        else if (len == 2) w.UShort(Convert.ToInt16(v, ci));
+                        else if (len == 4) w.Int(Convert.ToInt32(v, ci));
+                        else w.Long(Convert.ToInt64(v, ci));
+                        break;
+                    case BitN: w.Byte(Convert.ToBoolean(v, ci) ? (byte)1 : (byte)0); break;
+                    case FltN:
+                        if (len == 4) w.Int(BitConverter.SingleToInt32Bits(Convert.ToSingle(v, ci)));
+                        else w.Long(BitConverter.DoubleToInt64Bits(Convert.ToDouble(v, ci)));
+                        break;
+                    case MoneyN:
+                        long m = (long)Math.Round(Convert.ToDecimal(v, ci) * 10000m);
+                        if (len == 4) w.Int(checked((int)m));
+                        else { w.Int((int)(m >> 32)); w.Int((int)m); }
+                        break;
+                    case DateTimN:
+                        var dt = Convert.ToDateTime(v, ci);
+                        if (len == 4)
+                        {
+                            var sm = dt.AddSeconds(30);   // smalldatetime rounds to the minute
+                            w.UShort((sm.Date - Base1900).Days);
+                            w.UShort((int)sm.TimeOfDay.TotalMinutes);
+                        }
+                        else
+                        {
+                            int days = (dt.Date - Base1900).Days;
+                            long ticks = (long)Math.Round(dt.TimeOfDay.Ticks * 300m / 10_000_000m);
+                            if (ticks >= 300L * 86400) { days++; ticks = 0; }
+                            w.Int(days); w.Int((int)ticks);
+                        }
+                        break;
+                }
+                return;
+            }
+            if (isNull) { w.Byte(0); return; }
             switch (Type)
             {
-                case IntN:
-                    w.Byte((byte)Length);
-                    switch (Length)
-                    {
-                        case 1: w.Byte(Convert.ToByte(v, ci)); break;
-                        case 2: w.UShort(Convert.ToInt16(v, ci)); break;
-                        case 4: w.Int(Convert.ToInt32(v, ci)); break;
-                        default: w.Long(Convert.ToInt64(v, ci)); break;
-                    }
-                    break;
-                case BitN: w.Byte(1); w.Byte(Convert.ToBoolean(v, ci) ? (byte)1 : (byte)0); break;
-                case FltN:
-                    w.Byte((byte)Length);
-                    if (Length == 4) w.Int(BitConverter.SingleToInt32Bits(Convert.ToSingle(v, ci)));
-                    else w.Long(BitConverter.DoubleToInt64Bits(Convert.ToDouble(v, ci)));
-                    break;
-                case MoneyN:
-                    long m = (long)Math.Round(Convert.ToDecimal(v, ci) * 10000m);
-                    w.Byte((byte)Length);
-                    if (Length == 4) w.Int((int)m);
-                    else { w.Int((int)(m >> 32)); w.Int((int)m); }
-                    break;
-                case DateTimN:
-                    var dt = Convert.ToDateTime(v, ci);
-                    w.Byte((byte)Length);
-                    if (Length == 4)
-                    {
-                        var sm = dt.AddSeconds(30);   // smalldatetime rounds to the minute
-                        w.UShort((sm.Date - Base1900).Days);
-                        w.UShort((int)sm.TimeOfDay.TotalMinutes);
-                    }
-                    else
-                    {
-                        int days = (dt.Date - Base1900).Days;
-                        long ticks = (long)Math.Round(dt.TimeOfDay.Ticks * 300m / 10_000_000m);
-                        if (ticks >= 300L * 86400) { days++; ticks = 0; }
-                        w.Int(days); w.Int((int)ticks);
-                    }
-                    break;
                 case DecimalN: case NumericN: WriteDecimal(w, Convert.ToDecimal(v, ci)); break;
                 case Guid:
                     w.Byte(16);
