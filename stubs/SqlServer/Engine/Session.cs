@@ -29,6 +29,7 @@ namespace SqlServerStandIn.Engine
         bool _noCount, _fmtOnly, _noBrowse;
         List<ExecResult> _out;
         bool _schemaOnly;
+        int _tryDepth;
 
         public Session(PgEngine engine)
         {
@@ -103,6 +104,8 @@ namespace SqlServerStandIn.Engine
             try { a(); }
             catch (TsqlException e) { _error = e.Number; _out.Add(new SqlError { Number = e.Number, Severity = e.Severity, Message = e.Message }); }
             catch (PostgresException e) { var t = Map(e); _error = t.Number; _out.Add(new SqlError { Number = t.Number, Message = t.Message }); }
+            catch (Exception e) when (e is InvalidCastException or FormatException or OverflowException or ArgumentException or InvalidOperationException)
+            { _error = 8180; _out.Add(new SqlError { Number = 8180, Message = e.Message }); }
         }
 
         // ---------------- parsing ----------------
@@ -151,7 +154,7 @@ namespace SqlServerStandIn.Engine
         {
             if (s is InsertStatement or UpdateStatement or DeleteStatement)
                 try { var r = Exec1(s, f, text); _error = 0; return r; }
-                catch (TsqlException e) when (StatementErrors.Contains(e.Number))
+                catch (TsqlException e) when (StatementErrors.Contains(e.Number) && _tryDepth == 0)
                 {
                     _error = e.Number; _rowCount = 0;
                     _out.Add(new SqlError { Number = e.Number, Severity = e.Severity, Message = e.Message, Procedure = f.Proc });
@@ -212,9 +215,9 @@ namespace SqlServerStandIn.Engine
                 case BreakStatement: return Flow.Break;
                 case ContinueStatement: return Flow.Continue;
                 case ExecuteStatement ex: Execute(ex, f); break;
-                case CreateProcedureStatement cp: SaveProc(cp.ProcedureReference.Name, text.Substring(cp.StartOffset, cp.FragmentLength), true); break;
-                case AlterProcedureStatement ap: SaveProc(ap.ProcedureReference.Name, text.Substring(ap.StartOffset, ap.FragmentLength), false); break;
-                case CreateOrAlterProcedureStatement ca: SaveProc(ca.ProcedureReference.Name, text.Substring(ca.StartOffset, ca.FragmentLength), false); break;
+                case CreateProcedureStatement cp: SaveProc(cp.ProcedureReference.Name, text.Substring(cp.StartOffset, cp.FragmentLength)); break;
+                case AlterProcedureStatement ap: SaveProc(ap.ProcedureReference.Name, text.Substring(ap.StartOffset, ap.FragmentLength)); break;
+                case CreateOrAlterProcedureStatement ca: SaveProc(ca.ProcedureReference.Name, text.Substring(ca.StartOffset, ca.FragmentLength)); break;
                 case DropProcedureStatement dp:
                     foreach (var o in dp.Objects) Pg("DELETE FROM _tsql_procs WHERE name = $1", new[] { new Variable("", null, Translator.TableName(o)) });
                     break;
@@ -223,8 +226,15 @@ namespace SqlServerStandIn.Engine
                 case CreateViewStatement cv:
                     {
                         var t = NewTranslator(f);
-                        string sql = "CREATE VIEW " + t.Table(cv.SchemaObjectName) + (cv.Columns.Count > 0 ? "(" + string.Join(", ", cv.Columns.Select(Translator.Id)) + ")" : "") + " AS " + t.Select(cv.SelectStatement);
-                        Pg(sql, t.Args);
+                        string select = t.Select(cv.SelectStatement);
+                        Pg("CREATE VIEW " + t.Table(cv.SchemaObjectName) + (cv.Columns.Count > 0 ? "(" + string.Join(", ", cv.Columns.Select(Translator.Id)) + ")" : "") + " AS " + select, t.Args);
+                        // the view's columns keep the declared types of the columns they come from
+                        string view = Translator.TableName(cv.SchemaObjectName);
+                        ResultSet rs = null;
+                        Query(select, t.Args, r => rs = ReadResult(r, OutputNames(cv.SelectStatement.QueryExpression)), true);
+                        for (int i = 0; i < cv.Columns.Count && i < rs.Columns.Count; i++) rs.Columns[i].Name = cv.Columns[i].Value;
+                        SaveColumns(view, rs.Columns.Select(c => (c.Name, new TsqlType { Name = c.SqlType, Length = c.SqlType is "char" or "varchar" or "nchar" or "nvarchar" or "binary" or "varbinary" ? c.MaxLength : 0,
+                            Precision = c.Precision, Scale = c.Scale }, c.Nullable, false, false)).ToList());
                         break;
                     }
                 case CreateIndexStatement ci:
@@ -240,7 +250,12 @@ namespace SqlServerStandIn.Engine
                     _engine.Catalog.Reload(_c);
                     break;
                 case DropViewStatement dv:
-                    foreach (var o in dv.Objects) Pg("DROP VIEW " + (dv.IsIfExists ? "IF EXISTS " : "") + Translator.Id(o.BaseIdentifier), null);
+                    foreach (var o in dv.Objects)
+                    {
+                        Pg("DROP VIEW " + (dv.IsIfExists ? "IF EXISTS " : "") + Translator.Id(o.BaseIdentifier), null);
+                        Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, Translator.TableName(o)) });
+                    }
+                    _engine.Catalog.Reload(_c);
                     break;
                 case TruncateTableStatement tt: Pg("TRUNCATE TABLE " + Translator.Id(tt.TableName.BaseIdentifier), null); break;
                 case PredicateSetStatement ps:
@@ -259,10 +274,12 @@ namespace SqlServerStandIn.Engine
                 case PrintStatement p: _out.Add(new InfoMessage { Number = 0, Message = Convert.ToString(Eval(p.Expression, f), CultureInfo.InvariantCulture) }); break;
                 case RaiseErrorStatement re: RaiseError(re, f); break;
                 case TryCatchStatement tc:
-                    try { return Run(tc.TryStatements.Statements, f, text); }
-                    catch (Exception e) when (e is TsqlException or PostgresException)
                     {
-                        var m = e as TsqlException ?? Map((PostgresException)e);
+                        TsqlException m;
+                        _tryDepth++;
+                        try { return Run(tc.TryStatements.Statements, f, text); }
+                        catch (Exception e) when (e is TsqlException or PostgresException) { m = e as TsqlException ?? Map((PostgresException)e); }
+                        finally { _tryDepth--; }
                         _error = m.Number;
                         f.Vars["@@error_message"] = new Variable("@@error_message", "nvarchar(4000)", m.Message);
                         f.Vars["@@error_number"] = new Variable("@@error_number", "int", m.Number);
@@ -289,6 +306,8 @@ namespace SqlServerStandIn.Engine
                 case "@@spid": return new Variable(name, "int", 51);
                 case "@@version": return new Variable(name, "nvarchar(200)", "Microsoft SQL Server 2008 (stand-in on PostgreSQL)");
                 case "@@servername": return new Variable(name, "nvarchar(128)", "CRMS");
+                case "@@error_message": return new Variable(name, "nvarchar(4000)", DBNull.Value);
+                case "@@error_number": return new Variable(name, "int", DBNull.Value);
             }
             return null;
         }
@@ -462,7 +481,9 @@ namespace SqlServerStandIn.Engine
             {
                 case ValuesInsertSource v when v.IsDefaultValues: sb.Append(" DEFAULT VALUES"); break;
                 case ValuesInsertSource v:
-                    sb.Append(" VALUES ").Append(string.Join(", ", v.RowValues.Select(rv => "(" + string.Join(", ", rv.ColumnValues.Select(t.Expr)) + ")")));
+                    var targets = cols.Count > 0 ? cols.Select(c => cat?.Columns.FirstOrDefault(x => x.Name.Equals(c, StringComparison.OrdinalIgnoreCase))).ToList() : cat?.Columns.Cast<CatColumn>().ToList();
+                    sb.Append(" VALUES ").Append(string.Join(", ", v.RowValues.Select(rv => "(" + string.Join(", ", rv.ColumnValues.Select((x, i) =>
+                        t.Value(x, targets != null && i < targets.Count && targets[i] != null && Types.IsNumber(targets[i].Type.Name)))) + ")")));
                     break;
                 case SelectInsertSource s: sb.Append(' ').Append(t.Query(s.Select)); break;
                 default: throw Translator.Unsupported(ins.InsertSource);
@@ -515,7 +536,8 @@ namespace SqlServerStandIn.Engine
             {
                 if (!(sc is AssignmentSetClause a) || a.Column == null) throw Translator.Unsupported(sc);
                 string col = Translator.Id(a.Column.MultiPartIdentifier.Identifiers.Last());
-                string val = t.Expr(a.NewValue);
+                var target = _engine.Catalog.Table(table)?.Columns.FirstOrDefault(x => x.Name.Equals(a.Column.MultiPartIdentifier.Identifiers.Last().Value, StringComparison.OrdinalIgnoreCase));
+                string val = t.Value(a.NewValue, target != null && Types.IsNumber(target.Type.Name));
                 if (a.AssignmentKind == AssignmentKind.AddEquals) val = t.Expr(a.Column) + " + " + val;
                 sets.Add(col + " = " + val);
             }
@@ -550,8 +572,7 @@ namespace SqlServerStandIn.Engine
                 if (c is UniqueConstraintDefinition u && u.IsPrimaryKey) foreach (var k in u.Columns) keys.Add(k.Column.MultiPartIdentifier.Identifiers.Last().Value);
             foreach (var cd in ct.Definition.ColumnDefinitions)
                 if (cd.Constraints.Any(c => c is UniqueConstraintDefinition u && u.IsPrimaryKey)) keys.Add(cd.ColumnIdentifier.Value);
-            var catRows = new List<Variable[]>();
-            int ord = 0;
+            var catRows = new List<(string, TsqlType, bool, bool, bool)>();
             foreach (var cd in ct.Definition.ColumnDefinitions)
             {
                 if (cd.ComputedColumnExpression != null) throw Translator.Unsupported(cd);
@@ -578,8 +599,7 @@ namespace SqlServerStandIn.Engine
                         case CheckConstraintDefinition: break;
                     }
                 defs.Add(sb.ToString());
-                catRows.Add(new[] { new Variable("", null, name), new Variable("", null, cd.ColumnIdentifier.Value), new Variable("", "int", ++ord), new Variable("", null, type.ToString()),
-                    new Variable("", null, nullable ? "t" : "f"), new Variable("", null, identity ? "t" : "f"), new Variable("", null, keys.Contains(cd.ColumnIdentifier.Value) ? "t" : "f") });
+                catRows.Add((cd.ColumnIdentifier.Value, type, nullable, identity, keys.Contains(cd.ColumnIdentifier.Value)));
             }
             foreach (var c in ct.Definition.TableConstraints)
                 switch (c)
@@ -596,10 +616,18 @@ namespace SqlServerStandIn.Engine
             if (keys.Count == 1 && !ct.Definition.ColumnDefinitions.Any(cd => cd.Constraints.Any(c => c is UniqueConstraintDefinition u && u.IsPrimaryKey)))
                 defs.Add("PRIMARY KEY (" + Translator.Id(keys.First()) + ")");
             Pg("CREATE " + (temp ? "TEMP " : "") + "TABLE " + Translator.Id(name) + " (" + string.Join(", ", defs) + ")", t.Args);
-            if (temp) return;
-            Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, name) });
-            foreach (var row in catRows)
-                Pg("INSERT INTO _tsql_columns (tbl, col, ord, typ, nullable, is_identity, is_key) VALUES ($1, $2, $3, $4, $5::boolean, $6::boolean, $7::boolean)", row);
+            if (!temp) SaveColumns(name, catRows);
+        }
+
+        /// <summary>Keeps the declared T-SQL columns of a table or view in the catalog.</summary>
+        void SaveColumns(string table, List<(string name, TsqlType type, bool nullable, bool identity, bool key)> cols)
+        {
+            Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, table) });
+            int ord = 0;
+            foreach (var c in cols)
+                Pg("INSERT INTO _tsql_columns (tbl, col, ord, typ, nullable, is_identity, is_key) VALUES ($1, $2, $3, $4, $5::boolean, $6::boolean, $7::boolean)",
+                    new[] { new Variable("", null, table), new Variable("", null, c.name), new Variable("", "int", ++ord), new Variable("", null, c.type.ToString()),
+                            new Variable("", null, c.nullable ? "t" : "f"), new Variable("", null, c.identity ? "t" : "f"), new Variable("", null, c.key ? "t" : "f") });
             _engine.Catalog.Reload(_c);
         }
 
@@ -656,7 +684,7 @@ namespace SqlServerStandIn.Engine
 
         static string PlType(TsqlType t) => Types.IsString(t.Name) ? "text" : Types.PgType(t);
 
-        void SaveProc(SchemaObjectName name, string body, bool create)
+        void SaveProc(SchemaObjectName name, string body)
         {
             Pg("INSERT INTO _tsql_procs (name, body) VALUES ($1, $2) ON CONFLICT (name) DO UPDATE SET body = EXCLUDED.body",
                 new[] { new Variable("", null, Translator.TableName(name)), new Variable("", null, body) });
@@ -846,6 +874,7 @@ namespace SqlServerStandIn.Engine
             msg = Regex.Replace(msg, @"%[-+ 0#]*\d*(?:\.\d+)?[dis]|%%", m => m.Value == "%%" ? "%" : k < args.Count ? Convert.ToString(args[k++], CultureInfo.InvariantCulture) : "(null)");
             int number = first is string ? 50000 : Convert.ToInt32(first);
             if (sev <= 10) _out.Add(new InfoMessage { Number = number, Message = msg });
+            else if (_tryDepth > 0) throw new TsqlException(number, msg, (byte)sev);
             else { _error = number; _out.Add(new SqlError { Number = number, Severity = (byte)sev, State = (byte)state, Message = msg, Procedure = f.Proc }); }
         }
 
@@ -904,8 +933,8 @@ namespace SqlServerStandIn.Engine
             switch (e.SqlState)
             {
                 case "23505":
-                    return cons.EndsWith("_pkey")
-                        ? new TsqlException(2627, $"Violation of PRIMARY KEY constraint '{cons}'. Cannot insert duplicate key in object 'dbo.{table}'. {e.Detail}", 14)
+                    return cons.EndsWith("_pkey") || cons.EndsWith("_key")
+                        ? new TsqlException(2627, $"Violation of {(cons.EndsWith("_pkey") ? "PRIMARY" : "UNIQUE")} KEY constraint '{cons}'. Cannot insert duplicate key in object 'dbo.{table}'. {e.Detail}", 14)
                         : new TsqlException(2601, $"Cannot insert duplicate key row in object 'dbo.{table}' with unique index '{cons}'. {e.Detail}", 14);
                 case "23503":
                     return new TsqlException(547, $"The statement conflicted with the FOREIGN KEY constraint \"{cons}\". The conflict occurred in database \"CRMS\", table \"dbo.{table}\". {e.Detail}");

@@ -75,10 +75,14 @@ namespace SqlServerStandIn.Engine
                     {
                         BinaryQueryExpressionType.Union => "UNION", BinaryQueryExpressionType.Except => "EXCEPT", _ => "INTERSECT"
                     };
-                    return Query(b.FirstQueryExpression) + " " + op + (b.All ? " ALL " : " ") + Query(b.SecondQueryExpression) + OrderBy(b.OrderByClause);
+                    return Operand(b.FirstQueryExpression) + " " + op + (b.All ? " ALL " : " ") + Operand(b.SecondQueryExpression) + OrderBy(b.OrderByClause);
             }
             throw Unsupported(q);
         }
+
+        // a UNION member with its own TOP (LIMIT) or ORDER BY needs parentheses in PostgreSQL
+        string Operand(QueryExpression q) =>
+            q is QuerySpecification qs && (qs.TopRowFilter != null || qs.OrderByClause != null) ? "(" + Query(q) + ")" : Query(q);
 
         /// <summary>SELECT list; with assign != null, variable assignments are collected there (SELECT @v = ...).</summary>
         public string QuerySpec(QuerySpecification q, List<string> assign)
@@ -181,7 +185,7 @@ namespace SqlServerStandIn.Engine
                         BooleanComparisonType.NotLessThan => ">=", BooleanComparisonType.NotGreaterThan => "<=",
                         _ => throw Unsupported(c)
                     };
-                    return Expr(c.FirstExpression) + " " + op + " " + Expr(c.SecondExpression);
+                    return Value(c.FirstExpression, IsNumberColumn(c.SecondExpression)) + " " + op + " " + Value(c.SecondExpression, IsNumberColumn(c.FirstExpression));
                 case BooleanIsNullExpression isn:
                     return (isn.Expression is VariableReference iv ? TypedParam(iv.Name) : Expr(isn.Expression)) + (isn.IsNot ? " IS NOT NULL" : " IS NULL");
                 case BooleanTernaryExpression t:
@@ -189,7 +193,7 @@ namespace SqlServerStandIn.Engine
                         + Expr(t.SecondExpression) + " AND " + Expr(t.ThirdExpression);
                 case InPredicate i:
                     return Expr(i.Expression) + (i.NotDefined ? " NOT IN (" : " IN (")
-                        + (i.Subquery != null ? Query(i.Subquery.QueryExpression) : string.Join(", ", i.Values.Select(Expr))) + ")";
+                        + (i.Subquery != null ? Query(i.Subquery.QueryExpression) : string.Join(", ", i.Values.Select(v => Value(v, IsNumberColumn(i.Expression))))) + ")";
                 case LikePredicate l:
                     // string columns compare case-insensitively (collation tsql_ci, as SQL Server's default); LIKE needs ILIKE under "C"
                     return "CAST(" + Expr(l.FirstExpression) + " AS text) COLLATE \"C\"" + (l.NotDefined ? " NOT ILIKE " : " ILIKE ") + Expr(l.SecondExpression)
@@ -204,6 +208,13 @@ namespace SqlServerStandIn.Engine
         }
 
         // ---------------- scalar expressions ----------------
+
+        bool IsNumberColumn(ScalarExpression e) =>
+            e is ColumnReferenceExpression c && c.ColumnType == ColumnType.Regular && _cat.IsNumberColumn(c.MultiPartIdentifier.Identifiers.Last().Value);
+
+        /// <summary>A value meant for a number: SQL Server turns '' into 0 where PostgreSQL refuses it.</summary>
+        public string Value(ScalarExpression e, bool number) =>
+            number && e is StringLiteral s && s.Value.Trim().Length == 0 ? "0" : Expr(e);
 
         public string Expr(ScalarExpression e)
         {
@@ -355,6 +366,10 @@ namespace SqlServerStandIn.Engine
                     return "CAST(count(" + arg + ")" + over + " AS " + (name == "count" ? "int" : "bigint") + ")";
                 case "object_id":
                     return "CAST(to_regclass(tsql_objname(" + T(0) + ")) AS oid)";
+                case "error_message": return Param("@@error_message");
+                case "error_number": return Param("@@error_number");
+                case "error_severity": return "16";
+                case "error_state": case "error_line": return "1";
                 case "db_name": return "'CRMS'";
                 case "user_name": case "suser_sname": case "system_user": case "host_name": case "app_name": return "'dbo'";
             }
