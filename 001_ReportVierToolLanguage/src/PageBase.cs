@@ -939,12 +939,12 @@ public class PageBase : System.Web.UI.Page
     /// </summary>
     /// <param name="dt"></param>
     /// <param name="columns">指定列的名字，空值为缺省列名转换</param>
-    protected void GetMutillanguageDataTable(DataTable dt, string[] columns)
+    protected void GetMutillanguageDataTable(DataTable dt, params string[] columns)
     {
         MutiLanguageHelper.GetMutillanguageDataTable(dt, columns);
     }
 
-    protected void GetMutillanguageDataTable(DataSet ds, string[] columns)
+    protected void GetMutillanguageDataTable(DataSet ds, params string[] columns)
     {
         MutiLanguageHelper.GetMutillanguageDataTable(ds, columns);
     }
@@ -954,17 +954,17 @@ public class PageBase : System.Web.UI.Page
     /// </summary>
     /// <param name="dt"></param>
     /// <param name="columns">指定列的名字</param>
-    protected void GetMutillanguageDataTableWithColon(DataSet ds, string[] columns)
+    protected void GetMutillanguageDataTableWithColon(DataSet ds, params string[] columns)
     {
         MutiLanguageHelper.GetMutillanguageDataTableWithColon(ds, columns);
     }
 
-    protected void GetMutillanguageDataTableWithColon(DataTable dt, string[] columns)
+    protected void GetMutillanguageDataTableWithColon(DataTable dt, params string[] columns)
     {
         MutiLanguageHelper.GetMutillanguageDataTableWithColon(dt, columns);
     }
 
-    protected void GetMutillanguageDataTableforsomefield(DataTable dt, string[] columns)
+    protected void GetMutillanguageDataTableforsomefield(DataTable dt, params string[] columns)
     {
         MutiLanguageHelper.GetMutillanguageDataTableforsomefield(dt, columns);
     }

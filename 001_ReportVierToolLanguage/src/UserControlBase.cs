@@ -215,7 +215,7 @@ public class UserControlBase : UserControl
     /// </summary>
     /// <param name="dt">要绑定的表</param>
     /// <param name="columns">列名称集合</param>
-    protected void GetMutillanguageDataTable(DataTable dt, string[] columns)
+    protected void GetMutillanguageDataTable(DataTable dt, params string[] columns)
     {
         MutiLanguageHelper.GetMutillanguageDataTable(dt, columns);
     }
@@ -226,7 +226,7 @@ public class UserControlBase : UserControl
     /// </summary>
     /// <param name="ds">要绑定的dataset</param>
     /// <param name="columns">列名称集合</param>
-    protected void GetMutillanguageDataTable(DataSet ds, string[] columns)
+    protected void GetMutillanguageDataTable(DataSet ds, params string[] columns)
     {
         MutiLanguageHelper.GetMutillanguageDataTable(ds, columns);
     }
