@@ -174,7 +174,7 @@ public partial class SystemSetting_CountryList : PageBase
 
         LanguageSetBA languageBLLObj = new LanguageSetBA();
         string err = "";
-        DataSet lanDS = languageBLLObj.GetAllValidLanguage(out err);
+        DataSet lanDS = languageBLLObj.GetAllValidLanguage(ref err);
         //defaultLan_ID应该根据登录ID返回不同的语言
         string defaultLan_ID = UserInfo.LAN_ID;
 
