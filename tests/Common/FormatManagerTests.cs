@@ -1,10 +1,9 @@
 using System;
-using System.Data.SqlClient;
 using System.Globalization;
 using System.Threading;
 using System.Web.UI.WebControls;
 using Lorrolio.CRMS.BLL.CRMSetting;
-using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.BLL.SystemSetting;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Common
@@ -15,7 +14,7 @@ namespace Lorrolio.CRMS.Tests.Common
         private static void SetDecimalNum(string value)
         {
             // What the decimal places screen (DecimalNumSet) saves, followed by its cache reset.
-            SqlHelper.GetInstance().ExecuteNonqueryWithParam("UPDATE SYS_INFO SET SYS_VALUE = @v WHERE SYS_ID = 28", new SqlParameter("@v", value));
+            Assert.Equal(1, new SysInfoBL().Update(28, value));
             new CRMSettingsManager().RemoveSettingsCache();
         }
 

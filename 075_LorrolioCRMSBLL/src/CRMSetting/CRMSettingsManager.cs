@@ -1,7 +1,9 @@
 using System;
 using System.Data;
-using Lorrolio.CRMS.DAL.SystemSetting;
+using Lorrolio.CRMS.BLL.SystemSetting;
+using Lorrolio.CRMS.DAL.Studio;
 using Lorrolio.CRMS.Entities;
+using Lorrolio.CRMS.Entities.Studio;
 using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.CRMSetting
@@ -17,8 +19,6 @@ namespace Lorrolio.CRMS.BLL.CRMSetting
         private static readonly object syncRoot = new object();
         private static CRMSettings cache;
 
-        private CRMSettingsDA dal = new CRMSettingsDA();
-
         /// <summary>
         /// 取得所有设定
         /// </summary>
@@ -30,37 +30,35 @@ namespace Lorrolio.CRMS.BLL.CRMSetting
                 return settings;
             }
             settings = new CRMSettings();
-            foreach (DataRow dr in dal.GetSysInfo().Rows)
+            SysInfoBL sysInfoBl = new SysInfoBL();
+
+            string[] parts = GetValues(sysInfoBl, SYS_ADVANCED_SEARCH);
+            if (parts != null)
             {
-                int id = Convert.ToInt32(dr["SYS_ID"]);
-                string value = dr["SYS_VALUE"] == DBNull.Value ? "" : dr["SYS_VALUE"].ToString().Trim();
-                if (value == "")
+                settings.AdvancedSearchExpandOrNot = ToInt(parts[0], settings.AdvancedSearchExpandOrNot);
+            }
+            // "金额,数量"，例如 "2,3"
+            parts = GetValues(sysInfoBl, SYS_DECIMAL_NUM);
+            if (parts != null)
+            {
+                settings.DeicmalNumForCurrency = ToInt(parts[0], settings.DeicmalNumForCurrency);
+                if (parts.Length > 1)
                 {
-                    continue;
-                }
-                string[] parts = value.Split(',');
-                if (id == SYS_ADVANCED_SEARCH)
-                {
-                    settings.AdvancedSearchExpandOrNot = ToInt(parts[0], settings.AdvancedSearchExpandOrNot);
-                }
-                else if (id == SYS_DECIMAL_NUM)
-                {
-                    // "金额,数量"，例如 "2,3"
-                    settings.DeicmalNumForCurrency = ToInt(parts[0], settings.DeicmalNumForCurrency);
-                    if (parts.Length > 1)
-                    {
-                        settings.DeicmalNumForQty = ToInt(parts[1], settings.DeicmalNumForQty);
-                    }
-                }
-                else if (id == (int)ConstantEnum.CRMSettingsEnum.CustSearch)
-                {
-                    // "客户名称,电话,联系人"
-                    settings.CustSearch_CustNameMinLength = ToInt(parts[0], 0);
-                    settings.CustSearch_PhoneMinLength = parts.Length > 1 ? ToInt(parts[1], 0) : 0;
-                    settings.CustSearch_ContactMinLength = parts.Length > 2 ? ToInt(parts[2], 0) : 0;
+                    settings.DeicmalNumForQty = ToInt(parts[1], settings.DeicmalNumForQty);
                 }
             }
-            settings.UsePromptRightCornerFg = dal.GetEnabledRemindCount() > 0;
+            // "客户名称,电话,联系人"
+            parts = GetValues(sysInfoBl, (int)ConstantEnum.CRMSettingsEnum.CustSearch);
+            if (parts != null)
+            {
+                settings.CustSearch_CustNameMinLength = ToInt(parts[0], 0);
+                settings.CustSearch_PhoneMinLength = parts.Length > 1 ? ToInt(parts[1], 0) : 0;
+                settings.CustSearch_ContactMinLength = parts.Length > 2 ? ToInt(parts[2], 0) : 0;
+            }
+            // 有启用的提醒设定时用右下角提醒
+            SetRemidData remind = new SetRemidDA().SelectAll();
+            settings.UsePromptRightCornerFg = remind.Tables[SetRemidData.SETREMID_TABLE].Select(SetRemidData.SR_FG + " = 1").Length > 0;
+
             lock (syncRoot)
             {
                 cache = settings;
@@ -77,6 +75,16 @@ namespace Lorrolio.CRMS.BLL.CRMSetting
             {
                 cache = null;
             }
+        }
+
+        private static string[] GetValues(SysInfoBL sysInfoBl, int sysId)
+        {
+            SysInfo info = sysInfoBl.Select(sysId);
+            if (info == null || string.IsNullOrEmpty(info.Sys_Value) || info.Sys_Value.Trim() == "")
+            {
+                return null;
+            }
+            return info.Sys_Value.Trim().Split(',');
         }
 
         private static int ToInt(string value, int defaultValue)
