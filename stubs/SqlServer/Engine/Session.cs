@@ -29,6 +29,7 @@ namespace SqlServerStandIn.Engine
         bool _noCount, _fmtOnly, _noBrowse;
         List<ExecResult> _out;
         bool _schemaOnly;
+        int _tryDepth;
 
         public Session(PgEngine engine)
         {
@@ -103,6 +104,8 @@ namespace SqlServerStandIn.Engine
             try { a(); }
             catch (TsqlException e) { _error = e.Number; _out.Add(new SqlError { Number = e.Number, Severity = e.Severity, Message = e.Message }); }
             catch (PostgresException e) { var t = Map(e); _error = t.Number; _out.Add(new SqlError { Number = t.Number, Message = t.Message }); }
+            catch (Exception e) when (e is InvalidCastException or FormatException or OverflowException or ArgumentException or InvalidOperationException)
+            { _error = 8180; _out.Add(new SqlError { Number = 8180, Message = e.Message }); }
         }
 
         // ---------------- parsing ----------------
@@ -151,7 +154,7 @@ namespace SqlServerStandIn.Engine
         {
             if (s is InsertStatement or UpdateStatement or DeleteStatement)
                 try { var r = Exec1(s, f, text); _error = 0; return r; }
-                catch (TsqlException e) when (StatementErrors.Contains(e.Number))
+                catch (TsqlException e) when (StatementErrors.Contains(e.Number) && _tryDepth == 0)
                 {
                     _error = e.Number; _rowCount = 0;
                     _out.Add(new SqlError { Number = e.Number, Severity = e.Severity, Message = e.Message, Procedure = f.Proc });
@@ -212,18 +215,26 @@ namespace SqlServerStandIn.Engine
                 case BreakStatement: return Flow.Break;
                 case ContinueStatement: return Flow.Continue;
                 case ExecuteStatement ex: Execute(ex, f); break;
-                case CreateProcedureStatement cp: SaveProc(cp.ProcedureReference.Name, text.Substring(cp.StartOffset, cp.FragmentLength), true); break;
-                case AlterProcedureStatement ap: SaveProc(ap.ProcedureReference.Name, text.Substring(ap.StartOffset, ap.FragmentLength), false); break;
-                case CreateOrAlterProcedureStatement ca: SaveProc(ca.ProcedureReference.Name, text.Substring(ca.StartOffset, ca.FragmentLength), false); break;
+                case CreateProcedureStatement cp: SaveProc(cp.ProcedureReference.Name, text.Substring(cp.StartOffset, cp.FragmentLength)); break;
+                case AlterProcedureStatement ap: SaveProc(ap.ProcedureReference.Name, text.Substring(ap.StartOffset, ap.FragmentLength)); break;
+                case CreateOrAlterProcedureStatement ca: SaveProc(ca.ProcedureReference.Name, text.Substring(ca.StartOffset, ca.FragmentLength)); break;
                 case DropProcedureStatement dp:
                     foreach (var o in dp.Objects) Pg("DELETE FROM _tsql_procs WHERE name = $1", new[] { new Variable("", null, Translator.TableName(o)) });
                     break;
                 case CreateTableStatement ct: CreateTable(ct, f); break;
+                case FunctionStatementBody fn: CreateFunction(fn); break;
                 case CreateViewStatement cv:
                     {
                         var t = NewTranslator(f);
-                        string sql = "CREATE VIEW " + t.Table(cv.SchemaObjectName) + (cv.Columns.Count > 0 ? "(" + string.Join(", ", cv.Columns.Select(Translator.Id)) + ")" : "") + " AS " + t.Select(cv.SelectStatement);
-                        Pg(sql, t.Args);
+                        string select = t.Select(cv.SelectStatement);
+                        Pg("CREATE VIEW " + t.Table(cv.SchemaObjectName) + (cv.Columns.Count > 0 ? "(" + string.Join(", ", cv.Columns.Select(Translator.Id)) + ")" : "") + " AS " + select, t.Args);
+                        // the view's columns keep the declared types of the columns they come from
+                        string view = Translator.TableName(cv.SchemaObjectName);
+                        ResultSet rs = null;
+                        Query(select, t.Args, r => rs = ReadResult(r, OutputNames(cv.SelectStatement.QueryExpression)), true);
+                        for (int i = 0; i < cv.Columns.Count && i < rs.Columns.Count; i++) rs.Columns[i].Name = cv.Columns[i].Value;
+                        SaveColumns(view, rs.Columns.Select(c => (c.Name, new TsqlType { Name = c.SqlType, Length = c.SqlType is "char" or "varchar" or "nchar" or "nvarchar" or "binary" or "varbinary" ? c.MaxLength : 0,
+                            Precision = c.Precision, Scale = c.Scale }, c.Nullable, false, false)).ToList());
                         break;
                     }
                 case CreateIndexStatement ci:
@@ -239,7 +250,12 @@ namespace SqlServerStandIn.Engine
                     _engine.Catalog.Reload(_c);
                     break;
                 case DropViewStatement dv:
-                    foreach (var o in dv.Objects) Pg("DROP VIEW " + (dv.IsIfExists ? "IF EXISTS " : "") + Translator.Id(o.BaseIdentifier), null);
+                    foreach (var o in dv.Objects)
+                    {
+                        Pg("DROP VIEW " + (dv.IsIfExists ? "IF EXISTS " : "") + Translator.Id(o.BaseIdentifier), null);
+                        Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, Translator.TableName(o)) });
+                    }
+                    _engine.Catalog.Reload(_c);
                     break;
                 case TruncateTableStatement tt: Pg("TRUNCATE TABLE " + Translator.Id(tt.TableName.BaseIdentifier), null); break;
                 case PredicateSetStatement ps:
@@ -258,10 +274,12 @@ namespace SqlServerStandIn.Engine
                 case PrintStatement p: _out.Add(new InfoMessage { Number = 0, Message = Convert.ToString(Eval(p.Expression, f), CultureInfo.InvariantCulture) }); break;
                 case RaiseErrorStatement re: RaiseError(re, f); break;
                 case TryCatchStatement tc:
-                    try { return Run(tc.TryStatements.Statements, f, text); }
-                    catch (Exception e) when (e is TsqlException or PostgresException)
                     {
-                        var m = e as TsqlException ?? Map((PostgresException)e);
+                        TsqlException m;
+                        _tryDepth++;
+                        try { return Run(tc.TryStatements.Statements, f, text); }
+                        catch (Exception e) when (e is TsqlException or PostgresException) { m = e as TsqlException ?? Map((PostgresException)e); }
+                        finally { _tryDepth--; }
                         _error = m.Number;
                         f.Vars["@@error_message"] = new Variable("@@error_message", "nvarchar(4000)", m.Message);
                         f.Vars["@@error_number"] = new Variable("@@error_number", "int", m.Number);
@@ -288,6 +306,8 @@ namespace SqlServerStandIn.Engine
                 case "@@spid": return new Variable(name, "int", 51);
                 case "@@version": return new Variable(name, "nvarchar(200)", "Microsoft SQL Server 2008 (stand-in on PostgreSQL)");
                 case "@@servername": return new Variable(name, "nvarchar(128)", "CRMS");
+                case "@@error_message": return new Variable(name, "nvarchar(4000)", DBNull.Value);
+                case "@@error_number": return new Variable(name, "int", DBNull.Value);
             }
             return null;
         }
@@ -461,7 +481,9 @@ namespace SqlServerStandIn.Engine
             {
                 case ValuesInsertSource v when v.IsDefaultValues: sb.Append(" DEFAULT VALUES"); break;
                 case ValuesInsertSource v:
-                    sb.Append(" VALUES ").Append(string.Join(", ", v.RowValues.Select(rv => "(" + string.Join(", ", rv.ColumnValues.Select(t.Expr)) + ")")));
+                    var targets = cols.Count > 0 ? cols.Select(c => cat?.Columns.FirstOrDefault(x => x.Name.Equals(c, StringComparison.OrdinalIgnoreCase))).ToList() : cat?.Columns.Cast<CatColumn>().ToList();
+                    sb.Append(" VALUES ").Append(string.Join(", ", v.RowValues.Select(rv => "(" + string.Join(", ", rv.ColumnValues.Select((x, i) =>
+                        t.Value(x, targets != null && i < targets.Count && targets[i] != null && Types.IsNumber(targets[i].Type.Name)))) + ")")));
                     break;
                 case SelectInsertSource s: sb.Append(' ').Append(t.Query(s.Select)); break;
                 default: throw Translator.Unsupported(ins.InsertSource);
@@ -514,7 +536,8 @@ namespace SqlServerStandIn.Engine
             {
                 if (!(sc is AssignmentSetClause a) || a.Column == null) throw Translator.Unsupported(sc);
                 string col = Translator.Id(a.Column.MultiPartIdentifier.Identifiers.Last());
-                string val = t.Expr(a.NewValue);
+                var target = _engine.Catalog.Table(table)?.Columns.FirstOrDefault(x => x.Name.Equals(a.Column.MultiPartIdentifier.Identifiers.Last().Value, StringComparison.OrdinalIgnoreCase));
+                string val = t.Value(a.NewValue, target != null && Types.IsNumber(target.Type.Name));
                 if (a.AssignmentKind == AssignmentKind.AddEquals) val = t.Expr(a.Column) + " + " + val;
                 sets.Add(col + " = " + val);
             }
@@ -549,8 +572,7 @@ namespace SqlServerStandIn.Engine
                 if (c is UniqueConstraintDefinition u && u.IsPrimaryKey) foreach (var k in u.Columns) keys.Add(k.Column.MultiPartIdentifier.Identifiers.Last().Value);
             foreach (var cd in ct.Definition.ColumnDefinitions)
                 if (cd.Constraints.Any(c => c is UniqueConstraintDefinition u && u.IsPrimaryKey)) keys.Add(cd.ColumnIdentifier.Value);
-            var catRows = new List<Variable[]>();
-            int ord = 0;
+            var catRows = new List<(string, TsqlType, bool, bool, bool)>();
             foreach (var cd in ct.Definition.ColumnDefinitions)
             {
                 if (cd.ComputedColumnExpression != null) throw Translator.Unsupported(cd);
@@ -577,8 +599,7 @@ namespace SqlServerStandIn.Engine
                         case CheckConstraintDefinition: break;
                     }
                 defs.Add(sb.ToString());
-                catRows.Add(new[] { new Variable("", null, name), new Variable("", null, cd.ColumnIdentifier.Value), new Variable("", "int", ++ord), new Variable("", null, type.ToString()),
-                    new Variable("", null, nullable ? "t" : "f"), new Variable("", null, identity ? "t" : "f"), new Variable("", null, keys.Contains(cd.ColumnIdentifier.Value) ? "t" : "f") });
+                catRows.Add((cd.ColumnIdentifier.Value, type, nullable, identity, keys.Contains(cd.ColumnIdentifier.Value)));
             }
             foreach (var c in ct.Definition.TableConstraints)
                 switch (c)
@@ -595,14 +616,75 @@ namespace SqlServerStandIn.Engine
             if (keys.Count == 1 && !ct.Definition.ColumnDefinitions.Any(cd => cd.Constraints.Any(c => c is UniqueConstraintDefinition u && u.IsPrimaryKey)))
                 defs.Add("PRIMARY KEY (" + Translator.Id(keys.First()) + ")");
             Pg("CREATE " + (temp ? "TEMP " : "") + "TABLE " + Translator.Id(name) + " (" + string.Join(", ", defs) + ")", t.Args);
-            if (temp) return;
-            Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, name) });
-            foreach (var row in catRows)
-                Pg("INSERT INTO _tsql_columns (tbl, col, ord, typ, nullable, is_identity, is_key) VALUES ($1, $2, $3, $4, $5::boolean, $6::boolean, $7::boolean)", row);
+            if (!temp) SaveColumns(name, catRows);
+        }
+
+        /// <summary>Keeps the declared T-SQL columns of a table or view in the catalog.</summary>
+        void SaveColumns(string table, List<(string name, TsqlType type, bool nullable, bool identity, bool key)> cols)
+        {
+            Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, table) });
+            int ord = 0;
+            foreach (var c in cols)
+                Pg("INSERT INTO _tsql_columns (tbl, col, ord, typ, nullable, is_identity, is_key) VALUES ($1, $2, $3, $4, $5::boolean, $6::boolean, $7::boolean)",
+                    new[] { new Variable("", null, table), new Variable("", null, c.name), new Variable("", "int", ++ord), new Variable("", null, c.type.ToString()),
+                            new Variable("", null, c.nullable ? "t" : "f"), new Variable("", null, c.identity ? "t" : "f"), new Variable("", null, c.key ? "t" : "f") });
             _engine.Catalog.Reload(_c);
         }
 
-        void SaveProc(SchemaObjectName name, string body, bool create)
+        /// <summary>A T-SQL scalar function becomes a PL/pgSQL function (it runs inside queries, row by row).</summary>
+        void CreateFunction(FunctionStatementBody fn)
+        {
+            if (!(fn.ReturnType is ScalarFunctionReturnType rt)) throw Translator.Unsupported(fn.ReturnType);
+            var declared = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            var vars = new Dictionary<string, Variable>(StringComparer.OrdinalIgnoreCase);
+            foreach (var p in fn.Parameters) vars[p.VariableName.Value] = new Variable(p.VariableName.Value, Types.Parse(p.DataType).ToString(), null);
+            var t = new Translator(_engine.Catalog, n => vars.TryGetValue(n, out var v) ? v : null) { PlPgSql = true };
+            var body = new StringBuilder();
+            void Stmt(TSqlStatement s)
+            {
+                switch (s)
+                {
+                    case DeclareVariableStatement d:
+                        foreach (var e in d.Declarations)
+                        {
+                            var type = Types.Parse(e.DataType);
+                            vars[e.VariableName.Value] = new Variable(e.VariableName.Value, type.ToString(), null);
+                            declared[Translator.PlVar(e.VariableName.Value)] = Types.PgType(type);
+                            if (e.Value != null) body.Append(Translator.PlVar(e.VariableName.Value) + " := " + t.Expr(e.Value) + ";\n");
+                        }
+                        break;
+                    case SetVariableStatement sv: body.Append(Translator.PlVar(sv.Variable.Name) + " := " + t.Expr(sv.Expression) + ";\n"); break;
+                    case SelectStatement sel when sel.QueryExpression is QuerySpecification qs && qs.SelectElements.All(e => e is SelectSetVariable):
+                        var targets = new List<string>();
+                        body.Append(t.QuerySpec(qs, targets) + " INTO " + string.Join(", ", targets.Select(Translator.PlVar)) + ";\n");
+                        break;
+                    case IfStatement i:
+                        body.Append("IF " + t.Bool(i.Predicate) + " THEN\n"); Stmt(i.ThenStatement);
+                        if (i.ElseStatement != null) { body.Append("ELSE\n"); Stmt(i.ElseStatement); }
+                        body.Append("END IF;\n");
+                        break;
+                    case WhileStatement w: body.Append("WHILE " + t.Bool(w.Predicate) + " LOOP\n"); Stmt(w.Statement); body.Append("END LOOP;\n"); break;
+                    case BeginEndBlockStatement b: foreach (var x in b.StatementList.Statements) Stmt(x); break;
+                    case ReturnStatement r: body.Append("RETURN " + t.Expr(r.Expression) + ";\n"); break;
+                    case BreakStatement: body.Append("EXIT;\n"); break;
+                    case ContinueStatement: body.Append("CONTINUE;\n"); break;
+                    case PredicateSetStatement: break;
+                    default: throw Translator.Unsupported(s);
+                }
+            }
+            foreach (var s in fn.StatementList.Statements) Stmt(s);
+            string name = Translator.Id(fn.Name.BaseIdentifier);
+            string args = string.Join(", ", fn.Parameters.Select(p => Translator.PlVar(p.VariableName.Value) + " " + PlType(Types.Parse(p.DataType))));
+            Pg($"DROP FUNCTION IF EXISTS {name}", null);
+            Pg($"CREATE FUNCTION {name}({args}) RETURNS {PlType(Types.Parse(rt.DataType))} LANGUAGE plpgsql AS $tsql$\n"
+               + (declared.Count > 0 ? "DECLARE\n" + string.Concat(declared.Select(d => d.Key + " " + d.Value + ";\n")) : "")
+               + "BEGIN\n" + body + "RETURN NULL;\nEND $tsql$", null);
+            _engine.Catalog.Reload(_c);
+        }
+
+        static string PlType(TsqlType t) => Types.IsString(t.Name) ? "text" : Types.PgType(t);
+
+        void SaveProc(SchemaObjectName name, string body)
         {
             Pg("INSERT INTO _tsql_procs (name, body) VALUES ($1, $2) ON CONFLICT (name) DO UPDATE SET body = EXCLUDED.body",
                 new[] { new Variable("", null, Translator.TableName(name)), new Variable("", null, body) });
@@ -633,7 +715,7 @@ namespace SqlServerStandIn.Engine
                         int rv = CallProc(name, args, out var outputs);
                         foreach (var (sp, target) in outTargets)
                         {
-                            var o = string.IsNullOrEmpty(sp.Name) ? outputs.ElementAtOrDefault(args.IndexOf(sp)) : outputs.FirstOrDefault(x => x.Name.Equals(sp.Name, StringComparison.OrdinalIgnoreCase));
+                            var o = outputs.FirstOrDefault(x => x.Name.Equals(sp.Name, StringComparison.OrdinalIgnoreCase));
                             if (o != null) { var v = Var(f, target); v.Value = Types.Coerce(o.Value, v.TypeName); }
                         }
                         if (spec.Variable != null) Var(f, spec.Variable.Name).Value = rv;
@@ -673,6 +755,7 @@ namespace SqlServerStandIn.Engine
                 var arg = args.FirstOrDefault(a => string.Equals(a.Name, pname, StringComparison.OrdinalIgnoreCase))
                           ?? (pos < args.Count && string.IsNullOrEmpty(args[pos].Name) ? args[pos] : null);
                 pos++;
+                if (arg != null && string.IsNullOrEmpty(arg.Name)) arg.Name = pname;   // positional: the output comes back under the declared name
                 object value;
                 if (arg != null && !(arg.Value is DefaultLiteral)) value = Types.Coerce(arg.Value, type);
                 else if (p.Value != null) value = Types.Coerce(Eval(p.Value, f), type);
@@ -747,7 +830,7 @@ namespace SqlServerStandIn.Engine
             string name = Convert.ToString(args.FirstOrDefault(a => a.Name.Equals("@procedure_name", StringComparison.OrdinalIgnoreCase))?.Value ?? args.FirstOrDefault()?.Value);
             var rs = new ResultSet();
             void Col(string n, string type, int len = -1) => rs.Columns.Add(new ColumnInfo { Name = n, SqlType = type, MaxLength = len });
-            Col("PARAMETER_NAME", "nvarchar", 128); Col("PARAMETER_TYPE", "smallint"); Col("DATA_TYPE", "smallint"); Col("MANAGED_DATA_TYPE", "int");
+            Col("PARAMETER_NAME", "nvarchar", 128); Col("PARAMETER_TYPE", "smallint"); Col("DATA_TYPE", "smallint"); Col("MANAGED_DATA_TYPE", "smallint");
             Col("CHARACTER_MAXIMUM_LENGTH", "int"); Col("NUMERIC_PRECISION", "smallint"); Col("NUMERIC_SCALE", "smallint");
             Col("TYPE_CATALOG_NAME", "nvarchar", 128); Col("TYPE_SCHEMA_NAME", "nvarchar", 128); Col("TYPE_NAME", "nvarchar", 128);
             Col("XML_CATALOGNAME", "nvarchar", 128); Col("XML_SCHEMANAME", "nvarchar", 128); Col("XML_SCHEMACOLLECTIONNAME", "nvarchar", 128); Col("SS_DATETIME_PRECISION", "smallint");
@@ -756,18 +839,21 @@ namespace SqlServerStandIn.Engine
             {
                 void Row(string pname, short dir, TsqlType t)
                 {
-                    (short ole, object len) = t.Name switch
+                    // OLE DB type, SqlDbType (what SqlCommand.DeriveParameters reads), length
+                    (short ole, short managed, object len) = t.Name switch
                     {
-                        "int" => ((short)3, (object)DBNull.Value), "bigint" => ((short)20, DBNull.Value), "smallint" => ((short)2, DBNull.Value), "tinyint" => ((short)17, DBNull.Value),
-                        "bit" => ((short)11, DBNull.Value), "decimal" or "numeric" => ((short)131, DBNull.Value), "money" or "smallmoney" => ((short)6, DBNull.Value),
-                        "float" => ((short)5, DBNull.Value), "real" => ((short)4, DBNull.Value), "datetime" or "smalldatetime" or "datetime2" => ((short)135, DBNull.Value),
-                        "date" => ((short)133, DBNull.Value), "uniqueidentifier" => ((short)72, DBNull.Value),
-                        "char" or "varchar" => ((short)129, t.Length), "nchar" or "nvarchar" or "sysname" => ((short)130, t.Length),
-                        "text" => ((short)201, 2147483647), "ntext" => ((short)203, 1073741823), "image" => ((short)205, 2147483647),
-                        "binary" or "varbinary" => ((short)128, t.Length), _ => ((short)12, DBNull.Value)
+                        "int" => ((short)3, (short)8, (object)DBNull.Value), "bigint" => ((short)20, (short)0, DBNull.Value), "smallint" => ((short)2, (short)16, DBNull.Value),
+                        "tinyint" => ((short)17, (short)20, DBNull.Value), "bit" => ((short)11, (short)2, DBNull.Value), "decimal" or "numeric" => ((short)131, (short)5, DBNull.Value),
+                        "money" => ((short)6, (short)9, DBNull.Value), "smallmoney" => ((short)6, (short)17, DBNull.Value),
+                        "float" => ((short)5, (short)6, DBNull.Value), "real" => ((short)4, (short)13, DBNull.Value), "datetime" => ((short)135, (short)4, DBNull.Value),
+                        "smalldatetime" => ((short)135, (short)15, DBNull.Value), "date" => ((short)133, (short)31, DBNull.Value), "uniqueidentifier" => ((short)72, (short)14, DBNull.Value),
+                        "char" => ((short)129, (short)3, t.Length), "varchar" => ((short)129, (short)22, Math.Max(t.Length, 0)),
+                        "nchar" => ((short)130, (short)10, t.Length), "nvarchar" or "sysname" => ((short)130, (short)12, Math.Max(t.Length, 0)),
+                        "text" => ((short)201, (short)18, 2147483647), "ntext" => ((short)203, (short)11, 1073741823), "image" => ((short)205, (short)7, 2147483647),
+                        "binary" => ((short)128, (short)1, t.Length), "varbinary" => ((short)128, (short)21, Math.Max(t.Length, 0)), _ => ((short)12, (short)23, DBNull.Value)
                     };
                     bool dec = t.Name is "decimal" or "numeric";
-                    rs.Rows.Add(new object[] { pname, dir, ole, DBNull.Value, len, dec ? (object)(short)t.Precision : t.Name == "int" ? (short)10 : DBNull.Value, dec ? (object)(short)t.Scale : DBNull.Value,
+                    rs.Rows.Add(new object[] { pname, dir, ole, managed, len, (short)(dec ? t.Precision : t.Name == "int" ? 10 : 0), (short)(dec ? t.Scale : 0),
                         DBNull.Value, DBNull.Value, t.Name, DBNull.Value, DBNull.Value, DBNull.Value, t.Name is "datetime" ? (object)(short)3 : DBNull.Value });
                 }
                 Row("@RETURN_VALUE", 4, Types.Parse("int"));
@@ -788,6 +874,7 @@ namespace SqlServerStandIn.Engine
             msg = Regex.Replace(msg, @"%[-+ 0#]*\d*(?:\.\d+)?[dis]|%%", m => m.Value == "%%" ? "%" : k < args.Count ? Convert.ToString(args[k++], CultureInfo.InvariantCulture) : "(null)");
             int number = first is string ? 50000 : Convert.ToInt32(first);
             if (sev <= 10) _out.Add(new InfoMessage { Number = number, Message = msg });
+            else if (_tryDepth > 0) throw new TsqlException(number, msg, (byte)sev);
             else { _error = number; _out.Add(new SqlError { Number = number, Severity = (byte)sev, State = (byte)state, Message = msg, Procedure = f.Proc }); }
         }
 
@@ -846,8 +933,8 @@ namespace SqlServerStandIn.Engine
             switch (e.SqlState)
             {
                 case "23505":
-                    return cons.EndsWith("_pkey")
-                        ? new TsqlException(2627, $"Violation of PRIMARY KEY constraint '{cons}'. Cannot insert duplicate key in object 'dbo.{table}'. {e.Detail}", 14)
+                    return cons.EndsWith("_pkey") || cons.EndsWith("_key")
+                        ? new TsqlException(2627, $"Violation of {(cons.EndsWith("_pkey") ? "PRIMARY" : "UNIQUE")} KEY constraint '{cons}'. Cannot insert duplicate key in object 'dbo.{table}'. {e.Detail}", 14)
                         : new TsqlException(2601, $"Cannot insert duplicate key row in object 'dbo.{table}' with unique index '{cons}'. {e.Detail}", 14);
                 case "23503":
                     return new TsqlException(547, $"The statement conflicted with the FOREIGN KEY constraint \"{cons}\". The conflict occurred in database \"CRMS\", table \"dbo.{table}\". {e.Detail}");
@@ -856,7 +943,7 @@ namespace SqlServerStandIn.Engine
                     var m = Regex.Match(e.MessageText, "\"([^\"]+)\"");
                     return new TsqlException(208, $"Invalid object name '{(m.Success ? m.Groups[1].Value : e.MessageText)}'.");
                 case "42703":
-                    var c = Regex.Match(e.MessageText, "column \"?([^\" ]+)\"? does not exist");
+                    var c = Regex.Match(e.MessageText, "column \"?([^\" ]+)\"?");
                     return new TsqlException(207, $"Invalid column name '{(c.Success ? c.Groups[1].Value.Split('.').Last() : e.MessageText)}'.");
                 case "42702": return new TsqlException(209, "Ambiguous column name: " + e.MessageText);
                 case "22001": return new TsqlException(8152, "String or binary data would be truncated.");

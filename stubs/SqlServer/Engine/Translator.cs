@@ -24,8 +24,13 @@ namespace SqlServerStandIn.Engine
         public static string TableName(SchemaObjectName n) => n.BaseIdentifier.Value.ToLowerInvariant();
         public string Table(SchemaObjectName n) => Id(n.BaseIdentifier.Value);
 
+        /// <summary>Inside a PL/pgSQL function body (T-SQL scalar function) variables are PL/pgSQL variables.</summary>
+        public bool PlPgSql;
+        public static string PlVar(string name) => "tv_" + name.TrimStart('@').ToLowerInvariant();
+
         string Param(string name)
         {
+            if (PlPgSql) return PlVar(name);
             if (!_argIndex.TryGetValue(name, out int i))
             {
                 var v = _var(name) ?? throw new TsqlException(137, $"Must declare the scalar variable \"{name}\".");
@@ -70,10 +75,14 @@ namespace SqlServerStandIn.Engine
                     {
                         BinaryQueryExpressionType.Union => "UNION", BinaryQueryExpressionType.Except => "EXCEPT", _ => "INTERSECT"
                     };
-                    return Query(b.FirstQueryExpression) + " " + op + (b.All ? " ALL " : " ") + Query(b.SecondQueryExpression) + OrderBy(b.OrderByClause);
+                    return Operand(b.FirstQueryExpression) + " " + op + (b.All ? " ALL " : " ") + Operand(b.SecondQueryExpression) + OrderBy(b.OrderByClause);
             }
             throw Unsupported(q);
         }
+
+        // a UNION member with its own TOP (LIMIT) or ORDER BY needs parentheses in PostgreSQL
+        string Operand(QueryExpression q) =>
+            q is QuerySpecification qs && (qs.TopRowFilter != null || qs.OrderByClause != null) ? "(" + Query(q) + ")" : Query(q);
 
         /// <summary>SELECT list; with assign != null, variable assignments are collected there (SELECT @v = ...).</summary>
         public string QuerySpec(QuerySpecification q, List<string> assign)
@@ -114,6 +123,7 @@ namespace SqlServerStandIn.Engine
 
         string TypedParam(string name)
         {
+            if (PlPgSql) return PlVar(name);
             string p = Param(name);
             if (p.Contains("::")) return p;
             var v = Args[_argIndex[name] - 1];
@@ -175,14 +185,15 @@ namespace SqlServerStandIn.Engine
                         BooleanComparisonType.NotLessThan => ">=", BooleanComparisonType.NotGreaterThan => "<=",
                         _ => throw Unsupported(c)
                     };
-                    return Expr(c.FirstExpression) + " " + op + " " + Expr(c.SecondExpression);
-                case BooleanIsNullExpression isn: return Expr(isn.Expression) + (isn.IsNot ? " IS NOT NULL" : " IS NULL");
+                    return Value(c.FirstExpression, IsNumberColumn(c.SecondExpression)) + " " + op + " " + Value(c.SecondExpression, IsNumberColumn(c.FirstExpression));
+                case BooleanIsNullExpression isn:
+                    return (isn.Expression is VariableReference iv ? TypedParam(iv.Name) : Expr(isn.Expression)) + (isn.IsNot ? " IS NOT NULL" : " IS NULL");
                 case BooleanTernaryExpression t:
                     return Expr(t.FirstExpression) + (t.TernaryExpressionType == BooleanTernaryExpressionType.NotBetween ? " NOT BETWEEN " : " BETWEEN ")
                         + Expr(t.SecondExpression) + " AND " + Expr(t.ThirdExpression);
                 case InPredicate i:
                     return Expr(i.Expression) + (i.NotDefined ? " NOT IN (" : " IN (")
-                        + (i.Subquery != null ? Query(i.Subquery.QueryExpression) : string.Join(", ", i.Values.Select(Expr))) + ")";
+                        + (i.Subquery != null ? Query(i.Subquery.QueryExpression) : string.Join(", ", i.Values.Select(v => Value(v, IsNumberColumn(i.Expression))))) + ")";
                 case LikePredicate l:
                     // string columns compare case-insensitively (collation tsql_ci, as SQL Server's default); LIKE needs ILIKE under "C"
                     return "CAST(" + Expr(l.FirstExpression) + " AS text) COLLATE \"C\"" + (l.NotDefined ? " NOT ILIKE " : " ILIKE ") + Expr(l.SecondExpression)
@@ -197,6 +208,13 @@ namespace SqlServerStandIn.Engine
         }
 
         // ---------------- scalar expressions ----------------
+
+        bool IsNumberColumn(ScalarExpression e) =>
+            e is ColumnReferenceExpression c && c.ColumnType == ColumnType.Regular && _cat.IsNumberColumn(c.MultiPartIdentifier.Identifiers.Last().Value);
+
+        /// <summary>A value meant for a number: SQL Server turns '' into 0 where PostgreSQL refuses it.</summary>
+        public string Value(ScalarExpression e, bool number) =>
+            number && e is StringLiteral s && s.Value.Trim().Length == 0 ? "0" : Expr(e);
 
         public string Expr(ScalarExpression e)
         {
@@ -348,11 +366,16 @@ namespace SqlServerStandIn.Engine
                     return "CAST(count(" + arg + ")" + over + " AS " + (name == "count" ? "int" : "bigint") + ")";
                 case "object_id":
                     return "CAST(to_regclass(tsql_objname(" + T(0) + ")) AS oid)";
+                case "error_message": return Param("@@error_message");
+                case "error_number": return Param("@@error_number");
+                case "error_severity": return "16";
+                case "error_state": case "error_line": return "1";
                 case "db_name": return "'CRMS'";
                 case "user_name": case "suser_sname": case "system_user": case "host_name": case "app_name": return "'dbo'";
             }
-            // user-defined scalar function
-            return Id(f.FunctionName) + "(" + string.Join(", ", a.Select(Expr)) + ")";
+            // user-defined scalar function: arguments converted to the declared types, as SQL Server does
+            var types = _cat.FunctionArgs(name);
+            return Id(f.FunctionName) + "(" + string.Join(", ", a.Select((x, i) => types != null && i < types.Length ? "CAST(" + Expr(x) + " AS " + types[i] + ")" : Expr(x))) + ")";
         }
 
         // ---------------- static typing (for '+') ----------------

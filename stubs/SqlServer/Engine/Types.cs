@@ -57,6 +57,8 @@ namespace SqlServerStandIn.Engine
             if (t.Name is "char" or "nchar" or "binary" && t.Length == 0) t.Length = 1;
         }
 
+        public static bool IsNumber(string name) => name is "int" or "bigint" or "smallint" or "tinyint" or "bit" or "decimal" or "numeric" or "money" or "smallmoney" or "float" or "real";
+
         public static bool IsString(string name) => name is "char" or "varchar" or "nchar" or "nvarchar" or "text" or "ntext" or "sysname" or "xml";
 
         public static string PgType(TsqlType t) => t.Name switch
@@ -150,6 +152,7 @@ namespace SqlServerStandIn.Engine
         public static ColumnInfo Column(string name, string pgType, int typmod, List<object[]> rows, int ordinal)
         {
             var c = new ColumnInfo { Name = name, IsExpression = true };
+            pgType = System.Text.RegularExpressions.Regex.Replace(pgType, @"\(\d+(,\d+)?\)", "");   // "timestamp(3) without time zone"
             switch (pgType)
             {
                 case "integer": c.SqlType = "int"; break;
