@@ -11,12 +11,8 @@ using static Lorrolio.CRMS.Entities.ConstantEnum;
 
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.BLL.System;
-using Lorrolio.CRMS.DAL.DBA;
 using Lorrolio.CRMS.Common;
 using System.Collections.Generic;
-using System.C1.Web.C1WebChart;
-using System.C1.Web.C1WebGrid;
 
 public partial class RefreshCache : PageBase
 {

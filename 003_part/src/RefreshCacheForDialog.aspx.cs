@@ -5,13 +5,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using System.C1.Web.C1WebChart;
-using System.C1.Web.C1WebGrid;
 using static Lorrolio.CRMS.Entities.ConstantEnum;
 
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.BLL.System;
 using Lorrolio.CRMS.Common;
 
 
