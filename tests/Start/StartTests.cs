@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.BLL.SystemSetting;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.Start
+{
+    /// <summary>
+    /// The program's start (003, 037, 001): log in, the frame, log out, language, dialogs, user-control
+    /// screens, captcha, error page and the web services, driven over HTTP like a user.
+    /// </summary>
+    [Collection("site")]
+    public class StartTests
+    {
+        private readonly SiteFixture site;
+
+        public StartTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Lang(string key)
+        {
+            return MutiLanguageHelper.GetMutillanguage(key, 2052);
+        }
+
+        private static Dictionary<string, string> LoginForm(string user, string password)
+        {
+            return new Dictionary<string, string> { { "txtUser", user }, { "txtPassword", password }, { "txtCode", "" }, { "btnLogin", "login" } };
+        }
+
+        private WebFormsClient LoggedIn()
+        {
+            WebFormsClient client = new WebFormsClient(site.BaseUrl);
+            client.Get("LoginPage.aspx");
+            client.Post(LoginForm("admin", "admin"));
+            Assert.EndsWith("/Default.aspx", client.Location.AbsolutePath);
+            return client;
+        }
+
+        [Fact]
+        public void Login_WrongPassword_IsRefusedWithTheMessage()
+        {
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("LoginPage.aspx");
+                Assert.Contains(Lang("Header_Label_UnRegister"), client.Html);   // the title marks the install unregistered
+                client.Post(LoginForm("admin", "not-the-password"));
+                Assert.EndsWith("/LoginPage.aspx", client.Location.AbsolutePath);
+                Assert.Matches("id=\"lblMsg\"[^>]*>" + Regex.Escape(Lang("LoginPage_ErrorMsg_PasswordError")) + "<", client.Html);
+            }
+        }
+
+        [Fact]
+        public void Login_EmptyUserName_IsStoppedByItsValidator()
+        {
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("LoginPage.aspx");
+                client.Post(LoginForm("", "admin"));
+                Assert.EndsWith("/LoginPage.aspx", client.Location.AbsolutePath);
+                Match validator = Regex.Match(client.Html, "<span[^>]*id=\"RequiredFieldValidator1\"[^>]*>([^<]*)</span>");
+                Assert.True(validator.Success);
+                Assert.Equal(Lang("LoginPage_ErrorMsg_UserNameNotBeNull"), validator.Groups[1].Value);
+                Assert.DoesNotContain("visibility:hidden", validator.Value.Replace(" ", ""));
+            }
+        }
+
+        [Fact]
+        public void Login_OpensTheFrameWithItsMenuAndTheHomePage()
+        {
+            using (WebFormsClient client = LoggedIn())
+            {
+                string html = client.Html;
+                Assert.Contains(Lang("SMENUFUNC_MENUTEXT_1"), html);              // top menu from MENU by the user's rights
+                Assert.Contains("loadMainPage('TodayErrand.aspx',this)", html);   // its sub menu
+                Assert.Contains("src=\"LeftPanelPage.aspx\"", html);
+                Assert.Contains("src=\"TodayErrand.aspx\"", html);                // the home page for style 1
+                Assert.Contains(Lang("Header_Label_UnRegister"), html);           // HeaderTop: not registered
+            }
+        }
+
+        [Fact]
+        public void Logout_SendsTheUserBackToTheLoginPage()
+        {
+            using (WebFormsClient client = LoggedIn())
+            {
+                client.Post(new Dictionary<string, string> { { "Header1$imgBtnExit.x", "3" }, { "Header1$imgBtnExit.y", "3" } });
+                Assert.Matches("window.top.location.href='[^']*LoginPage.aspx'", client.Html);
+                // The frame's refresh finds the user logged out and ends the session.
+                client.Get("RefreshCache.aspx");
+                Assert.Contains(Lang("COMMON_ForceLogout"), client.Html);
+                client.Get("Default.aspx");
+                Assert.EndsWith("/LoginPage.aspx", client.Location.AbsolutePath);
+            }
+        }
+
+        [Fact]
+        public void LoginPage_PickedLanguage_IsTheSessionsLanguage()
+        {
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("LoginPage.aspx");
+                Assert.Contains("value=\"1033\"", client.Html);                   // the language list
+                Dictionary<string, string> form = LoginForm("admin", "admin");
+                form["hdfCurrentLangKey"] = "1033";
+                client.Post(form);
+                Assert.EndsWith("/Default.aspx", client.Location.AbsolutePath);
+                Assert.Matches("<option selected=\"selected\" value=\"1033\">", client.Html);
+            }
+        }
+
+        [Fact]
+        public void ModalDialogFrame_LoadsTheDialogWithItsTitle()
+        {
+            using (WebFormsClient client = LoggedIn())
+            {
+                client.Get("ModalDialogFrame.aspx?linkPath=About.aspx&title=Header_Label_ProductRegister&op=view");
+                Assert.Contains("LoadPage('About.aspx?title=Header_Label_ProductRegister\\u0026op=view')", client.Html);
+                Assert.Matches("<title>\\s*" + Regex.Escape(Lang("Header_Label_ProductRegister")) + "\\s*</title>", client.Html);
+            }
+        }
+
+        [Fact]
+        public void CommonPage_ShowsTheUserControlItNames()
+        {
+            using (WebFormsClient client = LoggedIn())
+            {
+                client.Get("CommonPage.aspx?Val=~/Usercontrols/test.ascx&PageTitle=T");
+                Assert.Contains("<select", client.Html);                          // test.ascx: the department cell
+                Assert.Contains("总部", client.Html);                               // the seeded department
+                Assert.Contains("document.title='T'", client.Html);
+            }
+        }
+
+        [Fact]
+        public void Validate_GivesTheCaptchaImage()
+        {
+            using (HttpClient http = new HttpClient())
+            {
+                HttpResponseMessage response = http.GetAsync(site.BaseUrl + "Validate.aspx").Result;
+                byte[] image = response.Content.ReadAsByteArrayAsync().Result;
+                Assert.Equal("image/gif", response.Content.Headers.ContentType.MediaType.ToLowerInvariant());
+                Assert.Equal("GIF8", Encoding.ASCII.GetString(image, 0, 4));
+            }
+        }
+
+        [Fact]
+        public void ErrorPage_ShowsTheLastError()
+        {
+            using (WebFormsClient client = LoggedIn())
+            {
+                client.Get("CommonPage.aspx?Val=~/Usercontrols/NoSuchControl.ascx");
+                Assert.NotEqual(System.Net.HttpStatusCode.OK, client.Status);
+                client.Get("ErrorPage.aspx");
+                Assert.Matches("<table id=\"messageInfo\"[^>]*>\\s*<tr>\\s*<td>[^<]*NoSuchControl.ascx", client.Html);
+            }
+        }
+
+        [Fact]
+        public void ErrorPage_WithoutLogin_GoesToTheLoginPage()
+        {
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("ErrorPage.aspx");
+                Assert.EndsWith("/LoginPage.aspx", client.Location.AbsolutePath);
+            }
+        }
+
+        [Fact]
+        public void WebServices_AnswerACall()
+        {
+            using (HttpClient http = new HttpClient())
+            {
+                Assert.Contains("<HelloWorldResult>Hello World</HelloWorldResult>", Soap(http, "TestService.asmx", "HelloWorld", ""));
+                string md5 = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile("admin", "MD5");
+                Assert.Contains("<CheckUserLoginResult>1</CheckUserLoginResult>",
+                    Soap(http, "OutlookService.asmx", "CheckUserLogin", "<userID>admin</userID><userPWD>" + md5 + "</userPWD>"));
+                Assert.Contains("<CheckUserLoginResult>0</CheckUserLoginResult>",
+                    Soap(http, "OutlookService.asmx", "CheckUserLogin", "<userID>admin</userID><userPWD>x</userPWD>"));
+            }
+        }
+
+        private string Soap(HttpClient http, string service, string method, string args)
+        {
+            string envelope = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>"
+                + "<" + method + " xmlns=\"http://tempuri.org/\">" + args + "</" + method + "></soap:Body></soap:Envelope>";
+            HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, site.BaseUrl + service);
+            request.Content = new StringContent(envelope, Encoding.UTF8, "text/xml");
+            request.Headers.Add("SOAPAction", "\"http://tempuri.org/" + method + "\"");
+            return http.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        [Fact]
+        public void Licence_ServerRefuses_InstallStaysUnregistered()
+        {
+            RegisterClientBll register = new RegisterClientBll();
+            int result;
+            Assert.False(register.RegisterProduct("SN-1", "Company", RegisterClientBll.ConfigInfo.MachineCode, out result));
+            Assert.True(result == 1 || result == 9);                              // refused, or the server is not there
+            Assert.Equal(1, register.LocalCheckRegCode("SN-1", "Company", RegisterClientBll.ConfigInfo.MachineCode, "ANY-CODE"));
+            Assert.False(register.CheckRegisterInfoFromServer());
+            register.InitRegisterInfo();
+            Assert.False(RegisterClientBll.ConfigInfo.IsRegister);
+            Assert.Equal(RegisterClientBll.UNREGISTERED_USER_COUNT, RegisterClientBll.ConfigInfo.UserCount);
+        }
+
+        [Fact]
+        public void UserIP_LimitsLoginToTheGivenAddresses()
+        {
+            string user = "_ip" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            UserIPBL bl = new UserIPBL();
+            Assert.True(bl.IsAllowedIP("10.0.0.5", user));                       // no setting: no limit
+            AddIP(user, 1, "10.0.0.1", "10.0.0.9");
+            AddIP(user, 2, "192.168.*.*", null);
+            Assert.True(bl.IsAllowedIP("10.0.0.5", user));
+            Assert.True(bl.IsAllowedIP("192.168.7.1", user));
+            Assert.False(bl.IsAllowedIP("10.0.1.5", user));
+        }
+
+        private static void AddIP(string user, int type, string start, string end)
+        {
+            SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
+                "INSERT INTO USER_IP (IP_USER_ID, IP_TYPE_CD, IP_VAL_START, IP_VAL_END) VALUES (@U, @T, @S, @E)",
+                new SqlParameter("@U", user), new SqlParameter("@T", (short)type), new SqlParameter("@S", start),
+                new SqlParameter("@E", (object)end ?? DBNull.Value));
+        }
+    }
+}
