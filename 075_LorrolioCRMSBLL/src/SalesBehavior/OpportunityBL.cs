@@ -1,0 +1,21 @@
+using Lorrolio.CRMS.DAL.SalesBehavior;
+using Lorrolio.CRMS.Entities;
+
+namespace Lorrolio.CRMS.BLL.SalesBehavior
+{
+    /// <summary>
+    /// 业务逻辑类 OpportunityBL (销售机会)
+    /// </summary>
+    public class OpportunityBL
+    {
+        private readonly OpportunityDA dal = new OpportunityDA();
+
+        /// <summary>
+        /// 按编号取销售机会，没有时返回null
+        /// </summary>
+        public OpportunityData GetModel(string key)
+        {
+            return dal.GetModel(key);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+-- 公告 (MyAfficheData, BulletinBL)：MA_STATUS_CD 1 已发布
+CREATE TABLE MY_AFFICHE (
+    MA_KEY           nvarchar(20)   NOT NULL PRIMARY KEY,
+    MA_TITLE         nvarchar(200)  NOT NULL,
+    MA_CONTENT       ntext          NULL,
+    MA_ISSUE_DT      datetime       NULL,
+    MA_TYPE_CD       int            NULL,
+    MA_STATUS_CD     int            NOT NULL DEFAULT 0,
+    MA_EFF_DT        datetime       NULL,
+    MA_CREATE_BY     nvarchar(20)   NULL,
+    MA_CREATE_DT     datetime       NOT NULL DEFAULT GETDATE(),
+    MA_LST_MAINT_BY  nvarchar(20)   NULL,
+    MA_LST_MAINT_DT  datetime       NULL
+)
