@@ -111,5 +111,22 @@ namespace Lorrolio.CRMS.Common
                 return HttpUtility.UrlDecode(context.Request.Cookies["ACCESS_FROM"].Value);
             }
         }
+
+        /// <summary>
+        /// 电话录音的保存目录：相对网站的路径转成物理路径，目录不存在时建立
+        /// </summary>
+        public static string GetRecordingPath(string path)
+        {
+            string physical = path;
+            if (!System.IO.Path.IsPathRooted(path) && HttpContext.Current != null)
+            {
+                physical = HttpContext.Current.Server.MapPath(path);
+            }
+            if (!System.IO.Directory.Exists(physical))
+            {
+                System.IO.Directory.CreateDirectory(physical);
+            }
+            return physical;
+        }
     }
 }

@@ -1,0 +1,20 @@
+using Lorrolio.CRMS.DAL.CustomerResource;
+
+namespace Lorrolio.CRMS.BLL.SystemSetting
+{
+    /// <summary>
+    /// 业务逻辑类 AttachmentBl (附件)
+    /// </summary>
+    public class AttachmentBl
+    {
+        private readonly OutlookDA dal = new OutlookDA();
+
+        /// <summary>
+        /// 已上传附件的保存文件名 (分块上传时续写同一文件)
+        /// </summary>
+        public string GetExistFileName(string relationKey, int type, string fileName, string accessFrom)
+        {
+            return dal.GetExistFileName(relationKey, type, fileName);
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities;
+using Lorrolio.CRMS.Entities.CustomerResource;
+using Lorrolio.CRMS.Entities.SystemSetting;
+
+namespace Lorrolio.CRMS.DAL.CustomerResource
+{
+    /// <summary>
+    /// 数据访问类：存入CRM的邮件 (EMAIL, EMAIL_RELATION)、附件 (ATTACHMENT)、电话录音 (RECORDING)
+    /// </summary>
+    public class OutlookDA
+    {
+        private static SqlHelper database = SqlHelper.GetInstance();
+
+        private static SqlParameter P(string name, object value)
+        {
+            return new SqlParameter(name, value ?? DBNull.Value);
+        }
+
+        /// <summary>
+        /// 保存邮件与它的关系，返回邮件编号
+        /// </summary>
+        public string AddEmail(Email email, int emailType)
+        {
+            string sql = @"INSERT INTO EMAIL (EMAIL_KEY, EMAIL_TYPE, EMAIL_SUBJECT, EMAIL_BODY, EMAIL_BODY_FORMAT, EMAIL_FROM, SEND_EMAILS, TO_EMAILS, EMAIL_EMP_NO, EMAIL_CREATE_BY, EMAIL_CREATE_DT)
+ VALUES (@EMAIL_KEY, @EMAIL_TYPE, @EMAIL_SUBJECT, @EMAIL_BODY, @EMAIL_BODY_FORMAT, @EMAIL_FROM, @SEND_EMAILS, @TO_EMAILS, @EMAIL_EMP_NO, @EMAIL_CREATE_BY, @EMAIL_CREATE_DT)";
+            database.ExecuteNonqueryWithParam(CommandType.Text, sql,
+                P("@EMAIL_KEY", email.Email_Key), P("@EMAIL_TYPE", emailType), P("@EMAIL_SUBJECT", email.Email_Subject),
+                P("@EMAIL_BODY", email.Email_Body), P("@EMAIL_BODY_FORMAT", email.Email_BodyFormat), P("@EMAIL_FROM", email.Email_From),
+                P("@SEND_EMAILS", email.SendEmails), P("@TO_EMAILS", email.ToEmails), P("@EMAIL_EMP_NO", email.Email_EmpNo),
+                P("@EMAIL_CREATE_BY", email.Email_Create_By),
+                P("@EMAIL_CREATE_DT", email.Email_Create_DT == DateTime.MinValue ? DateTime.Now : email.Email_Create_DT));
+            if (email.ListEmailRelation != null)
+            {
+                foreach (EmailRelation relation in email.ListEmailRelation)
+                {
+                    database.ExecuteNonqueryWithParam(CommandType.Text,
+                        @"INSERT INTO EMAIL_RELATION (ER_EMAIL_KEY, ER_CUST_KEY, ER_CUSTCCM_KEY, ER_EMAILADDRESS, ER_EMAILTYPE)
+ VALUES (@ER_EMAIL_KEY, @ER_CUST_KEY, @ER_CUSTCCM_KEY, @ER_EMAILADDRESS, @ER_EMAILTYPE)",
+                        P("@ER_EMAIL_KEY", email.Email_Key), P("@ER_CUST_KEY", relation.ER_Cust_Key), P("@ER_CUSTCCM_KEY", relation.ER_CustCCM_Key),
+                        P("@ER_EMAILADDRESS", relation.ER_EmailAddress), P("@ER_EMAILTYPE", relation.ER_EmailType));
+                }
+            }
+            return email.Email_Key;
+        }
+
+        /// <summary>
+        /// 保存附件
+        /// </summary>
+        public void AddAttachment(ATTACHMENT model)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO ATTACHMENT (AT_FILE_NAME, AT_FILE_URL, AT_RELATION_KEY, AT_TYPE, AT_STATUS, AT_UPLOAD_BY, AT_UPLOAD_DT)
+ VALUES (@AT_FILE_NAME, @AT_FILE_URL, @AT_RELATION_KEY, @AT_TYPE, @AT_STATUS, @AT_UPLOAD_BY, @AT_UPLOAD_DT)",
+                P("@AT_FILE_NAME", model.AT_FILE_NAME), P("@AT_FILE_URL", model.AT_FILE_URL), P("@AT_RELATION_KEY", model.AT_RELATION_KEY),
+                P("@AT_TYPE", model.AT_TYPE), P("@AT_STATUS", model.AT_STATUS), P("@AT_UPLOAD_BY", model.AT_UPLOAD_BY),
+                P("@AT_UPLOAD_DT", model.AT_UPLOAD_DT == DateTime.MinValue ? DateTime.Now : model.AT_UPLOAD_DT));
+        }
+
+        /// <summary>
+        /// 已上传附件的保存文件名 (AT_FILE_URL 的文件名部分)，没有时返回string.Empty
+        /// </summary>
+        public string GetExistFileName(string relationKey, int type, string fileName)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text,
+                "SELECT TOP 1 AT_FILE_URL FROM ATTACHMENT WHERE AT_RELATION_KEY = @AT_RELATION_KEY AND AT_TYPE = @AT_TYPE AND AT_FILE_NAME = @AT_FILE_NAME ORDER BY AT_ID DESC",
+                ref dt, P("@AT_RELATION_KEY", relationKey), P("@AT_TYPE", type), P("@AT_FILE_NAME", fileName));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return string.Empty;
+            }
+            string url = dt.Rows[0][0].ToString();
+            return url.Substring(url.LastIndexOf('/') + 1);
+        }
+
+        /// <summary>
+        /// 保存电话录音
+        /// </summary>
+        public void AddRecording(RECORDING model)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO RECORDING (RE_PHONE, RE_CALL_TIME, RE_EMP_NO, RE_CUST_KEY, RE_CCM_KEY, RE_FILE_PATH, RE_CALL_TYPE, RE_CREATE_BY, RE_CREATE_DT, RE_UPDATE_BY, RE_UPDATE_DT)
+ VALUES (@RE_PHONE, @RE_CALL_TIME, @RE_EMP_NO, @RE_CUST_KEY, @RE_CCM_KEY, @RE_FILE_PATH, @RE_CALL_TYPE, @RE_CREATE_BY, @RE_CREATE_DT, @RE_UPDATE_BY, @RE_UPDATE_DT)",
+                P("@RE_PHONE", model.RE_PHONE), P("@RE_CALL_TIME", model.RE_CALL_TIME), P("@RE_EMP_NO", model.RE_EMP_NO),
+                P("@RE_CUST_KEY", model.RE_CUST_KEY), P("@RE_CCM_KEY", model.RE_CCM_KEY), P("@RE_FILE_PATH", model.RE_FILE_PATH),
+                P("@RE_CALL_TYPE", model.CallType), P("@RE_CREATE_BY", model.RE_CREATE_BY), P("@RE_CREATE_DT", model.RE_CREATE_DT),
+                P("@RE_UPDATE_BY", model.RE_UPDATE_BY), P("@RE_UPDATE_DT", model.RE_UPDATE_DT));
+        }
+    }
+}
