@@ -283,9 +283,12 @@ namespace SqlServerStandIn.Tds
             {
                 string sql = ps.Count > 0 ? ps[0].p.Value as string ?? "" : "";
                 var args = ps.Skip(2).Select(x => x.p).ToList();
-                var after = StripOptions(ref sql);
+                // SET options inside sp_executesql last until it ends (SqlCommand puts them there
+                // for SchemaOnly / KeyInfo with parameters)
+                var saved = (_fmtOnly, _browse);
+                StripOptions(ref sql);
                 ok = Results(() => _session.ExecuteBatch(sql, args, Options), true, out error, out status, out outputs);
-                foreach (var m in after) ApplyOption(m);
+                (_fmtOnly, _browse) = saved;
             }
             else if (call.ProcId != 0) throw new NotSupportedException($"RPC procedure id {call.ProcId} is not supported");
             else
