@@ -426,8 +426,9 @@ namespace SqlServerStandIn.Tds
                 bool nullable = c.Nullable || rs.Rows.Any(row => row[i] == null || row[i] is DBNull);
                 types[i] = TdsType.ForColumn(c, rs.Rows.Select(row => row[i]));
                 if (!nullable) types[i] = types[i].NotNull();
+                // updateability "unknown" (2) for a table column: SqlClient reports 0 as read-only
                 bool updateable = c.BaseTable != null && !c.IsIdentity && !c.IsExpression;
-                int flags = (nullable ? 0x1 : 0) | (updateable ? 0x4 : 0) | (c.IsIdentity ? 0x10 : 0)
+                int flags = (nullable ? 0x1 : 0) | (updateable ? 0x8 : 0) | (c.IsIdentity ? 0x10 : 0)
                           | (c.IsExpression ? 0x20 : 0);
                 _w.Int(0);
                 _w.UShort(flags);
