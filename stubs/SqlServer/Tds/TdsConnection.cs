@@ -175,7 +175,16 @@ namespace SqlServerStandIn.Tds
                 _w.Flush();
                 return false;
             }
-            _session = _engine.OpenSession(_database, _user);
+            try { _session = _engine.OpenSession(_database, _user); }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"tds {_w.Spid}: cannot open a session: {ex.Message}");
+                Error(new SqlError { Number = 4060, State = 1, Severity = 11,
+                    Message = $"Cannot open database \"{_database}\" requested by the login. The login failed." });
+                Done(TokDone, DoneError, 0, 0);
+                _w.Flush();
+                return false;
+            }
 
             packetSize = packetSize < 512 ? 4096 : Math.Min(packetSize, 32767);
             EnvChange(EnvDatabase, _database, "master");
