@@ -103,7 +103,11 @@ namespace SqlServerStandIn.Tds
                     default: throw new NotSupportedException($"TDS packet type {m.Type} is not supported");
                 }
             }
-            catch (Exception ex) when (ex is not (IOException or SocketException or ObjectDisposedException))
+            catch (Exception ex) when (ex is IOException or SocketException or ObjectDisposedException)
+            {
+                _client.Close();   // the client is gone: the read loop ends too
+            }
+            catch (Exception ex)
             {
                 if (!_cancel)
                 {
