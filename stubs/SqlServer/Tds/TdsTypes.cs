@@ -168,13 +168,17 @@ namespace SqlServerStandIn.Tds
                 case "datetime2": return new TdsType { Type = DateTime2, Scale = 7 };
                 case "uniqueidentifier": return new TdsType { Type = Guid, Length = 16 };
                 case "decimal": case "numeric":
-                    byte p = c.Precision, s = c.Scale;
-                    if (p == 0)
-                    {   // unknown precision: wide enough for every value given
-                        p = 38;
-                        foreach (var v in values)
-                            if (v is decimal d) s = Math.Max(s, (byte)((decimal.GetBits(d)[3] >> 16) & 0xFF));
-                    }
+                    // precision and scale as declared, widened where a value would not fit
+                    byte p = c.Precision, s = c.Scale, maxScale = 0;
+                    int intDigits = 1;
+                    foreach (var v in values)
+                        if (v is decimal d)
+                        {
+                            maxScale = Math.Max(maxScale, (byte)((decimal.GetBits(d)[3] >> 16) & 0xFF));
+                            intDigits = Math.Max(intDigits, Math.Truncate(Math.Abs(d)).ToString(CultureInfo.InvariantCulture).Length);
+                        }
+                    if (p == 0) { p = 38; s = Math.Max(s, maxScale); }
+                    else if (intDigits > p - s) p = (byte)Math.Min(38, intDigits + s);
                     return new TdsType { Type = c.SqlType == "numeric" ? NumericN : DecimalN, Length = 17, Precision = p, Scale = s };
                 case "char": return len > 0 && len <= 8000 ? new TdsType { Type = BigChar, Length = len } : VarLen(BigVarChr, -1);
                 case "nchar": return len > 0 && len <= 4000 ? new TdsType { Type = NChar, Length = len * 2 } : VarLen(NVarChar, -1);
