@@ -17,13 +17,14 @@ namespace SqlServerStandIn.Tds
             BigVarBin = 0xA5, BigVarChr = 0xA7, BigBinary = 0xAD, BigChar = 0xAF, NVarChar = 0xE7, NChar = 0xEF, Xml = 0xF1,
             Text = 0x23, Image = 0x22, NText = 0x63;
 
-        /// <summary>SQL_Latin1_General_CP1_CI_AS: LCID 1033, code page 1252.</summary>
-        public static readonly byte[] DefaultCollation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+        /// <summary>The server's collation, Chinese_PRC_CI_AS (LCID 2052, code page 936), as the CRM's own
+        /// database had (its default language is 2052): char/varchar values travel in code page 936.</summary>
+        public static readonly byte[] DefaultCollation = { 0x04, 0x08, 0xD0, 0x00, 0x00 };
         public static readonly Encoding Ansi;
         static TdsType()
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            Ansi = Encoding.GetEncoding(1252);
+            Ansi = Encoding.GetEncoding(936);
         }
 
         public byte Type;
