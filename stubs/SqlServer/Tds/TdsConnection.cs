@@ -374,7 +374,7 @@ namespace SqlServerStandIn.Tds
                             if (rs.Columns.Count == 0) break;
                             FlushPendingDone();
                             if (!WriteResultSet(rs, out var bad)) return false;
-                            if (bad != null) return Fail(bad, out error);
+                            if (bad != null) { ReportError(bad, inProc); error = true; return true; }
                             StatementDone(inProc, DoneCount, CmdSelect, rs.Rows.Count);
                             break;
                         case RowCount rc:
@@ -384,9 +384,10 @@ namespace SqlServerStandIn.Tds
                         case InfoMessage im: Info(im.Number, im.Message); break;
                         case ReturnStatus st: status = st.Value; break;
                         case OutputValue ov: outputs.Add(ov.Param); break;
-                        case SqlError err:
-                            FlushPendingDone();
-                            return Fail(err, out error);
+                        case SqlError err:   // the engine ends the batch after it, or goes on where SQL Server would
+                            ReportError(err, inProc);
+                            error = true;
+                            break;
                     }
                 }
                 return true;
@@ -403,12 +404,12 @@ namespace SqlServerStandIn.Tds
             return ok && !error;
         }
 
-        bool Fail(SqlError err, out bool error)
+        void ReportError(SqlError err, bool inProc)
         {
+            FlushPendingDone();
             Error(err);
-            error = true;
-            _pendingDone = (DoneError, 0, 0);   // a batch ends with it; a procedure call drops it
-            return true;
+            if (inProc) Done(TokDoneInProc, DoneError | DoneMore, 0, 0);
+            else _pendingDone = (DoneError, 0, 0);
         }
 
         void StatementDone(bool inProc, int status, int cmd, long count)
