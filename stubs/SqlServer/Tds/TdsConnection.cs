@@ -367,6 +367,7 @@ namespace SqlServerStandIn.Tds
                     catch (Exception ex) when (ex is not (IOException or SocketException))
                     {
                         x = new SqlError { Message = ex.Message };
+                        e ??= Enumerable.Empty<ExecResult>().GetEnumerator();   // run() itself threw: nothing follows
                     }
                     switch (x)
                     {
