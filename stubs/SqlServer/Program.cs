@@ -12,7 +12,7 @@ namespace SqlServerStandIn
         sealed class Settings
         {
             public int Port { get; set; } = 14330;
-            public string Pg { get; set; }          // default: the cluster under <repo>/.run on port 54329
+            public string Pg { get; set; }          // default: the project's PostgreSQL on 127.0.0.1:54329, database crms
             public string Db { get; set; }          // default: <repo>/db
             public string User { get; set; } = "crms";
             public string Password { get; set; } = "crms";
@@ -45,7 +45,7 @@ namespace SqlServerStandIn
             }
             string root = RepoRoot();
             s.Db ??= Path.Combine(root, "db");
-            s.Pg ??= $"Host={Path.Combine(root, ".run")};Port=54329;Database=crms;Username=postgres";
+            s.Pg ??= "Host=127.0.0.1;Port=54329;Username=postgres;Database=crms";
 
             var engine = new Engine.PgEngine(s.Pg, s.Db, s.User, s.Password);
             new TdsServer(engine, s.Port, s.Database).Run();
