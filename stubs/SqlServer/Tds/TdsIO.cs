@@ -125,8 +125,9 @@ namespace SqlServerStandIn.Tds
         public void Int(int v) { Span<byte> b = stackalloc byte[4]; BinaryPrimitives.WriteInt32LittleEndian(b, v); Bytes(b); }
         public void Long(long v) { Span<byte> b = stackalloc byte[8]; BinaryPrimitives.WriteInt64LittleEndian(b, v); Bytes(b); }
         public void Unicode(string s) => Bytes(Encoding.Unicode.GetBytes(s ?? ""));
-        public void BVarChar(string s) { s ??= ""; Byte((byte)s.Length); Unicode(s); }
-        public void UsVarChar(string s) { s ??= ""; UShort(s.Length); Unicode(s); }
+        public void BVarChar(string s) { s = Cut(s, 255); Byte((byte)s.Length); Unicode(s); }
+        public void UsVarChar(string s) { s = Cut(s, 8000); UShort(s.Length); Unicode(s); }   // fits a token's 2-byte length
+        static string Cut(string s, int max) => s == null ? "" : s.Length > max ? s.Substring(0, max) : s;
 
         /// <summary>Writes a token whose body is preceded by its 2-byte length.</summary>
         public void Token(byte token, Action<TdsWriter> body)
