@@ -122,7 +122,7 @@ namespace Lorrolio.CRMS.Tests.Start
             using (WebFormsClient client = LoggedIn())
             {
                 client.Get("ModalDialogFrame.aspx?linkPath=About.aspx&title=Header_Label_ProductRegister&op=view");
-                Assert.Contains("LoadPage('About.aspx?title=Header_Label_ProductRegister\\u0026op=view')", client.Html);
+                Assert.Matches("LoadPage\\('About\\.aspx\\?title=Header_Label_ProductRegister(&|\\\\u0026)op=view'\\)", client.Html);
                 Assert.Matches("<title>\\s*" + Regex.Escape(Lang("Header_Label_ProductRegister")) + "\\s*</title>", client.Html);
             }
         }
