@@ -12,7 +12,6 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRM.SecurityClient;
 
 
 public partial class About : PageBase

@@ -9,10 +9,7 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.BLL.System;
 
-using System.C1.Web.C1WebGrid;
-using System.C1.Web.C1WebChart;
 
 
 

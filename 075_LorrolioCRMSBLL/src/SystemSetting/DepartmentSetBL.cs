@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Lorrolio.CRMS.DAL.SystemSetting;
+using Lorrolio.CRMS.Entities.SystemSetting;
+
+namespace Lorrolio.CRMS.BLL.SystemSetting
+{
+    /// <summary>
+    /// 业务逻辑类 DepartmentSetBL (部门)
+    /// </summary>
+    public class DepartmentSetBL
+    {
+        private readonly DepartmentSetDAL dal = new DepartmentSetDAL();
+
+        public List<DepartmentSet> GetDeptStructInfo()
+        {
+            return dal.GetDeptStructInfo();
+        }
+
+        public DepartmentSet GetDeptBaseInfo(int deptId)
+        {
+            return dal.GetDeptBaseInfo(deptId);
+        }
+
+        /// <summary>
+        /// 员工是否为部门负责人
+        /// </summary>
+        public bool IsPincipal(string empNo)
+        {
+            return dal.IsPincipal(empNo);
+        }
+    }
+}

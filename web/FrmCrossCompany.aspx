@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CRM_Login" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txtAccessIndexOrEmail" runat="server" />
+        <asp:TextBox ID="txtUser" runat="server" />
+        <asp:TextBox ID="txtPassword" runat="server" TextMode="Password" />
+        <input id="txtCode" runat="server" type="text" />
+        <asp:HiddenField ID="hdfCurrentLangKey" runat="server" />
+        <asp:Button ID="btnLogin" runat="server" OnClick="btnLogin_Click" />
+        <asp:Label ID="lblMsg" runat="server" />
+        <a id="lnkReg" runat="server"></a>
+        <a id="lnkResetUrl" runat="server"></a>
+    </form>
+</body>
+</html>
