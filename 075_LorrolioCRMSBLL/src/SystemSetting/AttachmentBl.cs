@@ -16,5 +16,21 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetExistFileName(relationKey, type, fileName);
         }
+
+        /// <summary>
+        /// 关联记录的附件
+        /// </summary>
+        public System.Data.DataTable GetItems(string relationKey, int type)
+        {
+            return dal.GetItems(relationKey, type);
+        }
+
+        /// <summary>
+        /// 附件列表的空表
+        /// </summary>
+        public System.Data.DataTable GetDocItemDataTable()
+        {
+            return dal.GetDocItemDataTable();
+        }
     }
 }

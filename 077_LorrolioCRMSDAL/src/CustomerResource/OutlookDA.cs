@@ -78,6 +78,41 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
+        /// 关联记录的附件 (AT_ID 为字符串主键，便于页面中加入尚未保存的附件)
+        /// </summary>
+        public DataTable GetItems(string relationKey, int type)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text,
+                "SELECT AT_ID, AT_FILE_NAME, AT_FILE_URL, AT_RELATION_KEY, AT_TYPE, AT_STATUS, AT_UPLOAD_BY, AT_UPLOAD_DT FROM ATTACHMENT WHERE AT_RELATION_KEY = @AT_RELATION_KEY AND AT_TYPE = @AT_TYPE ORDER BY AT_ID",
+                ref dt, P("@AT_RELATION_KEY", relationKey), P("@AT_TYPE", type));
+            DataTable items = GetDocItemDataTable();
+            foreach (DataRow row in dt.Rows)
+            {
+                items.Rows.Add(row["AT_ID"].ToString(), row["AT_FILE_NAME"], row["AT_FILE_URL"], row["AT_RELATION_KEY"], row["AT_TYPE"], row["AT_STATUS"], row["AT_UPLOAD_BY"], row["AT_UPLOAD_DT"]);
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// 附件列表的空表 (页面上传附件时先加入此表)
+        /// </summary>
+        public DataTable GetDocItemDataTable()
+        {
+            DataTable dt = new DataTable("ATTACHMENT");
+            dt.Columns.Add("AT_ID", typeof(string));
+            dt.Columns.Add("AT_FILE_NAME", typeof(string));
+            dt.Columns.Add("AT_FILE_URL", typeof(string));
+            dt.Columns.Add("AT_RELATION_KEY", typeof(string));
+            dt.Columns.Add("AT_TYPE", typeof(int));
+            dt.Columns.Add("AT_STATUS", typeof(int));
+            dt.Columns.Add("AT_UPLOAD_BY", typeof(string));
+            dt.Columns.Add("AT_UPLOAD_DT", typeof(DateTime));
+            dt.PrimaryKey = new DataColumn[] { dt.Columns["AT_ID"] };
+            return dt;
+        }
+
+        /// <summary>
         /// 保存电话录音
         /// </summary>
         public void AddRecording(RECORDING model)
