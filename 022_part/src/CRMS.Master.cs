@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Security;
 using Lorrolio.CRMS.BLL;
 
 public class CRMSMaster : System.Web.UI.MasterPage

@@ -11,7 +11,6 @@ using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.Entities.CustomerData;
-using Lorrolio.CRMS.Security;
 
 public class flow : PageBase
 {

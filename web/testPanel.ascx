@@ -1,0 +1,4 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="testPanel" %>
+<div>
+
+</div>
