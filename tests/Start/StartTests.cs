@@ -231,5 +231,46 @@ namespace Lorrolio.CRMS.Tests.Start
                 new SqlParameter("@U", user), new SqlParameter("@T", (short)type), new SqlParameter("@S", start),
                 new SqlParameter("@E", (object)end ?? DBNull.Value));
         }
+        [Fact]
+        public void Login_Unregistered_AdmitsOnlyTheUsersTheLicenceAllows()
+        {
+            // A second user, suspended at first: refused with the suspension message.
+            string user = "_u" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            string md5 = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile("pw", "MD5");
+            SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
+                "INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME) VALUES (@E, @E); INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_STATE_CD) VALUES (@U, @P, @E, 1, 1)",
+                new SqlParameter("@E", "E" + user), new SqlParameter("@U", user), new SqlParameter("@P", md5));
+            using (WebFormsClient admin = LoggedIn())
+            using (WebFormsClient other = new WebFormsClient(site.BaseUrl))
+            {
+                other.Get("LoginPage.aspx");
+                other.Post(LoginForm(user, "pw"));
+                Assert.Contains(Lang("LoginPage_ErrorMsg_UserSuspended"), other.Html);
+
+                // Active now, but the unregistered install admits one user at a time and admin is in.
+                SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
+                    "UPDATE USERS SET USER_STATE_CD = 0 WHERE USER_ID = @U", new SqlParameter("@U", user));
+                other.Get("LoginPage.aspx");
+                other.Post(LoginForm(user, "pw"));
+                Assert.EndsWith("/LoginPage.aspx", other.Location.AbsolutePath);
+                Assert.Contains(Lang("LoginPage_Msg_LoginUserOverMax"), other.Html);
+            }
+        }
+
+        [Fact]
+        public void HomePage_ShowsTheUsersCustomersAndTodaysVisits()
+        {
+            string key = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
+                "INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID) VALUES (@K, @N, N'1'); INSERT INTO APPOINTMENT (AP_KEY, AP_CUST_KEY, AP_EMP_NO, AP_VISIT_DT) VALUES (@K, @K, N'1', @D)",
+                new SqlParameter("@K", key), new SqlParameter("@N", "Cust-" + key), new SqlParameter("@D", DateTime.Now));
+            using (WebFormsClient client = LoggedIn())
+            {
+                client.Get("TodayErrand.aspx");
+                Assert.Matches("id=\"gvNewCust_ctl\\d+_linknewcust\"[^>]*>Cust-" + key + "<", client.Html);
+                // today's visit is a to-do of type APPOINTMENT, titled with its kind and the customer
+                Assert.Contains(Lang("HandingEvent_Appointment") + "&nbsp;Cust-" + key, client.Html);
+            }
+        }
     }
 }
