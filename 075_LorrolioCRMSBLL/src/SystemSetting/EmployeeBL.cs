@@ -66,5 +66,49 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetModelByUser(userId);
         }
+        /// <summary>
+        /// 员工是否存在
+        /// </summary>
+        public bool Exists(string empNo)
+        {
+            return dal.Exists(empNo);
+        }
+
+        /// <summary>
+        /// 登录帐号是否存在
+        /// </summary>
+        public bool UserExists(string userId)
+        {
+            return dal.UserExists(userId);
+        }
+
+        /// <summary>
+        /// 修改密码(MD5)：0 旧密码错误，1 成功
+        /// </summary>
+        public int ChangePassword(string userId, string oldPassword, string newPassword)
+        {
+            return dal.ChangePassword(userId, oldPassword, newPassword) > 0 ? 1 : 0;
+        }
+
+        /// <summary>
+        /// 新增员工与登录帐号：0 失败，1 成功，2 登录帐号已存在；员工编号由系统产生
+        /// </summary>
+        public int Add(EMPLOYEE model)
+        {
+            if (dal.UserExists(model.USER_ID))
+            {
+                return 2;
+            }
+            model.EMP_EMP_NO = dal.NewEmpNo();
+            return dal.Add(model) ? 1 : 0;
+        }
+
+        /// <summary>
+        /// 修改员工资料
+        /// </summary>
+        public bool Update(EMPLOYEE model)
+        {
+            return dal.Update(model);
+        }
     }
 }

@@ -44,6 +44,123 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return DataRowToModel(dt);
         }
 
+        private static SqlParameter P(string name, object value)
+        {
+            return new SqlParameter(name, value ?? DBNull.Value);
+        }
+
+        private static int Count(string sql, params SqlParameter[] pms)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, pms);
+            return Convert.ToInt32(dt.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// 员工是否存在(未删除)
+        /// </summary>
+        public bool Exists(string empNo)
+        {
+            return Count("SELECT COUNT(1) FROM EMPLOYEE WHERE EMP_EMP_NO = @EMP_EMP_NO AND EMP_DEL_FG = 0", P("@EMP_EMP_NO", empNo)) > 0;
+        }
+
+        /// <summary>
+        /// 登录帐号是否存在(未删除)
+        /// </summary>
+        public bool UserExists(string userId)
+        {
+            return Count("SELECT COUNT(1) FROM USERS WHERE USER_ID = @USER_ID AND USER_DEL_FG = 0", P("@USER_ID", userId)) > 0;
+        }
+
+        /// <summary>
+        /// 旧密码相符时改为新密码，返回修改的行数
+        /// </summary>
+        public int ChangePassword(string userId, string oldPassword, string newPassword)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "UPDATE USERS SET USER_PASSWORD = @NEW_PASSWORD, USER_LST_MAINT_DT = @NOW WHERE USER_ID = @USER_ID AND USER_PASSWORD = @OLD_PASSWORD",
+                P("@NEW_PASSWORD", newPassword), P("@NOW", DateTime.Now), P("@USER_ID", userId), P("@OLD_PASSWORD", oldPassword));
+        }
+
+        /// <summary>
+        /// 下一个员工编号 (EMP + 6 位流水号)
+        /// </summary>
+        public string NewEmpNo()
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT EMP_EMP_NO FROM EMPLOYEE WHERE EMP_EMP_NO LIKE N'EMP%'", ref dt);
+            int max = 0;
+            foreach (DataRow row in dt.Rows)
+            {
+                int n;
+                if (int.TryParse(row[0].ToString().Substring(3), out n) && n > max)
+                {
+                    max = n;
+                }
+            }
+            return "EMP" + (max + 1).ToString("000000");
+        }
+
+        /// <summary>
+        /// 新增员工与其登录帐号
+        /// </summary>
+        public bool Add(EMPLOYEE model)
+        {
+            DateTime now = DateTime.Now;
+            int rows = database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO, EMP_JOB_CD, EMP_SEX_CD, EMP_ETHNIC_IND_CD, EMP_DOB, EMP_ADDR, EMP_PHONE_NO,
+ EMP_PHONE_EXT, EMP_MOBILE_PHONE_NO, EMP_EMAIL, EMP_STATUS_CD, EMP_HOMEPAGE_STYLE_CD, EMP_REMARK, EMP_CREATE_BY, EMP_CREATE_DT, EMP_LST_MAINT_BY, EMP_LST_MAINT_DT)
+ VALUES (@EMP_EMP_NO, @EMP_NAME, @EMP_DEPT_NO, @EMP_JOB_CD, @EMP_SEX_CD, @EMP_ETHNIC_IND_CD, @EMP_DOB, @EMP_ADDR, @EMP_PHONE_NO,
+ @EMP_PHONE_EXT, @EMP_MOBILE_PHONE_NO, @EMP_EMAIL, @EMP_STATUS_CD, @EMP_HOMEPAGE_STYLE_CD, @EMP_REMARK, @EMP_CREATE_BY, @NOW, @EMP_LST_MAINT_BY, @NOW)",
+                EmployeeParams(model, now));
+            if (rows == 0)
+            {
+                return false;
+            }
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO USERS (USER_ID, USER_NAME, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_STATE_CD, USER_KEY_LOGIN)
+ VALUES (@USER_ID, @EMP_NAME, @USER_PASSWORD, @EMP_EMP_NO, @USER_GRP_ID, @USER_STATE_CD, @USER_KEY_LOGIN)",
+                P("@USER_ID", model.USER_ID), P("@EMP_NAME", model.EMP_NAME), P("@USER_PASSWORD", model.USER_PASSWORD), P("@EMP_EMP_NO", model.EMP_EMP_NO),
+                P("@USER_GRP_ID", model.USER_GRP_ID), P("@USER_STATE_CD", model.USER_STATE_CD), P("@USER_KEY_LOGIN", model.USER_KEY_LOGIN)) > 0;
+        }
+
+        /// <summary>
+        /// 修改员工资料与其登录帐号的用户组、状态 (密码另由 ChangePassword 修改)
+        /// </summary>
+        public bool Update(EMPLOYEE model)
+        {
+            DateTime now = DateTime.Now;
+            int rows = database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"UPDATE EMPLOYEE SET EMP_NAME = @EMP_NAME, EMP_DEPT_NO = @EMP_DEPT_NO, EMP_JOB_CD = @EMP_JOB_CD, EMP_SEX_CD = @EMP_SEX_CD,
+ EMP_ETHNIC_IND_CD = @EMP_ETHNIC_IND_CD, EMP_DOB = @EMP_DOB, EMP_ADDR = @EMP_ADDR, EMP_PHONE_NO = @EMP_PHONE_NO, EMP_PHONE_EXT = @EMP_PHONE_EXT,
+ EMP_MOBILE_PHONE_NO = @EMP_MOBILE_PHONE_NO, EMP_EMAIL = @EMP_EMAIL, EMP_STATUS_CD = @EMP_STATUS_CD, EMP_HOMEPAGE_STYLE_CD = @EMP_HOMEPAGE_STYLE_CD,
+ EMP_REMARK = @EMP_REMARK, EMP_LST_MAINT_BY = @EMP_LST_MAINT_BY, EMP_LST_MAINT_DT = @NOW WHERE EMP_EMP_NO = @EMP_EMP_NO",
+                EmployeeParams(model, now));
+            if (rows == 0)
+            {
+                return false;
+            }
+            if (!string.IsNullOrEmpty(model.USER_ID))
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text,
+                    "UPDATE USERS SET USER_NAME = @EMP_NAME, USER_GRP_ID = @USER_GRP_ID, USER_STATE_CD = @USER_STATE_CD, USER_KEY_LOGIN = @USER_KEY_LOGIN, USER_LST_MAINT_DT = @NOW WHERE USER_EMP_KEY = @EMP_EMP_NO",
+                    P("@EMP_NAME", model.EMP_NAME), P("@USER_GRP_ID", model.USER_GRP_ID), P("@USER_STATE_CD", model.USER_STATE_CD),
+                    P("@USER_KEY_LOGIN", model.USER_KEY_LOGIN), P("@NOW", now), P("@EMP_EMP_NO", model.EMP_EMP_NO));
+            }
+            return true;
+        }
+
+        private static SqlParameter[] EmployeeParams(EMPLOYEE model, DateTime now)
+        {
+            return new SqlParameter[] {
+                P("@EMP_EMP_NO", model.EMP_EMP_NO), P("@EMP_NAME", model.EMP_NAME), P("@EMP_DEPT_NO", model.EMP_DEPT_NO), P("@EMP_JOB_CD", model.EMP_JOB_CD),
+                P("@EMP_SEX_CD", model.EMP_SEX_CD), P("@EMP_ETHNIC_IND_CD", model.EMP_ETHNIC_IND_CD),
+                P("@EMP_DOB", model.EMP_DOB == DateTime.MinValue ? (object)DBNull.Value : model.EMP_DOB), P("@EMP_ADDR", model.EMP_ADDR),
+                P("@EMP_PHONE_NO", model.EMP_PHONE_NO), P("@EMP_PHONE_EXT", model.EMP_PHONE_EXT), P("@EMP_MOBILE_PHONE_NO", model.EMP_MOBILE_PHONE_NO),
+                P("@EMP_EMAIL", model.EMP_EMAIL), P("@EMP_STATUS_CD", model.EMP_STATUS_CD), P("@EMP_HOMEPAGE_STYLE_CD", model.EMP_HOMEPAGE_STYLE_CD),
+                P("@EMP_REMARK", model.EMP_REMARK), P("@EMP_CREATE_BY", model.EMP_CREATE_BY), P("@EMP_LST_MAINT_BY", model.EMP_LST_MAINT_BY), P("@NOW", now) };
+        }
+
         private static EMPLOYEE DataRowToModel(DataTable dt)
         {
             if (dt == null || dt.Rows.Count == 0)
