@@ -1,7 +1,11 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Collections.Generic;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities;
+using Lorrolio.CRMS.Entities.CustomSearch;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.DAL.CustomSearch
 {
@@ -36,6 +40,139 @@ namespace Lorrolio.CRMS.DAL.CustomSearch
             SqlParameter[] pms = { new SqlParameter("@EQR_EmpNo", SqlDbType.NVarChar, 20) };
             pms[0].Value = (object)empNo ?? DBNull.Value;
             return database.ExecuteNonqueryWithParam(CommandType.Text, sql, pms);
+        }
+        private static SqlParameter P(string name, object value)
+        {
+            return new SqlParameter(name, value ?? DBNull.Value);
+        }
+
+        /// <summary>
+        /// 查询本身，没有时返回null
+        /// </summary>
+        public UserQuery GetQuery(int queryId)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT UQ_QueryID, UQ_ModuleID, UQ_QueryName, EMP_NO, UQ_WhereString, UQ_JoinString FROM USER_QUERY WHERE UQ_QueryID = @UQ_QueryID",
+                ref dt, P("@UQ_QueryID", queryId));
+            if (dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = dt.Rows[0];
+            UserQuery model = new UserQuery();
+            model.UQ_QueryID = Method.FixToInt(row["UQ_QueryID"]);
+            model.UQ_ModuleID = Method.FixToInt(row["UQ_ModuleID"]);
+            model.UQ_QueryName = Method.FixToString(row["UQ_QueryName"]);
+            model.EMP_NO = Method.FixToString(row["EMP_NO"]);
+            model.UQ_WhereString = Method.FixToString(row["UQ_WhereString"]);
+            model.UQ_JoinString = Method.FixToString(row["UQ_JoinString"]);
+            return model;
+        }
+
+        /// <summary>
+        /// 查询的条件
+        /// </summary>
+        public List<UserQueryDetail> GetDetails(int queryId)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT UQD_QueryID, UQD_ColumnID, UQD_ColumnValue, UQD_ColumnDisplayFG FROM USER_QUERY_DETAIL WHERE UQD_QueryID = @UQD_QueryID ORDER BY UQD_ColumnID",
+                ref dt, P("@UQD_QueryID", queryId));
+            List<UserQueryDetail> list = new List<UserQueryDetail>();
+            foreach (DataRow row in dt.Rows)
+            {
+                UserQueryDetail detail = new UserQueryDetail();
+                detail.UQD_QueryID = Method.FixToInt(row["UQD_QueryID"]);
+                detail.UQD_ColumnID = Method.FixToInt(row["UQD_ColumnID"]);
+                detail.UQD_ColumnValue = Method.FixToString(row["UQD_ColumnValue"]);
+                detail.UQD_ColumnDisplayFG = row["UQD_ColumnDisplayFG"] == DBNull.Value ? (int?)null : Method.FixToInt(row["UQD_ColumnDisplayFG"]);
+                list.Add(detail);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 模块的可查询列
+        /// </summary>
+        public List<ModuleColumn> GetModuleColumns(int moduleId)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG FROM MODULE_COLUMN WHERE MC_ModuleID = @MC_ModuleID ORDER BY MC_Order, MC_ColumnID",
+                ref dt, P("@MC_ModuleID", moduleId));
+            List<ModuleColumn> list = new List<ModuleColumn>();
+            foreach (DataRow row in dt.Rows)
+            {
+                ModuleColumn column = new ModuleColumn();
+                column.MC_ColumnID = Method.FixToInt(row["MC_ColumnID"]);
+                column.MC_ModuleID = Method.FixToInt(row["MC_ModuleID"]);
+                column.MC_ColumnName = Method.FixToString(row["MC_ColumnName"]);
+                column.MC_ControlType = Method.FixToInt(row["MC_ControlType"]);
+                column.ShowFG = Convert.ToBoolean(row["MC_ShowFG"]);
+                list.Add(column);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 新增或修改查询与其条件，返回查询编号
+        /// </summary>
+        public int Save(UserQuery query)
+        {
+            int queryId = query.UQ_QueryID;
+            if (queryId == 0)
+            {
+                DataTable dt = null;
+                database.LoadData(CommandType.Text,
+                    "INSERT INTO USER_QUERY (UQ_ModuleID, UQ_QueryName, EMP_NO, UQ_SystemFg) VALUES (@UQ_ModuleID, @UQ_QueryName, @EMP_NO, 0); SELECT CAST(SCOPE_IDENTITY() AS int)",
+                    ref dt, P("@UQ_ModuleID", query.UQ_ModuleID), P("@UQ_QueryName", query.UQ_QueryName), P("@EMP_NO", query.EMP_NO));
+                queryId = Convert.ToInt32(dt.Rows[0][0]);
+            }
+            else
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE USER_QUERY SET UQ_QueryName = @UQ_QueryName WHERE UQ_QueryID = @UQ_QueryID",
+                    P("@UQ_QueryName", query.UQ_QueryName), P("@UQ_QueryID", queryId));
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY_DETAIL WHERE UQD_QueryID = @UQD_QueryID", P("@UQD_QueryID", queryId));
+            }
+            if (query.ListUserQueryDetail != null)
+            {
+                foreach (UserQueryDetail detail in query.ListUserQueryDetail)
+                {
+                    database.ExecuteNonqueryWithParam(CommandType.Text,
+                        "INSERT INTO USER_QUERY_DETAIL (UQD_QueryID, UQD_ColumnID, UQD_ColumnValue, UQD_ColumnDisplayFG) VALUES (@UQD_QueryID, @UQD_ColumnID, @UQD_ColumnValue, @UQD_ColumnDisplayFG)",
+                        P("@UQD_QueryID", queryId), P("@UQD_ColumnID", detail.UQD_ColumnID), P("@UQD_ColumnValue", detail.UQD_ColumnValue),
+                        P("@UQD_ColumnDisplayFG", detail.UQD_ColumnDisplayFG));
+                }
+            }
+            return queryId;
+        }
+
+        /// <summary>
+        /// 删除查询、其条件与员工关系，返回删除的查询数
+        /// </summary>
+        public int Delete(int queryId)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY_DETAIL WHERE UQD_QueryID = @ID", P("@ID", queryId));
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM EMPLOYEE_QUERY_REL WHERE EQR_QueryID = @ID", P("@ID", queryId));
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY WHERE UQ_QueryID = @ID AND UQ_SystemFg = 0", P("@ID", queryId));
+        }
+
+        /// <summary>
+        /// 把查询设为员工在模块中的默认查询
+        /// </summary>
+        public bool SetDefault(EmployeeQueryRel rel, int moduleId)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text,
+                "UPDATE EMPLOYEE_QUERY_REL SET EQR_DefaultFg = 0 WHERE EQR_EmpNo = @EQR_EmpNo AND EQR_ModuleID = @EQR_ModuleID",
+                P("@EQR_EmpNo", rel.EQR_EmpNo), P("@EQR_ModuleID", moduleId));
+            int rows = database.ExecuteNonqueryWithParam(CommandType.Text,
+                "UPDATE EMPLOYEE_QUERY_REL SET EQR_DefaultFg = @EQR_DefaultFg WHERE EQR_EmpNo = @EQR_EmpNo AND EQR_ModuleID = @EQR_ModuleID AND EQR_QueryID = @EQR_QueryID",
+                P("@EQR_DefaultFg", rel.EQR_DefaultFg), P("@EQR_EmpNo", rel.EQR_EmpNo), P("@EQR_ModuleID", moduleId), P("@EQR_QueryID", rel.EQR_QueryID));
+            if (rows == 0)
+            {
+                rows = database.ExecuteNonqueryWithParam(CommandType.Text,
+                    "INSERT INTO EMPLOYEE_QUERY_REL (EQR_EmpNo, EQR_ModuleID, EQR_QueryID, EQR_DefaultFg) VALUES (@EQR_EmpNo, @EQR_ModuleID, @EQR_QueryID, @EQR_DefaultFg)",
+                    P("@EQR_EmpNo", rel.EQR_EmpNo), P("@EQR_ModuleID", moduleId), P("@EQR_QueryID", rel.EQR_QueryID), P("@EQR_DefaultFg", rel.EQR_DefaultFg));
+            }
+            return rows > 0;
         }
     }
 }
