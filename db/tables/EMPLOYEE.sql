@@ -1,0 +1,27 @@
+-- Employees: the columns of the entity EmployeeData (078) and those the screens and SendMail_Crm read.
+CREATE TABLE EMPLOYEE (
+    EMP_EMP_NO nvarchar(18) NOT NULL PRIMARY KEY,
+    EMP_DEPT_NO nvarchar(18) NULL,
+    EMP_NAME nvarchar(50) NULL,
+    EMP_ADDR nvarchar(200) NULL,
+    EMP_PHONE_NO nvarchar(50) NULL,
+    EMP_MOBILE_PHONE_NO nvarchar(50) NULL,
+    EMP_EMAIL nvarchar(200) NULL,
+    EMP_STATUS_CD smallint NULL,
+    EMP_CREATE_BY nvarchar(18) NULL,
+    EMP_CREATE_DT datetime NULL,
+    EMP_LST_MAINT_BY nvarchar(18) NULL,
+    EMP_LST_MAINT_DT datetime NULL,
+    EMP_DESC nvarchar(500) NULL,
+    EMP_JOB_NO int NULL,
+    EMP_JOB_CD int NULL,
+    EMP_PHONE_EXT nvarchar(20) NULL,
+    EMP_DEFAULT nvarchar(50) NULL,
+    EMP_PHONE_SMSSERVICE tinyint NULL,
+    EMP_REMARK nvarchar(500) NULL,
+    EMP_HOMEPAGE_STYLE_CD int NULL,
+    EMP_DOB datetime NULL,
+    EMP_SEX_CD smallint NULL,
+    EMP_ETHNIC_IND_CD smallint NULL,
+    EMP_DEL_FG bit NOT NULL DEFAULT 0
+)

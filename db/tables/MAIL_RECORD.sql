@@ -1,0 +1,12 @@
+-- Sent mail log.
+CREATE TABLE MAIL_RECORD (
+    MAIL_ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    MAIL_SUBJECT nvarchar(200) NULL,
+    MAIL_CONTENT ntext NULL,
+    MAIL_TO nvarchar(1000) NULL,
+    MAIL_CREATEBY nvarchar(20) NULL,
+    MAIL_DT datetime NULL,
+    MAIL_ATTACHMENT_IS int NULL,
+    MAIL_ATTACHMENT_LIST nvarchar(1000) NULL,
+    MAIL_STATUS_CD int NULL
+)

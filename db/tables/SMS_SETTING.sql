@@ -1,0 +1,7 @@
+-- The SMS gateway account; SMS_TYPE 0 Winic, 1 LiMing.
+CREATE TABLE SMS_SETTING (
+    SMS_LOGINID nvarchar(50) NOT NULL PRIMARY KEY,
+    SMS_LOGINPWD nvarchar(100) NULL,
+    SMS_TYPE int NOT NULL DEFAULT 0,
+    SMS_ENABLE int NOT NULL DEFAULT 0
+)

@@ -1,0 +1,7 @@
+-- System settings by number (read by SendMail_Crm and the settings screens):
+-- 7 SMS switch, 9 last run of SendMail_Crm, 14 customer follow-up cycle (days),
+-- 21 recording folder, 22 recording keep (days), 24 seconds between two bulk mail recipients.
+CREATE TABLE SYS_INFO (
+    SYS_ID int NOT NULL PRIMARY KEY,
+    SYS_VALUE nvarchar(500) NULL
+)
