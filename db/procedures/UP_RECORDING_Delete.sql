@@ -1,0 +1,8 @@
+-- Deletes one recording row.
+CREATE PROCEDURE UP_RECORDING_Delete
+    @RE_KEY int
+AS
+BEGIN
+    SET NOCOUNT ON
+    DELETE FROM RECORDING WHERE RE_KEY = @RE_KEY
+END
