@@ -11,7 +11,7 @@ HERE=$(cd "$(dirname "$0")" && pwd)
 ROOT=$(dirname "$HERE")
 RUN="$ROOT/.run"
 BIN="$HERE/bin/Debug/net48"
-mkdir -p "$RUN/mail"
+mkdir -p "$RUN/mail/tmp" "$RUN/mail/new" "$RUN/mail/cur"
 
 running() { [ -f "$1" ] && kill -0 "$(cat "$1")" 2>/dev/null; }
 

@@ -1,0 +1,224 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace Lorrolio.CRMS.Tests.SendMail
+{
+    /// <summary>
+    /// SendMail_Crm's service object (RemaidMail) in an application domain of its own that reads the
+    /// program's own SendMail_Crm.exe.config, with its timers stopped so that only the test runs its
+    /// timer methods. Also starts the mail server and SMS gateway (073_SendMailCrm/service.sh servers).
+    /// </summary>
+    public sealed class SendMailHost : IDisposable
+    {
+        public static readonly string Root = SiteFixture.Root;
+        public static readonly string BinDir = Path.Combine(Root, "073_SendMailCrm", "bin", "Debug", "net48");
+        public const string ConnectionString = "Data Source=127.0.0.1,14330;Initial Catalog=CRMS;User ID=crms;Password=crms;";
+
+        private readonly AppDomain domain;
+        private readonly Runner runner;
+
+        public SendMailHost()
+        {
+            RunServers();
+            string exe = Path.Combine(BinDir, "SendMail_Crm.exe");
+            if (!File.Exists(exe))
+                throw new InvalidOperationException("SendMail_Crm is not built: " + exe);
+            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = BinDir, ConfigurationFile = exe + ".config" };
+            domain = AppDomain.CreateDomain("SendMail_Crm", null, setup);
+            runner = (Runner)domain.CreateInstanceFromAndUnwrap(typeof(Runner).Assembly.Location, typeof(Runner).FullName);
+            runner.Create(exe);
+        }
+
+        /// <summary>Runs one of RemaidMail's own (private) methods.</summary>
+        public void Call(string method, params object[] args) { runner.Call(method, args); }
+
+        /// <summary>The file SendMail writes its failures to (log.txt in Application.StartupPath).</summary>
+        public string LogFile { get { return runner.LogFile; } }
+
+        public void Dispose() { AppDomain.Unload(domain); }
+
+        private static void RunServers()
+        {
+            ProcessStartInfo start = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "073_SendMailCrm", "service.sh") + "\" servers")
+            {
+                UseShellExecute = false,
+                WorkingDirectory = Root,
+            };
+            using (Process p = Process.Start(start))
+            {
+                p.WaitForExit();
+                if (p.ExitCode != 0)
+                    throw new InvalidOperationException("service.sh servers failed with exit code " + p.ExitCode);
+            }
+        }
+
+        public class Runner : MarshalByRefObject
+        {
+            private object service;
+            private Type type;
+
+            public void Create(string exe)
+            {
+                type = Assembly.LoadFrom(exe).GetType("SendMail_Crm.RemaidMail", true);
+                service = Activator.CreateInstance(type);
+                foreach (string timer in new[] { "EmailSendSwitch", "ServicePWDChange", "SpecialEmailSendTimer" })
+                    ((System.Timers.Timer)type.GetField(timer, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service)).Enabled = false;
+            }
+
+            public void Call(string method, object[] args)
+            {
+                try
+                {
+                    type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, args);
+                }
+                catch (TargetInvocationException e)
+                {
+                    throw new InvalidOperationException(method + ": " + e.InnerException);
+                }
+            }
+
+            public string LogFile
+            {
+                get
+                {
+                    Type application = Type.GetType("System.Windows.Forms.Application, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089", true);
+                    return (string)application.GetProperty("StartupPath").GetValue(null, null) + "\\log.txt";
+                }
+            }
+        }
+
+        // ---- the database ----
+
+        public static int Exec(string sql, params object[] values)
+        {
+            using (SqlConnection connection = new SqlConnection(ConnectionString))
+            using (SqlCommand command = new SqlCommand(sql, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
+                connection.Open();
+                return command.ExecuteNonQuery();
+            }
+        }
+
+        public static object Scalar(string sql, params object[] values)
+        {
+            using (SqlConnection connection = new SqlConnection(ConnectionString))
+            using (SqlCommand command = new SqlCommand(sql, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
+                connection.Open();
+                return command.ExecuteScalar();
+            }
+        }
+
+        /// <summary>The one enabled company mail server setting, pointing at 127.0.0.1:port.</summary>
+        public static void UseMailServer(int port)
+        {
+            Exec("UPDATE Mail_Setting SET ENABLE = 0");
+            if (Exec("UPDATE Mail_Setting SET HOST = '127.0.0.1', PORT = @p0, ENABLE = 1 WHERE MAILINFO_KEY = 'SENDMAIL_TEST'", port) == 0)
+                Exec("INSERT INTO Mail_Setting (MAILINFO_KEY, MAILINFO_NAME, DISPLAYNAME, HOST, PORT, LOGIN, PASSOWORD, ENABLE, REPLYADDRESS) " +
+                     "VALUES ('SENDMAIL_TEST', 'test', 'CRM', '127.0.0.1', @p0, 'crm', 'crm', 1, 'crm@localhost')", port);
+        }
+
+        /// <summary>A reminder template (SET_REMID_MSG) with its mail and SMS switches.</summary>
+        public static void SetTemplate(int classId, int mail, int sms, string subject, string body, string smsText)
+        {
+            if (Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = @p1, SS_SMS_FG = @p2, SS_Mail_SubjectTemplet = @p3, SS_Mail_BodyTemplet = @p4, SS_SMS_Templet = @p5 WHERE SS_Class_ID = @p0",
+                     classId, mail, sms, subject, body, smsText) == 0)
+                Exec("INSERT INTO SET_REMID_MSG (SS_Class_ID, SS_Class_Name, SS_Mail_FG, SS_SMS_FG, SS_Mail_SubjectTemplet, SS_Mail_BodyTemplet, SS_SMS_Templet) VALUES (@p0, 'test', @p1, @p2, @p3, @p4, @p5)",
+                     classId, mail, sms, subject, body, smsText);
+        }
+
+        /// <summary>An employee and a memo of theirs whose remind time has come.</summary>
+        public static void AddMemoToRemind(string key, string empNo, string email, string mobile)
+        {
+            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL, EMP_MOBILE_PHONE_NO, EMP_DEL_FG) VALUES (@p0, @p1, @p2, @p3, 0)",
+                 empNo, "Emp " + empNo, email, mobile);
+            Exec("INSERT INTO MEMO (MEMO_KEY, MEMO_TITLE, MEMO_DT, MEMO_CONTENT, MEMO_REMIND_FG, MEMO_CREATE_BY, MEMO_CREATE_DT) VALUES (@p0, @p1, @p2, @p3, 1, @p4, @p5)",
+                 key, "Title " + key, DateTime.Today.AddDays(1).AddHours(10), "Content " + key, empNo, DateTime.Now);
+            Exec("INSERT INTO REMIND (RMD_RELATE_KEY, RMD_RELATE_TYP_CD, RMD_RMIND_TIME) VALUES (@p0, 2, @p1)", key, DateTime.Now.AddHours(-1));
+        }
+
+        public static string NewKey() { return "T" + Guid.NewGuid().ToString("N").Substring(0, 12); }
+
+        // ---- what the mail server and the SMS gateway got ----
+
+        /// <summary>The messages the mail server (aiosmtpd, Maildir in .run/mail) took for this recipient, oldest first.</summary>
+        public static List<Mail> MailsTo(string address)
+        {
+            string dir = Path.Combine(Root, ".run", "mail", "new");
+            if (!Directory.Exists(dir)) return new List<Mail>();
+            return Directory.GetFiles(dir).Select(f => new FileInfo(f)).OrderBy(f => f.LastWriteTimeUtc).ThenBy(f => f.Name)
+                .Select(f => Mail.Parse(File.ReadAllText(f.FullName)))
+                .Where(m => m.Recipients.IndexOf(address, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+        }
+
+        /// <summary>The SMS the gateway recorded (one JSON line each).</summary>
+        public static string SmsRecorded()
+        {
+            using (WebClient client = new WebClient { Encoding = Encoding.UTF8 })
+                return client.DownloadString("http://127.0.0.1:8025/messages");
+        }
+
+        public class Mail
+        {
+            public string Recipients, Subject, Body;
+
+            public static Mail Parse(string text)
+            {
+                int split = text.IndexOf("\n\n", StringComparison.Ordinal);
+                string head = Regex.Replace(text.Substring(0, split).Replace("\r", ""), @"\n[ \t]+", " ");
+                string body = text.Substring(split + 2);
+                Func<string, string> header = name =>
+                {
+                    Match m = Regex.Match(head, "^" + name + @":\s*(.*)$", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+                    return m.Success ? m.Groups[1].Value.Trim() : "";
+                };
+                string encoding = header("Content-Transfer-Encoding").ToLowerInvariant();
+                if (encoding == "base64")
+                    body = Encoding.UTF8.GetString(Convert.FromBase64String(Regex.Replace(body, @"\s", "")));
+                else if (encoding == "quoted-printable")
+                    body = QuotedPrintable(body);
+                return new Mail { Recipients = header("X-RcptTo") + " " + header("To"), Subject = Words(header("Subject")), Body = body };
+            }
+
+            private static string Words(string value)
+            {
+                return Regex.Replace(value, @"=\?([^?]+)\?([BbQq])\?([^?]*)\?=\s*", m =>
+                {
+                    Encoding enc = Encoding.GetEncoding(m.Groups[1].Value);
+                    return m.Groups[2].Value.ToUpperInvariant() == "B"
+                        ? enc.GetString(Convert.FromBase64String(m.Groups[3].Value))
+                        : QuotedPrintable(m.Groups[3].Value.Replace('_', ' '));
+                });
+            }
+
+            private static string QuotedPrintable(string value)
+            {
+                value = Regex.Replace(value, @"=\r?\n", "");
+                List<byte> bytes = new List<byte>();
+                for (int i = 0; i < value.Length; i++)
+                {
+                    if (value[i] == '=' && i + 2 < value.Length && Uri.IsHexDigit(value[i + 1]) && Uri.IsHexDigit(value[i + 2]))
+                    {
+                        bytes.Add(Convert.ToByte(value.Substring(i + 1, 2), 16));
+                        i += 2;
+                    }
+                    else
+                        bytes.AddRange(Encoding.UTF8.GetBytes(value[i].ToString()));
+                }
+                return Encoding.UTF8.GetString(bytes.ToArray());
+            }
+        }
+    }
+}

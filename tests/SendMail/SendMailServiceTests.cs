@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SendMail
+{
+    /// <summary>
+    /// SendMail_Crm (073) through its service object RemaidMail: its timer methods mailFunc, SMSFunc
+    /// and SpecialEmailSendTimer_Elapsed, on the SQL Server stand-in, the mail server on
+    /// 127.0.0.1:2525 and the SMS gateway stand-in on 127.0.0.1:8025.
+    /// </summary>
+    [Collection("site")]
+    public class SendMailServiceTests : IDisposable
+    {
+        private readonly SendMailHost host;
+
+        public SendMailServiceTests(SiteFixture site)
+        {
+            host = new SendMailHost();
+            SendMailHost.UseMailServer(2525);
+        }
+
+        public void Dispose() { host.Dispose(); }
+
+        [Fact]
+        public void ReminderMailIsBuiltFromTheTemplateAndTheRowsAndReachesTheMailServer()
+        {
+            string key = SendMailHost.NewKey();
+            string address = "emp-" + key.ToLowerInvariant() + "@localhost";
+            SendMailHost.SetTemplate(13, 1, 0, "Memo: [Title]", "[Employee Name] - [Title] - [Content]", "[Title] [Time]");
+            SendMailHost.AddMemoToRemind(key, key, address, "");
+
+            host.Call("mailFunc", SendMailHost.ConnectionString);
+
+            SendMailHost.Mail mail = Assert.Single(SendMailHost.MailsTo(address));
+            Assert.Equal("Memo: Title " + key, mail.Subject);
+            Assert.Contains("Emp " + key + " - Title " + key + " - Content " + key, mail.Body);
+            Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_TYPE = 13 AND RMD_CUST_KEY = @p0 AND RMD_RECEIVED_FG = 1", key)));
+
+            // the next pass leaves the memo out: it has been sent
+            host.Call("mailFunc", SendMailHost.ConnectionString);
+            Assert.Single(SendMailHost.MailsTo(address));
+        }
+
+        [Fact]
+        public void StoredBulkMailGoesOutOneRecipientPerTick()
+        {
+            string key = SendMailHost.NewKey().ToLowerInvariant();
+            // a long gap between recipients, so that only the test's calls send
+            SendMailHost.Exec("UPDATE SYS_INFO SET SYS_VALUE = '3600' WHERE SYS_ID = 24");
+            SendMailHost.Exec("INSERT INTO Email (Email_Subject, Email_Body, Email_BodyFormat, Email_Create_DT, Email_from, Email_Send_Time, Email_Status) " +
+                              "VALUES (@p0, @p1, 0, @p2, 'crm@localhost', @p3, 0)",
+                              "Bulk " + key, "Body " + key, new DateTime(2000, 1, 1), DateTime.Now.AddMinutes(-5));
+            int mailKey = Convert.ToInt32(SendMailHost.Scalar("SELECT Email_Key FROM Email WHERE Email_Subject = @p0", "Bulk " + key));
+            string[] to = { "a-" + key + "@localhost", "b-" + key + "@localhost", "c-" + key + "@localhost" };
+            foreach (string address in to)
+                SendMailHost.Exec("INSERT INTO EmailRelation (ER_Email_Key, ER_EmailType, ER_EmailAddress) VALUES (@p0, 1, @p1)", mailKey, address);
+
+            host.Call("mailFunc", SendMailHost.ConnectionString);
+            Assert.All(to, address => Assert.Empty(SendMailHost.MailsTo(address)));
+
+            for (int tick = 1; tick <= to.Length; tick++)
+            {
+                Assert.Equal(0, Convert.ToInt32(SendMailHost.Scalar("SELECT Email_Status FROM Email WHERE Email_Key = @p0", mailKey)));
+                host.Call("SpecialEmailSendTimer_Elapsed", null, null);
+                for (int i = 0; i < to.Length; i++)
+                    Assert.Equal(i < tick ? 1 : 0, SendMailHost.MailsTo(to[i]).Count);
+            }
+            SendMailHost.Mail mail = SendMailHost.MailsTo(to[2]).Single();
+            Assert.Equal("Bulk " + key, mail.Subject);
+            Assert.Contains("Body " + key, mail.Body);
+            Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT Email_Status FROM Email WHERE Email_Key = @p0", mailKey)));
+        }
+
+        [Fact]
+        public void SmsReminderReachesTheGateway()
+        {
+            string key = SendMailHost.NewKey();
+            string mobile = "139" + DateTime.Now.Ticks.ToString().Substring(10, 8);
+            SendMailHost.Exec("UPDATE SMS_SETTING SET SMS_ENABLE = 0");
+            if (SendMailHost.Exec("UPDATE SMS_SETTING SET SMS_ENABLE = 1 WHERE SMS_LOGINID = 'crm-test'") == 0)
+                SendMailHost.Exec("INSERT INTO SMS_SETTING (SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE) VALUES ('crm-test', 'secret', 0, 1)");
+            SendMailHost.SetTemplate(13, 0, 1, "Memo: [Title]", "[Title]", "Reminder [Title]");
+            SendMailHost.AddMemoToRemind(key, key, "", mobile);
+
+            host.Call("SMSFunc", SendMailHost.ConnectionString);
+
+            string line = SendMailHost.SmsRecorded().Split('\n').Single(l => l.Contains("\"to\": \"" + mobile + "\""));
+            Assert.Contains("\"content\": \"Reminder Title " + key + "\"", line);
+            Assert.Contains("\"uid\": \"crm-test\"", line);
+            Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT SMS_STATUS_CD FROM SMS_RECORD WHERE SMS_TO = @p0", mobile)));
+            Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_TYPE = 13 AND RMD_CUST_KEY = @p0 AND RMD_RECEIVED_SMS_FG = 1", key)));
+        }
+
+        [Fact]
+        public void MailTheServerRefusesIsWrittenToTheLog()
+        {
+            string key = SendMailHost.NewKey();
+            string address = "emp-" + key.ToLowerInvariant() + "@localhost";
+            SendMailHost.SetTemplate(13, 1, 0, "Memo: [Title]", "[Title]", "[Title]");
+            SendMailHost.AddMemoToRemind(key, key, address, "");
+            SendMailHost.UseMailServer(2526); // nothing listens there: the connection is refused
+            string log = host.LogFile;
+            long before = File.Exists(log) ? new FileInfo(log).Length : 0;
+            try
+            {
+                host.Call("mailFunc", SendMailHost.ConnectionString);
+            }
+            finally
+            {
+                SendMailHost.UseMailServer(2525);
+            }
+
+            Assert.Empty(SendMailHost.MailsTo(address));
+            string written;
+            using (FileStream f = File.OpenRead(log))
+            {
+                f.Seek(before, SeekOrigin.Begin);
+                written = new StreamReader(f).ReadToEnd();
+            }
+            // SmtpClient's message under Mono
+            Assert.Contains("Message could not be sent.", written);
+        }
+    }
+}
