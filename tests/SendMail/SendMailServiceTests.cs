@@ -48,7 +48,10 @@ namespace Lorrolio.CRMS.Tests.SendMail
         {
             string key = SendMailHost.NewKey().ToLowerInvariant();
             // a long gap between recipients, so that only the test's calls send
+            object gap = SendMailHost.Scalar("SELECT SYS_VALUE FROM SYS_INFO WHERE SYS_ID = 24");
             SendMailHost.Exec("UPDATE SYS_INFO SET SYS_VALUE = '3600' WHERE SYS_ID = 24");
+            // the oldest stored mail goes first: none of an earlier run may stand before this one
+            SendMailHost.Exec("UPDATE Email SET Email_Status = 1 WHERE Email_Subject LIKE 'Bulk %' AND Email_Status = 0");
             SendMailHost.Exec("INSERT INTO Email (Email_Subject, Email_Body, Email_BodyFormat, Email_Create_DT, Email_from, Email_Send_Time, Email_Status) " +
                               "VALUES (@p0, @p1, 0, @p2, 'crm@localhost', @p3, 0)",
                               "Bulk " + key, "Body " + key, new DateTime(2000, 1, 1), DateTime.Now.AddMinutes(-5));
@@ -57,15 +60,22 @@ namespace Lorrolio.CRMS.Tests.SendMail
             foreach (string address in to)
                 SendMailHost.Exec("INSERT INTO EmailRelation (ER_Email_Key, ER_EmailType, ER_EmailAddress) VALUES (@p0, 1, @p1)", mailKey, address);
 
-            host.Call("mailFunc", SendMailHost.ConnectionString);
-            Assert.All(to, address => Assert.Empty(SendMailHost.MailsTo(address)));
-
-            for (int tick = 1; tick <= to.Length; tick++)
+            try
             {
-                Assert.Equal(0, Convert.ToInt32(SendMailHost.Scalar("SELECT Email_Status FROM Email WHERE Email_Key = @p0", mailKey)));
-                host.Call("SpecialEmailSendTimer_Elapsed", null, null);
-                for (int i = 0; i < to.Length; i++)
-                    Assert.Equal(i < tick ? 1 : 0, SendMailHost.MailsTo(to[i]).Count);
+                host.Call("mailFunc", SendMailHost.ConnectionString);
+                Assert.All(to, address => Assert.Empty(SendMailHost.MailsTo(address)));
+
+                for (int tick = 1; tick <= to.Length; tick++)
+                {
+                    Assert.Equal(0, Convert.ToInt32(SendMailHost.Scalar("SELECT Email_Status FROM Email WHERE Email_Key = @p0", mailKey)));
+                    host.Call("SpecialEmailSendTimer_Elapsed", null, null);
+                    for (int i = 0; i < to.Length; i++)
+                        Assert.Equal(i < tick ? 1 : 0, SendMailHost.MailsTo(to[i]).Count);
+                }
+            }
+            finally
+            {
+                SendMailHost.Exec("UPDATE SYS_INFO SET SYS_VALUE = @p0 WHERE SYS_ID = 24", gap);
             }
             SendMailHost.Mail mail = SendMailHost.MailsTo(to[2]).Single();
             Assert.Equal("Bulk " + key, mail.Subject);
