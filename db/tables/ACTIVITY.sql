@@ -1,0 +1,18 @@
+-- Activities (071 ActivityList); ACT_ASSIGN_TO the employee it is assigned to, more employees in
+-- MULTI_SELECT ('Activity'); ACT_STATUS 2 closed; with ACT_REMIND_FG a REMIND row (type 1) says when to remind.
+CREATE TABLE ACTIVITY (
+    ACT_KEY nvarchar(18) NOT NULL PRIMARY KEY,
+    ACT_SUBJECT nvarchar(200) NULL,
+    ACT_CUS_KEY nvarchar(18) NULL,
+    ACT_ASSIGN_TO nvarchar(18) NULL,
+    ACT_STATUS int NULL,
+    ACT_REMIND_FG bit NULL,
+    ACT_PLAN_START_DT datetime NULL,
+    ACT_LEAD_TYPE_CD int NULL,
+    ACT_RELATE_MODULE nvarchar(50) NULL,
+    ACT_RELATE_KEY nvarchar(50) NULL,
+    ACT_CREATE_BY nvarchar(18) NULL,
+    ACT_CREATE_DT datetime NULL,
+    ACT_UPDATE_BY nvarchar(18) NULL,
+    ACT_UPDATE_DT datetime NULL
+)

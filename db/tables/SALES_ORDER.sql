@@ -1,0 +1,33 @@
+-- Sales orders (the order screens of 061 and SendMail_Crm's order service reminders);
+-- SO_ORDER_STATUS 8 carried out, 9 cancelled; SO_SALES_NO the salesman's employee number.
+CREATE TABLE SALES_ORDER (
+    SO_ORDER_NO nvarchar(50) NOT NULL PRIMARY KEY,
+    SO_ORDER_DT datetime NULL,
+    SO_CUST_KEY nvarchar(18) NULL,
+    SO_CUST_NAME nvarchar(200) NULL,
+    SO_CCM_NAME nvarchar(100) NULL,
+    SO_ADDR nvarchar(500) NULL,
+    SO_EMAIL nvarchar(200) NULL,
+    SO_SALES_NO nvarchar(18) NULL,
+    SO_SALES_NAME nvarchar(50) NULL,
+    SO_EMP_NO nvarchar(18) NULL,
+    SO_ORDER_STATUS int NULL,
+    SO_AUDIT_STATUS int NULL,
+    SO_REF_NO nvarchar(50) NULL,
+    SO_QUOT_NO nvarchar(50) NULL,
+    SO_PAY_METHOD int NULL,
+    SO_PAY_TERM int NULL,
+    SO_SHIP_DT datetime NULL,
+    SO_SHIP_METHOD int NULL,
+    SO_INVOICE_TYPE int NULL,
+    SO_TOTAL decimal(18,2) NULL,
+    SO_FREIGHT decimal(18,2) NULL,
+    SO_COMMISSION decimal(18,2) NULL,
+    SO_RECEIVABLE decimal(18,2) NULL,
+    SO_EFFECTDT datetime NULL,
+    SO_REMARK nvarchar(1000) NULL,
+    SO_CREATE_BY nvarchar(18) NULL,
+    SO_CREATE_DT datetime NULL,
+    SO_LST_MAINT_BY nvarchar(18) NULL,
+    SO_LST_MAINT_DT datetime NULL
+)
