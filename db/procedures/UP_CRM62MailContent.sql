@@ -128,13 +128,12 @@ BEGIN
     -- service of products in carried-out orders (SO_ORDER_STATUS 8) ending: to the salesman
     -- (12 mail, 14 SMS) and to the customer's main contact (13 mail, 15 SMS)
     IF @who IN (12, 13, 14, 15)
-        SELECT d.SOD_KEY, o.SO_ORDER_NO, o.SO_CUST_NAME, o.SO_SALES_NAME AS SO_Sales_Name, p.PROD_PROD_NO,
+        SELECT d.SOD_KEY, o.SO_ORDER_NO, o.SO_CUST_NAME, o.SO_SALES_NAME AS SO_Sales_Name, d.SOD_PROD_NO AS PROD_PROD_NO,
                d.SOD_PROD_NAME, d.SOD_PROD_SD, d.SOD_PROD_ED,
                e.EMP_EMP_NO, e.EMP_NAME, e.EMP_EMAIL, e.EMP_MOBILE_PHONE_NO,
                c.CCM_NAME, c.CCM_EMAIL, c.CCM_ACCEPT_EMAIL, c.CCM_MOBILE_PHONE, c.CCM_ACCEPT_SMS
         FROM SALES_ORDER_DETAIL d
         INNER JOIN SALES_ORDER o ON o.SO_ORDER_NO = d.SOD_ORDER_NO
-        LEFT JOIN PRODUCT p ON p.PROD_PROD_NO = d.SOD_PROD_NO
         LEFT JOIN EMPLOYEE e ON e.EMP_EMP_NO = o.SO_SALES_NO
         LEFT JOIN CUST_CONTACTMAN c ON c.CCM_KEY = (SELECT TOP 1 m.CCM_KEY FROM CUST_CONTACTMAN m
                                                     WHERE m.CCM_CUST_KEY = o.SO_CUST_KEY AND ISNULL(m.CCM_DEL_FG, 0) = 0
