@@ -130,6 +130,16 @@ namespace Lorrolio.CRMS.Tests.SendMail
                      "VALUES ('SENDMAIL_TEST', 'test', 'CRM', '127.0.0.1', @p0, 'crm', 'crm', 1, 'crm@localhost')", port);
         }
 
+        /// <summary>The one enabled SMS gateway account.</summary>
+        public static void UseSmsAccount()
+        {
+            Exec("UPDATE SMS_SETTING SET SMS_ENABLE = 0");
+            if (Exec("UPDATE SMS_SETTING SET SMS_ENABLE = 1 WHERE SMS_LOGINID = 'crm-test'") == 0)
+                Exec("INSERT INTO SMS_SETTING (SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE) VALUES ('crm-test', 'secret', 0, 1)");
+        }
+
+        public static string NewMobile() { return "139" + Guid.NewGuid().GetHashCode().ToString("D10").Replace("-", "").Substring(0, 8); }
+
         /// <summary>A reminder template (SET_REMID_MSG) with its mail and SMS switches.</summary>
         public static void SetTemplate(int classId, int mail, int sms, string subject, string body, string smsText)
         {

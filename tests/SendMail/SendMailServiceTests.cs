@@ -87,10 +87,8 @@ namespace Lorrolio.CRMS.Tests.SendMail
         public void SmsReminderReachesTheGateway()
         {
             string key = SendMailHost.NewKey();
-            string mobile = "139" + DateTime.Now.Ticks.ToString().Substring(10, 8);
-            SendMailHost.Exec("UPDATE SMS_SETTING SET SMS_ENABLE = 0");
-            if (SendMailHost.Exec("UPDATE SMS_SETTING SET SMS_ENABLE = 1 WHERE SMS_LOGINID = 'crm-test'") == 0)
-                SendMailHost.Exec("INSERT INTO SMS_SETTING (SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE) VALUES ('crm-test', 'secret', 0, 1)");
+            string mobile = SendMailHost.NewMobile();
+            SendMailHost.UseSmsAccount();
             SendMailHost.SetTemplate(13, 0, 1, "Memo: [Title]", "[Title]", "Reminder [Title]");
             SendMailHost.AddMemoToRemind(key, key, "", mobile);
 
@@ -131,6 +129,40 @@ namespace Lorrolio.CRMS.Tests.SendMail
             }
             // SmtpClient's message under Mono
             Assert.Contains("Message could not be sent.", written);
+        }
+    
+        [Fact]
+        public void BirthdayMailGoesOnlyToContactsWhoAcceptIt()
+        {
+            string key = SendMailHost.NewKey();
+            string accepts = "yes-" + key.ToLowerInvariant() + "@localhost", declines = "no-" + key.ToLowerInvariant() + "@localhost";
+            SendMailHost.SetTemplate(1, 1, 0, "Happy birthday, [Contact Name]", "[Contact Name]", "[Contact Name]");
+            SendMailHost.Exec("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_NAME, CCM_EMAIL, CCM_ACCEPT_EMAIL, CCM_DOB, CCM_DEL_FG) VALUES (@p0, @p1, @p2, '1,1', @p3, 0)",
+                              key + "Y", "Yes " + key, accepts, DateTime.Today.AddYears(-30));
+            SendMailHost.Exec("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_NAME, CCM_EMAIL, CCM_ACCEPT_EMAIL, CCM_DOB, CCM_DEL_FG) VALUES (@p0, @p1, @p2, '1,0', @p3, 0)",
+                              key + "N", "No " + key, declines, DateTime.Today.AddYears(-40));
+
+            host.Call("mailFunc", SendMailHost.ConnectionString);
+
+            Assert.Equal("Happy birthday, Yes " + key, Assert.Single(SendMailHost.MailsTo(accepts)).Subject);
+            Assert.Empty(SendMailHost.MailsTo(declines));
+        }
+
+        [Fact]
+        public void ScheduledSmsGoesOutOnceItsTimeHasCome()
+        {
+            string due = SendMailHost.NewMobile(), later = SendMailHost.NewMobile();
+            SendMailHost.UseSmsAccount();
+            SendMailHost.Exec("INSERT INTO SMS_RECORD (SMS_TO, SMS_CONTENT, SMS_SEND_DT, SMS_STATUS_CD) VALUES (@p0, 'Due', @p1, 2)", due, DateTime.Now.AddHours(-1));
+            SendMailHost.Exec("INSERT INTO SMS_RECORD (SMS_TO, SMS_CONTENT, SMS_SEND_DT, SMS_STATUS_CD) VALUES (@p0, 'Later', @p1, 2)", later, DateTime.Now.AddDays(1));
+
+            host.Call("SMSFunc", SendMailHost.ConnectionString);
+
+            string sent = SendMailHost.SmsRecorded();
+            Assert.Contains("\"to\": \"" + due + "\", \"content\": \"Due\"", sent);
+            Assert.DoesNotContain(later, sent);
+            Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT SMS_STATUS_CD FROM SMS_RECORD WHERE SMS_TO = @p0", due)));
+            Assert.Equal(2, Convert.ToInt32(SendMailHost.Scalar("SELECT SMS_STATUS_CD FROM SMS_RECORD WHERE SMS_TO = @p0", later)));
         }
     }
 }
