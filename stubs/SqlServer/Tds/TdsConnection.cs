@@ -103,7 +103,11 @@ namespace SqlServerStandIn.Tds
                     default: throw new NotSupportedException($"TDS packet type {m.Type} is not supported");
                 }
             }
-            catch (Exception ex) when (ex is not (IOException or SocketException or ObjectDisposedException))
+            catch (Exception ex) when (ex is IOException or SocketException or ObjectDisposedException)
+            {
+                _client.Close();   // the client is gone: the read loop ends too
+            }
+            catch (Exception ex)
             {
                 if (!_cancel)
                 {
@@ -175,7 +179,16 @@ namespace SqlServerStandIn.Tds
                 _w.Flush();
                 return false;
             }
-            _session = _engine.OpenSession(_database, _user);
+            try { _session = _engine.OpenSession(_database, _user); }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine($"tds {_w.Spid}: cannot open a session: {ex.Message}");
+                Error(new SqlError { Number = 4060, State = 1, Severity = 11,
+                    Message = $"Cannot open database \"{_database}\" requested by the login. The login failed." });
+                Done(TokDone, DoneError, 0, 0);
+                _w.Flush();
+                return false;
+            }
 
             packetSize = packetSize < 512 ? 4096 : Math.Min(packetSize, 32767);
             EnvChange(EnvDatabase, _database, "master");
@@ -283,9 +296,12 @@ namespace SqlServerStandIn.Tds
             {
                 string sql = ps.Count > 0 ? ps[0].p.Value as string ?? "" : "";
                 var args = ps.Skip(2).Select(x => x.p).ToList();
-                var after = StripOptions(ref sql);
+                // SET options inside sp_executesql last until it ends (SqlCommand puts them there
+                // for SchemaOnly / KeyInfo with parameters)
+                var saved = (_fmtOnly, _browse);
+                StripOptions(ref sql);
                 ok = Results(() => _session.ExecuteBatch(sql, args, Options), true, out error, out status, out outputs);
-                foreach (var m in after) ApplyOption(m);
+                (_fmtOnly, _browse) = saved;
             }
             else if (call.ProcId != 0) throw new NotSupportedException($"RPC procedure id {call.ProcId} is not supported");
             else
@@ -351,6 +367,7 @@ namespace SqlServerStandIn.Tds
                     catch (Exception ex) when (ex is not (IOException or SocketException))
                     {
                         x = new SqlError { Message = ex.Message };
+                        e ??= Enumerable.Empty<ExecResult>().GetEnumerator();   // run() itself threw: nothing follows
                     }
                     switch (x)
                     {
@@ -358,7 +375,7 @@ namespace SqlServerStandIn.Tds
                             if (rs.Columns.Count == 0) break;
                             FlushPendingDone();
                             if (!WriteResultSet(rs, out var bad)) return false;
-                            if (bad != null) return Fail(bad, out error);
+                            if (bad != null) { ReportError(bad, inProc); error = true; return true; }
                             StatementDone(inProc, DoneCount, CmdSelect, rs.Rows.Count);
                             break;
                         case RowCount rc:
@@ -368,9 +385,10 @@ namespace SqlServerStandIn.Tds
                         case InfoMessage im: Info(im.Number, im.Message); break;
                         case ReturnStatus st: status = st.Value; break;
                         case OutputValue ov: outputs.Add(ov.Param); break;
-                        case SqlError err:
-                            FlushPendingDone();
-                            return Fail(err, out error);
+                        case SqlError err:   // the engine ends the batch after it, or goes on where SQL Server would
+                            ReportError(err, inProc);
+                            error = true;
+                            break;
                     }
                 }
                 return true;
@@ -387,12 +405,12 @@ namespace SqlServerStandIn.Tds
             return ok && !error;
         }
 
-        bool Fail(SqlError err, out bool error)
+        void ReportError(SqlError err, bool inProc)
         {
+            FlushPendingDone();
             Error(err);
-            error = true;
-            _pendingDone = (DoneError, 0, 0);   // a batch ends with it; a procedure call drops it
-            return true;
+            if (inProc) Done(TokDoneInProc, DoneError | DoneMore, 0, 0);
+            else _pendingDone = (DoneError, 0, 0);
         }
 
         void StatementDone(bool inProc, int status, int cmd, long count)
@@ -423,8 +441,9 @@ namespace SqlServerStandIn.Tds
                 bool nullable = c.Nullable || rs.Rows.Any(row => row[i] == null || row[i] is DBNull);
                 types[i] = TdsType.ForColumn(c, rs.Rows.Select(row => row[i]));
                 if (!nullable) types[i] = types[i].NotNull();
+                // updateability "unknown" (2) for a table column: SqlClient reports 0 as read-only
                 bool updateable = c.BaseTable != null && !c.IsIdentity && !c.IsExpression;
-                int flags = (nullable ? 0x1 : 0) | (updateable ? 0x4 : 0) | (c.IsIdentity ? 0x10 : 0)
+                int flags = (nullable ? 0x1 : 0) | (updateable ? 0x8 : 0) | (c.IsIdentity ? 0x10 : 0)
                           | (c.IsExpression ? 0x20 : 0);
                 _w.Int(0);
                 _w.UShort(flags);
