@@ -118,11 +118,11 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         public void AddRecording(RECORDING model)
         {
             database.ExecuteNonqueryWithParam(CommandType.Text,
-                @"INSERT INTO RECORDING (RE_PHONE, RE_CALL_TIME, RE_EMP_NO, RE_CUST_KEY, RE_CCM_KEY, RE_FILE_PATH, RE_CALL_TYPE, RE_CREATE_BY, RE_CREATE_DT, RE_UPDATE_BY, RE_UPDATE_DT)
- VALUES (@RE_PHONE, @RE_CALL_TIME, @RE_EMP_NO, @RE_CUST_KEY, @RE_CCM_KEY, @RE_FILE_PATH, @RE_CALL_TYPE, @RE_CREATE_BY, @RE_CREATE_DT, @RE_UPDATE_BY, @RE_UPDATE_DT)",
+                @"INSERT INTO RECORDING (RE_PHONE, RE_CALL_TIME, RE_EMP_NO, RE_CUST_KEY, RE_CCM_KEY, RE_FILE_PATH, RE_TYPE, RE_CREATE_BY, RE_CREATE_DT, RE_UPDATE_BY, RE_UPDATE_DT)
+ VALUES (@RE_PHONE, @RE_CALL_TIME, @RE_EMP_NO, @RE_CUST_KEY, @RE_CCM_KEY, @RE_FILE_PATH, @RE_TYPE, @RE_CREATE_BY, @RE_CREATE_DT, @RE_UPDATE_BY, @RE_UPDATE_DT)",
                 P("@RE_PHONE", model.RE_PHONE), P("@RE_CALL_TIME", model.RE_CALL_TIME), P("@RE_EMP_NO", model.RE_EMP_NO),
                 P("@RE_CUST_KEY", model.RE_CUST_KEY), P("@RE_CCM_KEY", model.RE_CCM_KEY), P("@RE_FILE_PATH", model.RE_FILE_PATH),
-                P("@RE_CALL_TYPE", model.CallType), P("@RE_CREATE_BY", model.RE_CREATE_BY), P("@RE_CREATE_DT", model.RE_CREATE_DT),
+                P("@RE_TYPE", model.CallType), P("@RE_CREATE_BY", model.RE_CREATE_BY), P("@RE_CREATE_DT", model.RE_CREATE_DT),
                 P("@RE_UPDATE_BY", model.RE_UPDATE_BY), P("@RE_UPDATE_DT", model.RE_UPDATE_DT));
         }
     }
