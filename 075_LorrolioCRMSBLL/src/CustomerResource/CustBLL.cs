@@ -1,8 +1,6 @@
+using System;
 using System.Data;
-using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.CustomerResource;
-using Lorrolio.CRMS.DAL.SystemSetting;
-using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.CustomerResource
 {
@@ -11,11 +9,6 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
     /// </summary>
     public class CustBLL
     {
-        /// <summary>
-        /// 系统参数：客户跟进周期(天)
-        /// </summary>
-        private const int SYS_FOLLOW_UP_CYCLE = 14;
-
         private readonly CustDAL dal = new CustDAL();
 
         /// <summary>
@@ -23,12 +16,7 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         /// </summary>
         public void CheckCustByFollowUpCycle()
         {
-            SysInfo info = new SysInfoDA().Select(SYS_FOLLOW_UP_CYCLE);
-            int days = info == null ? 0 : Method.FixToInt(info.Sys_Value);
-            if (days > 0)
-            {
-                dal.ReleaseByFollowUpCycle(days);
-            }
+            dal.CheckCustByFollowUpCycle(DateTime.Now);
         }
 
         public DataTable GetCustListByAuth(string strWhere, string strTop, string strSort)

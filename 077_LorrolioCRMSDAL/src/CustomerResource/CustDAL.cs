@@ -13,15 +13,13 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         private static SqlHelper database = SqlHelper.GetInstance();
 
         /// <summary>
-        /// 负责人超过跟进周期(天)没有跟进的客户退回公共客户
+        /// 负责人超过跟进周期(SYS_INFO 14，天)没有跟进的客户退回公共客户 (存储过程 UP_CustFollowUpCycle)
         /// </summary>
-        public int ReleaseByFollowUpCycle(int days)
+        public void CheckCustByFollowUpCycle(DateTime currentDate)
         {
-            string sql = @"UPDATE CUST SET CUS_EMP_ID = NULL
- WHERE ISNULL(CUS_EMP_ID, '') <> '' AND ISNULL(CUS_LST_ACTIVITY_DT, CUS_CREATE_DT) < @LIMIT_DT";
-            SqlParameter[] pms = { new SqlParameter("@LIMIT_DT", SqlDbType.DateTime) };
-            pms[0].Value = DateTime.Now.Date.AddDays(-days);
-            return database.ExecuteNonqueryWithParam(CommandType.Text, sql, pms);
+            SqlParameter[] pms = { new SqlParameter("@CurrentDate", SqlDbType.DateTime) };
+            pms[0].Value = currentDate;
+            database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, "UP_CustFollowUpCycle", pms);
         }
 
         /// <summary>
