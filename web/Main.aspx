@@ -7,6 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
+
     </form>
 </body>
 </html>

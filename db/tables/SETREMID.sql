@@ -1,9 +1,9 @@
--- 提醒设定 (SetRemidData, SetRemidDA, CRMSettingsDA)
+-- Reminder switches by reminder type: on/off, days ahead, periodic.
 CREATE TABLE SETREMID (
-    SR_ID           int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    SR_TYPE         int           NOT NULL,
-    SR_FG           int           NOT NULL DEFAULT 0,
-    SR_BEF_DAY      int           NULL,
-    SR_URL          nvarchar(300) NULL,
-    SR_PERIODCALLY  int           NULL
+    SR_ID int NOT NULL PRIMARY KEY,
+    SR_TYPE smallint NOT NULL,
+    SR_FG smallint NOT NULL DEFAULT 0,
+    SR_BEF_DAY smallint NOT NULL DEFAULT 0,
+    SR_URL nvarchar(200) NULL,
+    SR_PERIODCALLY smallint NOT NULL DEFAULT 0
 )

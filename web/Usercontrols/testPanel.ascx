@@ -1,2 +1,4 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="Usercontrols_testPanel" %>
-<asp:Label ID="Label1" runat="server"></asp:Label>
+<div>
+        <asp:Label ID="Label1" runat="server" />
+</div>

@@ -78,16 +78,51 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
+        /// 关联记录的附件 (AT_ID 为字符串主键，便于页面中加入尚未保存的附件)
+        /// </summary>
+        public DataTable GetItems(string relationKey, int type)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text,
+                "SELECT AT_ID, AT_FILE_NAME, AT_FILE_URL, AT_RELATION_KEY, AT_TYPE, AT_STATUS, AT_UPLOAD_BY, AT_UPLOAD_DT FROM ATTACHMENT WHERE AT_RELATION_KEY = @AT_RELATION_KEY AND AT_TYPE = @AT_TYPE ORDER BY AT_ID",
+                ref dt, P("@AT_RELATION_KEY", relationKey), P("@AT_TYPE", type));
+            DataTable items = GetDocItemDataTable();
+            foreach (DataRow row in dt.Rows)
+            {
+                items.Rows.Add(row["AT_ID"].ToString(), row["AT_FILE_NAME"], row["AT_FILE_URL"], row["AT_RELATION_KEY"], row["AT_TYPE"], row["AT_STATUS"], row["AT_UPLOAD_BY"], row["AT_UPLOAD_DT"]);
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// 附件列表的空表 (页面上传附件时先加入此表)
+        /// </summary>
+        public DataTable GetDocItemDataTable()
+        {
+            DataTable dt = new DataTable("ATTACHMENT");
+            dt.Columns.Add("AT_ID", typeof(string));
+            dt.Columns.Add("AT_FILE_NAME", typeof(string));
+            dt.Columns.Add("AT_FILE_URL", typeof(string));
+            dt.Columns.Add("AT_RELATION_KEY", typeof(string));
+            dt.Columns.Add("AT_TYPE", typeof(int));
+            dt.Columns.Add("AT_STATUS", typeof(int));
+            dt.Columns.Add("AT_UPLOAD_BY", typeof(string));
+            dt.Columns.Add("AT_UPLOAD_DT", typeof(DateTime));
+            dt.PrimaryKey = new DataColumn[] { dt.Columns["AT_ID"] };
+            return dt;
+        }
+
+        /// <summary>
         /// 保存电话录音
         /// </summary>
         public void AddRecording(RECORDING model)
         {
             database.ExecuteNonqueryWithParam(CommandType.Text,
-                @"INSERT INTO RECORDING (RE_PHONE, RE_CALL_TIME, RE_EMP_NO, RE_CUST_KEY, RE_CCM_KEY, RE_FILE_PATH, RE_CALL_TYPE, RE_CREATE_BY, RE_CREATE_DT, RE_UPDATE_BY, RE_UPDATE_DT)
- VALUES (@RE_PHONE, @RE_CALL_TIME, @RE_EMP_NO, @RE_CUST_KEY, @RE_CCM_KEY, @RE_FILE_PATH, @RE_CALL_TYPE, @RE_CREATE_BY, @RE_CREATE_DT, @RE_UPDATE_BY, @RE_UPDATE_DT)",
+                @"INSERT INTO RECORDING (RE_PHONE, RE_CALL_TIME, RE_EMP_NO, RE_CUST_KEY, RE_CCM_KEY, RE_FILE_PATH, RE_TYPE, RE_CREATE_BY, RE_CREATE_DT, RE_UPDATE_BY, RE_UPDATE_DT)
+ VALUES (@RE_PHONE, @RE_CALL_TIME, @RE_EMP_NO, @RE_CUST_KEY, @RE_CCM_KEY, @RE_FILE_PATH, @RE_TYPE, @RE_CREATE_BY, @RE_CREATE_DT, @RE_UPDATE_BY, @RE_UPDATE_DT)",
                 P("@RE_PHONE", model.RE_PHONE), P("@RE_CALL_TIME", model.RE_CALL_TIME), P("@RE_EMP_NO", model.RE_EMP_NO),
                 P("@RE_CUST_KEY", model.RE_CUST_KEY), P("@RE_CCM_KEY", model.RE_CCM_KEY), P("@RE_FILE_PATH", model.RE_FILE_PATH),
-                P("@RE_CALL_TYPE", model.CallType), P("@RE_CREATE_BY", model.RE_CREATE_BY), P("@RE_CREATE_DT", model.RE_CREATE_DT),
+                P("@RE_TYPE", model.CallType), P("@RE_CREATE_BY", model.RE_CREATE_BY), P("@RE_CREATE_DT", model.RE_CREATE_DT),
                 P("@RE_UPDATE_BY", model.RE_UPDATE_BY), P("@RE_UPDATE_DT", model.RE_UPDATE_DT));
         }
     }
