@@ -4,16 +4,11 @@ using System.Collections.Generic;
 namespace Lorrolio.CRMS.Entities
 {
     /// <summary>
-    /// 实体类 EMAIL (存入CRM的邮件：发件、群发、从Outlook导入)
+    /// 实体类 Email (存入CRM的邮件：发件、群发、从Outlook导入)；Email_Key 在保存后取得
     /// </summary>
     [Serializable]
     public class Email
     {
-        public Email()
-        {
-            Email_Key = Guid.NewGuid().ToString("N");
-        }
-
         public string Email_Key { get; set; }
         public string Email_Subject { get; set; }
         public string Email_Body { get; set; }
@@ -30,7 +25,7 @@ namespace Lorrolio.CRMS.Entities
     }
 
     /// <summary>
-    /// 实体类 EMAIL_RELATION (邮件与客户/联系人/邮箱地址的关系)
+    /// 实体类 EmailRelation (邮件与客户/联系人/邮箱地址的关系)
     /// </summary>
     [Serializable]
     public class EmailRelation

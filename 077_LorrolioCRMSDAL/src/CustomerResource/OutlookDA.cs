@@ -21,27 +21,31 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
-        /// 保存邮件与它的关系，返回邮件编号
+        /// 保存已发出或导入的邮件 (Email, Email_Status 1) 与它的收件关系 (EmailRelation)，返回邮件编号；邮件与关系都取得这个编号
         /// </summary>
         public string AddEmail(Email email, int emailType)
         {
-            string sql = @"INSERT INTO EMAIL (EMAIL_KEY, EMAIL_TYPE, EMAIL_SUBJECT, EMAIL_BODY, EMAIL_BODY_FORMAT, EMAIL_FROM, SEND_EMAILS, TO_EMAILS, EMAIL_EMP_NO, EMAIL_CREATE_BY, EMAIL_CREATE_DT)
- VALUES (@EMAIL_KEY, @EMAIL_TYPE, @EMAIL_SUBJECT, @EMAIL_BODY, @EMAIL_BODY_FORMAT, @EMAIL_FROM, @SEND_EMAILS, @TO_EMAILS, @EMAIL_EMP_NO, @EMAIL_CREATE_BY, @EMAIL_CREATE_DT)";
-            database.ExecuteNonqueryWithParam(CommandType.Text, sql,
-                P("@EMAIL_KEY", email.Email_Key), P("@EMAIL_TYPE", emailType), P("@EMAIL_SUBJECT", email.Email_Subject),
-                P("@EMAIL_BODY", email.Email_Body), P("@EMAIL_BODY_FORMAT", email.Email_BodyFormat), P("@EMAIL_FROM", email.Email_From),
-                P("@SEND_EMAILS", email.SendEmails), P("@TO_EMAILS", email.ToEmails), P("@EMAIL_EMP_NO", email.Email_EmpNo),
-                P("@EMAIL_CREATE_BY", email.Email_Create_By),
-                P("@EMAIL_CREATE_DT", email.Email_Create_DT == DateTime.MinValue ? DateTime.Now : email.Email_Create_DT));
+            DataTable dt = null;
+            database.LoadData(CommandType.Text,
+                @"INSERT INTO Email (Email_Subject, Email_Body, Email_BodyFormat, Email_EmpNo, Email_Create_By, Email_Create_DT, Email_from, Email_Status)
+ VALUES (@Email_Subject, @Email_Body, @Email_BodyFormat, @Email_EmpNo, @Email_Create_By, @Email_Create_DT, @Email_from, @Email_Status);
+ SELECT CAST(SCOPE_IDENTITY() AS int)", ref dt,
+                P("@Email_Subject", email.Email_Subject), P("@Email_Body", email.Email_Body), P("@Email_BodyFormat", email.Email_BodyFormat),
+                P("@Email_EmpNo", email.Email_EmpNo), P("@Email_Create_By", email.Email_Create_By),
+                P("@Email_Create_DT", email.Email_Create_DT == DateTime.MinValue ? DateTime.Now : email.Email_Create_DT),
+                P("@Email_from", email.Email_From ?? email.SendEmails), P("@Email_Status", 1));
+            int key = Convert.ToInt32(dt.Rows[0][0]);
+            email.Email_Key = key.ToString();
             if (email.ListEmailRelation != null)
             {
                 foreach (EmailRelation relation in email.ListEmailRelation)
                 {
+                    relation.ER_Email_Key = email.Email_Key;
                     database.ExecuteNonqueryWithParam(CommandType.Text,
-                        @"INSERT INTO EMAIL_RELATION (ER_EMAIL_KEY, ER_CUST_KEY, ER_CUSTCCM_KEY, ER_EMAILADDRESS, ER_EMAILTYPE)
- VALUES (@ER_EMAIL_KEY, @ER_CUST_KEY, @ER_CUSTCCM_KEY, @ER_EMAILADDRESS, @ER_EMAILTYPE)",
-                        P("@ER_EMAIL_KEY", email.Email_Key), P("@ER_CUST_KEY", relation.ER_Cust_Key), P("@ER_CUSTCCM_KEY", relation.ER_CustCCM_Key),
-                        P("@ER_EMAILADDRESS", relation.ER_EmailAddress), P("@ER_EMAILTYPE", relation.ER_EmailType));
+                        @"INSERT INTO EmailRelation (ER_Email_Key, ER_EmailType, ER_EmailAddress, ER_Cust_Key, ER_CustCCM_Key)
+ VALUES (@ER_Email_Key, @ER_EmailType, @ER_EmailAddress, @ER_Cust_Key, @ER_CustCCM_Key)",
+                        P("@ER_Email_Key", key), P("@ER_EmailType", relation.ER_EmailType), P("@ER_EmailAddress", relation.ER_EmailAddress),
+                        P("@ER_Cust_Key", relation.ER_Cust_Key), P("@ER_CustCCM_Key", relation.ER_CustCCM_Key));
                 }
             }
             return email.Email_Key;
