@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Lorrolio.CRMS.DAL.Protection;
 using Lorrolio.CRMS.Entities.Protection;
 
@@ -13,6 +14,26 @@ namespace Lorrolio.CRMS.BLL.Protection
         public Lock GetLock(string idHeight, string idLow)
         {
             return dal.GetLock(idHeight, idLow);
+        }
+
+        public bool AddLock(Lock model)
+        {
+            return dal.AddLock(model);
+        }
+
+        public bool UpdateLock(Lock model)
+        {
+            return dal.UpdateLock(model);
+        }
+
+        public bool DeleteLock(Lock model)
+        {
+            return dal.DeleteLock(model);
+        }
+
+        public IList<Lock> GetLocks(int pageSize, int pageIndex, out int count)
+        {
+            return dal.GetLocks(pageSize, pageIndex, out count);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Lorrolio.CRMS.DAL.SystemSetting;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
 {
@@ -15,6 +16,31 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public DataTable Get(string userId)
         {
             return dal.Get(userId);
+        }
+
+        public UserIP Get(int id)
+        {
+            return dal.Get(id);
+        }
+
+        public bool Exist(int id)
+        {
+            return dal.Exist(id);
+        }
+
+        public bool Add(UserIP model)
+        {
+            return dal.Add(model);
+        }
+
+        public bool Update(UserIP model)
+        {
+            return dal.Update(model);
+        }
+
+        public bool Delete(UserIP model)
+        {
+            return dal.Delete(model);
         }
 
         /// <summary>

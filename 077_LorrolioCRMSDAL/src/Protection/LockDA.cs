@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
@@ -29,7 +30,11 @@ namespace Lorrolio.CRMS.DAL.Protection
             {
                 return null;
             }
-            DataRow row = dt.Rows[0];
+            return ToModel(dt.Rows[0]);
+        }
+
+        private static Lock ToModel(DataRow row)
+        {
             Lock model = new Lock();
             model.IdHeight = Method.FixToString(row["UL_ID_HEIGHT"]);
             model.IdLow = Method.FixToString(row["UL_ID_LOW"]);
@@ -41,6 +46,61 @@ namespace Lorrolio.CRMS.DAL.Protection
             model.WritePasswordLow = Method.FixToString(row["UL_WRITE_PWD_LOW"]);
             model.IsActive = row["UL_ACTIVE_FG"] != DBNull.Value && Convert.ToBoolean(row["UL_ACTIVE_FG"]);
             return model;
+        }
+
+        private static SqlParameter P(string name, object value)
+        {
+            return new SqlParameter(name, value ?? DBNull.Value);
+        }
+
+        private static SqlParameter[] Params(Lock model)
+        {
+            return new SqlParameter[] {
+                P("@UL_ID_HEIGHT", model.IdHeight), P("@UL_ID_LOW", model.IdLow), P("@UL_USER_NAME", model.UserName),
+                P("@UL_USER_PASSWORD", model.UserPassword), P("@UL_READ_PWD_HEIGHT", model.ReadPasswordHeight), P("@UL_READ_PWD_LOW", model.ReadPasswordLow),
+                P("@UL_WRITE_PWD_HEIGHT", model.WritePasswordHeight), P("@UL_WRITE_PWD_LOW", model.WritePasswordLow), P("@UL_ACTIVE_FG", model.IsActive) };
+        }
+
+        public bool AddLock(Lock model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO USER_LOCK (UL_ID_HEIGHT, UL_ID_LOW, UL_USER_NAME, UL_USER_PASSWORD, UL_READ_PWD_HEIGHT, UL_READ_PWD_LOW, UL_WRITE_PWD_HEIGHT, UL_WRITE_PWD_LOW, UL_ACTIVE_FG)
+ VALUES (@UL_ID_HEIGHT, @UL_ID_LOW, @UL_USER_NAME, @UL_USER_PASSWORD, @UL_READ_PWD_HEIGHT, @UL_READ_PWD_LOW, @UL_WRITE_PWD_HEIGHT, @UL_WRITE_PWD_LOW, @UL_ACTIVE_FG)",
+                Params(model)) > 0;
+        }
+
+        public bool UpdateLock(Lock model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"UPDATE USER_LOCK SET UL_USER_NAME = @UL_USER_NAME, UL_USER_PASSWORD = ISNULL(@UL_USER_PASSWORD, UL_USER_PASSWORD),
+ UL_READ_PWD_HEIGHT = @UL_READ_PWD_HEIGHT, UL_READ_PWD_LOW = @UL_READ_PWD_LOW, UL_WRITE_PWD_HEIGHT = @UL_WRITE_PWD_HEIGHT,
+ UL_WRITE_PWD_LOW = @UL_WRITE_PWD_LOW, UL_ACTIVE_FG = @UL_ACTIVE_FG WHERE UL_ID_HEIGHT = @UL_ID_HEIGHT AND UL_ID_LOW = @UL_ID_LOW",
+                Params(model)) > 0;
+        }
+
+        public bool DeleteLock(Lock model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "DELETE FROM USER_LOCK WHERE UL_ID_HEIGHT = @UL_ID_HEIGHT AND UL_ID_LOW = @UL_ID_LOW",
+                P("@UL_ID_HEIGHT", model.IdHeight), P("@UL_ID_LOW", model.IdLow)) > 0;
+        }
+
+        /// <summary>
+        /// 一页加密锁 (pageIndex 从 1 起)，count 为总数
+        /// </summary>
+        public IList<Lock> GetLocks(int pageSize, int pageIndex, out int count)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT L.*, E.EMP_NAME FROM USER_LOCK L LEFT JOIN USERS U ON U.USER_ID = L.UL_USER_NAME
+ LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = U.USER_EMP_KEY ORDER BY L.UL_ID_HEIGHT, L.UL_ID_LOW", ref dt);
+            count = dt.Rows.Count;
+            List<Lock> list = new List<Lock>();
+            int start = Math.Max(pageIndex - 1, 0) * pageSize;
+            for (int i = start; i < dt.Rows.Count && i < start + pageSize; i++)
+            {
+                list.Add(ToModel(dt.Rows[i]));
+            }
+            return list;
         }
     }
 }
