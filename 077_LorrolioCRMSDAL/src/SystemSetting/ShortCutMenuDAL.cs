@@ -25,5 +25,43 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             database.LoadData(CommandType.Text, sql, ref dt, pms);
             return dt;
         }
+        /// <summary>
+        /// 用户有权限但未设为快捷菜单的子菜单
+        /// </summary>
+        public DataTable GetUserUnShowMenu(string userId)
+        {
+            string sql = @"SELECT M.MENU_ID, M.MENU_PARENT_ID, M.MENU_TEXT, M.MENU_URL FROM MENU M
+ WHERE M.MENU_VALID_FG = 1 AND M.MENU_PARENT_ID <> 0
+ AND NOT EXISTS (SELECT 1 FROM USER_SHORTCUT_MENU S WHERE S.USM_USER_ID = @USER_ID AND S.USM_MENU_ID = M.MENU_ID)
+ AND EXISTS (SELECT 1 FROM USERS U INNER JOIN USER_GROUP G ON G.UG_ID = U.USER_GRP_ID WHERE U.USER_ID = @USER_ID
+ AND (G.UG_ALL_RIGHT_FG = 1 OR EXISTS (SELECT 1 FROM USER_GROUP_MENU GM WHERE GM.UGM_UG_ID = G.UG_ID AND GM.UGM_MENU_ID = M.MENU_ID)))
+ ORDER BY M.MENU_PARENT_ID, M.MENU_ORDER, M.MENU_ID";
+            SqlParameter[] pms = { new SqlParameter("@USER_ID", SqlDbType.NVarChar, 20) };
+            pms[0].Value = (object)userId ?? DBNull.Value;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, pms);
+            return dt;
+        }
+
+        /// <summary>
+        /// 加入快捷菜单 (排在最后)
+        /// </summary>
+        public void Add(int menuId, string userId)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO USER_SHORTCUT_MENU (USM_USER_ID, USM_MENU_ID, USM_ORDER)
+ SELECT @USER_ID, @MENU_ID, ISNULL(MAX(USM_ORDER), 0) + 1 FROM USER_SHORTCUT_MENU WHERE USM_USER_ID = @USER_ID",
+                new SqlParameter("@USER_ID", (object)userId ?? DBNull.Value), new SqlParameter("@MENU_ID", menuId));
+        }
+
+        /// <summary>
+        /// 从快捷菜单移除
+        /// </summary>
+        public void Remove(int menuId, string userId)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text,
+                "DELETE FROM USER_SHORTCUT_MENU WHERE USM_USER_ID = @USER_ID AND USM_MENU_ID = @MENU_ID",
+                new SqlParameter("@USER_ID", (object)userId ?? DBNull.Value), new SqlParameter("@MENU_ID", menuId));
+        }
     }
 }
