@@ -90,12 +90,13 @@ http {
   }
 }
 CONF
-    nginx -c "$RUN/nginx.conf" -g "daemon on;" 2>>"$RUN/nginx.error.log"
+    nginx -c "$RUN/nginx.conf" -g "daemon on;" >/dev/null 2>>"$RUN/nginx.error.log"
     wait_port 127.0.0.1 "$SITE_PORT" 30
   fi
 }
 
 stop_all() {
+  "$ROOT/073_SendMailCrm/service.sh" stop >/dev/null 2>&1 || true
   [ -f "$RUN/nginx.pid" ] && { kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true; rm -f "$RUN/nginx.pid"; }
   for p in fastcgi sqlserver; do
     if pidof_file $p; then kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true; fi

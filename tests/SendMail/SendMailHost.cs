@@ -12,9 +12,8 @@ using System.Text.RegularExpressions;
 namespace Lorrolio.CRMS.Tests.SendMail
 {
     /// <summary>
-    /// SendMail_Crm's service object (RemaidMail) in an application domain of its own that reads the
-    /// program's own SendMail_Crm.exe.config, with its timers stopped so that only the test runs its
-    /// timer methods. Also starts the mail server and SMS gateway (073_SendMailCrm/service.sh servers).
+    /// SendMail_Crm's service object (RemaidMail), with its timers stopped so that only the test runs
+    /// its timer methods; the tests' App.config holds the settings of SendMail_Crm.exe.config. Also starts the mail server and SMS gateway (073_SendMailCrm/service.sh servers).
     /// </summary>
     public sealed class SendMailHost : IDisposable
     {
@@ -22,8 +21,7 @@ namespace Lorrolio.CRMS.Tests.SendMail
         public static readonly string BinDir = Path.Combine(Root, "073_SendMailCrm", "bin", "Debug", "net48");
         public const string ConnectionString = "Data Source=127.0.0.1,14330;Initial Catalog=CRMS;User ID=crms;Password=crms;";
 
-        private readonly AppDomain domain;
-        private readonly Runner runner;
+        private readonly Runner runner = new Runner();
 
         public SendMailHost()
         {
@@ -31,9 +29,6 @@ namespace Lorrolio.CRMS.Tests.SendMail
             string exe = Path.Combine(BinDir, "SendMail_Crm.exe");
             if (!File.Exists(exe))
                 throw new InvalidOperationException("SendMail_Crm is not built: " + exe);
-            AppDomainSetup setup = new AppDomainSetup { ApplicationBase = BinDir, ConfigurationFile = exe + ".config" };
-            domain = AppDomain.CreateDomain("SendMail_Crm", null, setup);
-            runner = (Runner)domain.CreateInstanceFromAndUnwrap(typeof(Runner).Assembly.Location, typeof(Runner).FullName);
             runner.Create(exe);
         }
 
@@ -43,7 +38,7 @@ namespace Lorrolio.CRMS.Tests.SendMail
         /// <summary>The file SendMail writes its failures to (log.txt in Application.StartupPath).</summary>
         public string LogFile { get { return runner.LogFile; } }
 
-        public void Dispose() { AppDomain.Unload(domain); }
+        public void Dispose() { }
 
         private static void RunServers()
         {
@@ -60,7 +55,7 @@ namespace Lorrolio.CRMS.Tests.SendMail
             }
         }
 
-        public class Runner : MarshalByRefObject
+        public class Runner
         {
             private object service;
             private Type type;
