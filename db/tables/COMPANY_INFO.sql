@@ -1,4 +1,4 @@
--- The company (one row).
+-- The company (one row) and its registration (RegisterClientBll: CP_SERVICE_NO, CP_MACHINE_CODE, CP_REG_CODE).
 CREATE TABLE COMPANY_INFO (
     CP_NAME nvarchar(200) NULL,
     CP_ADDR nvarchar(500) NULL,
@@ -12,5 +12,7 @@ CREATE TABLE COMPANY_INFO (
     CP_LOGO_URL nvarchar(500) NULL,
     CP_INFO nvarchar(64) NULL,
     CP_BANK_NAME nvarchar(200) NULL,
-    CP_PAYMENT_ACCOUNT nvarchar(100) NULL
+    CP_PAYMENT_ACCOUNT nvarchar(100) NULL,
+    CP_MACHINE_CODE nvarchar(50) NULL,
+    CP_REG_CODE nvarchar(200) NULL
 )

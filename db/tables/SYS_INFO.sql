@@ -3,5 +3,6 @@
 -- 21 recording folder, 22 recording keep (days), 24 seconds between two bulk mail recipients.
 CREATE TABLE SYS_INFO (
     SYS_ID int NOT NULL PRIMARY KEY,
+    SYS_NAME nvarchar(100) NULL,
     SYS_VALUE nvarchar(500) NULL
 )

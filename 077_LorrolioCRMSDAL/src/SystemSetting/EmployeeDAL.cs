@@ -1,0 +1,201 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.SystemSetting;
+
+namespace Lorrolio.CRMS.DAL.SystemSetting
+{
+    /// <summary>
+    /// 数据访问类 EMPLOYEE / USERS
+    /// </summary>
+    public class EmployeeDAL
+    {
+        private static SqlHelper database = SqlHelper.GetInstance();
+
+        private const string SELECT_MODEL = @"SELECT E.*, U.USER_ID, U.USER_PASSWORD, U.USER_GRP_ID, U.USER_STATE_CD, U.USER_KEY_LOGIN, U.USER_ROLE_ID,
+ G.UG_GROUP_NAME, D.DEPT_NAME, R.UR_DESC
+ FROM EMPLOYEE E INNER JOIN USERS U ON U.USER_EMP_KEY = E.EMP_EMP_NO
+ LEFT JOIN USER_GROUP G ON G.UG_ID = U.USER_GRP_ID
+ LEFT JOIN DEPT D ON D.DEPT_ID = E.EMP_DEPT_NO
+ LEFT JOIN user_role R ON R.UR_ID = U.USER_ROLE_ID ";
+
+        /// <summary>
+        /// 按登录帐号取用户(含员工资料)
+        /// </summary>
+        public EMPLOYEE GetModelByUser(string userId)
+        {
+            SqlParameter[] pms = { new SqlParameter("@USER_ID", SqlDbType.NVarChar, 20) };
+            pms[0].Value = (object)userId ?? DBNull.Value;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, SELECT_MODEL + " WHERE U.USER_ID = @USER_ID AND U.USER_DEL_FG = 0", ref dt, pms);
+            return DataRowToModel(dt);
+        }
+
+        /// <summary>
+        /// 按员工编号取用户(含员工资料)
+        /// </summary>
+        public EMPLOYEE GetModel(string empNo)
+        {
+            SqlParameter[] pms = { new SqlParameter("@EMP_EMP_NO", SqlDbType.NVarChar, 20) };
+            pms[0].Value = (object)empNo ?? DBNull.Value;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, SELECT_MODEL + " WHERE E.EMP_EMP_NO = @EMP_EMP_NO", ref dt, pms);
+            return DataRowToModel(dt);
+        }
+
+        private static SqlParameter P(string name, object value)
+        {
+            return new SqlParameter(name, value ?? DBNull.Value);
+        }
+
+        private static int Count(string sql, params SqlParameter[] pms)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, pms);
+            return Convert.ToInt32(dt.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// 员工是否存在(未删除)
+        /// </summary>
+        public bool Exists(string empNo)
+        {
+            return Count("SELECT COUNT(1) FROM EMPLOYEE WHERE EMP_EMP_NO = @EMP_EMP_NO AND EMP_DEL_FG = 0", P("@EMP_EMP_NO", empNo)) > 0;
+        }
+
+        /// <summary>
+        /// 登录帐号是否存在(未删除)
+        /// </summary>
+        public bool UserExists(string userId)
+        {
+            return Count("SELECT COUNT(1) FROM USERS WHERE USER_ID = @USER_ID AND USER_DEL_FG = 0", P("@USER_ID", userId)) > 0;
+        }
+
+        /// <summary>
+        /// 旧密码相符时改为新密码，返回修改的行数
+        /// </summary>
+        public int ChangePassword(string userId, string oldPassword, string newPassword)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "UPDATE USERS SET USER_PASSWORD = @NEW_PASSWORD, USER_LST_MAINT_DT = @NOW WHERE USER_ID = @USER_ID AND USER_PASSWORD = @OLD_PASSWORD",
+                P("@NEW_PASSWORD", newPassword), P("@NOW", DateTime.Now), P("@USER_ID", userId), P("@OLD_PASSWORD", oldPassword));
+        }
+
+        /// <summary>
+        /// 下一个员工编号 (EMP + 6 位流水号)
+        /// </summary>
+        public string NewEmpNo()
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT EMP_EMP_NO FROM EMPLOYEE WHERE EMP_EMP_NO LIKE N'EMP%'", ref dt);
+            int max = 0;
+            foreach (DataRow row in dt.Rows)
+            {
+                int n;
+                if (int.TryParse(row[0].ToString().Substring(3), out n) && n > max)
+                {
+                    max = n;
+                }
+            }
+            return "EMP" + (max + 1).ToString("000000");
+        }
+
+        /// <summary>
+        /// 新增员工与其登录帐号
+        /// </summary>
+        public bool Add(EMPLOYEE model)
+        {
+            DateTime now = DateTime.Now;
+            int rows = database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO, EMP_JOB_CD, EMP_SEX_CD, EMP_ETHNIC_IND_CD, EMP_DOB, EMP_ADDR, EMP_PHONE_NO,
+ EMP_PHONE_EXT, EMP_MOBILE_PHONE_NO, EMP_EMAIL, EMP_STATUS_CD, EMP_HOMEPAGE_STYLE_CD, EMP_REMARK, EMP_CREATE_BY, EMP_CREATE_DT, EMP_LST_MAINT_BY, EMP_LST_MAINT_DT)
+ VALUES (@EMP_EMP_NO, @EMP_NAME, @EMP_DEPT_NO, @EMP_JOB_CD, @EMP_SEX_CD, @EMP_ETHNIC_IND_CD, @EMP_DOB, @EMP_ADDR, @EMP_PHONE_NO,
+ @EMP_PHONE_EXT, @EMP_MOBILE_PHONE_NO, @EMP_EMAIL, @EMP_STATUS_CD, @EMP_HOMEPAGE_STYLE_CD, @EMP_REMARK, @EMP_CREATE_BY, @NOW, @EMP_LST_MAINT_BY, @NOW)",
+                EmployeeParams(model, now));
+            if (rows == 0)
+            {
+                return false;
+            }
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO USERS (USER_ID, USER_NAME, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_STATE_CD, USER_KEY_LOGIN)
+ VALUES (@USER_ID, @EMP_NAME, @USER_PASSWORD, @EMP_EMP_NO, @USER_GRP_ID, @USER_STATE_CD, @USER_KEY_LOGIN)",
+                P("@USER_ID", model.USER_ID), P("@EMP_NAME", model.EMP_NAME), P("@USER_PASSWORD", model.USER_PASSWORD), P("@EMP_EMP_NO", model.EMP_EMP_NO),
+                P("@USER_GRP_ID", model.USER_GRP_ID), P("@USER_STATE_CD", model.USER_STATE_CD), P("@USER_KEY_LOGIN", model.USER_KEY_LOGIN)) > 0;
+        }
+
+        /// <summary>
+        /// 修改员工资料与其登录帐号的用户组、状态 (密码另由 ChangePassword 修改)
+        /// </summary>
+        public bool Update(EMPLOYEE model)
+        {
+            DateTime now = DateTime.Now;
+            int rows = database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"UPDATE EMPLOYEE SET EMP_NAME = @EMP_NAME, EMP_DEPT_NO = @EMP_DEPT_NO, EMP_JOB_CD = @EMP_JOB_CD, EMP_SEX_CD = @EMP_SEX_CD,
+ EMP_ETHNIC_IND_CD = @EMP_ETHNIC_IND_CD, EMP_DOB = @EMP_DOB, EMP_ADDR = @EMP_ADDR, EMP_PHONE_NO = @EMP_PHONE_NO, EMP_PHONE_EXT = @EMP_PHONE_EXT,
+ EMP_MOBILE_PHONE_NO = @EMP_MOBILE_PHONE_NO, EMP_EMAIL = @EMP_EMAIL, EMP_STATUS_CD = @EMP_STATUS_CD, EMP_HOMEPAGE_STYLE_CD = @EMP_HOMEPAGE_STYLE_CD,
+ EMP_REMARK = @EMP_REMARK, EMP_LST_MAINT_BY = @EMP_LST_MAINT_BY, EMP_LST_MAINT_DT = @NOW WHERE EMP_EMP_NO = @EMP_EMP_NO",
+                EmployeeParams(model, now));
+            if (rows == 0)
+            {
+                return false;
+            }
+            if (!string.IsNullOrEmpty(model.USER_ID))
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text,
+                    "UPDATE USERS SET USER_NAME = @EMP_NAME, USER_GRP_ID = @USER_GRP_ID, USER_STATE_CD = @USER_STATE_CD, USER_KEY_LOGIN = @USER_KEY_LOGIN, USER_LST_MAINT_DT = @NOW WHERE USER_EMP_KEY = @EMP_EMP_NO",
+                    P("@EMP_NAME", model.EMP_NAME), P("@USER_GRP_ID", model.USER_GRP_ID), P("@USER_STATE_CD", model.USER_STATE_CD),
+                    P("@USER_KEY_LOGIN", model.USER_KEY_LOGIN), P("@NOW", now), P("@EMP_EMP_NO", model.EMP_EMP_NO));
+            }
+            return true;
+        }
+
+        private static SqlParameter[] EmployeeParams(EMPLOYEE model, DateTime now)
+        {
+            return new SqlParameter[] {
+                P("@EMP_EMP_NO", model.EMP_EMP_NO), P("@EMP_NAME", model.EMP_NAME), P("@EMP_DEPT_NO", model.EMP_DEPT_NO), P("@EMP_JOB_CD", model.EMP_JOB_CD),
+                P("@EMP_SEX_CD", model.EMP_SEX_CD), P("@EMP_ETHNIC_IND_CD", model.EMP_ETHNIC_IND_CD),
+                P("@EMP_DOB", model.EMP_DOB == DateTime.MinValue ? (object)DBNull.Value : model.EMP_DOB), P("@EMP_ADDR", model.EMP_ADDR),
+                P("@EMP_PHONE_NO", model.EMP_PHONE_NO), P("@EMP_PHONE_EXT", model.EMP_PHONE_EXT), P("@EMP_MOBILE_PHONE_NO", model.EMP_MOBILE_PHONE_NO),
+                P("@EMP_EMAIL", model.EMP_EMAIL), P("@EMP_STATUS_CD", model.EMP_STATUS_CD), P("@EMP_HOMEPAGE_STYLE_CD", model.EMP_HOMEPAGE_STYLE_CD),
+                P("@EMP_REMARK", model.EMP_REMARK), P("@EMP_CREATE_BY", model.EMP_CREATE_BY), P("@EMP_LST_MAINT_BY", model.EMP_LST_MAINT_BY), P("@NOW", now) };
+        }
+
+        private static EMPLOYEE DataRowToModel(DataTable dt)
+        {
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = dt.Rows[0];
+            EMPLOYEE model = new EMPLOYEE();
+            model.USER_ID = Method.FixToString(row["USER_ID"]);
+            model.USER_PASSWORD = Method.FixToString(row["USER_PASSWORD"]);
+            model.USER_GRP_ID = Method.FixToInt(row["USER_GRP_ID"]);
+            model.USER_GRP_NAME = Method.FixToString(row["UG_GROUP_NAME"]);
+            model.USER_STATE_CD = Method.FixToInt(row["USER_STATE_CD"]);
+            model.RoleID = Method.FixToString(row["USER_ROLE_ID"]);
+            model.RoleName = Method.FixToString(row["UR_DESC"]);
+            model.USER_KEY_LOGIN = row["USER_KEY_LOGIN"] != DBNull.Value && Convert.ToBoolean(row["USER_KEY_LOGIN"]);
+            model.EMP_EMP_NO = Method.FixToString(row["EMP_EMP_NO"]);
+            model.EMP_NAME = Method.FixToString(row["EMP_NAME"]);
+            model.EMP_DEPT_NO = Method.FixToInt(row["EMP_DEPT_NO"]);
+            model.EMP_DEPT_TEXT = Method.FixToString(row["DEPT_NAME"]);
+            model.EMP_JOB_CD = Method.FixToInt(row["EMP_JOB_CD"]);
+            model.EMP_SEX_CD = Method.FixToInt(row["EMP_SEX_CD"]);
+            model.EMP_ETHNIC_IND_CD = Method.FixToInt(row["EMP_ETHNIC_IND_CD"]);
+            model.EMP_DOB = Method.FixToDateTime(row["EMP_DOB"]);
+            model.EMP_ADDR = Method.FixToString(row["EMP_ADDR"]);
+            model.EMP_PHONE_NO = Method.FixToString(row["EMP_PHONE_NO"]);
+            model.EMP_PHONE_EXT = Method.FixToString(row["EMP_PHONE_EXT"]);
+            model.EMP_MOBILE_PHONE_NO = Method.FixToString(row["EMP_MOBILE_PHONE_NO"]);
+            model.EMP_EMAIL = Method.FixToString(row["EMP_EMAIL"]);
+            model.EMP_STATUS_CD = Method.FixToInt(row["EMP_STATUS_CD"]);
+            model.EMP_HOMEPAGE_STYLE_CD = Method.FixToInt(row["EMP_HOMEPAGE_STYLE_CD"]);
+            model.EMP_REMARK = Method.FixToString(row["EMP_REMARK"]);
+            model.EMP_CREATE_BY = Method.FixToString(row["EMP_CREATE_BY"]);
+            model.EMP_LST_MAINT_BY = Method.FixToString(row["EMP_LST_MAINT_BY"]);
+            return model;
+        }
+    }
+}
