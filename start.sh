@@ -107,12 +107,18 @@ stop_all() {
 }
 
 case "${1:-start}" in
-  start)
-    start_pg; start_sql; start_site
+  fresh|start)
+    start_pg
+    if [ "${1:-start}" = fresh ]; then # a new database, loaded from db/ by the stand-in
+      pidof_file sqlserver && { kill "$(cat "$RUN/sqlserver.pid")"; sleep 1; }
+      as_pg "$PGBIN/dropdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres --if-exists crms
+      as_pg "$PGBIN/createdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres crms
+    fi
+    start_sql; start_site
     # The first request compiles the site; wait for ASP.NET to answer.
     curl -s -o /dev/null -m 300 "http://127.0.0.1:$SITE_PORT/LoginPage.aspx" || true
     echo "The CRM is at http://127.0.0.1:$SITE_PORT/LoginPage.aspx" ;;
   stop) stop_all; echo "stopped" ;;
   status) for p in sqlserver fastcgi nginx; do pidof_file $p && echo "$p running" || echo "$p stopped"; done ;;
-  *) echo "usage: $0 [start|stop|status]" >&2; exit 2 ;;
+  *) echo "usage: $0 [start|fresh|stop|status]" >&2; exit 2 ;;
 esac

@@ -9,6 +9,7 @@ export MONO_IOMAP=all
 dotnet build CRMS.sln -v q -nologo -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
 dotnet build -c Release -v q -nologo -clp:ErrorsOnly stubs/SqlServer/SqlServer.csproj || { echo "0 passed, 1 failed"; exit 1; }
 was_running=0; ./start.sh status 2>/dev/null | grep -q "nginx running" && was_running=1
+[ $was_running = 1 ] || ./start.sh fresh >/dev/null || { echo "0 passed, 1 failed"; exit 1; }
 RUNNER=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 mono "$RUNNER" tests/bin/Lorrolio.CRMS.Tests.dll -noshadow -parallel none -xml "$ROOT/.run/tests.xml" "$@" >"$ROOT/.run/tests.out" 2>&1 </dev/null
 rc=$?
