@@ -79,6 +79,7 @@ http {
   server {
     listen 127.0.0.1:$SITE_PORT;
     root $ROOT/web;
+    charset utf-8;
     index LoginPage.aspx;
     location / {
       include /etc/nginx/fastcgi_params;
