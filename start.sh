@@ -79,6 +79,7 @@ http {
   server {
     listen 127.0.0.1:$SITE_PORT;
     root $ROOT/web;
+    charset utf-8;
     index LoginPage.aspx;
     location / {
       include /etc/nginx/fastcgi_params;
@@ -90,12 +91,13 @@ http {
   }
 }
 CONF
-    nginx -c "$RUN/nginx.conf" -g "daemon on;" 2>>"$RUN/nginx.error.log"
+    nginx -c "$RUN/nginx.conf" -g "daemon on;" >/dev/null 2>>"$RUN/nginx.error.log"
     wait_port 127.0.0.1 "$SITE_PORT" 30
   fi
 }
 
 stop_all() {
+  "$ROOT/073_SendMailCrm/service.sh" stop >/dev/null 2>&1 || true
   [ -f "$RUN/nginx.pid" ] && { kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true; rm -f "$RUN/nginx.pid"; }
   for p in fastcgi sqlserver; do
     if pidof_file $p; then kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true; fi
@@ -106,12 +108,18 @@ stop_all() {
 }
 
 case "${1:-start}" in
-  start)
-    start_pg; start_sql; start_site
+  fresh|start)
+    start_pg
+    if [ "${1:-start}" = fresh ]; then # a new database, loaded from db/ by the stand-in
+      pidof_file sqlserver && { kill "$(cat "$RUN/sqlserver.pid")"; sleep 1; }
+      as_pg "$PGBIN/dropdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres --if-exists crms
+      as_pg "$PGBIN/createdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres crms
+    fi
+    start_sql; start_site
     # The first request compiles the site; wait for ASP.NET to answer.
     curl -s -o /dev/null -m 300 "http://127.0.0.1:$SITE_PORT/LoginPage.aspx" || true
     echo "The CRM is at http://127.0.0.1:$SITE_PORT/LoginPage.aspx" ;;
   stop) stop_all; echo "stopped" ;;
   status) for p in sqlserver fastcgi nginx; do pidof_file $p && echo "$p running" || echo "$p stopped"; done ;;
-  *) echo "usage: $0 [start|stop|status]" >&2; exit 2 ;;
+  *) echo "usage: $0 [start|fresh|stop|status]" >&2; exit 2 ;;
 esac
