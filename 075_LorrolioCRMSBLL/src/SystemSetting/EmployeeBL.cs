@@ -110,5 +110,12 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.Update(model);
         }
+        /// <summary>
+        /// 删除员工 (员工与登录帐号做删除标记)
+        /// </summary>
+        public void Delete(string empNo)
+        {
+            dal.Delete(empNo);
+        }
     }
 }

@@ -150,6 +150,15 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return true;
         }
 
+        /// <summary>
+        /// 删除员工与其登录帐号 (做删除标记)
+        /// </summary>
+        public int Delete(string empNo)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE USERS SET USER_DEL_FG = 1 WHERE USER_EMP_KEY = @EMP_EMP_NO", P("@EMP_EMP_NO", empNo));
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE EMPLOYEE SET EMP_DEL_FG = 1 WHERE EMP_EMP_NO = @EMP_EMP_NO", P("@EMP_EMP_NO", empNo));
+        }
+
         private static SqlParameter[] EmployeeParams(EMPLOYEE model, DateTime now)
         {
             return new SqlParameter[] {
