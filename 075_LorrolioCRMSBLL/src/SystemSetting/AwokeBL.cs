@@ -17,5 +17,36 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetListForAwake(empNo);
         }
+        /// <summary>
+        /// 提醒员工处理某记录 (type 为提醒类型)
+        /// </summary>
+        public void AddRemind(string empNo, string key, int type)
+        {
+            dal.AddRemind(empNo, key, type);
+        }
+
+        /// <summary>
+        /// 删除某记录的某类提醒；empNo 为空时删除所有员工的
+        /// </summary>
+        public void RemoveRemind(string empNo, string key, int type)
+        {
+            dal.RemoveRemind(empNo, key, type);
+        }
+
+        /// <summary>
+        /// 删除员工关于某客户的提醒
+        /// </summary>
+        public void RemoveRemind(string empNo, string custKey)
+        {
+            dal.RemoveCustRemind(empNo, custKey);
+        }
+
+        /// <summary>
+        /// 删除订单的某类提醒
+        /// </summary>
+        public void RemoveOrderRemind(string orderNo, int type)
+        {
+            dal.RemoveRemind(string.Empty, orderNo, type);
+        }
     }
 }

@@ -29,5 +29,41 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             database.LoadData(CommandType.Text, sql, ref dt, pms);
             return dt;
         }
+        private static SqlParameter P(string name, object value)
+        {
+            return new SqlParameter(name, value ?? DBNull.Value);
+        }
+
+        /// <summary>
+        /// 新增一条提醒 (RMD_NO 取下一个编号)
+        /// </summary>
+        public int AddRemind(string empNo, string key, int type)
+        {
+            string rmdNo = database.GetMaxID(" CAST(RMD_NO AS INT) ", "SYS_REMIND").ToString();
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO SYS_REMIND (RMD_NO, RMD_TYPE, RMD_START_DT, RMD_TRUE_DT, RMD_EMP_ID, RMD_RECEIVED_FG, RMD_KEY)
+ VALUES (@RMD_NO, @RMD_TYPE, @NOW, @NOW, @RMD_EMP_ID, 0, @RMD_KEY)",
+                P("@RMD_NO", rmdNo), P("@RMD_TYPE", type), P("@NOW", DateTime.Now), P("@RMD_EMP_ID", empNo), P("@RMD_KEY", key));
+        }
+
+        /// <summary>
+        /// 删除某记录的某类提醒；empNo 为空时不分员工
+        /// </summary>
+        public int RemoveRemind(string empNo, string key, int type)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "DELETE FROM SYS_REMIND WHERE RMD_KEY = @RMD_KEY AND RMD_TYPE = @RMD_TYPE AND (@RMD_EMP_ID = N'' OR RMD_EMP_ID = @RMD_EMP_ID)",
+                P("@RMD_KEY", key), P("@RMD_TYPE", type), P("@RMD_EMP_ID", empNo ?? string.Empty));
+        }
+
+        /// <summary>
+        /// 删除员工关于某客户的提醒
+        /// </summary>
+        public int RemoveCustRemind(string empNo, string custKey)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "DELETE FROM SYS_REMIND WHERE RMD_CUSK_KEY = @RMD_CUSK_KEY AND RMD_EMP_ID = @RMD_EMP_ID",
+                P("@RMD_CUSK_KEY", custKey), P("@RMD_EMP_ID", empNo));
+        }
     }
 }
