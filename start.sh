@@ -111,7 +111,10 @@ case "${1:-start}" in
   fresh|start)
     start_pg
     if [ "${1:-start}" = fresh ]; then # a new database, loaded from db/ by the stand-in
-      pidof_file sqlserver && { kill "$(cat "$RUN/sqlserver.pid")"; sleep 1; }
+      if pidof_file sqlserver; then
+        kill "$(cat "$RUN/sqlserver.pid")"
+        while pidof_file sqlserver; do sleep 0.2; done
+      fi
       as_pg "$PGBIN/dropdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres --if-exists crms
       as_pg "$PGBIN/createdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres crms
     fi
