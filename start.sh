@@ -9,6 +9,7 @@ SITE_PORT=${SITE_PORT:-8080}
 PG_PORT=${PG_PORT:-54329}
 SQL_PORT=${SQL_PORT:-14330}
 FCGI_PORT=${FCGI_PORT:-9100}
+LICENCE_PORT=${LICENCE_PORT:-8031}
 mkdir -p "$RUN"; chmod 777 "$RUN"
 PGDATA_DIR=$RUN
 if [ "$(id -u)" = 0 ] && ! runuser -u postgres -- test -w "$RUN"; then
@@ -54,6 +55,15 @@ start_sql() {
   wait_port 127.0.0.1 "$SQL_PORT" 120
 }
 
+start_licence() { # the licence server stand-in (stubs/LicenceServer): it refuses every request
+  pidof_file licence && return 0
+  local dll="$ROOT/stubs/LicenceServer/bin/Release/net10.0/LicenceServerStandIn.dll"
+  [ -f "$dll" ] || dotnet build -c Release -v q "$ROOT/stubs/LicenceServer/LicenceServer.csproj" >/dev/null
+  nohup dotnet "$dll" --port "$LICENCE_PORT" >"$RUN/licence.log" 2>&1 &
+  echo $! >"$RUN/licence.pid"
+  wait_port 127.0.0.1 "$LICENCE_PORT" 30
+}
+
 start_site() {
   if ! pidof_file fastcgi; then
     mkdir -p "$ROOT/web/App_Data"
@@ -85,6 +95,7 @@ http {
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
       fastcgi_param PATH_INFO "";
+      fastcgi_param HTTP_HOST \$http_host;
       fastcgi_read_timeout 300;
       fastcgi_pass 127.0.0.1:$FCGI_PORT;
     }
@@ -99,7 +110,7 @@ CONF
 stop_all() {
   "$ROOT/073_SendMailCrm/service.sh" stop >/dev/null 2>&1 || true
   [ -f "$RUN/nginx.pid" ] && { kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true; rm -f "$RUN/nginx.pid"; }
-  for p in fastcgi sqlserver; do
+  for p in fastcgi sqlserver licence; do
     if pidof_file $p; then kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true; fi
     rm -f "$RUN/$p.pid"
   done
@@ -118,11 +129,11 @@ case "${1:-start}" in
       as_pg "$PGBIN/dropdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres --if-exists crms
       as_pg "$PGBIN/createdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres crms
     fi
-    start_sql; start_site
+    start_sql; start_licence; start_site
     # The first request compiles the site; wait for ASP.NET to answer.
     curl -s -o /dev/null -m 300 "http://127.0.0.1:$SITE_PORT/LoginPage.aspx" || true
     echo "The CRM is at http://127.0.0.1:$SITE_PORT/LoginPage.aspx" ;;
   stop) stop_all; echo "stopped" ;;
-  status) for p in sqlserver fastcgi nginx; do pidof_file $p && echo "$p running" || echo "$p stopped"; done ;;
+  status) for p in sqlserver licence fastcgi nginx; do pidof_file $p && echo "$p running" || echo "$p stopped"; done ;;
   *) echo "usage: $0 [start|fresh|stop|status]" >&2; exit 2 ;;
 esac

@@ -7,7 +7,9 @@ ROOT=$(cd "$(dirname "$0")" && pwd)
 cd "$ROOT"
 export MONO_IOMAP=all
 dotnet build CRMS.sln -v q -nologo -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
-dotnet build -c Release -v q -nologo -clp:ErrorsOnly stubs/SqlServer/SqlServer.csproj || { echo "0 passed, 1 failed"; exit 1; }
+for stub in SqlServer/SqlServer LicenceServer/LicenceServer; do
+  dotnet build -c Release -v q -nologo -clp:ErrorsOnly stubs/$stub.csproj || { echo "0 passed, 1 failed"; exit 1; }
+done
 was_running=0; ./start.sh status 2>/dev/null | grep -q "nginx running" && was_running=1
 [ $was_running = 1 ] || ./start.sh fresh >/dev/null || { echo "0 passed, 1 failed"; exit 1; }
 RUNNER=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)

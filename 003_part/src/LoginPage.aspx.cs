@@ -335,6 +335,8 @@ public partial class LoginPage : PageBase
                     HttpContext.Current.Response.Cookies.Add(c);
 
                     Session["UserInfo"] = user;
+                    Session["USER_ID"] = user.USER_ID;
+                    Session["objects"] = new System.Collections.Hashtable();
                     Session["LoginGuid"] = newGuid;
                     Session["LogID"] = LogHelper.WriteSystemLog(LogClass.SystemLog, user.EMP_EMP_NO, LogEditType.Login, GetUserIpAddress());
                     FormsAuthentication.SetAuthCookie(txtUser.Text.Trim(), true);
@@ -449,6 +451,8 @@ public partial class LoginPage : PageBase
                         HttpContext.Current.Response.Cookies.Add(c);
 
                         Session["UserInfo"] = user;
+                        Session["USER_ID"] = user.USER_ID;
+                        Session["objects"] = new System.Collections.Hashtable();
                         Session["LoginGuid"] = newGuid;
                         Session["LogID"] = LogHelper.WriteSystemLog(LogClass.SystemLog, user.EMP_EMP_NO, LogEditType.Login, GetUserIpAddress());
                         FormsAuthentication.SetAuthCookie(txtUser.Text.Trim(), true);
