@@ -74,6 +74,7 @@ start_site() {
   if ! pidof_file nginx; then
     cat >"$RUN/nginx.conf" <<CONF
 worker_processes 1;
+$( [ "$(id -u)" = 0 ] && echo "user root;" )
 pid $RUN/nginx.pid;
 error_log $RUN/nginx.error.log;
 events { worker_connections 256; }

@@ -11,12 +11,12 @@ for stub in SqlServer/SqlServer LicenceServer/LicenceServer; do
   dotnet build -c Release -v q -nologo -clp:ErrorsOnly stubs/$stub.csproj || { echo "0 passed, 1 failed"; exit 1; }
 done
 was_running=0; ./start.sh status 2>/dev/null | grep -q "nginx running" && was_running=1
+[ $was_running = 1 ] || trap './start.sh stop >/dev/null 2>&1' EXIT
 [ $was_running = 1 ] || ./start.sh fresh >/dev/null || { echo "0 passed, 1 failed"; exit 1; }
 RUNNER=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 mono "$RUNNER" tests/bin/Lorrolio.CRMS.Tests.dll -noshadow -parallel none -xml "$ROOT/.run/tests.xml" "$@" >"$ROOT/.run/tests.out" 2>&1 </dev/null
 rc=$?
 cat "$ROOT/.run/tests.out"
-[ $was_running = 1 ] || ./start.sh stop >/dev/null 2>&1
 python3 - "$ROOT/.run/tests.xml" <<'PY'
 import sys, xml.etree.ElementTree as ET
 try:

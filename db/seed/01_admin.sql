@@ -1,6 +1,6 @@
 -- The administrator who can log in (password "admin", stored as the MD5 the login pages compute)
 SET IDENTITY_INSERT user_role ON
-INSERT INTO user_role (UR_ID, UR_DESC, UR_INTRO, UR_GRP_NM) VALUES (1, N'系统管理员', N'Administrator', 0)
+INSERT INTO user_role (UR_ID, UR_DESC, UR_INTRO, UR_GRP_NM) VALUES (1, N'市场部', N'', 0)
 SET IDENTITY_INSERT user_role OFF
 INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO, EMP_JOB_CD, EMP_STATUS_CD) VALUES (N'1', N'admin', N'1', N'1', N'0')
 INSERT INTO users (USER_ID, USER_PASSWORD, USER_NAME, USER_EMP_KEY, USER_GRP_ID, USER_ROLE_ID, USER_STATE_CD) VALUES (N'admin', N'21232F297A57A5A743894A0E4A801FC3', N'admin', N'1', 1, 1, 0)

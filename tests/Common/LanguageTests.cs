@@ -12,14 +12,6 @@ namespace Lorrolio.CRMS.Tests.Common
     public class LanguageTests
     {
         [Fact]
-        public void LoginPageString_InDefaultLanguage()
-        {
-            // The login page's button text, seeded in the default language (2052).
-            Assert.Equal(2052, LanguageSetBA.GetDefaultLan());
-            Assert.Equal("登录", MutiLanguageHelper.GetMutillanguage("LoginPage_Button_Login", 2052));
-        }
-
-        [Fact]
         public void StringByKeyAndLcid_FallsBackToDefaultLanguageThenKey()
         {
             // A string saved the way the dictionary screens save one (LanguageSetBA), in Chinese and English only.

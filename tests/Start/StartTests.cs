@@ -40,7 +40,8 @@ namespace Lorrolio.CRMS.Tests.Start
             WebFormsClient client = new WebFormsClient(site.BaseUrl);
             client.Get("LoginPage.aspx");
             client.Post(LoginForm("admin", "admin"));
-            Assert.EndsWith("/Default.aspx", client.Location.AbsolutePath);
+            Assert.True(client.Location.AbsolutePath.EndsWith("/Default.aspx"),
+                "login refused: " + System.Text.RegularExpressions.Regex.Match(client.Html, "id=\"lblMsg\"[^>]*>([^<]*)").Groups[1].Value);
             return client;
         }
 
@@ -203,7 +204,7 @@ namespace Lorrolio.CRMS.Tests.Start
             RegisterClientBll register = new RegisterClientBll();
             int result;
             Assert.False(register.RegisterProduct("SN-1", "Company", RegisterClientBll.ConfigInfo.MachineCode, out result));
-            Assert.True(result == 1 || result == 9);                              // refused, or the server is not there
+            Assert.Equal(1, result);                                              // refused
             Assert.Equal(1, register.LocalCheckRegCode("SN-1", "Company", RegisterClientBll.ConfigInfo.MachineCode, "ANY-CODE"));
             Assert.False(register.CheckRegisterInfoFromServer());
             register.InitRegisterInfo();

@@ -150,9 +150,14 @@ namespace Lorrolio.CRMS.DAL.CustomSearch
         /// </summary>
         public int Delete(int queryId)
         {
-            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY_DETAIL WHERE UQD_QueryID = @ID", P("@ID", queryId));
-            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM EMPLOYEE_QUERY_REL WHERE EQR_QueryID = @ID", P("@ID", queryId));
-            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY WHERE UQ_QueryID = @ID AND UQ_SystemFg = 0", P("@ID", queryId));
+            // a system query stays, with its conditions and the employees' choice of it
+            int deleted = database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY WHERE UQ_QueryID = @ID AND UQ_SystemFg = 0", P("@ID", queryId));
+            if (deleted > 0)
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY_DETAIL WHERE UQD_QueryID = @ID", P("@ID", queryId));
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM EMPLOYEE_QUERY_REL WHERE EQR_QueryID = @ID", P("@ID", queryId));
+            }
+            return deleted;
         }
 
         /// <summary>

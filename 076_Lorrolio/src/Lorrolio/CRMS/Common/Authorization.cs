@@ -37,7 +37,6 @@ namespace Lorrolio.CRMS.Common
 			return Convert.ToBoolean(parameters[3].Value);
 		}
 
-		//验证是否是业务员
 		/// <summary>
 		/// 按功能(ConstantEnum.UserControl)与操作(ConstantEnum.Operate)验证用户权限：
 		/// 用户所在用户组拥有全部权限，或在 USER_GROUP_RIGHT 中有该功能该操作的记录
@@ -62,6 +61,7 @@ namespace Lorrolio.CRMS.Common
 			return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
 		}
 
+		//验证是否是业务员
 		public static bool ValidateSales(string userID)
 		{
 			if (Validate(userID, Function.ZP, Operate.Execute))

@@ -77,8 +77,7 @@ namespace Lorrolio.CRMS.Common
         /// </summary>
         public static string FilterSql(string str)
         {
-            if (string.IsNullOrEmpty(str)) return string.Empty;
-            return str.Replace("'", "''");
+            return string.IsNullOrEmpty(str) ? string.Empty : FilterChar(str);
         }
 
         /// <summary>
