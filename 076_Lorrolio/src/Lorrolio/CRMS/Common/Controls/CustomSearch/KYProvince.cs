@@ -1,4 +1,3 @@
-using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -7,32 +6,11 @@ namespace Lorrolio.CRMS.Common.Controls.CustomSearch
     /// <summary>
     /// 自定义查询条件：省（下拉框）
     /// </summary>
-    public class KYProvince : CompositeControl
+    public class KYProvince : KYSearchCondition
     {
-        private DropDownList drpValue;
-
-        /// <summary>
-        /// 只读
-        /// </summary>
-        public bool ReadOnly
+        protected override Control[] CreateInputs()
         {
-            get { return ViewState["ReadOnly"] != null && (bool)ViewState["ReadOnly"]; }
-            set { ViewState["ReadOnly"] = value; }
-        }
-
-        protected override void CreateChildControls()
-        {
-            Controls.Clear();
-            drpValue = new DropDownList();
-            drpValue.ID = "drpValue";
-            Controls.Add(drpValue);
-        }
-
-        protected override void OnPreRender(EventArgs e)
-        {
-            base.OnPreRender(e);
-            EnsureChildControls();
-            drpValue.Enabled = !ReadOnly;
+            return new Control[] { new DropDownList { ID = "drpValue" } };
         }
     }
 }

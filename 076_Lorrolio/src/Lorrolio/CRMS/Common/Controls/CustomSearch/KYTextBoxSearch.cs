@@ -1,4 +1,3 @@
-using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -7,32 +6,11 @@ namespace Lorrolio.CRMS.Common.Controls.CustomSearch
     /// <summary>
     /// 自定义查询条件：客户（文本框）
     /// </summary>
-    public class KYTextBoxSearch : CompositeControl
+    public class KYTextBoxSearch : KYSearchCondition
     {
-        private TextBox txtValue;
-
-        /// <summary>
-        /// 只读
-        /// </summary>
-        public bool ReadOnly
+        protected override Control[] CreateInputs()
         {
-            get { return ViewState["ReadOnly"] != null && (bool)ViewState["ReadOnly"]; }
-            set { ViewState["ReadOnly"] = value; }
-        }
-
-        protected override void CreateChildControls()
-        {
-            Controls.Clear();
-            txtValue = new TextBox();
-            txtValue.ID = "txtValue";
-            Controls.Add(txtValue);
-        }
-
-        protected override void OnPreRender(EventArgs e)
-        {
-            base.OnPreRender(e);
-            EnsureChildControls();
-            txtValue.ReadOnly = ReadOnly;
+            return new Control[] { new TextBox { ID = "txtValue" } };
         }
     }
 }
