@@ -6,6 +6,7 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.CustomSearch;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 
 namespace Lorrolio.CRMS.DAL.CustomSearch
 {
@@ -41,10 +42,6 @@ namespace Lorrolio.CRMS.DAL.CustomSearch
             pms[0].Value = (object)empNo ?? DBNull.Value;
             return database.ExecuteNonqueryWithParam(CommandType.Text, sql, pms);
         }
-        private static SqlParameter P(string name, object value)
-        {
-            return new SqlParameter(name, value ?? DBNull.Value);
-        }
 
         /// <summary>
         /// 查询本身，没有时返回null
@@ -53,7 +50,7 @@ namespace Lorrolio.CRMS.DAL.CustomSearch
         {
             DataTable dt = null;
             database.LoadData(CommandType.Text, "SELECT UQ_QueryID, UQ_ModuleID, UQ_QueryName, EMP_NO, UQ_WhereString, UQ_JoinString FROM USER_QUERY WHERE UQ_QueryID = @UQ_QueryID",
-                ref dt, P("@UQ_QueryID", queryId));
+                ref dt, Param("@UQ_QueryID", queryId));
             if (dt.Rows.Count == 0)
             {
                 return null;
@@ -76,7 +73,7 @@ namespace Lorrolio.CRMS.DAL.CustomSearch
         {
             DataTable dt = null;
             database.LoadData(CommandType.Text, "SELECT UQD_QueryID, UQD_ColumnID, UQD_ColumnValue, UQD_ColumnDisplayFG FROM USER_QUERY_DETAIL WHERE UQD_QueryID = @UQD_QueryID ORDER BY UQD_ColumnID",
-                ref dt, P("@UQD_QueryID", queryId));
+                ref dt, Param("@UQD_QueryID", queryId));
             List<UserQueryDetail> list = new List<UserQueryDetail>();
             foreach (DataRow row in dt.Rows)
             {
@@ -97,7 +94,7 @@ namespace Lorrolio.CRMS.DAL.CustomSearch
         {
             DataTable dt = null;
             database.LoadData(CommandType.Text, "SELECT MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG FROM MODULE_COLUMN WHERE MC_ModuleID = @MC_ModuleID ORDER BY MC_Order, MC_ColumnID",
-                ref dt, P("@MC_ModuleID", moduleId));
+                ref dt, Param("@MC_ModuleID", moduleId));
             List<ModuleColumn> list = new List<ModuleColumn>();
             foreach (DataRow row in dt.Rows)
             {
@@ -123,14 +120,14 @@ namespace Lorrolio.CRMS.DAL.CustomSearch
                 DataTable dt = null;
                 database.LoadData(CommandType.Text,
                     "INSERT INTO USER_QUERY (UQ_ModuleID, UQ_QueryName, EMP_NO, UQ_SystemFg) VALUES (@UQ_ModuleID, @UQ_QueryName, @EMP_NO, 0); SELECT CAST(SCOPE_IDENTITY() AS int)",
-                    ref dt, P("@UQ_ModuleID", query.UQ_ModuleID), P("@UQ_QueryName", query.UQ_QueryName), P("@EMP_NO", query.EMP_NO));
+                    ref dt, Param("@UQ_ModuleID", query.UQ_ModuleID), Param("@UQ_QueryName", query.UQ_QueryName), Param("@EMP_NO", query.EMP_NO));
                 queryId = Convert.ToInt32(dt.Rows[0][0]);
             }
             else
             {
                 database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE USER_QUERY SET UQ_QueryName = @UQ_QueryName WHERE UQ_QueryID = @UQ_QueryID",
-                    P("@UQ_QueryName", query.UQ_QueryName), P("@UQ_QueryID", queryId));
-                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY_DETAIL WHERE UQD_QueryID = @UQD_QueryID", P("@UQD_QueryID", queryId));
+                    Param("@UQ_QueryName", query.UQ_QueryName), Param("@UQ_QueryID", queryId));
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY_DETAIL WHERE UQD_QueryID = @UQD_QueryID", Param("@UQD_QueryID", queryId));
             }
             if (query.ListUserQueryDetail != null)
             {
@@ -138,8 +135,8 @@ namespace Lorrolio.CRMS.DAL.CustomSearch
                 {
                     database.ExecuteNonqueryWithParam(CommandType.Text,
                         "INSERT INTO USER_QUERY_DETAIL (UQD_QueryID, UQD_ColumnID, UQD_ColumnValue, UQD_ColumnDisplayFG) VALUES (@UQD_QueryID, @UQD_ColumnID, @UQD_ColumnValue, @UQD_ColumnDisplayFG)",
-                        P("@UQD_QueryID", queryId), P("@UQD_ColumnID", detail.UQD_ColumnID), P("@UQD_ColumnValue", detail.UQD_ColumnValue),
-                        P("@UQD_ColumnDisplayFG", detail.UQD_ColumnDisplayFG));
+                        Param("@UQD_QueryID", queryId), Param("@UQD_ColumnID", detail.UQD_ColumnID), Param("@UQD_ColumnValue", detail.UQD_ColumnValue),
+                        Param("@UQD_ColumnDisplayFG", detail.UQD_ColumnDisplayFG));
                 }
             }
             return queryId;
@@ -151,11 +148,11 @@ namespace Lorrolio.CRMS.DAL.CustomSearch
         public int Delete(int queryId)
         {
             // a system query stays, with its conditions and the employees' choice of it
-            int deleted = database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY WHERE UQ_QueryID = @ID AND UQ_SystemFg = 0", P("@ID", queryId));
+            int deleted = database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY WHERE UQ_QueryID = @ID AND UQ_SystemFg = 0", Param("@ID", queryId));
             if (deleted > 0)
             {
-                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY_DETAIL WHERE UQD_QueryID = @ID", P("@ID", queryId));
-                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM EMPLOYEE_QUERY_REL WHERE EQR_QueryID = @ID", P("@ID", queryId));
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_QUERY_DETAIL WHERE UQD_QueryID = @ID", Param("@ID", queryId));
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM EMPLOYEE_QUERY_REL WHERE EQR_QueryID = @ID", Param("@ID", queryId));
             }
             return deleted;
         }
@@ -167,15 +164,15 @@ namespace Lorrolio.CRMS.DAL.CustomSearch
         {
             database.ExecuteNonqueryWithParam(CommandType.Text,
                 "UPDATE EMPLOYEE_QUERY_REL SET EQR_DefaultFg = 0 WHERE EQR_EmpNo = @EQR_EmpNo AND EQR_ModuleID = @EQR_ModuleID",
-                P("@EQR_EmpNo", rel.EQR_EmpNo), P("@EQR_ModuleID", moduleId));
+                Param("@EQR_EmpNo", rel.EQR_EmpNo), Param("@EQR_ModuleID", moduleId));
             int rows = database.ExecuteNonqueryWithParam(CommandType.Text,
                 "UPDATE EMPLOYEE_QUERY_REL SET EQR_DefaultFg = @EQR_DefaultFg WHERE EQR_EmpNo = @EQR_EmpNo AND EQR_ModuleID = @EQR_ModuleID AND EQR_QueryID = @EQR_QueryID",
-                P("@EQR_DefaultFg", rel.EQR_DefaultFg), P("@EQR_EmpNo", rel.EQR_EmpNo), P("@EQR_ModuleID", moduleId), P("@EQR_QueryID", rel.EQR_QueryID));
+                Param("@EQR_DefaultFg", rel.EQR_DefaultFg), Param("@EQR_EmpNo", rel.EQR_EmpNo), Param("@EQR_ModuleID", moduleId), Param("@EQR_QueryID", rel.EQR_QueryID));
             if (rows == 0)
             {
                 rows = database.ExecuteNonqueryWithParam(CommandType.Text,
                     "INSERT INTO EMPLOYEE_QUERY_REL (EQR_EmpNo, EQR_ModuleID, EQR_QueryID, EQR_DefaultFg) VALUES (@EQR_EmpNo, @EQR_ModuleID, @EQR_QueryID, @EQR_DefaultFg)",
-                    P("@EQR_EmpNo", rel.EQR_EmpNo), P("@EQR_ModuleID", moduleId), P("@EQR_QueryID", rel.EQR_QueryID), P("@EQR_DefaultFg", rel.EQR_DefaultFg));
+                    Param("@EQR_EmpNo", rel.EQR_EmpNo), Param("@EQR_ModuleID", moduleId), Param("@EQR_QueryID", rel.EQR_QueryID), Param("@EQR_DefaultFg", rel.EQR_DefaultFg));
             }
             return rows > 0;
         }

@@ -5,6 +5,7 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 
 namespace Lorrolio.CRMS.DAL.CustomerResource
 {
@@ -14,11 +15,6 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
     public class OutlookDA
     {
         private static SqlHelper database = SqlHelper.GetInstance();
-
-        private static SqlParameter P(string name, object value)
-        {
-            return new SqlParameter(name, value ?? DBNull.Value);
-        }
 
         /// <summary>
         /// 保存已发出或导入的邮件 (Email, Email_Status 1) 与它的收件关系 (EmailRelation)，返回邮件编号；邮件与关系都取得这个编号
@@ -30,10 +26,10 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 @"INSERT INTO Email (Email_Subject, Email_Body, Email_BodyFormat, Email_EmpNo, Email_Create_By, Email_Create_DT, Email_from, Email_Status)
  VALUES (@Email_Subject, @Email_Body, @Email_BodyFormat, @Email_EmpNo, @Email_Create_By, @Email_Create_DT, @Email_from, @Email_Status);
  SELECT CAST(SCOPE_IDENTITY() AS int)", ref dt,
-                P("@Email_Subject", email.Email_Subject), P("@Email_Body", email.Email_Body), P("@Email_BodyFormat", email.Email_BodyFormat),
-                P("@Email_EmpNo", email.Email_EmpNo), P("@Email_Create_By", email.Email_Create_By),
-                P("@Email_Create_DT", email.Email_Create_DT == DateTime.MinValue ? DateTime.Now : email.Email_Create_DT),
-                P("@Email_from", email.Email_From ?? email.SendEmails), P("@Email_Status", 1));
+                Param("@Email_Subject", email.Email_Subject), Param("@Email_Body", email.Email_Body), Param("@Email_BodyFormat", email.Email_BodyFormat),
+                Param("@Email_EmpNo", email.Email_EmpNo), Param("@Email_Create_By", email.Email_Create_By),
+                Param("@Email_Create_DT", email.Email_Create_DT == DateTime.MinValue ? DateTime.Now : email.Email_Create_DT),
+                Param("@Email_from", email.Email_From ?? email.SendEmails), Param("@Email_Status", 1));
             int key = Convert.ToInt32(dt.Rows[0][0]);
             email.Email_Key = key.ToString();
             if (email.ListEmailRelation != null)
@@ -44,8 +40,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                     database.ExecuteNonqueryWithParam(CommandType.Text,
                         @"INSERT INTO EmailRelation (ER_Email_Key, ER_EmailType, ER_EmailAddress, ER_Cust_Key, ER_CustCCM_Key)
  VALUES (@ER_Email_Key, @ER_EmailType, @ER_EmailAddress, @ER_Cust_Key, @ER_CustCCM_Key)",
-                        P("@ER_Email_Key", key), P("@ER_EmailType", relation.ER_EmailType), P("@ER_EmailAddress", relation.ER_EmailAddress),
-                        P("@ER_Cust_Key", relation.ER_Cust_Key), P("@ER_CustCCM_Key", relation.ER_CustCCM_Key));
+                        Param("@ER_Email_Key", key), Param("@ER_EmailType", relation.ER_EmailType), Param("@ER_EmailAddress", relation.ER_EmailAddress),
+                        Param("@ER_Cust_Key", relation.ER_Cust_Key), Param("@ER_CustCCM_Key", relation.ER_CustCCM_Key));
                 }
             }
             return email.Email_Key;
@@ -59,9 +55,9 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             database.ExecuteNonqueryWithParam(CommandType.Text,
                 @"INSERT INTO ATTACHMENT (AT_FILE_NAME, AT_FILE_URL, AT_RELATION_KEY, AT_TYPE, AT_STATUS, AT_UPLOAD_BY, AT_UPLOAD_DT)
  VALUES (@AT_FILE_NAME, @AT_FILE_URL, @AT_RELATION_KEY, @AT_TYPE, @AT_STATUS, @AT_UPLOAD_BY, @AT_UPLOAD_DT)",
-                P("@AT_FILE_NAME", model.AT_FILE_NAME), P("@AT_FILE_URL", model.AT_FILE_URL), P("@AT_RELATION_KEY", model.AT_RELATION_KEY),
-                P("@AT_TYPE", model.AT_TYPE), P("@AT_STATUS", model.AT_STATUS), P("@AT_UPLOAD_BY", model.AT_UPLOAD_BY),
-                P("@AT_UPLOAD_DT", model.AT_UPLOAD_DT == DateTime.MinValue ? DateTime.Now : model.AT_UPLOAD_DT));
+                Param("@AT_FILE_NAME", model.AT_FILE_NAME), Param("@AT_FILE_URL", model.AT_FILE_URL), Param("@AT_RELATION_KEY", model.AT_RELATION_KEY),
+                Param("@AT_TYPE", model.AT_TYPE), Param("@AT_STATUS", model.AT_STATUS), Param("@AT_UPLOAD_BY", model.AT_UPLOAD_BY),
+                Param("@AT_UPLOAD_DT", model.AT_UPLOAD_DT == DateTime.MinValue ? DateTime.Now : model.AT_UPLOAD_DT));
         }
 
         /// <summary>
@@ -72,7 +68,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             DataTable dt = null;
             database.LoadData(CommandType.Text,
                 "SELECT TOP 1 AT_FILE_URL FROM ATTACHMENT WHERE AT_RELATION_KEY = @AT_RELATION_KEY AND AT_TYPE = @AT_TYPE AND AT_FILE_NAME = @AT_FILE_NAME ORDER BY AT_ID DESC",
-                ref dt, P("@AT_RELATION_KEY", relationKey), P("@AT_TYPE", type), P("@AT_FILE_NAME", fileName));
+                ref dt, Param("@AT_RELATION_KEY", relationKey), Param("@AT_TYPE", type), Param("@AT_FILE_NAME", fileName));
             if (dt == null || dt.Rows.Count == 0)
             {
                 return string.Empty;
@@ -89,7 +85,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             DataTable dt = null;
             database.LoadData(CommandType.Text,
                 "SELECT AT_ID, AT_FILE_NAME, AT_FILE_URL, AT_RELATION_KEY, AT_TYPE, AT_STATUS, AT_UPLOAD_BY, AT_UPLOAD_DT FROM ATTACHMENT WHERE AT_RELATION_KEY = @AT_RELATION_KEY AND AT_TYPE = @AT_TYPE ORDER BY AT_ID",
-                ref dt, P("@AT_RELATION_KEY", relationKey), P("@AT_TYPE", type));
+                ref dt, Param("@AT_RELATION_KEY", relationKey), Param("@AT_TYPE", type));
             DataTable items = GetDocItemDataTable();
             foreach (DataRow row in dt.Rows)
             {
@@ -124,10 +120,10 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             database.ExecuteNonqueryWithParam(CommandType.Text,
                 @"INSERT INTO RECORDING (RE_PHONE, RE_CALL_TIME, RE_EMP_NO, RE_CUST_KEY, RE_CCM_KEY, RE_FILE_PATH, RE_TYPE, RE_CREATE_BY, RE_CREATE_DT, RE_UPDATE_BY, RE_UPDATE_DT)
  VALUES (@RE_PHONE, @RE_CALL_TIME, @RE_EMP_NO, @RE_CUST_KEY, @RE_CCM_KEY, @RE_FILE_PATH, @RE_TYPE, @RE_CREATE_BY, @RE_CREATE_DT, @RE_UPDATE_BY, @RE_UPDATE_DT)",
-                P("@RE_PHONE", model.RE_PHONE), P("@RE_CALL_TIME", model.RE_CALL_TIME), P("@RE_EMP_NO", model.RE_EMP_NO),
-                P("@RE_CUST_KEY", model.RE_CUST_KEY), P("@RE_CCM_KEY", model.RE_CCM_KEY), P("@RE_FILE_PATH", model.RE_FILE_PATH),
-                P("@RE_TYPE", model.CallType), P("@RE_CREATE_BY", model.RE_CREATE_BY), P("@RE_CREATE_DT", model.RE_CREATE_DT),
-                P("@RE_UPDATE_BY", model.RE_UPDATE_BY), P("@RE_UPDATE_DT", model.RE_UPDATE_DT));
+                Param("@RE_PHONE", model.RE_PHONE), Param("@RE_CALL_TIME", model.RE_CALL_TIME), Param("@RE_EMP_NO", model.RE_EMP_NO),
+                Param("@RE_CUST_KEY", model.RE_CUST_KEY), Param("@RE_CCM_KEY", model.RE_CCM_KEY), Param("@RE_FILE_PATH", model.RE_FILE_PATH),
+                Param("@RE_TYPE", model.CallType), Param("@RE_CREATE_BY", model.RE_CREATE_BY), Param("@RE_CREATE_DT", model.RE_CREATE_DT),
+                Param("@RE_UPDATE_BY", model.RE_UPDATE_BY), Param("@RE_UPDATE_DT", model.RE_UPDATE_DT));
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.Protection;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 
 namespace Lorrolio.CRMS.DAL.Protection
 {
@@ -48,17 +49,12 @@ namespace Lorrolio.CRMS.DAL.Protection
             return model;
         }
 
-        private static SqlParameter P(string name, object value)
-        {
-            return new SqlParameter(name, value ?? DBNull.Value);
-        }
-
         private static SqlParameter[] Params(Lock model)
         {
             return new SqlParameter[] {
-                P("@UL_ID_HEIGHT", model.IdHeight), P("@UL_ID_LOW", model.IdLow), P("@UL_USER_NAME", model.UserName),
-                P("@UL_USER_PASSWORD", model.UserPassword), P("@UL_READ_PWD_HEIGHT", model.ReadPasswordHeight), P("@UL_READ_PWD_LOW", model.ReadPasswordLow),
-                P("@UL_WRITE_PWD_HEIGHT", model.WritePasswordHeight), P("@UL_WRITE_PWD_LOW", model.WritePasswordLow), P("@UL_ACTIVE_FG", model.IsActive) };
+                Param("@UL_ID_HEIGHT", model.IdHeight), Param("@UL_ID_LOW", model.IdLow), Param("@UL_USER_NAME", model.UserName),
+                Param("@UL_USER_PASSWORD", model.UserPassword), Param("@UL_READ_PWD_HEIGHT", model.ReadPasswordHeight), Param("@UL_READ_PWD_LOW", model.ReadPasswordLow),
+                Param("@UL_WRITE_PWD_HEIGHT", model.WritePasswordHeight), Param("@UL_WRITE_PWD_LOW", model.WritePasswordLow), Param("@UL_ACTIVE_FG", model.IsActive) };
         }
 
         public bool AddLock(Lock model)
@@ -82,7 +78,7 @@ namespace Lorrolio.CRMS.DAL.Protection
         {
             return database.ExecuteNonqueryWithParam(CommandType.Text,
                 "DELETE FROM USER_LOCK WHERE UL_ID_HEIGHT = @UL_ID_HEIGHT AND UL_ID_LOW = @UL_ID_LOW",
-                P("@UL_ID_HEIGHT", model.IdHeight), P("@UL_ID_LOW", model.IdLow)) > 0;
+                Param("@UL_ID_HEIGHT", model.IdHeight), Param("@UL_ID_LOW", model.IdLow)) > 0;
         }
 
         /// <summary>

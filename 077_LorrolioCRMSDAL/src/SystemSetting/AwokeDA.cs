@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 
 namespace Lorrolio.CRMS.DAL.SystemSetting
 {
@@ -29,10 +30,6 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             database.LoadData(CommandType.Text, sql, ref dt, pms);
             return dt;
         }
-        private static SqlParameter P(string name, object value)
-        {
-            return new SqlParameter(name, value ?? DBNull.Value);
-        }
 
         /// <summary>
         /// 新增一条提醒 (RMD_NO 取下一个编号)
@@ -43,7 +40,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return database.ExecuteNonqueryWithParam(CommandType.Text,
                 @"INSERT INTO SYS_REMIND (RMD_NO, RMD_TYPE, RMD_START_DT, RMD_TRUE_DT, RMD_EMP_ID, RMD_RECEIVED_FG, RMD_KEY)
  VALUES (@RMD_NO, @RMD_TYPE, @NOW, @NOW, @RMD_EMP_ID, 0, @RMD_KEY)",
-                P("@RMD_NO", rmdNo), P("@RMD_TYPE", type), P("@NOW", DateTime.Now), P("@RMD_EMP_ID", empNo), P("@RMD_KEY", key));
+                Param("@RMD_NO", rmdNo), Param("@RMD_TYPE", type), Param("@NOW", DateTime.Now), Param("@RMD_EMP_ID", empNo), Param("@RMD_KEY", key));
         }
 
         /// <summary>
@@ -53,7 +50,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         {
             return database.ExecuteNonqueryWithParam(CommandType.Text,
                 "DELETE FROM SYS_REMIND WHERE RMD_KEY = @RMD_KEY AND RMD_TYPE = @RMD_TYPE AND (@RMD_EMP_ID = N'' OR RMD_EMP_ID = @RMD_EMP_ID)",
-                P("@RMD_KEY", key), P("@RMD_TYPE", type), P("@RMD_EMP_ID", empNo ?? string.Empty));
+                Param("@RMD_KEY", key), Param("@RMD_TYPE", type), Param("@RMD_EMP_ID", empNo ?? string.Empty));
         }
 
         /// <summary>
@@ -63,7 +60,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         {
             return database.ExecuteNonqueryWithParam(CommandType.Text,
                 "DELETE FROM SYS_REMIND WHERE RMD_CUSK_KEY = @RMD_CUSK_KEY AND RMD_EMP_ID = @RMD_EMP_ID",
-                P("@RMD_CUSK_KEY", custKey), P("@RMD_EMP_ID", empNo));
+                Param("@RMD_CUSK_KEY", custKey), Param("@RMD_EMP_ID", empNo));
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 
 namespace Lorrolio.CRMS.DAL.SystemSetting
 {
@@ -44,11 +45,6 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return DataRowToModel(dt);
         }
 
-        private static SqlParameter P(string name, object value)
-        {
-            return new SqlParameter(name, value ?? DBNull.Value);
-        }
-
         private static int Count(string sql, params SqlParameter[] pms)
         {
             DataTable dt = null;
@@ -61,7 +57,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         /// </summary>
         public bool Exists(string empNo)
         {
-            return Count("SELECT COUNT(1) FROM EMPLOYEE WHERE EMP_EMP_NO = @EMP_EMP_NO AND EMP_DEL_FG = 0", P("@EMP_EMP_NO", empNo)) > 0;
+            return Count("SELECT COUNT(1) FROM EMPLOYEE WHERE EMP_EMP_NO = @EMP_EMP_NO AND EMP_DEL_FG = 0", Param("@EMP_EMP_NO", empNo)) > 0;
         }
 
         /// <summary>
@@ -69,7 +65,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         /// </summary>
         public bool UserExists(string userId)
         {
-            return Count("SELECT COUNT(1) FROM USERS WHERE USER_ID = @USER_ID AND USER_DEL_FG = 0", P("@USER_ID", userId)) > 0;
+            return Count("SELECT COUNT(1) FROM USERS WHERE USER_ID = @USER_ID AND USER_DEL_FG = 0", Param("@USER_ID", userId)) > 0;
         }
 
         /// <summary>
@@ -79,7 +75,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         {
             return database.ExecuteNonqueryWithParam(CommandType.Text,
                 "UPDATE USERS SET USER_PASSWORD = @NEW_PASSWORD, USER_LST_MAINT_DT = @NOW WHERE USER_ID = @USER_ID AND USER_PASSWORD = @OLD_PASSWORD",
-                P("@NEW_PASSWORD", newPassword), P("@NOW", DateTime.Now), P("@USER_ID", userId), P("@OLD_PASSWORD", oldPassword));
+                Param("@NEW_PASSWORD", newPassword), Param("@NOW", DateTime.Now), Param("@USER_ID", userId), Param("@OLD_PASSWORD", oldPassword));
         }
 
         /// <summary>
@@ -120,8 +116,8 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return database.ExecuteNonqueryWithParam(CommandType.Text,
                 @"INSERT INTO USERS (USER_ID, USER_NAME, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_STATE_CD, USER_KEY_LOGIN)
  VALUES (@USER_ID, @EMP_NAME, @USER_PASSWORD, @EMP_EMP_NO, @USER_GRP_ID, @USER_STATE_CD, @USER_KEY_LOGIN)",
-                P("@USER_ID", model.USER_ID), P("@EMP_NAME", model.EMP_NAME), P("@USER_PASSWORD", model.USER_PASSWORD), P("@EMP_EMP_NO", model.EMP_EMP_NO),
-                P("@USER_GRP_ID", model.USER_GRP_ID), P("@USER_STATE_CD", model.USER_STATE_CD), P("@USER_KEY_LOGIN", model.USER_KEY_LOGIN)) > 0;
+                Param("@USER_ID", model.USER_ID), Param("@EMP_NAME", model.EMP_NAME), Param("@USER_PASSWORD", model.USER_PASSWORD), Param("@EMP_EMP_NO", model.EMP_EMP_NO),
+                Param("@USER_GRP_ID", model.USER_GRP_ID), Param("@USER_STATE_CD", model.USER_STATE_CD), Param("@USER_KEY_LOGIN", model.USER_KEY_LOGIN)) > 0;
         }
 
         /// <summary>
@@ -144,8 +140,8 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             {
                 database.ExecuteNonqueryWithParam(CommandType.Text,
                     "UPDATE USERS SET USER_NAME = @EMP_NAME, USER_GRP_ID = @USER_GRP_ID, USER_STATE_CD = @USER_STATE_CD, USER_KEY_LOGIN = @USER_KEY_LOGIN, USER_LST_MAINT_DT = @NOW WHERE USER_EMP_KEY = @EMP_EMP_NO",
-                    P("@EMP_NAME", model.EMP_NAME), P("@USER_GRP_ID", model.USER_GRP_ID), P("@USER_STATE_CD", model.USER_STATE_CD),
-                    P("@USER_KEY_LOGIN", model.USER_KEY_LOGIN), P("@NOW", now), P("@EMP_EMP_NO", model.EMP_EMP_NO));
+                    Param("@EMP_NAME", model.EMP_NAME), Param("@USER_GRP_ID", model.USER_GRP_ID), Param("@USER_STATE_CD", model.USER_STATE_CD),
+                    Param("@USER_KEY_LOGIN", model.USER_KEY_LOGIN), Param("@NOW", now), Param("@EMP_EMP_NO", model.EMP_EMP_NO));
             }
             return true;
         }
@@ -155,19 +151,19 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         /// </summary>
         public int Delete(string empNo)
         {
-            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE USERS SET USER_DEL_FG = 1 WHERE USER_EMP_KEY = @EMP_EMP_NO", P("@EMP_EMP_NO", empNo));
-            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE EMPLOYEE SET EMP_DEL_FG = 1 WHERE EMP_EMP_NO = @EMP_EMP_NO", P("@EMP_EMP_NO", empNo));
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE USERS SET USER_DEL_FG = 1 WHERE USER_EMP_KEY = @EMP_EMP_NO", Param("@EMP_EMP_NO", empNo));
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE EMPLOYEE SET EMP_DEL_FG = 1 WHERE EMP_EMP_NO = @EMP_EMP_NO", Param("@EMP_EMP_NO", empNo));
         }
 
         private static SqlParameter[] EmployeeParams(EMPLOYEE model, DateTime now)
         {
             return new SqlParameter[] {
-                P("@EMP_EMP_NO", model.EMP_EMP_NO), P("@EMP_NAME", model.EMP_NAME), P("@EMP_DEPT_NO", model.EMP_DEPT_NO), P("@EMP_JOB_CD", model.EMP_JOB_CD),
-                P("@EMP_SEX_CD", model.EMP_SEX_CD), P("@EMP_ETHNIC_IND_CD", model.EMP_ETHNIC_IND_CD),
-                P("@EMP_DOB", model.EMP_DOB == DateTime.MinValue ? (object)DBNull.Value : model.EMP_DOB), P("@EMP_ADDR", model.EMP_ADDR),
-                P("@EMP_PHONE_NO", model.EMP_PHONE_NO), P("@EMP_PHONE_EXT", model.EMP_PHONE_EXT), P("@EMP_MOBILE_PHONE_NO", model.EMP_MOBILE_PHONE_NO),
-                P("@EMP_EMAIL", model.EMP_EMAIL), P("@EMP_STATUS_CD", model.EMP_STATUS_CD), P("@EMP_HOMEPAGE_STYLE_CD", model.EMP_HOMEPAGE_STYLE_CD),
-                P("@EMP_REMARK", model.EMP_REMARK), P("@EMP_CREATE_BY", model.EMP_CREATE_BY), P("@EMP_LST_MAINT_BY", model.EMP_LST_MAINT_BY), P("@NOW", now) };
+                Param("@EMP_EMP_NO", model.EMP_EMP_NO), Param("@EMP_NAME", model.EMP_NAME), Param("@EMP_DEPT_NO", model.EMP_DEPT_NO), Param("@EMP_JOB_CD", model.EMP_JOB_CD),
+                Param("@EMP_SEX_CD", model.EMP_SEX_CD), Param("@EMP_ETHNIC_IND_CD", model.EMP_ETHNIC_IND_CD),
+                Param("@EMP_DOB", model.EMP_DOB == DateTime.MinValue ? (object)DBNull.Value : model.EMP_DOB), Param("@EMP_ADDR", model.EMP_ADDR),
+                Param("@EMP_PHONE_NO", model.EMP_PHONE_NO), Param("@EMP_PHONE_EXT", model.EMP_PHONE_EXT), Param("@EMP_MOBILE_PHONE_NO", model.EMP_MOBILE_PHONE_NO),
+                Param("@EMP_EMAIL", model.EMP_EMAIL), Param("@EMP_STATUS_CD", model.EMP_STATUS_CD), Param("@EMP_HOMEPAGE_STYLE_CD", model.EMP_HOMEPAGE_STYLE_CD),
+                Param("@EMP_REMARK", model.EMP_REMARK), Param("@EMP_CREATE_BY", model.EMP_CREATE_BY), Param("@EMP_LST_MAINT_BY", model.EMP_LST_MAINT_BY), Param("@NOW", now) };
         }
 
         private static EMPLOYEE DataRowToModel(DataTable dt)

@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 
 namespace Lorrolio.CRMS.DAL.SystemSetting
 {
@@ -24,10 +25,6 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             database.LoadData(CommandType.Text, "SELECT * FROM USER_IP WHERE IP_USER_ID = @IP_USER_ID ORDER BY IP_ID", ref dt, pms);
             return dt;
         }
-        private static SqlParameter P(string name, object value)
-        {
-            return new SqlParameter(name, value ?? DBNull.Value);
-        }
 
         /// <summary>
         /// 按编号取一条设置，没有时返回null
@@ -35,7 +32,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         public UserIP Get(int id)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT * FROM USER_IP WHERE IP_ID = @IP_ID", ref dt, P("@IP_ID", id));
+            database.LoadData(CommandType.Text, "SELECT * FROM USER_IP WHERE IP_ID = @IP_ID", ref dt, Param("@IP_ID", id));
             if (dt.Rows.Count == 0)
             {
                 return null;
@@ -57,7 +54,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         public bool Exist(int id)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM USER_IP WHERE IP_ID = @IP_ID", ref dt, P("@IP_ID", id));
+            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM USER_IP WHERE IP_ID = @IP_ID", ref dt, Param("@IP_ID", id));
             return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
 
@@ -66,9 +63,9 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return database.ExecuteNonqueryWithParam(CommandType.Text,
                 @"INSERT INTO USER_IP (IP_USER_ID, IP_TYPE_CD, IP_VAL_START, IP_VAL_END, IP_CREATE_BY, IP_CREATE_DT, IP_LAST_MAINT_BY, IP_LAST_MAINT_DT)
  VALUES (@IP_USER_ID, @IP_TYPE_CD, @IP_VAL_START, @IP_VAL_END, @IP_CREATE_BY, @IP_CREATE_DT, @IP_LAST_MAINT_BY, @IP_LAST_MAINT_DT)",
-                P("@IP_USER_ID", model.IP_USER_ID), P("@IP_TYPE_CD", model.IP_TYPE_CD), P("@IP_VAL_START", model.IP_VAL_START), P("@IP_VAL_END", model.IP_VAL_END),
-                P("@IP_CREATE_BY", model.IP_CREATE_BY), P("@IP_CREATE_DT", model.IP_CREATE_DT == DateTime.MinValue ? DateTime.Now : model.IP_CREATE_DT),
-                P("@IP_LAST_MAINT_BY", model.IP_LAST_MAINT_BY), P("@IP_LAST_MAINT_DT", model.IP_LAST_MAINT_DT == DateTime.MinValue ? DateTime.Now : model.IP_LAST_MAINT_DT)) > 0;
+                Param("@IP_USER_ID", model.IP_USER_ID), Param("@IP_TYPE_CD", model.IP_TYPE_CD), Param("@IP_VAL_START", model.IP_VAL_START), Param("@IP_VAL_END", model.IP_VAL_END),
+                Param("@IP_CREATE_BY", model.IP_CREATE_BY), Param("@IP_CREATE_DT", model.IP_CREATE_DT == DateTime.MinValue ? DateTime.Now : model.IP_CREATE_DT),
+                Param("@IP_LAST_MAINT_BY", model.IP_LAST_MAINT_BY), Param("@IP_LAST_MAINT_DT", model.IP_LAST_MAINT_DT == DateTime.MinValue ? DateTime.Now : model.IP_LAST_MAINT_DT)) > 0;
         }
 
         public bool Update(UserIP model)
@@ -76,14 +73,14 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return database.ExecuteNonqueryWithParam(CommandType.Text,
                 @"UPDATE USER_IP SET IP_TYPE_CD = @IP_TYPE_CD, IP_VAL_START = @IP_VAL_START, IP_VAL_END = @IP_VAL_END,
  IP_LAST_MAINT_BY = @IP_LAST_MAINT_BY, IP_LAST_MAINT_DT = @IP_LAST_MAINT_DT WHERE IP_ID = @IP_ID",
-                P("@IP_TYPE_CD", model.IP_TYPE_CD), P("@IP_VAL_START", model.IP_VAL_START), P("@IP_VAL_END", model.IP_VAL_END),
-                P("@IP_LAST_MAINT_BY", model.IP_LAST_MAINT_BY), P("@IP_LAST_MAINT_DT", model.IP_LAST_MAINT_DT == DateTime.MinValue ? DateTime.Now : model.IP_LAST_MAINT_DT),
-                P("@IP_ID", model.IP_ID)) > 0;
+                Param("@IP_TYPE_CD", model.IP_TYPE_CD), Param("@IP_VAL_START", model.IP_VAL_START), Param("@IP_VAL_END", model.IP_VAL_END),
+                Param("@IP_LAST_MAINT_BY", model.IP_LAST_MAINT_BY), Param("@IP_LAST_MAINT_DT", model.IP_LAST_MAINT_DT == DateTime.MinValue ? DateTime.Now : model.IP_LAST_MAINT_DT),
+                Param("@IP_ID", model.IP_ID)) > 0;
         }
 
         public bool Delete(UserIP model)
         {
-            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_IP WHERE IP_ID = @IP_ID", P("@IP_ID", model.IP_ID)) > 0;
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_IP WHERE IP_ID = @IP_ID", Param("@IP_ID", model.IP_ID)) > 0;
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 
 namespace Lorrolio.CRMS.Common
 {
@@ -63,11 +64,6 @@ namespace Lorrolio.CRMS.Common
                 Param("@OR_HOMEPAGE", model.OR_HOMEPAGE), Param("@OR_ADDR", model.OR_ADDR), Param("@OR_REG_INIT_FG", model.OR_REG_INIT_FG),
                 Param("@OR_LOGIN_NM", model.OR_LOGIN_NM), Param("@OR_LOGIN_PWD", model.OR_LOGIN_PWD), Param("@OR_APPLY_DT", DateTime.Now),
                 Param("@OR_ACCESS_INDEX", model.OR_ACCESS_INDEX)) > 0;
-        }
-
-        private static SqlParameter Param(string name, object value)
-        {
-            return new SqlParameter(name, value ?? DBNull.Value);
         }
 
         private static OnlineReg GetModel(string column, string value)

@@ -1,4 +1,6 @@
+using System;
 using System.Data;
+using System.Data.SqlClient;
 
 namespace Lorrolio.CRMS.Common
 {
@@ -9,6 +11,14 @@ namespace Lorrolio.CRMS.Common
     /// </summary>
     public static class SqlHelperExtensions
     {
+        /// <summary>
+        /// 参数：null 值作为 DBNull 传入
+        /// </summary>
+        public static SqlParameter Param(string name, object value)
+        {
+            return new SqlParameter(name, value ?? DBNull.Value);
+        }
+
         /// <summary>
         /// 根据sql语句返回一个DataTable
         /// </summary>
