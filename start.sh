@@ -131,8 +131,10 @@ case "${1:-start}" in
       as_pg "$PGBIN/createdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres crms
     fi
     start_sql; start_licence; start_site
-    # The first request compiles the site; wait for ASP.NET to answer.
-    curl -s -o /dev/null -m 300 "http://127.0.0.1:$SITE_PORT/LoginPage.aspx" || true
+    # The first requests compile the site and its web services; wait for ASP.NET to answer.
+    for page in LoginPage.aspx TestService.asmx OutlookService.asmx; do
+      curl -s -o /dev/null -m 300 "http://127.0.0.1:$SITE_PORT/$page" || true
+    done
     echo "The CRM is at http://127.0.0.1:$SITE_PORT/LoginPage.aspx" ;;
   stop) stop_all; echo "stopped" ;;
   status) for p in sqlserver licence fastcgi nginx; do pidof_file $p && echo "$p running" || echo "$p stopped"; done ;;
