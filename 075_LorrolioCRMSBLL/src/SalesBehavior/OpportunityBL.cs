@@ -17,5 +17,13 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.GetModel(key);
         }
+
+        /// <summary>
+        /// 销售机会编号是否存在 (condition 非空时为客户编号)
+        /// </summary>
+        public bool SalesExistsOpp(string key, string condition)
+        {
+            return dal.SalesExistsOpp(key, condition);
+        }
     }
 }

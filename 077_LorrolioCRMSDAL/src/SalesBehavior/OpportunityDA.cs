@@ -35,5 +35,20 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             model.EMP_NAME = Method.FixToString(row["EMP_NAME"]);
             return model;
         }
+
+        /// <summary>
+        /// 销售机会编号是否存在；condition 非空时须是该客户 (SRF_CUST_KEY) 的机会
+        /// </summary>
+        public bool SalesExistsOpp(string key, string condition)
+        {
+            string sql = @"SELECT COUNT(1) FROM SALES_REFERRL WHERE SRF_KEY = @SRF_KEY
+ AND (@CUST_KEY = '' OR SRF_CUST_KEY = @CUST_KEY)";
+            SqlParameter[] pms = { new SqlParameter("@SRF_KEY", SqlDbType.NVarChar, 20), new SqlParameter("@CUST_KEY", SqlDbType.NVarChar, 20) };
+            pms[0].Value = (object)key ?? DBNull.Value;
+            pms[1].Value = (condition ?? string.Empty).Trim();
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, pms);
+            return dt != null && dt.Rows.Count > 0 && Method.FixToInt(dt.Rows[0][0]) > 0;
+        }
     }
 }

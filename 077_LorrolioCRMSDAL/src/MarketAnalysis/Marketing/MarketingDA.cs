@@ -500,5 +500,25 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
 
             return 0;
         }
+
+        /// <summary>
+        /// 按市场活动编号取营销活动，没有时返回null
+        /// </summary>
+        public Lorrolio.CRMS.Entities.MarketAnalysis.Marketing GetModel(string MarketKey)
+        {
+            string sql = "SELECT MKT_KEY,MKT_NAME FROM MARKETING WHERE MKT_KEY=@MKT_KEY";
+            SqlParameter[] param = { new SqlParameter("@MKT_KEY", SqlDbType.NVarChar, 18) };
+            param[0].Value = (object)MarketKey ?? DBNull.Value;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, param);
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            Lorrolio.CRMS.Entities.MarketAnalysis.Marketing model = new Lorrolio.CRMS.Entities.MarketAnalysis.Marketing();
+            model.MKT_KEY = Method.FixToString(dt.Rows[0]["MKT_KEY"]);
+            model.MKT_NAME = Method.FixToString(dt.Rows[0]["MKT_NAME"]);
+            return model;
+        }
     }
 }

@@ -1,0 +1,37 @@
+using Lorrolio.CRMS.DAL.SalesBehavior;
+using Lorrolio.CRMS.Entities.SalesBehavior;
+
+namespace Lorrolio.CRMS.BLL.SalesBehavior
+{
+    /// <summary>
+    /// 业务逻辑类 QuotationBL (报价单)
+    /// </summary>
+    public class QuotationBL
+    {
+        private readonly QuotionDA dal = new QuotionDA();
+
+        /// <summary>
+        /// 按报价单号取报价单，没有时返回null
+        /// </summary>
+        public QUOTION GetModel(string quotNo)
+        {
+            return dal.GetModel(quotNo);
+        }
+
+        /// <summary>
+        /// 报价单号是否存在
+        /// </summary>
+        public bool CheckQuotationNo(string quotNo)
+        {
+            return dal.Exists(quotNo);
+        }
+
+        /// <summary>
+        /// 订单号是否存在
+        /// </summary>
+        public bool OrderExists(string orderNo)
+        {
+            return dal.OrderExists(orderNo);
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.SalesBehavior;
+
+namespace Lorrolio.CRMS.DAL.SalesBehavior
+{
+    /// <summary>
+    /// 数据访问类 SALES_QUOTATION (报价单)
+    /// </summary>
+    public class QuotionDA
+    {
+        private static SqlHelper database = SqlHelper.GetInstance();
+
+        /// <summary>
+        /// 按报价单号取报价单，客户名称取自 CUST；没有时返回null
+        /// </summary>
+        public QUOTION GetModel(string quotNo)
+        {
+            string sql = @"SELECT Q.QUOT_NO, Q.QUOT_DATE, Q.QUOT_REF_KEY, C.CUS_NM_LINE AS QUOT_CUST_NAME
+ FROM SALES_QUOTATION Q LEFT JOIN CUST C ON C.CUST_KEY = Q.QUOT_CUST_KEY WHERE Q.QUOT_NO = @QUOT_NO";
+            SqlParameter[] pms = { new SqlParameter("@QUOT_NO", SqlDbType.NVarChar, 50) };
+            pms[0].Value = (object)quotNo ?? DBNull.Value;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, pms);
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = dt.Rows[0];
+            QUOTION model = new QUOTION();
+            model.QUOT_NO = Method.FixToString(row["QUOT_NO"]);
+            model.QUOT_DATE = Method.FixToDateTime(row["QUOT_DATE"]);
+            model.QUOT_REF_KEY = Method.FixToString(row["QUOT_REF_KEY"]);
+            model.QUOT_CUST_NAME = Method.FixToString(row["QUOT_CUST_NAME"]);
+            return model;
+        }
+
+        /// <summary>
+        /// 报价单号是否存在
+        /// </summary>
+        public bool Exists(string quotNo)
+        {
+            return Count("SELECT COUNT(1) FROM SALES_QUOTATION WHERE QUOT_NO = @NO", quotNo) > 0;
+        }
+
+        /// <summary>
+        /// 订单号是否存在 (SALES_ORDER)
+        /// </summary>
+        public bool OrderExists(string orderNo)
+        {
+            return Count("SELECT COUNT(1) FROM SALES_ORDER WHERE SO_ORDER_NO = @NO", orderNo) > 0;
+        }
+
+        private static int Count(string sql, string no)
+        {
+            SqlParameter[] pms = { new SqlParameter("@NO", SqlDbType.NVarChar, 50) };
+            pms[0].Value = (object)no ?? DBNull.Value;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, pms);
+            return (dt == null || dt.Rows.Count == 0) ? 0 : Method.FixToInt(dt.Rows[0][0]);
+        }
+    }
+}

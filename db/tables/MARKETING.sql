@@ -1,0 +1,25 @@
+-- 营销活动 (MarketingDA, MarketingBL)：MKT_STATUS_CD 代码 MKT_STATUS_CD，参与人 MARKETING_EMP_REL
+CREATE TABLE MARKETING (
+    MKT_KEY                     nvarchar(18)   NOT NULL PRIMARY KEY,
+    MKT_NAME                    nvarchar(200)  NULL,
+    MKT_STATUS_CD               int            NULL,
+    MKT_AUDIT_STATUS            int            NULL,
+    MKT_TYPE_CD                 int            NULL,
+    MKT_TARGET                  nvarchar(500)  NULL,
+    MKT_GOAL                    nvarchar(500)  NULL,
+    MKT_DESC                    nvarchar(2000) NULL,
+    MKT_BEGIN_DATE              datetime       NULL,
+    MKT_END_DATE                datetime       NULL,
+    MKT_EXPECTED_CHARGE         decimal(18,2)  NULL,
+    MKT_REAL_CHARGE             decimal(18,2)  NULL,
+    MKT_EXPECTED_OPPORTUNITIES  int            NULL,
+    MKT_REAL_OPPORTUNITIES      int            NULL,
+    MKT_CHARGE_DEPT             nvarchar(18)   NULL,
+    MKT_CHARGE_EMP_NO           nvarchar(18)   NULL,
+    MKT_AUDI_EMP_NO             nvarchar(18)   NULL,
+    MKT_AUDI_MEMO               nvarchar(500)  NULL,
+    MKT_CREATE_BY               nvarchar(18)   NULL,
+    MKT_CREATE_DT               datetime       NULL,
+    MKT_LST_MAINT_BY            nvarchar(18)   NULL,
+    MKT_LST_MAINT_DT            datetime       NULL
+)
