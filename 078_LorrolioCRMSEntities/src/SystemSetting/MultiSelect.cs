@@ -1,0 +1,24 @@
+using System;
+
+namespace Lorrolio.CRMS.Entities.SystemSetting
+{
+    /// <summary>
+    /// 实体类 MULTI_SELECT (多选的人员/对象)
+    /// </summary>
+    [Serializable]
+    public class MultiSelect
+    {
+        public MultiSelect()
+        { }
+
+        private string _ms_select_key;
+        /// <summary>
+        /// 选中对象的主键 (员工编号……)
+        /// </summary>
+        public string MS_SELECT_KEY
+        {
+            set { _ms_select_key = value; }
+            get { return _ms_select_key; }
+        }
+    }
+}
