@@ -1,0 +1,40 @@
+using System;
+using Lorrolio.CRMS.DAL.SystemSetting;
+using Lorrolio.CRMS.Entities;
+
+namespace Lorrolio.CRMS.BLL.SystemSetting
+{
+    /// <summary>
+    /// 业务逻辑类 SetRemidBL (提醒开关)
+    /// </summary>
+    public class SetRemidBL
+    {
+        private readonly SetRemidMsgDAL msgDal = new SetRemidMsgDAL();
+
+        /// <summary>
+        /// 提醒所用的消息模板类别：与提醒同名的模板；没有同名模板的提醒不发
+        /// </summary>
+        private static bool TemplateOf(ConstantEnum.MailRemind remind, out ConstantEnum.MailTemplateLanguage template)
+        {
+            return Enum.TryParse(remind.ToString(), out template);
+        }
+
+        /// <summary>
+        /// 是否发邮件提醒 (模板的 SS_Mail_FG 为1)
+        /// </summary>
+        public bool GetRemindMail(ConstantEnum.MailRemind remind)
+        {
+            ConstantEnum.MailTemplateLanguage template;
+            return TemplateOf(remind, out template) && msgDal.GetMailFlag((int)template) == 1;
+        }
+
+        /// <summary>
+        /// 是否发短信提醒 (模板的 SS_SMS_FG 为1)
+        /// </summary>
+        public bool GetRemindSMS(ConstantEnum.MailRemind remind)
+        {
+            ConstantEnum.MailTemplateLanguage template;
+            return TemplateOf(remind, out template) && msgDal.GetSMSFlag((int)template) == 1;
+        }
+    }
+}

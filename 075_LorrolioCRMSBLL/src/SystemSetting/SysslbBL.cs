@@ -1,0 +1,9 @@
+namespace Lorrolio.CRMS.BLL.SystemSetting
+{
+    /// <summary>
+    /// 业务逻辑类 SysslbBL (系统参数 SYSSLB)
+    /// </summary>
+    public class SysslbBL
+    {
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
+
+namespace Lorrolio.CRMS.DAL.SalesBehavior
+{
+    /// <summary>
+    /// 数据访问类 SALES_ORDER (销售订单)
+    /// </summary>
+    public class OrderDAL
+    {
+        private static SqlHelper database = SqlHelper.GetInstance();
+
+        /// <summary>
+        /// 按订单号取订单，没有时返回null
+        /// </summary>
+        public orderData GetOrderModel(string orderNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT SO_ORDER_NO, SO_ORDER_DT, SO_CUST_NAME, SO_SALES_NAME FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
+                ref dt, Param("@SO_ORDER_NO", orderNo));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = dt.Rows[0];
+            orderData model = new orderData();
+            model.SO_ORDER_NO = Method.FixToString(row["SO_ORDER_NO"]);
+            model.SO_ORDER_DT = Method.FixToDateTime(row["SO_ORDER_DT"]);
+            model.SO_CUST_NAME = Method.FixToString(row["SO_CUST_NAME"]);
+            model.SO_SALES_NAME = Method.FixToString(row["SO_SALES_NAME"]);
+            return model;
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.SystemSetting;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
+
+namespace Lorrolio.CRMS.DAL.SystemSetting
+{
+    /// <summary>
+    /// 数据访问类：提醒消息模板与开关 (SET_REMID_MSG)、公司发信服务器 (Mail_Setting)
+    /// </summary>
+    public class SetRemidMsgDAL
+    {
+        private static SqlHelper database = SqlHelper.GetInstance();
+
+        private static DataTable Load(string sql, params SqlParameter[] pms)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, pms);
+            return dt;
+        }
+
+        /// <summary>
+        /// 按模板类别取提醒消息模板，没有时返回null
+        /// </summary>
+        public SetRemidMsg GetMsgModel(int classId)
+        {
+            DataTable dt = Load("SELECT TOP 1 SS_Mail_SubjectTemplet, SS_Mail_BodyTemplet, SS_SMS_Templet FROM SET_REMID_MSG WHERE SS_Class_ID = @SS_Class_ID",
+                Param("@SS_Class_ID", classId));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = dt.Rows[0];
+            SetRemidMsg model = new SetRemidMsg();
+            model.SS_Mail_SubjectTemplet = Method.FixToString(row["SS_Mail_SubjectTemplet"]);
+            model.SS_Mail_BodyTemplet = Method.FixToString(row["SS_Mail_BodyTemplet"]);
+            model.SS_SMS_Templet = Method.FixToString(row["SS_SMS_Templet"]);
+            return model;
+        }
+
+        /// <summary>
+        /// 模板类别的邮件提醒标记 (1 提醒，0 不提醒，2 不支持)，没有该类别时为0
+        /// </summary>
+        public int GetMailFlag(int classId)
+        {
+            DataTable dt = Load("SELECT SS_Mail_FG FROM SET_REMID_MSG WHERE SS_Class_ID = @SS_Class_ID", Param("@SS_Class_ID", classId));
+            return dt == null || dt.Rows.Count == 0 ? 0 : Method.FixToInt(dt.Rows[0]["SS_Mail_FG"]);
+        }
+
+        /// <summary>
+        /// 模板类别的短信提醒标记 (1 提醒，0 不提醒，2 不支持)，没有该类别时为0
+        /// </summary>
+        public int GetSMSFlag(int classId)
+        {
+            DataTable dt = Load("SELECT SS_SMS_FG FROM SET_REMID_MSG WHERE SS_Class_ID = @SS_Class_ID", Param("@SS_Class_ID", classId));
+            return dt == null || dt.Rows.Count == 0 ? 0 : Method.FixToInt(dt.Rows[0]["SS_SMS_FG"]);
+        }
+
+        /// <summary>
+        /// 取启用的公司发信服务器，没有时返回null
+        /// </summary>
+        public MailSetting GetMailSetting()
+        {
+            DataTable dt = Load("SELECT TOP 1 DISPLAYNAME, HOST, PORT, LOGIN, PASSOWORD, REPLYADDRESS FROM Mail_Setting WHERE ENABLE = 1");
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = dt.Rows[0];
+            MailSetting model = new MailSetting();
+            model.DISPLAYNAME = Method.FixToString(row["DISPLAYNAME"]);
+            model.HOST = Method.FixToString(row["HOST"]);
+            model.PORT = Method.FixToInt(row["PORT"]);
+            model.LOGIN = Method.FixToString(row["LOGIN"]);
+            model.PASSOWORD = Method.FixToString(row["PASSOWORD"]);
+            model.REPLYADDRESS = Method.FixToString(row["REPLYADDRESS"]);
+            return model;
+        }
+    }
+}

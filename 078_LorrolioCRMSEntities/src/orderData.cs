@@ -1,0 +1,51 @@
+using System;
+
+namespace Lorrolio.CRMS.Entities
+{
+    /// <summary>
+    /// 实体类 SALES_ORDER (销售订单)
+    /// </summary>
+    [Serializable]
+    public class orderData
+    {
+        public orderData()
+        { }
+
+        private string _so_order_no;
+        private DateTime _so_order_dt;
+        private string _so_cust_name;
+        private string _so_sales_name;
+        /// <summary>
+        /// 订单号
+        /// </summary>
+        public string SO_ORDER_NO
+        {
+            set { _so_order_no = value; }
+            get { return _so_order_no; }
+        }
+        /// <summary>
+        /// 订单日期
+        /// </summary>
+        public DateTime SO_ORDER_DT
+        {
+            set { _so_order_dt = value; }
+            get { return _so_order_dt; }
+        }
+        /// <summary>
+        /// 客户名称
+        /// </summary>
+        public string SO_CUST_NAME
+        {
+            set { _so_cust_name = value; }
+            get { return _so_cust_name; }
+        }
+        /// <summary>
+        /// 业务员姓名
+        /// </summary>
+        public string SO_SALES_NAME
+        {
+            set { _so_sales_name = value; }
+            get { return _so_sales_name; }
+        }
+    }
+}
