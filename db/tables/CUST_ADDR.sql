@@ -1,0 +1,32 @@
+-- Further addresses of a customer: the columns of the entity CustAddrData (078) and what AddressProperty (077)
+-- and the customer import (062 ImportMapped) write; CA_CUST_KEY holds CUST.CUST_KEY.
+CREATE TABLE CUST_ADDR (
+    CA_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CA_CUST_KEY nvarchar(18) NULL,
+    CA_ADDR_STAT smallint NULL,
+    CA_ADDR_TYP smallint NULL,
+    CA_ADDR_PRI_IND smallint NULL,
+    CA_ADDR_LINE1 nvarchar(500) NULL,
+    CA_ADDR_LINE2 nvarchar(500) NULL,
+    CA_ADDR_STREET_NO nvarchar(100) NULL,
+    CA_ADDR_STREET_DIR nvarchar(100) NULL,
+    CA_ADDR_STREET_NM nvarchar(100) NULL,
+    CA_ADDR_STREET_TYP nvarchar(100) NULL,
+    CA_ADDR_CITY nvarchar(100) NULL,
+    CA_ADDR_COUNTY nvarchar(100) NULL,
+    CA_ADDR_STATE nvarchar(100) NULL,
+    CA_ADDR_ZIP_CD nvarchar(100) NULL,
+    CA_ADDR_APT_NO nvarchar(100) NULL,
+    CA_ADDR_RURAL nvarchar(100) NULL,
+    CA_ADDR_AREA nvarchar(100) NULL,
+    CA_ADDR_TOWN nvarchar(100) NULL,
+    CA_ADDR_COMPLEX nvarchar(100) NULL,
+    CA_ADDR_BUILDING nvarchar(100) NULL,
+    CA_ADDR_BOX_NO nvarchar(100) NULL,
+    CA_ADDR_COMPLEX_NM nvarchar(100) NULL,
+    CA_ADDR_COUNTRY nvarchar(100) NULL,
+    CA_LST_MAINT_DT datetime NULL,
+    CA_LST_MAINT_BY nvarchar(18) NULL,
+    CA_CREATE_BY nvarchar(18) NULL,
+    CA_CREATE_DT datetime NULL
+)
