@@ -1,5 +1,4 @@
--- Further phone numbers of a customer: the columns of the entity CustPhoneData (078) that CustPhoneDA (077)
--- and the customer import (062 ImportMapped) write; CPH_CUST_KEY holds CUST.CUST_KEY.
+-- More phone numbers of a customer: the columns of the entity CustPhoneData (078).
 CREATE TABLE CUST_PHONES (
     CPH_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CPH_CUST_KEY nvarchar(18) NULL,
@@ -18,5 +17,5 @@ CREATE TABLE CUST_PHONES (
     CPH_LST_MAINT_BY nvarchar(18) NULL,
     CPH_CREATE_BY nvarchar(18) NULL,
     CPH_CREATE_DT datetime NULL,
-    CPH_PHONE_SMSSERVICE tinyint NULL
+    CPH_PHONE_SMSSERVICE bit NULL
 )
