@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -36,21 +37,43 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             Db.ExecuteNonqueryWithParam(CommandType.Text, sql, pms);
         }
 
-        [Fact]
-        public void OrderReminderIsBuiltFromItsTemplateAndTheOrderAndReachesTheMailServer()
+        private static readonly DateTime OrderDate = new DateTime(2026, 3, 14);
+
+        /// <summary>An employee (with a login, as EmployeeBL reads them) and an order of the same key.</summary>
+        private static void AddEmployeeAndOrder(string key, string email, string mobile)
         {
-            string key = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            string address = "aud-" + key.ToLowerInvariant() + "@localhost";
-            DateTime orderDate = new DateTime(2026, 3, 14);
-            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL, EMP_DEL_FG) VALUES (@p0, @p1, @p2, 0)", key, "Emp " + key, address);
+            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL, EMP_MOBILE_PHONE_NO, EMP_DEL_FG) VALUES (@p0, @p1, @p2, @p3, 0)",
+                 key, "Emp " + key, email, mobile);
             Exec("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY) VALUES (@p0, '', @p0)", key);
             Exec("INSERT INTO SALES_ORDER (SO_ORDER_NO, SO_ORDER_DT, SO_CUST_NAME, SO_SALES_NAME) VALUES (@p0, @p1, @p2, @p3)",
-                 key, orderDate, "Cust " + key, "Sales " + key);
+                 key, OrderDate, "Cust " + key, "Sales " + key);
+        }
+
+        /// <summary>The order creator's reminder template (SET_REMID_MSG) with its mail and SMS switches.</summary>
+        private static void SetOrderTemplate(int mail, int sms, string subject, string body, string smsText)
+        {
             int classId = (int)ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure;
             Exec("DELETE FROM SET_REMID_MSG WHERE SS_Class_ID = @p0", classId);
             Exec("INSERT INTO SET_REMID_MSG (SS_Class_ID, SS_Class_Name, SS_Mail_FG, SS_SMS_FG, SS_Mail_SubjectTemplet, SS_Mail_BodyTemplet, SS_SMS_Templet) " +
-                 "VALUES (@p0, 'OrderCreatorConfigure', 1, 0, @p1, '[Employee Name]: [Order Number] of [Order Date], [Customer Name], [Salesman], [Company Name]', '')",
-                 classId, "Order to audit " + key);
+                 "VALUES (@p0, 'OrderCreatorConfigure', @p1, @p2, @p3, @p4, @p5)", classId, mail, sms, subject, body, smsText);
+        }
+
+        private static void Remind(string key)
+        {
+            new AuditRemind().SendOrderAuditReminder(new AUDIT { AU_REL_KEY = key },
+                new List<MultiSelect> { new MultiSelect { MS_SELECT_KEY = key } }, 1);
+        }
+
+        private static string NewKey() { return "T" + Guid.NewGuid().ToString("N").Substring(0, 12); }
+
+        [Fact]
+        public void OrderReminderIsBuiltFromItsTemplateAndTheOrderAndReachesTheMailServer()
+        {
+            string key = NewKey();
+            string address = "aud-" + key.ToLowerInvariant() + "@localhost";
+            AddEmployeeAndOrder(key, address, "");
+            SetOrderTemplate(1, 0, "Order to audit " + key,
+                "[Employee Name]: [Order Number] of [Order Date], [Customer Name], [Salesman], [Company Name]", "");
             object company = Db.ExecuteScalar("SELECT TOP 1 CP_NAME FROM COMPANY_INFO");
 
             using (MailSink sink = new MailSink())
@@ -61,15 +84,15 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
                      "VALUES ('AUDIT_TEST', 'test', 'CRM', '127.0.0.1', @p0, 'crm', 'crm', 1, 'crm@localhost')", sink.Port);
                 try
                 {
-                    new AuditRemind().SendOrderAuditReminder(new AUDIT { AU_REL_KEY = key },
-                        new List<MultiSelect> { new MultiSelect { MS_SELECT_KEY = key } }, 1);
+                    Remind(key);
 
                     string text;
                     Assert.True(sink.Messages.TryTake(out text, 30000), "no mail reached the mail server");
                     SendMailHost.Mail mail = SendMailHost.Mail.Parse(text);
                     Assert.Contains(address, mail.Recipients);
+                    // the subject template is sent as it stands; the body's tags are filled in
                     Assert.Equal("Order to audit " + key, mail.Subject);
-                    Assert.Equal("Emp " + key + ": " + key + " of " + orderDate.ToShortDateString() + ", Cust " + key + ", Sales " + key + ", " + company,
+                    Assert.Equal("Emp " + key + ": " + key + " of " + OrderDate.ToShortDateString() + ", Cust " + key + ", Sales " + key + ", " + company,
                                  mail.Body.Trim());
                 }
                 finally
@@ -77,6 +100,33 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
                     Exec("DELETE FROM Mail_Setting WHERE MAILINFO_KEY = 'AUDIT_TEST'");
                 }
             }
+        }
+
+        [Fact]
+        public void WithMailSwitchedOffTheOrderReminderGoesToTheMobileThroughTheSmsGatewayAndIsRecorded()
+        {
+            using (new SendMailHost()) { } // the SMS gateway stand-in (073_SendMailCrm/service.sh servers)
+            string key = NewKey();
+            string mobile = SendMailHost.NewMobile();
+            AddEmployeeAndOrder(key, "aud-" + key.ToLowerInvariant() + "@localhost", mobile);
+            SetOrderTemplate(0, 1, "", "", "[Order Number] [Customer Name] [Salesman]");
+            Exec("UPDATE SMS_SETTING SET SMS_ENABLE = 0");
+            Exec("DELETE FROM SMS_SETTING WHERE SMS_LOGINID = 'audit-test'");
+            Exec("INSERT INTO SMS_SETTING (SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE) VALUES ('audit-test', 'secret', 0, 1)");
+            try
+            {
+                Remind(key);
+            }
+            finally
+            {
+                Exec("DELETE FROM SMS_SETTING WHERE SMS_LOGINID = 'audit-test'");
+            }
+
+            DataTable sent = null;
+            Db.LoadData(CommandType.Text, "SELECT SMS_CONTENT, SMS_STATUS_CD FROM SMS_RECORD WHERE SMS_TO = @p0", ref sent, Param("@p0", mobile));
+            DataRow row = Assert.Single(sent.Rows.Cast<DataRow>());
+            Assert.Equal(key + " Cust " + key + " Sales " + key, row["SMS_CONTENT"]);
+            Assert.Equal(1, Convert.ToInt32(row["SMS_STATUS_CD"])); // the gateway answered 000
         }
 
         /// <summary>A local SMTP server on a free port that keeps the DATA of each message it takes.</summary>
