@@ -87,6 +87,9 @@ http {
   uwsgi_temp_path $RUN/nginx-uwsgi;
   scgi_temp_path $RUN/nginx-scgi;
   client_max_body_size 20m;
+  # Mono's fastcgi server now and then ends a response before its output (nginx: "upstream sent
+  # unexpected FastCGI record: 3"); nginx then asks it once more, through the second entry.
+  upstream mono { server 127.0.0.1:$FCGI_PORT max_fails=0; server 127.0.0.1:$FCGI_PORT max_fails=0; }
   server {
     listen 127.0.0.1:$SITE_PORT;
     root $ROOT/web;
@@ -98,7 +101,9 @@ http {
       fastcgi_param PATH_INFO "";
       fastcgi_param HTTP_HOST \$http_host;
       fastcgi_read_timeout 300;
-      fastcgi_pass 127.0.0.1:$FCGI_PORT;
+      fastcgi_pass mono;
+      fastcgi_next_upstream error timeout invalid_header non_idempotent;
+      fastcgi_next_upstream_tries 2;
     }
   }
 }
