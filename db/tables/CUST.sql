@@ -1,4 +1,5 @@
--- Customers: the columns of the entity CustData (078); CUS_EMP_ID is the owning employee, CUS_LST_ACTIVITY_DT the last follow-up.
+-- Customers: the columns of the entity CustData (078); CUS_EMP_ID is the owning employee, CUS_LST_ACTIVITY_DT the last follow-up;
+-- the newer Cust entity: CUS_ADDR_LINE and the DICT_* ids of the address, CUS_NAME_KEY (the name without the keywords of CUST_NAME_ILG_ANALYSIS, for the same-name check).
 CREATE TABLE CUST (
     CUST_KEY nvarchar(18) NOT NULL PRIMARY KEY,
     CUS_TYP_CD smallint NULL,
@@ -63,5 +64,10 @@ CREATE TABLE CUST (
     CUS_IMPORTANT_DT datetime NULL,
     CUS_IMPT_DT_DESC nvarchar(500) NULL,
     CUS_EMP_ID nvarchar(18) NULL,
-    CUS_ASSIGN_DT datetime NULL
+    CUS_ASSIGN_DT datetime NULL,
+    CUS_ADDR_LINE nvarchar(500) NULL,
+    CUS_ADDR_COUNTRY_ID int NULL,
+    CUS_ADDR_STATE_ID int NULL,
+    CUS_ADDR_CITY_ID int NULL,
+    CUS_NAME_KEY nvarchar(200) NULL
 )

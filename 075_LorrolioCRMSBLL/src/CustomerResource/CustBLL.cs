@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Lorrolio.CRMS.DAL.CustomerResource;
+using Lorrolio.CRMS.Entities.CustomerResource;
 
 namespace Lorrolio.CRMS.BLL.CustomerResource
 {
@@ -32,6 +33,27 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         public void UpdateModifyDT(string custKey, string empNo)
         {
             dal.UpdateModifyDT(custKey, empNo);
+        }
+
+        /// <summary>
+        /// 按客户编号取客户(带负责人姓名、完整地址)，没有时返回null
+        /// </summary>
+        public Cust SearchCustByKey(string custKey)
+        {
+            return dal.SearchCustByKey(custKey);
+        }
+
+        /// <summary>
+        /// 客户电话是否已存在
+        /// </summary>
+        public bool CheckPhoneExists(string phoneNo, string strWhere)
+        {
+            return dal.CheckPhoneExists(phoneNo, strWhere);
+        }
+
+        public DataTable GetList(string strWhere, string strTop, string strSort)
+        {
+            return dal.GetList(strWhere, strTop, strSort);
         }
     }
 }

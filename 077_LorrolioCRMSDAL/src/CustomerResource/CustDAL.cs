@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.CustomerResource;
 
 namespace Lorrolio.CRMS.DAL.CustomerResource
 {
@@ -69,6 +70,71 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             pms[1].Value = DateTime.Now;
             pms[2].Value = (object)custKey ?? DBNull.Value;
             return database.ExecuteNonqueryWithParam(CommandType.Text, sql, pms);
+        }
+
+        /// <summary>
+        /// 按客户编号取客户，带负责人姓名与完整地址；没有时返回null
+        /// </summary>
+        public Cust SearchCustByKey(string custKey)
+        {
+            string sql = @"SELECT C.*, E.EMP_NAME, DC.COUNTRY, DP.PROVINCE, DT.CITY FROM CUST C
+ LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = C.CUS_EMP_ID
+ LEFT JOIN DICT_COUNTRIES DC ON DC.COUNTRY_ID = C.CUS_ADDR_COUNTRY_ID
+ LEFT JOIN DICT_PROVINCES DP ON DP.PROVINCE_ID = C.CUS_ADDR_STATE_ID
+ LEFT JOIN DICT_CITIES DT ON DT.CITY_ID = C.CUS_ADDR_CITY_ID
+ WHERE C.CUST_KEY = @CUST_KEY";
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, SqlHelperExtensions.Param("@CUST_KEY", custKey));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow dr = dt.Rows[0];
+            Cust model = new Cust();
+            model.CUS_EMP_ID = dr["CUS_EMP_ID"].ToString();
+            model.EMP_NAME = dr["EMP_NAME"].ToString();
+            model.CUS_PHONE_NO = dr["CUS_PHONE_NO"].ToString();
+            model.CUS_EMAIL = dr["CUS_EMAIL"].ToString();
+            model.CUS_ADDR_COUNTRY_ID = Method.FixToInt(dr["CUS_ADDR_COUNTRY_ID"]);
+            model.CUS_ADDR_STATE_ID = Method.FixToInt(dr["CUS_ADDR_STATE_ID"]);
+            model.CUS_ADDR_CITY_ID = Method.FixToInt(dr["CUS_ADDR_CITY_ID"]);
+            model.CUS_ADDR_LINE = dr["CUS_ADDR_LINE"].ToString();
+            // 国家、省、市的名称是语言KEY
+            model.CUS_ADDRESS_DETAILS = MutiLanguageHelper.GetMutillanguage(dr["COUNTRY"].ToString())
+                + MutiLanguageHelper.GetMutillanguage(dr["PROVINCE"].ToString())
+                + MutiLanguageHelper.GetMutillanguage(dr["CITY"].ToString())
+                + model.CUS_ADDR_LINE;
+            return model;
+        }
+
+        /// <summary>
+        /// 客户电话是否已存在；strWhere 为调用方拼好的条件 (如 " AND CUST_KEY<>'...'")
+        /// </summary>
+        public bool CheckPhoneExists(string phoneNo, string strWhere)
+        {
+            string sql = "SELECT COUNT(1) FROM CUST WHERE CUS_PHONE_NO = @CUS_PHONE_NO " + strWhere;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, SqlHelperExtensions.Param("@CUS_PHONE_NO", phoneNo));
+            return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
+        }
+
+        /// <summary>
+        /// 按条件取客户列表；strWhere/strTop/strSort 为调用方拼好的SQL片段 (strSort 为排序列)
+        /// </summary>
+        public DataTable GetList(string strWhere, string strTop, string strSort)
+        {
+            string sql = "SELECT " + strTop + " * FROM CUST";
+            if (strWhere.Trim() != "")
+            {
+                sql += " WHERE " + strWhere;
+            }
+            if (strSort.Trim() != "")
+            {
+                sql += " ORDER BY " + strSort;
+            }
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            return dt;
         }
     }
 }

@@ -1,0 +1,20 @@
+using Lorrolio.CRMS.DAL.CustomerResource;
+
+namespace Lorrolio.CRMS.BLL.CustomerResource
+{
+    /// <summary>
+    /// 业务逻辑类 CustEmailsBLL (客户其他Email)
+    /// </summary>
+    public class CustEmailsBLL
+    {
+        private readonly CustEmailsDAL dal = new CustEmailsDAL();
+
+        /// <summary>
+        /// 除编号为 key 的记录外，是否有符合条件 strWhere 的记录
+        /// </summary>
+        public bool CheckEmailExists(int key, string strWhere)
+        {
+            return dal.CheckEmailExists(key, strWhere);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Lorrolio.CRMS.Entities.CustomerResource
+{
+    /// <summary>
+    /// 实体类 CUST_CONTACTMAN (客户联系人)
+    /// </summary>
+    [Serializable]
+    public class CustContactMan
+    {
+        public string CCM_TEL { get; set; }
+    }
+}
