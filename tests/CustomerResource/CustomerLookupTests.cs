@@ -1,0 +1,90 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.BLL.CustomerResource;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.CustomerResource;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerResource
+{
+    /// <summary>
+    /// The customer side of the auto-complete boxes (AutoCompleteAsyn), through the business classes
+    /// as AutoCompleteAsyn calls them, on the database stand-in.
+    /// </summary>
+    [Collection("site")]
+    public class CustomerLookupTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+
+        public CustomerLookupTests(SiteFixture site) { }
+
+        private static string NewKey()
+        {
+            return "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
+        }
+
+        [Fact]
+        public void SameCustomerNameIsFoundWithoutTheIgnoredKeywords()
+        {
+            // GetSameCustName: the keywords of CUST_NAME_ILG_ANALYSIS are taken out of the typed name,
+            // then customers with that name key are looked up.
+            string word = "ilg" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            string nameKey = "acme" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string custKey = NewKey();
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_NAME_ILG_ANALYSIS (CNIA_NAME_KEY) VALUES (@w)", new SqlParameter("@w", word));
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_NAME_KEY) VALUES (@k, @n, @nk)",
+                new SqlParameter("@k", custKey), new SqlParameter("@n", "ACME " + nameKey + " " + word), new SqlParameter("@nk", nameKey));
+
+            CustNameIlgAnalysisBL analysisBL = new CustNameIlgAnalysisBL();
+            string typed = (" " + nameKey.ToUpper() + " " + word.ToUpper() + " ").Trim().ToLower();
+            foreach (DataRow ilg in analysisBL.GetList().Rows)
+            {
+                typed = typed.Replace(ilg["CNIA_NAME_KEY"].ToString().ToLower().Trim(), "").Trim();
+            }
+            typed = typed.Replace(" ", "");
+            DataTable same = new CustBLL().GetList("CUS_NAME_KEY=N'" + typed.Replace("'", "''") + "'", "TOP 4", "");
+
+            Assert.Equal(nameKey, typed);
+            DataRow row = Assert.Single(same.Select("CUST_KEY='" + custKey + "'"));
+            Assert.Equal("ACME " + nameKey + " " + word, row["CUS_NM_LINE"]);
+            // The settings screen's duplicate check: the same keyword under another key exists, under its own key not.
+            int ownKey = Convert.ToInt32(db.ExecuteScalar("SELECT CNIA_KEY FROM CUST_NAME_ILG_ANALYSIS WHERE CNIA_NAME_KEY=N'" + word + "'"));
+            Assert.True(analysisBL.Exist(0, word));
+            Assert.False(analysisBL.Exist(ownKey, word));
+        }
+
+        [Fact]
+        public void CustomerOtherInfoHasTheOwnerTheFullAddressAndTheMainContactFirst()
+        {
+            // CustOtherInfo: the customer with its owner's name and full address, then its contacts.
+            string custKey = NewKey();
+            int id = new Random().Next(100000, 900000);
+            db.ExecuteNonqueryWithParam("INSERT INTO DICT_COUNTRIES (COUNTRY_ID, COUNTRY) VALUES (@i, N'中国')", new SqlParameter("@i", id));
+            db.ExecuteNonqueryWithParam("INSERT INTO DICT_PROVINCES (PROVINCE_ID, PROVINCE, COUNTRY_ID) VALUES (@i, N'广东', @i)", new SqlParameter("@i", id));
+            db.ExecuteNonqueryWithParam("INSERT INTO DICT_CITIES (CITY_ID, CITY, PROVINCE_ID, COUNTRY_ID) VALUES (@i, N'深圳', @i, @i)", new SqlParameter("@i", id));
+            db.ExecuteNonqueryWithParam(@"INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_PHONE_NO, CUS_ADDR_COUNTRY_ID, CUS_ADDR_STATE_ID, CUS_ADDR_CITY_ID, CUS_ADDR_LINE)
+ VALUES (@k, N'客户', N'1', @p, @i, @i, @i, N'科技园路1号')",
+                new SqlParameter("@k", custKey), new SqlParameter("@p", custKey), new SqlParameter("@i", id));
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'other', 0, 0)",
+                new SqlParameter("@c1", custKey + "A"), new SqlParameter("@k", custKey));
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'main', 1, 0)",
+                new SqlParameter("@c1", custKey + "B"), new SqlParameter("@k", custKey));
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'gone', 1, 1)",
+                new SqlParameter("@c1", custKey + "C"), new SqlParameter("@k", custKey));
+
+            Cust model = new CustBLL().SearchCustByKey(custKey);
+            DataTable contacts = new CustContactManBLL().GetList(custKey);
+
+            Assert.Equal("admin", model.EMP_NAME);
+            Assert.Equal("中国广东深圳科技园路1号", model.CUS_ADDRESS_DETAILS);
+            Assert.Equal(id, model.CUS_ADDR_CITY_ID);
+            Assert.Equal(2, contacts.Rows.Count);
+            Assert.Equal("main", contacts.Rows[0]["CCM_NAME"]);
+            Assert.Null(new CustBLL().SearchCustByKey(custKey + "X"));
+            // CheckCustPhoneExists: the phone is taken, except by the customer itself (the condition the page passes).
+            Assert.True(new CustBLL().CheckPhoneExists(custKey, ""));
+            Assert.False(new CustBLL().CheckPhoneExists(custKey, " AND CUST_KEY<>N'" + custKey + "'"));
+        }
+    }
+}
