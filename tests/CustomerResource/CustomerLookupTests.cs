@@ -59,13 +59,16 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         {
             // CustOtherInfo: the customer with its owner's name and full address, then its contacts.
             string custKey = NewKey();
-            int id = new Random().Next(100000, 900000);
-            db.ExecuteNonqueryWithParam("INSERT INTO DICT_COUNTRIES (COUNTRY_ID, COUNTRY) VALUES (@i, N'中国')", new SqlParameter("@i", id));
-            db.ExecuteNonqueryWithParam("INSERT INTO DICT_PROVINCES (PROVINCE_ID, PROVINCE, COUNTRY_ID) VALUES (@i, N'广东', @i)", new SqlParameter("@i", id));
-            db.ExecuteNonqueryWithParam("INSERT INTO DICT_CITIES (CITY_ID, CITY, PROVINCE_ID, COUNTRY_ID) VALUES (@i, N'深圳', @i, @i)", new SqlParameter("@i", id));
+            string country = "C" + custKey;
+            db.ExecuteNonqueryWithParam("INSERT INTO DICT_COUNTRIES (COUNTRY) VALUES (@n)", new SqlParameter("@n", country));
+            int id = Convert.ToInt32(db.ExecuteScalar("SELECT COUNTRY_ID FROM DICT_COUNTRIES WHERE COUNTRY=N'" + country + "'"));
+            db.ExecuteNonqueryWithParam("INSERT INTO DICT_PROVINCES (PROVINCE, COUNTRY_ID) VALUES (@n, @i)", new SqlParameter("@n", country), new SqlParameter("@i", id));
+            int province = Convert.ToInt32(db.ExecuteScalar("SELECT PROVINCE_ID FROM DICT_PROVINCES WHERE PROVINCE=N'" + country + "'"));
+            db.ExecuteNonqueryWithParam("INSERT INTO DICT_CITIES (CITY, PROVINCE_ID, COUNTRY_ID) VALUES (N'深圳', @p, @i)", new SqlParameter("@p", province), new SqlParameter("@i", id));
+            int city = Convert.ToInt32(db.ExecuteScalar("SELECT MAX(CITY_ID) FROM DICT_CITIES WHERE PROVINCE_ID=" + province));
             db.ExecuteNonqueryWithParam(@"INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_PHONE_NO, CUS_ADDR_COUNTRY_ID, CUS_ADDR_STATE_ID, CUS_ADDR_CITY_ID, CUS_ADDR_LINE)
- VALUES (@k, N'客户', N'1', @p, @i, @i, @i, N'科技园路1号')",
-                new SqlParameter("@k", custKey), new SqlParameter("@p", custKey), new SqlParameter("@i", id));
+ VALUES (@k, N'客户', N'1', @p, @i, @s, @c, N'科技园路1号')",
+                new SqlParameter("@k", custKey), new SqlParameter("@p", custKey), new SqlParameter("@i", id), new SqlParameter("@s", province), new SqlParameter("@c", city));
             db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'other', 0, 0)",
                 new SqlParameter("@c1", custKey + "A"), new SqlParameter("@k", custKey));
             db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'main', 1, 0)",
@@ -77,8 +80,8 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             DataTable contacts = new CustContactManBLL().GetList(custKey);
 
             Assert.Equal("admin", model.EMP_NAME);
-            Assert.Equal("中国广东深圳科技园路1号", model.CUS_ADDRESS_DETAILS);
-            Assert.Equal(id, model.CUS_ADDR_CITY_ID);
+            Assert.Equal(country + country + "深圳科技园路1号", model.CUS_ADDRESS_DETAILS);
+            Assert.Equal(city, model.CUS_ADDR_CITY_ID);
             Assert.Equal(2, contacts.Rows.Count);
             Assert.Equal("main", contacts.Rows[0]["CCM_NAME"]);
             Assert.Null(new CustBLL().SearchCustByKey(custKey + "X"));
