@@ -28,7 +28,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         /// </summary>
         public DataTable GetCustListByAuth(string strWhere, string strTop, string strSort)
         {
-            string sql = string.Format("SELECT {0} * FROM CUST WHERE 1=1 {1} {2}", strTop, strWhere, strSort);
+            // strWhere 以条件开头 (如 " CUS_NM_LINE like N'..%' ")，不是以 AND 开头
+            string sql = string.Format("SELECT {0} * FROM CUST {1} {2}", strTop, strWhere.Trim() != "" ? "WHERE " + strWhere : "", strSort);
             DataTable dt = null;
             database.LoadData(sql, ref dt);
             return dt;
