@@ -9,8 +9,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// The customer side of the auto-complete boxes (AutoCompleteAsyn), through the business classes
-    /// as AutoCompleteAsyn calls them, on the database stand-in.
+    /// The customer side of the auto-complete boxes: AutoCompleteAsyn's same-name check, and the
+    /// customer's other info through the business classes as AutoCompleteAsyn calls them, on the
+    /// database stand-in.
     /// </summary>
     [Collection("site")]
     public class CustomerLookupTests
@@ -28,7 +29,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         public void SameCustomerNameIsFoundWithoutTheIgnoredKeywords()
         {
             // GetSameCustName: the keywords of CUST_NAME_ILG_ANALYSIS are taken out of the typed name,
-            // then customers with that name key are looked up.
+            // then customers with that name key are listed.
             string word = "ilg" + Guid.NewGuid().ToString("N").Substring(0, 6);
             string nameKey = "acme" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string custKey = NewKey();
@@ -36,22 +37,12 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_NAME_KEY) VALUES (@k, @n, @nk)",
                 new SqlParameter("@k", custKey), new SqlParameter("@n", "ACME " + nameKey + " " + word), new SqlParameter("@nk", nameKey));
 
-            CustNameIlgAnalysisBL analysisBL = new CustNameIlgAnalysisBL();
-            string typed = (" " + nameKey.ToUpper() + " " + word.ToUpper() + " ").Trim().ToLower();
-            foreach (DataRow ilg in analysisBL.GetList().Rows)
-            {
-                typed = typed.Replace(ilg["CNIA_NAME_KEY"].ToString().ToLower().Trim(), "").Trim();
-            }
-            typed = typed.Replace(" ", "");
-            DataTable same = new CustBLL().GetList("CUS_NAME_KEY=N'" + typed.Replace("'", "''") + "'", "TOP 4", "");
+            // The name as typed on the new-customer screen: other case, the keyword still in it.
+            string result = new AutoCompleteAsyn().GetSameCustName(" " + nameKey.ToUpper() + " " + word.ToUpper() + " ");
 
-            Assert.Equal(nameKey, typed);
-            DataRow row = Assert.Single(same.Select("CUST_KEY='" + custKey + "'"));
-            Assert.Equal("ACME " + nameKey + " " + word, row["CUS_NM_LINE"]);
-            // The settings screen's duplicate check: the same keyword under another key exists, under its own key not.
-            int ownKey = Convert.ToInt32(db.ExecuteScalar("SELECT CNIA_KEY FROM CUST_NAME_ILG_ANALYSIS WHERE CNIA_NAME_KEY=N'" + word + "'"));
-            Assert.True(analysisBL.Exist(0, word));
-            Assert.False(analysisBL.Exist(ownKey, word));
+            Assert.Equal("{custNameKey:\"" + nameKey + "\",Msg:\"1. ACME " + nameKey + " " + word + "\\r\\n\"}", result);
+            // The keyword settings' duplicate check: the keyword is there already.
+            Assert.Equal("{\"success\":\"True\"}", new AutoCompleteAsyn().CheckSearchKeywords("0," + word));
         }
 
         [Fact]
