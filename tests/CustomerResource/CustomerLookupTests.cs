@@ -1,0 +1,84 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.BLL.CustomerResource;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.CustomerResource;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerResource
+{
+    /// <summary>
+    /// The customer side of the auto-complete boxes: AutoCompleteAsyn's same-name check, and the
+    /// customer's other info through the business classes as AutoCompleteAsyn calls them, on the
+    /// database stand-in.
+    /// </summary>
+    [Collection("site")]
+    public class CustomerLookupTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+
+        public CustomerLookupTests(SiteFixture site) { }
+
+        private static string NewKey()
+        {
+            return "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
+        }
+
+        [Fact]
+        public void SameCustomerNameIsFoundWithoutTheIgnoredKeywords()
+        {
+            // GetSameCustName: the keywords of CUST_NAME_ILG_ANALYSIS are taken out of the typed name,
+            // then customers with that name key are listed.
+            string word = "ilg" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            string nameKey = "acme" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string custKey = NewKey();
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_NAME_ILG_ANALYSIS (CNIA_NAME_KEY) VALUES (@w)", new SqlParameter("@w", word));
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_NAME_KEY) VALUES (@k, @n, @nk)",
+                new SqlParameter("@k", custKey), new SqlParameter("@n", "ACME " + nameKey + " " + word), new SqlParameter("@nk", nameKey));
+
+            // The name as typed on the new-customer screen: other case, the keyword still in it.
+            string result = new AutoCompleteAsyn().GetSameCustName(" " + nameKey.ToUpper() + " " + word.ToUpper() + " ");
+
+            Assert.Equal("{custNameKey:\"" + nameKey + "\",Msg:\"1. ACME " + nameKey + " " + word + "\\r\\n\"}", result);
+            // The keyword settings' duplicate check: the keyword is there already.
+            Assert.Equal("{\"success\":\"True\"}", new AutoCompleteAsyn().CheckSearchKeywords("0," + word));
+        }
+
+        [Fact]
+        public void CustomerOtherInfoHasTheOwnerTheFullAddressAndTheMainContactFirst()
+        {
+            // CustOtherInfo: the customer with its owner's name and full address, then its contacts.
+            string custKey = NewKey();
+            string country = "C" + custKey;
+            db.ExecuteNonqueryWithParam("INSERT INTO DICT_COUNTRIES (COUNTRY) VALUES (@n)", new SqlParameter("@n", country));
+            int id = Convert.ToInt32(db.ExecuteScalar("SELECT COUNTRY_ID FROM DICT_COUNTRIES WHERE COUNTRY=N'" + country + "'"));
+            db.ExecuteNonqueryWithParam("INSERT INTO DICT_PROVINCES (PROVINCE, COUNTRY_ID) VALUES (@n, @i)", new SqlParameter("@n", country), new SqlParameter("@i", id));
+            int province = Convert.ToInt32(db.ExecuteScalar("SELECT PROVINCE_ID FROM DICT_PROVINCES WHERE PROVINCE=N'" + country + "'"));
+            db.ExecuteNonqueryWithParam("INSERT INTO DICT_CITIES (CITY, PROVINCE_ID, COUNTRY_ID) VALUES (N'深圳', @p, @i)", new SqlParameter("@p", province), new SqlParameter("@i", id));
+            int city = Convert.ToInt32(db.ExecuteScalar("SELECT MAX(CITY_ID) FROM DICT_CITIES WHERE PROVINCE_ID=" + province));
+            db.ExecuteNonqueryWithParam(@"INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_PHONE_NO, CUS_ADDR_COUNTRY_ID, CUS_ADDR_STATE_ID, CUS_ADDR_CITY_ID, CUS_ADDR_LINE)
+ VALUES (@k, N'客户', N'1', @p, @i, @s, @c, N'科技园路1号')",
+                new SqlParameter("@k", custKey), new SqlParameter("@p", custKey), new SqlParameter("@i", id), new SqlParameter("@s", province), new SqlParameter("@c", city));
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'other', 0, 0)",
+                new SqlParameter("@c1", custKey + "A"), new SqlParameter("@k", custKey));
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'main', 1, 0)",
+                new SqlParameter("@c1", custKey + "B"), new SqlParameter("@k", custKey));
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'gone', 1, 1)",
+                new SqlParameter("@c1", custKey + "C"), new SqlParameter("@k", custKey));
+
+            Cust model = new CustBLL().SearchCustByKey(custKey);
+            DataTable contacts = new CustContactManBLL().GetList(custKey);
+
+            Assert.Equal("admin", model.EMP_NAME);
+            Assert.Equal(country + country + "深圳科技园路1号", model.CUS_ADDRESS_DETAILS);
+            Assert.Equal(city, model.CUS_ADDR_CITY_ID);
+            Assert.Equal(2, contacts.Rows.Count);
+            Assert.Equal("main", contacts.Rows[0]["CCM_NAME"]);
+            Assert.Null(new CustBLL().SearchCustByKey(custKey + "X"));
+            // CheckCustPhoneExists: the phone is taken, except by the customer itself (the condition the page passes).
+            Assert.True(new CustBLL().CheckPhoneExists(custKey, ""));
+            Assert.False(new CustBLL().CheckPhoneExists(custKey, " AND CUST_KEY<>N'" + custKey + "'"));
+        }
+    }
+}
