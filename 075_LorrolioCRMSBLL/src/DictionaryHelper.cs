@@ -1,4 +1,7 @@
+using System.Data;
+using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.CustomerResource;
+using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.CustomerData;
 
 namespace Lorrolio.CRMS.BLL
@@ -109,6 +112,92 @@ namespace Lorrolio.CRMS.BLL
         {
             return dal.GetCityListByProvinceID(provinceID);
         }
-        #endregion 
+        #endregion
+
+        #region 按名称(语言字串)查询国家、省、城市
+        /// <summary>
+        /// 按名称查询国家 (COUNTRY_ID, Lan_Value)
+        /// </summary>
+        /// <param name="where">MUTI_LANGUAGE 的条件 (Lan_ID, Lan_Value)</param>
+        /// <param name="top">如 " TOP 10 "</param>
+        /// <param name="order">排序栏位</param>
+        public static DataTable GetCountryListByName(string where, string top, string order)
+        {
+            return dal.GetCountryListByName(where, top, order);
+        }
+
+        /// <summary>
+        /// 按名称查询省、直辖市 (PROVINCE_ID, Lan_Value)
+        /// </summary>
+        public static DataTable GetProviceListByName(string where, string top, string order)
+        {
+            return dal.GetProvinceListByName(where, top, order);
+        }
+
+        /// <summary>
+        /// 按名称查询城市 (CITY_ID, Lan_Value)
+        /// </summary>
+        public static DataTable GetCitiesListByName(string where, string top, string order)
+        {
+            return dal.GetCityListByName(where, top, order);
+        }
+        #endregion
+
+        #region 检查国家、省、城市名称
+        /// <summary>
+        /// 国家名称是否存在：存在时返回国家ID，否则返回空字串
+        /// </summary>
+        /// <param name="lanID">语言 (LCID)</param>
+        public static string ExistCountryName(int lanID, string name)
+        {
+            return dal.GetCountryIDByName(lanID, name.Trim());
+        }
+
+        /// <summary>
+        /// 省、直辖市名称是否存在：存在时返回省ID，否则返回空字串
+        /// </summary>
+        public static string ExistProvinceName(int lanID, string name)
+        {
+            return dal.GetProvinceIDByName(lanID, name.Trim());
+        }
+
+        /// <summary>
+        /// 城市名称是否存在：存在时返回城市ID，否则返回空字串
+        /// </summary>
+        /// <param name="condition">附加条件，如 " AND PROVINCE_ID=1"</param>
+        public static string ExistCityName(int lanID, string name, string condition)
+        {
+            return dal.GetCityIDByName(lanID, name.Trim(), condition);
+        }
+
+        /// <summary>
+        /// 省下是否有城市："1" 有，"0" 没有
+        /// </summary>
+        public static string ExistsCityInCondition(int provinceID, string condition)
+        {
+            return dal.ExistsCityInProvince(provinceID, condition) ? "1" : "0";
+        }
+        #endregion
+
+        #region 根据国家ID取得国家
+        public static DictCountryData GetCountryByCountryID(int countryID)
+        {
+            return dal.GetCountryByCountryID(countryID);
+        }
+        #endregion
+
+        #region 区域排序
+        /// <summary>
+        /// 区域上移、下移
+        /// </summary>
+        /// <param name="regionType">1 国家，2 省，3 城市</param>
+        /// <param name="id">区域ID</param>
+        /// <param name="direction">1 上移，0 下移</param>
+        /// <returns>修改的笔数</returns>
+        public static int UpdateRegionSort(string regionType, string id, string direction)
+        {
+            return dal.UpdateRegionSort(Method.FixToInt(regionType), Method.FixToInt(id), direction.Trim() == "1");
+        }
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using Lorrolio.CRMS.DAL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
 
@@ -65,6 +66,23 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public EMPLOYEE GetModelByUser(string userId)
         {
             return dal.GetModelByUser(userId);
+        }
+
+        /// <summary>
+        /// 自动完成用：合乎条件的前 top 笔员工 (EMP_EMP_NO, EMP_NAME)
+        /// </summary>
+        /// <param name="where">员工栏位的条件，如 " EMP_NAME like N'张%' "</param>
+        public DataTable GetListForautocomplete(string where, int top)
+        {
+            return dal.GetListForautocomplete(where, top);
+        }
+
+        /// <summary>
+        /// 员工姓名是否正确：正确时返回员工编号，否则返回空字串
+        /// </summary>
+        public string CheckValue(string empName)
+        {
+            return dal.GetEmpNoByName(empName.Trim());
         }
         /// <summary>
         /// 员工是否存在

@@ -1,7 +1,10 @@
 using System;
+using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.CustomerData;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 
 namespace Lorrolio.CRMS.DAL.CustomerResource
 {
@@ -166,6 +169,132 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             DictCityData cities = new DictCityData();
             database.LoadData(string.Format(SPECIAL_CITY_SQL, cityID), cities, "DICT_CITIES");
             return cities;
+        }
+
+        /// <summary>
+        /// 按名称(语言字串)查询国家 (COUNTRY_ID, Lan_Value)；where 为 MUTI_LANGUAGE 的条件 (Lan_ID, Lan_Value)
+        /// </summary>
+        public DataTable GetCountryListByName(string where, string top, string order)
+        {
+            DataTable dt;
+            database.LoadData("SELECT " + top + " C.COUNTRY_ID, C.COUNTRY_CODE, L.Lan_Value FROM DICT_COUNTRIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.COUNTRY WHERE " + where + " ORDER BY " + order, out dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 按名称(语言字串)查询省、直辖市 (PROVINCE_ID, COUNTRY_ID, Lan_Value)
+        /// </summary>
+        public DataTable GetProvinceListByName(string where, string top, string order)
+        {
+            DataTable dt;
+            database.LoadData("SELECT " + top + " P.PROVINCE_ID, P.COUNTRY_ID, L.Lan_Value FROM DICT_PROVINCES P INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = P.PROVINCE WHERE " + where + " ORDER BY " + order, out dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 按名称(语言字串)查询城市 (CITY_ID, PROVINCE_ID, COUNTRY_ID, Lan_Value)
+        /// </summary>
+        public DataTable GetCityListByName(string where, string top, string order)
+        {
+            DataTable dt;
+            database.LoadData("SELECT " + top + " C.CITY_ID, C.PROVINCE_ID, C.COUNTRY_ID, L.Lan_Value FROM DICT_CITIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.CITY WHERE " + where + " ORDER BY " + order, out dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 某语言中名称为 name 的国家编号，没有时返回 string.Empty
+        /// </summary>
+        public string GetCountryIDByName(int lanID, string name)
+        {
+            return FirstValue("SELECT TOP 1 C.COUNTRY_ID FROM DICT_COUNTRIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.COUNTRY WHERE L.Lan_ID = @LAN_ID AND L.Lan_Value = @NAME",
+                Param("@LAN_ID", lanID), Param("@NAME", name));
+        }
+
+        /// <summary>
+        /// 某语言中名称为 name 的省编号，没有时返回 string.Empty
+        /// </summary>
+        public string GetProvinceIDByName(int lanID, string name)
+        {
+            return FirstValue("SELECT TOP 1 P.PROVINCE_ID FROM DICT_PROVINCES P INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = P.PROVINCE WHERE L.Lan_ID = @LAN_ID AND L.Lan_Value = @NAME",
+                Param("@LAN_ID", lanID), Param("@NAME", name));
+        }
+
+        /// <summary>
+        /// 某语言中名称为 name 且合乎 condition (如 " AND PROVINCE_ID=1") 的城市编号，没有时返回 string.Empty
+        /// </summary>
+        public string GetCityIDByName(int lanID, string name, string condition)
+        {
+            return FirstValue("SELECT TOP 1 C.CITY_ID FROM DICT_CITIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.CITY WHERE L.Lan_ID = @LAN_ID AND L.Lan_Value = @NAME " + condition,
+                Param("@LAN_ID", lanID), Param("@NAME", name));
+        }
+
+        /// <summary>
+        /// 省下是否有合乎 condition 的城市
+        /// </summary>
+        public bool ExistsCityInProvince(int provinceID, string condition)
+        {
+            return FirstValue("SELECT COUNT(1) FROM DICT_CITIES WHERE PROVINCE_ID = @PROVINCE_ID " + condition, Param("@PROVINCE_ID", provinceID)) != "0";
+        }
+
+        /// <summary>
+        /// 按国家ID查询国家
+        /// </summary>
+        public DictCountryData GetCountryByCountryID(int countryID)
+        {
+            DictCountryData countries = new DictCountryData();
+            database.LoadData(CommandType.Text, COUNTRY_SQL + " WHERE COUNTRY_ID = @COUNTRY_ID", countries, "DICT_COUNTRIES", Param("@COUNTRY_ID", countryID));
+            return countries;
+        }
+
+        /// <summary>
+        /// 区域排序：列表按 PY_CODE 排列，把记录与同一上级中的前一笔 (up) 或后一笔交换 PY_CODE
+        /// regionType：1 国家，2 省，3 城市；返回修改的笔数
+        /// </summary>
+        public int UpdateRegionSort(int regionType, int id, bool up)
+        {
+            string table, idCol, parentCol;
+            switch (regionType)
+            {
+                case 1: table = "DICT_COUNTRIES"; idCol = "COUNTRY_ID"; parentCol = null; break;
+                case 2: table = "DICT_PROVINCES"; idCol = "PROVINCE_ID"; parentCol = "COUNTRY_ID"; break;
+                case 3: table = "DICT_CITIES"; idCol = "CITY_ID"; parentCol = "PROVINCE_ID"; break;
+                default: return 0;
+            }
+            DataTable cur;
+            database.LoadData(CommandType.Text, "SELECT ISNULL(PY_CODE, N'') AS PY_CODE" + (parentCol == null ? ", 0" : ", " + parentCol) + " AS PARENT_ID FROM " + table + " WHERE " + idCol + " = @ID",
+                out cur, Param("@ID", id));
+            if (cur == null || cur.Rows.Count == 0)
+            {
+                return 0;
+            }
+            string py = cur.Rows[0]["PY_CODE"].ToString();
+            string sql = "SELECT TOP 1 " + idCol + " AS ID, ISNULL(PY_CODE, N'') AS PY_CODE FROM " + table + " WHERE "
+                + (parentCol == null ? "" : parentCol + " = @PARENT_ID AND ")
+                + (up ? "(ISNULL(PY_CODE, N'') < @PY OR (ISNULL(PY_CODE, N'') = @PY AND " + idCol + " < @ID)) ORDER BY ISNULL(PY_CODE, N'') DESC, " + idCol + " DESC"
+                      : "(ISNULL(PY_CODE, N'') > @PY OR (ISNULL(PY_CODE, N'') = @PY AND " + idCol + " > @ID)) ORDER BY ISNULL(PY_CODE, N''), " + idCol);
+            DataTable next;
+            database.LoadData(CommandType.Text, sql, out next, Param("@PARENT_ID", cur.Rows[0]["PARENT_ID"]), Param("@PY", py), Param("@ID", id));
+            if (next == null || next.Rows.Count == 0)
+            {
+                return 0;
+            }
+            string update = "UPDATE " + table + " SET PY_CODE = @PY WHERE " + idCol + " = @ID";
+            return database.ExecuteNonqueryWithParam(CommandType.Text, update, Param("@PY", next.Rows[0]["PY_CODE"]), Param("@ID", id))
+                + database.ExecuteNonqueryWithParam(CommandType.Text, update, Param("@PY", py), Param("@ID", next.Rows[0]["ID"]));
+        }
+
+        /// <summary>
+        /// 查询结果第一行第一列的文字，没有时返回 string.Empty
+        /// </summary>
+        private static string FirstValue(string sql, params SqlParameter[] pms)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, sql, out dt, pms);
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return string.Empty;
+            }
+            return dt.Rows[0][0].ToString();
         }
     }
 }

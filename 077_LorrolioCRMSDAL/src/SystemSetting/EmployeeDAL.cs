@@ -45,6 +45,28 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return DataRowToModel(dt);
         }
 
+        /// <summary>
+        /// 自动完成用：合乎条件的前 top 笔在职员工 (EMP_EMP_NO, EMP_NAME)；where 为员工栏位的条件
+        /// </summary>
+        public DataTable GetListForautocomplete(string where, int top)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT TOP (@TOP) EMP_EMP_NO, EMP_NAME FROM EMPLOYEE WHERE EMP_DEL_FG = 0 AND (" + where + ") ORDER BY EMP_NAME",
+                ref dt, Param("@TOP", top));
+            return dt;
+        }
+
+        /// <summary>
+        /// 按姓名取员工编号(未删除)，没有时返回 string.Empty
+        /// </summary>
+        public string GetEmpNoByName(string empName)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 EMP_EMP_NO FROM EMPLOYEE WHERE EMP_NAME = @EMP_NAME AND EMP_DEL_FG = 0 ORDER BY EMP_EMP_NO",
+                ref dt, Param("@EMP_NAME", empName));
+            return dt == null || dt.Rows.Count == 0 ? string.Empty : dt.Rows[0][0].ToString();
+        }
+
         private static int Count(string sql, params SqlParameter[] pms)
         {
             DataTable dt = null;

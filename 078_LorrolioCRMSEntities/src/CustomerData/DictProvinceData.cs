@@ -8,7 +8,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-namespace Lorrolio.CRMS.Entities.CustomerData
+namespace Lorrolio.CRMS.Entities
 {
 	/// <summary>
 	/// Strongly Typed Data Set for the DICT_PROVINCES table in CRMS Database

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Runtime.Serialization;
 
-namespace Lorrolio.CRMS.Entities.CustomerData
+namespace Lorrolio.CRMS.Entities
 {
 	/// <summary>
 	/// Represents a strong DataSet.

@@ -1,0 +1,63 @@
+using System.Data;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.DAL.SystemSetting;
+using Lorrolio.CRMS.Entities;
+
+namespace Lorrolio.CRMS.BLL.SystemSetting
+{
+    /// <summary>
+    /// 业务逻辑类 ProductListBL (产品)
+    /// </summary>
+    public class ProductListBL
+    {
+        private readonly ProductListDA dal = new ProductListDA();
+
+        /// <summary>
+        /// 产品列表
+        /// </summary>
+        /// <param name="where">以 " AND ..." 起首的条件</param>
+        /// <param name="top">如 " top 10 "</param>
+        /// <param name="order">如 "ORDER BY PROD_NAME"</param>
+        public DataTable GetProductList(string where, string top, string order)
+        {
+            return dal.GetProductList(where, top, order);
+        }
+
+        /// <summary>
+        /// 产品名称是否正确：正确时返回产品编号，否则返回空字串
+        /// </summary>
+        public string ProductExists(string prodName)
+        {
+            return dal.GetProdNoByName(prodName.Trim());
+        }
+
+        /// <summary>
+        /// 产品编号是否正确：正确时返回产品编号，否则返回空字串
+        /// </summary>
+        public string ProductNoExists(string prodNo)
+        {
+            return dal.GetProdNoByNo(prodNo.Trim());
+        }
+
+        /// <summary>
+        /// 产品编号是否存在
+        /// </summary>
+        public bool Exists(string prodNo)
+        {
+            return dal.GetProdNoByNo(prodNo) != string.Empty;
+        }
+
+        /// <summary>
+        /// 取产品，单位名称按当前语言；没有时返回 null
+        /// </summary>
+        public ProductListE GetModel(string prodNo)
+        {
+            ProductListE model = dal.GetModel(prodNo);
+            if (model != null && !string.IsNullOrEmpty(model.PROD_UNIT_NAME))
+            {
+                model.PROD_UNIT_NAME = MutiLanguageHelper.GetMutillanguage(model.PROD_UNIT_NAME);
+            }
+            return model;
+        }
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using System.Data;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
+
+namespace Lorrolio.CRMS.DAL.SystemSetting
+{
+    /// <summary>
+    /// 数据访问类 PRODUCT (产品)
+    /// </summary>
+    public class ProductListDA
+    {
+        private static SqlHelper database = SqlHelper.GetInstance();
+
+        /// <summary>
+        /// 产品列表
+        /// </summary>
+        /// <param name="where">以 " AND ..." 起首的条件</param>
+        /// <param name="top">如 " top 10 "</param>
+        /// <param name="order">如 "ORDER BY PROD_NAME"</param>
+        public DataTable GetProductList(string where, string top, string order)
+        {
+            DataTable dt;
+            database.LoadData("SELECT " + top + @" PROD_PROD_NO, PROD_NAME, PROD_CLASS_ID, PROD_SPEC, PROD_UNIT_PRICE, PROD_UNIT_MEASURE,
+ PROD_MINI_PRICE, PROD_TYP_CD, PROD_EXPIRY, PROD_EXPIRY_UNIT, PORD_STOP_FG FROM PRODUCT WHERE 1=1 " + where + " " + order, out dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 按条件取第一笔产品的编号，没有时返回 string.Empty
+        /// </summary>
+        private static string GetProdNo(string column, string value)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 PROD_PROD_NO FROM PRODUCT WHERE " + column + " = @VALUE ORDER BY PROD_PROD_NO",
+                out dt, Param("@VALUE", value));
+            return dt == null || dt.Rows.Count == 0 ? string.Empty : dt.Rows[0][0].ToString();
+        }
+
+        /// <summary>
+        /// 按名称取产品编号
+        /// </summary>
+        public string GetProdNoByName(string prodName)
+        {
+            return GetProdNo("PROD_NAME", prodName);
+        }
+
+        /// <summary>
+        /// 按编号取产品编号 (确认存在)
+        /// </summary>
+        public string GetProdNoByNo(string prodNo)
+        {
+            return GetProdNo("PROD_PROD_NO", prodNo);
+        }
+
+        /// <summary>
+        /// 取产品实体，单位名称 (PROD_UNIT_NAME) 为 CODE_DESCR 'MEASURE' 的说明
+        /// </summary>
+        public ProductListE GetModel(string prodNo)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT P.*, C.CDE_CODE_DESCR AS PROD_UNIT_NAME FROM PRODUCT P
+ LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'MEASURE' AND C.CDE_CODE = CAST(P.PROD_UNIT_MEASURE AS nvarchar(50))
+ WHERE P.PROD_PROD_NO = @PROD_PROD_NO", out dt, Param("@PROD_PROD_NO", prodNo));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow dr = dt.Rows[0];
+            ProductListE model = new ProductListE();
+            model.PROD_PROD_NO = dr["PROD_PROD_NO"].ToString();
+            model.PROD_NAME = dr["PROD_NAME"].ToString();
+            model.PROD_CLASS_ID = Method.FixToInt(dr["PROD_CLASS_ID"]);
+            model.PROD_SPEC = dr["PROD_SPEC"].ToString();
+            model.PROD_UNIT_PRICE = Method.FixToDec(dr["PROD_UNIT_PRICE"]);
+            model.PROD_UNIT_MEASURE = Method.FixToInt(dr["PROD_UNIT_MEASURE"]);
+            model.PROD_UNIT_NAME = dr["PROD_UNIT_NAME"].ToString();
+            model.PROD_MINI_PRICE = Method.FixToDec(dr["PROD_MINI_PRICE"]);
+            model.PROD_MAINT_DT = dr["PROD_MAINT_DT"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(dr["PROD_MAINT_DT"]);
+            model.PROD_DESC = dr["PROD_DESC"].ToString();
+            model.PROD_REMARK = dr["PROD_REMARK"].ToString();
+            model.PORD_STOP_FG = dr["PORD_STOP_FG"] != DBNull.Value && Convert.ToBoolean(dr["PORD_STOP_FG"]);
+            model.PROD_PICTURE = dr["PROD_PICTURE"].ToString();
+            model.PROD_TYP_CD = Method.FixToInt(dr["PROD_TYP_CD"]);
+            model.PROD_EXPIRY = Method.FixToInt(dr["PROD_EXPIRY"]);
+            model.PROD_EXPIRY_UNIT = Method.FixToInt(dr["PROD_EXPIRY_UNIT"]);
+            model.PROD_CREATE_BY = dr["PROD_CREATE_BY"].ToString();
+            model.PROD_CREATE_DT = dr["PROD_CREATE_DT"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(dr["PROD_CREATE_DT"]);
+            model.PROD_LST_MAINT_BY = dr["PROD_LST_MAINT_BY"].ToString();
+            model.PROD_LST_MAINT_DT = dr["PROD_LST_MAINT_DT"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(dr["PROD_LST_MAINT_DT"]);
+            return model;
+        }
+    }
+}

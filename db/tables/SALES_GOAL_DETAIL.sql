@@ -1,0 +1,8 @@
+-- 销售目标的各月金额 (SGD_SGO_KEY = SALES_GOAL.SGO_KEY，SGD_MONTH 1-12)
+CREATE TABLE SALES_GOAL_DETAIL (
+    SGD_KEY       int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    SGD_SGO_KEY   int            NOT NULL,
+    SGD_MONTH     int            NOT NULL,
+    SGD_GOAL_AMT  decimal(18,2)  NOT NULL DEFAULT 0,
+    SGD_REMARK    nvarchar(500)  NULL
+)
