@@ -17,5 +17,14 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.GetOrderModel(orderNo);
         }
+
+        /// <summary>
+        /// 合乎条件的订单产品笔数 (检查产品序列号是否已被别的订单使用)
+        /// </summary>
+        /// <param name="where">以 " WHERE ..." 起首、对 SALES_ORDER_DETAIL 的条件</param>
+        public int CheckProSerialUnqiue(string where)
+        {
+            return dal.CountOrderDetail(where);
+        }
     }
 }

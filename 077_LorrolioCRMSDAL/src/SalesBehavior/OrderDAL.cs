@@ -34,5 +34,15 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             model.SO_SALES_NAME = Method.FixToString(row["SO_SALES_NAME"]);
             return model;
         }
+
+        /// <summary>
+        /// 合乎条件的订单产品 (SALES_ORDER_DETAIL) 笔数
+        /// </summary>
+        public int CountOrderDetail(string where)
+        {
+            DataTable dt = null;
+            database.LoadData("SELECT COUNT(1) FROM SALES_ORDER_DETAIL " + where, ref dt);
+            return Convert.ToInt32(dt.Rows[0][0]);
+        }
     }
 }
