@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.CustomerResource;
@@ -79,6 +80,22 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             // CheckCustPhoneExists: the phone is taken, except by the customer itself (the condition the page passes).
             Assert.True(new CustBLL().CheckPhoneExists(custKey, ""));
             Assert.False(new CustBLL().CheckPhoneExists(custKey, " AND CUST_KEY<>N'" + custKey + "'"));
+        }
+
+        [Fact]
+        public void CustomerListOfAnEmployeeWithoutTheManagersRight_HoldsHisOwnAndRelatedCustomers()
+        {
+            // The condition PageBase.GetCustListByAuth adds for a user who may not view all customers.
+            string own = NewKey(), related = NewKey(), other = NewKey();
+            foreach (string key in new[] { own, related, other })
+                db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID) VALUES (@k, @k, @e)",
+                    new SqlParameter("@k", key), new SqlParameter("@e", key == own ? "E77" : "E78"));
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, 'E77', 1)", new SqlParameter("@k", related));
+
+            string where = " CUST_KEY IN ('" + own + "','" + related + "','" + other + "') AND dbo.GetCustEmpRel(CUST_KEY,N'E77')> 0 ";
+            DataTable dt = new CustBLL().GetCustListByAuth(where, " top 10 ", " ORDER BY CUST_KEY");
+
+            Assert.Equal(new[] { own, related }.OrderBy(k => k), dt.Rows.Cast<DataRow>().Select(r => (string)r["CUST_KEY"]));
         }
     }
 }
