@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.FlowAudit;
@@ -19,8 +20,8 @@ using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 namespace Lorrolio.CRMS.Tests.FlowAudit
 {
     /// <summary>
-    /// AuditRemind (001): the approval reminder of an order, built from its SET_REMID_MSG template and
-    /// the order's and employee's rows, sent through the enabled Mail_Setting row's server.
+    /// AuditRemind (001): the approval reminders of an order, a quotation and a visit, each built from its
+    /// SET_REMID_MSG template and the rows it names, sent through the enabled Mail_Setting row's server.
     /// </summary>
     [Collection("site")]
     public class AuditRemindTests
@@ -49,19 +50,44 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
                  key, OrderDate, "Cust " + key, "Sales " + key);
         }
 
-        /// <summary>The order creator's reminder template (SET_REMID_MSG) with its mail and SMS switches.</summary>
-        private static void SetOrderTemplate(int mail, int sms, string subject, string body, string smsText)
+        /// <summary>A reminder's template (SET_REMID_MSG) with its mail and SMS switches.</summary>
+        private static void SetTemplate(ConstantEnum.MailTemplateLanguage template, int mail, int sms, string subject, string body, string smsText)
         {
-            int classId = (int)ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure;
-            Exec("DELETE FROM SET_REMID_MSG WHERE SS_Class_ID = @p0", classId);
+            Exec("DELETE FROM SET_REMID_MSG WHERE SS_Class_ID = @p0", (int)template);
             Exec("INSERT INTO SET_REMID_MSG (SS_Class_ID, SS_Class_Name, SS_Mail_FG, SS_SMS_FG, SS_Mail_SubjectTemplet, SS_Mail_BodyTemplet, SS_SMS_Templet) " +
-                 "VALUES (@p0, 'OrderCreatorConfigure', @p1, @p2, @p3, @p4, @p5)", classId, mail, sms, subject, body, smsText);
+                 "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)", (int)template, template.ToString(), mail, sms, subject, body, smsText);
+        }
+
+        /// <summary>Runs a reminder with a local mail server as the enabled Mail_Setting row; gives the mail it took, or null.</summary>
+        private static SendMailHost.Mail Mailed(Action remind, int waitMs)
+        {
+            using (MailSink sink = new MailSink())
+            {
+                Exec("UPDATE Mail_Setting SET ENABLE = 0");
+                Exec("DELETE FROM Mail_Setting WHERE MAILINFO_KEY = 'AUDIT_TEST'");
+                Exec("INSERT INTO Mail_Setting (MAILINFO_KEY, MAILINFO_NAME, DISPLAYNAME, HOST, PORT, LOGIN, PASSOWORD, ENABLE, REPLYADDRESS) " +
+                     "VALUES ('AUDIT_TEST', 'test', 'CRM', '127.0.0.1', @p0, 'crm', 'crm', 1, 'crm@localhost')", sink.Port);
+                try
+                {
+                    remind();
+                    string text;
+                    return sink.Messages.TryTake(out text, waitMs) ? SendMailHost.Mail.Parse(text) : null;
+                }
+                finally
+                {
+                    Exec("DELETE FROM Mail_Setting WHERE MAILINFO_KEY = 'AUDIT_TEST'");
+                }
+            }
+        }
+
+        private static List<MultiSelect> Auditor(string empNo)
+        {
+            return new List<MultiSelect> { new MultiSelect { MS_SELECT_KEY = empNo } };
         }
 
         private static void Remind(string key)
         {
-            new AuditRemind().SendOrderAuditReminder(new AUDIT { AU_REL_KEY = key },
-                new List<MultiSelect> { new MultiSelect { MS_SELECT_KEY = key } }, 1);
+            new AuditRemind().SendOrderAuditReminder(new AUDIT { AU_REL_KEY = key }, Auditor(key), 1);
         }
 
         private static string NewKey() { return "T" + Guid.NewGuid().ToString("N").Substring(0, 12); }
@@ -72,35 +98,20 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             string key = NewKey();
             string address = "aud-" + key.ToLowerInvariant() + "@localhost";
             AddEmployeeAndOrder(key, address, "");
-            SetOrderTemplate(1, 0, "Order to audit " + key,
+            SetTemplate(ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, 1, 0, "Order to audit " + key,
                 "[Employee Name]: [Order Number] of [Order Date], [Customer Name], [Salesman], [Company Name]", "");
-            object company = Db.ExecuteScalar("SELECT TOP 1 CP_NAME FROM COMPANY_INFO");
 
-            using (MailSink sink = new MailSink())
-            {
-                Exec("UPDATE Mail_Setting SET ENABLE = 0");
-                Exec("DELETE FROM Mail_Setting WHERE MAILINFO_KEY = 'AUDIT_TEST'");
-                Exec("INSERT INTO Mail_Setting (MAILINFO_KEY, MAILINFO_NAME, DISPLAYNAME, HOST, PORT, LOGIN, PASSOWORD, ENABLE, REPLYADDRESS) " +
-                     "VALUES ('AUDIT_TEST', 'test', 'CRM', '127.0.0.1', @p0, 'crm', 'crm', 1, 'crm@localhost')", sink.Port);
-                try
-                {
-                    Remind(key);
+            SendMailHost.Mail mail = Mailed(() => Remind(key), 30000);
 
-                    string text;
-                    Assert.True(sink.Messages.TryTake(out text, 30000), "no mail reached the mail server");
-                    SendMailHost.Mail mail = SendMailHost.Mail.Parse(text);
-                    Assert.Contains(address, mail.Recipients);
-                    // the subject template is sent as it stands; the body's tags are filled in
-                    Assert.Equal("Order to audit " + key, mail.Subject);
-                    Assert.Equal("Emp " + key + ": " + key + " of " + OrderDate.ToShortDateString() + ", Cust " + key + ", Sales " + key + ", " + company,
-                                 mail.Body.Trim());
-                }
-                finally
-                {
-                    Exec("DELETE FROM Mail_Setting WHERE MAILINFO_KEY = 'AUDIT_TEST'");
-                }
-            }
+            Assert.NotNull(mail);
+            Assert.Contains(address, mail.Recipients);
+            // the subject template is sent as it stands; the body's tags are filled in
+            Assert.Equal("Order to audit " + key, mail.Subject);
+            Assert.Equal("Emp " + key + ": " + key + " of " + OrderDate.ToShortDateString() + ", Cust " + key + ", Sales " + key + ", " + Company(),
+                         mail.Body.Trim());
         }
+
+        private static string Company() { return new CompanyInfoBL().GetModel().CP_NAME; }
 
         [Fact]
         public void WithMailSwitchedOffTheOrderReminderGoesToTheMobileThroughTheSmsGatewayAndIsRecorded()
@@ -109,7 +120,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             string key = NewKey();
             string mobile = SendMailHost.NewMobile();
             AddEmployeeAndOrder(key, "aud-" + key.ToLowerInvariant() + "@localhost", mobile);
-            SetOrderTemplate(0, 1, "", "", "[Order Number] [Customer Name] [Salesman]");
+            SetTemplate(ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, 0, 1, "", "", "[Order Number] [Customer Name] [Salesman]");
             Exec("UPDATE SMS_SETTING SET SMS_ENABLE = 0");
             Exec("DELETE FROM SMS_SETTING WHERE SMS_LOGINID = 'audit-test'");
             Exec("INSERT INTO SMS_SETTING (SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE) VALUES ('audit-test', 'secret', 0, 1)");
@@ -127,6 +138,45 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             DataRow row = Assert.Single(sent.Rows.Cast<DataRow>());
             Assert.Equal(key + " Cust " + key + " Sales " + key, row["SMS_CONTENT"]);
             Assert.Equal(1, Convert.ToInt32(row["SMS_STATUS_CD"])); // the gateway answered 000
+        }
+
+        [Fact]
+        public void QuotationReminderMailsTheAuditorTheQuotationItsCustomerAndTheSalesmanOfItsOpportunity()
+        {
+            string id = NewKey();
+            string address = "auditor-" + id.ToLowerInvariant() + "@localhost";
+            SetTemplate(ConstantEnum.MailTemplateLanguage.QuotationCreatorConfigure, 1, 0, "Quotation to audit",
+                "[Employee Name]: [Quotation Number] of [Quotation Date], [Customer Name], [Salesman], [Company Name]", "");
+            Exec("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE) VALUES (@p0, @p1)", id, "Quoted Customer");
+            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME) VALUES (@p0, @p1)", id, "Sales Person");
+            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL) VALUES (@p0, @p1, @p2)", id + "A", "Auditor", address);
+            Exec("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY) VALUES (@p0, '', @p0)", id + "A");
+            Exec("INSERT INTO SALES_REFERRL (SRF_KEY, SRF_SUBJECT, SRF_CUST_KEY, SRF_EMP_NO) VALUES (@p0, @p1, @p0, @p0)", id, "chance");
+            Exec("INSERT INTO SALES_QUOTATION (QUOT_NO, QUOT_DATE, QUOT_CUST_KEY, QUOT_REF_KEY) VALUES (@p0, @p1, @p0, @p0)", id, OrderDate);
+
+            SendMailHost.Mail mail = Mailed(() => new AuditRemind().SendQuotationAuditReminder(new AUDIT { AU_REL_KEY = id }, Auditor(id + "A"), 1), 30000);
+
+            Assert.NotNull(mail);
+            Assert.Contains(address, mail.Recipients);
+            Assert.Equal("Auditor: " + id + " of " + OrderDate.ToShortDateString() + ", Quoted Customer, Sales Person, " + Company(), mail.Body.Trim());
+        }
+
+        [Fact]
+        public void VisitReminderNamesTheVisitItsCustomerAndVisitor_AndAnUnknownVisitSendsNone()
+        {
+            string id = NewKey();
+            string address = "visit-" + id.ToLowerInvariant() + "@localhost";
+            SetTemplate(ConstantEnum.MailTemplateLanguage.VisitCreatorConfigure, 1, 0, "Visit to audit", "[Out Number] [Out Date] [Customer Name] [Salesman]", "");
+            Exec("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE) VALUES (@p0, @p1)", id, "Visited Customer");
+            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL) VALUES (@p0, @p1, @p2)", id, "Visitor", address);
+            Exec("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY) VALUES (@p0, '', @p0)", id);
+            Exec("INSERT INTO TRACK_CONTACT_OUT (SLO_KEY, SLO_CUST_KEY, SLO_EMP_NO, SLO_LEAD_DT) VALUES (@p0, @p0, @p0, @p1)", id, OrderDate);
+
+            SendMailHost.Mail mail = Mailed(() => new AuditRemind().SendVisitedAuditReminder(new AUDIT { AU_REL_KEY = id }, Auditor(id), 1), 30000);
+            Assert.NotNull(mail);
+            Assert.Equal(id + " " + OrderDate.ToShortDateString() + " Visited Customer Visitor", mail.Body.Trim());
+
+            Assert.Null(Mailed(() => new AuditRemind().SendVisitedAuditReminder(new AUDIT { AU_REL_KEY = id + "X" }, Auditor(id), 1), 2000));
         }
 
         /// <summary>A local SMTP server on a free port that keeps the DATA of each message it takes.</summary>
