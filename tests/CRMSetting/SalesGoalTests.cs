@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.CRMSetting
 {
-    /// <summary>The sales goals that AutoCompleteAsyn's checksalesgoalexists / getusersalesgoaldetail / getuserteamsalesgoaldetail reach.</summary>
+    /// <summary>The sales goals through AutoCompleteAsyn's goal check and goal figures, and the manager's team view.</summary>
     [Collection("site")]
     public class SalesGoalTests
     {
@@ -34,23 +34,17 @@ namespace Lorrolio.CRMS.Tests.CRMSetting
  (N'SGTEST-1', @today, N'SGTEST1', 1, 600), (N'SGTEST-2', @today, N'SGTEST1', 9, 500), (N'SGTEST-3', @lastYear, N'SGTEST1', 8, 700)",
                 new SqlParameter("@today", DateTime.Now), new SqlParameter("@lastYear", DateTime.Now.AddYears(-1)));
 
+            // AutoCompleteAsyn's goal check (condition "year,manager"): the manager set this year's goal, not next year's, and another did not.
+            Assert.Equal("({value:\"1\"})", new AutoCompleteAsyn { Condition = year + ",1" }.CheckSalesGoalExists("SGTEST1"));
+            Assert.Equal("({value:\"0\"})", new AutoCompleteAsyn { Condition = (year + 1) + ",1" }.CheckSalesGoalExists("SGTEST1"));
+            Assert.Equal("({value:\"0\"})", new AutoCompleteAsyn { Condition = year + ",2" }.CheckSalesGoalExists("SGTEST1"));
+
+            // Its goal figures (getusersalesgoaldetail): this month's goal, what was sold and what remains; the year's goal and sales.
+            string detail = new AutoCompleteAsyn().GetUserSalesGoalDetail("SGTEST1");
+            Assert.Contains("\"Salesperson\":\"Goal Salesman\",\"Goal\":\"3000.00\",\"MTD\":\"600.00\",\"Remain\":\"2400.00\"", detail);
+            Assert.Contains("\"Year\":{\"Goal\":\"14000.00\",\"Sale\":\"600.00\"}", detail);
+
             SalesGoalBL bll = new SalesGoalBL();
-            Assert.True(bll.Exists(1, "SGTEST1", year));
-            Assert.False(bll.Exists(1, "SGTEST1", year + 1));
-            Assert.False(bll.Exists(2, "SGTEST1", year));
-
-            DataSet ds = bll.GetUserSalesGoalDetail("SGTEST1");
-            Assert.Equal(9, ds.Tables.Count);
-            DataRow summary = ds.Tables[0].Rows[0];
-            Assert.Equal("Goal Salesman", summary["EMP_NAME"]);
-            Assert.Equal(3000m, Convert.ToDecimal(summary["SGD_GOAL_AMT"]));
-            Assert.Equal(600m, Convert.ToDecimal(summary["SALES_AMT"]));
-            Assert.Equal(2400m, Convert.ToDecimal(summary["REMAIN"]));
-            Assert.Equal(14000m, Convert.ToDecimal(ds.Tables[4].Rows[0]["SGD_GOAL_AMT"]));
-            Assert.Equal(600m, Convert.ToDecimal(ds.Tables[4].Rows[0]["SALES_AMT"]));
-            // Today's reference numbers: communications, opportunities, appointments, new customers, orders done.
-            Assert.Equal(new[] { 0, 0, 0, 0, 1 }, ds.Tables[8].Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["Num"])).ToArray());
-
             // The manager's team view lists the goal he gave with this month's figures.
             DataRow member = Assert.Single(bll.GetUserTeamSalesGoalDetail("1", year).Tables[1].Rows.Cast<DataRow>(), r => (string)r["SGO_EMP_NO"] == "SGTEST1");
             Assert.Equal(1, Convert.ToInt32(member["SHOW_TYPE"]));

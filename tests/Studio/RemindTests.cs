@@ -37,7 +37,9 @@ namespace Lorrolio.CRMS.Tests.Studio
 
             Assert.Equal(new[] { "open", "chosen", "memo" }, list.Select(m => m.RmdRmindTitle).ToArray());
             Assert.Equal(new DateTime(2030, 1, 4, 9, 0, 0), list[2].RmdPlanTime);
-            Assert.Empty(new RemindBL().GetRemindList("NOBODY"));
+            // AutoCompleteAsyn's check for due reminders (checkreminddata).
+            Assert.Equal("{\"result\": \"true\"}", new AutoCompleteAsyn().CheckRemindData("RMDEMP"));
+            Assert.Equal("", new AutoCompleteAsyn().CheckRemindData("NOBODY"));
         }
     }
 }
