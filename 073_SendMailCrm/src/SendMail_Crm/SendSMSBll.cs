@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Specialized;
 using System.Configuration;
-using System.Net;
-using System.Text;
 
 namespace SendMail_Crm
 {
@@ -11,8 +8,7 @@ namespace SendMail_Crm
     /// setting, with the account of that database's SMS_SETTING row, and records each message:
     /// reminders as new SMS_RECORD rows, scheduled ones by updating their SMS_RECORD status;
     /// the gateway's answer goes to SMS_LOG. Status 1 is sent, 0 failed (2 is scheduled).
-    /// Gateway: GET {url}balance?uid=&amp;pwd= answers the number of messages left;
-    /// POST {url}send (uid, pwd, type, to, content) answers "000" when sent, else an error code.
+    /// The gateway's protocol is in SmsGateway.
     /// </summary>
     public class SendSMSBll
     {
@@ -22,8 +18,6 @@ namespace SendMail_Crm
         public SendSMSBll(string connectionStr)
         {
             service.ConnectionString = connectionStr;
-            if (!serverUrl.EndsWith("/"))
-                serverUrl += "/";
         }
 
         public bool SendSMS(string mobiles, string content, bool checkBalance)
@@ -54,26 +48,7 @@ namespace SendMail_Crm
                 return "no sms setting";
             try
             {
-                using (WebClient client = new WebClient())
-                {
-                    client.Encoding = Encoding.UTF8;
-                    if (checkBalance)
-                    {
-                        string balance = client.DownloadString(serverUrl + "balance?uid=" + Uri.EscapeDataString(ss.LOGIN) + "&pwd=" + Uri.EscapeDataString(ss.PASSOWORD));
-                        int left;
-                        int count = mobiles.Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Length;
-                        if (!int.TryParse(balance.Trim(), out left) || left < count)
-                            return "balance " + balance.Trim();
-                    }
-                    NameValueCollection form = new NameValueCollection();
-                    form["uid"] = ss.LOGIN;
-                    form["pwd"] = ss.PASSOWORD;
-                    form["type"] = ((int)ss.TYPE).ToString();
-                    form["to"] = mobiles;
-                    form["content"] = content;
-                    byte[] answer = client.UploadValues(serverUrl + "send", "POST", form);
-                    return Encoding.UTF8.GetString(answer).Trim();
-                }
+                return SmsGateway.Send(serverUrl, ss.LOGIN, ss.PASSOWORD, (int)ss.TYPE, mobiles, content, checkBalance);
             }
             catch (Exception ex)
             {

@@ -1,20 +1,17 @@
 using System;
-using System.Collections.Specialized;
 using System.Configuration;
 using System.Data;
-using System.Net;
-using System.Text;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using SendMail_Crm;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
 {
     /// <summary>
     /// 业务逻辑类 SendSMSBll (发送短信)：经短信网关 (appSettings SMSServerURL) 用启用的短信帐号
     /// (SMS_SETTING) 发送，记入短信记录 (SMS_RECORD，状态 1 已发送，0 失败) 与网关应答日志 (SMS_LOG)。
-    /// 网关：GET {url}balance?uid=&amp;pwd= 答剩余条数；POST {url}send (uid, pwd, type, to, content)
-    /// 发送成功答 "000"，否则答错误代码。
+    /// 网关的协议在 SendMail_Crm 的 SmsGateway (本项目链接该文件)。
     /// </summary>
     public class SendSMSBll
     {
@@ -47,40 +44,15 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             {
                 return "no SMSServerURL";
             }
-            if (!serverUrl.EndsWith("/"))
-            {
-                serverUrl += "/";
-            }
             DataRow setting = dal.GetSMSSetting();
             if (setting == null)
             {
                 return "no sms setting";
             }
-            string uid = Method.FixToString(setting["SMS_LOGINID"]);
-            string pwd = Method.FixToString(setting["SMS_LOGINPWD"]);
             try
             {
-                using (WebClient client = new WebClient())
-                {
-                    client.Encoding = Encoding.UTF8;
-                    if (checkBalance)
-                    {
-                        string balance = client.DownloadString(serverUrl + "balance?uid=" + Uri.EscapeDataString(uid) + "&pwd=" + Uri.EscapeDataString(pwd));
-                        int left;
-                        int count = (mobiles ?? string.Empty).Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries).Length;
-                        if (!int.TryParse(balance.Trim(), out left) || left < count)
-                        {
-                            return "balance " + balance.Trim();
-                        }
-                    }
-                    NameValueCollection form = new NameValueCollection();
-                    form["uid"] = uid;
-                    form["pwd"] = pwd;
-                    form["type"] = Method.FixToInt(setting["SMS_TYPE"]).ToString();
-                    form["to"] = mobiles;
-                    form["content"] = content;
-                    return Encoding.UTF8.GetString(client.UploadValues(serverUrl + "send", "POST", form)).Trim();
-                }
+                return SmsGateway.Send(serverUrl, Method.FixToString(setting["SMS_LOGINID"]), Method.FixToString(setting["SMS_LOGINPWD"]),
+                    Method.FixToInt(setting["SMS_TYPE"]), mobiles, content, checkBalance);
             }
             catch (Exception ex)
             {
