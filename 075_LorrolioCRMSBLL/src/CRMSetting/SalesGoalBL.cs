@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.CRMSetting;
 
 namespace Lorrolio.CRMS.BLL.CRMSetting
@@ -38,7 +39,7 @@ namespace Lorrolio.CRMS.BLL.CRMSetting
             dt.Columns.Add("MONTH_EXCESS", typeof(decimal));
             dt.Columns.Add("MONTH_EXCESS_PERCENT", typeof(decimal));
             DataRow dr = dt.Rows[0];
-            dr["EMP_NAME"] = dal.GetEmpName(empNo);
+            dr["EMP_NAME"] = Method.GetEmpNameByID(empNo);
             decimal goal = Convert.ToDecimal(dr["SGD_GOAL_AMT"]);
             decimal sales = Convert.ToDecimal(dr["SALES_AMT"]);
             int days = DateTime.DaysInMonth(day.Year, day.Month);
@@ -78,7 +79,7 @@ namespace Lorrolio.CRMS.BLL.CRMSetting
 
             DataSet ds = new DataSet();
             AddTable(ds, GetMonthSummary(empNo, now));
-            AddTable(ds, dal.GetGoalAndSales(empNo, 1, now.Year, now.Month, now.Month, yearStart.AddMonths(now.Month - 1), yearStart.AddMonths(now.Month)));
+            AddTable(ds, ds.Tables[0].Copy());
             AddTable(ds, dal.GetGoalAndSales(empNo, 1, now.Year, quarterFrom, quarterFrom + 2, yearStart.AddMonths(quarterFrom - 1), yearStart.AddMonths(quarterFrom + 2)));
             AddTable(ds, dal.GetGoalAndSales(empNo, 1, now.Year, halfFrom, halfFrom + 5, yearStart.AddMonths(halfFrom - 1), yearStart.AddMonths(halfFrom + 5)));
             AddTable(ds, dal.GetGoalAndSales(empNo, 1, now.Year, 1, 12, yearStart, yearStart.AddYears(1)));

@@ -23,7 +23,7 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         /// </summary>
         public bool CheckQuotationNo(string quotNo)
         {
-            return dal.Exists(quotNo);
+            return dal.GetModel(quotNo) != null;
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         /// </summary>
         public bool OrderExists(string orderNo)
         {
-            return dal.OrderExists(orderNo);
+            return new OrderDAL().GetOrderModel(orderNo) != null;
         }
     }
 }

@@ -1,9 +1,9 @@
 namespace Lorrolio.CRMS.BLL.SystemSetting
 {
     /// <summary>
-    /// 业务逻辑类 SysslbBL (系统参数 SYSSLB)
+    /// 业务逻辑类 SysslbBL (系统参数 SYSSLB)，成员同 Sysslb
     /// </summary>
-    public class SysslbBL
+    public class SysslbBL : Sysslb
     {
     }
 }

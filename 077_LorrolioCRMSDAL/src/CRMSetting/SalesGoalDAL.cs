@@ -50,15 +50,6 @@ namespace Lorrolio.CRMS.DAL.CRMSetting
         }
 
         /// <summary>
-        /// 员工姓名，没有时返回 string.Empty
-        /// </summary>
-        public string GetEmpName(string empNo)
-        {
-            DataTable dt = Load("SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = @EMP_EMP_NO", Param("@EMP_EMP_NO", empNo));
-            return dt.Rows.Count == 0 ? string.Empty : dt.Rows[0][0].ToString();
-        }
-
-        /// <summary>
         /// empNo 为下属员工 (SHOW_TYPE 1) 或下属团队 (SHOW_TYPE 2) 设定的 year 年目标 (SGO_KEY, SGO_EMP_NO, SHOW_TYPE, EMP_NAME)
         /// </summary>
         public DataTable GetTeamGoals(string empNo, int year)

@@ -36,30 +36,5 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             model.QUOT_CUST_NAME = Method.FixToString(row["QUOT_CUST_NAME"]);
             return model;
         }
-
-        /// <summary>
-        /// 报价单号是否存在
-        /// </summary>
-        public bool Exists(string quotNo)
-        {
-            return Count("SELECT COUNT(1) FROM SALES_QUOTATION WHERE QUOT_NO = @NO", quotNo) > 0;
-        }
-
-        /// <summary>
-        /// 订单号是否存在 (SALES_ORDER)
-        /// </summary>
-        public bool OrderExists(string orderNo)
-        {
-            return Count("SELECT COUNT(1) FROM SALES_ORDER WHERE SO_ORDER_NO = @NO", orderNo) > 0;
-        }
-
-        private static int Count(string sql, string no)
-        {
-            SqlParameter[] pms = { new SqlParameter("@NO", SqlDbType.NVarChar, 50) };
-            pms[0].Value = (object)no ?? DBNull.Value;
-            DataTable dt = null;
-            database.LoadData(CommandType.Text, sql, ref dt, pms);
-            return (dt == null || dt.Rows.Count == 0) ? 0 : Method.FixToInt(dt.Rows[0][0]);
-        }
     }
 }
