@@ -25,11 +25,10 @@ namespace SqlServerStandIn.Engine
         NpgsqlTransaction _tx;
         int _tranCount; long _txId;
         object _identity = DBNull.Value;
-        int _rowCount, _error;
-        bool _noCount, _fmtOnly, _noBrowse;
+        int _rowCount;
+        bool _noCount;
         List<ExecResult> _out;
         bool _schemaOnly;
-        int _tryDepth;
 
         public Session(PgEngine engine)
         {
@@ -96,30 +95,22 @@ namespace SqlServerStandIn.Engine
         void Begin(ExecOptions o)
         {
             _out = new List<ExecResult>();
-            _schemaOnly = (o?.SchemaOnly ?? false) || _fmtOnly;
+            _schemaOnly = o?.SchemaOnly ?? false;
         }
 
         void Guard(Action a)
         {
             try { a(); }
-            catch (TsqlException e) { _error = e.Number; _out.Add(new SqlError { Number = e.Number, Severity = e.Severity, Message = e.Message }); }
-            catch (PostgresException e) { var t = Map(e); _error = t.Number; _out.Add(new SqlError { Number = t.Number, Message = t.Message }); }
+            catch (TsqlException e) { _out.Add(new SqlError { Number = e.Number, Severity = e.Severity, Message = e.Message }); }
+            catch (PostgresException e) { var t = Map(e); _out.Add(new SqlError { Number = t.Number, Message = t.Message }); }
             catch (Exception e) when (e is InvalidCastException or FormatException or OverflowException or ArgumentException or InvalidOperationException)
-            { _error = 8180; _out.Add(new SqlError { Number = 8180, Message = e.Message }); }
+            { _out.Add(new SqlError { Number = 8180, Message = e.Message }); }
         }
 
         // ---------------- parsing ----------------
 
-        static readonly Regex SetFlags = new Regex(@"\bSET\s+(FMTONLY|NO_BROWSETABLE)\s+(ON|OFF)\s*;?", RegexOptions.IgnoreCase);
-
         void RunText(string sql, Frame f)
         {
-            sql = SetFlags.Replace(sql, m =>
-            {
-                bool on = m.Groups[2].Value.Equals("ON", StringComparison.OrdinalIgnoreCase);
-                if (m.Groups[1].Value.Equals("FMTONLY", StringComparison.OrdinalIgnoreCase)) { _fmtOnly = on; _schemaOnly = on; } else _noBrowse = on;
-                return " ";
-            });
             if (sql.Trim().Length == 0) return;
             var script = Parse(sql);
             foreach (var batch in script.Batches)
@@ -153,16 +144,14 @@ namespace SqlServerStandIn.Engine
         Flow Exec(TSqlStatement s, Frame f, string text)
         {
             if (s is InsertStatement or UpdateStatement or DeleteStatement)
-                try { var r = Exec1(s, f, text); _error = 0; return r; }
-                catch (TsqlException e) when (StatementErrors.Contains(e.Number) && _tryDepth == 0)
+                try { return Exec1(s, f, text); }
+                catch (TsqlException e) when (StatementErrors.Contains(e.Number))
                 {
-                    _error = e.Number; _rowCount = 0;
+                    _rowCount = 0;
                     _out.Add(new SqlError { Number = e.Number, Severity = e.Severity, Message = e.Message, Procedure = f.Proc });
                     return Flow.Normal;
                 }
-            var flow = Exec1(s, f, text);
-            if (!(s is IfStatement or WhileStatement or BeginEndBlockStatement or TryCatchStatement or ReturnStatement or RaiseErrorStatement)) _error = 0;
-            return flow;
+            return Exec1(s, f, text);
         }
 
         Flow Exec1(TSqlStatement s, Frame f, string text)
@@ -216,48 +205,8 @@ namespace SqlServerStandIn.Engine
                 case ContinueStatement: return Flow.Continue;
                 case ExecuteStatement ex: Execute(ex, f); break;
                 case CreateProcedureStatement cp: SaveProc(cp.ProcedureReference.Name, text.Substring(cp.StartOffset, cp.FragmentLength)); break;
-                case AlterProcedureStatement ap: SaveProc(ap.ProcedureReference.Name, text.Substring(ap.StartOffset, ap.FragmentLength)); break;
-                case CreateOrAlterProcedureStatement ca: SaveProc(ca.ProcedureReference.Name, text.Substring(ca.StartOffset, ca.FragmentLength)); break;
-                case DropProcedureStatement dp:
-                    foreach (var o in dp.Objects) Pg("DELETE FROM _tsql_procs WHERE name = $1", new[] { new Variable("", null, Translator.TableName(o)) });
-                    break;
                 case CreateTableStatement ct: CreateTable(ct, f); break;
                 case FunctionStatementBody fn: CreateFunction(fn); break;
-                case CreateViewStatement cv:
-                    {
-                        var t = NewTranslator(f);
-                        string select = t.Select(cv.SelectStatement);
-                        Pg("CREATE VIEW " + t.Table(cv.SchemaObjectName) + (cv.Columns.Count > 0 ? "(" + string.Join(", ", cv.Columns.Select(Translator.Id)) + ")" : "") + " AS " + select, t.Args);
-                        // the view's columns keep the declared types of the columns they come from
-                        string view = Translator.TableName(cv.SchemaObjectName);
-                        ResultSet rs = null;
-                        Query(select, t.Args, r => rs = ReadResult(r, OutputNames(cv.SelectStatement.QueryExpression)), true);
-                        for (int i = 0; i < cv.Columns.Count && i < rs.Columns.Count; i++) rs.Columns[i].Name = cv.Columns[i].Value;
-                        SaveColumns(view, rs.Columns.Select(c => (c.Name, new TsqlType { Name = c.SqlType, Length = c.SqlType is "char" or "varchar" or "nchar" or "nvarchar" or "binary" or "varbinary" ? c.MaxLength : 0,
-                            Precision = c.Precision, Scale = c.Scale }, c.Nullable, false, false)).ToList());
-                        break;
-                    }
-                case CreateIndexStatement ci:
-                    Pg("CREATE " + (ci.Unique ? "UNIQUE " : "") + "INDEX " + Translator.Id(ci.Name) + " ON " + Translator.Id(ci.OnName.BaseIdentifier) + " (" +
-                       string.Join(", ", ci.Columns.Select(c => Translator.Id(c.Column.MultiPartIdentifier.Identifiers.Last()))) + ")", null);
-                    break;
-                case DropTableStatement dt:
-                    foreach (var o in dt.Objects)
-                    {
-                        Pg("DROP TABLE " + (dt.IsIfExists ? "IF EXISTS " : "") + Translator.Id(o.BaseIdentifier), null);
-                        Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, Translator.TableName(o)) });
-                    }
-                    _engine.Catalog.Reload(_c);
-                    break;
-                case DropViewStatement dv:
-                    foreach (var o in dv.Objects)
-                    {
-                        Pg("DROP VIEW " + (dv.IsIfExists ? "IF EXISTS " : "") + Translator.Id(o.BaseIdentifier), null);
-                        Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, Translator.TableName(o)) });
-                    }
-                    _engine.Catalog.Reload(_c);
-                    break;
-                case TruncateTableStatement tt: Pg("TRUNCATE TABLE " + Translator.Id(tt.TableName.BaseIdentifier), null); break;
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) _noCount = ps.IsOn;
                     break;
@@ -267,24 +216,6 @@ namespace SqlServerStandIn.Engine
                 case SetRowCountStatement: case SetTransactionIsolationLevelStatement: case UseStatement: case SetCommandStatement:
                 case SetErrorLevelStatement: case SetTextSizeStatement:
                     break;
-                case BeginTransactionStatement: BeginTransaction(null); break;
-                case CommitTransactionStatement: Commit(); break;
-                case RollbackTransactionStatement: Rollback(); break;
-                case SaveTransactionStatement: break;
-                case PrintStatement p: _out.Add(new InfoMessage { Number = 0, Message = Convert.ToString(Eval(p.Expression, f), CultureInfo.InvariantCulture) }); break;
-                case RaiseErrorStatement re: RaiseError(re, f); break;
-                case TryCatchStatement tc:
-                    {
-                        TsqlException m;
-                        _tryDepth++;
-                        try { return Run(tc.TryStatements.Statements, f, text); }
-                        catch (Exception e) when (e is TsqlException or PostgresException) { m = e as TsqlException ?? Map((PostgresException)e); }
-                        finally { _tryDepth--; }
-                        _error = m.Number;
-                        f.Vars["@@error_message"] = new Variable("@@error_message", "nvarchar(4000)", m.Message);
-                        f.Vars["@@error_number"] = new Variable("@@error_number", "int", m.Number);
-                        return Run(tc.CatchStatements.Statements, f, text);
-                    }
                 default: throw Translator.Unsupported(s);
             }
             return Flow.Normal;
@@ -300,14 +231,6 @@ namespace SqlServerStandIn.Engine
             {
                 case "@@identity": return new Variable(name, "numeric(38,0)", _identity);
                 case "@@rowcount": return new Variable(name, "int", _rowCount);
-                case "@@error": return new Variable(name, "int", _error);
-                case "@@trancount": return new Variable(name, "int", _tranCount);
-                case "@@fetch_status": return new Variable(name, "int", -1);
-                case "@@spid": return new Variable(name, "int", 51);
-                case "@@version": return new Variable(name, "nvarchar(200)", "Microsoft SQL Server 2008 (stand-in on PostgreSQL)");
-                case "@@servername": return new Variable(name, "nvarchar(128)", "CRMS");
-                case "@@error_message": return new Variable(name, "nvarchar(4000)", DBNull.Value);
-                case "@@error_number": return new Variable(name, "int", DBNull.Value);
             }
             return null;
         }
@@ -490,11 +413,8 @@ namespace SqlServerStandIn.Engine
             }
             idTable = null;
             if (cat?.Identity != null) { sb.Append(" RETURNING " + Translator.Id(cat.Identity.Name)); idTable = cat; }
-            if (explicitId) _pendingResync = table;
             return sb.ToString();
         }
-
-        string _pendingResync;
 
         void ResyncIdentity(string table)
         {
@@ -591,11 +511,8 @@ namespace SqlServerStandIn.Engine
                     switch (c)
                     {
                         case NullableConstraintDefinition n: nullable = n.Nullable && !keys.Contains(cd.ColumnIdentifier.Value); if (!n.Nullable) sb.Append(" NOT NULL"); break;
-                        case UniqueConstraintDefinition u: if (u.IsPrimaryKey) { if (keys.Count == 1) sb.Append(" PRIMARY KEY"); } else sb.Append(" UNIQUE"); break;
+                        case UniqueConstraintDefinition u: if (u.IsPrimaryKey && keys.Count == 1) sb.Append(" PRIMARY KEY"); break;
                         case DefaultConstraintDefinition d: sb.Append(" DEFAULT " + t.Expr(d.Expression)); break;
-                        case ForeignKeyConstraintDefinition fk:
-                            sb.Append(" REFERENCES " + Translator.Id(fk.ReferenceTableName.BaseIdentifier) + (fk.ReferencedTableColumns.Count > 0 ? "(" + string.Join(", ", fk.ReferencedTableColumns.Select(Translator.Id)) + ")" : ""));
-                            break;
                         case CheckConstraintDefinition: break;
                     }
                 defs.Add(sb.ToString());
@@ -604,13 +521,8 @@ namespace SqlServerStandIn.Engine
             foreach (var c in ct.Definition.TableConstraints)
                 switch (c)
                 {
-                    case UniqueConstraintDefinition u when u.IsPrimaryKey && keys.Count > 1 || !u.IsPrimaryKey:
-                        defs.Add((u.IsPrimaryKey ? "PRIMARY KEY (" : "UNIQUE (") + string.Join(", ", u.Columns.Select(k => Translator.Id(k.Column.MultiPartIdentifier.Identifiers.Last()))) + ")");
-                        break;
-                    case UniqueConstraintDefinition: break;
-                    case ForeignKeyConstraintDefinition fk:
-                        defs.Add("FOREIGN KEY (" + string.Join(", ", fk.Columns.Select(Translator.Id)) + ") REFERENCES " + Translator.Id(fk.ReferenceTableName.BaseIdentifier)
-                            + (fk.ReferencedTableColumns.Count > 0 ? "(" + string.Join(", ", fk.ReferencedTableColumns.Select(Translator.Id)) + ")" : ""));
+                    case UniqueConstraintDefinition u when u.IsPrimaryKey && keys.Count > 1:
+                        defs.Add("PRIMARY KEY (" + string.Join(", ", u.Columns.Select(k => Translator.Id(k.Column.MultiPartIdentifier.Identifiers.Last()))) + ")");
                         break;
                 }
             if (keys.Count == 1 && !ct.Definition.ColumnDefinitions.Any(cd => cd.Constraints.Any(c => c is UniqueConstraintDefinition u && u.IsPrimaryKey)))
@@ -666,9 +578,6 @@ namespace SqlServerStandIn.Engine
                     case WhileStatement w: body.Append("WHILE " + t.Bool(w.Predicate) + " LOOP\n"); Stmt(w.Statement); body.Append("END LOOP;\n"); break;
                     case BeginEndBlockStatement b: foreach (var x in b.StatementList.Statements) Stmt(x); break;
                     case ReturnStatement r: body.Append("RETURN " + t.Expr(r.Expression) + ";\n"); break;
-                    case BreakStatement: body.Append("EXIT;\n"); break;
-                    case ContinueStatement: body.Append("CONTINUE;\n"); break;
-                    case PredicateSetStatement: break;
                     default: throw Translator.Unsupported(s);
                 }
             }
@@ -742,7 +651,6 @@ namespace SqlServerStandIn.Engine
             outputs = new List<Variable>();
             switch (key)
             {
-                case "sp_executesql": return ExecuteSql(args, outputs);
                 case "sp_procedure_params_100_managed": case "sp_procedure_params_managed": ProcedureParams(args); return 0;
             }
             var body = LoadProc(key) ?? throw new TsqlException(2812, $"Could not find stored procedure '{name}'.");
@@ -779,49 +687,6 @@ namespace SqlServerStandIn.Engine
             var body = Parse(text).Batches[0].Statements.OfType<ProcedureStatementBody>().First();
             lock (ProcCache) ProcCache[key] = body;
             return body;
-        }
-
-        int ExecuteSql(List<SqlParam> args, List<Variable> outputs)
-        {
-            if (args.Count == 0) throw new TsqlException(201, "Procedure or function 'sp_executesql' expects parameter '@statement', which was not supplied.");
-            string sql = Convert.ToString(args[0].Value);
-            var f = new Frame();
-            if (args.Count > 1 && args[1].Value is string defs)
-            {
-                var decl = SplitDefs(defs);
-                int pos = 2;
-                foreach (var (pname, type, isOut) in decl)
-                {
-                    var arg = args.Skip(2).FirstOrDefault(a => string.Equals(a.Name, pname, StringComparison.OrdinalIgnoreCase))
-                              ?? (pos < args.Count && string.IsNullOrEmpty(args[pos].Name) ? args[pos] : null);
-                    pos++;
-                    f.Vars[pname] = new Variable(pname, type, arg == null ? DBNull.Value : Types.Coerce(arg.Value, type));
-                }
-                RunText(sql, f);
-                foreach (var (pname, _, isOut) in decl) if (isOut) outputs.Add(f.Vars[pname]);
-            }
-            else RunText(sql, f);
-            return 0;
-        }
-
-        static List<(string name, string type, bool isOut)> SplitDefs(string defs)
-        {
-            var list = new List<(string, string, bool)>();
-            int depth = 0, start = 0;
-            for (int i = 0; i <= defs.Length; i++)
-            {
-                if (i < defs.Length && defs[i] == '(') depth++;
-                else if (i < defs.Length && defs[i] == ')') depth--;
-                else if (i == defs.Length || defs[i] == ',' && depth == 0)
-                {
-                    string d = defs.Substring(start, i - start).Trim();
-                    start = i + 1;
-                    if (d.Length == 0) continue;
-                    var m = Regex.Match(d, @"^(@\w+)\s+(?:AS\s+)?(.+?)(\s+(OUTPUT|OUT))?(\s*=.*)?$", RegexOptions.IgnoreCase);
-                    if (m.Success) list.Add((m.Groups[1].Value, m.Groups[2].Value.Trim(), m.Groups[3].Success));
-                }
-            }
-            return list;
         }
 
         /// <summary>sp_procedure_params_100_managed: what SqlCommandBuilder.DeriveParameters reads.</summary>
@@ -863,21 +728,6 @@ namespace SqlServerStandIn.Engine
             _out.Add(rs);
         }
 
-        void RaiseError(RaiseErrorStatement re, Frame f)
-        {
-            object first = Eval(re.FirstParameter, f);
-            int sev = Convert.ToInt32(Eval(re.SecondParameter, f));
-            int state = Convert.ToInt32(Eval(re.ThirdParameter, f));
-            var args = re.OptionalParameters.Select(p => Eval(p, f)).ToList();
-            string msg = first is string s ? s : $"Error {first}";
-            int k = 0;
-            msg = Regex.Replace(msg, @"%[-+ 0#]*\d*(?:\.\d+)?[dis]|%%", m => m.Value == "%%" ? "%" : k < args.Count ? Convert.ToString(args[k++], CultureInfo.InvariantCulture) : "(null)");
-            int number = first is string ? 50000 : Convert.ToInt32(first);
-            if (sev <= 10) _out.Add(new InfoMessage { Number = number, Message = msg });
-            else if (_tryDepth > 0) throw new TsqlException(number, msg, (byte)sev);
-            else { _error = number; _out.Add(new SqlError { Number = number, Severity = (byte)sev, State = (byte)state, Message = msg, Procedure = f.Proc }); }
-        }
-
         // ---------------- PostgreSQL ----------------
 
         NpgsqlCommand Command(string sql, IList<Variable> args)
@@ -898,7 +748,6 @@ namespace SqlServerStandIn.Engine
         {
             int n = 0;
             Guarded(() => { using var cmd = Command(sql, args); n = cmd.ExecuteNonQuery(); });
-            if (_pendingResync != null) { var t = _pendingResync; _pendingResync = null; ResyncIdentity(t); }
             return n;
         }
 
@@ -910,7 +759,6 @@ namespace SqlServerStandIn.Engine
                 using var r = cmd.ExecuteReader(schemaOnly ? System.Data.CommandBehavior.SchemaOnly : System.Data.CommandBehavior.Default);
                 read(r);
             });
-            if (_pendingResync != null) { var t = _pendingResync; _pendingResync = null; ResyncIdentity(t); }
         }
 
         /// <summary>Inside a transaction each statement runs under a savepoint: an error undoes the statement, not the transaction.</summary>
