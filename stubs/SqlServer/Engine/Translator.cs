@@ -43,25 +43,7 @@ namespace SqlServerStandIn.Engine
 
         // ---------------- statements ----------------
 
-        public string Select(SelectStatement s)
-        {
-            var sb = new StringBuilder();
-            if (s.WithCtesAndXmlNamespaces != null)
-            {
-                sb.Append("WITH ");
-                bool first = true;
-                foreach (var cte in s.WithCtesAndXmlNamespaces.CommonTableExpressions)
-                {
-                    if (!first) sb.Append(", "); first = false;
-                    sb.Append(Id(cte.ExpressionName));
-                    if (cte.Columns.Count > 0) sb.Append("(" + string.Join(", ", cte.Columns.Select(Id)) + ")");
-                    sb.Append(" AS (").Append(Query(cte.QueryExpression)).Append(")");
-                }
-                sb.Append(' ');
-            }
-            sb.Append(Query(s.QueryExpression));
-            return sb.ToString();
-        }
+        public string Select(SelectStatement s) => Query(s.QueryExpression);
 
         public string Query(QueryExpression q)
         {
@@ -70,12 +52,8 @@ namespace SqlServerStandIn.Engine
                 case QuerySpecification qs: return QuerySpec(qs, null);
                 case QueryParenthesisExpression p:
                     return "(" + Query(p.QueryExpression) + ")" + OrderBy(p.OrderByClause);
-                case BinaryQueryExpression b:
-                    string op = b.BinaryQueryExpressionType switch
-                    {
-                        BinaryQueryExpressionType.Union => "UNION", BinaryQueryExpressionType.Except => "EXCEPT", _ => "INTERSECT"
-                    };
-                    return Operand(b.FirstQueryExpression) + " " + op + (b.All ? " ALL " : " ") + Operand(b.SecondQueryExpression) + OrderBy(b.OrderByClause);
+                case BinaryQueryExpression b when b.BinaryQueryExpressionType == BinaryQueryExpressionType.Union:
+                    return Operand(b.FirstQueryExpression) + " UNION" + (b.All ? " ALL " : " ") + Operand(b.SecondQueryExpression) + OrderBy(b.OrderByClause);
             }
             throw Unsupported(q);
         }
@@ -152,12 +130,8 @@ namespace SqlServerStandIn.Engine
                         QualifiedJoinType.RightOuter => "RIGHT JOIN", _ => "FULL JOIN"
                     };
                     return TableRef(j.FirstTableReference) + " " + jt + " " + TableRef(j.SecondTableReference) + " ON " + Bool(j.SearchCondition);
-                case UnqualifiedJoin u:
-                    string ut = u.UnqualifiedJoinType switch
-                    {
-                        UnqualifiedJoinType.CrossJoin => " CROSS JOIN ", UnqualifiedJoinType.CrossApply => " CROSS JOIN LATERAL ", _ => " LEFT JOIN LATERAL "
-                    };
-                    return TableRef(u.FirstTableReference) + ut + TableRef(u.SecondTableReference) + (u.UnqualifiedJoinType == UnqualifiedJoinType.OuterApply ? " ON true" : "");
+                case UnqualifiedJoin u when u.UnqualifiedJoinType == UnqualifiedJoinType.CrossJoin:
+                    return TableRef(u.FirstTableReference) + " CROSS JOIN " + TableRef(u.SecondTableReference);
                 case QueryDerivedTable d:
                     return "(" + Query(d.QueryExpression) + ") " + Id(d.Alias) + (d.Columns.Count > 0 ? "(" + string.Join(", ", d.Columns.Select(Id)) + ")" : "");
                 case JoinParenthesisTableReference p:
@@ -199,10 +173,6 @@ namespace SqlServerStandIn.Engine
                     return "CAST(" + Expr(l.FirstExpression) + " AS text) COLLATE \"C\"" + (l.NotDefined ? " NOT ILIKE " : " ILIKE ") + Expr(l.SecondExpression)
                         + " ESCAPE " + (l.EscapeExpression != null ? Expr(l.EscapeExpression) : "''");
                 case ExistsPredicate e: return "EXISTS (" + Query(e.Subquery.QueryExpression) + ")";
-                case SubqueryComparisonPredicate s:
-                    var cmp = new BooleanComparisonExpression { ComparisonType = s.ComparisonType, FirstExpression = s.Expression, SecondExpression = new IntegerLiteral { Value = "0" } };
-                    string left = Bool(cmp); left = left.Substring(0, left.Length - 1);
-                    return left + (s.SubqueryComparisonPredicateType == SubqueryComparisonPredicateType.All ? "ALL (" : "ANY (") + Query(s.Subquery.QueryExpression) + ")";
             }
             throw Unsupported(b);
         }
@@ -241,7 +211,7 @@ namespace SqlServerStandIn.Engine
                     return (u.UnaryExpressionType == UnaryExpressionType.Negative ? "-" : u.UnaryExpressionType == UnaryExpressionType.BitwiseNot ? "~" : "+") + Expr(u.Expression);
                 case BinaryExpression b:
                     if (b.BinaryExpressionType == BinaryExpressionType.Add && (IsString(b.FirstExpression) || IsString(b.SecondExpression)))
-                        return StrOperand(b.FirstExpression) + " || " + StrOperand(b.SecondExpression);
+                        return Expr(b.FirstExpression) + " || " + Expr(b.SecondExpression);
                     string op = b.BinaryExpressionType switch
                     {
                         BinaryExpressionType.Add => "+", BinaryExpressionType.Subtract => "-", BinaryExpressionType.Multiply => "*",
@@ -258,10 +228,8 @@ namespace SqlServerStandIn.Engine
                         + (sc.ElseExpression != null ? " ELSE " + Expr(sc.ElseExpression) : "") + " END";
                 case CoalesceExpression co: return "COALESCE(" + string.Join(", ", co.Expressions.Select(Expr)) + ")";
                 case NullIfExpression ni: return "NULLIF(" + Expr(ni.FirstExpression) + ", " + Expr(ni.SecondExpression) + ")";
-                case IIfCall ii: return "CASE WHEN " + Bool(ii.Predicate) + " THEN " + Expr(ii.ThenExpression) + " ELSE " + Expr(ii.ElseExpression) + " END";
                 case CastCall cc: return Cast(cc.Parameter, cc.DataType, null);
                 case ConvertCall cv: return Cast(cv.Parameter, cv.DataType, cv.Style);
-                case TryCastCall tc: return Cast(tc.Parameter, tc.DataType, null);
                 case LeftFunctionCall lf: return "left(CAST(" + Expr(lf.Parameters[0]) + " AS text), " + Expr(lf.Parameters[1]) + ")";
                 case RightFunctionCall rf: return "right(CAST(" + Expr(rf.Parameters[0]) + " AS text), " + Expr(rf.Parameters[1]) + ")";
                 case ParameterlessCall pc:
@@ -269,12 +237,6 @@ namespace SqlServerStandIn.Engine
                 case FunctionCall f: return Function(f);
             }
             throw Unsupported(e);
-        }
-
-        string StrOperand(ScalarExpression e)
-        {
-            // SQL Server: NULL + 'x' is NULL; numbers only meet strings here when the string is numeric (rare)
-            return Expr(e);
         }
 
         string Cast(ScalarExpression arg, DataTypeReference type, ScalarExpression style)
@@ -311,67 +273,32 @@ namespace SqlServerStandIn.Engine
             string A(int i) => Expr(a[i]);
             string T(int i) => "CAST(" + Expr(a[i]) + " AS text)";
             string C(int i) => "CAST(" + Expr(a[i]) + " AS text) COLLATE \"C\"";   // substring searches need a deterministic collation
-            string over = "";
-            if (f.OverClause != null)
-            {
-                var parts = new List<string>();
-                if (f.OverClause.Partitions.Count > 0) parts.Add("PARTITION BY " + string.Join(", ", f.OverClause.Partitions.Select(Expr)));
-                if (f.OverClause.OrderByClause != null) parts.Add(OrderBy(f.OverClause.OrderByClause).Trim());
-                over = " OVER (" + string.Join(" ", parts) + ")";
-            }
             if (f.CallTarget != null && !(f.CallTarget is MultiPartIdentifierCallTarget))
                 throw Unsupported(f);
             bool userFn = f.CallTarget is MultiPartIdentifierCallTarget;   // dbo.Fn(...)
             if (!userFn)
             switch (name)
             {
-                case "getdate": case "sysdatetime": case "current_timestamp": return "LOCALTIMESTAMP(3)";
-                case "getutcdate": case "sysutcdatetime": return "CAST(now() AT TIME ZONE 'UTC' AS timestamp(3))";
+                case "getdate": return "LOCALTIMESTAMP(3)";
                 case "isnull": return "COALESCE(" + A(0) + ", " + A(1) + ")";
                 case "len": return "length(rtrim(" + T(0) + "))";
-                case "datalength": return "octet_length(" + T(0) + ")";
                 case "charindex": return a.Count > 2 ? "tsql_charindex(" + C(0) + ", " + C(1) + ", " + A(2) + ")" : "strpos(" + C(1) + ", " + C(0) + ")";
                 case "substring": return "substr(" + T(0) + ", " + A(1) + ", " + A(2) + ")";
-                case "ltrim": case "rtrim": case "upper": case "lower": case "reverse": return name + "(" + T(0) + ")";
-                case "trim": return "btrim(" + T(0) + ")";
-                case "replace": return "replace(" + C(0) + ", " + C(1) + ", " + C(2) + ")";
-                case "replicate": return "repeat(" + T(0) + ", " + A(1) + ")";
-                case "space": return "repeat(' ', " + A(0) + ")";
-                case "stuff": return "overlay(" + T(0) + " placing " + T(3) + " from " + A(1) + " for " + A(2) + ")";
-                case "char": case "nchar": return "chr(" + A(0) + ")";
-                case "ascii": case "unicode": return "ascii(" + T(0) + ")";
-                case "str": return "ltrim(to_char(" + A(0) + ", '9999999999'))";
+                case "ltrim": case "rtrim": return name + "(" + T(0) + ")";
+                case "char": return "chr(" + A(0) + ")";
                 case "year": case "month": case "day":
                     return "CAST(EXTRACT(" + name + " FROM CAST(" + A(0) + " AS timestamp)) AS int)";
                 case "datepart": return "tsql_datepart('" + DatePart(a[0]) + "', " + A(1) + ")";
-                case "datename":
-                    string dp = DatePart(a[0]);
-                    return dp == "month" ? "to_char(" + A(1) + ", 'FMMonth')" : dp == "dow" ? "to_char(" + A(1) + ", 'FMDay')" : "CAST(tsql_datepart('" + dp + "', " + A(1) + ") AS text)";
                 case "dateadd": return "tsql_dateadd('" + DatePart(a[0]) + "', " + A(1) + ", " + A(2) + ")";
                 case "datediff": return "tsql_datediff('" + DatePart(a[0]) + "', " + A(1) + ", " + A(2) + ")";
                 case "newid": return "gen_random_uuid()";
                 case "scope_identity": return Param("@@identity");
-                case "ident_current": return Param("@@identity");
                 case "isnumeric": return "tsql_isnumeric(" + C(0) + ")";
-                case "isdate": return "tsql_isdate(" + T(0) + ")";
-                case "round": return "round(CAST(" + A(0) + " AS numeric), " + A(1) + ")";
-                case "ceiling": return "ceil(" + A(0) + ")";
-                case "floor": case "abs": case "sign": case "sqrt": case "power": case "exp": case "log": case "log10":
-                case "max": case "min": case "sum": case "avg": case "coalesce": case "nullif":
-                case "rank": case "dense_rank": case "ntile": case "lag": case "lead":
-                    return name + "(" + (f.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + string.Join(", ", a.Select(Expr)) + ")" + over;
-                case "row_number": return "row_number()" + over;
-                case "count": case "count_big":
+                case "max": case "min": case "sum": case "avg":
+                    return name + "(" + (f.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + string.Join(", ", a.Select(Expr)) + ")";
+                case "count":
                     string arg = a.Count == 0 || (a[0] is ColumnReferenceExpression cr && cr.ColumnType == ColumnType.Wildcard) ? "*" : (f.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + A(0);
-                    return "CAST(count(" + arg + ")" + over + " AS " + (name == "count" ? "int" : "bigint") + ")";
-                case "object_id":
-                    return "CAST(to_regclass(tsql_objname(" + T(0) + ")) AS oid)";
-                case "error_message": return Param("@@error_message");
-                case "error_number": return Param("@@error_number");
-                case "error_severity": return "16";
-                case "error_state": case "error_line": return "1";
-                case "db_name": return "'CRMS'";
-                case "user_name": case "suser_sname": case "system_user": case "host_name": case "app_name": return "'dbo'";
+                    return "CAST(count(" + arg + ") AS int)";
             }
             // user-defined scalar function: arguments converted to the declared types, as SQL Server does
             var types = _cat.FunctionArgs(name);
@@ -396,8 +323,7 @@ namespace SqlServerStandIn.Engine
                 case FunctionCall f:
                     switch (f.FunctionName.Value.ToLowerInvariant())
                     {
-                        case "substring": case "ltrim": case "rtrim": case "upper": case "lower": case "replace": case "replicate": case "space":
-                        case "stuff": case "char": case "nchar": case "str": case "datename": case "reverse": case "trim": return true;
+                        case "substring": case "ltrim": case "rtrim": case "char": return true;
                         case "isnull": return IsString(f.Parameters[0]) || IsString(f.Parameters[1]);
                         case "max": case "min": return f.Parameters.Count == 1 && IsString(f.Parameters[0]);
                     }
