@@ -19,7 +19,7 @@ namespace SqlServerStandIn.Engine
             {
                 c.Open();
                 using (var cmd = new NpgsqlCommand(Setup, c)) cmd.ExecuteNonQuery();
-                Catalog = new Catalog(Pg);
+                Catalog = new Catalog();
                 Catalog.Reload(c);
                 bool empty;
                 using (var cmd = new NpgsqlCommand("SELECT NOT EXISTS (SELECT 1 FROM pg_tables WHERE schemaname = 'public' AND tablename NOT LIKE '\\_tsql\\_%')", c))
@@ -131,16 +131,12 @@ CREATE OR REPLACE FUNCTION tsql_charindex(sub text, s text, start int) RETURNS i
 SELECT CASE WHEN strpos(substr(s, greatest(start, 1)), sub) = 0 THEN 0 ELSE strpos(substr(s, greatest(start, 1)), sub) + greatest(start, 1) - 1 END $$;
 CREATE OR REPLACE FUNCTION tsql_isnumeric(v text) RETURNS int LANGUAGE sql IMMUTABLE AS $$
 SELECT CASE WHEN v ~ '^\s*[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?\s*$' THEN 1 ELSE 0 END $$;
-CREATE OR REPLACE FUNCTION tsql_isdate(v text) RETURNS int LANGUAGE plpgsql IMMUTABLE AS $$
-BEGIN PERFORM v::timestamp; RETURN CASE WHEN v IS NULL THEN 0 ELSE 1 END; EXCEPTION WHEN others THEN RETURN 0; END $$;
-CREATE OR REPLACE FUNCTION tsql_objname(v text) RETURNS text LANGUAGE sql IMMUTABLE AS $$
-SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.', '')) || '""' $$;
 ";
     }
 
     sealed class CatColumn
     {
-        public string Table, Name; public TsqlType Type; public bool Nullable, Identity, Key; public int Ordinal;
+        public string Table, Name; public TsqlType Type; public bool Nullable, Identity, Key;
     }
 
     sealed class CatTable { public string Name; public List<CatColumn> Columns = new List<CatColumn>(); public CatColumn Identity => Columns.FirstOrDefault(c => c.Identity); }
@@ -148,14 +144,11 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
     /// <summary>The declared T-SQL columns of every table, and PostgreSQL's (table oid, attnum) of each.</summary>
     sealed class Catalog
     {
-        readonly string _pg;
         readonly object _lock = new object();
         Dictionary<string, CatTable> _tables = new Dictionary<string, CatTable>();
         Dictionary<(uint, short), CatColumn> _byAttr = new Dictionary<(uint, short), CatColumn>();
         Dictionary<string, bool> _stringCols = new Dictionary<string, bool>(), _numberCols = new Dictionary<string, bool>();
         Dictionary<string, string[]> _funcs = new Dictionary<string, string[]>();
-
-        public Catalog(string pg) { _pg = pg; }
 
         public void Reload(NpgsqlConnection c)
         {
@@ -166,7 +159,7 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
                 {
                     string t = r.GetString(0);
                     if (!tables.TryGetValue(t, out var tab)) tables[t] = tab = new CatTable { Name = t };
-                    tab.Columns.Add(new CatColumn { Table = t, Name = r.GetString(1), Ordinal = r.GetInt32(2), Type = Types.Parse(r.GetString(3)), Nullable = r.GetBoolean(4), Identity = r.GetBoolean(5), Key = r.GetBoolean(6) });
+                    tab.Columns.Add(new CatColumn { Table = t, Name = r.GetString(1), Type = Types.Parse(r.GetString(3)), Nullable = r.GetBoolean(4), Identity = r.GetBoolean(5), Key = r.GetBoolean(6) });
                 }
             var byAttr = new Dictionary<(uint, short), CatColumn>();
             using (var cmd = new NpgsqlCommand("SELECT c.oid, c.relname, a.attnum, a.attname FROM pg_class c JOIN pg_attribute a ON a.attrelid = c.oid WHERE c.relnamespace = 'public'::regnamespace AND c.relkind IN ('r', 'v') AND a.attnum > 0", c))
@@ -193,8 +186,6 @@ SELECT '""' || lower(regexp_replace(regexp_replace(v, '[\[\]]', '', 'g'), '^.*\.
                 while (r.Read()) funcs[r.GetString(0)] = (string[])r.GetValue(1);
             lock (_lock) { _tables = tables; _byAttr = byAttr; _stringCols = strings; _numberCols = numbers; _funcs = funcs; }
         }
-
-        public void Reload() { using var c = new NpgsqlConnection(_pg); c.Open(); Reload(c); }
 
         public CatTable Table(string lowerName) { lock (_lock) return _tables.TryGetValue(lowerName, out var t) ? t : null; }
         public CatColumn Column(uint tableOid, short attnum) { lock (_lock) return _byAttr.TryGetValue((tableOid, attnum), out var c) ? c : null; }
