@@ -12,7 +12,7 @@ namespace SqlServerStandIn.Tds
         public const byte Null = 0x1F, Int1 = 0x30, Bit = 0x32, Int2 = 0x34, Int4 = 0x38, DateTim4 = 0x3A, Flt4 = 0x3B,
             Money = 0x3C, DateTime = 0x3D, Flt8 = 0x3E, Money4 = 0x7A, Int8 = 0x7F,
             Guid = 0x24, IntN = 0x26, Decimal = 0x37, Numeric = 0x3F, BitN = 0x68, DecimalN = 0x6A, NumericN = 0x6C,
-            FltN = 0x6D, MoneyN = 0x6E, DateTimN = 0x6F, Date = 0x28, Time = 0x29, DateTime2 = 0x2A, DateTimeOffset = 0x2B,
+            FltN = 0x6D, MoneyN = 0x6E, DateTimN = 0x6F,
             Char = 0x2F, VarChar = 0x27, Binary = 0x2D, VarBinary = 0x25,
             BigVarBin = 0xA5, BigVarChr = 0xA7, BigBinary = 0xAD, BigChar = 0xAF, NVarChar = 0xE7, NChar = 0xEF, Xml = 0xF1,
             Text = 0x23, Image = 0x22, NText = 0x63;
@@ -73,8 +73,6 @@ namespace SqlServerStandIn.Tds
             if (fixedLen >= 0) { t.Length = fixedLen; return t; }
             switch (t.Type)
             {
-                case Date: break;
-                case Time: case DateTime2: case DateTimeOffset: t.Scale = r.Byte(); break;
                 case Decimal: case Numeric: case DecimalN: case NumericN:
                     t.Length = r.Byte(); t.Precision = r.Byte(); t.Scale = r.Byte(); break;
                 case Xml:
@@ -98,8 +96,6 @@ namespace SqlServerStandIn.Tds
             if (FixedLength(Type) >= 0) return;
             switch (Type)
             {
-                case Date: break;
-                case Time: case DateTime2: case DateTimeOffset: w.Byte(Scale); break;
                 case Decimal: case Numeric: case DecimalN: case NumericN: w.Byte((byte)Length); w.Byte(Precision); w.Byte(Scale); break;
                 case Xml: w.Byte(0); break;
                 case Text: case NText: case Image:
@@ -136,7 +132,6 @@ namespace SqlServerStandIn.Tds
                     Decimal or DecimalN => $"decimal({Precision},{Scale})",
                     Numeric or NumericN => $"numeric({Precision},{Scale})",
                     Guid => "uniqueidentifier",
-                    Date => "date", Time => $"time({Scale})", DateTime2 => $"datetime2({Scale})", DateTimeOffset => $"datetimeoffset({Scale})",
                     BigVarChr or VarChar => $"varchar({n(Length)})", BigChar or Char => $"char({n(Length)})",
                     NVarChar => $"nvarchar({(Length == 0xFFFF ? "max" : n(Length / 2))})", NChar => $"nchar({n(Length / 2)})",
                     BigVarBin or VarBinary => $"varbinary({n(Length)})", BigBinary or Binary => $"binary({n(Length)})",
@@ -164,9 +159,6 @@ namespace SqlServerStandIn.Tds
                 case "smallmoney": return new TdsType { Type = MoneyN, Length = 4 };
                 case "datetime": return new TdsType { Type = DateTimN, Length = 8 };
                 case "smalldatetime": return new TdsType { Type = DateTimN, Length = 4 };
-                case "date": return new TdsType { Type = Date };
-                case "time": return new TdsType { Type = Time, Scale = 7 };
-                case "datetime2": return new TdsType { Type = DateTime2, Scale = 7 };
                 case "uniqueidentifier": return new TdsType { Type = Guid, Length = 16 };
                 case "decimal": case "numeric":
                     // precision and scale as declared, widened where a value would not fit
@@ -253,10 +245,6 @@ namespace SqlServerStandIn.Tds
                     : Base1900.AddDays(r.Int()).AddTicks((long)Math.Round(r.UInt() * (10_000_000m / 300m))),
                 Decimal or Numeric or DecimalN or NumericN => ReadDecimal(r, len),
                 Guid => new System.Guid(r.Bytes(16)),
-                Date => ReadDate(r),
-                Time => ReadTime(r, len),
-                DateTime2 => ReadDateTime2(r, len),
-                DateTimeOffset => ReadDateTimeOffset(r, len),
                 _ => Decode(r.Bytes(len))
             };
             r.Pos = start + len;
@@ -280,34 +268,6 @@ namespace SqlServerStandIn.Tds
             decimal v = (decimal)new BigInteger(b, isUnsigned: true);   // OverflowException beyond decimal's range
             for (int i = 0; i < Scale; i++) v /= 10;
             return positive ? v : -v;
-        }
-
-        object ReadDateTime2(TdsReader r, int len)
-        {
-            var t = ReadTime(r, len - 3);
-            return ReadDate(r).Add(t);
-        }
-
-        static System.DateTime ReadDate(TdsReader r)
-        {
-            int days = r.Byte() | (r.Byte() << 8) | (r.Byte() << 16);
-            return System.DateTime.MinValue.AddDays(days);
-        }
-
-        TimeSpan ReadTime(TdsReader r, int len)
-        {
-            long units = 0;
-            for (int i = 0; i < len; i++) units |= (long)r.Byte() << (8 * i);
-            for (int i = Scale; i < 7; i++) units *= 10;
-            return new TimeSpan(units);
-        }
-
-        DateTimeOffset ReadDateTimeOffset(TdsReader r, int len)
-        {
-            var t = ReadTime(r, len - 5);
-            var utc = ReadDate(r).Add(t);
-            var offset = TimeSpan.FromMinutes((short)r.UShort());
-            return new DateTimeOffset(utc.Add(offset), offset);
         }
 
         /// <summary>Writes a value of this type as in ROW and RETURNVALUE tokens.</summary>
@@ -395,15 +355,6 @@ namespace SqlServerStandIn.Tds
                     w.Byte(16);
                     w.Bytes((v is System.Guid g ? g : System.Guid.Parse(v.ToString())).ToByteArray());
                     break;
-                case Date: w.Byte(3); WriteDate(w, Convert.ToDateTime(v, ci)); break;
-                case Time: { var b = TimeBytes(v is TimeSpan ts ? ts : Convert.ToDateTime(v, ci).TimeOfDay); w.Byte((byte)b.Length); w.Bytes(b); break; }
-                case DateTime2:
-                {
-                    var d2 = Convert.ToDateTime(v, ci);
-                    var b = TimeBytes(d2.TimeOfDay);
-                    w.Byte((byte)(b.Length + 3)); w.Bytes(b); WriteDate(w, d2);
-                    break;
-                }
                 default: { var b = Encode(v); w.Byte((byte)b.Length); w.Bytes(b); break; }
             }
         }
@@ -435,22 +386,6 @@ namespace SqlServerStandIn.Tds
             w.Byte(17);
             w.Byte(d < 0 ? (byte)0 : (byte)1);
             w.Bytes(bytes);
-        }
-
-        static void WriteDate(TdsWriter w, System.DateTime d)
-        {
-            int days = (d.Date - System.DateTime.MinValue).Days;
-            w.Byte((byte)days); w.Byte((byte)(days >> 8)); w.Byte((byte)(days >> 16));
-        }
-
-        byte[] TimeBytes(TimeSpan t)
-        {
-            long units = t.Ticks;
-            for (int i = Scale; i < 7; i++) units /= 10;
-            int n = Scale <= 2 ? 3 : Scale <= 4 ? 4 : 5;
-            var b = new byte[n];
-            for (int i = 0; i < n; i++) b[i] = (byte)(units >> (8 * i));
-            return b;
         }
     }
 }
