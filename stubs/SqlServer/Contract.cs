@@ -50,9 +50,6 @@ namespace SqlServerStandIn
         public string Message; public string Procedure = ""; public int LineNumber = 1;
     }
 
-    /// <summary>An informational message (PRINT, RAISERROR with severity &lt;= 10).</summary>
-    public sealed class InfoMessage : ExecResult { public int Number; public string Message; }
-
     /// <summary>Stored procedure return status (RETURNSTATUS token).</summary>
     public sealed class ReturnStatus : ExecResult { public int Value; }
 
@@ -62,7 +59,6 @@ namespace SqlServerStandIn
     public sealed class ExecOptions
     {
         public bool SchemaOnly;      // SET FMTONLY ON: result sets with columns and no rows, no side effects
-        public bool KeyInfo;         // include key / base-table information (SET NO_BROWSETABLE ON / FOR BROWSE)
     }
 
     /// <summary>The engine: one per process, opened on the PostgreSQL database behind it.</summary>

@@ -34,7 +34,6 @@ namespace SqlServerStandIn.Tds
 
         bool _fmtOnly, _browse;      // SET FMTONLY / SET NO_BROWSETABLE of this connection
         long _toldTransaction;       // transaction descriptor the client was last told (0 = none)
-        string _transactionName;
         (int status, int cmd, long count)? _pendingDone;
 
         readonly object _sync = new object();
@@ -231,7 +230,7 @@ namespace SqlServerStandIn.Tds
             if (m.Groups[1].Value.Equals("FMTONLY", StringComparison.OrdinalIgnoreCase)) _fmtOnly = on; else _browse = on;
         }
 
-        ExecOptions Options => new ExecOptions { SchemaOnly = _fmtOnly, KeyInfo = _browse };
+        ExecOptions Options => new ExecOptions { SchemaOnly = _fmtOnly };
 
         void Batch(byte[] data)
         {
@@ -382,7 +381,6 @@ namespace SqlServerStandIn.Tds
                             FlushPendingDone();
                             StatementDone(inProc, DoneCount, CmdChange, rc.Count);
                             break;
-                        case InfoMessage im: Info(im.Number, im.Message); break;
                         case ReturnStatus st: status = st.Value; break;
                         case OutputValue ov: outputs.Add(ov.Param); break;
                         case SqlError err:   // the engine ends the batch after it, or goes on where SQL Server would
@@ -394,15 +392,6 @@ namespace SqlServerStandIn.Tds
                 return true;
             }
             finally { e?.Dispose(); }
-        }
-
-        /// <summary>Runs T-SQL for a transaction request; false on error (already reported with DONE_ERROR).</summary>
-        bool RunTransactionSql(string sql)
-        {
-            bool ok = Results(() => _session.ExecuteBatch(sql, Array.Empty<SqlParam>(), Options), false, out bool error, out _, out _);
-            _pendingDone = null;
-            if (ok && error) { Done(TokDone, DoneError, 0, 0); _w.Flush(); }
-            return ok && !error;
         }
 
         void ReportError(SqlError err, bool inProc)
@@ -536,22 +525,11 @@ namespace SqlServerStandIn.Tds
                 {
                     string name = XactName(r);
                     bool beginAgain = !r.AtEnd && (r.Byte() & 1) != 0;
-                    if (request == 8 && name.Length > 0 && name != _transactionName)
-                    {   // rollback to a savepoint: the transaction stays open
-                        if (!RunTransactionSql($"ROLLBACK TRANSACTION [{name}]")) return;
-                        break;
-                    }
                     long old = _toldTransaction != 0 ? _toldTransaction : CurrentTransaction;
                     if (request == 7) _session.Commit(); else _session.Rollback();
                     TransactionEnv(request == 7 ? EnvCommitTran : EnvRollbackTran, 0, old);
                     _toldTransaction = 0;
                     if (beginAgain) { r.Byte(); Begin(XactName(r)); }
-                    break;
-                }
-                case 9:   // TM_SAVE_XACT
-                {
-                    string name = XactName(r);
-                    if (!RunTransactionSql($"SAVE TRANSACTION [{name}]")) return;
                     break;
                 }
                 default: throw new NotSupportedException($"transaction manager request {request} is not supported");
@@ -566,7 +544,6 @@ namespace SqlServerStandIn.Tds
         void Begin(string name)
         {
             _session.BeginTransaction(name);
-            _transactionName = name;
             _toldTransaction = CurrentTransaction;
             TransactionEnv(EnvBeginTran, _toldTransaction, 0);
         }
