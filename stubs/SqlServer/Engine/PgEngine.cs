@@ -76,7 +76,7 @@ DO $$ DECLARE ops text[] := ARRAY['=', '<>', '<', '>', '<=', '>=']; i int; t tex
       EXECUTE format('CREATE OPERATOR %s (LEFTARG = %s, RIGHTARG = text, FUNCTION = tsql_cmp%s_%s_t)', ops[i], t, i, t);
     END IF; END LOOP; END LOOP; END $$;
 DO $$ BEGIN
-  -- '+' of two strings whose types the translator could not see (temp tables, views): concatenation
+  -- '+' of two strings whose types the translator could not see (temp tables): concatenation
   IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '+' AND oprleft = 'text'::regtype AND oprright = 'text'::regtype) THEN
     CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
   END IF; END $$;

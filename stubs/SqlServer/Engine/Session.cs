@@ -531,7 +531,7 @@ namespace SqlServerStandIn.Engine
             if (!temp) SaveColumns(name, catRows);
         }
 
-        /// <summary>Keeps the declared T-SQL columns of a table or view in the catalog.</summary>
+        /// <summary>Keeps the declared T-SQL columns of a table in the catalog.</summary>
         void SaveColumns(string table, List<(string name, TsqlType type, bool nullable, bool identity, bool key)> cols)
         {
             Pg("DELETE FROM _tsql_columns WHERE tbl = $1", new[] { new Variable("", null, table) });
