@@ -15,13 +15,14 @@ namespace Lorrolio.CRMS.Tests.SendMail
     /// SendMail_Crm's service object (RemaidMail), with its timers stopped so that only the test runs
     /// its timer methods; the tests' App.config holds the settings of SendMail_Crm.exe.config. Also starts the mail server and SMS gateway (073_SendMailCrm/service.sh servers).
     /// </summary>
-    public sealed class SendMailHost : IDisposable
+    public sealed class SendMailHost
     {
         public static readonly string Root = SiteFixture.Root;
         public static readonly string BinDir = Path.Combine(Root, "073_SendMailCrm", "bin", "Debug", "net48");
         public const string ConnectionString = "Data Source=127.0.0.1,14330;Initial Catalog=CRMS;User ID=crms;Password=crms;";
 
-        private readonly Runner runner = new Runner();
+        private readonly Type type;
+        private readonly object service;
 
         public SendMailHost()
         {
@@ -29,18 +30,37 @@ namespace Lorrolio.CRMS.Tests.SendMail
             string exe = Path.Combine(BinDir, "SendMail_Crm.exe");
             if (!File.Exists(exe))
                 throw new InvalidOperationException("SendMail_Crm is not built: " + exe);
-            runner.Create(exe);
+            type = Assembly.LoadFrom(exe).GetType("SendMail_Crm.RemaidMail", true);
+            service = Activator.CreateInstance(type);
+            foreach (string timer in new[] { "EmailSendSwitch", "ServicePWDChange", "SpecialEmailSendTimer" })
+                ((System.Timers.Timer)type.GetField(timer, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service)).Enabled = false;
         }
 
         /// <summary>Runs one of RemaidMail's own (private) methods.</summary>
-        public void Call(string method, params object[] args) { runner.Call(method, args); }
+        public void Call(string method, params object[] args)
+        {
+            try
+            {
+                type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw new InvalidOperationException(method + ": " + e.InnerException);
+            }
+        }
 
         /// <summary>The file SendMail writes its failures to (log.txt in Application.StartupPath).</summary>
-        public string LogFile { get { return runner.LogFile; } }
+        public string LogFile
+        {
+            get
+            {
+                Type application = Type.GetType("System.Windows.Forms.Application, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089", true);
+                return (string)application.GetProperty("StartupPath").GetValue(null, null) + "\\log.txt";
+            }
+        }
 
-        public void Dispose() { }
-
-        private static void RunServers()
+        /// <summary>Starts the mail server and the SMS gateway stand-in where they do not run yet (073_SendMailCrm/service.sh servers).</summary>
+        public static void RunServers()
         {
             ProcessStartInfo start = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "073_SendMailCrm", "service.sh") + "\" servers")
             {
@@ -55,56 +75,19 @@ namespace Lorrolio.CRMS.Tests.SendMail
             }
         }
 
-        public class Runner
-        {
-            private object service;
-            private Type type;
-
-            public void Create(string exe)
-            {
-                type = Assembly.LoadFrom(exe).GetType("SendMail_Crm.RemaidMail", true);
-                service = Activator.CreateInstance(type);
-                foreach (string timer in new[] { "EmailSendSwitch", "ServicePWDChange", "SpecialEmailSendTimer" })
-                    ((System.Timers.Timer)type.GetField(timer, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(service)).Enabled = false;
-            }
-
-            public void Call(string method, object[] args)
-            {
-                try
-                {
-                    type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(service, args);
-                }
-                catch (TargetInvocationException e)
-                {
-                    throw new InvalidOperationException(method + ": " + e.InnerException);
-                }
-            }
-
-            public string LogFile
-            {
-                get
-                {
-                    Type application = Type.GetType("System.Windows.Forms.Application, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089", true);
-                    return (string)application.GetProperty("StartupPath").GetValue(null, null) + "\\log.txt";
-                }
-            }
-        }
-
         // ---- the database ----
 
         public static int Exec(string sql, params object[] values)
         {
-            using (SqlConnection connection = new SqlConnection(ConnectionString))
-            using (SqlCommand command = new SqlCommand(sql, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
-                connection.Open();
-                return command.ExecuteNonQuery();
-            }
+            return Run(sql, values, command => command.ExecuteNonQuery());
         }
 
         public static object Scalar(string sql, params object[] values)
+        {
+            return Run(sql, values, command => command.ExecuteScalar());
+        }
+
+        private static T Run<T>(string sql, object[] values, Func<SqlCommand, T> run)
         {
             using (SqlConnection connection = new SqlConnection(ConnectionString))
             using (SqlCommand command = new SqlCommand(sql, connection))
@@ -112,7 +95,7 @@ namespace Lorrolio.CRMS.Tests.SendMail
                 for (int i = 0; i < values.Length; i++)
                     command.Parameters.AddWithValue("@p" + i, values[i] ?? DBNull.Value);
                 connection.Open();
-                return command.ExecuteScalar();
+                return run(command);
             }
         }
 

@@ -11,7 +11,7 @@ namespace Lorrolio.CRMS.Tests.SendMail
     /// 127.0.0.1:2525 and the SMS gateway stand-in on 127.0.0.1:8025.
     /// </summary>
     [Collection("site")]
-    public class SendMailServiceTests : IDisposable
+    public class SendMailServiceTests
     {
         private readonly SendMailHost host;
 
@@ -20,8 +20,6 @@ namespace Lorrolio.CRMS.Tests.SendMail
             host = new SendMailHost();
             SendMailHost.UseMailServer(2525);
         }
-
-        public void Dispose() { host.Dispose(); }
 
         [Fact]
         public void ReminderMailIsBuiltFromTheTemplateAndTheRowsAndReachesTheMailServer()
