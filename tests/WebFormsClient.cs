@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Xunit;
 
 namespace Lorrolio.CRMS.Tests
 {
@@ -26,6 +27,23 @@ namespace Lorrolio.CRMS.Tests
             {
                 Timeout = TimeSpan.FromMinutes(5)
             };
+        }
+
+        /// <summary>The login page's form (LoginPage.aspx) with a user name and password.</summary>
+        public static Dictionary<string, string> LoginForm(string user, string password)
+        {
+            return new Dictionary<string, string> { { "txtUser", user }, { "txtPassword", password }, { "txtCode", "" }, { "btnLogin", "login" } };
+        }
+
+        /// <summary>A client logged in as the seeded administrator (admin/admin), on the frame page.</summary>
+        public static WebFormsClient LoggedIn(string baseUrl)
+        {
+            WebFormsClient client = new WebFormsClient(baseUrl);
+            client.Get("LoginPage.aspx");
+            client.Post(LoginForm("admin", "admin"));
+            Assert.True(client.Location.AbsolutePath.EndsWith("/Default.aspx"),
+                "login refused: " + Regex.Match(client.Html, "id=\"lblMsg\"[^>]*>([^<]*)").Groups[1].Value);
+            return client;
         }
 
         public string Get(string path)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Xunit;
 
@@ -17,18 +16,10 @@ namespace Lorrolio.CRMS.Tests.Start
             this.site = site;
         }
 
-        private WebFormsClient LogIn()
-        {
-            WebFormsClient client = new WebFormsClient(site.BaseUrl);
-            client.Get("LoginPage.aspx");
-            client.Post(new Dictionary<string, string> { { "txtUser", "admin" }, { "txtPassword", "admin" }, { "btnLogin", "login" } });
-            return client;
-        }
-
         [Fact]
         public void Main_SendsTheMarketRoleToMarketFlow()
         {
-            using (WebFormsClient client = LogIn())
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 // The seeded administrator has role 1 (市场部).
                 client.Get("Main.aspx");
@@ -40,7 +31,7 @@ namespace Lorrolio.CRMS.Tests.Start
         [Fact]
         public void ClosePage_MarksTheUserLoggedOutAndGoesToTheLogin()
         {
-            using (WebFormsClient client = LogIn())
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("ClosePage.aspx");
                 Assert.EndsWith("/LoginPage.aspx", client.Location.AbsolutePath);

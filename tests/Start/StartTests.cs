@@ -30,21 +30,6 @@ namespace Lorrolio.CRMS.Tests.Start
             return MutiLanguageHelper.GetMutillanguage(key, 2052);
         }
 
-        private static Dictionary<string, string> LoginForm(string user, string password)
-        {
-            return new Dictionary<string, string> { { "txtUser", user }, { "txtPassword", password }, { "txtCode", "" }, { "btnLogin", "login" } };
-        }
-
-        private WebFormsClient LoggedIn()
-        {
-            WebFormsClient client = new WebFormsClient(site.BaseUrl);
-            client.Get("LoginPage.aspx");
-            client.Post(LoginForm("admin", "admin"));
-            Assert.True(client.Location.AbsolutePath.EndsWith("/Default.aspx"),
-                "login refused: " + System.Text.RegularExpressions.Regex.Match(client.Html, "id=\"lblMsg\"[^>]*>([^<]*)").Groups[1].Value);
-            return client;
-        }
-
         [Fact]
         public void Login_WrongPassword_IsRefusedWithTheMessage()
         {
@@ -52,7 +37,7 @@ namespace Lorrolio.CRMS.Tests.Start
             {
                 client.Get("LoginPage.aspx");
                 Assert.Contains(Lang("Header_Label_UnRegister"), client.Html);   // the title marks the install unregistered
-                client.Post(LoginForm("admin", "not-the-password"));
+                client.Post(WebFormsClient.LoginForm("admin", "not-the-password"));
                 Assert.EndsWith("/LoginPage.aspx", client.Location.AbsolutePath);
                 Assert.Matches("id=\"lblMsg\"[^>]*>" + Regex.Escape(Lang("LoginPage_ErrorMsg_PasswordError")) + "<", client.Html);
             }
@@ -64,7 +49,7 @@ namespace Lorrolio.CRMS.Tests.Start
             using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
             {
                 client.Get("LoginPage.aspx");
-                client.Post(LoginForm("", "admin"));
+                client.Post(WebFormsClient.LoginForm("", "admin"));
                 Assert.EndsWith("/LoginPage.aspx", client.Location.AbsolutePath);
                 Match validator = Regex.Match(client.Html, "<span[^>]*id=\"RequiredFieldValidator1\"[^>]*>([^<]*)</span>");
                 Assert.True(validator.Success);
@@ -76,7 +61,7 @@ namespace Lorrolio.CRMS.Tests.Start
         [Fact]
         public void Login_OpensTheFrameWithItsMenuAndTheHomePage()
         {
-            using (WebFormsClient client = LoggedIn())
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string html = client.Html;
                 Assert.Contains(Lang("SMENUFUNC_MENUTEXT_1"), html);              // top menu from MENU by the user's rights
@@ -90,7 +75,7 @@ namespace Lorrolio.CRMS.Tests.Start
         [Fact]
         public void Logout_SendsTheUserBackToTheLoginPage()
         {
-            using (WebFormsClient client = LoggedIn())
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Post(new Dictionary<string, string> { { "Header1$imgBtnExit.x", "3" }, { "Header1$imgBtnExit.y", "3" } });
                 Assert.Matches("window.top.location.href='[^']*LoginPage.aspx'", client.Html);
@@ -109,7 +94,7 @@ namespace Lorrolio.CRMS.Tests.Start
             {
                 client.Get("LoginPage.aspx");
                 Assert.Contains("value=\"1033\"", client.Html);                   // the language list
-                Dictionary<string, string> form = LoginForm("admin", "admin");
+                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
                 form["hdfCurrentLangKey"] = "1033";
                 client.Post(form);
                 Assert.EndsWith("/Default.aspx", client.Location.AbsolutePath);
@@ -120,7 +105,7 @@ namespace Lorrolio.CRMS.Tests.Start
         [Fact]
         public void ModalDialogFrame_LoadsTheDialogWithItsTitle()
         {
-            using (WebFormsClient client = LoggedIn())
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("ModalDialogFrame.aspx?linkPath=About.aspx&title=Header_Label_ProductRegister&op=view");
                 Assert.Matches("LoadPage\\('About\\.aspx\\?title=Header_Label_ProductRegister(&|\\\\u0026)op=view'\\)", client.Html);
@@ -131,7 +116,7 @@ namespace Lorrolio.CRMS.Tests.Start
         [Fact]
         public void CommonPage_ShowsTheUserControlItNames()
         {
-            using (WebFormsClient client = LoggedIn())
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("CommonPage.aspx?Val=~/Usercontrols/test.ascx&PageTitle=T");
                 Assert.Contains("<select", client.Html);                          // test.ascx: the department cell
@@ -155,7 +140,7 @@ namespace Lorrolio.CRMS.Tests.Start
         [Fact]
         public void ErrorPage_ShowsTheLastError()
         {
-            using (WebFormsClient client = LoggedIn())
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("CommonPage.aspx?Val=~/Usercontrols/NoSuchControl.ascx");
                 Assert.NotEqual(System.Net.HttpStatusCode.OK, client.Status);
@@ -241,18 +226,18 @@ namespace Lorrolio.CRMS.Tests.Start
             SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
                 "INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME) VALUES (@E, @E); INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_STATE_CD) VALUES (@U, @P, @E, 1, 1)",
                 new SqlParameter("@E", "E" + user), new SqlParameter("@U", user), new SqlParameter("@P", md5));
-            using (WebFormsClient admin = LoggedIn())
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
             using (WebFormsClient other = new WebFormsClient(site.BaseUrl))
             {
                 other.Get("LoginPage.aspx");
-                other.Post(LoginForm(user, "pw"));
+                other.Post(WebFormsClient.LoginForm(user, "pw"));
                 Assert.Contains(Lang("LoginPage_ErrorMsg_UserSuspended"), other.Html);
 
                 // Active now, but the unregistered install admits one user at a time and admin is in.
                 SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
                     "UPDATE USERS SET USER_STATE_CD = 0 WHERE USER_ID = @U", new SqlParameter("@U", user));
                 other.Get("LoginPage.aspx");
-                other.Post(LoginForm(user, "pw"));
+                other.Post(WebFormsClient.LoginForm(user, "pw"));
                 Assert.EndsWith("/LoginPage.aspx", other.Location.AbsolutePath);
                 Assert.Contains(Lang("LoginPage_Msg_LoginUserOverMax"), other.Html);
             }
@@ -265,7 +250,7 @@ namespace Lorrolio.CRMS.Tests.Start
             SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
                 "INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID) VALUES (@K, @N, N'1'); INSERT INTO SALES_APPOINTMENT (SA_KEY, SA_CUST_KEY, SA_EMP_NO, SA_CONTACT_DT, SA_STATUS) VALUES (@K, @K, N'1', @D, 0)",
                 new SqlParameter("@K", key), new SqlParameter("@N", "Cust-" + key), new SqlParameter("@D", DateTime.Now));
-            using (WebFormsClient client = LoggedIn())
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("TodayErrand.aspx");
                 Assert.Matches("id=\"gvNewCust_ctl\\d+_linknewcust\"[^>]*>Cust-" + key + "<", client.Html);
