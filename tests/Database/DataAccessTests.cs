@@ -28,7 +28,7 @@ namespace Lorrolio.CRMS.Tests.Database
         public void UserIsReadWithItsLookupsThroughSqlHelper()
         {
             DataTable user = UserDA.GetUserByID("admin").Tables["USER"];
-            DataRow row = Assert.Single(user.Rows.Cast());
+            DataRow row = Assert.Single(user.Rows.Cast<DataRow>());
             Assert.Equal("admin", row["emp_name"]);
             Assert.Equal("总部", row["department"]);
         }
@@ -89,7 +89,7 @@ namespace Lorrolio.CRMS.Tests.Database
         {
             MyTaskEmpRelData rel = new MyTaskEmpRelData();
             new Lorrolio.CRMS.DAL.Studio.MyTaskDA().GetEmpByTaskId(taskId, rel);
-            return rel.Tables["MY_TASK_EMP_REL"].Rows.Cast().Select(r => r["MTER_EMP_NO"].ToString()).OrderBy(e => e).ToArray();
+            return rel.Tables["MY_TASK_EMP_REL"].Rows.Cast<DataRow>().Select(r => r["MTER_EMP_NO"].ToString()).OrderBy(e => e).ToArray();
         }
 
         [Fact]
@@ -99,14 +99,6 @@ namespace Lorrolio.CRMS.Tests.Database
             // an employee number longer than its column fails the second insert of the transaction
             Assert.Equal(0, new myTask().Add(NewTask(title), Employees(new string('9', 40) + ",")));
             Assert.Equal(0, CountTasks(title));
-        }
-    }
-
-    internal static class RowsExtensions
-    {
-        public static System.Collections.Generic.IEnumerable<DataRow> Cast(this DataRowCollection rows)
-        {
-            foreach (DataRow r in rows) yield return r;
         }
     }
 }
