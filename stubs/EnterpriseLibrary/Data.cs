@@ -131,13 +131,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
             }
         }
 
-        public void LoadDataSet(DbCommand command, DataSet dataSet, string tableName, DbTransaction transaction)
-        {
-            command.Connection = transaction.Connection;
-            command.Transaction = transaction;
-            Fill(command, dataSet, new string[] { tableName });
-        }
-
         private static void Fill(DbCommand command, DataSet dataSet, string[] tableNames)
         {
             using (SqlDataAdapter adapter = new SqlDataAdapter((SqlCommand)command))
@@ -149,13 +142,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
                 }
                 adapter.Fill(dataSet);
             }
-        }
-
-        public DataSet ExecuteDataSet(DbCommand command)
-        {
-            DataSet ds = new DataSet();
-            LoadDataSet(command, ds, "Table");
-            return ds;
         }
 
         public int ExecuteNonQuery(DbCommand command)

@@ -1,5 +1,5 @@
 // Stands in for the FCKeditor.NET rich-text editor control (FredCK.FCKeditorV2.FCKeditor): it keeps
-// the editor's members the screens use (Value, Width, Height, ToolbarSet, BasePath) and edits the
+// the editor's members the screens use (Value, Width, Height) and edits the
 // HTML text in a plain <textarea>, posted back like the editor's hidden field.
 using System.Collections.Specialized;
 using System.Web;
@@ -27,18 +27,6 @@ namespace FredCK.FCKeditorV2
         {
             get { return ViewState["Height"] == null ? Unit.Pixel(200) : (Unit)ViewState["Height"]; }
             set { ViewState["Height"] = value; }
-        }
-
-        public string ToolbarSet
-        {
-            get { return (string)ViewState["ToolbarSet"] ?? "Default"; }
-            set { ViewState["ToolbarSet"] = value; }
-        }
-
-        public string BasePath
-        {
-            get { return (string)ViewState["BasePath"] ?? "/fckeditor/"; }
-            set { ViewState["BasePath"] = value; }
         }
 
         protected override void OnPreRender(System.EventArgs e)
