@@ -93,7 +93,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, 'E77', 1)", new SqlParameter("@k", related));
 
             string where = " CUST_KEY IN ('" + own + "','" + related + "','" + other + "') AND dbo.GetCustEmpRel(CUST_KEY,N'E77')> 0 ";
-            DataTable dt = new CustBLL().GetCustListByAuth(where, " top 10 ", " ORDER BY CUST_KEY");
+            DataTable dt = new CustBLL().GetCustListByAuth(where, " top 10 ", "CUST_KEY");
 
             Assert.Equal(new[] { own, related }.OrderBy(k => k), dt.Rows.Cast<DataRow>().Select(r => (string)r["CUST_KEY"]));
         }

@@ -22,7 +22,7 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
 
         public DataTable GetCustListByAuth(string strWhere, string strTop, string strSort)
         {
-            return dal.GetCustListByAuth(strWhere, strTop, strSort);
+            return dal.GetList(strWhere, strTop, strSort);
         }
 
         public string CheckCust(string custName, string empNo, bool isManager)

@@ -24,18 +24,6 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
-        /// 按条件取客户列表；strWhere/strTop/strSort 为调用方拼好的SQL片段
-        /// </summary>
-        public DataTable GetCustListByAuth(string strWhere, string strTop, string strSort)
-        {
-            // strWhere 以条件开头 (如 " CUS_NM_LINE like N'..%' ")，不是以 AND 开头
-            string sql = string.Format("SELECT {0} * FROM CUST {1} {2}", strTop, strWhere.Trim() != "" ? "WHERE " + strWhere : "", strSort);
-            DataTable dt = null;
-            database.LoadData(sql, ref dt);
-            return dt;
-        }
-
-        /// <summary>
         /// 按名称取客户编号(非管理者只查自己负责的客户)，没有时返回string.Empty
         /// </summary>
         public string CheckCust(string custName, string empNo, bool isManager)

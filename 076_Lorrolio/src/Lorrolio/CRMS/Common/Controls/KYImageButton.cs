@@ -1,30 +1,12 @@
 using System;
-using System.Web.UI;
 using System.Web.UI.WebControls;
 
 namespace Lorrolio.CRMS.Common.Controls
 {
     /// <summary>
-    /// 图片按钮：未设置 AlternateText 时显示语言键 Lankey 对应的多语言文字
+    /// 图片按钮
     /// </summary>
     public class KYImageButton : ImageButton
     {
-        /// <summary>
-        /// 语言键
-        /// </summary>
-        public string Lankey
-        {
-            get { return (string)ViewState["Lankey"] ?? string.Empty; }
-            set { ViewState["Lankey"] = value; }
-        }
-
-        protected override void Render(HtmlTextWriter writer)
-        {
-            if (AlternateText.Length == 0 && Lankey.Length > 0)
-            {
-                AlternateText = MutiLanguageHelper.GetMutillanguage(Lankey);
-            }
-            base.Render(writer);
-        }
     }
 }

@@ -5,19 +5,10 @@ using System.Web.UI.WebControls;
 namespace Lorrolio.CRMS.Common.Controls
 {
     /// <summary>
-    /// 验证控件：未设置 Text 时显示警告图片，提示为 ErrTip 或语言键 Lankey 对应的多语言文字
+    /// 验证控件：未设置 Text 时显示警告图片，提示为 ErrTip
     /// </summary>
     public class KYRegularExpressionValidator : RegularExpressionValidator
     {
-        /// <summary>
-        /// 语言键
-        /// </summary>
-        public string Lankey
-        {
-            get { return (string)ViewState["Lankey"] ?? string.Empty; }
-            set { ViewState["Lankey"] = value; }
-        }
-
         /// <summary>
         /// 错误提示
         /// </summary>
@@ -29,7 +20,7 @@ namespace Lorrolio.CRMS.Common.Controls
 
         protected override void Render(HtmlTextWriter writer)
         {
-            KYValidatorText.Apply(this, ErrTip, Lankey);
+            KYValidatorText.Apply(this, ErrTip);
             base.Render(writer);
         }
     }

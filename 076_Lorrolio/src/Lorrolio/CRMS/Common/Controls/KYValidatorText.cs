@@ -5,22 +5,13 @@ using System.Web.UI.WebControls;
 namespace Lorrolio.CRMS.Common.Controls
 {
     /// <summary>
-    /// 验证控件的提示：未设置 Text 时显示警告图片，提示文字取 ErrTip，否则取语言键的多语言文字
+    /// 验证控件的提示：未设置 Text 时显示警告图片，提示文字取 ErrTip
     /// </summary>
     internal static class KYValidatorText
     {
-        internal static void Apply(BaseValidator validator, string errTip, string languageKey)
+        internal static void Apply(BaseValidator validator, string tip)
         {
-            if (validator.Text.Length > 0)
-            {
-                return;
-            }
-            string tip = errTip;
-            if (string.IsNullOrEmpty(tip) && !string.IsNullOrEmpty(languageKey))
-            {
-                tip = MutiLanguageHelper.GetMutillanguage(languageKey);
-            }
-            if (string.IsNullOrEmpty(tip))
+            if (validator.Text.Length > 0 || string.IsNullOrEmpty(tip))
             {
                 return;
             }
