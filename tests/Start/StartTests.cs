@@ -258,5 +258,24 @@ namespace Lorrolio.CRMS.Tests.Start
                 Assert.Contains(Lang("HandingEvent_Appointment") + "&nbsp;Cust-" + key, client.Html);
             }
         }
+
+        [Fact]
+        public void HomePageStyle2_TheSalesGoalPageNeedsAHigherEdition_UnregisteredStaysOnTodayErrand()
+        {
+            SqlHelper db = SqlHelper.GetInstance();
+            db.ExecuteNonquery("UPDATE EMPLOYEE SET EMP_HOMEPAGE_STYLE_CD = 2 WHERE EMP_EMP_NO = N'1'");
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    Assert.Contains("src=\"TodayErrand.aspx\"", client.Html);
+                    Assert.DoesNotContain("src=\"SalesGoalErrand.aspx\"", client.Html);
+                }
+            }
+            finally
+            {
+                db.ExecuteNonquery("UPDATE EMPLOYEE SET EMP_HOMEPAGE_STYLE_CD = 1 WHERE EMP_EMP_NO = N'1'");
+            }
+        }
     }
 }
