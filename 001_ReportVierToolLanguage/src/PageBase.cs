@@ -301,6 +301,14 @@ public class PageBase : System.Web.UI.Page
         return res;
     }
 
+    /// <summary>
+    /// 取得资源字串 (Common.Resources.ResourceText)
+    /// </summary>
+    protected string GetMessageByKey(string key)
+    {
+        return Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key);
+    }
+
     protected string GetMutillanguage(string key, int lcid)
     {
         string res = "";
@@ -917,6 +925,25 @@ public class PageBase : System.Web.UI.Page
             return Authorization.Validate(UserInfo.USER_ID, function, oper);
         }
         return false;
+    }
+
+    /// <summary>
+    /// 用户是否可查看该功能 (旧的功能码 Common.Function)
+    /// </summary>
+    public bool Display(Lorrolio.CRMS.Common.Function function)
+    {
+        return UserInfo != null && Authorization.Validate(UserInfo.USER_ID, function, Lorrolio.CRMS.Common.Operate.Read);
+    }
+
+    /// <summary>
+    /// 权限验证 (旧的功能码 Common.Function)：不可查看该功能时抛出异常
+    /// </summary>
+    public void AuthorizationReview(Lorrolio.CRMS.Common.Function function)
+    {
+        if (!Display(function))
+        {
+            throw new System.Exception(GetMutillanguage("COMMON_Not_Right_Opertation"));
+        }
     }
 
     #endregion

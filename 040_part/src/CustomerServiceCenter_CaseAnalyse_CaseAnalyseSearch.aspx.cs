@@ -43,7 +43,7 @@ public class CustomerServiceCenter_CaseAnalyse_CaseAnalyseSearch : PageBase
     {
         if (!Page.IsPostBack)
         {
-            CheckResult checkresult = base.AuthorizationReview(Function.CommentAndComplaintAnalyse);
+            base.AuthorizationReview(Function.CommentAndComplaintAnalyse);
             // A first load drops any result set left from an earlier visit in the same session, so
             // the pager never pages stale rows.
             if (Cache[this.Session.SessionID + "Search"] != null)
@@ -237,16 +237,17 @@ public class CustomerServiceCenter_CaseAnalyse_CaseAnalyseSearch : PageBase
     {
         // Menu values map to SetDataSource arguments: "0" is a complaint search by product
         // ("1","2"), "1" is a complaint search by employee ("2","2"), and "2" is an enquiry search
-        // ("3","1").
-        if (menuType.SelectedValue == "0")
+        // ("3","1"). Read through SelectedItem: under Mono, SelectedValue stays empty after a
+        // postback until SelectedItem has been read.
+        if (menuType.SelectedItem.Value == "0")
         {
             SetDataSource("1", "2");
         }
-        if (menuType.SelectedValue == "1")
+        if (menuType.SelectedItem.Value == "1")
         {
             SetDataSource("2", "2");
         }
-        if (menuType.SelectedValue == "2")
+        if (menuType.SelectedItem.Value == "2")
         {
             SetDataSource("3", "1");
         }

@@ -104,5 +104,7 @@ namespace Lorrolio.CRMS.Common
         F_ContractManage = XSHT,
         F_OrderInterface = DD,
         F_SalesCost = XSFY,
+        // The names the customer-service screens of 040 and 014 use.
+        CommentAndComplaintAnalyse = FWALFX,
 	}
 }

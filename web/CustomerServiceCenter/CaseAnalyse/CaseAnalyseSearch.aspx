@@ -1,0 +1,56 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_CaseAnalyse_CaseAnalyseSearch" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>案件分析</title>
+</head>
+<body>
+    <form id="Form1" runat="server">
+        <asp:Menu ID="menuType" runat="server" Orientation="Horizontal" OnMenuItemClick="Menu1_MenuItemClick">
+            <Items>
+                <asp:MenuItem Text="产品" Value="0" />
+                <asp:MenuItem Text="被投诉人" Value="1" />
+                <asp:MenuItem Text="客户咨询" Value="2" />
+            </Items>
+        </asp:Menu>
+        <asp:MultiView ID="mvType" runat="server">
+            <asp:View ID="viewPro" runat="server">
+                <asp:TextBox ID="txtProduct" runat="server" ReadOnly="true" />
+                <asp:HiddenField ID="hfProductID" runat="server" />
+                <asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProduct_Click" />
+                <asp:TextBox ID="txtContent" runat="server" />
+                <asp:Button ID="btnClear" runat="server" Text="清空" OnClick="btnClear_Click" />
+            </asp:View>
+            <asp:View ID="viewEmp" runat="server">
+                <asp:TextBox ID="txtEmpName" runat="server" ReadOnly="true" />
+                <asp:HiddenField ID="hfempID" runat="server" />
+                <asp:ImageButton ID="imgSelectEmp" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmp_Click" />
+                <asp:TextBox ID="txtComContent" runat="server" />
+                <asp:Button ID="btnCancelEMp" runat="server" Text="清空" OnClick="btnCancelEMp_Click" />
+            </asp:View>
+            <asp:View ID="viewQue" runat="server">
+                <asp:DropDownList ID="ddlType" runat="server" />
+                <asp:TextBox ID="txtConContext" runat="server" />
+            </asp:View>
+        </asp:MultiView>
+        <asp:TextBox ID="txtBegDate" runat="server" />
+        <asp:TextBox ID="txtEndDate" runat="server" />
+        <asp:CompareValidator ID="valcDate" runat="server" ControlToValidate="txtEndDate" ControlToCompare="txtBegDate"
+            Operator="GreaterThanEqual" Type="Date" Text="*" />
+        <asp:Button ID="btnconSearch" runat="server" Text="查询" OnClick="btnconSearch_Click" />
+        <asp:Button ID="btnconClear" runat="server" Text="清空" CausesValidation="false" OnClick="btnconClear_Click" />
+        <asp:GridView ID="gvPro" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:BoundField DataField="objNo" />
+                <asp:BoundField DataField="ObjName" />
+                <asp:BoundField DataField="Content" />
+                <asp:BoundField DataField="CreateDate" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerItem" runat="server" PageSize="10" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
+    </form>
+</body>
+</html>
