@@ -94,7 +94,7 @@ public partial class CustomerServiceCenter_Communication_CommunicationDetail : P
 
             Session["CUSTOMER"] = null;
             
-            ddlOfferMeth.SelectedValue = dr["CCMM_ISFOLLOWUP"].ToString();
+            ddlOfferMeth.SelectedIndex = ddlOfferMeth.Items.IndexOf(ddlOfferMeth.Items.FindByText(dr["CCMM_METHOD_CD"].ToString()));
             if (dr["CCMM_ISFOLLOWUP"].ToString() == "是")
             {
                 this.chkIsFollowup.Checked = true;

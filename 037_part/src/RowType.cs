@@ -47,5 +47,8 @@ public enum RowType
     /// <summary>
     /// 四列布局
     /// </summary>
-    FourRow = 4
+    FourRow = 4,
+
+    // The name 014's CommunicationDetail uses: the four edit fields side by side in one row.
+    Horizontal = FourRow
 }

@@ -106,5 +106,6 @@ namespace Lorrolio.CRMS.Common
         F_SalesCost = XSFY,
         // The names the customer-service screens of 040 and 014 use.
         CommentAndComplaintAnalyse = FWALFX,
+        CUST_COMMUNICATION = KHGT,
 	}
 }

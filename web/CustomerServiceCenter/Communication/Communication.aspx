@@ -1,0 +1,90 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Communication_Communication" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>客户沟通</title>
+    <script type="text/javascript">
+        function showChecked(header) {
+            var boxes = document.getElementsByTagName("input");
+            for (var i = 0; i < boxes.length; i++) {
+                if (boxes[i].type == "checkbox" && boxes[i] != header && !boxes[i].disabled) boxes[i].checked = header.checked;
+            }
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
+                <td>沟通方式</td><td><asp:DropDownList ID="ddlMethod" runat="server" /></td>
+                <td>是否期望联系</td>
+                <td>
+                    <asp:DropDownList ID="ddlRequestAnswer" runat="server">
+                        <asp:ListItem Value="" Text="" />
+                        <asp:ListItem Value="1" Text="是" />
+                        <asp:ListItem Value="0" Text="否" />
+                    </asp:DropDownList>
+                </td>
+            </tr>
+            <tr>
+                <td>沟通开始时间</td><td><asp:TextBox ID="txtRequestStartDate" runat="server" /></td>
+                <td>沟通结束时间</td><td><asp:TextBox ID="txtRequestEndDate" runat="server" /></td>
+                <td>创建人</td>
+                <td>
+                    <asp:TextBox ID="txtCreatedBy" runat="server" />
+                    <asp:HiddenField ID="hfCreatedBy" runat="server" />
+                    <asp:ImageButton ID="ibtnSearchCreatedby" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearchCreatedby_Click" />
+                </td>
+            </tr>
+            <tr>
+                <td>沟通内容</td><td><asp:TextBox ID="txtContent" runat="server" /></td>
+                <td>沟通结果</td><td><asp:TextBox ID="txtResult" runat="server" /></td>
+            </tr>
+        </table>
+        <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
+        <asp:Button ID="btnClear" runat="server" Text="清空" OnClick="btnClear_Click" />
+        <asp:Button ID="btnNew" runat="server" Text="新建客户沟通" OnClick="btnNew_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnPostBask" runat="server" style="display:none" />
+        <asp:GridView ID="gvList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvList_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <HeaderTemplate><asp:CheckBox ID="chkHeader" runat="server" /></HeaderTemplate>
+                    <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:LinkButton ID="lbtnKey" runat="server" Text='<%# Eval("CCMM_KEY") %>' /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="客户名称">
+                    <ItemTemplate>
+                        <asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' />
+                        <asp:Label ID="lblCustKey" runat="server" Visible="false" Text='<%# Eval("CCMM_CUST_KEY") %>' />
+                        <asp:Label ID="lblCustType" runat="server" Visible="false" Text='<%# Eval("CUS_TYP_CD") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="沟通方式" DataField="CCMM_METHOD_CD" />
+                <asp:BoundField HeaderText="是否期望联系" DataField="CCMM_ISFOLLOWUP" />
+                <asp:BoundField DataField="CCMM_CREATE_DT" />
+                <asp:TemplateField HeaderText="创建人">
+                    <ItemTemplate>
+                        <%# Eval("EMP_NAME") %>
+                        <asp:Label ID="lblCreateby" runat="server" Visible="false" Text='<%# Eval("CCMM_CREATE_BY") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="沟通内容" DataField="CCMM_CONTENT" />
+                <asp:BoundField HeaderText="沟通结果" DataField="CCMM_RESULT" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
+        <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
+    </form>
+</body>
+</html>

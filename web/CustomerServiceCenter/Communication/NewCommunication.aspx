@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Communication_NewCommunication" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>客户沟通信息</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>客户名称</td>
+                <td>
+                    <asp:TextBox ID="txtCustName" runat="server" ReadOnly="true" />
+                    <asp:HiddenField ID="hfCustKey" runat="server" />
+                    <asp:ImageButton ID="imgSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" />
+                </td>
+            </tr>
+            <tr><td></td><td><asp:TextBox ID="txtCustAddr" runat="server" ReadOnly="true" /></td></tr>
+            <tr>
+                <td></td>
+                <td>
+                    <asp:DropDownList ID="ddlCustContactman" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustContactman_SelectedIndexChanged" />
+                    <asp:TextBox ID="txtContactmanPhone" runat="server" ReadOnly="true" />
+                </td>
+            </tr>
+            <tr><td>沟通方式</td><td><asp:DropDownList ID="ddlOfferMeth" runat="server" /></td></tr>
+            <tr><td>是否期望联系</td><td><asp:CheckBox ID="chkIsFollowup" runat="server" /></td></tr>
+            <tr><td>沟通内容</td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td>沟通结果</td><td><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine" /></td></tr>
+        </table>
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+    </form>
+</body>
+</html>
