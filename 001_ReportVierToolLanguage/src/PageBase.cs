@@ -928,15 +928,15 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
-    /// 用户是否可查看该功能 (旧的功能码 Common.Function)
+    /// 用户是否可查询该功能 (旧的功能码 Common.Function)
     /// </summary>
     public bool Display(Lorrolio.CRMS.Common.Function function)
     {
-        return UserInfo != null && Authorization.Validate(UserInfo.USER_ID, function, Lorrolio.CRMS.Common.Operate.Read);
+        return UserInfo != null && Authorization.Validate(UserInfo.USER_ID, function, Lorrolio.CRMS.Common.Operate.Search);
     }
 
     /// <summary>
-    /// 权限验证 (旧的功能码 Common.Function)：不可查看该功能时抛出异常
+    /// 权限验证 (旧的功能码 Common.Function)：不可查询该功能时抛出异常
     /// </summary>
     public void AuthorizationReview(Lorrolio.CRMS.Common.Function function)
     {
