@@ -359,6 +359,14 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 調用客戶端對話窗函數，顯示資源字串 (Common.Resources.ResourceText)
+    /// </summary>
+    public void DisplayClientMessageByKey(string key)
+    {
+        DisplayClientMessage(GetMessageByKey(key));
+    }
+
+    /// <summary>
     /// 調用客戶端對話窗函數顯示錯誤信息
     /// </summary>
     /// <param name="message"></param>

@@ -9,9 +9,9 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 
 using Lorrolio.CRMS.Entities.MarketAnalysis;
-using Lorrolio.CRMS.BLL.SalesAnalysis;
+
 using Lorrolio.CRMS.BLL.CustomerServiceCenter;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL;
@@ -347,7 +347,7 @@ public partial class CustomerServiceCenter_Complain_Complain : PageBase
                         if (Authorization.Validate(UserInfo.UserID, Function.ComplaintManagement_ComplaintManage, Operate.Save))
                         {
                             imgbtn.Enabled = true;
-                            this.ShowModalDialog2(imgbtn, "投诉编辑", string.Format("CustomerServiceCenter/Complain/NewComplain.aspx?Action=EDIT&CMPNO={0}", Convert.ToString (dr["CCMP_CCMP_NO"])), 480, 560, true);
+                            ShowModalDialog2(imgbtn, "投诉编辑", string.Format("CustomerServiceCenter/Complain/NewComplain.aspx?Action=EDIT&CMPNO={0}", Convert.ToString (dr["CCMP_CCMP_NO"])), 480, 560, true);
 
                         }
                         else

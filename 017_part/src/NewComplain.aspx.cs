@@ -15,7 +15,6 @@ using Lorrolio.CRMS.Entities.CustomerServiceCenter;
 using Lorrolio.CRMS.Entities.CustomerData;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
-using Lorrolio.CRMS.BLL.CustomerData;
 using Lorrolio.CRMS.BLL.MarketAnalysis.Product;
 using Lorrolio.CRMS.Entities.MarketAnalysis;
 using Lorrolio.CRMS.BLL.Studio;

@@ -29,7 +29,7 @@ public partial class CustomerServiceCenter_Usercontrols_ComplainDetail : UserCon
             // complaint data is loaded.
             if (!Authorization.Validate(this.UserInfo.UserID, Function.MODULE_CUST_CONSULT_MNTN, Operate.READ))
             {
-                DisplayClientMessage(Resources.ResourceManager.Resource.GetString("SYSTEM_PERMISSION_HAVENOT"));
+                DisplayClientMessage(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString("SYSTEM_PERMISSION_HAVENOT"));
                 return;
             }
             // The complaint key comes from the CMPNO query value, which DataBindEdit also reads.
@@ -46,7 +46,7 @@ public partial class CustomerServiceCenter_Usercontrols_ComplainDetail : UserCon
     protected void LoadSavedConsu(string cmpKey)
     {
         CustComplaintData ccd;
-        CustComplaint cc = new CustComplaint("ETS");
+        CustComplaint cc = new CustComplaint();
         ccd = cc.GetModel(cmpKey);
         // With no matching complaint row every label stays empty, but DataBindEdit still runs
         // afterwards.
@@ -66,10 +66,10 @@ public partial class CustomerServiceCenter_Usercontrols_ComplainDetail : UserCon
         {
         }
 
-        LinkMan lm = new LinkMan("ETS");
+        LinkMan lm = new LinkMan();
         LinkManData lmd = lm.GetModel(ccd.CcmpCcmKey);
 
-        Customer cust = new Customer("ETS");
+        Customer cust = new Customer();
         CustData cd = cust.SearchCustomerByKey(ccd.CcmpCustKey);
 
         lblCustName.Text = cd.CusNmLine;
@@ -85,14 +85,14 @@ public partial class CustomerServiceCenter_Usercontrols_ComplainDetail : UserCon
         lblType.Text = codeDesc.GetCodeDescrName("CCMP_COMP_TYPE_CD", Convert.ToString(ccd.CcmpTypeCd));
         lblUrgenceType.Text = codeDesc.GetCodeDescrName("CCN_EMER_CD", ccd.CcmpEmerCd.ToString());
 
-        CustComplaintsObject cco = new CustComplaintsObject("ETS");
+        CustComplaintsObject cco = new CustComplaintsObject();
         lblObject.Text = cco.GetCompObjectName(ccd.CcmpCcmpNo);
 
         txtcontent.Text = ccd.CcmpContent;
         txtComments.Text = ccd.CcmpCustComments;
 
 
-        Employee emp = new Employee(this.UserInfo.ConnectionString);
+        Employee emp = new Employee();
         string font1;
         string font2;
         EmployeeData empData;
@@ -114,7 +114,7 @@ public partial class CustomerServiceCenter_Usercontrols_ComplainDetail : UserCon
         }
         else
         {
-            CustDealService cds = new CustDealService("ETS");
+            CustDealService cds = new CustDealService();
             // "2" selects the deal-service record for this complaint number, and its content is
             // shown only when a row exists.
             CustDealServiceData cdsd = cds.GetModel("2", ccd.CcmpCcmpNo);

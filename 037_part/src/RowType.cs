@@ -50,5 +50,10 @@ public enum RowType
     FourRow = 4,
 
     // The name 014's CommunicationDetail uses: the four edit fields side by side in one row.
-    Horizontal = FourRow
+    Horizontal = FourRow,
+
+    // The names 017's NewComplain and 028's detail controls use.
+    Edit = TwoRow,
+    ServerDataBase = TwoRow,
+    PropertyGrid = TwoRow
 }

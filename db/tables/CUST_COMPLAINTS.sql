@@ -17,5 +17,6 @@ CREATE TABLE CUST_COMPLAINTS (
     CCMP_DEFAULT       nvarchar(50)   NULL,
     CCMP_CREATE_BY     nvarchar(20)   NULL,
     CCMP_CREATE_DT     datetime       NOT NULL DEFAULT GETDATE(),
+    CCMP_LST_MAINT_BY  nvarchar(20)   NULL,
     CCMP_LST_MAINT_DT  datetime       NULL
 )

@@ -20,7 +20,11 @@ namespace Lorrolio.CRMS.BLL.CustomerServiceCenter
        /// <summary>
         /// 完结
        /// </summary>
-        Finished = 3 
+        Finished = 3,
+        // The names 017's NewComplain uses: saved only, handed to an employee, handled at once.
+        Todo = NewRequest,
+        NoDeal = HasSubmit,
+        Processed = Finished
     }
      
 }

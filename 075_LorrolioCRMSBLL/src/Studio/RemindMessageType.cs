@@ -33,7 +33,9 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// <summary>
         /// 循环告警
         /// </summary>
-        CircleAlertMessage
+        CircleAlertMessage,
+        // The name 017's NewComplain uses for the reminder to the employee a complaint is handed to.
+        CustomerService = ServiceProcess
          
     }
 }

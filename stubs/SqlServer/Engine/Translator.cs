@@ -280,7 +280,7 @@ namespace SqlServerStandIn.Engine
             switch (name)
             {
                 case "getdate": return "LOCALTIMESTAMP(3)";
-                case "isnull": return "COALESCE(" + A(0) + ", " + A(1) + ")";
+                case "isnull": return "COALESCE(" + A(0) + ", " + (IsString(a[0]) && !IsString(a[1]) ? T(1) : A(1)) + ")";   // the first argument's type
                 case "len": return "length(rtrim(" + T(0) + "))";
                 case "charindex": return a.Count > 2 ? "tsql_charindex(" + C(0) + ", " + C(1) + ", " + A(2) + ")" : "strpos(" + C(1) + ", " + C(0) + ")";
                 case "substring": return "substr(" + T(0) + ", " + A(1) + ", " + A(2) + ")";

@@ -107,5 +107,11 @@ namespace Lorrolio.CRMS.Common
         // The names the customer-service screens of 040 and 014 use.
         CommentAndComplaintAnalyse = FWALFX,
         CUST_COMMUNICATION = KHGT,
+        // The names the complaint screens of 017 and the detail controls of 028 use.
+        ComplaintManagement_ComplaintManage = KYTS,
+        Custom_ServiceCenter = KYTS,
+        MODULE_CUST_CONSULT_MNTN = KYZX,
+        CUST_CONSULTATION = KYZX,
+        AdminiSafeSetting_Security_ViewOfficerCustomer = CKQBZl,
 	}
 }

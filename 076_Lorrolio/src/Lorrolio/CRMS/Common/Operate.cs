@@ -23,6 +23,11 @@ namespace Lorrolio.CRMS.Common
         O_Query=Search,
         // The names 014's communication screens use.
         Insert=Create,
-        Query=Search
+        Query=Search,
+        // The names 017's complaint screens and 028's detail controls use.
+        View=Read,
+        READ=Read,
+        Save=Update,
+        Write=Create
 	}
 }

@@ -1,0 +1,101 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Complain_Complain" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>投诉管理</title>
+    <script type="text/javascript">
+        function DisplayControl(id, hiddenId) {
+            var row = document.getElementById(id), flag = document.getElementById(hiddenId);
+            var show = flag.value != "1";
+            row.style.display = show ? "" : "none";
+            flag.value = show ? "1" : "0";
+        }
+        function OnDelete(confirmText, warnText) {
+            var boxes = document.getElementsByTagName("input"), any = false;
+            for (var i = 0; i < boxes.length; i++) if (boxes[i].type == "checkbox" && boxes[i].checked) any = true;
+            if (!any) { alert(warnText); event.returnValue = false; return false; }
+            if (!confirm(confirmText)) { event.returnValue = false; return false; }
+            return true;
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
+                <td>投诉类型</td><td><asp:DropDownList ID="ddlCompType" runat="server" /></td>
+                <td>投诉开始时间</td><td><asp:TextBox ID="txtStartTime" runat="server" /></td>
+                <td>投诉结束时间</td>
+                <td>
+                    <asp:TextBox ID="txtEndTime" runat="server" />
+                    <asp:CompareValidator ID="cbDate" runat="server" ControlToValidate="txtEndTime" ControlToCompare="txtStartTime" Operator="GreaterThanEqual" Type="Date" EnableClientScript="false" />
+                </td>
+            </tr>
+            <tr>
+                <td>请求处理</td>
+                <td>
+                    <asp:DropDownList ID="ddlIsRequest" runat="server">
+                        <asp:ListItem Value="2" Text="" />
+                        <asp:ListItem Value="1" Text="是" />
+                        <asp:ListItem Value="0" Text="否" />
+                    </asp:DropDownList>
+                </td>
+                <td>是否已处理</td>
+                <td>
+                    <asp:DropDownList ID="ddlIsDeal" runat="server">
+                        <asp:ListItem Value="2" Text="" />
+                        <asp:ListItem Value="1" Text="是" />
+                        <asp:ListItem Value="0" Text="否" />
+                    </asp:DropDownList>
+                </td>
+                <td>紧急程度</td><td><asp:DropDownList ID="ddlUrgencyType" runat="server" /></td>
+                <td>投诉状态</td><td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
+            </tr>
+            <tr id="moreCondition" runat="server" style="display:none">
+                <td>处理人</td>
+                <td><asp:TextBox ID="txtProcesser" runat="server" /><asp:ImageButton ID="imgProcesser" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" /></td>
+                <td>创建人</td>
+                <td><asp:TextBox ID="txtCreater" runat="server" /><asp:ImageButton ID="imgCreater" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" /></td>
+                <td id="opsti" runat="server">被投诉产品</td>
+                <td><asp:TextBox ID="txtProduct" runat="server" /><asp:HiddenField ID="hfProductID" runat="server" /><asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProduct_Click" /></td>
+                <td>被投诉人</td>
+                <td><asp:TextBox ID="txtCompPerson" runat="server" /><asp:ImageButton ID="imgPerson" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" /></td>
+            </tr>
+        </table>
+        <asp:HiddenField ID="hfMoreCondition" runat="server" Value="0" />
+        <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
+        <asp:Button ID="btnPostBask" runat="server" style="display:none" OnClick="btnPostBask_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="Button1_Click" />
+        <asp:Button ID="btnClear" runat="server" Text="清空" OnClick="btnClear_Click" />
+        <asp:Button ID="btnMoreCondition" runat="server" Text="更多条件" />
+        <asp:GridView ID="grList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grList_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:CheckBox ID="cbItem" runat="server" /><asp:Label ID="lblNO" runat="server" Visible="false" Text='<%# Eval("CCMP_CCMP_NO") %>' /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="imgEdit_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="投诉编号" DataField="CCMP_CCMP_NO" />
+                <asp:TemplateField HeaderText="客户名称">
+                    <ItemTemplate><%# Eval("CUS_NM_LINE") %></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="投诉类型" DataField="CCMP_TYPE_CD_DESCR" />
+                <asp:BoundField HeaderText="被投诉人" DataField="OBJECT_NAME" />
+                <asp:BoundField HeaderText="紧急程度" DataField="CCN_EMER_CD_DESCR" />
+                <asp:BoundField HeaderText="请求处理" DataField="NEED_REQUEST" />
+                <asp:BoundField HeaderText="是否已处理" DataField="HAS_DEAL" />
+                <asp:BoundField HeaderText="投诉开始时间" DataField="CCMP_CREATE_DT" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
+        <asp:Button ID="btnNew" runat="server" Text="新建客户投诉" />
+        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="Button3_Click" />
+        <input id="btnPrint" type="button" runat="server" value="打印" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,66 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Complain_NewComplain" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>新建客户投诉</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td>服务编号</td><td><asp:TextBox ID="txtServiceNo" runat="server" /></td></tr>
+            <tr>
+                <td>客户名称</td>
+                <td>
+                    <asp:TextBox ID="txtCustName" runat="server" />
+                    <asp:HiddenField ID="hfCustKey" runat="server" />
+                    <asp:ImageButton ID="imgSelectCust" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" />
+                </td>
+            </tr>
+            <tr><td>联系人</td><td><asp:DropDownList ID="ddlContact" runat="server" /></td></tr>
+            <tr><td>联系电话</td><td><asp:TextBox ID="txtContactTel" runat="server" /></td></tr>
+            <tr><td>联系地址</td><td><asp:TextBox ID="txtContactAddress" runat="server" /></td></tr>
+            <tr>
+                <td>投诉对象</td>
+                <td>
+                    <asp:RadioButton ID="radlPerson" runat="server" GroupName="CompObject" Text="服务人员" />
+                    <asp:TextBox ID="txtCompEmployee" runat="server" />
+                    <asp:HiddenField ID="hfCompEmployee" runat="server" />
+                    <asp:ImageButton ID="imgCompPerson" runat="server" ImageUrl="~/images/search.gif" OnClick="imgCompEmployee_Click" />
+                    <br />
+                    <asp:RadioButton ID="radlProduct" runat="server" GroupName="CompObject" Text="产品" />
+                    <asp:TextBox ID="txtProduct" runat="server" />
+                    <asp:HiddenField ID="hfProductID" runat="server" />
+                    <asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProduct_Click" />
+                </td>
+            </tr>
+            <tr><td>紧急程度</td><td><asp:DropDownList ID="ddlUrgencyLevel" runat="server" /></td></tr>
+            <tr><td>投诉描述</td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td>客户意见</td><td><asp:TextBox ID="txtComment" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr>
+                <td>请求处理</td>
+                <td>
+                    <asp:RadioButton ID="radlProcessYes" runat="server" GroupName="Process" Text="是" />
+                    <asp:RadioButton ID="radlProcessNo" runat="server" GroupName="Process" Text="否" />
+                </td>
+            </tr>
+            <tr>
+                <td>处理人</td>
+                <td>
+                    <asp:TextBox ID="txtTo" runat="server" />
+                    <asp:HiddenField ID="hfToEmployee" runat="server" />
+                    <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmployee_Click" />
+                </td>
+            </tr>
+            <tr><td>处理结果</td><td><asp:TextBox ID="txtProcessResult" runat="server" TextMode="MultiLine" /></td></tr>
+        </table>
+        <asp:Label ID="lblMsg" runat="server" />
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnProcess" runat="server" Text="处理" OnClick="btnProcess_Click" />
+        <asp:Button ID="btnAnswer" runat="server" Text="答复" />
+        <asp:Button ID="btnVisit" runat="server" Text="回访" />
+        <uc1:EditInfo ID="EditInfo1" runat="server" />
+    </form>
+</body>
+</html>
