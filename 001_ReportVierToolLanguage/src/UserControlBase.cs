@@ -198,6 +198,14 @@ public class UserControlBase : UserControl
 
 
     /// <summary>
+    /// 弹出资源字串 (Common.Resources.ResourceText) 的提示信息
+    /// </summary>
+    public void DisplayClientMessageByKey(string key)
+    {
+        DisplayClientMessage(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key));
+    }
+
+    /// <summary>
     /// 点击按钮弹出提示信息
     /// </summary>
     /// <param name="lan_Key">多语言key</param>

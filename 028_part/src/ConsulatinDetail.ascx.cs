@@ -117,7 +117,7 @@ public partial class CustomerServiceCenter_Usercontrols_ConsulatinDetail : UserC
         {
             //处理结果
             txtProcessResult.Text = string.Empty;
-            entityEmp = bllEmp.GetEmployeeById(entityCust.CcnAnswerEmpNo, ref msg, ref empName);
+            entityEmp = bllEmp.GetEmployeeById(entityCust.CcnAnswerEmpNo, out msg, out empName);
             if (entityEmp != null && entityEmp.Tables[0].Rows.Count > 0)
             {
                 lblToEnginer.Text = entityEmp.EmpName;
@@ -146,7 +146,7 @@ public partial class CustomerServiceCenter_Usercontrols_ConsulatinDetail : UserC
             this.Page.ClientScript.RegisterStartupScript(typeof(string), "HiddenLine", "<script>showType('2');</script>");
         }
         //坐席人员姓名
-        entityEmp = bllEmp.GetEmployeeById(entityCust.CcnCreateBy, ref msg, ref empName);
+        entityEmp = bllEmp.GetEmployeeById(entityCust.CcnCreateBy, out msg, out empName);
         if (entityEmp != null && entityEmp.Tables[0].Rows.Count > 0)
         {
             lblAgent.Text = entityEmp.EmpName;

@@ -113,6 +113,10 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 Assert.Contains("打印机卡纸", page);
                 Assert.Contains("已更换", page);
                 Assert.Contains("showType('2')", client.Html);
+                // 028's detail control: a complaint handed over shows the employee it went to.
+                client.Get("CustomerServiceCenter/Complain/ComplainDetail.aspx?CMPNO=" + handedOver);
+                Assert.Matches("id=\"ComplainDetail1_lblToEmployee\">admin<", client.Html);
+                Assert.Contains("showType('1')", client.Html);
             }
         }
 

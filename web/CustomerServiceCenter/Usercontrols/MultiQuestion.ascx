@@ -1,0 +1,35 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Usercontrols_MultiQuestion" %>
+<asp:Panel ID="gptQue" runat="server" GroupingText="单选题">
+    <table>
+        <tr><td>序号</td><td><asp:TextBox ID="txtNo" runat="server" /></td></tr>
+        <tr><td>问题内容</td><td><asp:TextBox ID="txtQuestion" runat="server" TextMode="MultiLine" /></td></tr>
+        <tr>
+            <td>是否必答</td>
+            <td>
+                <asp:RadioButtonList ID="radlMust" runat="server" RepeatDirection="Horizontal">
+                    <asp:ListItem Value="0" Text="是" Selected="True" />
+                    <asp:ListItem Value="1" Text="否" />
+                </asp:RadioButtonList>
+            </td>
+        </tr>
+    </table>
+</asp:Panel>
+<asp:Panel ID="gptItem" runat="server" GroupingText="单选题选项">
+    <asp:GridView ID="gvItem" runat="server" AutoGenerateColumns="false" DataKeyNames="InvQustItemId"
+        OnRowDataBound="gvItem_RowDataBound" OnRowEditing="gvItem_RowEditing" OnRowCancelingEdit="gvItem_RowCancelingEdit"
+        OnRowUpdating="gvItem_RowUpdating" OnRowDeleting="gvItem_RowDeleting" OnRowDeleted="gvItem_RowDeleted">
+        <Columns>
+            <asp:TemplateField>
+                <ItemTemplate><asp:CheckBox ID="chkItem" runat="server" /></ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField HeaderText="选项" DataField="InvQustItemText" />
+            <asp:CommandField ButtonType="Image" ShowEditButton="true" EditImageUrl="~/Images/edit.png" UpdateImageUrl="~/Images/save.gif" CancelImageUrl="~/Images/cancel.gif" />
+            <asp:TemplateField>
+                <ItemTemplate>
+                    <asp:ImageButton ID="imgBtnDel" runat="server" ImageUrl="~/Images/delete.gif" OnClick="imgBtnDel_Click" />
+                </ItemTemplate>
+            </asp:TemplateField>
+        </Columns>
+    </asp:GridView>
+    <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+</asp:Panel>
