@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.BLL.CustomerServiceCenter;
+using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.CustomerServiceCenter;
 using Xunit;
 
@@ -9,14 +11,15 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 {
     /// <summary>
     /// 040's case analysis: complaints by the product or employee complained about, and enquiries
-    /// by type, filtered by content and date. The complaints and enquiries are entered through
-    /// the business classes the complaint and enquiry screens save with (those screens are not in
-    /// the build yet).
+    /// by type, filtered by content and date. The complaints are entered in 017's complaint dialog,
+    /// the enquiries through the business class the enquiry screen saves with (that screen is not
+    /// in the build yet).
     /// </summary>
     [Collection("site")]
     public class CaseAnalyseTests
     {
         private const string Url = "CustomerServiceCenter/CaseAnalyse/CaseAnalyseSearch.aspx";
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
         private readonly SiteFixture site;
 
         public CaseAnalyseTests(SiteFixture site)
@@ -29,31 +32,26 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             return "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
         }
 
-        /// <summary>A complaint against an employee (type 2), as NewComplain saves it.</summary>
-        private static string AddComplaint(string empNo, string content, DateTime created)
+        /// <summary>A customer with a contact, for the complaint dialog (the customer screens are not in the build yet).</summary>
+        private static string NewCustomer()
         {
-            CustComplaintData cmp = new CustComplaintData();
-            cmp.NewRow();
-            cmp.Index = 0;
-            cmp.CcmpCcmpNo = NewNo();
-            cmp.CcmpTypeCd = 2;
-            cmp.CcmpEmerCd = 1;
-            cmp.CcmpStatusCd = 1;
-            cmp.CcmpContent = content;
-            cmp.CcmpDealEmpNo = empNo;
-            cmp.CcmpDealDt = created;
-            cmp.CcmpCreateBy = "admin";
-            cmp.CcmpCreateDt = created;
-            cmp.CcmpVisitedFg = false;
-            new CustComplaint().Add(cmp, empNo);
-            CustComplaintsObjectData obj = new CustComplaintsObjectData();
-            obj.NewRow();
-            obj.Index = 0;
-            obj.CmoObjectType = 2;
-            obj.CmoObjectId = empNo;
-            obj.CmoCmpNo = cmp.CcmpCcmpNo;
-            new CustComplaintsObject().Add(obj);
-            return cmp.CcmpCcmpNo;
+            string key = "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD) VALUES (@k, @k, 2)", new SqlParameter("@k", key));
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG) VALUES (@k, @k, N'张三', 1)", new SqlParameter("@k", key));
+            return key;
+        }
+
+        /// <summary>A complaint against an employee (type 2), entered in 017's new-complaint dialog; one
+        /// created on another day gets that date afterwards (the dialog stamps the present).</summary>
+        private static string AddComplaint(WebFormsClient client, string custKey, string empNo, string content, DateTime created)
+        {
+            client.Get("CustomerServiceCenter/Complain/NewComplain.aspx?Action=ADD&CustKey=" + custKey);
+            string no = Regex.Match(client.Html, "value=\"(\\d+)\" name=\"txtServiceNo\"").Groups[1].Value;
+            client.Post(new Dictionary<string, string> { { "ddlContact", custKey }, { "ddlUrgencyLevel", "1" }, { "hfCompEmployee", empNo }, { "txtContent", content }, { "btnSave", "保存" } });
+            Assert.Contains("保存客户投诉成功", client.Html);
+            if (created.Date != DateTime.Today)
+                db.ExecuteNonqueryWithParam("UPDATE CUST_COMPLAINTS SET CCMP_CREATE_DT = @d WHERE CCMP_CCMP_NO = @n", new SqlParameter("@d", created), new SqlParameter("@n", no));
+            return no;
         }
 
         private static string AddConsultation(short type, string content)
@@ -80,14 +78,15 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         public void ComplaintsAgainstAnEmployeeAndEnquiriesOfATypeAreListed()
         {
             string word = "w" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string first = AddComplaint("1", word + " 服务态度差", DateTime.Now);
-            string second = AddComplaint("1", word + " 回复太慢", DateTime.Now);
-            string old = AddComplaint("1", word + " 去年的投诉", DateTime.Now.AddYears(-1));
+            string cust = NewCustomer();
             string enquiry = AddConsultation(1, word + " 产品价格");
             string otherType = AddConsultation(2, word + " 服务时间");
 
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string first = AddComplaint(client, cust, "1", word + " 服务态度差", DateTime.Now);
+                string second = AddComplaint(client, cust, "1", word + " 回复太慢", DateTime.Now);
+                string old = AddComplaint(client, cust, "1", word + " 去年的投诉", DateTime.Now.AddYears(-1));
                 // The service flow page's case-analysis link opens the screen in the main frame.
                 client.Get("CustServiceFlow.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "lbutCaseAnalyse" }, { "__EVENTARGUMENT", "" } });
@@ -117,9 +116,9 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         public void AnEndDateBeforeTheBeginDateIsMarkedAndFindsNothing()
         {
             string word = "w" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string no = AddComplaint("1", word, DateTime.Now);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string no = AddComplaint(client, NewCustomer(), "1", word, DateTime.Now);
                 client.Get(Url);
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "menuType" }, { "__EVENTARGUMENT", "1" } });
                 client.Post(new Dictionary<string, string> { { "txtComContent", word },
@@ -134,10 +133,11 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         public void ThePagerPagesTheLastSearchTenRowsAPage()
         {
             string word = "w" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            for (int i = 0; i < 11; i++)
-                AddComplaint("1", word, DateTime.Now);
+            string cust = NewCustomer();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                for (int i = 0; i < 11; i++)
+                    AddComplaint(client, cust, "1", word, DateTime.Now);
                 client.Get(Url);
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "menuType" }, { "__EVENTARGUMENT", "1" } });
                 client.Post(new Dictionary<string, string> { { "txtComContent", word }, { "btnconSearch", "查询" } });
