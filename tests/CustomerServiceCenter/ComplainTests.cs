@@ -80,6 +80,10 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             string message;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                // The service flow page's complaint link opens the list in the main frame.
+                client.Get("CustServiceFlow.aspx");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "lbtnComplain" }, { "__EVENTARGUMENT", "" } });
+                Assert.Equal(List, Regex.Match(client.Html, "loadMainPage\\('([^']*)'\\)").Groups[1].Value);
                 client.Get(List);
                 Assert.Contains("linkPath=CustomerServiceCenter/Complain/NewComplain.aspx&amp;Action=ADD", client.Html);
                 string saved = Create(client, cust, new Dictionary<string, string> { { "hfCompEmployee", "1" }, { "txtContent", "服务态度差" }, { "btnSave", "保存" } }, out message);
@@ -149,6 +153,22 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 rows = Search(client, cust, "2");
                 Assert.Single(rows);
                 Assert.Contains("|" + handled + "|", rows[0]);
+            }
+        }
+
+        [Fact]
+        public void TheListPagesTheLastSearchTenRowsAPage()
+        {
+            string cust = NewCustomer(true);
+            string message;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                for (int i = 0; i < 11; i++)
+                    Create(client, cust, new Dictionary<string, string> { { "hfCompEmployee", "1" }, { "btnSave", "保存" } }, out message);
+                Assert.Equal(10, Search(client, cust, "2").Count);
+                // Page 2 comes from the cached result, not from the filters on the form.
+                client.Post(new Dictionary<string, string> { { "txtCustName", "" }, { "__EVENTTARGET", "pagerItem" }, { "__EVENTARGUMENT", "2" } });
+                Assert.Single(Regex.Matches(client.Html, "客户" + cust));
             }
         }
 

@@ -92,7 +92,7 @@
                 <asp:BoundField HeaderText="投诉开始时间" DataField="CCMP_CREATE_DT" />
             </Columns>
         </asp:GridView>
-        <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
+        <cc1:AspNetPager ID="pagerItem" runat="server" PageSize="10" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
         <asp:Button ID="btnNew" runat="server" Text="新建客户投诉" />
         <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="Button3_Click" />
         <input id="btnPrint" type="button" runat="server" value="打印" />
