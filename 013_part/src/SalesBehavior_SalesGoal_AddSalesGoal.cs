@@ -95,9 +95,9 @@ public class SalesBehavior_SalesGoal_AddSalesGoal : PageBase, System.Web.Session
     /// <remarks>
     ///自动生成。
     ///</remarks>
-    protected new global::ASP.global_asax ApplicationInstance {
+    protected new global::ASP.Global ApplicationInstance {
         get {
-            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((global::ASP.Global)(this.Context.ApplicationInstance));
         }
     }
     #endregion
@@ -124,7 +124,7 @@ public class SalesBehavior_SalesGoal_AddSalesGoal : PageBase, System.Web.Session
         EditInfo1.EditDate = "SGO_LST_MAINT_DT";
         EditInfo1.TableName = "SALES_GOALS";
         EditInfo1.NoField = "SGO_KEY";
-        EditInfo1.RowType = Common.RowType.Edit;
+        EditInfo1.RowType = RowType.Edit;
         EditInfo1.LabelStyle = "width:100px;text-align: right;";
         EditInfo1.NoFieldValue = Request.QueryString["id"];
     }

@@ -79,7 +79,7 @@ public class SalesBehavior_SalesGoal_ShowSalesGoal : PageBase, System.Web.Sessio
         EditInfo1.EditDate = "SGO_LST_MAINT_DT";
         EditInfo1.TableName = "SALES_GOALS";
         EditInfo1.NoField = "SGO_KEY";
-        EditInfo1.RowType = Common.RowType.Edit;
+        EditInfo1.RowType = RowType.Edit;
         EditInfo1.LabelStyle = "width:80px;text-align: right;";
         EditInfo1.NoFieldValue = Request.QueryString["id"];
     }

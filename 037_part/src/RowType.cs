@@ -47,5 +47,10 @@ public enum RowType
     /// <summary>
     /// 四列布局
     /// </summary>
-    FourRow = 4
+    FourRow = 4,
+
+    /// <summary>
+    /// 编辑画面 (013, 017, 052, 059 set it): laid out as FourRow
+    /// </summary>
+    Edit = FourRow
 }

@@ -104,5 +104,7 @@ namespace Lorrolio.CRMS.Common
         F_ContractManage = XSHT,
         F_OrderInterface = DD,
         F_SalesCost = XSFY,
+        // The name the sales-goal pages (013) give the sales goal function.
+        SystemSetting_SalesGoalSetting = XSMB,
 	}
 }

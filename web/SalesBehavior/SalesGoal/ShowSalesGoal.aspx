@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_SalesGoal_ShowSalesGoal" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td id="tdTaskMan" runat="server"></td></tr>
+            <tr><td id="tdsalesType" runat="server"></td></tr>
+            <tr><td id="tdCount" runat="server"></td></tr>
+            <tr><td id="tdEffDay" runat="server"></td></tr>
+            <tr><td id="tdPeriod" runat="server"></td></tr>
+            <tr><td id="tdTotalMoney" runat="server"></td></tr>
+        </table>
+        <uc1:EditInfo ID="EditInfo1" runat="server" />
+        <asp:Button ID="btnCancel" runat="server" />
+        <asp:Label ID="lblMsg" runat="server" />
+    </form>
+</body>
+</html>
