@@ -1,6 +1,7 @@
 -- 销售机会 (OpportunityBL, 首页)：SRF_STATUS 0 进行中
 CREATE TABLE SALES_REFERRL (
     SRF_KEY            nvarchar(20)   NOT NULL PRIMARY KEY,
+    SRF_NO             nvarchar(18)   NULL,
     SRF_SUBJECT        nvarchar(200)  NOT NULL,
     SRF_CUST_KEY       nvarchar(20)   NULL,
     SRF_EMP_NO         nvarchar(20)   NULL,

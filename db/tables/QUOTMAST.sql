@@ -1,0 +1,26 @@
+-- 报价单主表 (旧版 QuotationDA、QuotmastData；010 PrintQuot)
+CREATE TABLE QUOTMAST (
+    QUOT_NO             nvarchar(50)   NOT NULL PRIMARY KEY,
+    QUOT_CUST_KEY       nvarchar(18)   NULL,
+    QUOT_CUST_NAME      nvarchar(50)   NULL,
+    QUOT_ADDR           nvarchar(60)   NULL,
+    QUOT_STATE          nvarchar(50)   NULL,
+    QUOT_CITY           nvarchar(50)   NULL,
+    QUOT_ZIP            nvarchar(10)   NULL,
+    QUOT_PHONE          nvarchar(20)   NULL,
+    QUOT_CREATE_BY      nvarchar(18)   NULL,
+    QUOT_CREATE_DT      datetime       NULL,
+    QUOT_LST_MAINT_BY   nvarchar(18)   NULL,
+    QUOT_LST_MAINT_DT   datetime       NULL,
+    QUOT_TOTAL          money          NULL,
+    QUOT_CHECKER        nvarchar(18)   NULL,
+    QUOT_CHECKED        smallint       NULL,
+    QUOT_AUDI           nvarchar(18)   NULL,
+    QUOT_DSCN_RATE      smallint       NULL,
+    QUOT_SALES_TAX_AMT  money          NULL,
+    QUOT_COST_AMT       money          NULL,
+    QUOT_CHECK_MEMO     nvarchar(500)  NULL,
+    QUOT_AUDI_MEMO      nvarchar(500)  NULL,
+    QUOT_REMARK         nvarchar(500)  NULL,
+    QUOT_DEFAULT        nvarchar(50)   NULL
+)
