@@ -1,0 +1,36 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="UC_Query_Sales" %>
+<table>
+    <tr>
+        <td><input id="txtStartDate" type="text" runat="server" /> - <input id="txtEndDate" type="text" runat="server" /></td>
+    </tr>
+    <tr>
+        <td><asp:RadioButtonList ID="radInterval" runat="server" RepeatDirection="Horizontal">
+            <asp:ListItem Value="Week" />
+            <asp:ListItem Value="Month" Selected="True" />
+            <asp:ListItem Value="Quarter" />
+            <asp:ListItem Value="Year" />
+        </asp:RadioButtonList></td>
+    </tr>
+    <tr>
+        <td><asp:RadioButton ID="radCustAll" runat="server" GroupName="Cust" Checked="true" />
+            <asp:RadioButton ID="radCustGroup" runat="server" GroupName="Cust" /></td>
+    </tr>
+    <tr id="trCustAll" runat="server">
+        <td></td>
+    </tr>
+    <tr id="trCustGroup" runat="server" style="display:none">
+        <td>
+            <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" />
+            <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" />
+            <asp:GridView ID="gvCustGroup" runat="server" AutoGenerateColumns="false">
+                <Columns>
+                    <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSingle" runat="server" /></ItemTemplate></asp:TemplateField>
+                    <asp:BoundField DataField="custGroupName" />
+                    <asp:BoundField DataField="count" />
+                    <asp:BoundField DataField="createDate" />
+                    <asp:BoundField DataField="custGroupKey" />
+                </Columns>
+            </asp:GridView>
+        </td>
+    </tr>
+</table>

@@ -1,0 +1,19 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_Usercontrols_UC_Query_SalesEmployeeAnalyse" %>
+<table>
+    <tr>
+        <td><input id="txtStartDate" type="text" runat="server" /> - <input id="txtEndDate" type="text" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>
+            <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" />
+            <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" />
+            <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false">
+                <Columns>
+                    <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSingle" runat="server" /></ItemTemplate></asp:TemplateField>
+                    <asp:BoundField DataField="employeeKey" />
+                    <asp:BoundField DataField="employeeName" />
+                </Columns>
+            </asp:GridView>
+        </td>
+    </tr>
+</table>
