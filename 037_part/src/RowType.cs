@@ -50,5 +50,10 @@ public enum RowType
     FourRow = 4,
 
     // The name 014's CommunicationDetail uses: the four edit fields side by side in one row.
-    Horizontal = FourRow
+    Horizontal = FourRow,
+
+    /// <summary>
+    /// 编辑画面 (013, 017, 052, 059 set it): laid out as FourRow
+    /// </summary>
+    Edit = FourRow
 }

@@ -107,5 +107,7 @@ namespace Lorrolio.CRMS.Common
         // The names the customer-service screens of 040 and 014 use.
         CommentAndComplaintAnalyse = FWALFX,
         CUST_COMMUNICATION = KHGT,
+        // The name the sales-goal pages (013) give the sales goal function.
+        SystemSetting_SalesGoalSetting = XSMB,
 	}
 }

@@ -23,6 +23,8 @@ namespace Lorrolio.CRMS.Common
         O_Query=Search,
         // The names 014's communication screens use.
         Insert=Create,
-        Query=Search
+        Query=Search,
+        // The name the sales-goal pages (013) use.
+        View=Read
 	}
 }
