@@ -341,6 +341,14 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 按语言 KEY 取字串，同 GetMutillanguage
+    /// </summary>
+    public string GetMessageByKey(string key)
+    {
+        return GetMutillanguage(key);
+    }
+
+    /// <summary>
     /// 調用客戶端對話窗函數，顯示以語言為參數的錯誤信息
     /// </summary>
     /// <param name="message"></param>
@@ -898,6 +906,26 @@ public class PageBase : System.Web.UI.Page
                     System.Exception ex = new System.Exception(GetMutillanguage("COMMON_Not_Right_Opertation"));
                     throw ex;
                 }
+            }
+        }
+        else
+        {
+            throw new System.Exception();
+        }
+    }
+
+    /// <summary>
+    /// 检查权限 (旧功能码 Common.Function)，无查看权时抛错
+    /// </summary>
+    /// <param name="function"></param>
+    public void AuthorizationReview(Function function)
+    {
+        if (UserInfo != null)
+        {
+            if (!Authorization.Validate(UserInfo.USER_ID, function, Lorrolio.CRMS.Common.Operate.Read))
+            {
+                System.Exception ex = new System.Exception(GetMutillanguage("COMMON_Not_Right_Opertation"));
+                throw ex;
             }
         }
         else

@@ -198,6 +198,28 @@ public class UserControlBase : UserControl
 
 
     /// <summary>
+    /// 获取当前用户编号
+    /// </summary>
+    protected string User_ID
+    {
+        get
+        {
+            if (Session["USER_ID"] == null)
+                return string.Empty;
+            else
+                return Session["USER_ID"].ToString();
+        }
+    }
+
+    /// <summary>
+    /// 按语言 KEY 取字串，同 GetMutillanguage
+    /// </summary>
+    public string GetMessageByKey(string key)
+    {
+        return GetMutillanguage(key);
+    }
+
+    /// <summary>
     /// 点击按钮弹出提示信息
     /// </summary>
     /// <param name="lan_Key">多语言key</param>

@@ -7,8 +7,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 using Lorrolio.CRMS.BLL.CustomerResource.ContactMan;
-using Lorrolio.CRMS.Entities.CustomerResource.ContactMan;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using Lorrolio.CRMS.Entities.CustomerData;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using Lorrolio.CRMS.Common;
 
 public partial class CustomerRelation_ContactmanDetail : System.Web.UI.Page

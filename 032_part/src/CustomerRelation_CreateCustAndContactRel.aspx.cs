@@ -9,7 +9,7 @@ using System.Web.UI.HtmlControls;
 
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Entities.CustomerData;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using System.Drawing;
 
 public partial class CustomerRelation_CreateCustAndContactRel : PageBase

@@ -119,7 +119,7 @@ public partial class CustomerRelation_SearchContact : PageBase
     {
         int RecordCount = 0;
         string filter = ProcduceWhere();
-        DataSet ds = LkmBll.GetList(User_ID, filter, NewPageIndex, anpLink.PageSize, ref RecordCount);
+        DataSet ds = LkmBll.GetList(User_ID, filter, NewPageIndex, anpLink.PageSize, out RecordCount);
         anpLink.RecordCount = RecordCount;
 
         LinkManGridView1.DataSource = ds.Tables[0];

@@ -71,10 +71,10 @@ public partial class CustomerResource_Usercontrols_LinkManGridView : UserControl
                 CheckBox ch = row.FindControl("chkSelect") as CheckBox;
                 if (ch!=null && ch.Checked && ch.Enabled)
                 {
-                    HiddenField field = row.FindControl("HiddenField1") as HiddenField;
-                    if (field!=null)
+                    HiddenField @field = row.FindControl("HiddenField1") as HiddenField;
+                    if (@field!=null)
                     {
-                        rows = rows + field.Value + ",";
+                        rows = rows + @field.Value + ",";
                     }
                 }
             }

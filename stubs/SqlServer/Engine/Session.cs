@@ -17,6 +17,7 @@ namespace SqlServerStandIn.Engine
             public readonly Dictionary<string, Variable> Vars = new Dictionary<string, Variable>(StringComparer.OrdinalIgnoreCase);
             public int ReturnValue;
             public string Proc = "";
+            public readonly List<string> TempTables = new List<string>();   // #tables the procedure created: dropped at its end
         }
 
         static long _txCounter;
@@ -529,6 +530,7 @@ namespace SqlServerStandIn.Engine
                 defs.Add("PRIMARY KEY (" + Translator.Id(keys.First()) + ")");
             Pg("CREATE " + (temp ? "TEMP " : "") + "TABLE " + Translator.Id(name) + " (" + string.Join(", ", defs) + ")", t.Args);
             if (!temp) SaveColumns(name, catRows);
+            else if (f.Proc != "") f.TempTables.Add(name);
         }
 
         /// <summary>Keeps the declared T-SQL columns of a table in the catalog.</summary>
@@ -672,7 +674,11 @@ namespace SqlServerStandIn.Engine
             }
             bool noCount = _noCount;
             try { Run(body.StatementList?.Statements ?? new List<TSqlStatement>(), f, null); }
-            finally { _noCount = noCount; }
+            finally
+            {
+                _noCount = noCount;
+                foreach (var tt in f.TempTables) Pg("DROP TABLE IF EXISTS " + Translator.Id(tt), null);
+            }
             foreach (var p in body.Parameters)
                 if (p.Modifier == ParameterModifier.Output) outputs.Add(f.Vars[p.VariableName.Value]);
             return f.ReturnValue;

@@ -104,5 +104,9 @@ namespace Lorrolio.CRMS.Common
         F_ContractManage = XSHT,
         F_OrderInterface = DD,
         F_SalesCost = XSFY,
+        // The names the contact screens (026, 032, 051) use for contact management.
+        OM_CONTACTMAN_QUERY = LXRGL,
+        ContactManMaintain = LXRGL,
+        LINKMAN = LXRGL,
 	}
 }

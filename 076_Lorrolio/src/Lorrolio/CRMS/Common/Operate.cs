@@ -20,6 +20,9 @@ namespace Lorrolio.CRMS.Common
         Add=Create,
         Modify=Update,
         O_Write=Create,
-        O_Query=Search
+        O_Query=Search,
+        // The names the contact screens (026, 051) use for the change of a contact.
+        MODIFY=Update,
+        Change=Update
 	}
 }

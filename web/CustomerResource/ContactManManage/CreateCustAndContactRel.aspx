@@ -1,0 +1,37 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerRelation_CreateCustAndContactRel" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>
+                    <asp:TextBox ID="txtCustNum" runat="server"></asp:TextBox>
+                    <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
+                    <a id="hrefSearchCust" runat="server" href="#">...</a>
+                </td>
+            </tr>
+            <tr><td><asp:TextBox ID="txtDepart" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:TextBox ID="txtZhiWu" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:TextBox ID="txtLeader" runat="server"></asp:TextBox></td></tr>
+            <tr>
+                <td>
+                    <asp:RadioButtonList ID="radIsMain" runat="server" RepeatDirection="Horizontal">
+                        <asp:ListItem Value="1">是</asp:ListItem>
+                        <asp:ListItem Value="0" Selected="True">否</asp:ListItem>
+                    </asp:RadioButtonList>
+                </td>
+            </tr>
+        </table>
+        <asp:Label ID="lblMsg" runat="server"></asp:Label>
+        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
+        <asp:Button ID="btnRefresh" runat="server" />
+        <asp:ImageButton ID="btnSave" runat="server" OnClick="btnSave_Click" />
+        <asp:ImageButton ID="ImageButton1" runat="server" OnClick="ImageButton1_Click" />
+    </form>
+</body>
+</html>

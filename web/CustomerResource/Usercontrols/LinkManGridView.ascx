@@ -1,0 +1,26 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="CustomerResource_Usercontrols_LinkManGridView" %>
+<asp:GridView ID="gvLink" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvLink_RowDataBound">
+    <Columns>
+        <asp:TemplateField>
+            <ItemTemplate>
+                <asp:CheckBox ID="chkSelect" runat="server" />
+                <asp:HiddenField ID="HiddenField1" runat="server" Value='<%# Eval("CCM_KEY") %>' />
+            </ItemTemplate>
+        </asp:TemplateField>
+        <asp:TemplateField>
+            <ItemTemplate>
+                <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
+            </ItemTemplate>
+        </asp:TemplateField>
+        <asp:TemplateField>
+            <ItemTemplate>
+                <asp:Label ID="lbName" runat="server" Text='<%# Eval("CCM_NAME") %>'></asp:Label>
+            </ItemTemplate>
+        </asp:TemplateField>
+        <asp:TemplateField>
+            <ItemTemplate>
+                <asp:HyperLink ID="HyperLinkCust" runat="server"></asp:HyperLink>
+            </ItemTemplate>
+        </asp:TemplateField>
+    </Columns>
+</asp:GridView>
