@@ -47,5 +47,15 @@ public enum RowType
     /// <summary>
     /// 四列布局
     /// </summary>
-    FourRow = 4
+    FourRow = 4,
+
+    /// <summary>
+    /// 查看 (NewLinkComment)：EditInfo 按一列布局
+    /// </summary>
+    View,
+
+    /// <summary>
+    /// 可变 (AddCustomerContact)：EditInfo 按一列布局
+    /// </summary>
+    Variable
 }
