@@ -8,8 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.BLL.CustomerResource.SalesAuthorization;
-using Lorrolio.CRMS.BLL.WorkFlow;
 using Lorrolio.CRMS.BLL.CustomerResource.ContactMan;
 using Lorrolio.CRMS.Entities.CustomerData;
 using Lorrolio.CRMS.Common;
@@ -131,7 +129,7 @@ public partial class CustomerRelation_AddCustomerContact : PageBase
             eiInfo.NoField = "CCM_KEY";
             eiInfo.NoFieldValue = this.LinkManId;
             eiInfo.TableName = "CUST_CONTACTMAN";
-            eiInfo.RowType = Lorrolio.CRMS.Common.RowType.Variable;
+            eiInfo.RowType = RowType.Variable;
             eiInfo.LabelStyle = "width:80px;text-align: left;";
         }
 
@@ -445,7 +443,7 @@ public partial class CustomerRelation_AddCustomerContact : PageBase
                     DisplayClientMessage(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString("INFOR_0005"));
                     return;  //if is new linkman,then check identical value
                 }
-                if (lmBLL.AddLinkMan(ds, htHobbys, ref count))
+                if (lmBLL.AddLinkMan(ds, htHobbys, out count))
                 {
                     // The activity date is updated only after the save succeeds, using the
                     // customer id held in ViewState.

@@ -5,15 +5,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Lorrolio.CRMS.BLL.ActSchedule;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.BLL.ActSchedule.Find;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.BLL.CustomerResource.SalesAuthorization;
-using Lorrolio.CRMS.BLL.WorkFlow;
 using Lorrolio.CRMS.BLL.CustomerResource.ContactMan;
-using Lorrolio.CRMS.Entities.ActSchedule;
 
 public partial class CustomerRelation_UserComments : System.Web.UI.Page
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Net;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
@@ -35,11 +34,10 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         [Fact]
         public void NewLinkComment_SavesTheCommentCutTo255CharactersThenChangesIt()
         {
-            string contact = "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@k, N'意见人', 0, 0)",
-                new SqlParameter("@k", contact));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string contact = CustomerContactTests.SaveNew(client, CustomerContactTests.NewCustomer("意见客户"),
+                    new Dictionary<string, string> { { "txtName", "意见人" }, { "rblSex", "1" } });
                 client.Get("CustomerResource/ContactManManage/NewLinkComment.aspx?LinkManId=" + contact);
                 Assert.Contains("value=\"admin\"", client.Html);   // the writer, the user logged in
                 client.Post(Save(new string('意', 300)));

@@ -28,8 +28,8 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             return MutiLanguageHelper.GetMutillanguage(key, 2052);
         }
 
-        /// <summary>A customer with a main contact and another one; the keys are small numbers, as the
-        /// relation screen parses them.</summary>
+        /// <summary>A customer with a main contact and another one, written to the database: the relation
+        /// screen parses both keys as small numbers, which the contact screen's keys are not.</summary>
         private static int NewCustomerWithContacts(string name)
         {
             int key = random.Next(1000, 10000);
@@ -62,13 +62,21 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             return new Dictionary<string, string> { { "txtName", name }, { "btnSearch", "x" } };
         }
 
+        /// <summary>A customer with a main contact and another one, entered on the contact screen (026).</summary>
+        private static void NewContacts(WebFormsClient client, string name)
+        {
+            string custKey = CustomerContactTests.NewCustomer(name);
+            CustomerContactTests.SaveNew(client, custKey, new Dictionary<string, string> { { "txtName", name + "主" }, { "rblSex", "1" }, { "chkMasterLink", "on" } });
+            CustomerContactTests.SaveNew(client, custKey, new Dictionary<string, string> { { "txtName", name + "次" }, { "rblSex", "1" } });
+        }
+
         [Fact]
         public void SearchContact_FindsTheContactsByNameAndDeletesTheChosenOne()
         {
             string name = "联" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            NewCustomerWithContacts(name);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                NewContacts(client, name);
                 client.Get("CustomerRelation/SearchContact.aspx");
                 client.Post(Search(name));
                 Assert.Contains(name + "主", Grid(client.Html));
@@ -91,9 +99,9 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         public void SearchContact_TheMainContactIsNotDeleted()
         {
             string name = "联" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            NewCustomerWithContacts(name);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                NewContacts(client, name);
                 client.Get("CustomerRelation/SearchContact.aspx");
                 client.Post(Search(name + "主"));
                 client.Post(new Dictionary<string, string> { { "LinkManGridView1$gvLink$ctl02$chkSelect", "on" }, { "btnDelete", "x" } });

@@ -1,0 +1,80 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerRelation_AddCustomerContact" %>
+<%@ Register Src="~/CustomerRelation/ContactManComments.ascx" TagName="ContactManComments" TagPrefix="uc1" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+    <script type="text/javascript">
+        function ConfirmMessage() {
+            window.close();
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:Panel ID="pnlControls" runat="server">
+            <table>
+                <tr>
+                    <td><asp:TextBox ID="txtContactKey" runat="server"></asp:TextBox></td>
+                    <td><asp:TextBox ID="txtCustId" runat="server"></asp:TextBox></td>
+                    <td><asp:Label ID="labMainLinkMan" runat="server"></asp:Label></td>
+                </tr>
+                <tr>
+                    <td><asp:TextBox ID="txtName" runat="server"></asp:TextBox></td>
+                    <td><asp:TextBox ID="txtNickName" runat="server"></asp:TextBox></td>
+                    <td>
+                        <asp:RadioButtonList ID="rblSex" runat="server" RepeatDirection="Horizontal">
+                            <asp:ListItem Value="1" Selected="True">男</asp:ListItem>
+                            <asp:ListItem Value="0">女</asp:ListItem>
+                        </asp:RadioButtonList>
+                    </td>
+                </tr>
+                <tr>
+                    <td><asp:DropDownList ID="drpDecisionLevel" runat="server"></asp:DropDownList></td>
+                    <td><asp:CheckBox ID="chkMasterLink" runat="server" /></td>
+                    <td><asp:CheckBox ID="cbxSMSService" runat="server" /></td>
+                </tr>
+                <tr>
+                    <td><asp:TextBox ID="txtPhoneAreaId" runat="server"></asp:TextBox></td>
+                    <td><asp:TextBox ID="txtCompanyPhone" runat="server"></asp:TextBox></td>
+                    <td><asp:TextBox ID="txtPhoneExt" runat="server"></asp:TextBox></td>
+                </tr>
+                <tr>
+                    <td><asp:TextBox ID="txtEmail" runat="server"></asp:TextBox></td>
+                    <td><asp:TextBox ID="txtHomepage" runat="server"></asp:TextBox></td>
+                    <td><asp:TextBox ID="txtQQ" runat="server"></asp:TextBox></td>
+                </tr>
+                <tr>
+                    <td><asp:TextBox ID="txtMSN" runat="server"></asp:TextBox></td>
+                    <td><asp:TextBox ID="txtBirthday" runat="server"></asp:TextBox></td>
+                    <td><asp:DropDownList ID="drpMarried" runat="server"></asp:DropDownList></td>
+                </tr>
+                <tr>
+                    <td><asp:DropDownList ID="drpDegree" runat="server"></asp:DropDownList></td>
+                    <td><asp:DropDownList ID="drpHealthState" runat="server"></asp:DropDownList></td>
+                    <td><asp:TextBox ID="txtHealthDesc" runat="server"></asp:TextBox></td>
+                </tr>
+                <tr>
+                    <td><asp:TextBox ID="txtOccup" runat="server"></asp:TextBox></td>
+                    <td><asp:TextBox ID="txtAddr" runat="server"></asp:TextBox></td>
+                    <td><asp:TextBox ID="txtRemark" runat="server"></asp:TextBox></td>
+                </tr>
+            </table>
+            <asp:CheckBoxList ID="clstLife" runat="server" RepeatDirection="Horizontal"></asp:CheckBoxList>
+            <asp:CheckBoxList ID="clstCulture" runat="server" RepeatDirection="Horizontal"></asp:CheckBoxList>
+            <asp:CheckBoxList ID="clstRelax" runat="server" RepeatDirection="Horizontal"></asp:CheckBoxList>
+            <asp:CheckBoxList ID="clstSport" runat="server" RepeatDirection="Horizontal"></asp:CheckBoxList>
+            <asp:CheckBoxList ID="clstLoveOther" runat="server" RepeatDirection="Horizontal"></asp:CheckBoxList>
+        </asp:Panel>
+        <asp:Label ID="labCreateDate" runat="server" Visible="false"></asp:Label>
+        <uc1:ContactManComments ID="ContactManComments1" runat="server" />
+        <uc1:EditInfo ID="eiInfo" runat="server" />
+        <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
+        <asp:Button ID="btnUpdate" runat="server" OnClick="btnUpdate_Click" />
+        <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnReturn" runat="server" />
+    </form>
+</body>
+</html>
