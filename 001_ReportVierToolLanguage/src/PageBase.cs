@@ -301,6 +301,14 @@ public class PageBase : System.Web.UI.Page
         return res;
     }
 
+    /// <summary>
+    /// 取得资源字串 (Common.Resources.ResourceText)
+    /// </summary>
+    protected string GetMessageByKey(string key)
+    {
+        return Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key);
+    }
+
     protected string GetMutillanguage(string key, int lcid)
     {
         string res = "";
@@ -338,14 +346,6 @@ public class PageBase : System.Web.UI.Page
             res = MutiLanguageHelper.GetMutillanguageWithColon(key);
         }
         return res;
-    }
-
-    /// <summary>
-    /// 按语言 KEY 取字串，同 GetMutillanguage
-    /// </summary>
-    public string GetMessageByKey(string key)
-    {
-        return GetMutillanguage(key);
     }
 
     /// <summary>
@@ -915,26 +915,6 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
-    /// 检查权限 (旧功能码 Common.Function)，无查看权时抛错
-    /// </summary>
-    /// <param name="function"></param>
-    public void AuthorizationReview(Function function)
-    {
-        if (UserInfo != null)
-        {
-            if (!Authorization.Validate(UserInfo.USER_ID, function, Lorrolio.CRMS.Common.Operate.Read))
-            {
-                System.Exception ex = new System.Exception(GetMutillanguage("COMMON_Not_Right_Opertation"));
-                throw ex;
-            }
-        }
-        else
-        {
-            throw new System.Exception();
-        }
-    }
-
-    /// <summary>
     /// 判断客户是否具有某项权限
     /// </summary>
     /// <param name="function"></param>
@@ -945,6 +925,25 @@ public class PageBase : System.Web.UI.Page
             return Authorization.Validate(UserInfo.USER_ID, function, oper);
         }
         return false;
+    }
+
+    /// <summary>
+    /// 用户是否可查询该功能 (旧的功能码 Common.Function)
+    /// </summary>
+    public bool Display(Lorrolio.CRMS.Common.Function function)
+    {
+        return UserInfo != null && Authorization.Validate(UserInfo.USER_ID, function, Lorrolio.CRMS.Common.Operate.Search);
+    }
+
+    /// <summary>
+    /// 权限验证 (旧的功能码 Common.Function)：不可查询该功能时抛出异常
+    /// </summary>
+    public void AuthorizationReview(Lorrolio.CRMS.Common.Function function)
+    {
+        if (!Display(function))
+        {
+            throw new System.Exception(GetMutillanguage("COMMON_Not_Right_Opertation"));
+        }
     }
 
     #endregion

@@ -212,11 +212,11 @@ public class UserControlBase : UserControl
     }
 
     /// <summary>
-    /// 按语言 KEY 取字串，同 GetMutillanguage
+    /// 取得资源字串 (Common.Resources.ResourceText)，同 PageBase.GetMessageByKey
     /// </summary>
-    public string GetMessageByKey(string key)
+    protected string GetMessageByKey(string key)
     {
-        return GetMutillanguage(key);
+        return Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key);
     }
 
     /// <summary>

@@ -57,5 +57,8 @@ public enum RowType
     /// <summary>
     /// 可变 (AddCustomerContact)：EditInfo 按一列布局
     /// </summary>
-    Variable
+    Variable,
+
+    // The name 014's CommunicationDetail uses: the four edit fields side by side in one row.
+    Horizontal = FourRow
 }

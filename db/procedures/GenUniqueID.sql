@@ -1,28 +1,25 @@
--- The next key of a class (AutoIDDA.GetID): the class's prefix (AID_PER; the class itself for a class that
--- has no AUTOID row yet), the day as yyyymmdd and the day's running number in four digits,
--- e.g. '1' + '20261213' + '0001'.
-CREATE PROCEDURE GenUniqueID
+-- AutoIDDA.GetID (IDGenerator.GetID)：按 SYS_AUTOID 中 @IDClass 的配置发出下一个编号 = 前缀 + 补零到 SAI_LONG 位的序号；
+-- 序号按 (类别, 前缀) 记在 AUTOID 中，从 SAI_SINCE 开始。类别未配置时 @Result 为 NULL。
+CREATE PROCEDURE [dbo].[GenUniqueID]
     @IDClass nvarchar(20),
     @Result nvarchar(32) OUTPUT
 AS
 BEGIN
     SET NOCOUNT ON
-    DECLARE @pre nvarchar(20), @id int, @date datetime, @day nvarchar(8)
-    SET @day = CAST(YEAR(GETDATE()) * 10000 + MONTH(GETDATE()) * 100 + DAY(GETDATE()) AS nvarchar(8))
-    SELECT @pre = AID_PER, @id = CAST(AID_ID AS int), @date = AID_DATE FROM AUTOID WHERE AID_CLASS = @IDClass
-    IF @pre IS NULL
+    DECLARE @pre nvarchar(20), @since int, @long int, @type int, @id int
+    SET @Result = NULL
+    SELECT @pre = ISNULL(SAI_PRE, ''), @since = SAI_SINCE, @long = SAI_LONG, @type = SAI_TYPE FROM SYS_AUTOID WHERE SAI_CLASS = @IDClass
+    IF @@ROWCOUNT = 0
+        RETURN
+    IF @type = 1
+        SET @pre = CONVERT(nvarchar(8), GETDATE(), 112)
+    SELECT @id = CAST(AID_ID AS int) + 1 FROM AUTOID WHERE AID_CLASS = @IDClass AND AID_PER = @pre
+    IF @@ROWCOUNT = 0
     BEGIN
-        SET @pre = @IDClass
-        SET @id = 1
-        INSERT INTO AUTOID (AID_CLASS, AID_PER, AID_ID, AID_DATE, AID_DEFAULT) VALUES (@IDClass, @pre, '1', GETDATE(), '')
+        SET @id = @since
+        INSERT INTO AUTOID (AID_CLASS, AID_PER, AID_ID, AID_DATE) VALUES (@IDClass, @pre, CAST(@id AS nvarchar(20)), GETDATE())
     END
     ELSE
-    BEGIN
-        IF DATEDIFF(day, @date, GETDATE()) = 0
-            SET @id = @id + 1
-        ELSE
-            SET @id = 1
         UPDATE AUTOID SET AID_ID = CAST(@id AS nvarchar(20)), AID_DATE = GETDATE() WHERE AID_CLASS = @IDClass AND AID_PER = @pre
-    END
-    SET @Result = @pre + @day + RIGHT('000' + CAST(@id AS nvarchar(10)), 4)
+    SET @Result = @pre + RIGHT('0000000000' + CAST(@id AS nvarchar(20)), @long)
 END

@@ -50,7 +50,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains(new string('意', 255) + "</textarea>", WebUtility.HtmlDecode(client.Html));
                 client.Post(Save("改过的意见"));
 
-                Assert.Equal(string.Format(MutiLanguageHelper.GetMutillanguage("STUDIO_UPDATE_SUCCESS", 2052), "用户意见"), Alert(client.Html));
+                Assert.Equal(string.Format(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString("STUDIO_UPDATE_SUCCESS"), "用户意见"), Alert(client.Html));
                 Assert.Equal("改过的意见|1", db.ExecuteScalar("SELECT CCO_CMNT_LINE + '|' + CCO_LST_MAINT_BY FROM CCM_COMMENTS WHERE CCO_KEY = " + key));
             }
         }

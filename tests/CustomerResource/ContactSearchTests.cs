@@ -23,11 +23,6 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             this.site = site;
         }
 
-        private static string Lang(string key)
-        {
-            return MutiLanguageHelper.GetMutillanguage(key, 2052);
-        }
-
         /// <summary>A customer with a main contact and another one, written to the database: the relation
         /// screen parses both keys as small numbers, which the contact screen's keys are not.</summary>
         private static int NewCustomerWithContacts(string name)
@@ -87,7 +82,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.DoesNotContain(name + "主", Grid(client.Html));
                 client.Post(new Dictionary<string, string> { { "LinkManGridView1$gvLink$ctl02$chkSelect", "on" }, { "btnDelete", "x" } });
 
-                Assert.Equal(string.Format(Lang("INFOR_0011"), "联系人"), Alert(client.Html));
+                Assert.Equal(string.Format(ResourceText("INFOR_0011"), "联系人"), Alert(client.Html));
                 Assert.DoesNotContain(name + "次", Grid(client.Html));
                 client.Post(Search(name));
                 Assert.Contains(name + "主", Grid(client.Html));
@@ -106,7 +101,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 client.Post(Search(name + "主"));
                 client.Post(new Dictionary<string, string> { { "LinkManGridView1$gvLink$ctl02$chkSelect", "on" }, { "btnDelete", "x" } });
 
-                Assert.Equal(string.Format(Lang("INFOR_0012"), "联系人"), Alert(client.Html));
+                Assert.Equal(string.Format(ResourceText("INFOR_0012"), "联系人"), Alert(client.Html));
                 client.Post(Search(name + "主"));
                 Assert.Contains(name + "主", Grid(client.Html));
             }

@@ -119,7 +119,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains("第二条意见", client.Html);
                 client.Post(new Dictionary<string, string> { { "ContactManComments1$gvComments$ctl02$chkSelect", "on" }, { "ContactManComments1$btnDelete", "x" } });
 
-                Assert.Contains("alert('" + string.Format(MutiLanguageHelper.GetMutillanguage("INFOR_0011", 2052), "用户意见") + "')", client.Html);
+                Assert.Contains("alert('" + string.Format(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString("INFOR_0011"), "用户意见") + "')", client.Html);
                 Assert.DoesNotContain("第一条意见", client.Html);
                 Assert.Contains("第二条意见", client.Html);
             }

@@ -104,6 +104,9 @@ namespace Lorrolio.CRMS.Common
         F_ContractManage = XSHT,
         F_OrderInterface = DD,
         F_SalesCost = XSFY,
+        // The names the customer-service screens of 040 and 014 use.
+        CommentAndComplaintAnalyse = FWALFX,
+        CUST_COMMUNICATION = KHGT,
         // The names the contact screens (026, 032, 051) use for contact management.
         OM_CONTACTMAN_QUERY = LXRGL,
         ContactManMaintain = LXRGL,

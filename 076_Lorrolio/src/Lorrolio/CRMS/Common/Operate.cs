@@ -21,6 +21,9 @@ namespace Lorrolio.CRMS.Common
         Modify=Update,
         O_Write=Create,
         O_Query=Search,
+        // The names 014's communication screens use.
+        Insert=Create,
+        Query=Search,
         // The names the contact screens (026, 051) use for the change of a contact.
         MODIFY=Update,
         Change=Update
