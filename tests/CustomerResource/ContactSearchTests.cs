@@ -108,6 +108,24 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         }
 
         [Fact]
+        public void SearchContact_PagesThroughTheFoundContactsTenAtATime()
+        {
+            string name = "页" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string custKey = CustomerContactTests.NewCustomer(name);
+                for (int i = 0; i < 11; i++)
+                    CustomerContactTests.SaveNew(client, custKey, new Dictionary<string, string> { { "txtName", name + "-" + i }, { "rblSex", "1" } });
+                client.Get("CustomerRelation/SearchContact.aspx");
+                client.Post(Search(name));
+                Assert.Equal(10, Regex.Matches(Grid(client.Html), "name=\"[^\"]*chkSelect\"").Count);
+
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "anpLink" }, { "__EVENTARGUMENT", "2" } });
+                Assert.Equal(1, Regex.Matches(Grid(client.Html), "name=\"[^\"]*chkSelect\"").Count);
+            }
+        }
+
+        [Fact]
         public void CreateCustAndContactRel_RelatesTheContactOnceThenSaysTheRelationExists()
         {
             int other = NewCustomerWithContacts("关系" + Guid.NewGuid().ToString("N").Substring(0, 6));
