@@ -198,6 +198,28 @@ public class UserControlBase : UserControl
 
 
     /// <summary>
+    /// 获取当前用户编号
+    /// </summary>
+    protected string User_ID
+    {
+        get
+        {
+            if (Session["USER_ID"] == null)
+                return string.Empty;
+            else
+                return Session["USER_ID"].ToString();
+        }
+    }
+
+    /// <summary>
+    /// 取得资源字串 (Common.Resources.ResourceText)，同 PageBase.GetMessageByKey
+    /// </summary>
+    protected string GetMessageByKey(string key)
+    {
+        return Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key);
+    }
+
+    /// <summary>
     /// 点击按钮弹出提示信息
     /// </summary>
     /// <param name="lan_Key">多语言key</param>

@@ -49,6 +49,16 @@ public enum RowType
     /// </summary>
     FourRow = 4,
 
+    /// <summary>
+    /// 查看 (NewLinkComment)：EditInfo 按一列布局
+    /// </summary>
+    View,
+
+    /// <summary>
+    /// 可变 (AddCustomerContact)：EditInfo 按一列布局
+    /// </summary>
+    Variable,
+
     // The name 014's CommunicationDetail uses: the four edit fields side by side in one row.
     Horizontal = FourRow,
 

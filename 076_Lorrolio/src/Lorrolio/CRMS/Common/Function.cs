@@ -109,5 +109,9 @@ namespace Lorrolio.CRMS.Common
         CUST_COMMUNICATION = KHGT,
         // The name the sales-goal pages (013) give the sales goal function.
         SystemSetting_SalesGoalSetting = XSMB,
+        // The names the contact screens (026, 032, 051) use for contact management.
+        OM_CONTACTMAN_QUERY = LXRGL,
+        ContactManMaintain = LXRGL,
+        LINKMAN = LXRGL,
 	}
 }

@@ -25,6 +25,9 @@ namespace Lorrolio.CRMS.Common
         Insert=Create,
         Query=Search,
         // The name the sales-goal pages (013) use.
-        View=Read
+        View=Read,
+        // The names the contact screens (026, 051) use for the change of a contact.
+        MODIFY=Update,
+        Change=Update
 	}
 }
