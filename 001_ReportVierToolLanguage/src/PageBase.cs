@@ -907,6 +907,18 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 检查旧功能码(Common.Function)的查看权限，抛错
+    /// </summary>
+    /// <param name="function"></param>
+    public void AuthorizationReview(Function function)
+    {
+        if (UserInfo == null || !Authorization.Validate(UserInfo.USER_ID, function, Lorrolio.CRMS.Common.Operate.Read))
+        {
+            throw new System.Exception(GetMutillanguage("COMMON_Not_Right_Opertation"));
+        }
+    }
+
+    /// <summary>
     /// 判断客户是否具有某项权限
     /// </summary>
     /// <param name="function"></param>

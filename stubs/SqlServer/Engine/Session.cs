@@ -652,6 +652,7 @@ namespace SqlServerStandIn.Engine
             switch (key)
             {
                 case "sp_procedure_params_100_managed": case "sp_procedure_params_managed": ProcedureParams(args); return 0;
+                case "sp_executesql": return ExecuteSql(args, outputs);
             }
             var body = LoadProc(key) ?? throw new TsqlException(2812, $"Could not find stored procedure '{name}'.");
             var f = new Frame { Proc = key };
@@ -676,6 +677,25 @@ namespace SqlServerStandIn.Engine
             foreach (var p in body.Parameters)
                 if (p.Modifier == ParameterModifier.Output) outputs.Add(f.Vars[p.VariableName.Value]);
             return f.ReturnValue;
+        }
+
+        /// <summary>EXEC sp_executesql @stmt, N'@p type [OUTPUT], ...', @p = value [OUTPUT], ... (Pagination's count): the
+        /// statement runs in a frame of its own holding the declared parameters; they come back in outputs.</summary>
+        int ExecuteSql(List<SqlParam> args, List<Variable> outputs)
+        {
+            var f = new Frame();
+            var decls = Regex.Matches(args.Count > 1 ? Convert.ToString(args[1].Value) : "", @"(@\w+)\s+(\w+(?:\s*\([^)]*\))?)", RegexOptions.IgnoreCase);
+            for (int i = 0; i < decls.Count; i++)
+            {
+                string pname = decls[i].Groups[1].Value, type = decls[i].Groups[2].Value;
+                var arg = args.Skip(2).FirstOrDefault(a => string.Equals(a.Name, pname, StringComparison.OrdinalIgnoreCase))
+                          ?? (i + 2 < args.Count && string.IsNullOrEmpty(args[i + 2].Name) ? args[i + 2] : null);
+                if (arg != null && string.IsNullOrEmpty(arg.Name)) arg.Name = pname;
+                f.Vars[pname] = new Variable(pname, type, arg == null ? DBNull.Value : Types.Coerce(arg.Value, type));
+                outputs.Add(f.Vars[pname]);
+            }
+            RunText(args.Count > 0 ? Convert.ToString(args[0].Value) : "", f);
+            return 0;
         }
 
         ProcedureStatementBody LoadProc(string key)

@@ -96,6 +96,7 @@ namespace SqlServerStandIn.Engine
             if (q.HavingClause != null) sb.Append(" HAVING ").Append(Bool(q.HavingClause.SearchCondition));
             sb.Append(OrderBy(q.OrderByClause));
             if (q.TopRowFilter != null) sb.Append(" LIMIT ").Append(Expr(q.TopRowFilter.Expression));
+            if (q.OffsetClause != null) sb.Append(" OFFSET (").Append(Expr(q.OffsetClause.OffsetExpression)).Append(") ROWS FETCH NEXT (").Append(Expr(q.OffsetClause.FetchExpression)).Append(") ROWS ONLY");
             return sb.ToString();
         }
 

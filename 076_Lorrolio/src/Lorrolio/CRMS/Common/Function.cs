@@ -104,5 +104,7 @@ namespace Lorrolio.CRMS.Common
         F_ContractManage = XSHT,
         F_OrderInterface = DD,
         F_SalesCost = XSFY,
+        // The name the older marketing search (033) gives the function whose report MarketingDA saves.
+        F_MARKETING = MARKET_SEARCH,
 	}
 }

@@ -20,6 +20,10 @@ namespace Lorrolio.CRMS.Common
         Add=Create,
         Modify=Update,
         O_Write=Create,
-        O_Query=Search
+        O_Query=Search,
+        // The names the older marketing search (033) uses.
+        ADD=Create,
+        UPDATE=Update,
+        DELETE=Delete
 	}
 }

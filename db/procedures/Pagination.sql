@@ -1,0 +1,24 @@
+-- The paging of the older data-access classes (MarketingDA.SearchMarket and others): page
+-- @PageCurrent (from 1) of @PageSize rows of the query @QueryStr ordered by @FdOrder;
+-- @RecordsCount and @PageCount are the rows and pages of the whole query.
+CREATE PROCEDURE Pagination
+    @QueryStr nvarchar(4000),
+    @PageSize int,
+    @PageCurrent int,
+    @FdOrder nvarchar(1000),
+    @RecordsCount int OUTPUT,
+    @PageCount int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @sql nvarchar(4000)
+    SET @sql = N'SELECT @n = COUNT(*) FROM (' + @QueryStr + N') a'
+    EXEC sp_executesql @sql, N'@n int OUTPUT', @n = @RecordsCount OUTPUT
+    SET @PageCount = (@RecordsCount + @PageSize - 1) / @PageSize
+    IF @PageCurrent < 1
+        SET @PageCurrent = 1
+    SET @sql = N'SELECT * FROM (' + @QueryStr + N') a ORDER BY ' + @FdOrder
+        + N' OFFSET ' + CAST((@PageCurrent - 1) * @PageSize AS nvarchar(10)) + N' ROWS FETCH NEXT '
+        + CAST(@PageSize AS nvarchar(10)) + N' ROWS ONLY'
+    EXEC (@sql)
+END

@@ -1,0 +1,60 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_Marketing_SharchMarketing" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>市场推广</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div>
+            市场推广编号 <asp:TextBox ID="txtMarketKey" runat="server"></asp:TextBox>
+            市场推广名称 <asp:TextBox ID="txtMarketName" runat="server"></asp:TextBox>
+            市场推广状态 <asp:DropDownList ID="ddlMarketStatus" runat="server"></asp:DropDownList>
+            市场推广类型 <asp:DropDownList ID="ddlMarketType" runat="server"></asp:DropDownList>
+            <br />
+            开始时间&gt;= <input id="txtStartBeginDT" runat="server" type="text" />
+            开始时间&lt;= <input id="txtEndBeginDT" runat="server" type="text" />
+            结束时间&gt;= <input id="txtStartEndDT" runat="server" type="text" />
+            结束时间&lt;= <input id="txtEndEndDT" runat="server" type="text" />
+            <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        </div>
+        <div>
+            <asp:Button ID="btnCreateMarketing" runat="server" Text="新建推广活动" OnClick="btnCreateMarketing_Click" />
+            <asp:Button ID="btnDeleteMarketing" runat="server" Text="删除" OnClick="btnDeleteMarketing_Click" />
+            <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        </div>
+        <asp:GridView ID="gvMarketing" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvMarketing_RowDataBound">
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:CheckBox ID="chkSingleSelect" runat="server" />
+                        <asp:Label ID="lblMarketKey" runat="server" Text='<%# Eval("MKT_KEY") %>' style="display: none"></asp:Label>
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="推广编号">
+                    <ItemTemplate>
+                        <asp:LinkButton ID="lbtnMarketKey" runat="server" Text='<%# Eval("MKT_KEY") %>'></asp:LinkButton>
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="MKT_NAME" HeaderText="市场推广名称" />
+                <asp:BoundField DataField="MKT_STATUS_CD" HeaderText="市场推广状态" />
+                <asp:BoundField DataField="MKT_BEGIN_DATE" HeaderText="开始时间" DataFormatString="{0:d}" />
+                <asp:BoundField DataField="MKT_END_DATE" HeaderText="结束时间" DataFormatString="{0:d}" />
+                <asp:BoundField DataField="MKT_EXPECTED_CHARGE" />
+                <asp:BoundField DataField="MKT_REAL_CHARGE" />
+                <asp:BoundField DataField="MKT_EXPECTED_OPPORTUNITIES" />
+                <asp:BoundField DataField="MKT_REAL_OPPORTUNITIES" />
+                <asp:BoundField DataField="MKT_CHARGE_EMP_NO" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerMarketing" runat="server" ShowCustomInfo="true" OnPageChanged="pagerMarketing_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>
