@@ -2,8 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lorrolio.CRMS.BLL.CustomerShare;
-using Lorrolio.CRMS.Entities.CustomerShare;
 using Lorrolio.CRMS.Common;
 using ConstantEnum = Lorrolio.CRMS.Entities.ConstantEnum;
 using ValraLix;
