@@ -351,6 +351,22 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 旧资源文件 (Common.Resources.ResourceText) 中的字串
+    /// </summary>
+    public string GetMessageByKey(string key)
+    {
+        return Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key);
+    }
+
+    /// <summary>
+    /// 显示旧资源文件中的字串
+    /// </summary>
+    public void DisplayClientMessageByKey(string key)
+    {
+        DisplayClientMessage(GetMessageByKey(key));
+    }
+
+    /// <summary>
     /// 調用客戶端對話窗函數顯示錯誤信息
     /// </summary>
     /// <param name="message"></param>

@@ -47,5 +47,8 @@ public enum RowType
     /// <summary>
     /// 四列布局
     /// </summary>
-    FourRow = 4
+    FourRow = 4,
+
+    // The name the older product screen (064) uses: the four-row layout, which GetType gives any other value.
+    ReadOnly = FourRow
 }

@@ -185,7 +185,7 @@ namespace SqlServerStandIn.Engine
 
         /// <summary>A value meant for a number: SQL Server turns '' into 0 where PostgreSQL refuses it.</summary>
         public string Value(ScalarExpression e, bool number) =>
-            number && e is StringLiteral s && s.Value.Trim().Length == 0 ? "0" : Expr(e);
+            number && (e is StringLiteral s && s.Value.Trim().Length == 0 || e is VariableReference v && _var(v.Name)?.Value is string sv && sv.Trim().Length == 0) ? "0" : Expr(e);
 
         public string Expr(ScalarExpression e)
         {

@@ -106,5 +106,8 @@ namespace Lorrolio.CRMS.Common
         F_SalesCost = XSFY,
         // The name the older marketing search (033) gives the function whose report MarketingDA saves.
         F_MARKETING = MARKET_SEARCH,
+        // The names the older product screens (064) give the product functions.
+        ProductInfo = CPGL,
+        SalesProdSearch = ProdMgmt,
 	}
 }

@@ -24,6 +24,9 @@ namespace Lorrolio.CRMS.Common
         // The names the older marketing search (033) uses.
         ADD=Create,
         UPDATE=Update,
-        DELETE=Delete
+        DELETE=Delete,
+        // The names the older product screens (064) use.
+        View=Read,
+        Edit=Update
 	}
 }

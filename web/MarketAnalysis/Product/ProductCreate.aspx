@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_Product_ProductCreate" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>新建产品信息</title>
+</head>
+<body>
+    <form id="form1" runat="server" enctype="multipart/form-data">
+        <table>
+            <tr><td>产品编号</td><td><asp:TextBox ID="txtProdCD" runat="server"></asp:TextBox></td></tr>
+            <tr><td>产品名称</td><td><asp:TextBox ID="txtProdName" runat="server"></asp:TextBox></td></tr>
+            <tr><td>产品类别</td><td><asp:DropDownList ID="ddlProdClass" runat="server"></asp:DropDownList></td></tr>
+            <tr><td>单价</td><td><asp:TextBox ID="txtProdPrice" runat="server"></asp:TextBox></td></tr>
+            <tr><td></td><td><asp:TextBox ID="txtMinPrice" runat="server"></asp:TextBox></td></tr>
+            <tr><td></td><td><asp:DropDownList ID="ddlProdUM" runat="server"></asp:DropDownList></td></tr>
+            <tr><td></td><td><asp:TextBox ID="txtProdSpec" runat="server"></asp:TextBox></td></tr>
+            <tr><td></td><td><asp:DropDownList ID="ddlProdAuxUM" runat="server"></asp:DropDownList>
+                <asp:TextBox ID="txtAuxQty" runat="server"></asp:TextBox>
+                <asp:RegularExpressionValidator ID="revProdAuxQty" runat="server" ControlToValidate="txtAuxQty" ValidationExpression="\d+(\.\d+)?" EnableClientScript="false"></asp:RegularExpressionValidator></td></tr>
+            <tr><td></td><td><asp:CheckBox ID="chkSaleStatus" runat="server" /></td></tr>
+            <tr><td></td><td><asp:TextBox ID="txtProdLongDesc" runat="server" TextMode="MultiLine"></asp:TextBox>
+                <asp:Label ID="lblProdLongDesc" runat="server" Visible="false"></asp:Label></td></tr>
+            <tr><td></td><td id="tdDefault" runat="server"><asp:TextBox ID="txtProdDefault" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+            <tr><td></td><td><img id="imgProd" runat="server" alt="" />
+                <input id="flUpload" runat="server" type="file" />
+                <asp:RegularExpressionValidator ID="revProdPictureFile" runat="server" ControlToValidate="flUpload" ValidationExpression=".*\.(jpg|JPG|gif|GIF|png|PNG|bmp|BMP)" EnableClientScript="false"></asp:RegularExpressionValidator></td></tr>
+        </table>
+        <uc1:EditInfo ID="EdInfo" runat="server" />
+        <asp:Button ID="btnAdd" runat="server" Text="保存" OnClick="btnAdd_Click" />
+        <input id="btnCancel" runat="server" type="button" value="关闭" />
+    </form>
+</body>
+</html>

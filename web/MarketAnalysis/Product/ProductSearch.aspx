@@ -1,0 +1,57 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_Product_ProductSearch" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div>
+            产品编号 <asp:TextBox ID="txtProdCD" runat="server"></asp:TextBox>
+            产品名称 <asp:TextBox ID="txtProdName" runat="server"></asp:TextBox>
+            产品类别 <asp:DropDownList ID="ddlProdClass" runat="server"></asp:DropDownList>
+            单价&gt;= <asp:TextBox ID="txtProdPrice1" runat="server"></asp:TextBox>
+            单价&lt;= <asp:TextBox ID="txtProdPrice2" runat="server"></asp:TextBox>
+            <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        </div>
+        <div>
+            <asp:Button ID="btnAdd" runat="server" Text="新建产品信息" OnClick="btnAdd_Click" />
+            <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+            <asp:Button ID="btnSelect" runat="server" Text="选择" OnClick="btnSelect_Click" />
+            <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        </div>
+        <asp:GridView ID="gvProduct" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gvProduct_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <HeaderTemplate>
+                        <asp:CheckBox ID="chkSelectAll" runat="server" />
+                    </HeaderTemplate>
+                    <ItemTemplate>
+                        <asp:CheckBox ID="chkSingleSelect" runat="server" />
+                        <asp:Label ID="ProdCD" runat="server" Text='<%# Eval("PROD_PROD_CD") %>' style="display: none"></asp:Label>
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="产品编号">
+                    <ItemTemplate>
+                        <asp:LinkButton ID="lbtnProdCD" runat="server" Text='<%# Eval("PROD_PROD_CD") %>' OnCommand="lbtnProdCD_Command"></asp:LinkButton>
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="PROD_SHORT_DESC" HeaderText="产品名称" />
+                <asp:BoundField DataField="PROD_CLASS" HeaderText="产品类别" />
+                <asp:BoundField DataField="PROD_SPEC" />
+                <asp:BoundField DataField="PROD_UNIT_MEASURE" />
+                <asp:BoundField DataField="PROD_UNIT_PRICE" HeaderText="单价" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerProduct" runat="server" ShowCustomInfo="true" OnPageChanged="pagerProduct_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>
