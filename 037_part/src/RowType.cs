@@ -65,5 +65,7 @@ public enum RowType
     /// <summary>
     /// 编辑画面 (013, 017, 052, 059 set it): laid out as FourRow
     /// </summary>
-    Edit = FourRow
+    Edit = FourRow,
+    // The name the older product screen (064) uses: the four-row layout, which GetType gives any other value.
+    ReadOnly = FourRow
 }

@@ -1,22 +1,24 @@
--- One page of the rows of a query (LinkManDal.GetTranslateList and the other paged lists): @RecordsCount is
--- the number of rows of @QueryStr, @PageCount the number of pages of @PageSize rows; the result is page
--- @PageCurrent (1 = the first), in the order the query gives.
+-- The paging of the older data-access classes (MarketingDA.SearchMarket, LinkManDal.GetTranslateList and others):
+-- page @PageCurrent (from 1) of @PageSize rows of the query @QueryStr ordered by @FdOrder (in the query's
+-- order where a caller passes none); @RecordsCount and @PageCount are the rows and pages of the whole query.
 CREATE PROCEDURE Pagination
     @QueryStr nvarchar(4000),
     @PageSize int,
     @PageCurrent int,
+    @FdOrder nvarchar(1000) = NULL,
     @RecordsCount int OUTPUT,
     @PageCount int OUTPUT
 AS
 BEGIN
     SET NOCOUNT ON
-    DECLARE @sql nvarchar(max)
-    CREATE TABLE #PaginationCount (N int)
-    SET @sql = 'INSERT INTO #PaginationCount SELECT COUNT(1) FROM (' + @QueryStr + ') T'
-    EXEC (@sql)
-    SELECT @RecordsCount = N FROM #PaginationCount
+    DECLARE @sql nvarchar(4000)
+    SET @sql = N'SELECT @n = COUNT(*) FROM (' + @QueryStr + N') a'
+    EXEC sp_executesql @sql, N'@n int OUTPUT', @n = @RecordsCount OUTPUT
     SET @PageCount = (@RecordsCount + @PageSize - 1) / @PageSize
-    SET @sql = 'SELECT * FROM (' + @QueryStr + ') T ORDER BY (SELECT NULL) OFFSET '
-        + CAST((@PageCurrent - 1) * @PageSize AS nvarchar(20)) + ' ROWS FETCH NEXT ' + CAST(@PageSize AS nvarchar(20)) + ' ROWS ONLY'
+    IF @PageCurrent < 1
+        SET @PageCurrent = 1
+    SET @sql = N'SELECT * FROM (' + @QueryStr + N') a ORDER BY ' + ISNULL(@FdOrder, N'(SELECT NULL)')
+        + N' OFFSET ' + CAST((@PageCurrent - 1) * @PageSize AS nvarchar(10)) + N' ROWS FETCH NEXT '
+        + CAST(@PageSize AS nvarchar(10)) + N' ROWS ONLY'
     EXEC (@sql)
 END

@@ -113,5 +113,10 @@ namespace Lorrolio.CRMS.Common
         OM_CONTACTMAN_QUERY = LXRGL,
         ContactManMaintain = LXRGL,
         LINKMAN = LXRGL,
+        // The name the older marketing search (033) gives the function whose report MarketingDA saves.
+        F_MARKETING = MARKET_SEARCH,
+        // The names the older product screens (064) give the product functions.
+        ProductInfo = CPGL,
+        SalesProdSearch = ProdMgmt,
 	}
 }

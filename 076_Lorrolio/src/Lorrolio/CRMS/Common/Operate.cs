@@ -28,6 +28,12 @@ namespace Lorrolio.CRMS.Common
         View=Read,
         // The names the contact screens (026, 051) use for the change of a contact.
         MODIFY=Update,
-        Change=Update
+        Change=Update,
+        // The names the older marketing search (033) uses.
+        ADD=Create,
+        UPDATE=Update,
+        DELETE=Delete,
+        // The name the older product screens (064) use (and View).
+        Edit=Update
 	}
 }
