@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.MarketAnalysis
+{
+    /// <summary>ReSearchAssign (007): the published questionnaires, page by page, assigned to a customer group and taken off it.</summary>
+    [Collection("site")]
+    public class ReSearchAssignTests
+    {
+        private readonly SiteFixture site;
+
+        public ReSearchAssignTests(SiteFixture site)
+        {
+            this.site = site;
+            SqlHelper db = SqlHelper.GetInstance();
+            // Customer groups and questionnaires are entered by screens of 038 and 055, which are not in the site yet.
+            foreach (string sql in new[] {
+                "DELETE FROM INV_CUST_GRP_REL WHERE CG_CUST_GRP_KEY IN (701, 702)", "DELETE FROM CUSTOMER_GROUP WHERE CG_CUST_GRP_KEY IN (701, 702, 703)",
+                "DELETE FROM INVESTIGATION WHERE INV_ID LIKE N'RSA%'",
+                "INSERT INTO CUSTOMER_GROUP (CG_CUST_GRP_KEY, CG_GRP_DESC, CG_GRP_TYP, CG_CUST_GRP_CNT, CG_CREATE_BY) VALUES (701, N'RSA group one', 0, 2, N'1'), (702, N'RSA group two', 0, 1, N'1'), (703, N'RSA segment', 1, 1, N'1')",
+                "INSERT INTO INVESTIGATION (INV_ID, INV_NAME, INV_STATE_CD, INV_TYPE_CD, INV_CREATE_BY) VALUES (N'RSA00', N'RSA draft', 0, 1, N'1')" })
+                db.ExecuteNonquery(sql);
+            for (int i = 1; i <= 16; i++)
+                db.ExecuteNonqueryWithParam("INSERT INTO INVESTIGATION (INV_ID, INV_NAME, INV_STATE_CD, INV_TYPE_CD, INV_CREATE_BY) VALUES (@id, @name, 1, 1, N'1')",
+                    new SqlParameter("@id", "RSA" + i.ToString("00")), new SqlParameter("@name", "RSA survey " + i.ToString("00")));
+        }
+
+        private static List<string> Listed(string html, string grid)
+        {
+            string table = Regex.Match(html, "<table[^>]*id=\"" + grid + "\".*?</table>", RegexOptions.Singleline).Value;
+            table = table.Replace("&nbsp;", " ");   // a link button's text comes with its spaces as &nbsp;
+            return Regex.Matches(table, "RSA [a-z]+ \\d\\d").Cast<Match>().Select(m => m.Value).ToList();
+        }
+
+        [Fact]
+        public void QuestionnairesTickedOnEachPage_AreAssignedToTheGroup_AndOneIsTakenOff()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("MarketAnalysis/ReSearchAssign.aspx?groupkey=701");
+                // The customer groups (not the segments) and the published questionnaires, 15 a page.
+                Assert.Contains("RSA group two", client.Html);
+                Assert.DoesNotContain("RSA segment", client.Html);
+                Assert.Equal(Enumerable.Range(1, 15).Select(i => "RSA survey " + i.ToString("00")), Listed(client.Html, "gvQuestList"));
+
+                client.Post(new Dictionary<string, string> { { "gvQuestList$ctl02$chkSelect", "on" }, { "gvQuestList$ctl04$chkSelect", "on" }, { "btnSelect", ">>" } });
+                Assert.Equal(new[] { "RSA survey 01", "RSA survey 03" }, Listed(client.Html, "gvQuesListSelect"));
+
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "ANPageQues" }, { "__EVENTARGUMENT", "2" } });
+                Assert.Equal(new[] { "RSA survey 16" }, Listed(client.Html, "gvQuestList"));
+                client.Post(new Dictionary<string, string> { { "gvQuestList$ctl02$chkSelect", "on" }, { "btnSelect", ">>" } });
+                Assert.Equal(new[] { "RSA survey 01", "RSA survey 03", "RSA survey 16" }, Listed(client.Html, "gvQuesListSelect"));
+
+                // The delete button of the first assigned questionnaire.
+                client.Post(new Dictionary<string, string> { { "gvQuesListSelect$ctl02$ctl00.x", "1" }, { "gvQuesListSelect$ctl02$ctl00.y", "1" } });
+                Assert.Equal(new[] { "RSA survey 03", "RSA survey 16" }, Listed(client.Html, "gvQuesListSelect"));
+
+                // Another group (its select link) has none of them.
+                string groups = Regex.Match(client.Html, "<table[^>]*id=\"gvCustGropList\".*?</table>", RegexOptions.Singleline).Value;
+                int row = Regex.Matches(groups, "<tr>.*?</tr>", RegexOptions.Singleline).Cast<Match>().Skip(1).ToList().FindIndex(r => r.Value.Contains("RSA group two"));
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvCustGropList" }, { "__EVENTARGUMENT", "Select$" + row } });
+                Assert.Empty(Listed(client.Html, "gvQuesListSelect"));
+            }
+            Assert.Equal(2, Convert.ToInt32(SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(*) FROM INV_CUST_GRP_REL WHERE CG_CUST_GRP_KEY = 701")));
+        }
+
+        [Fact]
+        public void NothingTicked_GivesTheCodesMessage()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("MarketAnalysis/ReSearchAssign.aspx?groupkey=702");
+                client.Post(new Dictionary<string, string> { { "btnSelect", ">>" } });
+                Assert.Contains("alert('please select one!')", client.Html);
+                Assert.Empty(Listed(client.Html, "gvQuesListSelect"));
+            }
+        }
+    }
+}

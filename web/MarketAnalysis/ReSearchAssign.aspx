@@ -1,0 +1,51 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_ReSearchAssign" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:GridView ID="gvCustGropList" runat="server" AutoGenerateColumns="False" DataKeyNames="CG_CUST_GRP_KEY"
+            OnSelectedIndexChanged="gvCustGropList_SelectedIndexChanged">
+            <Columns>
+                <asp:CommandField ShowSelectButton="True" />
+                <asp:BoundField DataField="CG_GRP_DESC" />
+                <asp:BoundField DataField="CG_CUST_GRP_CNT" />
+                <asp:BoundField DataField="CREATEBY" />
+            </Columns>
+        </asp:GridView>
+        <asp:GridView ID="gvQuestList" runat="server" AutoGenerateColumns="False" DataKeyNames="INV_ID"
+            OnRowDataBound="gvQuestList_RowDataBound">
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:CheckBox ID="chkSelect" runat="server" />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:LinkButton ID="lkbtnQuesnire" runat="server" Text='<%# Eval("INV_NAME") %>'></asp:LinkButton>
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="INV_TYPE_DESCR" />
+                <asp:BoundField DataField="INV_STATE_DESCR" />
+                <asp:BoundField DataField="INV_START_DT" />
+                <asp:BoundField DataField="INV_END_DT" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="ANPageQues" runat="server" OnPageChanged="ANPageQues_PageChanged">
+        </cc1:AspNetPager>
+        <asp:Button ID="btnSelect" runat="server" Text="&gt;&gt;" OnClick="btnSelect_Click" />
+        <asp:GridView ID="gvQuesListSelect" runat="server" AutoGenerateColumns="False" DataKeyNames="INV_ID"
+            OnRowDataBound="gvQuesListSelect_RowDataBound" OnRowDeleting="gvQuesListSelect_RowDeleting">
+            <Columns>
+                <asp:BoundField DataField="INV_NAME" />
+                <asp:CommandField ShowDeleteButton="True" ButtonType="Image" />
+            </Columns>
+        </asp:GridView>
+    </form>
+</body>
+</html>
