@@ -907,6 +907,26 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 检查权限 (旧功能码 Common.Function)，无查看权时抛错
+    /// </summary>
+    /// <param name="function"></param>
+    public void AuthorizationReview(Function function)
+    {
+        if (UserInfo != null)
+        {
+            if (!Authorization.Validate(UserInfo.USER_ID, function, Lorrolio.CRMS.Common.Operate.Read))
+            {
+                System.Exception ex = new System.Exception(GetMutillanguage("COMMON_Not_Right_Opertation"));
+                throw ex;
+            }
+        }
+        else
+        {
+            throw new System.Exception();
+        }
+    }
+
+    /// <summary>
     /// 判断客户是否具有某项权限
     /// </summary>
     /// <param name="function"></param>

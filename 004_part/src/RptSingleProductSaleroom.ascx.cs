@@ -4,10 +4,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.MarketAnalysis;
-using Lorrolio.CRMS.BLL.Sales.Contract;
 using Microsoft.Reporting.WebForms;
 
-using Lorrolio.CRMS.Entities.Sales;
 
 using Lorrolio.CRMS.BLL.MarketAnalysis.Reports;
 

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lorrolio.CRMS.BLL.Common;
 
 public partial class MarketAnalysis_Reports_ReportData : System.Web.UI.Page
 {

@@ -19,5 +19,8 @@ CREATE TABLE PRODUCT (
     PROD_CREATE_BY     nvarchar(20)   NULL,
     PROD_CREATE_DT     datetime       NULL,
     PROD_LST_MAINT_BY  nvarchar(20)   NULL,
-    PROD_LST_MAINT_DT  datetime       NULL
+    PROD_LST_MAINT_DT  datetime       NULL,
+    -- 旧版产品代码与简称 (CustComplaintDA.SearchComAnalyse 按投诉对象取产品名)
+    PROD_PROD_CD       nvarchar(50)   NULL,
+    PROD_SHORT_DESC    nvarchar(200)  NULL
 )

@@ -86,7 +86,10 @@ public enum DateInterval
     Week,
     Month,
     Quarter,
-    Year
+    Year,
+    // The names of Visual Basic's DateInterval that the report controls (004) use.
+    WeekOfYear = Week,
+    DayOfYear = Day
 }
 
 #endregion

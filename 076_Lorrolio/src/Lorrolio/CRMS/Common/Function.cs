@@ -100,6 +100,9 @@ namespace Lorrolio.CRMS.Common
         ServiceQuestionnaire = DCWJGL,
         ProductAnalysis = CPFX,
         CustomerSalesAmountRank = KHFX,
+        // The names the market-analysis report pages (066) use.
+        MA_CUSTOMER_REPORT = KHFX,
+        MA_PRODUCT_REPORT = CPFX,
         F_XsQuoProduct = BJD,
         F_ContractManage = XSHT,
         F_OrderInterface = DD,

@@ -1,0 +1,31 @@
+-- 订单主表 (旧版 OrderDA、ContractDA；010 PrintOrder)：ODMT_CHECKED 签核状态 (CODE_DESCR ORDER_STATUS)，
+-- ODMT_PAYMODE/ODMT_PAYTERM 付款方式/条件 (CODE_DESCR PAYMODE/PAYTERM)，ODMT_TOTAL 各明细小计之和
+CREATE TABLE ORDERMAST (
+    ODMT_NO            nvarchar(18)   NOT NULL PRIMARY KEY,
+    ODMT_QUOT_NO       nvarchar(18)   NULL,
+    ODMT_REF_NO        nvarchar(18)   NULL,
+    ODMT_CUST_KEY      nvarchar(18)   NULL,
+    ODMT_CUST_NAME     nvarchar(50)   NULL,
+    ODMT_ADDR          nvarchar(60)   NULL,
+    ODMT_STATE         nvarchar(50)   NULL,
+    ODMT_CITY          nvarchar(50)   NULL,
+    ODMT_ZIP           nvarchar(10)   NULL,
+    ODMT_PHONE         nvarchar(20)   NULL,
+    ODMT_CREATE_BY     nvarchar(18)   NULL,
+    ODMT_CREATE_DT     datetime       NULL,
+    ODMT_LST_MAINT_BY  nvarchar(18)   NULL,
+    ODMT_LST_MAINT_DT  datetime       NULL,
+    ODMT_STATUS        int            NULL,
+    ODMT_COMPLETE      bit            NULL,
+    ODMT_PAYMODE       int            NULL,
+    ODMT_PAYTERM       int            NULL,
+    ODMT_CHECKER       nvarchar(18)   NULL,
+    ODMT_CHECKED       int            NULL,
+    ODMT_CHECK_DT      datetime       NULL,
+    ODMT_CHECK_MEMO    nvarchar(500)  NULL,
+    ODMT_AUDI          nvarchar(18)   NULL,
+    ODMT_AUDI_DT       datetime       NULL,
+    ODMT_AUDI_MEMO     nvarchar(500)  NULL,
+    ODMT_EFFICIENT_DT  datetime       NULL,
+    ODMT_TOTAL         money          NULL
+)

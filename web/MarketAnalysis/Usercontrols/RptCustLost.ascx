@@ -1,0 +1,30 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_Usercontrols_RptCustLost" %>
+<%@ Register Assembly="Microsoft.ReportViewer.WebForms" Namespace="Microsoft.Reporting.WebForms" TagPrefix="rsweb" %>
+    <asp:TextBox ID="txtStartDate" runat="server" OnTextChanged="txtStartDate_TextChanged"></asp:TextBox>
+    <asp:TextBox ID="txtEndDate" runat="server" OnTextChanged="txtEndDate_TextChanged"></asp:TextBox>
+    <asp:RadioButtonList ID="radlCyc" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" OnSelectedIndexChanged="radlCyc_SelectedIndexChanged">
+        <asp:ListItem Value="byWeek">周</asp:ListItem>
+        <asp:ListItem Value="byMonth" Selected="True">月</asp:ListItem>
+        <asp:ListItem Value="byQuarter">季度</asp:ListItem>
+        <asp:ListItem Value="byYear">年度</asp:ListItem>
+    </asp:RadioButtonList>
+    <asp:RadioButtonList ID="radlType" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" OnSelectedIndexChanged="radlType_SelectedIndexChanged">
+        <asp:ListItem Value="0" Selected="True">全部客户</asp:ListItem>
+        <asp:ListItem Value="1">客户群</asp:ListItem>
+    </asp:RadioButtonList>
+    <asp:ListBox ID="lstCustGroup" runat="server" SelectionMode="Multiple"></asp:ListBox>
+    <asp:Button ID="btnAdd" runat="server" Text="选择客户群" Enabled="False" OnClick="btnAdd_Click" />
+    <asp:Button ID="btnRemove" runat="server" Text="移除" Enabled="False" OnClick="btnRemove_Click" />
+    <asp:DropDownList ID="ddlLostDef" runat="server"></asp:DropDownList>
+    <asp:CheckBox ID="chkShowData" runat="server" AutoPostBack="True" Text="报表数据" OnCheckedChanged="chkShowData_CheckedChanged" />
+    <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
+    <asp:Button ID="btnShowData" runat="server" Text="报表数据" Visible="False" />
+    <asp:Button ID="btnPrint" runat="server" Text="打印" Visible="False" OnClientClick="window.print(); return false;" />
+<asp:Panel ID="pnlPreview" runat="server"></asp:Panel>
+<asp:Panel ID="pnlChart" runat="server">
+    <asp:Label ID="lblCompany" runat="server"></asp:Label>
+    <rsweb:ReportViewer ID="rvMain" runat="server"></rsweb:ReportViewer>
+</asp:Panel>
+<asp:Panel ID="pnlData" runat="server" Visible="False">
+    <asp:GridView ID="gvResult" runat="server"></asp:GridView>
+</asp:Panel>
