@@ -177,6 +177,20 @@ public class PageBase : System.Web.UI.Page
         }
     }
 
+    /// <summary>
+    /// 公司名称 (同 UserControlBase.CompanyName)
+    /// </summary>
+    protected string CompanyName
+    {
+        get
+        {
+            if (Session["CompanyName"] == null)
+                return string.Empty;
+            else
+                return Session["CompanyName"].ToString();
+        }
+    }
+
     public static readonly string LoginRemark = System.Web.Configuration.WebConfigurationManager.AppSettings["LoginRemark"].ToString();
     public static readonly string KeyEnable = System.Web.Configuration.WebConfigurationManager.AppSettings["KeyEnable"].ToString();
     /// <summary>

@@ -7,8 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Microsoft.Reporting.WebForms;
-using Lorrolio.CRMS.BLL.Common;
-using Lorrolio.CRMS.BLL.SalesAnalyze;
 using Lorrolio.CRMS.Common;
 using System.Resources;
 using Lorrolio.CRMS.BLL.MarketAnalysis.Promotion;
