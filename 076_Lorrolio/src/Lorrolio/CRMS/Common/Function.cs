@@ -103,6 +103,8 @@ namespace Lorrolio.CRMS.Common
         // The names the market-analysis report pages (066) use.
         MA_CUSTOMER_REPORT = KHFX,
         MA_PRODUCT_REPORT = CPFX,
+        // The report data of the sales reports (021), under the sales analysis.
+        SalesBehavior_Reports_ReportDataDetail = XSFX,
         F_XsQuoProduct = BJD,
         F_ContractManage = XSHT,
         F_OrderInterface = DD,

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_Reports_ReportDataDetail" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:GridView ID="gvDataDetail" runat="server" AutoGenerateColumns="False"></asp:GridView>
+    </form>
+</body>
+</html>
