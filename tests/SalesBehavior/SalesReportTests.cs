@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.BLL.MarketingManagement;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SalesBehavior
+{
+    /// <summary>
+    /// The sales report (021's SalesReport with 012's query panel for the sales totals) and its report data dialog
+    /// (ReportDataDetail). Orders are entered through OrderBLL, their customer as a row (no screen in the site enters it).
+    /// </summary>
+    [Collection("site")]
+    public class SalesReportTests
+    {
+        private readonly SiteFixture site;
+
+        public SalesReportTests(SiteFixture site)
+        {
+            this.site = site;
+            SqlHelper db = SqlHelper.GetInstance();
+            db.ExecuteNonquery("DELETE FROM CUST WHERE CUST_KEY = N'SRT-C1'");
+            db.ExecuteNonquery("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE) VALUES (N'SRT-C1', N'Report customer')");
+            foreach (string[] o in new[] { new[] { "SRT-O1", "2032-02-10", "120" }, new[] { "SRT-O2", "2032-02-25", "30" }, new[] { "SRT-O3", "2032-03-05", "45" } })
+            {
+                db.ExecuteNonqueryWithParam("DELETE FROM ORDERITEM WHERE ODIT_NO = @p; DELETE FROM ORDERMAST WHERE ODMT_NO = @p", new SqlParameter("@p", o[0]));
+                DataTable items = new DataTable();
+                foreach (string c in new[] { "PRODUCTNUMBER", "PRODUCTNAME", "PRODUCTSPEC", "PRODUCTPRICE", "PRODUCTUNIT", "PRODUCTQTY", "PRODUCTUNITFLAG", "PRODUCTDIS", "PRODUCTTOTAL" })
+                    items.Columns.Add(c);
+                items.Rows.Add("P-01", "Printer", "", o[2], "pc", "1", "false", "1", o[2]);
+                Assert.True(new OrderBLL().insertOrder(o[0], "", "", "SRT-C1", "SRT-C1", "", "", "", "", "", "1", 1, 0, 1, 1, 0, o[1], items));
+            }
+        }
+
+        private static string Table(string html, string id)
+        {
+            return Regex.Replace(Regex.Match(html, "id=\"" + id + "\".*?</table>", RegexOptions.Singleline).Value, "\\s+", "");
+        }
+
+        [Fact]
+        public void SalesTotalsByMonth_ShowInTheReport_AndInTheDataDialog()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("SalesBehavior/Reports/SalesReport.aspx?type=order");
+                client.Post(new Dictionary<string, string> { { "ctl02$txtStartDate", "2032-02-01" }, { "ctl02$txtEndDate", "2032-03-31" }, { "btnReport", "查询" } });
+                Assert.Contains("<td>2月份</td><td>150", Table(client.Html, "rvResutl"));
+                Assert.Contains("<td>3月份</td><td>45", Table(client.Html, "rvResutl"));
+
+                client.Get("SalesBehavior/Reports/ReportDataDetail.aspx");
+                string data = Table(client.Html, "gvDataDetail");
+                Assert.Contains("<th>周期</th><th>总计金额</th>", data.Replace("scope=\"col\"", ""));
+                Assert.Contains("<td>2月份</td><td>150.00</td>", data);
+                Assert.Contains("<td>3月份</td><td>45.00</td>", data);
+            }
+        }
+
+        [Fact]
+        public void NoStartDate_GivesThePanelsMessage()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("SalesBehavior/Reports/SalesReport.aspx?type=order");
+                client.Post(new Dictionary<string, string> { { "ctl02$txtStartDate", "" }, { "btnReport", "查询" } });
+                Assert.Contains("alert('请选择时间')", client.Html);
+                Assert.DoesNotContain("<td>", Table(client.Html, "rvResutl"));
+            }
+        }
+    }
+}
