@@ -24,8 +24,8 @@ CREATE TABLE PRODUCT (
     PROD_LST_MAINT_BY  nvarchar(20)   NULL,
     PROD_LST_MAINT_DT  datetime       NULL,
     -- 旧版产品代码与简称 (CustComplaintDA.SearchComAnalyse 按投诉对象取产品名)
-    PROD_PROD_CD       nvarchar(20)   NULL,
-    PROD_SHORT_DESC    nvarchar(50)   NULL,
+    PROD_PROD_CD       nvarchar(50)   NULL,
+    PROD_SHORT_DESC    nvarchar(200)  NULL,
     PROD_LONG_DESC     nvarchar(500)  NULL,
     PORD_SALES_STATUS  int            NULL,
     PROD_SPECIAL_TYPE  int            NULL,
