@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Net;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerRival
+{
+    /// <summary>
+    /// The competitor form (AddRivalinfo) with its product dialog (UpdateRivalprod): a new competitor
+    /// with its products kept in the session until the form is saved, then opened again to edit.
+    /// </summary>
+    [Collection("site")]
+    public class RivalFormTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private readonly SiteFixture site;
+
+        public RivalFormTests(SiteFixture site) { this.site = site; }
+
+        [Fact]
+        public void NewCompetitorWithTwoProductsIsSavedThenEdited()
+        {
+            using (WebFormsClient c = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 10);
+                Assert.Contains("linkPath=CustomerRival/AddRivalinfo.aspx&amp;type=2", c.Get("MarketFlow.aspx"));   // its dialog link
+                c.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string no = Value(c.Html, "txt_NO");
+                Assert.Matches("^G\\d{6}$", no);
+                Assert.Contains("window.returnValue=1", Dialog(c, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P-A", "12.5", true)));
+                Dialog(c, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P-B", "", false));
+                c.Post(new Dictionary<string, string> { { "but_NewProduct", "x" } });
+                Assert.Contains(">P-A<", c.Html);
+                Assert.Contains(">P-B<", c.Html);
+                c.Post(Form(name, "short", "But_save"));
+                Assert.Contains("保存成功,是否继续?", c.Html);
+                Assert.NotEqual(no, Value(c.Html, "txt_NO"));   // a fresh number for the next competitor
+                Assert.Equal(name, db.ExecuteScalar("SELECT RIVA_NAME FROM RIVALIFO WHERE RIVA_NO = '" + no + "'"));
+                DataTable prods = Products(no);
+                Assert.Equal(2, prods.Rows.Count);
+                Assert.Equal(12.5m, Convert.ToDecimal(prods.Rows[0]["RIVP_PRICE"]));
+                Assert.Equal(true, prods.Rows[0]["RIVP_MAIN"]);
+                Assert.Equal(0m, Convert.ToDecimal(prods.Rows[1]["RIVP_PRICE"]));   // a blank price is stored as 0
+
+                // Edit: the form shows the stored competitor and who created it; a product is changed in
+                // its dialog, the other deleted from the grid, and all is saved together.
+                c.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + no);
+                Assert.Equal(name, Value(c.Html, "Txt_name"));
+                Assert.Matches("id=\"ShowEditByInfo1_lblCreateBy\">admin<", c.Html);
+                string edit = Dialog(c, "CustomerRival/UpdateRivalprod.aspx?index=0&type=2", new Dictionary<string, string> { { "txt_Pprice", "20" }, { "Button1", "x" } });
+                Assert.Contains("window.returnValue=1", edit);
+                string row = Regex.Match(c.Html, "<tr[^>]*>(?:(?!</tr>).)*>P-B<.*?</tr>", RegexOptions.Singleline).Value;
+                c.Post(new Dictionary<string, string> { { Regex.Match(row, "name=\"([^\"]*ckb_select)\"").Groups[1].Value, "on" }, { "but_deletePro", "x" } });
+                Assert.Contains("操作成功,请保存删除结果", c.Html);
+                c.Post(Form(name + "x", "edited", "But_save"));
+                Assert.Contains("更新成功", c.Html);
+                DataTable rival = Rows("SELECT RIVA_NAME, RIVA_CREATE_BY, RIVA_LST_MAINT_BY FROM RIVALIFO WHERE RIVA_NO = '" + no + "'");
+                Assert.Equal(name + "x", rival.Rows[0]["RIVA_NAME"]);
+                Assert.Equal("1", rival.Rows[0]["RIVA_CREATE_BY"]);
+                Assert.Equal("1", rival.Rows[0]["RIVA_LST_MAINT_BY"]);
+                prods = Products(no);
+                Assert.Single(prods.Rows);
+                Assert.Equal("P-A", prods.Rows[0]["RIVP_NAME"]);
+                Assert.Equal(20m, Convert.ToDecimal(prods.Rows[0]["RIVP_PRICE"]));
+                Assert.Equal("1", prods.Rows[0]["RIVP_LST_MAINT_BY"]);
+            }
+        }
+
+        [Fact]
+        public void DuplicateNamesAndTooLongTextAreRefused()
+        {
+            using (WebFormsClient c = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string name = "D" + Guid.NewGuid().ToString("N").Substring(0, 10);
+                c.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string first = Value(c.Html, "txt_NO");
+                c.Post(Form(name, "", "But_save"));
+                c.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string second = Value(c.Html, "txt_NO");
+                // The same product name twice in one competitor.
+                Dialog(c, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P", "", false));
+                Assert.Contains("alert('已存在重复产品名称')", Dialog(c, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P", "", false)));
+                c.Post(Form(name + "2", new string('x', 501), "But_save"));
+                Assert.Matches("id=\"Label1\">内容过长<", c.Html);
+                c.Post(Form(name, "", "But_save"));
+                Assert.Contains("alert('已存在的同行名称')", c.Html);
+                Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM RIVALIFO WHERE RIVA_NO = '" + second + "'")));
+                c.Post(Form(name + "2", "", "But_save"));
+                // Renaming the second to the first's name is refused as well.
+                c.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + second);
+                c.Post(Form(name, "", "But_save"));
+                Assert.Contains("alert('同行名称已存在')", c.Html);
+                Assert.Equal(name + "2", db.ExecuteScalar("SELECT RIVA_NAME FROM RIVALIFO WHERE RIVA_NO = '" + second + "'"));
+                Assert.Equal(name, db.ExecuteScalar("SELECT RIVA_NAME FROM RIVALIFO WHERE RIVA_NO = '" + first + "'"));
+            }
+        }
+
+        internal static Dictionary<string, string> Form(string name, string intro, string button)
+        {
+            return new Dictionary<string, string> { { "Txt_name", name }, { "Txt_Master", "m" }, { "Txt_area", "a" }, { "Txt_trade", "t" }, { "Txt_introduction", intro }, { button, "x" } };
+        }
+
+        private static Dictionary<string, string> Prod(string name, string price, bool main)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string> { { "txt_Pname", name }, { "txt_Pprice", price }, { "Button1", "x" } };
+            if (main) form["chk_ismain"] = "on";
+            return form;
+        }
+
+        /// <summary>Opens a dialog of the current form in the same session, posts it, and returns to the
+        /// form as the browser does when the dialog closes; gives the dialog's answer.</summary>
+        internal static string Dialog(WebFormsClient c, string url, Dictionary<string, string> values)
+        {
+            string html = c.Html;
+            Uri location = c.Location;
+            c.Get(url);
+            string answer = c.Post(values);
+            typeof(WebFormsClient).GetProperty("Html").SetValue(c, html);
+            typeof(WebFormsClient).GetProperty("Location").SetValue(c, location);
+            return answer;
+        }
+
+        internal static string Value(string html, string id)
+        {
+            Match m = Regex.Match(html, "<input[^>]*id=\"" + id + "\"[^>]*>");
+            return WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+        }
+
+        private static DataTable Products(string no)
+        {
+            return Rows("SELECT RIVP_NAME, RIVP_PRICE, RIVP_MAIN, RIVP_LST_MAINT_BY FROM RIVALPROD WHERE RIVP_NO = '" + no + "' ORDER BY RIVP_ID");
+        }
+
+        private static DataTable Rows(string sql)
+        {
+            DataTable dt = new DataTable();
+            db.LoadData(sql, ref dt);
+            return dt;
+        }
+    }
+}

@@ -1,0 +1,130 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerRival_AddRivalinfo" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Src="~/CustomerRival/Usercontrols/ShowEditByInfo.ascx" TagName="ShowEditByInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+    <script type="text/javascript">
+        function ClearAll(id) {
+            var inputs = document.getElementById(id).getElementsByTagName("*");
+            for (var i = 0; i < inputs.length; i++) {
+                if (inputs[i].type == "text" || inputs[i].type == "textarea") inputs[i].value = "";
+            }
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div>
+            <asp:TextBox ID="txt_NO" runat="server" ReadOnly="true" />
+            <div id="ZAll">
+                <asp:TextBox ID="Txt_name" runat="server" />
+                <asp:TextBox ID="Txt_Master" runat="server" />
+                <asp:TextBox ID="Txt_area" runat="server" />
+                <asp:TextBox ID="Txt_trade" runat="server" />
+                <asp:TextBox ID="Txt_introduction" runat="server" TextMode="MultiLine" />
+                <asp:Label ID="confineLength" runat="server" />
+                <asp:Label ID="Label1" runat="server" />
+            </div>
+            <uc1:ShowEditByInfo ID="ShowEditByInfo1" runat="server" />
+        </div>
+        <div>
+            <asp:Button ID="but_NewRivallink" runat="server" Text="增加联系方式" OnClick="but_NewRivallink_Click" />
+            <asp:Button ID="but_deleRivallink" runat="server" Text="删除" OnClick="but_deleRivallink_Click" />
+            <asp:GridView ID="gr_Rivallink" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_Rivallink_RowDataBound">
+                <PagerSettings Visible="false" />
+                <Columns>
+                    <asp:TemplateField>
+                        <ItemTemplate>
+                            <asp:CheckBox ID="ck_rivallink" runat="server" />
+                            <asp:Label ID="Label2" runat="server" Text='<%# Eval("RIVL_NO") %>' Visible="false" />
+                            <asp:Label ID="Label5" runat="server" Text='<%# Eval("RIVL_ID") %>' Visible="false" />
+                        </ItemTemplate>
+                    </asp:TemplateField>
+                    <asp:TemplateField>
+                        <ItemTemplate>
+                            <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="更新联系内容" OnClick="ImageButton1_Click" />
+                        </ItemTemplate>
+                    </asp:TemplateField>
+                    <asp:BoundField DataField="RIVL_VALUE" HeaderText="RIVL_VALUE" />
+                    <asp:BoundField DataField="RIVL_TYPE_CD" HeaderText="RIVL_TYPE_CD" />
+                    <asp:TemplateField />
+                </Columns>
+            </asp:GridView>
+            <cc1:AspNetPager ID="pagerItem1" runat="server" OnPageChanged="pagerItem1_PageChanged" />
+        </div>
+        <div>
+            <asp:Button ID="but_NewProduct" runat="server" Text="增加产品信息" OnClick="but_NewProduct_Click" />
+            <asp:Button ID="but_deletePro" runat="server" Text="删除" OnClick="but_deletePro_Click" />
+            <asp:GridView ID="gr_ProductInfo" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_ProductInfo_RowDataBound">
+                <PagerSettings Visible="false" />
+                <Columns>
+                    <asp:TemplateField>
+                        <ItemTemplate>
+                            <asp:CheckBox ID="ckb_select" runat="server" />
+                            <asp:Label ID="Label3" runat="server" Text='<%# Eval("RIVP_NO") %>' Visible="false" />
+                            <asp:Label ID="Label6" runat="server" Text='<%# Eval("RIVP_ID") %>' Visible="false" />
+                        </ItemTemplate>
+                    </asp:TemplateField>
+                    <asp:TemplateField>
+                        <ItemTemplate>
+                            <asp:ImageButton ID="imgbut_Edit" runat="server" AlternateText="更新产品信息内容" OnClick="imgbut_Edit_Click" />
+                        </ItemTemplate>
+                    </asp:TemplateField>
+                    <asp:TemplateField HeaderText="RIVP_NAME">
+                        <ItemTemplate>
+                            <asp:LinkButton ID="LinkButton1" runat="server" Text='<%# Eval("RIVP_NAME") %>' />
+                        </ItemTemplate>
+                    </asp:TemplateField>
+                    <asp:BoundField DataField="RIVP_CLASS" HeaderText="RIVP_CLASS" />
+                    <asp:BoundField DataField="RIVP_SPEC" HeaderText="RIVP_SPEC" />
+                    <asp:BoundField DataField="RIVP_TYPE" HeaderText="RIVP_TYPE" />
+                    <asp:BoundField DataField="RIVP_PRICE" HeaderText="RIVP_PRICE" DataFormatString="{0:0.00}" />
+                    <asp:BoundField DataField="RIVP_MAIN" HeaderText="RIVP_MAIN" />
+                </Columns>
+            </asp:GridView>
+            <cc1:AspNetPager ID="pagerItem2" runat="server" OnPageChanged="pagerItem2_PageChanged" />
+        </div>
+        <div>
+            <asp:Button ID="but_NewPloyInfo" runat="server" Text="增加活动信息" OnClick="but_NewPloyInfo_Click" />
+            <asp:Button ID="but_delploy" runat="server" Text="删除" OnClick="but_delploy_Click" />
+            <asp:GridView ID="gr_PloyInfo" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_PloyInfo_RowDataBound">
+                <PagerSettings Visible="false" />
+                <Columns>
+                    <asp:TemplateField>
+                        <ItemTemplate>
+                            <asp:CheckBox ID="chx_ploy" runat="server" />
+                            <asp:Label ID="Label4" runat="server" Text='<%# Eval("RIVY_NO") %>' Visible="false" />
+                            <asp:Label ID="Label7" runat="server" Text='<%# Eval("RIVY_ID") %>' Visible="false" />
+                        </ItemTemplate>
+                    </asp:TemplateField>
+                    <asp:TemplateField>
+                        <ItemTemplate>
+                            <asp:ImageButton ID="ImageButton2" runat="server" AlternateText="更新活动信息内容" OnClick="ImageButton2_Click" />
+                        </ItemTemplate>
+                    </asp:TemplateField>
+                    <asp:TemplateField HeaderText="RIVY_TITLE">
+                        <ItemTemplate>
+                            <asp:LinkButton ID="LinkButton2" runat="server" Text='<%# Eval("RIVY_TITLE") %>' />
+                        </ItemTemplate>
+                    </asp:TemplateField>
+                    <asp:TemplateField HeaderText="RIVY_TEXT">
+                        <ItemTemplate>
+                            <asp:Label ID="Label1" runat="server" />
+                        </ItemTemplate>
+                    </asp:TemplateField>
+                    <asp:BoundField DataField="RIVY_DT" HeaderText="RIVY_DT" DataFormatString="{0:d}" />
+                    <asp:BoundField DataField="RIVY_PLACE" HeaderText="RIVY_PLACE" />
+                    <asp:BoundField DataField="RIVY_PRINCIPAL" HeaderText="RIVY_PRINCIPAL" />
+                    <asp:BoundField DataField="RIVY_CLASS" HeaderText="RIVY_CLASS" />
+                    <asp:BoundField DataField="RIVY_RESULT" HeaderText="RIVY_RESULT" />
+                </Columns>
+            </asp:GridView>
+            <cc1:AspNetPager ID="pagerItem3" runat="server" OnPageChanged="pagerItem3_PageChanged" />
+        </div>
+        <asp:Button ID="But_save" runat="server" Text="保存" OnClick="But_save_Click" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,33 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerRival_UpdateRivalprod" %>
+<%@ Register Src="~/CustomerRival/Usercontrols/ShowEditByInfo.ascx" TagName="ShowEditByInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div>
+            <asp:TextBox ID="txt_Pname" runat="server" />
+            <asp:TextBox ID="txt_Ptype" runat="server" />
+            <asp:TextBox ID="txt_Pspec" runat="server" />
+            <asp:TextBox ID="txt_Pmode" runat="server" />
+            <asp:TextBox ID="txt_Punit" runat="server" />
+            <asp:TextBox ID="txt_Pprice" runat="server" />
+            <asp:TextBox ID="txt_Pmarketdate" runat="server" />
+            <asp:CheckBox ID="chk_ismain" runat="server" />
+            <asp:TextBox ID="txt_Pmerit" runat="server" TextMode="MultiLine" />
+            <asp:Label ID="confineLength1" runat="server" />
+            <asp:TextBox ID="txt_Pdefect" runat="server" TextMode="MultiLine" />
+            <asp:Label ID="confineLength2" runat="server" />
+            <asp:TextBox ID="txt_Pintro" runat="server" TextMode="MultiLine" />
+            <asp:Label ID="confineLength3" runat="server" />
+            <asp:TextBox ID="txt_Pnowcircs" runat="server" TextMode="MultiLine" />
+            <asp:Label ID="Label1" runat="server" />
+            <uc1:ShowEditByInfo ID="ShowEditByInfo1" runat="server" />
+            <asp:Button ID="Button1" runat="server" Text="保存" OnClick="Button1_Click" />
+        </div>
+    </form>
+</body>
+</html>
