@@ -50,7 +50,7 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
                 c.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + no);
                 Assert.Equal(name, Value(c.Html, "Txt_name"));
                 Assert.Matches("id=\"ShowEditByInfo1_lblCreateBy\">admin<", c.Html);
-                string edit = Dialog(c, "CustomerRival/UpdateRivalprod.aspx?index=0&type=2", new Dictionary<string, string> { { "txt_Pprice", "20" }, { "Button1", "x" } });
+                string edit = Dialog(c, "CustomerRival/UpdateRivalprod.aspx?index=0&type=2", new Dictionary<string, string> { { "txt_Pprice", "20" }, { "chk_ismain", "on" }, { "Button1", "x" } });
                 Assert.Contains("window.returnValue=1", edit);
                 string row = Regex.Match(c.Html, "<tr[^>]*>(?:(?!</tr>).)*>P-B<.*?</tr>", RegexOptions.Singleline).Value;
                 c.Post(new Dictionary<string, string> { { Regex.Match(row, "name=\"([^\"]*ckb_select)\"").Groups[1].Value, "on" }, { "but_deletePro", "x" } });
@@ -65,6 +65,7 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
                 Assert.Single(prods.Rows);
                 Assert.Equal("P-A", prods.Rows[0]["RIVP_NAME"]);
                 Assert.Equal(20m, Convert.ToDecimal(prods.Rows[0]["RIVP_PRICE"]));
+                Assert.Equal(true, prods.Rows[0]["RIVP_MAIN"]);
                 Assert.Equal("1", prods.Rows[0]["RIVP_LST_MAINT_BY"]);
             }
         }
