@@ -53,7 +53,7 @@
                     <asp:TemplateField />
                 </Columns>
             </asp:GridView>
-            <cc1:AspNetPager ID="pagerItem1" runat="server" OnPageChanged="pagerItem1_PageChanged" />
+            <cc1:AspNetPager ID="pagerItem1" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem1_PageChanged" />
         </div>
         <div>
             <asp:Button ID="but_NewProduct" runat="server" Text="增加产品信息" OnClick="but_NewProduct_Click" />
@@ -85,7 +85,7 @@
                     <asp:BoundField DataField="RIVP_MAIN" HeaderText="RIVP_MAIN" />
                 </Columns>
             </asp:GridView>
-            <cc1:AspNetPager ID="pagerItem2" runat="server" OnPageChanged="pagerItem2_PageChanged" />
+            <cc1:AspNetPager ID="pagerItem2" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem2_PageChanged" />
         </div>
         <div>
             <asp:Button ID="but_NewPloyInfo" runat="server" Text="增加活动信息" OnClick="but_NewPloyInfo_Click" />
@@ -122,7 +122,7 @@
                     <asp:BoundField DataField="RIVY_RESULT" HeaderText="RIVY_RESULT" />
                 </Columns>
             </asp:GridView>
-            <cc1:AspNetPager ID="pagerItem3" runat="server" OnPageChanged="pagerItem3_PageChanged" />
+            <cc1:AspNetPager ID="pagerItem3" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem3_PageChanged" />
         </div>
         <asp:Button ID="But_save" runat="server" Text="保存" OnClick="But_save_Click" />
     </form>

@@ -18,7 +18,7 @@
             <asp:GridView ID="gr_rival" runat="server" AutoGenerateColumns="true" AutoGenerateSelectButton="true" AllowPaging="true" OnSelectedIndexChanged="gr_rival_SelectedIndexChanged">
                 <PagerSettings Visible="false" />
             </asp:GridView>
-            <cc1:AspNetPager ID="pagerItem" runat="server" OnPageChanged="pagerItem_PageChanged" />
+            <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
             <asp:GridView ID="gr_rivallink" runat="server" AutoGenerateColumns="true" />
             <asp:GridView ID="gr_rivalprod" runat="server" AutoGenerateColumns="true" />
             <asp:GridView ID="gr_rivalploy" runat="server" AutoGenerateColumns="true" />
