@@ -301,6 +301,14 @@ public class PageBase : System.Web.UI.Page
         return res;
     }
 
+    /// <summary>
+    /// 取得资源字串 (Common.Resources.ResourceText)
+    /// </summary>
+    protected string GetMessageByKey(string key)
+    {
+        return Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key);
+    }
+
     protected string GetMutillanguage(string key, int lcid)
     {
         string res = "";
@@ -348,14 +356,6 @@ public class PageBase : System.Web.UI.Page
     {
         string messgae = GetMutillanguage(lan_Key);
         DisplayClientMessage(messgae);
-    }
-
-    /// <summary>
-    /// 取得消息字串 (Resources.ResourceText)
-    /// </summary>
-    protected string GetMessageByKey(string key)
-    {
-        return Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key);
     }
 
     /// <summary>
@@ -933,6 +933,25 @@ public class PageBase : System.Web.UI.Page
             return Authorization.Validate(UserInfo.USER_ID, function, oper);
         }
         return false;
+    }
+
+    /// <summary>
+    /// 用户是否可查询该功能 (旧的功能码 Common.Function)
+    /// </summary>
+    public bool Display(Lorrolio.CRMS.Common.Function function)
+    {
+        return UserInfo != null && Authorization.Validate(UserInfo.USER_ID, function, Lorrolio.CRMS.Common.Operate.Search);
+    }
+
+    /// <summary>
+    /// 权限验证 (旧的功能码 Common.Function)：不可查询该功能时抛出异常
+    /// </summary>
+    public void AuthorizationReview(Lorrolio.CRMS.Common.Function function)
+    {
+        if (!Display(function))
+        {
+            throw new System.Exception(GetMutillanguage("COMMON_Not_Right_Opertation"));
+        }
     }
 
     #endregion

@@ -47,5 +47,13 @@ public enum RowType
     /// <summary>
     /// 四列布局
     /// </summary>
-    FourRow = 4
+    FourRow = 4,
+
+    // The name 014's CommunicationDetail uses: the four edit fields side by side in one row.
+    Horizontal = FourRow,
+
+    /// <summary>
+    /// 编辑画面 (013, 017, 052, 059 set it): laid out as FourRow
+    /// </summary>
+    Edit = FourRow
 }

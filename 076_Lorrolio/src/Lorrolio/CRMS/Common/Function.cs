@@ -104,5 +104,10 @@ namespace Lorrolio.CRMS.Common
         F_ContractManage = XSHT,
         F_OrderInterface = DD,
         F_SalesCost = XSFY,
+        // The names the customer-service screens of 040 and 014 use.
+        CommentAndComplaintAnalyse = FWALFX,
+        CUST_COMMUNICATION = KHGT,
+        // The name the sales-goal pages (013) give the sales goal function.
+        SystemSetting_SalesGoalSetting = XSMB,
 	}
 }
