@@ -351,6 +351,22 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 取得消息字串 (Resources.ResourceText)
+    /// </summary>
+    protected string GetMessageByKey(string key)
+    {
+        return Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key);
+    }
+
+    /// <summary>
+    /// 調用客戶端對話窗函數，顯示以消息KEY為參數的信息
+    /// </summary>
+    public void DisplayClientMessageByKey(string key)
+    {
+        DisplayClientMessage(GetMessageByKey(key));
+    }
+
+    /// <summary>
     /// 調用客戶端對話窗函數顯示錯誤信息
     /// </summary>
     /// <param name="message"></param>

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SystemSetting
+{
+    /// <summary>The ID rules (SYS_AUTOID) on IDConfigList: edited in the grid, paged, and the issued IDs' prefix (AUTOID) kept in step.</summary>
+    [Collection("site")]
+    public class IDConfigListTests
+    {
+        private readonly SiteFixture site;
+
+        public IDConfigListTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Row(string html, string cls)
+        {
+            return Regex.Match(html, "lblClass\">" + cls + "</span></td>(.*?)</tr>", RegexOptions.Singleline).Groups[1].Value;
+        }
+
+        private static Dictionary<string, string> Click(string target, string argument)
+        {
+            return new Dictionary<string, string> { { "__EVENTTARGET", target }, { "__EVENTARGUMENT", argument } };
+        }
+
+        [Fact]
+        public void EditedRule_IsSavedWithTheIssuedPrefix_AndTheSecondPageListsTheRest()
+        {
+            SqlHelper db = SqlHelper.GetInstance();
+            db.ExecuteNonquery("DELETE FROM AUTOID WHERE AID_CLASS = N'G'");
+            db.ExecuteNonquery("INSERT INTO AUTOID (AID_CLASS, AID_PER, AID_ID) VALUES (N'G', N'G', N'G000007')");
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    client.Get("SystemSetting/IDGenerator/IDConfigList.aspx");
+                    Assert.Matches("<td>常规编号</td><td>G</td><td>1</td><td>6</td>", Row(client.Html, "G"));
+                    // G is the 10th rule (0 1 2 5 6 8 9 A D G, all but F, by class): row 9, its update link grList$ctl11$ctl00.
+                    client.Post(Click("grList", "Edit$9"));
+                    client.Post(new Dictionary<string, string> { { "grList$ctl11$txtPre", "RV" }, { "grList$ctl11$txtStart", "500" },
+                        { "grList$ctl11$txtLong", "4" }, { "__EVENTTARGET", "grList$ctl11$ctl00" }, { "__EVENTARGUMENT", "" } });
+                    Assert.Matches("<td>常规编号</td><td>RV</td><td>500</td><td>4</td><td><a[^>]*Edit\\$9", Row(client.Html, "G"));
+                    Assert.Equal("RV", db.ExecuteScalar("SELECT AID_PER FROM AUTOID WHERE AID_CLASS = N'G'"));
+
+                    // A start that is no number is not saved (Convert.ToInt32 fails).
+                    client.Post(Click("grList", "Edit$9"));
+                    client.Post(new Dictionary<string, string> { { "grList$ctl11$txtStart", "5x" }, { "__EVENTTARGET", "grList$ctl11$ctl00" }, { "__EVENTARGUMENT", "" } });
+                    Assert.Equal(HttpStatusCode.InternalServerError, client.Status);
+                    Assert.Equal(500, System.Convert.ToInt32(db.ExecuteScalar("SELECT SAI_SINCE FROM SYS_AUTOID WHERE SAI_CLASS = N'G'")));
+
+                    // Ten rules a page: the pager's second page holds the eleventh, I.
+                    client.Get("SystemSetting/IDGenerator/IDConfigList.aspx");
+                    Assert.DoesNotContain("lblClass\">I<", client.Html);
+                    client.Post(Click("pagerItem", "2"));
+                    Assert.Equal(new[] { "I" }, Classes(client.Html));
+                }
+            }
+            finally
+            {
+                db.ExecuteNonquery("UPDATE SYS_AUTOID SET SAI_PRE = N'G', SAI_SINCE = 1, SAI_LONG = 6 WHERE SAI_CLASS = N'G'");
+                db.ExecuteNonquery("DELETE FROM AUTOID WHERE AID_CLASS = N'G'");
+            }
+        }
+
+        private static string[] Classes(string html)
+        {
+            List<string> classes = new List<string>();
+            foreach (Match m in Regex.Matches(html, "lblClass\">([^<]*)<"))
+                classes.Add(m.Groups[1].Value);
+            return classes.ToArray();
+        }
+    }
+}
