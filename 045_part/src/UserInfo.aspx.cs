@@ -31,7 +31,6 @@ public partial class SystemSetting_UserManage_UserInfo : PageBase
             drpState.SelectedIndex = -1;
 
             ShowModalDialog(htmlbtnFind, "", "SystemSetting/EmployeeSelect.aspx?operate=find", 500, 500, true);
-        }
 
         if (Request.QueryString["UserID"] != null)
         {
@@ -50,12 +49,13 @@ public partial class SystemSetting_UserManage_UserInfo : PageBase
         {
             btnUpdate.Visible = false;
         }
+        }
     }
     protected void btnCreate_Click(object sender, EventArgs e)
     {
         string userID = txtUserID.Text.Trim();
         string password = FormsAuthentication.HashPasswordForStoringInConfigFile(txtPassWord.Text.Trim(), "MD5");
-        string createUser = this.Session["employeeID"].ToString();
+        string createUser = UserInfo.EmployeeID;
         int role = int.Parse(drpRole.SelectedValue);
         int state = int.Parse(drpState.SelectedValue);
         UserLogic user = UserLogic.GetInstance();
@@ -72,7 +72,7 @@ public partial class SystemSetting_UserManage_UserInfo : PageBase
     {
         string userID = txtUserID.Text.Trim();
         string password = FormsAuthentication.HashPasswordForStoringInConfigFile(txtPassWord.Text.Trim(), "MD5");
-        string createUser = this.Session["employeeID"].ToString();
+        string createUser = UserInfo.EmployeeID;
         int role = int.Parse(drpRole.SelectedValue);
         int state = int.Parse(drpState.SelectedValue);
         UserLogic user = UserLogic.GetInstance();

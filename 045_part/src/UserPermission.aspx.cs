@@ -95,7 +95,7 @@ public partial class SystemSetting_UserManage_UserPermission : PageBase
         InitData id = InitData.GetInstance();
         if (id.ValidateUserID(labUserID.Text) == true)
         {
-            dataUserPermission = BuildAccessString.GetAccessString(tvModel.SelectedValue, labUserID.Text.Trim(), UC_Type.Table, spaceLength);
+            dataUserPermission = BuildAccessString.GetAccessString(tvModel.SelectedValue, labUserID.Text.Trim(), UC_Type.User, spaceLength);
         }
         else
         {
@@ -137,7 +137,7 @@ public partial class SystemSetting_UserManage_UserPermission : PageBase
             }
         }
 
-        BuildAccessString.SetAccessString(dataUpdatePermission, tvModel.SelectedValue, labUserID.Text.Trim(), UC_Type.Table);
+        BuildAccessString.SetAccessString(dataUpdatePermission, tvModel.SelectedValue, labUserID.Text.Trim(), UC_Type.User);
         this.ViewState["Permission"] = dataUpdatePermission;
         DisplayClientMessageByKey("SYSTEM_PERMISSION_SUCCESS");
     }

@@ -88,7 +88,12 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 new System.Data.SqlClient.SqlParameter("@stateID",System.Data.SqlDbType.Int),
             };
 
-            string strSql = "insert into users (user_id,user_password,user_emp_key,user_role,user_state_cd)";
+            parameters[0].Value = userID;
+            parameters[1].Value = password;
+            parameters[2].Value = employeeID;
+            parameters[3].Value = roleID;
+            parameters[4].Value = stateID;
+            string strSql = "insert into users (user_id,user_password,user_emp_key,user_role_id,user_state_cd)";
             strSql += "values(@userID,@password,@employeeID,@roleID,@stateID)";
             int result = database.ExecuteNonqueryWithParam(strSql, parameters);
             if (result == 1)
@@ -103,7 +108,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         /// <param name="userID">用户名称</param>
         public System.Data.DataTable GetUserInfo(string userID)
         {
-            string strSql = "select user_id userID,emp_name employeeName,u.user_emp_key role,u.user_state_cd state from users u,employee e ";
+            string strSql = "select user_id userID,emp_name employeeName,u.user_role_id role,u.user_state_cd state from users u,employee e ";
             strSql += "where u.user_emp_key = e.emp_emp_no and u.user_id = '{0}'";
             strSql = string.Format(strSql,EscapeSql(userID));
             System.Data.DataTable table = new System.Data.DataTable();
@@ -133,6 +138,12 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 new System.Data.SqlClient.SqlParameter("@stateID",System.Data.SqlDbType.Int),
                 new System.Data.SqlClient.SqlParameter("@oldUserID", System.Data.SqlDbType.VarChar, 40),
             };
+            parameters[0].Value = userID;
+            parameters[1].Value = password;
+            parameters[2].Value = employeeID;
+            parameters[3].Value = roleID;
+            parameters[4].Value = stateID;
+            parameters[5].Value = oldUserID;
             int resourt = database.ExecuteNonqueryWithParam(strSql, parameters);
             if (resourt == 1)
                 return true;

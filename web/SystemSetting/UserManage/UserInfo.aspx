@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_UserManage_UserInfo" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+    <script type="text/javascript">
+        function ShowConform() { window.returnValue = true; window.close(); }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txtUserID" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtPassWord" runat="server" TextMode="Password"></asp:TextBox>
+        <asp:TextBox ID="txtEmployeeName" runat="server" ReadOnly="true"></asp:TextBox>
+        <input id="htmlbtnFind" runat="server" type="button" value="..." />
+        <asp:DropDownList ID="drpRole" runat="server"></asp:DropDownList>
+        <asp:DropDownList ID="drpState" runat="server"></asp:DropDownList>
+        <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnUpdate" runat="server" OnClick="btnUpdate_Click" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,36 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_UserManage_Users" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txtUserID" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtEmployeeName" runat="server"></asp:TextBox>
+        <asp:DropDownList ID="drpRole" runat="server"></asp:DropDownList>
+        <asp:DropDownList ID="drpActive" runat="server"></asp:DropDownList>
+        <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" />
+        <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvResult_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="userID" />
+                <asp:BoundField DataField="employeeName" />
+                <asp:BoundField DataField="stateName" />
+                <asp:BoundField DataField="roleName" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerNav" runat="server" OnPageChanged="pagerNav_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>
