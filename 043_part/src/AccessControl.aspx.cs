@@ -151,14 +151,14 @@ public partial class SystemSetting_Permission_AccessControl : PageBase
         string PerminssionLength = System.Configuration.ConfigurationManager.AppSettings["PerminssionLength"];
         if (radRole.Checked)
         {
-            dtPermission = BuildAccessString.GetAccessString(tvModel.SelectedValue, drpRole.SelectedValue, UC_Type.ROLE,PerminssionLength);
+            dtPermission = BuildAccessString.GetAccessString(tvModel.SelectedValue, drpRole.SelectedValue, UC_Type.Role,PerminssionLength);
         }
         if (radUser.Checked)
         {
             InitData initData = InitData.GetInstance();
             if (initData.ValidateUserID(txtUser.Text.Trim()))
             {
-                dtPermission = BuildAccessString.GetAccessString(tvModel.SelectedValue, txtUser.Text.Trim(), UC_Type.USER, PerminssionLength);
+                dtPermission = BuildAccessString.GetAccessString(tvModel.SelectedValue, txtUser.Text.Trim(), UC_Type.User, PerminssionLength);
                 // flag lives only for this request; it is set here and read by btnFind_Click in
                 // the same postback, so the role row is shown only when the user ID passed
                 // validation.
@@ -247,11 +247,11 @@ public partial class SystemSetting_Permission_AccessControl : PageBase
         }
         if (radRole.Checked)
         {
-            BuildAccessString.SetAccessString(dtStore, tvModel.SelectedValue, drpRole.SelectedValue, UC_Type.ROLE);
+            BuildAccessString.SetAccessString(dtStore, tvModel.SelectedValue, drpRole.SelectedValue, UC_Type.Role);
         }
         if (radUser.Checked)
         {
-            BuildAccessString.SetAccessString(dtStore, tvModel.SelectedValue, txtUser.Text.Trim(), UC_Type.USER);
+            BuildAccessString.SetAccessString(dtStore, tvModel.SelectedValue, txtUser.Text.Trim(), UC_Type.User);
         }
         // The edited table replaces the cached copy, so a later Cancel rebinds the saved state
         // rather than the state before this save.

@@ -170,10 +170,10 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         /// 更新組名
         /// </summary>
         /// <param name="groupID">組名編號</param>
-        /// <param name="roleName">REID</param>
+        /// <param name="roleName">角色名</param>
         public void UpdateGroup(string groupID, string roleName)
         {
-            string strSQL = "update user_role set ur_grp_nm = @groupID where ur_id = @roleName";
+            string strSQL = "update user_role set ur_grp_nm = @groupID where ur_desc = @roleName";
             SqlParameter[] para = new SqlParameter[]{
                                    new SqlParameter("@groupID",SqlDbType.NVarChar),
                                    new SqlParameter("@roleName",SqlDbType.NVarChar)
