@@ -29,12 +29,11 @@ public partial class Studio_Usercontrols_MailList : System.Web.UI.Page
     }
 
     /// <summary>
-    /// This hides the base ApplicationInstance, and the cast fails unless the running application
-    /// class is global_asax.
+    /// This hides the base ApplicationInstance with the application class of Global.asax.
     /// </summary>
-    protected global_asax ApplicationInstance
+    protected Global ApplicationInstance
     {
-        get { return (global_asax)(this.Context.ApplicationInstance); }
+        get { return (Global)(this.Context.ApplicationInstance); }
     }
     protected void Page_Load(object sender, EventArgs e)
     {
