@@ -29,6 +29,20 @@ public class UserControlBase : UserControl
         }
     }
 
+    /// <summary>
+    /// 获取当前用户编号
+    /// </summary>
+    protected string User_ID
+    {
+        get
+        {
+            if (Session["USER_ID"] == null)
+                return string.Empty;
+            else
+                return Session["USER_ID"].ToString();
+        }
+    }
+
     protected string AccessFrom
     {
         get

@@ -115,6 +115,9 @@ SELECT CAST(CASE p
   WHEN 'second' THEN extract(epoch FROM date_trunc('second', b) - date_trunc('second', a))
   WHEN 'millisecond' THEN extract(epoch FROM b - a) * 1000
   ELSE b::date - a::date END AS int) $$;
+-- dates given as strings (CONVERT(char(10), ..., 21)): SQL Server converts them to datetime
+CREATE OR REPLACE FUNCTION tsql_datediff(p text, a text, b text) RETURNS int LANGUAGE sql IMMUTABLE AS $$
+SELECT tsql_datediff(p, a::timestamp, b::timestamp) $$;
 CREATE OR REPLACE FUNCTION tsql_dateadd(p text, n numeric, d timestamp) RETURNS timestamp(3) LANGUAGE sql IMMUTABLE AS $$
 SELECT CASE p
   WHEN 'year' THEN d + make_interval(years => trunc(n)::int) WHEN 'quarter' THEN d + make_interval(months => 3 * trunc(n)::int)

@@ -104,5 +104,12 @@ namespace Lorrolio.CRMS.Common
         F_ContractManage = XSHT,
         F_OrderInterface = DD,
         F_SalesCost = XSFY,
+        // The names the studio screens (015, 041) use: the portal's bulletin, care and reminders,
+        // plans or tasks and calendar blocks, and the reminder list.
+        TDD0010601 = GG,
+        TDD0010602 = TX,
+        TDD0010603 = RWGL,
+        TDD0010604 = RCBW,
+        FuntionSchedule = TX,
 	}
 }

@@ -20,6 +20,9 @@ namespace Lorrolio.CRMS.Common
         Add=Create,
         Modify=Update,
         O_Write=Create,
-        O_Query=Search
+        O_Query=Search,
+        // The names the studio screens (015, 041) use for viewing.
+        View=Review,
+        view=Review
 	}
 }

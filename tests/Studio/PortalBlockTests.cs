@@ -1,0 +1,88 @@
+using System;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.Studio
+{
+    /// <summary>
+    /// 015's portal blocks, shown through 009's content viewer (Studio/ShowContent.aspx?ShowPnl=...):
+    /// the latest bulletins, the plans or tasks and the calendar of the logged-in employee (admin is
+    /// employee 1). No screen in the build enters bulletins, tasks or calendar entries, so the tests
+    /// write them.
+    /// </summary>
+    [Collection("site")]
+    public class PortalBlockTests
+    {
+        private readonly SiteFixture site;
+
+        public PortalBlockTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static void Exec(string sql, params SqlParameter[] ps)
+        {
+            SqlHelper.GetInstance().ExecuteNonqueryWithParam(sql, ps);
+        }
+
+        private string Show(string control)
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                return client.Get("Studio/ShowContent.aspx?ShowPnl=~/Studio/Usercontrols/" + control);
+        }
+
+        [Fact]
+        public void Bulletin_ShowsThePublishedBulletinsWithTitlesCut()
+        {
+            Exec("DELETE FROM MY_AFFICHE WHERE MA_KEY LIKE N'PBT%'");
+            foreach (var a in new[] { Tuple.Create("PBT1", "Opening hours at the holidays", 1), Tuple.Create("PBT2", "Price list", 1), Tuple.Create("PBT3", "Draft notice", 0) })
+                Exec("INSERT INTO MY_AFFICHE (MA_KEY, MA_TITLE, MA_TYPE_CD, MA_STATUS_CD, MA_EFF_DT, MA_ISSUE_DT, MA_CREATE_BY, MA_LST_MAINT_DT) VALUES (@k, @t, 0, @s, @e, @i, N'1', @i)",
+                    new SqlParameter("@k", a.Item1), new SqlParameter("@t", a.Item2), new SqlParameter("@s", a.Item3),
+                    new SqlParameter("@e", DateTime.Today.AddDays(30)), new SqlParameter("@i", DateTime.Today));
+
+            string html = Show("Bulletin.ascx");
+            Assert.Contains(">Opening hours a...</span>", html);
+            Assert.Contains(">Price list</span>", html);
+            Assert.DoesNotContain("Draft notice", html);   // not published
+        }
+
+        [Fact]
+        public void PlanOrTask_ShowsTheEmployeesFiveLatestPlansOrTasks()
+        {
+            Exec("DELETE FROM MY_TASK WHERE MT_TITLE LIKE N'PTT%'");
+            for (int i = 1; i <= 6; i++)
+                Exec("INSERT INTO MY_TASK (MT_KEY, MT_TITLE, MT_EMP_NO, MT_BEGIN_DT) VALUES ((SELECT ISNULL(MAX(MT_KEY), 0) + 1 FROM MY_TASK), @t, @e, @d)",
+                    new SqlParameter("@t", "PTT" + i), new SqlParameter("@e", "1"), new SqlParameter("@d", new DateTime(2030, 1, i)));
+            Exec("INSERT INTO MY_TASK (MT_KEY, MT_TITLE, MT_EMP_NO, MT_BEGIN_DT) VALUES ((SELECT ISNULL(MAX(MT_KEY), 0) + 1 FROM MY_TASK), N'PTT others', N'2', '2030-02-01')");
+
+            string html = Show("PlanOrTask.ascx");
+            Assert.Equal(new[] { "PTT6", "PTT5", "PTT4", "PTT3", "PTT2" }, Titles(html, "PTT"));
+        }
+
+        [Fact]
+        public void Calendar_MarksTheDaysOfTheEmployeesAppointments()
+        {
+            DateTime month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            Exec("DELETE FROM MY_CALENDAR WHERE MC_TITLE LIKE N'CBT%'");
+            foreach (var c in new[] { Tuple.Create("1", 10), Tuple.Create("1", 20), Tuple.Create("2", 15) })
+                Exec("INSERT INTO MY_CALENDAR (MC_KEY, MC_EMP_NO, MC_DT, MC_TITLE, MC_LST_MAINT_DT) VALUES ((SELECT ISNULL(MAX(MC_KEY), 0) + 1 FROM MY_CALENDAR), @e, @d, N'CBT', GETDATE())",
+                    new SqlParameter("@e", c.Item1), new SqlParameter("@d", month.AddDays(c.Item2 - 1).AddHours(9)));
+
+            string html = Show("Calendar.ascx");
+            string link = "<a href=./Studio/MyCalendar/CalendarList.aspx?year=" + month.Year + "&month=" + month.Month + "&day=";
+            Assert.Contains(link + "10 target=main><font class='calendar-event'>10</font></a>", html);
+            Assert.Contains(link + "20 target=main><font class='calendar-event'>20</font></a>", html);
+            Assert.Contains(link + "15&flag=left target=main>15</a>", html);   // another employee's day
+        }
+
+        private static string[] Titles(string html, string prefix)
+        {
+            MatchCollection ms = Regex.Matches(html, "<div>(" + prefix + "[^ <]*)");
+            string[] titles = new string[ms.Count];
+            for (int i = 0; i < ms.Count; i++) titles[i] = ms[i].Groups[1].Value;
+            return titles;
+        }
+    }
+}

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="Studio_Usercontrols_AllRemindMsgCount" %>
+<asp:HyperLink ID="hlRemindMsgCount" runat="server" />
