@@ -907,6 +907,21 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 检查权限(Common.Function)，抛错
+    /// </summary>
+    public void AuthorizationReview(Function function)
+    {
+        if (UserInfo == null)
+        {
+            throw new System.Exception();
+        }
+        if (!Authorization.Validate(UserInfo.USER_ID, function, Lorrolio.CRMS.Common.Operate.View))
+        {
+            throw new System.Exception(GetMutillanguage("COMMON_Not_Right_Opertation"));
+        }
+    }
+
+    /// <summary>
     /// 判断客户是否具有某项权限
     /// </summary>
     /// <param name="function"></param>

@@ -105,7 +105,7 @@ public partial class Studio_CareAndWake_RemindMsgList : PageBase
 
         pagerItem.RecordCount = result.Tables[0].Rows.Count;
         grList.DataBind();
-        pagerItem.CustomInfoText = string.Format(GetMessageByKey("COMMON_PAGE_CUSTOMER_TEXT"), pagerItem.RecordCount, pagerItem.PageCount);
+        pagerItem.CustomInfoText = string.Format(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString("COMMON_PAGE_CUSTOMER_TEXT"), pagerItem.RecordCount, pagerItem.PageCount);
     }
     /// <summary>
     /// 查找数据
