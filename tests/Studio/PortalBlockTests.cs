@@ -77,6 +77,22 @@ namespace Lorrolio.CRMS.Tests.Studio
             Assert.Contains(link + "15&flag=left target=main>15</a>", html);   // another employee's day
         }
 
+        [Fact]
+        public void WithoutViewRights_TheBlocksAreHidden()
+        {
+            Exec("UPDATE USER_GROUP SET UG_ALL_RIGHT_FG = 0 WHERE UG_ID = 1");
+            try
+            {
+                Assert.DoesNotContain("id=\"ctl02_hf\"", Show("Bulletin.ascx"));
+                Assert.DoesNotContain("id=\"ctl02_hf\"", Show("PlanOrTask.ascx"));
+                Assert.DoesNotContain("ctl02_Calendar1", Show("Calendar.ascx"));
+            }
+            finally
+            {
+                Exec("UPDATE USER_GROUP SET UG_ALL_RIGHT_FG = 1 WHERE UG_ID = 1");
+            }
+        }
+
         private static string[] Titles(string html, string prefix)
         {
             MatchCollection ms = Regex.Matches(html, "<div>(" + prefix + "[^ <]*)");

@@ -89,6 +89,25 @@ namespace Lorrolio.CRMS.Tests.Studio
         }
 
         [Fact]
+        public void RemindMsgList_WithoutViewRight_IsRefused()
+        {
+            CareAndWakeTests.Exec("UPDATE USER_GROUP SET UG_ALL_RIGHT_FG = 0 WHERE UG_ID = 1");
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    client.Get("Studio/CareAndWake/RemindMsgList.aspx");
+                    Assert.Contains(Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_Not_Right_Opertation", 2052), client.Html);
+                    Assert.DoesNotContain("grList", client.Html);
+                }
+            }
+            finally
+            {
+                CareAndWakeTests.Exec("UPDATE USER_GROUP SET UG_ALL_RIGHT_FG = 1 WHERE UG_ID = 1");
+            }
+        }
+
+        [Fact]
         public void SysRemindDetail_WithoutOrWithAnUnknownNumber_SaysSo()
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
