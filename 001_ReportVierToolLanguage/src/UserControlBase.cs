@@ -197,6 +197,7 @@ public class UserControlBase : UserControl
     }
 
 
+
     /// <summary>
     /// 获取当前用户编号
     /// </summary>

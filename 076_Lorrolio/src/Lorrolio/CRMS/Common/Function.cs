@@ -123,5 +123,12 @@ namespace Lorrolio.CRMS.Common
         // The names the older product screens (064) give the product functions.
         ProductInfo = CPGL,
         SalesProdSearch = ProdMgmt,
+        // The names the studio screens (015, 041) use: the portal's bulletin, care and reminders,
+        // plans or tasks and calendar blocks, and the reminder list.
+        TDD0010601 = GG,
+        TDD0010602 = TX,
+        TDD0010603 = RWGL,
+        TDD0010604 = RCBW,
+        FuntionSchedule = TX,
 	}
 }

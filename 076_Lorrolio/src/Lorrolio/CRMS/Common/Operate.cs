@@ -34,6 +34,8 @@ namespace Lorrolio.CRMS.Common
         UPDATE=Update,
         DELETE=Delete,
         // The name the older product screens (064) use (and View).
-        Edit=Update
+        Edit=Update,
+        // The name the studio screens (015, 041) use for viewing (and View).
+        view=Read
 	}
 }
