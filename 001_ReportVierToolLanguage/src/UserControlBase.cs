@@ -197,7 +197,6 @@ public class UserControlBase : UserControl
     }
 
 
-
     /// <summary>
     /// 获取当前用户编号
     /// </summary>
