@@ -198,11 +198,33 @@ public class UserControlBase : UserControl
 
 
     /// <summary>
+    /// 获取当前用户编号
+    /// </summary>
+    protected string User_ID
+    {
+        get
+        {
+            if (Session["USER_ID"] == null)
+                return string.Empty;
+            else
+                return Session["USER_ID"].ToString();
+        }
+    }
+
+    /// <summary>
+    /// 取得资源字串 (Common.Resources.ResourceText)，同 PageBase.GetMessageByKey
+    /// </summary>
+    protected string GetMessageByKey(string key)
+    {
+        return Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key);
+    }
+
+    /// <summary>
     /// 弹出资源字串 (Common.Resources.ResourceText) 的提示信息
     /// </summary>
     public void DisplayClientMessageByKey(string key)
     {
-        DisplayClientMessage(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key));
+        DisplayClientMessage(GetMessageByKey(key));
     }
 
     /// <summary>

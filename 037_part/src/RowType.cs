@@ -49,11 +49,26 @@ public enum RowType
     /// </summary>
     FourRow = 4,
 
+    /// <summary>
+    /// 查看 (NewLinkComment)：EditInfo 按一列布局
+    /// </summary>
+    View,
+
+    /// <summary>
+    /// 可变 (AddCustomerContact)：EditInfo 按一列布局
+    /// </summary>
+    Variable,
+
     // The name 014's CommunicationDetail uses: the four edit fields side by side in one row.
     Horizontal = FourRow,
 
-    // The names 017's NewComplain and 028's detail controls use.
-    Edit = TwoRow,
+    /// <summary>
+    /// 编辑画面 (013, 017, 052, 059 set it): laid out as FourRow
+    /// </summary>
+    Edit = FourRow,
+    // The name the older product screen (064) uses: the four-row layout, which GetType gives any other value.
+    ReadOnly = FourRow,
+    // The names 028's detail controls use.
     ServerDataBase = TwoRow,
     PropertyGrid = TwoRow
 }

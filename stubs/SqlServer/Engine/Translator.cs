@@ -96,6 +96,7 @@ namespace SqlServerStandIn.Engine
             if (q.HavingClause != null) sb.Append(" HAVING ").Append(Bool(q.HavingClause.SearchCondition));
             sb.Append(OrderBy(q.OrderByClause));
             if (q.TopRowFilter != null) sb.Append(" LIMIT ").Append(Expr(q.TopRowFilter.Expression));
+            if (q.OffsetClause != null) sb.Append(" OFFSET (").Append(Expr(q.OffsetClause.OffsetExpression)).Append(") ROWS FETCH NEXT (").Append(Expr(q.OffsetClause.FetchExpression)).Append(") ROWS ONLY");
             return sb.ToString();
         }
 
@@ -184,7 +185,7 @@ namespace SqlServerStandIn.Engine
 
         /// <summary>A value meant for a number: SQL Server turns '' into 0 where PostgreSQL refuses it.</summary>
         public string Value(ScalarExpression e, bool number) =>
-            number && e is StringLiteral s && s.Value.Trim().Length == 0 ? "0" : Expr(e);
+            number && (e is StringLiteral s && s.Value.Trim().Length == 0 || e is VariableReference v && _var(v.Name)?.Value is string sv && sv.Trim().Length == 0) ? "0" : Expr(e);
 
         public string Expr(ScalarExpression e)
         {

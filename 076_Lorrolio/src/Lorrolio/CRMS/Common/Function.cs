@@ -100,6 +100,11 @@ namespace Lorrolio.CRMS.Common
         ServiceQuestionnaire = DCWJGL,
         ProductAnalysis = CPFX,
         CustomerSalesAmountRank = KHFX,
+        // The names the market-analysis report pages (066) use.
+        MA_CUSTOMER_REPORT = KHFX,
+        MA_PRODUCT_REPORT = CPFX,
+        // The report data of the sales reports (021), under the sales analysis.
+        SalesBehavior_Reports_ReportDataDetail = XSFX,
         F_XsQuoProduct = BJD,
         F_ContractManage = XSHT,
         F_OrderInterface = DD,
@@ -107,6 +112,24 @@ namespace Lorrolio.CRMS.Common
         // The names the customer-service screens of 040 and 014 use.
         CommentAndComplaintAnalyse = FWALFX,
         CUST_COMMUNICATION = KHGT,
+        // The name the sales-goal pages (013) give the sales goal function.
+        SystemSetting_SalesGoalSetting = XSMB,
+        // The names the contact screens (026, 032, 051) use for contact management.
+        OM_CONTACTMAN_QUERY = LXRGL,
+        ContactManMaintain = LXRGL,
+        LINKMAN = LXRGL,
+        // The name the older marketing search (033) gives the function whose report MarketingDA saves.
+        F_MARKETING = MARKET_SEARCH,
+        // The names the older product screens (064) give the product functions.
+        ProductInfo = CPGL,
+        SalesProdSearch = ProdMgmt,
+        // The names the studio screens (015, 041) use: the portal's bulletin, care and reminders,
+        // plans or tasks and calendar blocks, and the reminder list.
+        TDD0010601 = GG,
+        TDD0010602 = TX,
+        TDD0010603 = RWGL,
+        TDD0010604 = RCBW,
+        FuntionSchedule = TX,
         // The names the complaint screens of 017 and the detail controls of 028 use.
         ComplaintManagement_ComplaintManage = KYTS,
         Custom_ServiceCenter = KYTS,

@@ -24,8 +24,20 @@ namespace Lorrolio.CRMS.Common
         // The names 014's communication screens use.
         Insert=Create,
         Query=Search,
-        // The names 017's complaint screens and 028's detail controls use.
+        // The name the sales-goal pages (013) use.
         View=Read,
+        // The names the contact screens (026, 051) use for the change of a contact.
+        MODIFY=Update,
+        Change=Update,
+        // The names the older marketing search (033) uses.
+        ADD=Create,
+        UPDATE=Update,
+        DELETE=Delete,
+        // The name the older product screens (064) use (and View).
+        Edit=Update,
+        // The name the studio screens (015, 041) use for viewing (and View).
+        view=Read,
+        // The names 017's complaint screens and 028's detail controls use (and View).
         READ=Read,
         Save=Update,
         Write=Create
