@@ -554,6 +554,31 @@ public class PageBase : System.Web.UI.Page
         }
     }
     /// <summary>
+    /// 显示模态对话窗口：点击控件时打开 (不带 beforePostback 的调用)
+    /// </summary>
+    public static void ShowModalDialog(WebControl col, string title, string linkPath, int width, int height)
+    {
+        ShowModalDialog(col, title, linkPath, width, height, true);
+    }
+
+    /// <summary>
+    /// 显示模态对话窗口：点击控件时打开，确定后回传 (不带 beforePostback 的调用)
+    /// </summary>
+    public static void ShowModalDialog2(WebControl col, string title, string linkPath, int width, int height)
+    {
+        ShowModalDialog2(col, title, linkPath, width, height, true);
+    }
+
+    /// <summary>
+    /// 客户查询对话窗选中的客户
+    /// </summary>
+    protected Lorrolio.CRMS.Entities.CustomerData.CustomerDO CustomerInfoByKey
+    {
+        get { return Session["CustomerInfoByKey"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
+        set { Session["CustomerInfoByKey"] = value; }
+    }
+
+    /// <summary>
     /// 显示模态对话窗口
     /// </summary>
     /// <param name="col"> 控件 </param>

@@ -55,5 +55,10 @@ public enum RowType
     /// <summary>
     /// 编辑画面 (013, 017, 052, 059 set it): laid out as FourRow
     /// </summary>
-    Edit = FourRow
+    Edit = FourRow,
+
+    // The names the sales-chance (030) and follow-up (056) pages use: laid out as FourRow.
+    SALE = FourRow,
+    FreeByRow = FourRow,
+    OpenTable = FourRow
 }

@@ -1,10 +1,12 @@
--- 销售机会 (OpportunityBL, 首页)：SRF_STATUS 0 进行中
+-- 销售机会 (OpportunityBL, 首页)：SRF_STATUS 0 进行中；旧版的销售机会 (SalesDA, 030) 以 SRF_NO 为键、SRF_EMP_ID 为所属人，
+-- 两版各写各的列，故两版的键都可为空
 CREATE TABLE SALES_REFERRL (
-    SRF_KEY            nvarchar(20)   NOT NULL PRIMARY KEY,
+    SRF_KEY            nvarchar(20)   NULL,
     SRF_NO             nvarchar(18)   NULL,
     SRF_SUBJECT        nvarchar(200)  NOT NULL,
     SRF_CUST_KEY       nvarchar(20)   NULL,
     SRF_EMP_NO         nvarchar(20)   NULL,
+    SRF_EMP_ID         nvarchar(20)   NULL,
     SRF_STATUS         int            NOT NULL DEFAULT 0,
     SRF_PHASE          int            NULL,
     SRF_CUST_INTENT    nvarchar(500)  NULL,

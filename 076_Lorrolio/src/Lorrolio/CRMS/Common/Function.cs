@@ -109,5 +109,12 @@ namespace Lorrolio.CRMS.Common
         CUST_COMMUNICATION = KHGT,
         // The name the sales-goal pages (013) give the sales goal function.
         SystemSetting_SalesGoalSetting = XSMB,
+        // The names the sales-chance (030) and follow-up (056) pages use.
+        SB_SALESCHANCE = XSJH,
+        SaleTrackInfo = GZJC,
+        SALE_ASSIGN = ZP,
+        FIND_EMPLOYEE = FPXSJH,
+        总经理视图 = 90060,
+        销售经理视图 = 90070,
 	}
 }

@@ -25,6 +25,11 @@ namespace Lorrolio.CRMS.Common
         Insert=Create,
         Query=Search,
         // The name the sales-goal pages (013) use.
-        View=Read
+        View=Read,
+        // The names the sales-chance pages (030) use.
+        新增=Create,
+        修改=Update,
+        删除=Delete,
+        显示=Read
 	}
 }

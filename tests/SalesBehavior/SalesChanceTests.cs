@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SalesBehavior
+{
+    /// <summary>
+    /// 030's sales chances: the list (Sales.aspx) with its search and delete, the new/edit dialog
+    /// (CreateNewSale.aspx) and the view (ViewSales.aspx). Customers and their contacts are entered
+    /// as rows (no customer screen of the build enters them).
+    /// </summary>
+    [Collection("site")]
+    public class SalesChanceTests
+    {
+        private const string List = "SalesBehavior/SalesChance/Sales.aspx";
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private readonly SiteFixture site;
+
+        public SalesChanceTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        /// <summary>A customer named 客户KEY with one contact (张三, 0755-1).</summary>
+        internal static string NewCustomer()
+        {
+            string key = "TS" + Guid.NewGuid().ToString("N").Substring(0, 14);
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_ADDR_LINE1) VALUES (@k, @n, N'深圳市'); " +
+                "INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_CHIEFLY_FG) VALUES (@k, @k, N'张三', N'0755-1', 1)",
+                new SqlParameter("@k", key), new SqlParameter("@n", "客户" + key));
+            return key;
+        }
+
+        private static string Alert(string html)
+        {
+            return Regex.Match(html, "alert\\('([^']*)'\\)").Groups[1].Value;
+        }
+
+        /// <summary>The new-chance dialog as the customer's pages open it (CustKey); returns the page after saving.</summary>
+        internal static string Create(WebFormsClient client, string custKey, string theme, string amount)
+        {
+            client.Get("SalesBehavior/SalesChance/CreateNewSale.aspx?CustKey=" + custKey);
+            return client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "txtTheme", theme }, { "txtWill", "有意购买" },
+                { "txtDescription", theme + "的描述" }, { "ddlImportance", "1" }, { "txtIntending", amount }, { "txtPercent", "60" }, { "ddlPhase", "0" }, { "btnAdd", "保存" } });
+        }
+
+        /// <summary>The list searched by customer name: the data rows' cells as text.</summary>
+        private static List<string> Search(WebFormsClient client, string custKey)
+        {
+            client.Get(List);
+            client.Post(new Dictionary<string, string> { { "txtCustomer", "客户" + custKey }, { "drpPhase", "" }, { "btnSearch", "查询" } });
+            List<string> rows = new List<string>();
+            foreach (Match row in Regex.Matches(client.Html, "<tr>(.*?)</tr>", RegexOptions.Singleline))
+                if (row.Value.Contains("chkSingleSelect"))
+                    rows.Add(Regex.Replace(Regex.Replace(row.Groups[1].Value, "<[^>]*>", "|"), "\\s*\\|[\\s|]*", "|"));
+            return rows;
+        }
+
+        /// <summary>The customer's chances: their numbers.</summary>
+        internal static List<string> Chances(string custKey)
+        {
+            DataTable dt;
+            db.LoadData(CommandType.Text, "SELECT SRF_NO FROM SALES_REFERRL WHERE SRF_CUST_KEY = @k", out dt, new SqlParameter("@k", custKey));
+            return dt.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
+        }
+
+        [Fact]
+        public void NewChancesAreListedEditedAndViewed()
+        {
+            string first = NewCustomer(), second = NewCustomer();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Assert.Contains("ShowConform('')", Create(client, first, "打印机采购", "5000"));
+                Assert.Contains("ShowConform('')", Create(client, second, "复印机采购", "800"));
+
+                List<string> rows = Search(client, first);
+                Assert.Single(rows);
+                Assert.Contains("|打印机采购|客户" + first + "|admin|有意购买|5000.00|60 %|未完成|销售机会|", rows[0]);
+                Assert.Contains("|复印机采购|客户" + second + "|admin|", Search(client, second)[0]);
+
+                // Edit: the customer stays, the phase and amount change; the dialog now offers the follow-up.
+                string no = Chances(first)[0];
+                client.Get("SalesBehavior/SalesChance/CreateNewSale.aspx?operate=Edit&salesNum=" + no);
+                Assert.Contains("value=\"5000.00\" name=\"txtIntending\"", client.Html);
+                Assert.Contains("TrackInfo.aspx&amp;operate=Create&amp;SaleCustNo=" + first, client.Html);
+                client.Post(new Dictionary<string, string> { { "ddlImportance", "2" }, { "txtIntending", "6000" }, { "ddlPhase", "1" }, { "btnAdd", "保存" } });
+                Assert.Equal("更新", Alert(client.Html));
+
+                string view = Regex.Replace(Regex.Replace(client.Get("SalesBehavior/SalesChance/ViewSales.aspx?salesNum=" + no), "<[^>]*>", "|"), "\\s*\\|[\\s|]*", "|");
+                Assert.Contains("|机会编号|" + no + "|机会主题|打印机采购|客户名称|客户" + first + "|联系人|张三|联系电话|0755-1|地址|深圳市|所属人|admin|", view);
+                Assert.Contains("|重要级别|中|预计金额|6,000.00|可能性|60|%|销售阶段|销售跟踪|", view);
+            }
+        }
+
+        [Fact]
+        public void ASecondOpenChanceOfTheCustomerIsRefused()
+        {
+            string cust = NewCustomer();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Create(client, cust, "打印机采购", "5000");
+                string html = Create(client, cust, "再一个", "100");
+                Assert.Equal("该客户的销售机会尚未完成,新建失败!", Alert(html));
+                Assert.Contains("DisableCreateSale()", html);
+                Assert.Single(Chances(cust));
+            }
+        }
+
+        [Fact]
+        public void AChanceNothingUsesIsDeleted()
+        {
+            string cust = NewCustomer();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Create(client, cust, "打印机采购", "");
+                Assert.Single(Search(client, cust));
+                client.Post(new Dictionary<string, string> { { "gvResult$ctl02$chkSingleSelect", "on" }, { "drpPhase", "" }, { "btnDelete", "删除" } });
+                Assert.Equal("删除失败", Alert(client.Html));   // COMMON_MESSAGE_DELETE, which the list shows when nothing was kept
+                Assert.Empty(Search(client, cust));
+            }
+        }
+    }
+}

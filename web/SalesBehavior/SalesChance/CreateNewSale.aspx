@@ -1,0 +1,79 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_SalesChance_CreateNewSale" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head id="Head1" runat="server">
+    <title>销售机会</title>
+    <script type="text/javascript">
+        function Close() { window.close(); }
+        function DisableCreateSale() { document.getElementById("btnAdd").disabled = true; }
+        function ShowConform(message) { if (message != "") alert(message); window.returnValue = 1; }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>机会编号</td><td><asp:TextBox ID="txtChanceNumber" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>机会主题</td>
+                <td><asp:TextBox ID="txtTheme" runat="server" />
+                    <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtTheme" Text="*" /></td>
+            </tr>
+            <tr>
+                <td>客户名称</td>
+                <td><asp:DropDownList ID="ddlCustomer" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustomer_SelectedIndexChanged" />
+                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" CausesValidation="false" />
+                    <asp:CustomValidator ID="CustomValidator1" runat="server" Text="*" /></td>
+            </tr>
+        </table>
+        <table id="htmTableInfo" runat="server">
+            <tr><td>联系人</td><td><asp:Label ID="lblLinkMan" runat="server" /></td><td>联系电话</td><td><asp:Label ID="lblTel" runat="server" /></td></tr>
+            <tr><td>地址</td><td><asp:Label ID="lblAddress" runat="server" /></td><td><asp:Label ID="lblType" runat="server" /></td><td><asp:Label ID="lblForm" runat="server" /></td></tr>
+        </table>
+        <table>
+            <tr>
+                <td>所属人</td>
+                <td><asp:TextBox ID="txtAdscription" runat="server" ReadOnly="true" /><input id="hidEmployeeID" type="hidden" runat="server" />
+                    <asp:Button ID="btnAssign" runat="server" Text="指派" OnClick="btnAssign_Click" CausesValidation="false" /></td>
+            </tr>
+            <tr>
+                <td>客户意向</td>
+                <td><asp:TextBox ID="txtWill" runat="server" />
+                    <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="txtWill" Text="*" /></td>
+            </tr>
+            <tr>
+                <td>机会描述</td>
+                <td><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" />
+                    <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtDescription" Text="*" /></td>
+            </tr>
+            <tr>
+                <td>重要级别</td><td><asp:DropDownList ID="ddlImportance" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>预计金额</td>
+                <td><asp:TextBox ID="txtIntending" runat="server" />
+                    <asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" ControlToValidate="txtIntending" Text="*" />
+                    <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="txtIntending" ValidationExpression="\d+(\.\d+)?" Text="*" /></td>
+            </tr>
+            <tr>
+                <td>可能性</td>
+                <td><asp:TextBox ID="txtPercent" runat="server" /> %
+                    <asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" ControlToValidate="txtPercent" Text="*" />
+                    <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="txtPercent" ValidationExpression="\d{1,2}|100" Text="*" /></td>
+            </tr>
+            <tr>
+                <td>销售阶段</td><td><asp:DropDownList ID="ddlPhase" runat="server" /></td>
+            </tr>
+        </table>
+        <uc1:EditInfo ID="EditInfo1" runat="server" />
+        <asp:Button ID="btnAdd" runat="server" Text="保存" OnClick="btnAdd_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="取消" CausesValidation="false" />
+        <input id="btnTrace" type="button" runat="server" value="新建跟踪" visible="false" />
+        <input id="btnQuotation" type="button" runat="server" value="新建报价单" visible="false" />
+        <input id="btnOrder" type="button" runat="server" value="新建订单" visible="false" />
+    </form>
+</body>
+</html>

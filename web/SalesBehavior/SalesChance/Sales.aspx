@@ -1,0 +1,58 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_SalesChance_Sales" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>销售机会</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>客户编号</td><td><asp:TextBox ID="txtCustomerNumber" runat="server" /></td>
+                <td>客户名称</td><td><asp:TextBox ID="txtCustomer" runat="server" /></td>
+                <td>联系人</td><td><asp:TextBox ID="txtLinkman" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>联系电话</td><td><asp:TextBox ID="txtPhone" runat="server" /></td>
+                <td>地址</td><td><asp:TextBox ID="txtAddress" runat="server" /></td>
+                <td>机会主题</td><td><asp:TextBox ID="txtTheme" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>销售阶段</td><td><asp:DropDownList ID="drpPhase" runat="server" /></td>
+                <td>机会描述</td><td><asp:TextBox ID="txtDescript" runat="server" /></td>
+                <td>创建时间</td>
+                <td><input id="txtBeginDate" type="text" runat="server" /> - <input id="txtEndDate" type="text" runat="server" /></td>
+            </tr>
+        </table>
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="新建" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click1" />
+        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
+            OnRowDataBound="gvResult_RowDataBound" OnRowCommand="gvResult_RowCommand">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="EditBind" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="机会编号" DataField="SRF_NO" />
+                <asp:BoundField HeaderText="机会主题" DataField="SRF_SUBJECT" />
+                <asp:BoundField HeaderText="客户名称" DataField="CUS_NM_LINE" />
+                <asp:BoundField HeaderText="所属人" DataField="emp_name" />
+                <asp:BoundField HeaderText="客户意向" DataField="CUST_INTENT" />
+                <asp:BoundField HeaderText="预计金额" DataField="SRF_VALUE_AMT" DataFormatString="{0:0.00}" />
+                <asp:BoundField HeaderText="可能性" DataField="PROB_PERCENT" />
+                <asp:BoundField HeaderText="状态" DataField="STATUS" />
+                <asp:BoundField HeaderText="销售阶段" DataField="srf_phase" />
+                <asp:BoundField HeaderText="创建时间" DataField="SRF_CREATE_DT" DataFormatString="{0:yyyy-MM-dd}" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerNav" runat="server" ShowCustomInfo="true" OnPageChanged="pagerNav_PageChanged" />
+    </form>
+</body>
+</html>
