@@ -26,11 +26,12 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        /// <summary>A customer named 客户KEY with one contact (张三, 0755-1).</summary>
+        /// <summary>A customer named 客户KEY of the salesman TS-E1 (Chance Seller), with one contact (张三, 0755-1).</summary>
         internal static string NewCustomer()
         {
             string key = "TS" + Guid.NewGuid().ToString("N").Substring(0, 14);
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_ADDR_LINE1) VALUES (@k, @n, N'深圳市'); " +
+            db.ExecuteNonqueryWithParam("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO) SELECT N'TS-E1', N'Chance Seller', 1 WHERE NOT EXISTS (SELECT 1 FROM EMPLOYEE WHERE EMP_EMP_NO = N'TS-E1'); " +
+                "INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_ADDR_LINE1, CUS_EMP_ID) VALUES (@k, @n, N'深圳市', N'TS-E1'); " +
                 "INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_CHIEFLY_FG) VALUES (@k, @k, N'张三', N'0755-1', 1)",
                 new SqlParameter("@k", key), new SqlParameter("@n", "客户" + key));
             return key;
@@ -41,11 +42,12 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return Regex.Match(html, "alert\\('([^']*)'\\)").Groups[1].Value;
         }
 
-        /// <summary>The new-chance dialog as the customer's pages open it (CustKey); returns the page after saving.</summary>
-        internal static string Create(WebFormsClient client, string custKey, string theme, string amount)
+        /// <summary>The new-chance dialog as the customer's pages open it (CustKey), the chance given to an employee as the
+        /// employee dialog leaves him (the customer's salesman TS-E1 unless said otherwise); returns the page after saving.</summary>
+        internal static string Create(WebFormsClient client, string custKey, string theme, string amount, string employee = "TS-E1")
         {
             client.Get("SalesBehavior/SalesChance/CreateNewSale.aspx?CustKey=" + custKey);
-            return client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "txtTheme", theme }, { "txtWill", "有意购买" },
+            return client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "hidEmployeeID", employee }, { "txtTheme", theme }, { "txtWill", "有意购买" },
                 { "txtDescription", theme + "的描述" }, { "ddlImportance", "1" }, { "txtIntending", amount }, { "txtPercent", "60" }, { "ddlPhase", "0" }, { "btnAdd", "保存" } });
         }
 
@@ -80,8 +82,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 
                 List<string> rows = Search(client, first);
                 Assert.Single(rows);
-                Assert.Contains("|打印机采购|客户" + first + "|admin|有意购买|5000.00|60 %|未完成|销售机会|", rows[0]);
-                Assert.Contains("|复印机采购|客户" + second + "|admin|", Search(client, second)[0]);
+                Assert.Contains("|打印机采购|客户" + first + "|Chance Seller|有意购买|5000.00|60 %|未完成|销售机会|", rows[0]);
+                Assert.Contains("|复印机采购|客户" + second + "|Chance Seller|", Search(client, second)[0]);
 
                 // Edit: the customer stays, the phase and amount change; the dialog now offers the follow-up.
                 string no = Chances(first)[0];
@@ -92,7 +94,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Equal("更新", Alert(client.Html));
 
                 string view = Regex.Replace(Regex.Replace(client.Get("SalesBehavior/SalesChance/ViewSales.aspx?salesNum=" + no), "<[^>]*>", "|"), "\\s*\\|[\\s|]*", "|");
-                Assert.Contains("|机会编号|" + no + "|机会主题|打印机采购|客户名称|客户" + first + "|联系人|张三|联系电话|0755-1|地址|深圳市|所属人|admin|", view);
+                Assert.Contains("|机会编号|" + no + "|机会主题|打印机采购|客户名称|客户" + first + "|联系人|张三|联系电话|0755-1|地址|深圳市|所属人|Chance Seller|", view);
                 Assert.Contains("|重要级别|中|预计金额|6,000.00|可能性|60|%|销售阶段|销售跟踪|", view);
             }
         }
@@ -117,7 +119,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string cust = NewCustomer();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                Create(client, cust, "打印机采购", "");
+                Create(client, cust, "打印机采购", "", "");   // given to nobody: a sales manager may delete it
                 Assert.Single(Search(client, cust));
                 client.Post(new Dictionary<string, string> { { "gvResult$ctl02$chkSingleSelect", "on" }, { "drpPhase", "" }, { "btnDelete", "删除" } });
                 Assert.Equal("删除失败", Alert(client.Html));   // COMMON_MESSAGE_DELETE, which the list shows when nothing was kept
