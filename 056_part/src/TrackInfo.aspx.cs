@@ -80,7 +80,7 @@ public partial class SalesBehavior_Track_TrackInfo : PageBase
         EditInfo1.EditDate = "SL_LST_MAINT_DT";
         EditInfo1.TableName = "SALES_LEAD";
         EditInfo1.NoField = "SL_KEY";
-        EditInfo1.RowType = Lorrolio.CRMS.Common.RowType.OpenTable;
+        EditInfo1.RowType = RowType.OpenTable;
         EditInfo1.LabelStyle = "width:80px;text-align: right;";
         EditInfo1.NoFieldValue = Request.QueryString["leadNo"];
     }

@@ -11,7 +11,7 @@ CREATE TABLE SALES_LEAD (
     SL_STATUS          int             NULL,
     SL_LEAD_TITLE      nvarchar(200)   NULL,
     SL_LEAD_CONTENT    nvarchar(2000)  NULL,
-    SL_RESULT_CD       int             NULL,
+    SL_RESULT_CD       nvarchar(200)   NULL,
     SL_RESULT_CONTENT  nvarchar(2000)  NULL,
     SL_RESULT_DT       datetime        NULL,
     SL_CREATE_BY       nvarchar(18)    NULL,

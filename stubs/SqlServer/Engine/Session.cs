@@ -206,6 +206,9 @@ namespace SqlServerStandIn.Engine
                 case ExecuteStatement ex: Execute(ex, f); break;
                 case CreateProcedureStatement cp: SaveProc(cp.ProcedureReference.Name, text.Substring(cp.StartOffset, cp.FragmentLength)); break;
                 case CreateTableStatement ct: CreateTable(ct, f); break;
+                case DropTableStatement dt when dt.Objects.All(o => Translator.TableName(o).StartsWith("#")):   // temporary tables only (Pagination)
+                    foreach (var o in dt.Objects) Pg("DROP TABLE " + Translator.Id(Translator.TableName(o)), null);
+                    break;
                 case FunctionStatementBody fn: CreateFunction(fn); break;
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) _noCount = ps.IsOn;

@@ -1,0 +1,51 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_Track_TrackManager" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>跟踪接触</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
+                <td>联系人</td><td><asp:TextBox ID="txtLinkMan" runat="server" /></td>
+                <td>联系人电话</td><td><asp:TextBox ID="txtLinkTel" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>客户地址</td><td><asp:TextBox ID="txtAddress" runat="server" /></td>
+                <td>所属人</td><td><asp:TextBox ID="txtEmployeeName" runat="server" /></td>
+                <td>实际接触开始时间</td><td><input id="txtStartData" type="text" runat="server" /></td>
+                <td>实际接触结束时间</td><td><input id="txtEndData" type="text" runat="server" /></td>
+            </tr>
+        </table>
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="新建" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false"
+            OnRowDataBound="gvResult_RowDataBound" OnRowCommand="gvResult_RowCommand">
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="EditBind" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="客户名称" DataField="cus_nm_line" />
+                <asp:BoundField HeaderText="联系人" DataField="ccm_name" />
+                <asp:BoundField HeaderText="联系人电话" DataField="ccm_tel" />
+                <asp:BoundField HeaderText="接触主题" DataField="SL_LEAD_TITLE" />
+                <asp:BoundField HeaderText="预约时间" DataField="SL_SCHE_DT" />
+                <asp:BoundField HeaderText="实际接触时间" DataField="SL_RESULT_DT" />
+                <asp:BoundField HeaderText="接触结果" DataField="SL_RESULT_CD" />
+                <asp:BoundField HeaderText="所属人" DataField="emp_name" />
+                <asp:BoundField HeaderText="接触编号" DataField="sl_key" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerNav" runat="server" ShowCustomInfo="true" OnPageChanged="pagerNav_PageChanged" />
+    </form>
+</body>
+</html>
