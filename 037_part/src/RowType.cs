@@ -70,5 +70,10 @@ public enum RowType
     ReadOnly = FourRow,
     // The names 028's detail controls use.
     ServerDataBase = TwoRow,
-    PropertyGrid = TwoRow
+    PropertyGrid = TwoRow,
+
+    // The names the sales-chance (030) and follow-up (056) pages use: laid out as FourRow.
+    SALE = FourRow,
+    FreeByRow = FourRow,
+    OpenTable = FourRow
 }

@@ -136,5 +136,12 @@ namespace Lorrolio.CRMS.Common
         MODULE_CUST_CONSULT_MNTN = KYZX,
         CUST_CONSULTATION = KYZX,
         AdminiSafeSetting_Security_ViewOfficerCustomer = CKQBZl,
+        // The names the sales-chance (030) and follow-up (056) pages use.
+        SB_SALESCHANCE = XSJH,
+        SaleTrackInfo = GZJC,
+        SALE_ASSIGN = ZP,
+        FIND_EMPLOYEE = FPXSJH,
+        总经理视图 = 90060,
+        销售经理视图 = 90070,
 	}
 }

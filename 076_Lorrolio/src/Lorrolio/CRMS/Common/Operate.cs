@@ -40,6 +40,11 @@ namespace Lorrolio.CRMS.Common
         // The names 017's complaint screens and 028's detail controls use (and View).
         READ=Read,
         Save=Update,
-        Write=Create
+        Write=Create,
+        // The names the sales-chance pages (030) use.
+        新增=Create,
+        修改=Update,
+        删除=Delete,
+        显示=Read
 	}
 }
