@@ -885,4 +885,68 @@ public class UIHelper
         return IsNumber(inputData) || IsDecimal(inputData);
     }
     #endregion
+
+    /// <summary>
+    /// 把数字(金额)转换成中文大写, 如 1200.50 → 壹仟贰佰元伍角
+    /// </summary>
+    /// <param name="number">金额</param>
+    /// <returns></returns>
+    public static string ConvertInt(string number)
+    {
+        const string digits = "零壹贰叁肆伍陆柒捌玖";
+        const string places = "仟佰拾";
+        decimal money = Math.Round(decimal.Parse(number), 2);
+        long yuan = (long)money;
+        int cents = (int)((money - yuan) * 100);
+        string[] groupUnits = { "", "万", "亿", "万" };
+        string result = "";
+        bool zero = false;
+        for (int g = 3; g >= 0; g--)
+        {
+            int group = (int)(yuan / (long)Math.Pow(10000, g) % 10000);
+            if (group == 0)
+            {
+                zero = result.Length > 0;
+                continue;
+            }
+            if (result.Length > 0 && group < 1000)
+            {
+                zero = true;
+            }
+            for (int i = 0, div = 1000; i < 4; i++, div /= 10)
+            {
+                int d = group / div % 10;
+                if (d == 0)
+                {
+                    zero = zero || result.Length > 0;
+                    continue;
+                }
+                result += (zero ? "零" : "") + digits[d] + (i < 3 ? places[i].ToString() : "");
+                zero = false;
+            }
+            result += groupUnits[g];
+            zero = false;
+        }
+        if (result.Length > 0)
+        {
+            result += "元";
+        }
+        if (cents == 0)
+        {
+            return result + "整";
+        }
+        if (cents >= 10)
+        {
+            result += digits[cents / 10] + "角";
+        }
+        else if (result.Length > 0)
+        {
+            result += "零";
+        }
+        if (cents % 10 > 0)
+        {
+            result += digits[cents % 10] + "分";
+        }
+        return result;
+    }
 }

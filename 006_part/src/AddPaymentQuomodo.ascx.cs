@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Lorrolio.CRMS.BLL.Admin;
 using System.Data.SqlTypes;
 using Lorrolio.CRMS.BLL.MarketingManagement;
 

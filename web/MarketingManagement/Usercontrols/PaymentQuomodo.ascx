@@ -1,0 +1,30 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="MarketingManagement_Usercontrols_PaymentQuomodo" %>
+<%@ Register Src="~/MarketingManagement/Usercontrols/AddPaymentQuomodo.ascx" TagName="AddPaymentQuomodo" TagPrefix="uc1" %>
+<asp:Panel ID="MastSheet" runat="server">
+    <asp:Button ID="btnAdd" runat="server" Text="增加付款条件" OnClick="btnAdd_Click" />
+    <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+    <asp:GridView ID="gv_Payment" runat="server" AutoGenerateColumns="false">
+        <Columns>
+            <asp:TemplateField>
+                <HeaderTemplate>
+                    <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" OnCheckedChanged="chkSelectAll_CheckedChanged" />
+                </HeaderTemplate>
+                <ItemTemplate>
+                    <asp:CheckBox ID="chkSelect" runat="server" />
+                </ItemTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField>
+                <ItemTemplate>
+                    <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
+                </ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField DataField="SCP_SEQ" />
+            <asp:BoundField DataField="SCP_PAY_PERC" HeaderText="付款百分比" />
+            <asp:BoundField DataField="SCP_PAY_AMT" HeaderText="付款金额" DataFormatString="{0:0.00}" />
+            <asp:BoundField DataField="SCP_PAY_DT" HeaderText="付款日期" DataFormatString="{0:yyyy-MM-dd}" />
+        </Columns>
+    </asp:GridView>
+</asp:Panel>
+<asp:Panel ID="DetailEdit" runat="server" Visible="false">
+    <uc1:AddPaymentQuomodo ID="AddPaymentQuomodo1" runat="server" />
+</asp:Panel>
