@@ -1282,6 +1282,15 @@ public class PageBase : System.Web.UI.Page
 
     #region 客户搜索设置
     /// <summary>
+    /// 客户查询对话框选中的客户 (客户查询把它放在 Session["CUSTOMER"])
+    /// </summary>
+    public Lorrolio.CRMS.Entities.CustomerData.CustomerDO CustomerInfoByKey
+    {
+        get { return Session["CUSTOMER"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
+        set { Session["CUSTOMER"] = value; }
+    }
+
+    /// <summary>
     /// 选择的客户搜索
     /// </summary>
     public string SearchSelectedValue

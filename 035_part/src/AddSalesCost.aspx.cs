@@ -7,9 +7,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using Lorrolio.CRMS.BLL.UserSecurity;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
+using Resources = Lorrolio.CRMS.Common.Resources;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 using Lorrolio.CRMS.BLL.SalesBehavior;
@@ -91,7 +91,7 @@ public partial class SalesBehavior_SalesCost_AddSalesCost : PageBase
 
         this.ddlSalewChance.Items.Clear();
 
-        CustomerData.CustomerDO cust = this.CustomerInfoByKey;
+        Lorrolio.CRMS.Entities.CustomerData.CustomerDO cust = this.CustomerInfoByKey;
         if (cust != null)
         {
             if (ddlCustomer.Items.FindByValue(cust.Custkey) == null)

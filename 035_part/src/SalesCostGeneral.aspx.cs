@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Web;
 using Lorrolio.CRMS.Common;
+using Resources = Lorrolio.CRMS.Common.Resources;
 using ValraLix;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using Lorrolio.CRMS.Entities.CustomerData;

@@ -67,5 +67,8 @@ public enum RowType
     /// </summary>
     Edit = FourRow,
     // The name the older product screen (064) uses: the four-row layout, which GetType gives any other value.
-    ReadOnly = FourRow
+    ReadOnly = FourRow,
+    // The names the sales-cost pages (035) use: the four-row layout.
+    Notes = FourRow,
+    Detail = FourRow
 }

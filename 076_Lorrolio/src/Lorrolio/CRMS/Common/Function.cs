@@ -123,5 +123,8 @@ namespace Lorrolio.CRMS.Common
         // The names the older product screens (064) give the product functions.
         ProductInfo = CPGL,
         SalesProdSearch = ProdMgmt,
+        // The names the sales-cost pages (035) use: the function whose report SalesCostDA saves.
+        SCS = FUNC_SALE_COST,
+        MONEYCOST_ADDORDER = FUNC_SALE_COST,
 	}
 }

@@ -34,6 +34,10 @@ namespace Lorrolio.CRMS.Common
         UPDATE=Update,
         DELETE=Delete,
         // The name the older product screens (064) use (and View).
-        Edit=Update
+        Edit=Update,
+        // The names the sales-cost pages (035) use.
+        NEW=Create,
+        EDIT=Update,
+        Show=Read
 	}
 }

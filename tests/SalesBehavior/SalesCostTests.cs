@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SalesBehavior
+{
+    /// <summary>
+    /// 035: sales costs: a cost and its items entered on AddSalesCost, listed and searched on SalesCostGeneral,
+    /// shown on ShowSalesCost, written off (核销) and deleted. The customers and their sales chances stand as rows
+    /// (the sales-chance screens are not in the build).
+    /// </summary>
+    [Collection("site")]
+    public class SalesCostTests
+    {
+        private const string Add = "SalesBehavior/SalesCost/AddSalesCost.aspx";
+        private const string List = "SalesBehavior/SalesCost/SalesCostGeneral.aspx";
+        private readonly SiteFixture site;
+
+        public SalesCostTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Alert(string html)
+        {
+            return Regex.Match(html, "alert\\('([^']*)'\\)").Groups[1].Value;
+        }
+
+        private static void Customer(WebFormsClient client, string custKey)
+        {
+            client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "ddlCustomer" }, { "ddlCustomer", custKey }, { "ddlCostType", "1" } });
+        }
+
+        private static void Item(WebFormsClient client, string custKey, string type, string amount, string content)
+        {
+            Customer(client, custKey);
+            client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "ddlSalewChance", "SC-R1" }, { "ddlCostType", type },
+                { "txtCostDetail", amount }, { "txtCostContent", content }, { "btnCostItemSave", " 保 存 " } });
+        }
+
+        private static string Save(WebFormsClient client)
+        {
+            string no = Regex.Match(client.Html, "name=\"txtCostNo\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
+            client.Post(new Dictionary<string, string> { { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnSave", "保存" } });
+            Assert.Contains("AddContinueConfirm('销售费用')", client.Html);
+            return no;
+        }
+
+        [Fact]
+        public void Costs_AreEnteredWithTheirItems_Listed_Shown_WrittenOffAndDeleted()
+        {
+            SqlHelper db = SqlHelper.GetInstance();
+            db.ExecuteNonquery(@"DELETE FROM SALES_COSTS_ITEM WHERE SCS_CUST_KEY LIKE N'SC-C%'; DELETE FROM SALES_COSTS WHERE SCS_KEY NOT IN (SELECT SCI_KEY FROM SALES_COSTS_ITEM);
+ DELETE FROM SALES_REFERRL WHERE SRF_KEY = N'SC-R1'; DELETE FROM CUST WHERE CUST_KEY LIKE N'SC-C%';
+ INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_LST_ACTIVITY_DT) VALUES (N'SC-C1', N'Cost Customer', '2099-01-01'), (N'SC-C2', N'No Chance Customer', '2099-01-01');
+ INSERT INTO SALES_REFERRL (SRF_KEY, SRF_NO, SRF_SUBJECT, SRF_CUST_KEY, SRF_STATUS) VALUES (N'SC-R1', N'SC-R1', N'chance', N'SC-C1', 0)");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get(Add);
+                // The code's checks: an item needs a sales chance of its customer, a cost needs an item.
+                Customer(client, "SC-C2");
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", "SC-C2" }, { "ddlCostType", "1" }, { "txtCostDetail", "10" }, { "btnCostItemSave", " 保 存 " } });
+                Assert.Equal("没有关联销售机会！", Alert(client.Html));
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnSave", "保存" } });
+                Assert.Equal("必须有一条费用详细信息,保存失败!", Alert(client.Html));
+
+                Item(client, "SC-C1", "1", "100", "taxi");
+                Item(client, "SC-C1", "2", "250.5", "dinner");
+                Assert.Contains("value=\"350.50\"", Regex.Match(client.Html, "<input[^>]*iptTotalMoney[^>]*>").Value);
+                string first = Save(client);
+                Item(client, "SC-C1", "3", "80", "gift");
+                string second = Save(client);
+
+                client.Get(List);
+                client.Post(new Dictionary<string, string> { { "ddlCostType", "-1" }, { "btnSearch", "查询" } });
+                Assert.Contains(">" + first + "</span>", client.Html);
+                Assert.Contains(">" + second + "</span>", client.Html);
+                Assert.Contains("<td>350.50</td><td>未核销</td><td>admin</td>", client.Html);
+                client.Post(new Dictionary<string, string> { { "ddlCostType", "-1" }, { "txtCostMoney1", "200" }, { "btnSearch", "查询" } });
+                Assert.Contains(">" + first + "</span>", client.Html);
+                Assert.DoesNotContain(">" + second + "</span>", client.Html);
+                client.Post(new Dictionary<string, string> { { "ddlCostType", "-1" }, { "txtCostMoney1", "abc" }, { "btnSearch", "查询" } });
+                Assert.Contains("费用金额输入不当", client.Html);
+
+                client.Get("SalesBehavior/SalesCost/ShowSalesCost.aspx?id=" + first);
+                Assert.Contains("<td id=\"tdTotalMoney\">350.50</td>", client.Html);
+                Assert.Contains("Cost Customer", client.Html);
+                Assert.Contains("招待费", client.Html);
+
+                // Write the second off on its edit page: the list then shows it written off, not to be changed.
+                client.Get(Add + "?id=" + second);
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnCheck", "核销" } });
+                Assert.Equal("核销成功。", Alert(client.Html));
+                client.Get(List);
+                client.Post(new Dictionary<string, string> { { "ddlCostType", "-1" }, { "btnSearch", "查询" } });
+                Assert.Contains("<td>80.00</td><td>已核销</td>", client.Html);
+
+                // Delete the first.
+                string row = Regex.Match(client.Html, "name=\"(gvSalesCost\\$ctl\\d+)\\$chkSelect\"(?=(?:(?!</tr>).)*>" + first + "</span>)", RegexOptions.Singleline).Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { "ddlCostType", "-1" }, { row + "$chkSelect", "on" }, { "btnDel", "删除" } });
+                Assert.DoesNotContain(">" + first + "</span>", client.Html);
+                Assert.Contains(">" + second + "</span>", client.Html);
+            }
+        }
+    }
+}

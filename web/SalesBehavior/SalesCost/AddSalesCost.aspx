@@ -1,0 +1,89 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_SalesCost_AddSalesCost" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>销售费用</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>费用编号</td><td><input type="text" id="txtCostNo" runat="server" readonly="readonly" /></td>
+                <td>费用日期</td><td><input type="text" id="iptDate" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>销售人员</td>
+                <td><input type="text" id="iptSalesManName" runat="server" readonly="readonly" /><input type="hidden" id="iptHidSalesManNo" runat="server" />
+                    <asp:ImageButton ID="ibtnSaleManSel" runat="server" OnClick="ibtnSaleManSel_Click" /></td>
+                <td>合计</td><td><input type="text" id="iptTotalMoney" runat="server" readonly="readonly" /></td>
+            </tr>
+        </table>
+        <table>
+            <tr>
+                <td>客户</td>
+                <td><asp:DropDownList ID="ddlCustomer" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustomer_SelectedIndexChanged"></asp:DropDownList>
+                    <input type="text" id="txtCustName" runat="server" readonly="readonly" /><input type="hidden" id="iptCustNo" runat="server" />
+                    <asp:ImageButton ID="ibtnCustSel" runat="server" OnClick="ibtnCustSel_Click" /></td>
+                <td>销售机会</td>
+                <td><asp:DropDownList ID="ddlSalewChance" runat="server"></asp:DropDownList><input type="hidden" id="iptSalesChance" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>费用类型</td><td><asp:DropDownList ID="ddlCostType" runat="server"></asp:DropDownList></td>
+                <td>费用金额</td><td><asp:TextBox ID="txtCostDetail" runat="server"></asp:TextBox></td>
+            </tr>
+            <tr>
+                <td>费用内容</td><td colspan="3"><asp:TextBox ID="txtCostContent" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+            </tr>
+        </table>
+        <asp:Button ID="btnCostItemSave" runat="server" Text=" 保 存 " OnClick="btnCostItemSave_Click" />
+        <asp:Button ID="btnCostItemDelete" runat="server" Text="删除" OnClick="btnCostItemDelete_Click" />
+        <asp:GridView ID="gvSalesItem" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gvSalesItem_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:CheckBox ID="chkSelect" runat="server" />
+                        <asp:Label ID="ItemKey" runat="server" Text='<%# Eval("SCI_ID") %>' Visible="false"></asp:Label>
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="客户">
+                    <ItemTemplate>
+                        <%# GetCustNameByCustKey(Eval("SCS_CUST_KEY")) %>
+                        <asp:TextBox ID="gvtxtCustNo" runat="server" Text='<%# Eval("SCS_CUST_KEY") %>' Visible="false"></asp:TextBox>
+                        <asp:Label ID="lbSaleChance" runat="server" Text='<%# Eval("SCS_REFF_KEY") %>' Visible="false"></asp:Label>
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="SCS_REFF_KEY" HeaderText="销售机会" />
+                <asp:TemplateField HeaderText="费用类型">
+                    <ItemTemplate>
+                        <%# GetDictionaryNameByNo(Eval("SCI_COSTS_TYPE_CD"), "costType") %>
+                        <asp:TextBox ID="gvtxtCostType" runat="server" Text='<%# Eval("SCI_COSTS_TYPE_CD") %>' Visible="false"></asp:TextBox>
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="费用金额">
+                    <ItemTemplate>
+                        <asp:TextBox ID="gvtxtCostMoney" runat="server" Text='<%# Eval("SCI_COSTS_AMT", "{0:0.00}") %>' ReadOnly="true"></asp:TextBox>
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="费用内容">
+                    <ItemTemplate>
+                        <asp:TextBox ID="gvtxtCostContent" runat="server" Text='<%# Eval("SCI_COSTS_CONTENT") %>' ReadOnly="true"></asp:TextBox>
+                    </ItemTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="AspNetPager1" runat="server" ShowCustomInfo="true" OnPageChanged="AspNetPager1_PageChanged"></cc1:AspNetPager>
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnCheck" runat="server" Text="核销" OnClick="btnCheck_Click" />
+        <uc1:EditInfo ID="EditInfo" runat="server" />
+    </form>
+</body>
+</html>

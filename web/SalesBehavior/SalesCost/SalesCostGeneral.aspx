@@ -1,0 +1,73 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_SalesCost_SalesCostGeneral" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>销售费用</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>销售人员</td>
+                <td><input type="text" id="iptSaleMan" runat="server" readonly="readonly" /><asp:TextBox ID="hidSaleManNo" runat="server" style="display: none"></asp:TextBox>
+                    <asp:ImageButton ID="imgSaleManSel" runat="server" OnClick="imgSaleManSel_Click" /></td>
+                <td>关联客户</td>
+                <td><input type="text" id="iptCustName" runat="server" readonly="readonly" /><input type="hidden" id="iptHidCustNo" runat="server" />
+                    <asp:ImageButton ID="imgCustSel" runat="server" OnClick="imgCustSel_Click" /></td>
+                <td>费用类型</td><td><asp:DropDownList ID="ddlCostType" runat="server"></asp:DropDownList></td>
+            </tr>
+            <tr>
+                <td>最小费用金额</td><td><asp:TextBox ID="txtCostMoney1" runat="server"></asp:TextBox></td>
+                <td>最高费用金额</td><td><asp:TextBox ID="txtCostMoney2" runat="server"></asp:TextBox></td>
+                <td colspan="2"><div id="div_Money" runat="server" visible="false"></div></td>
+            </tr>
+            <tr id="trMore">
+                <td>终止开始时间</td><td><input type="text" id="iptDate1" runat="server" /></td>
+                <td>终止结束时间</td><td><input type="text" id="iptDate2" runat="server" /></td>
+                <td>是否核销</td>
+                <td><asp:RadioButtonList ID="rblCheck" runat="server" RepeatDirection="Horizontal">
+                        <asp:ListItem Value="-1" Selected="True">全部</asp:ListItem>
+                        <asp:ListItem Value="0">未核销</asp:ListItem>
+                        <asp:ListItem Value="1">已核销</asp:ListItem>
+                    </asp:RadioButtonList></td>
+            </tr>
+        </table>
+        <input type="hidden" id="hidValue" runat="server" value="none" />
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="清除" OnClick="btnCancel_Click" />
+        <input type="button" id="btnMore" runat="server" value="更多" />
+        <div>
+            <asp:Button ID="btnAdd" runat="server" Text="新建销售费用" OnClick="btnAdd_Click" />
+            <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+            <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        </div>
+        <asp:GridView ID="gvSalesCost" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gvSalesCost_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:CheckBox ID="chkSelect" runat="server" />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="费用编号">
+                    <ItemTemplate>
+                        <asp:HyperLink ID="hlCost" runat="server" NavigateUrl='<%# "ShowSalesCost.aspx?id=" + Eval("SCS_KEY") %>'><asp:Label ID="ItemKey" runat="server" Text='<%# Eval("SCS_KEY") %>'></asp:Label></asp:HyperLink>
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="SCS_COSTS_DT" HeaderText="费用日期" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="SCS_TOTAL_AMT" HeaderText="费用金额" DataFormatString="{0:0.00}" />
+                <asp:BoundField DataField="StatusValue" HeaderText="费用状态" />
+                <asp:BoundField DataField="EMP_NAME" HeaderText="消费员工" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="AspNetPager1" runat="server" ShowCustomInfo="true" OnPageChanged="AspNetPager1_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>

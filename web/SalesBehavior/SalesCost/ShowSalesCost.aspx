@@ -1,0 +1,34 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_SalesCost_ShowSalesCost" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>销售费用</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td>费用编号</td><td id="tdCostNo" runat="server"></td><td>费用日期</td><td id="tdDate" runat="server"></td></tr>
+            <tr><td>销售人员</td><td id="tdSalesManName" runat="server"></td><td>合计</td><td id="tdTotalMoney" runat="server"></td></tr>
+        </table>
+        <asp:GridView ID="gvSalesItem" runat="server" AutoGenerateColumns="false" AllowPaging="true">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField HeaderText="客户">
+                    <ItemTemplate><%# GetCustNameByCustKey(Eval("SCS_CUST_KEY")) %></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="SCS_REFF_KEY" HeaderText="销售机会" />
+                <asp:TemplateField HeaderText="费用类型">
+                    <ItemTemplate><%# GetDictionaryNameByNo(Eval("SCI_COSTS_TYPE_CD"), "costType") %></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="SCI_COSTS_AMT" HeaderText="费用金额" DataFormatString="{0:0.00}" />
+                <asp:BoundField DataField="SCI_COSTS_CONTENT" HeaderText="费用内容" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="AspNetPager1" runat="server" ShowCustomInfo="true" OnPageChanged="AspNetPager1_PageChanged"></cc1:AspNetPager>
+        <uc1:EditInfo ID="EditInfo" runat="server" />
+    </form>
+</body>
+</html>
