@@ -73,11 +73,21 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Item(client, "SC-C1", "3", "80", "gift");
                 string second = Save(client);
 
+                // Change the first on its edit page: the dinner's amount, and the taxi item deleted.
+                client.Get(Add + "?id=" + first);
+                client.Post(new Dictionary<string, string> { { "gvSalesItem$ctl03$ibtnEdit.x", "1" }, { "gvSalesItem$ctl03$ibtnEdit.y", "1" }, { "ddlCustomer", "-1" }, { "ddlCostType", "1" } });
+                Assert.Contains("value=\"250.50\" name=\"txtCostDetail\"", client.Html);
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", "SC-C1" }, { "ddlSalewChance", "SC-R1" }, { "ddlCostType", "2" }, { "txtCostDetail", "300" }, { "btnCostItemSave", " 修 改 " } });
+                client.Post(new Dictionary<string, string> { { "gvSalesItem$ctl02$chkSelect", "on" }, { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnCostItemDelete", "删除" } });
+                Assert.Contains("value=\"300.00\"", Regex.Match(client.Html, "<input[^>]*iptTotalMoney[^>]*>").Value);
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnSave", "保存" } });
+                Assert.Contains("window.returnValue = true", client.Html);
+
                 client.Get(List);
                 client.Post(new Dictionary<string, string> { { "ddlCostType", "-1" }, { "btnSearch", "查询" } });
                 Assert.Contains(">" + first + "</span>", client.Html);
                 Assert.Contains(">" + second + "</span>", client.Html);
-                Assert.Contains("<td>350.50</td><td>未核销</td><td>admin</td>", client.Html);
+                Assert.Contains("<td>300.00</td><td>未核销</td><td>admin</td>", client.Html);
                 client.Post(new Dictionary<string, string> { { "ddlCostType", "-1" }, { "txtCostMoney1", "200" }, { "btnSearch", "查询" } });
                 Assert.Contains(">" + first + "</span>", client.Html);
                 Assert.DoesNotContain(">" + second + "</span>", client.Html);
@@ -85,9 +95,9 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Contains("费用金额输入不当", client.Html);
 
                 client.Get("SalesBehavior/SalesCost/ShowSalesCost.aspx?id=" + first);
-                Assert.Contains("<td id=\"tdTotalMoney\">350.50</td>", client.Html);
-                Assert.Contains("Cost Customer", client.Html);
-                Assert.Contains("招待费", client.Html);
+                Assert.Contains("<td id=\"tdTotalMoney\">300.00</td>", client.Html);
+                Assert.Contains("<td>Cost Customer</td><td>SC-R1</td><td>招待费</td><td>300.00</td><td>dinner</td>", client.Html);
+                Assert.DoesNotContain("taxi", client.Html);
 
                 // Write the second off on its edit page: the list then shows it written off, not to be changed.
                 client.Get(Add + "?id=" + second);
