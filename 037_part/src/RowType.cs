@@ -70,5 +70,8 @@ public enum RowType
     ReadOnly = FourRow,
     // The names the sales-cost pages (035) use: the four-row layout.
     Notes = FourRow,
-    Detail = FourRow
+    Detail = FourRow,
+    // The names 028's detail controls use.
+    ServerDataBase = TwoRow,
+    PropertyGrid = TwoRow
 }

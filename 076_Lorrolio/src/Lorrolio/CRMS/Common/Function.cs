@@ -126,5 +126,18 @@ namespace Lorrolio.CRMS.Common
         // The names the sales-cost pages (035) use: the function whose report SalesCostDA saves.
         SCS = FUNC_SALE_COST,
         MONEYCOST_ADDORDER = FUNC_SALE_COST,
+        // The names the studio screens (015, 041) use: the portal's bulletin, care and reminders,
+        // plans or tasks and calendar blocks, and the reminder list.
+        TDD0010601 = GG,
+        TDD0010602 = TX,
+        TDD0010603 = RWGL,
+        TDD0010604 = RCBW,
+        FuntionSchedule = TX,
+        // The names the complaint screens of 017 and the detail controls of 028 use.
+        ComplaintManagement_ComplaintManage = KYTS,
+        Custom_ServiceCenter = KYTS,
+        MODULE_CUST_CONSULT_MNTN = KYZX,
+        CUST_CONSULTATION = KYZX,
+        AdminiSafeSetting_Security_ViewOfficerCustomer = CKQBZl,
 	}
 }

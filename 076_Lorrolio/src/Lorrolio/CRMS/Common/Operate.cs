@@ -38,6 +38,12 @@ namespace Lorrolio.CRMS.Common
         // The names the sales-cost pages (035) use.
         NEW=Create,
         EDIT=Update,
-        Show=Read
+        Show=Read,
+        // The name the studio screens (015, 041) use for viewing (and View).
+        view=Read,
+        // The names 017's complaint screens and 028's detail controls use (and View).
+        READ=Read,
+        Save=Update,
+        Write=Create
 	}
 }
