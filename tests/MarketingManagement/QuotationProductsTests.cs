@@ -68,11 +68,20 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
                 Assert.Contains("value=\"210.00\" readonly=\"ReadOnly\" name=\"ctl02$txt_Total\"", list.Html);
                 Assert.Contains(">贰佰壹拾元整</span>", list.Html);
 
+                // Change the desk's quantity in the edit form under the list.
+                list.Post(new Dictionary<string, string> { { "ctl02$gv_Producets$ctl03$ibtnEdit.x", "1" }, { "ctl02$gv_Producets$ctl03$ibtnEdit.y", "1" } });
+                Assert.Contains("value=\"2\" name=\"ctl02$AddQuotationPorducts1$txt_QUIT_QTY\"", list.Html);
+                list.Post(new Dictionary<string, string> { { "ctl02$AddQuotationPorducts1$txt_QUIT_SKNO", "QP-2" }, { "ctl02$AddQuotationPorducts1$txt_QUIT_QTY", "3" },
+                    { "ctl02$AddQuotationPorducts1$ddl_QUIT_PAYMODE", "2" }, { "ctl02$AddQuotationPorducts1$ddl_QUIT_PAYTERM", "1" }, { "ctl02$AddQuotationPorducts1$ddl_QUIT_UNIT", "" },
+                    { "ctl02$AddQuotationPorducts1$btn_Save", "保存" } });
+                Assert.Contains("<td>QP-2</td><td>Desk</td><td>箱</td><td>3</td><td>80.00</td><td>转账</td><td>预付</td><td>240.00</td>", list.Html);
+                Assert.Contains(">贰佰玖拾元整</span>", list.Html);
+
                 // Delete the first.
                 list.Post(new Dictionary<string, string> { { "ctl02$gv_Producets$ctl02$chkSelect", "on" }, { "ctl02$btn_Del", "删除" } });
                 Assert.DoesNotContain("<td>QP-1</td>", list.Html);
-                Assert.Contains("value=\"160.00\" readonly=\"ReadOnly\" name=\"ctl02$txt_Total\"", list.Html);
-                Assert.Contains(">壹佰陆拾元整</span>", list.Html);
+                Assert.Contains("value=\"240.00\" readonly=\"ReadOnly\" name=\"ctl02$txt_Total\"", list.Html);
+                Assert.Contains(">贰佰肆拾元整</span>", list.Html);
             }
         }
 
