@@ -584,15 +584,6 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
-    /// 客户查询对话窗选中的客户
-    /// </summary>
-    protected Lorrolio.CRMS.Entities.CustomerData.CustomerDO CustomerInfoByKey
-    {
-        get { return Session["CustomerInfoByKey"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
-        set { Session["CustomerInfoByKey"] = value; }
-    }
-
-    /// <summary>
     /// 显示模态对话窗口
     /// </summary>
     /// <param name="col"> 控件 </param>
@@ -1306,6 +1297,15 @@ public class PageBase : System.Web.UI.Page
     #endregion
 
     #region 客户搜索设置
+    /// <summary>
+    /// 客户查询对话框选中的客户 (客户查询把它放在 Session["CUSTOMER"])
+    /// </summary>
+    public Lorrolio.CRMS.Entities.CustomerData.CustomerDO CustomerInfoByKey
+    {
+        get { return Session["CUSTOMER"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
+        set { Session["CUSTOMER"] = value; }
+    }
+
     /// <summary>
     /// 选择的客户搜索
     /// </summary>

@@ -123,6 +123,9 @@ namespace Lorrolio.CRMS.Common
         // The names the older product screens (064) give the product functions.
         ProductInfo = CPGL,
         SalesProdSearch = ProdMgmt,
+        // The names the sales-cost pages (035) use: the function whose report SalesCostDA saves.
+        SCS = FUNC_SALE_COST,
+        MONEYCOST_ADDORDER = FUNC_SALE_COST,
         // The names the studio screens (015, 041) use: the portal's bulletin, care and reminders,
         // plans or tasks and calendar blocks, and the reminder list.
         TDD0010601 = GG,

@@ -35,6 +35,10 @@ namespace Lorrolio.CRMS.Common
         DELETE=Delete,
         // The name the older product screens (064) use (and View).
         Edit=Update,
+        // The names the sales-cost pages (035) use.
+        NEW=Create,
+        EDIT=Update,
+        Show=Read,
         // The name the studio screens (015, 041) use for viewing (and View).
         view=Read,
         // The names 017's complaint screens and 028's detail controls use (and View).
