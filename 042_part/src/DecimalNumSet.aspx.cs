@@ -11,6 +11,7 @@ using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.BLL.SystemSetting;
+using Entities = Lorrolio.CRMS.Entities;
 
 public partial class SystemSetting_DecimalNumSet : PageBase
 {

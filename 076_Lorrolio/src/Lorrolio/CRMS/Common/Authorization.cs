@@ -61,6 +61,14 @@ namespace Lorrolio.CRMS.Common
 			return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
 		}
 
+		/// <summary>
+		/// 同上，操作以 ConstantEnum.Operate 的数值给出
+		/// </summary>
+		public static bool Validate(string userName, Lorrolio.CRMS.Entities.ConstantEnum.UserControl function, int operate)
+		{
+			return Validate(userName, function, (Lorrolio.CRMS.Entities.ConstantEnum.Operate)operate);
+		}
+
 		//验证是否是业务员
 		public static bool ValidateSales(string userID)
 		{

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_RecordingSettings" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td><asp:TextBox ID="txtPath" runat="server"></asp:TextBox>
+                    <asp:RegularExpressionValidator ID="validPath" runat="server" ControlToValidate="txtPath" Text="*" EnableClientScript="false"></asp:RegularExpressionValidator></td>
+            </tr>
+            <tr>
+                <td><asp:TextBox ID="txtInterval" runat="server"></asp:TextBox></td>
+            </tr>
+        </table>
+        <asp:Label ID="lblMsg" runat="server"></asp:Label>
+        <div>
+            <asp:Button ID="btnUpdate" runat="server" Text="修改" CausesValidation="false" OnClick="btnUpdate_Click" />
+            <asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" />
+            <asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" CausesValidation="false" OnClick="btnCancel_Click" />
+        </div>
+    </form>
+</body>
+</html>
