@@ -12,7 +12,6 @@ using Lorrolio.CRMS.Entities.SystemSetting;
 
 using Lorrolio.CRMS.BLL.Studio;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Log;
 
 public partial class SystemSetting_Usercontrols_AwareSetting : System.Web.UI.UserControl
 {

@@ -11,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using Lorrolio.CRMS.Entities.Studio;
 using Lorrolio.CRMS.BLL.Studio;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Log;
 
 public partial class SystemSetting_Usercontrols_AwareShow : UserControlBase
 {

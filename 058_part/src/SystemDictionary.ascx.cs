@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Log;
 
 public partial class UserControls_SystemDictionary : UserControlBase
 {

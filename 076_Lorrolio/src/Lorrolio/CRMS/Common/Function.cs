@@ -123,5 +123,10 @@ namespace Lorrolio.CRMS.Common
         // The names the older product screens (064) give the product functions.
         ProductInfo = CPGL,
         SalesProdSearch = ProdMgmt,
+        // The names 058's settings user controls give the system dictionary and the reminders.
+        XT_SYSD_YCZDWH = XTZD,
+        // The name the system dictionary page (034's SystemDescrption, the host of 058's control) uses.
+        Dictionary = XTZD,
+        YC_DEMO_020 = TX,
 	}
 }

@@ -34,6 +34,10 @@ namespace Lorrolio.CRMS.Common
         UPDATE=Update,
         DELETE=Delete,
         // The name the older product screens (064) use (and View).
-        Edit=Update
+        Edit=Update,
+        // The names 058's settings user controls use.
+        CREATE=Create,
+        VIEW=Read,
+        LIST=Search
 	}
 }

@@ -1,0 +1,69 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="UserControls_SystemDictionary" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<table>
+    <tr>
+        <td valign="top">
+            <asp:Panel ID="pnlModel" runat="server">
+                <asp:GridView ID="gvTypeList" runat="server" AutoGenerateColumns="false" DataKeyNames="CDE_INT_TYP_CD"
+                    OnSelectedIndexChanged="gvTypeList_SelectedIndexChanged">
+                    <Columns>
+                        <asp:TemplateField>
+                            <ItemTemplate>
+                                <asp:LinkButton ID="lbtnType" runat="server" CommandName="Select" Text='<%# Eval("CDE_CAPTION") %>'></asp:LinkButton>
+                            </ItemTemplate>
+                        </asp:TemplateField>
+                    </Columns>
+                </asp:GridView>
+            </asp:Panel>
+        </td>
+        <td valign="top">
+            <asp:Panel ID="pnlItemView" runat="server" Visible="false">
+                <asp:GridView ID="gdvCode" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
+                    OnPageIndexChanging="gdvCode_PageIndexChanging" OnSelectedIndexChanged="gdvCode_SelectedIndexChanged"
+                    OnRowDataBound="gdvCode_RowDataBound">
+                    <PagerSettings Visible="false" />
+                    <Columns>
+                        <asp:TemplateField>
+                            <HeaderTemplate>
+                                <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" OnCheckedChanged="chkSelectAll_CheckedChanged" />
+                            </HeaderTemplate>
+                            <ItemTemplate>
+                                <asp:CheckBox ID="chkSelect" runat="server" />
+                                <asp:Label ID="lblTypeID" runat="server" Text='<%# Eval("CDE_INT_TYP_CD") %>' Visible="false"></asp:Label>
+                                <asp:Label ID="lblCodeID" runat="server" Text='<%# Eval("CDE_CODE") %>' Visible="false"></asp:Label>
+                                <asp:Label ID="lblStateID" runat="server" Text='<%# Eval("CDE_STAT_CD") %>' Visible="false"></asp:Label>
+                            </ItemTemplate>
+                        </asp:TemplateField>
+                        <asp:TemplateField>
+                            <ItemTemplate>
+                                <asp:ImageButton ID="ibtnEdit" runat="server" AlternateText="编辑" OnClick="ibtnEdit_Click" />
+                            </ItemTemplate>
+                            <EditItemTemplate>
+                                <asp:ImageButton ID="iibtnSave" runat="server" AlternateText="保存" OnClick="iibtnSave_Click" />
+                                <asp:ImageButton ID="ibtnCancel" runat="server" AlternateText="取消" OnClick="ibtnCancel_Click" />
+                            </EditItemTemplate>
+                        </asp:TemplateField>
+                        <asp:TemplateField>
+                            <ItemTemplate>
+                                <asp:LinkButton ID="lbtnDescr" runat="server" CommandName="Select" Text='<%# Eval("CDE_CODE_DESCR") %>'></asp:LinkButton>
+                            </ItemTemplate>
+                            <EditItemTemplate>
+                                <asp:TextBox ID="txtDescription" runat="server" Text='<%# Eval("CDE_CODE_DESCR") %>'></asp:TextBox>
+                                <asp:Label ID="lblCodeID1" runat="server" Text='<%# Eval("CDE_CODE") %>' Visible="false"></asp:Label>
+                                <asp:Label ID="lblOldDesc1" runat="server" Text='<%# Eval("CDE_CODE_DESCR") %>' Visible="false"></asp:Label>
+                                <asp:LinkButton ID="lbtnSave" runat="server" Text="保存" OnClick="lbtnSave_Click"></asp:LinkButton>
+                                <asp:LinkButton ID="lbtnCancel" runat="server" Text="取消" OnClick="lbtnCancel_Click"></asp:LinkButton>
+                            </EditItemTemplate>
+                        </asp:TemplateField>
+                    </Columns>
+                </asp:GridView>
+                <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged"></cc1:AspNetPager>
+                <asp:HiddenField ID="Hidden" runat="server" />
+                <asp:ImageButton ID="ibtnUp" runat="server" AlternateText="上移" OnClick="ibtnUp_Click" />
+                <asp:ImageButton ID="ibtnDown" runat="server" AlternateText="下移" OnClick="ibtnDown_Click" />
+                <asp:Button ID="btnAdd" runat="server" Text="新建" OnClick="btnAdd_Click" />
+                <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            </asp:Panel>
+        </td>
+    </tr>
+</table>
