@@ -72,7 +72,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             {
                 string html = Save(http, new Dictionary<string, string> { { "txtProdName", "PTA-lamp" }, { "txtProdPrice", "12.5" } }, Encoding.ASCII.GetBytes("GIF89a-lamp"));
                 Assert.Contains("ShowConform('" + Message("COMMON_MESSAGE_NEW") + "')", html);
-                Assert.Matches("value=\"2" + DateTime.Now.ToString("yyyyMMdd") + "\\d{4}\" name=\"txtProdCD\"", html);   // the next number
+                Assert.Matches("value=\"" + DateTime.Now.ToString("yyyyMMdd") + "\\d{4}\" name=\"txtProdCD\"", html);   // the next number
                 Assert.Contains("ShowConform", Save(http, new Dictionary<string, string> { { "txtProdName", "PTA-desk" }, { "ddlProdClass", "2" } }, null));
                 string lamp = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT PROD_PROD_CD FROM PRODUCT WHERE PROD_SHORT_DESC = N'PTA-lamp'"));
                 Assert.Equal("GIF89a-lamp", http.GetStringAsync("MarketAnalysis/Product/ProdPicture.aspx?ProdCD=" + lamp).Result);
