@@ -49,6 +49,10 @@ namespace Lorrolio.CRMS.Common
         新增=Create,
         修改=Update,
         删除=Delete,
-        显示=Read
+        显示=Read,
+        // The names 058's settings user controls use.
+        CREATE=Create,
+        VIEW=Read,
+        LIST=Search
 	}
 }
