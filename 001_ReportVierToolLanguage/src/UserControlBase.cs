@@ -220,6 +220,14 @@ public class UserControlBase : UserControl
     }
 
     /// <summary>
+    /// 按资源字串的key弹出提示信息，同 PageBase.DisplayClientMessageByKey
+    /// </summary>
+    public void DisplayClientMessageByKey(string key)
+    {
+        DisplayClientMessage(GetMessageByKey(key));
+    }
+
+    /// <summary>
     /// 点击按钮弹出提示信息
     /// </summary>
     /// <param name="lan_Key">多语言key</param>

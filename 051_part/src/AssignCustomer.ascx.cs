@@ -8,7 +8,6 @@ using Lorrolio.CRMS.Entities.CustomerData;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Resources;
 using ValraLix;
-using Lorrolio.CRMS.Common.Exceptions;
 
 
 public partial class CustomerResource_Usercontrols_AssignCustomer : UserControlBase ,IAssingCustomer

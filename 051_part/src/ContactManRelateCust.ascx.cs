@@ -7,8 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
-using Lorrolio.CRMS.Common.Resources.LanguageResource;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 
 public partial class CustomerRelation_ContactManRelateCust : System.Web.UI.UserControl
 {

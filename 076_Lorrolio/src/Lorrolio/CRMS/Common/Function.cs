@@ -123,5 +123,12 @@ namespace Lorrolio.CRMS.Common
         // The names the older product screens (064) give the product functions.
         ProductInfo = CPGL,
         SalesProdSearch = ProdMgmt,
+        // The names the older customer screens (051) give the customer functions.
+        CUSTOMER_SEARCH = KHZL,
+        CUSTOMER_ALL_SEARCH = CKQBZl,
+        CUSTOMER_QUERY_ONLY_RIGHT = CKQBZl,
+        CUST_NEW = XJKH,
+        UNITE_CUSTOMER = KHHB,
+        CUSTOMER = FPKHZY,
 	}
 }

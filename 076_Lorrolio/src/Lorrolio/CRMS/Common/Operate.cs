@@ -34,6 +34,12 @@ namespace Lorrolio.CRMS.Common
         UPDATE=Update,
         DELETE=Delete,
         // The name the older product screens (064) use (and View).
-        Edit=Update
+        Edit=Update,
+        // The names the older customer screens (051) use.
+        BROWSE=Read,
+        SELECT=Search,
+        ACCESS=Execute,
+        OPERATE=Execute,
+        EMPLOYEE_ASSIGN=Execute
 	}
 }

@@ -1,0 +1,47 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="CustInfo_CustSearch" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<table>
+    <tr>
+        <td><asp:TextBox ID="txtCustName" runat="server" /></td>
+        <td><asp:DropDownList ID="ddlCustType" runat="server" /></td>
+        <td><asp:TextBox ID="txtPhoneNo" runat="server" /></td>
+        <td><asp:Button ID="btSearch" runat="server" OnClick="btSearch_Click" /><asp:Button ID="btnMore" runat="server" OnClientClick="return false;" /><asp:HiddenField ID="hidValue" runat="server" /></td>
+    </tr>
+    <tr>
+        <td><asp:TextBox ID="txtAddress" runat="server" /></td>
+        <td><asp:TextBox ID="txtPhoneArea" runat="server" /></td>
+        <td><asp:TextBox ID="txtOrderId" runat="server" /></td>
+        <td><asp:TextBox ID="txtInculdEmp" runat="server" /></td>
+        <td><asp:DropDownList ID="ddlResource" runat="server" /></td>
+        <td><asp:DropDownList ID="ddlCustStatus" runat="server" /></td>
+        <td><asp:DropDownList ID="ddlGroup" runat="server" /></td>
+        <td><asp:DropDownList ID="ddlArea" runat="server" /></td>
+        <td><asp:TextBox ID="txtLinkMan" runat="server" /></td>
+    </tr>
+</table>
+<asp:Button ID="btnNewCust" runat="server" OnClick="btnNewCust_Click" />
+<asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" />
+<asp:Button ID="btnUnite" runat="server" OnClick="btnUnite_Click" />
+<asp:Button ID="btnOK" runat="server" Visible="false" OnClick="btnOK_Click" />
+<asp:Button ID="btnPrint" runat="server" />
+<asp:LinkButton ID="lbDoPostBack" runat="server" OnClick="lbDoPostBack_Click" />
+<asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvCustList_RowDataBound">
+    <Columns>
+        <asp:TemplateField>
+            <HeaderTemplate><asp:CheckBox ID="chkHeader" runat="server" /></HeaderTemplate>
+            <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
+        </asp:TemplateField>
+        <asp:TemplateField>
+            <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
+        </asp:TemplateField>
+        <asp:TemplateField>
+            <ItemTemplate><asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' OnClick="lbtnCustomerName_Click" /><asp:Label ID="lblCustKey" runat="server" Visible="false" Text='<%# Eval("CUST_KEY") %>' /></ItemTemplate>
+        </asp:TemplateField>
+        <asp:TemplateField>
+            <ItemTemplate><asp:Label ID="lblCustType" runat="server" Text='<%# GetCustomerType(Convert.ToString(Eval("CUS_TYP_CD"))) %>' /></ItemTemplate>
+        </asp:TemplateField>
+        <asp:BoundField DataField="CUS_PHONE_NO" />
+        <asp:BoundField DataField="empName" />
+    </Columns>
+</asp:GridView>
+<cc1:AspNetPager ID="pageCustomer" runat="server" PageSize="10" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>

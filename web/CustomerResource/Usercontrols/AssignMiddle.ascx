@@ -1,0 +1,16 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="CustomerResource_Usercontrols_AssignMiddle" %>
+<asp:GridView ID="gvCustomer" runat="server" AutoGenerateColumns="false">
+    <Columns>
+        <asp:BoundField DataField="CUS_NM_LINE" />
+        <asp:BoundField DataField="custType" />
+        <asp:TemplateField><ItemTemplate><%# GetLinkManByCustomer(Convert.ToString(Eval("CUST_KEY"))) %></ItemTemplate></asp:TemplateField>
+        <asp:BoundField DataField="CUS_PHONE_NO" />
+        <asp:TemplateField><ItemTemplate><%# GetEmployeeName(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
+    </Columns>
+</asp:GridView>
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtEmployee" runat="server" ReadOnly="true" />
+<asp:HiddenField ID="txtEmpId" runat="server" />
+<asp:ImageButton ID="ibtnSearchEmp" runat="server" OnClick="ibtnSearchEmp_Click" />
+<asp:Button ID="btnOk" runat="server" OnClick="btnOk_Click" />
+<asp:Button ID="btnReturn" runat="server" />
