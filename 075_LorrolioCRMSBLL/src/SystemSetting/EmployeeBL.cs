@@ -78,6 +78,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         }
 
         /// <summary>
+        /// 员工一览(分页)：条件、条件与排序所需的表连接、排序栏、计算笔数所需的表连接；recordCount 返回总笔数
+        /// </summary>
+        public DataTable GetEmployeeList(int pageSize, int pageIndex, ref int recordCount, string where, string joinStr, string orderBy, string countJoinStr)
+        {
+            return dal.GetEmployeeList(pageSize, pageIndex, ref recordCount, where, joinStr, orderBy, countJoinStr);
+        }
+
+        /// <summary>
         /// 员工姓名是否正确：正确时返回员工编号，否则返回空字串
         /// </summary>
         public string CheckValue(string empName)

@@ -57,6 +57,27 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         }
 
         /// <summary>
+        /// 员工一览(分页)：where 为以 " AND " 起首的 E(EMPLOYEE)/U(USERS) 条件，joinStr 为条件与排序所需的表连接，
+        /// orderBy 为排序栏(空时按员工编号)，countJoinStr 为计算笔数所需的表连接
+        /// </summary>
+        public DataTable GetEmployeeList(int pageSize, int pageIndex, ref int recordCount, string where, string joinStr, string orderBy, string countJoinStr)
+        {
+            recordCount = Count("SELECT COUNT(1) FROM EMPLOYEE E " + countJoinStr + " WHERE E.EMP_DEL_FG = 0 " + where);
+            string sql = @"SELECT E.EMP_EMP_NO, E.EMP_NAME, E.EMP_MOBILE_PHONE_NO, E.EMP_PHONE_EXT,
+ (SELECT MAX(XU.USER_ID) FROM USERS XU WHERE XU.USER_EMP_KEY = E.EMP_EMP_NO) AS USER_ID,
+ (SELECT MAX(XU.USER_STATE_CD) FROM USERS XU WHERE XU.USER_EMP_KEY = E.EMP_EMP_NO) AS USER_STATE_CD,
+ (SELECT MAX(XD.DEPT_NAME) FROM DEPT XD WHERE XD.DEPT_ID = E.EMP_DEPT_NO) AS DEPT_DESCR,
+ (SELECT MAX(XJ.CDE_CODE_DESCR) FROM CODE_DESCR XJ WHERE XJ.CDE_INT_TYP_CD = 'EMP_JOB_CD' AND XJ.CDE_CODE = CAST(E.EMP_JOB_CD AS nvarchar(20))) AS JOB_DESCR,
+ (SELECT MAX(XG.UG_GROUP_NAME) FROM USERS XU INNER JOIN USER_GROUP XG ON XG.UG_ID = XU.USER_GRP_ID WHERE XU.USER_EMP_KEY = E.EMP_EMP_NO) AS UG_GROUP_NAME,
+ (SELECT MAX(XS.CDE_CODE_DESCR) FROM USERS XU INNER JOIN CODE_DESCR XS ON XS.CDE_INT_TYP_CD = 'USER_STATE_CD' AND XS.CDE_CODE = CAST(XU.USER_STATE_CD AS nvarchar(20)) WHERE XU.USER_EMP_KEY = E.EMP_EMP_NO) AS STATE_DESCR
+ FROM EMPLOYEE E " + joinStr + @" WHERE E.EMP_DEL_FG = 0 " + where + @"
+ ORDER BY " + (string.IsNullOrEmpty(orderBy.Trim()) ? "E.EMP_EMP_NO" : orderBy) + @" OFFSET @FROM ROWS FETCH NEXT @SIZE ROWS ONLY";
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, Param("@FROM", (pageIndex - 1) * pageSize), Param("@SIZE", pageSize));
+            return dt;
+        }
+
+        /// <summary>
         /// 按姓名取员工编号(未删除)，没有时返回 string.Empty
         /// </summary>
         public string GetEmpNoByName(string empName)

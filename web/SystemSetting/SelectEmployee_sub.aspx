@@ -1,0 +1,68 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_SelectEmployee_sub" %>
+<%@ Register Src="~/Usercontrols/department.ascx" TagName="department" TagPrefix="uc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<html>
+<head runat="server">
+    <title></title>
+    <script type="text/javascript">
+        function returnVal(empNo, empName, deptName) { window.returnValue = empNo + '|' + empName + '|' + deptName; window.close(); }
+        function CloseWindow() { window.returnValue = true; window.close(); }
+        function CheckSelected(gridId, message) {
+            var boxes = document.getElementById(gridId).getElementsByTagName('input');
+            for (var i = 0; i < boxes.length; i++) { if (boxes[i].type == 'checkbox' && boxes[i].checked) return true; }
+            alert(message); return false;
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+    <table>
+        <tr>
+            <td><asp:TextBox ID="txtEmpName" runat="server" /></td>
+            <td><asp:TextBox ID="txtLogName" runat="server" /></td>
+            <td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
+            <td><uc1:department ID="ddlDept" runat="server" /></td>
+        </tr>
+        <tr>
+            <td><asp:DropDownList ID="ddlGroup" runat="server" /></td>
+            <td><asp:DropDownList ID="ddlPost" runat="server" /></td>
+            <td><asp:TextBox ID="txtMobile" runat="server" /></td>
+            <td><asp:TextBox ID="txtExt" runat="server" /></td>
+            <td><asp:Button ID="btSearch" runat="server" OnClick="btSearch_Click" /><asp:TextBox ID="Txt_justly" runat="server" style="display:none" /></td>
+        </tr>
+    </table>
+    <asp:HiddenField ID="hfSortField" runat="server" />
+    <asp:HiddenField ID="hfSortDirection" runat="server" Value="0" />
+    <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="gvEmployee_RowDataBound" OnSorting="gvEmployee_Sorting">
+        <Columns>
+            <asp:TemplateField>
+                <ItemTemplate><asp:CheckBox ID="ckbSelect" runat="server" /></ItemTemplate>
+            </asp:TemplateField>
+            <asp:TemplateField>
+                <ItemTemplate>
+                    <asp:HiddenField ID="hfEmpNo" runat="server" Value='<%# Eval("EMP_EMP_NO") %>' />
+                    <asp:HiddenField ID="HiddenField1" runat="server" Value='<%# Eval("EMP_NAME") %>' />
+                    <asp:HiddenField ID="HiddenField2" runat="server" Value='<%# Eval("DEPT_DESCR") %>' />
+                    <asp:HiddenField ID="hfUrState" runat="server" Value='<%# Eval("USER_STATE_CD") %>' />
+                </ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField DataField="EMP_NAME" SortExpression="EMP_NAME" />
+            <asp:TemplateField SortExpression="EMP_NAME">
+                <ItemTemplate><asp:LinkButton ID="lbtnEmployeeName" runat="server" Text='<%# Eval("EMP_NAME") %>' CommandArgument='<%# Eval("EMP_EMP_NO") %>'/></ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField DataField="USER_ID" SortExpression="USER_ID" />
+            <asp:BoundField DataField="DEPT_DESCR" SortExpression="DEPT_DESCR" />
+            <asp:BoundField DataField="JOB_DESCR" SortExpression="JOB_SORT" />
+            <asp:BoundField DataField="EMP_MOBILE_PHONE_NO" SortExpression="EMP_MOBILE_PHONE_NO" />
+            <asp:BoundField DataField="EMP_PHONE_EXT" SortExpression="EMP_PHONE_EXT" />
+            <asp:BoundField DataField="UG_GROUP_NAME" SortExpression="UG_GROUP_NAME" />
+            <asp:BoundField DataField="STATE_DESCR" SortExpression="STATE_SORT" />
+            <asp:TemplateField />
+        </Columns>
+    </asp:GridView>
+    <cc1:AspNetPager ID="pageUser" runat="server" OnPageChanged="pageUser_PageChanged"></cc1:AspNetPager>
+    <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" />
+    <asp:Button ID="btnClose" runat="server" OnClientClick="window.close(); return false;" />
+    </form>
+</body>
+</html>
