@@ -130,5 +130,7 @@ namespace Lorrolio.CRMS.Common
         CUST_NEW = XJKH,
         UNITE_CUSTOMER = KHHB,
         CUSTOMER = FPKHZY,
+        // The name 059's new-customer page (which hosts 051's CreateCustomer) gives the function.
+        Owner = XJKH,
 	}
 }
