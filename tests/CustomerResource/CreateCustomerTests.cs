@@ -43,6 +43,15 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 { Uc + "txtLinkmanPhone", phone }, { Uc + "hdnCity", "深圳" }, { Uc + "txtAddress", "科技园1号" }, { Uc + "btnSave", "x" } };
         }
 
+        /// <summary>A personal customer, himself his contact, entered on the screen; returns his key.</summary>
+        internal static string NewCustomer(WebFormsClient client, string name, string phone)
+        {
+            client.Get(Page);
+            string key = Value(client.Html, Uc + "txtPersonalCustID");
+            client.Post(Personal(name, phone));
+            return key;
+        }
+
         [Fact]
         public void CreateCustomer_SavesTheCustomerAndHisContactWhomTheContactSearchFinds()
         {

@@ -132,5 +132,8 @@ namespace Lorrolio.CRMS.Common
         CUSTOMER = FPKHZY,
         // The name 059's new-customer page (which hosts 051's CreateCustomer) gives the function.
         Owner = XJKH,
+        // The names 059's pages that host 051's assignment controls give the assignment functions.
+        AssignCustomer = FPKHZY,
+        AssignCustAndSuppl = ZYFP,
 	}
 }
