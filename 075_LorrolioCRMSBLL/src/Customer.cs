@@ -449,7 +449,9 @@ namespace Lorrolio.CRMS.BLL
         /// <returns>返回分区</returns>
         public DataTable GetCustomerDivideUpArea()
         {
-            return dalCustomer.GetAllGroup(" 1 or cg_grp_typ = 2 ");
+            DataTable area = dalCustomer.GetAllGroup("1");
+            area.Merge(dalCustomer.GetAllGroup("2"));
+            return area;
 
         }
         #endregion

@@ -35,5 +35,11 @@ CREATE TABLE CUST_CONTACTMAN (
     CCM_PHONE_EXT nvarchar(100) NULL,
     CCM_MOBILE_PHONE nvarchar(50) NULL,
     CCM_ACCEPT_EMAIL nvarchar(20) NULL,
-    CCM_ACCEPT_SMS nvarchar(20) NULL
+    CCM_ACCEPT_SMS nvarchar(20) NULL,
+    -- the older generation's phones and dates (CustContactmanDA/LinkmanDal.GetTranCodeModel, 051's ContactManBaseInfo)
+    CCM_OFC_TEL nvarchar(100) NULL,
+    CCM_MOB nvarchar(100) NULL,
+    CCM_HOME_TEL nvarchar(100) NULL,
+    CCM_CR_DT datetime NULL,
+    CCM_UP_DT datetime NULL
 )
