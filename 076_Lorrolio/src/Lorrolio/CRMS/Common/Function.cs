@@ -135,5 +135,12 @@ namespace Lorrolio.CRMS.Common
         // The names 059's pages that host 051's assignment controls give the assignment functions.
         AssignCustomer = FPKHZY,
         AssignCustAndSuppl = ZYFP,
+        // The names the studio screens (015, 041) use: the portal's bulletin, care and reminders,
+        // plans or tasks and calendar blocks, and the reminder list.
+        TDD0010601 = GG,
+        TDD0010602 = TX,
+        TDD0010603 = RWGL,
+        TDD0010604 = RCBW,
+        FuntionSchedule = TX,
 	}
 }

@@ -40,6 +40,8 @@ namespace Lorrolio.CRMS.Common
         SELECT=Search,
         ACCESS=Execute,
         OPERATE=Execute,
-        EMPLOYEE_ASSIGN=Execute
+        EMPLOYEE_ASSIGN=Execute,
+        // The name the studio screens (015, 041) use for viewing (and View).
+        view=Read
 	}
 }
