@@ -220,7 +220,7 @@ public class UserControlBase : UserControl
     }
 
     /// <summary>
-    /// 按资源字串的key弹出提示信息，同 PageBase.DisplayClientMessageByKey
+    /// 弹出资源字串 (Common.Resources.ResourceText) 的提示信息
     /// </summary>
     public void DisplayClientMessageByKey(string key)
     {

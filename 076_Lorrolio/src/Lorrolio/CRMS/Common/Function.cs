@@ -142,5 +142,18 @@ namespace Lorrolio.CRMS.Common
         TDD0010603 = RWGL,
         TDD0010604 = RCBW,
         FuntionSchedule = TX,
+        // The names the complaint screens of 017 and the detail controls of 028 use.
+        ComplaintManagement_ComplaintManage = KYTS,
+        Custom_ServiceCenter = KYTS,
+        MODULE_CUST_CONSULT_MNTN = KYZX,
+        CUST_CONSULTATION = KYZX,
+        AdminiSafeSetting_Security_ViewOfficerCustomer = CKQBZl,
+        // The names the sales-chance (030) and follow-up (056) pages use.
+        SB_SALESCHANCE = XSJH,
+        SaleTrackInfo = GZJC,
+        SALE_ASSIGN = ZP,
+        FIND_EMPLOYEE = FPXSJH,
+        总经理视图 = 90060,
+        销售经理视图 = 90070,
 	}
 }

@@ -42,6 +42,15 @@ namespace Lorrolio.CRMS.Common
         OPERATE=Execute,
         EMPLOYEE_ASSIGN=Execute,
         // The name the studio screens (015, 041) use for viewing (and View).
-        view=Read
+        view=Read,
+        // The names 017's complaint screens and 028's detail controls use (and View).
+        READ=Read,
+        Save=Update,
+        Write=Create,
+        // The names the sales-chance pages (030) use.
+        新增=Create,
+        修改=Update,
+        删除=Delete,
+        显示=Read
 	}
 }
