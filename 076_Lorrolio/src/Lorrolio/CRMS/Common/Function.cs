@@ -126,6 +126,18 @@ namespace Lorrolio.CRMS.Common
         // The names the sales-cost pages (035) use: the function whose report SalesCostDA saves.
         SCS = FUNC_SALE_COST,
         MONEYCOST_ADDORDER = FUNC_SALE_COST,
+        // The names the older customer screens (051) give the customer functions.
+        CUSTOMER_SEARCH = KHZL,
+        CUSTOMER_ALL_SEARCH = CKQBZl,
+        CUSTOMER_QUERY_ONLY_RIGHT = CKQBZl,
+        CUST_NEW = XJKH,
+        UNITE_CUSTOMER = KHHB,
+        CUSTOMER = FPKHZY,
+        // The name 059's new-customer page (which hosts 051's CreateCustomer) gives the function.
+        Owner = XJKH,
+        // The names 059's pages that host 051's assignment controls give the assignment functions.
+        AssignCustomer = FPKHZY,
+        AssignCustAndSuppl = ZYFP,
         // The names the studio screens (015, 041) use: the portal's bulletin, care and reminders,
         // plans or tasks and calendar blocks, and the reminder list.
         TDD0010601 = GG,

@@ -39,6 +39,12 @@ namespace Lorrolio.CRMS.Common
         NEW=Create,
         EDIT=Update,
         Show=Read,
+        // The names the older customer screens (051) use.
+        BROWSE=Read,
+        SELECT=Search,
+        ACCESS=Execute,
+        OPERATE=Execute,
+        EMPLOYEE_ASSIGN=Execute,
         // The name the studio screens (015, 041) use for viewing (and View).
         view=Read,
         // The names 017's complaint screens and 028's detail controls use (and View).
