@@ -9,8 +9,8 @@ namespace Lorrolio.CRMS.Tests.Studio
     /// <summary>
     /// 015's portal blocks, shown through 009's content viewer (Studio/ShowContent.aspx?ShowPnl=...):
     /// the latest bulletins, the plans or tasks and the calendar of the logged-in employee (admin is
-    /// employee 1). No screen in the build enters bulletins, tasks or calendar entries, so the tests
-    /// write them.
+    /// employee 1). The calendar entries are entered through 024's add dialog; the tests write the
+    /// bulletins and tasks.
     /// </summary>
     [Collection("site")]
     public class PortalBlockTests
@@ -66,9 +66,12 @@ namespace Lorrolio.CRMS.Tests.Studio
         {
             DateTime month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
             Exec("DELETE FROM MY_CALENDAR WHERE MC_TITLE LIKE N'CBT%'");
-            foreach (var c in new[] { Tuple.Create("1", 10), Tuple.Create("1", 20), Tuple.Create("2", 15) })
-                Exec("INSERT INTO MY_CALENDAR (MC_KEY, MC_EMP_NO, MC_DT, MC_TITLE, MC_LST_MAINT_DT) VALUES ((SELECT ISNULL(MAX(MC_KEY), 0) + 1 FROM MY_CALENDAR), @e, @d, N'CBT', GETDATE())",
-                    new SqlParameter("@e", c.Item1), new SqlParameter("@d", month.AddDays(c.Item2 - 1).AddHours(9)));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                foreach (int day in new[] { 10, 20 })
+                    CalendarTests.Add(client, month.Year, month.Month, day, "09", "CBT", "");
+            // another employee's appointment: admin cannot enter it
+            Exec("INSERT INTO MY_CALENDAR (MC_KEY, MC_EMP_NO, MC_DT, MC_TITLE, MC_LST_MAINT_DT) VALUES ((SELECT ISNULL(MAX(MC_KEY), 0) + 1 FROM MY_CALENDAR), N'2', @d, N'CBT', GETDATE())",
+                new SqlParameter("@d", month.AddDays(14).AddHours(9)));
 
             string html = Show("Calendar.ascx");
             string link = "<a href=./Studio/MyCalendar/CalendarList.aspx?year=" + month.Year + "&month=" + month.Month + "&day=";

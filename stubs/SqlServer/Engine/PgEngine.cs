@@ -67,8 +67,8 @@ namespace SqlServerStandIn.Engine
         const string Setup = @"
 DO $$ BEGIN CREATE COLLATION tsql_ci (provider = icu, locale = 'und-u-ks-level2', deterministic = false); EXCEPTION WHEN duplicate_object THEN NULL; END $$;
 DO $$ DECLARE ops text[] := ARRAY['=', '<>', '<', '>', '<=', '>=']; i int; t text; BEGIN
-  -- SQL Server compares a string with a number by converting the string to the number
-  FOR i IN 1..6 LOOP FOREACH t IN ARRAY ARRAY['smallint', 'integer', 'bigint', 'numeric'] LOOP
+  -- SQL Server compares a string with a number (or a date) by converting the string to the number (date)
+  FOR i IN 1..6 LOOP FOREACH t IN ARRAY ARRAY['smallint', 'integer', 'bigint', 'numeric', 'timestamp'] LOOP
     IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = ops[i] AND oprleft = 'text'::regtype AND oprright = t::regtype) THEN
       EXECUTE format('CREATE FUNCTION tsql_cmp%s_t_%s(a text, b %s) RETURNS boolean LANGUAGE sql IMMUTABLE AS $f$ SELECT CAST(a AS %s) %s b $f$', i, t, t, t, ops[i]);
       EXECUTE format('CREATE OPERATOR %s (LEFTARG = text, RIGHTARG = %s, FUNCTION = tsql_cmp%s_t_%s)', ops[i], t, i, t);

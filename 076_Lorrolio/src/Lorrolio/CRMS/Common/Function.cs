@@ -130,5 +130,11 @@ namespace Lorrolio.CRMS.Common
         TDD0010603 = RWGL,
         TDD0010604 = RCBW,
         FuntionSchedule = TX,
+        // The names the studio's calendar, bulletin and plan-or-task screens (024, 039, 060) use.
+        MYSTUDIO_PERSONAL_SCHEDULE = RCBW,
+        STUDIO_AFFICHE = GG,
+        Bulletin = GG,
+        STUD_MY_PLAN = RWGL,
+        PlanOrTask = RWGL,
 	}
 }

@@ -36,6 +36,12 @@ namespace Lorrolio.CRMS.Common
         // The name the older product screens (064) use (and View).
         Edit=Update,
         // The name the studio screens (015, 041) use for viewing (and View).
-        view=Read
+        view=Read,
+        // The names the studio's calendar, bulletin and plan-or-task screens (024, 039, 060) use.
+        SELECT=Search,
+        VIEW=Read,
+        ENQUIRY=Search,
+        APPEND=Create,
+        INSERT=Create
 	}
 }

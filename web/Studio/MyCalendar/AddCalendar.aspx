@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MyStudio_MyCalendar_AddCalendar" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="showGrayDiv" runat="server"></div>
+        <asp:Label ID="lblMsg" runat="server" />
+        <input type="text" id="txtDate" runat="server" />
+        <asp:DropDownList ID="ddlHour" runat="server" />
+        <asp:DropDownList ID="ddlMinite" runat="server" />
+        <asp:TextBox ID="txtTheme" runat="server" />
+        <asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" />
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="返回" OnClick="btnCancel_Click" />
+    </form>
+</body>
+</html>
