@@ -9,8 +9,8 @@ namespace Lorrolio.CRMS.Tests.Studio
     /// <summary>
     /// 015's portal blocks, shown through 009's content viewer (Studio/ShowContent.aspx?ShowPnl=...):
     /// the latest bulletins, the plans or tasks and the calendar of the logged-in employee (admin is
-    /// employee 1). The calendar entries are entered through 024's add dialog; the tests write the
-    /// bulletins and tasks.
+    /// employee 1). Bulletins and calendar entries are entered through 039's and 024's add dialogs;
+    /// the tests write the tasks.
     /// </summary>
     [Collection("site")]
     public class PortalBlockTests
@@ -36,11 +36,12 @@ namespace Lorrolio.CRMS.Tests.Studio
         [Fact]
         public void Bulletin_ShowsThePublishedBulletinsWithTitlesCut()
         {
-            Exec("DELETE FROM MY_AFFICHE WHERE MA_KEY LIKE N'PBT%'");
-            foreach (var a in new[] { Tuple.Create("PBT1", "Opening hours at the holidays", 1), Tuple.Create("PBT2", "Price list", 1), Tuple.Create("PBT3", "Draft notice", 0) })
-                Exec("INSERT INTO MY_AFFICHE (MA_KEY, MA_TITLE, MA_TYPE_CD, MA_STATUS_CD, MA_EFF_DT, MA_ISSUE_DT, MA_CREATE_BY, MA_LST_MAINT_DT) VALUES (@k, @t, 0, @s, @e, @i, N'1', @i)",
-                    new SqlParameter("@k", a.Item1), new SqlParameter("@t", a.Item2), new SqlParameter("@s", a.Item3),
-                    new SqlParameter("@e", DateTime.Today.AddDays(30)), new SqlParameter("@i", DateTime.Today));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                BulletinTests.Add(client, "Opening hours at the holidays", true, "", "");
+                BulletinTests.Add(client, "Price list", true, "", "");
+                BulletinTests.Add(client, "Draft notice", false, "", "");
+            }
 
             string html = Show("Bulletin.ascx");
             Assert.Contains(">Opening hours a...</span>", html);

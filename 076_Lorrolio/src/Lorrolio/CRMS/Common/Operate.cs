@@ -42,6 +42,8 @@ namespace Lorrolio.CRMS.Common
         VIEW=Read,
         ENQUIRY=Search,
         APPEND=Create,
-        INSERT=Create
+        INSERT=Create,
+        // The bulletin list (039) asks this right before it lists.
+        TransferToCenter=Search
 	}
 }

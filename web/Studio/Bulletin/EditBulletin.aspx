@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Studio_Bulletin_EditBulletin" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txtTheme" runat="server" />
+        <asp:RadioButtonList ID="rblType" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblType_SelectedIndexChanged">
+            <asp:ListItem Value="0" Text="所有人" Selected="True" />
+            <asp:ListItem Value="1" Text="指定人" />
+        </asp:RadioButtonList>
+        <asp:Panel ID="pnlSelRen" runat="server" Visible="False">
+            <asp:ListBox ID="lib_ResponsMen" runat="server" />
+            <asp:Button ID="btnSelectMen" runat="server" Text="选择" OnClick="btnSelectMen_Click" />
+            <asp:Button ID="Button1" runat="server" Text="移除" OnClick="Button1_Click" />
+        </asp:Panel>
+        <input type="hidden" id="hidEmployeeIds" runat="server" />
+        <input type="hidden" id="hidEmpName" runat="server" />
+        <input type="hidden" id="inpLstEditDate" runat="server" />
+        <input type="text" id="txtLeaveDay" runat="server" />
+        <asp:CheckBox ID="cboxIssue" runat="server" Text="发布" />
+        <asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" />
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+    </form>
+</body>
+</html>
