@@ -35,11 +35,11 @@ public class AddPlanOrTask : global::PageBase, IRequiresSessionState
               }
           }
           
-          protected ASP.global_asax ApplicationInstance
+          protected ASP.Global ApplicationInstance
           {
               get
               {
-                  return ((ASP.global_asax)(this.Context.ApplicationInstance));
+                  return ((ASP.Global)(this.Context.ApplicationInstance));
               }
           }
           

@@ -28,9 +28,9 @@ public class PlanOrTaskGeneral : PageBase, System.Web.SessionState.IRequiresSess
     /// <remarks>
     /// 自动生成。
     /// </remarks>
-    protected ASP.global_asax ApplicationInstance {
+    protected ASP.Global ApplicationInstance {
         get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((ASP.Global)(this.Context.ApplicationInstance));
         }
     }
     

@@ -9,8 +9,8 @@ namespace Lorrolio.CRMS.Tests.Studio
     /// <summary>
     /// 015's portal blocks, shown through 009's content viewer (Studio/ShowContent.aspx?ShowPnl=...):
     /// the latest bulletins, the plans or tasks and the calendar of the logged-in employee (admin is
-    /// employee 1). Bulletins and calendar entries are entered through 039's and 024's add dialogs;
-    /// the tests write the tasks.
+    /// employee 1). Bulletins, plans or tasks and calendar entries are entered through the add
+    /// dialogs of 039, 060 and 024.
     /// </summary>
     [Collection("site")]
     public class PortalBlockTests
@@ -53,10 +53,11 @@ namespace Lorrolio.CRMS.Tests.Studio
         public void PlanOrTask_ShowsTheEmployeesFiveLatestPlansOrTasks()
         {
             Exec("DELETE FROM MY_TASK WHERE MT_TITLE LIKE N'PTT%'");
-            for (int i = 1; i <= 6; i++)
-                Exec("INSERT INTO MY_TASK (MT_KEY, MT_TITLE, MT_EMP_NO, MT_BEGIN_DT) VALUES ((SELECT ISNULL(MAX(MT_KEY), 0) + 1 FROM MY_TASK), @t, @e, @d)",
-                    new SqlParameter("@t", "PTT" + i), new SqlParameter("@e", "1"), new SqlParameter("@d", new DateTime(2030, 1, i)));
-            Exec("INSERT INTO MY_TASK (MT_KEY, MT_TITLE, MT_EMP_NO, MT_BEGIN_DT) VALUES ((SELECT ISNULL(MAX(MT_KEY), 0) + 1 FROM MY_TASK), N'PTT others', N'2', '2030-02-01')");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                for (int i = 1; i <= 6; i++)
+                    PlanOrTaskTests.Add(client, "PTT" + i, "2040-01-0" + i, "0", false);
+            // another employee's task: admin cannot enter it
+            Exec("INSERT INTO MY_TASK (MT_KEY, MT_TITLE, MT_EMP_NO, MT_BEGIN_DT) VALUES ((SELECT ISNULL(MAX(MT_KEY), 0) + 1 FROM MY_TASK), N'PTT others', N'2', '2040-02-01')");
 
             string html = Show("PlanOrTask.ascx");
             Assert.Equal(new[] { "PTT6", "PTT5", "PTT4", "PTT3", "PTT2" }, Titles(html, "PTT"));

@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="PlanOrTaskGeneral" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txtTitle" runat="server" />
+        <input type="text" id="txtCreator" runat="server" readonly="readonly" />
+        <input type="hidden" id="iptHidEmpNo" runat="server" />
+        <asp:ImageButton ID="imgSelectEmployee" runat="server" OnClick="imgSelectEmployee_Click" />
+        <asp:DropDownList ID="ddlState" runat="server" />
+        <input type="text" id="iptStartDate1" runat="server" />
+        <input type="text" id="iptStartDate2" runat="server" />
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="重置" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnAdd" runat="server" Text="新增" OnClick="btnAdd_Click" OnClientClick="return OpenerSubFeature('AddPlanOrTask.aspx','750','450');" />
+        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+        <asp:GridView ID="gvPlanOrTask" runat="server" AutoGenerateColumns="False" AllowPaging="True" PagerSettings-Visible="False">
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:Label ID="lblPlanId" runat="server" Text='<%# Eval("MT_KEY") %>' Visible="False" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><a href='PlanOrTaskDetail.aspx?id=<%# Eval("MT_KEY") %>' target="_blank"><%# Eval("MT_TITLE") %></a></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="MT_BEGIN_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="MT_END_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:TemplateField>
+                    <ItemTemplate><span class="state"><%# GetNameByCode(Eval("MT_STATUS_CD").ToString(), "state") %></span></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><%# GetNameByCode(Eval("MT_LEVEL_CD").ToString(), "prior") %></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><%# TaskComeFrom(Eval("MT_KEY")) %></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" CommandName='<%# Eval("MT_KEY") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="AspNetPager1" runat="server" OnPageChanged="AspNetPager1_PageChanged" />
+    </form>
+</body>
+</html>
