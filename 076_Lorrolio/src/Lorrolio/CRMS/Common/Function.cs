@@ -163,5 +163,11 @@ namespace Lorrolio.CRMS.Common
         // The name the system dictionary page (034's SystemDescrption, the host of 058's control) uses.
         Dictionary = XTZD,
         YC_DEMO_020 = TX,
+        // The names the studio's calendar, bulletin and plan-or-task screens (024, 039, 060) use.
+        MYSTUDIO_PERSONAL_SCHEDULE = RCBW,
+        STUDIO_AFFICHE = GG,
+        Bulletin = GG,
+        STUD_MY_PLAN = RWGL,
+        PlanOrTask = RWGL,
 	}
 }

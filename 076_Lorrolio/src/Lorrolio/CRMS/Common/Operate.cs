@@ -59,6 +59,12 @@ namespace Lorrolio.CRMS.Common
         // The names 058's settings user controls use.
         CREATE=Create,
         VIEW=Read,
-        LIST=Search
+        LIST=Search,
+        // The names the studio's calendar, bulletin and plan-or-task screens (024, 039, 060) use (and SELECT, VIEW).
+        ENQUIRY=Search,
+        APPEND=Create,
+        INSERT=Create,
+        // The bulletin list (039) asks this right before it lists.
+        TransferToCenter=Search
 	}
 }
