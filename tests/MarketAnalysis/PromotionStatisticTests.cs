@@ -23,7 +23,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 "INSERT INTO CUST_CUST_GRP_REL (CGR_GRP_KEY, CGR_CUST_KEY) VALUES (661, N'PSC1'), (661, N'PSC2'), (662, N'PSC3')",
                 "INSERT INTO PROMO_PROD_REL (PPD_PROM_ID, PPD_PROD_CD) VALUES (66, N'PSP1')",
                 // PSC1 buys the promoted product and another; PSC3 on the last day; PSC2 only after the period.
-                "INSERT INTO ORDERMAST (ODMT_NO, ODMT_CUST_KEY, ODMT_EFFICIENT_DT) VALUES (N'PSO1', N'PSC1', '2031-02-10 15:00'), (N'PSO2', N'PSC3', '2031-03-31 10:00'), (N'PSO3', N'PSC2', '2031-04-01')",
+                "INSERT INTO ORDERMAST (ODMT_NO, ODMT_CUST_KEY, ODMT_EFFICIENT_DT) VALUES (N'PSO1', N'PSC1', '2034-02-10 15:00'), (N'PSO2', N'PSC3', '2034-03-31 10:00'), (N'PSO3', N'PSC2', '2034-04-01')",
                 "INSERT INTO ORDERITEM (ODIT_NO, ODIT_SEQ, ODIT_SKNO, ODIT_QTY, ODIT_STOT) VALUES (N'PSO1', 1, N'PSP1', 3, 300), (N'PSO1', 2, N'PSP2', 1, 50), (N'PSO2', 1, N'PSP1', 2, 200), (N'PSO3', 1, N'PSP1', 9, 900)" })
                 SqlHelper.GetInstance().ExecuteNonquery(sql);
         }
@@ -33,7 +33,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                client.Get("MarketAnalysis/Promotion/Default.aspx?PromoId=66&CustGroupKey=661,662&StartDT=2031-01-01&EndDT=2031-03-31");
+                client.Get("MarketAnalysis/Promotion/Default.aspx?PromoId=66&CustGroupKey=661,662&StartDT=2034-01-01&EndDT=2034-03-31");
                 string report = Regex.Match(client.Html, "id=\"rvMain\".*?</table>", RegexOptions.Singleline).Value;
                 Assert.Contains("<th>CustGroupName</th><th>CustCount</th><th>BuyerCount</th><th>SalesQuantity</th><th>SalesAmount</th>", report);
                 Assert.Matches("<td>Promo group one</td><td>2</td><td>1</td><td>3</td><td>300[.0]*</td>", report);

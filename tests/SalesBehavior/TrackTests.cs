@@ -70,7 +70,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         [Fact]
         public void FollowUpsAreEnteredListedCompletedAndViewed()
         {
-            db.ExecuteNonquery("INSERT INTO SETREMID (SR_ID, SR_TYPE, SR_FG, SR_BEF_DAY) SELECT 4, 4, 1, 1 WHERE NOT EXISTS (SELECT 1 FROM SETREMID WHERE SR_TYPE = 4)");
+            db.ExecuteNonquery("DELETE FROM SETREMID WHERE SR_TYPE = 4 OR SR_ID = 4");   // another test may have switched it off
+            db.ExecuteNonquery("INSERT INTO SETREMID (SR_ID, SR_TYPE, SR_FG, SR_BEF_DAY) VALUES (4, 4, 1, 1)");
             string cust = SalesChanceTests.NewCustomer();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
