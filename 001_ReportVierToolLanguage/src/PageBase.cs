@@ -984,6 +984,15 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 客户搜索窗口(CustSearch, SearchType=search)选中的客户
+    /// </summary>
+    public Lorrolio.CRMS.Entities.CustomerData.CustomerDO CustomerInfoByKey
+    {
+        get { return Session["CUSTOMER"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
+        set { Session["CUSTOMER"] = value; }
+    }
+
+    /// <summary>
     /// 转换英文数据。
     /// </summary>
     /// <param name="dt"></param>

@@ -260,7 +260,7 @@ public partial class SalesBehavior_CustomerDemand_AddCustomerDemand : PageBase
                 if (isOpen)
                 {
                     Page.ClientScript.RegisterClientScriptBlock(typeof(string), "window", "<script lanuguage=javascript> window.returnValue = true;</script>");
-                    DisplayClientMessage(string.Format(Resources.ResourceManager.Resource.GetString("STUDIO_UPDATE_SUCCESS"), "客户需求问题"));
+                    DisplayClientMessage(string.Format(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString("STUDIO_UPDATE_SUCCESS"), "客户需求问题"));
                     Page.RegisterStartupScript("close", "<script language=javascript>window.close();</script>");
                 }
             }

@@ -67,5 +67,8 @@ public enum RowType
     /// </summary>
     Edit = FourRow,
     // The name the older product screen (064) uses: the four-row layout, which GetType gives any other value.
-    ReadOnly = FourRow
+    ReadOnly = FourRow,
+    // The names the customer-demand pages (036) use: the four-row layout, as any other value.
+    AfterUpdate = FourRow,
+    eNoRow = FourRow
 }

@@ -1,7 +1,7 @@
 namespace Lorrolio.CRMS.BLL.Studio
 {
     /// <summary>
-    /// Members have no explicit values, so they number 0 to 6 in declaration order; inserting or
+    /// Members have no explicit values, so they number 0 to 7 in declaration order; inserting or
     /// reordering changes any stored number.
     /// </summary>
     public enum RemindMessageType
@@ -33,7 +33,11 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// <summary>
         /// 循环告警
         /// </summary>
-        CircleAlertMessage
+        CircleAlertMessage,
+        /// <summary>
+        /// 客户需求待解决
+        /// </summary>
+        NeedForDeal
          
     }
 }

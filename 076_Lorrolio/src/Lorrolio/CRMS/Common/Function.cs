@@ -123,5 +123,12 @@ namespace Lorrolio.CRMS.Common
         // The names the older product screens (064) give the product functions.
         ProductInfo = CPGL,
         SalesProdSearch = ProdMgmt,
+        // The names the customer-demand screens (036) use: the demand itself, and the order,
+        // quotation and contract they may open.
+        CUSTOMER_DEMAND_QUERY = KHXQ,
+        F30040 = KHXQ,
+        F50020 = BJD,
+        F50030 = XSHT,
+        F50040 = DD,
 	}
 }

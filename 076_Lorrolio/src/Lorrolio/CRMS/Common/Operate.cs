@@ -34,6 +34,8 @@ namespace Lorrolio.CRMS.Common
         UPDATE=Update,
         DELETE=Delete,
         // The name the older product screens (064) use (and View).
-        Edit=Update
+        Edit=Update,
+        // The name the customer-demand view (036) uses.
+        QUERY=Search
 	}
 }

@@ -1,0 +1,91 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_CustomerDemand_CustomerDemandGeneral" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>客户需求</title>
+    <script type="text/javascript">
+        var count = 0;
+        function showMoreCondition(value) {
+            document.getElementById("trMore").style.display = value == "1" ? "" : "none";
+        }
+        function onClick_show(id) {
+            var hid = document.getElementById(id);
+            hid.value = hid.value == "1" ? "0" : "1";
+            showMoreCondition(hid.value);
+        }
+        function ShowConfirm() {
+            return confirm("确定要删除吗？");
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>客户名称</td>
+                <td>
+                    <input id="txtCustName" runat="server" type="text" readonly="readonly" />
+                    <asp:TextBox ID="hidCustNo" runat="server" style="display:none" />
+                    <asp:ImageButton ID="imgSelectCust" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCust_Click" />
+                </td>
+                <td>问题记录人</td>
+                <td>
+                    <input id="txtCreator" runat="server" type="text" readonly="readonly" />
+                    <input id="iptHidEmpNo" runat="server" type="hidden" />
+                    <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmployee_Click" />
+                </td>
+                <td>紧急程度</td>
+                <td><asp:DropDownList ID="ddlUrgency" runat="server" /></td>
+            </tr>
+            <tr id="trMore" style="display:none">
+                <td>问题主题</td>
+                <td><asp:TextBox ID="txtQuestionTheme" runat="server" /></td>
+                <td>提出开始时间</td>
+                <td><input id="iptDate1" runat="server" type="text" /></td>
+                <td>提出结束时间</td>
+                <td><input id="iptDate2" runat="server" type="text" /></td>
+                <td>问题描述</td>
+                <td><asp:TextBox ID="txtDescript" runat="server" /></td>
+            </tr>
+        </table>
+        <input id="hidValue" runat="server" type="hidden" />
+        <input id="btnMore" runat="server" type="button" value="..." />
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="清空" OnClick="btnCancel_Click" />
+        <asp:Button ID="Button1" runat="server" Text="新建客户需求" OnClick="btnAdd_Click" />
+        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:GridView ID="gvCustomerDemand" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvCustomerDemand_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="问题主题">
+                    <ItemTemplate>
+                        <asp:LinkButton ID="Link" runat="server" Text='<%# Eval("SCQ_QUEST_TITLE") %>' />
+                        <asp:Label ID="ItemKey" runat="server" Visible="false" Text='<%# Eval("SCQ_KEY") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="客户名称">
+                    <ItemTemplate><%# getCustNameByCustNo(Eval("SCQ_CUST_KEY")) %></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="紧急程度">
+                    <ItemTemplate><%# getUrgencyNameByUrgencyNo(Eval("SCQ_QUEST_LEVEL_CD")) %></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="提问日期" DataField="SCQ_QUEST_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField HeaderText="问题记录人" DataField="emp_Name" />
+                <asp:TemplateField HeaderText="是否解决">
+                    <ItemTemplate><%# getSolveStateByStateNo(Eval("SCQ_QUEST_STATUS_CD")) %></ItemTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="AspNetPager1" runat="server" ShowCustomInfo="true" OnPageChanged="AspNetPager1_PageChanged" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,39 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_CustomerDemand_ShowCustomerDemand" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>查看客户需求</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td>需求编号</td><td id="tdCustDemandNo" runat="server"></td></tr>
+            <tr><td>客户名称</td><td id="tdCustName" runat="server"></td></tr>
+            <tr><td>联系人</td><td id="tdCustLinkMan" runat="server"></td></tr>
+            <tr><td>联系人电话</td><td id="tdLinkManTel" runat="server"></td></tr>
+            <tr><td>联系人地址</td><td id="tdCustAddr" runat="server"></td></tr>
+            <tr><td>问题主题</td><td id="tdQestionTheme" runat="server"></td></tr>
+            <tr><td>紧急程度</td><td><asp:Label ID="lbUrgency" runat="server" /></td></tr>
+            <tr><td>提问日期</td><td id="tdAskDate" runat="server"></td></tr>
+            <tr><td>问题描述</td><td><asp:Label ID="lbDescript" runat="server" /></td></tr>
+            <tr><td>最后处理日期</td><td id="tdLastDate" runat="server"></td></tr>
+            <tr><td>解决日期</td><td><asp:Label ID="lbRealDate" runat="server" /></td></tr>
+            <tr><td>解决描述</td><td><asp:Label ID="lbSolveDecript" runat="server" /></td></tr>
+        </table>
+        <asp:GridView ID="gvShowFiles" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvShowFiles_RowDataBound">
+            <Columns>
+                <asp:BoundField />
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:LinkButton ID="likFileName" runat="server" Text='<%# Eval("SCA_ATTACHED_FILE_NAME") %>' OnClick="likFileName_Click" />
+                        <asp:TextBox ID="txtScaURL" runat="server" style="display:none" Text='<%# Eval("SCA_ATTACHED_FILE_URL") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </asp:GridView>
+        <uc1:EditInfo ID="EditInfo1" runat="server" />
+    </form>
+</body>
+</html>
