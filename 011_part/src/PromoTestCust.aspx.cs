@@ -3,7 +3,7 @@ using System.Data;
 using System.Web.UI.WebControls;
 using Lorrolio.CRMS.BLL.MarketAnalysis.Promotion;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using ValraLix;
 
 public partial class MarketAnalysis_Promotion_PromoTestCust : PageBase

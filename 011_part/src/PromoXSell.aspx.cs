@@ -35,8 +35,8 @@ public partial class MarketAnalysis_Promotion_PromoXSell : PageBase
                 this.ViewState["CustKey"] = custKey;
                 this.RefreshGridView(1);
                 this.InitCustInfo();
-                this.ShowModalDialog2(btnAddSalesChance,"SB_NEW_SALESCHANCE", "SalesBehavior/SalesChance/CreateNewSale.aspx?CustKey=" + custKey, 520, 530, true);
-                this.ShowModalDialog2(btnCreateTrack,"SB_NEW_TRACK", "SalesBehavior/Track/TrackInfo.aspx?operate=Create&SaleCustNo=" + custKey, 700, 500, true);
+                ShowModalDialog2(btnAddSalesChance,"SB_NEW_SALESCHANCE", "SalesBehavior/SalesChance/CreateNewSale.aspx?CustKey=" + custKey, 520, 530, true);
+                ShowModalDialog2(btnCreateTrack,"SB_NEW_TRACK", "SalesBehavior/Track/TrackInfo.aspx?operate=Create&SaleCustNo=" + custKey, 700, 500, true);
 
                 btnAddSalesChance.Enabled = Authorization.Validate(this.UserInfo.UserID, Function.Saleschance_Management, Operate.Add);
                 btnCreateTrack.Enabled = Authorization.Validate(UserInfo.UserID, Function.Track_Management, Operate.Add);
@@ -128,7 +128,7 @@ public partial class MarketAnalysis_Promotion_PromoXSell : PageBase
             {
                 strUrl = "MarketAnalysis/Promotion/PromoXsellDetail.aspx?XSellID={0}";
                 strUrl = string.Format(strUrl, drv["AXS_XSELL_ID"].ToString());
-                this.ShowModalDialog2(ibtnEdit, "交叉销售", strUrl, 600, 600, true);
+                ShowModalDialog2(ibtnEdit, "交叉销售", strUrl, 600, 600, true);
             }
 
             string url = "MarketAnalysis/Promotion/Promotion.Aspx?PromoId={0}&Type={1}";
@@ -137,7 +137,7 @@ public partial class MarketAnalysis_Promotion_PromoXSell : PageBase
             if (!object.Equals(lblPromID, null))
             {
                 url = string.Format(url, lblPromID.Text, "VIEW");
-                base.ShowModalDialog2(lbtnOpen, "查看产品推广", url, 800, 600, true);
+                ShowModalDialog2(lbtnOpen, "查看产品推广", url, 800, 600, true);
             }
             //绑定推广状态
             DropDownList ddlPromStatus = e.Row.FindControl("ddlPromStatus") as DropDownList;
@@ -198,7 +198,7 @@ public partial class MarketAnalysis_Promotion_PromoXSell : PageBase
             result += "\r\n";
         }
         //保存交流记录
-        string ccm_key = SystemSetting.IDGenerator.GetID("I");
+        string ccm_key = Lorrolio.CRMS.BLL.SystemSetting.IDGenerator.GetID("I");
         string custKey = this.ViewState["CustKey"].ToString();
         // The communication record takes the offer method from the page-level dropdown, the same
         // value passed to every row's update above.

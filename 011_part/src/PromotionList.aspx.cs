@@ -78,7 +78,7 @@ public partial class MarketAnalysis_Promotion_PromotionList : PageBase
         ViewState["Parms"] = hasFilter;
         int recordcount = 0;
         int pagecount = 0;
-        DataTable dtb = promoBl.SearchPromotion(hasFilter, page, ref recordcount, ref pagecount);
+        DataTable dtb = promoBl.SearchPromotion(hasFilter, page, out recordcount, out pagecount);
         
         if (page == 0)
         {
@@ -87,7 +87,7 @@ public partial class MarketAnalysis_Promotion_PromotionList : PageBase
         if (page > pagecount && pagecount > 0)
         {
             page = pagecount;
-            dtb = promoBl.SearchPromotion(hasFilter, page, ref recordcount, ref pagecount);
+            dtb = promoBl.SearchPromotion(hasFilter, page, out recordcount, out pagecount);
         }
 
         gvPromotion.DataSource = dtb;

@@ -130,5 +130,10 @@ namespace Lorrolio.CRMS.Common
         F50020 = BJD,
         F50030 = XSHT,
         F50040 = DD,
+        // The names the promotion screens (011) use: the product promotion, and the sales chance
+        // and track a customer's cross-sell may open.
+        PRODUCT_PROMOTION_SEARCH = CPTG,
+        Saleschance_Management = XSJH,
+        Track_Management = GZJC,
 	}
 }

@@ -1,0 +1,56 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_Promotion_PromoXSell" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>交叉销售</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server" ReadOnly="true" /></td>
+                <td>客户地址</td><td><asp:TextBox ID="txtCustAddr" runat="server" ReadOnly="true" /></td>
+            </tr>
+            <tr>
+                <td>联系人</td><td><asp:DropDownList ID="ddlCustContactman" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustContactman_SelectedIndexChanged" /></td>
+                <td>联系人电话</td><td><asp:TextBox ID="txtContactmanPhone" runat="server" ReadOnly="true" /></td>
+            </tr>
+        </table>
+        <asp:GridView ID="gvXSell" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gvXSell_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:Label ID="lblXSELLID" runat="server" Visible="false" Text='<%# Eval("AXS_XSELL_ID") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="产品推广">
+                    <ItemTemplate>
+                        <asp:LinkButton ID="lbtnPromName" runat="server" Text='<%# Eval("PRO_PROM_NM") %>' />
+                        <asp:Label ID="lblPromID" runat="server" Visible="false" Text='<%# Eval("PRO_PROM_ID") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="产品" DataField="PROD_SHORT_DESC" />
+                <asp:TemplateField HeaderText="推广状态">
+                    <ItemTemplate><asp:DropDownList ID="ddlPromStatus" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlPromStatus_SelectedIndexChanged" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="拒绝原因">
+                    <ItemTemplate><asp:DropDownList ID="ddlRejectReason" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerXsell" runat="server" ShowCustomInfo="true" OnPageChanged="pagerXsell_PageChanged" />
+        <table>
+            <tr><td>处理方式</td><td><asp:DropDownList ID="ddlOfferMeth" runat="server" /></td></tr>
+            <tr><td>是否跟进</td><td><asp:CheckBox ID="chkIsFollowup" runat="server" /></td></tr>
+            <tr><td>交流内容</td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
+        </table>
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnAddSalesChance" runat="server" Text="新建销售机会" />
+        <asp:Button ID="btnCreateTrack" runat="server" Text="新建跟踪" />
+    </form>
+</body>
+</html>

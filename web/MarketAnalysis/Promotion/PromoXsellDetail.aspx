@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_Promotion_PromoXsellDetail" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>交叉销售</title>
+    <script type="text/javascript">
+        function saveClose() {
+            window.returnValue = 1;
+            window.close();
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td>产品推广</td><td id="tdPromoName" runat="server"></td></tr>
+            <tr><td>产品</td><td id="tdProdName" runat="server"></td></tr>
+            <tr><td>开始时间</td><td id="tdStartDT" runat="server"></td></tr>
+            <tr><td>结束时间</td><td id="tdEndDT" runat="server"></td></tr>
+            <tr><td>推广状态</td><td><asp:DropDownList ID="ddlStatus" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlStatus_SelectedIndexChanged" /></td></tr>
+            <tr><td>拒绝原因</td><td><asp:DropDownList ID="ddlRej" runat="server" /></td></tr>
+            <tr><td>处理方式</td><td><asp:DropDownList ID="ddlOfferMethod" runat="server" /></td></tr>
+            <tr><td></td><td><asp:TextBox ID="txtComment" runat="server" TextMode="MultiLine" /></td></tr>
+        </table>
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <input id="btnClose" runat="server" type="button" value="关闭" />
+    </form>
+</body>
+</html>

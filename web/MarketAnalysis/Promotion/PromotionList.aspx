@@ -1,0 +1,58 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_Promotion_PromotionList" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>产品推广</title>
+    <script type="text/javascript">
+        function calendar() { }
+        function ShowConfirm(grid) {
+            return confirm("确定要删除吗？");
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>方案名称</td><td><asp:TextBox ID="txtPromoName" runat="server" /></td>
+                <td>方案状态</td><td><asp:DropDownList ID="ddlPromStatCd" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>开始时间&gt;=</td><td><input id="txtStartBeginDT" runat="server" type="text" /></td>
+                <td>开始时间&lt;=</td><td><input id="txtEndBeginDT" runat="server" type="text" /></td>
+            </tr>
+            <tr>
+                <td>结束时间&gt;=</td><td><input id="txtStartEndDT" runat="server" type="text" /></td>
+                <td>结束时间&lt;=</td><td><input id="txtEndEndDT" runat="server" type="text" /></td>
+            </tr>
+        </table>
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnAdd" runat="server" Text="新建产品推广" OnClick="btnAdd_Click" />
+        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:GridView ID="gvPromotion" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvPromotion_RowDataBound">
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:CheckBox ID="chkSingleSelect" runat="server" />
+                        <asp:Label ID="lblPromId" runat="server" Visible="false" Text='<%# Eval("PRO_PROM_ID") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="推广编号">
+                    <ItemTemplate><asp:LinkButton ID="lbtnPromId" runat="server" Text='<%# Eval("PRO_PROM_ID") %>' OnClick="lbtnPromId_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="方案名称" DataField="PRO_PROM_NM" />
+                <asp:BoundField HeaderText="开始时间" DataField="PRO_START_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField HeaderText="结束时间" DataField="PRO_END_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField HeaderText="方案状态" DataField="PRO_STAT_CD" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerPromotion" runat="server" ShowCustomInfo="true" OnPageChanged="pagerPromotion_PageChanged" />
+    </form>
+</body>
+</html>
