@@ -131,5 +131,18 @@ INSERT INTO CUST_XSELL_PROMPT (AXS_C_CUST_KEY, AXS_P_PROD_CD, AXS_PM_PROM_ID, AX
                 Assert.Single(Rows(client.Html, "gvCustList"));
             }
         }
+
+        /// <summary>The customer-group dialog keeps its group in the promotion form's session table (that form
+        /// is not in the build); a test ending before today is refused before that.</summary>
+        [Fact]
+        public void TheCustomerGroupDialogRefusesATestEndingInThePast()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("MarketAnalysis/Promotion/PromoCustGroup.aspx?PromoId=1");
+                client.Post(new Dictionary<string, string> { { "txtTestCustPec", "10" }, { "txtTestStartDT", "2020-01-01" }, { "txtTestEndDT", "2020-01-31" }, { "btnSave", "保存" } });
+                Assert.Contains("alert('测试结束日期不能小于当前日期！')", client.Html);
+            }
+        }
     }
 }
