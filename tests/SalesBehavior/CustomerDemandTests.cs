@@ -29,7 +29,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         private static string NewCustomer(string employee)
         {
             string key = "DC" + Guid.NewGuid().ToString("N").Substring(0, 14);
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_ADDR_LINE1) VALUES (@k, @n, @e, N'深圳市')",
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_ADDR_LINE1, CUS_CREATE_DT) VALUES (@k, @n, @e, N'深圳市', '2020-01-01')",
                 new SqlParameter("@k", key), new SqlParameter("@n", "客户" + key), new SqlParameter("@e", employee));
             return key;
         }
