@@ -37,7 +37,9 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// <summary>
         /// 客户需求待解决
         /// </summary>
-        NeedForDeal
+        NeedForDeal,
+        // The name 017's NewComplain uses for the reminder to the employee a complaint is handed to.
+        CustomerService = ServiceProcess
          
     }
 }
