@@ -35,7 +35,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         private static string NewPrompt(string promId, string tag)
         {
             string cust = "PX" + tag;
-            db.ExecuteNonqueryWithParam(@"INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_ADDR_LINE1, CUS_TYP_CD) VALUES (@c, @n, N'2', N'深圳市', 2);
+            db.ExecuteNonqueryWithParam(@"INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_ADDR_LINE1, CUS_TYP_CD, CUS_CREATE_DT) VALUES (@c, @n, N'1', N'深圳市', 2, '2020-01-01');
 INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c, @c, N'张三', N'0755-1', 1, 0);
 INSERT INTO PRODUCT (PROD_PROD_NO, PROD_PROD_CD, PROD_NAME, PROD_SHORT_DESC) VALUES (@c, @c, N'打印机', N'打印机');
 INSERT INTO CUST_XSELL_PROMPT (AXS_C_CUST_KEY, AXS_P_PROD_CD, AXS_PM_PROM_ID, AXS_EXPIRATION_DT, AXS_EFFECTIVE_DT, AXS_STATUS_CD, AXS_ST_FLG) VALUES (@c, @c, @p, '2020-01-01', '2099-01-01', 0, 0)",

@@ -94,7 +94,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         [Fact]
         public void ADemandOnAnotherEmployeesCustomerCannotBeEditedOrDeleted()
         {
-            string cust = NewCustomer("2");
+            db.ExecuteNonquery("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO) SELECT N'CD-E2', N'Demand Seller', 1 WHERE NOT EXISTS (SELECT 1 FROM EMPLOYEE WHERE EMP_EMP_NO = N'CD-E2')");
+            string cust = NewCustomer("CD-E2");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 Create(client, cust, "1", "他人客户");
