@@ -169,5 +169,17 @@ namespace Lorrolio.CRMS.Common
         Bulletin = GG,
         STUD_MY_PLAN = RWGL,
         PlanOrTask = RWGL,
+        // The names the customer-demand screens (036) use: the demand itself, and the order,
+        // quotation and contract they may open.
+        CUSTOMER_DEMAND_QUERY = KHXQ,
+        F30040 = KHXQ,
+        F50020 = BJD,
+        F50030 = XSHT,
+        F50040 = DD,
+        // The names the promotion screens (011) use: the product promotion, and the sales chance
+        // and track a customer's cross-sell may open.
+        PRODUCT_PROMOTION_SEARCH = CPTG,
+        Saleschance_Management = XSJH,
+        Track_Management = GZJC,
 	}
 }

@@ -65,6 +65,8 @@ namespace Lorrolio.CRMS.Common
         APPEND=Create,
         INSERT=Create,
         // The bulletin list (039) asks this right before it lists.
-        TransferToCenter=Search
+        TransferToCenter=Search,
+        // The name the customer-demand view (036) uses.
+        QUERY=Search
 	}
 }
