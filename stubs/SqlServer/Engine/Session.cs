@@ -407,7 +407,8 @@ namespace SqlServerStandIn.Engine
                 case ValuesInsertSource v:
                     var targets = cols.Count > 0 ? cols.Select(c => cat?.Columns.FirstOrDefault(x => x.Name.Equals(c, StringComparison.OrdinalIgnoreCase))).ToList() : cat?.Columns.Cast<CatColumn>().ToList();
                     sb.Append(" VALUES ").Append(string.Join(", ", v.RowValues.Select(rv => "(" + string.Join(", ", rv.ColumnValues.Select((x, i) =>
-                        t.Value(x, targets != null && i < targets.Count && targets[i] != null && Types.IsNumber(targets[i].Type.Name)))) + ")")));
+                        t.Value(x, targets != null && i < targets.Count && targets[i] != null && Types.IsNumber(targets[i].Type.Name),
+                            targets != null && i < targets.Count && targets[i] != null && Types.IsDate(targets[i].Type.Name)))) + ")")));
                     break;
                 case SelectInsertSource s: sb.Append(' ').Append(t.Query(s.Select)); break;
                 default: throw Translator.Unsupported(ins.InsertSource);
@@ -458,7 +459,7 @@ namespace SqlServerStandIn.Engine
                 if (!(sc is AssignmentSetClause a) || a.Column == null) throw Translator.Unsupported(sc);
                 string col = Translator.Id(a.Column.MultiPartIdentifier.Identifiers.Last());
                 var target = _engine.Catalog.Table(table)?.Columns.FirstOrDefault(x => x.Name.Equals(a.Column.MultiPartIdentifier.Identifiers.Last().Value, StringComparison.OrdinalIgnoreCase));
-                string val = t.Value(a.NewValue, target != null && Types.IsNumber(target.Type.Name));
+                string val = t.Value(a.NewValue, target != null && Types.IsNumber(target.Type.Name), target != null && Types.IsDate(target.Type.Name));
                 if (a.AssignmentKind == AssignmentKind.AddEquals) val = t.Expr(a.Column) + " + " + val;
                 sets.Add(col + " = " + val);
             }

@@ -183,9 +183,9 @@ namespace SqlServerStandIn.Engine
         bool IsNumberColumn(ScalarExpression e) =>
             e is ColumnReferenceExpression c && c.ColumnType == ColumnType.Regular && _cat.IsNumberColumn(c.MultiPartIdentifier.Identifiers.Last().Value);
 
-        /// <summary>A value meant for a number: SQL Server turns '' into 0 where PostgreSQL refuses it.</summary>
-        public string Value(ScalarExpression e, bool number) =>
-            number && (e is StringLiteral s && s.Value.Trim().Length == 0 || e is VariableReference v && _var(v.Name)?.Value is string sv && sv.Trim().Length == 0) ? "0" : Expr(e);
+        /// <summary>A value meant for a number or a date: SQL Server turns '' into 0 or 1900-01-01 where PostgreSQL refuses it.</summary>
+        public string Value(ScalarExpression e, bool number, bool date = false) =>
+            (number || date) && (e is StringLiteral s && s.Value.Trim().Length == 0 || e is VariableReference v && _var(v.Name)?.Value is string sv && sv.Trim().Length == 0) ? (number ? "0" : "'1900-01-01'") : Expr(e);
 
         public string Expr(ScalarExpression e)
         {

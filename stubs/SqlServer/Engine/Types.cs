@@ -59,6 +59,8 @@ namespace SqlServerStandIn.Engine
 
         public static bool IsNumber(string name) => name is "int" or "bigint" or "smallint" or "tinyint" or "bit" or "decimal" or "numeric" or "money" or "smallmoney" or "float" or "real";
 
+        public static bool IsDate(string name) => name is "datetime" or "smalldatetime" or "date" or "datetime2";
+
         public static bool IsString(string name) => name is "char" or "varchar" or "nchar" or "nvarchar" or "text" or "ntext" or "sysname" or "xml";
 
         public static string PgType(TsqlType t) => t.Name switch
