@@ -11,7 +11,6 @@ using System.Data.SqlClient;
 using Lorrolio.CRMS.BLL.CustomerServiceCenter;
 using System.Text;
 using System.Globalization;
-using Lorrolio.CRMS.DAL.CommonManage;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.CustomerServiceCenter;
 using Lorrolio.CRMS.DAL;

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Common.Web;
 using Lorrolio.CRMS.DAL;
 using Lorrolio.CRMS.DAL.CustomerServiceCenter;
 using Lorrolio.CRMS.Entities;

@@ -136,5 +136,9 @@ namespace Lorrolio.CRMS.Common
         MODULE_CUST_CONSULT_MNTN = KYZX,
         CUST_CONSULTATION = KYZX,
         AdminiSafeSetting_Security_ViewOfficerCustomer = CKQBZl,
+        // The names the service process and visit screens (050) use.
+        ServiceProcessManage = FWCL,
+        ServiceViewAll = FPFWCL,
+        CusVisit = KHHF,
 	}
 }

@@ -40,6 +40,8 @@ namespace Lorrolio.CRMS.Common
         // The names 017's complaint screens and 028's detail controls use (and View).
         READ=Read,
         Save=Update,
-        Write=Create
+        Write=Create,
+        // The name the service process list (050) uses.
+        Browse=Read
 	}
 }

@@ -1,0 +1,76 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Process_UICustVisit" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>客户回访</title>
+    <script type="text/javascript">
+        function ViewConsuInfo(str) {
+            var url = '<%= ResolveUrl("~/ModalDialogFrame.aspx") %>?title=客户回访&linkPath=CustomerServiceCenter/Process/UICreateCustVisit.aspx&str=' + str;
+            if (window.showModalDialog(url, window, 'dialogWidth:620px;dialogHeight:680px;') != 1) event.returnValue = false;
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>客户名称</td><td><asp:TextBox ID="txt_Customer" runat="server" /></td>
+                <td>客户类型</td>
+                <td>
+                    <asp:DropDownList ID="drp_Cust_Type" runat="server">
+                        <asp:ListItem Value="" Text="" />
+                        <asp:ListItem Value="1" Text="个人" />
+                        <asp:ListItem Value="2" Text="企业" />
+                    </asp:DropDownList>
+                </td>
+                <td>服务类型</td>
+                <td>
+                    <asp:DropDownList ID="drp_Services_Type" runat="server">
+                        <asp:ListItem Value="" Text="" />
+                        <asp:ListItem Value="1" Text="咨询" />
+                        <asp:ListItem Value="2" Text="投诉" />
+                    </asp:DropDownList>
+                </td>
+                <td>服务状态</td>
+                <td>
+                    <asp:DropDownList ID="drp_Service_Status" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drp_Service_Status_SelectedIndexChanged">
+                        <asp:ListItem Value="1" Text="已处理" />
+                        <asp:ListItem Value="2" Text="已执行" />
+                        <asp:ListItem Value="3" Text="已回访" />
+                    </asp:DropDownList>
+                </td>
+            </tr>
+            <tr id="trVisit" runat="server">
+                <td>客户满意度</td><td><asp:DropDownList ID="drp_Satisfaction" runat="server" /></td>
+                <td>回访员工</td><td><asp:TextBox ID="txt_Create_By" runat="server" /><asp:ImageButton ID="btn_Find_Emp" runat="server" OnClick="btn_Find_Emp_Click" /></td>
+            </tr>
+            <tr id="trDate" runat="server">
+                <td>回访开始时间</td><td><asp:TextBox ID="txt_Visit_StartDT" runat="server" /></td>
+                <td>回访结束时间</td><td><asp:TextBox ID="txt_Visit_EndDT" runat="server" /></td>
+            </tr>
+        </table>
+        <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="But_Clear" runat="server" Text="清空" OnClick="But_Clear_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:GridView ID="grCustVisit" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grCustVisit_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField HeaderText="客户名称">
+                    <ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' OnClick="LinkButton1_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="联系人" DataField="CCM_NAME" />
+                <asp:BoundField HeaderText="客户类型" DataField="CUS_STAT_CD" />
+                <asp:BoundField HeaderText="服务类型" DataField="ServicesType" />
+                <asp:BoundField HeaderText="服务状态" DataField="ServicesSatus" />
+                <asp:BoundField HeaderText="客户满意度" DataField="CDE_CODE_DESCR" />
+                <asp:BoundField HeaderText="回访员工" DataField="EMP_NAME" />
+                <asp:BoundField HeaderText="回访时间" DataField="CV_VISIT_DT" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerItem" runat="server" PageSize="10" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Process_UICustVisitOP" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>客户回访</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td>客户名称</td><td><asp:TextBox ID="txt_Customer" runat="server" ReadOnly="true" /></td><td>联系电话</td><td><asp:TextBox ID="txt_Contact_Tel" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td>回访日期</td><td><asp:TextBox ID="txt_Visit_DT" runat="server" /></td><td>回访员工</td><td><asp:TextBox ID="txt_CreateBy" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td>客户满意度</td><td colspan="3"><asp:DropDownList ID="drp_Satisfaction" runat="server" /></td></tr>
+            <tr><td>回访内容</td><td colspan="3"><asp:TextBox ID="txt_Content" runat="server" TextMode="MultiLine" /></td></tr>
+        </table>
+        <asp:Button ID="btn_Save" runat="server" Text="保存" OnClick="btn_Save_Click" />
+        <asp:Button ID="btn_Cancel" runat="server" Text="取消" OnClick="btn_Cancel_Click" />
+    </form>
+</body>
+</html>

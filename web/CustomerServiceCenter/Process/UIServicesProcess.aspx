@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Process_UIServicesProcess" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>服务处理</title>
+    <script type="text/javascript">
+        function executed(flag) {
+            var rows = ["trSolution", "trExecutor", "trIntending"];
+            for (var i = 0; i < rows.length; i++) document.getElementById(rows[i]).style.display = flag == "1" ? "" : "none";
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <h3><asp:Literal ID="ltl_Service_Type" runat="server" /></h3>
+        <table>
+            <tr><td>服务编号</td><td><asp:TextBox ID="txt_Object_Id" runat="server" ReadOnly="true" /></td><td>客户名称</td><td><asp:TextBox ID="txt_Customer" runat="server" ReadOnly="true" /><asp:HiddenField ID="hid_CustKey" runat="server" /></td></tr>
+            <tr><td>联系人</td><td><asp:TextBox ID="txt_Contact" runat="server" ReadOnly="true" /></td><td>联系电话</td><td><asp:TextBox ID="txt_Contact_Phone" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td>联系地址</td><td colspan="3"><asp:TextBox ID="txt_Contact_Address" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td>类型</td><td><asp:DropDownList ID="drp_Cons_Type" runat="server" Enabled="false" /></td><td>紧急程度</td><td><asp:DropDownList ID="drp_Emer_CD" runat="server" Enabled="false" /></td></tr>
+            <tr><td>内容</td><td colspan="3"><asp:TextBox ID="txt_Cons_Content" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
+            <tr><td>提交人</td><td><asp:TextBox ID="txt_Create_By" runat="server" ReadOnly="true" /></td><td>提交时间</td><td><asp:TextBox ID="txt_Create_DT" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td>处理内容</td><td colspan="3"><asp:TextBox ID="txt_Process_Content" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td>处理方式</td><td><asp:DropDownList ID="drp_Execute_Type" runat="server" /></td><td>是否执行</td><td><asp:RadioButton ID="rbt_Yes" runat="server" GroupName="Execute" Text="是" /><asp:RadioButton ID="rbt_No" runat="server" GroupName="Execute" Text="否" /></td></tr>
+            <tr id="trSolution"><td>解决方案</td><td colspan="3"><asp:TextBox ID="txt_Solution" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr id="trExecutor"><td>执行人</td><td colspan="3"><asp:TextBox ID="txt_Process_By" runat="server" /><asp:ImageButton ID="ibtn_Find_Custoemr" runat="server" ImageUrl="~/images/search.gif" OnClick="ImageButton1_Click" /></td></tr>
+            <tr id="trIntending"><td>预计执行日期</td><td colspan="3"><asp:TextBox ID="txt_Intending_Execute_DT" runat="server" /></td></tr>
+            <tr><td>处理完毕</td><td colspan="3"><asp:CheckBox ID="chk_isCompleted" runat="server" /></td></tr>
+        </table>
+        <asp:Button ID="btn_Save" runat="server" Text="保存" OnClick="btn_Save_Click" />
+        <asp:Button ID="btn_Cancel" runat="server" Text="取消" OnClick="btn_Cancel_Click" />
+    </form>
+</body>
+</html>

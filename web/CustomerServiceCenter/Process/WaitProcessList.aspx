@@ -1,0 +1,94 @@
+<%@ Page Language="C#" AutoEventWireup="true" EnableEventValidation="false" Inherits="CustomerServiceCenter_Process_WaitProcessList" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>服务处理</title>
+    <style type="text/css">.hidden { display: none; }</style>
+    <script type="text/javascript">
+        function DisplayControl(id, hiddenId) {
+            var row = document.getElementById(id), flag = document.getElementById(hiddenId);
+            var show = flag.value != "1";
+            row.style.display = show ? "" : "none";
+            flag.value = show ? "1" : "0";
+        }
+        function getDate() { return true; }
+        function Clear() { document.getElementById('Hidden2').value = ''; }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>主题</td><td><asp:TextBox ID="txt_Topic" runat="server" /></td>
+                <td>客户名称</td><td><asp:TextBox ID="txt_Customer" runat="server" /></td>
+                <td>服务类型</td>
+                <td>
+                    <asp:DropDownList ID="drp_ServiceClass" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drp_ServiceClass_SelectedIndexChanged">
+                        <asp:ListItem Value="1" Text="咨询" />
+                        <asp:ListItem Value="2" Text="投诉" />
+                    </asp:DropDownList>
+                </td>
+                <td>处理状态</td><td><asp:DropDownList ID="drp_ExecuteFG" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>提交开始时间</td><td><asp:TextBox ID="txt_Commit_StartDT" runat="server" /></td>
+                <td>提交结束时间</td><td><asp:TextBox ID="txt_Commit_EndDT" runat="server" /></td>
+                <td>紧急程度</td><td><asp:DropDownList ID="drp_Urgency_Level" runat="server" /></td>
+                <td>内容</td><td><asp:TextBox ID="txt_Content" runat="server" /></td>
+            </tr>
+            <tr id="moreCondition" style="display:none">
+                <td>提交人</td><td><asp:TextBox ID="txt_Commit_Emp" runat="server" /></td>
+                <td>处理人</td><td><asp:TextBox ID="txt_Process_Emp" runat="server" /></td>
+                <td>执行人</td><td><asp:TextBox ID="txt_Execute_Emp" runat="server" /></td>
+                <td>处理开始时间</td><td><asp:TextBox ID="txt_Process_StartDT" runat="server" /></td>
+                <td>处理结束时间</td><td><asp:TextBox ID="txt_Process_EndDT" runat="server" /></td>
+            </tr>
+        </table>
+        <table>
+            <tr>
+                <td>是否处理</td>
+                <td><asp:RadioButton ID="rbt_Process_True" runat="server" GroupName="Process" Text="是" /><asp:RadioButton ID="rbt_Process_False" runat="server" GroupName="Process" Text="否" /></td>
+                <td>是否执行</td>
+                <td><asp:RadioButton ID="rbt_Exec_True" runat="server" GroupName="Exec" Text="是" /><asp:RadioButton ID="rbt_Exec_False" runat="server" GroupName="Exec" Text="否" /></td>
+                <td>执行开始时间</td><td><asp:TextBox ID="txt_Exec_StartDT" runat="server" /></td>
+                <td>执行结束时间</td><td><asp:TextBox ID="txt_Exec_EndDT" runat="server" /></td>
+            </tr>
+        </table>
+        <asp:HiddenField ID="hfEmpId" runat="server" />
+        <asp:HiddenField ID="hfMoreCondition" runat="server" Value="0" />
+        <asp:HiddenField ID="Hidden2" runat="server" />
+        <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
+        <asp:Button ID="btn_Search" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnMoreCondition" runat="server" Text="更多条件" />
+        <asp:Button ID="btn_Process" runat="server" Text="服务处理" OnClick="btn_Process_Click" />
+        <asp:Button ID="btn_Execute" runat="server" Text="服务执行" OnClick="btn_Execute_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:GridView ID="grServicesProcessList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grServicesProcessList_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:RadioButton ID="RadioButton1" runat="server" /><input type="hidden" id="Hidden1" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="主题">
+                    <ItemTemplate><asp:HyperLink ID="HyperLink1" runat="server" NavigateUrl="#" Text='<%# Eval("CDS_TITLE") %>' /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="客户名称" DataField="CUS_NM_LINE" />
+                <asp:BoundField HeaderText="服务类型" DataField="CDS_OBJECT_TYPE_CD" />
+                <asp:BoundField HeaderText="紧急程度" DataField="CDE_CODE_DESCR1" />
+                <asp:BoundField HeaderText="处理状态" DataField="Deal_Status" />
+                <asp:BoundField HeaderText="处理人" DataField="CDS_LST_MAINT_BY" />
+                <asp:BoundField HeaderText="处理时间" DataField="CDS_LST_MAINT_DT" />
+                <asp:BoundField DataField="Exe" HeaderStyle-CssClass="hidden" ItemStyle-CssClass="hidden" />
+                <asp:BoundField DataField="CDE_EXEC_STAT_FG" HeaderStyle-CssClass="hidden" ItemStyle-CssClass="hidden" />
+                <asp:BoundField DataField="CDS_EXECUTE_FG" HeaderStyle-CssClass="hidden" ItemStyle-CssClass="hidden" />
+                <asp:BoundField DataField="CDS_DEAL_FG" HeaderStyle-CssClass="hidden" ItemStyle-CssClass="hidden" />
+                <asp:BoundField DataField="CDS_DEAL_EMP_NO" HeaderStyle-CssClass="hidden" ItemStyle-CssClass="hidden" />
+                <asp:BoundField DataField="CDS_EXECUTE_EMP_NO" HeaderStyle-CssClass="hidden" ItemStyle-CssClass="hidden" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerItem" runat="server" PageSize="10" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
+    </form>
+</body>
+</html>
