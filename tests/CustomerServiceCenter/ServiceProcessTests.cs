@@ -157,7 +157,8 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 Assert.DoesNotContain("top.Refresh();", client.Html);
                 Assert.Equal("False|", Scalar("SELECT CDS_DEAL_FG, CDS_DEAL_CONTENT FROM CUST_DEAL_SERVICE WHERE CDS_OBJECT_TYPE_CD = 2 AND CDS_OBJECT_NO = @k", no));
 
-                // The process screen shows the complaint with the complaint-side tabs (Type 4).
+                // The process screen shows the complaint with the complaint-side tabs (Type 4); its
+                // consultation control, loaded in the hidden view too, needs a CCNNO (here none matches).
                 client.Get("CustomerServiceCenter/Process/Process.aspx?Type=4&CMPNO=" + no + "&CCNNO=" + no);
                 Assert.Contains("无人处理</textarea>", client.Html);
                 Assert.Contains("客户" + cust, client.Html);
