@@ -181,5 +181,9 @@ namespace Lorrolio.CRMS.Common
         PRODUCT_PROMOTION_SEARCH = CPTG,
         Saleschance_Management = XSJH,
         Track_Management = GZJC,
+        // The names the service process and visit screens (050) use.
+        ServiceProcessManage = FWCL,
+        ServiceViewAll = FPFWCL,
+        CusVisit = KHHF,
 	}
 }

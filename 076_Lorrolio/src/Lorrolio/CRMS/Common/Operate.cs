@@ -67,6 +67,8 @@ namespace Lorrolio.CRMS.Common
         // The bulletin list (039) asks this right before it lists.
         TransferToCenter=Search,
         // The name the customer-demand view (036) uses.
-        QUERY=Search
+        QUERY=Search,
+        // The name the service process list (050) uses.
+        Browse=Read
 	}
 }
