@@ -11,6 +11,7 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using System.Text;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using Resources = Lorrolio.CRMS.Common.Resources;
 
 public partial class CustomerServiceCenter_Consultation_Consulatin : PageBase
 {

@@ -13,7 +13,6 @@ using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.Entities.CustomerServiceCenter;
 using Lorrolio.CRMS.Entities.CustomerData;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.AddressData;
 
 using Lorrolio.CRMS.BLL.CustomerServiceCenter;
 
@@ -96,7 +95,7 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
         this.EditInfo1.EditDate = "CCN_LST_MAINT_DT";
         this.EditInfo1.TableName = "CUST_CONSULTATION";
         this.EditInfo1.NoField = "CCN_CONS_NO";
-        this.EditInfo1.RowType = Lorrolio.CRMS.Common.RowType.Edit;
+        this.EditInfo1.RowType = RowType.Edit;
         this.EditInfo1.NoFieldValue = Request.QueryString["CCNNO"].ToString();
     }
 

@@ -9,9 +9,9 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 {
     /// <summary>
     /// 040's case analysis: complaints by the product or employee complained about, and enquiries
-    /// by type, filtered by content and date. The complaints and enquiries are entered through
-    /// the business classes the complaint and enquiry screens save with (those screens are not in
-    /// the build yet).
+    /// by type, filtered by content and date. The enquiries are entered on the consultation form
+    /// (052), the complaints through the business classes the complaint screen saves with (that
+    /// screen is not in the build yet).
     /// </summary>
     [Collection("site")]
     public class CaseAnalyseTests
@@ -56,26 +56,6 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             return cmp.CcmpCcmpNo;
         }
 
-        private static string AddConsultation(short type, string content)
-        {
-            CustConsultationData con = new CustConsultationData();
-            con.Tables[0].Rows.Add(con.Tables[0].NewRow());
-            con.Index = 0;
-            con.CcnConsNo = NewNo();
-            con.CcnCustKey = "";
-            con.CcnCcmKey = "";
-            con.CcnStatusCd = 1;
-            con.CcnConsTypeCd = type;
-            con.CcnEmerCd = 1;
-            con.CcnConsContent = content;
-            con.CcnAnswerFg = false;
-            con.CcnVisitedFg = false;
-            con.CcnCreateDt = DateTime.Now;
-            con.CcnCreateBy = "admin";
-            new CustConsultation().Add(con, "1");
-            return con.CcnConsNo;
-        }
-
         [Fact]
         public void ComplaintsAgainstAnEmployeeAndEnquiriesOfATypeAreListed()
         {
@@ -83,11 +63,13 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             string first = AddComplaint("1", word + " 服务态度差", DateTime.Now);
             string second = AddComplaint("1", word + " 回复太慢", DateTime.Now);
             string old = AddComplaint("1", word + " 去年的投诉", DateTime.Now.AddYears(-1));
-            string enquiry = AddConsultation(1, word + " 产品价格");
-            string otherType = AddConsultation(2, word + " 服务时间");
-
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                // Enquiries entered on 052's consultation form.
+                string[] cust = ConsultationTests.CustomerWithContact(client, "分析客户" + word);
+                string enquiry = ConsultationTests.Enter(client, cust, word + " 产品价格", "btnSave");
+                string otherType = ConsultationTests.Enter(client, cust, word + " 服务时间", "btnSave", type: "2");
+
                 // The service flow page's case-analysis link opens the screen in the main frame.
                 client.Get("CustServiceFlow.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "lbutCaseAnalyse" }, { "__EVENTARGUMENT", "" } });

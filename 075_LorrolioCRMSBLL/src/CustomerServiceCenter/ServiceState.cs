@@ -20,7 +20,12 @@ namespace Lorrolio.CRMS.BLL.CustomerServiceCenter
        /// <summary>
         /// 完结
        /// </summary>
-        Finished = 3 
+        Finished = 3,
+        // The names the consultation form (052) uses: saved, handed to an employee to answer (the
+        // SMS to that employee goes for status 1), answered at once.
+        NeedProcess = NewRequest,
+        Process = HasSubmit,
+        Solved = Finished
     }
      
 }

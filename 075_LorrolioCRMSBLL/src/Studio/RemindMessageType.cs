@@ -33,7 +33,10 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// <summary>
         /// 循环告警
         /// </summary>
-        CircleAlertMessage
+        CircleAlertMessage,
+        // The name the consultation form (052) uses for the reminder that hands a consultation to
+        // an employee; its reminders open through Responsepage as the service-flow ones do.
+        TextPopUp = ServiceProcess
          
     }
 }

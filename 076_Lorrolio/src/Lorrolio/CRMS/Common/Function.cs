@@ -130,5 +130,9 @@ namespace Lorrolio.CRMS.Common
         TDD0010603 = RWGL,
         TDD0010604 = RCBW,
         FuntionSchedule = TX,
+        // The names the consultation screens (052) use: the consultation and the view of other staff's customers.
+        PostConsultation = KYZX,
+        CustomerConsultation = KYZX,
+        OtherCustInfoQuery = CKQBZl,
 	}
 }

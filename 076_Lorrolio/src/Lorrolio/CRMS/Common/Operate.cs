@@ -36,6 +36,8 @@ namespace Lorrolio.CRMS.Common
         // The name the older product screens (064) use (and View).
         Edit=Update,
         // The name the studio screens (015, 041) use for viewing (and View).
-        view=Read
+        view=Read,
+        // The name the consultation form (052) uses for entering.
+        Write=Create
 	}
 }

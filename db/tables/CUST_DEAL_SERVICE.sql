@@ -1,0 +1,20 @@
+-- 客户服务的后续处理 (CustDealServiceData)：CDS_OBJECT_TYPE_CD 1 咨询、2 投诉，CDS_OBJECT_NO 其编号，CDS_DEAL_EMP_NO 处理人
+CREATE TABLE CUST_DEAL_SERVICE (
+    CDS_KEY             int            NOT NULL PRIMARY KEY,
+    CDS_CUST_KEY        nvarchar(20)   NULL,
+    CDS_OBJECT_TYPE_CD  smallint       NULL,
+    CDS_OBJECT_NO       nvarchar(20)   NULL,
+    CDS_TITLE           nvarchar(200)  NULL,
+    CDS_DEAL_CONTENT    nvarchar(2000) NULL,
+    CDS_DEAL_DT         datetime       NULL,
+    CDS_DEAL_EMP_NO     nvarchar(20)   NULL,
+    CDS_DEAL_FG         bit            NOT NULL DEFAULT 0,
+    CDS_EXECUTE_FG      bit            NOT NULL DEFAULT 0,
+    CDS_EXECUTE_EMP_NO  nvarchar(20)   NULL,
+    CDS_CREATE_BY       nvarchar(20)   NULL,
+    CDS_CREATE_DT       datetime       NULL,
+    CDS_LST_MAINT_BY    nvarchar(20)   NULL,
+    CDS_LST_MAINT_DT    datetime       NULL,
+    CDS_REMARK          nvarchar(500)  NULL,
+    CDS_DEFAULT         nvarchar(50)   NULL
+)

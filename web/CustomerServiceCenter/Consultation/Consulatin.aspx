@@ -1,0 +1,102 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Consultation_Consulatin" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>客户咨询</title>
+    <script type="text/javascript">
+        function DisplayControl(id, hfId) {
+            var div = document.getElementById(id), hf = document.getElementById(hfId);
+            var show = div.style.display == "none";
+            div.style.display = show ? "" : "none";
+            hf.value = show ? "1" : "0";
+        }
+        function OnDelete(confirmText, warnText) {
+            if (window.event) window.event.preventDefault();
+            var boxes = document.getElementsByTagName("input"), n = 0;
+            for (var i = 0; i < boxes.length; i++) {
+                if (boxes[i].type == "checkbox" && boxes[i].name.indexOf("cbItem") >= 0 && boxes[i].checked) n++;
+            }
+            if (n == 0) { alert(warnText); return; }
+            if (confirm(confirmText)) document.getElementById("Button3").click();
+        }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
+                <td>咨询类型</td><td><asp:DropDownList ID="ddlConsuType" runat="server" /></td>
+                <td>紧急程度</td><td><asp:DropDownList ID="ddlUrgency" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>咨询开始时间</td><td><asp:TextBox ID="txtRequestStartDate" runat="server" /></td>
+                <td>咨询结束时间</td><td><asp:TextBox ID="txtRequestEndDate" runat="server" /></td>
+                <td>咨询状态</td><td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>是否请求处理</td>
+                <td>
+                    <asp:DropDownList ID="ddlRequestAnswer" runat="server">
+                        <asp:ListItem Value="-1" Text="" />
+                        <asp:ListItem Value="1" Text="是" />
+                        <asp:ListItem Value="0" Text="否" />
+                    </asp:DropDownList>
+                </td>
+                <td>是否已解答</td>
+                <td>
+                    <asp:DropDownList ID="ddlHasAnswer" runat="server">
+                        <asp:ListItem Value="-1" Text="" />
+                        <asp:ListItem Value="1" Text="是" />
+                        <asp:ListItem Value="0" Text="否" />
+                    </asp:DropDownList>
+                </td>
+                <td><asp:Button ID="btnMoreCondition" runat="server" Text="..." /></td>
+            </tr>
+        </table>
+        <div id="moreCondition" style="display:none">
+            解答人 <asp:TextBox ID="txtProcessor" runat="server" />
+            <asp:HiddenField ID="hfProcesserID" runat="server" />
+            <asp:ImageButton ID="imgSelectProcesser" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProcesser_Click" />
+            创建人 <asp:TextBox ID="txtCreater" runat="server" />
+            <asp:HiddenField ID="hfCreater" runat="server" />
+            <asp:ImageButton ID="imgCreater" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCreater_Click" />
+        </div>
+        <asp:HiddenField ID="hfMoreCondition" runat="server" />
+        <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click1" />
+        <asp:Button ID="btnClear" runat="server" Text="清空" OnClick="btnClear_Click1" />
+        <asp:Button ID="btnNew" runat="server" Text="新建客户咨询" OnClick="Button2_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="删除" />
+        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="Button3" runat="server" style="display:none" OnClick="Button3_Click" />
+        <asp:Button ID="btnPostBask" runat="server" style="display:none" OnClick="btnPostBask_Click" />
+        <asp:GridView ID="grList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grList_RowDataBound">
+            <PagerSettings Visible="false" />
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:CheckBox ID="cbItem" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/Images/edit.png" OnClick="imgEdit_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="咨询编号">
+                    <ItemTemplate><asp:Label ID="lblNO" runat="server" Text='<%# Eval("CCN_CONS_NO") %>' /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="客户名称">
+                    <ItemTemplate><%# Eval("CUS_NM_LINE") %></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="咨询类型" DataField="CCN_CONS_TYPE_CD" />
+                <asp:BoundField HeaderText="紧急程度" DataField="CCN_EMER_CD" />
+                <asp:BoundField HeaderText="是否请求处理" DataField="CCN_ANSWER_FG" />
+                <asp:BoundField HeaderText="是否已解答" DataField="HASANSWERED" />
+                <asp:BoundField HeaderText="咨询内容" DataField="CCN_CONS_CONTENT" HtmlEncode="false" />
+                <asp:BoundField DataField="CCN_CREATE_DT" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
+        <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,53 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Consultation_NewConsulatin" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>客户咨询</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td>咨询编号</td><td><asp:TextBox ID="txtServiceNo" runat="server" /></td></tr>
+            <tr>
+                <td>客户名称</td>
+                <td>
+                    <asp:TextBox ID="txtCustName" runat="server" />
+                    <asp:HiddenField ID="hfCustKey" runat="server" />
+                    <asp:ImageButton ID="imgSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" />
+                </td>
+            </tr>
+            <tr><td>联系人</td><td><asp:DropDownList ID="ddlContact" runat="server" OnSelectedIndexChanged="ddlContact_SelectedIndexChanged" /></td></tr>
+            <tr><td>联系电话</td><td><asp:TextBox ID="txtContactTel" runat="server" /></td></tr>
+            <tr><td>联系地址</td><td><asp:TextBox ID="txtContactAddress" runat="server" /></td></tr>
+            <tr><td>咨询类型</td><td><asp:DropDownList ID="ddlQuestinoType" runat="server" /></td></tr>
+            <tr><td>紧急程度</td><td><asp:DropDownList ID="ddlUrgencyLevel" runat="server" /></td></tr>
+            <tr><td>咨询内容</td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr>
+                <td></td>
+                <td>
+                    <asp:RadioButton ID="radNoRequest" runat="server" GroupName="Request" Checked="true" />
+                    <asp:RadioButton ID="radRequest" runat="server" GroupName="Request" />
+                </td>
+            </tr>
+            <tr><td>处理结果</td><td><asp:TextBox ID="txtProcessResult" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr>
+                <td></td>
+                <td>
+                    <asp:TextBox ID="txtTo" runat="server" ReadOnly="true" />
+                    <asp:HiddenField ID="hfToEmployee" runat="server" />
+                    <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmployee_Click" />
+                </td>
+            </tr>
+        </table>
+        <uc1:EditInfo ID="EditInfo1" runat="server" />
+        <asp:Label ID="lblMsg" runat="server" />
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnProcess" runat="server" Text="处理" OnClick="btnProcess_Click" />
+        <asp:Button ID="btnAnswer" runat="server" Visible="false" />
+        <asp:Button ID="btnVisit" runat="server" Visible="false" />
+        <asp:Button ID="btnFillContact" runat="server" style="display:none" OnClick="btnFillContact_Click" />
+    </form>
+</body>
+</html>
