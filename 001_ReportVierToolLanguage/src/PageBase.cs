@@ -984,6 +984,24 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 客户选择窗口选中的客户 (Session["CUSTOMER"]，与 NewConsulatin 等画面读的同一项)
+    /// </summary>
+    public Lorrolio.CRMS.Entities.CustomerData.CustomerDO CustomerInfoByKey
+    {
+        get { return Session["CUSTOMER"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
+        set { Session["CUSTOMER"] = value; }
+    }
+
+    /// <summary>
+    /// 当前打开的客户 (ServiceInfo 设定)，由其打开的对话窗口读取
+    /// </summary>
+    public Lorrolio.CRMS.Entities.CustomerData.CustomerDO CurrentCust
+    {
+        get { return Session["CurrentCust"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
+        set { Session["CurrentCust"] = value; }
+    }
+
+    /// <summary>
     /// 转换英文数据。
     /// </summary>
     /// <param name="dt"></param>

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.BLL.CustomerServiceCenter;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.DataConnection;
 
 public partial class CustomerServiceCenter_Questionnaire_JoinCustList : PageBase
 {
@@ -72,7 +71,7 @@ public partial class CustomerServiceCenter_Questionnaire_JoinCustList : PageBase
         {
             string url="CustomerServiceCenter/Questionnaire/ViewCustAnswer.aspx?invNo={0}&custKey={1}";
             url = string.Format(url,Request.QueryString["invNo"],e.Row.Cells[4].Text);
-            this.ShowModalDialog2(e.Row.Cells[0], "问卷调查", url, 650, 500, true);
+            ShowModalDialog2(e.Row.Cells[0], "问卷调查", url, 650, 500, true);
         }
     }
 }

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.BLL.CustomerServiceCenter;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.DataConnection;
 
 public partial class CustomerServiceCenter_Questionnaire_QuestionList : PageBase
 {

@@ -8,8 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.BLL.CustomerServiceCenter;
-using Lorrolio.CRMS.Entities.DataConnection;
-using Lorrolio.CRMS.BLL.Query.Authorization.Authoriz;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.CustomerData;
 
@@ -33,11 +31,11 @@ public partial class CustomerServiceCenter_Questionnaire_QuestionnireList : Page
             btnDelete.Enabled = Authorization.Validate(User_ID, Function.MANAGE_POWER, Operate.Delete);
             this.ViewState["Update"] = Authorization.Validate(User_ID, Function.MANAGE_POWER, Operate.Update);
 
-            this.UIHelper.BindCodesToDdl(ddlState, "INV_STATE_CD", true);
-            this.UIHelper.BindCodesToDdl(ddlType, "INV_TYPE_CD", true);
-            this.ShowModalDialog2(btnCreate, "问卷信息", "CustomerServiceCenter/Questionnaire/Investigate.aspx", 600, 400, true);
-            this.ShowModalDialog2(btnPrint, "PRINT_TITLE", "Print.aspx?reportID=" + ((int)Function.QUESTIONNAIRE_MANAGE).ToString("D"), 700, 500, true);
-            this.ShowModalDialog(ibtnSearch, "CUST_SERCHE_CUST", "CustomerResource/CustomerManage/CustomerGeneral.aspx?SearchType=search", 800, 600, true);
+            UIHelper.BindCodesToDdl(ddlState, "INV_STATE_CD", true);
+            UIHelper.BindCodesToDdl(ddlType, "INV_TYPE_CD", true);
+            ShowModalDialog2(btnCreate, "问卷信息", "CustomerServiceCenter/Questionnaire/Investigate.aspx", 600, 400, true);
+            ShowModalDialog2(btnPrint, "PRINT_TITLE", "Print.aspx?reportID=" + ((int)Function.QUESTIONNAIRE_MANAGE).ToString("D"), 700, 500, true);
+            ShowModalDialog(ibtnSearch, "CUST_SERCHE_CUST", "CustomerResource/CustomerManage/CustomerGeneral.aspx?SearchType=search", 800, 600, true);
 
             //在首页打开时,隐藏状态选择等.
             if (Request.QueryString["type"] != null)
@@ -187,13 +185,13 @@ public partial class CustomerServiceCenter_Questionnaire_QuestionnireList : Page
             }
 
             //浏览问卷
-            this.ShowModalDialog2(e.Row.Cells[1], "编辑问卷", "CustomerServiceCenter/Questionnaire/Investigate.aspx?invNo=" + e.Row.Cells[10].Text, 400, 300, true);
+            ShowModalDialog2(e.Row.Cells[1], "编辑问卷", "CustomerServiceCenter/Questionnaire/Investigate.aspx?invNo=" + e.Row.Cells[10].Text, 400, 300, true);
             LinkButton lbtn = e.Row.FindControl("lbtnInvNo") as LinkButton;
             if (e.Row.Cells[4].Text.Trim() == "完成")
             {
                 if (this.ViewState["CustKey"] == null)
                 {
-                    this.ShowModalDialog2(lbtn, "浏览问卷", "CustomerServiceCenter/Questionnaire/Review.aspx?status=off&invNo=" + e.Row.Cells[10].Text, 700, 600, true);
+                    ShowModalDialog2(lbtn, "浏览问卷", "CustomerServiceCenter/Questionnaire/Review.aspx?status=off&invNo=" + e.Row.Cells[10].Text, 700, 600, true);
                 }
                 else
                 {
@@ -203,17 +201,17 @@ public partial class CustomerServiceCenter_Questionnaire_QuestionnireList : Page
                         e.Row.BackColor = System.Drawing.Color.LightYellow;
                         string url = "CustomerServiceCenter/Questionnaire/ViewCustAnswer.aspx?invNo={0}&custKey={1}";
                         url = string.Format(url, e.Row.Cells[10].Text, this.ViewState["CustKey"].ToString());
-                        this.ShowModalDialog2(lbtn, "问卷调查", url, 650, 500, true);
+                        ShowModalDialog2(lbtn, "问卷调查", url, 650, 500, true);
                     }
                     else
                     {
-                        this.ShowModalDialog2(lbtn, "浏览问卷", "CustomerServiceCenter/Questionnaire/Review.aspx?status=off&invNo=" + e.Row.Cells[10].Text, 700, 600, true);
+                        ShowModalDialog2(lbtn, "浏览问卷", "CustomerServiceCenter/Questionnaire/Review.aspx?status=off&invNo=" + e.Row.Cells[10].Text, 700, 600, true);
                     }
                 }
             }
             else
             {
-                this.ShowModalDialog2(lbtn, "浏览问卷", "CustomerServiceCenter/Questionnaire/Review.aspx?status=on&invNo=" + e.Row.Cells[10].Text, 700, 600, true);
+                ShowModalDialog2(lbtn, "浏览问卷", "CustomerServiceCenter/Questionnaire/Review.aspx?status=on&invNo=" + e.Row.Cells[10].Text, 700, 600, true);
             }
         }
     }

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.BLL.CustomerServiceCenter;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.DataConnection;
 
 using Lorrolio.CRMS.BLL.MarketAnalysis.CustomerGroup;
 
@@ -28,7 +27,7 @@ public partial class CustomerServiceCenter_Questionnaire_ReSearchAnalyse : PageB
 
     private void InitControl()
     {
-        this.UIHelper.BindCodesToDdl(ddlCust, "CUS_STAT_CD", true);
+        UIHelper.BindCodesToDdl(ddlCust, "CUS_STAT_CD", true);
 
         this.panelCustGroup.Visible = Authorization.Validate(User_ID, Function.SelectCustGroup, Operate.Query);
         ddlQues.DataSource = logic.GetQuesName();

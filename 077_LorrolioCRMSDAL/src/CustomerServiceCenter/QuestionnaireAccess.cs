@@ -969,7 +969,9 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
             string[] items = value.Split(',');
             for (int i = 0; i < items.Length; i++)
             {
-                items[i] = long.Parse(items[i].Trim(), System.Globalization.CultureInfo.InvariantCulture).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                // QuestionList gives its ids quoted and ends the list with '' (as SQL Server turns '' into 0).
+                string item = items[i].Trim().Trim('\'');
+                items[i] = item.Length == 0 ? "0" : long.Parse(item, System.Globalization.CultureInfo.InvariantCulture).ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
             return string.Join(",", items);
         }

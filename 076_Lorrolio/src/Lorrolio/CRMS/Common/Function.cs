@@ -134,5 +134,10 @@ namespace Lorrolio.CRMS.Common
         PostConsultation = KYZX,
         CustomerConsultation = KYZX,
         OtherCustInfoQuery = CKQBZl,
+        // The names the questionnaire screens (055) use: the service questionnaire (opened with type from
+        // the service pages), the questionnaire management, and the customer groups.
+        QUESTIONNAIRE_MANAGE = DCWJ,
+        MANAGE_POWER = DCWJGL,
+        SelectCustGroup = KHQ,
 	}
 }

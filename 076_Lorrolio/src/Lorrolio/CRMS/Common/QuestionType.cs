@@ -12,6 +12,10 @@ namespace Lorrolio.CRMS.Common
         Text = 2,
         SingleQuestion = Single,
         MultiQuestion = Multi,
-        TextQuestion = Text
+        TextQuestion = Text,
+        // The names the question form (055's AddQuestion) uses.
+        单选 = Single,
+        多选 = Multi,
+        文本 = Text
     }
 }

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.BLL.CustomerServiceCenter;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
+{
+    /// <summary>
+    /// 055's questionnaires: entered on Investigate (the market flow's "new questionnaire" dialog),
+    /// listed, searched and deleted on QuestionnireList (the market flow's link), their questions
+    /// listed on Question/QuestionList and the questionnaire finished there, then reviewed. The
+    /// questions are saved through the class AddQuestion saves with: its question controls are
+    /// 028's user controls.
+    /// </summary>
+    [Collection("site")]
+    public class QuestionnaireTests
+    {
+        private const string Dir = "CustomerServiceCenter/Questionnaire/";
+        private readonly SiteFixture site;
+
+        public QuestionnaireTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        /// <summary>A new questionnaire saved on Investigate; returns its number.</summary>
+        private static string Create(WebFormsClient client, string name)
+        {
+            client.Get(Dir + "Investigate.aspx");
+            string no = Regex.Match(client.Html, "<span id=\"lblNo\">([^<]*)</span>").Groups[1].Value;
+            Assert.Contains("<span id=\"lblStatus\">未发布</span>", client.Html);
+            client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "2" }, { "txtStartDate", "2026-01-01" },
+                { "txtEndDate", "2026-12-31" }, { "btnSave", "保存" } });
+            Assert.Contains("ShowOnGoing('Question.aspx?invNo=" + no + "')", client.Html);
+            return no;
+        }
+
+        private static void AddChoice(string invNo, string text, params string[] options)
+        {
+            QuestionnaireLogic logic = new QuestionnaireLogic();
+            MultiQuestion q = new MultiQuestion();
+            q.InvId = invNo;
+            q.CompanyNo = "0000";
+            q.InvQustText = text;
+            q.InvQustTypeCd = (short)QuestionType.Single;
+            q.InvQustMust = true;
+            q.InvQuesSeq = logic.GetMaxSeq(invNo);
+            q.Options = new QuestionOption[options.Length];
+            for (int i = 0; i < options.Length; i++)
+            {
+                q.Options[i] = new QuestionOption();
+                q.Options[i].CompanyNo = "0000";
+                q.Options[i].InvId = invNo;
+                q.Options[i].InvQustItemText = options[i];
+                q.Options[i].InvQustItemSeq = (short)(i + 1);
+            }
+            Assert.True(logic.SaveMultiOrSingleQuestion(q));
+        }
+
+        /// <summary>The list opened from the market flow's link, searched by name.</summary>
+        private static void Search(WebFormsClient client, string name)
+        {
+            client.Get("MarketFlow.aspx");
+            client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "lbtnSeeInquiryContent" }, { "__EVENTARGUMENT", "" } });
+            client.Get(Regex.Match(client.Html, "loadMainPage\\('([^']*)'\\)").Groups[1].Value);
+            client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "" }, { "ddlState", "" }, { "btnSearch", "查询" } });
+        }
+
+        [Fact]
+        public void QuestionnairesAreEnteredGivenQuestionsFinishedListedAndDeleted()
+        {
+            string word = "问卷" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string first = Create(client, word + "甲");
+                string second = Create(client, word + "乙");
+                AddChoice(first, "服务满意吗", "满意", "不满意");
+                AddChoice(first, "会推荐吗", "会", "不会");
+
+                // The questionnaire's page shows it and lists its questions.
+                client.Get(Dir + "Question.aspx?invNo=" + first);
+                Assert.Contains("<span id=\"lblName\">" + word + "甲</span>", client.Html);
+                Assert.Contains("ShowQuestions('" + first + "')", client.Html);
+                client.Get(Dir + "QuestionList.aspx?invNo=" + first);
+                Assert.Matches("<td>1</td><td>服务满意吗</td>.*<td>单选</td>", client.Html);
+                Assert.Contains("<td>会推荐吗</td>", client.Html);
+                client.Post(new Dictionary<string, string> { { "btnFinish", "完成" } });
+                Assert.True(File.Exists(Path.Combine(SiteFixture.Root, "web", "CustomerServiceCenter", "Files", first + ".html")));
+
+                Search(client, word);
+                Assert.Matches(">" + first + "</a>\\s*</td><td>" + word + "甲</td><td>完成</td><td>客户满意度调查</td><td>2026-01-01</td><td>2026-12-31</td>", client.Html);
+                Assert.Matches(">" + second + "</a>\\s*</td><td>" + word + "乙</td><td>未发布</td>", client.Html);
+                // A finished one is reviewed from its saved page, a draft from a fresh preview.
+                Assert.Contains("Review.aspx&amp;status=off&amp;invNo=" + first, client.Html);
+                Assert.Contains("Review.aspx&amp;status=on&amp;invNo=" + second, client.Html);
+
+                string box = Regex.Match(client.Html, "name=\"(gvResult\\$ctl\\d+\\$chkSingleSelect)\"(?:(?!</tr>).)*>" + second + "<", RegexOptions.Singleline).Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDelete", "删除" } });
+                Assert.Contains("alert('更新');", client.Html);
+                Assert.DoesNotContain(second, client.Html);
+                Assert.Contains(first, client.Html);
+
+                // The finished one's review shows the saved page with the customer header.
+                client.Get(Dir + "Review.aspx?status=off&invNo=" + first);
+                Assert.Contains("ShowReviewHead('ReviewHead.aspx');Navigation('../Files/" + first + ".html')", client.Html);
+                client.Get("CustomerServiceCenter/Files/" + first + ".html");
+                Assert.Contains("action='../Questionnaire/Result.aspx?invNo=" + first + "'", client.Html);
+                Assert.Contains("服务满意吗", client.Html);
+            }
+        }
+
+        [Fact]
+        public void AQuestionnaireWithoutQuestionsCannotBeFinishedAndAFinishedOneNotChanged()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string no = Create(client, "空问卷");
+                client.Get(Dir + "Question.aspx?invNo=" + no);
+                client.Get(Dir + "QuestionList.aspx?invNo=" + no);
+                Assert.Matches("name=\"btnFinish\"[^>]*disabled", client.Html);
+                Assert.DoesNotMatch("name=\"btnCreate\"[^>]*disabled", client.Html);
+
+                AddChoice(no, "满意吗", "是", "否");
+                client.Get(Dir + "QuestionList.aspx?invNo=" + no);
+                client.Post(new Dictionary<string, string> { { "btnFinish", "完成" } });
+                client.Get(Dir + "Question.aspx?invNo=" + no);
+                Assert.Contains("<span id=\"lblState\">完成</span>", client.Html);
+                client.Get(Dir + "QuestionList.aspx?invNo=" + no);
+                Assert.Matches("name=\"btnCreate\"[^>]*disabled", client.Html);
+                Assert.Matches("name=\"btnDelete\"[^>]*disabled", client.Html);
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Questionnaire_Investigate" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>问卷信息</title>
+    <script type="text/javascript">
+        function ShowOnGoing(url) { window.location.href = url; }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td>问卷编号</td><td><asp:Label ID="lblNo" runat="server" /></td></tr>
+            <tr><td>问卷状态</td><td><asp:Label ID="lblStatus" runat="server" /></td></tr>
+            <tr><td>问卷名称</td><td><asp:TextBox ID="txtName" runat="server" /></td></tr>
+            <tr><td>问卷类型</td><td><asp:DropDownList ID="ddlType" runat="server" /></td></tr>
+            <tr><td>开始日期</td><td><asp:TextBox ID="txtStartDate" runat="server" /></td></tr>
+            <tr><td>结束日期</td><td><asp:TextBox ID="txtEndDate" runat="server" /></td></tr>
+        </table>
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+    </form>
+</body>
+</html>

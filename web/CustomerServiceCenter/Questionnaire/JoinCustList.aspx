@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Questionnaire_JoinCustList" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>详细问卷信息</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        客户名称 <asp:TextBox ID="txtCustName" runat="server" />
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvResult_RowDataBound">
+            <Columns>
+                <asp:BoundField HeaderText="客户名称" DataField="cus_nm_line" />
+                <asp:BoundField DataField="cus_addr_line1" />
+                <asp:BoundField DataField="cus_email" />
+                <asp:BoundField DataField="cus_phone_no" />
+                <asp:BoundField DataField="cust_key" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="navPager" runat="server" ShowCustomInfo="true" OnPageChanged="navPager_PageChanged" />
+    </form>
+</body>
+</html>

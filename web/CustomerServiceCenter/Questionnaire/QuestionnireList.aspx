@@ -1,0 +1,67 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Questionnaire_QuestionnireList" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>调查问卷</title>
+    <style type="text/css">.hide { display: none; }</style>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>问卷名称</td><td><asp:TextBox ID="txtName" runat="server" /></td>
+                <td>问卷类型</td><td><asp:DropDownList ID="ddlType" runat="server" /></td>
+                <td id="htmlState" runat="server">问卷状态</td><td id="htmlStateDll" runat="server"><asp:DropDownList ID="ddlState" runat="server" /></td>
+            </tr>
+            <tr>
+                <td>客户名称</td>
+                <td>
+                    <asp:TextBox ID="txtCustName" runat="server" />
+                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" />
+                </td>
+                <td><asp:Label ID="lblCustAnswerStatus" runat="server" Text="是否调查过" /></td>
+                <td>
+                    <asp:DropDownList ID="ddlCustAnswerStatus" runat="server">
+                        <asp:ListItem Value="" Text="" />
+                        <asp:ListItem Value="1" Text="是" />
+                        <asp:ListItem Value="2" Text="否" />
+                    </asp:DropDownList>
+                </td>
+            </tr>
+        </table>
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnClear" runat="server" Text="清空" OnClick="btnClear_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="新建" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvResult_RowDataBound">
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField HeaderText="问卷编号">
+                    <ItemTemplate><asp:LinkButton ID="lbtnInvNo" runat="server" Text='<%# Eval("INV_ID") %>' OnClick="lbtnInvNo_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField HeaderText="问卷名称" DataField="INV_NAME" />
+                <asp:BoundField HeaderText="问卷状态" DataField="INV_STATE_DESCR" />
+                <asp:BoundField HeaderText="问卷类型" DataField="INV_TYPE_DESCR" />
+                <asp:BoundField HeaderText="开始日期" DataField="INV_START_DT" />
+                <asp:BoundField HeaderText="结束日期" DataField="INV_END_DT" />
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnAdd" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnAdd_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnAnswer" runat="server" ImageUrl="~/images/search.gif" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="INV_ID" HeaderStyle-CssClass="hide" ItemStyle-CssClass="hide" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="navPager" runat="server" ShowCustomInfo="true" OnPageChanged="navPager_PageChanged" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Questionnaire_Review" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>浏览问卷</title>
+    <script type="text/javascript">
+        function ShowReviewHead(url) { document.getElementById("frmHead").style.display = ""; document.getElementById("frmHead").src = url; }
+        function Navigation(url) { document.getElementById("frmBody").src = url; }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <iframe id="frmHead" name="frmHead" width="100%" height="60" frameborder="0" style="display:none"></iframe>
+        <iframe id="frmBody" name="frmBody" width="100%" height="480" frameborder="0"></iframe>
+    </form>
+</body>
+</html>
