@@ -79,14 +79,20 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 string second = Create(client, word + "乙");
                 AddChoice(first, "服务满意吗", "满意", "不满意");
                 AddChoice(first, "会推荐吗", "会", "不会");
+                AddChoice(first, "多余的问题", "是");
 
                 // The questionnaire's page shows it and lists its questions.
                 client.Get(Dir + "Question.aspx?invNo=" + first);
                 Assert.Contains("<span id=\"lblName\">" + word + "甲</span>", client.Html);
+                Assert.Contains("<span id=\"lblType\">客户满意度调查</span>", client.Html);
                 Assert.Contains("ShowQuestions('" + first + "')", client.Html);
                 client.Get(Dir + "QuestionList.aspx?invNo=" + first);
                 Assert.Matches("<td>1</td><td>服务满意吗</td>.*<td>单选</td>", client.Html);
                 Assert.Contains("<td>会推荐吗</td>", client.Html);
+                string extra = Regex.Match(client.Html, "name=\"(gvQuestionList\\$ctl\\d+\\$chkSingleSelect)\"(?:(?!</tr>).)*>多余的问题<", RegexOptions.Singleline).Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { extra, "on" }, { "btnDelete", "删除" } });
+                Assert.Contains("alert('更新');", client.Html);
+                Assert.DoesNotContain("多余的问题", client.Html);
                 client.Post(new Dictionary<string, string> { { "btnFinish", "完成" } });
                 Assert.True(File.Exists(Path.Combine(SiteFixture.Root, "web", "CustomerServiceCenter", "Files", first + ".html")));
 
@@ -118,6 +124,9 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string no = Create(client, "空问卷");
+                // A draft is reviewed from a fresh page.
+                client.Get(Dir + "Review.aspx?status=on&invNo=" + no);
+                Assert.Contains("Navigation('../Files/" + no + ".html')", client.Html);
                 client.Get(Dir + "Question.aspx?invNo=" + no);
                 client.Get(Dir + "QuestionList.aspx?invNo=" + no);
                 Assert.Matches("name=\"btnFinish\"[^>]*disabled", client.Html);

@@ -84,9 +84,7 @@ namespace Lorrolio.CRMS.BLL.CustomerServiceCenter
             ques.InvStateCd = Int16.Parse(Method.GetStringVaule(dt.Rows[0]["INV_STATE_CD"]));
             ques.InvStateDescr = Method.GetStringVaule(dt.Rows[0]["INV_STATE_DESCR"]);
             ques.InvTypeCd = short.Parse(Method.GetStringVaule(dt.Rows[0]["INV_TYPE_CD"]));
-            // The type description is read from INV_STATE_DESCR, so callers see the state text in
-            // InvTypeDescr.
-            ques.InvTypeDescr = Method.GetStringVaule(dt.Rows[0]["INV_STATE_DESCR"]);
+            ques.InvTypeDescr = Method.GetStringVaule(dt.Rows[0]["INV_TYPE_DESCR"]);
             ques.InvId = Method.GetStringVaule(dt.Rows[0]["INV_ID"]);
             ques.IvnStartDt = Method.GetStringVaule(dt.Rows[0]["INV_START_DT"]);
             ques.InvEndDt = Method.GetStringVaule(dt.Rows[0]["INV_END_DT"]);
@@ -127,7 +125,7 @@ namespace Lorrolio.CRMS.BLL.CustomerServiceCenter
             ques.InvStateCd = Int16.Parse(Method.GetStringVaule(dt.Rows[0]["INV_STATE_CD"]));
             ques.InvStateDescr = Method.GetStringVaule(dt.Rows[0]["INV_STATE_DESCR"]);
             ques.InvTypeCd = Int16.Parse(Method.GetStringVaule(dt.Rows[0]["INV_TYPE_CD"]));
-            ques.InvTypeDescr = Method.GetStringVaule(dt.Rows[0]["INV_STATE_DESCR"]);
+            ques.InvTypeDescr = Method.GetStringVaule(dt.Rows[0]["INV_TYPE_DESCR"]);
             ques.InvId = Method.GetStringVaule(dt.Rows[0]["INV_ID"]);
             ques.IvnStartDt = Method.GetStringVaule(dt.Rows[0]["INV_START_DT"]);
             ques.InvEndDt = Method.GetStringVaule(dt.Rows[0]["INV_END_DT"]);

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.BLL.CustomerServiceCenter;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.CustomerResource;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
+{
+    /// <summary>
+    /// 055's analysis of a finished questionnaire: ReSearchAnalyse (the list's analyse button)
+    /// counts the customers who answered and each option's share, JoinCustList lists those
+    /// customers and ViewCustAnswer shows one's answers. The answers are saved through the class
+    /// Result saves with: Result takes the customer from the customer dialog, which no part in the
+    /// build holds.
+    /// </summary>
+    [Collection("site")]
+    public class QuestionnaireAnalyseTests
+    {
+        private const string Dir = "CustomerServiceCenter/Questionnaire/";
+        private readonly SiteFixture site;
+
+        public QuestionnaireAnalyseTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        /// <summary>A customer's answer sheet, as Result saves it from the posted form.</summary>
+        private static void Answer(string invNo, string custKey, short questionId, string value)
+        {
+            QuestionnaireLogic logic = new QuestionnaireLogic();
+            QuestionValue v = new QuestionValue();
+            v.CompanyNo = "0000";
+            v.InvId = invNo;
+            v.InvCustKey = custKey;
+            v.InvEmpId = "1";
+            Assert.True(logic.SaveQuestonValueID(v));
+            v.InvQustId = questionId;
+            v.InvQustValue = value;
+            logic.SaveQuestionValue(v);
+        }
+
+        [Fact]
+        public void AnswersOfAFinishedQuestionnaireAreCountedAndTheirCustomersListed()
+        {
+            string word = "分析" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get(Dir + "Investigate.aspx");
+                string inv = Regex.Match(client.Html, "<span id=\"lblNo\">([^<]*)</span>").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { "txtName", word }, { "ddlType", "2" }, { "txtStartDate", "2026-01-01" },
+                    { "txtEndDate", "2026-12-31" }, { "btnSave", "保存" } });
+                MultiQuestion q = new MultiQuestion(2);
+                q.InvId = inv;
+                q.CompanyNo = "0000";
+                q.InvQustText = "服务满意吗";
+                q.InvQustTypeCd = (short)QuestionType.Single;
+                q.InvQustMust = true;
+                q.InvQuesSeq = 1;
+                string[] texts = { "满意", "不满意" };
+                for (int i = 0; i < 2; i++)
+                {
+                    q.Options[i] = new QuestionOption();
+                    q.Options[i].CompanyNo = "0000";
+                    q.Options[i].InvId = inv;
+                    q.Options[i].InvQustItemText = texts[i];
+                    q.Options[i].InvQustItemSeq = (short)(i + 1);
+                }
+                QuestionnaireLogic logic = new QuestionnaireLogic();
+                logic.SaveMultiOrSingleQuestion(q);
+                short qid = short.Parse(logic.GetQuestionsOfInvNo(inv).Rows[0]["INV_QUST_ID"].ToString());
+                client.Get(Dir + "Question.aspx?invNo=" + inv);
+                client.Get(Dir + "QuestionList.aspx?invNo=" + inv);
+                client.Post(new Dictionary<string, string> { { "btnFinish", "完成" } });
+
+                string a = CustomerContactTests.NewCustomer(word + "甲");
+                string b = CustomerContactTests.NewCustomer(word + "乙");
+                string c = CustomerContactTests.NewCustomer(word + "丙");
+                Answer(inv, a, qid, "1");
+                Answer(inv, b, qid, "1");
+                Answer(inv, c, qid, "2");
+
+                // The list offers the analysis of an answered questionnaire.
+                client.Get(Dir + "QuestionnireList.aspx");
+                client.Post(new Dictionary<string, string> { { "txtName", word }, { "ddlType", "" }, { "ddlState", "" }, { "btnSearch", "查询" } });
+                Assert.Contains("ReSearchAnalyse.aspx&amp;invNo=" + inv, client.Html);
+
+                client.Get(Dir + "ReSearchAnalyse.aspx?invNo=" + inv);
+                Assert.Contains("参与调查的客户数量: <font size =4px,color=red > 3</font>", client.Html);
+                Assert.Contains("1. 服务满意吗", client.Html);
+                Assert.Contains("A. 满意: 2 (66.67%)", client.Html);
+                Assert.Contains("B. 不满意: 1 (33.33%)", client.Html);
+                Assert.Contains("JoinCustList.aspx&amp;invNo=" + inv, client.Html);
+
+                client.Get(Dir + "JoinCustList.aspx?invNo=" + inv);
+                Assert.Contains(word + "甲", client.Html);
+                Assert.Contains(word + "丙", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtCustName", word + "乙" }, { "btnSearch", "查询" } });
+                Assert.Contains("<td>" + b + "</td>", client.Html);
+                Assert.DoesNotContain(word + "甲", client.Html);
+                Assert.Contains("ViewCustAnswer.aspx&amp;invNo=" + inv + "&amp;custKey=" + b, client.Html);
+
+                // One customer's answers fill the questionnaire's page.
+                client.Get(Dir + "ViewCustAnswer.aspx?invNo=" + inv + "&custKey=" + c);
+                string page = Regex.Match(client.Html, "Navigation\\('\\.\\./Files/([^']*)'\\)").Groups[1].Value;
+                client.Get("CustomerServiceCenter/Files/" + page);
+                Assert.Contains("FillDataToItems('" + qid + "','2','Qchoise')", client.Html);
+            }
+        }
+    }
+}
