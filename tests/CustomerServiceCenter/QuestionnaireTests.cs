@@ -77,6 +77,10 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             {
                 string first = Create(client, word + "甲");
                 string second = Create(client, word + "乙");
+                // The list's edit cell opens the form on the questionnaire; saving updates it.
+                client.Get(Dir + "Investigate.aspx?invNo=" + second);
+                client.Post(new Dictionary<string, string> { { "txtName", word + "乙" }, { "ddlType", "1" }, { "btnSave", "保存" } });
+                Assert.Contains("alert('更新问卷成功!');", client.Html);
                 AddChoice(first, "服务满意吗", "满意", "不满意");
                 AddChoice(first, "会推荐吗", "会", "不会");
                 AddChoice(first, "多余的问题", "是");
@@ -98,7 +102,8 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 
                 Search(client, word);
                 Assert.Matches(">" + first + "</a>\\s*</td><td>" + word + "甲</td><td>完成</td><td>客户满意度调查</td><td>2026-01-01</td><td>2026-12-31</td>", client.Html);
-                Assert.Matches(">" + second + "</a>\\s*</td><td>" + word + "乙</td><td>未发布</td>", client.Html);
+                Assert.Matches(">" + second + "</a>\\s*</td><td>" + word + "乙</td><td>未发布</td><td>市场调查</td>", client.Html);
+                Assert.Contains("Investigate.aspx&amp;invNo=" + second, client.Html);
                 // A finished one is reviewed from its saved page, a draft from a fresh preview.
                 Assert.Contains("Review.aspx&amp;status=off&amp;invNo=" + first, client.Html);
                 Assert.Contains("Review.aspx&amp;status=on&amp;invNo=" + second, client.Html);
