@@ -568,6 +568,22 @@ public class PageBase : System.Web.UI.Page
         }
     }
     /// <summary>
+    /// 显示模态对话窗口：点击控件时打开 (不带 beforePostback 的调用)
+    /// </summary>
+    public static void ShowModalDialog(WebControl col, string title, string linkPath, int width, int height)
+    {
+        ShowModalDialog(col, title, linkPath, width, height, true);
+    }
+
+    /// <summary>
+    /// 显示模态对话窗口：点击控件时打开，确定后回传 (不带 beforePostback 的调用)
+    /// </summary>
+    public static void ShowModalDialog2(WebControl col, string title, string linkPath, int width, int height)
+    {
+        ShowModalDialog2(col, title, linkPath, width, height, true);
+    }
+
+    /// <summary>
     /// 显示模态对话窗口
     /// </summary>
     /// <param name="col"> 控件 </param>
@@ -984,15 +1000,6 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
-    /// 客户选择窗口选中的客户 (Session["CUSTOMER"]，与 NewConsulatin 等画面读的同一项)
-    /// </summary>
-    public Lorrolio.CRMS.Entities.CustomerData.CustomerDO CustomerInfoByKey
-    {
-        get { return Session["CUSTOMER"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
-        set { Session["CUSTOMER"] = value; }
-    }
-
-    /// <summary>
     /// 当前打开的客户 (ServiceInfo 设定)，由其打开的对话窗口读取
     /// </summary>
     public Lorrolio.CRMS.Entities.CustomerData.CustomerDO CurrentCust
@@ -1299,6 +1306,15 @@ public class PageBase : System.Web.UI.Page
     #endregion
 
     #region 客户搜索设置
+    /// <summary>
+    /// 客户查询对话框选中的客户 (客户查询把它放在 Session["CUSTOMER"])
+    /// </summary>
+    public Lorrolio.CRMS.Entities.CustomerData.CustomerDO CustomerInfoByKey
+    {
+        get { return Session["CUSTOMER"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
+        set { Session["CUSTOMER"] = value; }
+    }
+
     /// <summary>
     /// 选择的客户搜索
     /// </summary>

@@ -197,7 +197,6 @@ public class UserControlBase : UserControl
     }
 
 
-
     /// <summary>
     /// 获取当前用户编号
     /// </summary>
@@ -218,6 +217,14 @@ public class UserControlBase : UserControl
     protected string GetMessageByKey(string key)
     {
         return Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString(key);
+    }
+
+    /// <summary>
+    /// 弹出资源字串 (Common.Resources.ResourceText) 的提示信息
+    /// </summary>
+    public void DisplayClientMessageByKey(string key)
+    {
+        DisplayClientMessage(GetMessageByKey(key));
     }
 
     /// <summary>

@@ -67,5 +67,16 @@ public enum RowType
     /// </summary>
     Edit = FourRow,
     // The name the older product screen (064) uses: the four-row layout, which GetType gives any other value.
-    ReadOnly = FourRow
+    ReadOnly = FourRow,
+    // The names the sales-cost pages (035) use: the four-row layout.
+    Notes = FourRow,
+    Detail = FourRow,
+    // The names 028's detail controls use.
+    ServerDataBase = TwoRow,
+    PropertyGrid = TwoRow,
+
+    // The names the sales-chance (030) and follow-up (056) pages use: laid out as FourRow.
+    SALE = FourRow,
+    FreeByRow = FourRow,
+    OpenTable = FourRow
 }

@@ -35,9 +35,36 @@ namespace Lorrolio.CRMS.Common
         DELETE=Delete,
         // The name the older product screens (064) use (and View).
         Edit=Update,
+        // The names the sales-cost pages (035) use.
+        NEW=Create,
+        EDIT=Update,
+        Show=Read,
+        // The names the older customer screens (051) use.
+        BROWSE=Read,
+        SELECT=Search,
+        ACCESS=Execute,
+        OPERATE=Execute,
+        EMPLOYEE_ASSIGN=Execute,
         // The name the studio screens (015, 041) use for viewing (and View).
         view=Read,
-        // The name the consultation form (052) uses for entering.
-        Write=Create
+        // The names 017's complaint screens and 028's detail controls use (and View).
+        READ=Read,
+        Save=Update,
+        Write=Create,
+        // The names the sales-chance pages (030) use.
+        新增=Create,
+        修改=Update,
+        删除=Delete,
+        显示=Read,
+        // The names 058's settings user controls use.
+        CREATE=Create,
+        VIEW=Read,
+        LIST=Search,
+        // The names the studio's calendar, bulletin and plan-or-task screens (024, 039, 060) use (and SELECT, VIEW).
+        ENQUIRY=Search,
+        APPEND=Create,
+        INSERT=Create,
+        // The bulletin list (039) asks this right before it lists.
+        TransferToCenter=Search
 	}
 }
