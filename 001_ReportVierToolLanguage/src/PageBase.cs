@@ -1000,6 +1000,15 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 当前打开的客户 (ServiceInfo 设定)，由其打开的对话窗口读取
+    /// </summary>
+    public Lorrolio.CRMS.Entities.CustomerData.CustomerDO CurrentCust
+    {
+        get { return Session["CurrentCust"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
+        set { Session["CurrentCust"] = value; }
+    }
+
+    /// <summary>
     /// 转换英文数据。
     /// </summary>
     /// <param name="dt"></param>

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
-using Lorrolio.CRMS.BLL.CustomerServiceCenter;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.CustomerServiceCenter;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
@@ -12,8 +10,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
     /// <summary>
     /// 040's case analysis: complaints by the product or employee complained about, and enquiries
     /// by type, filtered by content and date. The complaints are entered in 017's complaint dialog,
-    /// the enquiries through the business class the enquiry screen saves with (that screen is not
-    /// in the build yet).
+    /// the enquiries on 052's consultation form.
     /// </summary>
     [Collection("site")]
     public class CaseAnalyseTests
@@ -25,11 +22,6 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         public CaseAnalyseTests(SiteFixture site)
         {
             this.site = site;
-        }
-
-        private static string NewNo()
-        {
-            return "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
         }
 
         /// <summary>A customer with a contact, for the complaint dialog (the customer screens are not in the build yet).</summary>
@@ -54,36 +46,17 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             return no;
         }
 
-        private static string AddConsultation(short type, string content)
-        {
-            CustConsultationData con = new CustConsultationData();
-            con.Tables[0].Rows.Add(con.Tables[0].NewRow());
-            con.Index = 0;
-            con.CcnConsNo = NewNo();
-            con.CcnCustKey = "";
-            con.CcnCcmKey = "";
-            con.CcnStatusCd = 1;
-            con.CcnConsTypeCd = type;
-            con.CcnEmerCd = 1;
-            con.CcnConsContent = content;
-            con.CcnAnswerFg = false;
-            con.CcnVisitedFg = false;
-            con.CcnCreateDt = DateTime.Now;
-            con.CcnCreateBy = "admin";
-            new CustConsultation().Add(con, "1");
-            return con.CcnConsNo;
-        }
-
         [Fact]
         public void ComplaintsAgainstAnEmployeeAndEnquiriesOfATypeAreListed()
         {
             string word = "w" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string cust = NewCustomer();
-            string enquiry = AddConsultation(1, word + " 产品价格");
-            string otherType = AddConsultation(2, word + " 服务时间");
 
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                // Enquiries entered on 052's consultation form (the customer's contact has the customer's key).
+                string enquiry = ConsultationTests.Enter(client, new[] { cust, cust }, word + " 产品价格", "btnSave");
+                string otherType = ConsultationTests.Enter(client, new[] { cust, cust }, word + " 服务时间", "btnSave", type: "2");
                 string first = AddComplaint(client, cust, "1", word + " 服务态度差", DateTime.Now);
                 string second = AddComplaint(client, cust, "1", word + " 回复太慢", DateTime.Now);
                 string old = AddComplaint(client, cust, "1", word + " 去年的投诉", DateTime.Now.AddYears(-1));

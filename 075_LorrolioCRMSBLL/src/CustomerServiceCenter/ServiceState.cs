@@ -24,7 +24,12 @@ namespace Lorrolio.CRMS.BLL.CustomerServiceCenter
         // The names 017's NewComplain uses: saved only, handed to an employee, handled at once.
         Todo = NewRequest,
         NoDeal = HasSubmit,
-        Processed = Finished
+        Processed = Finished,
+        // The names the consultation form (052) uses: saved, handed to an employee to answer (the
+        // SMS to that employee goes for status 1), answered at once.
+        NeedProcess = NewRequest,
+        Process = HasSubmit,
+        Solved = Finished
     }
      
 }

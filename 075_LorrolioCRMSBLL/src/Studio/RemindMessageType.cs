@@ -39,7 +39,10 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         NeedForDeal,
         // The name 017's NewComplain uses for the reminder to the employee a complaint is handed to.
-        CustomerService = ServiceProcess
+        CustomerService = ServiceProcess,
+        // The name the consultation form (052) uses for the reminder that hands a consultation to
+        // an employee; its reminders open through Responsepage as the service-flow ones do.
+        TextPopUp = ServiceProcess
          
     }
 }

@@ -185,5 +185,14 @@ namespace Lorrolio.CRMS.Common
         ServiceProcessManage = FWCL,
         ServiceViewAll = FPFWCL,
         CusVisit = KHHF,
+        // The names the consultation screens (052) use: the consultation and the view of other staff's customers.
+        PostConsultation = KYZX,
+        CustomerConsultation = KYZX,
+        OtherCustInfoQuery = CKQBZl,
+        // The names the questionnaire screens (055) use: the service questionnaire (opened with type from
+        // the service pages), the questionnaire management, and the customer groups.
+        QUESTIONNAIRE_MANAGE = DCWJ,
+        MANAGE_POWER = DCWJGL,
+        SelectCustGroup = KHQ,
 	}
 }
