@@ -68,6 +68,9 @@ public enum RowType
     Edit = FourRow,
     // The name the older product screen (064) uses: the four-row layout, which GetType gives any other value.
     ReadOnly = FourRow,
+    // The names the sales-cost pages (035) use: the four-row layout.
+    Notes = FourRow,
+    Detail = FourRow,
     // The names 028's detail controls use.
     ServerDataBase = TwoRow,
     PropertyGrid = TwoRow,
