@@ -584,15 +584,6 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
-    /// 客户查询对话窗选中的客户
-    /// </summary>
-    protected Lorrolio.CRMS.Entities.CustomerData.CustomerDO CustomerInfoByKey
-    {
-        get { return Session["CustomerInfoByKey"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
-        set { Session["CustomerInfoByKey"] = value; }
-    }
-
-    /// <summary>
     /// 显示模态对话窗口
     /// </summary>
     /// <param name="col"> 控件 </param>
