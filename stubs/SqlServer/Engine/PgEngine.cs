@@ -80,6 +80,12 @@ DO $$ BEGIN
   IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '+' AND oprleft = 'text'::regtype AND oprright = 'text'::regtype) THEN
     CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
   END IF; END $$;
+DO $$ BEGIN
+  -- a datetime plus a number: that many days later
+  IF NOT EXISTS (SELECT 1 FROM pg_operator WHERE oprname = '+' AND oprleft = 'timestamp'::regtype AND oprright = 'integer'::regtype) THEN
+    CREATE FUNCTION tsql_ts_plus_days(a timestamp, b integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $f$ SELECT a + b * interval '1 day' $f$;
+    CREATE OPERATOR + (LEFTARG = timestamp, RIGHTARG = integer, FUNCTION = tsql_ts_plus_days);
+  END IF; END $$;
 CREATE TABLE IF NOT EXISTS _tsql_columns (tbl text, col text, ord int, typ text, nullable boolean, is_identity boolean, is_key boolean, PRIMARY KEY (tbl, col));
 CREATE TABLE IF NOT EXISTS _tsql_procs (name text PRIMARY KEY, body text);
 CREATE OR REPLACE FUNCTION tsql_str(v text, style int) RETURNS text LANGUAGE sql IMMUTABLE AS $$ SELECT v $$;

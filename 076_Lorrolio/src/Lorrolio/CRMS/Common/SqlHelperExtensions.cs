@@ -7,7 +7,8 @@ namespace Lorrolio.CRMS.Common
     /// <summary>
     /// The LoadData forms that hand the DataTable back through an out argument, as the newer data
     /// access classes call them. SqlHelper has the same forms with ref, and a class cannot hold both,
-    /// so these are extension methods that run the ref forms.
+    /// so these are extension methods that run the ref forms. As with ref, a load that fails leaves
+    /// the caller's table as it was (the data classes that swallow the error return it).
     /// </summary>
     public static class SqlHelperExtensions
     {
@@ -24,8 +25,9 @@ namespace Lorrolio.CRMS.Common
         /// </summary>
         public static void LoadData(this SqlHelper helper, string selectString, out DataTable dataTable)
         {
-            dataTable = null;
-            helper.LoadData(selectString, ref dataTable);
+            DataTable table = null;
+            helper.LoadData(selectString, ref table);
+            dataTable = table;
         }
 
         /// <summary>
@@ -33,8 +35,9 @@ namespace Lorrolio.CRMS.Common
         /// </summary>
         public static void LoadData(this SqlHelper helper, CommandType cmdType, string commandText, out DataTable dataTable, params object[] parameterValues)
         {
-            dataTable = null;
-            helper.LoadData(cmdType, commandText, ref dataTable, parameterValues);
+            DataTable table = null;
+            helper.LoadData(cmdType, commandText, ref table, parameterValues);
+            dataTable = table;
         }
     }
 }
