@@ -212,6 +212,26 @@ public class UserControlBase : UserControl
     }
 
     /// <summary>
+    /// 权限验证 (旧的功能码 Common.Function)，同 PageBase.AuthorizationReview：不可查询该功能时抛出异常
+    /// </summary>
+    public void AuthorizationReview(Function function)
+    {
+        if (!Authorization.Validate(User_ID, function, Operate.Search))
+        {
+            throw new Exception(GetMutillanguage("COMMON_Not_Right_Opertation"));
+        }
+    }
+
+    /// <summary>
+    /// 客户查询对话框选中的客户，同 PageBase.CustomerInfoByKey (客户查询把它放在 Session["CUSTOMER"])
+    /// </summary>
+    protected Lorrolio.CRMS.Entities.CustomerData.CustomerDO CustomerInfoByKey
+    {
+        get { return Session["CUSTOMER"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
+        set { Session["CUSTOMER"] = value; }
+    }
+
+    /// <summary>
     /// 取得资源字串 (Common.Resources.ResourceText)，同 PageBase.GetMessageByKey
     /// </summary>
     protected string GetMessageByKey(string key)

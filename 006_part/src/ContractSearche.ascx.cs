@@ -9,10 +9,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Common.Print;
-using Lorrolio.CRMS.Common.Attribute;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.BLL.MarketingManagement;

@@ -1,9 +1,6 @@
-using Lorrolio.CRMS.BLL.AD;
-using Lorrolio.CRMS.BLL.Admin;
 using Lorrolio.CRMS.BLL.MarketingManagement;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
-using Lorrolio.CRMS.Entities.AD;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
-using Lorrolio.CRMS.BLL.AD;
 using Lorrolio.CRMS.BLL.MarketingManagement;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using System;
 using System.Collections.Generic;
 using System.Data;

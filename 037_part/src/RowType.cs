@@ -78,5 +78,8 @@ public enum RowType
     // The names the sales-chance (030) and follow-up (056) pages use: laid out as FourRow.
     SALE = FourRow,
     FreeByRow = FourRow,
-    OpenTable = FourRow
+    OpenTable = FourRow,
+
+    // The name the quotation view (006) uses: laid out as FourRow.
+    编辑 = FourRow
 }

@@ -146,5 +146,8 @@ namespace Lorrolio.CRMS.Common
         FIND_EMPLOYEE = FPXSJH,
         总经理视图 = 90060,
         销售经理视图 = 90070,
+        // The names the contract and quotation lists (006) use.
+        销售合同 = XSHT,
+        MarketQuotation = BJD,
 	}
 }

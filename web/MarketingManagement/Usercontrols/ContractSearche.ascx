@@ -1,0 +1,47 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="MarketingManagement_Usercontrols_ContractSearche" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<table>
+    <tr>
+        <td>合同编号</td><td><asp:TextBox ID="txt_SC_NO" runat="server" /></td>
+        <td>合同主题</td><td><asp:TextBox ID="txt_SC_CONT_NAME" runat="server" /></td>
+        <td>客户名称</td><td><asp:TextBox ID="txt_CUS_NM_LINE" runat="server" />
+            <asp:ImageButton ID="btn_CustSearche" runat="server" OnClick="btn_CustSearche_Click1" /></td>
+    </tr>
+    <tr>
+        <td>签订人</td><td><asp:TextBox ID="txt_SC_SIGNED_EMP_NAME" runat="server" />
+            <asp:ImageButton ID="imgSelectSigner" runat="server" OnClick="btn_SelectSigner_Click1" /></td>
+        <td>生效日期</td><td><asp:TextBox ID="txt_SC_CONT_EFFE_DT" runat="server" /></td>
+        <td>签订日期</td><td><asp:TextBox ID="txt_SC_SIGNED_DT" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>订单号</td><td><asp:TextBox ID="txt_SC_ORDER_NO" runat="server" />
+            <asp:ImageButton ID="btn_OrderSearche" runat="server" OnClick="btn_OrderSearche_Click" /></td>
+    </tr>
+</table>
+<asp:Button ID="btn_Searche" runat="server" Text="查询" OnClick="btn_Searche_Click" />
+<asp:Button ID="btnClear" runat="server" Text="清除" OnClick="btn_Clear_Click" />
+<asp:Button ID="btn_New" runat="server" Text="新建" OnClick="btn_New_Click" />
+<asp:Button ID="btn_Del" runat="server" Text="删除" OnClick="btn_Del_Click" />
+<input id="btnPrint" type="button" value="打印" runat="server" />
+<asp:GridView ID="gv_Contract" runat="server" AutoGenerateColumns="false" AllowPaging="true"
+    OnRowDataBound="gv_Contract_RowDataBound" OnRowCommand="gv_Contract_RowCommand">
+    <PagerSettings Visible="false" />
+    <Columns>
+        <asp:TemplateField>
+            <HeaderTemplate><asp:CheckBox ID="cbAlterItemAll" runat="server" /></HeaderTemplate>
+            <ItemTemplate><asp:CheckBox ID="cbAlterItem" runat="server" /></ItemTemplate>
+        </asp:TemplateField>
+        <asp:TemplateField>
+            <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="eEdit" /></ItemTemplate>
+        </asp:TemplateField>
+        <asp:HyperLinkField HeaderText="合同编号" DataTextField="SC_NO" />
+        <asp:BoundField HeaderText="合同主题" DataField="SC_CONT_NAME" />
+        <asp:BoundField HeaderText="客户名称" DataField="CUS_NM_LINE" />
+        <asp:BoundField HeaderText="签订人" DataField="emp_name" />
+        <asp:BoundField HeaderText="签订日期" DataField="SC_SIGNED_DT" DataFormatString="{0:d}" />
+        <asp:BoundField HeaderText="生效日期" DataField="SC_CONT_EFFE_DT" DataFormatString="{0:d}" />
+        <asp:BoundField HeaderText="订单号" DataField="SC_ORDER_NO" />
+        <asp:BoundField DataField="ScContStatusCdDescription" />
+    </Columns>
+</asp:GridView>
+<cc1:AspNetPager ID="pagerNav" runat="server" ShowCustomInfo="true" OnPageChanged="pagerNav_PageChanged" />
