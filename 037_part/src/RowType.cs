@@ -79,6 +79,9 @@ public enum RowType
     SALE = FourRow,
     FreeByRow = FourRow,
     OpenTable = FourRow,
+    // The names the customer-demand pages (036) use: the four-row layout, as any other value.
+    AfterUpdate = FourRow,
+    eNoRow = FourRow,
 
     // The name the quotation view (006) uses: laid out as FourRow.
     编辑 = FourRow

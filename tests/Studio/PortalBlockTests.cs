@@ -9,8 +9,8 @@ namespace Lorrolio.CRMS.Tests.Studio
     /// <summary>
     /// 015's portal blocks, shown through 009's content viewer (Studio/ShowContent.aspx?ShowPnl=...):
     /// the latest bulletins, the plans or tasks and the calendar of the logged-in employee (admin is
-    /// employee 1). No screen in the build enters bulletins, tasks or calendar entries, so the tests
-    /// write them.
+    /// employee 1). Bulletins, plans or tasks and calendar entries are entered through the add
+    /// dialogs of 039, 060 and 024.
     /// </summary>
     [Collection("site")]
     public class PortalBlockTests
@@ -36,11 +36,12 @@ namespace Lorrolio.CRMS.Tests.Studio
         [Fact]
         public void Bulletin_ShowsThePublishedBulletinsWithTitlesCut()
         {
-            Exec("DELETE FROM MY_AFFICHE WHERE MA_KEY LIKE N'PBT%'");
-            foreach (var a in new[] { Tuple.Create("PBT1", "Opening hours at the holidays", 1), Tuple.Create("PBT2", "Price list", 1), Tuple.Create("PBT3", "Draft notice", 0) })
-                Exec("INSERT INTO MY_AFFICHE (MA_KEY, MA_TITLE, MA_TYPE_CD, MA_STATUS_CD, MA_EFF_DT, MA_ISSUE_DT, MA_CREATE_BY, MA_LST_MAINT_DT) VALUES (@k, @t, 0, @s, @e, @i, N'1', @i)",
-                    new SqlParameter("@k", a.Item1), new SqlParameter("@t", a.Item2), new SqlParameter("@s", a.Item3),
-                    new SqlParameter("@e", DateTime.Today.AddDays(30)), new SqlParameter("@i", DateTime.Today));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                BulletinTests.Add(client, "Opening hours at the holidays", true, "", "");
+                BulletinTests.Add(client, "Price list", true, "", "");
+                BulletinTests.Add(client, "Draft notice", false, "", "");
+            }
 
             string html = Show("Bulletin.ascx");
             Assert.Contains(">Opening hours a...</span>", html);
@@ -52,10 +53,11 @@ namespace Lorrolio.CRMS.Tests.Studio
         public void PlanOrTask_ShowsTheEmployeesFiveLatestPlansOrTasks()
         {
             Exec("DELETE FROM MY_TASK WHERE MT_TITLE LIKE N'PTT%'");
-            for (int i = 1; i <= 6; i++)
-                Exec("INSERT INTO MY_TASK (MT_KEY, MT_TITLE, MT_EMP_NO, MT_BEGIN_DT) VALUES ((SELECT ISNULL(MAX(MT_KEY), 0) + 1 FROM MY_TASK), @t, @e, @d)",
-                    new SqlParameter("@t", "PTT" + i), new SqlParameter("@e", "1"), new SqlParameter("@d", new DateTime(2030, 1, i)));
-            Exec("INSERT INTO MY_TASK (MT_KEY, MT_TITLE, MT_EMP_NO, MT_BEGIN_DT) VALUES ((SELECT ISNULL(MAX(MT_KEY), 0) + 1 FROM MY_TASK), N'PTT others', N'2', '2030-02-01')");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                for (int i = 1; i <= 6; i++)
+                    PlanOrTaskTests.Add(client, "PTT" + i, "2040-01-0" + i, "0", false);
+            // another employee's task: admin cannot enter it
+            Exec("INSERT INTO MY_TASK (MT_KEY, MT_TITLE, MT_EMP_NO, MT_BEGIN_DT) VALUES ((SELECT ISNULL(MAX(MT_KEY), 0) + 1 FROM MY_TASK), N'PTT others', N'2', '2040-02-01')");
 
             string html = Show("PlanOrTask.ascx");
             Assert.Equal(new[] { "PTT6", "PTT5", "PTT4", "PTT3", "PTT2" }, Titles(html, "PTT"));
@@ -66,9 +68,12 @@ namespace Lorrolio.CRMS.Tests.Studio
         {
             DateTime month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
             Exec("DELETE FROM MY_CALENDAR WHERE MC_TITLE LIKE N'CBT%'");
-            foreach (var c in new[] { Tuple.Create("1", 10), Tuple.Create("1", 20), Tuple.Create("2", 15) })
-                Exec("INSERT INTO MY_CALENDAR (MC_KEY, MC_EMP_NO, MC_DT, MC_TITLE, MC_LST_MAINT_DT) VALUES ((SELECT ISNULL(MAX(MC_KEY), 0) + 1 FROM MY_CALENDAR), @e, @d, N'CBT', GETDATE())",
-                    new SqlParameter("@e", c.Item1), new SqlParameter("@d", month.AddDays(c.Item2 - 1).AddHours(9)));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                foreach (int day in new[] { 10, 20 })
+                    CalendarTests.Add(client, month.Year, month.Month, day, "09", "CBT", "");
+            // another employee's appointment: admin cannot enter it
+            Exec("INSERT INTO MY_CALENDAR (MC_KEY, MC_EMP_NO, MC_DT, MC_TITLE, MC_LST_MAINT_DT) VALUES ((SELECT ISNULL(MAX(MC_KEY), 0) + 1 FROM MY_CALENDAR), N'2', @d, N'CBT', GETDATE())",
+                new SqlParameter("@d", month.AddDays(14).AddHours(9)));
 
             string html = Show("Calendar.ascx");
             string link = "<a href=./Studio/MyCalendar/CalendarList.aspx?year=" + month.Year + "&month=" + month.Month + "&day=";

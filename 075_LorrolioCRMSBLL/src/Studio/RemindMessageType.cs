@@ -1,7 +1,7 @@
 namespace Lorrolio.CRMS.BLL.Studio
 {
     /// <summary>
-    /// Members have no explicit values, so they number 0 to 6 in declaration order; inserting or
+    /// Members have no explicit values, so they number 0 to 7 in declaration order; inserting or
     /// reordering changes any stored number.
     /// </summary>
     public enum RemindMessageType
@@ -34,6 +34,10 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// 循环告警
         /// </summary>
         CircleAlertMessage,
+        /// <summary>
+        /// 客户需求待解决
+        /// </summary>
+        NeedForDeal,
         // The name 017's NewComplain uses for the reminder to the employee a complaint is handed to.
         CustomerService = ServiceProcess
          

@@ -126,6 +126,18 @@ namespace Lorrolio.CRMS.Common
         // The names the sales-cost pages (035) use: the function whose report SalesCostDA saves.
         SCS = FUNC_SALE_COST,
         MONEYCOST_ADDORDER = FUNC_SALE_COST,
+        // The names the older customer screens (051) give the customer functions.
+        CUSTOMER_SEARCH = KHZL,
+        CUSTOMER_ALL_SEARCH = CKQBZl,
+        CUSTOMER_QUERY_ONLY_RIGHT = CKQBZl,
+        CUST_NEW = XJKH,
+        UNITE_CUSTOMER = KHHB,
+        CUSTOMER = FPKHZY,
+        // The name 059's new-customer page (which hosts 051's CreateCustomer) gives the function.
+        Owner = XJKH,
+        // The names 059's pages that host 051's assignment controls give the assignment functions.
+        AssignCustomer = FPKHZY,
+        AssignCustAndSuppl = ZYFP,
         // The names the studio screens (015, 041) use: the portal's bulletin, care and reminders,
         // plans or tasks and calendar blocks, and the reminder list.
         TDD0010601 = GG,
@@ -149,5 +161,32 @@ namespace Lorrolio.CRMS.Common
         // The names the contract and quotation lists (006) use.
         销售合同 = XSHT,
         MarketQuotation = BJD,
+        // The names 058's settings user controls give the system dictionary and the reminders.
+        XT_SYSD_YCZDWH = XTZD,
+        // The name the system dictionary page (034's SystemDescrption, the host of 058's control) uses.
+        Dictionary = XTZD,
+        YC_DEMO_020 = TX,
+        // The names the studio's calendar, bulletin and plan-or-task screens (024, 039, 060) use.
+        MYSTUDIO_PERSONAL_SCHEDULE = RCBW,
+        STUDIO_AFFICHE = GG,
+        Bulletin = GG,
+        STUD_MY_PLAN = RWGL,
+        PlanOrTask = RWGL,
+        // The names the customer-demand screens (036) use: the demand itself, and the order,
+        // quotation and contract they may open.
+        CUSTOMER_DEMAND_QUERY = KHXQ,
+        F30040 = KHXQ,
+        F50020 = BJD,
+        F50030 = XSHT,
+        F50040 = DD,
+        // The names the promotion screens (011) use: the product promotion, and the sales chance
+        // and track a customer's cross-sell may open.
+        PRODUCT_PROMOTION_SEARCH = CPTG,
+        Saleschance_Management = XSJH,
+        Track_Management = GZJC,
+        // The names the service process and visit screens (050) use.
+        ServiceProcessManage = FWCL,
+        ServiceViewAll = FPFWCL,
+        CusVisit = KHHF,
 	}
 }

@@ -39,6 +39,12 @@ namespace Lorrolio.CRMS.Common
         NEW=Create,
         EDIT=Update,
         Show=Read,
+        // The names the older customer screens (051) use.
+        BROWSE=Read,
+        SELECT=Search,
+        ACCESS=Execute,
+        OPERATE=Execute,
+        EMPLOYEE_ASSIGN=Execute,
         // The name the studio screens (015, 041) use for viewing (and View).
         view=Read,
         // The names 017's complaint screens and 028's detail controls use (and View).
@@ -49,6 +55,20 @@ namespace Lorrolio.CRMS.Common
         新增=Create,
         修改=Update,
         删除=Delete,
-        显示=Read
+        显示=Read,
+        // The names 058's settings user controls use.
+        CREATE=Create,
+        VIEW=Read,
+        LIST=Search,
+        // The names the studio's calendar, bulletin and plan-or-task screens (024, 039, 060) use (and SELECT, VIEW).
+        ENQUIRY=Search,
+        APPEND=Create,
+        INSERT=Create,
+        // The bulletin list (039) asks this right before it lists.
+        TransferToCenter=Search,
+        // The name the customer-demand view (036) uses.
+        QUERY=Search,
+        // The name the service process list (050) uses.
+        Browse=Read
 	}
 }
