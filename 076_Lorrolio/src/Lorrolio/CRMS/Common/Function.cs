@@ -158,6 +158,9 @@ namespace Lorrolio.CRMS.Common
         FIND_EMPLOYEE = FPXSJH,
         总经理视图 = 90060,
         销售经理视图 = 90070,
+        // The names the contract and quotation lists (006) use.
+        销售合同 = XSHT,
+        MarketQuotation = BJD,
         // The names 058's settings user controls give the system dictionary and the reminders.
         XT_SYSD_YCZDWH = XTZD,
         // The name the system dictionary page (034's SystemDescrption, the host of 058's control) uses.
