@@ -2,7 +2,6 @@ using Lorrolio.CRMS.BLL.FlowAudit;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.Common.Menu;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.FlowAudit;
 using Lorrolio.CRMS.Entities.SystemSetting;

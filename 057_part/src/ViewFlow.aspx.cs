@@ -32,8 +32,7 @@ public class FlowAudit_ViewFlow : PageBase
     }
     private void BindGrid(int pageIndex)
     {
-
-
+        BaseBindGrid(pageIndex, null, null);
     }
 
     private void BaseBindGrid(int PageIndex, string field, string order)

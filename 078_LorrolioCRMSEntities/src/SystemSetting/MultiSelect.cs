@@ -20,5 +20,15 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
             set { _ms_select_key = value; }
             get { return _ms_select_key; }
         }
+
+        private string _ms_select_nm;
+        /// <summary>
+        /// 选中对象的名称
+        /// </summary>
+        public string MS_SELECT_NM
+        {
+            set { _ms_select_nm = value; }
+            get { return _ms_select_nm; }
+        }
     }
 }

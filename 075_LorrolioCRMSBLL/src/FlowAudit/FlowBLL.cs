@@ -1,0 +1,49 @@
+using System.Data;
+using Lorrolio.CRMS.DAOFactory.FlowAudit;
+using Lorrolio.CRMS.Entities.FlowAudit;
+
+namespace Lorrolio.CRMS.BLL.FlowAudit
+{
+    /// <summary>
+    /// 审批流程
+    /// </summary>
+    public class FlowBLL
+    {
+        private FlowDA dal = new FlowDA();
+
+        public bool Exists(string name, int type)
+        {
+            return dal.Exists(name, type);
+        }
+
+        public bool IsInUse(int flowKey)
+        {
+            return dal.IsInUse(flowKey);
+        }
+
+        public void Add(FLOW flow)
+        {
+            dal.Add(flow);
+        }
+
+        public void Update(FLOW flow)
+        {
+            dal.Update(flow);
+        }
+
+        public FLOW GetModel(int flowKey)
+        {
+            return dal.GetModel(flowKey);
+        }
+
+        public FLOW_PHASE GetPhaseModel(string phaseKey)
+        {
+            return dal.GetPhaseModel(Lorrolio.CRMS.Common.Method.FixToInt(phaseKey));
+        }
+
+        public DataTable GetList(int pageSize, int pageIndex, string strWhere, string field, string order, out int rowsCount)
+        {
+            return dal.GetList(pageSize, pageIndex, strWhere, field, order, out rowsCount);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+-- 审批流程 (FlowBLL)
+CREATE TABLE FLOW (
+    FLOW_KEY int IDENTITY(1,1) PRIMARY KEY,
+    FLOW_NAME nvarchar(100) NOT NULL,
+    FLOW_TYP_CD int NOT NULL,
+    FLOW_IS_VALID bit NOT NULL DEFAULT 1,
+    FLOW_REMARK nvarchar(500) NULL,
+    FLOW_CREATE_BY nvarchar(50) NULL,
+    FLOW_CREATE_DT datetime NULL,
+    FLOW_UPDATE_BY nvarchar(50) NULL,
+    FLOW_UPDATE_DT datetime NULL
+)

@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="FlowAudit_FlowInfo" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>流程详情</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="topEditDiv" runat="server"><asp:HyperLink ID="btnEdit" runat="server">编辑</asp:HyperLink></div>
+        <table>
+            <tr>
+                <td>流程标题</td><td><asp:TextBox ID="txtName" runat="server"></asp:TextBox></td>
+                <td>流程类别</td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td>
+            </tr>
+            <tr>
+                <td>有效</td><td><asp:CheckBox ID="chkIsValid" runat="server" Checked="true" /></td>
+                <td>备注</td><td><asp:TextBox ID="txtRemark" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+            </tr>
+        </table>
+        <table>
+            <tr>
+                <td rowspan="4"><asp:ListBox ID="listboxNode" runat="server" DataTextField="FP_NM" DataValueField="FP_KEY" AutoPostBack="true" OnSelectedIndexChanged="listboxNode_SelectedIndexChanged"></asp:ListBox></td>
+                <td>审批节点</td><td><asp:TextBox ID="txtNodeName" runat="server"></asp:TextBox><asp:Label ID="lblExistName" runat="server"></asp:Label></td>
+            </tr>
+            <tr>
+                <td>审批人</td>
+                <td><asp:TextBox ID="txtAuditor" runat="server" ReadOnly="true"></asp:TextBox>
+                    <asp:Button ID="btnSearchEmp" runat="server" Text="..." OnClick="btnSearchEmp_Click" /></td>
+            </tr>
+            <tr>
+                <td>审批方式</td><td><asp:RadioButtonList ID="radAuditType" runat="server" RepeatDirection="Horizontal"></asp:RadioButtonList></td>
+            </tr>
+            <tr>
+                <td colspan="2">
+                    <input type="hidden" id="txtNodeKey" runat="server" /><input type="hidden" id="hfStatus" runat="server" />
+                    <asp:Button ID="btnNodeAdd" runat="server" Text="添加" OnClick="btnNodeAdd_Click" />
+                    <asp:Button ID="btnNodeUpdate" runat="server" Text="修改" OnClick="btnNodeUpdate_Click" />
+                    <asp:Button ID="btnNodeDelete" runat="server" Text="删除" OnClick="btnNodeDelete_OnClick" />
+                    <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+                </td>
+            </tr>
+        </table>
+        <asp:Label ID="lblMsg" runat="server"></asp:Label>
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnClose" runat="server" Text="关闭" OnClick="btnClose_Click" />
+    </form>
+</body>
+</html>
