@@ -13,8 +13,6 @@ using Lorrolio.CRMS.DAOFactory.FlowAudit;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.DAOFactory.Sales;
-using Lorrolio.CRMS.DAOFactory.Fee;
 
 public class FlowAudit_MyAuditting : PageBase
 {

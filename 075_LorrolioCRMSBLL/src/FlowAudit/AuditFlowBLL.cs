@@ -1,0 +1,23 @@
+using System.Data;
+using Lorrolio.CRMS.DAOFactory.FlowAudit;
+
+namespace Lorrolio.CRMS.BLL.FlowAudit
+{
+    /// <summary>
+    /// 审批流转 (待审、审批记录)
+    /// </summary>
+    public class AuditFlowBLL
+    {
+        private AuditDA dal = new AuditDA();
+
+        public DataTable GetMyAudittingList(string strWhere, int pageSize, int pageIndex, string field, string order, out int rowsCount)
+        {
+            return dal.GetMyAudittingList(strWhere, pageSize, pageIndex, field, order, out rowsCount);
+        }
+
+        public DataTable GetAuditRecords(int auId, string relKey, int relType)
+        {
+            return dal.GetAuditRecords(auId, relKey, relType);
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Data;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities;
+using static Lorrolio.CRMS.Common.SqlHelperExtensions;
+
+namespace Lorrolio.CRMS.DAOFactory.FlowAudit
+{
+    /// <summary>
+    /// 数据访问类 AUDIT、AUDIT_DETAIL (审批单及各审批人的审批)
+    /// </summary>
+    public class AuditDA
+    {
+        private static SqlHelper database = SqlHelper.GetInstance();
+
+        /// <summary>
+        /// 待我审批的单据 (我在当前节点上尚未审批)；strWhere 以 " and ..." 用 T2 (审批单与审批)、T3 (提单人) 接在条件后
+        /// </summary>
+        public DataTable GetMyAudittingList(string strWhere, int pageSize, int pageIndex, string field, string order, out int rowsCount)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT T2.*, T3.EMP_NAME, S.CDE_CODE_DESCR AS AU_STAT_NM, TY.CDE_CODE_DESCR AS AU_REL_TYP_NM FROM
+ (SELECT A.*, D.AD_KEY, D.AD_EMP_NO, D.AD_STAT_CD, F.FLOW_TYP_CD, P.FP_NM FROM AUDIT A
+  INNER JOIN AUDIT_DETAIL D ON D.AD_AU_KEY = A.AU_KEY AND D.AD_FP_KEY = A.AU_FP_KEY AND D.AD_STAT_CD = 0
+  INNER JOIN FLOW F ON F.FLOW_KEY = A.AU_FLOW_KEY INNER JOIN FLOW_PHASE P ON P.FP_KEY = A.AU_FP_KEY) T2
+ LEFT JOIN EMPLOYEE T3 ON T3.EMP_EMP_NO = T2.AU_CREATE_BY
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'FlowAudit_Audit_CD' AND S.CDE_CODE = CAST(T2.AU_STAT_CD AS nvarchar(10))
+ LEFT JOIN CODE_DESCR TY ON TY.CDE_INT_TYP_CD = N'FlowAudit_TYP_CD' AND TY.CDE_CODE = CAST(T2.AU_REL_TYP_CD AS nvarchar(10))
+ WHERE 1 = 1 " + strWhere + " ORDER BY " + field + " " + order, out dt);
+            return Page(dt, pageSize, pageIndex, out rowsCount);
+        }
+
+        private static DataTable Page(DataTable dt, int pageSize, int pageIndex, out int rowsCount)
+        {
+            rowsCount = dt.Rows.Count;
+            DataTable page = dt.Clone();
+            int start = Math.Max(pageIndex - 1, 0) * pageSize;
+            for (int i = start; i < dt.Rows.Count && i < start + pageSize; i++)
+            {
+                page.ImportRow(dt.Rows[i]);
+            }
+            return page;
+        }
+
+        /// <summary>
+        /// 一张单据的审批记录 (auId 为 0 时取该单据最近的审批单)；单据没有审批单时为 null
+        /// </summary>
+        public DataTable GetAuditRecords(int auId, string relKey, int relType)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT TOP 1 AU_KEY FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP AND (@AU = 0 OR AU_KEY = @AU)
+ ORDER BY AU_KEY DESC", out dt, Param("@NO", relKey), Param("@TYP", relType), Param("@AU", auId));
+            if (dt == null || dt.Rows.Count == 0) return null;
+            database.LoadData(CommandType.Text, @"SELECT D.AD_KEY, P.FP_NM, E.EMP_NAME, S.CDE_CODE_DESCR AS AD_STAT_NM, D.AD_REMARK, D.AD_AUDIT_DT
+ FROM AUDIT_DETAIL D INNER JOIN FLOW_PHASE P ON P.FP_KEY = D.AD_FP_KEY LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = D.AD_EMP_NO
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'FlowAudit_Audit_CD' AND S.CDE_CODE = CAST(D.AD_STAT_CD AS nvarchar(10))
+ WHERE D.AD_AU_KEY = @AU AND D.AD_STAT_CD <> 0 ORDER BY D.AD_AUDIT_DT", out dt, Param("@AU", Convert.ToInt32(dt.Rows[0][0])));
+            return dt;
+        }
+
+        /// <summary>
+        /// 一次审批的附件 (ATTACHMENT，AT_TYPE 为 Other，AT_RELATION_KEY 为 AD_KEY)
+        /// </summary>
+        public DataTable GetAuditAttachment(int adKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT AT_FILE_NAME, AT_FILE_URL FROM ATTACHMENT WHERE AT_TYPE = @TYPE AND AT_RELATION_KEY = @KEY",
+                out dt, Param("@TYPE", (int)ConstantEnum.AttachMementType.Other), Param("@KEY", adKey.ToString()));
+            return dt;
+        }
+    }
+}
