@@ -484,6 +484,11 @@ public class PageBase : System.Web.UI.Page
         DisplayClientConfirm(message, ctrl);
     }
 
+    public void DisplayClientConfirmByKey(string key, WebControl ctrl)
+    {
+        DisplayClientConfirm(GetMessageByKey(key), ctrl);
+    }
+
     /// <summary>
     /// 获取文件的绝对路径
     /// </summary>

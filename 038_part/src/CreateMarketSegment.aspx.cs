@@ -9,10 +9,9 @@ using System.Xml.Linq;
 using System.Text;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using Lorrolio.CRMS.BLL.MarketAnalysis.CustomerGroup;
 using Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression;
-using Lorrolio.CRMS.Entities.CommonData;
 using Lorrolio.CRMS.Entities.CustomerGroupData;
 
 /// <summary>

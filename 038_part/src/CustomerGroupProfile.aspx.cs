@@ -12,7 +12,7 @@ using Lorrolio.CRMS.Entities.CustomerGroupData;
 using Lorrolio.CRMS.BLL.MarketAnalysis.CustomerGroup;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using ValraLix;
 using Lorrolio.CRMS.BLL;
 
@@ -51,7 +51,7 @@ public partial class CustomerGroupProfile : PageBase
     {
         try
         {
-            curCustGroup = bal.GetCustomerGroupbyKey((object)Request["custgroupkey"]);
+            curCustGroup = bal.GetCustomerGroupbyKey(Request["custgroupkey"]);
             ShowModalDialog2(this.btnViewReSearch, "编辑调查问卷", "MarketAnalysis/ReSearchAssign.aspx?groupkey=" + Request["custgroupkey"].ToString(), 500, 450, true);
             radlCustType.Items[(int)curCustGroup.CgCustTyp].Selected = true;
             txtCustGrpDesc.Text = curCustGroup.CgGrpDesc;
@@ -64,7 +64,7 @@ public partial class CustomerGroupProfile : PageBase
             EdInfo.CreateDate = "CG_CREATE_DT";
             EdInfo.EditBy = "CG_LAST_MAINT_BY";
             EdInfo.EditDate = "CG_LAST_MAINT_DT";
-            EdInfo.RowType = Lorrolio.CRMS.Common.RowType.BasicInfo;
+            EdInfo.RowType = RowType.BasicInfo;
             EdInfo.LabelStyle = "";
 
         }
@@ -130,7 +130,7 @@ public partial class CustomerGroupProfile : PageBase
     {
         try
         {
-            dtCustData = bal.GetCustbyCustomerGroupKey((object)Request["custgroupkey"]);
+            dtCustData = bal.GetCustbyCustomerGroupKey(Request["custgroupkey"]);
             gvCustList.DataSource = dtCustData;
             gvCustList.DataBind();
             this.ViewState["DataSource"] = dtCustData;
@@ -173,7 +173,7 @@ public partial class CustomerGroupProfile : PageBase
     }
     protected void btnCount_Click(object sender, EventArgs e)
     {
-        string storedSql = bal.GetCustomerGroupbyKey((object)Request["custgroupkey"]).CgSql;
+        string storedSql = bal.GetCustomerGroupbyKey(Request["custgroupkey"]).CgSql;
         if (storedSql == null || storedSql.Trim() == string.Empty)
         {
             DisplayClientMessage(Resource.GetString("CUST_ERR_CONSTRUCT_EXPRESSION"));

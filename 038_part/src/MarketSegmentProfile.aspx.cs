@@ -13,7 +13,7 @@ using Lorrolio.CRMS.BLL.MarketAnalysis.CustomerGroup;
 using Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup;
 using Lorrolio.CRMS.Common;
 using ValraLix;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 
 /// <summary>
 /// 功能描述：市场细分片段查看页面的逻辑代码； 
@@ -364,11 +364,11 @@ public partial class MarketSegmentProfile : PageBase
     /// <summary>
     /// ApplicationInstance 属性。
     /// </summary>
-    protected new global::ASP.global_asax ApplicationInstance
+    protected new global::ASP.Global ApplicationInstance
     {
         get
         {
-            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((global::ASP.Global)(this.Context.ApplicationInstance));
         }
     }
 

@@ -10,7 +10,7 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.BLL.MarketAnalysis.CustomerGroup;
 using Lorrolio.CRMS.Common;
 using ValraLix;
-using Lorrolio.CRMS.Common.Resources.ResourceManager;
+using static Lorrolio.CRMS.Common.Resources.ResourceManager;
 using System.Text;
 
 public partial class ShowCustomerGroup : PageBase

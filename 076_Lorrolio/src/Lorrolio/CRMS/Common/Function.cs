@@ -169,5 +169,8 @@ namespace Lorrolio.CRMS.Common
         Bulletin = GG,
         STUD_MY_PLAN = RWGL,
         PlanOrTask = RWGL,
+        // The names the customer-group and market-segment screens (038) use.
+        CUSTOMER_GROUP_SEARCH = KHQ,
+        ShowCustGroup = SCFG,
 	}
 }

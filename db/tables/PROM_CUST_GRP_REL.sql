@@ -1,0 +1,12 @@
+-- The customer groups a promotion addresses (entity PromCustGrpRelData); CustomerGroupDA reads
+-- it to keep a group in use from being deleted.
+CREATE TABLE PROM_CUST_GRP_REL (
+    PCGR_PROM_ID int NOT NULL,
+    PCGR_GRP_KEY int NOT NULL,
+    PCGR_TEST_FLG nvarchar(1) NULL,
+    PCGR_STATUS_FLG nvarchar(1) NULL,
+    PCGR_TEST_PCT int NULL,
+    PCGR_TEST_SDT datetime NULL,
+    PCGR_TEST_EDT datetime NULL,
+    PCGR_DESELECT nvarchar(1) NULL
+)

@@ -1,0 +1,57 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CreateMarketSegment" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:Menu ID="menuNav" runat="server" Orientation="Horizontal" OnMenuItemClick="menuNav_MenuItemClick">
+            <Items>
+                <asp:MenuItem Text="逻辑表达式" Value="0"></asp:MenuItem>
+                <asp:MenuItem Text="保存" Value="1"></asp:MenuItem>
+                <asp:MenuItem Text="客户" Value="2"></asp:MenuItem>
+            </Items>
+        </asp:Menu>
+        <asp:MultiView ID="mvMain" runat="server">
+            <asp:View ID="vExpression" runat="server">
+        <asp:ListBox ID="lstExpression" runat="server" AutoPostBack="True" OnSelectedIndexChanged="lstExpression_SelectedIndexChanged"></asp:ListBox>
+        <asp:Button ID="btnAddExpression" runat="server" Text="新增" OnClick="btnAddExpression_Click" />
+        <asp:Button ID="btnUpdateExpression" runat="server" Text="修改" OnClick="btnUpdateExpression_Click" />
+        <asp:Button ID="btnRemoveExpression" runat="server" Text="删除" OnClick="btnRemoveExpression_Click" />
+        <asp:Button ID="btnLogicAnd" runat="server" Text="并且" OnClick="btnLogicAnd_Click" />
+        <asp:Button ID="btnLogicOr" runat="server" Text="或者" OnClick="btnLogicOr_Click" />
+        <asp:TextBox ID="txtSQL" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
+            </asp:View>
+            <asp:View ID="vSave" runat="server">
+        <asp:TextBox ID="txtCustGrpDesc" runat="server"></asp:TextBox>
+        <asp:Button ID="btnCount" runat="server" Text="计数" OnClick="btnCount_Click" />
+        <asp:Button ID="btnExcute" runat="server" Text="保存" OnClick="btnExcute_Click" />
+            </asp:View>
+            <asp:View ID="vCust" runat="server">
+        <asp:Label ID="lblCount" runat="server"></asp:Label>
+        <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="10" PagerSettings-Visible="False"
+            OnRowDataBound="gvCustList_RowDataBound" OnPageIndexChanging="gvCustList_PageIndexChanging">
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:Label ID="lblCustKey" runat="server" Text='<%# Eval("CUST_KEY") %>'></asp:Label></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>'></asp:LinkButton></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:Label ID="lblCustType" runat="server" Text='<%# Eval("CUS_TYP_CD").ToString() == "1" ? "个人" : Eval("CUS_TYP_CD").ToString() == "2" ? "非个人" : "" %>'></asp:Label></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" /></ItemTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerItem" runat="server" OnPageChanged="pagerItem_PageChanged"></cc1:AspNetPager>
+            </asp:View>
+        </asp:MultiView>
+    </form>
+</body>
+</html>

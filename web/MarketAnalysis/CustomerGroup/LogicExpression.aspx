@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="LogicExpression" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:DropDownList ID="ddlCategory" runat="server" AutoPostBack="True" OnSelectedIndexChanged="ddlCategory_SelectedIndexChanged"></asp:DropDownList>
+        <asp:DropDownList ID="ddlField" runat="server" AutoPostBack="True" OnSelectedIndexChanged="ddlField_SelectedIndexChanged"></asp:DropDownList>
+        <asp:DropDownList ID="ddlOperator" runat="server" OnSelectedIndexChanged="ddlOperator_SelectedIndexChanged"></asp:DropDownList>
+        <asp:TextBox ID="txtValue" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtDate" runat="server"></asp:TextBox>
+        <asp:DropDownList ID="ddlValue" runat="server" AutoPostBack="True" OnSelectedIndexChanged="ddlValue_SelectedIndexChanged"></asp:DropDownList>
+        <asp:RadioButtonList ID="radlValue" runat="server" RepeatDirection="Horizontal">
+            <asp:ListItem Value="1" Selected="True">是</asp:ListItem>
+            <asp:ListItem Value="0">否</asp:ListItem>
+        </asp:RadioButtonList>
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:ListBox ID="lstExpression" runat="server"></asp:ListBox>
+        <asp:Button ID="btnRemove" runat="server" Text="删除" OnClick="btnRemove_Click" />
+        <asp:Button ID="btnAnd" runat="server" Text="并且" OnClick="btnAnd_Click" />
+        <asp:Button ID="btnOr" runat="server" Text="或者" OnClick="btnOr_Click" />
+        <asp:Button ID="btnClose" runat="server" Text="关闭" OnClick="btnClose_Click" />
+    </form>
+</body>
+</html>

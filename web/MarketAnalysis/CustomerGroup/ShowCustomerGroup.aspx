@@ -1,0 +1,47 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ShowCustomerGroup" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txtCustGroupName" runat="server"></asp:TextBox>
+        <asp:DropDownList ID="ddlConds" runat="server"></asp:DropDownList>
+        <asp:TextBox ID="txtBeginTime" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtEndTime" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox>
+        <asp:HiddenField ID="hfCreateBy" runat="server" />
+        <asp:ImageButton ID="ibtnSearch" runat="server" OnClick="ibtnSearch_Click" />
+        <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
+        <asp:Button ID="btnCreateCustGroup" runat="server" Text="新建客户群" OnClick="btnCreateCustGroup_Click" />
+        <asp:Button ID="btnDeleteCustGroup" runat="server" Text="删除" OnClick="btnDeleteCustGroup_Click" />
+        <asp:GridView ID="gvCustGroupList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="10" AllowSorting="True"
+            PagerSettings-Visible="False" OnRowDataBound="gvCustGroupList_RowDataBound" OnPageIndexChanging="gvCustGroupList_PageIndexChanging" OnSorting="gvCustGroupList_Sorting">
+            <Columns>
+                <asp:TemplateField>
+                    <HeaderTemplate><asp:CheckBox ID="chkHeader" runat="server" /></HeaderTemplate>
+                    <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:Label ID="lblKey" runat="server" Text='<%# Eval("CG_CUST_GRP_KEY") %>'></asp:Label></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField SortExpression="CG_GRP_DESC">
+                    <ItemTemplate><asp:Label ID="lblGrpDesc" runat="server" Text='<%# Eval("CG_GRP_DESC") %>'></asp:Label></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="CG_CUST_GRP_CNT" SortExpression="CG_CUST_GRP_CNT" />
+                <asp:BoundField DataField="CG_CREATE_DT" SortExpression="CG_CREATE_DT" />
+                <asp:BoundField DataField="CREATEBY" SortExpression="CREATEBY" />
+                <asp:BoundField DataField="CG_LAST_MAINT_DT" SortExpression="CG_LAST_MAINT_DT" />
+                <asp:BoundField DataField="LASTMAINBY" SortExpression="LASTMAINBY" />
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerCustGroup" runat="server" OnPageChanged="pagerCustGroup_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>
