@@ -75,7 +75,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
             dt.Columns.Add("CG_CREATE_DT", typeof(DateTime));
             dt.Columns.Add("CG_CREATE_BY", typeof(string));
             dt.Columns.Add("CG_LAST_MAINT_DT", typeof(DateTime));
-            dt.Columns.Add("CG_LAST_MAIN_BY", typeof(string));
+            dt.Columns.Add("CG_LAST_MAINT_BY", typeof(string));
 
             for (int i = 0; i < this.List.Count; i++)
             {
