@@ -49,8 +49,9 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         }
 
         [Fact]
-        public void GroupOfTheCustomersMeetingTheCondition_IsListed_Renamed_Thinned_AndPicked()
+        public void GroupOfTheCustomersMeetingTheCondition_IsListed_Renamed_Thinned_Picked_AndDeleted()
         {
+            string key;
             string tag = "群" + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
@@ -65,7 +66,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.Equal("找到2条记录!", Alert(client.Html));
                 client.Post(new Dictionary<string, string> { { "txtCustGrpDesc", tag }, { "btnExcute", "保存" } });
                 Assert.Equal("创建客户群成功!", Alert(client.Html));
-                string key = GroupKey(tag);
+                key = GroupKey(tag);
 
                 client.Get("MarketAnalysis/CustomerGroup/ShowCustomerGroup.aspx");
                 client.Post(new Dictionary<string, string> { { "txtCustGroupName", tag }, { "btnQuery", "查询" } });
@@ -88,7 +89,14 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.Contains(">" + tag + "新</td><td>1</td>", client.Html);
                 client.Post(new Dictionary<string, string> { { "gvCustGroupList$ctl02$chkSelect", "on" }, { "btnOk", "确定" } });
                 Assert.Contains("window.close()", client.Html);
+
+                client.Get("MarketAnalysis/CustomerGroup/ShowCustomerGroup.aspx");
+                client.Post(new Dictionary<string, string> { { "txtCustGroupName", tag }, { "btnQuery", "查询" } });
+                client.Post(new Dictionary<string, string> { { "gvCustGroupList$ctl02$chkSelect", "on" }, { "btnDeleteCustGroup", "删除" } });
+                Assert.Equal("客户群(" + tag + "新)删除成功!", Alert(client.Html));
+                Assert.DoesNotContain(tag, Regex.Match(client.Html, "<table[^>]*id=\"gvCustGroupList\".*?</table>", RegexOptions.Singleline).Value);
             }
+            Assert.Equal(0, Convert.ToInt32(SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(*) FROM CUST_CUST_GRP_REL WHERE CGR_GRP_KEY = " + key)));
         }
 
         [Fact]
