@@ -48,6 +48,18 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             return Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT CG_CUST_GRP_KEY FROM CUSTOMER_GROUP WHERE CG_GRP_DESC = N'" + name + "'"));
         }
 
+        /// <summary>A customer group of the customers whose name contains <paramref name="part"/>, made on
+        /// CreateCustomerGroup; returns its key.</summary>
+        internal static string NewGroup(WebFormsClient client, string name, string part)
+        {
+            client.Get(Create);
+            AddNameCondition(client, part);
+            client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "menuNav" }, { "__EVENTARGUMENT", "1" } });
+            client.Post(new Dictionary<string, string> { { "txtCustGrpDesc", name }, { "btnExcute", "保存" } });
+            Assert.Equal("创建客户群成功!", Alert(client.Html));
+            return GroupKey(name);
+        }
+
         [Fact]
         public void GroupOfTheCustomersMeetingTheCondition_IsListed_Renamed_Thinned_Picked_AndDeleted()
         {

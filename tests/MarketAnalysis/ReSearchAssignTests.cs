@@ -18,16 +18,27 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         {
             this.site = site;
             SqlHelper db = SqlHelper.GetInstance();
-            // Customer groups and questionnaires are entered by screens of 038 and 055, which are not in the site yet.
+            // The customer groups are entered on 038's CreateCustomerGroup (NewGroups). The market segment stays
+            // a row here: saving segments on 038's ShowMarketSegment splits all customers anew. Questionnaires
+            // are entered by screens of 055, which are not in the site yet.
             foreach (string sql in new[] {
-                "DELETE FROM INV_CUST_GRP_REL WHERE CG_CUST_GRP_KEY IN (701, 702)", "DELETE FROM CUSTOMER_GROUP WHERE CG_CUST_GRP_KEY IN (701, 702, 703)",
+                "DELETE FROM INV_CUST_GRP_REL WHERE CG_CUST_GRP_KEY IN (SELECT CG_CUST_GRP_KEY FROM CUSTOMER_GROUP WHERE CG_GRP_DESC LIKE N'RSA group %')",
+                "DELETE FROM CUSTOMER_GROUP WHERE CG_CUST_GRP_KEY = 703 OR CG_GRP_DESC LIKE N'RSA group %'",
                 "DELETE FROM INVESTIGATION WHERE INV_ID LIKE N'RSA%'",
-                "INSERT INTO CUSTOMER_GROUP (CG_CUST_GRP_KEY, CG_GRP_DESC, CG_GRP_TYP, CG_CUST_GRP_CNT, CG_CREATE_BY) VALUES (701, N'RSA group one', 0, 2, N'1'), (702, N'RSA group two', 0, 1, N'1'), (703, N'RSA segment', 1, 1, N'1')",
+                "INSERT INTO CUSTOMER_GROUP (CG_CUST_GRP_KEY, CG_GRP_DESC, CG_GRP_TYP, CG_CUST_GRP_CNT, CG_CREATE_BY) VALUES (703, N'RSA segment', 1, 1, N'1')",
                 "INSERT INTO INVESTIGATION (INV_ID, INV_NAME, INV_STATE_CD, INV_TYPE_CD, INV_CREATE_BY) VALUES (N'RSA00', N'RSA draft', 0, 1, N'1')" })
                 db.ExecuteNonquery(sql);
             for (int i = 1; i <= 16; i++)
                 db.ExecuteNonqueryWithParam("INSERT INTO INVESTIGATION (INV_ID, INV_NAME, INV_STATE_CD, INV_TYPE_CD, INV_CREATE_BY) VALUES (@id, @name, 1, 1, N'1')",
                     new SqlParameter("@id", "RSA" + i.ToString("00")), new SqlParameter("@name", "RSA survey " + i.ToString("00")));
+        }
+
+        private string one, two;
+
+        private void NewGroups(WebFormsClient client)
+        {
+            one = CustomerGroupTests.NewGroup(client, "RSA group one", "RSA");
+            two = CustomerGroupTests.NewGroup(client, "RSA group two", "RSA");
         }
 
         private static List<string> Listed(string html, string grid)
@@ -42,7 +53,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                client.Get("MarketAnalysis/ReSearchAssign.aspx?groupkey=701");
+                NewGroups(client);
+                client.Get("MarketAnalysis/ReSearchAssign.aspx?groupkey=" + one);
                 // The customer groups (not the segments) and the published questionnaires, 15 a page.
                 Assert.Contains("RSA group two", client.Html);
                 Assert.DoesNotContain("RSA segment", client.Html);
@@ -66,7 +78,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvCustGropList" }, { "__EVENTARGUMENT", "Select$" + row } });
                 Assert.Empty(Listed(client.Html, "gvQuesListSelect"));
             }
-            Assert.Equal(2, Convert.ToInt32(SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(*) FROM INV_CUST_GRP_REL WHERE CG_CUST_GRP_KEY = 701")));
+            Assert.Equal(2, Convert.ToInt32(SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(*) FROM INV_CUST_GRP_REL WHERE CG_CUST_GRP_KEY = " + one)));
         }
 
         [Fact]
@@ -74,7 +86,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                client.Get("MarketAnalysis/ReSearchAssign.aspx?groupkey=702");
+                NewGroups(client);
+                client.Get("MarketAnalysis/ReSearchAssign.aspx?groupkey=" + two);
                 client.Post(new Dictionary<string, string> { { "btnSelect", ">>" } });
                 Assert.Contains("alert('please select one!')", client.Html);
                 Assert.Empty(Listed(client.Html, "gvQuesListSelect"));
