@@ -84,5 +84,8 @@ public enum RowType
     eNoRow = FourRow,
 
     // The name the quotation view (006) uses: laid out as FourRow.
-    编辑 = FourRow
+    编辑 = FourRow,
+    // The names the customer-group and market-segment profiles (038) use: laid out as FourRow.
+    BasicInfo = FourRow,
+    Dimension = FourRow
 }

@@ -1,4 +1,5 @@
--- The customer groups of a promotion and their test (PromotionDA).
+-- The customer groups of a promotion and their test (PromotionDA); CustomerGroupDA reads it to keep a
+-- group in use from being deleted.
 CREATE TABLE PROM_CUST_GRP_REL (
     PCGR_PROM_ID int NOT NULL,
     PCGR_GRP_KEY int NOT NULL,

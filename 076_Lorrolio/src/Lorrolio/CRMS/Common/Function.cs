@@ -197,5 +197,8 @@ namespace Lorrolio.CRMS.Common
         QUESTIONNAIRE_MANAGE = DCWJ,
         MANAGE_POWER = DCWJGL,
         SelectCustGroup = KHQ,
+        // The names the customer-group and market-segment screens (038) use.
+        CUSTOMER_GROUP_SEARCH = KHQ,
+        ShowCustGroup = SCFG,
 	}
 }
