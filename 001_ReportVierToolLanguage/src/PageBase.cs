@@ -1307,6 +1307,15 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// The customer a customer's page (044's ServiceInfo) shows, which the dialogs it opens read.
+    /// </summary>
+    public Lorrolio.CRMS.Entities.CustomerData.CustomerDO CurrentCust
+    {
+        get { return Session["CurrentCust"] as Lorrolio.CRMS.Entities.CustomerData.CustomerDO; }
+        set { Session["CurrentCust"] = value; }
+    }
+
+    /// <summary>
     /// 选择的客户搜索
     /// </summary>
     public string SearchSelectedValue

@@ -78,5 +78,8 @@ public enum RowType
     // The names the sales-chance (030) and follow-up (056) pages use: laid out as FourRow.
     SALE = FourRow,
     FreeByRow = FourRow,
-    OpenTable = FourRow
+    OpenTable = FourRow,
+    // The names the customer's detail controls (023) use: laid out as FourRow.
+    NORMAL = FourRow,
+    Cust = FourRow
 }

@@ -35,7 +35,14 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         CircleAlertMessage,
         // The name 017's NewComplain uses for the reminder to the employee a complaint is handed to.
-        CustomerService = ServiceProcess
+        CustomerService = ServiceProcess,
+        // The names the customer's detail controls (023) use: a person's birthday or a business's
+        // founding day, its important day (CUS_IMPORTANT_DT) and the contact cycle.
+        CUSTOMER_BIRTH = CustomerBirthday,
+        CUSTOMERBIRTHDAY = CustomerBirthday,
+        ANNIVERSARY = ImportantAlert,
+        CUST_CYCLE = CircleAlertMessage,
+        LINKCYC = CircleAlertMessage
          
     }
 }

@@ -169,5 +169,17 @@ namespace Lorrolio.CRMS.Common
         Bulletin = GG,
         STUD_MY_PLAN = RWGL,
         PlanOrTask = RWGL,
+        // The names the customer's detail and service pages (023, 044) use: 10010 is the customer
+        // data, 200xx01 the customer-service codes 200x0 (consultation, complaint, service process,
+        // communication), F300030 the follow-up 30030, F200030201 the service questionnaire.
+        CUSTOMER_EDIT = KHZL,
+        R10010 = KHZL,
+        CONTACTMAN_MANAGE = LXRGL,
+        F200020101 = KYZX,
+        F200020201 = KYTS,
+        F200020301 = FWCL,
+        F200020801 = KHGT,
+        F300030 = GZJC,
+        F200030201 = DCWJ,
 	}
 }

@@ -65,6 +65,11 @@ namespace Lorrolio.CRMS.Common
         APPEND=Create,
         INSERT=Create,
         // The bulletin list (039) asks this right before it lists.
-        TransferToCenter=Search
+        TransferToCenter=Search,
+        // The names the customer's detail and service pages (023, 044) use.
+        VISIT=Read,
+        SAVE=Update,
+        INQUERY=Search,
+        AUDIT=Check
 	}
 }
