@@ -1,0 +1,25 @@
+-- A business customer's particulars (CustNonPerData; 023's CustomerCustBusinessInfo reads them with the customer).
+CREATE TABLE CUST_NON_PERS (
+    NP_CUST_KEY nvarchar(18) NOT NULL PRIMARY KEY,
+    NP_BUS_REG_NO int NULL,
+    NP_PRIMARY_SIC_CD nvarchar(200) NULL,
+    NP_SECOND_SIC_CD nvarchar(200) NULL,
+    NP_SIC_STATUS_CD smallint NULL,
+    NP_CORP_SIZE_CD nvarchar(200) NULL,
+    NP_NO_LOCALEMP int NULL,
+    NP_BUS_REVENUE_AMT decimal(18,2) NULL,
+    NP_CUST_DOI datetime NULL,
+    NP_LEAD_BANK_NM nvarchar(200) NULL,
+    NP_OPERATION_AREA smallint NULL,
+    NP_TAX_REG_NO nvarchar(200) NULL,
+    NP_BUS_PFT_LOS_AMT decimal(18,2) NULL,
+    NP_DIR_BOR_POWER decimal(18,2) NULL,
+    NP_COMP_BOR_POWER decimal(18,2) NULL,
+    NP_OWN_FG smallint NULL,
+    NP_LEASE_FG smallint NULL,
+    NP_STOCK_TRD_SYM nvarchar(200) NULL,
+    NP_SALE_BS_YR_AMT decimal(18,2) NULL,
+    NP_NET_GROWTH_AMT decimal(18,2) NULL,
+    NP_LEAD_BACK_NO nvarchar(200) NULL,
+    NP_OWN_VALUE decimal(18,2) NULL
+)

@@ -1,0 +1,28 @@
+-- A personal customer's particulars (CustPerData; 023's CustInfoCustPersonalInfo reads them with the customer).
+CREATE TABLE CUST_PERS (
+    PER_CUST_KEY nvarchar(18) NOT NULL PRIMARY KEY,
+    PER_CUST_DOB datetime NULL,
+    PER_SEX_CD smallint NULL,
+    PER_EMP_DT datetime NULL,
+    PER_EMP_NM nvarchar(200) NULL,
+    PER_EMP_NM_MDT datetime NULL,
+    PER_EMP_ADDR1 nvarchar(200) NULL,
+    PER_EMP_OCCUP nvarchar(200) NULL,
+    PER_EMP_TYP_CD smallint NULL,
+    PER_EMP_STAT_CD smallint NULL,
+    PER_UNEMPLOYED_IND smallint NULL,
+    PER_UNEMPLOYED_CD smallint NULL,
+    PER_RENT_OWN_IND smallint NULL,
+    PER_RENT_IND_MDT datetime NULL,
+    PER_MARIT_STAT_CD smallint NULL,
+    PER_INC_TOT decimal(18,2) NULL,
+    PER_INC_EFF_DT datetime NULL,
+    PER_EDUC_LEVEL_CD smallint NULL,
+    PER_ETHNIC_IND_CD smallint NULL,
+    PER_LANGPRF_SRC_CD smallint NULL,
+    PER_HEAR_IMPR_IND smallint NULL,
+    PER_SGHT_IMPR_IND smallint NULL,
+    PER_OTH_HDCAP_DESC nvarchar(200) NULL,
+    PER_FAMILY_QTY smallint NULL,
+    PER_EMP_DEPT nvarchar(200) NULL
+)
