@@ -5,7 +5,7 @@
 <asp:Panel ID="pnlPersonal" runat="server">
     <asp:TextBox ID="txtCustID" runat="server" />
     <asp:TextBox ID="txtName" runat="server" /><asp:Label ID="lbName" runat="server" /><asp:Button ID="btnName" runat="server" OnClick="btnName_Click" />
-    <asp:RadioButton ID="rdbMan" runat="server" GroupName="sex" /><asp:RadioButton ID="rbdWoman" runat="server" GroupName="sex" />
+    <asp:RadioButton ID="rdbMan" runat="server" GroupName="sex" Checked="true" /><asp:RadioButton ID="rbdWoman" runat="server" GroupName="sex" />
     <asp:TextBox ID="txtBirthDay" runat="server" />
     <asp:TextBox ID="txtPhoneAreaId" runat="server" /><asp:TextBox ID="txtPhone" runat="server" /><asp:TextBox ID="txt_ext" runat="server" /><asp:Button ID="btnPhone" runat="server" OnClick="btnPhone_Click" />
     <asp:CheckBox ID="cbxSmsService" runat="server" />

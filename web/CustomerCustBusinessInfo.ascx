@@ -13,7 +13,7 @@
     <asp:DropDownList ID="ddlSic" runat="server" /><asp:DropDownList ID="ddlcopSize" runat="server" /><asp:DropDownList ID="ddlSicStatus" runat="server" />
     <asp:TextBox ID="txtEmpNm" runat="server" /><asp:TextBox ID="txtCIEDate" runat="server" /><asp:TextBox ID="txtObserve" runat="server" />
     <asp:TextBox ID="txtAmt" runat="server" /><asp:TextBox ID="txtComPower" runat="server" />
-    <asp:RadioButton ID="rbHouse1" runat="server" GroupName="house" /><asp:RadioButton ID="rbHouse2" runat="server" GroupName="house" /><asp:TextBox ID="txtHouseValue" runat="server" />
+    <asp:RadioButton ID="rbHouse1" runat="server" GroupName="house" Checked="true" /><asp:RadioButton ID="rbHouse2" runat="server" GroupName="house" /><asp:TextBox ID="txtHouseValue" runat="server" />
     <asp:TextBox ID="txtBank" runat="server" /><asp:TextBox ID="txtAccount" runat="server" /><asp:TextBox ID="txtTax" runat="server" />
     <asp:DropDownList ID="ddlRelLevel" runat="server" /><asp:DropDownList ID="ddlImport" runat="server" /><asp:DropDownList ID="ddlCustValue" runat="server" /><asp:DropDownList ID="ddlLnkTerm" runat="server" /><asp:DropDownList ID="ddlTypeInd" runat="server" />
     <asp:Label ID="lblSource" runat="server" /><asp:Label ID="lblMainArea" runat="server" /><asp:Label ID="lblSubArea" runat="server" /><asp:Label ID="labCustState" runat="server" />

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerResource
+{
+    /// <summary>
+    /// 044/023: a personal customer's details (CustomerManage/PersonalInfoNew, hosting 023's CustInfoCustPersonalInfo):
+    /// the customer's row and his particulars saved, over HTTP.
+    /// </summary>
+    [Collection("site")]
+    public class CustomerDetailsTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private const string Uc = "ctl00$ContentPlaceHolder1$CustPersonalInfo1$";
+        private readonly SiteFixture site;
+
+        public CustomerDetailsTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Value(string html, string name)
+        {
+            Match m = Regex.Match(html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
+            return Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value;
+        }
+
+        [Fact]
+        public void PersonalInfo_SavesTheCustomerAndHisParticulars()
+        {
+            string name = "详" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string first = CreateCustomerTests.NewCustomer(client, name + "甲", "0755-31");
+                string second = CreateCustomerTests.NewCustomer(client, name + "乙", "0755-32");
+                foreach (string key in new[] { first, second })
+                {
+                    client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + key + "&Status=EDIT");
+                    Assert.Equal(key, Value(client.Html, Uc + "txtCustID"));
+                    client.Post(new Dictionary<string, string> { { Uc + "txtEmail", key + "@crm.cn" }, { Uc + "txtOccup", "教师" + key }, { Uc + "btnSave", "x" } });
+                    Assert.Contains("alert('更新工作室记录成功！')", client.Html);
+                }
+                Assert.Equal(name + "甲|" + first + "@crm.cn|0755-31", db.ExecuteScalar("SELECT CUS_NM_LINE + '|' + CUS_EMAIL + '|' + CUS_PHONE_NO FROM CUST WHERE CUST_KEY = '" + first + "'"));
+                Assert.Equal("教师" + second, db.ExecuteScalar("SELECT PER_EMP_OCCUP FROM CUST_PERS WHERE PER_CUST_KEY = '" + second + "'"));
+
+                client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + first + "&Status=BROWSE");
+                Assert.Equal(first + "@crm.cn", Value(client.Html, Uc + "txtEmail"));
+                Assert.Equal("教师" + first, Value(client.Html, Uc + "txtOccup"));
+                Assert.DoesNotContain("name=\"" + Uc + "btnSave\"", client.Html);     // browsing shows no save
+            }
+        }
+    }
+}
