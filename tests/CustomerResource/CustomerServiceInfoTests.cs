@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerResource
+{
+    /// <summary>
+    /// 044: a customer's service page (CustomerManage/ServiceInfo): the complaints entered for him in 017's
+    /// complaint dialog, listed and deleted, over HTTP.
+    /// </summary>
+    [Collection("site")]
+    public class CustomerServiceInfoTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private const string Uc = "ctl00$ContentPlaceHolder1$";
+        private readonly SiteFixture site;
+
+        public CustomerServiceInfoTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static void NewComplaint(WebFormsClient client, string custKey, string content)
+        {
+            string contact = db.ExecuteScalar("SELECT CCM_KEY FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = '" + custKey + "'").ToString();
+            client.Get("CustomerServiceCenter/Complain/NewComplain.aspx?Action=ADD&CustKey=" + custKey);
+            client.Post(new Dictionary<string, string> { { "ddlContact", contact }, { "ddlUrgencyLevel", "2" }, { "hfCompEmployee", "1" }, { "txtContent", content }, { "btnSave", "保存" } });
+        }
+
+        private static string Complaints(string html)
+        {
+            return Regex.Match(html, "<table[^>]*id=\"ctl00_ContentPlaceHolder1_grList\".*?</table>", RegexOptions.Singleline).Value;
+        }
+
+        [Fact]
+        public void Complaints_ListedAndOneDeleted()
+        {
+            string name = "服" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string key = CreateCustomerTests.NewCustomer(client, name, "0755-51");
+                NewComplaint(client, key, name + "态度差");
+                NewComplaint(client, key, name + "送货慢");
+                string page = "CustomerResource/CustomerManage/ServiceInfo.aspx?CustKey=" + key + "&Status=EDIT";
+                client.Get(page);
+                string grid = Complaints(client.Html);
+                Assert.Contains(name + "态度差", grid);
+                Assert.Contains(name + "送货慢", grid);
+
+                client.Post(new Dictionary<string, string> { { Uc + "btnDel", "x" } });
+                Assert.Contains("alert('删除警告')", client.Html);                     // nothing chosen
+
+                client.Get(page);
+                string row = Regex.Matches(Complaints(client.Html), "<tr.*?</tr>", RegexOptions.Singleline).Cast<Match>().First(m => m.Value.Contains(name + "送货慢")).Value;
+                string box = Regex.Match(row, "name=\"([^\"]*cbItems)\"").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { box, "on" }, { Uc + "btnDel", "x" } });
+                grid = Complaints(client.Html);
+                Assert.DoesNotContain(name + "送货慢", grid);
+                Assert.Contains(name + "态度差", grid);
+            }
+        }
+    }
+}
