@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Xunit;
@@ -28,14 +29,23 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             return Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value;
         }
 
+        /// <summary>A personal customer standing in the database (the rows under test are entered on the screens).</summary>
+        internal static string NewCustomer(string name)
+        {
+            string key = "TD" + Guid.NewGuid().ToString("N").Substring(0, 14);
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD, CUS_PHONE_NO, CUS_PHONE_SMSSERVICE) VALUES (@k, @n, 1, N'0755-30', 0)",
+                new SqlParameter("@k", key), new SqlParameter("@n", name));
+            return key;
+        }
+
         [Fact]
         public void PersonalInfo_SavesTheCustomerAndHisParticulars()
         {
             string name = "详" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string first = CreateCustomerTests.NewCustomer(client, name + "甲", "0755-31");
-                string second = CreateCustomerTests.NewCustomer(client, name + "乙", "0755-32");
+                string first = NewCustomer(name + "甲");
+                string second = NewCustomer(name + "乙");
                 foreach (string key in new[] { first, second })
                 {
                     client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + key + "&Status=EDIT");
@@ -43,7 +53,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                     client.Post(new Dictionary<string, string> { { Uc + "txtEmail", key + "@crm.cn" }, { Uc + "txtOccup", "教师" + key }, { Uc + "btnSave", "x" } });
                     Assert.Contains("alert('更新工作室记录成功！')", client.Html);
                 }
-                Assert.Equal(name + "甲|" + first + "@crm.cn|0755-31", db.ExecuteScalar("SELECT CUS_NM_LINE + '|' + CUS_EMAIL + '|' + CUS_PHONE_NO FROM CUST WHERE CUST_KEY = '" + first + "'"));
+                Assert.Equal(name + "甲|" + first + "@crm.cn|0755-30", db.ExecuteScalar("SELECT CUS_NM_LINE + '|' + CUS_EMAIL + '|' + CUS_PHONE_NO FROM CUST WHERE CUST_KEY = '" + first + "'"));
                 Assert.Equal("教师" + second, db.ExecuteScalar("SELECT PER_EMP_OCCUP FROM CUST_PERS WHERE PER_CUST_KEY = '" + second + "'"));
 
                 client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + first + "&Status=BROWSE");

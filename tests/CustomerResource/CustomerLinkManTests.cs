@@ -38,13 +38,13 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             string name = "联" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string key = CreateCustomerTests.NewCustomer(client, name, "0755-41");
+                string key = CustomerDetailsTests.NewCustomer(name);
+                string main = CustomerContactTests.SaveNew(client, key, new Dictionary<string, string> { { "txtName", name }, { "rblSex", "1" }, { "chkMasterLink", "on" } });
                 string other = CustomerContactTests.SaveNew(client, key, new Dictionary<string, string> { { "txtName", name + "乙" }, { "rblSex", "1" } });
                 client.Get(Page(key));
                 Assert.Contains(">" + name + "<", client.Html);
                 Assert.Contains(">" + name + "乙<", client.Html);
-                string main = Selected(client.Html);                                   // the customer himself, his main contact
-                Assert.NotEqual(other, main);
+                Assert.Equal(main, Selected(client.Html));                              // the main contact first
 
                 client.Post(new Dictionary<string, string> { { Uc + "drpLinkMans", other }, { Uc + "btnSet", "x" } });
                 Assert.Equal(other, Selected(client.Html));
@@ -58,7 +58,8 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             string name = "联" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string key = CreateCustomerTests.NewCustomer(client, name, "0755-42");
+                string key = CustomerDetailsTests.NewCustomer(name);
+                CustomerContactTests.SaveNew(client, key, new Dictionary<string, string> { { "txtName", name }, { "rblSex", "1" } });
                 client.Get(Page(key));
                 client.Post(new Dictionary<string, string> { { Uc + "btnDelete", "x" } });
                 Assert.Contains("alert('删除警告')", client.Html);

@@ -41,7 +41,8 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             string name = "服" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string key = CreateCustomerTests.NewCustomer(client, name, "0755-51");
+                string key = CustomerDetailsTests.NewCustomer(name);
+                CustomerContactTests.SaveNew(client, key, new Dictionary<string, string> { { "txtName", name }, { "rblSex", "1" } });
                 NewComplaint(client, key, name + "态度差");
                 NewComplaint(client, key, name + "送货慢");
                 string page = "CustomerResource/CustomerManage/ServiceInfo.aspx?CustKey=" + key + "&Status=EDIT";
