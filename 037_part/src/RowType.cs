@@ -87,5 +87,8 @@ public enum RowType
     编辑 = FourRow,
     // The names the customer-group and market-segment profiles (038) use: laid out as FourRow.
     BasicInfo = FourRow,
-    Dimension = FourRow
+    Dimension = FourRow,
+    // The names the customer's detail controls (023) use: laid out as FourRow.
+    NORMAL = FourRow,
+    Cust = FourRow
 }

@@ -42,7 +42,14 @@ namespace Lorrolio.CRMS.BLL.Studio
         CustomerService = ServiceProcess,
         // The name the consultation form (052) uses for the reminder that hands a consultation to
         // an employee; its reminders open through Responsepage as the service-flow ones do.
-        TextPopUp = ServiceProcess
+        TextPopUp = ServiceProcess,
+        // The names the customer's detail controls (023) use: a person's birthday or a business's
+        // founding day, its important day (CUS_IMPORTANT_DT) and the contact cycle.
+        CUSTOMER_BIRTH = CustomerBirthday,
+        CUSTOMERBIRTHDAY = CustomerBirthday,
+        ANNIVERSARY = ImportantAlert,
+        CUST_CYCLE = CircleAlertMessage,
+        LINKCYC = CircleAlertMessage
          
     }
 }

@@ -69,6 +69,11 @@ namespace Lorrolio.CRMS.Common
         // The name the customer-demand view (036) uses.
         QUERY=Search,
         // The name the service process list (050) uses.
-        Browse=Read
+        Browse=Read,
+        // The names the customer's detail and service pages (023, 044) use.
+        VISIT=Read,
+        SAVE=Update,
+        INQUERY=Search,
+        AUDIT=Check
 	}
 }
