@@ -81,5 +81,7 @@ public enum RowType
     OpenTable = FourRow,
     // The names the customer-demand pages (036) use: the four-row layout, as any other value.
     AfterUpdate = FourRow,
-    eNoRow = FourRow
+    eNoRow = FourRow,
+    // The name the order edit (072) uses: the four-row layout, as any other value.
+    Authenticated = FourRow
 }

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Lorrolio.CRMS.DAL.GeneralArchive;
 using System.Data;
 using Lorrolio.CRMS.BLL;
 using System.Data.SqlClient;

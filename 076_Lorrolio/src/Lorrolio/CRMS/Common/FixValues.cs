@@ -62,7 +62,16 @@ namespace Lorrolio.CRMS.Common
         /// <summary>
         /// 完成单据
         /// </summary>
-        CompleteOrder
+        CompleteOrder,
+        // The names the order screens (072) use: a draft, an order sent back at approval, and a
+        // completed order (which ODMT_CHECKED holds once ContractDA.SetCompleInformation ran); the
+        // order view offers completion after the check (flow 1) or the approval (flows 2, 3).
+        NoSubmission = NewOrder,
+        WaitForAuditingTurndown = AudiFail,
+        AuditComplete = CompleteOrder,
+        NoPass = CompleteOrder,
+        Auditing = CheckSuccess,
+        Success = AudiSuccess
     }
 
     #endregion

@@ -181,5 +181,11 @@ namespace Lorrolio.CRMS.Common
         PRODUCT_PROMOTION_SEARCH = CPTG,
         Saleschance_Management = XSJH,
         Track_Management = GZJC,
+        // The names the order screens (072) use: the order, its check and its approval.
+        SALE_ORDER_QUERY = DD,
+        SO_CREATE = DD,
+        MarketingMgtOrder = DD,
+        ORDER_CHECK = DD,
+        ORDER_AUDI = DD,
 	}
 }

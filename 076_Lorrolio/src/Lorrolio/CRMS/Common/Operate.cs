@@ -67,6 +67,10 @@ namespace Lorrolio.CRMS.Common
         // The bulletin list (039) asks this right before it lists.
         TransferToCenter=Search,
         // The name the customer-demand view (036) uses.
-        QUERY=Search
+        QUERY=Search,
+        // The names the order screens (072) use: approve an order, and the check and approval links.
+        Audit=Approve,
+        REJECT_SP=Check,
+        APPROVE_SP=Approve
 	}
 }

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.SalesBehavior;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.MarketingManagement
+{
+    /// <summary>
+    /// 072's orders: CreateOrder.aspx with its item dialog (OrderItem.aspx, whose product comes from 064's
+    /// ProductSearch.aspx), the list SearchOrder.aspx and the view ViewOrder.aspx. The customer and its sales
+    /// chance come as 030's tests enter them; the product is a row (its create form is 064's multipart form).
+    /// </summary>
+    [Collection("site")]
+    public class OrderTests
+    {
+        private const string Create = "MarketingManagement/Orders/CreateOrder.aspx";
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private readonly SiteFixture site;
+
+        public OrderTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Alert(string html)
+        {
+            return Regex.Match(html, "alert\\('([^']*)'\\)").Groups[1].Value;
+        }
+
+        private static string Value(string html, string name)
+        {
+            return Regex.Match(html, "value=\"([^\"]*)\"[^>]*name=\"" + name + "\"").Groups[1].Value;
+        }
+
+        /// <summary>The client back on a page it left (the dialogs are other pages of the same session).</summary>
+        private static void Back(WebFormsClient client, string html, Uri location)
+        {
+            typeof(WebFormsClient).GetProperty("Html").SetValue(client, html);
+            typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
+        }
+
+        /// <summary>A product row with the given code, name and price.</summary>
+        private static void Product(string code, string name, decimal price)
+        {
+            db.ExecuteNonqueryWithParam("DELETE FROM PRODUCT WHERE PROD_PROD_CD = @c; INSERT INTO PRODUCT (PROD_PROD_CD, PROD_SHORT_DESC, PROD_CLASS_ID, PROD_UNIT_PRICE, PROD_UNIT_MEASURE, PROD_SPEC, PORD_SALES_STATUS) VALUES (@c, @n, 1, @p, N'个', N'标准', 0)",
+                new SqlParameter("@c", code), new SqlParameter("@n", name), new SqlParameter("@p", price));
+        }
+
+        /// <summary>Opens the order form for the customer (as the customer pages do) and adds the products through the item dialog.</summary>
+        private static void NewOrder(WebFormsClient client, string custKey, params string[] products)
+        {
+            string form = client.Get(Create + "?SaleCustNo=" + custKey);
+            Uri at = client.Location;
+            foreach (string product in products)
+            {
+                client.Get("MarketAnalysis/Product/ProductSearch.aspx?SearchType=SearchSingle");
+                client.Post(new Dictionary<string, string> { { "txtProdCD", product }, { "btnSearch", "查询" } });
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvProduct$ctl02$lbtnProdCD" } });
+                client.Get("MarketingManagement/Orders/OrderItem.aspx");
+                client.Post(new Dictionary<string, string> { { "imgbtnSearchProduct.x", "1" }, { "imgbtnSearchProduct.y", "1" } });
+                decimal price = decimal.Parse(Value(client.Html, "txtProductPrice"));
+                client.Post(new Dictionary<string, string> { { "txtProductQTY", "2" }, { "txtProductTotal", (price * 2).ToString() }, { "btnCreate", "Create" } });
+            }
+            Back(client, form, at);
+            client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "drpOrderStatus", "0" }, { "drpPayMode", "2" }, { "drpPayTerm", "1" }, { "btnCreate", "Create" } });
+        }
+
+        private static string Save(WebFormsClient client, string custKey)
+        {
+            return client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "drpOrderStatus", "0" }, { "drpPayMode", "2" }, { "drpPayTerm", "1" }, { "btnSave", "Save" } });
+        }
+
+        [Fact]
+        public void NewOrdersAreListedAndViewed()
+        {
+            Product("OT-P1", "OT-Printer", 100m);
+            Product("OT-P2", "OT-Toner", 25m);
+            string first = SalesChanceTests.NewCustomer(), second = SalesChanceTests.NewCustomer();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                SalesChanceTests.Create(client, first, "打印机采购", "5000");
+                SalesChanceTests.Create(client, second, "碳粉采购", "100");
+
+                NewOrder(client, first, "OT-P1", "OT-P2");
+                Assert.Contains(">OT-Printer<", client.Html);
+                Assert.Contains(">OT-Toner<", client.Html);
+                string no = Value(client.Html, "txtOrderNumber");
+                Assert.Equal(SalesChanceTests.Chances(first)[0], Value(client.Html, "txtSaleHap"));
+                Assert.Contains("ShowConform('新建订单成功,编号：" + no + ",是否继续?')", Save(client, first));
+
+                NewOrder(client, second, "OT-P2");
+                string no2 = Value(client.Html, "txtOrderNumber");
+                Assert.Contains("ShowConform('新建订单成功,编号：" + no2 + ",是否继续?')", Save(client, second));
+
+                client.Get("MarketingManagement/Orders/SearchOrder.aspx");
+                string list = client.Post(new Dictionary<string, string> { { "txtCustomerName", "客户" + first }, { "drpOrderStatus", "" }, { "btnSearch", "Search" } });
+                Assert.Contains(">" + no + "<", list);
+                Assert.DoesNotContain(">" + no2 + "<", list);
+
+                string view = client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no);
+                Assert.Equal("客户" + first, Value(view, "txtCustomerName"));
+                Assert.Equal("转账", Value(view, "txtPayMode"));
+                Assert.Contains("250.00", view);
+                Assert.Contains(">OT-Toner<", view);
+            }
+        }
+
+        [Fact]
+        public void AnOrderWithoutProductsOrWithAUsedChanceIsRefused()
+        {
+            Product("OT-P3", "OT-Paper", 5m);
+            string cust = SalesChanceTests.NewCustomer();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                SalesChanceTests.Create(client, cust, "纸张采购", "50");
+                client.Get(Create + "?SaleCustNo=" + cust);
+                Assert.Equal("该订单没有产品！", Alert(Save(client, cust)));
+
+                NewOrder(client, cust, "OT-P3");
+                Assert.Contains("ShowConform", Save(client, cust));
+                // The chance now has an order: the form no longer offers it, and saving without it saves nothing.
+                Assert.Equal("该客户的销售机会已经建有未完成的订单!", Alert(client.Get(Create + "?SaleCustNo=" + cust)));
+            }
+        }
+    }
+}

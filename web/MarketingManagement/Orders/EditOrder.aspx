@@ -1,0 +1,56 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketingManagement_Orders_EditOrder" %>
+<%@ Register Src="~/MarketingManagement/Usercontrols/ViewCheckRecord.ascx" TagName="ViewCheckRecord" TagPrefix="uc1" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc2" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:HiddenField ID="hdOrderno" runat="server" />
+        <asp:TextBox ID="txtOrderNumber" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:TextBox ID="txtEmployeeName" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:TextBox ID="txtOrderDate" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:TextBox ID="txtOrderStatus" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:DropDownList ID="ddlCustomer" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustomer_SelectedIndexChanged"></asp:DropDownList>
+        <asp:TextBox ID="txtCustomerKey" runat="server" style="display:none"></asp:TextBox>
+        <asp:ImageButton ID="ibtnSearchCustomer" runat="server" OnClick="ibtnSearchCustomer_Click" />
+        <asp:TextBox ID="txtQuoteNumber" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:ImageButton ID="ibtnSearchQuot" runat="server" OnClick="ibtnSearchQuot_Click" />
+        <asp:TextBox ID="txtSaleHap" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:TextBox ID="txtAddress" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtState" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtCity" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtZip" runat="server"></asp:TextBox>
+        <asp:DropDownList ID="drpPayMode" runat="server"></asp:DropDownList>
+        <asp:DropDownList ID="drpPayTerm" runat="server"></asp:DropDownList>
+        <asp:Label ID="lbMsg" runat="server"></asp:Label>
+        <asp:TextBox ID="txtChecker" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:TextBox ID="txtEmployeeId" runat="server" style="display:none"></asp:TextBox>
+        <asp:ImageButton ID="ibtnSearchChecker" runat="server" OnClick="ibtnSearchChecker_Click" />
+        <asp:GridView ID="gvOrderItem" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrderItem_RowDataBound"><Columns>
+<asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="NUMBER" HeaderText="NUMBER" />
+<asp:BoundField DataField="PRODUCTNUMBER" HeaderText="PRODUCTNUMBER" />
+<asp:BoundField DataField="PRODUCTNAME" HeaderText="PRODUCTNAME" />
+<asp:BoundField DataField="PRODUCTSPEC" HeaderText="PRODUCTSPEC" />
+<asp:BoundField DataField="PRODUCTUNIT" HeaderText="PRODUCTUNIT" />
+<asp:BoundField DataField="PRODUCTPRICE" HeaderText="PRODUCTPRICE" />
+<asp:BoundField DataField="PRODUCTQTY" HeaderText="PRODUCTQTY" />
+<asp:BoundField DataField="PRODUCTDIS" HeaderText="PRODUCTDIS" />
+<asp:BoundField DataField="PRODUCTFACTPRICE" HeaderText="PRODUCTFACTPRICE" />
+<asp:BoundField DataField="PRODUCTTOTAL" HeaderText="PRODUCTTOTAL" />
+</Columns></asp:GridView>
+        <asp:Button ID="btnCreate" runat="server" Text="Create" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="Delete" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSubmission" runat="server" Text="Submission" OnClick="btnSubmission_Click" />
+        <uc1:ViewCheckRecord ID="vcrCheck" runat="server" />
+        <uc1:ViewCheckRecord ID="vcrAudi" runat="server" />
+        <uc2:EditInfo ID="EditInfo" runat="server" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketingManagement_Orders_SearcheQuotation" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txtQuotNo" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtQuotCustName" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtStartDate" runat="server"></asp:TextBox>
+        <asp:TextBox ID="txtEndDate" runat="server"></asp:TextBox>
+        <asp:Button ID="btn_Searche" runat="server" Text="_Searche" OnClick="btn_Searche_Click" />
+        <asp:GridView ID="gvQuotation" runat="server" AutoGenerateColumns="false"><Columns>
+<asp:BoundField DataField="QUMT_CUST_KEY" HeaderText="QUMT_CUST_KEY" />
+<asp:TemplateField HeaderText="QUMT_NO"><ItemTemplate><asp:LinkButton ID="lbtnQuot" runat="server" OnClick="lbtnQuot_Click" Text='<%# Eval("QUMT_NO") %>'></asp:LinkButton></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="QUMT_CUST_NAME" HeaderText="QUMT_CUST_NAME" />
+<asp:BoundField DataField="QUMT_CREATE_DT" HeaderText="QUMT_CREATE_DT" />
+</Columns></asp:GridView>
+        <cc1:AspNetPager ID="pagerNav" runat="server" PageSize="10" OnPageChanged="pagerNav_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>
