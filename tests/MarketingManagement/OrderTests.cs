@@ -125,5 +125,62 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
                 Assert.Equal("该客户的销售机会已经建有未完成的订单!", Alert(client.Get(Create + "?SaleCustNo=" + cust)));
             }
         }
+
+        /// <summary>The order flow of the system settings (SYSSLB 4 check, 5 approval: Y/N), as 034's settings page keeps it.</summary>
+        private static void Flow(string check, string approve)
+        {
+            db.ExecuteNonqueryWithParam("UPDATE SYSSLB SET SY_VALUE = @c WHERE SY_NO = 4; UPDATE SYSSLB SET SY_VALUE = @a WHERE SY_NO = 5",
+                new SqlParameter("@c", check), new SqlParameter("@a", approve));
+        }
+
+        private static string Search(WebFormsClient client, string list, string custKey)
+        {
+            client.Get("MarketingManagement/Orders/" + list + ".aspx");
+            return client.Post(new Dictionary<string, string> { { "txtCustomerName", "客户" + custKey }, { "btnSearch", "Search" } });
+        }
+
+        [Fact]
+        public void AnOrderSubmittedIsCheckedThenApproved()
+        {
+            Product("OT-P4", "OT-Scanner", 300m);
+            string cust = SalesChanceTests.NewCustomer();
+            Flow("Y", "Y");
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    SalesChanceTests.Create(client, cust, "扫描仪采购", "600");
+                    NewOrder(client, cust, "OT-P4");
+                    string no = Value(client.Html, "txtOrderNumber");
+                    Assert.Equal("请选择审核人！", Alert(client.Post(new Dictionary<string, string> { { "ddlCustomer", cust }, { "drpOrderStatus", "0" }, { "drpPayMode", "1" }, { "drpPayTerm", "1" }, { "btnSubmission", "Submission" } })));
+                    // The checker as the employee dialog leaves him: the administrator (employee 1).
+                    Assert.Contains("ShowConform('新建订单成功并且已经提交审核,编号：" + no + ",是否继续?')",
+                        client.Post(new Dictionary<string, string> { { "ddlCustomer", cust }, { "drpOrderStatus", "0" }, { "drpPayMode", "1" }, { "drpPayTerm", "1" }, { "txtEmployeeId", "1" }, { "btnSubmission", "Submission" } }));
+
+                    Assert.Contains(">" + no + "<", Search(client, "CheckOrderList", cust));
+                    Assert.DoesNotContain(">" + no + "<", Search(client, "AudiOrderList", cust));
+                    client.Get("MarketingManagement/Orders/CheckOrder.aspx?orderNumber=" + no);
+                    Assert.Equal("请选择审批人！", Alert(client.Post(new Dictionary<string, string> { { "rbtnlCheckFlag", "1" }, { "btnSubmission", "Submission" } })));
+                    Assert.Contains("ShowConform('订单审核成功并且已经提交审批编号：" + no + "')",
+                        client.Post(new Dictionary<string, string> { { "rbtnlCheckFlag", "1" }, { "txtCheckContent", "价格合适" }, { "txtEmployeeId", "1" }, { "btnSubmission", "Submission" } }));
+
+                    Assert.DoesNotContain(">" + no + "<", Search(client, "CheckOrderList", cust));
+                    Assert.Contains(">" + no + "<", Search(client, "AudiOrderList", cust));
+                    client.Get("MarketingManagement/Orders/AudiOrder.aspx?orderNumber=" + no);
+                    Assert.Contains("ShowConform('订单审批成功,编号：" + no + "')",
+                        client.Post(new Dictionary<string, string> { { "rbtnlAudiFlag", "6" }, { "txtAudiContent", "同意" }, { "btnSave", "Save" } }));
+                    Assert.DoesNotContain(">" + no + "<", Search(client, "AudiOrderList", cust));
+
+                    string view = client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no);
+                    Assert.Contains("审核记录", view);
+                    Assert.Contains("价格合适", view);
+                    Assert.Contains("审批记录", view);
+                }
+            }
+            finally
+            {
+                Flow("N", "N");
+            }
+        }
     }
 }

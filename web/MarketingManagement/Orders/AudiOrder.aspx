@@ -44,7 +44,7 @@
         <tr id="trdate" runat="server"><td>
         <asp:TextBox ID="txtCheckDate" runat="server" ReadOnly="true"></asp:TextBox>
         </td></tr></table></fieldset>
-        <asp:RadioButtonList ID="rbtnlAudiFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+        <asp:RadioButtonList ID="rbtnlAudiFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="6" Selected="True">6</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem></asp:RadioButtonList>
         <asp:TextBox ID="txtAudiContent" runat="server" TextMode="MultiLine"></asp:TextBox>
         <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
     </form>
