@@ -182,5 +182,39 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
                 Flow("N", "N");
             }
         }
+
+        [Fact]
+        public void ADraftOrderIsEditedThenDeleted()
+        {
+            Product("OT-P5", "OT-Desk", 80m);
+            Product("OT-P6", "OT-Chair", 20m);
+            string cust = SalesChanceTests.NewCustomer();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                SalesChanceTests.Create(client, cust, "办公家具", "200");
+                NewOrder(client, cust, "OT-P5", "OT-P6");
+                string no = Value(client.Html, "txtOrderNumber");
+                Save(client, cust);
+
+                // Edit: the first item goes, the payment becomes cash.
+                client.Get("MarketingManagement/Orders/EditOrder.aspx?orderNumber=" + no);
+                Assert.Contains(">OT-Desk<", client.Html);
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", cust }, { "drpPayMode", "2" }, { "drpPayTerm", "1" }, { "gvOrderItem$ctl02$chkSingleSelect", "on" }, { "btnDelete", "Delete" } });
+                Assert.DoesNotContain(">OT-Desk<", client.Html);
+                Assert.Contains("ShowConform('修改订单成功,编号：" + no + "')",
+                    client.Post(new Dictionary<string, string> { { "ddlCustomer", cust }, { "drpPayMode", "1" }, { "drpPayTerm", "1" }, { "btnSave", "Save" } }));
+                string view = client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no);
+                Assert.Equal("现金", Value(view, "txtPayMode"));
+                Assert.DoesNotContain(">OT-Desk<", view);
+                Assert.Contains(">OT-Chair<", view);
+
+                // The list deletes the checked draft.
+                string list = Search(client, "SearchOrder", cust);
+                Assert.Contains(">" + no + "<", list);
+                list = client.Post(new Dictionary<string, string> { { "gvOrder$ctl02$chkSingleSelect", "on" }, { "drpOrderStatus", "" }, { "btnDelete", "Delete" } });
+                Assert.Equal(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString("COMMON_MESSAGE_DELETE"), Alert(list));
+                Assert.DoesNotContain(">" + no + "<", Search(client, "SearchOrder", cust));
+            }
+        }
     }
 }
