@@ -216,5 +216,34 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
                 Assert.DoesNotContain(">" + no + "<", Search(client, "SearchOrder", cust));
             }
         }
+
+        [Fact]
+        public void AQuotationPickedFillsTheOrder()
+        {
+            string cust = SalesChanceTests.NewCustomer(), quot = "OT-Q" + cust.Substring(2, 8);
+            // No screen of the build enters quotations: the quotation is rows.
+            db.ExecuteNonqueryWithParam(@"INSERT INTO QUOTMAST (QUOT_NO, QUOT_CUST_KEY, QUOT_CUST_NAME, QUOT_CREATE_BY, QUOT_CREATE_DT) VALUES (@q, @c, @n, N'1', GETDATE());
+ INSERT INTO QUOTITEM (QUIT_NO, QUIT_SEQ, QUIT_SKNO, QUIT_SKNAME, QUIT_SPEC, QUIT_UNIT, QUIT_PRICE, QUIT_QTY, QUIT_DIS) VALUES (@q, 1, N'OT-Q1', N'OT-Projector', N'标准', N'台', 400, 2, 1), (@q, 2, N'OT-Q2', N'OT-Screen', N'标准', N'块', 100, 1, 1)",
+                new SqlParameter("@q", quot), new SqlParameter("@c", cust), new SqlParameter("@n", "客户" + cust));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                SalesChanceTests.Create(client, cust, "投影仪采购", "900");
+                string form = client.Get(Create + "?SaleCustNo=" + cust);
+                Uri at = client.Location;
+                client.Get("MarketingManagement/Orders/SearcheQuotation.aspx?custNO=" + cust);
+                Assert.Contains(">" + quot + "<", client.Html);
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvQuotation$ctl02$lbtnQuot" } });
+                Back(client, form, at);
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", cust }, { "drpOrderStatus", "0" }, { "drpPayMode", "1" }, { "drpPayTerm", "1" }, { "ibtnSearchQuot.x", "1" }, { "ibtnSearchQuot.y", "1" } });
+                Assert.Equal(quot, Value(client.Html, "txtQuoteNumber"));
+                Assert.Contains(">OT-Projector<", client.Html);
+                Assert.Contains(">OT-Screen<", client.Html);
+                string no = Value(client.Html, "txtOrderNumber");
+                Assert.Contains("ShowConform('新建订单成功,编号：" + no, Save(client, cust));
+                string view = client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no);
+                Assert.Equal(quot, Value(view, "txtQuoteNumber"));
+                Assert.Equal("900.00", Regex.Match(view, "id=\"lblTotalMoney\">([^<]*)<").Groups[1].Value);
+            }
+        }
     }
 }

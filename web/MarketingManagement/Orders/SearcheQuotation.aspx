@@ -14,10 +14,11 @@
         <asp:TextBox ID="txtEndDate" runat="server"></asp:TextBox>
         <asp:Button ID="btn_Searche" runat="server" Text="_Searche" OnClick="btn_Searche_Click" />
         <asp:GridView ID="gvQuotation" runat="server" AutoGenerateColumns="false"><Columns>
-<asp:BoundField DataField="QUMT_CUST_KEY" HeaderText="QUMT_CUST_KEY" />
-<asp:TemplateField HeaderText="QUMT_NO"><ItemTemplate><asp:LinkButton ID="lbtnQuot" runat="server" OnClick="lbtnQuot_Click" Text='<%# Eval("QUMT_NO") %>'></asp:LinkButton></ItemTemplate></asp:TemplateField>
-<asp:BoundField DataField="QUMT_CUST_NAME" HeaderText="QUMT_CUST_NAME" />
-<asp:BoundField DataField="QUMT_CREATE_DT" HeaderText="QUMT_CREATE_DT" />
+<asp:BoundField DataField="QUOT_CUST_KEY" HeaderText="QUOT_CUST_KEY" />
+<asp:TemplateField HeaderText="QUOT_NO"><ItemTemplate><asp:LinkButton ID="lbtnQuot" runat="server" OnClick="lbtnQuot_Click" Text='<%# Eval("QUOT_NO") %>'></asp:LinkButton></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="QUOT_CUST_NAME" HeaderText="QUOT_CUST_NAME" />
+<asp:BoundField DataField="QUOT_CREATE_DT" HeaderText="QUOT_CREATE_DT" />
+<asp:BoundField DataField="QUOT_TOTAL" HeaderText="QUOT_TOTAL" />
 </Columns></asp:GridView>
         <cc1:AspNetPager ID="pagerNav" runat="server" PageSize="10" OnPageChanged="pagerNav_PageChanged"></cc1:AspNetPager>
     </form>
