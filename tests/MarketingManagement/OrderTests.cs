@@ -99,6 +99,11 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
                 string list = client.Post(new Dictionary<string, string> { { "txtCustomerName", "客户" + first }, { "drpOrderStatus", "" }, { "btnSearch", "Search" } });
                 Assert.Contains(">" + no + "<", list);
                 Assert.DoesNotContain(">" + no2 + "<", list);
+                // The order picker (FindOrder, as the contract search opens it for a customer) offers the same order.
+                client.Get("MarketingManagement/Orders/FindOrder.aspx?SearchType=Search&CustName=" + Uri.EscapeDataString("客户" + first));
+                Assert.Contains(">" + no + "<", client.Html);
+                Assert.DoesNotContain(">" + no2 + "<", client.Html);
+                Assert.Contains("window.close()", client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvOrder$ctl02$lbtnOrderNumber" } }));
 
                 string view = client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no);
                 Assert.Equal("客户" + first, Value(view, "txtCustomerName"));
@@ -120,6 +125,14 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
                 Assert.Equal("该订单没有产品！", Alert(Save(client, cust)));
 
                 NewOrder(client, cust, "OT-P3");
+                string form = client.Html;
+                Uri at = client.Location;
+                client.Get("MarketAnalysis/Product/ProductSearch.aspx?SearchType=SearchSingle");
+                client.Post(new Dictionary<string, string> { { "txtProdCD", "OT-P3" }, { "btnSearch", "查询" } });
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvProduct$ctl02$lbtnProdCD" } });
+                client.Get("MarketingManagement/Orders/OrderItem.aspx");
+                Assert.Equal("已经存在该产品！", Alert(client.Post(new Dictionary<string, string> { { "imgbtnSearchProduct.x", "1" }, { "imgbtnSearchProduct.y", "1" } })));
+                Back(client, form, at);
                 Assert.Contains("ShowConform", Save(client, cust));
                 // The chance now has an order: the form no longer offers it, and saving without it saves nothing.
                 Assert.Equal("该客户的销售机会已经建有未完成的订单!", Alert(client.Get(Create + "?SaleCustNo=" + cust)));
