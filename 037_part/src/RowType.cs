@@ -90,5 +90,7 @@ public enum RowType
     Dimension = FourRow,
     // The names the customer's detail controls (023) use: laid out as FourRow.
     NORMAL = FourRow,
-    Cust = FourRow
+    Cust = FourRow,
+    // The name the order edit (072) uses: the four-row layout, as any other value.
+    Authenticated = FourRow
 }

@@ -212,5 +212,11 @@ namespace Lorrolio.CRMS.Common
         F200020801 = KHGT,
         F300030 = GZJC,
         F200030201 = DCWJ,
+        // The names the order screens (072) use: the order, its check and its approval.
+        SALE_ORDER_QUERY = DD,
+        SO_CREATE = DD,
+        MarketingMgtOrder = DD,
+        ORDER_CHECK = DD,
+        ORDER_AUDI = DD,
 	}
 }

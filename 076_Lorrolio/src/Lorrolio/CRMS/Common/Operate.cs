@@ -74,6 +74,10 @@ namespace Lorrolio.CRMS.Common
         VISIT=Read,
         SAVE=Update,
         INQUERY=Search,
-        AUDIT=Check
+        AUDIT=Check,
+        // The names the order screens (072) use: approve an order, and the check and approval links.
+        Audit=Approve,
+        REJECT_SP=Check,
+        APPROVE_SP=Approve
 	}
 }
