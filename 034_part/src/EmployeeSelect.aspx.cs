@@ -83,7 +83,7 @@ public class SystemSetting_EmployeeSelect : PageBase
     public void BindingControl()
     {
         //部门
-        this.UIHelper.BindCodesToDdl(this.drpDepartment, "DEPARTMENT", true);
+        UIHelper.BindCodesToDdl(this.drpDepartment, "DEPARTMENT", true);
         //角色
         RoleLogic _roleBL = RoleLogic.GetInstance();
         drpRole.DataTextField = "ur_desc";
@@ -92,9 +92,9 @@ public class SystemSetting_EmployeeSelect : PageBase
         drpRole.DataBind();
         drpRole.Items.Insert(0, new ListItem("", "-1"));
         //职位
-        this.UIHelper.BindCodesToDdl(this.drpJob, "emp_job_cd", true);
+        UIHelper.BindCodesToDdl(this.drpJob, "emp_job_cd", true);
         //用户状态
-        this.UIHelper.BindCodesToDdl(this.drpState, "USER_STATE_CD", true);
+        UIHelper.BindCodesToDdl(this.drpState, "USER_STATE_CD", true);
     }
     protected void pagerEmp_PageChanged(object src, ValraLix.PageChangedEventArgs e)
     {

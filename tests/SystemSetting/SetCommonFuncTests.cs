@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SystemSetting
+{
+    /// <summary>
+    /// 034: the user's shortcut functions (SystemSetting/SetCommonFunc): set two, move one, take them off again, over HTTP.
+    /// </summary>
+    [Collection("site")]
+    public class SetCommonFuncTests
+    {
+        private const string Page = "SystemSetting/SetCommonFunc.aspx";
+        private readonly SiteFixture site;
+
+        public SetCommonFuncTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Grid(string html, string id)
+        {
+            return Regex.Match(html, "<table[^>]*id=\"" + id + "\".*?</table>", RegexOptions.Singleline).Value;
+        }
+
+        /// <summary>The texts of a grid's rows, in order.</summary>
+        private static List<string> Texts(string grid)
+        {
+            List<string> texts = new List<string>();
+            foreach (Match m in Regex.Matches(grid, "</td><td>([^<]*)</td>"))
+                texts.Add(m.Groups[1].Value);
+            return texts;
+        }
+
+        /// <summary>The name of the check box in the row of the given text.</summary>
+        private static string Box(string grid, string text)
+        {
+            return Regex.Match(grid, "name=\"([^\"]*)\"(?:(?!name=).)*?</td><td>" + Regex.Escape(text) + "</td>", RegexOptions.Singleline).Groups[1].Value;
+        }
+
+        [Fact]
+        public void SetMoveAndUnset_KeepsTheUsersOrder()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get(Page);
+                string unset = Grid(client.Html, "gvUnsettingMenu");
+                List<string> offered = Texts(unset);
+                Assert.Contains("联系人查询", offered);
+                Assert.Contains("投诉管理", offered);
+
+                client.Post(new Dictionary<string, string> { { Box(unset, "联系人查询"), "on" }, { Box(unset, "投诉管理"), "on" }, { "btnSetShutCutMenu", "x" } });
+                List<string> set = Texts(Grid(client.Html, "gvShutCutMenu"));
+                Assert.Equal(new[] { "联系人查询", "投诉管理" }, set);
+                Assert.DoesNotContain("联系人查询", Texts(Grid(client.Html, "gvUnsettingMenu")));
+                Assert.Contains("RefreshLeftWind(1)", client.Html);
+
+                client.Post(new Dictionary<string, string> { { "ibtnDown.x", "1" }, { "ibtnDown.y", "1" } });
+                Assert.Equal(new[] { "投诉管理", "联系人查询" }, Texts(Grid(client.Html, "gvShutCutMenu")));
+                Assert.Contains("id=\"ibtnUp\"", client.Html);
+
+                string shortcuts = Grid(client.Html, "gvShutCutMenu");
+                client.Post(new Dictionary<string, string> { { Box(shortcuts, "联系人查询"), "on" }, { Box(shortcuts, "投诉管理"), "on" }, { "btnUnsetShutCutMenu", "x" } });
+                Assert.DoesNotContain("投诉管理", Texts(Grid(client.Html, "gvShutCutMenu")));
+                Assert.Contains("投诉管理", Texts(Grid(client.Html, "gvUnsettingMenu")));
+            }
+        }
+    }
+}

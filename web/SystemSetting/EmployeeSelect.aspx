@@ -1,0 +1,54 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_EmployeeSelect" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<html>
+<head id="Head1" runat="server">
+    <title></title>
+    <script type="text/javascript">
+        function returnWin() { window.returnValue = document.getElementById('hidIds').value + '|' + document.getElementById('hidName').value; window.close(); }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+    <table>
+        <tr>
+            <td><asp:TextBox ID="txtEmployeeName" runat="server" /></td>
+            <td><asp:DropDownList ID="drpDepartment" runat="server" /></td>
+            <td><asp:DropDownList ID="drpJob" runat="server" /></td>
+            <td><asp:DropDownList ID="drpRole" runat="server" /></td>
+        </tr>
+        <tr>
+            <td><asp:TextBox ID="txtPhone" runat="server" /></td>
+            <td><asp:TextBox ID="txtPartPhone" runat="server" /></td>
+            <td><asp:DropDownList ID="drpState" runat="server" /></td>
+            <td><asp:TextBox ID="txtUserID" runat="server" /></td>
+            <td><asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" /></td>
+        </tr>
+    </table>
+    <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowCommand="gvEmployee_RowCommand">
+        <PagerSettings Visible="false" />
+        <Columns>
+            <asp:TemplateField>
+                <ItemTemplate><asp:CheckBox ID="ckbSelect" runat="server" /></ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField DataField="dept_desc" />
+            <asp:BoundField DataField="emp_emp_no" />
+            <asp:BoundField DataField="emp_name" />
+            <asp:TemplateField>
+                <ItemTemplate><asp:LinkButton ID="lbtnChoise" runat="server" CommandName="Choise" CommandArgument='<%# Eval("emp_emp_no") %>' Text='<%# Eval("emp_name") %>' /></ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField DataField="job" />
+            <asp:BoundField DataField="user_id" />
+            <asp:BoundField DataField="emp_phone_no" />
+            <asp:BoundField DataField="emp_phone_ext" />
+            <asp:BoundField DataField="ur_desc" />
+            <asp:BoundField DataField="state" />
+        </Columns>
+    </asp:GridView>
+    <cc1:AspNetPager ID="pagerEmp" runat="server" ShowCustomInfo="true" OnPageChanged="pagerEmp_PageChanged" />
+    <asp:Button ID="btnOk" runat="server" Text="确定" OnClick="btnOk_Click" />
+    <input type="button" id="htmClose" runat="server" value="关闭" onclick="window.close()" />
+    <input type="hidden" id="hidIds" runat="server" />
+    <input type="hidden" id="hidName" runat="server" />
+    </form>
+</body>
+</html>
