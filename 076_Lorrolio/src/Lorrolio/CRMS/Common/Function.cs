@@ -169,5 +169,7 @@ namespace Lorrolio.CRMS.Common
         Bulletin = GG,
         STUD_MY_PLAN = RWGL,
         PlanOrTask = RWGL,
+        // The name 034's auto-number settings use (a system parameter).
+        SystemSetting自动编号配置 = XTCS,
 	}
 }

@@ -65,6 +65,8 @@ namespace Lorrolio.CRMS.Common
         APPEND=Create,
         INSERT=Create,
         // The bulletin list (039) asks this right before it lists.
-        TransferToCenter=Search
+        TransferToCenter=Search,
+        // The name 034's auto-number settings use.
+        查询=Search
 	}
 }

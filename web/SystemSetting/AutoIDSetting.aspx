@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_AutoIDSetting" %>
+<html>
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+    <asp:DataList ID="DLAutoIDSetting" runat="server" OnItemDataBound="DLAutoIDSetting_ItemDataBound">
+        <ItemTemplate>
+            <asp:Label ID="lbClass" runat="server" Text='<%# Eval("SAI_CLASS") %>' />
+            <asp:Label ID="lbType" runat="server" Text='<%# Eval("SAI_TYPE") %>' style="display:none" />
+            <asp:TextBox ID="txtPreFix" runat="server" Text='<%# Eval("SAI_PRE") %>' />
+            <asp:TextBox ID="txtBegin" runat="server" Text='<%# Eval("SAI_SINCE") %>' />
+            <asp:TextBox ID="txtMaxLen" runat="server" Text='<%# Eval("SAI_LONG") %>' />
+        </ItemTemplate>
+    </asp:DataList>
+    <asp:Label ID="lblMsg" runat="server" />
+    <asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" />
+    <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+    <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+    </form>
+</body>
+</html>
