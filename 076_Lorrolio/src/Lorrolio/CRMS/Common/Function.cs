@@ -218,5 +218,7 @@ namespace Lorrolio.CRMS.Common
         MarketingMgtOrder = DD,
         ORDER_CHECK = DD,
         ORDER_AUDI = DD,
+        // The name 034's auto-number settings use (a system parameter).
+        SystemSetting自动编号配置 = XTCS,
 	}
 }

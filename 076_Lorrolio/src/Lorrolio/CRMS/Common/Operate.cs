@@ -78,6 +78,8 @@ namespace Lorrolio.CRMS.Common
         // The names the order screens (072) use: approve an order, and the check and approval links.
         Audit=Approve,
         REJECT_SP=Check,
-        APPROVE_SP=Approve
+        APPROVE_SP=Approve,
+        // The name 034's auto-number settings use.
+        查询=Search
 	}
 }
