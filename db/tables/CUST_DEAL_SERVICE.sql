@@ -12,7 +12,6 @@ CREATE TABLE CUST_DEAL_SERVICE (
     CDS_DEAL_FG         bit            NOT NULL DEFAULT 0,
     CDS_EXECUTE_FG      bit            NOT NULL DEFAULT 0,
     CDS_EXECUTE_EMP_NO  nvarchar(20)   NULL,
-    CDE_EXEC_STAT_FG    smallint       NOT NULL DEFAULT 0,
     CDS_REMARK          nvarchar(500)  NULL,
     CDS_DEFAULT         nvarchar(50)   NULL,
     CDS_CREATE_BY       nvarchar(20)   NULL,
