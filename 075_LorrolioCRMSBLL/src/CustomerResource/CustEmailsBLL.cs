@@ -1,4 +1,5 @@
 using Lorrolio.CRMS.DAL.CustomerResource;
+using Lorrolio.CRMS.Entities.CustomerResource;
 
 namespace Lorrolio.CRMS.BLL.CustomerResource
 {
@@ -15,6 +16,20 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         public bool CheckEmailExists(int key, string strWhere)
         {
             return dal.CheckEmailExists(key, strWhere);
+        }
+        public bool Add(CUST_Emails model)
+        {
+            return dal.Add(model);
+        }
+
+        public bool Update(CUST_Emails model)
+        {
+            return dal.Update(model);
+        }
+
+        public CUST_Emails GetModel(int key)
+        {
+            return dal.GetModel(key);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Data;
 using Lorrolio.CRMS.DAL.CustomerResource;
 using Lorrolio.CRMS.Entities.CustomerResource;
 
@@ -13,6 +14,21 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         public void SendRecording(RECORDING model)
         {
             dal.AddRecording(model);
+        }
+
+        public DataTable GetRecordList(int pageSize, int pageIndex, string sortExp, string empNo, string conditions, ref int totalCount)
+        {
+            return dal.GetRecordList(pageSize, pageIndex, sortExp, empNo, conditions, ref totalCount);
+        }
+
+        public bool Delete(int key)
+        {
+            return dal.DeleteRecording(key);
+        }
+
+        public RECORDING GetModel(int key)
+        {
+            return dal.GetRecording(key);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.CustomerResource;
 
 namespace Lorrolio.CRMS.DAL.CustomerResource
 {
@@ -20,6 +21,54 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             DataTable dt = null;
             database.LoadData(CommandType.Text, sql, ref dt, SqlHelperExtensions.Param("@CE_KEY", key));
             return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
+        }
+        /// <summary>
+        /// 增加一条数据
+        /// </summary>
+        public bool Add(CUST_Emails model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "INSERT INTO CUST_EMAILS (CE_CUST_KEY, CE_EmailAddress, CE_CREATE_BY, CE_CREATE_DT, CE_LST_MAINT_BY, CE_LST_MAINT_DT) VALUES (@CE_CUST_KEY, @CE_EmailAddress, @CE_CREATE_BY, @CE_CREATE_DT, @CE_LST_MAINT_BY, @CE_LST_MAINT_DT)",
+                SqlHelperExtensions.Param("@CE_CUST_KEY", model.CE_CUST_KEY),
+                SqlHelperExtensions.Param("@CE_EmailAddress", model.CE_EmailAddress),
+                SqlHelperExtensions.Param("@CE_CREATE_BY", model.CE_CREATE_BY),
+                SqlHelperExtensions.Param("@CE_CREATE_DT", model.CE_CREATE_DT),
+                SqlHelperExtensions.Param("@CE_LST_MAINT_BY", model.CE_LST_MAINT_BY),
+                SqlHelperExtensions.Param("@CE_LST_MAINT_DT", model.CE_LST_MAINT_DT)) > 0;
+        }
+
+        /// <summary>
+        /// 更新一条数据
+        /// </summary>
+        public bool Update(CUST_Emails model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "UPDATE CUST_EMAILS SET CE_EmailAddress = @CE_EmailAddress, CE_LST_MAINT_BY = @CE_LST_MAINT_BY, CE_LST_MAINT_DT = @CE_LST_MAINT_DT WHERE CE_KEY = @CE_KEY",
+                SqlHelperExtensions.Param("@CE_EmailAddress", model.CE_EmailAddress),
+                SqlHelperExtensions.Param("@CE_LST_MAINT_BY", model.CE_LST_MAINT_BY),
+                SqlHelperExtensions.Param("@CE_LST_MAINT_DT", model.CE_LST_MAINT_DT),
+                SqlHelperExtensions.Param("@CE_KEY", model.CE_Key)) > 0;
+        }
+
+        /// <summary>
+        /// 得到一个对象实体
+        /// </summary>
+        public CUST_Emails GetModel(int key)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT * FROM CUST_EMAILS WHERE CE_KEY = @CE_KEY", ref dt, SqlHelperExtensions.Param("@CE_KEY", key));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow dr = dt.Rows[0];
+            CUST_Emails model = new CUST_Emails();
+            model.CE_Key = Convert.ToInt32(dr["CE_KEY"]);
+            model.CE_CUST_KEY = dr["CE_CUST_KEY"].ToString();
+            model.CE_EmailAddress = dr["CE_EmailAddress"].ToString();
+            model.CE_CREATE_BY = dr["CE_CREATE_BY"].ToString();
+            model.CE_LST_MAINT_BY = dr["CE_LST_MAINT_BY"].ToString();
+            return model;
         }
     }
 }

@@ -125,5 +125,63 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 Param("@RE_TYPE", model.CallType), Param("@RE_CREATE_BY", model.RE_CREATE_BY), Param("@RE_CREATE_DT", model.RE_CREATE_DT),
                 Param("@RE_UPDATE_BY", model.RE_UPDATE_BY), Param("@RE_UPDATE_DT", model.RE_UPDATE_DT));
         }
+
+        /// <summary>
+        /// 电话录音列表 (第 pageIndex 页)，conditions 为调用方拼好的条件 (" AND ...")
+        /// </summary>
+        public DataTable GetRecordList(int pageSize, int pageIndex, string sortExp, string empNo, string conditions, ref int totalCount)
+        {
+            string query = @"SELECT a.RE_KEY, a.RE_PHONE, a.RE_TYPE, a.RE_CALL_TIME, a.RE_FILE_PATH, a.RE_MULTI_FG, a.RE_CUST_KEY, a.RE_CCM_KEY,
+ c.CUS_NM_LINE, m.CCM_NAME, d.EMP_NAME, t.CDE_CODE_DESCR AS RE_TYPE_NAME,
+ CASE WHEN EXISTS (SELECT 1 FROM CUST_EMP_REL r WHERE r.CER_CUST_KEY = a.RE_CUST_KEY AND r.CER_EMP_NO = N'" + empNo.Replace("'", "''") + @"') THEN 1 ELSE 0 END AS CUST_REL
+ FROM RECORDING a LEFT JOIN CUST c ON c.CUST_KEY = a.RE_CUST_KEY LEFT JOIN CUST_CONTACTMAN m ON m.CCM_KEY = a.RE_CCM_KEY
+ LEFT JOIN EMPLOYEE d ON d.EMP_EMP_NO = a.RE_EMP_NO LEFT JOIN CODE_DESCR t ON t.CDE_INT_TYP_CD = 'RECORDING_CALLTYPE' AND t.CDE_CODE = CAST(a.RE_TYPE AS nvarchar(10))
+ WHERE 1 = 1 " + conditions;
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(sortExp) ? "RE_CALL_TIME DESC" : sortExp;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            totalCount = (int)param[3].Value;
+            return t;
+        }
+
+        /// <summary>
+        /// 删除电话录音
+        /// </summary>
+        public bool DeleteRecording(int key)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM RECORDING WHERE RE_KEY = @RE_KEY", Param("@RE_KEY", key)) > 0;
+        }
+
+        /// <summary>
+        /// 电话录音
+        /// </summary>
+        public RECORDING GetRecording(int key)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT * FROM RECORDING WHERE RE_KEY = @RE_KEY", ref dt, Param("@RE_KEY", key));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow dr = dt.Rows[0];
+            RECORDING model = new RECORDING();
+            model.RE_KEY = Convert.ToInt32(dr["RE_KEY"]);
+            model.RE_PHONE = dr["RE_PHONE"].ToString();
+            model.RE_FILE_PATH = dr["RE_FILE_PATH"].ToString();
+            model.RE_CUST_KEY = dr["RE_CUST_KEY"].ToString();
+            model.RE_CCM_KEY = dr["RE_CCM_KEY"].ToString();
+            model.RE_EMP_NO = dr["RE_EMP_NO"].ToString();
+            return model;
+        }
     }
 }

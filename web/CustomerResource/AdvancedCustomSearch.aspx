@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_AdvancedCustomSearch" %>
+<%@ Register Src="~/Usercontrols/AdvancedSearchControl.ascx" TagName="AdvancedSearchControl" TagPrefix="uc1" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+        <asp:TextBox ID="txtSearchName" runat="server"></asp:TextBox>
+        <asp:Button ID="btnSetDefault" runat="server" Text="默认" />
+        <asp:Button ID="btnNew" runat="server" Text="新增" />
+        <asp:Button ID="btnDeleteQuery" runat="server" Text="删除" />
+        <uc1:AdvancedSearchControl ID="AdvancedSearchControl1" runat="server" />
+        <asp:Label ID="lblMsg" runat="server"></asp:Label>
+        <asp:Button ID="btnSave" runat="server" Text="保存" />
+        <asp:Button ID="btnSearch" runat="server" Text="查询" />
+        <asp:Button ID="btnCancel" runat="server" Text="关闭" />
+    </form>
+</body>
+</html>
