@@ -15,7 +15,7 @@
         <uc1:AdvancedSearchControl ID="AdvancedSearchControl1" runat="server" />
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <asp:Button ID="btnSave" runat="server" Text="保存" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" />
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="关闭" />
     </form>
 </body>
