@@ -18,7 +18,6 @@ using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.Common.Exception;
 using System.Collections.Generic;
 
 public partial class CustomerResource_CustInfoList : PageBase

@@ -1210,7 +1210,7 @@ namespace Lorrolio.CRMS.Entities
 
         public enum ModuleEnum
         {
-            Customer = 10010
+            Customer = 2
         }
 
         public enum ProductType

@@ -41,5 +41,6 @@ CREATE TABLE CUST_CONTACTMAN (
     CCM_MOB nvarchar(100) NULL,
     CCM_HOME_TEL nvarchar(100) NULL,
     CCM_CR_DT datetime NULL,
-    CCM_UP_DT datetime NULL
+    CCM_UP_DT datetime NULL,
+    CCM_Avatar_URL nvarchar(200) NULL
 )

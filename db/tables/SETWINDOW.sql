@@ -11,5 +11,9 @@ CREATE TABLE SETWINDOW (
     SW_TABLE nvarchar(50) NULL,
     SW_DEFAULT nvarchar(100) NULL,
     SW_SHOW_NAME nvarchar(100) NULL,
+    SW_FIELD_SHOW nvarchar(100) NULL,
+    SW_FIELD_FORMAT nvarchar(50) NULL,
+    SW_FIELD_HALIGN nvarchar(10) NULL,
+    SW_FIELD_SORT nvarchar(100) NULL,
     PRIMARY KEY (SW_PROG, SW_ID)
 )

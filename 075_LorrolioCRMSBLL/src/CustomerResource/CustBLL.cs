@@ -1,5 +1,11 @@
 using System;
+using System.Configuration;
 using System.Data;
+using System.Text;
+using Lorrolio.CRMS.BLL.SystemSetting;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities;
+using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.DAL.CustomerResource;
 using Lorrolio.CRMS.Entities.CustomerResource;
 
@@ -54,6 +60,67 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         public DataTable GetList(string strWhere, string strTop, string strSort)
         {
             return dal.GetList(strWhere, strTop, strSort);
+        }
+
+        /// <summary>
+        /// 由客制查询的条件值组成查询条件 UQ_WhereString (客户模块的可查询列：201 客户名称、202 电话、203 负责人)
+        /// </summary>
+        public void GetCondition(UserQuery userQuery, int moduleId)
+        {
+            StringBuilder where = new StringBuilder();
+            if (userQuery.ListUserQueryDetail != null)
+            {
+                foreach (UserQueryDetail detail in userQuery.ListUserQueryDetail)
+                {
+                    if (string.IsNullOrEmpty(detail.UQD_ColumnValue))
+                    {
+                        continue;
+                    }
+                    string value = detail.UQD_ColumnValue.Replace("'", "''");
+                    switch (detail.UQD_ColumnID)
+                    {
+                        case 201:
+                            where.Append(" AND CUS_NM_LINE LIKE N'%" + value + "%'");
+                            break;
+                        case 202:
+                            where.Append(" AND CUS_PHONE_NO LIKE N'%" + value + "%'");
+                            break;
+                        case 203:
+                            where.Append(" AND EXISTS (SELECT 1 FROM CUST_EMP_REL r JOIN EMPLOYEE e ON e.EMP_EMP_NO = r.CER_EMP_NO WHERE r.CER_CUST_KEY = CUST_KEY AND e.EMP_NAME LIKE N'%" + value + "%')");
+                            break;
+                    }
+                }
+            }
+            userQuery.UQ_WhereString = where.ToString();
+        }
+
+        /// <summary>
+        /// 客户列表第 pageIndex 页；viewType 3 (我负责的) 或不能看全部 (isShowAll) 时只列 empNo 负责的客户
+        /// </summary>
+        public DataTable GetList(int pageIndex, string strSort, int viewType, string empNo, string strWhere, bool isShowAll, out int totalCount, string joinTable)
+        {
+            return dal.GetList(pageIndex, ListPageSize, strSort, empNo, strWhere, viewType == 3 || !isShowAll, out totalCount, joinTable);
+        }
+
+        /// <summary>
+        /// 列表每页行数 (SYS_INFO 10，未设时取 appSettings 的 DefaultPageSize)，与画面的分页一致
+        /// </summary>
+        private static int ListPageSize
+        {
+            get
+            {
+                SysInfo info = new SysInfoBL().Select(10);
+                int size = info == null ? 0 : Method.FixToInt(info.Sys_Value);
+                return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
+            }
+        }
+
+        /// <summary>
+        /// 删除客户：1 已删除，2 客户有订单或合同，不删除
+        /// </summary>
+        public int Delete(string custKey)
+        {
+            return dal.Delete(custKey);
         }
     }
 }

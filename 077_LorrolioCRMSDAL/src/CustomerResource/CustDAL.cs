@@ -125,5 +125,50 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             database.LoadData(sql, ref dt);
             return dt;
         }
+
+        /// <summary>
+        /// 客户列表第 pageIndex 页：strWhere 为调用方拼好的条件 (" AND ...")，joinTable 为客制查询所需的关联表；
+        /// cer 为客户与 empNo 的负责关系，REL 为该员工对客户的关系 (CustomAuthEnum：1 自己负责，0 无)；
+        /// onlyOwn 时只列 empNo 负责的客户
+        /// </summary>
+        public DataTable GetList(int pageIndex, int pageSize, string strSort, string empNo, string strWhere, bool onlyOwn, out int totalCount, string joinTable)
+        {
+            string query = "SELECT c.*, CASE WHEN cer.CER_EMP_NO IS NULL THEN 0 ELSE 1 END AS REL FROM CUST c LEFT JOIN CUST_EMP_REL cer ON cer.CER_CUST_KEY = c.CUST_KEY AND cer.CER_EMP_NO = N'"
+                + empNo.Replace("'", "''") + "' " + joinTable + " WHERE 1 = 1 " + (onlyOwn ? " AND cer.CER_EMP_NO IS NOT NULL " : "") + strWhere;
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(strSort.Trim()) ? "CUS_CREATE_DT DESC" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            totalCount = (int)param[3].Value;
+            return t;
+        }
+
+        /// <summary>
+        /// 删除客户及其联系人、负责关系、其他Email：有订单或合同的客户不删除，返回 2；删除返回 1
+        /// </summary>
+        public int Delete(string custKey)
+        {
+            DataTable used = null;
+            database.LoadData(CommandType.Text,
+                "SELECT (SELECT COUNT(1) FROM ORDERMAST WHERE ODMT_CUST_KEY = @CUST_KEY) + (SELECT COUNT(1) FROM SALES_CONTRACT WHERE SC_CUST_KEY = @CUST_KEY) + (SELECT COUNT(1) FROM SALES_ORDER WHERE SO_CUST_KEY = @CUST_KEY)",
+                ref used, SqlHelperExtensions.Param("@CUST_KEY", custKey));
+            if (Convert.ToInt32(used.Rows[0][0]) > 0)
+            {
+                return 2;
+            }
+            database.ExecuteNonqueryWithParam(CommandType.Text,
+                "DELETE FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CUST_KEY; DELETE FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CUST_KEY; DELETE FROM CUST_EMAILS WHERE CE_CUST_KEY = @CUST_KEY; DELETE FROM CUST WHERE CUST_KEY = @CUST_KEY",
+                SqlHelperExtensions.Param("@CUST_KEY", custKey));
+            return 1;
+        }
     }
 }

@@ -86,6 +86,16 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         }
 
         /// <summary>
+        /// 列表所显示的字段 (SW_SHOW_FG = 1)：表头 SW_NAME，数据列 SW_FIELD_SHOW，格式 SW_FIELD_FORMAT，对齐 SW_FIELD_HALIGN，排序表达式 SW_FIELD_SORT
+        /// </summary>
+        public DataTable GetUserSetWindowList(string swProg)
+        {
+            DataTable dt = new DataTable();
+            database.LoadData(CommandType.Text, "SELECT SW_ID, SW_SEQ, SW_NAME, SW_FIELD_SHOW, SW_FIELD_FORMAT, SW_FIELD_HALIGN, SW_FIELD_SORT FROM SETWINDOW WHERE SW_PROG = @SW_PROG AND SW_SHOW_FG = 1 ORDER BY SW_SEQ", ref dt, SqlHelperExtensions.Param("@SW_PROG", swProg));
+            return dt;
+        }
+
+        /// <summary>
         /// 转义SQL字符串中的单引号
         /// </summary>
         private static string EscapeQuote(string value)

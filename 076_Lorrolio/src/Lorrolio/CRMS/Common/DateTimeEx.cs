@@ -4,6 +4,11 @@ namespace Lorrolio.CRMS.Common
 {
     public sealed class DateTimeEx
     {
+        /// <summary>
+        /// SQL 中日期时间字面量的格式
+        /// </summary>
+        public const string DATETIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
+
         public DateTimeEx()
         {
         }
