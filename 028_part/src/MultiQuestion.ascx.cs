@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using Lorrolio.CRMS.BLL.CustomerServiceCenter;
 using Lorrolio.CRMS.Common;
 
+[ViewStateModeById]
 public partial class CustomerServiceCenter_Usercontrols_MultiQuestion : UserControlBase, IQuestionnaire
 {
     /// <summary>

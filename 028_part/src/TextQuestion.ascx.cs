@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.CustomerServiceCenter;
 
+[ViewStateModeById]
 public partial class CustomerServiceCenter_Usercontrols_TextQuestion : UserControlBase,IQuestionnaire
 {
     QuestionnaireLogic logic = new QuestionnaireLogic();
