@@ -51,26 +51,9 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 string inv = Regex.Match(client.Html, "<span id=\"lblNo\">([^<]*)</span>").Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { "txtName", word }, { "ddlType", "2" }, { "txtStartDate", "2026-01-01" },
                     { "txtEndDate", "2026-12-31" }, { "btnSave", "保存" } });
-                MultiQuestion q = new MultiQuestion(2);
-                q.InvId = inv;
-                q.CompanyNo = "0000";
-                q.InvQustText = "服务满意吗";
-                q.InvQustTypeCd = (short)QuestionType.Single;
-                q.InvQustMust = true;
-                q.InvQuesSeq = 1;
-                string[] texts = { "满意", "不满意" };
-                for (int i = 0; i < 2; i++)
-                {
-                    q.Options[i] = new QuestionOption();
-                    q.Options[i].CompanyNo = "0000";
-                    q.Options[i].InvId = inv;
-                    q.Options[i].InvQustItemText = texts[i];
-                    q.Options[i].InvQustItemSeq = (short)(i + 1);
-                }
+                QuestionnaireTests.AddChoice(client, inv, "服务满意吗", "满意", "不满意");
                 QuestionnaireLogic logic = new QuestionnaireLogic();
-                logic.SaveMultiOrSingleQuestion(q);
                 short qid = short.Parse(logic.GetQuestionsOfInvNo(inv).Rows[0]["INV_QUST_ID"].ToString());
-                client.Get(Dir + "Question.aspx?invNo=" + inv);
                 client.Get(Dir + "QuestionList.aspx?invNo=" + inv);
                 client.Post(new Dictionary<string, string> { { "btnFinish", "完成" } });
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
-using Lorrolio.CRMS.BLL.CustomerServiceCenter;
-using Lorrolio.CRMS.Common;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
@@ -11,9 +9,8 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
     /// <summary>
     /// 055's questionnaires: entered on Investigate (the market flow's "new questionnaire" dialog),
     /// listed, searched and deleted on QuestionnireList (the market flow's link), their questions
-    /// listed on Question/QuestionList and the questionnaire finished there, then reviewed. The
-    /// questions are saved through the class AddQuestion saves with: its question controls are
-    /// 028's user controls.
+    /// entered and edited on AddQuestion (028's question controls), listed on Question/QuestionList
+    /// and the questionnaire finished there, then reviewed.
     /// </summary>
     [Collection("site")]
     public class QuestionnaireTests
@@ -38,26 +35,26 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             return no;
         }
 
-        private static void AddChoice(string invNo, string text, params string[] options)
+        /// <summary>Adds an option on AddQuestion's grid: its "add new option" row, then its save button.</summary>
+        private static void AddOption(WebFormsClient client, string text)
         {
-            QuestionnaireLogic logic = new QuestionnaireLogic();
-            MultiQuestion q = new MultiQuestion();
-            q.InvId = invNo;
-            q.CompanyNo = "0000";
-            q.InvQustText = text;
-            q.InvQustTypeCd = (short)QuestionType.Single;
-            q.InvQustMust = true;
-            q.InvQuesSeq = logic.GetMaxSeq(invNo);
-            q.Options = new QuestionOption[options.Length];
-            for (int i = 0; i < options.Length; i++)
-            {
-                q.Options[i] = new QuestionOption();
-                q.Options[i].CompanyNo = "0000";
-                q.Options[i].InvId = invNo;
-                q.Options[i].InvQustItemText = options[i];
-                q.Options[i].InvQustItemSeq = (short)(i + 1);
-            }
-            Assert.True(logic.SaveMultiOrSingleQuestion(q));
+            Match add = Regex.Match(client.Html, "name=\"([^\"]*)\" title=\"添加新选项\"");
+            if (add.Success)
+                client.Post(new Dictionary<string, string> { { add.Groups[1].Value + ".x", "1" }, { add.Groups[1].Value + ".y", "1" } });
+            string box = Regex.Match(client.Html, "<textarea[^>]*name=\"(SingleUserControl\\$gvItem[^\"]*)\"").Groups[1].Value;
+            string save = Regex.Match(client.Html, "type=\"image\" name=\"([^\"]*)\"[^>]*save\\.gif").Groups[1].Value;
+            client.Post(new Dictionary<string, string> { { box, text }, { save + ".x", "1" }, { save + ".y", "1" } });
+        }
+
+        /// <summary>A single-choice question entered as the question list's "new" button opens AddQuestion.</summary>
+        internal static void AddChoice(WebFormsClient client, string invNo, string text, params string[] options)
+        {
+            client.Get(Dir + "Question.aspx?invNo=" + invNo);
+            client.Get(Dir + "AddQuestion.aspx?quesNo=0&type=-1");
+            foreach (string option in options)
+                AddOption(client, option);
+            client.Post(new Dictionary<string, string> { { "SingleUserControl$txtQuestion", text }, { "ddlType", "0" }, { "btnSave", "保存" } });
+            Assert.Contains("alert('保存成功!')", client.Html);
         }
 
         /// <summary>The list opened from the market flow's link, searched by name.</summary>
@@ -81,9 +78,15 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 client.Get(Dir + "Investigate.aspx?invNo=" + second);
                 client.Post(new Dictionary<string, string> { { "txtName", word + "乙" }, { "ddlType", "1" }, { "btnSave", "保存" } });
                 Assert.Contains("alert('更新问卷成功!');", client.Html);
-                AddChoice(first, "服务满意吗", "满意", "不满意");
-                AddChoice(first, "会推荐吗", "会", "不会");
-                AddChoice(first, "多余的问题", "是");
+                AddChoice(client, first, "服务满意吗", "满意", "不满意");
+                AddChoice(client, first, "会推荐吗", "会", "不会");
+                AddChoice(client, first, "多余的问题", "是", "否");
+                // The type list switches the form to the text question's control.
+                client.Get(Dir + "AddQuestion.aspx?quesNo=0&type=-1");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "ddlType" }, { "ddlType", "2" } });
+                string context = Regex.Match(client.Html, "name=\"([^\"]*txtContext)\"").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { context, "您的建议" }, { "ddlType", "2" }, { "btnSave", "保存" } });
+                Assert.Contains("alert('保存成功!')", client.Html);
 
                 // The questionnaire's page shows it and lists its questions.
                 client.Get(Dir + "Question.aspx?invNo=" + first);
@@ -92,7 +95,15 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 Assert.Contains("ShowQuestions('" + first + "')", client.Html);
                 client.Get(Dir + "QuestionList.aspx?invNo=" + first);
                 Assert.Matches("<td>1</td><td>服务满意吗</td>.*<td>单选</td>", client.Html);
-                Assert.Contains("<td>会推荐吗</td>", client.Html);
+                // A row's edit cell opens AddQuestion on the question; saving changes it.
+                string edit = Regex.Match(client.Html, "Navigation\\(&#39;(\\d+)&#39;,&#39;0&#39;\\)\"><img[^<]*</td><td class=\"hide\">\\d+</td><td>2</td>").Groups[1].Value;
+                client.Get(Dir + "AddQuestion.aspx?quesNo=" + edit + "&type=0");
+                Assert.Contains(">不会</td>", client.Html);
+                client.Post(new Dictionary<string, string> { { "SingleUserControl$txtQuestion", "会推荐给朋友吗" }, { "btnSave", "保存" } });
+                Assert.Contains("alert('保存成功!')", client.Html);
+                client.Get(Dir + "QuestionList.aspx?invNo=" + first);
+                Assert.Contains("<td>2</td><td>会推荐给朋友吗</td>", client.Html);
+                Assert.Contains("<td>您的建议</td><td class=\"hide\">2</td><td>文本</td>", client.Html);
                 string extra = Regex.Match(client.Html, "name=\"(gvQuestionList\\$ctl\\d+\\$chkSingleSelect)\"(?:(?!</tr>).)*>多余的问题<", RegexOptions.Singleline).Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { extra, "on" }, { "btnDelete", "删除" } });
                 Assert.Contains("alert('更新');", client.Html);
@@ -137,7 +148,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 Assert.Matches("name=\"btnFinish\"[^>]*disabled", client.Html);
                 Assert.DoesNotMatch("name=\"btnCreate\"[^>]*disabled", client.Html);
 
-                AddChoice(no, "满意吗", "是", "否");
+                AddChoice(client, no, "满意吗", "是", "否");
                 client.Get(Dir + "QuestionList.aspx?invNo=" + no);
                 client.Post(new Dictionary<string, string> { { "btnFinish", "完成" } });
                 client.Get(Dir + "Question.aspx?invNo=" + no);
@@ -145,6 +156,25 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 client.Get(Dir + "QuestionList.aspx?invNo=" + no);
                 Assert.Matches("name=\"btnCreate\"[^>]*disabled", client.Html);
                 Assert.Matches("name=\"btnDelete\"[^>]*disabled", client.Html);
+            }
+        }
+
+        [Fact]
+        public void AQuestionNeedsItsTextAndAChoiceTwoOptionsNoneEmpty()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get(Dir + "Question.aspx?invNo=" + Create(client, "选项问卷"));
+                client.Get(Dir + "AddQuestion.aspx?quesNo=0&type=-1");
+                AddOption(client, "是");
+                client.Post(new Dictionary<string, string> { { "SingleUserControl$txtQuestion", "满意吗" }, { "btnSave", "保存" } });
+                Assert.Contains("alert('选择题选项不能少于两项')", client.Html);
+                AddOption(client, " ");
+                Assert.Contains("alert('输入不能为空！')", client.Html);
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "ddlType" }, { "ddlType", "2" } });
+                string context = Regex.Match(client.Html, "name=\"([^\"]*txtContext)\"").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { context, "" }, { "ddlType", "2" }, { "btnSave", "保存" } });
+                Assert.Contains("alert('请填写问题内容')", client.Html);
             }
         }
     }
