@@ -13,6 +13,7 @@ using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.BLL.FlowAudit;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.SystemSetting;
+using Entities = Lorrolio.CRMS.Entities;
 
 public partial class FlowAudit_MyAudited : PageBase
 {
@@ -394,7 +395,7 @@ public partial class FlowAudit_MyAudited : PageBase
     {
         Lorrolio.CRMS.BLL.Studio.TrackContactOutBL slDao = new Lorrolio.CRMS.BLL.Studio.TrackContactOutBL();
         DataTable contactDt = new DataTable();
-        slDao.DtInitValue(relNo, out contactDt);
+        slDao.DtInitValue(relNo, ref contactDt);
 
         if (contactDt.Rows.Count <= 0)
         { return false; }

@@ -1,7 +1,7 @@
 using Lorrolio.CRMS.BLL.FlowAudit;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.Common.Service;
+using static Lorrolio.CRMS.Common.Service;
 using Lorrolio.CRMS.Entities;
 using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Entities.FlowAudit;

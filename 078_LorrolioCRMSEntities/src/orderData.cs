@@ -47,5 +47,25 @@ namespace Lorrolio.CRMS.Entities
             set { _so_sales_name = value; }
             get { return _so_sales_name; }
         }
+
+        private int _so_order_status;
+        /// <summary>
+        /// 订单状态 (0 编辑，1 已审核，8 取消，9 终止)
+        /// </summary>
+        public int SO_ORDER_STATUS
+        {
+            set { _so_order_status = value; }
+            get { return _so_order_status; }
+        }
+
+        private int _so_audit_status;
+        /// <summary>
+        /// 订单的审批状态 (FlowAudit_Audit_CD)
+        /// </summary>
+        public int SO_AUDIT_STATUS
+        {
+            set { _so_audit_status = value; }
+            get { return _so_audit_status; }
+        }
     }
 }

@@ -14,5 +14,13 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         {
             return dal.GetAuditAttachment(adKey);
         }
+
+        /// <summary>
+        /// 该员工是否已在此审批单上审核通过
+        /// </summary>
+        public bool GetEmpAuditStatusIsPass(int auKey, string empNo)
+        {
+            return dal.GetEmpAuditStatusIsPass(auKey, empNo);
+        }
     }
 }

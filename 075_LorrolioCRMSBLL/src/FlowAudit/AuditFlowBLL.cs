@@ -15,6 +15,11 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
             return dal.GetMyAudittingList(strWhere, pageSize, pageIndex, field, order, out rowsCount);
         }
 
+        public DataTable GetMyAuditedList(string strWhere, int pageSize, int pageIndex, string field, string order, out int rowsCount)
+        {
+            return dal.GetMyAuditedList(strWhere, pageSize, pageIndex, field, order, out rowsCount);
+        }
+
         public DataTable GetAuditRecords(int auId, string relKey, int relType)
         {
             return dal.GetAuditRecords(auId, relKey, relType);

@@ -27,6 +27,7 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
             model.SCS_KEY = Method.FixToString(row[SalesCostData.SCS_KEY]);
             model.SCS_EMP_NO = Method.FixToString(row[SalesCostData.SCS_EMP_NO]);
             model.SCS_CREATE_DT = Method.FixToDateTime(row[SalesCostData.SCS_CREATE_DT]);
+            model.SCS_STATUS = true.Equals(row[SalesCostData.SCS_STATUS]) ? 1 : 0;
             return model;
         }
     }

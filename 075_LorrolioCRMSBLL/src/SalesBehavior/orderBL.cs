@@ -19,6 +19,22 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         }
 
         /// <summary>
+        /// 按订单号取订单 (同 GetOrderModel)，没有时返回null
+        /// </summary>
+        public orderData GetModel(string orderNo)
+        {
+            return dal.GetOrderModel(orderNo);
+        }
+
+        /// <summary>
+        /// 订单是否已生成合同
+        /// </summary>
+        public bool ExistContract(string orderNo)
+        {
+            return dal.ExistContract(orderNo);
+        }
+
+        /// <summary>
         /// 合乎条件的订单产品笔数 (检查产品序列号是否已被别的订单使用)
         /// </summary>
         /// <param name="where">以 " WHERE ..." 起首、对 SALES_ORDER_DETAIL 的条件</param>

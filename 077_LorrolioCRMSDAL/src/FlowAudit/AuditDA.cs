@@ -30,6 +30,61 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
             return Page(dt, pageSize, pageIndex, out rowsCount);
         }
 
+        /// <summary>
+        /// 我审核过的单据 (我在其某节点上已审批)；strWhere 同 GetMyAudittingList
+        /// </summary>
+        public DataTable GetMyAuditedList(string strWhere, int pageSize, int pageIndex, string field, string order, out int rowsCount)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT T2.*, T3.EMP_NAME, S.CDE_CODE_DESCR AS AU_STAT_NM, TY.CDE_CODE_DESCR AS AU_REL_TYP_NM FROM
+ (SELECT A.*, D.AD_EMP_NO, F.FLOW_TYP_CD, P.FP_NM FROM AUDIT A
+  INNER JOIN (SELECT DISTINCT AD_AU_KEY, AD_EMP_NO FROM AUDIT_DETAIL WHERE AD_STAT_CD <> 0) D ON D.AD_AU_KEY = A.AU_KEY
+  INNER JOIN FLOW F ON F.FLOW_KEY = A.AU_FLOW_KEY LEFT JOIN FLOW_PHASE P ON P.FP_KEY = A.AU_FP_KEY) T2
+ LEFT JOIN EMPLOYEE T3 ON T3.EMP_EMP_NO = T2.AU_CREATE_BY
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'FlowAudit_Audit_CD' AND S.CDE_CODE = CAST(T2.AU_STAT_CD AS nvarchar(10))
+ LEFT JOIN CODE_DESCR TY ON TY.CDE_INT_TYP_CD = N'FlowAudit_TYP_CD' AND TY.CDE_CODE = CAST(T2.AU_REL_TYP_CD AS nvarchar(10))
+ WHERE 1 = 1 " + strWhere + " ORDER BY " + field + " " + order, out dt);
+            return Page(dt, pageSize, pageIndex, out rowsCount);
+        }
+
+        /// <summary>
+        /// 按主键取审批单，没有时返回null
+        /// </summary>
+        public Lorrolio.CRMS.Entities.FlowAudit.AUDIT GetAuditByKey(int auKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT AU_REL_KEY, AU_REL_TYP_CD, AU_STAT_CD, AU_CREATE_BY FROM AUDIT WHERE AU_KEY = @AU", out dt, Param("@AU", auKey));
+            if (dt == null || dt.Rows.Count == 0) return null;
+            Lorrolio.CRMS.Entities.FlowAudit.AUDIT model = new Lorrolio.CRMS.Entities.FlowAudit.AUDIT();
+            model.AU_REL_KEY = Method.FixToString(dt.Rows[0]["AU_REL_KEY"]);
+            model.AU_REL_TYP_CD = Method.FixToInt(dt.Rows[0]["AU_REL_TYP_CD"]);
+            model.AU_STAT_CD = Method.FixToInt(dt.Rows[0]["AU_STAT_CD"]);
+            model.AU_CREATE_BY = Method.FixToString(dt.Rows[0]["AU_CREATE_BY"]);
+            return model;
+        }
+
+        /// <summary>
+        /// 该员工在此审批单上是否有审核通过 (AD_STAT_CD 2) 的审批
+        /// </summary>
+        public bool GetEmpAuditStatusIsPass(int auKey, string empNo)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM AUDIT_DETAIL WHERE AD_AU_KEY = @AU AND AD_EMP_NO = @EMP AND AD_STAT_CD = 2",
+                out dt, Param("@AU", auKey), Param("@EMP", empNo));
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
+        }
+
+        /// <summary>
+        /// 重提审核：审批单回到该员工最近通过的节点，其后节点的待审撤去，该员工在此节点的审批回到待审并记下备注
+        /// </summary>
+        public void ReAudit(int auKey, string empNo, string remark)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"UPDATE AUDIT SET AU_FP_KEY = (SELECT TOP 1 AD_FP_KEY FROM AUDIT_DETAIL WHERE AD_AU_KEY = @AU AND AD_EMP_NO = @EMP AND AD_STAT_CD = 2 ORDER BY AD_AUDIT_DT DESC) WHERE AU_KEY = @AU;
+ DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY = @AU AND AD_STAT_CD = 0;
+ UPDATE AUDIT_DETAIL SET AD_STAT_CD = 0, AD_REMARK = @REMARK, AD_AUDIT_DT = GETDATE() WHERE AD_AU_KEY = @AU AND AD_EMP_NO = @EMP AND AD_FP_KEY = (SELECT AU_FP_KEY FROM AUDIT WHERE AU_KEY = @AU)",
+                Param("@AU", auKey), Param("@EMP", empNo), Param("@REMARK", remark));
+        }
+
         private static DataTable Page(DataTable dt, int pageSize, int pageIndex, out int rowsCount)
         {
             rowsCount = dt.Rows.Count;

@@ -20,7 +20,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         public Contract GetModel(string contractNo)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT SC_NO, SC_ORDER_NO, SC_CREATE_DT FROM SALES_CONTRACT WHERE SC_NO = @SC_NO",
+            database.LoadData(CommandType.Text, "SELECT SC_NO, SC_ORDER_NO, SC_CREATE_DT, SC_STATUS, SC_AUDIT_STATUS FROM SALES_CONTRACT WHERE SC_NO = @SC_NO",
                 ref dt, Param("@SC_NO", contractNo));
             if (dt == null || dt.Rows.Count == 0)
             {
@@ -31,6 +31,8 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             model.SC_NO = Method.FixToString(row["SC_NO"]);
             model.SC_ORDER_NO = Method.FixToString(row["SC_ORDER_NO"]);
             model.SC_CREATE_DT = Method.FixToDateTime(row["SC_CREATE_DT"]);
+            model.SC_STATUS = Method.FixToInt(row["SC_STATUS"]);
+            model.SC_AUDIT_STATUS = Method.FixToInt(row["SC_AUDIT_STATUS"]);
             return model;
         }
     }

@@ -20,7 +20,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         public orderData GetOrderModel(string orderNo)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT SO_ORDER_NO, SO_ORDER_DT, SO_CUST_NAME, SO_SALES_NAME FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
+            database.LoadData(CommandType.Text, "SELECT SO_ORDER_NO, SO_ORDER_DT, SO_CUST_NAME, SO_SALES_NAME, SO_ORDER_STATUS, SO_AUDIT_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 ref dt, Param("@SO_ORDER_NO", orderNo));
             if (dt == null || dt.Rows.Count == 0)
             {
@@ -32,7 +32,19 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             model.SO_ORDER_DT = Method.FixToDateTime(row["SO_ORDER_DT"]);
             model.SO_CUST_NAME = Method.FixToString(row["SO_CUST_NAME"]);
             model.SO_SALES_NAME = Method.FixToString(row["SO_SALES_NAME"]);
+            model.SO_ORDER_STATUS = Method.FixToInt(row["SO_ORDER_STATUS"]);
+            model.SO_AUDIT_STATUS = Method.FixToInt(row["SO_AUDIT_STATUS"]);
             return model;
+        }
+
+        /// <summary>
+        /// 订单是否已生成合同 (SALES_CONTRACT.SC_ORDER_NO)
+        /// </summary>
+        public bool ExistContract(string orderNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM SALES_CONTRACT WHERE SC_ORDER_NO = @SO_ORDER_NO", ref dt, Param("@SO_ORDER_NO", orderNo));
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
 
         /// <summary>

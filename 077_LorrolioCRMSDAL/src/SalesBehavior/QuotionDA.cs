@@ -18,7 +18,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         /// </summary>
         public QUOTION GetModel(string quotNo)
         {
-            string sql = @"SELECT Q.QUOT_NO, Q.QUOT_DATE, Q.QUOT_REF_KEY, C.CUS_NM_LINE AS QUOT_CUST_NAME
+            string sql = @"SELECT Q.QUOT_NO, Q.QUOT_DATE, Q.QUOT_REF_KEY, Q.QUOT_AUDIT_STATUS, C.CUS_NM_LINE AS QUOT_CUST_NAME
  FROM SALES_QUOTATION Q LEFT JOIN CUST C ON C.CUST_KEY = Q.QUOT_CUST_KEY WHERE Q.QUOT_NO = @QUOT_NO";
             SqlParameter[] pms = { new SqlParameter("@QUOT_NO", SqlDbType.NVarChar, 50) };
             pms[0].Value = (object)quotNo ?? DBNull.Value;
@@ -34,6 +34,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             model.QUOT_DATE = Method.FixToDateTime(row["QUOT_DATE"]);
             model.QUOT_REF_KEY = Method.FixToString(row["QUOT_REF_KEY"]);
             model.QUOT_CUST_NAME = Method.FixToString(row["QUOT_CUST_NAME"]);
+            model.QUOT_AUDIT_STATUS = Method.FixToInt(row["QUOT_AUDIT_STATUS"]);
             return model;
         }
     }

@@ -20,5 +20,35 @@ namespace Lorrolio.CRMS.Entities.FlowAudit
             set { _au_rel_key = value; }
             get { return _au_rel_key; }
         }
+
+        private int _au_rel_typ_cd;
+        /// <summary>
+        /// 审批对象类型 (ObjectType / AuditRelateType)
+        /// </summary>
+        public int AU_REL_TYP_CD
+        {
+            set { _au_rel_typ_cd = value; }
+            get { return _au_rel_typ_cd; }
+        }
+
+        private int _au_stat_cd;
+        /// <summary>
+        /// 审批状态 (FlowAudit_Audit_CD)
+        /// </summary>
+        public int AU_STAT_CD
+        {
+            set { _au_stat_cd = value; }
+            get { return _au_stat_cd; }
+        }
+
+        private string _au_create_by;
+        /// <summary>
+        /// 提单人员工号
+        /// </summary>
+        public string AU_CREATE_BY
+        {
+            set { _au_create_by = value; }
+            get { return _au_create_by; }
+        }
     }
 }

@@ -10,5 +10,7 @@ namespace Lorrolio.CRMS.Entities.MarketAnalysis
     {
         public string MKT_KEY { get; set; }
         public string MKT_NAME { get; set; }
+        /// <summary>营销活动的审批状态 (FlowAudit_Audit_CD)</summary>
+        public int MKT_AUDIT_STATUS { get; set; }
     }
 }

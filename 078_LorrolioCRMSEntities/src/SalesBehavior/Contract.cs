@@ -31,6 +31,14 @@ namespace Lorrolio.CRMS.Entities.SalesBehavior
             get { return _sc_order_no; }
         }
         /// <summary>
+        /// 合同状态 (1 编辑，2 审核，3 审核通过，4 驳回)
+        /// </summary>
+        public int SC_STATUS { get; set; }
+        /// <summary>
+        /// 合同的审批状态 (FlowAudit_Audit_CD)
+        /// </summary>
+        public int SC_AUDIT_STATUS { get; set; }
+        /// <summary>
         /// 创建时间
         /// </summary>
         public DateTime SC_CREATE_DT

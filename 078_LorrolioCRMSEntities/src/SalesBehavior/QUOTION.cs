@@ -14,5 +14,7 @@ namespace Lorrolio.CRMS.Entities.SalesBehavior
         public string QUOT_REF_KEY { get; set; }
         /// <summary>客户名称 (CUST.CUS_NM_LINE)</summary>
         public string QUOT_CUST_NAME { get; set; }
+        /// <summary>报价单的审批状态 (FlowAudit_Audit_CD)</summary>
+        public int QUOT_AUDIT_STATUS { get; set; }
     }
 }

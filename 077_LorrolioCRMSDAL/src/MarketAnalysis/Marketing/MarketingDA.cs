@@ -506,7 +506,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
         /// </summary>
         public Lorrolio.CRMS.Entities.MarketAnalysis.Marketing GetModel(string MarketKey)
         {
-            string sql = "SELECT MKT_KEY,MKT_NAME FROM MARKETING WHERE MKT_KEY=@MKT_KEY";
+            string sql = "SELECT MKT_KEY,MKT_NAME,MKT_AUDIT_STATUS FROM MARKETING WHERE MKT_KEY=@MKT_KEY";
             SqlParameter[] param = { new SqlParameter("@MKT_KEY", SqlDbType.NVarChar, 18) };
             param[0].Value = (object)MarketKey ?? DBNull.Value;
             DataTable dt = null;
@@ -518,6 +518,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
             Lorrolio.CRMS.Entities.MarketAnalysis.Marketing model = new Lorrolio.CRMS.Entities.MarketAnalysis.Marketing();
             model.MKT_KEY = Method.FixToString(dt.Rows[0]["MKT_KEY"]);
             model.MKT_NAME = Method.FixToString(dt.Rows[0]["MKT_NAME"]);
+            model.MKT_AUDIT_STATUS = Method.FixToInt(dt.Rows[0]["MKT_AUDIT_STATUS"]);
             return model;
         }
     }

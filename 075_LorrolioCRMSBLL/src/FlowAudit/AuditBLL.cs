@@ -1,0 +1,26 @@
+using Lorrolio.CRMS.DAOFactory.FlowAudit;
+using Lorrolio.CRMS.Entities.FlowAudit;
+
+namespace Lorrolio.CRMS.BLL.FlowAudit
+{
+    /// <summary>
+    /// 审批单
+    /// </summary>
+    public class AuditBLL
+    {
+        private AuditDA dal = new AuditDA();
+
+        public AUDIT GetAuditByKey(int auKey)
+        {
+            return dal.GetAuditByKey(auKey);
+        }
+
+        /// <summary>
+        /// 重提审核：审核通过的人收回其通过，审批单退回到其审核的节点，由其重新审核
+        /// </summary>
+        public void ReAudit(int auKey, string empNo, string remark)
+        {
+            dal.ReAudit(auKey, empNo, remark);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="FlowAudit_MyAudited" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title>我已审核</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="btnDisplay" runat="server"></div>
+        <table>
+            <tr>
+                <td id="condition" runat="server">
+                    <ky:KYlabel ID="lblNo" runat="server" Text="单据编号"></ky:KYlabel><asp:TextBox ID="txtNo" runat="server"></asp:TextBox>
+                    <ky:KYlabel ID="KYlabel2" runat="server" Text="审核状态"></ky:KYlabel><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList>
+                    <ky:KYlabel ID="KYlabel3" runat="server" Text="创建日期"></ky:KYlabel><ky:MinDate ID="txtStart" runat="server" /><ky:MaxDate ID="txtEnd" runat="server" />
+                    <ky:KYlabel ID="KYlabel4" runat="server" Text="单据类型"></ky:KYlabel><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList>
+                    <ky:KYlabel ID="lblProposer" runat="server" Text="提单人"></ky:KYlabel><asp:TextBox ID="txtProposer" runat="server"></asp:TextBox>
+                    <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+                    <ky:KYButton ID="Reset1" runat="server" Text="重置" />
+                </td>
+            </tr>
+        </table>
+        <ky:KYGridView ID="gvMyAddAudit" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="gvMyAddAudit_RowDataBound" OnSorting="gvMyAddAudit_Sorting" OnRowCommand="gvMyAddAudit_RowCommand">
+            <Columns>
+                <asp:BoundField DataField="AU_REL_TYP_NM" SortExpression="AU_REL_TYP_CD" />
+                <asp:TemplateField SortExpression="AU_REL_KEY">
+                    <ItemTemplate><asp:LinkButton ID="lbtnTitle" runat="server" Text='<%# Eval("AU_REL_KEY") %>' CommandArgument='<%# Eval("AU_REL_TYP_CD") %>'></asp:LinkButton></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="AU_CREATE_DT" SortExpression="AU_CREATE_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="EMP_NAME" SortExpression="EMP_NAME" />
+                <asp:BoundField DataField="AU_STAT_NM" SortExpression="AU_STAT_CD" />
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:LinkButton ID="lkbtnNode" runat="server" Text='<%# Eval("FP_NM") %>' CommandArgument='<%# Eval("AU_FLOW_KEY") %>'></asp:LinkButton>
+                        <asp:HiddenField ID="hidNode" runat="server" Value='<%# Eval("AU_FP_KEY") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:LinkButton ID="lnbRecord" runat="server" Text="审核记录" CommandArgument='<%# Eval("AU_KEY") %>'></asp:LinkButton></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:LinkButton ID="lbtnReaudit" runat="server" Text="重提审核" OnClick="lbtnReaudit_Click"></asp:LinkButton></ItemTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </ky:KYGridView>
+        <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
+        <input type="hidden" id="hfSortField" runat="server" /><input type="hidden" id="hfSortDirection" runat="server" />
+    </form>
+</body>
+</html>
