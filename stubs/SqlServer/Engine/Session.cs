@@ -17,7 +17,6 @@ namespace SqlServerStandIn.Engine
             public readonly Dictionary<string, Variable> Vars = new Dictionary<string, Variable>(StringComparer.OrdinalIgnoreCase);
             public int ReturnValue;
             public string Proc = "";
-            public readonly List<string> TempTables = new List<string>();   // #tables the procedure created: dropped at its end
         }
 
         static long _txCounter;
@@ -207,9 +206,6 @@ namespace SqlServerStandIn.Engine
                 case ExecuteStatement ex: Execute(ex, f); break;
                 case CreateProcedureStatement cp: SaveProc(cp.ProcedureReference.Name, text.Substring(cp.StartOffset, cp.FragmentLength)); break;
                 case CreateTableStatement ct: CreateTable(ct, f); break;
-                case DropTableStatement dt when dt.Objects.All(o => Translator.TableName(o).StartsWith("#")):   // temporary tables only (Pagination)
-                    foreach (var o in dt.Objects) Pg("DROP TABLE " + Translator.Id(Translator.TableName(o)), null);
-                    break;
                 case FunctionStatementBody fn: CreateFunction(fn); break;
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) _noCount = ps.IsOn;
@@ -534,7 +530,6 @@ namespace SqlServerStandIn.Engine
                 defs.Add("PRIMARY KEY (" + Translator.Id(keys.First()) + ")");
             Pg("CREATE " + (temp ? "TEMP " : "") + "TABLE " + Translator.Id(name) + " (" + string.Join(", ", defs) + ")", t.Args);
             if (!temp) SaveColumns(name, catRows);
-            else if (f.Proc != "") f.TempTables.Add(name);
         }
 
         /// <summary>Keeps the declared T-SQL columns of a table in the catalog.</summary>
@@ -679,11 +674,7 @@ namespace SqlServerStandIn.Engine
             }
             bool noCount = _noCount;
             try { Run(body.StatementList?.Statements ?? new List<TSqlStatement>(), f, null); }
-            finally
-            {
-                _noCount = noCount;
-                foreach (var tt in f.TempTables) Pg("DROP TABLE IF EXISTS " + Translator.Id(tt), null);
-            }
+            finally { _noCount = noCount; }
             foreach (var p in body.Parameters)
                 if (p.Modifier == ParameterModifier.Output) outputs.Add(f.Vars[p.VariableName.Value]);
             return f.ReturnValue;
