@@ -989,6 +989,14 @@ public class PageBase : System.Web.UI.Page
         }
     }
 
+    /// <summary>
+    /// 同上，功能以 Function 的数值给出 (034 的系统参数、提醒、短信设置页)
+    /// </summary>
+    public void AuthorizationReview(int function)
+    {
+        AuthorizationReview((Lorrolio.CRMS.Common.Function)function);
+    }
+
     #endregion
 
     #region 访问页面值和参数

@@ -38,6 +38,14 @@ namespace Lorrolio.CRMS.Common
 		}
 
 		/// <summary>
+		/// 同上，功能与操作以 Function、Operate 的数值给出
+		/// </summary>
+		public static bool Validate(string userName, int function, int operate)
+		{
+			return Validate(userName, (Function)function, (Operate)operate);
+		}
+
+		/// <summary>
 		/// 按功能(ConstantEnum.UserControl)与操作(ConstantEnum.Operate)验证用户权限：
 		/// 用户所在用户组拥有全部权限，或在 USER_GROUP_RIGHT 中有该功能该操作的记录
 		/// </summary>

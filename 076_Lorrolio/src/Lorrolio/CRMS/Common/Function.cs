@@ -220,5 +220,11 @@ namespace Lorrolio.CRMS.Common
         ORDER_AUDI = DD,
         // The name 034's auto-number settings use (a system parameter).
         SystemSetting自动编号配置 = XTCS,
+        // The names 034's other settings pages use: the system parameters, base, reminder and note
+        // settings, the employees and their rights, the company info.
+        CRMS_SYSTEM_SET = XTCS,
+        RfmEmployee = HYGL,
+        EmployeeUpdatePermission = QXGL,
+        SystemSetting服务器设置 = GSZIWH,
 	}
 }

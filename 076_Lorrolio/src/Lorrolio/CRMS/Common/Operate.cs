@@ -80,6 +80,8 @@ namespace Lorrolio.CRMS.Common
         REJECT_SP=Check,
         APPROVE_SP=Approve,
         // The name 034's auto-number settings use.
-        查询=Search
+        查询=Search,
+        // The name 034's settings pages use.
+        CRMS_UPDATE=Update
 	}
 }

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SystemSetting
+{
+    /// <summary>
+    /// 034: the reminder settings (SystemSetting/AwareSetting, under 058's set.master): days ahead and repeat of
+    /// a reminder type, over HTTP.
+    /// </summary>
+    [Collection("site")]
+    public class AwareSettingTests
+    {
+        private const string Page = "SystemSetting/AwareSetting.aspx?type=1";
+        private const string P = "ctl00$ContentPlaceHolder1$DlAwareSetting$";
+        private readonly SiteFixture site;
+
+        public AwareSettingTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        /// <summary>The item (ctlNN) of reminder type 0, the customer's birthday.</summary>
+        private static string Birthday(string html)
+        {
+            return Regex.Match(html, "DlAwareSetting_(ctl\\d+)_awareTypeId\"[^>]*>0<").Groups[1].Value;
+        }
+
+        /// <summary>The form of a save that keeps every checked box checked (the client posts them empty).</summary>
+        private static Dictionary<string, string> Save(string html)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$btnSave", "x" } };
+            foreach (Match m in Regex.Matches(html, "name=\"(" + Regex.Escape(P) + "ctl\\d+\\$ckIs\\w+)\"[^>]*checked=\"checked\""))
+                form[m.Groups[1].Value] = "on";
+            return form;
+        }
+
+        [Fact]
+        public void Save_SetsTheDaysAheadAndRepeat()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get(Page);
+                Assert.Contains("class=\"level1 selected\" href=\"AwareSetting.aspx?type=1\"", client.Html);
+                Assert.Contains("客户生日", client.Html);
+                string item = P + Birthday(client.Html) + "$";
+                client.Post(new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$btnUpdate", "x" } });
+                Dictionary<string, string> form = Save(client.Html);
+                form[item + "ckIsAware"] = "on";
+                form[item + "txtPreDay"] = "3";
+                form[item + "ckIsPeriod"] = "on";
+                client.Post(form);
+                Assert.Contains("更新工作室记录成功", client.Html);
+
+                client.Get(Page);
+                Assert.Matches("value=\"3\" name=\"" + Regex.Escape(item + "txtPreDay") + "\"", client.Html);
+                Assert.Matches("name=\"" + Regex.Escape(item + "ckIsPeriod") + "\"[^>]*checked", client.Html);
+
+                client.Post(new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$btnUpdate", "x" } });
+                form = Save(client.Html);
+                form[item + "txtPreDay"] = "0";
+                form.Remove(item + "ckIsPeriod");
+                form[item + "ckIsPeriod"] = "";
+                client.Post(form);
+                client.Get(Page);
+                Assert.Matches("value=\"0\" name=\"" + Regex.Escape(item + "txtPreDay") + "\"", client.Html);
+                Assert.DoesNotMatch("name=\"" + Regex.Escape(item + "ckIsPeriod") + "\"[^>]*checked", client.Html);
+            }
+        }
+
+        [Fact]
+        public void SwitchingAReminderOff_DisablesItsDays()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get(Page);
+                string item = P + Birthday(client.Html) + "$";
+                client.Post(new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$btnUpdate", "x" } });
+                Assert.DoesNotMatch("name=\"" + Regex.Escape(item + "txtPreDay") + "\"[^>]*disabled", client.Html);
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", item + "ckIsAware" }, { item + "ckIsAware", "" } });
+                Assert.Matches("name=\"" + Regex.Escape(item + "txtPreDay") + "\"[^>]*disabled", client.Html);
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/SystemSetting/Usercontrols/set.master" Inherits="SystemSetting_NoteSetting" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:DataList ID="dlstNote" runat="server" OnItemDataBound="dlstNote_ItemDataBound">
+        <ItemTemplate>
+            <asp:Label ID="lblClassId" runat="server" Text='<%# Eval("SMS_CLASSID") %>' style="display:none" />
+            <asp:Label ID="lblClassName" runat="server" Text='<%# Eval("SMS_CLASSNAME") %>' />
+            <asp:CheckBox ID="chkIsAware" runat="server" />
+        </ItemTemplate>
+    </asp:DataList>
+    <asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" />
+    <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+    <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+</asp:Content>
