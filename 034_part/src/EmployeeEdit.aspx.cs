@@ -45,7 +45,7 @@ public partial class SystemSetting_EmployeeEdit : PageBase
                 string pwd = string.Empty;
                 string userRole = "";
                 string userState = "";
-                EmployeeData ed = employee.GetEmployeeById(emp_ID, ref userName, ref pwd, ref userRole, ref userState);
+                EmployeeData ed = employee.GetEmployeeById(emp_ID, out userName, out pwd, out userRole, out userState);
 
                 this.BindingControl(ed, userName, pwd, userRole, userState);
                 this.ShowEditInfo();

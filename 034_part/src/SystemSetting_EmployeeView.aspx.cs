@@ -53,7 +53,7 @@ public partial class SystemSetting_EmployeeView : PageBase
         EditInfo1.NoField = "EMP_EMP_NO";
 
 
-        EditInfo1.RowType = Lorrolio.CRMS.Common.RowType.EmpView;
+        EditInfo1.RowType = RowType.EmpView;
 
         EditInfo1.LabelStyle = "width:80px;text-align: right;";
 
@@ -74,10 +74,10 @@ public partial class SystemSetting_EmployeeView : PageBase
 
         Employee = bLLEmployee.GetEmployeeById2(
             ViewState["EmployeeId"].ToString(),
-            ref ACC_USER_ID,
-            ref ACC_USER_PWD,
-            ref ACC_USER_ROLE,
-            ref ACC_USER_STATUS);
+            out ACC_USER_ID,
+            out ACC_USER_PWD,
+            out ACC_USER_ROLE,
+            out ACC_USER_STATUS);
 
         if (Employee.Tables[0].Rows.Count == 0)
         {

@@ -92,5 +92,8 @@ public enum RowType
     NORMAL = FourRow,
     Cust = FourRow,
     // The name the order edit (072) uses: the four-row layout, as any other value.
-    Authenticated = FourRow
+    Authenticated = FourRow,
+    // The names 034's employee edit and view use: the four-row layout, as any other value.
+    Row = FourRow,
+    EmpView = FourRow
 }

@@ -1,0 +1,42 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_EmployeeManage" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<html>
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+    <asp:TextBox ID="txtEmployeeName" runat="server" />
+    <asp:TextBox ID="txtUserID" runat="server" />
+    <asp:TextBox ID="txtPhone" runat="server" />
+    <asp:TextBox ID="txtPartPhone" runat="server" />
+    <asp:DropDownList ID="drpDepartment" runat="server" />
+    <asp:DropDownList ID="drpJob" runat="server" />
+    <asp:DropDownList ID="drpRole" runat="server" />
+    <asp:DropDownList ID="drpState" runat="server" />
+    <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+    <asp:Button ID="btnNew" runat="server" Text="新建员工" OnClick="btnNew_Click" />
+    <asp:Button ID="btnDele" runat="server" Text="删除" OnClick="btnDele_Click" />
+    <asp:Button ID="btnLoginedUsers" runat="server" OnClick="btnLoginedUsers_Click" />
+    <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvEmployee_RowDataBound">
+        <PagerSettings Visible="false" />
+        <Columns>
+            <asp:TemplateField><ItemTemplate><asp:CheckBox ID="ckbSelect" runat="server" /></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
+            <asp:BoundField DataField="emp_emp_no" />
+            <asp:BoundField DataField="emp_name" />
+            <asp:BoundField DataField="user_id" />
+            <asp:BoundField DataField="dept_desc" />
+            <asp:BoundField DataField="job" />
+            <asp:BoundField DataField="jobstate" />
+            <asp:BoundField DataField="emp_phone_no" />
+            <asp:BoundField DataField="emp_phone_ext" />
+            <asp:BoundField DataField="ur_desc" />
+            <asp:BoundField DataField="state" />
+            <asp:TemplateField><ItemTemplate><asp:Label ID="labSet" runat="server" /></ItemTemplate></asp:TemplateField>
+        </Columns>
+    </asp:GridView>
+    <cc1:AspNetPager ID="pagerEmp" runat="server" ShowCustomInfo="true" OnPageChanged="pagerEmp_PageChanged" />
+    </form>
+</body>
+</html>
