@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -26,13 +27,20 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             return Regex.Match(html, "DlAwareSetting_(ctl\\d+)_awareTypeId\"[^>]*>0<").Groups[1].Value;
         }
 
-        /// <summary>The form of a save that keeps every checked box checked (the client posts them empty).</summary>
-        private static Dictionary<string, string> Save(string html)
+        /// <summary>A click of button that keeps every checked box checked (the client posts them empty, as unchecked).</summary>
+        private static Dictionary<string, string> Keep(string html, string button)
         {
-            Dictionary<string, string> form = new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$btnSave", "x" } };
+            Dictionary<string, string> form = new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$" + button, "x" } };
             foreach (Match m in Regex.Matches(html, "name=\"(" + Regex.Escape(P) + "ctl\\d+\\$ckIs\\w+)\"[^>]*checked=\"checked\""))
                 form[m.Groups[1].Value] = "on";
             return form;
+        }
+
+        /// <summary>Each reminder type with its on/off flag, e.g. "1:1 5:1".</summary>
+        private static string Flags(string html)
+        {
+            MatchCollection ms = Regex.Matches(html, "awareTypeId\"[^>]*>(\\d+)<.*?lbsrfg\"[^>]*>(\\d)<", RegexOptions.Singleline);
+            return string.Join(" ", ms.Cast<Match>().Select(m => m.Groups[1].Value + ":" + m.Groups[2].Value).OrderBy(f => f));
         }
 
         [Fact]
@@ -43,9 +51,9 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 client.Get(Page);
                 Assert.Contains("class=\"level1 selected\" href=\"AwareSetting.aspx?type=1\"", client.Html);
                 Assert.Contains("客户生日", client.Html);
-                string item = P + Birthday(client.Html) + "$";
-                client.Post(new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$btnUpdate", "x" } });
-                Dictionary<string, string> form = Save(client.Html);
+                string item = P + Birthday(client.Html) + "$", flags = Flags(client.Html);
+                client.Post(Keep(client.Html, "btnUpdate"));
+                Dictionary<string, string> form = Keep(client.Html, "btnSave");
                 form[item + "ckIsAware"] = "on";
                 form[item + "txtPreDay"] = "3";
                 form[item + "ckIsPeriod"] = "on";
@@ -56,14 +64,14 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Matches("value=\"3\" name=\"" + Regex.Escape(item + "txtPreDay") + "\"", client.Html);
                 Assert.Matches("name=\"" + Regex.Escape(item + "ckIsPeriod") + "\"[^>]*checked", client.Html);
 
-                client.Post(new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$btnUpdate", "x" } });
-                form = Save(client.Html);
+                client.Post(Keep(client.Html, "btnUpdate"));
+                form = Keep(client.Html, "btnSave");
                 form[item + "txtPreDay"] = "0";
-                form.Remove(item + "ckIsPeriod");
                 form[item + "ckIsPeriod"] = "";
                 client.Post(form);
                 client.Get(Page);
                 Assert.Matches("value=\"0\" name=\"" + Regex.Escape(item + "txtPreDay") + "\"", client.Html);
+                Assert.Equal(flags, Flags(client.Html));
                 Assert.DoesNotMatch("name=\"" + Regex.Escape(item + "ckIsPeriod") + "\"[^>]*checked", client.Html);
             }
         }
@@ -75,7 +83,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             {
                 client.Get(Page);
                 string item = P + Birthday(client.Html) + "$";
-                client.Post(new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$btnUpdate", "x" } });
+                client.Post(Keep(client.Html, "btnUpdate"));
                 Assert.DoesNotMatch("name=\"" + Regex.Escape(item + "txtPreDay") + "\"[^>]*disabled", client.Html);
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", item + "ckIsAware" }, { item + "ckIsAware", "" } });
                 Assert.Matches("name=\"" + Regex.Escape(item + "txtPreDay") + "\"[^>]*disabled", client.Html);
