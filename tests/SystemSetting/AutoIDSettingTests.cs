@@ -10,7 +10,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
     [Collection("site")]
     public class AutoIDSettingTests
     {
-        private const string Page = "SystemSetting/AutoIDSetting.aspx";
+        private const string Page = "SystemSetting/AutoIDSetting.aspx?type=2";
+        private const string P = "ctl00$ContentPlaceHolder1$";
         private readonly SiteFixture site;
 
         public AutoIDSettingTests(SiteFixture site)
@@ -30,21 +31,22 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get(Page);
-                Assert.Matches("name=\"btnSave\"[^>]*disabled=\"disabled\"", client.Html);
-                client.Post(new Dictionary<string, string> { { "btnUpdate", "x" } });
-                MatchCollection begins = Regex.Matches(client.Html, "name=\"(DLAutoIDSetting\\$ctl\\d+\\$)txtBegin\"");
+                Assert.Contains("class=\"level1 selected\" href=\"AutoIDSetting.aspx?type=2\"", client.Html);
+                Assert.Matches("name=\"" + Regex.Escape(P) + "btnSave\"[^>]*disabled=\"disabled\"", client.Html);
+                client.Post(new Dictionary<string, string> { { P + "btnUpdate", "x" } });
+                MatchCollection begins = Regex.Matches(client.Html, "name=\"(" + Regex.Escape(P) + "DLAutoIDSetting\\$ctl\\d+\\$)txtBegin\"");
                 Assert.NotEmpty(begins);
                 string row = begins[begins.Count - 1].Groups[1].Value;
                 string since = Value(client.Html, row + "txtBegin"), length = Value(client.Html, row + "txtMaxLen");
 
-                client.Post(new Dictionary<string, string> { { row + "txtBegin", "901" }, { row + "txtMaxLen", "7" }, { "btnSave", "x" } });
+                client.Post(new Dictionary<string, string> { { row + "txtBegin", "901" }, { row + "txtMaxLen", "7" }, { P + "btnSave", "x" } });
                 Assert.Contains("自动编号配置更新成功", client.Html);
                 client.Get(Page);
                 Assert.Equal("901", Value(client.Html, row + "txtBegin"));
                 Assert.Equal("7", Value(client.Html, row + "txtMaxLen"));
 
-                client.Post(new Dictionary<string, string> { { "btnUpdate", "x" } });
-                client.Post(new Dictionary<string, string> { { row + "txtBegin", since }, { row + "txtMaxLen", length }, { "btnSave", "x" } });
+                client.Post(new Dictionary<string, string> { { P + "btnUpdate", "x" } });
+                client.Post(new Dictionary<string, string> { { row + "txtBegin", since }, { row + "txtMaxLen", length }, { P + "btnSave", "x" } });
                 Assert.Contains("自动编号配置更新成功", client.Html);
             }
         }

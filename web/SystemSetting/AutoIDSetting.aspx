@@ -1,10 +1,5 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_AutoIDSetting" %>
-<html>
-<head runat="server">
-    <title></title>
-</head>
-<body>
-    <form id="form1" runat="server">
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/SystemSetting/Usercontrols/set.master" Inherits="SystemSetting_AutoIDSetting" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <asp:DataList ID="DLAutoIDSetting" runat="server" OnItemDataBound="DLAutoIDSetting_ItemDataBound">
         <ItemTemplate>
             <asp:Label ID="lbClass" runat="server" Text='<%# Eval("SAI_CLASS") %>' />
@@ -18,6 +13,4 @@
     <asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" />
     <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
     <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
-    </form>
-</body>
-</html>
+</asp:Content>
