@@ -7,7 +7,7 @@
         <td><asp:TextBox ID="txtPhoneNo" runat="server" /></td>
         <td><asp:Button ID="btSearch" runat="server" OnClick="btSearch_Click" /><asp:Button ID="btnMore" runat="server" OnClientClick="return false;" /><asp:HiddenField ID="hidValue" runat="server" /></td>
     </tr>
-    <tr>
+    <tr id="trMore" style="display:none">
         <td><asp:TextBox ID="txtAddress" runat="server" /></td>
         <td><asp:TextBox ID="txtPhoneArea" runat="server" /></td>
         <td><asp:TextBox ID="txtOrderId" runat="server" /></td>
@@ -25,7 +25,7 @@
 <asp:Button ID="btnOK" runat="server" Visible="false" OnClick="btnOK_Click" />
 <asp:Button ID="btnPrint" runat="server" />
 <asp:LinkButton ID="lbDoPostBack" runat="server" OnClick="lbDoPostBack_Click" />
-<asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvCustList_RowDataBound">
+<asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="false" DataKeyNames="CUST_KEY" OnRowDataBound="gvCustList_RowDataBound">
     <Columns>
         <asp:TemplateField>
             <HeaderTemplate><asp:CheckBox ID="chkHeader" runat="server" /></HeaderTemplate>
