@@ -12,8 +12,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
     /// 055's analysis of a finished questionnaire: ReSearchAnalyse (the list's analyse button)
     /// counts the customers who answered and each option's share, JoinCustList lists those
     /// customers and ViewCustAnswer shows one's answers. The answers are saved through the class
-    /// Result saves with: Result takes the customer from the customer dialog, which no part in the
-    /// build holds.
+    /// Result saves with (Result itself: QuestionnaireAnswerTests).
     /// </summary>
     [Collection("site")]
     public class QuestionnaireAnalyseTests
