@@ -25,7 +25,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
 
         /// <summary>A customer with a main contact and another one, written to the database: the relation
         /// screen parses both keys as small numbers, which the contact screen's keys are not.</summary>
-        private static int NewCustomerWithContacts(string name)
+        internal static int NewCustomerWithContacts(string name)
         {
             int key = random.Next(1000, 10000);
             foreach (string sql in new[] { "DELETE FROM CUST_CCM_REL WHERE CUST_KEY = @k OR CCM_KEY IN (@k1, @k2)",

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerResource
+{
+    /// <summary>
+    /// 051's contact controls, which no page of the project hosts: they open in CommonPage.aspx?Val=...
+    /// with the contact's key: his base details (ContactManBaseInfo) and the customers he is related
+    /// to (ContactManRelateCust, ContactManAttachInfo), after a relation entered on 032's screen.
+    /// </summary>
+    [Collection("site")]
+    public class ContactRelatedCustomersTests
+    {
+        private readonly SiteFixture site;
+
+        public ContactRelatedCustomersTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Control(string name, int contact)
+        {
+            return "CommonPage.aspx?Val=~/CustomerRelation/" + name + ".ascx&contact_key=" + contact;
+        }
+
+        [Fact]
+        public void AContactShowsHisDetailsAndTheCustomersHeIsRelatedTo()
+        {
+            string name = "联" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            int other = ContactSearchTests.NewCustomerWithContacts(name + "甲");
+            int contact = ContactSearchTests.NewCustomerWithContacts(name + "乙") + 20000;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get(Control("ContactManRelateCust", contact));
+                Assert.Contains("CreateCustAndContactRel.aspx?ccm_key=" + contact, client.Html);
+                Assert.DoesNotContain(name + "甲", client.Html);
+                client.Get("CustomerResource/ContactManManage/CreateCustAndContactRel.aspx?ccm_key=" + contact);
+                client.Post(new Dictionary<string, string> { { "txtCustNum", other.ToString() }, { "txtDepart", "销售部" },
+                    { "txtZhiWu", "经理" }, { "txtLeader", "王五" }, { "radIsMain", "1" }, { "Button1", "x" } });
+
+                client.Get(Control("ContactManBaseInfo", contact));
+                Assert.Contains("<span id=\"ctl02_lblKey\">" + contact + "</span>", client.Html);
+                Assert.Contains("<span id=\"ctl02_lblName\">" + name + "乙次</span>", client.Html);
+                Assert.Contains("<span id=\"ctl02_lblLevel\">影响者</span>", client.Html);
+
+                client.Get(Control("ContactManRelateCust", contact));
+                Assert.Matches("<td>" + name + "甲</td><td>[^<]*</td><td>[^<]*</td><td>[^<]*</td><td>销售部</td><td>经理</td>", client.Html);
+                client.Post(new Dictionary<string, string> { { "ctl02$Button1", "" } });
+                Assert.Contains("<td>" + name + "甲</td>", client.Html);
+
+                client.Get(Control("ContactManAttachInfo", contact));
+                Assert.Matches("<td>" + name + "甲</td>(<td>[^<]*</td>){2}<td>销售部</td><td>经理</td>", client.Html);
+            }
+        }
+    }
+}
