@@ -92,5 +92,12 @@ public enum RowType
     NORMAL = FourRow,
     Cust = FourRow,
     // The name the order edit (072) uses: the four-row layout, as any other value.
-    Authenticated = FourRow
+    Authenticated = FourRow,
+    // The names 059's customer pages (phones, incomes, comments, addresses, alerts, other names) use:
+    // the four-row layout, as any other value.
+    EditRow = FourRow,
+    EditContact = FourRow,
+    EditAndDetailRow = FourRow,
+    NewAndModify = FourRow,
+    Both = FourRow
 }

@@ -57,7 +57,7 @@ public partial class CustomerResource_CustomerManage_AddCustPhone : PageBase
             eiPhone.NoField = "CPH_KEY";
             eiPhone.NoFieldValue = Request.QueryString["PhoneKey"] == null ? "" : Request.QueryString["PhoneKey"].ToString();
             eiPhone.TableName = "CUST_PHONES";
-            eiPhone.RowType = Lorrolio.CRMS.Common.RowType.EditRow;
+            eiPhone.RowType = RowType.EditRow;
             eiPhone.LabelStyle = "width:70px;text-align: left;";
         }
         else

@@ -240,9 +240,9 @@ public partial class CustomerResource_CustomerManage_AddCustPhone {
     /// <summary>
     /// ApplicationInstance 属性。
     /// </summary>
-    protected new ASP.global_asax ApplicationInstance {
+    protected new ASP.Global ApplicationInstance {
         get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((ASP.Global)(this.Context.ApplicationInstance));
         }
     }
 }

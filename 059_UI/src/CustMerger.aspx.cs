@@ -11,7 +11,6 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.CustomerResource.Customer;
 using Lorrolio.CRMS.Entities.CustomerData;
-using Lorrolio.CRMS.Entities.CustomerResource.Customer;
 public partial class CustomerResource_CustomerManage_CustMerger : PageBase
 {
     Customer cust = new Customer();

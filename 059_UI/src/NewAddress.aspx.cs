@@ -116,7 +116,7 @@ public partial class CustomerResource_CustomerManage_NewAddress : PageBase
             eiAddress.NoField = "CA_KEY";
             eiAddress.NoFieldValue = AddressId.ToString();
             eiAddress.TableName = "CUST_ADDR";
-            eiAddress.RowType = Lorrolio.CRMS.Common.RowType.NewAndModify;
+            eiAddress.RowType = RowType.NewAndModify;
             eiAddress.LabelStyle = "width:auto;text-align: left;";
 
         }

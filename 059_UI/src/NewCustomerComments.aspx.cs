@@ -44,7 +44,7 @@ public partial class CustomerResource_CustomerManage_NewCustomerComments : PageB
             this.eiInfo.NoField = "CCO_KEY";
             this.eiInfo.NoFieldValue = this.CommentId.ToString();
             this.eiInfo.TableName = "CUST_COMMENTS";
-            this.eiInfo.RowType = Lorrolio.CRMS.Common.RowType.EditAndDetailRow;
+            this.eiInfo.RowType = RowType.EditAndDetailRow;
             this.eiInfo.LabelStyle = "width:auto;text-align: left;";
         }
     }

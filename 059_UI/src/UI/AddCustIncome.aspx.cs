@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Entities.CustomerData;
-using Lorrolio.CRMS.Entities.SystemMaintain;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using System.Text;
 
@@ -58,7 +57,7 @@ namespace UI
                 eiInfo.NoField = "CI_KEY";
                 eiInfo.NoFieldValue = Request.QueryString["IncomeKey"] == null ? "" : Request.QueryString["IncomeKey"].ToString();
                 eiInfo.TableName = "CUST_INCOME";
-                eiInfo.RowType = Lorrolio.CRMS.Common.RowType.EditContact;
+                eiInfo.RowType = RowType.EditContact;
                 eiInfo.LabelStyle = "width:auto;text-align: left;";
                 ViewState["CustKey"] = Request.QueryString["CustKey"];
             }
