@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_AddCustPhone" %>
 
-<%@ Register Src="../../UserControls/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+<%@ Register Src="../../Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 

@@ -1,0 +1,33 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_CustPhoneManager" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<html>
+<head runat="server">
+    <title>客户电话</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
+        <asp:Button ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnPostBask" runat="server" style="display:none" OnClick="btnPostBask_Click" />
+        <asp:GridView ID="grList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grList_RowDataBound">
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:CheckBox ID="cbItem" runat="server" /><asp:Label ID="lblNO" runat="server" Visible="false" Text='<%# Eval("CPH_KEY") %>' /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/images/edit.gif" OnClick="imgEdit_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:HyperLink ID="hlDetails" runat="server" Text='<%# Eval("CPH_PHONE_NO") %>' /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="CPH_TYP_CD_NAME" />
+                <asp:BoundField DataField="CPH_PHONE_CNTRY" />
+                <asp:BoundField DataField="CPH_PHONE_AREA_CD" />
+                <asp:BoundField DataField="CPH_PHONE_EXT" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pagerItem" runat="server" PageSize="10" OnPageChanged="pagerItem_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>
