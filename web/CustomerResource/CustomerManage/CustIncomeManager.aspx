@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_CustIncomeManager" %>
-<%@ Register Assembly="ValraLix" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 
 <html xmlns="http://www.w3.org/1999/xhtml">
@@ -36,20 +36,14 @@
                                 
                                 <asp:TemplateField HeaderText="客户公司名称">
                                     <ItemTemplate>
-                                        <asp:Label ID="lbCustName" runat="server" Width="100%" Text='<%#Eval("CustName")%>'
-                                            ToolTip='<%#Eval("CustName")%>'></asp:Label>
+                                        <asp:Label ID="lbCustName" runat="server" Width="100%" Text='<%#Eval("CI_INC_TYP_CD_NAME")%>'
+                                            ToolTip='<%#Eval("CI_INC_TYP_CD_NAME")%>'></asp:Label>
                                     </ItemTemplate>
                                 </asp:TemplateField>
                                 
                                 <asp:TemplateField HeaderText="客户收入(ᵡ万元)">
                                     <ItemTemplate>
-                                        <asp:Label Width="100%" ID="lbIncome" runat="server" Text='<%#Eval("CI_FST_GUARANTOR_INCOME")%>'></asp:Label>
-                                    </ItemTemplate>
-                                </asp:TemplateField>
-                                
-                                <asp:TemplateField HeaderText="查询日期">
-                                    <ItemTemplate>
-                                        <asp:Label Width="100%" ID="lbIncomePrice" runat="server" Text='<%#Eval("CI_SND_GUARANTOR_INCOME")%>'></asp:Label>
+                                        <asp:Label Width="100%" ID="lbIncome" runat="server" Text='<%#Eval("CI_INC_TOT_AMT")%>'></asp:Label>
                                     </ItemTemplate>
                                 </asp:TemplateField>
                                 
@@ -58,6 +52,8 @@
                                         <asp:Label Width="100%" ID="lbStartTime" runat="server" Text='<%#Eval("CI_LST_MAINT_DT")%>'></asp:Label>
                                     </ItemTemplate>
                                 </asp:TemplateField>
+                                
+                                <asp:BoundField HeaderText="查询日期" DataField="CI_INC_EFF_DT" DataFormatString="{0:d}" />
                                 <asp:BoundField HeaderText="客户代理编号" DataField="CI_CUST_KEY" Visible="false" >
                                     <ItemStyle Width="0"/>
                                 </asp:BoundField>
@@ -90,7 +86,7 @@
             <div style="display: none">
                 <cc1:AspNetPager ID="pagerItem" FirstPageText="首页" LastPageText="尾页" NextPageText="下一页" PageSize="7"
                     PrevPageText="上一页" Width="100%" ShowCustomInfoSection="Right" CustomInfoHTML="第%currentPageIndex%页/共%PageCount%页&nbsp;&nbsp;共计%RecordCount%条&nbsp;&nbsp; "
-                    runat="server" CustomInfoSectionWidth="25%" ShowInputBox="Always" UrlPaging="False" ShowPageIndex="False"
+                    runat="server" CustomInfoSectionWidth="25%" UrlPaging="False" ShowPageIndex="False"
                     ShowPageIndexBox="Never" PageIndexBoxType="DropDownList" OnPageChanged="pagerItem_PageChanged">
                 </cc1:AspNetPager>
                 <asp:Button ID="btnNew" runat="server" Text="新建" CssClass="button" OnClick="btnNew_Click" />
