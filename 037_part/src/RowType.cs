@@ -95,5 +95,12 @@ public enum RowType
     Authenticated = FourRow,
     // The names 034's employee edit and view use: the four-row layout, as any other value.
     Row = FourRow,
-    EmpView = FourRow
+    EmpView = FourRow,
+    // The names 059's customer pages (phones, incomes, comments, addresses, alerts, other names) use:
+    // the four-row layout, as any other value.
+    EditRow = FourRow,
+    EditContact = FourRow,
+    EditAndDetailRow = FourRow,
+    NewAndModify = FourRow,
+    Both = FourRow
 }
