@@ -63,7 +63,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         /// </summary>
         public MailSetting GetMailSetting()
         {
-            DataTable dt = Load("SELECT TOP 1 DISPLAYNAME, HOST, PORT, LOGIN, PASSOWORD, REPLYADDRESS FROM Mail_Setting WHERE ENABLE = 1");
+            DataTable dt = Load("SELECT TOP 1 DISPLAYNAME, HOST, PORT, LOGIN, PASSOWORD, REPLYADDRESS, (SELECT TOP 1 SYS_VALUE FROM SYS_INFO WHERE SYS_ID = 24) MAILINFO_INTERVAL FROM Mail_Setting WHERE ENABLE = 1");
             if (dt == null || dt.Rows.Count == 0)
             {
                 return null;
@@ -76,6 +76,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             model.LOGIN = Method.FixToString(row["LOGIN"]);
             model.PASSOWORD = Method.FixToString(row["PASSOWORD"]);
             model.REPLYADDRESS = Method.FixToString(row["REPLYADDRESS"]);
+            model.Interval = Method.FixToInt(row["MAILINFO_INTERVAL"]);
             return model;
         }
     }

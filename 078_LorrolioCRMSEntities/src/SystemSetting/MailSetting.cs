@@ -17,6 +17,7 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
         private string _login;
         private string _passoword;
         private string _replyaddress;
+        private int _interval;
         /// <summary>
         /// 发件人显示名
         /// </summary>
@@ -64,6 +65,14 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
         {
             set { _replyaddress = value; }
             get { return _replyaddress; }
+        }
+        /// <summary>
+        /// 发信间隔(秒)，存于 SYS_INFO 24
+        /// </summary>
+        public int Interval
+        {
+            set { _interval = value; }
+            get { return _interval; }
         }
     }
 }

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_ShortcutList" %>
+<html>
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+    <asp:GridView ID="gvNotShow" runat="server" AutoGenerateColumns="false">
+        <Columns>
+            <asp:TemplateField>
+                <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:Label ID="lblMenuID" runat="server" Text='<%# Eval("MENU_ID") %>' Visible="false" /></ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField DataField="MENU_TEXT" />
+        </Columns>
+    </asp:GridView>
+    <asp:Button ID="btnRight" runat="server" Text="&gt;&gt;" OnClick="btnRight_Click" />
+    <asp:Button ID="btnLeft" runat="server" Text="&lt;&lt;" OnClick="btnLeft_Click" />
+    <asp:GridView ID="gvShow" runat="server" AutoGenerateColumns="false">
+        <Columns>
+            <asp:TemplateField>
+                <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:Label ID="lblMenuID" runat="server" Text='<%# Eval("MENU_ID") %>' Visible="false" /></ItemTemplate>
+            </asp:TemplateField>
+            <asp:BoundField DataField="MENU_TEXT" />
+        </Columns>
+    </asp:GridView>
+    </form>
+</body>
+</html>
