@@ -22,3 +22,10 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_Ty
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_Type_Range_Example', 2052, N'例：192.168.0.1 至 192.168.0.100' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_Type_Range_Example' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_Type_Illegibility_Tip', 2052, N'用 * 代表任意一段' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_Type_Illegibility_Tip' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_Type_Illegibility_Example', 2052, N'例：192.168.*.*' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_Type_Illegibility_Example' AND Lan_ID = 2052)
+-- 员工模块 (90020：员工设置 EmployeeList 与选择员工 SelectEmployee) 的客制查询可查询列 (EmployeeBL.GetCondition)；员工设置的菜单
+INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (9002001, 90020, N'SystemSetting_EmpName', 0, 1, 1)
+INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (9002002, 90020, N'SystemSetting_UserID', 0, 1, 2)
+INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (9002003, 90020, N'SystemSetting_Dept', 0, 1, 3)
+INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6804, 8, N'SMENUFUNC_MENUTEXT_6804', N'SystemSetting/EmployeeList.aspx', 68)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_6804', 2052, N'员工设置' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_6804' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_LoginName', 2052, N'登录帐号' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_LoginName' AND Lan_ID = 2052)

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Text;
+using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.DAL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
 
@@ -83,6 +85,46 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public DataTable GetEmployeeList(int pageSize, int pageIndex, ref int recordCount, string where, string joinStr, string orderBy, string countJoinStr)
         {
             return dal.GetEmployeeList(pageSize, pageIndex, ref recordCount, where, joinStr, orderBy, countJoinStr);
+        }
+
+        /// <summary>
+        /// 员工一览(分页)：条件 (员工栏位 E.*) 与排序栏；recordCount 返回总笔数
+        /// </summary>
+        public DataTable GetEmployeeList(int pageSize, int pageIndex, ref int recordCount, string where, string orderBy)
+        {
+            return dal.GetEmployeeList(pageSize, pageIndex, ref recordCount, where, string.Empty, orderBy ?? string.Empty, string.Empty);
+        }
+
+        /// <summary>
+        /// 由客制查询的条件值组成查询条件 UQ_WhereString (员工模块的可查询列：9002001 姓名、9002002 登录帐号、9002003 部门)
+        /// </summary>
+        public void GetCondition(UserQuery userQuery, int moduleId)
+        {
+            StringBuilder where = new StringBuilder();
+            if (userQuery.ListUserQueryDetail != null)
+            {
+                foreach (UserQueryDetail detail in userQuery.ListUserQueryDetail)
+                {
+                    if (string.IsNullOrEmpty(detail.UQD_ColumnValue))
+                    {
+                        continue;
+                    }
+                    string value = detail.UQD_ColumnValue.Replace("'", "''");
+                    switch (detail.UQD_ColumnID)
+                    {
+                        case 9002001:
+                            where.Append(" AND E.EMP_NAME LIKE N'%" + value + "%'");
+                            break;
+                        case 9002002:
+                            where.Append(" AND EXISTS (SELECT 1 FROM USERS U WHERE U.USER_EMP_KEY = E.EMP_EMP_NO AND U.USER_ID LIKE N'%" + value + "%')");
+                            break;
+                        case 9002003:
+                            where.Append(" AND EXISTS (SELECT 1 FROM DEPT D WHERE D.DEPT_ID = E.EMP_DEPT_NO AND D.DEPT_NAME LIKE N'%" + value + "%')");
+                            break;
+                    }
+                }
+            }
+            userQuery.UQ_WhereString = where.ToString();
         }
 
         /// <summary>
