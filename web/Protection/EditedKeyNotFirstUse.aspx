@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Protection_EditedKeyNotFirstUse" %>
+<html>
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+    <asp:Label ID="lbMsg" runat="server" />
+    <asp:Button ID="btnUnBind" runat="server" Text="解除绑定" OnClick="btnUnBind_Click" />
+    </form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Protection_EditedKeyRWPass" %>
+<html>
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+    <asp:TextBox ID="txtKeyReadPwdHeight" runat="server" MaxLength="8" />
+    <asp:TextBox ID="txtKeyReadPwdLow" runat="server" MaxLength="8" />
+    <asp:TextBox ID="txtKeyWritePwdHeight" runat="server" MaxLength="8" />
+    <asp:TextBox ID="txtKeyWritePwdLow" runat="server" MaxLength="8" />
+    <asp:Label ID="lbMsg" runat="server" />
+    <asp:Button ID="btnConfirm" runat="server" Text="确定" OnClick="btnConfirm_Click" />
+    </form>
+</body>
+</html>

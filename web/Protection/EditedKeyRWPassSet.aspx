@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Protection_EditedKeyRWPassSet" %>
+<html>
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+    <asp:TextBox ID="txtKeyReadPwdHeight" runat="server" MaxLength="8" />
+    <asp:TextBox ID="txtKeyReadPwdLow" runat="server" MaxLength="8" />
+    <asp:TextBox ID="txtKeyWritePwdHeight" runat="server" MaxLength="8" />
+    <asp:TextBox ID="txtKeyWritePwdLow" runat="server" MaxLength="8" />
+    <asp:Label ID="lbMsg" runat="server" />
+    <asp:Button ID="btnConfirm" runat="server" Text="确定" OnClick="btnConfirm_Click" />
+    <asp:Button ID="btnClose" runat="server" />
+    </form>
+</body>
+</html>
