@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Studio_MemoInfo" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="topEditDiv" runat="server"><asp:HyperLink ID="btnEdit" runat="server" Text="编辑" /></div>
+        <asp:Label ID="lblMsg" runat="server" />
+        <asp:TextBox ID="txtTitle" runat="server" />
+        <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtTitle" Display="Dynamic" ErrorMessage="*" EnableClientScript="false" />
+        <asp:TextBox ID="txtMemoTime" runat="server" />
+        <ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtMemoTime" Display="Dynamic" ErrorMessage="*" EnableClientScript="false" />
+        <asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" />
+        <asp:CheckBox ID="chkRemind" runat="server" />
+        <asp:TextBox ID="txtRemindValue" runat="server" />
+        <asp:DropDownList ID="drpRemindType" runat="server" />
+        <asp:HiddenField ID="hfOptype" runat="server" />
+        <asp:HiddenField ID="hfKey" runat="server" />
+        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="关闭" UseSubmitBehavior="false" />
+    </form>
+</body>
+</html>
