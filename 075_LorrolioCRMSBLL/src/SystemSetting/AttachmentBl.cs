@@ -1,4 +1,8 @@
+using System;
+using System.Data;
 using Lorrolio.CRMS.DAL.CustomerResource;
+using Lorrolio.CRMS.Entities;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
 {
@@ -31,6 +35,55 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public System.Data.DataTable GetDocItemDataTable()
         {
             return dal.GetDocItemDataTable();
+        }
+    
+
+        /// <summary>
+        /// 保存新记录的附件 (页面上传列表中未标记删除的行)
+        /// </summary>
+        public void Add(DataTable docItem, string relationKey, ConstantEnum.AttachMementType type, string uploadMapPath)
+        {
+            update(docItem, relationKey, type, uploadMapPath);
+        }
+
+        /// <summary>
+        /// 保存附件列表的改动：新上传的行 (AT_ID 为 "L" 起头的临时号) 写入，已保存而标记删除 (AT_STATUS 2) 的删除并删去文件
+        /// </summary>
+        public void update(DataTable docItem, string relationKey, ConstantEnum.AttachMementType type, string uploadMapPath)
+        {
+            if (docItem == null)
+            {
+                return;
+            }
+            foreach (DataRow row in docItem.Rows)
+            {
+                string id = row["AT_ID"].ToString();
+                bool deleted = row["AT_STATUS"] != DBNull.Value && Convert.ToInt32(row["AT_STATUS"]) == 2;
+                if (id.StartsWith("L"))
+                {
+                    if (deleted)
+                    {
+                        continue;
+                    }
+                    ATTACHMENT model = new ATTACHMENT();
+                    model.AT_FILE_NAME = row["AT_FILE_NAME"].ToString();
+                    model.AT_FILE_URL = row["AT_FILE_URL"].ToString();
+                    model.AT_RELATION_KEY = relationKey;
+                    model.AT_TYPE = (int)type;
+                    model.AT_STATUS = 1;
+                    model.AT_UPLOAD_BY = row["AT_UPLOAD_BY"].ToString();
+                    dal.AddAttachment(model);
+                }
+                else if (deleted)
+                {
+                    dal.DeleteAttachment(Convert.ToInt32(id));
+                    string file = System.IO.Path.Combine(uploadMapPath, row["AT_FILE_URL"].ToString());
+                    if (System.IO.File.Exists(file))
+                    {
+                        System.IO.File.Delete(file);
+                    }
+                }
+            }
         }
     }
 }

@@ -61,6 +61,14 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
+        /// 删除一条附件
+        /// </summary>
+        public void DeleteAttachment(int id)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM ATTACHMENT WHERE AT_ID = @AT_ID", Param("@AT_ID", id));
+        }
+
+        /// <summary>
         /// 已上传附件的保存文件名 (AT_FILE_URL 的文件名部分)，没有时返回string.Empty
         /// </summary>
         public string GetExistFileName(string relationKey, int type, string fileName)
