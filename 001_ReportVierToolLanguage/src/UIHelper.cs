@@ -352,6 +352,13 @@ public class UIHelper
         return date.ToShortDateString();
     }
     /// <summary>
+    /// 当前语言的短日期格式 (报表的日期参数)
+    /// </summary>
+    public static string CurrentDateFormat
+    {
+        get { return System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern; }
+    }
+    /// <summary>
     /// 修正TEXT参数
     /// </summary>
     /// <param name="text">原始TEXT</param>

@@ -1,6 +1,7 @@
 // Stands in for the Report Viewer web control (Microsoft.Reporting.WebForms.ReportViewer) with a
 // local report: the members the screens call. It draws no report definition (.rdlc) and no
 // charts: it renders each data source the code hands it as a plain HTML table (its columns and rows).
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Web;
@@ -14,6 +15,11 @@ namespace Microsoft.Reporting.WebForms
         private readonly LocalReport localReport = new LocalReport();
 
         public LocalReport LocalReport { get { return localReport; } }
+
+        /// <summary>Kept, not drawn: the stand-in has no export or document-map toolbar.</summary>
+        public bool ShowExportControls { get; set; }
+
+        public bool ShowDocumentMapButton { get; set; }
 
         protected override HtmlTextWriterTag TagKey { get { return HtmlTextWriterTag.Div; } }
 
@@ -47,8 +53,29 @@ namespace Microsoft.Reporting.WebForms
 
         public string ReportPath { get; set; }
 
+        /// <summary>The report's parameters (its title and column captions); kept, not drawn.</summary>
+        public void SetParameters(IEnumerable<ReportParameter> parameters)
+        {
+            this.parameters = new List<ReportParameter>(parameters);
+        }
+
+        private List<ReportParameter> parameters = new List<ReportParameter>();
+
         /// <summary>The viewer renders its data sources as the page renders; nothing is kept to refresh.</summary>
         public void Refresh() { }
+    }
+
+    public class ReportParameter
+    {
+        public ReportParameter(string name, string value)
+        {
+            Name = name;
+            Value = value;
+        }
+
+        public string Name { get; set; }
+
+        public string Value { get; set; }
     }
 
     public sealed class ReportDataSourceCollection : Collection<ReportDataSource> { }

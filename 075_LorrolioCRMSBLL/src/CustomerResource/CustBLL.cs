@@ -122,5 +122,13 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.Delete(custKey);
         }
+
+        /// <summary>
+        /// 新增客户报表 (Reports/NewCustList)
+        /// </summary>
+        public DataTable GetNewCustList(string strWhere, string strSort)
+        {
+            return dal.GetNewCustList(strWhere, strSort);
+        }
     }
 }

@@ -170,5 +170,21 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 SqlHelperExtensions.Param("@CUST_KEY", custKey));
             return 1;
         }
+
+        /// <summary>
+        /// 新增客户报表：客户名称、状态、负责人 (CUST_EMP_REL 的第一位)、创建人、创建日期 (C 客户，EMP2 创建人；strWhere 以 " AND ..." 接在条件后)，
+        /// strSort 为空时按创建日期
+        /// </summary>
+        public DataTable GetNewCustList(string strWhere, string strSort)
+        {
+            string sql = @"SELECT C.CUS_NM_LINE, S.CDE_CODE_DESCR AS CUS_STAT_NM, (SELECT TOP 1 E.EMP_NAME FROM CUST_EMP_REL R INNER JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.CER_EMP_NO WHERE R.CER_CUST_KEY = C.CUST_KEY ORDER BY R.CER_REL_CD, E.EMP_NAME) AS ESC_OWNER,
+ EMP2.EMP_NAME AS CREATE_BY, C.CUS_CREATE_DT
+ FROM CUST C LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'CUS_STAT_CD' AND S.CDE_CODE = CAST(C.CUS_STAT_CD AS nvarchar(10))
+ LEFT JOIN EMPLOYEE EMP2 ON EMP2.EMP_EMP_NO = C.CUS_CREATE_BY
+ WHERE 1 = 1 " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(strSort) ? "C.CUS_CREATE_DT" : strSort);
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            return dt;
+        }
     }
 }
