@@ -130,5 +130,13 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.GetNewCustList(strWhere, strSort);
         }
+
+        /// <summary>
+        /// 客户生日报表 (Reports/BirthdayCustList)
+        /// </summary>
+        public DataTable GetBirthdayCustList(string strWhere, string strSort)
+        {
+            return dal.GetBirthdayCustList(strWhere, strSort);
+        }
     }
 }

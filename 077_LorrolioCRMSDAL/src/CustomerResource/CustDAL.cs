@@ -186,5 +186,21 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             database.LoadData(sql, ref dt);
             return dt;
         }
+
+        /// <summary>
+        /// 客户生日报表：联系人 (CC) 的客户名称、客户状态、负责人、联系人、电话、生日；strWhere 以 " AND ..." 接在条件后，strSort 为空时按生日的月日
+        /// </summary>
+        public DataTable GetBirthdayCustList(string strWhere, string strSort)
+        {
+            string sql = @"SELECT C.CUS_NM_LINE, S.CDE_CODE_DESCR AS CUS_STAT_NM,
+ (SELECT TOP 1 E.EMP_NAME FROM CUST_EMP_REL R INNER JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.CER_EMP_NO WHERE R.CER_CUST_KEY = C.CUST_KEY ORDER BY R.CER_REL_CD, E.EMP_NAME) AS ESC_OWNER,
+ CC.CCM_NAME, CC.CCM_TEL, CC.CCM_DOB
+ FROM CUST_CONTACTMAN CC INNER JOIN CUST C ON C.CUST_KEY = CC.CCM_CUST_KEY
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'CUS_STAT_CD' AND S.CDE_CODE = CAST(C.CUS_STAT_CD AS nvarchar(10))
+ WHERE CC.CCM_DOB IS NOT NULL " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(strSort) ? "substring(convert(varchar(8),CC.CCM_DOB,112),5,4)" : strSort);
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            return dt;
+        }
     }
 }
