@@ -15,7 +15,7 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.BLL.Studio;
 using Lorrolio.CRMS.Entities;
-using Lorrolio.CRMS.Entities.MasterEntities;
+using BulletinEntity = Lorrolio.CRMS.Entities.Studio.Bulletin;
 using Lorrolio.CRMS.BLL;
 
 

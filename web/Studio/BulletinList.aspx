@@ -1,0 +1,40 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Studio_BulletinList" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <ky:KYButton ID="btnNewUp" runat="server" Text="新增" OnClick="btnNew_Click" />
+        <ky:KYButton ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:TextBox ID="txtTitle" runat="server" />
+        <asp:DropDownList ID="ddlStatus" runat="server" />
+        <ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYGridView ID="gvBulletin" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="gvBulletin_RowDataBound" OnSorting="gvBulletin_Sorting">
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:HiddenField ID="hfKey" runat="server" Value='<%# Eval("BUL_KEY") %>' /><asp:HiddenField ID="hfCreate" runat="server" Value='<%# Eval("BUL_CREATE_BY") %>' /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField SortExpression="BUL_TITLE">
+                    <ItemTemplate><asp:LinkButton ID="lbtnTitle" runat="server" Text='<%# Eval("BUL_TITLE") %>' CommandArgument='<%# Eval("IS_READED") %>' OnClick="lbtnTitle_Click"></asp:LinkButton></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="BUL_RELEASE_DT" SortExpression="BUL_RELEASE_DT" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
+                <asp:BoundField DataField="BUL_Create_Name" SortExpression="BUL_Create_Name" />
+            </Columns>
+        </ky:KYGridView>
+        <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
+        <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
+        <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:HiddenField ID="hfLoad" runat="server" />
+        <input type="hidden" id="hfSortField" runat="server" /><input type="hidden" id="hfSortDirection" runat="server" />
+    </form>
+</body>
+</html>
