@@ -138,5 +138,13 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.GetBirthdayCustList(strWhere, strSort);
         }
+
+        /// <summary>
+        /// 客户趋势报表 (Reports/CustTrends)
+        /// </summary>
+        public DataTable GetCustTrend(string custWhere, string soWhere, int interval)
+        {
+            return dal.GetCustTrend(custWhere, soWhere, interval);
+        }
     }
 }

@@ -202,5 +202,25 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             database.LoadData(sql, ref dt);
             return dt;
         }
+
+        /// <summary>
+        /// 客户趋势：每期 (interval 'Report_DateInterval_CD'：1 月，2 季，3 年) 的新增客户数 S1 (创建日期)、成交客户数 S2 (订单生效日期)、
+        /// 关闭客户数 S3 (关闭日期)，期名 YEAR_MONTH；custWhere 为客户 C 的条件，soWhere 为订单 SO (及其客户 C) 的条件
+        /// </summary>
+        public DataTable GetCustTrend(string custWhere, string soWhere, int interval)
+        {
+            string period = interval == 3 ? "CAST(YEAR({0}) AS nvarchar(4))"
+                : interval == 2 ? "CAST(YEAR({0}) AS nvarchar(4)) + N'-Q' + CAST(DATEPART(quarter, {0}) AS nvarchar(1))"
+                : "CONVERT(nvarchar(7), {0}, 120)";
+            string sql = "SELECT T.PERIOD AS YEAR_MONTH, COUNT(DISTINCT CASE WHEN T.TYP = 1 THEN T.K END) AS S1,"
+                + " COUNT(DISTINCT CASE WHEN T.TYP = 2 THEN T.K END) AS S2, COUNT(DISTINCT CASE WHEN T.TYP = 3 THEN T.K END) AS S3 FROM ("
+                + " SELECT " + string.Format(period, "C.CUS_CREATE_DT") + " AS PERIOD, 1 AS TYP, C.CUST_KEY AS K FROM CUST C WHERE C.CUS_CREATE_DT IS NOT NULL " + custWhere
+                + " UNION ALL SELECT " + string.Format(period, "SO.SO_EFFECTDT") + ", 2, SO.SO_CUST_KEY FROM SALES_ORDER SO INNER JOIN CUST C ON C.CUST_KEY = SO.SO_CUST_KEY WHERE SO.SO_EFFECTDT IS NOT NULL " + soWhere
+                + " UNION ALL SELECT " + string.Format(period, "C.CUS_CLOSE_DT") + ", 3, C.CUST_KEY FROM CUST C WHERE C.CUS_CLOSE_DT IS NOT NULL " + custWhere
+                + ") T GROUP BY T.PERIOD ORDER BY T.PERIOD";
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            return dt;
+        }
     }
 }
