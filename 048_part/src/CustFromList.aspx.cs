@@ -65,7 +65,7 @@ public partial class CustFromList : PageBase
         whereStr.Append(!int.TryParse(hdnProvince.Value, out provinceId) || provinceId == 0 ? "" : " AND CUS_ADDR_STATE_ID=" + provinceId);
         whereStr.Append(!int.TryParse(hdnCity.Value, out cityId) || cityId == 0 ? "" : " AND CUS_ADDR_CITY_ID=" + cityId);
         DataTable dataSource = custBl.GetReportData(whereStr.ToString());
-        int total = Convert.ToInt32(dataSource.Compute("Sum(Total)", ""));
+        int total = Method.FixToInt(dataSource.Compute("Sum(Total)", ""));
         if (total > 0)
         {
             if (ddlReportDR.SelectedValue == "1")

@@ -146,5 +146,13 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.GetCustTrend(custWhere, soWhere, interval);
         }
+
+        /// <summary>
+        /// 客户价值分布报表 (Reports/CustFromList)
+        /// </summary>
+        public DataTable GetReportData(string strWhere)
+        {
+            return dal.GetReportData(strWhere);
+        }
     }
 }

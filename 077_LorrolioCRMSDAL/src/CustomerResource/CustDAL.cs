@@ -222,5 +222,18 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             database.LoadData(sql, ref dt);
             return dt;
         }
+
+        /// <summary>
+        /// 客户价值分布：各客户价值 ('CUS_VALUE_CD'，未定的为一组) 的名称 CUS_VALUE_NM 与客户数 Total；strWhere 以 " AND ..." 接在客户的条件后
+        /// </summary>
+        public DataTable GetReportData(string strWhere)
+        {
+            string sql = @"SELECT V.CDE_CODE_DESCR AS CUS_VALUE_NM, COUNT(1) AS Total FROM CUST
+ LEFT JOIN CODE_DESCR V ON V.CDE_INT_TYP_CD = N'CUS_VALUE_CD' AND V.CDE_CODE = CAST(CUS_VALUE_CD AS nvarchar(10))
+ WHERE 1 = 1 " + strWhere + " GROUP BY V.CDE_CODE_DESCR, CUS_VALUE_CD ORDER BY CUS_VALUE_CD";
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            return dt;
+        }
     }
 }

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustFromList" %>
+<%@ Register Assembly="Microsoft.ReportViewer.WebForms" Namespace="Microsoft.Reporting.WebForms" TagPrefix="rsweb" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:DropDownList ID="ddlReportDR" runat="server" />
+        <ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" />
+        <asp:TextBox ID="txtEscOwner" runat="server" /><asp:HiddenField ID="hfd_emp" runat="server" />
+        <ky:KYButton ID="btnSearchEmp" runat="server" Text="..." UseSubmitBehavior="false" />
+        <asp:TextBox ID="txtProvince" runat="server" /><asp:HiddenField ID="hdnProvince" runat="server" />
+        <asp:TextBox ID="txtCity" runat="server" /><asp:HiddenField ID="hdnCity" runat="server" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Label ID="lblEmpty" runat="server" Visible="false" Text="没有记录" />
+        <rsweb:ReportViewer ID="report_cust_value" runat="server" Visible="false"></rsweb:ReportViewer>
+    </form>
+</body>
+</html>
