@@ -16,7 +16,7 @@ using ConstantEnum = Lorrolio.CRMS.Entities.ConstantEnum;
 
 public partial class Reports_DealDoneList : PageBase
 {
-    OrderBL orderBl = new OrderBL();
+    orderBL orderBl = new orderBL();
 
     #region Event
 

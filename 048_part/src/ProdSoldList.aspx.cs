@@ -16,7 +16,7 @@ using Lorrolio.CRMS.BLL;
 
 public partial class Reports_ProdSoldList : PageBase
 {
-    OrderBL orderBl = new OrderBL();
+    orderBL orderBl = new orderBL();
 
     #region Event
 

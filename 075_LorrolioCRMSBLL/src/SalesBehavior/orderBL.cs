@@ -1,3 +1,4 @@
+using System.Data;
 using Lorrolio.CRMS.DAL.SalesBehavior;
 using Lorrolio.CRMS.Entities;
 
@@ -41,6 +42,22 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         public int CheckProSerialUnqiue(string where)
         {
             return dal.CountOrderDetail(where);
+        }
+
+        /// <summary>
+        /// 已成交列表 (Reports/DealDoneList)
+        /// </summary>
+        public DataTable GetDealDoneList(string strWhere, string strSort)
+        {
+            return dal.GetDealDoneList(strWhere, strSort);
+        }
+
+        /// <summary>
+        /// 已售产品清单 (Reports/ProdSoldList)
+        /// </summary>
+        public DataTable GetProdSoldList(string strWhere, string strSort)
+        {
+            return dal.GetProdSoldList(strWhere, strSort);
         }
     }
 }

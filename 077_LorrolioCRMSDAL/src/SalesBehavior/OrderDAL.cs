@@ -56,5 +56,36 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.LoadData("SELECT COUNT(1) FROM SALES_ORDER_DETAIL " + where, ref dt);
             return Convert.ToInt32(dt.Rows[0][0]);
         }
+
+        /// <summary>
+        /// 已成交列表：生效订单 (S，销售机会 SR，销售负责人 E) 按客户与销售负责人汇总的成交次数 DONE_NUM、成交金额 DONE_AMOUNT；
+        /// strWhere 以 " AND ..." 接在条件后，strSort 为空时按成交金额从大到小
+        /// </summary>
+        public DataTable GetDealDoneList(string strWhere, string strSort)
+        {
+            string sql = @"SELECT C.CUS_NM_LINE, E.EMP_NAME, COUNT(1) AS DONE_NUM, SUM(ISNULL(S.SO_TOTAL, 0)) AS DONE_AMOUNT
+ FROM SALES_ORDER S LEFT JOIN CUST C ON C.CUST_KEY = S.SO_CUST_KEY LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = S.SO_SALES_NO
+ LEFT JOIN SALES_REFERRL SR ON SR.SRF_KEY = S.SO_REF_NO
+ WHERE S.SO_EFFECTDT IS NOT NULL " + strWhere + " GROUP BY C.CUS_NM_LINE, E.EMP_NAME ORDER BY " + (string.IsNullOrEmpty(strSort) ? "DONE_AMOUNT DESC" : strSort);
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 已售产品清单：生效订单 (S，明细 SD，销售机会 SR) 的每个产品：编号、名称、生效日期、订单号、客户、数量 SALES_QTY、小计 SALES_SUBTOTAL；
+        /// strWhere 以 " AND ..." 接在条件后，strSort 为空时按生效日期
+        /// </summary>
+        public DataTable GetProdSoldList(string strWhere, string strSort)
+        {
+            string sql = @"SELECT SD.SOD_PROD_NO, SD.SOD_PROD_NAME, S.SO_EFFECTDT, S.SO_ORDER_NO, C.CUS_NM_LINE,
+ SD.SOD_ORDER_QTY AS SALES_QTY, ISNULL(SD.SOD_REAL_PRICE, 0) * ISNULL(SD.SOD_ORDER_QTY, 0) AS SALES_SUBTOTAL
+ FROM SALES_ORDER_DETAIL SD INNER JOIN SALES_ORDER S ON S.SO_ORDER_NO = SD.SOD_ORDER_NO LEFT JOIN CUST C ON C.CUST_KEY = S.SO_CUST_KEY
+ LEFT JOIN SALES_REFERRL SR ON SR.SRF_KEY = S.SO_REF_NO
+ WHERE S.SO_EFFECTDT IS NOT NULL " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(strSort) ? "S.SO_EFFECTDT, S.SO_ORDER_NO" : strSort);
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
+        }
     }
 }
