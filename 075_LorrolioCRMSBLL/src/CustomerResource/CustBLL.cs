@@ -122,5 +122,37 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.Delete(custKey);
         }
+
+        /// <summary>
+        /// 新增客户报表 (Reports/NewCustList)
+        /// </summary>
+        public DataTable GetNewCustList(string strWhere, string strSort)
+        {
+            return dal.GetNewCustList(strWhere, strSort);
+        }
+
+        /// <summary>
+        /// 客户生日报表 (Reports/BirthdayCustList)
+        /// </summary>
+        public DataTable GetBirthdayCustList(string strWhere, string strSort)
+        {
+            return dal.GetBirthdayCustList(strWhere, strSort);
+        }
+
+        /// <summary>
+        /// 客户趋势报表 (Reports/CustTrends)
+        /// </summary>
+        public DataTable GetCustTrend(string custWhere, string soWhere, int interval)
+        {
+            return dal.GetCustTrend(custWhere, soWhere, interval);
+        }
+
+        /// <summary>
+        /// 客户价值分布报表 (Reports/CustFromList)
+        /// </summary>
+        public DataTable GetReportData(string strWhere)
+        {
+            return dal.GetReportData(strWhere);
+        }
     }
 }

@@ -170,5 +170,70 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 SqlHelperExtensions.Param("@CUST_KEY", custKey));
             return 1;
         }
+
+        /// <summary>
+        /// 新增客户报表：客户名称、状态、负责人 (CUST_EMP_REL 的第一位)、创建人、创建日期 (C 客户，EMP2 创建人；strWhere 以 " AND ..." 接在条件后)，
+        /// strSort 为空时按创建日期
+        /// </summary>
+        public DataTable GetNewCustList(string strWhere, string strSort)
+        {
+            string sql = @"SELECT C.CUS_NM_LINE, S.CDE_CODE_DESCR AS CUS_STAT_NM, (SELECT TOP 1 E.EMP_NAME FROM CUST_EMP_REL R INNER JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.CER_EMP_NO WHERE R.CER_CUST_KEY = C.CUST_KEY ORDER BY R.CER_REL_CD, E.EMP_NAME) AS ESC_OWNER,
+ EMP2.EMP_NAME AS CREATE_BY, C.CUS_CREATE_DT
+ FROM CUST C LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'CUS_STAT_CD' AND S.CDE_CODE = CAST(C.CUS_STAT_CD AS nvarchar(10))
+ LEFT JOIN EMPLOYEE EMP2 ON EMP2.EMP_EMP_NO = C.CUS_CREATE_BY
+ WHERE 1 = 1 " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(strSort) ? "C.CUS_CREATE_DT" : strSort);
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 客户生日报表：联系人 (CC) 的客户名称、客户状态、负责人、联系人、电话、生日；strWhere 以 " AND ..." 接在条件后，strSort 为空时按生日的月日
+        /// </summary>
+        public DataTable GetBirthdayCustList(string strWhere, string strSort)
+        {
+            string sql = @"SELECT C.CUS_NM_LINE, S.CDE_CODE_DESCR AS CUS_STAT_NM,
+ (SELECT TOP 1 E.EMP_NAME FROM CUST_EMP_REL R INNER JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.CER_EMP_NO WHERE R.CER_CUST_KEY = C.CUST_KEY ORDER BY R.CER_REL_CD, E.EMP_NAME) AS ESC_OWNER,
+ CC.CCM_NAME, CC.CCM_TEL, CC.CCM_DOB
+ FROM CUST_CONTACTMAN CC INNER JOIN CUST C ON C.CUST_KEY = CC.CCM_CUST_KEY
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'CUS_STAT_CD' AND S.CDE_CODE = CAST(C.CUS_STAT_CD AS nvarchar(10))
+ WHERE CC.CCM_DOB IS NOT NULL " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(strSort) ? "substring(convert(varchar(8),CC.CCM_DOB,112),5,4)" : strSort);
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 客户趋势：每期 (interval 'Report_DateInterval_CD'：1 月，2 季，3 年) 的新增客户数 S1 (创建日期)、成交客户数 S2 (订单生效日期)、
+        /// 关闭客户数 S3 (关闭日期)，期名 YEAR_MONTH；custWhere 为客户 C 的条件，soWhere 为订单 SO (及其客户 C) 的条件
+        /// </summary>
+        public DataTable GetCustTrend(string custWhere, string soWhere, int interval)
+        {
+            string period = interval == 3 ? "CAST(YEAR({0}) AS nvarchar(4))"
+                : interval == 2 ? "CAST(YEAR({0}) AS nvarchar(4)) + N'-Q' + CAST(DATEPART(quarter, {0}) AS nvarchar(1))"
+                : "CONVERT(nvarchar(7), {0}, 120)";
+            string sql = "SELECT T.PERIOD AS YEAR_MONTH, COUNT(DISTINCT CASE WHEN T.TYP = 1 THEN T.K END) AS S1,"
+                + " COUNT(DISTINCT CASE WHEN T.TYP = 2 THEN T.K END) AS S2, COUNT(DISTINCT CASE WHEN T.TYP = 3 THEN T.K END) AS S3 FROM ("
+                + " SELECT " + string.Format(period, "C.CUS_CREATE_DT") + " AS PERIOD, 1 AS TYP, C.CUST_KEY AS K FROM CUST C WHERE C.CUS_CREATE_DT IS NOT NULL " + custWhere
+                + " UNION ALL SELECT " + string.Format(period, "SO.SO_EFFECTDT") + ", 2, SO.SO_CUST_KEY FROM SALES_ORDER SO INNER JOIN CUST C ON C.CUST_KEY = SO.SO_CUST_KEY WHERE SO.SO_EFFECTDT IS NOT NULL " + soWhere
+                + " UNION ALL SELECT " + string.Format(period, "C.CUS_CLOSE_DT") + ", 3, C.CUST_KEY FROM CUST C WHERE C.CUS_CLOSE_DT IS NOT NULL " + custWhere
+                + ") T GROUP BY T.PERIOD ORDER BY T.PERIOD";
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 客户价值分布：各客户价值 ('CUS_VALUE_CD'，未定的为一组) 的名称 CUS_VALUE_NM 与客户数 Total；strWhere 以 " AND ..." 接在客户的条件后
+        /// </summary>
+        public DataTable GetReportData(string strWhere)
+        {
+            string sql = @"SELECT V.CDE_CODE_DESCR AS CUS_VALUE_NM, COUNT(1) AS Total FROM CUST
+ LEFT JOIN CODE_DESCR V ON V.CDE_INT_TYP_CD = N'CUS_VALUE_CD' AND V.CDE_CODE = CAST(CUS_VALUE_CD AS nvarchar(10))
+ WHERE 1 = 1 " + strWhere + " GROUP BY V.CDE_CODE_DESCR, CUS_VALUE_CD ORDER BY CUS_VALUE_CD";
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            return dt;
+        }
     }
 }
