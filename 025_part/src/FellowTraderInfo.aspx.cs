@@ -10,10 +10,7 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Entities.MarketAnalysis;
 using Lorrolio.CRMS.BLL.MarketAnalysis;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.Login;
 using Lorrolio.CRMS.Entities;
-using Lorrolio.CRMS.BLL.HRManager;
-using Lorrolio.CRMS.Entities.HRManager;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.BLL.CRMSetting;
 
