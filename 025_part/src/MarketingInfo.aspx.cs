@@ -97,7 +97,7 @@ public class MarketAnalysis_MarketingInfo : PageBase
     MarketingBL marketBl = new MarketingBL();
     AuditFlowBLL auditBll = new AuditFlowBLL();
     protected new DefaultProfile Profile { get { return (DefaultProfile)base.Context.Profile; } }
-    protected new ASP.global_asax ApplicationInstance { get { return (ASP.global_asax)base.Context.ApplicationInstance; } }
+    protected new ASP.Global ApplicationInstance { get { return (ASP.Global)base.Context.ApplicationInstance; } }
     private bool IsExistFlow
     {
         get { return ddlFlow.Items.Count <= 0 ? false : true; }

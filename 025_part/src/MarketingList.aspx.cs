@@ -18,7 +18,6 @@ using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using Lorrolio.CRMS.BLL.MarketAnalysis;
 using Lorrolio.CRMS.BLL.FlowAudit;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.BLL.IWF;
 using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
 
 public partial class MarketAnalysis_MarketingList : PageBase
@@ -33,11 +32,11 @@ public partial class MarketAnalysis_MarketingList : PageBase
             return (System.Web.Profile.DefaultProfile)this.Context.Profile;
         }
     }
-    protected new ASP.global_asax ApplicationInstance
+    protected new ASP.Global ApplicationInstance
     {
         get
         {
-            return (ASP.global_asax)this.Context.ApplicationInstance;
+            return (ASP.Global)this.Context.ApplicationInstance;
         }
     }
 

@@ -22,5 +22,13 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         {
             dal.ReAudit(auKey, empNo, remark);
         }
-    }
+    
+        /// <summary>
+        /// 营销活动的审批状态改为其审批单的状态
+        /// </summary>
+        public void SetMarketActivityAuditStatus(string mktKey, int auditStatus)
+        {
+            new Lorrolio.CRMS.DAL.MarketAnalysis.Marketing.MarketingDA().UpdateAuditStatus(mktKey, auditStatus);
+        }
+}
 }

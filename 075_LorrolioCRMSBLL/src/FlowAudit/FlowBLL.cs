@@ -45,5 +45,13 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         {
             return dal.GetList(pageSize, pageIndex, strWhere, field, order, out rowsCount);
         }
-    }
+    
+        /// <summary>
+        /// 流程的第一个节点 (FP_SEQ 最小)，带其审批人
+        /// </summary>
+        public FLOW_PHASE GetFirstPhaseByFlowKey(int flowKey)
+        {
+            return dal.GetFirstPhaseByFlowKey(flowKey);
+        }
+}
 }

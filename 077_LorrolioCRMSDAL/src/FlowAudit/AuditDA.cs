@@ -123,5 +123,40 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
                 out dt, Param("@TYPE", (int)ConstantEnum.AttachMementType.Other), Param("@KEY", adKey.ToString()));
             return dt;
         }
-    }
+    
+        /// <summary>
+        /// 可用的 type 类流程 (FLOW_KEY、FLOW_NAME)
+        /// </summary>
+        public DataTable GetValidFlowsByType(int type)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT FLOW_KEY, FLOW_NAME FROM FLOW WHERE FLOW_TYP_CD = @TYP AND FLOW_IS_VALID = 1 ORDER BY FLOW_KEY", out dt, Param("@TYP", type));
+            return dt;
+        }
+
+        /// <summary>
+        /// 建对象 relKey (类型 relType) 的审批单于流程 flowKey 的第一个节点，该节点每个审批人一行待审；流程无节点时返回 false
+        /// </summary>
+        public bool SubmitToAudit(int flowKey, string empNo, int relType, string relKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"INSERT INTO AUDIT (AU_REL_KEY, AU_REL_TYP_CD, AU_FLOW_KEY, AU_FP_KEY, AU_STAT_CD, AU_CREATE_BY, AU_CREATE_DT)
+ SELECT TOP 1 @NO, @TYP, @FLOW, FP_KEY, 0, @EMP, GETDATE() FROM FLOW_PHASE WHERE FP_FLOW_KEY = @FLOW ORDER BY FP_SEQ; SELECT CAST(SCOPE_IDENTITY() AS int)",
+                out dt, Param("@NO", relKey), Param("@TYP", relType), Param("@FLOW", flowKey), Param("@EMP", empNo));
+            if (dt == null || dt.Rows.Count == 0 || dt.Rows[0][0] == DBNull.Value) return false;
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO AUDIT_DETAIL (AD_AU_KEY, AD_FP_KEY, AD_EMP_NO, AD_STAT_CD)
+ SELECT A.AU_KEY, A.AU_FP_KEY, S.MS_SELECT_KEY, 0 FROM AUDIT A INNER JOIN MULTI_SELECT S ON S.MS_RALATION_CLASS = N'FLOWAUDIT' AND S.MS_RALATION_KEY = CAST(A.AU_FP_KEY AS nvarchar(50))
+ WHERE A.AU_KEY = @AU", Param("@AU", Convert.ToInt32(dt.Rows[0][0])));
+            return true;
+        }
+
+        /// <summary>
+        /// 删除对象 relKey (类型 relType) 的审批单及其审批
+        /// </summary>
+        public void DeleteAudit(string relKey, int relType)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY IN (SELECT AU_KEY FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP);
+ DELETE FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP", Param("@NO", relKey), Param("@TYP", relType));
+        }
+}
 }

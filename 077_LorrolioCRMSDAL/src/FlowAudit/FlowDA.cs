@@ -147,5 +147,12 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
             }
             return page;
         }
-    }
+    
+        public FLOW_PHASE GetFirstPhaseByFlowKey(int flowKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 * FROM FLOW_PHASE WHERE FP_FLOW_KEY = @KEY ORDER BY FP_SEQ", out dt, Param("@KEY", flowKey));
+            return dt == null || dt.Rows.Count == 0 ? null : ToPhase(dt.Rows[0]);
+        }
+}
 }

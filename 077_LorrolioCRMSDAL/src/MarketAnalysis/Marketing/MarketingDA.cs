@@ -506,7 +506,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
         /// </summary>
         public Lorrolio.CRMS.Entities.MarketAnalysis.Marketing GetModel(string MarketKey)
         {
-            string sql = "SELECT MKT_KEY,MKT_NAME,MKT_AUDIT_STATUS FROM MARKETING WHERE MKT_KEY=@MKT_KEY";
+            string sql = "SELECT * FROM MARKETING WHERE MKT_KEY=@MKT_KEY";
             SqlParameter[] param = { new SqlParameter("@MKT_KEY", SqlDbType.NVarChar, 18) };
             param[0].Value = (object)MarketKey ?? DBNull.Value;
             DataTable dt = null;
@@ -515,11 +515,151 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
             {
                 return null;
             }
+            DataRow row = dt.Rows[0];
             Lorrolio.CRMS.Entities.MarketAnalysis.Marketing model = new Lorrolio.CRMS.Entities.MarketAnalysis.Marketing();
-            model.MKT_KEY = Method.FixToString(dt.Rows[0]["MKT_KEY"]);
-            model.MKT_NAME = Method.FixToString(dt.Rows[0]["MKT_NAME"]);
-            model.MKT_AUDIT_STATUS = Method.FixToInt(dt.Rows[0]["MKT_AUDIT_STATUS"]);
+            model.MKT_KEY = Method.FixToString(row["MKT_KEY"]);
+            model.MKT_NAME = Method.FixToString(row["MKT_NAME"]);
+            model.MKT_AUDIT_STATUS = Method.FixToInt(row["MKT_AUDIT_STATUS"]);
+            model.MKT_STATUS_CD = row["MKT_STATUS_CD"] == DBNull.Value ? (int?)null : Convert.ToInt32(row["MKT_STATUS_CD"]);
+            model.MKT_TYPE_CD = row["MKT_TYPE_CD"] == DBNull.Value ? (int?)null : Convert.ToInt32(row["MKT_TYPE_CD"]);
+            model.MKT_TARGET = Method.FixToString(row["MKT_TARGET"]);
+            model.MKT_GOAL = Method.FixToString(row["MKT_GOAL"]);
+            model.MKT_DESC = Method.FixToString(row["MKT_DESC"]);
+            model.MKT_BEGIN_DATE = row["MKT_BEGIN_DATE"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(row["MKT_BEGIN_DATE"]);
+            model.MKT_END_DATE = row["MKT_END_DATE"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(row["MKT_END_DATE"]);
+            model.MKT_EXPECTED_CHARGE = row["MKT_EXPECTED_CHARGE"] == DBNull.Value ? (decimal?)null : Convert.ToDecimal(row["MKT_EXPECTED_CHARGE"]);
+            model.MKT_REAL_CHARGE = row["MKT_REAL_CHARGE"] == DBNull.Value ? (decimal?)null : Convert.ToDecimal(row["MKT_REAL_CHARGE"]);
+            model.MKT_EXPECTED_OPPORTUNITIES = row["MKT_EXPECTED_OPPORTUNITIES"] == DBNull.Value ? (int?)null : Convert.ToInt32(row["MKT_EXPECTED_OPPORTUNITIES"]);
+            model.MKT_REAL_OPPORTUNITIES = row["MKT_REAL_OPPORTUNITIES"] == DBNull.Value ? (int?)null : Convert.ToInt32(row["MKT_REAL_OPPORTUNITIES"]);
+            model.MKT_CHARGE_DEPT = row["MKT_CHARGE_DEPT"] == DBNull.Value ? (int?)null : Method.FixToInt(row["MKT_CHARGE_DEPT"]);
+            model.MKT_CREATE_BY = Method.FixToString(row["MKT_CREATE_BY"]);
+            model.MKT_LST_MAINT_BY = Method.FixToString(row["MKT_LST_MAINT_BY"]);
             return model;
+        }
+
+        /// <summary>
+        /// 新增 (isNew) 或修改营销活动；负责人、参与人不为 null 时重写其 MULTI_SELECT 行 ('MARKETING'，类型 0、1)
+        /// </summary>
+        public bool Save(Lorrolio.CRMS.Entities.MarketAnalysis.Marketing model, bool isNew)
+        {
+            string sql = isNew
+                ? @"INSERT INTO MARKETING (MKT_KEY, MKT_NAME, MKT_STATUS_CD, MKT_AUDIT_STATUS, MKT_TYPE_CD, MKT_TARGET, MKT_GOAL, MKT_DESC, MKT_BEGIN_DATE, MKT_END_DATE,
+ MKT_EXPECTED_CHARGE, MKT_REAL_CHARGE, MKT_EXPECTED_OPPORTUNITIES, MKT_REAL_OPPORTUNITIES, MKT_CHARGE_DEPT, MKT_CREATE_BY, MKT_CREATE_DT, MKT_LST_MAINT_BY, MKT_LST_MAINT_DT)
+ VALUES (@KEY, @NAME, @STATUS, @AUDIT, @TYPE, @TARGET, @GOAL, @DESC, @BEGIN, @END, @ECHARGE, @RCHARGE, @EOPP, @ROPP, @DEPT, @BY, GETDATE(), @BY, GETDATE())"
+                : @"UPDATE MARKETING SET MKT_NAME = @NAME, MKT_STATUS_CD = @STATUS, MKT_AUDIT_STATUS = @AUDIT, MKT_TYPE_CD = @TYPE, MKT_TARGET = @TARGET, MKT_GOAL = @GOAL,
+ MKT_DESC = @DESC, MKT_BEGIN_DATE = @BEGIN, MKT_END_DATE = @END, MKT_EXPECTED_CHARGE = @ECHARGE, MKT_REAL_CHARGE = @RCHARGE, MKT_EXPECTED_OPPORTUNITIES = @EOPP,
+ MKT_REAL_OPPORTUNITIES = @ROPP, MKT_CHARGE_DEPT = @DEPT, MKT_LST_MAINT_BY = @MAINT, MKT_LST_MAINT_DT = GETDATE() WHERE MKT_KEY = @KEY";
+            SqlConnection conn = (SqlConnection)database.Conn;
+            conn.Open();
+            SqlTransaction tran = conn.BeginTransaction();
+            try
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran,
+                    SqlHelperExtensions.Param("@KEY", model.MKT_KEY), SqlHelperExtensions.Param("@NAME", model.MKT_NAME),
+                    SqlHelperExtensions.Param("@STATUS", model.MKT_STATUS_CD), SqlHelperExtensions.Param("@AUDIT", model.MKT_AUDIT_STATUS),
+                    SqlHelperExtensions.Param("@TYPE", model.MKT_TYPE_CD), SqlHelperExtensions.Param("@TARGET", model.MKT_TARGET),
+                    SqlHelperExtensions.Param("@GOAL", model.MKT_GOAL), SqlHelperExtensions.Param("@DESC", model.MKT_DESC),
+                    SqlHelperExtensions.Param("@BEGIN", model.MKT_BEGIN_DATE), SqlHelperExtensions.Param("@END", model.MKT_END_DATE),
+                    SqlHelperExtensions.Param("@ECHARGE", model.MKT_EXPECTED_CHARGE), SqlHelperExtensions.Param("@RCHARGE", model.MKT_REAL_CHARGE),
+                    SqlHelperExtensions.Param("@EOPP", model.MKT_EXPECTED_OPPORTUNITIES), SqlHelperExtensions.Param("@ROPP", model.MKT_REAL_OPPORTUNITIES),
+                    SqlHelperExtensions.Param("@DEPT", model.MKT_CHARGE_DEPT == null ? null : model.MKT_CHARGE_DEPT.ToString()),
+                    SqlHelperExtensions.Param("@BY", model.MKT_CREATE_BY), SqlHelperExtensions.Param("@MAINT", model.MKT_LST_MAINT_BY));
+                SaveSelected(tran, model.MKT_KEY, 0, model.MKT_PRINCIPAL);
+                SaveSelected(tran, model.MKT_KEY, 1, model.MKT_PARTICIPANT);
+                tran.Commit();
+                return true;
+            }
+            catch
+            {
+                tran.Rollback();
+                return false;
+            }
+            finally
+            {
+                conn.Close();
+            }
+        }
+
+        private void SaveSelected(SqlTransaction tran, string key, int type, System.Collections.Generic.List<Lorrolio.CRMS.Entities.SystemSetting.MultiSelect> list)
+        {
+            if (list == null)
+            {
+                return;
+            }
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM MULTI_SELECT WHERE MS_RALATION_CLASS = N'MARKETING' AND MS_RALATION_KEY = @KEY AND MS_SELECT_TYPE = @TYPE", tran,
+                SqlHelperExtensions.Param("@KEY", key), SqlHelperExtensions.Param("@TYPE", type));
+            foreach (Lorrolio.CRMS.Entities.SystemSetting.MultiSelect ms in list)
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "INSERT INTO MULTI_SELECT (MS_RALATION_CLASS, MS_RALATION_KEY, MS_SELECT_KEY, MS_SELECT_NM, MS_SELECT_TYPE) VALUES (N'MARKETING', @KEY, @SEL, @NM, @TYPE)", tran,
+                    SqlHelperExtensions.Param("@KEY", key), SqlHelperExtensions.Param("@SEL", ms.MS_SELECT_KEY), SqlHelperExtensions.Param("@NM", ms.MS_SELECT_NM), SqlHelperExtensions.Param("@TYPE", type));
+            }
+        }
+
+        /// <summary>
+        /// 营销活动列表第 pageIndex 页 (负责人为 MULTI_SELECT 中的第一个，状态为 MKT_STATUS_CD 的说明)
+        /// </summary>
+        public DataTable GetList(int pageIndex, int pageSize, string strWhere, string strSort, out int recordCount, string joinTable)
+        {
+            string query = "SELECT MARKETING.*, c.CDE_CODE_DESCR AS MKT_STATUS_NM,"
+                + " (SELECT TOP 1 s.MS_SELECT_NM FROM MULTI_SELECT s WHERE s.MS_RALATION_CLASS = N'MARKETING' AND s.MS_RALATION_KEY = MARKETING.MKT_KEY AND s.MS_SELECT_TYPE = 0) AS MKT_PRINCIPAL_NM"
+                + " FROM MARKETING LEFT JOIN CODE_DESCR c ON c.CDE_INT_TYP_CD = N'MKT_STATUS_CD' AND c.CDE_CODE = CAST(MARKETING.MKT_STATUS_CD AS nvarchar(10)) "
+                + joinTable + " WHERE 1 = 1 " + strWhere;
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(strSort.Trim()) ? "MKT_CREATE_DT DESC" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            recordCount = (int)param[3].Value;
+            return t;
+        }
+
+        /// <summary>
+        /// 审核中、其审批单已不通过 (AU_STAT_CD 3) 的营销活动：MKT_KEY、MKT_AUDIT_STATUS、AU_STAT_CD
+        /// </summary>
+        public DataTable GetMarketActivities()
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT m.MKT_KEY, m.MKT_AUDIT_STATUS, a.AU_STAT_CD FROM MARKETING m JOIN AUDIT a ON a.AU_REL_KEY = m.MKT_KEY AND a.AU_REL_TYP_CD = 6 WHERE m.MKT_AUDIT_STATUS = 2 AND a.AU_STAT_CD = 3", ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 结束日期已过的生效、执行中营销活动置为完成 (6)
+        /// </summary>
+        public void AutoEnd()
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE MARKETING SET MKT_STATUS_CD = 6 WHERE MKT_STATUS_CD IN (1, 5) AND MKT_END_DATE < @TODAY",
+                SqlHelperExtensions.Param("@TODAY", DateTime.Today));
+        }
+
+        public bool UpdateStatus(string key, int status)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE MARKETING SET MKT_STATUS_CD = @STATUS, MKT_LST_MAINT_DT = GETDATE() WHERE MKT_KEY = @KEY",
+                SqlHelperExtensions.Param("@STATUS", status), SqlHelperExtensions.Param("@KEY", key)) > 0;
+        }
+
+        public bool UpdateAuditStatus(string key, int status)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE MARKETING SET MKT_AUDIT_STATUS = @STATUS, MKT_LST_MAINT_DT = GETDATE() WHERE MKT_KEY = @KEY",
+                SqlHelperExtensions.Param("@STATUS", status), SqlHelperExtensions.Param("@KEY", key)) > 0;
+        }
+
+        /// <summary>
+        /// 删除营销活动及其负责人、参与人
+        /// </summary>
+        public bool Delete(string key)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "DELETE FROM MULTI_SELECT WHERE MS_RALATION_CLASS = N'MARKETING' AND MS_RALATION_KEY = @KEY; DELETE FROM MARKETING_EMP_REL WHERE MER_MKT_KEY = @KEY; DELETE FROM MARKETING WHERE MKT_KEY = @KEY",
+                SqlHelperExtensions.Param("@KEY", key)) > 0;
         }
     }
 }

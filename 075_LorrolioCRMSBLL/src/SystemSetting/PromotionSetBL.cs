@@ -1,0 +1,20 @@
+using Lorrolio.CRMS.DAL.SystemSetting;
+
+namespace Lorrolio.CRMS.BLL.SystemSetting
+{
+    /// <summary>
+    /// 业务逻辑类 PromotionSetBL (PROMOTION_SET：到期是否自动结束)
+    /// </summary>
+    public class PromotionSetBL
+    {
+        private readonly PromotionSetDA dal = new PromotionSetDA();
+
+        /// <summary>
+        /// 营销活动到期是否自动结束 (1 是)
+        /// </summary>
+        public int GetMarketingSet()
+        {
+            return dal.GetSet("MARKETING_SET");
+        }
+    }
+}

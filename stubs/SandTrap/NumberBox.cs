@@ -1,0 +1,21 @@
+// Stands in for SandTrap's numeric text box (SandTrap.WebControls.NumberBox): a plain text box whose
+// Amount is the decimal it holds, the member the screens use besides the text box's own.
+using System;
+using System.Globalization;
+using System.Web.UI.WebControls;
+
+namespace SandTrap.WebControls
+{
+    public class NumberBox : TextBox
+    {
+        public decimal Amount
+        {
+            get
+            {
+                decimal amount;
+                return decimal.TryParse(Text, NumberStyles.Number, CultureInfo.CurrentCulture, out amount) ? amount : 0m;
+            }
+            set { Text = value.ToString(CultureInfo.CurrentCulture); }
+        }
+    }
+}

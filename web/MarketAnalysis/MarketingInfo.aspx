@@ -1,0 +1,82 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_MarketingInfo" %>
+<%@ Register Src="~/Usercontrols/department.ascx" TagName="department" TagPrefix="uc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<%@ Register Assembly="SandTrap.WebControls" Namespace="SandTrap.WebControls" TagPrefix="st" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:HiddenField ID="hfOptype" runat="server" />
+        <asp:HiddenField ID="hfSave" runat="server" />
+        <asp:HiddenField ID="hfKey" runat="server" />
+        <asp:HiddenField ID="hfStatus" runat="server" />
+        <asp:HiddenField ID="hfChange1" runat="server" />
+        <asp:HiddenField ID="hfChange2" runat="server" />
+        <div id="topEditDiv" runat="server">
+            <ky:KYHyperLink ID="btnEdit" runat="server" Text="编辑"></ky:KYHyperLink>
+        </div>
+        <div id="divRecords" runat="server">
+            <img id="imgHistory" runat="server" src="~/images/history.gif" alt="" />
+            <ky:KYlabel ID="lblHistory" runat="server" Text="审核记录"></ky:KYlabel>
+        </div>
+        <table>
+            <tr>
+                <td>编号</td><td><asp:TextBox ID="txtMarketNo" runat="server" ReadOnly="true"></asp:TextBox></td>
+                <td>名称</td>
+                <td><asp:TextBox ID="txtMarketName" runat="server"></asp:TextBox>
+                    <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtMarketName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblStaus" runat="server" Text="状态"></ky:KYlabel></td><td><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList></td>
+                <td><ky:KYlabel ID="lblAuditStatus" runat="server" Text="审核状态"></ky:KYlabel></td><td><asp:DropDownList ID="ddlAuditStatus" runat="server"></asp:DropDownList></td>
+            </tr>
+            <tr>
+                <td>类型</td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td>
+                <td>部门</td><td><uc1:department ID="ddlDept" runat="server" /><asp:TextBox ID="txtDept" runat="server" Visible="false"></asp:TextBox></td>
+            </tr>
+            <tr>
+                <td>目标</td><td><asp:TextBox ID="txtTarget" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+                <td>目的</td><td><asp:TextBox ID="txtAim" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+            </tr>
+            <tr>
+                <td>开始日期</td><td><ky:MinDate ID="txtStartDT" runat="server" />
+                    <ky:KYRequiredFieldValidator ID="Req3" runat="server" ControlToValidate="txtStartDT" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
+                <td>结束日期</td><td><ky:MaxDate ID="txtEndDT" runat="server" />
+                    <ky:KYRequiredFieldValidator ID="Req4" runat="server" ControlToValidate="txtEndDT" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
+            </tr>
+            <tr>
+                <td>预算</td><td><st:NumberBox ID="txtBudget" runat="server"></st:NumberBox></td>
+                <td>预计商机</td><td><asp:TextBox ID="txtEstdOpp" runat="server"></asp:TextBox>
+                    <ky:KYRangeValidator ID="Valid2" runat="server" ControlToValidate="txtEstdOpp" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="*" EnableClientScript="false"></ky:KYRangeValidator></td>
+            </tr>
+            <tr id="trReal" runat="server" visible="false">
+                <td>实际费用</td><td><st:NumberBox ID="txtRealExpense" runat="server"></st:NumberBox></td>
+                <td>实际商机</td><td><asp:TextBox ID="txtRealOpp" runat="server"></asp:TextBox></td>
+            </tr>
+            <tr>
+                <td>描述</td><td colspan="3"><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+            </tr>
+            <tr>
+                <td>负责人</td>
+                <td><asp:TextBox ID="txtLeader" runat="server"></asp:TextBox><asp:Button ID="btnSearchEmp1" runat="server" Text="..." OnClick="btnSearchEmp1_Click" />
+                    <ky:KYRequiredFieldValidator ID="Req5" runat="server" ControlToValidate="txtLeader" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
+                <td>参与人</td>
+                <td><asp:TextBox ID="txtParticipant" runat="server"></asp:TextBox><asp:Button ID="btnSearchEmp2" runat="server" Text="..." OnClick="btnSearchEmp2_Click" /></td>
+            </tr>
+        </table>
+        <div id="divFlow" runat="server">
+            审核流程 <asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY"></asp:DropDownList>
+        </div>
+        <asp:Label ID="lblMsg" runat="server"></asp:Label>
+        <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="提交审核" OnClick="btnSubmitToAudit_Click" />
+        <ky:KYButton ID="btnEffect" runat="server" Text="生效" OnClick="btnEffect_Click" />
+        <ky:KYButton ID="btnExcute" runat="server" Text="执行" OnClick="btnExcute_Click" />
+        <ky:KYButton ID="btnCompleted" runat="server" Text="完成" OnClick="btnCompleted_Click" />
+        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+    </form>
+</body>
+</html>
