@@ -62,3 +62,11 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_C
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Message_StateHasChanged', 2052, N'该资料的状态已被改变！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Message_StateHasChanged' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Message_StateChangedWarn', 2052, N'资料状态已改变，不能删除！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Message_StateChangedWarn' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_LABEL_EMP_SELECT', 2052, N'选择员工' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_LABEL_EMP_SELECT' AND Lan_ID = 2052)
+
+-- 推广分析 (PromotionReport) 的字串
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_NO.', 2052, N'序号' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_NO.' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_CustomerGroupName', 2052, N'客户群名称' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_CustomerGroupName' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_CustomerCount', 2052, N'客户数' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_CustomerCount' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_AnalysisPromotion_TatchPercent', 2052, N'接触率' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_AnalysisPromotion_TatchPercent' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_AnalysisPromotion_HandPercent', 2052, N'成交率' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_AnalysisPromotion_HandPercent' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_AnalysisPromotion', 2052, N'推广分析' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_AnalysisPromotion' AND Lan_ID = 2052)
