@@ -18,5 +18,8 @@ CREATE TABLE SALES_REFERRL (
     SRF_CREATE_BY      nvarchar(20)   NULL,
     SRF_CREATE_DT      datetime       NOT NULL DEFAULT GETDATE(),
     SRF_LST_MAINT_BY   nvarchar(20)   NULL,
-    SRF_LST_MAINT_DT   datetime       NULL
+    SRF_LST_MAINT_DT   datetime       NULL,
+    SRF_BY_TYPE        int            NULL,
+    SRF_BY_KEY         nvarchar(20)   NULL,
+    SRF_DEFAULT        nvarchar(50)   NULL
 )

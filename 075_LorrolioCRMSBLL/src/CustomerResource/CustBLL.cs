@@ -50,6 +50,14 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         }
 
         /// <summary>
+        /// 记下客户最近的活动时间
+        /// </summary>
+        public void UpdateActiveDT(DateTime activeDT, string custKey)
+        {
+            dal.UpdateActiveDT(activeDT, custKey);
+        }
+
+        /// <summary>
         /// 客户电话是否已存在
         /// </summary>
         public bool CheckPhoneExists(string phoneNo, string strWhere)

@@ -16,6 +16,14 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         }
 
         /// <summary>
+        /// 单据 (relKey，审批对象类型 relType) 最近的审批单，没有时返回null
+        /// </summary>
+        public AUDIT GetAuditByRelKey(string relKey, int relType)
+        {
+            return dal.GetAuditByRelKey(relKey, relType);
+        }
+
+        /// <summary>
         /// 重提审核：审核通过的人收回其通过，审批单退回到其审核的节点，由其重新审核
         /// </summary>
         public void ReAudit(int auKey, string empNo, string remark)

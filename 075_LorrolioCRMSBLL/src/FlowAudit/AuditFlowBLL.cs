@@ -20,6 +20,14 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
             return dal.GetMyAuditedList(strWhere, pageSize, pageIndex, field, order, out rowsCount);
         }
 
+        /// <summary>
+        /// 撤销审批单上尚待审核的审批
+        /// </summary>
+        public void CancelAudit(int auKey)
+        {
+            dal.CancelAudit(auKey);
+        }
+
         public DataTable GetAuditRecords(int auId, string relKey, int relType)
         {
             return dal.GetAuditRecords(auId, relKey, relType);

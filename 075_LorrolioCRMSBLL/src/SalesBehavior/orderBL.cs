@@ -35,6 +35,14 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         }
 
         /// <summary>
+        /// 由订单生成的合同号，没有时为空
+        /// </summary>
+        public string GetContractKey(string orderNo)
+        {
+            return dal.GetContractKey(orderNo);
+        }
+
+        /// <summary>
         /// 合乎条件的订单产品笔数 (检查产品序列号是否已被别的订单使用)
         /// </summary>
         /// <param name="where">以 " WHERE ..." 起首、对 SALES_ORDER_DETAIL 的条件</param>

@@ -80,6 +80,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             }
             DataRow dr = dt.Rows[0];
             Cust model = new Cust();
+            model.CUST_KEY = dr["CUST_KEY"].ToString();
+            model.CUS_NM_LINE = dr["CUS_NM_LINE"].ToString();
             model.CUS_EMP_ID = dr["CUS_EMP_ID"].ToString();
             model.EMP_NAME = dr["EMP_NAME"].ToString();
             model.CUS_PHONE_NO = dr["CUS_PHONE_NO"].ToString();
@@ -93,7 +95,26 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 + MutiLanguageHelper.GetMutillanguage(dr["PROVINCE"].ToString())
                 + MutiLanguageHelper.GetMutillanguage(dr["CITY"].ToString())
                 + model.CUS_ADDR_LINE;
+            // 主要联系人：先取标为主要的，没有时取最早的
+            DataTable man = null;
+            database.LoadData(CommandType.Text, @"SELECT TOP 1 CCM_NAME, CCM_TEL FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CUST_KEY AND CCM_DEL_FG = 0
+ ORDER BY CASE WHEN CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, CCM_CREATE_DT", ref man, SqlHelperExtensions.Param("@CUST_KEY", custKey));
+            model.ContactMan = new CustContactMan();
+            if (man != null && man.Rows.Count > 0)
+            {
+                model.ContactMan.CCM_NAME = man.Rows[0]["CCM_NAME"].ToString();
+                model.ContactMan.CCM_TEL = man.Rows[0]["CCM_TEL"].ToString();
+            }
             return model;
+        }
+
+        /// <summary>
+        /// 记下客户最近的活动时间
+        /// </summary>
+        public void UpdateActiveDT(DateTime activeDT, string custKey)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE CUST SET CUS_LST_ACTIVITY_DT = @DT WHERE CUST_KEY = @CUST_KEY",
+                SqlHelperExtensions.Param("@DT", activeDT), SqlHelperExtensions.Param("@CUST_KEY", custKey));
         }
 
         /// <summary>

@@ -64,6 +64,28 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
         }
 
         /// <summary>
+        /// 单据最近的审批单 (relType 为审批对象类型)，没有时返回null
+        /// </summary>
+        public Lorrolio.CRMS.Entities.FlowAudit.AUDIT GetAuditByRelKey(string relKey, int relType)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 AU_KEY FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP ORDER BY AU_KEY DESC",
+                out dt, Param("@NO", relKey), Param("@TYP", relType));
+            if (dt == null || dt.Rows.Count == 0) return null;
+            Lorrolio.CRMS.Entities.FlowAudit.AUDIT model = GetAuditByKey(Convert.ToInt32(dt.Rows[0][0]));
+            model.AU_KEY = Convert.ToInt32(dt.Rows[0][0]);
+            return model;
+        }
+
+        /// <summary>
+        /// 撤销审批：审批单上尚待审核的审批撤去
+        /// </summary>
+        public void CancelAudit(int auKey)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY = @AU AND AD_STAT_CD = 0", Param("@AU", auKey));
+        }
+
+        /// <summary>
         /// 该员工在此审批单上是否有审核通过 (AD_STAT_CD 2) 的审批
         /// </summary>
         public bool GetEmpAuditStatusIsPass(int auKey, string empNo)

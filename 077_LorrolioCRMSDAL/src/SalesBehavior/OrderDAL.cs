@@ -48,6 +48,16 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         }
 
         /// <summary>
+        /// 由订单生成的合同号，没有时为空
+        /// </summary>
+        public string GetContractKey(string orderNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = @SO_ORDER_NO", ref dt, Param("@SO_ORDER_NO", orderNo));
+            return dt == null || dt.Rows.Count == 0 ? string.Empty : Convert.ToString(dt.Rows[0][0]);
+        }
+
+        /// <summary>
         /// 合乎条件的订单产品 (SALES_ORDER_DETAIL) 笔数
         /// </summary>
         public int CountOrderDetail(string where)

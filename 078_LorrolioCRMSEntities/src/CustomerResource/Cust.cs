@@ -8,6 +8,10 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
     [Serializable]
     public class Cust
     {
+        public string CUST_KEY { get; set; }
+        public string CUS_NM_LINE { get; set; }
+        /// <summary>主要联系人 (没有联系人时各栏为空)</summary>
+        public CustContactMan ContactMan { get; set; }
         /// <summary>负责人编号</summary>
         public string CUS_EMP_ID { get; set; }
         /// <summary>负责人姓名 (EMPLOYEE.EMP_NAME)</summary>

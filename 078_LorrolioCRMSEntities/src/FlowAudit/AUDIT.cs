@@ -11,6 +11,16 @@ namespace Lorrolio.CRMS.Entities.FlowAudit
         public AUDIT()
         { }
 
+        private int _au_key;
+        /// <summary>
+        /// 审批单号
+        /// </summary>
+        public int AU_KEY
+        {
+            set { _au_key = value; }
+            get { return _au_key; }
+        }
+
         private string _au_rel_key;
         /// <summary>
         /// 审批对象的主键 (订单号、合同号、报价单号……)
