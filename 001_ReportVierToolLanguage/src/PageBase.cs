@@ -33,6 +33,11 @@ public class PageBase : System.Web.UI.Page
 {
     public static int CurrenLanguageID;
 
+    /// <summary>
+    /// 列表的第一页 (分页从 1 起)
+    /// </summary>
+    public const int FirstPageIndex = 1;
+
     public static int DefaultPageSize
     {
         get
@@ -770,6 +775,14 @@ public class PageBase : System.Web.UI.Page
         hc.Attributes.Add("onclick", "javascript:if(!window.confirm('" + message + "')){event.returnValue=false} else{event.returnValue=true;window.close()}");
         (hc as HtmlButton).InnerText = txtvalue;
     }
+    /// <summary>
+    /// 关闭按钮：显示 textLanKey 的文字，按下即关闭窗口
+    /// </summary>
+    public void CloseConfirm(Control ctl, string textLanKey)
+    {
+        CloseConfirm(ctl, textLanKey, string.Empty, false);
+    }
+
     public void CloseConfirm(Control ctl, string textLanKey, string messgeLanKey, bool isAlert)
     {
         if (ctl is System.Web.UI.WebControls.Button)

@@ -32,6 +32,10 @@ namespace Lorrolio.CRMS.Entities
             get { return _so_order_dt; }
         }
         /// <summary>
+        /// 客户编号
+        /// </summary>
+        public string SO_CUST_KEY { get; set; }
+        /// <summary>
         /// 客户名称
         /// </summary>
         public string SO_CUST_NAME

@@ -24,6 +24,14 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         }
 
         /// <summary>
+        /// 按费用审批单的状态 (AU_STAT_CD) 改费用的审批状态
+        /// </summary>
+        public void SetFeeAuditStatus(string costKey, int auditStatus)
+        {
+            dal.SetFeeAuditStatus(costKey, auditStatus);
+        }
+
+        /// <summary>
         /// 重提审核：审核通过的人收回其通过，审批单退回到其审核的节点，由其重新审核
         /// </summary>
         public void ReAudit(int auKey, string empNo, string remark)

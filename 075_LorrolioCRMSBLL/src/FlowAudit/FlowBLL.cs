@@ -36,6 +36,14 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
             return dal.GetModel(flowKey);
         }
 
+        /// <summary>
+        /// 流程的第一个节点 (连同其审批人)，没有节点时返回null
+        /// </summary>
+        public FLOW_PHASE GetFirstPhaseByFlowKey(int flowKey)
+        {
+            return dal.GetFirstPhaseByFlowKey(flowKey);
+        }
+
         public FLOW_PHASE GetPhaseModel(string phaseKey)
         {
             return dal.GetPhaseModel(Lorrolio.CRMS.Common.Method.FixToInt(phaseKey));

@@ -78,6 +78,56 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
         }
 
         /// <summary>
+        /// 员工可用的某类型有效流程 (FLOW_KEY、FLOW_NAME)：设给他本人或他的部门的 (FLOW_DEPT)
+        /// </summary>
+        public DataTable GetMyFlowOfInUserByType(string empNo, int flowType)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT F.FLOW_KEY, F.FLOW_NAME FROM FLOW F WHERE F.FLOW_IS_VALID = 1 AND F.FLOW_TYP_CD = @TYP
+ AND EXISTS (SELECT 1 FROM FLOW_DEPT D WHERE D.FD_FLOW_KEY = F.FLOW_KEY AND D.FD_TYP_CD = @TYP
+  AND (D.FU_EMP_NO = @EMP OR D.FD_DEPT_ID = (SELECT EMP_DEPT_NO FROM EMPLOYEE WHERE EMP_EMP_NO = @EMP)))
+ ORDER BY F.FLOW_KEY", out dt, Param("@TYP", flowType), Param("@EMP", empNo));
+            return dt;
+        }
+
+        /// <summary>
+        /// 把单据提交到流程：新审批单在流程的第一个节点、审核中 (AU_STAT_CD 1)，该节点的审批人各有一笔待审；流程没有节点时不提交，返回false
+        /// </summary>
+        public bool SubmitFlowToAudit(int flowKey, string empNo, int relType, string relKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 FP_KEY FROM FLOW_PHASE WHERE FP_FLOW_KEY = @FLOW ORDER BY FP_SEQ", out dt, Param("@FLOW", flowKey));
+            if (dt == null || dt.Rows.Count == 0) return false;
+            int phaseKey = Convert.ToInt32(dt.Rows[0][0]);
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO AUDIT (AU_REL_KEY, AU_REL_TYP_CD, AU_FLOW_KEY, AU_FP_KEY, AU_STAT_CD, AU_CREATE_BY, AU_CREATE_DT)
+ VALUES (@NO, @TYP, @FLOW, @FP, 1, @EMP, GETDATE());
+ INSERT INTO AUDIT_DETAIL (AD_AU_KEY, AD_FP_KEY, AD_EMP_NO, AD_STAT_CD)
+ SELECT (SELECT MAX(AU_KEY) FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP), @FP, MS_SELECT_KEY, 0 FROM MULTI_SELECT
+ WHERE MS_RALATION_CLASS = N'FLOWAUDIT' AND MS_RALATION_KEY = CAST(@FP AS nvarchar(50))",
+                Param("@NO", relKey), Param("@TYP", relType), Param("@FLOW", flowKey), Param("@FP", phaseKey), Param("@EMP", empNo));
+            return true;
+        }
+
+        /// <summary>
+        /// 删除单据的审批单及其审批
+        /// </summary>
+        public void DeleteAudit(string relKey, int relType)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY IN (SELECT AU_KEY FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP);
+ DELETE FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP", Param("@NO", relKey), Param("@TYP", relType));
+        }
+
+        /// <summary>
+        /// 费用审核中 (SCS_AUDIT_STATUS 2) 时按其审批单的状态 (AU_STAT_CD：2 通过，3 未通过) 改其审批状态 (FlowStatus：1 通过，3 未通过)
+        /// </summary>
+        public void SetFeeAuditStatus(string costKey, int auditStatus)
+        {
+            int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_COSTS SET SCS_AUDIT_STATUS = @STATUS WHERE SCS_KEY = @KEY",
+                Param("@STATUS", status), Param("@KEY", costKey));
+        }
+
+        /// <summary>
         /// 撤销审批：审批单上尚待审核的审批撤去
         /// </summary>
         public void CancelAudit(int auKey)

@@ -100,6 +100,16 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
             return flow;
         }
 
+        /// <summary>
+        /// 流程的第一个节点 (FP_SEQ 最小)，没有节点时返回null
+        /// </summary>
+        public FLOW_PHASE GetFirstPhaseByFlowKey(int flowKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 * FROM FLOW_PHASE WHERE FP_FLOW_KEY = @KEY ORDER BY FP_SEQ", out dt, Param("@KEY", flowKey));
+            return dt == null || dt.Rows.Count == 0 ? null : ToPhase(dt.Rows[0]);
+        }
+
         public FLOW_PHASE GetPhaseModel(int phaseKey)
         {
             DataTable dt;

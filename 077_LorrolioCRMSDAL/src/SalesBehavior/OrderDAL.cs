@@ -20,7 +20,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         public orderData GetOrderModel(string orderNo)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT SO_ORDER_NO, SO_ORDER_DT, SO_CUST_NAME, SO_SALES_NAME, SO_ORDER_STATUS, SO_AUDIT_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
+            database.LoadData(CommandType.Text, "SELECT SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_CUST_NAME, SO_SALES_NAME, SO_ORDER_STATUS, SO_AUDIT_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 ref dt, Param("@SO_ORDER_NO", orderNo));
             if (dt == null || dt.Rows.Count == 0)
             {
@@ -30,6 +30,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             orderData model = new orderData();
             model.SO_ORDER_NO = Method.FixToString(row["SO_ORDER_NO"]);
             model.SO_ORDER_DT = Method.FixToDateTime(row["SO_ORDER_DT"]);
+            model.SO_CUST_KEY = Method.FixToString(row["SO_CUST_KEY"]);
             model.SO_CUST_NAME = Method.FixToString(row["SO_CUST_NAME"]);
             model.SO_SALES_NAME = Method.FixToString(row["SO_SALES_NAME"]);
             model.SO_ORDER_STATUS = Method.FixToInt(row["SO_ORDER_STATUS"]);

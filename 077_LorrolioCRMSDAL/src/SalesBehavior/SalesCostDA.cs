@@ -803,5 +803,158 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         }
 
         #endregion
-    }
+    
+        #region 费用单 (CostBL)
+
+        private const string COST_DETAIL = @"SELECT I.SCI_ID, I.SCS_CUST_KEY AS SCI_CUST_KEY, C.CUS_NM_LINE AS SCI_CUST_KEY_Name, I.SCS_REFF_KEY AS SCI_REFF_KEY,
+ R.SRF_SUBJECT AS SCI_REFF_KEY_Name, I.SCI_REMARK, I.SCI_COSTS_TYPE_CD AS SCI_COSTS_TYPE, T.CDE_CODE_DESCR AS SCI_COSTS_TYPE_Name,
+ I.SCI_COSTS_AMT, I.SCI_COSTS_DT, I.SCI_SC_NO FROM SALES_COSTS_ITEM I LEFT JOIN CUST C ON C.CUST_KEY = I.SCS_CUST_KEY
+ LEFT JOIN SALES_REFERRL R ON R.SRF_KEY = I.SCS_REFF_KEY
+ LEFT JOIN CODE_DESCR T ON T.CDE_INT_TYP_CD = N'FeeTpye_CD' AND T.CDE_CODE = CAST(I.SCI_COSTS_TYPE_CD AS nvarchar(10))
+ WHERE I.SCI_KEY = @KEY ORDER BY I.SCI_ID";
+
+        /// <summary>
+        /// 费用单 (SALES_COSTS 一行)，没有时为空表
+        /// </summary>
+        public DataTable GetCost(string costKey)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT * FROM SALES_COSTS WHERE SCS_KEY = @KEY", ref dt, SqlHelperExtensions.Param("@KEY", costKey));
+            return dt;
+        }
+
+        /// <summary>
+        /// 费用单的明细：客户及其名称、机会及其主题、说明、费用类型及其名称、金额、发生日期、合同号
+        /// </summary>
+        public DataTable GetCostDetail(string costKey)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, COST_DETAIL, ref dt, SqlHelperExtensions.Param("@KEY", costKey));
+            return dt;
+        }
+
+        /// <summary>
+        /// 新增费用单及其明细
+        /// </summary>
+        public void AddCost(CostModel model)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO SALES_COSTS (SCS_KEY, SCS_COSTS_DT, SCS_TOTAL_AMT, SCS_EMP_NO, SCS_STATUS,
+ SCS_CREATE_BY, SCS_CREATE_DT, SCS_LST_MAINT_BY, SCS_LST_MAINT_DT, SCS_REMARK, SCS_AUDIT_STATUS)
+ VALUES (@KEY, @DT, @AMT, @EMP, @STATUS, @CREATE_BY, @CREATE_DT, @MAINT_BY, @MAINT_DT, @REMARK, @AUDIT)",
+                SqlHelperExtensions.Param("@KEY", model.SCS_KEY), SqlHelperExtensions.Param("@DT", model.SCS_CREATE_DT),
+                SqlHelperExtensions.Param("@AMT", model.SCS_TOTAL_AMT), SqlHelperExtensions.Param("@EMP", model.SCS_EMP_NO),
+                SqlHelperExtensions.Param("@STATUS", model.SCS_STATUS), SqlHelperExtensions.Param("@CREATE_BY", model.SCS_CREATE_BY),
+                SqlHelperExtensions.Param("@CREATE_DT", model.SCS_CREATE_DT), SqlHelperExtensions.Param("@MAINT_BY", model.SCS_LST_MAINT_BY),
+                SqlHelperExtensions.Param("@MAINT_DT", model.SCS_LST_MAINT_DT), SqlHelperExtensions.Param("@REMARK", model.SCS_REMARK),
+                SqlHelperExtensions.Param("@AUDIT", model.AuditStatus));
+            AddCostItems(model);
+        }
+
+        /// <summary>
+        /// 修改费用单 (业务员、金额、状态) 并以 model.EXECSQLSTR 重写其明细
+        /// </summary>
+        public void UpdateCost(CostModel model)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"UPDATE SALES_COSTS SET SCS_TOTAL_AMT = @AMT, SCS_EMP_NO = @EMP, SCS_STATUS = @STATUS,
+ SCS_LST_MAINT_BY = @MAINT_BY, SCS_LST_MAINT_DT = @MAINT_DT, SCS_REMARK = @REMARK, SCS_AUDIT_STATUS = @AUDIT WHERE SCS_KEY = @KEY",
+                SqlHelperExtensions.Param("@KEY", model.SCS_KEY), SqlHelperExtensions.Param("@AMT", model.SCS_TOTAL_AMT),
+                SqlHelperExtensions.Param("@EMP", model.SCS_EMP_NO), SqlHelperExtensions.Param("@STATUS", model.SCS_STATUS),
+                SqlHelperExtensions.Param("@MAINT_BY", model.SCS_LST_MAINT_BY), SqlHelperExtensions.Param("@MAINT_DT", model.SCS_LST_MAINT_DT),
+                SqlHelperExtensions.Param("@REMARK", model.SCS_REMARK), SqlHelperExtensions.Param("@AUDIT", model.AuditStatus));
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM SALES_COSTS_ITEM WHERE SCI_KEY = @KEY", SqlHelperExtensions.Param("@KEY", model.SCS_KEY));
+            AddCostItems(model);
+        }
+
+        private void AddCostItems(CostModel model)
+        {
+            if (model.EXECSQLSTR == null) return;
+            int id = 0;
+            foreach (DataRow row in model.EXECSQLSTR.Rows)
+            {
+                if (row.RowState == DataRowState.Deleted) continue;
+                id++;
+                database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO SALES_COSTS_ITEM (SCI_KEY, SCI_ID, SCI_COSTS_TYPE_CD, SCI_COSTS_AMT, SCI_REMARK,
+ SCS_CUST_KEY, SCS_REFF_KEY, SCI_COSTS_DT, SCI_SC_NO) VALUES (@KEY, @ID, @TYPE, @AMT, @REMARK, @CUST, @REFF, @DT, @SC_NO)",
+                    SqlHelperExtensions.Param("@KEY", model.SCS_KEY), SqlHelperExtensions.Param("@ID", id),
+                    SqlHelperExtensions.Param("@TYPE", Method.FixToInt(row["SCI_COSTS_TYPE"])), SqlHelperExtensions.Param("@AMT", Method.FixToDec(row["SCI_COSTS_AMT"])),
+                    SqlHelperExtensions.Param("@REMARK", row["SCI_REMARK"]), SqlHelperExtensions.Param("@CUST", row["SCI_CUST_KEY"]),
+                    SqlHelperExtensions.Param("@REFF", row["SCI_REFF_KEY"]),
+                    SqlHelperExtensions.Param("@DT", row["SCI_COSTS_DT"] == DBNull.Value ? (object)DBNull.Value : Method.FixToDateTime(row["SCI_COSTS_DT"])),
+                    SqlHelperExtensions.Param("@SC_NO", row["SCI_SC_NO"]));
+            }
+        }
+
+        /// <summary>
+        /// 删除费用单及其明细
+        /// </summary>
+        public void DeleteCost(string costKey)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM SALES_COSTS_ITEM WHERE SCI_KEY = @KEY; DELETE FROM SALES_COSTS WHERE SCS_KEY = @KEY",
+                SqlHelperExtensions.Param("@KEY", costKey));
+        }
+
+        /// <summary>
+        /// 删除费用单的一笔明细，单的金额改为其余明细之和
+        /// </summary>
+        public void DeleteCostItem(string costKey, int itemId)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"DELETE FROM SALES_COSTS_ITEM WHERE SCI_KEY = @KEY AND SCI_ID = @ID;
+ UPDATE SALES_COSTS SET SCS_TOTAL_AMT = (SELECT ISNULL(SUM(SCI_COSTS_AMT), 0) FROM SALES_COSTS_ITEM WHERE SCI_KEY = @KEY) WHERE SCS_KEY = @KEY",
+                SqlHelperExtensions.Param("@KEY", costKey), SqlHelperExtensions.Param("@ID", itemId));
+        }
+
+        /// <summary>
+        /// 改费用单的状态 (SCS_STATUS) 或审批状态 (SCS_AUDIT_STATUS)
+        /// </summary>
+        public bool UpdateCostColumn(string costKey, bool auditStatus, int status)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_COSTS SET " + (auditStatus ? "SCS_AUDIT_STATUS" : "SCS_STATUS") + " = @STATUS WHERE SCS_KEY = @KEY",
+                SqlHelperExtensions.Param("@STATUS", status), SqlHelperExtensions.Param("@KEY", costKey)) > 0;
+        }
+
+        /// <summary>
+        /// 各费用单的审批状态 (SCS_AUDIT_STATUS) 与其最近审批单的状态 (AU_STAT_CD，费用的审批对象类型 4)
+        /// </summary>
+        public DataTable GetFees()
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT S.SCS_KEY, S.SCS_AUDIT_STATUS, A.AU_STAT_CD FROM SALES_COSTS S
+ LEFT JOIN AUDIT A ON A.AU_KEY = (SELECT MAX(AU_KEY) FROM AUDIT WHERE AU_REL_KEY = S.SCS_KEY AND AU_REL_TYP_CD = 4)", ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 费用明细列表第 pageIndex 页 (每笔明细一行，连同其费用单)：condition 以 " and sc. ..." 接在条件后 (sc 为 SALES_COSTS)
+        /// </summary>
+        public DataTable GetCostList(string condition, string sortField, string sortDirection, int pageSize, int pageIndex, out int totalRecords)
+        {
+            string query = @"SELECT sc.SCS_KEY, sc.SCS_EMP_NO, sc.SCS_STATUS, ISNULL(sc.SCS_AUDIT_STATUS, 0) AS SCS_AUDIT_STATUS, sc.SCS_CREATE_DT,
+ st.CDE_CODE_DESCR AS SCS_STATUS_NAME, au.CDE_CODE_DESCR AS SCS_AUDIT_STATUS_NAME, e.EMP_NAME, i.SCI_ID, i.SCI_COSTS_DT, i.SCI_SC_NO,
+ i.SCI_COSTS_AMT, i.SCI_REMARK, c.CUS_NM_LINE, t.CDE_CODE_DESCR AS SCI_COSTS_TYPE_NAME
+ FROM SALES_COSTS sc INNER JOIN SALES_COSTS_ITEM i ON i.SCI_KEY = sc.SCS_KEY
+ LEFT JOIN CUST c ON c.CUST_KEY = i.SCS_CUST_KEY LEFT JOIN EMPLOYEE e ON e.EMP_EMP_NO = sc.SCS_EMP_NO
+ LEFT JOIN CODE_DESCR t ON t.CDE_INT_TYP_CD = N'FeeTpye_CD' AND t.CDE_CODE = CAST(i.SCI_COSTS_TYPE_CD AS nvarchar(10))
+ LEFT JOIN CODE_DESCR st ON st.CDE_INT_TYP_CD = N'FeeStatus_CD' AND st.CDE_CODE = CAST(sc.SCS_STATUS AS nvarchar(10))
+ LEFT JOIN CODE_DESCR au ON au.CDE_INT_TYP_CD = N'Audit_SeriesAuditStatus_CD' AND au.CDE_CODE = CAST(ISNULL(sc.SCS_AUDIT_STATUS, 0) AS nvarchar(10))
+ WHERE 1 = 1 " + condition;
+            SqlParameter[] param = new SqlParameter[7]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000),new SqlParameter("@Des",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(sortField) ? "SCS_KEY" : sortField;
+            param[6].Value = (string.IsNullOrEmpty(sortDirection) ? "ASC" : sortDirection) + ", SCI_ID";
+            DataTable dt = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref dt, param);
+            totalRecords = (int)param[3].Value;
+            return dt;
+        }
+
+        #endregion
+}
 }
