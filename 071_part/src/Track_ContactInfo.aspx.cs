@@ -137,7 +137,7 @@ public partial class SalesBehavior_Track_ContactInfo : PageBase
             this.btnSave.Attributes.Add("onclick", "checkdatestr()");
 
             string actionScript = "'txtOppor','ddlOppor','txtCustName','CID','ddlSales','chanceID','txtVisitor'";
-            Lorrolio.CRMS.Common.Controls.AutoCompleteAsyn.SetAttribute(this.txtCustName, this.CID.ID.ToString(), this.Req2.ID.ToString(), ConstantEnum.UserControl.TrackContactInfo, "GetCustName", "CheckCustData", actionScript);
+            AutoCompleteAsyn.SetAttribute(this.txtCustName, this.CID.ID.ToString(), this.Req2.ID.ToString(), ConstantEnum.UserControl.TrackContactInfo, "GetCustName", "CheckCustData", actionScript);
         }
     }
     /// <summary>

@@ -56,6 +56,42 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         }
 
         /// <summary>
+        /// 客户由该业务员负责的机会 (SRF_KEY、SRF_SUBJECT、SRF_STATUS)
+        /// </summary>
+        public DataTable GetOpperBySales(string custKey, string empNo)
+        {
+            return dal.GetOpperBySales(custKey, empNo);
+        }
+
+        /// <summary>
+        /// 为接触记录自动建立的机会 (进行中，商机阶段)：key 为其编号，subject 为主题 (createdSubject 带回所存的主题)，byType 为其来源
+        /// </summary>
+        public void AutoCreateREFERRL(string custKey, string key, string subject, int byType, ref string createdSubject, string createBy, string empNo)
+        {
+            OpportunityData model = new OpportunityData();
+            model.SRF_KEY = key;
+            model.SRF_SUBJECT = subject;
+            model.SRF_CUST_KEY = custKey;
+            model.SRF_EMP_NO = empNo;
+            model.SRF_BY_TYPE = byType;
+            model.SRF_BY_KEY = "";
+            model.SRF_CREATE_BY = createBy;
+            model.SRF_CREATE_DT = System.DateTime.Now;
+            model.SRF_LST_MAINT_BY = createBy;
+            model.SRF_LST_MAINT_DT = System.DateTime.Now;
+            dal.Add(model);
+            createdSubject = model.SRF_SUBJECT;
+        }
+
+        /// <summary>
+        /// 接触之后，进行中的机会从商机阶段转到跟踪阶段
+        /// </summary>
+        public void ChangeStatus(string key)
+        {
+            dal.ChangeStatus(key);
+        }
+
+        /// <summary>
         /// 客户进行中的机会 (SRF_KEY、SRF_SUBJECT)；strTop 如 " top 10 "
         /// </summary>
         public DataTable GetCustAllOpportunity(string custKey, string strTop)

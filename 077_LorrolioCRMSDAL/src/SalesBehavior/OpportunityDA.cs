@@ -134,6 +134,26 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         }
 
         /// <summary>
+        /// 客户由该业务员负责的机会 (SRF_KEY、SRF_SUBJECT、SRF_STATUS)
+        /// </summary>
+        public DataTable GetOpperBySales(string custKey, string empNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT SRF_KEY, SRF_SUBJECT, SRF_STATUS FROM SALES_REFERRL WHERE SRF_CUST_KEY = @CUST AND SRF_EMP_NO = @EMP AND SRF_KEY IS NOT NULL ORDER BY SRF_CREATE_DT DESC",
+                ref dt, SqlHelperExtensions.Param("@CUST", custKey), SqlHelperExtensions.Param("@EMP", empNo));
+            return dt;
+        }
+
+        /// <summary>
+        /// 进行中的机会从商机阶段 (0) 转到跟踪阶段 (1)
+        /// </summary>
+        public void ChangeStatus(string key)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_REFERRL SET SRF_PHASE = 1 WHERE SRF_KEY = @KEY AND SRF_STATUS = 0 AND ISNULL(SRF_PHASE, 0) = 0",
+                SqlHelperExtensions.Param("@KEY", key));
+        }
+
+        /// <summary>
         /// 客户进行中的机会 (SRF_KEY、SRF_SUBJECT)；strTop 为调用方给的 " top n "
         /// </summary>
         public DataTable GetCustAllOpportunity(string custKey, string strTop)

@@ -8,6 +8,7 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
     [Serializable]
     public class CustContactMan
     {
+        public string CCM_KEY { get; set; }
         public string CCM_NAME { get; set; }
         public string CCM_TEL { get; set; }
     }

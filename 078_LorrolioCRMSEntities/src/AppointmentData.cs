@@ -1,0 +1,27 @@
+using System;
+
+namespace Lorrolio.CRMS.Entities
+{
+    /// <summary>
+    /// 实体类 SALES_APPOINTMENT (与客户联系人的预约)
+    /// </summary>
+    [Serializable]
+    public class AppointmentData
+    {
+        public string SA_KEY { get; set; }
+        public string SA_SRF_KEY { get; set; }
+        public string SA_CUST_KEY { get; set; }
+        public string SA_CCM_KEY { get; set; }
+        public int SA_CONTACT_TYPE { get; set; }
+        public string SA_CONTACT_TITLE { get; set; }
+        public string SA_CONTACT_CONTENT { get; set; }
+        public DateTime SA_CONTACT_DT { get; set; }
+        public bool SA_REMIND_FG { get; set; }
+        public bool SA_STATUS { get; set; }
+        public string SA_EMP_NO { get; set; }
+        public string SA_CREATE_BY { get; set; }
+        public DateTime SA_CREATE_DT { get; set; }
+        public string SA_LST_MAINT_BY { get; set; }
+        public DateTime SA_LST_MAINT_DT { get; set; }
+    }
+}
