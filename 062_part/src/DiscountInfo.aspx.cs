@@ -19,7 +19,7 @@ public partial class SystemSetting_DiscountInfo : PageBase
         if (!IsPostBack)
         {
             AuthorizationReview(ConstantEnum.UserControl.SYSTEM_SETTING);
-            btnSave.Visible = btnUpdate.Visible = Common.Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SYSTEM_SETTING, ConstantEnum.Operate.Update);
+            btnSave.Visible = btnUpdate.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SYSTEM_SETTING, ConstantEnum.Operate.Update);
             // The choices come from the DISCOUNT_TYPE_CD code list and must exist before InitData
             // selects one.
             UIHelper.BindCodesToRbl(rblDiscountType, ConstantEnum.CodeType.DISCOUNT_TYPE_CD.ToString());
@@ -77,7 +77,7 @@ public partial class SystemSetting_DiscountInfo : PageBase
         // Restores the stored discount type and locks the list again.
         InitData();
         btnSave.Enabled = false;
-        btnSave.Visible = btnUpdate.Visible = Common.Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SYSTEM_SETTING, ConstantEnum.Operate.Update);
+        btnSave.Visible = btnUpdate.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SYSTEM_SETTING, ConstantEnum.Operate.Update);
         btnCancel.Visible = false;
         lblMsg.Text = "";
     }

@@ -25,7 +25,7 @@ public partial class SystemSetting_EmailServerInfo : PageBase
             // Checks access to the mail server page; the Save and Update buttons then show only
             // with Update rights.
             AuthorizationReview(ConstantEnum.UserControl.EMIAL_SEVER);
-            btnSave.Visible = btnUpdate.Visible = Common.Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.EMIAL_SEVER, ConstantEnum.Operate.Update);
+            btnSave.Visible = btnUpdate.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.EMIAL_SEVER, ConstantEnum.Operate.Update);
             InitData();
             // Selects the whole password text on focus so the masked placeholder is typed over,
             // not edited.
@@ -116,7 +116,7 @@ public partial class SystemSetting_EmailServerInfo : PageBase
     {
         InitData();
         btnSave.Enabled = false;
-        btnSave.Visible = btnUpdate.Visible = Common.Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.EMIAL_SEVER, ConstantEnum.Operate.Update);
+        btnSave.Visible = btnUpdate.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.EMIAL_SEVER, ConstantEnum.Operate.Update);
         btnCancel.Visible = false;
         lblMsg.Text = "";
     }
