@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using Lorrolio.CRMS.DAOFactory.FlowAudit;
 using Lorrolio.CRMS.Entities.FlowAudit;
@@ -44,6 +45,30 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         public DataTable GetList(int pageSize, int pageIndex, string strWhere, string field, string order, out int rowsCount)
         {
             return dal.GetList(pageSize, pageIndex, strWhere, field, order, out rowsCount);
+        }
+            public DataTable GetFlowByType(int type, int deptId)
+        {
+            return dal.GetFlowByType(type, deptId);
+        }
+
+        public DataTable GetFlowListByEmpAndType(int type, string empNo)
+        {
+            return dal.GetFlowListByEmpAndType(type, empNo);
+        }
+
+        public List<FLOW_DEPT> GetFlowByDeptID(int deptId, string empNo)
+        {
+            return dal.GetFlowByDeptID(deptId, empNo);
+        }
+
+        public bool SetFlowsToDepartment(List<DeptFlowSetting> list)
+        {
+            return dal.SetFlowsToDepartment(list);
+        }
+
+        public bool SetFlowToUser(List<FLOW_DEPT> list, string empNo)
+        {
+            return dal.SetFlowToUser(list, empNo);
         }
     }
 }

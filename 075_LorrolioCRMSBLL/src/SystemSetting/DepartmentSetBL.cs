@@ -28,5 +28,39 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.IsPincipal(empNo);
         }
+            public List<EMPLOYEE> GetDeptPincipals(int deptId)
+        {
+            return dal.GetDeptPincipals(deptId);
+        }
+
+        public List<EMPLOYEE> GetUnderlingsByDept(int deptId)
+        {
+            return dal.GetUnderlingsByDept(deptId);
+        }
+
+        public bool IsCanDeleted(int deptId)
+        {
+            return dal.IsCanDeleted(deptId);
+        }
+
+        public bool DeleteDepart(int deptId)
+        {
+            return dal.DeleteDepart(deptId);
+        }
+
+        public bool CheckExists(DepartmentSet dept)
+        {
+            return dal.CheckExists(dept);
+        }
+
+        public int AddDepartMentInfo(DepartmentSet dept)
+        {
+            return dal.AddDepartMentInfo(dept);
+        }
+
+        public bool UpdateDepartMentInfo(DepartmentSet dept)
+        {
+            return dal.UpdateDepartMentInfo(dept);
+        }
     }
 }

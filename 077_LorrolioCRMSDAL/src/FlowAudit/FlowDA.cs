@@ -147,5 +147,101 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
             }
             return page;
         }
+            /// <summary>
+        /// 某类别的有效流程 (FLOW_KEY, FLOW_NAME)，IS_USE 为该部门是否可用
+        /// </summary>
+        public DataTable GetFlowByType(int type, int deptId)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT F.FLOW_KEY, F.FLOW_NAME, CASE WHEN EXISTS (SELECT 1 FROM FLOW_DEPT D
+ WHERE D.FD_DEPT_ID = @DEPT AND D.FD_FLOW_KEY = F.FLOW_KEY AND D.FD_TYP_CD = @TYP) THEN 1 ELSE 0 END AS IS_USE
+ FROM FLOW F WHERE F.FLOW_TYP_CD = @TYP AND F.FLOW_IS_VALID = 1 ORDER BY F.FLOW_KEY", out dt, Param("@DEPT", deptId), Param("@TYP", type));
+            return dt;
+        }
+
+        /// <summary>
+        /// 某类别的有效流程 (FLOW_KEY, FLOW_NAME)，IS_USE 为该员工是否可用
+        /// </summary>
+        public DataTable GetFlowListByEmpAndType(int type, string empNo)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT F.FLOW_KEY, F.FLOW_NAME, CASE WHEN EXISTS (SELECT 1 FROM FLOW_USER U
+ WHERE U.FU_EMP_NO = @EMP AND U.FU_FLOW_KEY = F.FLOW_KEY AND U.FU_TYP_CD = @TYP) THEN 1 ELSE 0 END AS IS_USE
+ FROM FLOW F WHERE F.FLOW_TYP_CD = @TYP AND F.FLOW_IS_VALID = 1 ORDER BY F.FLOW_KEY", out dt, Param("@EMP", empNo), Param("@TYP", type));
+            return dt;
+        }
+
+        /// <summary>
+        /// 部门可用的流程 (各类别)，FU_EMP_NO 为给定的员工
+        /// </summary>
+        public List<FLOW_DEPT> GetFlowByDeptID(int deptId, string empNo)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT FD_DEPT_ID, FD_FLOW_KEY, FD_TYP_CD FROM FLOW_DEPT WHERE FD_DEPT_ID = @DEPT", out dt, Param("@DEPT", deptId));
+            List<FLOW_DEPT> list = new List<FLOW_DEPT>();
+            foreach (DataRow dr in dt.Rows)
+            {
+                list.Add(new FLOW_DEPT { FD_DEPT_ID = deptId, FD_FLOW_KEY = Convert.ToInt32(dr["FD_FLOW_KEY"]), FD_TYP_CD = Convert.ToInt32(dr["FD_TYP_CD"]), FU_EMP_NO = empNo });
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 逐个类别换掉部门的流程；UpdateSubDeptFg 时也换掉各下属部门的，UpdateUsersFg 时也换掉这些部门员工的
+        /// </summary>
+        public bool SetFlowsToDepartment(List<DeptFlowSetting> list)
+        {
+            foreach (DeptFlowSetting setting in list)
+            {
+                List<int> depts = new List<int>();
+                depts.Add(setting.FD_DEPT_ID);
+                if (setting.UpdateSubDeptFg)
+                {
+                    DataTable dt;
+                    database.LoadData(CommandType.Text, "SELECT DEPT_ID FROM DEPT WHERE N'/' + DEPT_PARENT_PATH + N'/' LIKE N'%/' + @DEPT + N'/%'",
+                        out dt, Param("@DEPT", setting.FD_DEPT_ID.ToString()));
+                    foreach (DataRow dr in dt.Rows)
+                    {
+                        depts.Add(Convert.ToInt32(dr["DEPT_ID"]));
+                    }
+                }
+                foreach (int dept in depts)
+                {
+                    database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM FLOW_DEPT WHERE FD_DEPT_ID = @DEPT AND FD_TYP_CD = @TYP",
+                        Param("@DEPT", dept), Param("@TYP", setting.FD_TYP_CD));
+                    if (setting.UpdateUsersFg)
+                    {
+                        database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM FLOW_USER WHERE FU_TYP_CD = @TYP AND FU_EMP_NO IN (SELECT EMP_EMP_NO FROM EMPLOYEE WHERE EMP_DEPT_NO = @DEPT)",
+                            Param("@DEPT", dept), Param("@TYP", setting.FD_TYP_CD));
+                    }
+                    if (setting.ListFlowDept == null) continue;
+                    foreach (FLOW_DEPT fd in setting.ListFlowDept)
+                    {
+                        database.ExecuteNonqueryWithParam(CommandType.Text, "INSERT INTO FLOW_DEPT (FD_DEPT_ID, FD_FLOW_KEY, FD_TYP_CD) VALUES (@DEPT, @KEY, @TYP)",
+                            Param("@DEPT", dept), Param("@KEY", fd.FD_FLOW_KEY), Param("@TYP", setting.FD_TYP_CD));
+                        if (setting.UpdateUsersFg)
+                        {
+                            database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO FLOW_USER (FU_EMP_NO, FU_FLOW_KEY, FU_TYP_CD)
+ SELECT EMP_EMP_NO, @KEY, @TYP FROM EMPLOYEE WHERE EMP_DEPT_NO = @DEPT", Param("@DEPT", dept), Param("@KEY", fd.FD_FLOW_KEY), Param("@TYP", setting.FD_TYP_CD));
+                        }
+                    }
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 换掉员工的全部流程
+        /// </summary>
+        public bool SetFlowToUser(List<FLOW_DEPT> list, string empNo)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM FLOW_USER WHERE FU_EMP_NO = @EMP", Param("@EMP", empNo));
+            foreach (FLOW_DEPT fd in list)
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "INSERT INTO FLOW_USER (FU_EMP_NO, FU_FLOW_KEY, FU_TYP_CD) VALUES (@EMP, @KEY, @TYP)",
+                    Param("@EMP", empNo), Param("@KEY", fd.FD_FLOW_KEY), Param("@TYP", fd.FD_TYP_CD));
+            }
+            return true;
+        }
     }
 }
