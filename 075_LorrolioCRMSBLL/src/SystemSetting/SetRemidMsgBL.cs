@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Mail;
 using Lorrolio.CRMS.DAL.SystemSetting;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SystemSetting;
@@ -25,6 +27,39 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public MailSetting GetMaill_Setting()
         {
             return dal.GetMailSetting();
+        }
+            public bool UpdateMailSetting(MailSetting model)
+        {
+            return dal.UpdateMailSetting(model);
+        }
+
+        public bool AddMailSetting(MailSetting model)
+        {
+            return dal.AddMailSetting(model);
+        }
+
+        /// <summary>
+        /// 用公司发信服务器发一封邮件；没有启用的发信服务器时返回 false
+        /// </summary>
+        public static bool SendMail(string to, string subject, string body)
+        {
+            MailSetting setting = new SetRemidMsgBL().GetMaill_Setting();
+            if (setting == null)
+            {
+                return false;
+            }
+            using (SmtpClient client = new SmtpClient(setting.HOST, setting.PORT))
+            {
+                if (!string.IsNullOrEmpty(setting.LOGIN))
+                {
+                    client.Credentials = new NetworkCredential(setting.LOGIN, setting.PASSOWORD);
+                }
+                MailMessage message = new MailMessage(new MailAddress(setting.REPLYADDRESS, setting.DISPLAYNAME), new MailAddress(to));
+                message.Subject = subject;
+                message.Body = body;
+                client.Send(message);
+            }
+            return true;
         }
     }
 }

@@ -78,5 +78,31 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             model.REPLYADDRESS = Method.FixToString(row["REPLYADDRESS"]);
             return model;
         }
+            /// <summary>
+        /// 修改启用的公司发信服务器
+        /// </summary>
+        public bool UpdateMailSetting(MailSetting model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, @"UPDATE Mail_Setting SET DISPLAYNAME = @DISPLAYNAME, HOST = @HOST, PORT = @PORT,
+ LOGIN = @LOGIN, PASSOWORD = @PASSOWORD, REPLYADDRESS = @REPLYADDRESS WHERE ENABLE = 1", MailParams(model)) > 0;
+        }
+
+        /// <summary>
+        /// 新增公司发信服务器并启用
+        /// </summary>
+        public bool AddMailSetting(MailSetting model)
+        {
+            SqlParameter[] pms = MailParams(model);
+            Array.Resize(ref pms, pms.Length + 1);
+            pms[pms.Length - 1] = Param("@MAILINFO_KEY", Guid.NewGuid().ToString("N").Substring(0, 18));
+            return database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO Mail_Setting (MAILINFO_KEY, DISPLAYNAME, HOST, PORT, LOGIN, PASSOWORD, ENABLE, REPLYADDRESS)
+ VALUES (@MAILINFO_KEY, @DISPLAYNAME, @HOST, @PORT, @LOGIN, @PASSOWORD, 1, @REPLYADDRESS)", pms) > 0;
+        }
+
+        private static SqlParameter[] MailParams(MailSetting model)
+        {
+            return new SqlParameter[] { Param("@DISPLAYNAME", model.DISPLAYNAME), Param("@HOST", model.HOST), Param("@PORT", model.PORT),
+                Param("@LOGIN", model.LOGIN), Param("@PASSOWORD", model.PASSOWORD), Param("@REPLYADDRESS", model.REPLYADDRESS) };
+        }
     }
 }

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_EmailServerInfo" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td><asp:TextBox ID="txtDisplayName" runat="server" /></td></tr>
+            <tr><td><asp:TextBox ID="txtServer" runat="server" /></td></tr>
+            <tr><td><asp:TextBox ID="txtPort" runat="server" /></td></tr>
+            <tr><td><asp:TextBox ID="txtEmail" runat="server" /></td></tr>
+            <tr><td><asp:TextBox ID="txtLoginID" runat="server" /></td></tr>
+            <tr><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password" onchange="document.getElementById('pwdState').value='1'" /></td></tr>
+            <tr><td><asp:HiddenField ID="pwdState" runat="server" /></td></tr>
+            <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
+            <tr><td><asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" OnClick="btnCancel_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnTest" runat="server" Text="测试" OnClick="btnTest_Click" /></td></tr>
+        </table>
+    </form>
+</body>
+</html>
