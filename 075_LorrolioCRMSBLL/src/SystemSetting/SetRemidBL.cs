@@ -36,5 +36,19 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             ConstantEnum.MailTemplateLanguage template;
             return TemplateOf(remind, out template) && msgDal.GetSMSFlag((int)template) == 1;
         }
+            private readonly Lorrolio.CRMS.DAL.Studio.SetRemidDA remidDal = new Lorrolio.CRMS.DAL.Studio.SetRemidDA();
+
+        /// <summary>
+        /// 全部提醒设置 (SETREMID)
+        /// </summary>
+        public System.Data.DataTable GetAllRemid()
+        {
+            return remidDal.GetAllRemid();
+        }
+
+        public bool Update(System.Data.DataTable dt)
+        {
+            return remidDal.UpdateRemid(dt);
+        }
     }
 }

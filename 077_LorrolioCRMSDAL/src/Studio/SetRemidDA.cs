@@ -147,5 +147,29 @@ namespace Lorrolio.CRMS.DAL.Studio
                 adapter.Update(dt);
             }
         }
+            /// <summary>
+        /// 全部提醒设置，SR_TYPE_NAME 为提醒类型 (RMD_TYPE_CD) 的名称
+        /// </summary>
+        public DataTable GetAllRemid()
+        {
+            DataTable dt = null;
+            database.LoadData(@"SELECT S.SR_ID, S.SR_TYPE, C.CDE_CODE_DESCR AS SR_TYPE_NAME, S.SR_FG, S.SR_BEF_DAY_FG, S.SR_BEF_DAY, S.SR_PERIODCALLY
+ FROM SETREMID S LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'RMD_TYPE_CD' AND C.CDE_CODE = CAST(S.SR_TYPE AS nvarchar(10)) ORDER BY S.SR_TYPE", ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 逐行保存提醒开关、提前天数和是否周期提醒
+        /// </summary>
+        public bool UpdateRemid(DataTable dt)
+        {
+            foreach (DataRow dr in dt.Rows)
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SETREMID SET SR_FG = @SR_FG, SR_BEF_DAY = @SR_BEF_DAY, SR_PERIODCALLY = @SR_PERIODCALLY WHERE SR_ID = @SR_ID",
+                    new SqlParameter("@SR_FG", dr["SR_FG"]), new SqlParameter("@SR_BEF_DAY", dr["SR_BEF_DAY"]),
+                    new SqlParameter("@SR_PERIODCALLY", dr["SR_PERIODCALLY"]), new SqlParameter("@SR_ID", dr["SR_ID"]));
+            }
+            return true;
+        }
     }
 }

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_AwareInfo" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td><asp:GridView ID="gvAwoke" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvAwoke_RowDataBound">
+                <Columns>
+                    <asp:BoundField DataField="SR_TYPE_NAME" />
+                    <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chbIsAwoke" runat="server" Checked='<%# Eval("SR_FG").ToString() == "1" %>' /></ItemTemplate></asp:TemplateField>
+                    <asp:TemplateField><ItemTemplate><asp:TextBox ID="txtDays" runat="server" Text='<%# Eval("SR_BEF_DAY") %>' Visible='<%# Eval("SR_BEF_DAY_FG").ToString() == "1" %>' /></ItemTemplate></asp:TemplateField>
+                    <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chbIsCycle" runat="server" Checked='<%# Eval("SR_PERIODCALLY").ToString() == "1" %>' Visible='<%# Eval("SR_PERIODCALLY").ToString() != "2" %>' /></ItemTemplate></asp:TemplateField>
+                </Columns>
+            </asp:GridView></td></tr>
+            <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
+            <tr><td><asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" OnClick="btnCancel_Click" /></td></tr>
+        </table>
+    </form>
+</body>
+</html>
