@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using Lorrolio.CRMS.DAOFactory.FlowAudit;
 using Lorrolio.CRMS.Entities.FlowAudit;
@@ -53,13 +54,30 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         {
             return dal.GetList(pageSize, pageIndex, strWhere, field, order, out rowsCount);
         }
-    
-        /// <summary>
-        /// 流程的第一个节点 (FP_SEQ 最小)，带其审批人
-        /// </summary>
-        public FLOW_PHASE GetFirstPhaseByFlowKey(int flowKey)
+
+        public DataTable GetFlowByType(int type, int deptId)
         {
-            return dal.GetFirstPhaseByFlowKey(flowKey);
+            return dal.GetFlowByType(type, deptId);
         }
-}
+
+        public DataTable GetFlowListByEmpAndType(int type, string empNo)
+        {
+            return dal.GetFlowListByEmpAndType(type, empNo);
+        }
+
+        public List<FLOW_DEPT> GetFlowByDeptID(int deptId, string empNo)
+        {
+            return dal.GetFlowByDeptID(deptId, empNo);
+        }
+
+        public bool SetFlowsToDepartment(List<DeptFlowSetting> list)
+        {
+            return dal.SetFlowsToDepartment(list);
+        }
+
+        public bool SetFlowToUser(List<FLOW_DEPT> list, string empNo)
+        {
+            return dal.SetFlowToUser(list, empNo);
+        }
+    }
 }
