@@ -32,6 +32,14 @@ public class UIHelper
     }
 
     /// <summary>
+    /// 收件人的类别 (EmailBLL 的接收人列表)：1 邮件
+    /// </summary>
+    public enum CustomerType
+    {
+        CustType = 1
+    }
+
+    /// <summary>
     /// 动态绑定代码定义于指定的DropDownList中（下拉框）
     /// </summary>
     /// <param name="ddlControl">要绑定的控件</param>

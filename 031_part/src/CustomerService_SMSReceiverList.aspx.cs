@@ -69,9 +69,9 @@ public class CustomerService_SMSReceiverList : PageBase, System.Web.SessionState
         // The value 2 is passed unchanged to GetReceiverList; delete and delete-all pass the same
         // 2, so keep these in step.
         int tel = 2;
-        // totalCount comes back through ref and is the full count for this user, not the row count
+        // totalCount comes back through out and is the full count for this user, not the row count
         // of this page.
-        DataTable dt = emailBL.GetReceiverList(UIHelper.DefaultPageSize, pageIndex, this.UserInfo.EMP_EMP_NO, tel, ref totalCount);
+        DataTable dt = emailBL.GetReceiverList(UIHelper.DefaultPageSize, pageIndex, this.UserInfo.EMP_EMP_NO, tel, out totalCount);
         gvReceiverList.DataSource = dt;
         gvReceiverList.DataBind();
 

@@ -14,7 +14,6 @@ using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using System.Text;
-using Lorrolio.CRMS.Common.Data;
 
 
 public partial class CustomerService_MailReceiverAdd : PageBase

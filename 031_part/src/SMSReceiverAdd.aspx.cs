@@ -17,7 +17,6 @@ using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.Entities;
 using ValraLix;
 using System.Text;
-using Lorrolio.CRMS.BLL.Covering;
 using System.Data.OleDb;
 
 public partial class CustomerService_SMSReceiverAdd : PageBase

@@ -122,5 +122,63 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.Delete(custKey);
         }
+
+        /// <summary>
+        /// 由群发对象查询 (模块 3) 的条件值定出：SendObject (列 301，2 联系人，其他为客户 1)、Owner (304 负责人姓名)、
+        /// ViewRange (305)，以及 UQ_WhereString (302 客户名称、303 联系人姓名)
+        /// </summary>
+        public void GetGroupMailSendCondition(ref UserQuery userQuery, int moduleId)
+        {
+            StringBuilder where = new StringBuilder();
+            userQuery.SendObject = "1";
+            if (userQuery.ListUserQueryDetail != null)
+            {
+                foreach (UserQueryDetail detail in userQuery.ListUserQueryDetail)
+                {
+                    if (string.IsNullOrEmpty(detail.UQD_ColumnValue))
+                    {
+                        continue;
+                    }
+                    string value = detail.UQD_ColumnValue.Trim();
+                    switch (detail.UQD_ColumnID)
+                    {
+                        case 301:
+                            userQuery.SendObject = value == "2" ? "2" : "1";
+                            break;
+                        case 302:
+                            where.Append(" AND CUS_NM_LINE LIKE N'%" + value.Replace("'", "''") + "%'");
+                            break;
+                        case 303:
+                            where.Append(" AND CCM_NAME LIKE N'%" + value.Replace("'", "''") + "%'");
+                            break;
+                        case 304:
+                            userQuery.Owner = value;
+                            break;
+                        case 305:
+                            userQuery.ViewRange = value;
+                            break;
+                    }
+                }
+            }
+            userQuery.UQ_WhereString = where.ToString();
+        }
+
+        /// <summary>
+        /// 群发对象 (sendObject 1 客户，2 联系人) 的一页，总行数记入 condition.RecordsCount
+        /// </summary>
+        public DataTable GetListSelect_ContactMan(SelectCondition condition, int sendObject)
+        {
+            return dal.GetListSelect_ContactMan(condition, sendObject);
+        }
+
+        /// <summary>
+        /// 群发对象列表按列排序：排序列即列表的列 (查询已带各列，不需连接)
+        /// </summary>
+        public static SelectCondition SetSearchOrderField_Contact(string sortExpression, SelectCondition condition, string sendObject)
+        {
+            condition.ShowOrderField = sortExpression;
+            condition.CurrentJoinStr = string.Empty;
+            return condition;
+        }
     }
 }

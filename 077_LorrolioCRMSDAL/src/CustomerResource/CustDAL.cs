@@ -3,6 +3,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.CustomerResource;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.DAL.CustomerResource
 {
@@ -169,6 +170,55 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 "DELETE FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CUST_KEY; DELETE FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CUST_KEY; DELETE FROM CUST_EMAILS WHERE CE_CUST_KEY = @CUST_KEY; DELETE FROM CUST WHERE CUST_KEY = @CUST_KEY",
                 SqlHelperExtensions.Param("@CUST_KEY", custKey));
             return 1;
+        }
+
+        /// <summary>
+        /// 群发对象 (sendObject 1 客户，带其主联系人；2 联系人) 的查询：各行有 CUST_KEY、CCM_CUST_KEY、CUS_NM_LINE、CCM_KEY、CCM_NAME、
+        /// EMAIL、MOBILE、ACCEPT_EMAIL、ACCEPT_SMS (是否接收，逗号分隔，首项为群发)、CUS_LST_ACTIVITY_DT、CCM_LST_MAINT_DT，
+        /// 加上 condition.Where 与负责范围 (RelType 3 或 RelDeptType 1 只列本人负责的客户，RelDeptType 2 本部门员工负责的客户)
+        /// </summary>
+        public static string GroupSendQuery(SelectCondition condition, int sendObject)
+        {
+            string query = sendObject == 2
+                ? @"SELECT c.CUST_KEY, m.CCM_CUST_KEY, c.CUS_NM_LINE, m.CCM_KEY, m.CCM_NAME, ISNULL(m.CCM_EMAIL, '') AS EMAIL,
+ ISNULL(ISNULL(m.CCM_MOBILE_PHONE, m.CCM_MOB), '') AS MOBILE, ISNULL(m.CCM_ACCEPT_EMAIL, '') AS ACCEPT_EMAIL, ISNULL(m.CCM_ACCEPT_SMS, '') AS ACCEPT_SMS,
+ c.CUS_LST_ACTIVITY_DT, m.CCM_LST_MAINT_DT FROM CUST_CONTACTMAN m INNER JOIN CUST c ON c.CUST_KEY = m.CCM_CUST_KEY WHERE m.CCM_DEL_FG = 0"
+                : @"SELECT c.CUST_KEY, c.CUST_KEY AS CCM_CUST_KEY, c.CUS_NM_LINE, ISNULL(m.CCM_KEY, '') AS CCM_KEY, ISNULL(m.CCM_NAME, '') AS CCM_NAME, ISNULL(c.CUS_EMAIL, '') AS EMAIL,
+ ISNULL(c.CUS_PHONE_NO, '') AS MOBILE, CASE WHEN c.CUS_MAIL_SOL_IND = 0 THEN '0' ELSE '1' END AS ACCEPT_EMAIL, CASE WHEN c.CUS_PHONE_SOL_IND = 0 THEN '0' ELSE '1' END AS ACCEPT_SMS,
+ c.CUS_LST_ACTIVITY_DT, m.CCM_LST_MAINT_DT FROM CUST c LEFT JOIN CUST_CONTACTMAN m ON m.CCM_KEY = (SELECT MIN(x.CCM_KEY) FROM CUST_CONTACTMAN x WHERE x.CCM_CUST_KEY = c.CUST_KEY AND x.CCM_CHIEFLY_FG = 1 AND x.CCM_DEL_FG = 0)";
+            string empNo = (condition.Emp_No ?? string.Empty).Replace("'", "''");
+            string where = string.IsNullOrEmpty(condition.Where) ? " WHERE 1=1 " : condition.Where;
+            if (condition.RelType == 3 || condition.RelDeptType == 1)
+            {
+                where += " AND EXISTS (SELECT 1 FROM CUST_EMP_REL r WHERE r.CER_CUST_KEY = T.CUST_KEY AND r.CER_EMP_NO = N'" + empNo + "')";
+            }
+            else if (condition.RelDeptType == 2)
+            {
+                where += " AND EXISTS (SELECT 1 FROM CUST_EMP_REL r INNER JOIN EMPLOYEE e ON e.EMP_EMP_NO = r.CER_EMP_NO INNER JOIN EMPLOYEE me ON me.EMP_DEPT_NO = e.EMP_DEPT_NO WHERE r.CER_CUST_KEY = T.CUST_KEY AND me.EMP_EMP_NO = N'" + empNo + "')";
+            }
+            return "SELECT * FROM (" + query + ") T " + condition.CurrentJoinStr + " " + where;
+        }
+
+        /// <summary>
+        /// 群发对象的一页，总行数记入 condition.RecordsCount
+        /// </summary>
+        public DataTable GetListSelect_ContactMan(SelectCondition condition, int sendObject)
+        {
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = GroupSendQuery(condition, sendObject);
+            param[1].Value = condition.PageSize;
+            param[2].Value = condition.PageCurrent;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(condition.FdOrder) ? "CUST_KEY DESC" : condition.FdOrder;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            condition.RecordsCount = (int)param[3].Value;
+            return t;
         }
     }
 }

@@ -1,0 +1,90 @@
+using System.Data;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.SystemSetting;
+
+namespace Lorrolio.CRMS.DAL.CustomerResource
+{
+    /// <summary>
+    /// 数据访问类 群发的接收人 (RECEIVER：每个员工的邮件 (RCV_TYPE 1) 与短信 (2) 接收人)
+    /// </summary>
+    public class EmailDAL
+    {
+        private static SqlHelper database = SqlHelper.GetInstance();
+
+        /// <summary>
+        /// 员工该类接收人的一页 (CUST_KEY, CUS_NM_LINE, CCM_KEY, CCM_NAME, ADDRESS)，新加的在前
+        /// </summary>
+        public DataTable GetReceiverList(int pageSize, int pageIndex, string empNo, int type, out int totalCount)
+        {
+            string query = "SELECT RCV_KEY, RCV_CUST_KEY AS CUST_KEY, RCV_CUST_NAME AS CUS_NM_LINE, RCV_CCM_KEY AS CCM_KEY, RCV_CCM_NAME AS CCM_NAME, RCV_ADDRESS AS ADDRESS FROM RECEIVER WHERE RCV_EMP_NO = N'"
+                + (empNo ?? string.Empty).Replace("'", "''") + "' AND RCV_TYPE = " + type;
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = "RCV_KEY DESC";
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            totalCount = (int)param[3].Value;
+            return t;
+        }
+
+        /// <summary>
+        /// 删除员工的一个接收人 (客户与联系人)
+        /// </summary>
+        public void DeleteSingleReceiver(string empNo, string custKey, string contactKey, int type)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text,
+                "DELETE FROM RECEIVER WHERE RCV_EMP_NO = @EMP_NO AND RCV_CUST_KEY = @CUST_KEY AND RCV_CCM_KEY = @CCM_KEY AND RCV_TYPE = @TYPE",
+                SqlHelperExtensions.Param("@EMP_NO", empNo), SqlHelperExtensions.Param("@CUST_KEY", custKey ?? string.Empty),
+                SqlHelperExtensions.Param("@CCM_KEY", contactKey ?? string.Empty), SqlHelperExtensions.Param("@TYPE", type));
+        }
+
+        /// <summary>
+        /// 删除员工该类的全部接收人
+        /// </summary>
+        public void DeleteAllReceiver(string empNo, int type)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM RECEIVER WHERE RCV_EMP_NO = @EMP_NO AND RCV_TYPE = @TYPE",
+                SqlHelperExtensions.Param("@EMP_NO", empNo), SqlHelperExtensions.Param("@TYPE", type));
+        }
+
+        /// <summary>
+        /// 加一个接收人；员工已有该类的同一客户与联系人时不再加
+        /// </summary>
+        public void InsertReceiver(string empNo, string custKey, string custName, string contactKey, string contactName, int type, string address, string acceptType, string remark)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO RECEIVER (RCV_EMP_NO, RCV_CUST_KEY, RCV_CUST_NAME, RCV_CCM_KEY, RCV_CCM_NAME, RCV_TYPE, RCV_ADDRESS, RCV_ACCEPT_TYPE, RCV_REMARK, RCV_CREATE_DT)
+ SELECT @EMP_NO, @CUST_KEY, @CUST_NAME, @CCM_KEY, @CCM_NAME, @TYPE, @ADDRESS, @ACCEPT_TYPE, @REMARK, GETDATE()
+ WHERE NOT EXISTS (SELECT 1 FROM RECEIVER WHERE RCV_EMP_NO = @EMP_NO AND RCV_CUST_KEY = @CUST_KEY AND RCV_CCM_KEY = @CCM_KEY AND RCV_TYPE = @TYPE)",
+                SqlHelperExtensions.Param("@EMP_NO", empNo), SqlHelperExtensions.Param("@CUST_KEY", custKey ?? string.Empty),
+                SqlHelperExtensions.Param("@CUST_NAME", custName), SqlHelperExtensions.Param("@CCM_KEY", contactKey ?? string.Empty),
+                SqlHelperExtensions.Param("@CCM_NAME", contactName), SqlHelperExtensions.Param("@TYPE", type),
+                SqlHelperExtensions.Param("@ADDRESS", address), SqlHelperExtensions.Param("@ACCEPT_TYPE", acceptType),
+                SqlHelperExtensions.Param("@REMARK", remark));
+        }
+
+        /// <summary>
+        /// 把群发对象查询 (CustDAL.GroupSendQuery) 的全部行中有地址 (邮件：EMAIL，短信：MOBILE) 的加为员工的接收人，已有的不再加
+        /// </summary>
+        public void SaveAllReceiver(SelectCondition condition, int type, int sendObject)
+        {
+            string address = type == 2 ? "T.MOBILE" : "T.EMAIL";
+            string accept = type == 2 ? "T.ACCEPT_SMS" : "T.ACCEPT_EMAIL";
+            database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO RECEIVER (RCV_EMP_NO, RCV_CUST_KEY, RCV_CUST_NAME, RCV_CCM_KEY, RCV_CCM_NAME, RCV_TYPE, RCV_ADDRESS, RCV_ACCEPT_TYPE, RCV_REMARK, RCV_CREATE_DT)
+ SELECT @EMP_NO, T.CUST_KEY, T.CUS_NM_LINE, T.CCM_KEY, T.CCM_NAME, @TYPE, " + address + ", " + accept + @", '', GETDATE() FROM ("
+                + CustDAL.GroupSendQuery(condition, sendObject) + @") T
+ WHERE " + address + @" <> '' AND NOT EXISTS (SELECT 1 FROM RECEIVER r WHERE r.RCV_EMP_NO = @EMP_NO AND r.RCV_CUST_KEY = T.CUST_KEY AND r.RCV_CCM_KEY = T.CCM_KEY AND r.RCV_TYPE = @TYPE)",
+                SqlHelperExtensions.Param("@EMP_NO", condition.Emp_No), SqlHelperExtensions.Param("@TYPE", type));
+        }
+    }
+}
