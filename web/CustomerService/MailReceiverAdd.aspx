@@ -35,7 +35,7 @@
                         <input id="chkSelect" runat="server" type="checkbox" />
                         <asp:HiddenField ID="hfd_CustKey" runat="server" Value='<%# Eval("CUST_KEY") %>' />
                         <asp:HiddenField ID="hfd_ContactKey" runat="server" Value='<%# Eval("CCM_KEY") %>' />
-                        <asp:HiddenField ID="hfd_Accept_type" runat="server" Value='<%# Eval("ACCEPT_EMAIL") %>' />
+                        <asp:HiddenField ID="hfd_Accept_type" runat="server" Value='<%# Eval("CCM_ACCEPT_EMAIL") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="CUS_NM_LINE">
@@ -44,11 +44,11 @@
                 <asp:TemplateField SortExpression="CCM_NAME">
                     <ItemTemplate><asp:LinkButton ID="lbtnContactName" runat="server" Text='<%# Eval("CCM_NAME") %>' OnClick="lbtnContactName_Click"></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField SortExpression="EMAIL">
-                    <ItemTemplate><asp:Label ID="lblEMail" runat="server" Text='<%# Eval("EMAIL") %>'></asp:Label></ItemTemplate>
+                <asp:TemplateField SortExpression="CCM_EMAIL">
+                    <ItemTemplate><asp:Label ID="lblEMail" runat="server" Text='<%# Eval("CCM_EMAIL") %>'></asp:Label></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><%# getState(Eval("ACCEPT_EMAIL").ToString()) %></ItemTemplate>
+                    <ItemTemplate><%# getState(Eval("CCM_ACCEPT_EMAIL").ToString()) %></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>

@@ -35,7 +35,7 @@
                         <input id="chkSelect" runat="server" type="checkbox" />
                         <asp:HiddenField ID="hfd_CustKey" runat="server" Value='<%# Eval("CUST_KEY") %>' />
                         <asp:HiddenField ID="hfd_ContactKey" runat="server" Value='<%# Eval("CCM_KEY") %>' />
-                        <asp:HiddenField ID="hfd_Accept_type" runat="server" Value='<%# Eval("ACCEPT_SMS") %>' />
+                        <asp:HiddenField ID="hfd_Accept_type" runat="server" Value='<%# Eval("CCM_ACCEPT_SMS") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="CUS_NM_LINE">
@@ -44,11 +44,11 @@
                 <asp:TemplateField SortExpression="CCM_NAME">
                     <ItemTemplate><asp:LinkButton ID="lbtnContactName" runat="server" Text='<%# Eval("CCM_NAME") %>' OnClick="lbtnContactName_Click"></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField SortExpression="MOBILE">
-                    <ItemTemplate><asp:Label ID="lblPhone" runat="server" Text='<%# Eval("MOBILE") %>'></asp:Label></ItemTemplate>
+                <asp:TemplateField SortExpression="CCM_MOBILE_PHONE">
+                    <ItemTemplate><asp:Label ID="lblPhone" runat="server" Text='<%# Eval("CCM_MOBILE_PHONE") %>'></asp:Label></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><%# getState(Eval("ACCEPT_SMS").ToString()) %></ItemTemplate>
+                    <ItemTemplate><%# getState(Eval("CCM_ACCEPT_SMS").ToString()) %></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>

@@ -40,6 +40,9 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
             }
             CustContactMan model = new CustContactMan();
             model.CCM_TEL = data.CcmTel;
+            model.CCM_KEY = data.CcmKey;
+            model.CCM_CUST_KEY = data.CcmCustKey;
+            model.CCM_NAME = data.CcmName;
             return model;
         }
     }

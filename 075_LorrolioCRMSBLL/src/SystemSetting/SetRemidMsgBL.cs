@@ -1,3 +1,7 @@
+using System;
+using System.Net;
+using System.Net.Mail;
+using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.SystemSetting;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SystemSetting;
@@ -25,6 +29,51 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public MailSetting GetMaill_Setting()
         {
             return dal.GetMailSetting();
+        }
+
+        /// <summary>
+        /// 经公司发信服务器发一封 HTML 邮件；没有发信服务器或发送失败时返回 false
+        /// </summary>
+        public static bool SendMail(string to, string title, string content)
+        {
+            return SendMail(to, title, content, string.Empty);
+        }
+
+        /// <summary>
+        /// 同上，带附件 (attachs 为以 ';' 分隔的文件路径)
+        /// </summary>
+        public static bool SendMail(string to, string title, string content, string attachs)
+        {
+            MailSetting setting = new SetRemidMsgBL().GetMaill_Setting();
+            if (setting == null || string.IsNullOrEmpty(setting.HOST))
+            {
+                return false;
+            }
+            try
+            {
+                using (MailMessage mail = new MailMessage())
+                {
+                    mail.From = new MailAddress(setting.REPLYADDRESS, setting.DISPLAYNAME);
+                    mail.To.Add(to);
+                    mail.Subject = title;
+                    mail.Body = content;
+                    mail.IsBodyHtml = true;
+                    mail.BodyEncoding = System.Text.Encoding.UTF8;
+                    foreach (string file in (attachs ?? string.Empty).Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        mail.Attachments.Add(new Attachment(file));
+                    }
+                    SmtpClient smtp = new SmtpClient(setting.HOST, setting.PORT);
+                    smtp.Credentials = new NetworkCredential(setting.LOGIN, setting.PASSOWORD);
+                    smtp.Send(mail);
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteExceptionLog(ex);
+                return false;
+            }
         }
     }
 }

@@ -174,27 +174,28 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
 
         /// <summary>
         /// 群发对象 (sendObject 1 客户，带其主联系人；2 联系人) 的查询：各行有 CUST_KEY、CCM_CUST_KEY、CUS_NM_LINE、CCM_KEY、CCM_NAME、
-        /// EMAIL、MOBILE、ACCEPT_EMAIL、ACCEPT_SMS (是否接收，逗号分隔，首项为群发)、CUS_LST_ACTIVITY_DT、CCM_LST_MAINT_DT，
-        /// 加上 condition.Where 与负责范围 (RelType 3 或 RelDeptType 1 只列本人负责的客户，RelDeptType 2 本部门员工负责的客户)
+        /// CCM_EMAIL、CCM_MOBILE_PHONE、CCM_ACCEPT_EMAIL、CCM_ACCEPT_SMS (是否接收，逗号分隔，首项为群发)、CUS_LST_ACTIVITY_DT、CCM_LST_MAINT_DT，
+        /// 加上 condition.Where 与负责范围 (RelType 3 只列本人负责的客户；RelDeptType 1 下属 (本部门其他员工) 负责的，2 本部门员工负责的)
         /// </summary>
         public static string GroupSendQuery(SelectCondition condition, int sendObject)
         {
             string query = sendObject == 2
-                ? @"SELECT c.CUST_KEY, m.CCM_CUST_KEY, c.CUS_NM_LINE, m.CCM_KEY, m.CCM_NAME, ISNULL(m.CCM_EMAIL, '') AS EMAIL,
- ISNULL(ISNULL(m.CCM_MOBILE_PHONE, m.CCM_MOB), '') AS MOBILE, ISNULL(m.CCM_ACCEPT_EMAIL, '') AS ACCEPT_EMAIL, ISNULL(m.CCM_ACCEPT_SMS, '') AS ACCEPT_SMS,
+                ? @"SELECT c.CUST_KEY, m.CCM_CUST_KEY, c.CUS_NM_LINE, m.CCM_KEY, m.CCM_NAME, ISNULL(m.CCM_EMAIL, '') AS CCM_EMAIL,
+ ISNULL(ISNULL(m.CCM_MOBILE_PHONE, m.CCM_MOB), '') AS CCM_MOBILE_PHONE, ISNULL(m.CCM_ACCEPT_EMAIL, '') AS CCM_ACCEPT_EMAIL, ISNULL(m.CCM_ACCEPT_SMS, '') AS CCM_ACCEPT_SMS,
  c.CUS_LST_ACTIVITY_DT, m.CCM_LST_MAINT_DT FROM CUST_CONTACTMAN m INNER JOIN CUST c ON c.CUST_KEY = m.CCM_CUST_KEY WHERE m.CCM_DEL_FG = 0"
-                : @"SELECT c.CUST_KEY, c.CUST_KEY AS CCM_CUST_KEY, c.CUS_NM_LINE, ISNULL(m.CCM_KEY, '') AS CCM_KEY, ISNULL(m.CCM_NAME, '') AS CCM_NAME, ISNULL(c.CUS_EMAIL, '') AS EMAIL,
- ISNULL(c.CUS_PHONE_NO, '') AS MOBILE, CASE WHEN c.CUS_MAIL_SOL_IND = 0 THEN '0' ELSE '1' END AS ACCEPT_EMAIL, CASE WHEN c.CUS_PHONE_SOL_IND = 0 THEN '0' ELSE '1' END AS ACCEPT_SMS,
+                : @"SELECT c.CUST_KEY, c.CUST_KEY AS CCM_CUST_KEY, c.CUS_NM_LINE, ISNULL(m.CCM_KEY, '') AS CCM_KEY, ISNULL(m.CCM_NAME, '') AS CCM_NAME, ISNULL(c.CUS_EMAIL, '') AS CCM_EMAIL,
+ ISNULL(c.CUS_PHONE_NO, '') AS CCM_MOBILE_PHONE, CASE WHEN c.CUS_MAIL_SOL_IND = 0 THEN '0' ELSE '1' END AS CCM_ACCEPT_EMAIL, CASE WHEN c.CUS_PHONE_SOL_IND = 0 THEN '0' ELSE '1' END AS CCM_ACCEPT_SMS,
  c.CUS_LST_ACTIVITY_DT, m.CCM_LST_MAINT_DT FROM CUST c LEFT JOIN CUST_CONTACTMAN m ON m.CCM_KEY = (SELECT MIN(x.CCM_KEY) FROM CUST_CONTACTMAN x WHERE x.CCM_CUST_KEY = c.CUST_KEY AND x.CCM_CHIEFLY_FG = 1 AND x.CCM_DEL_FG = 0)";
             string empNo = (condition.Emp_No ?? string.Empty).Replace("'", "''");
             string where = string.IsNullOrEmpty(condition.Where) ? " WHERE 1=1 " : condition.Where;
-            if (condition.RelType == 3 || condition.RelDeptType == 1)
+            if (condition.RelType == 3)
             {
                 where += " AND EXISTS (SELECT 1 FROM CUST_EMP_REL r WHERE r.CER_CUST_KEY = T.CUST_KEY AND r.CER_EMP_NO = N'" + empNo + "')";
             }
-            else if (condition.RelDeptType == 2)
+            if (condition.RelDeptType == 1 || condition.RelDeptType == 2)
             {
-                where += " AND EXISTS (SELECT 1 FROM CUST_EMP_REL r INNER JOIN EMPLOYEE e ON e.EMP_EMP_NO = r.CER_EMP_NO INNER JOIN EMPLOYEE me ON me.EMP_DEPT_NO = e.EMP_DEPT_NO WHERE r.CER_CUST_KEY = T.CUST_KEY AND me.EMP_EMP_NO = N'" + empNo + "')";
+                where += " AND EXISTS (SELECT 1 FROM CUST_EMP_REL r INNER JOIN EMPLOYEE e ON e.EMP_EMP_NO = r.CER_EMP_NO INNER JOIN EMPLOYEE me ON me.EMP_DEPT_NO = e.EMP_DEPT_NO WHERE r.CER_CUST_KEY = T.CUST_KEY AND me.EMP_EMP_NO = N'" + empNo + "'"
+                    + (condition.RelDeptType == 1 ? " AND e.EMP_EMP_NO <> me.EMP_EMP_NO" : "") + ")";
             }
             return "SELECT * FROM (" + query + ") T " + condition.CurrentJoinStr + " " + where;
         }

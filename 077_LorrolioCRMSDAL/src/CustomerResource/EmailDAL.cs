@@ -73,12 +73,12 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
-        /// 把群发对象查询 (CustDAL.GroupSendQuery) 的全部行中有地址 (邮件：EMAIL，短信：MOBILE) 的加为员工的接收人，已有的不再加
+        /// 把群发对象查询 (CustDAL.GroupSendQuery) 的全部行中有地址 (邮件：CCM_EMAIL，短信：CCM_MOBILE_PHONE) 的加为员工的接收人，已有的不再加
         /// </summary>
         public void SaveAllReceiver(SelectCondition condition, int type, int sendObject)
         {
-            string address = type == 2 ? "T.MOBILE" : "T.EMAIL";
-            string accept = type == 2 ? "T.ACCEPT_SMS" : "T.ACCEPT_EMAIL";
+            string address = type == 2 ? "T.CCM_MOBILE_PHONE" : "T.CCM_EMAIL";
+            string accept = type == 2 ? "T.CCM_ACCEPT_SMS" : "T.CCM_ACCEPT_EMAIL";
             database.ExecuteNonqueryWithParam(CommandType.Text,
                 @"INSERT INTO RECEIVER (RCV_EMP_NO, RCV_CUST_KEY, RCV_CUST_NAME, RCV_CCM_KEY, RCV_CCM_NAME, RCV_TYPE, RCV_ADDRESS, RCV_ACCEPT_TYPE, RCV_REMARK, RCV_CREATE_DT)
  SELECT @EMP_NO, T.CUST_KEY, T.CUS_NM_LINE, T.CCM_KEY, T.CCM_NAME, @TYPE, " + address + ", " + accept + @", '', GETDATE() FROM ("

@@ -9,5 +9,8 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
     public class CustContactMan
     {
         public string CCM_TEL { get; set; }
+        public string CCM_KEY { get; set; }
+        public string CCM_CUST_KEY { get; set; }
+        public string CCM_NAME { get; set; }
     }
 }

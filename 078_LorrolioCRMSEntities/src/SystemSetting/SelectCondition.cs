@@ -19,7 +19,7 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
         public string FdOrder { get; set; }
         /// <summary>排序所需的连接</summary>
         public string CurrentJoinStr { get; set; }
-        /// <summary>部门范围：0 不限，1 本人负责，2 本部门负责</summary>
+        /// <summary>部门范围：0 不限，1 下属 (本部门其他员工) 负责，2 本部门负责</summary>
         public int RelDeptType { get; set; }
         /// <summary>3 只列本人负责的客户，0 不限</summary>
         public int RelType { get; set; }
