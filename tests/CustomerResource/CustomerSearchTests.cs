@@ -7,7 +7,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
     /// 059's customer search page (CustomerGeneral, hosting 051's CustSearch): customers searched
-    /// by name and phone, several taken at once ("more", read back on 059's Test page), deleted.
+    /// by name and phone, opened, several taken at once ("more", read back on 059's Test page), deleted.
     /// </summary>
     [Collection("site")]
     public class CustomerSearchTests
@@ -45,6 +45,14 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Search(client, name);
                 Assert.Contains(">" + name + "甲</a>", client.Html);
                 Assert.Matches(">" + name + "乙</a>.*?<td>0755-82</td>", client.Html);
+                // A name opens the customer's details (CustomerInfoNew), which go on by his type.
+                Assert.Contains("CustomerInfoNew.aspx&amp;CustKey=" + first + "&amp;CustType=1&amp;Status=browse", client.Html);
+                client.Get("CustomerResource/CustomerManage/CustomerInfoNew.aspx?CustKey=" + first + "&CustType=1&Status=browse");
+                Assert.EndsWith("/PersonalInfoNew.aspx", client.Location.AbsolutePath);
+                client.Get("CustomerResource/CustomerManage/CustomerInfoNew.aspx?CustKey=" + first + "&Status=edit");
+                Assert.Equal("?CustKey=" + first + "&Status=edit", client.Location.Query);
+                Assert.EndsWith("/PersonalInfoNew.aspx", client.Location.AbsolutePath);
+                client.Get(Page);
                 Search(client, name, "0755-82");
                 Assert.Contains(">" + name + "乙</a>", client.Html);
                 Assert.DoesNotContain(name + "甲", client.Html);
