@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_CustOtherNameInfo" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+<html>
+<head runat="server">
+    <title>客户其它名称</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td><asp:DropDownList ID="ddlNameType" runat="server" /></td></tr>
+            <tr><td><asp:TextBox ID="txtName" runat="server" /></td></tr>
+            <tr><td><asp:DropDownList ID="ddlGreeting" runat="server" /></td></tr>
+            <tr><td><asp:DropDownList ID="ddlCareer" runat="server" /></td></tr>
+            <tr><td><uc1:EditInfo ID="eiCustName" runat="server" /></td></tr>
+        </table>
+        <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" />
+        <asp:Button ID="btnCancel" runat="server" />
+    </form>
+</body>
+</html>
