@@ -54,7 +54,7 @@ public partial class CustomerResource_CustomerManage_CustomerHead : System.Web.U
     {
         CustAlerts custalerts = new CustAlerts();
         string alertName = "";
-        int alertInd = custalerts.GetCustCurrentAlertInd(CustKey, ref alertName);
+        int alertInd = custalerts.GetCustCurrentAlertInd(CustKey, out alertName);
         if (-1 == alertInd)
         {
             imgAlert.Visible = false;

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_CustAlertInfo" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+<html>
+<head runat="server">
+    <title>预警</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td><asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlType_SelectedIndexChanged" /><asp:Image ID="imgShow" runat="server" /></td></tr>
+            <tr><td><asp:RadioButtonList ID="rblAlertInd" runat="server" RepeatDirection="Horizontal" /></td></tr>
+            <tr><td id="tdContent" runat="server"><asp:TextBox ID="txtExplain" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><uc1:EditInfo ID="eiInfo" runat="server" /></td></tr>
+        </table>
+        <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" />
+        <asp:Button ID="btnCancel" runat="server" />
+    </form>
+</body>
+</html>
