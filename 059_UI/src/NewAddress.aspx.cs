@@ -10,6 +10,7 @@ using System.Text;
 
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.CustomerResource.Customer;
+using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.CustomerData;
 
 

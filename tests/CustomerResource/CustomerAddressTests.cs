@@ -1,20 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
-using Lorrolio.CRMS.Common;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
     /// 051: a customer's addresses (CustomerManage/AddressInfo with AddressProperty): the main one of the customer
-    /// and further ones, which can be deleted, over HTTP.
+    /// and further ones, entered and edited on 059's NewAddress, which can be deleted, over HTTP.
     /// </summary>
     [Collection("site")]
     public class CustomerAddressTests
     {
-        private static readonly SqlHelper db = SqlHelper.GetInstance();
         private readonly SiteFixture site;
 
         public CustomerAddressTests(SiteFixture site)
@@ -22,11 +19,13 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             this.site = site;
         }
 
-        /// <summary>A further address (the screen that enters them, 059's NewAddress, is not in the build).</summary>
-        private static void NewAddress(string custKey, string line)
+        /// <summary>A further address, entered on 059's NewAddress (AddressProperty's new button).</summary>
+        private static void NewAddress(WebFormsClient client, string custKey, string line)
         {
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_ADDR (CA_CUST_KEY, CA_ADDR_TYP, CA_ADDR_CITY, CA_ADDR_LINE1) VALUES (@k, 2, N'广州', @l)",
-                new SqlParameter("@k", custKey), new SqlParameter("@l", line));
+            client.Get("CustomerResource/CustomerManage/NewAddress.aspx?model=new&CustId=" + custKey);
+            client.Post(new Dictionary<string, string> { { "ddlAddrType", "2" }, { "hdnCountry", "中国" }, { "hdnProvince", "广东" },
+                { "hdnCity", "广州" }, { "txtAddress", line }, { "txtPostCode", "510000" }, { "btnSave", "保存" } });
+            Assert.Contains("ConfirmMessage()", client.Html);
         }
 
         private static string Grid(string html)
@@ -49,35 +48,50 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string key = CreateCustomerTests.NewCustomer(client, name, "0755-21");
-                NewAddress(key, name + "仓库");
-                NewAddress(key, name + "门店");
+                NewAddress(client, key, name + "仓库");
+                NewAddress(client, key, name + "门店");
                 client.Get("CustomerResource/CustomerManage/AddressInfo.aspx?CustId=" + key);
                 string grid = Grid(client.Html);
                 Assert.Contains("深圳科技园1号", Row(grid, "科技园1号"));          // the customer's own address, city and street
                 Assert.Contains("disabled", Row(grid, "科技园1号"));              // which cannot be deleted
                 Assert.Contains("住宅地址", Row(grid, name + "仓库"));
+                Assert.Contains("<td>中国</td><td>广东</td><td>广州" + name + "门店</td><td>510000</td>", Row(grid, name + "门店"));
+
+                // A further address is edited on NewAddress, opened from its row.
+                string addr = Regex.Match(Row(grid, name + "门店"), "AddrId=(\\d+)&amp;model=Update").Groups[1].Value;
+                client.Get("CustomerResource/CustomerManage/NewAddress.aspx?AddrId=" + addr + "&model=Update&CustKey=" + key);
+                Assert.Contains("value=\"" + name + "门店\"", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtAddress", name + "新店" }, { "btnSave", "保存" } });
+                Assert.Contains("window.returnValue = true;window.close();", client.Html);
+                client.Get("CustomerResource/CustomerManage/NewAddress.aspx?AddrId=" + addr + "&model=view&CustKey=" + key);
+                Assert.DoesNotContain("name=\"btnSave\"", client.Html);
+                client.Get("CustomerResource/CustomerManage/AddressInfo.aspx?CustId=" + key);
+                grid = Grid(client.Html);
+                Assert.Contains("广州" + name + "新店", grid);
 
                 string box = Regex.Match(Row(grid, name + "仓库"), "name=\"([^\"]*chkSelect)\"").Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "AddressProperty1$btnDelete", "x" } });
                 grid = Grid(client.Html);
                 Assert.DoesNotContain(name + "仓库", grid);
-                Assert.Contains(name + "门店", grid);
+                Assert.Contains(name + "新店", grid);
                 Assert.Contains("科技园1号", grid);
             }
         }
 
         [Fact]
-        public void Delete_WithNothingChosen_SaysSo()
+        public void Delete_WithNothingChosen_AndAnEditWithoutItsCustomer_SaySo()
         {
             string name = "址" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string key = CreateCustomerTests.NewCustomer(client, name, "0755-22");
-                NewAddress(key, name + "仓库");
+                NewAddress(client, key, name + "仓库");
                 client.Get("CustomerResource/CustomerManage/AddressInfo.aspx?CustId=" + key);
                 client.Post(new Dictionary<string, string> { { "AddressProperty1$btnDelete", "x" } });
                 Assert.Contains("alert('不能删除自己的角色!')", client.Html);
                 Assert.Contains(name + "仓库", Grid(client.Html));
+                client.Get("CustomerResource/CustomerManage/NewAddress.aspx?AddrId=1&model=Update");
+                Assert.Contains("alert('客户编号错误')", client.Html);
             }
         }
     }

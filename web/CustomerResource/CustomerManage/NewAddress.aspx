@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_NewAddress" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+<html>
+<head runat="server">
+    <title>客户地址</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:Panel ID="pnlInput" runat="server">
+            <table>
+                <tr><td><asp:DropDownList ID="ddlAddrType" runat="server" /></td></tr>
+                <tr><td><select id="ddlCountry" runat="server"></select><select id="ddlProvince" runat="server"></select><select id="ddlCity" runat="server"></select>
+                    <asp:HiddenField ID="hdnCountry" runat="server" /><asp:HiddenField ID="hdnProvince" runat="server" /><asp:HiddenField ID="hdnCity" runat="server" /></td></tr>
+                <tr><td><asp:TextBox ID="txtAddress" runat="server" /></td></tr>
+                <tr><td><asp:TextBox ID="txtPostCode" runat="server" /></td></tr>
+            </table>
+        </asp:Panel>
+        <uc1:EditInfo ID="eiAddress" runat="server" />
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+    </form>
+</body>
+</html>
