@@ -93,6 +93,9 @@ public enum RowType
     Cust = FourRow,
     // The name the order edit (072) uses: the four-row layout, as any other value.
     Authenticated = FourRow,
+    // The names 034's employee edit and view use: the four-row layout, as any other value.
+    Row = FourRow,
+    EmpView = FourRow,
     // The names 059's customer pages (phones, incomes, comments, addresses, alerts, other names) use:
     // the four-row layout, as any other value.
     EditRow = FourRow,

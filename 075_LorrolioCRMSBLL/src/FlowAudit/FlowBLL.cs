@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using Lorrolio.CRMS.DAOFactory.FlowAudit;
 using Lorrolio.CRMS.Entities.FlowAudit;
@@ -36,6 +37,14 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
             return dal.GetModel(flowKey);
         }
 
+        /// <summary>
+        /// 流程的第一个节点 (连同其审批人)，没有节点时返回null
+        /// </summary>
+        public FLOW_PHASE GetFirstPhaseByFlowKey(int flowKey)
+        {
+            return dal.GetFirstPhaseByFlowKey(flowKey);
+        }
+
         public FLOW_PHASE GetPhaseModel(string phaseKey)
         {
             return dal.GetPhaseModel(Lorrolio.CRMS.Common.Method.FixToInt(phaseKey));
@@ -44,6 +53,31 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         public DataTable GetList(int pageSize, int pageIndex, string strWhere, string field, string order, out int rowsCount)
         {
             return dal.GetList(pageSize, pageIndex, strWhere, field, order, out rowsCount);
+        }
+
+        public DataTable GetFlowByType(int type, int deptId)
+        {
+            return dal.GetFlowByType(type, deptId);
+        }
+
+        public DataTable GetFlowListByEmpAndType(int type, string empNo)
+        {
+            return dal.GetFlowListByEmpAndType(type, empNo);
+        }
+
+        public List<FLOW_DEPT> GetFlowByDeptID(int deptId, string empNo)
+        {
+            return dal.GetFlowByDeptID(deptId, empNo);
+        }
+
+        public bool SetFlowsToDepartment(List<DeptFlowSetting> list)
+        {
+            return dal.SetFlowsToDepartment(list);
+        }
+
+        public bool SetFlowToUser(List<FLOW_DEPT> list, string empNo)
+        {
+            return dal.SetFlowToUser(list, empNo);
         }
     }
 }

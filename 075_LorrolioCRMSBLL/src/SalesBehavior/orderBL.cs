@@ -1,3 +1,4 @@
+using System.Data;
 using Lorrolio.CRMS.DAL.SalesBehavior;
 using Lorrolio.CRMS.Entities;
 
@@ -35,12 +36,36 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         }
 
         /// <summary>
+        /// 由订单生成的合同号，没有时为空
+        /// </summary>
+        public string GetContractKey(string orderNo)
+        {
+            return dal.GetContractKey(orderNo);
+        }
+
+        /// <summary>
         /// 合乎条件的订单产品笔数 (检查产品序列号是否已被别的订单使用)
         /// </summary>
         /// <param name="where">以 " WHERE ..." 起首、对 SALES_ORDER_DETAIL 的条件</param>
         public int CheckProSerialUnqiue(string where)
         {
             return dal.CountOrderDetail(where);
+        }
+
+        /// <summary>
+        /// 已成交列表 (Reports/DealDoneList)
+        /// </summary>
+        public DataTable GetDealDoneList(string strWhere, string strSort)
+        {
+            return dal.GetDealDoneList(strWhere, strSort);
+        }
+
+        /// <summary>
+        /// 已售产品清单 (Reports/ProdSoldList)
+        /// </summary>
+        public DataTable GetProdSoldList(string strWhere, string strSort)
+        {
+            return dal.GetProdSoldList(strWhere, strSort);
         }
     }
 }
