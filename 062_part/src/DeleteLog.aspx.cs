@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.System_Management;
 using Lorrolio.CRMS.Entities;
 
 

@@ -12,7 +12,6 @@ using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using System.Data;
-using Lorrolio.CRMS.BLL.Complains;
 
 public partial class SystemSetting_EmailRecord : PageBase
 {

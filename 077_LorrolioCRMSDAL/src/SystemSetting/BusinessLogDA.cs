@@ -40,5 +40,13 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return database.ExecuteNonqueryWithParam(LOGOUT_SQL,
                 new SqlParameter("@LOG_LOGOUT_DT", logoutDT), new SqlParameter("@LOG_ID", logId));
         }
+            /// <summary>
+        /// 删除某日之前的日志：flag "1" 业务日志，"0" 登录日志
+        /// </summary>
+        public int Delete(DateTime before, string flag)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM BUSINESS_LOG WHERE LOG_OPERATE_DT < @DT AND "
+                + (flag == "0" ? "LOG_CLASS_ID = 0" : "LOG_CLASS_ID <> 0"), new SqlParameter("@DT", before));
+        }
     }
 }

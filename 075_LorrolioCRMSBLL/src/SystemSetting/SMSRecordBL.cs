@@ -1,0 +1,29 @@
+using System;
+using Lorrolio.CRMS.DAL.SystemSetting;
+
+namespace Lorrolio.CRMS.BLL.SystemSetting
+{
+    /// <summary>
+    /// 业务逻辑类 SMSRecordBL (短信记录 SMS_RECORD)
+    /// </summary>
+    public class SMSRecordBL
+    {
+        private readonly MailRecordDA dal = new MailRecordDA();
+
+        /// <summary>
+        /// 删除某日之前的全部短信记录
+        /// </summary>
+        public int Delete(DateTime before)
+        {
+            return dal.Delete("SMS_RECORD", before, null);
+        }
+
+        /// <summary>
+        /// 删除某员工某日之前的短信记录
+        /// </summary>
+        public int DeletePersonalMail(DateTime before, string empNo)
+        {
+            return dal.Delete("SMS_RECORD", before, empNo);
+        }
+    }
+}

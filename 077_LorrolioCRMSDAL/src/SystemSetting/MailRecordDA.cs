@@ -1,0 +1,49 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Lorrolio.CRMS.Common;
+
+namespace Lorrolio.CRMS.DAL.SystemSetting
+{
+    /// <summary>
+    /// 数据访问类 MAIL_RECORD (发信记录)、SMS_RECORD (短信记录) 的查询与按日期删除
+    /// </summary>
+    public class MailRecordDA
+    {
+        private static SqlHelper database = SqlHelper.GetInstance();
+
+        /// <summary>
+        /// 一页发信记录 (pageIndex 从 1 起)；strWhere 以 " AND ..." 接在条件后 (M 为 MAIL_RECORD，E 为发信人)，
+        /// empNo 不为空时只取该员工发的；sort 为空时按发信时间倒序
+        /// </summary>
+        public DataTable GetMailList(int pageSize, int pageIndex, string sort, string empNo, string strWhere, out int total)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT M.MAIL_ID, M.MAIL_SUBJECT, M.MAIL_TO, M.MAIL_CREATEBY, E.EMP_NAME AS MAIL_SENDER, M.MAIL_DT, M.MAIL_STATUS_CD,
+ C.CDE_CODE_DESCR AS MAIL_STATUS_NAME FROM MAIL_RECORD M LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = M.MAIL_CREATEBY
+ LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'EMAIL_SMS_SEND_STATUS_CD' AND C.CDE_CODE = CAST(M.MAIL_STATUS_CD AS nvarchar(10))
+ WHERE (@EMP IS NULL OR M.MAIL_CREATEBY = @EMP) " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(sort) ? "M.MAIL_DT DESC" : sort),
+                ref dt, new SqlParameter("@EMP", SqlDbType.NVarChar, 20) { Value = (object)empNo ?? DBNull.Value });
+            total = dt.Rows.Count;
+            DataTable page = dt.Clone();
+            int start = Math.Max(pageIndex - 1, 0) * pageSize;
+            for (int i = start; i < dt.Rows.Count && i < start + pageSize; i++)
+            {
+                page.ImportRow(dt.Rows[i]);
+            }
+            return page;
+        }
+
+        /// <summary>
+        /// 删除某日之前的记录 (table 为 MAIL_RECORD 或 SMS_RECORD)，empNo 不为空时只删该员工的，返回删除的笔数
+        /// </summary>
+        public int Delete(string table, DateTime before, string empNo)
+        {
+            string sql = table == "SMS_RECORD"
+                ? "DELETE FROM SMS_RECORD WHERE SMS_CREATE_DATE < @DT AND (@EMP IS NULL OR SMS_CREATOR = @EMP)"
+                : "DELETE FROM MAIL_RECORD WHERE MAIL_DT < @DT AND (@EMP IS NULL OR MAIL_CREATEBY = @EMP)";
+            return database.ExecuteNonqueryWithParam(CommandType.Text, sql, new SqlParameter("@DT", before),
+                new SqlParameter("@EMP", SqlDbType.NVarChar, 20) { Value = (object)empNo ?? DBNull.Value });
+        }
+    }
+}
