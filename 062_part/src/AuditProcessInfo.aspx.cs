@@ -12,6 +12,7 @@ using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common.Controls;
 using System.Collections;
 using Lorrolio.CRMS.BLL.SalesBehavior;
+using Entities = Lorrolio.CRMS.Entities;
 
 
 public partial class SystemSetting_AuditProcessInfo :PageBase, System.Web.SessionState.IRequiresSessionState

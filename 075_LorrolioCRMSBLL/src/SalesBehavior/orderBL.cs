@@ -42,5 +42,12 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.CountOrderDetail(where);
         }
+            /// <summary>
+        /// 没有完成的订单
+        /// </summary>
+        public System.Data.DataTable GetNoCompleteOrder()
+        {
+            return dal.GetNoCompleteOrder();
+        }
     }
 }

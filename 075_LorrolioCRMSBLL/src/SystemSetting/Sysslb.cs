@@ -20,6 +20,11 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public const int ORDER_FINISH_FLAG = 8;
         public const int ORDER_EFF_FLAG = 9;
 
+        /// <summary>
+        /// 参数值 (SysslbBL.GetListById 按 CheckContrl 取出的一行)
+        /// </summary>
+        public int SY_VALUE { get; set; }
+
         public Sysslb()
         {
             dal = new SysslbDA();

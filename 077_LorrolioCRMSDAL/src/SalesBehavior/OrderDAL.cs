@@ -56,5 +56,14 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.LoadData("SELECT COUNT(1) FROM SALES_ORDER_DETAIL " + where, ref dt);
             return Convert.ToInt32(dt.Rows[0][0]);
         }
+            /// <summary>
+        /// 没有完成的订单 (ORDERMAST.ODMT_COMPLETE 不为1)
+        /// </summary>
+        public DataTable GetNoCompleteOrder()
+        {
+            DataTable dt = null;
+            database.LoadData("SELECT * FROM ORDERMAST WHERE ISNULL(ODMT_COMPLETE, 0) = 0", ref dt);
+            return dt;
+        }
     }
 }

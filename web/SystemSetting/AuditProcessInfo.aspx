@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_AuditProcessInfo" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td><asp:DropDownList ID="ddlOrderEffFlag" runat="server" Enabled="false" /></td></tr>
+            <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
+            <tr><td><asp:Button ID="btnUpate" runat="server" Text="修改" OnClick="btnUpate_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" OnClick="btnCancel_Click" /></td></tr>
+        </table>
+    </form>
+</body>
+</html>
