@@ -32,5 +32,12 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetDocItemDataTable();
         }
+            /// <summary>
+        /// 按 AT_ID 取一个附件，没有时返回null
+        /// </summary>
+        public Lorrolio.CRMS.Entities.SystemSetting.ATTACHMENT GetModel(int atId)
+        {
+            return dal.GetAttachment(atId);
+        }
     }
 }

@@ -183,5 +183,23 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             model.RE_EMP_NO = dr["RE_EMP_NO"].ToString();
             return model;
         }
+            /// <summary>
+        /// 按 AT_ID 取一个附件，没有时返回null
+        /// </summary>
+        public ATTACHMENT GetAttachment(int atId)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT AT_ID, AT_FILE_NAME, AT_FILE_URL, AT_RELATION_KEY FROM ATTACHMENT WHERE AT_ID = @AT_ID", out dt, Param("@AT_ID", atId));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            ATTACHMENT model = new ATTACHMENT();
+            model.AT_ID = atId;
+            model.AT_FILE_NAME = Method.FixToString(dt.Rows[0]["AT_FILE_NAME"]);
+            model.AT_FILE_URL = Method.FixToString(dt.Rows[0]["AT_FILE_URL"]);
+            model.AT_RELATION_KEY = Method.FixToString(dt.Rows[0]["AT_RELATION_KEY"]);
+            return model;
+        }
     }
 }
