@@ -61,5 +61,17 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             }
             return true;
         }
+            /// <summary>
+        /// 全部提醒消息的邮件、短信提醒标记
+        /// </summary>
+        public System.Data.DataTable GetAllRemidMsg()
+        {
+            return dal.GetAllRemidMsg();
+        }
+
+        public bool Update(System.Data.DataTable dt)
+        {
+            return dal.UpdateRemidMsg(dt);
+        }
     }
 }

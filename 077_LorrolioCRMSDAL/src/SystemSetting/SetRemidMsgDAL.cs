@@ -104,5 +104,25 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return new SqlParameter[] { Param("@DISPLAYNAME", model.DISPLAYNAME), Param("@HOST", model.HOST), Param("@PORT", model.PORT),
                 Param("@LOGIN", model.LOGIN), Param("@PASSOWORD", model.PASSOWORD), Param("@REPLYADDRESS", model.REPLYADDRESS) };
         }
+            /// <summary>
+        /// 全部提醒消息的邮件、短信提醒标记 (1 提醒，0 不提醒，2 不支持)
+        /// </summary>
+        public DataTable GetAllRemidMsg()
+        {
+            return Load("SELECT SS_Class_ID, SS_Class_Name, SS_Mail_FG AS SS_MAIL_FG, SS_SMS_FG AS SS_SMS_FG FROM SET_REMID_MSG ORDER BY SS_Class_ID");
+        }
+
+        /// <summary>
+        /// 逐行保存邮件、短信提醒标记
+        /// </summary>
+        public bool UpdateRemidMsg(DataTable dt)
+        {
+            foreach (DataRow dr in dt.Rows)
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SET_REMID_MSG SET SS_Mail_FG = @MAIL, SS_SMS_FG = @SMS WHERE SS_Class_ID = @ID",
+                    Param("@MAIL", dr["SS_MAIL_FG"]), Param("@SMS", dr["SS_SMS_FG"]), Param("@ID", dr["SS_Class_ID"]));
+            }
+            return true;
+        }
     }
 }
