@@ -67,5 +67,13 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.GetProdSoldList(strWhere, strSort);
         }
+
+            /// <summary>
+        /// 没有完成的订单
+        /// </summary>
+        public System.Data.DataTable GetNoCompleteOrder()
+        {
+            return dal.GetNoCompleteOrder();
+        }
     }
 }
