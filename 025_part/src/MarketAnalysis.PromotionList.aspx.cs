@@ -9,7 +9,6 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using ValraLix;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.BLL.Report;
 using Lorrolio.CRMS.BLL.CustomSearch;
 
 

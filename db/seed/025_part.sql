@@ -70,3 +70,12 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_C
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_AnalysisPromotion_TatchPercent', 2052, N'接触率' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_AnalysisPromotion_TatchPercent' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_AnalysisPromotion_HandPercent', 2052, N'成交率' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_AnalysisPromotion_HandPercent' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_AnalysisPromotion', 2052, N'推广分析' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_AnalysisPromotion' AND Lan_ID = 2052)
+
+-- 产品推广 (PromotionList, 客制查询模块 40020) 的菜单、可查询列 (PromotionBL.GetCondition：4002001 推广名称) 与字串
+INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (2506, 5, N'SMENUFUNC_MENUTEXT_2506', N'MarketAnalysis/PromotionList.aspx', 25)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_2506', 2052, N'产品推广' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_2506' AND Lan_ID = 2052)
+INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (2507, 5, N'SMENUFUNC_MENUTEXT_2507', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=40020', 25)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_2507', 2052, N'产品推广客制查询' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_2507' AND Lan_ID = 2052)
+INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (4002001, 40020, N'MarketAnalysis_PromotionName', 0, 1, 1)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_PromotionName', 2052, N'推广名称' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_PromotionName' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_PromotionStatus', 2052, N'推广状态' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_PromotionStatus' AND Lan_ID = 2052)

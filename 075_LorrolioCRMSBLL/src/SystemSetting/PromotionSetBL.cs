@@ -10,6 +10,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         private readonly PromotionSetDA dal = new PromotionSetDA();
 
         /// <summary>
+        /// 推广到期是否自动结束 (1 是)
+        /// </summary>
+        public int GetPromotionSet()
+        {
+            return dal.GetSet("PROMOTION_SET");
+        }
+
+        /// <summary>
         /// 营销活动到期是否自动结束 (1 是)
         /// </summary>
         public int GetMarketingSet()

@@ -979,5 +979,30 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
             database.LoadData(CommandType.Text, strSql, ref dt, parms);
             return dt;
         }
-    }
+    
+        /// <summary>
+        /// 推广列表第 pageIndex 页：strWhere 为整个 WHERE 子句；PRO_STAT_NM 为状态说明，CUST_COUNT 为其交叉销售提示的客户数
+        /// </summary>
+        public DataTable Search(int pageIndex, int pageSize, string strWhere, string strSort, out int recordCount)
+        {
+            string query = "SELECT p.*, c.CDE_CODE_DESCR AS PRO_STAT_NM,"
+                + " (SELECT COUNT(DISTINCT x.AXS_C_CUST_KEY) FROM CUST_XSELL_PROMPT x WHERE x.AXS_PM_PROM_ID = p.PRO_PROM_ID) AS CUST_COUNT"
+                + " FROM (SELECT * FROM PROMOTION " + strWhere + ") p LEFT JOIN CODE_DESCR c ON c.CDE_INT_TYP_CD = N'PRO_STAT_CD' AND c.CDE_CODE = CAST(p.PRO_STAT_CD AS nvarchar(10))";
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(strSort.Trim()) ? "PRO_PROM_ID DESC" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            recordCount = (int)param[3].Value;
+            return t;
+        }
+}
 }
