@@ -688,5 +688,42 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
                 return obj.ToString();
             }
         }
-	}
+	
+        /// <summary>
+        /// 客户群 (CG_GRP_TYP 0) 列表第 pageIndex 页：Where 为整个 WHERE 子句 (创建人 A、最后修改人 B)，
+        /// CG_CUST_GRP_USED_COUNT 为用它的推广数
+        /// </summary>
+        public DataTable SearchCustomerGroup(int pageIndex, int pageSize, string Where, string strSort, out int recordCount)
+        {
+            string query = @"select customer_group.*,A.EMP_NAME AS CREATEBY,B.EMP_NAME AS LASTMAINBY,
+ (SELECT COUNT(*) FROM PROM_CUST_GRP_REL P WHERE P.PCGR_GRP_KEY = customer_group.CG_CUST_GRP_KEY) AS CG_CUST_GRP_USED_COUNT
+ from (SELECT * FROM CUSTOMER_GROUP WHERE ISNULL(CG_GRP_TYP, 0) = 0) customer_group LEFT join employee a on a.emp_emp_no=CG_CREATE_BY
+ LEFT JOIN EMPLOYEE b on b.emp_emp_no=CG_LAST_MAINT_BY " + Where;
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(strSort.Trim()) ? "CG_CREATE_DT DESC" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            recordCount = (int)param[3].Value;
+            return t;
+        }
+
+        /// <summary>
+        /// 删除客户群及其客户；返回客户群是否删除
+        /// </summary>
+        public bool DeleteCustomerGroup(int custgroupKey)
+        {
+            int ret = database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM CUSTOMER_GROUP WHERE CG_CUST_GRP_KEY = @KEY", SqlHelperExtensions.Param("@KEY", custgroupKey));
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM CUST_CUST_GRP_REL WHERE CGR_GRP_KEY = @KEY", SqlHelperExtensions.Param("@KEY", custgroupKey));
+            return ret > 0;
+        }
+}
 }
