@@ -12,6 +12,7 @@ using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.BLL.MarketAnalysis;
 using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.BLL.CustomerResource;
+using Lorrolio.CRMS.BLL;
 
 public partial class MarketAnalysis_PromotionXsell : PageBase
 {

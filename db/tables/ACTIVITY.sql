@@ -14,5 +14,10 @@ CREATE TABLE ACTIVITY (
     ACT_CREATE_BY nvarchar(18) NULL,
     ACT_CREATE_DT datetime NULL,
     ACT_UPDATE_BY nvarchar(18) NULL,
-    ACT_UPDATE_DT datetime NULL
+    ACT_UPDATE_DT datetime NULL,
+    ACT_TYPE int NULL,
+    ACT_CCM_KEY nvarchar(18) NULL,
+    ACT_CONTACT_DESC nvarchar(500) NULL,
+    ACT_REMARKS nvarchar(2000) NULL,
+    ACT_DESCRIPTION nvarchar(2000) NULL
 )

@@ -103,5 +103,34 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis
                 return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
             }
         }
-    }
+    
+        /// <summary>
+        /// 客户当前的交叉销售提示
+        /// </summary>
+        public DataTable GetXsellByCustKey(string custKey)
+        {
+            return dal.GetXsellByCustKey(custKey);
+        }
+
+        /// <summary>
+        /// 交叉销售提示 xsellID 是否还可处理：1 仍开放，0 已不在，2 已关闭
+        /// </summary>
+        public int StatusChanged(int xsellID)
+        {
+            object flag = dal.GetXsellFlag(xsellID);
+            if (flag == null)
+            {
+                return 0;
+            }
+            return Method.FixToInt(flag) == 0 ? 1 : 2;
+        }
+
+        /// <summary>
+        /// 交叉销售提示 xsellID 的处理结果 (状态、拒绝原因、备注)
+        /// </summary>
+        public bool UpdateXsell(int xsellID, int status, int? rejectReason, int version, string remarks, string empNo)
+        {
+            return dal.UpdateXsell(xsellID.ToString(), status.ToString(), rejectReason == null ? "" : rejectReason.ToString(), "", remarks);
+        }
+}
 }

@@ -80,6 +80,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             }
             DataRow dr = dt.Rows[0];
             Cust model = new Cust();
+            model.CUST_KEY = dr["CUST_KEY"].ToString();
+            model.CUS_NM_LINE = dr["CUS_NM_LINE"].ToString();
             model.CUS_EMP_ID = dr["CUS_EMP_ID"].ToString();
             model.EMP_NAME = dr["EMP_NAME"].ToString();
             model.CUS_PHONE_NO = dr["CUS_PHONE_NO"].ToString();

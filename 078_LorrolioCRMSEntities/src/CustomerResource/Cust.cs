@@ -8,6 +8,8 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
     [Serializable]
     public class Cust
     {
+        public string CUST_KEY { get; set; }
+        public string CUS_NM_LINE { get; set; }
         /// <summary>负责人编号</summary>
         public string CUS_EMP_ID { get; set; }
         /// <summary>负责人姓名 (EMPLOYEE.EMP_NAME)</summary>

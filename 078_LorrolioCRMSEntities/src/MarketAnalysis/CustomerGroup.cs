@@ -10,7 +10,7 @@ namespace Lorrolio.CRMS.Entities.MarketAnalysis
     {
         public int CG_CUST_GRP_KEY { get; set; }
         public string CG_GRP_DESC { get; set; }
-        public int CG_CUST_GRP_CNT { get; set; }
+        public int? CG_CUST_GRP_CNT { get; set; }
         public string CG_EXPRESSION { get; set; }
         public string CG_SQL { get; set; }
         public DateTime CG_CREATE_DT { get; set; }

@@ -1004,5 +1004,31 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
             recordCount = (int)param[3].Value;
             return t;
         }
+
+        /// <summary>
+        /// 客户当前的交叉销售提示 (同 GetAllXsellByCustKey)，带其状态与拒绝原因的代码
+        /// </summary>
+        public DataTable GetXsellByCustKey(string CustKey)
+        {
+            string strSql = @"select a.AXS_XSELL_ID,a.AXS_STATUS_CD,a.AXS_REJ_REASON_CD,b.PROD_PROD_CD,b.PROD_SHORT_DESC,c.PRO_PROM_ID,c.PRO_PROM_NM,c.PRO_PROMOTION_DESC
+                            from CUST_XSELL_PROMPT a
+                            inner join product b on a.AXS_P_PROD_CD=b.PROD_PROD_CD
+                            INNER JOIN PROMOTION c ON a.AXS_PM_PROM_ID=c.PRO_PROM_ID
+                            WHERE AXS_ST_FLG=0 AND AXS_EXPIRATION_DT<=@DATE AND @DATE<=DATEADD(s,-1, DATEADD(d,1,AXS_EFFECTIVE_DT))
+                            and AXS_C_CUST_KEY=@CustKey and AXS_E_EMP_ID is null";
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, strSql, ref dt, SqlHelperExtensions.Param("@CustKey", CustKey), SqlHelperExtensions.Param("@DATE", DateTime.Now));
+            return dt;
+        }
+
+        /// <summary>
+        /// 交叉销售提示的状态标志 AXS_ST_FLG，没有时为 null
+        /// </summary>
+        public object GetXsellFlag(int XSellID)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT AXS_ST_FLG FROM CUST_XSELL_PROMPT WHERE AXS_XSELL_ID = @ID", ref dt, SqlHelperExtensions.Param("@ID", XSellID));
+            return dt == null || dt.Rows.Count == 0 ? null : dt.Rows[0][0];
+        }
 }
 }
