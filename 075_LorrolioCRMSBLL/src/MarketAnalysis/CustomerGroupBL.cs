@@ -72,5 +72,37 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis
                 return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
             }
         }
-    }
+    
+        /// <summary>
+        /// 客户群名称是否已有
+        /// </summary>
+        public bool IsCustomerGroupNameExist(string name)
+        {
+            return dal.ExistsDesc(name, "0");
+        }
+
+        /// <summary>
+        /// 新增客户群 (其客户为 CG_SQL 选出的客户)；返回其编号，失败时为 0
+        /// </summary>
+        public int Add(Entities.MarketAnalysis.CustomerGroup model)
+        {
+            CustomerGroupData data = new CustomerGroupData();
+            data.CgGrpTyp = 0;
+            data.CgCustTyp = 0;
+            data.CgGrpDesc = model.CG_GRP_DESC;
+            data.CgExpression = model.CG_EXPRESSION;
+            data.CgSql = model.CG_SQL;
+            data.CgCreateDt = model.CG_CREATE_DT;
+            data.CgCreateBy = model.CG_CREATE_BY;
+            return dal.CreateCustGroup(data) ? data.CgCustGrpKey : 0;
+        }
+
+        /// <summary>
+        /// SQL 选出的客户数
+        /// </summary>
+        public int GetCountBySQL(string sql)
+        {
+            return dal.GetCountBySQL(sql);
+        }
+}
 }

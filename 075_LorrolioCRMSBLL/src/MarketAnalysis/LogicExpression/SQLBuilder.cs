@@ -71,6 +71,14 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression
         /// 生成SQL
         /// </summary>
         /// <returns></returns>
+        public string BuildSQL()
+        {
+            return BuildSQL("0");
+        }
+
+        /// <summary>
+        /// 生成SQL (CustType：0 全部客户，1 个人，2 非个人)
+        /// </summary>
         public string BuildSQL(string CustType)
         {
             string FinalSQL;       //最后输出的SQL
