@@ -37,26 +37,31 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
+                    // The rules are listed by class, ten a page; the other parts' rules (ACT_KEY, MKT_KEY ...) decide on which
+                    // page D stands and in which row, so both are looked up.
                     client.Get("SystemSetting/IDGenerator/IDConfigList.aspx");
+                    if (System.Array.IndexOf(Classes(client.Html), "D") < 0)
+                        client.Post(Click("pagerItem", "2"));
+                    int row = System.Array.IndexOf(Classes(client.Html), "D");
+                    string ctl = "grList$ctl" + (row + 2).ToString("00");
                     Assert.Matches("<td>常规编号</td><td>D</td><td>1</td><td>6</td>", Row(client.Html, "D"));
-                    // D is the 10th rule (0 1 2 5 6 7 8 9 A D, by class): row 9, its update link grList$ctl11$ctl00.
-                    client.Post(Click("grList", "Edit$9"));
-                    client.Post(new Dictionary<string, string> { { "grList$ctl11$txtPre", "RV" }, { "grList$ctl11$txtStart", "500" },
-                        { "grList$ctl11$txtLong", "4" }, { "__EVENTTARGET", "grList$ctl11$ctl00" }, { "__EVENTARGUMENT", "" } });
-                    Assert.Matches("<td>常规编号</td><td>RV</td><td>500</td><td>4</td><td><a[^>]*Edit\\$9", Row(client.Html, "D"));
+                    client.Post(Click("grList", "Edit$" + row));
+                    client.Post(new Dictionary<string, string> { { ctl + "$txtPre", "RV" }, { ctl + "$txtStart", "500" },
+                        { ctl + "$txtLong", "4" }, { "__EVENTTARGET", ctl + "$ctl00" }, { "__EVENTARGUMENT", "" } });
+                    Assert.Matches("<td>常规编号</td><td>RV</td><td>500</td><td>4</td><td><a[^>]*Edit\\$" + row, Row(client.Html, "D"));
                     Assert.Equal("RV", db.ExecuteScalar("SELECT AID_PER FROM AUTOID WHERE AID_CLASS = N'D'"));
 
                     // A start that is no number is not saved (Convert.ToInt32 fails).
-                    client.Post(Click("grList", "Edit$9"));
-                    client.Post(new Dictionary<string, string> { { "grList$ctl11$txtStart", "5x" }, { "__EVENTTARGET", "grList$ctl11$ctl00" }, { "__EVENTARGUMENT", "" } });
+                    client.Post(Click("grList", "Edit$" + row));
+                    client.Post(new Dictionary<string, string> { { ctl + "$txtStart", "5x" }, { "__EVENTTARGET", ctl + "$ctl00" }, { "__EVENTARGUMENT", "" } });
                     Assert.Equal(HttpStatusCode.InternalServerError, client.Status);
                     Assert.Equal(500, System.Convert.ToInt32(db.ExecuteScalar("SELECT SAI_SINCE FROM SYS_AUTOID WHERE SAI_CLASS = N'D'")));
 
-                    // Ten rules a page: the pager's second page holds the rest, G H I.
+                    // Ten rules a page: the pager's second page holds the rest, G H I among them.
                     client.Get("SystemSetting/IDGenerator/IDConfigList.aspx");
                     Assert.DoesNotContain("lblClass\">G<", client.Html);
                     client.Post(Click("pagerItem", "2"));
-                    Assert.Equal(new[] { "G", "H", "I" }, Classes(client.Html));
+                    Assert.Subset(new HashSet<string>(Classes(client.Html)), new HashSet<string> { "G", "H", "I" });
                 }
             }
             finally
