@@ -12,7 +12,7 @@ namespace Lorrolio.CRMS.Entities.MarketAnalysis
         public string PRO_PROM_NM { get; set; }
         public DateTime? PRO_START_DT { get; set; }
         public DateTime? PRO_END_DT { get; set; }
-        public int PRO_STAT_CD { get; set; }
+        public int? PRO_STAT_CD { get; set; }
         public string PRO_PROMOTION_DESC { get; set; }
         public bool PRO_TEST_FG { get; set; }
         public DateTime? PRO_EXEC_DT { get; set; }
