@@ -979,5 +979,56 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
             database.LoadData(CommandType.Text, strSql, ref dt, parms);
             return dt;
         }
-    }
+    
+        /// <summary>
+        /// 推广列表第 pageIndex 页：strWhere 为整个 WHERE 子句；PRO_STAT_NM 为状态说明，CUST_COUNT 为其交叉销售提示的客户数
+        /// </summary>
+        public DataTable Search(int pageIndex, int pageSize, string strWhere, string strSort, out int recordCount)
+        {
+            string query = "SELECT p.*, c.CDE_CODE_DESCR AS PRO_STAT_NM,"
+                + " (SELECT COUNT(DISTINCT x.AXS_C_CUST_KEY) FROM CUST_XSELL_PROMPT x WHERE x.AXS_PM_PROM_ID = p.PRO_PROM_ID) AS CUST_COUNT"
+                + " FROM (SELECT * FROM PROMOTION " + strWhere + ") p LEFT JOIN CODE_DESCR c ON c.CDE_INT_TYP_CD = N'PRO_STAT_CD' AND c.CDE_CODE = CAST(p.PRO_STAT_CD AS nvarchar(10))";
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(strSort.Trim()) ? "PRO_PROM_ID DESC" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            recordCount = (int)param[3].Value;
+            return t;
+        }
+
+        /// <summary>
+        /// 客户当前的交叉销售提示 (同 GetAllXsellByCustKey)，带其状态与拒绝原因的代码
+        /// </summary>
+        public DataTable GetXsellByCustKey(string CustKey)
+        {
+            string strSql = @"select a.AXS_XSELL_ID,a.AXS_STATUS_CD,a.AXS_REJ_REASON_CD,b.PROD_PROD_CD,b.PROD_SHORT_DESC,c.PRO_PROM_ID,c.PRO_PROM_NM,c.PRO_PROMOTION_DESC
+                            from CUST_XSELL_PROMPT a
+                            inner join product b on a.AXS_P_PROD_CD=b.PROD_PROD_CD
+                            INNER JOIN PROMOTION c ON a.AXS_PM_PROM_ID=c.PRO_PROM_ID
+                            WHERE AXS_ST_FLG=0 AND AXS_EXPIRATION_DT<=@DATE AND @DATE<=DATEADD(s,-1, DATEADD(d,1,AXS_EFFECTIVE_DT))
+                            and AXS_C_CUST_KEY=@CustKey and AXS_E_EMP_ID is null";
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, strSql, ref dt, SqlHelperExtensions.Param("@CustKey", CustKey), SqlHelperExtensions.Param("@DATE", DateTime.Now));
+            return dt;
+        }
+
+        /// <summary>
+        /// 交叉销售提示的状态标志 AXS_ST_FLG，没有时为 null
+        /// </summary>
+        public object GetXsellFlag(int XSellID)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT AXS_ST_FLG FROM CUST_XSELL_PROMPT WHERE AXS_XSELL_ID = @ID", ref dt, SqlHelperExtensions.Param("@ID", XSellID));
+            return dt == null || dt.Rows.Count == 0 ? null : dt.Rows[0][0];
+        }
+}
 }
