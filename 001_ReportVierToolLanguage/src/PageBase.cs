@@ -994,14 +994,6 @@ public class PageBase : System.Web.UI.Page
     /// <summary>
     /// 权限验证 (旧的功能码 Common.Function)：不可查询该功能时抛出异常
     /// </summary>
-    /// <summary>
-    /// 同上，功能以 ConstantEnum.UserControl 的数值给出
-    /// </summary>
-    public void AuthorizationReview(int function)
-    {
-        AuthorizationReview((UserControl)function);
-    }
-
     public void AuthorizationReview(Lorrolio.CRMS.Common.Function function)
     {
         if (!Display(function))

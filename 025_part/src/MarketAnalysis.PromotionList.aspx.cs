@@ -58,7 +58,7 @@ public partial class MarketAnalysis_PromotionList : PageBase
             }
             SearchSelectedValue = null;
 
-            this.AuthorizationReview((int)Lorrolio.CRMS.Entities.ConstantEnum.UserControl.MarketAnalysis_TestList);
+            this.AuthorizationReview(Lorrolio.CRMS.Entities.ConstantEnum.UserControl.MarketAnalysis_TestList);
 
             btnCreate.Visible = Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.MarketAnalysis_TestList, Lorrolio.CRMS.Entities.ConstantEnum.Operate.New);
             btnDelete.Visible = Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.MarketAnalysis_TestList, Lorrolio.CRMS.Entities.ConstantEnum.Operate.Delete);
