@@ -33,6 +33,8 @@ namespace Lorrolio.CRMS.DAL.Studio
             model.MEMO_RemindTime = dr["MEMO_REMINDTIME"] == DBNull.Value ? (int?)null : Convert.ToInt32(dr["MEMO_REMINDTIME"]);
             model.MEMO_RemindType = dr["MEMO_REMINDTYPE"] == DBNull.Value ? (short?)null : Convert.ToInt16(dr["MEMO_REMINDTYPE"]);
             model.MEMO_CREATE_BY = dr["MEMO_CREATE_BY"].ToString();
+            model.MEMO_LST_MAINT_BY = dr["MEMO_LST_MAINT_BY"].ToString();
+            model.MEMO_LST_MAINT_DT = dr["MEMO_LST_MAINT_DT"] == DBNull.Value ? DateTime.Now : Convert.ToDateTime(dr["MEMO_LST_MAINT_DT"]);
             return model;
         }
 
