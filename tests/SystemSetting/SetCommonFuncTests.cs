@@ -45,24 +45,24 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             {
                 client.Get(Page);
                 string unset = Grid(client.Html, "gvUnsettingMenu");
+                // The first page's first two functions (the parts' menu rows decide which they are).
                 List<string> offered = Texts(unset);
-                Assert.Contains("联系人查询", offered);
-                Assert.Contains("录音记录", offered);
+                string a = offered[0], b = offered[1];
 
-                client.Post(new Dictionary<string, string> { { Box(unset, "联系人查询"), "on" }, { Box(unset, "录音记录"), "on" }, { "btnSetShutCutMenu", "x" } });
+                client.Post(new Dictionary<string, string> { { Box(unset, a), "on" }, { Box(unset, b), "on" }, { "btnSetShutCutMenu", "x" } });
                 List<string> set = Texts(Grid(client.Html, "gvShutCutMenu"));
-                Assert.Equal(new[] { "联系人查询", "录音记录" }, set);
-                Assert.DoesNotContain("联系人查询", Texts(Grid(client.Html, "gvUnsettingMenu")));
+                Assert.Equal(new[] { a, b }, set);
+                Assert.DoesNotContain(a, Texts(Grid(client.Html, "gvUnsettingMenu")));
                 Assert.Contains("RefreshLeftWind(1)", client.Html);
 
                 client.Post(new Dictionary<string, string> { { "ibtnDown.x", "1" }, { "ibtnDown.y", "1" } });
-                Assert.Equal(new[] { "录音记录", "联系人查询" }, Texts(Grid(client.Html, "gvShutCutMenu")));
+                Assert.Equal(new[] { b, a }, Texts(Grid(client.Html, "gvShutCutMenu")));
                 Assert.Contains("id=\"ibtnUp\"", client.Html);
 
                 string shortcuts = Grid(client.Html, "gvShutCutMenu");
-                client.Post(new Dictionary<string, string> { { Box(shortcuts, "联系人查询"), "on" }, { Box(shortcuts, "录音记录"), "on" }, { "btnUnsetShutCutMenu", "x" } });
-                Assert.DoesNotContain("录音记录", Texts(Grid(client.Html, "gvShutCutMenu")));
-                Assert.Contains("录音记录", Texts(Grid(client.Html, "gvUnsettingMenu")));
+                client.Post(new Dictionary<string, string> { { Box(shortcuts, a), "on" }, { Box(shortcuts, b), "on" }, { "btnUnsetShutCutMenu", "x" } });
+                Assert.DoesNotContain(b, Texts(Grid(client.Html, "gvShutCutMenu")));
+                Assert.Contains(b, Texts(Grid(client.Html, "gvUnsettingMenu")));
             }
         }
     }
