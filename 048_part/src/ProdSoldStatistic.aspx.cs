@@ -19,7 +19,7 @@ using Lorrolio.CRMS.Entities;
 
 public partial class Reports_ProdSoldStatistic : PageBase
 {
-    OrderBL orderBl = new OrderBL();
+    orderBL orderBl = new orderBL();
 
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -17,7 +17,7 @@ using Lorrolio.CRMS.Common.Controls;
 
 public partial class Reports_SalesSatusProfile : PageBase
 {
-    OrderBL orderBl = new OrderBL();
+    orderBL orderBl = new orderBL();
     protected void Page_Load(object sender, EventArgs e)
     {
         Response.Expires = -1;

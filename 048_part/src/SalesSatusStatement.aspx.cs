@@ -8,17 +8,15 @@ using System.Text;
 using System.Collections.Generic;
 
 using Lorrolio.CRMS.BLL.SalesBehavior;
-using Lorrolio.CRMS.BLL.SystemManagement;
 using Lorrolio.CRMS.BLL.CRMSetting;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.ConstantAll;
 using Lorrolio.CRMS.Entities;
 using ConstantEnum = Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.BLL;
 
 public partial class Reports_SalesSatusStatement : PageBase
 {
-    OrderBL orderBl = new OrderBL();
+    orderBL orderBl = new orderBL();
 
     #region Event
 

@@ -59,5 +59,29 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.GetProdSoldList(strWhere, strSort);
         }
+
+        /// <summary>
+        /// 已售产品统计 (Reports/ProdSoldStatistic)
+        /// </summary>
+        public DataTable GetProdSoldStatistic(string strWhere, string strSort)
+        {
+            return dal.GetProdSoldStatistic(strWhere, strSort);
+        }
+
+        /// <summary>
+        /// 销售状况概况 (Reports/SalesSatusProfile)
+        /// </summary>
+        public DataTable GetSalesSatusProfileList(string strWhere, string strSort)
+        {
+            return dal.GetSalesSatusProfileList(strWhere, strSort);
+        }
+
+        /// <summary>
+        /// 销售状况明细 (Reports/SalesSatusStatement)
+        /// </summary>
+        public DataTable GetSalesSatusStatementList(string strWhere, string strSort)
+        {
+            return dal.GetSalesSatusStatementList(strWhere, strSort);
+        }
     }
 }

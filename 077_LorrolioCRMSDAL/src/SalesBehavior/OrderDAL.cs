@@ -87,5 +87,52 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.LoadData(CommandType.Text, sql, ref dt);
             return dt;
         }
+
+        /// <summary>
+        /// 已售产品统计：生效订单 (S，明细 SD，产品 P，销售机会 SR) 按产品汇总的销售量 SALES_QTY 与金额 SALES_TOTAL；
+        /// strWhere 以 " AND ..." 接在条件后，strSort 为空时按金额从大到小
+        /// </summary>
+        public DataTable GetProdSoldStatistic(string strWhere, string strSort)
+        {
+            string sql = @"SELECT SD.SOD_PROD_NO, SD.SOD_PROD_NAME, SUM(ISNULL(SD.SOD_ORDER_QTY, 0)) AS SALES_QTY,
+ SUM(ISNULL(SD.SOD_REAL_PRICE, 0) * ISNULL(SD.SOD_ORDER_QTY, 0)) AS SALES_TOTAL
+ FROM SALES_ORDER_DETAIL SD INNER JOIN SALES_ORDER S ON S.SO_ORDER_NO = SD.SOD_ORDER_NO LEFT JOIN PRODUCT P ON P.PROD_PROD_NO = SD.SOD_PROD_NO
+ LEFT JOIN SALES_REFERRL SR ON SR.SRF_KEY = S.SO_REF_NO
+ WHERE S.SO_EFFECTDT IS NOT NULL " + strWhere + " GROUP BY SD.SOD_PROD_NO, SD.SOD_PROD_NAME ORDER BY " + (string.IsNullOrEmpty(strSort) ? "SALES_TOTAL DESC" : strSort);
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 销售状况概况：生效订单 (S，客户 C，销售负责人 E，明细 SD，销售机会 SR) 每单一行：客户、销售负责人、生效日期、订单号、
+        /// 订单金额 SO_TOTAL、应收金额 SO_RECEIVABLE；strWhere 以 " AND ..." 接在条件后，strSort 为空时按生效日期
+        /// </summary>
+        public DataTable GetSalesSatusProfileList(string strWhere, string strSort)
+        {
+            string sql = @"SELECT DISTINCT C.CUS_NM_LINE, E.EMP_NAME, S.SO_EFFECTDT, S.SO_ORDER_NO, S.SO_TOTAL, S.SO_RECEIVABLE
+ FROM SALES_ORDER S LEFT JOIN CUST C ON C.CUST_KEY = S.SO_CUST_KEY LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = S.SO_SALES_NO
+ LEFT JOIN SALES_ORDER_DETAIL SD ON SD.SOD_ORDER_NO = S.SO_ORDER_NO LEFT JOIN SALES_REFERRL SR ON SR.SRF_KEY = S.SO_REF_NO
+ WHERE S.SO_EFFECTDT IS NOT NULL " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(strSort) ? "S.SO_EFFECTDT, S.SO_ORDER_NO" : strSort);
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 销售状况明细：生效订单的每个产品：客户、销售负责人、生效日期、订单号、产品名称、数量、单位、售价、小计 SUBTOTAL；
+        /// strWhere 以 " AND ..." 接在条件后，strSort 为空时按生效日期
+        /// </summary>
+        public DataTable GetSalesSatusStatementList(string strWhere, string strSort)
+        {
+            string sql = @"SELECT C.CUS_NM_LINE, E.EMP_NAME, S.SO_EFFECTDT, S.SO_ORDER_NO, SD.SOD_PROD_NAME, SD.SOD_ORDER_QTY, SD.SOD_PROD_UNIT, SD.SOD_REAL_PRICE,
+ ISNULL(SD.SOD_REAL_PRICE, 0) * ISNULL(SD.SOD_ORDER_QTY, 0) AS SUBTOTAL
+ FROM SALES_ORDER_DETAIL SD INNER JOIN SALES_ORDER S ON S.SO_ORDER_NO = SD.SOD_ORDER_NO LEFT JOIN CUST C ON C.CUST_KEY = S.SO_CUST_KEY
+ LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = S.SO_SALES_NO LEFT JOIN SALES_REFERRL SR ON SR.SRF_KEY = S.SO_REF_NO
+ WHERE S.SO_EFFECTDT IS NOT NULL " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(strSort) ? "S.SO_EFFECTDT, S.SO_ORDER_NO" : strSort);
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
+        }
     }
 }

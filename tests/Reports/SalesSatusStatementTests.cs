@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using Lorrolio.CRMS.Tests.CustomerResource;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.Reports
+{
+    /// <summary>048: the sales status statement (Reports/SalesSatusStatement.aspx) over the orders of DealDoneListTests.Orders.</summary>
+    [Collection("site")]
+    public class SalesSatusStatementTests
+    {
+        private readonly SiteFixture site;
+
+        public SalesSatusStatementTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        [Fact]
+        public void SalesSatusStatement_ListsTheProductsOfEachOrderInForce()
+        {
+            string name = "SS" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                DealDoneListTests.Orders("SSO-", CreateCustomerTests.NewCustomer(client, name, "0755-55"));
+                client.Get("Reports/SalesSatusStatement.aspx");
+                string html = client.Post(new Dictionary<string, string> { { "txtStartDT", today }, { "txtEndDT", today }, { "txtEscOwner", "admin" }, { "txtCustName", name }, { "txtProdName", "" }, { "txtRemarks", "" }, { "btnSearch", "x" } });
+                Assert.Matches("<td>" + name + "</td><td>admin</td><td>[^<]*</td><td>SSO-2</td><td>SSO-prod2</td><td>2[.0]*</td><td></td><td>100[.0]*</td><td>200[.0]*</td>", html);
+                Assert.Contains("<td>SSO-prod1</td>", html);
+                Assert.DoesNotContain("SSO-prod3", html);
+            }
+        }
+    }
+}
