@@ -12,7 +12,7 @@ public partial class Reports_PaidDetails : PageBase
 {
     #region 变量定义
 
-    private OrderBL orderBl = new OrderBL();
+    private orderBL orderBl = new orderBL();
 
     #endregion
 

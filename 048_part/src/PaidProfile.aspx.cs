@@ -10,7 +10,7 @@ using Lorrolio.CRMS.BLL.SalesBehavior;
 
 public partial class Reports_PaidProfile : PageBase
 {
-    private OrderBL orderBl = new OrderBL();
+    private orderBL orderBl = new orderBL();
 
     protected void Page_Load(object sender, EventArgs e)
     {

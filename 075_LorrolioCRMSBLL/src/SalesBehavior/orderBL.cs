@@ -83,5 +83,34 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.GetSalesSatusStatementList(strWhere, strSort);
         }
+
+        /// <summary>
+        /// 回款概况 (Reports/PaidProfile)
+        /// </summary>
+        public DataTable GetPaidProfile(string strWhere, string strOrder)
+        {
+            return dal.GetPaidProfile(strWhere, strOrder);
+        }
+
+        /// <summary>
+        /// 回款明细 (Reports/PaidDetails)；totalAmount 为所列回款之和，receivableAmount 为所列合同的未收金额之和
+        /// </summary>
+        public DataTable GetPaidDetails(string strWhere, string strOrder, out decimal totalAmount, out decimal receivableAmount)
+        {
+            DataTable dt = dal.GetPaidDetails(strWhere, strOrder);
+            totalAmount = 0;
+            receivableAmount = 0;
+            System.Collections.Generic.List<string> contracts = new System.Collections.Generic.List<string>();
+            foreach (DataRow row in dt.Rows)
+            {
+                totalAmount += row["SCR_REMIT_AMT"] == System.DBNull.Value ? 0 : System.Convert.ToDecimal(row["SCR_REMIT_AMT"]);
+                if (!contracts.Contains(row["SC_NO"].ToString()))
+                {
+                    contracts.Add(row["SC_NO"].ToString());
+                    receivableAmount += System.Convert.ToDecimal(row["UNRECEIVED_AMT"]);
+                }
+            }
+            return dt;
+        }
     }
 }

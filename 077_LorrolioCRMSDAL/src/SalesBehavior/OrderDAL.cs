@@ -134,5 +134,43 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.LoadData(CommandType.Text, sql, ref dt);
             return dt;
         }
+
+        /// <summary>
+        /// 回款概况：有合同 (sc) 的订单 (so，客户 cu，销售负责人 emp，销售机会 sr) 每单一行：订单金额 SC_TOTAL_AMT、应收 SO_RECEIVABLE、
+        /// 已收 RECEIVED_AMT (SALES_CONT_REMIT 之和)、未收 UNRECEIVED_AMT (不小于 0)；strWhere 以 "AND ..." 接在条件后
+        /// </summary>
+        public DataTable GetPaidProfile(string strWhere, string strOrder)
+        {
+            string sql = @"SELECT cu.CUS_NM_LINE, so.SO_ORDER_NO, so.SO_EFFECTDT, emp.EMP_NAME, sc.SC_TOTAL_AMT, so.SO_RECEIVABLE,
+ ISNULL((SELECT SUM(r.SCR_REMIT_AMT) FROM SALES_CONT_REMIT r WHERE r.SCR_SC_NO = sc.SC_NO), 0) AS RECEIVED_AMT,
+ CASE WHEN ISNULL(sc.SC_TOTAL_AMT, 0) - ISNULL((SELECT SUM(r.SCR_REMIT_AMT) FROM SALES_CONT_REMIT r WHERE r.SCR_SC_NO = sc.SC_NO), 0) < 0 THEN 0
+ ELSE ISNULL(sc.SC_TOTAL_AMT, 0) - ISNULL((SELECT SUM(r.SCR_REMIT_AMT) FROM SALES_CONT_REMIT r WHERE r.SCR_SC_NO = sc.SC_NO), 0) END AS UNRECEIVED_AMT
+ FROM SALES_CONTRACT sc INNER JOIN SALES_ORDER so ON so.SO_ORDER_NO = sc.SC_ORDER_NO LEFT JOIN CUST cu ON cu.CUST_KEY = so.SO_CUST_KEY
+ LEFT JOIN EMPLOYEE emp ON emp.EMP_EMP_NO = so.SO_SALES_NO LEFT JOIN SALES_REFERRL sr ON sr.SRF_KEY = so.SO_REF_NO
+ WHERE 1 = 1 " + strWhere + " ORDER BY " + strOrder;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 回款明细：每笔回款 (scr，合同 sc，订单 so，客户 cu，销售负责人 emp，登记人 emp1，销售机会 sr)：订单、回款日期、付款方式、登记人、回款金额，
+        /// 及其合同金额 SC_TOTAL_AMT 与合同的未收金额 UNRECEIVED_AMT；strWhere 以 "AND ..." 接在条件后
+        /// </summary>
+        public DataTable GetPaidDetails(string strWhere, string strOrder)
+        {
+            string sql = @"SELECT cu.CUS_NM_LINE, so.SO_ORDER_NO, so.SO_EFFECTDT, emp.EMP_NAME, scr.SCR_REMIT_DT, PM.CDE_CODE_DESCR AS SCR_PAY_METHOD_NM,
+ emp1.EMP_NAME AS SCR_CREATE_NAME, scr.SCR_REMIT_AMT, sc.SC_NO, sc.SC_TOTAL_AMT,
+ CASE WHEN ISNULL(sc.SC_TOTAL_AMT, 0) - ISNULL((SELECT SUM(r.SCR_REMIT_AMT) FROM SALES_CONT_REMIT r WHERE r.SCR_SC_NO = sc.SC_NO), 0) < 0 THEN 0
+ ELSE ISNULL(sc.SC_TOTAL_AMT, 0) - ISNULL((SELECT SUM(r.SCR_REMIT_AMT) FROM SALES_CONT_REMIT r WHERE r.SCR_SC_NO = sc.SC_NO), 0) END AS UNRECEIVED_AMT
+ FROM SALES_CONT_REMIT scr INNER JOIN SALES_CONTRACT sc ON sc.SC_NO = scr.SCR_SC_NO INNER JOIN SALES_ORDER so ON so.SO_ORDER_NO = sc.SC_ORDER_NO
+ LEFT JOIN CUST cu ON cu.CUST_KEY = so.SO_CUST_KEY LEFT JOIN EMPLOYEE emp ON emp.EMP_EMP_NO = so.SO_SALES_NO LEFT JOIN EMPLOYEE emp1 ON emp1.EMP_EMP_NO = scr.SCR_CREATE_BY
+ LEFT JOIN SALES_REFERRL sr ON sr.SRF_KEY = so.SO_REF_NO
+ LEFT JOIN CODE_DESCR PM ON PM.CDE_INT_TYP_CD = N'PayMethod_CD' AND PM.CDE_CODE = CAST(scr.SCR_PAY_METHOD AS nvarchar(10))
+ WHERE 1 = 1 " + strWhere + " ORDER BY " + strOrder;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
+        }
     }
 }

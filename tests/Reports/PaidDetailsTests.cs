@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.Reports
+{
+    /// <summary>048: the payment details (Reports/PaidDetails.aspx) over the contracts of PaidProfileTests.Contracts.</summary>
+    [Collection("site")]
+    public class PaidDetailsTests
+    {
+        private readonly SiteFixture site;
+
+        public PaidDetailsTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Search(WebFormsClient client, string name, string payMethod, string status)
+        {
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            client.Get("Reports/PaidDetails.aspx");
+            return client.Post(new Dictionary<string, string> { { "txtPaidDateStart", today }, { "txtPaidDateEnd", today }, { "txtOrderDateStart", "" }, { "txtOrderDateEnd", "" },
+                { "txtCustName", name }, { "txtOrderNo", "" }, { "txtEmpName", "" }, { "txtPaidCreator", "" }, { "ddlPayMethod", payMethod }, { "ddlPaidStatus", status }, { "btnSearch", "x" } });
+        }
+
+        [Fact]
+        public void PaidDetails_ListsEachPaymentByMethodAndPaidState()
+        {
+            string name = "PD" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                PaidProfileTests.Contracts(client, "PDO-", name);
+                string all = Search(client, name, "", "");
+                Assert.Matches("<td>PDO-1</td><td>[^<]*</td><td>admin</td><td>[^<]*</td><td>现金</td><td>admin</td><td>100[.0]*</td>", all);
+                Assert.Matches("<td>PDO-2</td><td>[^<]*</td><td>admin</td><td>[^<]*</td><td>转账</td><td>admin</td><td>50[.0]*</td>", all);
+
+                string transfer = Search(client, name, "2", "");
+                Assert.DoesNotContain("PDO-1", transfer);
+                Assert.Contains("<td>PDO-2</td>", transfer);
+                Assert.DoesNotContain("PDO-2", Search(client, name, "", "1"));   // only paid in full
+            }
+        }
+    }
+}
