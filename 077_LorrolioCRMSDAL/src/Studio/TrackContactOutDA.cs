@@ -26,5 +26,21 @@ namespace Lorrolio.CRMS.DAL.Studio
             database.LoadData(CommandType.Text, sql, ref dt, pms);
             return dt;
         }
+
+        /// <summary>
+        /// 外出统计：拜访单 (slo，客户 cst，拜访人 emp) 的拜访时间、拜访人、客户、联系人、电话、状态名称 SLO_STATUS_NM、主题；
+        /// strWhere 以 "AND ..." 接在条件后
+        /// </summary>
+        public DataTable GetOutStatistics(string strWhere, string strOrder)
+        {
+            string sql = @"SELECT slo.SLO_KEY, slo.SLO_LEAD_DT, emp.EMP_NAME, cst.CUS_NM_LINE, slo.SLO_CCM_NAME, slo.SLO_CCM_PHONE,
+ st.CDE_CODE_DESCR AS SLO_STATUS_NM, slo.SLO_SUBJECT
+ FROM TRACK_CONTACT_OUT slo LEFT JOIN CUST cst ON cst.CUST_KEY = slo.SLO_CUST_KEY LEFT JOIN EMPLOYEE emp ON emp.EMP_EMP_NO = slo.SLO_EMP_NO
+ LEFT JOIN CODE_DESCR st ON st.CDE_INT_TYP_CD = N'SLO_STATUS' AND st.CDE_CODE = CAST(slo.SLO_STATUS AS nvarchar(10))
+ WHERE 1 = 1 " + strWhere + " ORDER BY " + strOrder;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
+        }
     }
 }

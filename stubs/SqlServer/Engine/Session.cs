@@ -206,6 +206,10 @@ namespace SqlServerStandIn.Engine
                 case ExecuteStatement ex: Execute(ex, f); break;
                 case CreateProcedureStatement cp: SaveProc(cp.ProcedureReference.Name, text.Substring(cp.StartOffset, cp.FragmentLength)); break;
                 case CreateTableStatement ct: CreateTable(ct, f); break;
+                case CreateViewStatement cv:
+                    var vt = NewTranslator(f);
+                    Pg("CREATE VIEW " + Translator.Id(Translator.TableName(cv.SchemaObjectName)) + " AS " + vt.Query(cv.SelectStatement.QueryExpression), vt.Args);
+                    break;
                 case FunctionStatementBody fn: CreateFunction(fn); break;
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) _noCount = ps.IsOn;
