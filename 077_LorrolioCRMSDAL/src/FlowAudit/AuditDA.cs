@@ -64,6 +64,79 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
         }
 
         /// <summary>
+        /// 单据最近的审批单 (relType 为审批对象类型)，没有时返回null
+        /// </summary>
+        public Lorrolio.CRMS.Entities.FlowAudit.AUDIT GetAuditByRelKey(string relKey, int relType)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 AU_KEY FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP ORDER BY AU_KEY DESC",
+                out dt, Param("@NO", relKey), Param("@TYP", relType));
+            if (dt == null || dt.Rows.Count == 0) return null;
+            Lorrolio.CRMS.Entities.FlowAudit.AUDIT model = GetAuditByKey(Convert.ToInt32(dt.Rows[0][0]));
+            model.AU_KEY = Convert.ToInt32(dt.Rows[0][0]);
+            return model;
+        }
+
+        /// <summary>
+        /// 员工可用的某类型有效流程 (FLOW_KEY、FLOW_NAME)：设给他本人 (FLOW_USER) 或他的部门的 (FLOW_DEPT)
+        /// </summary>
+        public DataTable GetMyFlowOfInUserByType(string empNo, int flowType)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT F.FLOW_KEY, F.FLOW_NAME FROM FLOW F WHERE F.FLOW_IS_VALID = 1 AND F.FLOW_TYP_CD = @TYP
+ AND (EXISTS (SELECT 1 FROM FLOW_USER U WHERE U.FU_FLOW_KEY = F.FLOW_KEY AND U.FU_TYP_CD = @TYP AND U.FU_EMP_NO = @EMP)
+  OR EXISTS (SELECT 1 FROM FLOW_DEPT D WHERE D.FD_FLOW_KEY = F.FLOW_KEY AND D.FD_TYP_CD = @TYP
+  AND D.FD_DEPT_ID = (SELECT EMP_DEPT_NO FROM EMPLOYEE WHERE EMP_EMP_NO = @EMP)))
+ ORDER BY F.FLOW_KEY", out dt, Param("@TYP", flowType), Param("@EMP", empNo));
+            return dt;
+        }
+
+        /// <summary>
+        /// 把单据提交到流程：新审批单在流程的第一个节点、审核中 (AU_STAT_CD 1)，该节点的审批人各有一笔待审；流程没有节点时不提交，返回false
+        /// </summary>
+        public bool SubmitFlowToAudit(int flowKey, string empNo, int relType, string relKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 FP_KEY FROM FLOW_PHASE WHERE FP_FLOW_KEY = @FLOW ORDER BY FP_SEQ", out dt, Param("@FLOW", flowKey));
+            if (dt == null || dt.Rows.Count == 0) return false;
+            int phaseKey = Convert.ToInt32(dt.Rows[0][0]);
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO AUDIT (AU_REL_KEY, AU_REL_TYP_CD, AU_FLOW_KEY, AU_FP_KEY, AU_STAT_CD, AU_CREATE_BY, AU_CREATE_DT)
+ VALUES (@NO, @TYP, @FLOW, @FP, 1, @EMP, GETDATE());
+ INSERT INTO AUDIT_DETAIL (AD_AU_KEY, AD_FP_KEY, AD_EMP_NO, AD_STAT_CD)
+ SELECT (SELECT MAX(AU_KEY) FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP), @FP, MS_SELECT_KEY, 0 FROM MULTI_SELECT
+ WHERE MS_RALATION_CLASS = N'FLOWAUDIT' AND MS_RALATION_KEY = CAST(@FP AS nvarchar(50))",
+                Param("@NO", relKey), Param("@TYP", relType), Param("@FLOW", flowKey), Param("@FP", phaseKey), Param("@EMP", empNo));
+            return true;
+        }
+
+        /// <summary>
+        /// 删除单据的审批单及其审批
+        /// </summary>
+        public void DeleteAudit(string relKey, int relType)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY IN (SELECT AU_KEY FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP);
+ DELETE FROM AUDIT WHERE AU_REL_KEY = @NO AND AU_REL_TYP_CD = @TYP", Param("@NO", relKey), Param("@TYP", relType));
+        }
+
+        /// <summary>
+        /// 费用审核中 (SCS_AUDIT_STATUS 2) 时按其审批单的状态 (AU_STAT_CD：2 通过，3 未通过) 改其审批状态 (FlowStatus：1 通过，3 未通过)
+        /// </summary>
+        public void SetFeeAuditStatus(string costKey, int auditStatus)
+        {
+            int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_COSTS SET SCS_AUDIT_STATUS = @STATUS WHERE SCS_KEY = @KEY",
+                Param("@STATUS", status), Param("@KEY", costKey));
+        }
+
+        /// <summary>
+        /// 撤销审批：审批单上尚待审核的审批撤去
+        /// </summary>
+        public void CancelAudit(int auKey)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY = @AU AND AD_STAT_CD = 0", Param("@AU", auKey));
+        }
+
+        /// <summary>
         /// 该员工在此审批单上是否有审核通过 (AD_STAT_CD 2) 的审批
         /// </summary>
         public bool GetEmpAuditStatusIsPass(int auKey, string empNo)
@@ -123,5 +196,5 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
                 out dt, Param("@TYPE", (int)ConstantEnum.AttachMementType.Other), Param("@KEY", adKey.ToString()));
             return dt;
         }
-    }
+}
 }

@@ -133,6 +133,8 @@ namespace Lorrolio.CRMS.Common
         CUST_NEW = XJKH,
         UNITE_CUSTOMER = KHHB,
         CUSTOMER = FPKHZY,
+        // The name 059's customer search page (which hosts 051's CustSearch) gives the function.
+        CustomerQuery = KHZL,
         // The name 059's new-customer page (which hosts 051's CreateCustomer) gives the function.
         Owner = XJKH,
         // The names 059's pages that host 051's assignment controls give the assignment functions.
@@ -220,5 +222,11 @@ namespace Lorrolio.CRMS.Common
         ORDER_AUDI = DD,
         // The name 034's auto-number settings use (a system parameter).
         SystemSetting自动编号配置 = XTCS,
+        // The names 034's other settings pages use: the system parameters, base, reminder and note
+        // settings, the employees and their rights, the company info.
+        CRMS_SYSTEM_SET = XTCS,
+        RfmEmployee = HYGL,
+        EmployeeUpdatePermission = QXGL,
+        SystemSetting服务器设置 = GSZIWH,
 	}
 }
