@@ -24,7 +24,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>A saved custom query of the module whose first column contains the text; its id.</summary>
-        private static string Query(WebFormsClient client, int module, string text)
+        internal static string Query(WebFormsClient client, int module, string text)
         {
             client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=" + module);
             client.Post(new Dictionary<string, string> { { "txtSearchName", text }, { "AdvancedSearchControl1$txtValue0", text }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
@@ -63,7 +63,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>A new cost of the customer with the given lines through CostInfo; its number.</summary>
-        private static string NewCost(WebFormsClient client, string query, string name, params string[] amounts)
+        internal static string NewCost(WebFormsClient client, string query, string name, params string[] amounts)
         {
             client.Get("SalesBehavior/CostInfo.aspx?op=new&FeeNo=");
             string form = client.Html;

@@ -956,5 +956,24 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         }
 
         #endregion
-}
+
+        /// <summary>
+        /// 费用统计：每条费用明细 (sci，其类型 SCI_COSTS_TYPE 即 SCI_COSTS_TYPE_CD；费用单 sco，客户 cst，业务员 emp，销售机会 sr)：客户、费用单号、发生日期、
+        /// 合同号、业务员、类型名称、金额、费用状态名称、机会主题、说明；strWhere 以 "AND ..." 接在条件后
+        /// </summary>
+        public DataTable GetExpenseStatistics(string strWhere, string strOrder)
+        {
+            string sql = @"SELECT cst.CUS_NM_LINE, sco.SCS_KEY, sci.SCI_COSTS_DT, sci.SCI_SC_NO, emp.EMP_NAME, T.CDE_CODE_DESCR AS SCI_COSTS_TYPE_NM,
+ sci.SCI_COSTS_AMT, S.CDE_CODE_DESCR AS SCS_STATUS_NM, sr.SRF_SUBJECT, sci.SCI_REMARK
+ FROM (SELECT I.*, I.SCI_COSTS_TYPE_CD AS SCI_COSTS_TYPE FROM SALES_COSTS_ITEM I) sci INNER JOIN SALES_COSTS sco ON sco.SCS_KEY = sci.SCI_KEY
+ LEFT JOIN CUST cst ON cst.CUST_KEY = sci.SCS_CUST_KEY LEFT JOIN EMPLOYEE emp ON emp.EMP_EMP_NO = sco.SCS_EMP_NO
+ LEFT JOIN SALES_REFERRL sr ON sr.SRF_KEY = sci.SCS_REFF_KEY
+ LEFT JOIN CODE_DESCR T ON T.CDE_INT_TYP_CD = N'FeeTpye_CD' AND T.CDE_CODE = CAST(sci.SCI_COSTS_TYPE_CD AS nvarchar(10))
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'FeeStatus_CD' AND S.CDE_CODE = CAST(sco.SCS_STATUS AS nvarchar(10))
+ WHERE 1 = 1 " + strWhere + " ORDER BY " + strOrder;
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
+        }
+    }
 }
