@@ -120,5 +120,13 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
             }
             return dt;
         }
+
+            /// <summary>
+        /// 没有完成的订单
+        /// </summary>
+        public System.Data.DataTable GetNoCompleteOrder()
+        {
+            return dal.GetNoCompleteOrder();
+        }
     }
 }
