@@ -33,6 +33,7 @@ namespace Lorrolio.CRMS.DAL.Studio
             model.MEMO_RemindTime = dr["MEMO_REMINDTIME"] == DBNull.Value ? (int?)null : Convert.ToInt32(dr["MEMO_REMINDTIME"]);
             model.MEMO_RemindType = dr["MEMO_REMINDTYPE"] == DBNull.Value ? (short?)null : Convert.ToInt16(dr["MEMO_REMINDTYPE"]);
             model.MEMO_CREATE_BY = dr["MEMO_CREATE_BY"].ToString();
+            model.MEMO_LST_MAINT_BY = dr["MEMO_LST_MAINT_BY"].ToString();
             return model;
         }
 
@@ -49,7 +50,7 @@ namespace Lorrolio.CRMS.DAL.Studio
         }
 
         /// <summary>
-        /// 修改标题、时间、内容与提醒 (创建人与创建时间不变)
+        /// 修改标题、时间、内容与提醒 (创建人与创建时间不变；未给修改时间时记当前时间)
         /// </summary>
         public bool Update(Memo model)
         {
@@ -59,7 +60,8 @@ namespace Lorrolio.CRMS.DAL.Studio
  WHERE MEMO_KEY = @MEMO_KEY",
                 Param("@MEMO_KEY", model.MEMO_KEY), Param("@MEMO_TITLE", model.MEMO_TITLE), Param("@MEMO_DT", model.MEMO_DT), Param("@MEMO_CONTENT", model.MEMO_CONTENT),
                 Param("@MEMO_REMIND_FG", model.MEMO_RemindFg), Param("@MEMO_REMINDTIME", model.MEMO_RemindTime), Param("@MEMO_REMINDTYPE", model.MEMO_RemindType),
-                Param("@MEMO_LST_MAINT_BY", model.MEMO_LST_MAINT_BY), Param("@MEMO_LST_MAINT_DT", model.MEMO_LST_MAINT_DT));
+                Param("@MEMO_LST_MAINT_BY", model.MEMO_LST_MAINT_BY),
+                Param("@MEMO_LST_MAINT_DT", model.MEMO_LST_MAINT_DT == DateTime.MinValue ? DateTime.Now : model.MEMO_LST_MAINT_DT));
             return n > 0;
         }
 
