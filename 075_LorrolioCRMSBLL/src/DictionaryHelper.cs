@@ -186,6 +186,75 @@ namespace Lorrolio.CRMS.BLL
         }
         #endregion
 
+        #region 国家、省的维护
+        /// <summary>
+        /// 所有国家，附加各语言的空白列 (lanSql 如 ",'' as '2052'")
+        /// </summary>
+        public static DictCountryData GetAllCountry(string lanSql)
+        {
+            return dal.GetAllCountries(lanSql);
+        }
+
+        /// <summary>
+        /// 省、直辖市，附加各语言的空白列与条件 (如 " AND COUNTRY_ID=1")
+        /// </summary>
+        public static DictProvinceData GetAllProvinder(string lanSql, string condition)
+        {
+            return dal.GetAllProvinders(lanSql, condition);
+        }
+
+        public static bool ExistCountry(int countryID)
+        {
+            return dal.ExistCountry(countryID);
+        }
+
+        public static bool ExistProvince(int provinceID)
+        {
+            return dal.ExistProvince(provinceID);
+        }
+
+        public static bool AllowDeleteCountry(int countryID)
+        {
+            return dal.AllowDeleteCountry(countryID);
+        }
+
+        public static bool AllowDeleteProvince(int provinceID)
+        {
+            return dal.AllowDeleteProvince(provinceID);
+        }
+
+        public static bool DeleteCountrys(int[] countryIDs)
+        {
+            return dal.DeleteCountries(countryIDs);
+        }
+
+        public static bool DeleteProvinders(int[] provinceIDs)
+        {
+            return dal.DeleteProvinces(provinceIDs);
+        }
+
+        public static bool IsExistSameCountryName(string lanKey, int lanID, string name)
+        {
+            return dal.IsExistSameCountryName(lanKey, lanID, name);
+        }
+
+        /// <summary>
+        /// 新增国家：返回 1 成功；countryID 返回新编号
+        /// </summary>
+        public static int InsertCountry(string country, string pyCode, string countryCode, ref int countryID)
+        {
+            return dal.InsertCountry(country, pyCode, countryCode, ref countryID);
+        }
+
+        /// <summary>
+        /// 修改国家：返回 1 成功
+        /// </summary>
+        public static int UpdateCountry(int countryID, string pyCode, string countryCode)
+        {
+            return dal.UpdateCountry(countryID, pyCode, countryCode);
+        }
+        #endregion
+
         #region 区域排序
         /// <summary>
         /// 区域上移、下移

@@ -284,6 +284,108 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
+        /// 所有国家，附加各语言的空白列 (lanSql 如 ",'' as '2052'")，按 PY_CODE 排列
+        /// </summary>
+        public DictCountryData GetAllCountries(string lanSql)
+        {
+            DictCountryData countries = new DictCountryData();
+            database.LoadData("SELECT *" + lanSql + " FROM DICT_COUNTRIES ORDER BY PY_CODE, COUNTRY_ID", countries, "DICT_COUNTRIES");
+            return countries;
+        }
+
+        /// <summary>
+        /// 省、直辖市，附加各语言的空白列与条件 (如 " AND COUNTRY_ID=1")，按 PY_CODE 排列
+        /// </summary>
+        public DictProvinceData GetAllProvinders(string lanSql, string condition)
+        {
+            DictProvinceData provinces = new DictProvinceData();
+            database.LoadData("SELECT *" + lanSql + " FROM DICT_PROVINCES WHERE 1=1" + condition + " ORDER BY PY_CODE, PROVINCE_ID", provinces, "DICT_PROVINCES");
+            return provinces;
+        }
+
+        public bool ExistCountry(int countryID)
+        {
+            return FirstValue("SELECT COUNT(1) FROM DICT_COUNTRIES WHERE COUNTRY_ID = @ID", Param("@ID", countryID)) != "0";
+        }
+
+        public bool ExistProvince(int provinceID)
+        {
+            return FirstValue("SELECT COUNT(1) FROM DICT_PROVINCES WHERE PROVINCE_ID = @ID", Param("@ID", provinceID)) != "0";
+        }
+
+        /// <summary>
+        /// 国家没有省、城市与客户地址引用时可删除
+        /// </summary>
+        public bool AllowDeleteCountry(int countryID)
+        {
+            return FirstValue(@"SELECT (SELECT COUNT(1) FROM DICT_PROVINCES WHERE COUNTRY_ID = @ID) + (SELECT COUNT(1) FROM DICT_CITIES WHERE COUNTRY_ID = @ID)
+ + (SELECT COUNT(1) FROM CUST WHERE CUS_ADDR_COUNTRY_ID = @ID)", Param("@ID", countryID)) == "0";
+        }
+
+        /// <summary>
+        /// 省没有城市引用时可删除
+        /// </summary>
+        public bool AllowDeleteProvince(int provinceID)
+        {
+            return FirstValue("SELECT COUNT(1) FROM DICT_CITIES WHERE PROVINCE_ID = @ID", Param("@ID", provinceID)) == "0";
+        }
+
+        /// <summary>
+        /// 删除国家与其名称的语言字串
+        /// </summary>
+        public bool DeleteCountries(int[] ids)
+        {
+            foreach (int id in ids)
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM MUTI_LANGUAGE WHERE Lan_Key IN (SELECT COUNTRY FROM DICT_COUNTRIES WHERE COUNTRY_ID = @ID)", Param("@ID", id));
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM DICT_COUNTRIES WHERE COUNTRY_ID = @ID", Param("@ID", id));
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 删除省与其名称的语言字串
+        /// </summary>
+        public bool DeleteProvinces(int[] ids)
+        {
+            foreach (int id in ids)
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM MUTI_LANGUAGE WHERE Lan_Key IN (SELECT PROVINCE FROM DICT_PROVINCES WHERE PROVINCE_ID = @ID)", Param("@ID", id));
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM DICT_PROVINCES WHERE PROVINCE_ID = @ID", Param("@ID", id));
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 另一个国家 (语言KEY不是 lanKey) 在该语言下是否已有同样的名称
+        /// </summary>
+        public bool IsExistSameCountryName(string lanKey, int lanID, string name)
+        {
+            return FirstValue("SELECT COUNT(1) FROM DICT_COUNTRIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.COUNTRY WHERE C.COUNTRY <> @KEY AND L.Lan_ID = @LAN_ID AND L.Lan_Value = @NAME",
+                Param("@KEY", lanKey), Param("@LAN_ID", lanID), Param("@NAME", name)) != "0";
+        }
+
+        /// <summary>
+        /// 新增国家，countryID 返回新编号；返回新增的笔数
+        /// </summary>
+        public int InsertCountry(string country, string pyCode, string countryCode, ref int countryID)
+        {
+            string id = FirstValue("INSERT INTO DICT_COUNTRIES (COUNTRY, PY_CODE, COUNTRY_CODE) VALUES (@COUNTRY, @PY_CODE, @COUNTRY_CODE); SELECT SCOPE_IDENTITY()",
+                Param("@COUNTRY", country), Param("@PY_CODE", pyCode), Param("@COUNTRY_CODE", countryCode));
+            countryID = Method.FixToInt(id);
+            return countryID > 0 ? 1 : 0;
+        }
+
+        /// <summary>
+        /// 修改国家的拼音码与代码；返回修改的笔数
+        /// </summary>
+        public int UpdateCountry(int countryID, string pyCode, string countryCode)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE DICT_COUNTRIES SET PY_CODE = @PY_CODE, COUNTRY_CODE = @COUNTRY_CODE WHERE COUNTRY_ID = @ID",
+                Param("@PY_CODE", pyCode), Param("@COUNTRY_CODE", countryCode), Param("@ID", countryID));
+        }
+
+        /// <summary>
         /// 查询结果第一行第一列的文字，没有时返回 string.Empty
         /// </summary>
         private static string FirstValue(string sql, params SqlParameter[] pms)

@@ -265,6 +265,15 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
             set { _rolename = value; }
             get { return _rolename; }
         }
+        private string _lan_id;
+        /// <summary>
+        /// 用户的语言 (LCID)
+        /// </summary>
+        public string LAN_ID
+        {
+            set { _lan_id = value; }
+            get { return _lan_id; }
+        }
         public string EmployeeID { get { return _emp_emp_no; } }
         public string UserID { get { return _user_id; } }
         public string EmployeeName { get { return _emp_name; } }
