@@ -12,10 +12,7 @@ using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Entities;
-using Lorrolio.CRMS.Entities.Common.Paging;
 using Lorrolio.CRMS.Entities.CustomerResource;
-using Lorrolio.CRMS.Entities.Paging;
-using Lorrolio.CRMS.Entities.Security;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using ValraLix;
 using Lorrolio.CRMS.BLL.CustomSearch;
@@ -284,7 +281,7 @@ public partial class CustomerResource_CustExport : PageBase
             if (!base.ConditionLengthIsValid(strWhere))
             { return; }
 
-            custList = custbll.GetList(pageIndex, sortStr, UIHelper.FixToInt(hfViewType.Value), UserInfo.EMP_EMP_NO,
+            custList = custbll.GetList(pageIndex, sortStr, Method.FixToInt(hfViewType.Value), UserInfo.EMP_EMP_NO,
                                                                         strWhere, isShowAll, out totalRecordes,join_cond);
         }
 
