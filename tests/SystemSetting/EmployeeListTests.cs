@@ -64,7 +64,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains(">" + name + "甲<", grid);
                 Assert.Contains("<td>" + second + "</td>", grid);
 
-                client.Post(new Dictionary<string, string> { { "gvEmployee$ctl02$ckbSelect", "on" }, { "btnDelete", "删除" } });
+                string box = Regex.Match(grid, "name=\"([^\"]*ckbSelect)\"(?:(?!</tr>).)*>" + name + "甲<", RegexOptions.Singleline).Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDelete", "删除" } });
                 Assert.DoesNotContain(name + "甲", Grid(client.Html));
                 Assert.Contains(name + "乙", Grid(client.Html));
                 Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("SELECT EMP_DEL_FG FROM EMPLOYEE WHERE EMP_EMP_NO = N'" + first + "'")));
