@@ -20,7 +20,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         public orderData GetOrderModel(string orderNo)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT SO_ORDER_NO, SO_ORDER_DT, SO_CUST_NAME, SO_SALES_NAME, SO_ORDER_STATUS, SO_AUDIT_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
+            database.LoadData(CommandType.Text, "SELECT SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_CUST_NAME, SO_SALES_NAME, SO_ORDER_STATUS, SO_AUDIT_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 ref dt, Param("@SO_ORDER_NO", orderNo));
             if (dt == null || dt.Rows.Count == 0)
             {
@@ -30,6 +30,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             orderData model = new orderData();
             model.SO_ORDER_NO = Method.FixToString(row["SO_ORDER_NO"]);
             model.SO_ORDER_DT = Method.FixToDateTime(row["SO_ORDER_DT"]);
+            model.SO_CUST_KEY = Method.FixToString(row["SO_CUST_KEY"]);
             model.SO_CUST_NAME = Method.FixToString(row["SO_CUST_NAME"]);
             model.SO_SALES_NAME = Method.FixToString(row["SO_SALES_NAME"]);
             model.SO_ORDER_STATUS = Method.FixToInt(row["SO_ORDER_STATUS"]);
@@ -48,6 +49,16 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         }
 
         /// <summary>
+        /// 由订单生成的合同号，没有时为空
+        /// </summary>
+        public string GetContractKey(string orderNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = @SO_ORDER_NO", ref dt, Param("@SO_ORDER_NO", orderNo));
+            return dt == null || dt.Rows.Count == 0 ? string.Empty : Convert.ToString(dt.Rows[0][0]);
+        }
+
+        /// <summary>
         /// 合乎条件的订单产品 (SALES_ORDER_DETAIL) 笔数
         /// </summary>
         public int CountOrderDetail(string where)
@@ -55,6 +66,37 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             DataTable dt = null;
             database.LoadData("SELECT COUNT(1) FROM SALES_ORDER_DETAIL " + where, ref dt);
             return Convert.ToInt32(dt.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// 已成交列表：生效订单 (S，销售机会 SR，销售负责人 E) 按客户与销售负责人汇总的成交次数 DONE_NUM、成交金额 DONE_AMOUNT；
+        /// strWhere 以 " AND ..." 接在条件后，strSort 为空时按成交金额从大到小
+        /// </summary>
+        public DataTable GetDealDoneList(string strWhere, string strSort)
+        {
+            string sql = @"SELECT C.CUS_NM_LINE, E.EMP_NAME, COUNT(1) AS DONE_NUM, SUM(ISNULL(S.SO_TOTAL, 0)) AS DONE_AMOUNT
+ FROM SALES_ORDER S LEFT JOIN CUST C ON C.CUST_KEY = S.SO_CUST_KEY LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = S.SO_SALES_NO
+ LEFT JOIN SALES_REFERRL SR ON SR.SRF_KEY = S.SO_REF_NO
+ WHERE S.SO_EFFECTDT IS NOT NULL " + strWhere + " GROUP BY C.CUS_NM_LINE, E.EMP_NAME ORDER BY " + (string.IsNullOrEmpty(strSort) ? "DONE_AMOUNT DESC" : strSort);
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 已售产品清单：生效订单 (S，明细 SD，销售机会 SR) 的每个产品：编号、名称、生效日期、订单号、客户、数量 SALES_QTY、小计 SALES_SUBTOTAL；
+        /// strWhere 以 " AND ..." 接在条件后，strSort 为空时按生效日期
+        /// </summary>
+        public DataTable GetProdSoldList(string strWhere, string strSort)
+        {
+            string sql = @"SELECT SD.SOD_PROD_NO, SD.SOD_PROD_NAME, S.SO_EFFECTDT, S.SO_ORDER_NO, C.CUS_NM_LINE,
+ SD.SOD_ORDER_QTY AS SALES_QTY, ISNULL(SD.SOD_REAL_PRICE, 0) * ISNULL(SD.SOD_ORDER_QTY, 0) AS SALES_SUBTOTAL
+ FROM SALES_ORDER_DETAIL SD INNER JOIN SALES_ORDER S ON S.SO_ORDER_NO = SD.SOD_ORDER_NO LEFT JOIN CUST C ON C.CUST_KEY = S.SO_CUST_KEY
+ LEFT JOIN SALES_REFERRL SR ON SR.SRF_KEY = S.SO_REF_NO
+ WHERE S.SO_EFFECTDT IS NOT NULL " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(strSort) ? "S.SO_EFFECTDT, S.SO_ORDER_NO" : strSort);
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt);
+            return dt;
         }
     }
 }

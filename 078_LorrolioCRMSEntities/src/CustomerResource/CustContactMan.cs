@@ -8,6 +8,9 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
     [Serializable]
     public class CustContactMan
     {
+        public string CCM_KEY { get; set; }
+        public string CCM_NAME { get; set; }
         public string CCM_TEL { get; set; }
+        public string CCM_CUST_KEY { get; set; }
     }
 }
