@@ -98,5 +98,15 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.LoadData(CommandType.Text, sql, ref dt);
             return dt;
         }
+
+            /// <summary>
+        /// 没有完成的订单 (ORDERMAST.ODMT_COMPLETE 不为1)
+        /// </summary>
+        public DataTable GetNoCompleteOrder()
+        {
+            DataTable dt = null;
+            database.LoadData("SELECT * FROM ORDERMAST WHERE ISNULL(ODMT_COMPLETE, 0) = 0", ref dt);
+            return dt;
+        }
     }
 }
