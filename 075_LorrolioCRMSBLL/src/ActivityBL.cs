@@ -22,5 +22,10 @@ namespace Lorrolio.CRMS.BLL
         {
             return dal.Update(model);
         }
+
+        public bool Add(Activity model)
+        {
+            return dal.Add(model);
+        }
     }
 }
