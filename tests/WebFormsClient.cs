@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -68,7 +69,8 @@ namespace Lorrolio.CRMS.Tests
                 form[kv.Key] = kv.Value;
             Match action = Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"", RegexOptions.IgnoreCase);
             Uri target = action.Success ? new Uri(Location, WebUtility.HtmlDecode(action.Groups[1].Value)) : Location;
-            return Read(http.PostAsync(target, new FormUrlEncodedContent(form)).Result);
+            return Read(http.PostAsync(target, new StringContent(string.Join("&", form.Select(kv => WebUtility.UrlEncode(kv.Key) + "=" + WebUtility.UrlEncode(kv.Value))),
+                System.Text.Encoding.UTF8, "application/x-www-form-urlencoded")).Result);
         }
 
         private string Read(HttpResponseMessage response)
