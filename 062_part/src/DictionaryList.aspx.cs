@@ -12,7 +12,6 @@ using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.Entities.System_Management;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using System.Collections.Generic;

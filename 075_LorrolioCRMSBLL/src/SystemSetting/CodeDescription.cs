@@ -102,6 +102,45 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
 		}
 
 		/// <summary>
+		/// 取类型的所有代码，另加各语言的空栏位 (如 ",'' as '2052'")
+		/// </summary>
+		public void GetAllCodeByID(DataSet ds, string typeID, string sqlLan)
+		{
+			codeDescDA.GetAllCodeByID(ds, typeID, sqlLan);
+		}
+
+		/// <summary>
+		/// 代码能否删除：类型的最后一笔 (flag 3) 与系统内置的代码 (flag 1) 不能删除
+		/// </summary>
+		public bool AllowDelete(string typeID, string codeID, out int flag)
+		{
+			flag = codeDescDA.GetDeleteFlag(typeID, codeID);
+			return flag == 0;
+		}
+
+		/// <summary>
+		/// 同类型的其他代码在该语言下是否已有相同的名称
+		/// </summary>
+		/// <param name="lanKey">本代码的多语言KEY (CDE_CODE_DESCR)</param>
+		public bool IsExistSameTypeAndName(string lanKey, int lanID, string name, string typeID)
+		{
+			return codeDescDA.IsExistSameTypeAndName(lanKey, lanID, name, typeID);
+		}
+
+		/// <summary>
+		/// 新增代码，说明为多语言KEY，id 为新代码
+		/// </summary>
+		public bool AddCodeDescription(string lanKey, string typeID, out int id)
+		{
+			id = 0;
+			string caption = codeDescDA.GetTypeCaption(typeID);
+			if (codeDescDA.AddCodeDescription(typeID, lanKey, caption) <= 0)
+				return false;
+			id = Convert.ToInt32(codeDescDA.GetCodeByDescr(typeID, lanKey));
+			return true;
+		}
+
+		/// <summary>
 		/// 新增代码种类
 		/// </summary>
 		/// <param name="typeID">代码种类</param>

@@ -35,6 +35,16 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return value == null ? string.Empty : value.Replace("'", "''");
         }
 
+        /// <summary>
+        /// 带参数的查询，返回第一行第一栏 (没有行时为 null)
+        /// </summary>
+        private static object Scalar(string sql, params SqlParameter[] parameters)
+        {
+            DataTable dt = new DataTable();
+            database.LoadData(CommandType.Text, sql, ref dt, parameters);
+            return dt.Rows.Count > 0 ? dt.Rows[0][0] : null;
+        }
+
         #region 代码说明BasicMethod
 
         /// <summary>
@@ -80,6 +90,84 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 throw new ArgumentNullException("typeID");
 
             database.LoadData( string.Format(SEARCH_CODE_BYTYPE_SQL, SqlText(typeID)), ds, "codes");                
+        }
+
+        /// <summary>
+        /// 类型的所有代码，另加 sqlLan 给出的栏位
+        /// </summary>
+        public void GetAllCodeByID(DataSet ds, string typeID, string sqlLan)
+        {
+            if (string.IsNullOrEmpty(typeID))
+                throw new ArgumentNullException("typeID");
+
+            SqlParameter[] parameters = { new SqlParameter("@CDE_INT_TYP_CD", SqlDbType.NVarChar, 50) };
+            parameters[0].Value = typeID;
+            database.LoadData(CommandType.Text, "SELECT CDE_INT_TYP_CD,CDE_CODE,CDE_CODE_NUM,CDE_CODE_DESCR,CDE_STAT_CD,CDE_CAPTION,CDE_MAINT_DT,CDE_CLASS" + sqlLan + " FROM CODE_DESCR WHERE CDE_INT_TYP_CD = @CDE_INT_TYP_CD ORDER BY CDE_CODE_NUM", ds, "codes", parameters);
+        }
+
+        /// <summary>
+        /// 删除代码的检查：0 可删除，1 系统内置，3 类型的最后一笔
+        /// </summary>
+        public int GetDeleteFlag(string typeID, string codeID)
+        {
+            SqlParameter[] parameters = {
+                    new SqlParameter("@CDE_INT_TYP_CD", SqlDbType.NVarChar, 50),
+                    new SqlParameter("@CDE_CODE", SqlDbType.NVarChar, 50)};
+            parameters[0].Value = typeID;
+            parameters[1].Value = codeID;
+            return Convert.ToInt32(Scalar(@"SELECT CASE WHEN (SELECT COUNT(1) FROM CODE_DESCR WHERE CDE_INT_TYP_CD = @CDE_INT_TYP_CD) <= 1 THEN 3
+                WHEN EXISTS (SELECT 1 FROM CODE_DESCR WHERE CDE_INT_TYP_CD = @CDE_INT_TYP_CD AND CDE_CODE = @CDE_CODE AND CDE_STAT_CD = 1) THEN 1 ELSE 0 END", parameters));
+        }
+
+        /// <summary>
+        /// 同类型的其他代码 (说明为多语言KEY，或没有多语言的说明本身) 在该语言下有无相同的名称
+        /// </summary>
+        public bool IsExistSameTypeAndName(string lanKey, int lanID, string name, string typeID)
+        {
+            SqlParameter[] parameters = {
+                    new SqlParameter("@CDE_INT_TYP_CD", SqlDbType.NVarChar, 50),
+                    new SqlParameter("@LAN_KEY", SqlDbType.NVarChar, 200),
+                    new SqlParameter("@LAN_ID", SqlDbType.Int),
+                    new SqlParameter("@NAME", SqlDbType.NVarChar, 200)};
+            parameters[0].Value = typeID;
+            parameters[1].Value = lanKey;
+            parameters[2].Value = lanID;
+            parameters[3].Value = name;
+            return Convert.ToInt32(Scalar(@"SELECT COUNT(1) FROM CODE_DESCR C WHERE C.CDE_INT_TYP_CD = @CDE_INT_TYP_CD AND C.CDE_CODE_DESCR <> @LAN_KEY
+                AND (EXISTS (SELECT 1 FROM MUTI_LANGUAGE M WHERE M.Lan_Key = C.CDE_CODE_DESCR AND M.Lan_ID = @LAN_ID AND M.Lan_Value = @NAME)
+                  OR (C.CDE_CODE_DESCR = @NAME AND NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE M WHERE M.Lan_Key = C.CDE_CODE_DESCR)))", parameters)) > 0;
+        }
+
+        /// <summary>
+        /// 类型的名称 (CDE_CAPTION)
+        /// </summary>
+        public string GetTypeCaption(string typeID)
+        {
+            SqlParameter[] parameters = { new SqlParameter("@CDE_INT_TYP_CD", SqlDbType.NVarChar, 50) };
+            parameters[0].Value = typeID;
+            object caption = Scalar("SELECT MAX(CDE_CAPTION) FROM CODE_DESCR WHERE CDE_INT_TYP_CD = @CDE_INT_TYP_CD", parameters);
+            return caption == null || caption == DBNull.Value ? string.Empty : caption.ToString();
+        }
+
+        /// <summary>
+        /// 说明为 descr 的代码
+        /// </summary>
+        public string GetCodeByDescr(string typeID, string descr)
+        {
+            SqlParameter[] parameters = {
+                    new SqlParameter("@CDE_INT_TYP_CD", SqlDbType.NVarChar, 50),
+                    new SqlParameter("@CDE_CODE_DESCR", SqlDbType.NVarChar, 200)};
+            parameters[0].Value = typeID;
+            parameters[1].Value = descr;
+            return Convert.ToString(Scalar("SELECT CDE_CODE FROM CODE_DESCR WHERE CDE_INT_TYP_CD = @CDE_INT_TYP_CD AND CDE_CODE_DESCR = @CDE_CODE_DESCR", parameters));
+        }
+
+        /// <summary>
+        /// 新增一个代码说明 (说明、类型名称)
+        /// </summary>
+        public int AddCodeDescription(string typeID, string codeDescr, string caption)
+        {
+            return database.ExecuteNonquery("AddCodeDescription", typeID, codeDescr, caption);
         }
 
         /// <summary>
