@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Common.Exceptions;
 using ValraLix;
 public partial class SystemSetting_CityList : PageBase
 {

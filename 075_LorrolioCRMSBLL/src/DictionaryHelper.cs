@@ -199,5 +199,54 @@ namespace Lorrolio.CRMS.BLL
             return dal.UpdateRegionSort(Method.FixToInt(regionType), Method.FixToInt(id), direction.Trim() == "1");
         }
         #endregion
+
+        #region 城市的维护
+        /// <summary>
+        /// 城市，附加各语言的空白列 (langSql 如 ",'' as '2052'") 与条件 (如 " AND COUNTRY_ID=1")
+        /// </summary>
+        public static DictCityData GetAllCities(string langSql, string condition)
+        {
+            return dal.GetAllCities(langSql, condition);
+        }
+
+        public static bool ExistCity(int cityID)
+        {
+            return dal.ExistCity(cityID);
+        }
+
+        public static bool AllowDeleteCity(int cityID)
+        {
+            return dal.AllowDeleteCity(cityID);
+        }
+
+        public static bool DeleteCities(int[] cityIDs)
+        {
+            return dal.DeleteCities(cityIDs);
+        }
+
+        /// <summary>
+        /// 同一国家、省的另一个城市在该语言下是否已有同样的名称
+        /// </summary>
+        public static bool IsExistSameCityName(string lanKey, int lanID, string name, int countryID, int provinceID)
+        {
+            return dal.IsExistSameCityName(lanKey, lanID, name, countryID, provinceID);
+        }
+
+        /// <summary>
+        /// 新增城市：返回 1 成功；cityID 返回新编号
+        /// </summary>
+        public static int InsertCity(string city, string pyCode, int countryID, int provinceID, string areaCode, string zip, out int cityID)
+        {
+            return dal.InsertCity(city, pyCode, countryID, provinceID, areaCode, zip, out cityID);
+        }
+
+        /// <summary>
+        /// 修改城市：返回 1 成功
+        /// </summary>
+        public static int UpdateCity(int cityID, string pyCode, int countryID, int provinceID, string areaCode, string zip)
+        {
+            return dal.UpdateCity(cityID, pyCode, countryID, provinceID, areaCode, zip);
+        }
+        #endregion
     }
 }

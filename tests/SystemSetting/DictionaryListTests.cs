@@ -44,10 +44,10 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             OneCodeType();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                Assert.Contains("AddSuccess(\"新建成功！\")", Save(client, "cdeCode=&typeid=TST_DL_CD&SourceKey=", "乙"));
-                Assert.Contains("AddSuccess(\"新建成功！\")", Save(client, "cdeCode=&typeid=TST_DL_CD&SourceKey=", "丙"));
+                Assert.Contains("AddSuccess(\"新增成功！\")", Save(client, "cdeCode=&typeid=TST_DL_CD&SourceKey=", "乙"));
+                Assert.Contains("AddSuccess(\"新增成功！\")", Save(client, "cdeCode=&typeid=TST_DL_CD&SourceKey=", "丙"));
                 // A name another code of the type has is refused.
-                Assert.Contains("alert('该信息已存在！')", Save(client, "cdeCode=&typeid=TST_DL_CD&SourceKey=", "乙"));
+                Assert.Contains("alert('此资料已存在！')", Save(client, "cdeCode=&typeid=TST_DL_CD&SourceKey=", "乙"));
 
                 string html = client.Get("SystemSetting/DictionaryList.aspx");
                 Assert.Equal(new[] { "甲", "乙", "丙" }, Names(html));

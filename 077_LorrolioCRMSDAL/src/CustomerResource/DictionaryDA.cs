@@ -117,7 +117,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             conn.Open();
             try
             {
-                SqlCommand cmd = new SqlCommand("SELECT COUNTRY_ID FROM DICT_COUNTRIES WHERE COUNTRY_CODE=@COUNTRY_CODE", conn);
+                SqlCommand cmd = new SqlCommand("SELECT COUNTRY_ID FROM DICT_COUNTRIES WHERE COUNTRY_ID=@COUNTRY_CODE", conn);
                 cmd.Parameters.AddWithValue("@COUNTRY_CODE", countryID);
                 obj = cmd.ExecuteScalar();
             }
@@ -295,6 +295,71 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 return string.Empty;
             }
             return dt.Rows[0][0].ToString();
+        }
+
+        /// <summary>
+        /// 城市，附加各语言的空白列与条件 (如 " AND COUNTRY_ID=1")，按 PY_CODE 排列
+        /// </summary>
+        public DictCityData GetAllCities(string langSql, string condition)
+        {
+            DictCityData cities = new DictCityData();
+            database.LoadData("SELECT *" + langSql + " FROM DICT_CITIES WHERE 1=1" + condition + " ORDER BY PY_CODE, CITY_ID", cities, "DICT_CITIES");
+            return cities;
+        }
+
+        public bool ExistCity(int cityID)
+        {
+            return FirstValue("SELECT COUNT(1) FROM DICT_CITIES WHERE CITY_ID = @ID", Param("@ID", cityID)) != "0";
+        }
+
+        /// <summary>
+        /// 城市没有客户地址引用时可删除
+        /// </summary>
+        public bool AllowDeleteCity(int cityID)
+        {
+            return FirstValue("SELECT COUNT(1) FROM CUST WHERE CUS_ADDR_CITY_ID = @ID", Param("@ID", cityID)) == "0";
+        }
+
+        /// <summary>
+        /// 删除城市与其名称的语言字串
+        /// </summary>
+        public bool DeleteCities(int[] ids)
+        {
+            foreach (int id in ids)
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM MUTI_LANGUAGE WHERE Lan_Key IN (SELECT CITY FROM DICT_CITIES WHERE CITY_ID = @ID)", Param("@ID", id));
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM DICT_CITIES WHERE CITY_ID = @ID", Param("@ID", id));
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 同一国家、省的另一个城市 (语言KEY不是 lanKey) 在该语言下是否已有同样的名称
+        /// </summary>
+        public bool IsExistSameCityName(string lanKey, int lanID, string name, int countryID, int provinceID)
+        {
+            return FirstValue("SELECT COUNT(1) FROM DICT_CITIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.CITY WHERE C.CITY <> @KEY AND C.COUNTRY_ID = @COUNTRY_ID AND C.PROVINCE_ID = @PROVINCE_ID AND L.Lan_ID = @LAN_ID AND L.Lan_Value = @NAME",
+                Param("@KEY", lanKey), Param("@COUNTRY_ID", countryID), Param("@PROVINCE_ID", provinceID), Param("@LAN_ID", lanID), Param("@NAME", name)) != "0";
+        }
+
+        /// <summary>
+        /// 新增城市，cityID 返回新编号；返回新增的笔数
+        /// </summary>
+        public int InsertCity(string city, string pyCode, int countryID, int provinceID, string areaCode, string zip, out int cityID)
+        {
+            string id = FirstValue("INSERT INTO DICT_CITIES (CITY, PY_CODE, COUNTRY_ID, PROVINCE_ID, AREA_Code, ZIP) VALUES (@CITY, @PY_CODE, @COUNTRY_ID, @PROVINCE_ID, @AREA_CODE, @ZIP); SELECT SCOPE_IDENTITY()",
+                Param("@CITY", city), Param("@PY_CODE", pyCode), Param("@COUNTRY_ID", countryID), Param("@PROVINCE_ID", provinceID), Param("@AREA_CODE", areaCode), Param("@ZIP", zip));
+            cityID = Method.FixToInt(id);
+            return cityID > 0 ? 1 : 0;
+        }
+
+        /// <summary>
+        /// 修改城市的拼音码、国家、省、区号与邮编；返回修改的笔数
+        /// </summary>
+        public int UpdateCity(int cityID, string pyCode, int countryID, int provinceID, string areaCode, string zip)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE DICT_CITIES SET PY_CODE = @PY_CODE, COUNTRY_ID = @COUNTRY_ID, PROVINCE_ID = @PROVINCE_ID, AREA_Code = @AREA_CODE, ZIP = @ZIP WHERE CITY_ID = @ID",
+                Param("@PY_CODE", pyCode), Param("@COUNTRY_ID", countryID), Param("@PROVINCE_ID", provinceID), Param("@AREA_CODE", areaCode), Param("@ZIP", zip), Param("@ID", cityID));
         }
     }
 }

@@ -1,0 +1,16 @@
+public partial class SystemSetting_CityList
+{
+    protected System.Web.UI.HtmlControls.HtmlForm form1;
+    protected System.Web.UI.WebControls.DropDownList ddlCountry;
+    protected System.Web.UI.WebControls.DropDownList ddlProvince;
+    protected System.Web.UI.WebControls.Button btnNewUp;
+    protected System.Web.UI.WebControls.Button btnDeleteUp;
+    protected System.Web.UI.WebControls.ImageButton ibtnUp;
+    protected System.Web.UI.WebControls.ImageButton ibtnDown;
+    protected System.Web.UI.WebControls.HiddenField hfCurrentID;
+    protected System.Web.UI.WebControls.HiddenField hfRefeshGv;
+    protected System.Web.UI.WebControls.GridView gdvCityList;
+    protected ValraLix.AspNetPager pagerItem;
+    protected System.Web.UI.WebControls.Button btnNew;
+    protected System.Web.UI.WebControls.Button btnDelete;
+}

@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SystemSetting
+{
+    /// <summary>062's CityList with the CityInfo dialog it opens: the cities of a country's province, named per
+    /// language (DICT_CITIES.CITY holds the language key), are added, edited and deleted.</summary>
+    [Collection("site")]
+    public class CityListTests
+    {
+        private readonly SiteFixture site;
+
+        public CityListTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        /// <summary>A province of its own, without cities, under the seeded country (no screen of this part enters provinces).</summary>
+        private static string Province()
+        {
+            SqlHelper db = SqlHelper.GetInstance();
+            db.ExecuteNonquery("DELETE FROM DICT_CITIES WHERE PROVINCE_ID IN (SELECT PROVINCE_ID FROM DICT_PROVINCES WHERE PROVINCE = N'测试省')");
+            db.ExecuteNonquery("DELETE FROM DICT_PROVINCES WHERE PROVINCE = N'测试省'");
+            db.ExecuteNonquery("INSERT INTO DICT_PROVINCES (PROVINCE, COUNTRY_ID, PY_CODE) SELECT N'测试省', MIN(COUNTRY_ID), N'A' FROM DICT_COUNTRIES");
+            return db.ExecuteScalar("SELECT PROVINCE_ID FROM DICT_PROVINCES WHERE PROVINCE = N'测试省'").ToString();
+        }
+
+        private static string NewCity(string province)
+        {
+            return "key=&countryID=" + SqlHelper.GetInstance().ExecuteScalar("SELECT COUNTRY_ID FROM DICT_PROVINCES WHERE PROVINCE_ID = " + province) + "&provinceID=" + province;
+        }
+
+        /// <summary>The simplified-Chinese column of the list's grid.</summary>
+        private static string[] Names(string html)
+        {
+            return Regex.Matches(html, "lblCityLanID\"[^>]*>[^<]*</span>\\s*</td><td[^>]*>([^<]*)</td>").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+        }
+
+        private static string Save(WebFormsClient client, string query, string name, string zip)
+        {
+            client.Get("SystemSetting/CityInfo.aspx?" + query);
+            return client.Post(new Dictionary<string, string> { { "gbCityInfo$ctl02$txtLangData", name }, { "txtZip", zip }, { "btnSave", "保存" } });
+        }
+
+        private static string List(WebFormsClient client, string province)
+        {
+            client.Get("SystemSetting/CityList.aspx");
+            return client.Post(new Dictionary<string, string> { { "ddlProvince", province }, { "__EVENTTARGET", "ddlProvince" } });
+        }
+
+        [Fact]
+        public void Cities_AreAddedEditedAndDeleted()
+        {
+            string province = Province();
+            string query = NewCity(province);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Assert.Contains("AddSuccess(\"新增成功！\")", Save(client, query, "甲市", "100001"));
+                Assert.Contains("AddSuccess(\"新增成功！\")", Save(client, query, "乙市", "100002"));
+                // Another city of the province with the same name is refused.
+                Assert.Contains("alert('此资料已存在！')", Save(client, query, "甲市", ""));
+
+                string html = List(client, province);
+                Assert.Equal(new[] { "甲市", "乙市" }, Names(html));
+                Assert.Contains("100002", html);
+
+                string id = Regex.Match(html, "CityInfo.aspx&amp;key=(\\d+)").Groups[1].Value;
+                Assert.Contains("保存成功", Save(client, "key=" + id, "丙市", "100003"));
+                html = List(client, province);
+                Assert.Equal(new[] { "丙市", "乙市" }, Names(html));
+
+                html = client.Post(new Dictionary<string, string> { { "gdvCityList$ctl02$chkSelect", "on" }, { "btnDelete", "删除" } });
+                Assert.Equal(new[] { "乙市" }, Names(html));
+            }
+        }
+
+        [Fact]
+        public void ACityWithoutANameIsNotSaved()
+        {
+            string province = Province();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Save(client, NewCity(province), "", "100001");
+                Assert.Equal("0", SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(1) FROM DICT_CITIES WHERE PROVINCE_ID = " + province).ToString());
+            }
+        }
+    }
+}
