@@ -61,5 +61,21 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             dal.StoreMailPerson(Method.FixToInt(emailKey), contactKey);
         }
+
+        /// <summary>
+        /// 有启用的短信帐号设定 (SMS_SETTING) 时返回 SqlResult.Success (1)，否则 0
+        /// </summary>
+        public int IsExistsSetting()
+        {
+            return dal.ExistsEnabledSetting() ? SqlResult.Success : 0;
+        }
+
+        /// <summary>
+        /// 短信帐号设定 (SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE)；读完须关闭
+        /// </summary>
+        public System.Data.SqlClient.SqlDataReader GetSetting()
+        {
+            return dal.GetSetting();
+        }
     }
 }

@@ -35,5 +35,21 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
  SELECT @Email_Key, 1, m.CCM_EMAIL, m.CCM_CUST_KEY, m.CCM_KEY, c.CUS_NM_LINE, m.CCM_NAME FROM CUST_CONTACTMAN m LEFT JOIN CUST c ON c.CUST_KEY = m.CCM_CUST_KEY WHERE m.CCM_KEY = @CCM_KEY",
                 SqlHelperExtensions.Param("@Email_Key", emailKey), SqlHelperExtensions.Param("@CCM_KEY", contactKey));
         }
+
+        /// <summary>
+        /// 是否有启用的短信帐号设定
+        /// </summary>
+        public bool ExistsEnabledSetting()
+        {
+            return Convert.ToInt32(database.ExecuteScalar("SELECT COUNT(1) FROM SMS_SETTING WHERE SMS_ENABLE = 1")) > 0;
+        }
+
+        /// <summary>
+        /// 短信帐号设定
+        /// </summary>
+        public System.Data.SqlClient.SqlDataReader GetSetting()
+        {
+            return database.ExecuteReader("SELECT SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE FROM SMS_SETTING");
+        }
     }
 }

@@ -99,6 +99,15 @@ namespace Lorrolio.CRMS.Common
         }
 
         /// <summary>
+        /// 网站内文件 (如 "~/images/Warn.gif") 的完整网址
+        /// </summary>
+        public static string GetHttpHostPath(string path)
+        {
+            HttpContext context = HttpContext.Current;
+            return "http://" + context.Request.ServerVariables["HTTP_HOST"] + VirtualPathUtility.ToAbsolute(path);
+        }
+
+        /// <summary>
         /// 访问来源 (Cookie "ACCESS_FROM")
         /// </summary>
         public static string AccessFromCookie
