@@ -173,7 +173,7 @@ public partial class SystemSetting_CustomWindowInfo : PageBase
         try
         {
 
-            if (this.SortCode(OrderDirection.Up))
+            if (this.SortCode(OrderDirection.UP))
             {
                 int currentIndex = Convert.ToInt32(this.ViewState["curIndex"].ToString());
                 if (currentIndex > 0)
@@ -222,7 +222,7 @@ public partial class SystemSetting_CustomWindowInfo : PageBase
         string progID = this.ViewState["ProgID"].ToString();
         try
         {
-            if (this.SortCode(OrderDirection.Down))
+            if (this.SortCode(OrderDirection.DOWN))
             {
                 int currentIndex = Convert.ToInt32(this.ViewState["curIndex"].ToString());
                 if (currentIndex < gvCode.Rows.Count - 1)

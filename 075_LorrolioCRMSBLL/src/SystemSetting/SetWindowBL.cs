@@ -1,5 +1,6 @@
 using System.Data;
 using Lorrolio.CRMS.DAL.SystemSetting;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
 {
@@ -11,11 +12,45 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         private readonly SetWindowDA dal = new SetWindowDA();
 
         /// <summary>
-        /// 程序 swProg 的列表所显示的字段，依 SW_SEQ 排序
+        /// 用户在程序 swProg 的列表所显示的字段：用户设过的依其顺序，没设过时为程序显示的字段，依 SW_SEQ 排序
         /// </summary>
         public DataTable GetUserSetWindowList(string swProg, string userId)
         {
-            return dal.GetUserSetWindowList(swProg);
+            return dal.GetUserSetWindowList(swProg, userId);
+        }
+
+        /// <summary>
+        /// 程序中用户的列表没有显示的字段
+        /// </summary>
+        public DataTable GetSetWindowList(string swProg, string userId)
+        {
+            return dal.GetSetWindowList(swProg, userId);
+        }
+
+        /// <summary>
+        /// 有字段设定的程序 (SW_PROG, UC_PROG_NM)
+        /// </summary>
+        public DataSet GetSWProgList()
+        {
+            return dal.GeSWProgList();
+        }
+
+        public void AddUserSet(string userId, string swProg, string swID)
+        {
+            dal.AddUserSet(userId, swProg, swID);
+        }
+
+        public void DeleteUserSet(string userId, string swProg, string swID)
+        {
+            dal.DeleteUserSet(userId, swProg, swID);
+        }
+
+        /// <summary>
+        /// 字段上移、下移；不能再移时返回 false
+        /// </summary>
+        public bool AdjustUserSetSeq(string userId, string swProg, string swID, OrderDirection direction)
+        {
+            return dal.AdjustUserSetSeq(userId, swProg, swID, direction);
         }
     }
 }

@@ -86,13 +86,96 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         }
 
         /// <summary>
-        /// 列表所显示的字段 (SW_SHOW_FG = 1)：表头 SW_NAME，数据列 SW_FIELD_SHOW，格式 SW_FIELD_FORMAT，对齐 SW_FIELD_HALIGN，排序表达式 SW_FIELD_SORT
+        /// 用户的列表所显示的字段：用户自己设过的 (USER_SETWINDOW，依 USW_SEQ)，没设过时为程序的 SW_SHOW_FG = 1 字段 (依 SW_SEQ)；
+        /// 表头 SW_NAME，数据列 SW_FIELD_SHOW，格式 SW_FIELD_FORMAT，对齐 SW_FIELD_HALIGN，排序表达式 SW_FIELD_SORT
         /// </summary>
-        public DataTable GetUserSetWindowList(string swProg)
+        public DataTable GetUserSetWindowList(string swProg, string userId)
         {
             DataTable dt = new DataTable();
-            database.LoadData(CommandType.Text, "SELECT SW_ID, SW_SEQ, SW_NAME, SW_FIELD_SHOW, SW_FIELD_FORMAT, SW_FIELD_HALIGN, SW_FIELD_SORT FROM SETWINDOW WHERE SW_PROG = @SW_PROG AND SW_SHOW_FG = 1 ORDER BY SW_SEQ", ref dt, SqlHelperExtensions.Param("@SW_PROG", swProg));
+            database.LoadData(CommandType.Text, @"SELECT S.SW_PROG, S.SW_ID, ISNULL(U.USW_SEQ, S.SW_SEQ) AS SW_SEQ, S.SW_NAME, S.SW_DEFAULT, S.SW_FIELD_SHOW, S.SW_FIELD_FORMAT, S.SW_FIELD_HALIGN, S.SW_FIELD_SORT
+ FROM SETWINDOW S LEFT JOIN USER_SETWINDOW U ON U.USW_PROG = S.SW_PROG AND U.USW_ID = S.SW_ID AND U.USW_USER_ID = @USER_ID
+ WHERE S.SW_PROG = @SW_PROG AND (U.USW_ID IS NOT NULL OR (S.SW_SHOW_FG = 1 AND NOT EXISTS (SELECT 1 FROM USER_SETWINDOW X WHERE X.USW_USER_ID = @USER_ID AND X.USW_PROG = @SW_PROG)))
+ ORDER BY ISNULL(U.USW_SEQ, S.SW_SEQ), S.SW_ID", ref dt, SqlHelperExtensions.Param("@SW_PROG", swProg), SqlHelperExtensions.Param("@USER_ID", (object)userId ?? DBNull.Value));
             return dt;
+        }
+
+        /// <summary>
+        /// 程序中用户的列表没有显示的字段
+        /// </summary>
+        public DataTable GetSetWindowList(string swProg, string userId)
+        {
+            DataTable shown = GetUserSetWindowList(swProg, userId);
+            DataTable dt = new DataTable();
+            database.LoadData(CommandType.Text, "SELECT SW_PROG, SW_ID, SW_SEQ, SW_NAME, SW_DEFAULT FROM SETWINDOW WHERE SW_PROG = @SW_PROG ORDER BY SW_SEQ, SW_ID", ref dt, SqlHelperExtensions.Param("@SW_PROG", swProg));
+            foreach (DataRow row in shown.Rows)
+            {
+                foreach (DataRow field in dt.Select("SW_ID = " + Convert.ToInt32(row["SW_ID"])))
+                {
+                    dt.Rows.Remove(field);
+                }
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// 用户第一次设定程序的字段时，先把程序显示的字段记为用户的设定
+        /// </summary>
+        private void EnsureUserSet(string userId, string swProg)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"IF NOT EXISTS (SELECT 1 FROM USER_SETWINDOW WHERE USW_USER_ID = @USER_ID AND USW_PROG = @SW_PROG)
+ INSERT INTO USER_SETWINDOW (USW_USER_ID, USW_PROG, USW_ID, USW_SEQ) SELECT @USER_ID, SW_PROG, SW_ID, ISNULL(SW_SEQ, SW_ID) FROM SETWINDOW WHERE SW_PROG = @SW_PROG AND SW_SHOW_FG = 1",
+                SqlHelperExtensions.Param("@USER_ID", userId), SqlHelperExtensions.Param("@SW_PROG", swProg));
+        }
+
+        /// <summary>
+        /// 把字段加到用户的列表最后
+        /// </summary>
+        public void AddUserSet(string userId, string swProg, string swID)
+        {
+            EnsureUserSet(userId, swProg);
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"IF NOT EXISTS (SELECT 1 FROM USER_SETWINDOW WHERE USW_USER_ID = @USER_ID AND USW_PROG = @SW_PROG AND USW_ID = @SW_ID)
+ INSERT INTO USER_SETWINDOW (USW_USER_ID, USW_PROG, USW_ID, USW_SEQ) SELECT @USER_ID, @SW_PROG, @SW_ID, ISNULL(MAX(USW_SEQ), 0) + 1 FROM USER_SETWINDOW WHERE USW_USER_ID = @USER_ID AND USW_PROG = @SW_PROG",
+                SqlHelperExtensions.Param("@USER_ID", userId), SqlHelperExtensions.Param("@SW_PROG", swProg), SqlHelperExtensions.Param("@SW_ID", Convert.ToInt32(swID)));
+        }
+
+        /// <summary>
+        /// 从用户的列表去掉字段
+        /// </summary>
+        public void DeleteUserSet(string userId, string swProg, string swID)
+        {
+            EnsureUserSet(userId, swProg);
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM USER_SETWINDOW WHERE USW_USER_ID = @USER_ID AND USW_PROG = @SW_PROG AND USW_ID = @SW_ID",
+                SqlHelperExtensions.Param("@USER_ID", userId), SqlHelperExtensions.Param("@SW_PROG", swProg), SqlHelperExtensions.Param("@SW_ID", Convert.ToInt32(swID)));
+        }
+
+        /// <summary>
+        /// 字段与用户列表中的上一个 (UP) 或下一个 (DOWN) 字段交换顺序；已在最前或最后时返回 false
+        /// </summary>
+        public bool AdjustUserSetSeq(string userId, string swProg, string swID, OrderDirection direction)
+        {
+            EnsureUserSet(userId, swProg);
+            DataTable list = GetUserSetWindowList(swProg, userId);
+            for (int i = 0; i < list.Rows.Count; i++)
+            {
+                if (Convert.ToInt32(list.Rows[i]["SW_ID"]) != Convert.ToInt32(swID))
+                {
+                    continue;
+                }
+                int other = direction == OrderDirection.UP ? i - 1 : i + 1;
+                if (other < 0 || other >= list.Rows.Count)
+                {
+                    return false;
+                }
+                // 依现在的位置重编顺序后交换两者
+                for (int j = 0; j < list.Rows.Count; j++)
+                {
+                    int seq = j == i ? other + 1 : (j == other ? i + 1 : j + 1);
+                    database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE USER_SETWINDOW SET USW_SEQ = @SEQ WHERE USW_USER_ID = @USER_ID AND USW_PROG = @SW_PROG AND USW_ID = @SW_ID",
+                        SqlHelperExtensions.Param("@SEQ", seq), SqlHelperExtensions.Param("@USER_ID", userId), SqlHelperExtensions.Param("@SW_PROG", swProg), SqlHelperExtensions.Param("@SW_ID", list.Rows[j]["SW_ID"]));
+                }
+                return true;
+            }
+            return false;
         }
 
         /// <summary>
