@@ -22,6 +22,14 @@ namespace Lorrolio.CRMS.Common
         private static SqlHelper sqlHelperWithPara = null;
 
         /// <summary>
+        /// 数据库的连接字串
+        /// </summary>
+        public string ConnectionString
+        {
+            get { return this.database.ConnectionString; }
+        }
+
+        /// <summary>
         /// 返回连接对象
         /// </summary>
         public DbConnection Conn
