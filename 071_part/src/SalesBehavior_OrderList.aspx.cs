@@ -17,6 +17,8 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using System.Data;
 using Lorrolio.CRMS.BLL.FlowAudit;
+using SystemSetting = Lorrolio.CRMS.BLL.SystemSetting;
+using CustomSearch = Lorrolio.CRMS.BLL.CustomSearch;
 using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
 using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using LogClass = Lorrolio.CRMS.Entities.ConstantEnum.LogClass;

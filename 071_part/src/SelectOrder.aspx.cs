@@ -13,6 +13,7 @@ using Lorrolio.CRMS.BLL.CustomSearch;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.SystemSetting;
+using SystemSetting = Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common.Controls;
 using System.Text;
 using System.Collections.Generic;

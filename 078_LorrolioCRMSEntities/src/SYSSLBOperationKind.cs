@@ -1,4 +1,4 @@
-namespace Lorrolio.CRMS.Entities
+namespace CommonUI
 {
     /// <summary>
     /// 业务种类 (the module id the order search pages with, as SelectOrder's ModuleID).

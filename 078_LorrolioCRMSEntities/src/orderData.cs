@@ -71,5 +71,18 @@ namespace Lorrolio.CRMS.Entities
             set { _so_audit_status = value; }
             get { return _so_audit_status; }
         }
+
+        /// <summary>
+        /// 列表要取的页 (从1起)
+        /// </summary>
+        public int PageIndex { get; set; }
+        /// <summary>
+        /// 列表的查询条件 (以 " where " 起首)
+        /// </summary>
+        public string where { get; set; }
+        /// <summary>
+        /// 列表合乎条件的总笔数 (GetList 填入)
+        /// </summary>
+        public int RecordCount { get; set; }
     }
 }

@@ -46,5 +46,13 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         {
             new Lorrolio.CRMS.DAL.MarketAnalysis.Marketing.MarketingDA().UpdateAuditStatus(mktKey, auditStatus);
         }
+
+        /// <summary>
+        /// 订单的审批状态改为其审批单的状态
+        /// </summary>
+        public void SetOrderAuditStatus(string orderNo, int auditStatus)
+        {
+            new Lorrolio.CRMS.DAL.SalesBehavior.OrderDAL().SetAuditStatus(orderNo, auditStatus);
+        }
 }
 }

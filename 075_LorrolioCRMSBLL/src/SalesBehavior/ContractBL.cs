@@ -17,5 +17,13 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.GetModel(contractNo);
         }
+
+        /// <summary>
+        /// 订单是否已有合同；condition 为另加的条件 (以 " and " 起首，如排除合同本身)
+        /// </summary>
+        public bool HasContract(string orderNo, string condition)
+        {
+            return dal.HasContract(orderNo, condition);
+        }
     }
 }

@@ -1,6 +1,13 @@
+using System.Configuration;
 using System.Data;
+using System.IO;
+using System.Text;
+using System.Web;
+using Lorrolio.CRMS.BLL.SystemSetting;
+using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.SalesBehavior;
 using Lorrolio.CRMS.Entities;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SalesBehavior
 {
@@ -66,6 +73,141 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         public DataTable GetProdSoldList(string strWhere, string strSort)
         {
             return dal.GetProdSoldList(strWhere, strSort);
+        }
+
+        /// <summary>
+        /// 订单是否已生成合同 (同 ExistContract)
+        /// </summary>
+        public bool ExistContractWithOrderNo(string orderNo)
+        {
+            return dal.ExistContract(orderNo);
+        }
+
+        /// <summary>
+        /// 由客制查询的条件值组成查询条件 UQ_WhereString (订单模块的可查询列：7121 订单号、7122 客户名称、7123 业务员)；
+        /// isList 为真时条件用订单列表 (GetList) 的订单别名 a，否则用订单选择 (GetListProductForSearch) 的 SO
+        /// </summary>
+        public void GetCondition(ref UserQuery userQuery, int moduleId, bool isList)
+        {
+            StringBuilder where = new StringBuilder();
+            string order = isList ? "a." : "SO.";
+            if (userQuery.ListUserQueryDetail != null)
+            {
+                foreach (UserQueryDetail detail in userQuery.ListUserQueryDetail)
+                {
+                    if (string.IsNullOrEmpty(detail.UQD_ColumnValue))
+                    {
+                        continue;
+                    }
+                    string value = detail.UQD_ColumnValue.Replace("'", "''");
+                    switch (detail.UQD_ColumnID)
+                    {
+                        case 7121:
+                            where.Append(" AND " + order + "SO_ORDER_NO LIKE N'%" + value + "%'");
+                            break;
+                        case 7122:
+                            where.Append(" AND c.CUS_NM_LINE LIKE N'%" + value + "%'");
+                            break;
+                        case 7123:
+                            where.Append(" AND e.EMP_NAME LIKE N'%" + value + "%'");
+                            break;
+                    }
+                }
+            }
+            userQuery.UQ_WhereString = where.ToString();
+        }
+
+        /// <summary>
+        /// 订单列表第 model.PageIndex 页 (条件 model.where)，总笔数填入 model.RecordCount
+        /// </summary>
+        public DataTable GetList(ref orderData model, string strSort, string empNo)
+        {
+            int recordCount;
+            DataTable dt = dal.GetList(model.where, strSort, empNo, model.PageIndex, ListPageSize, out recordCount);
+            model.RecordCount = recordCount;
+            return dt;
+        }
+
+        /// <summary>
+        /// 订单选择的第 pageIndex 页 (条件以 " and " 起首)，总笔数填入 totalCount
+        /// </summary>
+        public DataTable GetListProductForSearch(int pageIndex, string conditions, int moduleId, string strSort, ref int totalCount)
+        {
+            return dal.GetListForSearch(conditions, strSort, pageIndex, ListPageSize, out totalCount);
+        }
+
+        /// <summary>
+        /// 全部订单的审批状态与其审批单的状态 (SO_ORDER_NO、SO_AUDIT_STATUS、AU_STAT_CD)
+        /// </summary>
+        public DataTable GetOrders()
+        {
+            return dal.GetOrders();
+        }
+
+        /// <summary>
+        /// 是否设了订单低于最低售价的提醒 (SYS_INFO 27 的第一项：订单,报价,合同)
+        /// </summary>
+        public bool LessThanRemind()
+        {
+            SysInfo info = new SysInfoBL().Select((int)ConstantEnum.SysInfo.NotAllowOrderPriceLtMinimumPrice);
+            if (info == null || string.IsNullOrEmpty(info.Sys_Value))
+            {
+                return false;
+            }
+            return info.Sys_Value.Split(',')[0] != "0";
+        }
+
+        /// <summary>
+        /// 订单是否有低于最低售价的产品
+        /// </summary>
+        public bool HasProduct(string orderNo)
+        {
+            return dal.HasProductBelowMiniPrice(orderNo);
+        }
+
+        /// <summary>
+        /// 删除订单的产品
+        /// </summary>
+        public void DelOrderProduct(string orderNo)
+        {
+            dal.DelOrderProduct(orderNo);
+        }
+
+        /// <summary>
+        /// 删除订单
+        /// </summary>
+        public void DelOrder(string orderNo)
+        {
+            dal.DelOrder(orderNo);
+        }
+
+        /// <summary>
+        /// 删除订单画面上传而未随订单保存的附件临时文件 (~/UploadFiles/Order/temp_*)
+        /// </summary>
+        public void DelTempFile()
+        {
+            string path = HttpContext.Current.Server.MapPath("~/UploadFiles/Order");
+            if (!Directory.Exists(path))
+            {
+                return;
+            }
+            foreach (string file in Directory.GetFiles(path, "temp_*"))
+            {
+                File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// 列表每页行数 (SYS_INFO 10，未设时取 appSettings 的 DefaultPageSize)，与画面的分页一致
+        /// </summary>
+        private static int ListPageSize
+        {
+            get
+            {
+                SysInfo info = new SysInfoBL().Select(10);
+                int size = info == null ? 0 : Method.FixToInt(info.Sys_Value);
+                return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
+            }
         }
     }
 }

@@ -30,6 +30,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         }
 
         /// <summary>
+        /// 删除关联记录的附件记录
+        /// </summary>
+        public void DeleteRel(string relationKey, int type)
+        {
+            dal.DeleteRel(relationKey, type);
+        }
+
+        /// <summary>
         /// 附件列表的空表
         /// </summary>
         public System.Data.DataTable GetDocItemDataTable()

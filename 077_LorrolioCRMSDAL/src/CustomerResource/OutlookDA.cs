@@ -86,6 +86,15 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
+        /// 删除关联记录的附件记录
+        /// </summary>
+        public void DeleteRel(string relationKey, int type)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM ATTACHMENT WHERE AT_RELATION_KEY = @AT_RELATION_KEY AND AT_TYPE = @AT_TYPE",
+                Param("@AT_RELATION_KEY", relationKey), Param("@AT_TYPE", type));
+        }
+
+        /// <summary>
         /// 关联记录的附件 (AT_ID 为字符串主键，便于页面中加入尚未保存的附件)
         /// </summary>
         public DataTable GetItems(string relationKey, int type)

@@ -35,5 +35,15 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             model.SC_AUDIT_STATUS = Method.FixToInt(row["SC_AUDIT_STATUS"]);
             return model;
         }
+
+        /// <summary>
+        /// 订单是否已有合同；condition 为调用方另加的条件 (以 " and " 起首，如排除合同本身)
+        /// </summary>
+        public bool HasContract(string orderNo, string condition)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM SALES_CONTRACT WHERE SC_ORDER_NO = @SC_ORDER_NO " + condition, ref dt, Param("@SC_ORDER_NO", orderNo));
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
+        }
     }
 }

@@ -98,5 +98,99 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.LoadData(CommandType.Text, sql, ref dt);
             return dt;
         }
+
+        /// <summary>
+        /// 订单列表 (SelectOrder 以活动选订单、OrderList) 第 pageIndex 页：订单 a、客户 c、机会 d、业务员 e；
+        /// strWhere 以 " where " 起首，OrderStatus_lanKey 为订单状态的语言键，REL 为 empNo 是否与客户有关
+        /// </summary>
+        public DataTable GetList(string strWhere, string strSort, string empNo, int pageIndex, int pageSize, out int recordCount)
+        {
+            string query = @"SELECT a.SO_ORDER_NO, a.SO_ORDER_DT, a.SO_CUST_KEY, c.CUS_NM_LINE, a.SO_ORDER_STATUS,
+ N'SalesBehavior_OrderStatus_' + CAST(a.SO_ORDER_STATUS AS nvarchar(10)) AS OrderStatus_lanKey, a.SO_AUDIT_STATUS, d.SRF_STATUS, e.EMP_NAME,
+ CASE WHEN cer.CER_EMP_NO IS NULL THEN 0 ELSE 1 END AS REL
+ FROM SALES_ORDER a LEFT JOIN CUST c ON c.CUST_KEY = a.SO_CUST_KEY LEFT JOIN SALES_REFERRL d ON d.SRF_KEY = a.SO_REF_NO
+ LEFT JOIN EMPLOYEE e ON e.EMP_EMP_NO = a.SO_SALES_NO
+ LEFT JOIN CUST_EMP_REL cer ON cer.CER_CUST_KEY = a.SO_CUST_KEY AND cer.CER_EMP_NO = N'" + (empNo ?? "").Replace("'", "''") + "' " + strWhere;
+            return Page(query, string.IsNullOrEmpty((strSort ?? "").Trim()) ? "SO_ORDER_DT DESC, SO_ORDER_NO DESC" : strSort, pageIndex, pageSize, out recordCount);
+        }
+
+        /// <summary>
+        /// 订单选择 (SelectOrder) 第 pageIndex 页：订单 SO、客户 C、机会 SR、业务员 E；strWhere 以 " and " 起首
+        /// </summary>
+        public DataTable GetListForSearch(string strWhere, string strSort, int pageIndex, int pageSize, out int recordCount)
+        {
+            string query = @"SELECT SO.SO_ORDER_NO, SO.SO_ORDER_DT, SO.SO_CUST_KEY, C.CUS_NM_LINE, SO.SO_ORDER_STATUS,
+ N'SalesBehavior_OrderStatus_' + CAST(SO.SO_ORDER_STATUS AS nvarchar(10)) AS OrderStatus_lanKey, E.EMP_NAME
+ FROM SALES_ORDER SO LEFT JOIN CUST C ON C.CUST_KEY = SO.SO_CUST_KEY LEFT JOIN SALES_REFERRL SR ON SR.SRF_KEY = SO.SO_REF_NO
+ LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = SO.SO_SALES_NO WHERE 1 = 1 " + strWhere;
+            return Page(query, string.IsNullOrEmpty((strSort ?? "").Trim()) ? "SO_ORDER_DT DESC, SO_ORDER_NO DESC" : strSort, pageIndex, pageSize, out recordCount);
+        }
+
+        private static DataTable Page(string query, string order, int pageIndex, int pageSize, out int recordCount)
+        {
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = order;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            recordCount = (int)param[3].Value;
+            return t;
+        }
+
+        /// <summary>
+        /// 全部订单的审批状态 SO_AUDIT_STATUS 与其最近的审批单 (审批对象 1 订单) 的状态 AU_STAT_CD
+        /// </summary>
+        public DataTable GetOrders()
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT SO.SO_ORDER_NO, SO.SO_AUDIT_STATUS, AU.AU_STAT_CD FROM SALES_ORDER SO
+ LEFT JOIN AUDIT AU ON AU.AU_KEY = (SELECT MAX(A.AU_KEY) FROM AUDIT A WHERE A.AU_REL_KEY = SO.SO_ORDER_NO AND A.AU_REL_TYP_CD = 1)", ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 订单是否有实际单价低于产品最低售价 (PROD_MINI_PRICE) 的产品
+        /// </summary>
+        public bool HasProductBelowMiniPrice(string orderNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT COUNT(1) FROM SALES_ORDER_DETAIL SOD INNER JOIN PRODUCT P ON P.PROD_PROD_NO = SOD.SOD_PROD_NO
+ WHERE SOD.SOD_ORDER_NO = @SO_ORDER_NO AND SOD.SOD_REAL_PRICE < P.PROD_MINI_PRICE", ref dt, Param("@SO_ORDER_NO", orderNo));
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
+        }
+
+        /// <summary>
+        /// 删除订单的产品 (SALES_ORDER_DETAIL)
+        /// </summary>
+        public void DelOrderProduct(string orderNo)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM SALES_ORDER_DETAIL WHERE SOD_ORDER_NO = @SO_ORDER_NO", Param("@SO_ORDER_NO", orderNo));
+        }
+
+        /// <summary>
+        /// 删除订单
+        /// </summary>
+        public void DelOrder(string orderNo)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO", Param("@SO_ORDER_NO", orderNo));
+        }
+
+        /// <summary>
+        /// 订单审核中 (SO_AUDIT_STATUS 2) 时按其审批单的状态 (AU_STAT_CD：2 通过，3 未通过) 改其审批状态 (1 通过，3 未通过)
+        /// </summary>
+        public void SetAuditStatus(string orderNo, int auditStatus)
+        {
+            int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_ORDER SET SO_AUDIT_STATUS = @STATUS WHERE SO_ORDER_NO = @SO_ORDER_NO",
+                Param("@STATUS", status), Param("@SO_ORDER_NO", orderNo));
+        }
     }
 }
