@@ -46,23 +46,23 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 client.Get(Page);
                 string unset = Grid(client.Html, "gvUnsettingMenu");
                 List<string> offered = Texts(unset);
-                Assert.Contains("联系人查询", offered);
-                Assert.Contains("投诉管理", offered);
+                Assert.Contains("记事本", offered);
+                Assert.Contains("公告", offered);
 
-                client.Post(new Dictionary<string, string> { { Box(unset, "联系人查询"), "on" }, { Box(unset, "投诉管理"), "on" }, { "btnSetShutCutMenu", "x" } });
+                client.Post(new Dictionary<string, string> { { Box(unset, "记事本"), "on" }, { Box(unset, "公告"), "on" }, { "btnSetShutCutMenu", "x" } });
                 List<string> set = Texts(Grid(client.Html, "gvShutCutMenu"));
-                Assert.Equal(new[] { "联系人查询", "投诉管理" }, set);
-                Assert.DoesNotContain("联系人查询", Texts(Grid(client.Html, "gvUnsettingMenu")));
+                Assert.Equal(new[] { "记事本", "公告" }, set);
+                Assert.DoesNotContain("记事本", Texts(Grid(client.Html, "gvUnsettingMenu")));
                 Assert.Contains("RefreshLeftWind(1)", client.Html);
 
                 client.Post(new Dictionary<string, string> { { "ibtnDown.x", "1" }, { "ibtnDown.y", "1" } });
-                Assert.Equal(new[] { "投诉管理", "联系人查询" }, Texts(Grid(client.Html, "gvShutCutMenu")));
+                Assert.Equal(new[] { "公告", "记事本" }, Texts(Grid(client.Html, "gvShutCutMenu")));
                 Assert.Contains("id=\"ibtnUp\"", client.Html);
 
                 string shortcuts = Grid(client.Html, "gvShutCutMenu");
-                client.Post(new Dictionary<string, string> { { Box(shortcuts, "联系人查询"), "on" }, { Box(shortcuts, "投诉管理"), "on" }, { "btnUnsetShutCutMenu", "x" } });
-                Assert.DoesNotContain("投诉管理", Texts(Grid(client.Html, "gvShutCutMenu")));
-                Assert.Contains("投诉管理", Texts(Grid(client.Html, "gvUnsettingMenu")));
+                client.Post(new Dictionary<string, string> { { Box(shortcuts, "记事本"), "on" }, { Box(shortcuts, "公告"), "on" }, { "btnUnsetShutCutMenu", "x" } });
+                Assert.DoesNotContain("公告", Texts(Grid(client.Html, "gvShutCutMenu")));
+                Assert.Contains("公告", Texts(Grid(client.Html, "gvUnsettingMenu")));
             }
         }
     }
