@@ -1,5 +1,5 @@
 -- Activities (071 ActivityList); ACT_ASSIGN_TO the employee it is assigned to, more employees in
--- MULTI_SELECT ('Activity'); ACT_STATUS 2 closed; with ACT_REMIND_FG a REMIND row (type 1) says when to remind.
+-- MULTI_SELECT ('Activity'); ACT_TYPE ActType_CD; ACT_STATUS ActStatus_CD, 2 closed; with ACT_REMIND_FG a REMIND row (type 1) says when to remind.
 CREATE TABLE ACTIVITY (
     ACT_KEY nvarchar(18) NOT NULL PRIMARY KEY,
     ACT_SUBJECT nvarchar(200) NULL,
@@ -7,7 +7,11 @@ CREATE TABLE ACTIVITY (
     ACT_ASSIGN_TO nvarchar(18) NULL,
     ACT_STATUS int NULL,
     ACT_REMIND_FG bit NULL,
+    ACT_TYPE smallint NULL,
     ACT_PLAN_START_DT datetime NULL,
+    ACT_PLAN_END_DT datetime NULL,
+    ACT_REAL_START_DT datetime NULL,
+    ACT_REAL_END_DT datetime NULL,
     ACT_LEAD_TYPE_CD int NULL,
     ACT_RELATE_MODULE nvarchar(50) NULL,
     ACT_RELATE_KEY nvarchar(50) NULL,
