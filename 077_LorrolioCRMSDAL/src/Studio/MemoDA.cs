@@ -55,11 +55,11 @@ namespace Lorrolio.CRMS.DAL.Studio
         {
             int n = database.ExecuteNonqueryWithParam(CommandType.Text,
                 @"UPDATE MEMO SET MEMO_TITLE = @MEMO_TITLE, MEMO_DT = @MEMO_DT, MEMO_CONTENT = @MEMO_CONTENT, MEMO_REMIND_FG = @MEMO_REMIND_FG,
- MEMO_REMINDTIME = @MEMO_REMINDTIME, MEMO_REMINDTYPE = @MEMO_REMINDTYPE, MEMO_LST_MAINT_BY = @MEMO_LST_MAINT_BY, MEMO_LST_MAINT_DT = @MEMO_LST_MAINT_DT
+ MEMO_REMINDTIME = @MEMO_REMINDTIME, MEMO_REMINDTYPE = @MEMO_REMINDTYPE, MEMO_LST_MAINT_BY = @MEMO_LST_MAINT_BY, MEMO_LST_MAINT_DT = ISNULL(@MEMO_LST_MAINT_DT, MEMO_LST_MAINT_DT)
  WHERE MEMO_KEY = @MEMO_KEY",
                 Param("@MEMO_KEY", model.MEMO_KEY), Param("@MEMO_TITLE", model.MEMO_TITLE), Param("@MEMO_DT", model.MEMO_DT), Param("@MEMO_CONTENT", model.MEMO_CONTENT),
                 Param("@MEMO_REMIND_FG", model.MEMO_RemindFg), Param("@MEMO_REMINDTIME", model.MEMO_RemindTime), Param("@MEMO_REMINDTYPE", model.MEMO_RemindType),
-                Param("@MEMO_LST_MAINT_BY", model.MEMO_LST_MAINT_BY), Param("@MEMO_LST_MAINT_DT", model.MEMO_LST_MAINT_DT));
+                Param("@MEMO_LST_MAINT_BY", model.MEMO_LST_MAINT_BY), new SqlParameter("@MEMO_LST_MAINT_DT", SqlDbType.DateTime) { Value = model.MEMO_LST_MAINT_DT == DateTime.MinValue ? (object)DBNull.Value : model.MEMO_LST_MAINT_DT });
             return n > 0;
         }
 
