@@ -129,11 +129,11 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 
                 client.Get("SalesBehavior/CostInfo.aspx?op=view&FeeNo=" + second);
                 client.Post(new Dictionary<string, string> { { "btnEffect", "生效" } });
-                Assert.Contains("已生效！", client.Html);
+                Assert.Contains("生效成功！", client.Html);
                 client.Get("SalesBehavior/CostList.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 client.Post(new Dictionary<string, string> { { Box(Grid(client.Html), second), "on" }, { "btnDelete", "删除" } });
-                Assert.Contains("alert('该资料的状态已改变！')", client.Html);
+                Assert.Contains("alert('该资料的状态已被改变！')", client.Html);
                 Assert.Equal(1, Rows("SELECT * FROM SALES_COSTS WHERE SCS_KEY = '" + second + "'").Rows.Count);
             }
         }

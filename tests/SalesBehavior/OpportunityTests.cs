@@ -129,7 +129,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 string key = NewOpportunity(client, OwnedCustomer(client, name), name, "10", "0");
                 client.Get(Info + "?op=edit&key=" + key);
                 client.Post(new Dictionary<string, string> { { "txtSubject", name + "改" }, { "ddlPresentStage", "1" }, { "btnSave", "保存" } });
-                Assert.Contains("alert('该资料的状态已改变！')", client.Html);
+                Assert.Contains("alert('该资料的状态已被改变！')", client.Html);
                 DataRow row = Opportunity(key);
                 Assert.Equal(name, row["SRF_SUBJECT"]);
                 Assert.Equal(0, Convert.ToInt32(row["SRF_PHASE"]));

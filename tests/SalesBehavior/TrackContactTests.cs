@@ -93,7 +93,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 client.Get(Info + "?op=new&custkey=" + cust);
                 db.ExecuteNonqueryWithParam("DELETE FROM SALES_REFERRL WHERE SRF_CUST_KEY = @k", new SqlParameter("@k", cust));
                 Save(client, new Dictionary<string, string> { { "txtVisitSubject", name + "再" }, { "TxtVisitContent", "x" } });
-                Assert.Contains("alert('该资料的状态已改变！')", client.Html);
+                Assert.Contains("alert('该资料的状态已被改变！')", client.Html);
                 Assert.Equal(1, Rows("SELECT * FROM SALES_LEAD WHERE SL_CUST_KEY = '" + cust + "'").Rows.Count);
             }
         }
