@@ -133,7 +133,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 client.Get("SalesBehavior/CostList.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 client.Post(new Dictionary<string, string> { { Box(Grid(client.Html), second), "on" }, { "btnDelete", "删除" } });
-                Assert.Contains("alert('该资料的状态已改变！')", client.Html);
+                Assert.Contains("alert('该资料的状态已被改变！')", client.Html);
                 Assert.Equal(1, Rows("SELECT * FROM SALES_COSTS WHERE SCS_KEY = '" + second + "'").Rows.Count);
             }
         }
