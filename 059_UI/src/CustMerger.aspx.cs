@@ -31,7 +31,7 @@ public partial class CustomerResource_CustomerManage_CustMerger : PageBase
             int returnValue = cust.GetMergerCustRule(
                 Request.QueryString["CustKeyA"].ToString(),
                Request.QueryString["CustKeyB"].ToString(),
-               ref htCustA, ref htCustB);
+               out htCustA, out htCustB);
             ViewState["CustKeyA"] = Request.QueryString["CustKeyA"].ToString();
             ViewState["CustKeyB"] = Request.QueryString["CustKeyB"].ToString();
 
@@ -66,7 +66,7 @@ public partial class CustomerResource_CustomerManage_CustMerger : PageBase
     {
         DataTable dtProperty = cust.GetCustProperty();
         //客户A的类型
-        int CustType = Convert.ToInt32(htCustMain["CUS_TYP_CD"]);
+        int CustType = Convert.ToInt32(htCustMain["CUS_TYP_CD|Int16"]);
         string strCodeType = "";
         if (!object.Equals(dtProperty, null) && dtProperty.Rows.Count > 0)
         {

@@ -135,6 +135,8 @@ namespace Lorrolio.CRMS.Common
         CUSTOMER = FPKHZY,
         // The name 059's customer search page (which hosts 051's CustSearch) gives the function.
         CustomerQuery = KHZL,
+        // The name 059's customer merger page (which CustSearch's merge button opens) gives the merge function.
+        客户资料合并 = KHHB,
         // The name 059's new-customer page (which hosts 051's CreateCustomer) gives the function.
         Owner = XJKH,
         // The names 059's pages that host 051's assignment controls give the assignment functions.

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_CustMerger" %>
+<html>
+<head runat="server">
+    <title>客户合并</title>
+    <script type="text/javascript">
+        function closewindow(msg) { alert(msg); window.close(); }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:Literal ID="litCustData" runat="server" />
+        <br />
+        <asp:Button ID="btnMerger" runat="server" Text="合并" OnClick="btnMerger_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="取消" UseSubmitBehavior="false" />
+    </form>
+</body>
+</html>
