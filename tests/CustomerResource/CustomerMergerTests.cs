@@ -88,7 +88,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 client.Post(new Dictionary<string, string> { { Box(client.Html, name), "on" }, { Uc + "btnUnite", "" } });
                 Assert.Contains("alert('请选择两个客户进行合并');", client.Html);
 
-                // a business customer cannot be merged with a personal one; nor a customer that is not there
+                // a business customer cannot be merged with a personal one; nor a customer that is not there, nor one without particulars
                 client.Get("CustomerResource/CustomerManage/CreateCustomer.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "CreateCustomer1$rbtLstCustomer$1" }, { "CreateCustomer1$rbtLstCustomer", "2" } });
                 string business = Regex.Match(Regex.Match(client.Html, "<input[^>]*name=\"CreateCustomer1\\$txtCommerceCustID\"[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value;
@@ -98,6 +98,10 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.DoesNotContain("name=\"btnMerger\"", client.Html);
                 client.Get("CustomerResource/CustomerManage/CustMerger.aspx?CustKeyA=" + person + "&CustKeyB=NONE");
                 Assert.Contains("客户[NONE]不存在！", client.Html);
+                // two personal customers whose particulars were never saved
+                string other = CreateCustomerTests.NewCustomer(client, name + "乙", "0755-94");
+                client.Get("CustomerResource/CustomerManage/CustMerger.aspx?CustKeyA=" + person + "&CustKeyB=" + other);
+                Assert.Contains("客户客户出错！", client.Html);
             }
         }
     }
