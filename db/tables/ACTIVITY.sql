@@ -7,7 +7,6 @@ CREATE TABLE ACTIVITY (
     ACT_ASSIGN_TO nvarchar(18) NULL,
     ACT_STATUS int NULL,
     ACT_REMIND_FG bit NULL,
-    ACT_TYPE smallint NULL,
     ACT_PLAN_START_DT datetime NULL,
     ACT_PLAN_END_DT datetime NULL,
     ACT_REAL_START_DT datetime NULL,
