@@ -641,8 +641,8 @@ public partial class Studio_TrackOutContactInfo : PageBase
             catch { }
             #endregion
 
-            this.ShowModalDialog2(this.imgHistory, "FlowAudit_AuditRecord", "FlowAudit/AuditRecord.aspx?no=" + this.CurrentLeadKey + "&type=" + ((int)ConstantEnum.FlowType.TrackContact).ToString(), 620, 400);
-            this.ShowModalDialog2(this.lblHistory, "FlowAudit_AuditRecord", "FlowAudit/AuditRecord.aspx?no=" + this.CurrentLeadKey + "&type=" + ((int)ConstantEnum.FlowType.TrackContact).ToString(), 620, 400);
+            ShowModalDialog2(this.imgHistory, "FlowAudit_AuditRecord", "FlowAudit/AuditRecord.aspx?no=" + this.CurrentLeadKey + "&type=" + ((int)ConstantEnum.FlowType.TrackContact).ToString(), 620, 400);
+            ShowModalDialog2(this.lblHistory, "FlowAudit_AuditRecord", "FlowAudit/AuditRecord.aspx?no=" + this.CurrentLeadKey + "&type=" + ((int)ConstantEnum.FlowType.TrackContact).ToString(), 620, 400);
             SetControlDisplay();
             this.MessageInfo.Text = GetMutillanguage("COMMON_Message_Submit_OK");
             ExecuteClientFunction("window.returnValue = true;");

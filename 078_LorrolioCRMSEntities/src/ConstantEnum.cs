@@ -946,7 +946,7 @@ namespace Lorrolio.CRMS.Entities
 
         public enum TrackStatus
         {
-            ToSubmit = 0,
+            ToSubmit = 1,
             Checking = 2
         }
 

@@ -46,5 +46,14 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         {
             new Lorrolio.CRMS.DAL.MarketAnalysis.Marketing.MarketingDA().UpdateAuditStatus(mktKey, auditStatus);
         }
+
+        /// <summary>
+        /// 拜访单审核中时按其审批单的状态 (AU_STAT_CD：2 通过，3 未通过，其他审核中) 改其审批状态 (1 通过，3 未通过，2 审核中)
+        /// </summary>
+        public void SetVisitCustomerAuditStatus(string sloKey, int auditStatus)
+        {
+            int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
+            new Lorrolio.CRMS.DAL.Studio.TrackContactOutDA().UpdateStatusColumn(sloKey, true, status);
+        }
 }
 }

@@ -1,0 +1,91 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Studio_TrackOutContactInfo" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="topEditDiv" runat="server">
+            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" />
+        </div>
+        <input id="CID" runat="server" type="hidden" />
+        <asp:HiddenField ID="hfFlag" runat="server" />
+        <asp:HiddenField ID="hfEmpNo" runat="server" />
+        <table>
+            <tr>
+                <td><ky:KYlabel ID="lblVisitDate" runat="server" Lankey="Studio_GoToVisitCust_Time" /></td>
+                <td>
+                    <ky:DatePicker ID="txtVisitDate" runat="server" />
+                    <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtVisitDate" ErrorMessage="*" Display="Dynamic" />
+                </td>
+                <td><ky:KYlabel ID="lblCustName" runat="server" Lankey="Studio_GoToVisitCust_CustName" /></td>
+                <td>
+                    <asp:TextBox ID="txtCustName" runat="server" />
+                    <asp:ImageButton ID="btnCustomerSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="btnCustomerSelect_Click" CausesValidation="false" />
+                    <ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtCustName" ErrorMessage="*" Display="Dynamic" />
+                </td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblContactMan" runat="server" Lankey="SalesBehavior_lblContact" /></td>
+                <td><asp:TextBox ID="txtContactMan" runat="server" /></td>
+                <td><ky:KYlabel ID="lblContactPhone" runat="server" Lankey="SalesBehavior_lblTel" /></td>
+                <td><asp:TextBox ID="txtContactPhone" runat="server" /></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblAddress" runat="server" Lankey="SalesBehavior_lblAddr" /></td>
+                <td colspan="3"><asp:TextBox ID="txtAddress" runat="server" /></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblEmpName" runat="server" Lankey="Studio_GoToVisitCust_EMP" /></td>
+                <td>
+                    <asp:TextBox ID="txtEmpName" runat="server" ReadOnly="true" />
+                    <asp:Image ID="btnEmpSelect" runat="server" ImageUrl="~/images/search.gif" />
+                    <ky:KYRequiredFieldValidator ID="Req3" runat="server" ControlToValidate="txtEmpName" ErrorMessage="*" Display="Dynamic" />
+                </td>
+                <td><ky:KYlabel ID="lblJoin" runat="server" Lankey="Studio_GoToVisitCust_Join" /></td>
+                <td>
+                    <asp:TextBox ID="txtJoin" runat="server" ReadOnly="true" />
+                    <asp:ImageButton ID="ibtnMultiEmpSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnMultiEmpSelect_Click" CausesValidation="false" />
+                </td>
+            </tr>
+            <tr>
+                <td>
+                    <ky:KYlabel ID="lblStatus" runat="server" Lankey="Studio_GoToVisitCust_Status" />
+                    <ky:KYlabel ID="lblAuditStatus" runat="server" Lankey="FlowAudit_AuditRecord" />
+                </td>
+                <td colspan="3">
+                    <asp:DropDownList ID="ddlStatus" runat="server" Enabled="false" />
+                    <asp:DropDownList ID="ddlAuditStatus" runat="server" Enabled="false" />
+                </td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblVisitSubject" runat="server" Lankey="Studio_GoToVisitCust_Subject" /></td>
+                <td colspan="3">
+                    <asp:TextBox ID="txtVisitSubject" runat="server" />
+                    <ky:KYRequiredFieldValidator ID="Req4" runat="server" ControlToValidate="txtVisitSubject" ErrorMessage="*" Display="Dynamic" />
+                </td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblVisitContent" runat="server" Lankey="SalesBehavior_VisitContent" /></td>
+                <td colspan="3"><asp:TextBox ID="TxtVisitContent" runat="server" TextMode="MultiLine" /></td>
+            </tr>
+        </table>
+        <div id="divFlow" runat="server">
+            <asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY" />
+        </div>
+        <div id="divRecords" runat="server">
+            <asp:Image ID="imgHistory" runat="server" ImageUrl="~/images/search.gif" />
+            <ky:KYlabel ID="lblHistory" runat="server" Lankey="FlowAudit_AuditRecord" />
+        </div>
+        <ky:KYlabel ID="MessageInfo" runat="server" />
+        <div>
+            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="提交审核" OnClick="btnSubmitToAudit_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnEffect" runat="server" Text="生效" OnClick="btnEffect_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnClose" runat="server" Text="关闭" CausesValidation="false" />
+        </div>
+    </form>
+</body>
+</html>
