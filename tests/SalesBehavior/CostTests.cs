@@ -32,7 +32,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>The customer chosen in the single customer selection (it stays in the session for the cost line).</summary>
-        private static void ChooseCustomer(WebFormsClient client, string query, string name)
+        internal static void ChooseCustomer(WebFormsClient client, string query, string name)
         {
             client.Get("CustomerResource/SelectCustomer.aspx?SearchType=single&&isUpdate=y");
             client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
