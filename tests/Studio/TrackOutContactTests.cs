@@ -49,10 +49,14 @@ namespace Lorrolio.CRMS.Tests.Studio
             return Regex.Match(html, "<table[^>]*id=\"gvTrackAndContactList\".*?</table>", RegexOptions.Singleline).Value;
         }
 
+        private static string Row(string grid, string text)
+        {
+            return Regex.Match(grid, "<tr>(?:(?!</tr>).)*" + Regex.Escape(text) + ".*?</tr>", RegexOptions.Singleline).Value;
+        }
+
         private static string Box(string grid, string text)
         {
-            string row = Regex.Match(grid, "<tr>(?:(?!</tr>).)*" + Regex.Escape(text) + ".*?</tr>", RegexOptions.Singleline).Value;
-            return Regex.Match(row, "name=\"([^\"]*ckbSelect)\"").Groups[1].Value;
+            return Regex.Match(Row(grid, text), "name=\"([^\"]*ckbSelect)\"").Groups[1].Value;
         }
 
         [Fact]
@@ -127,6 +131,42 @@ namespace Lorrolio.CRMS.Tests.Studio
 
                 client.Get(Info + "?op=view&key=" + key);
                 Assert.Contains("alert('该资料已被删除！')", client.Html);
+            }
+        }
+
+        [Fact]
+        public void VisitSubmittedToAnAuditFlow_IsKeptFromEditAndDeletion()
+        {
+            string name = "审" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("FlowAudit/FlowInfo.aspx?op=1");
+                client.Post(new Dictionary<string, string> { { "txtNodeName", "经理" }, { "radAuditType", "0" }, { "chkIsValid", "on" }, { "btnNodeAdd", "添加" } });
+                client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "5" }, { "chkIsValid", "on" }, { "btnSave", "保存" } });
+                string flow = Rows("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = N'" + name + "'").Rows[0][0].ToString();
+                db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_TYP_CD, FU_FLOW_KEY) VALUES (N'1', 5, " + flow + ")");
+                try
+                {
+                    client.Get(Info + "?op=new");
+                    Save(client, new Dictionary<string, string> { { "txtVisitSubject", name } });
+                    Assert.DoesNotContain("name=\"btnEffect\"", client.Html);
+                    client.Post(new Dictionary<string, string> { { "ddlFlow", flow }, { "btnSubmitToAudit", "提交审核" } });
+                    Assert.Contains("提交成功！", client.Html);
+                    string key = Key(name);
+                    Assert.Equal(2, Convert.ToInt32(Rows("SELECT SLO_AUDIT_STATUS FROM TRACK_CONTACT_OUT WHERE SLO_KEY = '" + key + "'").Rows[0][0]));
+                    Assert.Equal(1, Rows("SELECT * FROM AUDIT WHERE AU_REL_TYP_CD = 5 AND AU_REL_KEY = '" + key + "'").Rows.Count);
+
+                    string query = CostTests.Query(client, 50010, name);
+                    client.Get(List);
+                    client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                    string row = Row(Grid(client.Html), name);
+                    Assert.Matches("<input[^>]*ckbSelect[^>]*disabled=\"disabled\"", row);
+                    Assert.Contains("disedit.png", row);
+                }
+                finally
+                {
+                    db.ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
+                }
             }
         }
     }
