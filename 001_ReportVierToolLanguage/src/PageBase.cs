@@ -676,6 +676,14 @@ public class PageBase : System.Web.UI.Page
         }
     }
     /// <summary>
+    /// 显示模态对话窗口：点击控件时打开，确定后回传 (不带 beforePostback 的调用)
+    /// </summary>
+    public static void ShowModalDialog3(WebControl col, string title, string linkPath, int width, int height)
+    {
+        ShowModalDialog3(col, title, linkPath, width, height, true);
+    }
+
+    /// <summary>
     /// 显示模态对话窗口
     /// </summary>
     /// <param name="col"> 控件 </param>
@@ -775,6 +783,14 @@ public class PageBase : System.Web.UI.Page
         hc.Attributes.Add("onclick", "javascript:if(!window.confirm('" + message + "')){event.returnValue=false} else{event.returnValue=true;window.close()}");
         (hc as HtmlButton).InnerText = txtvalue;
     }
+    /// <summary>
+    /// 关闭按钮：显示"关闭" (COMMON_Button_Close)，按下即关闭窗口
+    /// </summary>
+    public void CloseConfirm(Control ctl)
+    {
+        CloseConfirm(ctl, "COMMON_Button_Close");
+    }
+
     /// <summary>
     /// 关闭按钮：显示 textLanKey 的文字，按下即关闭窗口
     /// </summary>

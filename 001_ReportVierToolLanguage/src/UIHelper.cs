@@ -40,6 +40,14 @@ public class UIHelper
     }
 
     /// <summary>
+    /// 动态绑定代码定义于指定的DropDownList中（下拉框），首项为空选项
+    /// </summary>
+    public static void BindCodesToDdl(DropDownList ddlControl, string codeType)
+    {
+        BindCodesToDdl(ddlControl, codeType, true);
+    }
+
+    /// <summary>
     /// 动态绑定代码定义于指定的DropDownList中（下拉框）
     /// </summary>
     /// <param name="ddlControl">要绑定的控件</param>

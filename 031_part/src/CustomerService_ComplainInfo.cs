@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Entities;
-using Lorrolio.CRMS.Entities.Common;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.BLL;

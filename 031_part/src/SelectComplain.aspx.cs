@@ -21,7 +21,6 @@ using Lorrolio.CRMS.Entities.CustomerService;
 using Lorrolio.CRMS.BLL.CustomerService;
 using Lorrolio.CRMS.Entities.CustomSearch;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.BLL.SystemSetting.Provision;
 using Lorrolio.CRMS.BLL.CustomSearch;
 
     public partial class CustomerService_SelectComplain : PageBase
@@ -34,11 +33,11 @@ using Lorrolio.CRMS.BLL.CustomSearch;
                 return HttpContext.Current.Profile as DefaultProfile;
             }
         }
-        protected new ASP.global_asax ApplicationInstance
+        protected new ASP.Global ApplicationInstance
         {
             get
             {
-                return this.Context.ApplicationInstance as ASP.global_asax;
+                return this.Context.ApplicationInstance as ASP.Global;
             }
         }
 

@@ -1,0 +1,32 @@
+-- 客户投诉 (Complaint，031 ComplainInfo/ComplainList/SelectComplain)；CLP_TYPE 投诉类型 (COMP_TYP_CD，0 产品投诉时 CLP_TARGET 为产品编号)，
+-- CLP_STATUS 状态 (COMP_STATE_CD，1 处理中，2 结案)，CLP_EMP_NO 建立人，CLP_CURRENT_PROC_BY 当前处理人
+CREATE TABLE COMPLAINT (
+    CLP_KEY              nvarchar(20)   NOT NULL PRIMARY KEY,
+    CLP_TYPE             int            NULL,
+    CLP_DATE             datetime       NULL,
+    CLP_CUST_KEY         nvarchar(20)   NULL,
+    CLP_CUST_NAME        nvarchar(200)  NULL,
+    CLP_CUST_TEL         nvarchar(50)   NULL,
+    CLP_CONTACTS         nvarchar(100)  NULL,
+    CLP_CUST_COUNTRYID   int            NULL,
+    CLP_PROVINCE_CD      int            NULL,
+    CLP_CITY_CD          int            NULL,
+    CLP_CUST_EMAIL       nvarchar(100)  NULL,
+    CLP_CUST_DETAIL_ADDR nvarchar(200)  NULL,
+    CLP_SUBJECT          nvarchar(200)  NULL,
+    CLP_TARGET           nvarchar(100)  NULL,
+    CLP_TARGET_TYPE      int            NULL,
+    CLP_PROD_TYPE_CD     int            NULL,
+    CLP_PROB_TYPE        int            NULL,
+    CLP_PROB_DESC        nvarchar(1000) NULL,
+    CLP_CMP_SOURCE       int            NULL,
+    CLP_SOLUTION         nvarchar(1000) NULL,
+    CLP_DESC             nvarchar(1000) NULL,
+    CLP_STATUS           int            NULL,
+    CLP_CURRENT_PROC_BY  nvarchar(20)   NULL,
+    CLP_EMP_NO           nvarchar(20)   NULL,
+    CLP_CREATE_BY        nvarchar(20)   NULL,
+    CLP_CREATE_DT        datetime       NOT NULL DEFAULT GETDATE(),
+    CLP_LST_MAINT_BY     nvarchar(20)   NULL,
+    CLP_LST_MAINT_DT     datetime       NULL
+)
