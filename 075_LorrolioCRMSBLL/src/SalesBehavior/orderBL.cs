@@ -53,6 +53,30 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         }
 
         /// <summary>
+        /// 带该序列号的订单产品
+        /// </summary>
+        public DataTable GetOrderDetailBySerialNum(string serial)
+        {
+            return dal.GetOrderDetailBySerialNum(serial);
+        }
+
+        /// <summary>
+        /// 已完成订单中产品的序列号由 oldSerial 改为 newSerial；改动的笔数
+        /// </summary>
+        public int UpdateProductSerial(string oldSerial, string newSerial)
+        {
+            return dal.UpdateProductSerial(oldSerial, newSerial);
+        }
+
+        /// <summary>
+        /// 记录一次产品序列号的更换
+        /// </summary>
+        public void ChangeProduct(Lorrolio.CRMS.Entities.SalesBehavior.SalesChangeProduct model)
+        {
+            dal.ChangeProduct(model);
+        }
+
+        /// <summary>
         /// 已成交列表 (Reports/DealDoneList)
         /// </summary>
         public DataTable GetDealDoneList(string strWhere, string strSort)

@@ -59,6 +59,37 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         }
 
         /// <summary>
+        /// 带该序列号的订单产品 (订单号、产品编号与名称、数量、单价、金额)
+        /// </summary>
+        public DataTable GetOrderDetailBySerialNum(string serial)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT SOD_KEY, SOD_ORDER_NO, SOD_PROD_NO, SOD_PROD_NAME, SOD_PROD_SERIAL, SOD_ORDER_QTY, SOD_REAL_PRICE,
+ SOD_ORDER_QTY * SOD_REAL_PRICE AS SOD_AMOUNT FROM SALES_ORDER_DETAIL WHERE SOD_PROD_SERIAL = @SERIAL ORDER BY SOD_KEY", out dt, Param("@SERIAL", serial));
+            return dt;
+        }
+
+        /// <summary>
+        /// 已完成订单 (SO_ORDER_STATUS 8) 中产品的序列号由 oldSerial 改为 newSerial；改动的笔数
+        /// </summary>
+        public int UpdateProductSerial(string oldSerial, string newSerial)
+        {
+            return database.ExecuteNonqueryWithParam(@"UPDATE SALES_ORDER_DETAIL SET SOD_PROD_SERIAL = @NEW WHERE SOD_PROD_SERIAL = @OLD
+ AND SOD_ORDER_NO IN (SELECT SO_ORDER_NO FROM SALES_ORDER WHERE SO_ORDER_STATUS = 8)", Param("@NEW", newSerial), Param("@OLD", oldSerial));
+        }
+
+        /// <summary>
+        /// 记录一次产品序列号的更换
+        /// </summary>
+        public void ChangeProduct(Lorrolio.CRMS.Entities.SalesBehavior.SalesChangeProduct model)
+        {
+            database.ExecuteNonqueryWithParam(@"INSERT INTO SALES_CHANGE_PRODUCT (SCP_ORDER_NO, SCP_SOD_KEY, SCP_OLD_PROD_SERIAL, SCP_NEW_PROD_SERIAL, SCP_CREATE_BY, SCP_CRATE_DT)
+ VALUES (@SCP_ORDER_NO, @SCP_SOD_KEY, @SCP_OLD_PROD_SERIAL, @SCP_NEW_PROD_SERIAL, @SCP_CREATE_BY, @SCP_CRATE_DT)",
+                Param("@SCP_ORDER_NO", model.SCP_ORDER_NO), Param("@SCP_SOD_KEY", model.SCP_SOD_KEY), Param("@SCP_OLD_PROD_SERIAL", model.SCP_OLD_PROD_SERIAL),
+                Param("@SCP_NEW_PROD_SERIAL", model.SCP_NEW_PROD_SERIAL), Param("@SCP_CREATE_BY", model.SCP_CREATE_BY), Param("@SCP_CRATE_DT", model.SCP_CRATE_DT));
+        }
+
+        /// <summary>
         /// 合乎条件的订单产品 (SALES_ORDER_DETAIL) 笔数
         /// </summary>
         public int CountOrderDetail(string where)
