@@ -30,5 +30,26 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
             set { _ms_select_nm = value; }
             get { return _ms_select_nm; }
         }
+
+        /// <summary>
+        /// 关联的记录类别 (MARKETING、Activity……)
+        /// </summary>
+        public string MS_RALATION_CLASS { get; set; }
+
+        /// <summary>
+        /// 关联的记录主键
+        /// </summary>
+        public string MS_RALATION_KEY { get; set; }
+
+        /// <summary>
+        /// 选中的类别
+        /// </summary>
+        public int MS_SELECT_TYPE { get; set; }
+
+        public string MS_SELECT_EMAIL { get; set; }
+
+        public string MS_SELECT_DEPT { get; set; }
+
+        public int MS_SELECT_STATE { get; set; }
     }
 }
