@@ -10,7 +10,7 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.SystemSetting;
-using Lorrolio.CRMS.Entities.CustomerService;
+using Lorrolio.CRMS.Entities.CustomerServiceCenter;
 using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
 using Lorrolio.CRMS.Common.Controls;

@@ -16,6 +16,11 @@ namespace Lorrolio.CRMS.BLL.Protection
             return dal.GetLock(idHeight, idLow);
         }
 
+        public Lock GetLock(string userName)
+        {
+            return dal.GetLock(userName);
+        }
+
         public bool AddLock(Lock model)
         {
             return dal.AddLock(model);

@@ -34,6 +34,22 @@ namespace Lorrolio.CRMS.DAL.Protection
             return ToModel(dt.Rows[0]);
         }
 
+        /// <summary>
+        /// 用户绑定的加密锁，没有时返回null
+        /// </summary>
+        public Lock GetLock(string userName)
+        {
+            string sql = @"SELECT L.*, E.EMP_NAME FROM USER_LOCK L LEFT JOIN USERS U ON U.USER_ID = L.UL_USER_NAME
+ LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = U.USER_EMP_KEY WHERE L.UL_USER_NAME = @UL_USER_NAME";
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, Param("@UL_USER_NAME", userName));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            return ToModel(dt.Rows[0]);
+        }
+
         private static Lock ToModel(DataRow row)
         {
             Lock model = new Lock();

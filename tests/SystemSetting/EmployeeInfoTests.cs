@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SystemSetting
+{
+    /// <summary>
+    /// 062: an employee with his log-in account entered in the employee form (SystemSetting/EmployeeInfo, opened from
+    /// 068's EmployeeList), then edited; a log-in name taken already is refused with the code's message.
+    /// </summary>
+    [Collection("site")]
+    public class EmployeeInfoTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private readonly SiteFixture site;
+
+        public EmployeeInfoTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static Dictionary<string, string> Form(string name, string login)
+        {
+            return new Dictionary<string, string> {
+                { "txtEmpName", name }, { "txtTel", "021-5555" }, { "txtEmail", login + "@example.com" }, { "txtLoginName", login },
+                { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" }, { "ddlDept$hfdeptid", "1" }, { "ddlDept$divshow", "总公司" }, { "ddlGroup", "1" }, { "btnSave", "保存" } };
+        }
+
+        [Fact]
+        public void AnEmployeeIsEnteredEditedAndADuplicateLoginRefused()
+        {
+            string login = "ei" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("SystemSetting/EmployeeInfo.aspx?op=1");
+                Assert.Contains("自动编号", client.Html);
+                client.Post(Form("员工" + login, login));
+                Assert.Contains("CloseWindow()", client.Html);
+                string no = Convert.ToString(db.ExecuteScalar("SELECT USER_EMP_KEY FROM USERS WHERE USER_ID = N'" + login + "'"));
+                Assert.NotEmpty(no);
+                Assert.Equal("员工" + login, Convert.ToString(db.ExecuteScalar("SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = N'" + no + "'")));
+
+                client.Get("SystemSetting/EmployeeInfo.aspx?op=1");
+                client.Post(Form("员工2" + login, login));
+                Assert.Contains("该登录帐号已存在！", client.Html);
+
+                client.Get("SystemSetting/EmployeeInfo.aspx?op=2&empNo=" + no);
+                Assert.Contains("linkPath=FlowAudit/FlowSetting.aspx&amp;from=1&amp;op=1&amp;uid=" + no + "&amp;", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtEmpName", "改名" + login }, { "ddlDept$divshow", "总公司" }, { "btnSave", "保存" } });
+                Assert.Contains("保存成功！", client.Html);
+                Assert.Equal("改名" + login, Convert.ToString(db.ExecuteScalar("SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = N'" + no + "'")));
+            }
+        }
+    }
+}
