@@ -13,6 +13,7 @@ using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using Entities = Lorrolio.CRMS.Entities;
 
 public partial class SystemSetting_PagesizeSet : PageBase, System.Web.SessionState.IRequiresSessionState
 {
@@ -32,7 +33,7 @@ public partial class SystemSetting_PagesizeSet : PageBase, System.Web.SessionSta
         {
             // Reading the setting this way throws if MaxPageSize is missing from appSettings.
             string maxpagesize = System.Configuration.ConfigurationManager.AppSettings["MaxPageSize"].ToString();
-            valpagesize.ErrorMessage = "<img src=\"" + Method.GetHttpHostPath("~/images/Warn.gif") +
+            valpagesize.ErrorMessage = "<img src=\"" + GetHttpHostPath("~/images/Warn.gif") +
                 "\" alt=\"" + string.Format(GetMutillanguage("SystemSetting_PageSize_OverFlow"), maxpagesize) + "\"/>";
             // The maximum is copied into a hidden field, presumably for the client-side size
             // check; this must run only on the first load.
