@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Entities;
 using ConstantEnum = Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.BLL.Common;
 using Lorrolio.CRMS.Common.Controls;
 
 public partial class SystemSetting_MessageRecord : PageBase

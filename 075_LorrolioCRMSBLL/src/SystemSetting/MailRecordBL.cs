@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.SystemSetting;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
 {
@@ -49,6 +51,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public int DeletePersonalMail(DateTime before, string empNo)
         {
             return dal.Delete("MAIL_RECORD", before, empNo);
+        }
+
+        /// <summary>
+        /// 一封发信记录 (编号 MAIL_ID)
+        /// </summary>
+        public MailRecord GetModel(string id)
+        {
+            return dal.GetMail(Method.FixToInt(id));
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.SystemSetting;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
 {
@@ -24,6 +26,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public int DeletePersonalMail(DateTime before, string empNo)
         {
             return dal.Delete("SMS_RECORD", before, empNo);
+        }
+
+        /// <summary>
+        /// 一条短信记录 (编号 SMS_ID)
+        /// </summary>
+        public SMSRecord GetModel(int id)
+        {
+            return dal.GetSMS(id);
         }
     }
 }

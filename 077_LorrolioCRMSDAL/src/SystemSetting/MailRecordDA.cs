@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.DAL.SystemSetting
 {
@@ -57,6 +58,42 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 : "DELETE FROM MAIL_RECORD WHERE MAIL_DT < @DT AND (@EMP IS NULL OR MAIL_CREATEBY = @EMP)";
             return database.ExecuteNonqueryWithParam(CommandType.Text, sql, new SqlParameter("@DT", before),
                 new SqlParameter("@EMP", SqlDbType.NVarChar, 20) { Value = (object)empNo ?? DBNull.Value });
+        }
+
+        /// <summary>
+        /// 一封发信记录，没有时返回null
+        /// </summary>
+        public MailRecord GetMail(int id)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT MAIL_SUBJECT, MAIL_TO, MAIL_CONTENT, MAIL_ATTACHMENT_LIST FROM MAIL_RECORD WHERE MAIL_ID = @ID",
+                ref dt, new SqlParameter("@ID", id));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            MailRecord model = new MailRecord();
+            model.Mail_Subject = Method.FixToString(dt.Rows[0]["MAIL_SUBJECT"]);
+            model.Mail_TO = Method.FixToString(dt.Rows[0]["MAIL_TO"]);
+            model.Mail_Content = Method.FixToString(dt.Rows[0]["MAIL_CONTENT"]);
+            model.Mail_Attachment_List = Method.FixToString(dt.Rows[0]["MAIL_ATTACHMENT_LIST"]);
+            return model;
+        }
+
+        /// <summary>
+        /// 一条短信记录 (收信人、内容)
+        /// </summary>
+        public SMSRecord GetSMS(int id)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT SMS_TO, SMS_CONTENT FROM SMS_RECORD WHERE SMS_ID = @ID", ref dt, new SqlParameter("@ID", id));
+            SMSRecord model = new SMSRecord();
+            if (dt != null && dt.Rows.Count > 0)
+            {
+                model.SMS_TO = Method.FixToString(dt.Rows[0]["SMS_TO"]);
+                model.SMS_CONTENT = Method.FixToString(dt.Rows[0]["SMS_CONTENT"]);
+            }
+            return model;
         }
     }
 }

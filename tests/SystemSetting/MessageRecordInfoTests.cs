@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SystemSetting
+{
+    /// <summary>
+    /// 062: a sent mail (found in EmailRecord) and a sent SMS shown in SystemSetting/MessageRecordInfo, with the mail's attachments by file name.
+    /// The records are written by the screens that send mail and SMS, as MAIL_RECORD and SMS_RECORD rows.
+    /// </summary>
+    [Collection("site")]
+    public class MessageRecordInfoTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private readonly SiteFixture site;
+
+        public MessageRecordInfoTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        [Fact]
+        public void AMailAndAnSmsAreShown()
+        {
+            string subject = "MR-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            db.ExecuteNonquery("INSERT INTO MAIL_RECORD (MAIL_SUBJECT, MAIL_CONTENT, MAIL_TO, MAIL_CREATEBY, MAIL_DT, MAIL_ATTACHMENT_IS, MAIL_ATTACHMENT_LIST, MAIL_STATUS_CD) VALUES "
+                + "(N'" + subject + "', N'邮件正文', N'a@example.com', N'1', GETDATE(), 1, N'C:\\files\\报价.xls;C:\\files\\合同.doc', 1)");
+            int sms = Convert.ToInt32(db.ExecuteScalar("INSERT INTO SMS_RECORD (SMS_TO, SMS_CONTENT, SMS_CREATE_DATE, SMS_CREATOR, SMS_STATUS_CD) VALUES (N'13900000000', N'短信正文', GETDATE(), N'1', 1); SELECT @@IDENTITY"));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("SystemSetting/EmailRecord.aspx?modelType=pb");
+                client.Post(new Dictionary<string, string> { { "txtStartDT", "2000-01-01" }, { "txtEndDT", "2099-01-01" }, { "txtSubject", subject }, { "ddlStatus", "" }, { "btSearch", "查询" } });
+                string link = Regex.Match(client.Html, "linkPath=(SystemSetting/MessageRecordInfo.aspx&amp;op=view&amp;reqKey=\\d+&amp;mType=mail)").Groups[1].Value;
+                Assert.NotEmpty(link);
+                client.Get(link.Replace("MessageRecordInfo.aspx&amp;", "MessageRecordInfo.aspx?").Replace("&amp;", "&"));
+                Assert.Contains("value=\"" + subject + "\"", client.Html);
+                Assert.Matches(">\\s*邮件正文</textarea>", client.Html);
+                Assert.Contains("报价.xls<br/>合同.doc<br/>", client.Html);
+
+                client.Get("SystemSetting/MessageRecordInfo.aspx?op=view&reqKey=" + sms + "&mType=sms");
+                Assert.Contains("value=\"13900000000\"", client.Html);
+                Assert.Matches(">\\s*短信正文</textarea>", client.Html);
+                Assert.DoesNotContain("id=\"txtTitle\"", client.Html);
+            }
+        }
+    }
+}
