@@ -59,5 +59,15 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             }
             return model;
         }
+
+        public bool Add(ProductListE model)
+        {
+            return dal.Add(model);
+        }
+
+        public bool Update(ProductListE model)
+        {
+            return dal.Update(model);
+        }
     }
 }

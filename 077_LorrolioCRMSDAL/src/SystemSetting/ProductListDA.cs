@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using static Lorrolio.CRMS.Common.SqlHelperExtensions;
@@ -90,6 +91,40 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             model.PROD_LST_MAINT_BY = dr["PROD_LST_MAINT_BY"].ToString();
             model.PROD_LST_MAINT_DT = dr["PROD_LST_MAINT_DT"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(dr["PROD_LST_MAINT_DT"]);
             return model;
+        }
+
+        private static SqlParameter[] Params(ProductListE model)
+        {
+            return new SqlParameter[] {
+                Param("@PROD_PROD_NO", model.PROD_PROD_NO), Param("@PROD_NAME", model.PROD_NAME), Param("@PROD_CLASS_ID", model.PROD_CLASS_ID),
+                Param("@PROD_SPEC", model.PROD_SPEC), Param("@PROD_UNIT_PRICE", model.PROD_UNIT_PRICE), Param("@PROD_UNIT_MEASURE", model.PROD_UNIT_MEASURE.ToString()),
+                Param("@PROD_MINI_PRICE", model.PROD_MINI_PRICE), Param("@PROD_DESC", model.PROD_DESC), Param("@PROD_REMARK", model.PROD_REMARK),
+                Param("@PORD_STOP_FG", model.PORD_STOP_FG), Param("@PROD_TYP_CD", model.PROD_TYP_CD), Param("@PROD_EXPIRY", model.PROD_EXPIRY),
+                Param("@PROD_EXPIRY_UNIT", model.PROD_EXPIRY_UNIT), Param("@PROD_CREATE_BY", model.PROD_CREATE_BY), Param("@PROD_CREATE_DT", model.PROD_CREATE_DT == DateTime.MinValue ? (object)DBNull.Value : model.PROD_CREATE_DT),
+                Param("@PROD_LST_MAINT_BY", model.PROD_LST_MAINT_BY), Param("@PROD_LST_MAINT_DT", model.PROD_LST_MAINT_DT),
+                new SqlParameter("@PROD_PICTURE", SqlDbType.Image) { Value = string.IsNullOrEmpty(model.PROD_PICTURE) ? (object)DBNull.Value : System.Text.Encoding.Unicode.GetBytes(model.PROD_PICTURE) } };
+        }
+
+        /// <summary>
+        /// 新增产品 (图片为文件名)
+        /// </summary>
+        public bool Add(ProductListE model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO PRODUCT (PROD_PROD_NO, PROD_NAME, PROD_CLASS_ID, PROD_SPEC, PROD_UNIT_PRICE, PROD_UNIT_MEASURE,
+ PROD_MINI_PRICE, PROD_DESC, PROD_REMARK, PORD_STOP_FG, PROD_PICTURE, PROD_TYP_CD, PROD_EXPIRY, PROD_EXPIRY_UNIT, PROD_CREATE_BY, PROD_CREATE_DT, PROD_LST_MAINT_BY, PROD_LST_MAINT_DT)
+ VALUES (@PROD_PROD_NO, @PROD_NAME, @PROD_CLASS_ID, @PROD_SPEC, @PROD_UNIT_PRICE, @PROD_UNIT_MEASURE, @PROD_MINI_PRICE, @PROD_DESC, @PROD_REMARK, @PORD_STOP_FG,
+ @PROD_PICTURE, @PROD_TYP_CD, @PROD_EXPIRY, @PROD_EXPIRY_UNIT, @PROD_CREATE_BY, @PROD_CREATE_DT, @PROD_LST_MAINT_BY, @PROD_LST_MAINT_DT)", Params(model)) > 0;
+        }
+
+        /// <summary>
+        /// 修改产品 (产品编号、建立人与时间不变)
+        /// </summary>
+        public bool Update(ProductListE model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, @"UPDATE PRODUCT SET PROD_NAME = @PROD_NAME, PROD_CLASS_ID = @PROD_CLASS_ID, PROD_SPEC = @PROD_SPEC,
+ PROD_UNIT_PRICE = @PROD_UNIT_PRICE, PROD_UNIT_MEASURE = @PROD_UNIT_MEASURE, PROD_MINI_PRICE = @PROD_MINI_PRICE, PROD_DESC = @PROD_DESC, PROD_REMARK = @PROD_REMARK,
+ PORD_STOP_FG = @PORD_STOP_FG, PROD_PICTURE = @PROD_PICTURE, PROD_TYP_CD = @PROD_TYP_CD, PROD_EXPIRY = @PROD_EXPIRY, PROD_EXPIRY_UNIT = @PROD_EXPIRY_UNIT,
+ PROD_LST_MAINT_BY = @PROD_LST_MAINT_BY, PROD_LST_MAINT_DT = @PROD_LST_MAINT_DT WHERE PROD_PROD_NO = @PROD_PROD_NO", Params(model)) > 0;
         }
     }
 }
