@@ -21,11 +21,6 @@ using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.BLL.CRMSetting;
 using System.Data;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.Entities.SysAffich;
-using Lorrolio.CRMS.BLL.SysAffich;
-using Lorrolio.CRMS.BLL.UserAuth;
-using Lorrolio.CRMS.Entities.Actives;
-using Lorrolio.CRMS.Entities.AppPortal.Message;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using System.Collections.Generic;
@@ -219,9 +214,9 @@ public class CustomerService_RequestInfo : global::PageBase, System.Web.SessionS
         }
     }
     
-    protected global::ASP.global_asax ApplicationInstance {
+    protected global::ASP.Global ApplicationInstance {
         get {
-            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((global::ASP.Global)(this.Context.ApplicationInstance));
         }
     }
     private string upLoadPath

@@ -13,7 +13,6 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.CustomerService;
-using Lorrolio.CRMS.BLL.GeneralLedger;
 using Lorrolio.CRMS.Common.Controls;
 using System.Text;
 
@@ -643,8 +642,8 @@ public partial class CustomerService_SelectRequest : PageBase
     /// <summary>
     /// 获取当前项目对应的实例，以强类型方式访问
     /// </summary>
-    protected new ASP.global_asax ApplicationInstance
+    protected new ASP.Global ApplicationInstance
     {
-        get { return ((ASP.global_asax)base.Context.ApplicationInstance); }
+        get { return ((ASP.Global)base.Context.ApplicationInstance); }
     }
 }

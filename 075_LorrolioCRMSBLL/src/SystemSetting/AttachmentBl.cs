@@ -85,5 +85,57 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
                 }
             }
         }
+
+        /// <summary>
+        /// 关联记录的附件 (页面的附件列表：已保存的行 AT_STATUS 为 0，新上传的为 1，标记删除的为 2)
+        /// </summary>
+        public System.Collections.Generic.List<ATTACHMENT> GetModelList(string relationKey, int type)
+        {
+            System.Collections.Generic.List<ATTACHMENT> list = new System.Collections.Generic.List<ATTACHMENT>();
+            foreach (DataRow row in dal.GetItems(relationKey, type).Rows)
+            {
+                ATTACHMENT model = new ATTACHMENT();
+                model.AT_ID = Convert.ToInt32(row["AT_ID"]);
+                model.AT_FILE_NAME = row["AT_FILE_NAME"].ToString();
+                model.AT_FILE_URL = row["AT_FILE_URL"].ToString();
+                model.AT_RELATION_KEY = row["AT_RELATION_KEY"].ToString();
+                model.AT_TYPE = type;
+                model.AT_STATUS = 0;
+                model.AT_UPLOAD_BY = row["AT_UPLOAD_BY"].ToString();
+                if (row["AT_UPLOAD_DT"] != DBNull.Value)
+                {
+                    model.AT_UPLOAD_DT = Convert.ToDateTime(row["AT_UPLOAD_DT"]);
+                }
+                list.Add(model);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 保存一条附件
+        /// </summary>
+        public void Add(ATTACHMENT model)
+        {
+            dal.AddAttachment(model);
+        }
+
+        /// <summary>
+        /// 删除一条附件
+        /// </summary>
+        public void Delete(int id)
+        {
+            dal.DeleteAttachment(id);
+        }
+
+        /// <summary>
+        /// 删除关联记录的全部附件 (文件由调用者删除)
+        /// </summary>
+        public void DeleteRel(string relationKey, int type)
+        {
+            foreach (DataRow row in dal.GetItems(relationKey, type).Rows)
+            {
+                dal.DeleteAttachment(Convert.ToInt32(row["AT_ID"]));
+            }
+        }
     }
 }
