@@ -220,5 +220,13 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
             condition.CurrentJoinStr = string.Empty;
             return condition;
         }
+
+        /// <summary>
+        /// 客户的咨询 (REQ_TYPE 1) 与投诉 (REQ_TYPE 2) 第 pageIndex 页，按日期倒序
+        /// </summary>
+        public DataTable Get_ADV_AND_CLP_MORE(int pageSize, int pageIndex, out int recordCount, string custKey)
+        {
+            return dal.Get_ADV_AND_CLP_MORE(pageSize, pageIndex, out recordCount, custKey);
+        }
     }
 }

@@ -308,5 +308,24 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             condition.RecordsCount = (int)param[3].Value;
             return t;
         }
+
+        /// <summary>
+        /// 客户的咨询 (ADVISORIES，REQ_TYPE 1) 与投诉 (COMPLAINT，REQ_TYPE 2) 第 pageIndex 页：编号、主题、日期、状态及其名称、建立人及其姓名
+        /// </summary>
+        public DataTable Get_ADV_AND_CLP_MORE(int pageSize, int pageIndex, out int recordCount, string custKey)
+        {
+            const string union = @" FROM (SELECT ADV_KEY AS REQ_KEY, ADV_PRO_SUMMAR AS REQ_SUBJECT, ADV_DATE AS REQ_DATE, 1 AS REQ_TYPE, ADV_STATUS AS REQ_STATUS, ADV_CREATE_BY AS REQ_OWNER
+ FROM ADVISORIES WHERE ADV_CUST_KEY = @CUST_KEY
+ UNION ALL SELECT CLP_KEY, CLP_SUBJECT, CLP_DATE, 2, CLP_STATUS, CLP_EMP_NO FROM COMPLAINT WHERE CLP_CUST_KEY = @CUST_KEY) R";
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT COUNT(*)" + union, out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey));
+            recordCount = Method.FixToInt(dt.Rows[0][0]);
+            database.LoadData(CommandType.Text, @"SELECT R.*, S.CDE_CODE_DESCR AS REQ_STATUS_NAME, E.EMP_NAME AS REQ_OWNER_NAME" + union + @"
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'COMP_STATE_CD' AND S.CDE_CODE = CAST(R.REQ_STATUS AS nvarchar(10))
+ LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.REQ_OWNER
+ ORDER BY R.REQ_DATE DESC, R.REQ_KEY OFFSET @FROM ROWS FETCH NEXT @SIZE ROWS ONLY", out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey),
+                SqlHelperExtensions.Param("@FROM", (pageIndex - 1) * pageSize), SqlHelperExtensions.Param("@SIZE", pageSize));
+            return dt;
+        }
     }
 }
