@@ -149,7 +149,7 @@ namespace Lorrolio.CRMS.Tests.CustomerService
 
                 client.Get("CustomerService/MoreRequstList.aspx?custkey=" + cust);
                 string grid = Grid(client.Html);
-                Assert.Contains("客户咨询", Row(grid, name + "咨询"));
+                Assert.Contains("客户请求", Row(grid, name + "咨询"));
                 Assert.Contains("客户投诉", Row(grid, name + "投诉"));
 
                 client.Post(new Dictionary<string, string> { { Box(grid, name + "咨询"), "on" }, { "btnDel", "删除" } });
