@@ -186,6 +186,75 @@ namespace Lorrolio.CRMS.BLL
         }
         #endregion
 
+        #region 国家、省的维护
+        /// <summary>
+        /// 所有国家，附加各语言的空白列 (lanSql 如 ",'' as '2052'")
+        /// </summary>
+        public static DictCountryData GetAllCountry(string lanSql)
+        {
+            return dal.GetAllCountries(lanSql);
+        }
+
+        /// <summary>
+        /// 省、直辖市，附加各语言的空白列与条件 (如 " AND COUNTRY_ID=1")
+        /// </summary>
+        public static DictProvinceData GetAllProvinder(string lanSql, string condition)
+        {
+            return dal.GetAllProvinders(lanSql, condition);
+        }
+
+        public static bool ExistCountry(int countryID)
+        {
+            return dal.ExistCountry(countryID);
+        }
+
+        public static bool ExistProvince(int provinceID)
+        {
+            return dal.ExistProvince(provinceID);
+        }
+
+        public static bool AllowDeleteCountry(int countryID)
+        {
+            return dal.AllowDeleteCountry(countryID);
+        }
+
+        public static bool AllowDeleteProvince(int provinceID)
+        {
+            return dal.AllowDeleteProvince(provinceID);
+        }
+
+        public static bool DeleteCountrys(int[] countryIDs)
+        {
+            return dal.DeleteCountries(countryIDs);
+        }
+
+        public static bool DeleteProvinders(int[] provinceIDs)
+        {
+            return dal.DeleteProvinces(provinceIDs);
+        }
+
+        public static bool IsExistSameCountryName(string lanKey, int lanID, string name)
+        {
+            return dal.IsExistSameCountryName(lanKey, lanID, name);
+        }
+
+        /// <summary>
+        /// 新增国家：返回 1 成功；countryID 返回新编号
+        /// </summary>
+        public static int InsertCountry(string country, string pyCode, string countryCode, ref int countryID)
+        {
+            return dal.InsertCountry(country, pyCode, countryCode, ref countryID);
+        }
+
+        /// <summary>
+        /// 修改国家：返回 1 成功
+        /// </summary>
+        public static int UpdateCountry(int countryID, string pyCode, string countryCode)
+        {
+            return dal.UpdateCountry(countryID, pyCode, countryCode);
+        }
+        #endregion
+
         #region 区域排序
         /// <summary>
         /// 区域上移、下移
@@ -197,6 +266,55 @@ namespace Lorrolio.CRMS.BLL
         public static int UpdateRegionSort(string regionType, string id, string direction)
         {
             return dal.UpdateRegionSort(Method.FixToInt(regionType), Method.FixToInt(id), direction.Trim() == "1");
+        }
+        #endregion
+
+        #region 城市的维护
+        /// <summary>
+        /// 城市，附加各语言的空白列 (langSql 如 ",'' as '2052'") 与条件 (如 " AND COUNTRY_ID=1")
+        /// </summary>
+        public static DictCityData GetAllCities(string langSql, string condition)
+        {
+            return dal.GetAllCities(langSql, condition);
+        }
+
+        public static bool ExistCity(int cityID)
+        {
+            return dal.ExistCity(cityID);
+        }
+
+        public static bool AllowDeleteCity(int cityID)
+        {
+            return dal.AllowDeleteCity(cityID);
+        }
+
+        public static bool DeleteCities(int[] cityIDs)
+        {
+            return dal.DeleteCities(cityIDs);
+        }
+
+        /// <summary>
+        /// 同一国家、省的另一个城市在该语言下是否已有同样的名称
+        /// </summary>
+        public static bool IsExistSameCityName(string lanKey, int lanID, string name, int countryID, int provinceID)
+        {
+            return dal.IsExistSameCityName(lanKey, lanID, name, countryID, provinceID);
+        }
+
+        /// <summary>
+        /// 新增城市：返回 1 成功；cityID 返回新编号
+        /// </summary>
+        public static int InsertCity(string city, string pyCode, int countryID, int provinceID, string areaCode, string zip, out int cityID)
+        {
+            return dal.InsertCity(city, pyCode, countryID, provinceID, areaCode, zip, out cityID);
+        }
+
+        /// <summary>
+        /// 修改城市：返回 1 成功
+        /// </summary>
+        public static int UpdateCity(int cityID, string pyCode, int countryID, int provinceID, string areaCode, string zip)
+        {
+            return dal.UpdateCity(cityID, pyCode, countryID, provinceID, areaCode, zip);
         }
         #endregion
     }

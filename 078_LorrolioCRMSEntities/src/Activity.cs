@@ -22,5 +22,12 @@ namespace Lorrolio.CRMS.Entities
         public string ActRelateKey { get; set; }
         public string ActUpdateBy { get; set; }
         public DateTime ActUpdateDt { get; set; }
+        public int ActType { get; set; }
+        public string ActCcmKey { get; set; }
+        public string ActContactDesc { get; set; }
+        public string ActRemarks { get; set; }
+        public string ActCreateBy { get; set; }
+        public DateTime ActCreateDt { get; set; }
+        public string ActDescription { get; set; }
     }
 }

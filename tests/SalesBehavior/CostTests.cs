@@ -24,7 +24,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>A saved custom query of the module whose first column contains the text; its id.</summary>
-        private static string Query(WebFormsClient client, int module, string text)
+        internal static string Query(WebFormsClient client, int module, string text)
         {
             client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=" + module);
             client.Post(new Dictionary<string, string> { { "txtSearchName", text }, { "AdvancedSearchControl1$txtValue0", text }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
@@ -63,7 +63,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>A new cost of the customer with the given lines through CostInfo; its number.</summary>
-        private static string NewCost(WebFormsClient client, string query, string name, params string[] amounts)
+        internal static string NewCost(WebFormsClient client, string query, string name, params string[] amounts)
         {
             client.Get("SalesBehavior/CostInfo.aspx?op=new&FeeNo=");
             string form = client.Html;
@@ -129,11 +129,11 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 
                 client.Get("SalesBehavior/CostInfo.aspx?op=view&FeeNo=" + second);
                 client.Post(new Dictionary<string, string> { { "btnEffect", "生效" } });
-                Assert.Contains("已生效！", client.Html);
+                Assert.Contains("生效成功！", client.Html);
                 client.Get("SalesBehavior/CostList.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 client.Post(new Dictionary<string, string> { { Box(Grid(client.Html), second), "on" }, { "btnDelete", "删除" } });
-                Assert.Contains("alert('该资料的状态已改变！')", client.Html);
+                Assert.Contains("alert('该资料的状态已被改变！')", client.Html);
                 Assert.Equal(1, Rows("SELECT * FROM SALES_COSTS WHERE SCS_KEY = '" + second + "'").Rows.Count);
             }
         }

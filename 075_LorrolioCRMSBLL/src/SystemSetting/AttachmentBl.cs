@@ -30,6 +30,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         }
 
         /// <summary>
+        /// 删除关联记录的附件记录
+        /// </summary>
+        public void DeleteRel(string relationKey, int type)
+        {
+            dal.DeleteRel(relationKey, type);
+        }
+
+        /// <summary>
         /// 附件列表的空表
         /// </summary>
         public System.Data.DataTable GetDocItemDataTable()
@@ -128,14 +136,11 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         }
 
         /// <summary>
-        /// 删除关联记录的全部附件 (文件由调用者删除)
+        /// 按 AT_ID 取一个附件，没有时返回null
         /// </summary>
-        public void DeleteRel(string relationKey, int type)
+        public Lorrolio.CRMS.Entities.SystemSetting.ATTACHMENT GetModel(int atId)
         {
-            foreach (DataRow row in dal.GetItems(relationKey, type).Rows)
-            {
-                dal.DeleteAttachment(Convert.ToInt32(row["AT_ID"]));
-            }
+            return dal.GetAttachment(atId);
         }
     }
 }

@@ -86,6 +86,15 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
+        /// 删除关联记录的附件记录
+        /// </summary>
+        public void DeleteRel(string relationKey, int type)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM ATTACHMENT WHERE AT_RELATION_KEY = @AT_RELATION_KEY AND AT_TYPE = @AT_TYPE",
+                Param("@AT_RELATION_KEY", relationKey), Param("@AT_TYPE", type));
+        }
+
+        /// <summary>
         /// 关联记录的附件 (AT_ID 为字符串主键，便于页面中加入尚未保存的附件)
         /// </summary>
         public DataTable GetItems(string relationKey, int type)
@@ -189,6 +198,24 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             model.RE_CUST_KEY = dr["RE_CUST_KEY"].ToString();
             model.RE_CCM_KEY = dr["RE_CCM_KEY"].ToString();
             model.RE_EMP_NO = dr["RE_EMP_NO"].ToString();
+            return model;
+        }
+            /// <summary>
+        /// 按 AT_ID 取一个附件，没有时返回null
+        /// </summary>
+        public ATTACHMENT GetAttachment(int atId)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT AT_ID, AT_FILE_NAME, AT_FILE_URL, AT_RELATION_KEY FROM ATTACHMENT WHERE AT_ID = @AT_ID", out dt, Param("@AT_ID", atId));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            ATTACHMENT model = new ATTACHMENT();
+            model.AT_ID = atId;
+            model.AT_FILE_NAME = Method.FixToString(dt.Rows[0]["AT_FILE_NAME"]);
+            model.AT_FILE_URL = Method.FixToString(dt.Rows[0]["AT_FILE_URL"]);
+            model.AT_RELATION_KEY = Method.FixToString(dt.Rows[0]["AT_RELATION_KEY"]);
             return model;
         }
     }
