@@ -136,17 +136,6 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         }
 
         /// <summary>
-        /// 删除关联记录的全部附件 (文件由调用者删除)
-        /// </summary>
-        public void DeleteRel(string relationKey, int type)
-        {
-            foreach (DataRow row in dal.GetItems(relationKey, type).Rows)
-            {
-                dal.DeleteAttachment(Convert.ToInt32(row["AT_ID"]));
-            }
-        }
-
-            /// <summary>
         /// 按 AT_ID 取一个附件，没有时返回null
         /// </summary>
         public Lorrolio.CRMS.Entities.SystemSetting.ATTACHMENT GetModel(int atId)
