@@ -82,7 +82,7 @@ public partial class SystemSetting_SysActionLog : PageBase
         {
             vwSortjoinstr = ViewState["sortjoinstr"].ToString();
         }
-        dsDT = logBl.GetLogList(DefaultPageSize, pageIndex, ref totalRecord, sbWhere.ToString(), vwSortjoinstr, vwSort);
+        dsDT = logBl.GetLogList(DefaultPageSize, pageIndex, out totalRecord, sbWhere.ToString(), vwSortjoinstr, vwSort);
         if (dsDT.Rows.Count > 0)
         {
             btnDeleteLog.Enabled = true;

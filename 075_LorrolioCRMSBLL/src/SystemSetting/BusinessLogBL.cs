@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using Lorrolio.CRMS.DAL.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
@@ -16,6 +17,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public void Delete(DateTime before, string flag)
         {
             dal.Delete(before, flag);
+        }
+
+        /// <summary>
+        /// 日志分页列表：strWhere 为 BL (BUSINESS_LOG) 上的条件，joinStr 为排序所需的关联，sort 为排序
+        /// </summary>
+        public DataTable GetLogList(int pageSize, int pageIndex, out int total, string strWhere, string joinStr, string sort)
+        {
+            return dal.GetLogList(pageSize, pageIndex, out total, strWhere, joinStr, sort);
         }
     }
 }

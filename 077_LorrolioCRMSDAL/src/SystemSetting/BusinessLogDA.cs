@@ -48,5 +48,23 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM BUSINESS_LOG WHERE LOG_OPERATE_DT < @DT AND "
                 + (flag == "0" ? "LOG_CLASS_ID = 0" : "LOG_CLASS_ID <> 0"), new SqlParameter("@DT", before));
         }
+
+        /// <summary>
+        /// 日志分页列表 (BL 为 BUSINESS_LOG，EMP_NAME 为操作员工)
+        /// </summary>
+        public DataTable GetLogList(int pageSize, int pageIndex, out int total, string strWhere, string joinStr, string sort)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT BL.*, (SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = BL.LOG_EMP_NO) AS EMP_NAME FROM BUSINESS_LOG BL "
+                + joinStr + " WHERE 1 = 1 " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(sort) ? "BL.LOG_OPERATE_DT DESC" : sort), ref dt);
+            total = dt.Rows.Count;
+            DataTable page = dt.Clone();
+            int start = Math.Max(pageIndex - 1, 0) * pageSize;
+            for (int i = start; i < dt.Rows.Count && i < start + pageSize; i++)
+            {
+                page.ImportRow(dt.Rows[i]);
+            }
+            return page;
+        }
     }
 }
