@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using Lorrolio.CRMS.DAL.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
@@ -24,6 +25,22 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public int DeletePersonalMail(DateTime before, string empNo)
         {
             return dal.Delete("SMS_RECORD", before, empNo);
+        }
+
+        /// <summary>
+        /// 一页全部短信记录
+        /// </summary>
+        public DataTable GetAllSMSList(int pageSize, int pageIndex, string sort, string strWhere, out int total)
+        {
+            return dal.GetSMSList(pageSize, pageIndex, sort, null, strWhere, out total);
+        }
+
+        /// <summary>
+        /// 一页某员工发的短信记录
+        /// </summary>
+        public DataTable GetMailList(int pageSize, int pageIndex, string sort, string empNo, string strWhere, out int total)
+        {
+            return dal.GetSMSList(pageSize, pageIndex, sort, empNo, strWhere, out total);
         }
     }
 }

@@ -48,6 +48,28 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         }
 
         /// <summary>
+        /// 一页短信记录 (pageIndex 从 1 起)；strWhere 以 " AND ..." 接在条件后 (S 为 SMS_RECORD，E 为发信人)，
+        /// empNo 不为空时只取该员工发的；sort 为空时按发送时间倒序
+        /// </summary>
+        public DataTable GetSMSList(int pageSize, int pageIndex, string sort, string empNo, string strWhere, out int total)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT S.SMS_ID, S.SMS_CONTENT, S.SMS_TO, S.SMS_CREATOR, E.EMP_NAME AS SMS_SENDER, S.SMS_SEND_DT, S.SMS_STATUS_CD,
+ C.CDE_CODE_DESCR AS SMS_STATUS_NAME FROM SMS_RECORD S LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = S.SMS_CREATOR
+ LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'SMS_SendStatus_ID' AND C.CDE_CODE = CAST(S.SMS_STATUS_CD AS nvarchar(10))
+ WHERE (@EMP IS NULL OR S.SMS_CREATOR = @EMP) " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(sort) ? "S.SMS_SEND_DT DESC" : sort),
+                ref dt, new SqlParameter("@EMP", SqlDbType.NVarChar, 20) { Value = (object)empNo ?? DBNull.Value });
+            total = dt.Rows.Count;
+            DataTable page = dt.Clone();
+            int start = Math.Max(pageIndex - 1, 0) * pageSize;
+            for (int i = start; i < dt.Rows.Count && i < start + pageSize; i++)
+            {
+                page.ImportRow(dt.Rows[i]);
+            }
+            return page;
+        }
+
+        /// <summary>
         /// 删除某日之前的记录 (table 为 MAIL_RECORD 或 SMS_RECORD)，empNo 不为空时只删该员工的，返回删除的笔数
         /// </summary>
         public int Delete(string table, DateTime before, string empNo)
