@@ -54,7 +54,19 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         /// </summary>
         public static bool SendMail(string to, string title, string content, string attachs)
         {
-            MailSetting setting = new SetRemidMsgBL().GetMaill_Setting();
+            return Send(new SetRemidMsgBL().GetMaill_Setting(), to, title, content, attachs);
+        }
+
+        /// <summary>
+        /// 经员工个人的发信服务器发一封 HTML 邮件；没有个人发信服务器或发送失败时返回 false
+        /// </summary>
+        public static bool SendMailByPersonalSetting(string to, string title, string content, string empNo)
+        {
+            return Send(new PersonalMailSettingBL().GetMailSetting(empNo), to, title, content, string.Empty);
+        }
+
+        private static bool Send(MailSetting setting, string to, string title, string content, string attachs)
+        {
             if (setting == null || string.IsNullOrEmpty(setting.HOST))
             {
                 return false;
