@@ -22,7 +22,7 @@ public partial class SystemSetting_PromotionInfo : PageBase
             // Same system-setting permission as the discount page; the edit buttons need Update
             // rights.
             AuthorizationReview(ConstantEnum.UserControl.SYSTEM_SETTING);
-            btnSave.Visible = btnUpdate.Visible = Common.Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SYSTEM_SETTING, ConstantEnum.Operate.Update);
+            btnSave.Visible = btnUpdate.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SYSTEM_SETTING, ConstantEnum.Operate.Update);
             UIHelper.BindCodesToRbl(rblEnd1, ConstantEnum.CodeType.ENDORNOT.ToString());
             UIHelper.BindCodesToRbl(rblEnd2, ConstantEnum.CodeType.ENDORNOT.ToString());
             InitData();
@@ -83,7 +83,7 @@ public partial class SystemSetting_PromotionInfo : PageBase
         // Reloads the stored values, which drops any unsaved selections.
         InitData();
         btnSave.Enabled = false;
-        btnSave.Visible = btnUpdate.Visible = Common.Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SYSTEM_SETTING, ConstantEnum.Operate.Update);
+        btnSave.Visible = btnUpdate.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SYSTEM_SETTING, ConstantEnum.Operate.Update);
         btnCancel.Visible = false;
         lblMsg.Text = "";
     }

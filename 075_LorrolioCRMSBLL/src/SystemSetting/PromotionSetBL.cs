@@ -1,4 +1,5 @@
 using Lorrolio.CRMS.DAL.SystemSetting;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
 {
@@ -23,6 +24,11 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public int GetMarketingSet()
         {
             return dal.GetSet("MARKETING_SET");
+        }
+
+        public bool Update(PromotionSet model)
+        {
+            return dal.Update(model);
         }
     }
 }

@@ -1,0 +1,10 @@
+public partial class SystemSetting_PromotionInfo
+{
+    protected System.Web.UI.HtmlControls.HtmlForm form1;
+    protected System.Web.UI.WebControls.RadioButtonList rblEnd1;
+    protected System.Web.UI.WebControls.RadioButtonList rblEnd2;
+    protected System.Web.UI.WebControls.Label lblMsg;
+    protected System.Web.UI.WebControls.Button btnUpdate;
+    protected System.Web.UI.WebControls.Button btnSave;
+    protected System.Web.UI.WebControls.Button btnCancel;
+}
