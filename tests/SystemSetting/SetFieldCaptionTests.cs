@@ -43,7 +43,9 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             }
             finally
             {
+                // The save writes a row for each language shown; only the seeded 2052 one stays.
                 SqlHelper.GetInstance().ExecuteNonquery("UPDATE MUTI_LANGUAGE SET Lan_Value = N'客户编号' WHERE Lan_Key = N'CustomerResource_CustNo' AND Lan_ID = 2052");
+                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM MUTI_LANGUAGE WHERE Lan_Key = N'CustomerResource_CustNo' AND Lan_ID <> 2052");
             }
         }
     }
