@@ -1,5 +1,6 @@
 using System;
 using Lorrolio.CRMS.Common;
+using System.Data;
 using Lorrolio.CRMS.DAL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
 
@@ -34,6 +35,22 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public SMSRecord GetModel(int id)
         {
             return dal.GetSMS(id);
+        }
+
+        /// <summary>
+        /// 一页全部短信记录
+        /// </summary>
+        public DataTable GetAllSMSList(int pageSize, int pageIndex, string sort, string strWhere, out int total)
+        {
+            return dal.GetSMSList(pageSize, pageIndex, sort, null, strWhere, out total);
+        }
+
+        /// <summary>
+        /// 一页某员工发的短信记录
+        /// </summary>
+        public DataTable GetMailList(int pageSize, int pageIndex, string sort, string empNo, string strWhere, out int total)
+        {
+            return dal.GetSMSList(pageSize, pageIndex, sort, empNo, strWhere, out total);
         }
     }
 }
