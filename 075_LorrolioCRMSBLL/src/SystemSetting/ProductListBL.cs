@@ -2,6 +2,7 @@ using System.Data;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.SystemSetting;
 using Lorrolio.CRMS.Entities;
+using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
 {
@@ -59,5 +60,42 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             }
             return model;
         }
-    }
+    
+        /// <summary>
+        /// 产品列表第 pageIndex 页 (选择产品)：where 以 " AND ..." 起首，top 不用，order 如 "PROD_NAME DESC"
+        /// </summary>
+        public DataTable GetProductList(int pageSize, int pageIndex, out int recordCount, string where, string top, string order)
+        {
+            return dal.GetProductList(pageSize, pageIndex, out recordCount, where, order);
+        }
+
+        /// <summary>
+        /// 由客制查询的条件值组成查询条件 UQ_WhereString (选择产品模块的可查询列：9003001 产品编号、9003002 产品名称)
+        /// </summary>
+        public void GetCondition(ref UserQuery userQuery, int moduleId)
+        {
+            System.Text.StringBuilder where = new System.Text.StringBuilder();
+            if (userQuery.ListUserQueryDetail != null)
+            {
+                foreach (UserQueryDetail detail in userQuery.ListUserQueryDetail)
+                {
+                    if (string.IsNullOrEmpty(detail.UQD_ColumnValue))
+                    {
+                        continue;
+                    }
+                    string value = detail.UQD_ColumnValue.Replace("'", "''");
+                    switch (detail.UQD_ColumnID)
+                    {
+                        case 9003001:
+                            where.Append(" AND P.PROD_PROD_NO LIKE N'%" + value + "%'");
+                            break;
+                        case 9003002:
+                            where.Append(" AND P.PROD_NAME LIKE N'%" + value + "%'");
+                            break;
+                    }
+                }
+            }
+            userQuery.UQ_WhereString = where.ToString();
+        }
+}
 }

@@ -91,5 +91,26 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             model.PROD_LST_MAINT_DT = dr["PROD_LST_MAINT_DT"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(dr["PROD_LST_MAINT_DT"]);
             return model;
         }
-    }
+    
+        /// <summary>
+        /// 产品列表第 pageIndex 页 (where 以 " AND ..." 起首，order 如 "PROD_NAME DESC"，空时按产品编号)；PROD_CLASS_NM 为类别名称
+        /// </summary>
+        public DataTable GetProductList(int pageSize, int pageIndex, out int recordCount, string where, string order)
+        {
+            string query = @"SELECT P.PROD_PROD_NO, P.PROD_NAME, P.PROD_CLASS_ID, C.CDE_CODE_DESCR AS PROD_CLASS_NM, P.PROD_SPEC, P.PROD_UNIT_MEASURE,
+ P.PROD_UNIT_PRICE, P.PORD_STOP_FG FROM PRODUCT P LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'PROD_CLASS_ID' AND C.CDE_CODE = CAST(P.PROD_CLASS_ID AS nvarchar(10))
+ WHERE P.PROD_PROD_NO IS NOT NULL " + where;
+            System.Data.SqlClient.SqlParameter[] param = {
+                Param("@QueryStr", query), Param("@PageSize", pageSize), Param("@PageCurrent", pageIndex),
+                new System.Data.SqlClient.SqlParameter("@RecordsCount", SqlDbType.Int), new System.Data.SqlClient.SqlParameter("@PageCount", SqlDbType.Int),
+                Param("@FdOrder", string.IsNullOrEmpty(order.Trim()) ? "PROD_PROD_NO" : order)
+            };
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            DataTable dt = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref dt, param);
+            recordCount = (int)param[3].Value;
+            return dt;
+        }
+}
 }

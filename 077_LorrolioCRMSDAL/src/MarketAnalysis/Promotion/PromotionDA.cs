@@ -1030,5 +1030,65 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
             database.LoadData(CommandType.Text, "SELECT AXS_ST_FLG FROM CUST_XSELL_PROMPT WHERE AXS_XSELL_ID = @ID", ref dt, SqlHelperExtensions.Param("@ID", XSellID));
             return dt == null || dt.Rows.Count == 0 ? null : dt.Rows[0][0];
         }
+
+        /// <summary>
+        /// 推广的产品编号 (PROMO_PROD_REL.PPD_PROD_CD)
+        /// </summary>
+        public DataTable GetPromoProdCodes(int PromoId)
+        {
+            DataTable dt = new DataTable();
+            SqlParameter[] parms = { new SqlParameter("@PPD_PROM_ID", SqlDbType.Int) };
+            parms[0].Value = PromoId;
+            database.LoadData(CommandType.Text, "SELECT PPD_PROD_CD FROM PROMO_PROD_REL WHERE PPD_PROM_ID=@PPD_PROM_ID", ref dt, parms);
+            return dt;
+        }
+
+        /// <summary>
+        /// 推广中客户群的状态 (PCGR_STATUS_FLG)，没有时返回 null
+        /// </summary>
+        public object GetCustGroupStatus(int PromoId, int CustGroupKey)
+        {
+            SqlParameter[] parms = { new SqlParameter("@PROMID", SqlDbType.Int), new SqlParameter("@CustGroupKey", SqlDbType.Int) };
+            parms[0].Value = PromoId;
+            parms[1].Value = CustGroupKey;
+            DataTable dt = new DataTable();
+            database.LoadData(CommandType.Text, "SELECT PCGR_STATUS_FLG FROM PROM_CUST_GRP_REL WHERE PCGR_PROM_ID=@PROMID AND PCGR_GRP_KEY=@CustGroupKey", ref dt, parms);
+            return dt.Rows.Count == 0 ? null : dt.Rows[0][0];
+        }
+
+        /// <summary>
+        /// 客户群中得到推广交叉销售提示的客户：主联系人的姓名、邮件与接收标记，负责业务员的姓名与电话
+        /// </summary>
+        public DataTable GetCustInProcess(int PromoId, int CustGroupKey)
+        {
+            string strSql = @"SELECT c.CUST_KEY, m.CCM_NAME, m.CCM_EMAIL, m.CCM_ACCEPT_EMAIL, e.EMP_NAME, e.EMP_PHONE_NO
+                            FROM CUST c INNER JOIN CUST_CUST_GRP_REL r ON r.CGR_CUST_KEY=c.CUST_KEY AND r.CGR_GRP_KEY=@CustGroupKey
+                            LEFT JOIN CUST_CONTACTMAN m ON m.CCM_CUST_KEY=c.CUST_KEY AND m.CCM_CHIEFLY_FG=1
+                            LEFT JOIN EMPLOYEE e ON e.EMP_EMP_NO=c.CUS_EMP_ID
+                            WHERE c.CUST_KEY IN (SELECT AXS_C_CUST_KEY FROM CUST_XSELL_PROMPT WHERE AXS_PM_PROM_ID=@PROMID)";
+            DataTable dt = new DataTable();
+            SqlParameter[] parms = { new SqlParameter("@PROMID", SqlDbType.Int), new SqlParameter("@CustGroupKey", SqlDbType.Int) };
+            parms[0].Value = PromoId;
+            parms[1].Value = CustGroupKey;
+            database.LoadData(CommandType.Text, strSql, ref dt, parms);
+            return dt;
+        }
+
+        /// <summary>
+        /// 客户群中得到推广交叉销售提示的客户数 (XsellCount) 与其中已处理 (AXS_STATUS_CD 非 0) 的客户数 (HandledCount)
+        /// </summary>
+        public DataTable GetXsellCount(int PromoId, int CustGroupKey)
+        {
+            string strSql = @"SELECT COUNT(DISTINCT x.AXS_C_CUST_KEY) AS XsellCount,
+                            COUNT(DISTINCT CASE WHEN x.AXS_STATUS_CD <> 0 THEN x.AXS_C_CUST_KEY END) AS HandledCount
+                            FROM CUST_XSELL_PROMPT x INNER JOIN CUST_CUST_GRP_REL r ON r.CGR_CUST_KEY=x.AXS_C_CUST_KEY AND r.CGR_GRP_KEY=@CustGroupKey
+                            WHERE x.AXS_PM_PROM_ID=@PROMID";
+            DataTable dt = new DataTable();
+            SqlParameter[] parms = { new SqlParameter("@PROMID", SqlDbType.Int), new SqlParameter("@CustGroupKey", SqlDbType.Int) };
+            parms[0].Value = PromoId;
+            parms[1].Value = CustGroupKey;
+            database.LoadData(CommandType.Text, strSql, ref dt, parms);
+            return dt;
+        }
 }
 }

@@ -1,0 +1,47 @@
+using System;
+using System.Net;
+using System.Net.Mail;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.SystemSetting;
+
+namespace Lorrolio.CRMS.BLL.SystemSetting
+{
+    /// <summary>
+    /// 业务逻辑类 SendMailFunctionBL (经公司发信服务器发邮件)
+    /// </summary>
+    public static class SendMailFunctionBL
+    {
+        /// <summary>
+        /// 发一封 HTML 邮件，发件人的显示名为 sender；没有发信服务器或发送失败时返回 false
+        /// </summary>
+        public static bool SendMail2(string to, string subject, string body, string sender)
+        {
+            MailSetting setting = new SetRemidMsgBL().GetMaill_Setting();
+            if (setting == null || string.IsNullOrEmpty(setting.HOST))
+            {
+                return false;
+            }
+            try
+            {
+                using (MailMessage mail = new MailMessage())
+                {
+                    mail.From = new MailAddress(setting.REPLYADDRESS, sender);
+                    mail.To.Add(to);
+                    mail.Subject = subject;
+                    mail.Body = body;
+                    mail.IsBodyHtml = true;
+                    mail.BodyEncoding = System.Text.Encoding.UTF8;
+                    SmtpClient smtp = new SmtpClient(setting.HOST, setting.PORT);
+                    smtp.Credentials = new NetworkCredential(setting.LOGIN, setting.PASSOWORD);
+                    smtp.Send(mail);
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.WriteExceptionLog(ex);
+                return false;
+            }
+        }
+    }
+}

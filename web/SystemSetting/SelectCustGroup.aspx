@@ -1,0 +1,45 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_SelectCustGroup" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>客户群名称</td><td><asp:TextBox ID="txtCustGroupName" runat="server"></asp:TextBox></td>
+                <td>创建日期</td><td><ky:MinDate ID="dpkFrom" runat="server" /><ky:MaxDate ID="dpkTo" runat="server" /></td>
+                <td>创建人</td>
+                <td><input type="hidden" id="hdfCreateBy" /><asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox><asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" /></td>
+                <td><ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" /></td>
+            </tr>
+        </table>
+        <ky:KYGridView ID="gvCustGroupList" runat="server" AutoGenerateColumns="false" AllowSorting="true" Width="100%"
+            OnRowDataBound="gvCustGroupList_RowDataBound" OnSorting="gvCustGroupList_Sorting">
+            <Columns>
+                <asp:TemplateField>
+                    <HeaderTemplate><input id="chkAll" onclick="doCheckAll(this,'chkSelect');" type="checkbox" /></HeaderTemplate>
+                    <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField SortExpression="CG_GRP_DESC">
+                    <ItemTemplate><%# Eval("CG_GRP_DESC") %></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField SortExpression="CG_GRP_DESC">
+                    <ItemTemplate><asp:LinkButton ID="lbtnCustomerGroupName" runat="server" Text='<%# Eval("CG_GRP_DESC") %>' CommandArgument='<%# Eval("CG_CUST_GRP_KEY") %>' OnClick="lbtnCustomerGroupName_Click"></asp:LinkButton></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="CG_CUST_GRP_CNT" SortExpression="CG_CUST_GRP_CNT" />
+                <asp:BoundField DataField="CG_CREATE_DT" SortExpression="CG_CREATE_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="CREATEBY" />
+                <asp:BoundField DataField="CG_LAST_MAINT_DT" SortExpression="CG_LAST_MAINT_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="LASTMAINBY" />
+            </Columns>
+        </ky:KYGridView>
+        <cc1:AspNetPager ID="pageCustomerGroup" runat="server" OnPageChanged="pageCustomerGroup_PageChanged"></cc1:AspNetPager>
+        <ky:KYButton ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close();return false;" />
+    </form>
+</body>
+</html>
