@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Xunit;
@@ -9,8 +8,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// 025's customer group list (CustGroupList.aspx): groups made on 038's CreateCustomerGroup searched by name,
-    /// one deleted, one a promotion uses kept. A promotion's use of a group is entered as a row: the promotion
-    /// form (CreateOrEditPromotion) is not in the build.
+    /// one deleted, one a promotion uses kept. The promotion is entered on the promotion form (CreateOrEditPromotion).
     /// </summary>
     [Collection("site")]
     public class CustGroupListTests
@@ -21,11 +19,6 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         public CustGroupListTests(SiteFixture site)
         {
             this.site = site;
-        }
-
-        private static void UsedByPromotion(string groupKey)
-        {
-            db.ExecuteNonqueryWithParam("INSERT INTO PROM_CUST_GRP_REL (PCGR_PROM_ID, PCGR_GRP_KEY) VALUES (9025, @g)", new SqlParameter("@g", Convert.ToInt32(groupKey)));
         }
 
         private static string Search(WebFormsClient client, string name)
@@ -49,11 +42,13 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         [Fact]
         public void Groups_SearchedByName_OneDeleted_OneInUseKept()
         {
-            string name = "群" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string name = "群" + tag;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 CustomerGroupTests.NewGroup(client, name + "甲", "甲");
-                UsedByPromotion(CustomerGroupTests.NewGroup(client, name + "乙", "乙"));
+                CustomerGroupTests.NewGroup(client, name + "乙", "乙");
+                PromotionFormTests.Enter(client, tag, "推" + tag, name + "乙");
                 string grid = Search(client, name);
                 Assert.Contains(name + "甲", grid);
                 Assert.Contains("disabled", Box(grid, name + "乙"));
@@ -67,12 +62,14 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         [Fact]
         public void GroupTakenByAPromotionMeanwhile_IsNotDeleted()
         {
-            string name = "用" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string name = "用" + tag;
+            using (WebFormsClient other = WebFormsClient.LoggedIn(site.BaseUrl))
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string key = CustomerGroupTests.NewGroup(client, name, "丙");
                 string box = Name(Box(Search(client, name), name));
-                UsedByPromotion(key);
+                PromotionFormTests.Enter(other, tag, "推" + tag, name);
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDelete", "删除" } });
                 Assert.Contains("客户群“" + name + "”已用于推广，不能删除！", client.Html);
                 Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM CUSTOMER_GROUP WHERE CG_CUST_GRP_KEY = " + key)));

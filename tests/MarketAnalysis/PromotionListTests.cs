@@ -1,32 +1,22 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
-using Lorrolio.CRMS.Common;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// 025's promotion list (PromotionList.aspx) listed by a saved custom query of module 40020: a new promotion
-    /// deleted, a running one kept. Promotions are entered as rows: the promotion form (CreateOrEditPromotion) is
-    /// not in the build.
+    /// deleted, a running one kept. Promotions are entered and launched on the promotion form (CreateOrEditPromotion).
     /// </summary>
     [Collection("site")]
     public class PromotionListTests
     {
-        private static readonly SqlHelper db = SqlHelper.GetInstance();
         private readonly SiteFixture site;
 
         public PromotionListTests(SiteFixture site)
         {
             this.site = site;
-        }
-
-        private static void NewPromotion(string name, int state)
-        {
-            db.ExecuteNonqueryWithParam("INSERT INTO PROMOTION (PRO_PROM_NM, PRO_START_DT, PRO_END_DT, PRO_STAT_CD) VALUES (@n, '2030-03-01', '2030-03-31', @s)",
-                new SqlParameter("@n", name), new SqlParameter("@s", state));
         }
 
         private static string List(WebFormsClient client, string name)
@@ -53,11 +43,12 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         [Fact]
         public void Promotions_ListedByQuery_NewOneDeleted_RunningOneKept()
         {
-            string name = "推" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            NewPromotion(name + "甲", 0);
-            NewPromotion(name + "乙", 2);
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string name = "推" + tag;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                PromotionFormTests.Enter(client, tag + "a", name + "甲");
+                PromotionFormTests.Launch(client, PromotionFormTests.Enter(client, tag + "b", name + "乙"));
                 string grid = List(client, name);
                 Assert.Contains("新建", grid);
                 Assert.Contains("执行", grid);
@@ -73,12 +64,14 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         [Fact]
         public void PromotionStartedMeanwhile_IsNotDeleted()
         {
-            string name = "启" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            NewPromotion(name, 0);
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string name = "启" + tag;
+            using (WebFormsClient other = WebFormsClient.LoggedIn(site.BaseUrl))
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string id = PromotionFormTests.Enter(other, tag, name);
                 string box = Regex.Match(Box(List(client, name), name), "name=\"([^\"]*)\"").Groups[1].Value;
-                db.ExecuteNonqueryWithParam("UPDATE PROMOTION SET PRO_STAT_CD = 1 WHERE PRO_PROM_NM = @n", new SqlParameter("@n", name));
+                PromotionFormTests.Launch(other, id);
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDelete", "删除" } });
                 Assert.Contains("资料状态已改变，不能删除！", client.Html);
                 Assert.Contains(name, Grid(client.Html));

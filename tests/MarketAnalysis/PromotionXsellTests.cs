@@ -9,8 +9,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// 025's cross-sell screen (PromotionXsell.aspx?CustKey=...): a customer's current offers, one refused with a
-    /// reason and saved with an activity. Customers, products, promotions and their offers are entered as rows:
-    /// the promotion form that makes the offers is not in the build.
+    /// reason and saved with an activity. Customers, products, promotions and their offers are entered as rows.
     /// </summary>
     [Collection("site")]
     public class PromotionXsellTests
