@@ -156,7 +156,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         }
 
         [Fact]
-        public void TrialGroup_EmptyFields_ATakenGroup_AndDatesOutsideThePromotion_GiveTheCodesMessages()
+        public void TrialGroup_EmptyFields_ATakenGroup_AndDatesOutsideThePromotion_GiveTheCodesMessages_ThenTheTrialRuns()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
@@ -198,7 +198,14 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.Equal("客户群试" + tag + "的试做日期须在推广期间内！", Message(client.Html));
                 client.Post(new Dictionary<string, string> { { "rblIsTest", "1" }, { "txtPromotionName", "试" + tag }, { "txtStartDate", "2030-03-01" }, { "txtEndDate", "2030-03-31" }, { "btnSave", "保存" } });
                 Assert.Equal("保存成功！", Message(client.Html));
-                Assert.Equal("50", db.ExecuteScalar("SELECT PCGR_TEST_PCT FROM PROM_CUST_GRP_REL WHERE PCGR_PROM_ID = " + Promotion("试" + tag)).ToString());
+                string id = Promotion("试" + tag);
+                Assert.Equal("50", db.ExecuteScalar("SELECT PCGR_TEST_PCT FROM PROM_CUST_GRP_REL WHERE PCGR_PROM_ID = " + id).ToString());
+
+                // The trial offers the product to half the group (one of its two customers).
+                client.Get(Form + "?OP=EDIT&PromotionID=" + id);
+                client.Post(new Dictionary<string, string> { { Box(client.Html, "gvCustGroupList", "chkSelect"), "on" }, { "btnExcuteTest", "试做" } });
+                Assert.Equal("1", State(id));
+                Assert.Equal("1", db.ExecuteScalar("SELECT COUNT(*) FROM CUST_XSELL_PROMPT WHERE AXS_PM_PROM_ID = " + id).ToString());
             }
         }
 
