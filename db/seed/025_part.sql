@@ -120,7 +120,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_A
 
 -- 推广的新建、修改、查看 (CreateOrEditPromotion) 与其试做客户群 (AddTestCustGroup)、选择产品 (062 SelectProduct，客制查询模块 90030：
 -- ProductListBL.GetCondition 9003001 产品编号、9003002 产品名称) 与选择客户群 (062 SelectCustGroup) 的菜单、可查询列与字串
-INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (2508, 5, N'SMENUFUNC_MENUTEXT_2508', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=90030', 25)
+INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (2509, 5, N'SMENUFUNC_MENUTEXT_2509', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=90030', 25)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (9003001, 90030, N'SystemSetting_lblProductNumber', 0, 1, 1)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (9003002, 90030, N'SystemSetting_lblProductName', 0, 1, 2)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_1', 2052, N'客户群{0}不是新建状态，不能试做！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_1' AND Lan_ID = 2052)
@@ -133,8 +133,8 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_M
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_10', 2052, N'客户群{0}的试做日期须在推广期间内！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_10' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_11', 2052, N'请选择一个客户群执行！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_11' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_12', 2052, N'只能选择一个客户群执行！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_12' AND Lan_ID = 2052)
-INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_13', 2052, N'推广执行成功！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_13' AND Lan_ID = 2052)
-INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_14', 2052, N'推广执行失败！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_14' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_13', 2052, N'操作成功！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_13' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_14', 2052, N'操作失败！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_14' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_15', 2052, N'推广已终止！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_15' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_16', 2052, N'推广终止失败！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_16' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_Msg_17', 2052, N'邮件发送成功！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_Msg_17' AND Lan_ID = 2052)
@@ -152,7 +152,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_lb
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_Category', 2052, N'类别' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_Category' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_ProductSize', 2052, N'规格' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_ProductSize' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_lblUnitPrice', 2052, N'单价' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_lblUnitPrice' AND Lan_ID = 2052)
-INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_2508', 2052, N'选择产品客制查询' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_2508' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_2509', 2052, N'选择产品客制查询' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_2509' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_LABEL_PROD_SELECT', 2052, N'选择产品' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_LABEL_PROD_SELECT' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_AddCustGroup', 2052, N'加入客户群' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_AddCustGroup' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_SelectCustGroup', 2052, N'选择客户群' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_SelectCustGroup' AND Lan_ID = 2052)

@@ -123,7 +123,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         {
             client.Get(Form + "?OP=EDIT&PromotionID=" + id);
             client.Post(new Dictionary<string, string> { { Box(client.Html, "gvCustGroupList", "chkSelect"), "on" }, { "btnExcute_sub", "执行" } });
-            Assert.Equal("推广执行成功！", Message(client.Html));
+            Assert.Equal("操作成功！", Message(client.Html));
         }
 
         [Fact]
