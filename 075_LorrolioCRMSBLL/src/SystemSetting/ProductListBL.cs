@@ -60,7 +60,17 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             }
             return model;
         }
-    
+
+        public bool Add(ProductListE model)
+        {
+            return dal.Add(model);
+        }
+
+        public bool Update(ProductListE model)
+        {
+            return dal.Update(model);
+        }
+
         /// <summary>
         /// 产品列表第 pageIndex 页 (选择产品)：where 以 " AND ..." 起首，top 不用，order 如 "PROD_NAME DESC"
         /// </summary>
@@ -97,5 +107,5 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             }
             userQuery.UQ_WhereString = where.ToString();
         }
-}
+    }
 }
