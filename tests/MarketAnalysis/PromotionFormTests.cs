@@ -225,7 +225,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.Equal("2", State(id));
 
                 stale.Post(new Dictionary<string, string> { { "txtPromotionName", "改" + tag }, { "btnSave", "保存" } });
-                Assert.Contains("alert('该资料的状态已改变！')", stale.Html);
+                Assert.Contains("alert('" + db.ExecuteScalar("SELECT Lan_Value FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Message_StateHasChanged' AND Lan_ID = 2052") + "')", stale.Html);
                 Assert.Equal("行" + tag, db.ExecuteScalar("SELECT PRO_PROM_NM FROM PROMOTION WHERE PRO_PROM_ID = " + id).ToString());
 
                 client.Post(new Dictionary<string, string> { { "btnEndExcute", "终止" } });
