@@ -15,7 +15,7 @@ using Lorrolio.CRMS.BLL;
 
 public partial class Reports_CustComplaintList : PageBase
 {
-    ComplaintBL compBl = new ComplaintBL();
+    ComplainBL compBl = new ComplainBL();
     protected void Page_Load(object sender, EventArgs e)
     {
         Response.Expires = -1;

@@ -16,7 +16,7 @@ using Lorrolio.CRMS.BLL;
 
 public partial class Reports_RequestDetails : PageBase
 {
-    private RequestBL requestBl = new RequestBL();
+    private AdvisoriesBL requestBl = new AdvisoriesBL();
 
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -114,5 +114,13 @@ namespace Lorrolio.CRMS.BLL.CustomerService
         {
             return dal.Delete(key);
         }
+
+        /// <summary>
+        /// 咨询明细报表 (Reports/RequestDetails)
+        /// </summary>
+        public DataTable GetRequestDetails(string strWhere, string strOrder)
+        {
+            return dal.GetRequestDetails(strWhere, strOrder);
+        }
     }
 }

@@ -103,5 +103,13 @@ namespace Lorrolio.CRMS.BLL.CustomerService
         {
             return dal.Delete(clpKey);
         }
+
+        /// <summary>
+        /// 客户投诉报表 (Reports/CustComplaintList)
+        /// </summary>
+        public DataTable GetComplaintList(string strWhere, string strSort)
+        {
+            return dal.GetComplaintList(strWhere, strSort);
+        }
     }
 }

@@ -104,5 +104,30 @@ namespace Lorrolio.CRMS.DAL.CustomerService
             q[p.Length + 2] = SqlHelperExtensions.Param("@ADV_CREATE_DT", m.ADV_CREATE_DT);
             return q;
         }
+
+        /// <summary>
+        /// 咨询明细报表：各咨询的客户、日期、类型、状态、建立人 (E1)、处理人 (E2，最后一笔处理记录 RV1/B1 的处理人；结案或未处理时为建立人)、
+        /// 处理时间、主题、最后一笔回访 (RV2) 的客户满意度
+        /// </summary>
+        /// <param name="strWhere">以 "AND ..." 起首、对以上别名的条件</param>
+        /// <param name="strOrder">排序</param>
+        public DataTable GetRequestDetails(string strWhere, string strOrder)
+        {
+            DataTable dt;
+            database.LoadData(@"SELECT C.ADV_KEY, C.ADV_CUST_NAME, C.ADV_DATE, CT.CDE_CODE_DESCR AS ADV_TYPE_NAME, CS.CDE_CODE_DESCR AS ADV_STATUS_NAME, E1.EMP_NAME AS ACCEPTOR,
+ CASE WHEN C.ADV_STATUS = 2 OR B1.REV_ADV_CLP_KEY IS NULL THEN E1.EMP_NAME ELSE E2.EMP_NAME END AS PROCESSED_BY,
+ CASE WHEN C.ADV_STATUS = 2 OR B1.REV_ADV_CLP_KEY IS NULL THEN C.ADV_LST_MAINT_DT ELSE RV1.REV_DEALWITH_DT END AS PROCESSED_TIME, C.ADV_PRO_SUMMAR, SA.CDE_CODE_DESCR AS CUST_SATIS
+ FROM ADVISORIES C
+ LEFT JOIN CODE_DESCR CT ON CT.CDE_INT_TYP_CD = N'CCN_CONS_TYPE_CD' AND CT.CDE_CODE = CAST(C.ADV_TYPE AS nvarchar(50))
+ LEFT JOIN CODE_DESCR CS ON CS.CDE_INT_TYP_CD = N'COMP_STATE_CD' AND CS.CDE_CODE = CAST(C.ADV_STATUS AS nvarchar(50))
+ LEFT JOIN EMPLOYEE E1 ON E1.EMP_EMP_NO = C.ADV_CREATE_BY
+ LEFT JOIN (SELECT REV_ADV_CLP_KEY, MAX(REV_ID) AS REV_ID FROM RETURN_VISIT WHERE REV_TYPE = 1 GROUP BY REV_ADV_CLP_KEY) B1 ON B1.REV_ADV_CLP_KEY = C.ADV_KEY
+ LEFT JOIN RETURN_VISIT RV1 ON RV1.REV_ID = B1.REV_ID
+ LEFT JOIN EMPLOYEE E2 ON E2.EMP_EMP_NO = RV1.REV_DEALWITH_BY
+ LEFT JOIN RETURN_VISIT RV2 ON RV2.REV_ID = (SELECT MAX(R.REV_ID) FROM RETURN_VISIT R WHERE R.REV_TYPE = 1 AND R.REV_RESULT_TYPE = 2 AND R.REV_ADV_CLP_KEY = C.ADV_KEY)
+ LEFT JOIN CODE_DESCR SA ON SA.CDE_INT_TYP_CD = N'COMP_CUST_STATIS' AND SA.CDE_CODE = CAST(RV2.REV_CUST_SATIS AS nvarchar(50))
+ WHERE 1=1 " + strWhere + " ORDER BY " + strOrder, out dt);
+            return dt;
+        }
     }
 }

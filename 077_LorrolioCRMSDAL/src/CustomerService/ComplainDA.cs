@@ -143,5 +143,30 @@ namespace Lorrolio.CRMS.DAL.CustomerService
             database.ExecuteNonqueryWithParam("DELETE FROM RETURN_VISIT WHERE REV_TYPE = 2 AND REV_ADV_CLP_KEY = @CLP_KEY", Param("@CLP_KEY", clpKey));
             return database.ExecuteNonqueryWithParam("DELETE FROM COMPLAINT WHERE CLP_KEY = @CLP_KEY", Param("@CLP_KEY", clpKey)) > 0;
         }
+
+        /// <summary>
+        /// 客户投诉报表：各投诉的客户、日期、类型、状态、建立人 (E1)、处理人 (E2，最后一笔处理记录 A/B 的处理人；结案或未处理时为建立人)、
+        /// 处理日期、最后一笔回访 (RV2) 的客户满意度
+        /// </summary>
+        /// <param name="strWhere">以 " AND ..." 起首、对以上别名的条件</param>
+        /// <param name="strSort">排序，空时按投诉日期倒序</param>
+        public DataTable GetComplaintList(string strWhere, string strSort)
+        {
+            DataTable dt;
+            database.LoadData(@"SELECT C.CLP_KEY, C.CLP_CUST_NAME, C.CLP_DATE, CT.CDE_CODE_DESCR AS CLP_TYPE_NAME, CS.CDE_CODE_DESCR AS CLP_STATUS_NAME, E1.EMP_NAME AS ESC_OWNER,
+ CASE WHEN C.CLP_STATUS = 2 OR B.REV_ADV_CLP_KEY IS NULL THEN E1.EMP_NAME ELSE E2.EMP_NAME END AS DEAL_PERSON,
+ CASE WHEN C.CLP_STATUS = 2 OR B.REV_ADV_CLP_KEY IS NULL THEN C.CLP_LST_MAINT_DT ELSE A.REV_DEALWITH_DT END AS DEAL_DATE, SA.CDE_CODE_DESCR AS CUST_SATIS
+ FROM COMPLAINT C
+ LEFT JOIN CODE_DESCR CT ON CT.CDE_INT_TYP_CD = N'COMP_TYP_CD' AND CT.CDE_CODE = CAST(C.CLP_TYPE AS nvarchar(50))
+ LEFT JOIN CODE_DESCR CS ON CS.CDE_INT_TYP_CD = N'COMP_STATE_CD' AND CS.CDE_CODE = CAST(C.CLP_STATUS AS nvarchar(50))
+ LEFT JOIN EMPLOYEE E1 ON E1.EMP_EMP_NO = C.CLP_EMP_NO
+ LEFT JOIN (SELECT REV_ADV_CLP_KEY, MAX(REV_ID) AS REV_ID FROM RETURN_VISIT WHERE REV_TYPE = 2 GROUP BY REV_ADV_CLP_KEY) B ON B.REV_ADV_CLP_KEY = C.CLP_KEY
+ LEFT JOIN RETURN_VISIT A ON A.REV_ID = B.REV_ID
+ LEFT JOIN EMPLOYEE E2 ON E2.EMP_EMP_NO = A.REV_DEALWITH_BY
+ LEFT JOIN RETURN_VISIT RV2 ON RV2.REV_ID = (SELECT MAX(R.REV_ID) FROM RETURN_VISIT R WHERE R.REV_TYPE = 2 AND R.REV_RESULT_TYPE = 2 AND R.REV_ADV_CLP_KEY = C.CLP_KEY)
+ LEFT JOIN CODE_DESCR SA ON SA.CDE_INT_TYP_CD = N'COMP_CUST_STATIS' AND SA.CDE_CODE = CAST(RV2.REV_CUST_SATIS AS nvarchar(50))
+ WHERE 1=1 " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(strSort) ? "C.CLP_DATE DESC" : strSort), out dt);
+            return dt;
+        }
     }
 }

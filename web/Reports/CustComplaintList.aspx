@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Reports_CustComplaintList" %>
+<%@ Register Assembly="Microsoft.ReportViewer.WebForms" Namespace="Microsoft.Reporting.WebForms" TagPrefix="rsweb" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txtCustName" runat="server" />
+        <ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" />
+        <asp:DropDownList ID="ddlType" runat="server" /><asp:DropDownList ID="ddlStatus" runat="server" /><asp:DropDownList ID="ddlSatis" runat="server" />
+        <asp:TextBox ID="txtCreator" runat="server" /><asp:TextBox ID="txtDealler" runat="server" />
+        <ky:MinDate ID="txtProcessDTMin" runat="server" /><ky:MaxDate ID="txtProcessDTMax" runat="server" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYlabel ID="KYlbl_totals" runat="server" />
+        <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>
+    </form>
+</body>
+</html>

@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Reports_RequestDetails" %>
+<%@ Register Assembly="Microsoft.ReportViewer.WebForms" Namespace="Microsoft.Reporting.WebForms" TagPrefix="rsweb" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:TextBox ID="txtCustName" runat="server" /><asp:TextBox ID="txtSubject" runat="server" />
+        <ky:MinDate ID="txtRequestDateStart" runat="server" /><ky:MaxDate ID="txtRequestDateEnd" runat="server" />
+        <asp:DropDownList ID="ddlRequestType" runat="server" /><asp:DropDownList ID="ddlStatus" runat="server" /><asp:DropDownList ID="ddlCustSatis" runat="server" />
+        <asp:TextBox ID="txtCreator" runat="server" /><asp:TextBox ID="txtProcessedBy" runat="server" />
+        <ky:MinDate ID="txtProcessedDateStart" runat="server" /><ky:MaxDate ID="txtProcessedDateEnd" runat="server" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYlabel ID="KYlbl_totals" runat="server" />
+        <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>
+    </form>
+</body>
+</html>
