@@ -41,10 +41,10 @@ namespace Lorrolio.CRMS.Tests.Reports
                 html = Search(client, new Dictionary<string, string> { { "txtCustName", "报客甲" + tag } });
                 Assert.Contains("报客甲" + tag, html);
                 Assert.DoesNotContain("报客乙" + tag, html);
-                Assert.DoesNotContain(tag, Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "txtStartDT", tomorrow } }));
-                Assert.DoesNotContain(tag, Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "ddlType", "0" } }));
-                Assert.DoesNotContain(tag, Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "txtDealler", "nobody" } }));
-                Assert.DoesNotContain(tag, Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "ddlStatus", "2" } }));
+                Assert.DoesNotContain(tag + "</td>", Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "txtStartDT", tomorrow } }));
+                Assert.DoesNotContain(tag + "</td>", Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "ddlType", "0" } }));
+                Assert.DoesNotContain(tag + "</td>", Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "txtDealler", "nobody" } }));
+                Assert.DoesNotContain(tag + "</td>", Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "ddlStatus", "2" } }));
             }
         }
     }

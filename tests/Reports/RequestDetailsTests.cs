@@ -47,9 +47,9 @@ namespace Lorrolio.CRMS.Tests.Reports
                 html = Search(client, new Dictionary<string, string> { { "txtCustName", "询甲" + tag } });
                 Assert.Contains("询甲" + tag, html);
                 Assert.DoesNotContain("询乙" + tag, html);
-                Assert.DoesNotContain(tag, Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "txtRequestDateStart", tomorrow } }));
-                Assert.DoesNotContain(tag, Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "ddlRequestType", "2" } }));
-                Assert.DoesNotContain(tag, Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "txtProcessedBy", "nobody" } }));
+                Assert.DoesNotContain(tag + "</td>", Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "txtRequestDateStart", tomorrow } }));
+                Assert.DoesNotContain(tag + "</td>", Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "ddlRequestType", "2" } }));
+                Assert.DoesNotContain(tag + "</td>", Search(client, new Dictionary<string, string> { { "txtCustName", tag }, { "txtProcessedBy", "nobody" } }));
             }
         }
     }
