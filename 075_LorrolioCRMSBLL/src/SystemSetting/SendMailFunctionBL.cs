@@ -1,7 +1,3 @@
-using System;
-using System.Net;
-using System.Net.Mail;
-using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
@@ -17,31 +13,11 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public static bool SendMail2(string to, string subject, string body, string sender)
         {
             MailSetting setting = new SetRemidMsgBL().GetMaill_Setting();
-            if (setting == null || string.IsNullOrEmpty(setting.HOST))
+            if (setting != null)
             {
-                return false;
+                setting.DISPLAYNAME = sender;
             }
-            try
-            {
-                using (MailMessage mail = new MailMessage())
-                {
-                    mail.From = new MailAddress(setting.REPLYADDRESS, sender);
-                    mail.To.Add(to);
-                    mail.Subject = subject;
-                    mail.Body = body;
-                    mail.IsBodyHtml = true;
-                    mail.BodyEncoding = System.Text.Encoding.UTF8;
-                    SmtpClient smtp = new SmtpClient(setting.HOST, setting.PORT);
-                    smtp.Credentials = new NetworkCredential(setting.LOGIN, setting.PASSOWORD);
-                    smtp.Send(mail);
-                }
-                return true;
-            }
-            catch (Exception ex)
-            {
-                LogHelper.WriteExceptionLog(ex);
-                return false;
-            }
+            return SetRemidMsgBL.Send(setting, to, subject, body, string.Empty);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             return Send(new PersonalMailSettingBL().GetMailSetting(empNo), to, title, content, string.Empty);
         }
 
-        private static bool Send(MailSetting setting, string to, string title, string content, string attachs)
+        internal static bool Send(MailSetting setting, string to, string title, string content, string attachs)
         {
             if (setting == null || string.IsNullOrEmpty(setting.HOST))
             {
