@@ -586,6 +586,14 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
+    /// 显示模态对话窗口：不给大小的调用，按 630x390 (报价单的机会窗口在 ViewQuotationInfo 给出的大小)
+    /// </summary>
+    public static void ShowModalDialog2(WebControl col, string title, string linkPath)
+    {
+        ShowModalDialog2(col, title, linkPath, 630, 390, true);
+    }
+
+    /// <summary>
     /// 显示模态对话窗口：点击控件时打开，确定后回传 (不带 beforePostback 的调用)
     /// </summary>
     public static void ShowModalDialog2(WebControl col, string title, string linkPath, int width, int height)

@@ -10,6 +10,7 @@ using Lorrolio.CRMS.BLL.SalesBehavior;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using System.Text;
+using ValraLix;
 
 public partial class SalesBehavior_MoreQuotationList : PageBase
 {

@@ -11,7 +11,6 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using System.Text;
 using Lorrolio.CRMS.Common.Controls;
-using System.Web.UI.UIControl;
 
 public partial class SalesBehavior_QuotationList_sub : PageBase
 {

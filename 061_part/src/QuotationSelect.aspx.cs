@@ -336,11 +336,11 @@ public partial class SalesBehavior_QuotationSelect : PageBase
     {
         get { return (System.Web.Profile.DefaultProfile)this.Context.Profile; }
     }
-    protected new ASP.global_asax ApplicationInstance
+    protected new ASP.Global ApplicationInstance
     {
         get
         {
-            return (ASP.global_asax)this.Context.ApplicationInstance;
+            return (ASP.Global)this.Context.ApplicationInstance;
         }
     }
     protected void btnNew_Click(object sender, EventArgs e)

@@ -7,13 +7,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using ValraLix;
-using Base.SystemSettingSV;
 using System.Data;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Log;
 using Lorrolio.CRMS.Entities;
-using Lorrolio.CRMS.BLL.SalesOpportunity;
 using Lorrolio.CRMS.Common.Controls;
 
 using Lorrolio.CRMS.BLL.FlowAudit;

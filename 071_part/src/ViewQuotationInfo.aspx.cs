@@ -28,9 +28,9 @@ public partial class SalesBehavior_ViewQuotationInfo : PageBase
     }
 
     /// 获取global对象
-    protected ASP.global_asax ApplicationInstance
+    protected ASP.Global ApplicationInstance
     {
-        get { return (ASP.global_asax)this.Context.ApplicationInstance; }
+        get { return (ASP.Global)this.Context.ApplicationInstance; }
     }
 
     private string upLoadPath

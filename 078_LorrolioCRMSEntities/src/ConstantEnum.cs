@@ -1002,8 +1002,8 @@ namespace Lorrolio.CRMS.Entities
 
         public enum RowAddEditOrg
         {
-            行新增数据,
-            行修改数据
+            行新增数据 = 1,
+            行修改数据 = 2
         }
 
         public enum AttachmentTypeEnum

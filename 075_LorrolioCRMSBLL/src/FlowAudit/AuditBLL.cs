@@ -63,5 +63,14 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
             int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
             new Lorrolio.CRMS.DAL.Studio.TrackContactOutDA().UpdateStatusColumn(sloKey, true, status);
         }
+
+        /// <summary>
+        /// 报价单的审批状态按其审批单的状态 (AU_STAT_CD：2 通过，3 未通过，其他审核中) 改为 1 通过、3 未通过、2 审核中
+        /// </summary>
+        public void SetQuotationAuditStatus(string quotNo, int auditStatus)
+        {
+            int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
+            new Lorrolio.CRMS.DAL.SalesBehavior.QuotionDA().SetAuditStatus(quotNo, status);
+        }
 }
 }

@@ -9,6 +9,11 @@ namespace Lorrolio.CRMS.Common
         /// </summary>
         public const string DATETIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
 
+        /// <summary>
+        /// SQL 中日期字面量的格式
+        /// </summary>
+        public const string DATETIME_SHORT_FORMART = "yyyy-MM-dd";
+
         public DateTimeEx()
         {
         }

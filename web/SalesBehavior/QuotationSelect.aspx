@@ -1,0 +1,43 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_QuotationSelect" %>
+<%@ Register Src="~/Usercontrols/GeneralSearchControl.ascx" TagName="GeneralSearchControl" TagPrefix="uc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:HiddenField ID="hfModuleID" runat="server" />
+        <asp:HiddenField ID="hfLoad" runat="server" />
+        <div>
+            <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+            <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
+            <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+        </div>
+        <ky:KYGridView ID="gvQuotation" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
+            OnRowDataBound="gvQuotation_RowDataBound" OnSorting="gvQuotation_Sorting">
+            <Columns>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:HiddenField ID="hfCustKey" runat="server" Value='<%# Eval("QUOT_CUST_KEY") %>' />
+                        <asp:Label ID="lblRel" runat="server" style="display:none" Text='<%# Eval("REL") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField />
+                <asp:TemplateField SortExpression="QUOT_NO">
+                    <ItemTemplate><asp:LinkButton ID="lkQuotNo" runat="server" Text='<%# Eval("QUOT_NO") %>' OnClick="lkQuotNo_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="QUOT_DATE" SortExpression="QUOT_DATE" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:TemplateField SortExpression="CUS_NM_LINE">
+                    <ItemTemplate><asp:LinkButton ID="lkCust" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' OnClick="btnSearchCust_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="EMP_NAME" SortExpression="EMP_NAME" />
+            </Columns>
+        </ky:KYGridView>
+        <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>
