@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.CustomerResource;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SalesBehavior
+{
+    /// <summary>
+    /// 071/061: quotations (QuotationInfo: new, edit, take effect; ViewQuotationInfo; QuotationList: listed by a saved
+    /// custom query of the quotation module, deleted; a customer's quotations in QuotationList_sub, MoreQuotationList
+    /// and the QuotationSelect pick), over HTTP.
+    /// </summary>
+    [Collection("site")]
+    public class QuotationTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private const string Info = "SalesBehavior/QuotationInfo.aspx";
+        private readonly SiteFixture site;
+
+        public QuotationTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        /// <summary>A customer entered through the customer screen, owned by the administrator (employee 1).</summary>
+        private static string OwnedCustomer(WebFormsClient client, string name)
+        {
+            string cust = CreateCustomerTests.NewCustomer(client, name, "0755-71");
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, N'1', 1)", new SqlParameter("@k", cust));
+            return cust;
+        }
+
+        /// <summary>A new quotation of the customer through the form (no opportunity yet: the form makes one named
+        /// <paramref name="opportunity"/>).</summary>
+        private static void NewQuotation(WebFormsClient client, string custKey, string quotNo, string opportunity, string remark)
+        {
+            client.Get(Info + "?op=1&custkey=" + custKey);
+            client.Post(new Dictionary<string, string> { { "txtQuotationNo", quotNo }, { "txtOppor", opportunity }, { "ddlSales", "1" },
+                { "txtremark", remark }, { "btnSave", "保存" } });
+        }
+
+        private static DataRow Quotation(string quotNo)
+        {
+            DataTable dt = new DataTable();
+            db.LoadData("SELECT Q.QUOT_CUST_KEY, Q.QUOT_REMARK, Q.QUOT_STATUS, Q.QUOT_AUDIT_STATUS, SR.SRF_SUBJECT FROM SALES_QUOTATION Q"
+                + " LEFT JOIN SALES_REFERRL SR ON SR.SRF_KEY = Q.QUOT_REF_KEY WHERE Q.QUOT_NO = N'" + quotNo + "'", ref dt);
+            return dt.Rows.Count == 0 ? null : dt.Rows[0];
+        }
+
+        private static string Grid(string html, string id)
+        {
+            return Regex.Match(html, "<table[^>]*id=\"" + id + "\".*?</table>", RegexOptions.Singleline).Value;
+        }
+
+        private static string Row(string grid, string text)
+        {
+            return Regex.Match(grid, "<tr>(?:(?!</tr>).)*" + text + ".*?</tr>", RegexOptions.Singleline).Value;
+        }
+
+        [Fact]
+        public void Quotations_EnteredViewedEditedTakenIntoEffectListedAndDeleted()
+        {
+            string name = "报" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = OwnedCustomer(client, name);
+                NewQuotation(client, cust, name + "A", name + "机会", "初稿");
+                Assert.Contains("保存成功！", client.Html);
+                NewQuotation(client, cust, name + "B", name + "机会乙", "");
+                DataRow row = Quotation(name + "A");
+                Assert.Equal(cust, row["QUOT_CUST_KEY"]);
+                Assert.Equal(name + "机会", row["SRF_SUBJECT"]);
+                Assert.Equal(0, Convert.ToInt32(row["QUOT_STATUS"]));
+
+                client.Get(Info + "?op=2&quotNo=" + name + "A");
+                client.Post(new Dictionary<string, string> { { "txtremark", "改稿" }, { "ddlSales", "1" }, { "btnSave", "保存" } });
+                Assert.Contains("保存成功！", client.Html);
+                Assert.Equal("改稿", Quotation(name + "A")["QUOT_REMARK"]);
+
+                client.Get("SalesBehavior/ViewQuotationInfo.aspx?quotNo=" + name + "A");
+                Assert.Contains(name + "机会", client.Html);
+                Assert.Contains("改稿", client.Html);
+
+                // No audit flow for the quotation: the form offers to take it into effect.
+                client.Get(Info + "?op=0&quotNo=" + name + "A");
+                client.Post(new Dictionary<string, string> { { "btnEffect", "生效" } });
+                Assert.Contains("报价单已生效！", client.Html);
+                Assert.Equal(1, Convert.ToInt32(Quotation(name + "A")["QUOT_STATUS"]));
+
+                client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30060");
+                client.Post(new Dictionary<string, string> { { "txtSearchName", name }, { "AdvancedSearchControl1$txtValue0", name }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
+                string query = Regex.Match(client.Html, "value=\"(\\d+)\">" + name + "<").Groups[1].Value;
+                client.Get("SalesBehavior/QuotationList.aspx");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                string grid = Grid(client.Html, "gvQuotation");
+                // The quotation in effect can be neither edited nor deleted.
+                Assert.Contains("disedit.png", Row(grid, name + "A"));
+                Assert.Contains("disabled", Row(grid, name + "A"));
+                string box = Regex.Match(Row(grid, name + "B"), "name=\"([^\"]*ckbSelect)\"").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDelete", "删除" } });
+                Assert.DoesNotContain(name + "B", Grid(client.Html, "gvQuotation"));
+                Assert.Contains(name + "A", Grid(client.Html, "gvQuotation"));
+                Assert.Null(Quotation(name + "B"));
+
+                client.Get("SalesBehavior/QuotationList_sub.aspx?custkey=" + cust);
+                Assert.Contains(name + "A", Grid(client.Html, "gvQuotation"));
+                client.Get("SalesBehavior/MoreQuotationList.aspx?custKey=" + cust);
+                Assert.Contains(name + "A", Grid(client.Html, "gvBusinessInfo"));
+                Assert.Contains("生效", Grid(client.Html, "gvBusinessInfo"));
+            }
+        }
+
+        [Fact]
+        public void LostOpportunity_QuotationIsNotSaved()
+        {
+            string name = "失" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = OwnedCustomer(client, name);
+                NewQuotation(client, cust, name + "A", name + "机会", "");
+                string refKey = Convert.ToString(db.ExecuteScalar("SELECT QUOT_REF_KEY FROM SALES_QUOTATION WHERE QUOT_NO = N'" + name + "A'"));
+                client.Get(Info + "?op=1&custkey=" + cust);
+                // The opportunity is lost meanwhile (OpportunityList's lost button sets the same status).
+                db.ExecuteNonqueryWithParam("UPDATE SALES_REFERRL SET SRF_STATUS = 2 WHERE SRF_KEY = @k", new SqlParameter("@k", refKey));
+                client.Post(new Dictionary<string, string> { { "txtQuotationNo", name + "B" }, { "ddlSales", "1" }, { "ddlOppor", refKey }, { "btnSave", "保存" } });
+                Assert.Contains("该资料的状态已被改变！", client.Html);
+                Assert.Null(Quotation(name + "B"));
+            }
+        }
+    }
+}
