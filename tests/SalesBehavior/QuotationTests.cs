@@ -131,5 +131,38 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Null(Quotation(name + "B"));
             }
         }
+
+        [Fact]
+        public void QuotationSubmittedToAnAuditFlow_IsKeptFromEditAndDeletion()
+        {
+            string name = "审" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = OwnedCustomer(client, name);
+                client.Get("FlowAudit/FlowInfo.aspx?op=1");
+                client.Post(new Dictionary<string, string> { { "txtNodeName", "经理" }, { "radAuditType", "0" }, { "chkIsValid", "on" }, { "btnNodeAdd", "添加" } });
+                client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "2" }, { "chkIsValid", "on" }, { "btnSave", "保存" } });
+                string flow = Convert.ToString(db.ExecuteScalar("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = N'" + name + "'"));
+                db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_TYP_CD, FU_FLOW_KEY) VALUES (N'1', 2, " + flow + ")");
+                try
+                {
+                    NewQuotation(client, cust, name + "A", name + "机会", "");
+                    Assert.DoesNotContain("name=\"btnEffect\"", client.Html);
+                    client.Post(new Dictionary<string, string> { { "ddlFlow", flow }, { "btnSubmitToAudit", "提交审核" } });
+                    Assert.Contains("提交成功！", client.Html);
+                    Assert.Equal(2, Convert.ToInt32(Quotation(name + "A")["QUOT_AUDIT_STATUS"]));
+                    Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM AUDIT WHERE AU_REL_TYP_CD = 2 AND AU_REL_KEY = N'" + name + "A'")));
+
+                    client.Get("SalesBehavior/QuotationList_sub.aspx?custkey=" + cust);
+                    string row = Row(Grid(client.Html, "gvQuotation"), name + "A");
+                    Assert.Matches("<input[^>]*ckbSelect[^>]*disabled=\"disabled\"", row);
+                    Assert.Contains("disedit.png", row);
+                }
+                finally
+                {
+                    db.ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
+                }
+            }
+        }
     }
 }
