@@ -299,7 +299,7 @@ public partial class SalesBehavior_ActivityInfo : PageBase
         custEdit.NoField = "ACT_KEY";
         custEdit.NoFieldValue = ACT_KEY;
         custEdit.TableName = "Activity";
-        custEdit.RowType = RowType.TwoColumn;
+        custEdit.RowType = RowType.TwoRow;
 
         AttachFile.key = ACT_KEY;
 

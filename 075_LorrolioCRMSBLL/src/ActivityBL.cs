@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Configuration;
 using System.Data;
 using System.Text;
@@ -79,6 +81,45 @@ namespace Lorrolio.CRMS.BLL
         public bool Delete(string key)
         {
             return dal.Delete(key);
+        }
+
+        /// <summary>
+        /// 提醒窗口打开活动时去掉其提醒 (rmdType 为提醒的类别，1 活动)
+        /// </summary>
+        public void RemoveRemind(string actKey, string rmdType, string empNo)
+        {
+            dal.RemoveRemind(actKey, string.IsNullOrEmpty(rmdType) ? 1 : Method.FixToInt(rmdType));
+        }
+
+        /// <summary>
+        /// 员工与活动负责人的关系：是负责人本人时为 1，否则为 0
+        /// </summary>
+        public int GetEmpRel(string assignNo, string empNo)
+        {
+            return !string.IsNullOrEmpty(assignNo) && assignNo == empNo ? 1 : 0;
+        }
+
+        /// <summary>
+        /// 活动指派给别人时，以邮件通知负责人 (负责人有改变时也通知原负责人) 与建立人；经公司发信服务器
+        /// </summary>
+        public void SendEmailToAssignNo(string assignNo, string originalAssignNo, string createBy, Activity model)
+        {
+            List<string> empNos = new List<string> { assignNo, createBy };
+            if (!string.IsNullOrEmpty(originalAssignNo) && originalAssignNo != assignNo)
+            {
+                empNos.Add(originalAssignNo);
+            }
+            EmployeeBL empBl = new EmployeeBL();
+            string title = MutiLanguageHelper.GetMutillanguage("SalesBehavior_ActivityInfo") + " " + model.ActSubject;
+            string content = System.Web.HttpUtility.HtmlEncode(model.ActKey + " " + model.ActSubject) + "<br/>" + System.Web.HttpUtility.HtmlEncode(model.ActDescription);
+            foreach (string empNo in empNos.Distinct())
+            {
+                EMPLOYEE emp = string.IsNullOrEmpty(empNo) ? null : empBl.GetModel(empNo);
+                if (emp != null && !string.IsNullOrEmpty(emp.EMP_EMAIL))
+                {
+                    SetRemidMsgBL.SendMail(emp.EMP_EMAIL, title, content);
+                }
+            }
         }
     }
 }

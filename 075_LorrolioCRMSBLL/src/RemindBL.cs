@@ -19,5 +19,13 @@ namespace Lorrolio.CRMS.BLL
         {
             return dal.GetRemindList(empNo);
         }
+
+        /// <summary>
+        /// 活动的提醒 (REMIND 类型 1)，没有时返回null
+        /// </summary>
+        public Remind GetModel(string actKey)
+        {
+            return dal.GetModel(actKey);
+        }
     }
 }

@@ -14,44 +14,134 @@ namespace Lorrolio.CRMS.DAL
     {
         private static SqlHelper database = SqlHelper.GetInstance();
 
+        /// <summary>
+        /// 按编号取活动，连同客户名称、被指派员工的姓名、上级意见与一并发送的员工；没有时返回null
+        /// </summary>
         public Activity GetModel(string key)
         {
             DataTable dt;
-            database.LoadData(CommandType.Text, "SELECT * FROM ACTIVITY WHERE ACT_KEY = @KEY", out dt, Param("@KEY", key));
+            database.LoadData(CommandType.Text, @"SELECT A.*, C.CUS_NM_LINE, E.EMP_NAME FROM ACTIVITY A LEFT JOIN CUST C ON C.CUST_KEY = A.ACT_CUS_KEY
+ LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = A.ACT_ASSIGN_TO WHERE A.ACT_KEY = @KEY", out dt, Param("@KEY", key));
             if (dt == null || dt.Rows.Count == 0) return null;
             DataRow r = dt.Rows[0];
             Activity m = new Activity();
             m.ActKey = Method.FixToString(r["ACT_KEY"]);
             m.ActSubject = Method.FixToString(r["ACT_SUBJECT"]);
             m.ActCusKey = Method.FixToString(r["ACT_CUS_KEY"]);
+            m.ActCusName = Method.FixToString(r["CUS_NM_LINE"]);
             m.ActAssignTo = Method.FixToString(r["ACT_ASSIGN_TO"]);
-            m.ActStatus = Method.FixToInt(r["ACT_STATUS"]);
-            m.ActRemindFg = r["ACT_REMIND_FG"] != DBNull.Value && Convert.ToBoolean(r["ACT_REMIND_FG"]);
-            m.ActPlanStartDt = Method.FixToDateTime(r["ACT_PLAN_START_DT"]);
-            m.ActRelateModule = Method.FixToString(r["ACT_RELATE_MODULE"]);
+            m.ActAssignToName = Method.FixToString(r["EMP_NAME"]);
+            m.ActStatus = Short(r["ACT_STATUS"]);
+            m.ActRemindFg = r["ACT_REMIND_FG"] == DBNull.Value ? (bool?)null : Convert.ToBoolean(r["ACT_REMIND_FG"]);
+            m.ActPlanStartDt = Date(r["ACT_PLAN_START_DT"]);
+            m.ActPlanEndDt = Date(r["ACT_PLAN_END_DT"]);
+            m.ActRealStartDt = Date(r["ACT_REAL_START_DT"]);
+            m.ActRealEndDt = Date(r["ACT_REAL_END_DT"]);
+            m.ActRelateModule = string.IsNullOrEmpty(Method.FixToString(r["ACT_RELATE_MODULE"])) ? (short?)null : Method.FixToShort(r["ACT_RELATE_MODULE"]);
             m.ActRelateKey = Method.FixToString(r["ACT_RELATE_KEY"]);
+            m.ActType = Short(r["ACT_TYPE"]);
+            m.ActCcmKey = Method.FixToString(r["ACT_CCM_KEY"]);
+            m.ActContactMode = Short(r["ACT_CONTACT_MODE"]);
+            m.ActContactDesc = Method.FixToString(r["ACT_CONTACT_DESC"]);
+            m.ActRemarks = Method.FixToString(r["ACT_REMARKS"]);
+            m.ActDescription = Method.FixToString(r["ACT_DESCRIPTION"]);
+            m.ActRemindTime = r["ACT_REMIND_TIME"] == DBNull.Value ? (int?)null : Method.FixToInt(r["ACT_REMIND_TIME"]);
+            m.ActRemindType = Short(r["ACT_REMIND_TYPE"]);
+            m.ActCreateBy = Method.FixToString(r["ACT_CREATE_BY"]);
+            m.ActCreateDt = Method.FixToDateTime(r["ACT_CREATE_DT"]);
+            m.ActUpdateBy = Method.FixToString(r["ACT_UPDATE_BY"]);
+            m.ActUpdateDt = Method.FixToDateTime(r["ACT_UPDATE_DT"]);
+            m.ListActivityOpinions = new ActivityOpinionsDA().GetListArray(m.ActKey);
             return m;
         }
 
+        private static short? Short(object value)
+        {
+            return value == DBNull.Value ? (short?)null : Method.FixToShort(value);
+        }
+
+        private static DateTime? Date(object value)
+        {
+            return value == DBNull.Value ? (DateTime?)null : Method.FixToDateTime(value);
+        }
+
+        private static object Db(object value)
+        {
+            return value ?? DBNull.Value;
+        }
+
+        /// <summary>
+        /// 修改活动 (建立人、建立时间不变)，连同提醒与一并发送的员工
+        /// </summary>
         public bool Update(Activity m)
         {
-            return database.ExecuteNonqueryWithParam(CommandType.Text, @"UPDATE ACTIVITY SET ACT_SUBJECT = @SUBJECT, ACT_CUS_KEY = @CUS, ACT_ASSIGN_TO = @ASSIGN,
- ACT_STATUS = @STATUS, ACT_REMIND_FG = @REMIND, ACT_PLAN_START_DT = @PLAN, ACT_RELATE_MODULE = @MODULE, ACT_RELATE_KEY = @RELATE,
- ACT_UPDATE_BY = ISNULL(@BY, ACT_UPDATE_BY), ACT_UPDATE_DT = GETDATE() WHERE ACT_KEY = @KEY",
-                Param("@SUBJECT", m.ActSubject), Param("@CUS", m.ActCusKey), Param("@ASSIGN", m.ActAssignTo), Param("@STATUS", m.ActStatus),
-                Param("@REMIND", m.ActRemindFg), Param("@PLAN", m.ActPlanStartDt == DateTime.MinValue ? (object)DBNull.Value : m.ActPlanStartDt),
-                Param("@MODULE", m.ActRelateModule), Param("@RELATE", m.ActRelateKey), Param("@BY", m.ActUpdateBy), Param("@KEY", m.ActKey)) > 0;
+            bool ok = database.ExecuteNonqueryWithParam(CommandType.Text, @"UPDATE ACTIVITY SET ACT_TYPE = @TYPE, ACT_SUBJECT = @SUBJECT, ACT_CUS_KEY = @CUS,
+ ACT_CCM_KEY = @CCM, ACT_ASSIGN_TO = @ASSIGN, ACT_STATUS = @STATUS, ACT_REMIND_FG = @REMIND, ACT_PLAN_START_DT = @PLAN, ACT_PLAN_END_DT = @PLANEND,
+ ACT_REAL_START_DT = @REAL, ACT_REAL_END_DT = @REALEND, ACT_RELATE_MODULE = @MODULE, ACT_RELATE_KEY = @RELATE, ACT_CONTACT_MODE = @MODE,
+ ACT_CONTACT_DESC = @CONTACT, ACT_REMARKS = @REMARKS, ACT_DESCRIPTION = @DESC, ACT_REMIND_TIME = @RTIME, ACT_REMIND_TYPE = @RTYPE,
+ ACT_UPDATE_BY = ISNULL(@BY, ACT_UPDATE_BY), ACT_UPDATE_DT = GETDATE() WHERE ACT_KEY = @KEY", Params(m)) > 0;
+            if (ok)
+            {
+                SaveRemindAndMembers(m);
+            }
+            return ok;
         }
 
         public bool Add(Activity model)
         {
-            return database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO ACTIVITY (ACT_KEY, ACT_TYPE, ACT_SUBJECT, ACT_CUS_KEY, ACT_CCM_KEY, ACT_RELATE_KEY, ACT_CONTACT_DESC,
- ACT_STATUS, ACT_REMARKS, ACT_ASSIGN_TO, ACT_DESCRIPTION, ACT_CREATE_BY, ACT_CREATE_DT, ACT_UPDATE_BY, ACT_UPDATE_DT)
- VALUES (@KEY, @TYPE, @SUBJECT, @CUS, @CCM, @RELATE, @CONTACT, @STATUS, @REMARKS, @ASSIGN, @DESC, @CBY, @CDT, @UBY, @UDT)",
-                Param("@KEY", model.ActKey), Param("@TYPE", model.ActType), Param("@SUBJECT", model.ActSubject), Param("@CUS", model.ActCusKey),
-                Param("@CCM", model.ActCcmKey), Param("@RELATE", model.ActRelateKey), Param("@CONTACT", model.ActContactDesc), Param("@STATUS", model.ActStatus),
-                Param("@REMARKS", model.ActRemarks), Param("@ASSIGN", model.ActAssignTo), Param("@DESC", model.ActDescription), Param("@CBY", model.ActCreateBy),
-                Param("@CDT", model.ActCreateDt), Param("@UBY", model.ActUpdateBy), Param("@UDT", model.ActUpdateDt)) > 0;
+            bool ok = database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO ACTIVITY (ACT_KEY, ACT_TYPE, ACT_SUBJECT, ACT_CUS_KEY, ACT_CCM_KEY, ACT_RELATE_MODULE,
+ ACT_RELATE_KEY, ACT_CONTACT_MODE, ACT_CONTACT_DESC, ACT_STATUS, ACT_REMARKS, ACT_ASSIGN_TO, ACT_DESCRIPTION, ACT_REMIND_FG, ACT_PLAN_START_DT,
+ ACT_PLAN_END_DT, ACT_REAL_START_DT, ACT_REAL_END_DT, ACT_REMIND_TIME, ACT_REMIND_TYPE, ACT_CREATE_BY, ACT_CREATE_DT, ACT_UPDATE_BY, ACT_UPDATE_DT)
+ VALUES (@KEY, @TYPE, @SUBJECT, @CUS, @CCM, @MODULE, @RELATE, @MODE, @CONTACT, @STATUS, @REMARKS, @ASSIGN, @DESC, @REMIND, @PLAN,
+ @PLANEND, @REAL, @REALEND, @RTIME, @RTYPE, @CBY, @CDT, @BY, @UDT)", Params(model)) > 0;
+            if (ok)
+            {
+                SaveRemindAndMembers(model);
+            }
+            return ok;
+        }
+
+        private static SqlParameter[] Params(Activity m)
+        {
+            return new SqlParameter[] {
+                Param("@KEY", m.ActKey), Param("@TYPE", Db(m.ActType)), Param("@SUBJECT", m.ActSubject), Param("@CUS", m.ActCusKey),
+                Param("@CCM", m.ActCcmKey), Param("@MODULE", m.ActRelateModule.HasValue ? (object)m.ActRelateModule.Value.ToString() : DBNull.Value),
+                Param("@RELATE", m.ActRelateKey), Param("@MODE", Db(m.ActContactMode)), Param("@CONTACT", m.ActContactDesc), Param("@STATUS", Db(m.ActStatus)),
+                Param("@REMARKS", m.ActRemarks), Param("@ASSIGN", m.ActAssignTo), Param("@DESC", m.ActDescription), Param("@REMIND", Db(m.ActRemindFg)),
+                Param("@PLAN", Db(m.ActPlanStartDt)), Param("@PLANEND", Db(m.ActPlanEndDt)), Param("@REAL", Db(m.ActRealStartDt)),
+                Param("@REALEND", Db(m.ActRealEndDt)), Param("@RTIME", Db(m.ActRemindTime)), Param("@RTYPE", Db(m.ActRemindType)),
+                Param("@CBY", m.ActCreateBy), Param("@CDT", m.ActCreateDt == DateTime.MinValue ? DateTime.Now : m.ActCreateDt),
+                Param("@BY", m.ActUpdateBy), Param("@UDT", m.ActUpdateDt == DateTime.MinValue ? DateTime.Now : m.ActUpdateDt) };
+        }
+
+        /// <summary>
+        /// 提醒 (REMIND 类型 1)：计划开始前 ActRemindTime 个 ActRemindType 单位 (1 分钟，2 小时，3 天)，不提醒或无计划开始时删去；
+        /// ListMultiSelect 不为 null 时以其替换一并发送的员工
+        /// </summary>
+        private static void SaveRemindAndMembers(Activity m)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM REMIND WHERE RMD_RELATE_TYP_CD = 1 AND RMD_RELATE_KEY = @KEY", Param("@KEY", m.ActKey));
+            if (m.ActRemindFg == true && m.ActPlanStartDt.HasValue)
+            {
+                int before = m.ActRemindTime ?? 0;
+                DateTime time = m.ActRemindType == 2 ? m.ActPlanStartDt.Value.AddHours(-before)
+                    : m.ActRemindType == 3 ? m.ActPlanStartDt.Value.AddDays(-before) : m.ActPlanStartDt.Value.AddMinutes(-before);
+                database.ExecuteNonqueryWithParam(CommandType.Text, "INSERT INTO REMIND (RMD_RELATE_KEY, RMD_RELATE_TYP_CD, RMD_RMIND_TIME) VALUES (@KEY, 1, @TIME)",
+                    Param("@KEY", m.ActKey), Param("@TIME", time));
+            }
+            if (m.ListMultiSelect != null)
+            {
+                new Lorrolio.CRMS.DAL.SystemSetting.MultiSelectDA().Save("Activity", m.ActKey, 0, m.ListMultiSelect);
+            }
+        }
+
+        /// <summary>
+        /// 去掉活动的提醒 (提醒窗口打开活动时)
+        /// </summary>
+        public void RemoveRemind(string key, int remindType)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM REMIND WHERE RMD_RELATE_KEY = @KEY AND RMD_RELATE_TYP_CD = @TYP",
+                Param("@KEY", key), Param("@TYP", remindType));
         }
 
         /// <summary>

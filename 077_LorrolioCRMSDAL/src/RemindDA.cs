@@ -47,5 +47,21 @@ namespace Lorrolio.CRMS.DAL
             }
             return list;
         }
+
+        /// <summary>
+        /// 活动的提醒 (类别 1)，没有时返回null
+        /// </summary>
+        public Remind GetModel(string actKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT RMD_RELATE_KEY, RMD_RELATE_TYP_CD, RMD_RMIND_TIME FROM REMIND WHERE RMD_RELATE_TYP_CD = 1 AND RMD_RELATE_KEY = @KEY",
+                out dt, Param("@KEY", actKey ?? ""));
+            if (dt == null || dt.Rows.Count == 0) return null;
+            Remind m = new Remind();
+            m.RmdRelateKey = Method.FixToString(dt.Rows[0]["RMD_RELATE_KEY"]);
+            m.RmdRelateTypCd = Method.FixToInt(dt.Rows[0]["RMD_RELATE_TYP_CD"]);
+            m.RmdRmindTime = dt.Rows[0]["RMD_RMIND_TIME"] == DBNull.Value ? (DateTime?)null : Method.FixToDateTime(dt.Rows[0]["RMD_RMIND_TIME"]);
+            return m;
+        }
     }
 }

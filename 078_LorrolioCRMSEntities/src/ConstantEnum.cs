@@ -753,7 +753,7 @@ namespace Lorrolio.CRMS.Entities
             public const string CustCommunication = "I";
             public const string Cust = "0";
             public const string CustContactMan = "1";
-            public const string Activity = "Activity";
+            public const string Activity = "ACT_KEY";
             public const string SRF_KEY = "6";
             public const string QUOTATION = "QUOTATION";
             public const string OPPORTUNITY = "6";

@@ -22,5 +22,9 @@ CREATE TABLE ACTIVITY (
     ACT_CCM_KEY nvarchar(18) NULL,
     ACT_CONTACT_DESC nvarchar(500) NULL,
     ACT_REMARKS nvarchar(2000) NULL,
-    ACT_DESCRIPTION nvarchar(2000) NULL
+    ACT_DESCRIPTION nvarchar(2000) NULL,
+    -- 071 ActivityInfo: contact mode, remind ACT_REMIND_TIME units (ActRmdType_CD) before the planned start
+    ACT_CONTACT_MODE int NULL,
+    ACT_REMIND_TIME int NULL,
+    ACT_REMIND_TYPE int NULL
 )

@@ -228,5 +228,13 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.Get_ADV_AND_CLP_MORE(pageSize, pageIndex, out recordCount, custKey);
         }
+
+        /// <summary>
+        /// 按客户编号取客户 (连同主要联系人)，没有时返回null (同 SearchCustByKey)
+        /// </summary>
+        public Cust GetModel(string custKey)
+        {
+            return dal.SearchCustByKey(custKey);
+        }
     }
 }
