@@ -175,3 +175,8 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_Co
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_ProductSize', 2052, N'规格' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_ProductSize' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_Print', 2052, N'打印' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_Print' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_AttachmentName', 2052, N'附件名称' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_AttachmentName' AND Lan_ID = 2052)
+
+-- 活动 (ActivityInfo)、报价单查看 (ViewQuotationInfo) 所显示的字串
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_ActivityInfo', 2052, N'活动' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_ActivityInfo' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_SuperiorOpinion', 2052, N'上级意见' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_SuperiorOpinion' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_ViewQuotationInfo', 2052, N'报价单' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_ViewQuotationInfo' AND Lan_ID = 2052)
