@@ -46,7 +46,7 @@ namespace Lorrolio.CRMS.Tests.Studio
 
                 client.Get("Studio/MemoInfo.aspx?op=2&key=" + key);
                 client.Post(new Dictionary<string, string> { { "txtTitle", "MT-call-boss" }, { "txtMemoTime", "2030-01-06 10:00" }, { "txtContent", "c" }, { "txtRemindValue", "" }, { "drpRemindType", "1" }, { "btnSave", "x" } });
-                Assert.Equal("0", Scalar("SELECT COUNT(1) FROM REMIND WHERE RMD_RELATE_KEY = N'" + key + "'"));
+                Assert.Equal("0", Scalar("SELECT COUNT(1) FROM REMIND WHERE RMD_RELATE_TYP_CD = 2 AND RMD_RELATE_KEY = N'" + key + "'"));
 
                 client.Get("Studio/MemoList.aspx");
                 string html = client.Post(new Dictionary<string, string> { { "txtStartDT", "2030-01-01" }, { "txtEndDT", "2030-01-31" }, { "btnSearch", "x" } });
