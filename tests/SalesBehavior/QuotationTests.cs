@@ -106,6 +106,14 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Contains(name + "A", Grid(client.Html, "gvQuotation"));
                 Assert.Null(Quotation(name + "B"));
 
+                // The quotation picked in the selection dialog (the order form's) is left in the session.
+                client.Get("SalesBehavior/QuotationSelect.aspx");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                string link = Regex.Match(Row(Grid(client.Html, "gvQuotation"), name + "A"), "__doPostBack\\(&#39;([^&]*lkQuotNo)&#39;").Groups[1].Value;
+                Assert.NotEqual("", link);
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", link } });
+                Assert.Contains("window.returnValue=true", client.Html);
+
                 client.Get("SalesBehavior/QuotationList_sub.aspx?custkey=" + cust);
                 Assert.Contains(name + "A", Grid(client.Html, "gvQuotation"));
                 client.Get("SalesBehavior/MoreQuotationList.aspx?custKey=" + cust);
