@@ -2,6 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using Lorrolio.CRMS.BLL.SalesBehavior;
+using Lorrolio.CRMS.Entities.SalesBehavior;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Tests.CustomerResource;
@@ -171,6 +177,64 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                     db.ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
                 }
             }
+        }
+
+        /// <summary>A one-sheet .xlsx of the rows given (inline strings), as the quotation form's import reads it.</summary>
+        private static string Sheet(params string[][] rows)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xlsx");
+            StringBuilder data = new StringBuilder();
+            foreach (string[] row in rows)
+            {
+                data.Append("<row>" + string.Concat(row.Select(v => "<c t=\"inlineStr\"><is><t>" + v + "</t></is></c>")) + "</row>");
+            }
+            using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
+            {
+                Action<string, string> add = (name, xml) => { using (StreamWriter w = new StreamWriter(zip.CreateEntry(name).Open())) w.Write(xml); };
+                add("[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/><Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/></Types>");
+                add("_rels/.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>");
+                add("xl/workbook.xml", "<workbook xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"><sheets><sheet name=\"S\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>");
+                add("xl/_rels/workbook.xml.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>");
+                add("xl/worksheets/sheet1.xml", "<worksheet xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><sheetData>" + data + "</sheetData></worksheet>");
+            }
+            return path;
+        }
+
+        /// <summary>The form's import (QuotationBL.ImportExcel, which btnImport calls on the uploaded file): unknown products
+        /// are reported and left out, stopped ones reported and held back (status 4); the lines saved with the quotation,
+        /// a price below the product's minimum marked, a line deleted on the next save.</summary>
+        [Fact]
+        public void ImportedLines_AreCheckedSavedAndEdited()
+        {
+            string name = "导" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            foreach (string[] p in new[] { new[] { "A", "0" }, new[] { "B", "1" } })
+            {
+                db.ExecuteNonqueryWithParam("INSERT INTO PRODUCT (PROD_PROD_NO, PROD_NAME, PROD_UNIT_PRICE, PROD_MINI_PRICE, PORD_STOP_FG) VALUES (@no, @no, 100, 80, @stop)",
+                    new SqlParameter("@no", name + p[0]), new SqlParameter("@stop", p[1] == "1"));
+            }
+            string file = Sheet(new[] { "no", "qty", "price", "remark" }, new[] { name + "A", "2", "50", "r" }, new[] { name + "B", "1", "", "" }, new[] { name + "X", "1", "", "" });
+            StringBuilder err = new StringBuilder(), stop = new StringBuilder();
+            QuotationBL bl = new QuotationBL();
+            System.Collections.Generic.List<QUOT_ITEM> lines = bl.ImportExcel(file, ref err, ref stop);
+            File.Delete(file);
+            Assert.Contains(name + "X", err.ToString());
+            Assert.Contains(name + "B", stop.ToString());
+            Assert.Equal(new[] { 1, 4 }, lines.Select(l => l.QUIT_STATUS).ToArray());
+            Assert.Equal(100m, lines[0].QUIT_AMT);
+            Assert.Equal(100m, lines[1].QUIT_PRICE);
+
+            QUOTION quot = new QUOTION { QUOT_NO = name, QUOT_DATE = DateTime.Today, QUOT_CREATE_DT = DateTime.Now, QUOT_LST_MAINT_DT = DateTime.Now,
+                QUOT_LIST = lines.Where(l => l.QUIT_STATUS == 1).ToList() };
+            Assert.True(bl.Add(quot));
+            System.Collections.Generic.List<QUOT_ITEM> saved = bl.GetQuotList(name);
+            Assert.Equal(name + "A", saved.Single().QUIT_PROD_NO);
+            Assert.True(bl.HasProduct(name));
+
+            saved[0].QUIT_STATUS = 3;
+            quot.QUOT_LIST = saved;
+            Assert.True(bl.Update(quot));
+            Assert.Empty(bl.GetQuotList(name));
+            Assert.False(bl.HasProduct(name));
         }
     }
 }
