@@ -211,7 +211,7 @@ public partial class SystemSetting_SelectEmployee_sub : PageBase
         {
             Conditions = GetConditions();
         }
-        DataTable _dt = employeeBll.GetEmployeeList(DefaultPageSize, pageIndex, out _totalCount, Conditions, SortConditions);
+        DataTable _dt = employeeBll.GetEmployeeList(DefaultPageSize, pageIndex, ref _totalCount, Conditions, SortConditions);
 
         GetMutillanguageDataTable(_dt, new string[] { "JOB_DESCR", "STATE_DESCR" });
 

@@ -1,11 +1,13 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_SelectEmployee_sub" %>
-<%@ Register Src="~/Usercontrols/department.ascx" TagName="department" TagPrefix="uc1" %>
+<%@ Register Src="~/Usercontrols/GeneralSearchControl.ascx" TagName="GeneralSearchControl" TagPrefix="uc1" %>
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
 <html>
 <head runat="server">
     <title></title>
     <script type="text/javascript">
         function returnVal(empNo, empName, deptName) { window.returnValue = empNo + '|' + empName + '|' + deptName; window.close(); }
+        function returnMobileVal(empNo, empName, deptName, emptyMsg) { window.returnValue = empNo + '|' + empName + '|' + deptName; window.close(); }
         function CloseWindow() { window.returnValue = true; window.close(); }
         function CheckSelected(gridId, message) {
             var boxes = document.getElementById(gridId).getElementsByTagName('input');
@@ -16,23 +18,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-    <table>
-        <tr>
-            <td><asp:TextBox ID="txtEmpName" runat="server" /></td>
-            <td><asp:TextBox ID="txtLogName" runat="server" /></td>
-            <td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
-            <td><uc1:department ID="ddlDept" runat="server" /></td>
-        </tr>
-        <tr>
-            <td><asp:DropDownList ID="ddlGroup" runat="server" /></td>
-            <td><asp:DropDownList ID="ddlPost" runat="server" /></td>
-            <td><asp:TextBox ID="txtMobile" runat="server" /></td>
-            <td><asp:TextBox ID="txtExt" runat="server" /></td>
-            <td><asp:Button ID="btSearch" runat="server" OnClick="btSearch_Click" /><asp:TextBox ID="Txt_justly" runat="server" style="display:none" /></td>
-        </tr>
-    </table>
-    <asp:HiddenField ID="hfSortField" runat="server" />
-    <asp:HiddenField ID="hfSortDirection" runat="server" Value="0" />
+    <asp:HiddenField ID="hfModuleID" runat="server" />
+    <asp:HiddenField ID="hfMobileEmptyMsg" runat="server" />
+    <div>
+        <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true" />
+        <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
+        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" OnClientClick="window.showModalDialog('../CustomerResource/AdvancedCustomSearch.aspx?ModuleID=' + document.getElementById('hfModuleID').value);" />
+    </div>
     <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="gvEmployee_RowDataBound" OnSorting="gvEmployee_Sorting">
         <Columns>
             <asp:TemplateField>
@@ -52,17 +45,17 @@
             </asp:TemplateField>
             <asp:BoundField DataField="USER_ID" SortExpression="USER_ID" />
             <asp:BoundField DataField="DEPT_DESCR" SortExpression="DEPT_DESCR" />
-            <asp:BoundField DataField="JOB_DESCR" SortExpression="JOB_SORT" />
+            <asp:BoundField DataField="JOB_DESCR" SortExpression="JOB_DESCR" />
             <asp:BoundField DataField="EMP_MOBILE_PHONE_NO" SortExpression="EMP_MOBILE_PHONE_NO" />
             <asp:BoundField DataField="EMP_PHONE_EXT" SortExpression="EMP_PHONE_EXT" />
             <asp:BoundField DataField="UG_GROUP_NAME" SortExpression="UG_GROUP_NAME" />
-            <asp:BoundField DataField="STATE_DESCR" SortExpression="STATE_SORT" />
+            <asp:BoundField DataField="STATE_DESCR" SortExpression="STATE_DESCR" />
             <asp:TemplateField />
         </Columns>
     </asp:GridView>
-    <cc1:AspNetPager ID="pageUser" runat="server" OnPageChanged="pageUser_PageChanged"></cc1:AspNetPager>
-    <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" />
-    <asp:Button ID="btnClose" runat="server" OnClientClick="window.close(); return false;" />
+    <cc1:AspNetPager ID="pageUser" runat="server" ShowCustomInfo="true" OnPageChanged="pageUser_PageChanged" />
+    <asp:Button ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
+    <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close();return false;" />
     </form>
 </body>
 </html>
