@@ -1828,7 +1828,7 @@ public partial class SalesBehavior_NewOrder : PageBase
         if (DoSave() && chkSendMail.Checked) sendMail();
     }
 
-    protected void btnedit_Click(object sender, ImageClickEventArgs e)
+    protected void btnedit_Click(object sender, System.Web.UI.ImageClickEventArgs e)
     {
         this.InitGridFromSession();
     }
@@ -2197,7 +2197,7 @@ public partial class SalesBehavior_NewOrder : PageBase
         this.SearchCust();
     }
 
-    protected void ibtnOpporNew_Click(object sender, ImageClickEventArgs e)
+    protected void ibtnOpporNew_Click(object sender, System.Web.UI.ImageClickEventArgs e)
     {
         if (this.Session["TempChanceKey"] != null)
         {

@@ -9,8 +9,6 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Entities.ProductStrategy;
-using Lorrolio.CRMS.BLL.ProductStrategy;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 

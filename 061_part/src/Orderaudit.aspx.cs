@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.BLL.Authorization;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 using Lorrolio.CRMS.Entities.CustomerResource;
@@ -19,7 +18,6 @@ using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
-using Lorrolio.CRMS.Entities.ProductResource;
 /// <summary>
 /// Description：订单审核->临时订单审核
 /// </summary>

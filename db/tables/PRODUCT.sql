@@ -32,5 +32,7 @@ CREATE TABLE PRODUCT (
     PROD_AUX_UNIT      nvarchar(50)   NULL,
     PROD_AUX_QUTY      float          NULL,
     PROD_NADIR_PRICE   decimal(18,2)  NULL,
-    PROD_DEFAULT       nvarchar(500)  NULL
+    PROD_DEFAULT       nvarchar(500)  NULL,
+    -- 最近售出日期 (订单生效时，ProductListBL.ChangeProductSaleDate)
+    PROD_SALE_DT       datetime       NULL
 )

@@ -151,5 +151,20 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
                 return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
             }
         }
+
+        /// <summary>
+        /// 客户与业务员的进行中 (SRF_STATUS 0) 的机会，没有时返回null
+        /// </summary>
+        public OpportunityData GetOppBySales(string custKey, string empNo)
+        {
+            foreach (DataRow row in GetOpperBySales(custKey, empNo).Rows)
+            {
+                if (row["SRF_STATUS"].ToString() == "0")
+                {
+                    return GetModel(row["SRF_KEY"].ToString());
+                }
+            }
+            return null;
+        }
     }
 }

@@ -33,5 +33,13 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return new OrderDAL().GetOrderModel(orderNo) != null;
         }
+
+        /// <summary>
+        /// 报价单的产品 (订单由报价单带入产品时用)
+        /// </summary>
+        public System.Data.DataTable GetItems(string quotNo)
+        {
+            return dal.GetItems(quotNo);
+        }
     }
 }

@@ -294,5 +294,199 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
                 return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
             }
         }
+
+        /// <summary>
+        /// 该商机是否已有订单 (where 为另加的条件，以 " and " 起首)
+        /// </summary>
+        public bool GetRefhasOrder(string refNo, string where)
+        {
+            return dal.GetRefhasOrder(refNo, where);
+        }
+
+        /// <summary>
+        /// 订单的产品 (订单画面的产品表，见 OrderDAL.GetListProduct)
+        /// </summary>
+        public DataTable GetListProduct(string orderNo)
+        {
+            return dal.GetListProduct(orderNo);
+        }
+
+        /// <summary>
+        /// 新增订单与其产品、附件
+        /// </summary>
+        public bool ADD(orderData model)
+        {
+            dal.Add(model);
+            foreach (Lorrolio.CRMS.Entities.SalesBehavior.OrderProduct product in model.SO_ORDERPRODUCTS)
+            {
+                if (product.LOAD_STATUS != (int)ConstantEnum.DalActionCode.DELETE)
+                {
+                    product.LOAD_STATUS = (int)ConstantEnum.DalActionCode.CREATE;
+                    dal.SaveProduct(model.SO_ORDER_NO, product);
+                }
+            }
+            SaveAttachments(model);
+            return true;
+        }
+
+        /// <summary>
+        /// 修改订单，按各产品的 LOAD_STATUS 新增、删除或修改其产品，并存附件
+        /// </summary>
+        public bool UPDATE(orderData model)
+        {
+            dal.Update(model);
+            foreach (Lorrolio.CRMS.Entities.SalesBehavior.OrderProduct product in model.SO_ORDERPRODUCTS)
+            {
+                dal.SaveProduct(model.SO_ORDER_NO, product);
+            }
+            SaveAttachments(model);
+            return true;
+        }
+
+        /// <summary>
+        /// 新上传的附件 (AT_STATUS 1) 记在订单下，文件名去掉临时前缀 temp_员工编号_；删除的 (2) 去掉
+        /// </summary>
+        private void SaveAttachments(orderData model)
+        {
+            if (model.SO_ATTACHMENTS == null)
+            {
+                return;
+            }
+            AttachmentBl attBl = new AttachmentBl();
+            foreach (ATTACHMENT att in model.SO_ATTACHMENTS)
+            {
+                if (att.AT_STATUS == (int)ConstantEnum.DalActionCode.CREATE)
+                {
+                    att.AT_RELATION_KEY = model.SO_ORDER_NO;
+                    att.AT_FILE_URL = att.AT_FILE_URL.Replace("temp_" + att.AT_UPLOAD_BY + "_", "");
+                    attBl.Add(att);
+                }
+                else if (att.AT_STATUS == (int)ConstantEnum.DalActionCode.DELETE)
+                {
+                    attBl.Delete(att.AT_ID);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 改订单状态 (ConstantEnum.OrderStatus)
+        /// </summary>
+        public bool ChangeOrderStatus(string orderNo, int status)
+        {
+            return dal.ChangeOrderStatus(orderNo, status);
+        }
+
+        /// <summary>
+        /// 改订单的审批状态
+        /// </summary>
+        public bool ChangeAuditStatus(string orderNo, int status)
+        {
+            return dal.ChangeAuditStatus(orderNo, status);
+        }
+
+        /// <summary>
+        /// 订单与其商机的状态 SRF_STATUS (strWhere 以 " AND " 起首，订单别名 a)
+        /// </summary>
+        public DataTable IsEnableEidt(string strWhere, string empNo)
+        {
+            return dal.IsEnableEidt(strWhere, empNo);
+        }
+
+        /// <summary>
+        /// 订单产品的序列号更换记录
+        /// </summary>
+        public DataTable GetChangeProductList(string orderNo, int sodKey)
+        {
+            return dal.GetChangeProductList(orderNo, sodKey);
+        }
+
+        /// <summary>
+        /// 订单的签核记录
+        /// </summary>
+        public DataTable AuditHistory(string orderNo)
+        {
+            return dal.AuditHistory(orderNo);
+        }
+
+        /// <summary>
+        /// 订单最近一次签核的人员编号
+        /// </summary>
+        public string GetLastAudit(string orderNo)
+        {
+            return dal.GetLastAudit(orderNo);
+        }
+
+        /// <summary>
+        /// 订单 (表头与产品) 的 HTML
+        /// </summary>
+        private string OrderHtml(string orderNo)
+        {
+            orderData model = dal.GetOrderModel(orderNo);
+            StringBuilder html = new StringBuilder("<html><head><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\"/></head><body>");
+            if (model != null)
+            {
+                html.Append("<table border=\"1\"><tr><td>" + MutiLanguageHelper.GetMutillanguage("SalesBehavior_lblorderno") + "</td><td>" + HttpUtility.HtmlEncode(model.SO_ORDER_NO) + "</td>");
+                html.Append("<td>" + MutiLanguageHelper.GetMutillanguage("SalesBehavior_lblorderdate") + "</td><td>" + model.SO_ORDER_DT.ToShortDateString() + "</td></tr>");
+                html.Append("<tr><td>" + MutiLanguageHelper.GetMutillanguage("SalesBehavior_lblCustName") + "</td><td>" + HttpUtility.HtmlEncode(model.SO_CUST_NAME) + "</td>");
+                html.Append("<td>" + MutiLanguageHelper.GetMutillanguage("SalesBehavior_TotalAmount") + "</td><td>" + model.SO_TOTAL.ToString("0.00") + "</td></tr></table>");
+                html.Append("<table border=\"1\"><tr><th>" + MutiLanguageHelper.GetMutillanguage("SystemSetting_lblProductNumber") + "</th><th>"
+                    + MutiLanguageHelper.GetMutillanguage("SystemSetting_lblProductName") + "</th><th>" + MutiLanguageHelper.GetMutillanguage("SalesBehavior_NetPrice") + "</th><th>"
+                    + MutiLanguageHelper.GetMutillanguage("SalesBehavior_Qty") + "</th><th>" + MutiLanguageHelper.GetMutillanguage("SalesBehavior_TotalAmount") + "</th></tr>");
+                foreach (DataRow row in dal.GetListProduct(orderNo).Rows)
+                {
+                    html.Append("<tr><td>" + HttpUtility.HtmlEncode(row["SOD_PROD_NO"].ToString()) + "</td><td>" + HttpUtility.HtmlEncode(row["SOD_PROD_NAME"].ToString())
+                        + "</td><td>" + row["RealPrice"] + "</td><td>" + row["SOD_ORDER_QTY"] + "</td><td>" + row["Total"] + "</td></tr>");
+                }
+                html.Append("</table>");
+            }
+            html.Append("</body></html>");
+            return html.ToString();
+        }
+
+        /// <summary>
+        /// 订单写成 serverPath 下的 HTML 文件 temp_*.htm，返回其文件名
+        /// </summary>
+        public string Convert2Html(string orderNo, string serverPath)
+        {
+            string fileName = "temp_" + System.Guid.NewGuid().ToString() + ".htm";
+            File.WriteAllText(Path.Combine(serverPath, fileName), OrderHtml(orderNo), Encoding.UTF8);
+            return fileName;
+        }
+
+        /// <summary>
+        /// 订单导出为 Excel (HTML 表格) 文件下载
+        /// </summary>
+        public void Export(string orderNo)
+        {
+            HttpResponse response = HttpContext.Current.Response;
+            response.Clear();
+            response.ContentType = "application/vnd.ms-excel";
+            response.ContentEncoding = Encoding.UTF8;
+            response.AppendHeader("Content-Disposition", "attachment;filename=" + HttpUtility.UrlEncode(orderNo) + ".xls");
+            response.Write(OrderHtml(orderNo));
+            response.End();
+        }
+
+        /// <summary>
+        /// 订单经 empNo 的个人发信服务器寄给订单的邮箱；withAttachments 时带上订单的附件
+        /// </summary>
+        public bool SendMail(string from, string orderNo, bool withAttachments, string empNo)
+        {
+            orderData model = dal.GetOrderModel(orderNo);
+            if (model == null || string.IsNullOrEmpty(model.SO_EMAIL))
+            {
+                return false;
+            }
+            string attachs = string.Empty;
+            if (withAttachments)
+            {
+                foreach (ATTACHMENT att in new AttachmentBl().GetModelList(orderNo, (int)ConstantEnum.ATTACHMENT_TYPE.ORDER))
+                {
+                    attachs += HttpContext.Current.Server.MapPath("~/UploadFiles/" + att.AT_FILE_URL) + ";";
+                }
+            }
+            return SetRemidMsgBL.Send(new PersonalMailSettingBL().GetMailSetting(empNo), model.SO_EMAIL,
+                MutiLanguageHelper.GetMutillanguage("SMENUFUNC_MENUTEXT_10003_7") + " " + model.SO_ORDER_NO, OrderHtml(orderNo), attachs);
+        }
     }
 }

@@ -185,5 +185,13 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             dal.Delete(empNo);
         }
+
+        /// <summary>
+        /// 可签核订单的员工：有 function 功能第 authorIndex 项操作 (ConstantEnum.Operate：6 复核、7 审批) 权限的员工
+        /// </summary>
+        public DataTable GetListForApproveOrder(int authorIndex, Lorrolio.CRMS.Entities.ConstantEnum.UserControl function)
+        {
+            return dal.GetListByRight(function.ToString(), ((Lorrolio.CRMS.Entities.ConstantEnum.Operate)authorIndex).ToString());
+        }
     }
 }

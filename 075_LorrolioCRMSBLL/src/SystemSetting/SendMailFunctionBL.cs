@@ -19,5 +19,13 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             }
             return SetRemidMsgBL.Send(setting, to, subject, body, string.Empty);
         }
+
+        /// <summary>
+        /// 经公司发信服务器发一封邮件 (正文为 HTML)；没有发信服务器或发送失败时返回 false
+        /// </summary>
+        public static bool SendMail(string to, string subject, string body, bool withAttachments)
+        {
+            return SetRemidMsgBL.SendMail(to, subject, body);
+        }
     }
 }

@@ -19,5 +19,35 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             model.SY_VALUE = Lorrolio.CRMS.Common.Method.FixToInt(dt.Rows[0]["SY_VALUE"]);
             return model;
         }
+
+        /// <summary>
+        /// 订单是否要复核 (SY_NO 4 为 Y)
+        /// </summary>
+        public bool OrderNeedAudit()
+        {
+            return SysValue(ORDER_CHECK) == "Y";
+        }
+
+        /// <summary>
+        /// 订单是否要审批 (SY_NO 5 为 Y)
+        /// </summary>
+        public bool OrderNeedApprove()
+        {
+            return SysValue(ORDER_AGREE) == "Y";
+        }
+
+        /// <summary>
+        /// 订单生效标志 (SY_NO 9)
+        /// </summary>
+        public int GetOrederEffectStatus()
+        {
+            return Lorrolio.CRMS.Common.Method.FixToInt(SysValue(ORDER_EFF_FLAG));
+        }
+
+        private string SysValue(int sysId)
+        {
+            System.Data.DataTable dt = GetListById(sysId).Tables[0];
+            return dt.Rows.Count == 0 ? string.Empty : dt.Rows[0]["SY_VALUE"].ToString().Trim().ToUpper();
+        }
     }
 }

@@ -98,7 +98,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 + model.CUS_ADDR_LINE;
             // 主要联系人：先取标为主要的，没有时取最早的
             DataTable man = null;
-            database.LoadData(CommandType.Text, @"SELECT TOP 1 CCM_KEY, CCM_NAME, CCM_TEL FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CUST_KEY AND CCM_DEL_FG = 0
+            database.LoadData(CommandType.Text, @"SELECT TOP 1 CCM_KEY, CCM_NAME, CCM_TEL, CCM_EMAIL FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CUST_KEY AND CCM_DEL_FG = 0
  ORDER BY CASE WHEN CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, CCM_CREATE_DT", ref man, SqlHelperExtensions.Param("@CUST_KEY", custKey));
             model.ContactMan = new CustContactMan();
             if (man != null && man.Rows.Count > 0)
@@ -106,6 +106,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 model.ContactMan.CCM_KEY = man.Rows[0]["CCM_KEY"].ToString();
                 model.ContactMan.CCM_NAME = man.Rows[0]["CCM_NAME"].ToString();
                 model.ContactMan.CCM_TEL = man.Rows[0]["CCM_TEL"].ToString();
+                model.ContactMan.CCM_EMAIL = man.Rows[0]["CCM_EMAIL"].ToString();
             }
             return model;
         }

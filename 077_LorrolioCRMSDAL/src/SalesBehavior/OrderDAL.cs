@@ -20,7 +20,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         public orderData GetOrderModel(string orderNo)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_CUST_NAME, SO_SALES_NAME, SO_ORDER_STATUS, SO_AUDIT_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
+            database.LoadData(CommandType.Text, "SELECT * FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 ref dt, Param("@SO_ORDER_NO", orderNo));
             if (dt == null || dt.Rows.Count == 0)
             {
@@ -35,6 +35,28 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             model.SO_SALES_NAME = Method.FixToString(row["SO_SALES_NAME"]);
             model.SO_ORDER_STATUS = Method.FixToInt(row["SO_ORDER_STATUS"]);
             model.SO_AUDIT_STATUS = Method.FixToInt(row["SO_AUDIT_STATUS"]);
+            model.SO_SALES_NO = Method.FixToString(row["SO_SALES_NO"]);
+            model.SO_EMP_NO = Method.FixToString(row["SO_EMP_NO"]);
+            model.SO_CCM_NAME = Method.FixToString(row["SO_CCM_NAME"]);
+            model.SO_ADDR = Method.FixToString(row["SO_ADDR"]);
+            model.SO_EMAIL = Method.FixToString(row["SO_EMAIL"]);
+            model.SO_REF_NO = Method.FixToString(row["SO_REF_NO"]);
+            model.SO_QUOT_NO = Method.FixToString(row["SO_QUOT_NO"]);
+            model.SO_PAY_METHOD = Method.FixToInt(row["SO_PAY_METHOD"]);
+            model.SO_PAY_TERM = Method.FixToInt(row["SO_PAY_TERM"]);
+            model.SO_SHIP_DT = Method.FixToDateTime(row["SO_SHIP_DT"]);
+            model.SO_SHIP_METHOD = Method.FixToInt(row["SO_SHIP_METHOD"]);
+            model.SO_Invoice_Type = row["SO_INVOICE_TYPE"] == DBNull.Value ? (int?)null : Convert.ToInt32(row["SO_INVOICE_TYPE"]);
+            model.SO_TOTAL = Method.FixToDec(row["SO_TOTAL"]);
+            model.SO_FREIGHT = row["SO_FREIGHT"] == DBNull.Value ? (decimal?)null : Convert.ToDecimal(row["SO_FREIGHT"]);
+            model.SO_COMMISSION = row["SO_COMMISSION"] == DBNull.Value ? (decimal?)null : Convert.ToDecimal(row["SO_COMMISSION"]);
+            model.SO_RECEIVABLE = Method.FixToDec(row["SO_RECEIVABLE"]);
+            model.SO_EFFECTDT = Method.FixToDateTime(row["SO_EFFECTDT"]);
+            model.SO_REMARK = Method.FixToString(row["SO_REMARK"]);
+            model.SO_CREATE_BY = Method.FixToString(row["SO_CREATE_BY"]);
+            model.SO_CREATE_DT = Method.FixToDateTime(row["SO_CREATE_DT"]);
+            model.SO_LST_MAINT_BY = Method.FixToString(row["SO_LST_MAINT_BY"]);
+            model.SO_LST_MAINT_DT = Method.FixToDateTime(row["SO_LST_MAINT_DT"]);
             return model;
         }
 
@@ -317,6 +339,176 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
             database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_ORDER SET SO_AUDIT_STATUS = @STATUS WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 Param("@STATUS", status), Param("@SO_ORDER_NO", orderNo));
+        }
+
+        /// <summary>
+        /// 该商机是否已有订单 (where 为另加的条件，以 " and " 起首)
+        /// </summary>
+        public bool GetRefhasOrder(string refNo, string where)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM SALES_ORDER WHERE SO_REF_NO = @SO_REF_NO " + where, ref dt, Param("@SO_REF_NO", refNo));
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
+        }
+
+        /// <summary>
+        /// 订单的产品，列序同订单画面的产品表：0 产品编号、1 单价、2 数量、3 折扣率、4 折扣额 (100-折扣率)、5 实价、6 金额、
+        /// 7 单位、8 品名、9 规格、10 备注、11 序列号、12 服务起日、13 服务止日；另有 SOD_KEY、LOAD_STATUS (0)、订单状态
+        /// </summary>
+        public DataTable GetListProduct(string orderNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT SOD.SOD_PROD_NO, SOD.SOD_ORDER_PRICE AS PROD_UNIT_PRICE, SOD.SOD_ORDER_QTY, SOD.SOD_SALEOFF,
+ 100 - ISNULL(SOD.SOD_SALEOFF, 0) AS SOD_SALEOFF2, SOD.SOD_REAL_PRICE AS RealPrice, SOD.SOD_REAL_PRICE * SOD.SOD_ORDER_QTY AS Total,
+ SOD.SOD_PROD_UNIT, SOD.SOD_PROD_NAME, P.PROD_SPEC, SOD.SOD_REMARK AS QUIT_REMARK, SOD.SOD_PROD_SERIAL, SOD.SOD_PROD_SD, SOD.SOD_PROD_ED,
+ SOD.SOD_KEY, 0 AS LOAD_STATUS, SO.SO_ORDER_STATUS, SOD.SOD_ORDER_NO
+ FROM SALES_ORDER_DETAIL SOD INNER JOIN SALES_ORDER SO ON SO.SO_ORDER_NO = SOD.SOD_ORDER_NO
+ LEFT JOIN PRODUCT P ON P.PROD_PROD_NO = SOD.SOD_PROD_NO
+ WHERE SOD.SOD_ORDER_NO = @SO_ORDER_NO ORDER BY SOD.SOD_KEY", ref dt, Param("@SO_ORDER_NO", orderNo ?? ""));
+            foreach (DataColumn column in dt.Columns)
+            {
+                column.ReadOnly = false;
+                column.AllowDBNull = true;
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// 新增订单 (SO_SALES_NO 为订单的业务员 SO_EMP_NO，SO_SALES_NAME 其姓名)
+        /// </summary>
+        public void Add(orderData model)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO SALES_ORDER (SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_CUST_NAME, SO_CCM_NAME, SO_ADDR, SO_EMAIL,
+ SO_SALES_NO, SO_SALES_NAME, SO_EMP_NO, SO_ORDER_STATUS, SO_AUDIT_STATUS, SO_REF_NO, SO_QUOT_NO, SO_PAY_METHOD, SO_PAY_TERM, SO_SHIP_DT,
+ SO_SHIP_METHOD, SO_INVOICE_TYPE, SO_TOTAL, SO_FREIGHT, SO_COMMISSION, SO_RECEIVABLE, SO_EFFECTDT, SO_REMARK, SO_CREATE_BY, SO_CREATE_DT,
+ SO_LST_MAINT_BY, SO_LST_MAINT_DT)
+ VALUES (@SO_ORDER_NO, @SO_ORDER_DT, @SO_CUST_KEY, @SO_CUST_NAME, @SO_CCM_NAME, @SO_ADDR, @SO_EMAIL,
+ @SALES_NO, (SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = @SALES_NAME_OF), @SO_EMP_NO, @SO_ORDER_STATUS, @SO_AUDIT_STATUS, @SO_REF_NO, @SO_QUOT_NO,
+ @SO_PAY_METHOD, @SO_PAY_TERM, @SO_SHIP_DT, @SO_SHIP_METHOD, @SO_INVOICE_TYPE, @SO_TOTAL, @SO_FREIGHT, @SO_COMMISSION, @SO_RECEIVABLE, @SO_EFFECTDT,
+ @SO_REMARK, @SO_CREATE_BY, @SO_CREATE_DT, @SO_LST_MAINT_BY, @SO_LST_MAINT_DT)", OrderParams(model));
+        }
+
+        /// <summary>
+        /// 修改订单
+        /// </summary>
+        public void Update(orderData model)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, @"UPDATE SALES_ORDER SET SO_ORDER_DT = @SO_ORDER_DT, SO_CUST_KEY = @SO_CUST_KEY,
+ SO_CUST_NAME = @SO_CUST_NAME, SO_CCM_NAME = @SO_CCM_NAME, SO_ADDR = @SO_ADDR, SO_EMAIL = @SO_EMAIL, SO_SALES_NO = @SALES_NO,
+ SO_SALES_NAME = (SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = @SALES_NAME_OF), SO_EMP_NO = @SO_EMP_NO, SO_ORDER_STATUS = @SO_ORDER_STATUS,
+ SO_REF_NO = @SO_REF_NO, SO_QUOT_NO = @SO_QUOT_NO, SO_PAY_METHOD = @SO_PAY_METHOD, SO_PAY_TERM = @SO_PAY_TERM, SO_SHIP_DT = @SO_SHIP_DT,
+ SO_SHIP_METHOD = @SO_SHIP_METHOD, SO_INVOICE_TYPE = @SO_INVOICE_TYPE, SO_TOTAL = @SO_TOTAL, SO_FREIGHT = @SO_FREIGHT,
+ SO_COMMISSION = @SO_COMMISSION, SO_RECEIVABLE = @SO_RECEIVABLE, SO_REMARK = @SO_REMARK, SO_LST_MAINT_BY = @SO_LST_MAINT_BY,
+ SO_LST_MAINT_DT = @SO_LST_MAINT_DT WHERE SO_ORDER_NO = @SO_ORDER_NO", OrderParams(model));
+        }
+
+        private static SqlParameter[] OrderParams(orderData m)
+        {
+            return new SqlParameter[] {
+                Param("@SO_ORDER_NO", m.SO_ORDER_NO), Param("@SO_ORDER_DT", DateOrNull(m.SO_ORDER_DT)), Param("@SO_CUST_KEY", m.SO_CUST_KEY),
+                Param("@SO_CUST_NAME", m.SO_CUST_NAME), Param("@SO_CCM_NAME", m.SO_CCM_NAME), Param("@SO_ADDR", m.SO_ADDR), Param("@SO_EMAIL", m.SO_EMAIL),
+                Param("@SO_EMP_NO", m.SO_EMP_NO), Param("@SALES_NO", m.SO_EMP_NO), Param("@SALES_NAME_OF", m.SO_EMP_NO), Param("@SO_ORDER_STATUS", m.SO_ORDER_STATUS), Param("@SO_AUDIT_STATUS", m.SO_AUDIT_STATUS),
+                Param("@SO_REF_NO", m.SO_REF_NO), Param("@SO_QUOT_NO", m.SO_QUOT_NO), Param("@SO_PAY_METHOD", m.SO_PAY_METHOD),
+                Param("@SO_PAY_TERM", m.SO_PAY_TERM), Param("@SO_SHIP_DT", DateOrNull(m.SO_SHIP_DT)), Param("@SO_SHIP_METHOD", m.SO_SHIP_METHOD),
+                Param("@SO_INVOICE_TYPE", m.SO_Invoice_Type), Param("@SO_TOTAL", m.SO_TOTAL), Param("@SO_FREIGHT", m.SO_FREIGHT),
+                Param("@SO_COMMISSION", m.SO_COMMISSION), Param("@SO_RECEIVABLE", m.SO_RECEIVABLE), Param("@SO_EFFECTDT", DateOrNull(m.SO_EFFECTDT)),
+                Param("@SO_REMARK", m.SO_REMARK), Param("@SO_CREATE_BY", m.SO_CREATE_BY), Param("@SO_CREATE_DT", DateOrNull(m.SO_CREATE_DT)),
+                Param("@SO_LST_MAINT_BY", m.SO_LST_MAINT_BY), Param("@SO_LST_MAINT_DT", DateOrNull(m.SO_LST_MAINT_DT)) };
+        }
+
+        private static object DateOrNull(DateTime value)
+        {
+            return value == DateTime.MinValue ? (object)null : value;
+        }
+
+        /// <summary>
+        /// 按产品的 LOAD_STATUS 新增 (1)、删除 (2) 或修改 (0) 订单产品
+        /// </summary>
+        public void SaveProduct(string orderNo, Lorrolio.CRMS.Entities.SalesBehavior.OrderProduct p)
+        {
+            if (p.LOAD_STATUS == 2)
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM SALES_ORDER_DETAIL WHERE SOD_KEY = @SOD_KEY", Param("@SOD_KEY", p.SOD_KEY));
+                return;
+            }
+            string sql = p.LOAD_STATUS == 1
+                ? @"INSERT INTO SALES_ORDER_DETAIL (SOD_ORDER_NO, SOD_PROD_NO, SOD_PROD_NAME, SOD_PROD_UNIT, SOD_PROD_SERIAL, SOD_ORDER_PRICE, SOD_ORDER_QTY,
+ SOD_SALEOFF, SOD_REAL_PRICE, SOD_PROD_SD, SOD_PROD_ED, SOD_REMARK) VALUES (@SOD_ORDER_NO, @SOD_PROD_NO, @SOD_PROD_NAME, @SOD_PROD_UNIT, @SOD_PROD_SERIAL,
+ @SOD_ORDER_PRICE, @SOD_ORDER_QTY, @SOD_SALEOFF, @SOD_REAL_PRICE, @SOD_PROD_SD, @SOD_PROD_ED, @SOD_REMARK)"
+                : @"UPDATE SALES_ORDER_DETAIL SET SOD_PROD_NO = @SOD_PROD_NO, SOD_PROD_NAME = @SOD_PROD_NAME, SOD_PROD_UNIT = @SOD_PROD_UNIT,
+ SOD_PROD_SERIAL = @SOD_PROD_SERIAL, SOD_ORDER_PRICE = @SOD_ORDER_PRICE, SOD_ORDER_QTY = @SOD_ORDER_QTY, SOD_SALEOFF = @SOD_SALEOFF,
+ SOD_REAL_PRICE = @SOD_REAL_PRICE, SOD_PROD_SD = @SOD_PROD_SD, SOD_PROD_ED = @SOD_PROD_ED, SOD_REMARK = @SOD_REMARK WHERE SOD_KEY = @SOD_KEY";
+            database.ExecuteNonqueryWithParam(CommandType.Text, sql, Param("@SOD_ORDER_NO", orderNo), Param("@SOD_PROD_NO", p.SOD_PROD_NO),
+                Param("@SOD_PROD_NAME", p.SOD_PROD_NAME), Param("@SOD_PROD_UNIT", p.SOD_PROD_UNIT), Param("@SOD_PROD_SERIAL", p.SOD_PROD_SERIAL),
+                Param("@SOD_ORDER_PRICE", p.SOD_ORDER_PRICE), Param("@SOD_ORDER_QTY", p.SOD_ORDER_QTY), Param("@SOD_SALEOFF", p.SOD_SALEOFF),
+                Param("@SOD_REAL_PRICE", p.SOD_REAL_PRICE), Param("@SOD_PROD_SD", DateOrNull(p.SOD_PROD_SD)), Param("@SOD_PROD_ED", DateOrNull(p.SOD_PROD_ED)),
+                Param("@SOD_REMARK", p.SOD_REMARK), Param("@SOD_KEY", p.SOD_KEY));
+        }
+
+        /// <summary>
+        /// 改订单状态；转为生效 (8) 时记下生效日期
+        /// </summary>
+        public bool ChangeOrderStatus(string orderNo, int status)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, @"UPDATE SALES_ORDER SET SO_ORDER_STATUS = @STATUS,
+ SO_EFFECTDT = CASE WHEN @STATUS2 = 8 THEN GETDATE() ELSE SO_EFFECTDT END WHERE SO_ORDER_NO = @SO_ORDER_NO",
+                Param("@STATUS", status), Param("@STATUS2", status), Param("@SO_ORDER_NO", orderNo)) > 0;
+        }
+
+        /// <summary>
+        /// 改订单的审批状态
+        /// </summary>
+        public bool ChangeAuditStatus(string orderNo, int status)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_ORDER SET SO_AUDIT_STATUS = @STATUS WHERE SO_ORDER_NO = @SO_ORDER_NO",
+                Param("@STATUS", status), Param("@SO_ORDER_NO", orderNo)) > 0;
+        }
+
+        /// <summary>
+        /// 订单 a 与其商机 d 的状态 SRF_STATUS (strWhere 以 " AND " 起首)
+        /// </summary>
+        public DataTable IsEnableEidt(string strWhere, string empNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT a.SO_ORDER_NO, d.SRF_STATUS FROM SALES_ORDER a LEFT JOIN SALES_REFERRL d ON d.SRF_KEY = a.SO_REF_NO
+ WHERE 1 = 1 " + strWhere, ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 订单产品的序列号更换记录 (ShowChangeProduct)
+        /// </summary>
+        public DataTable GetChangeProductList(string orderNo, int sodKey)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT SCP.SCP_ID, SCP.SCP_ORDER_NO, SCP.SCP_OLD_PROD_SERIAL, SCP.SCP_NEW_PROD_SERIAL, E.EMP_NAME, SCP.SCP_CRATE_DT
+ FROM SALES_CHANGE_PRODUCT SCP LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = SCP.SCP_CREATE_BY
+ WHERE SCP.SCP_ORDER_NO = @SO_ORDER_NO AND SCP.SCP_SOD_KEY = @SOD_KEY ORDER BY SCP.SCP_CRATE_DT", ref dt, Param("@SO_ORDER_NO", orderNo), Param("@SOD_KEY", sodKey));
+            return dt;
+        }
+
+        /// <summary>
+        /// 订单的签核记录 (ORDER_CHECK_FLOW)：TYPE、STATUS 为签核种类与结果的语言键
+        /// </summary>
+        public DataTable AuditHistory(string orderNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT CF.CF_KEY, E.EMP_NAME, CASE WHEN CF.CF_CHECK_TYPE = 0 THEN N'SystemSetting_Audit' ELSE N'SystemSetting_Approve' END AS TYPE,
+ N'SalesBehavior_OrderCheckStatus_' + CAST(CF.CF_STATUS_CD AS nvarchar(10)) AS STATUS, CF.CF_CHECK_DT, CF.CF_CHECK_TEXT
+ FROM ORDER_CHECK_FLOW CF LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = CF.CF_EMP_NO
+ WHERE CF.CF_RLATION_KEY = @SO_ORDER_NO AND CF.CF_STATUS_CD <> 0 ORDER BY CF.CF_CHECK_DT", ref dt, Param("@SO_ORDER_NO", orderNo));
+            return dt;
+        }
+
+        /// <summary>
+        /// 订单最近一次签核的人员
+        /// </summary>
+        public string GetLastAudit(string orderNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT TOP 1 CF_EMP_NO FROM ORDER_CHECK_FLOW WHERE CF_RLATION_KEY = @SO_ORDER_NO AND CF_STATUS_CD = 1
+ ORDER BY CF_CHECK_DT DESC, CF_KEY DESC", ref dt, Param("@SO_ORDER_NO", orderNo));
+            return dt == null || dt.Rows.Count == 0 ? string.Empty : Convert.ToString(dt.Rows[0][0]);
         }
     }
 }

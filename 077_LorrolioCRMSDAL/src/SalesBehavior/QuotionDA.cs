@@ -37,5 +37,17 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             model.QUOT_AUDIT_STATUS = Method.FixToInt(row["QUOT_AUDIT_STATUS"]);
             return model;
         }
+
+        /// <summary>
+        /// 报价单的产品 (QUOT_ITEM，已删除的 QUIT_STATUS 3 除外)，带产品的规格、种类与服务期限
+        /// </summary>
+        public DataTable GetItems(string quotNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT QI.QUIT_PROD_NO, QI.QUIT_PROD_NAME, QI.QUIT_PRICE, QI.QUIT_QTY, QI.QUIT_UNIT, QI.QUIT_REMARK,
+ P.PROD_SPEC, P.PROD_TYP_CD, P.PROD_EXPIRY, P.PROD_EXPIRY_UNIT FROM QUOT_ITEM QI LEFT JOIN PRODUCT P ON P.PROD_PROD_NO = QI.QUIT_PROD_NO
+ WHERE QI.QUIT_QUOT_NO = @QUOT_NO AND ISNULL(QI.QUIT_STATUS, 0) <> 3 ORDER BY QI.QUIT_SEQ", ref dt, new SqlParameter("@QUOT_NO", quotNo));
+            return dt;
+        }
     }
 }

@@ -246,5 +246,18 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             model.EMP_LST_MAINT_BY = Method.FixToString(row["EMP_LST_MAINT_BY"]);
             return model;
         }
+
+        /// <summary>
+        /// 有该功能该操作权限 (用户组有全部权限或 USER_GROUP_RIGHT 中有该记录) 的在职员工 (EMP_EMP_NO、EMP_NAME)
+        /// </summary>
+        public DataTable GetListByRight(string function, string operate)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT E.EMP_EMP_NO, E.EMP_NAME FROM EMPLOYEE E INNER JOIN USERS U ON U.USER_EMP_KEY = E.EMP_EMP_NO
+ INNER JOIN USER_GROUP G ON G.UG_ID = U.USER_GRP_ID WHERE E.EMP_DEL_FG = 0 AND U.USER_STATE_CD = 0
+ AND (G.UG_ALL_RIGHT_FG = 1 OR EXISTS (SELECT 1 FROM USER_GROUP_RIGHT R WHERE R.UGR_UG_ID = G.UG_ID AND R.UGR_FUNCTION = @FUNCTION AND R.UGR_OPERATE = @OPERATE))
+ ORDER BY E.EMP_NAME", ref dt, Param("@FUNCTION", function), Param("@OPERATE", operate));
+            return dt;
+        }
     }
 }

@@ -12,5 +12,6 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
         public string CCM_NAME { get; set; }
         public string CCM_TEL { get; set; }
         public string CCM_CUST_KEY { get; set; }
+        public string CCM_EMAIL { get; set; }
     }
 }

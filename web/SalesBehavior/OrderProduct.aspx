@@ -1,0 +1,95 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_OrderProduct" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<%@ Register Assembly="SandTrap.WebControls" Namespace="SandTrap.WebControls" TagPrefix="st" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:HiddenField ID="R_SealOff" runat="server" />
+        <asp:HiddenField ID="hfDisType" runat="server" />
+        <asp:HiddenField ID="hfCurrencyPrecision" runat="server" />
+        <asp:HiddenField ID="hfRowID" runat="server" />
+        <asp:HiddenField ID="hdProductType" runat="server" />
+        <asp:HiddenField ID="hdExpiry" runat="server" />
+        <asp:HiddenField ID="hdExpiryUnit" runat="server" />
+        <table>
+            <tr>
+                <td><ky:KYlabel ID="lblProductNo" runat="server" Lankey="SystemSetting_lblProductNumber" /></td>
+                <td>
+                    <asp:TextBox ID="txtPartNumber" runat="server" />
+                    <ky:KYButton ID="btnSearchProd" runat="server" Text="..." CausesValidation="false" />
+                </td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblProduct" runat="server" Lankey="SystemSetting_lblProductName" /></td>
+                <td>
+                    <asp:TextBox ID="txtproduct" runat="server" />
+                    <ky:KYRequiredFieldValidator ID="Required1" runat="server" ControlToValidate="txtproduct" ErrorMessage="*" EnableClientScript="false" />
+                </td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblSpec" runat="server" Lankey="SystemSetting_ProductSize" /></td>
+                <td><asp:TextBox ID="txtProductSpec" runat="server" /></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblProType" runat="server" Lankey="SystemSetting_ProductType" /></td>
+                <td><asp:DropDownList ID="ddlProType" runat="server" /></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblUnit" runat="server" Lankey="SalesBehavior_Unit" /></td>
+                <td><asp:TextBox ID="txtUnit" runat="server" /></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblPrice" runat="server" Lankey="SalesBehavior_UnitPrice" /></td>
+                <td><st:NumberBox ID="txtPrice" runat="server" /></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblQty" runat="server" Lankey="SalesBehavior_Qty" /></td>
+                <td>
+                    <asp:TextBox ID="txtQty" runat="server" />
+                    <ky:KYRegularExpressionValidator ID="vailqty" runat="server" ControlToValidate="txtQty" ErrorMessage="*" EnableClientScript="false" />
+                </td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblDiscount" runat="server" Lankey="SalesBehavior_Discount" /></td>
+                <td>
+                    <asp:TextBox ID="txtdiscount" runat="server" />
+                    <ky:KYRegularExpressionValidator ID="feerange" runat="server" ControlToValidate="txtdiscount" ErrorMessage="*" EnableClientScript="false" />
+                </td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblRealPrice" runat="server" Lankey="SalesBehavior_NetPrice" /></td>
+                <td><st:NumberBox ID="txtRealPrice" runat="server" /></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblTotal" runat="server" Lankey="SalesBehavior_TotalAmount" /></td>
+                <td><asp:TextBox ID="txtTotal" runat="server" /></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblSerial" runat="server" Lankey="SalesBehavior_Order_SerialNumber" /></td>
+                <td>
+                    <asp:TextBox ID="txtSerial" runat="server" />
+                    <img id="EmailTipImg" runat="server" src="~/images/warn.gif" style="display:none" />
+                </td>
+            </tr>
+            <tr id="serial1">
+                <td><ky:KYlabel ID="lblStartDate" runat="server" Lankey="SalesBehavior_ServiceStartDate" /></td>
+                <td><asp:TextBox ID="StartDate" runat="server" /></td>
+            </tr>
+            <tr id="serial2">
+                <td><ky:KYlabel ID="lblEndDate" runat="server" Lankey="SalesBehavior_ServiceEndDate" /></td>
+                <td><asp:TextBox ID="EndDate" runat="server" /></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblNote" runat="server" Lankey="SalesBehavior_Remark" /></td>
+                <td><asp:TextBox ID="txtNote" runat="server" TextMode="MultiLine" /></td>
+            </tr>
+        </table>
+        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="取消" CausesValidation="false" />
+    </form>
+</body>
+</html>

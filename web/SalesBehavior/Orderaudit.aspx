@@ -1,0 +1,57 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_Orderaudit" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div>
+            <ky:KYlabel ID="lblOrderNo" runat="server" Lankey="SalesBehavior_lblorderno" />
+            <asp:TextBox ID="txtorderno" runat="server" />
+            <ky:KYlabel ID="lblCust" runat="server" Lankey="SalesBehavior_lblCustName" />
+            <asp:TextBox ID="txtcust" runat="server" />
+            <asp:ImageButton ID="btnCustSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="btnCustSearch_Click" />
+            <ky:KYlabel ID="lblOrderDate" runat="server" Lankey="SalesBehavior_lblorderdate" />
+            <asp:TextBox ID="txtSubmitStart" runat="server" />
+            <asp:TextBox ID="txtSubmitend" runat="server" />
+            <ky:KYButton ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
+        </div>
+        <ky:KYGridView ID="gvorder" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvorder_RowDataBound">
+            <Columns>
+                <asp:TemplateField>
+                    <HeaderTemplate><input id="chkAll" onclick="doCheckAll(this,'ckbSelect');" type="checkbox" /></HeaderTemplate>
+                    <ItemTemplate>
+                        <asp:CheckBox ID="ckbSelect" runat="server" />
+                        <asp:Label ID="CF_CHECK_TYPE" runat="server" style="display:none" Text='<%# Eval("CF_CHECK_TYPE") %>' />
+                        <asp:Label ID="CF_KEY" runat="server" style="display:none" Text='<%# Eval("CF_KEY") %>' />
+                        <asp:Label ID="CustID" runat="server" style="display:none" Text='<%# Eval("SO_CUST_KEY") %>' />
+                        <asp:Label ID="lblRel" runat="server" style="display:none" Text='<%# Eval("REL") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:LinkButton ID="LinkOrderNo" runat="server" Text='<%# Eval("CF_RLATION_KEY") %>' OnClick="LinkOrderNo_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="SO_ORDER_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:TemplateField>
+                    <ItemTemplate><asp:LinkButton ID="Cust" runat="server" Text='<%# Eval("SO_CUST_NAME") %>' OnClick="Cust_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="SO_ORDER_STATUS_lankey" />
+                <asp:BoundField DataField="CREATOR_NAME" />
+                <asp:BoundField DataField="SUBMIT_NAME" />
+            </Columns>
+        </ky:KYGridView>
+        <div id="dialogFooter" runat="server">
+            <asp:RadioButtonList ID="RedioNextType" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="RedioNextType_SelectedIndexChanged" />
+            <asp:DropDownList ID="ddlApproved" runat="server" />
+            <asp:TextBox ID="txtremark" runat="server" TextMode="MultiLine" />
+            <ky:KYlabel ID="MessageInfo" runat="server" />
+            <ky:KYButton ID="btnSave" runat="server" Text="审核" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnReject" runat="server" Text="驳回" />
+            <ky:KYButton ID="btnAccept" runat="server" Text="确定" />
+            <ky:KYButton ID="btnClose" runat="server" Text="取消" />
+        </div>
+    </form>
+</body>
+</html>
