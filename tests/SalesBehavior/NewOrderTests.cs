@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.CustomerResource;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SalesBehavior
+{
+    /// <summary>
+    /// 061: an order made on NewOrder with its products entered on OrderProduct (its opportunity made from the typed
+    /// subject), listed on the customer's MoreOrderList, shown on ViewOrder, confirmed, and deleted from the list; an order
+    /// without products refused. The customer is entered on CreateCustomer; his owner relation, which the salesman list
+    /// reads, is entered by a step not joined, so it stands as a row.
+    /// </summary>
+    [Collection("site")]
+    public class NewOrderTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private readonly SiteFixture site;
+
+        public NewOrderTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        internal static string Value(string html, string name)
+        {
+            Match m = Regex.Match(html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
+            return System.Net.WebUtility.HtmlDecode(Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value);
+        }
+
+        internal static DataRow Row(string sql, params SqlParameter[] ps)
+        {
+            DataTable dt = null;
+            db.LoadData(CommandType.Text, sql, ref dt, ps);
+            return dt.Rows.Count == 0 ? null : dt.Rows[0];
+        }
+
+        internal static string OwnedCustomer(WebFormsClient client, string name)
+        {
+            string cust = CreateCustomerTests.NewCustomer(client, name, "0755-61");
+            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, N'1', 1)", new SqlParameter("@k", cust));
+            return cust;
+        }
+
+        /// <summary>Back on a page left for a dialog of the same session (as the browser keeps the opener).</summary>
+        private static void Back(WebFormsClient client, string html, Uri location)
+        {
+            typeof(WebFormsClient).GetProperty("Html").SetValue(client, html);
+            typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
+        }
+
+        /// <summary>A new order of the customer with the given products (no, name, price, qty, net price); the save's page.</summary>
+        internal static string SaveOrder(WebFormsClient client, string custKey, string opportunity, params string[][] products)
+        {
+            client.Get("SalesBehavior/NewOrder.aspx?op=new&custkey=" + custKey);
+            string html = client.Html;
+            Uri location = client.Location;
+            foreach (string[] p in products)
+            {
+                client.Get("SalesBehavior/OrderProduct.aspx?SearchType=single&&isUpdate=y&op=new");
+                client.Post(new Dictionary<string, string> { { "txtPartNumber", p[0] }, { "txtproduct", p[1] }, { "txtPrice", p[2] },
+                    { "txtQty", p[3] }, { "txtRealPrice", p[4] }, { "btnSave", "保存" } });
+                Assert.Contains("returnValue=1;window.close();", client.Html);
+            }
+            Back(client, html, location);
+            client.Post(new Dictionary<string, string> { { "btnNew", "新增" } });
+            return client.Post(new Dictionary<string, string> { { "txtOppor", opportunity }, { "btnSave", "保存" } });
+        }
+
+        [Fact]
+        public void Order_SavedWithItsProducts_ListedViewedConfirmedAndDeleted()
+        {
+            string name = "订" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = OwnedCustomer(client, name);
+                SaveOrder(client, cust, name + "商机", new[] { "P1" + name, "甲" + name, "100", "2", "90" }, new[] { "P2" + name, "乙" + name, "50", "1", "50" });
+                Assert.Contains("保存成功！", client.Html);
+                string orderNo = Value(client.Html, "txtOrderNO");
+                DataRow order = Row("SELECT SO_TOTAL, SO_SALES_NO, SO_ORDER_STATUS, R.SRF_SUBJECT FROM SALES_ORDER LEFT JOIN SALES_REFERRL R ON R.SRF_KEY = SO_REF_NO WHERE SO_ORDER_NO = @n",
+                    new SqlParameter("@n", orderNo));
+                Assert.Equal(230m, Convert.ToDecimal(order["SO_TOTAL"]));
+                Assert.Equal(name + "商机", order["SRF_SUBJECT"].ToString());
+                Assert.Equal("1", order["SO_ORDER_STATUS"].ToString());
+
+                client.Get("SalesBehavior/MoreOrderList.aspx?custKey=" + cust);
+                Assert.Contains(">" + orderNo + "<", client.Html);
+                Assert.Contains("进行中", client.Html);
+
+                client.Get("SalesBehavior/ViewOrder.aspx?key=" + orderNo);
+                Assert.Contains("甲" + name, client.Html);
+                Assert.Contains("乙" + name, client.Html);
+                Assert.Equal("230.00", Value(client.Html, "txttotal"));
+
+                client.Get("SalesBehavior/NewOrder.aspx?op=view&status=1&key=" + orderNo + "&rmdType=0");
+                client.Post(new Dictionary<string, string> { { "btnSubmitToComplete", "确认" } });
+                Assert.Contains("订单确认成功！", client.Html);
+                Assert.Equal("3", Row("SELECT SO_ORDER_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @n", new SqlParameter("@n", orderNo))[0].ToString());
+
+                client.Get("SalesBehavior/MoreOrderList.aspx?custKey=" + cust);
+                client.Post(new Dictionary<string, string> { { "gvBusinessInfo$ctl02$ckbSelect", "on" }, { "btnDelete", "删除" } });
+                Assert.DoesNotContain(">" + orderNo + "<", client.Html);
+                Assert.Null(Row("SELECT 1 FROM SALES_ORDER_DETAIL WHERE SOD_ORDER_NO = @n", new SqlParameter("@n", orderNo)));
+                Assert.Null(Row("SELECT 1 FROM SALES_ORDER WHERE SO_ORDER_NO = @n", new SqlParameter("@n", orderNo)));
+            }
+        }
+
+        [Fact]
+        public void OrderWithoutProducts_IsRefusedWithTheCodesMessage()
+        {
+            string name = "订" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = OwnedCustomer(client, name);
+                SaveOrder(client, cust, name + "商机");
+                Assert.Contains("请添加订单产品！", client.Html);
+                Assert.Null(Row("SELECT 1 FROM SALES_ORDER WHERE SO_CUST_KEY = @c", new SqlParameter("@c", cust)));
+            }
+        }
+    }
+}
