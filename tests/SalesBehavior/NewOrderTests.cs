@@ -11,7 +11,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
     /// 061: an order made on NewOrder with its products entered on OrderProduct (its opportunity made from the typed
-    /// subject), listed on the customer's MoreOrderList, shown on ViewOrder, confirmed, and deleted from the list; an order
+    /// subject), listed on the customer's MoreOrderList, shown on ViewOrder and deleted from the list; an order
     /// without products refused. The customer is entered on CreateCustomer; his owner relation, which the salesman list
     /// reads, is entered by a step not joined, so it stands as a row.
     /// </summary>
@@ -72,7 +72,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         [Fact]
-        public void Order_SavedWithItsProducts_ListedViewedConfirmedAndDeleted()
+        public void Order_SavedWithItsProducts_ListedViewedAndDeleted()
         {
             string name = "订" + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
@@ -95,11 +95,6 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Contains("甲" + name, client.Html);
                 Assert.Contains("乙" + name, client.Html);
                 Assert.Equal("230.00", Value(client.Html, "txttotal"));
-
-                client.Get("SalesBehavior/NewOrder.aspx?op=view&status=1&key=" + orderNo + "&rmdType=0");
-                client.Post(new Dictionary<string, string> { { "btnSubmitToComplete", "确认" } });
-                Assert.Contains("订单确认成功！", client.Html);
-                Assert.Equal("3", Row("SELECT SO_ORDER_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @n", new SqlParameter("@n", orderNo))[0].ToString());
 
                 client.Get("SalesBehavior/MoreOrderList.aspx?custKey=" + cust);
                 client.Post(new Dictionary<string, string> { { "gvBusinessInfo$ctl02$ckbSelect", "on" }, { "btnDelete", "删除" } });

@@ -9,7 +9,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
     /// <summary>
     /// 061: the order check flow. An order made on NewOrder, sent for checking to the administrator, is checked on
     /// Orderaudit without a next checker (it takes effect, SYSSLB 9 = 2), shown on OrderAuditHistory and re-audited on
-    /// OrderReAudit; a check of an order whose state moved on is refused. The flow rows stand as rows: nothing in the build
+    /// OrderReAudit; a check of an order whose state moved on is refused. An order is also submitted on NewOrder to an audit
+    /// flow of its maker (057's flow classes), which then waits on the auditor's MyAuditting list. The flow rows stand as rows: nothing in the build
     /// submits an order to this flow (NewOrder's Submit is never called).
     /// </summary>
     [Collection("site")]
@@ -83,6 +84,39 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Contains("该资料的状态已被改变！", client.Html);
                 Assert.Equal("1", Field(orderNo, "SO_ORDER_STATUS"));
                 Assert.Equal("0", Field(orderNo, "CF_STATUS_CD"));
+            }
+        }
+
+        [Fact]
+        public void Order_SubmittedToItsAuditFlow_WaitsForTheFlowsAuditor()
+        {
+            string name = "流" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            db.ExecuteNonqueryWithParam("INSERT INTO FLOW (FLOW_NAME, FLOW_TYP_CD, FLOW_IS_VALID) VALUES (@f, 1, 1)", new SqlParameter("@f", name));
+            string flow = NewOrderTests.Row("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = @f", new SqlParameter("@f", name))[0].ToString();
+            db.ExecuteNonquery("INSERT INTO FLOW_PHASE (FP_FLOW_KEY, FP_NM, FP_SEQ, FP_NEED_ALL_FG) VALUES (" + flow + ", N'经理', 0, 0)");
+            string phase = NewOrderTests.Row("SELECT FP_KEY FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow)[0].ToString();
+            db.ExecuteNonquery("INSERT INTO MULTI_SELECT (MS_RALATION_CLASS, MS_RALATION_KEY, MS_SELECT_KEY) VALUES (N'FLOWAUDIT', N'" + phase + "', N'1')");
+            db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_FLOW_KEY, FU_TYP_CD) VALUES (N'1', " + flow + ", 1)");
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    string cust = NewOrderTests.OwnedCustomer(client, name);
+                    NewOrderTests.SaveOrder(client, cust, name + "商机", new[] { "P" + name, "甲" + name, "100", "1", "100" });
+                    string orderNo = NewOrderTests.Value(client.Html, "txtOrderNO");
+                    Assert.Contains("value=\"" + flow + "\">" + name + "<", client.Html);
+                    client.Post(new Dictionary<string, string> { { "ddlFlow", flow }, { "btnSubmitToAudit", "提交审核" } });
+                    Assert.Contains("提交成功！", client.Html);
+                    Assert.Equal("2", Field(orderNo, "SO_AUDIT_STATUS"));
+                    Assert.Equal(phase, NewOrderTests.Row("SELECT AU_FP_KEY FROM AUDIT WHERE AU_REL_KEY = @n AND AU_REL_TYP_CD = 1", new SqlParameter("@n", orderNo))[0].ToString());
+
+                    client.Get("FlowAudit/MyAuditting.aspx");
+                    Assert.Contains(">" + orderNo + "</a>", client.Html);
+                }
+            }
+            finally
+            {
+                db.ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
             }
         }
     }
