@@ -50,12 +50,14 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         }
 
         /// <summary>
-        /// 日志分页列表 (BL 为 BUSINESS_LOG，EMP_NAME 为操作员工)
+        /// 日志分页列表 (BL 为 BUSINESS_LOG，EMP_NAME 为操作员工，LOG_CLASS、OPERATE_TYPE 为功能、操作类型的字典名称)
         /// </summary>
         public DataTable GetLogList(int pageSize, int pageIndex, out int total, string strWhere, string joinStr, string sort)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT BL.*, (SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = BL.LOG_EMP_NO) AS EMP_NAME FROM BUSINESS_LOG BL "
+            database.LoadData(CommandType.Text, "SELECT BL.*, (SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = BL.LOG_EMP_NO) AS EMP_NAME, "
+                + "(SELECT CDE_CODE_DESCR FROM CODE_DESCR WHERE CDE_INT_TYP_CD = N'LOG_CLASS_CD' AND CDE_CODE = CAST(BL.LOG_CLASS_ID AS nvarchar(50))) AS LOG_CLASS, "
+                + "(SELECT CDE_CODE_DESCR FROM CODE_DESCR WHERE CDE_INT_TYP_CD = N'OPER_CLASS_CD' AND CDE_CODE = CAST(BL.LOG_OPERATE_TYPE AS nvarchar(50))) AS OPERATE_TYPE FROM BUSINESS_LOG BL "
                 + joinStr + " WHERE 1 = 1 " + strWhere + " ORDER BY " + (string.IsNullOrEmpty(sort) ? "BL.LOG_OPERATE_DT DESC" : sort), ref dt);
             total = dt.Rows.Count;
             DataTable page = dt.Clone();

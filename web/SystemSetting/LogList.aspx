@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_LogList" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td><asp:DropDownList ID="ddlFunction" runat="server"></asp:DropDownList></td>
+                <td><asp:DropDownList ID="ddlOperType" runat="server"></asp:DropDownList></td>
+                <td><asp:TextBox ID="txtOperEmp" runat="server"></asp:TextBox><input type="hidden" id="hfEmpNo" /><asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td>
+                <td><asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox></td>
+                <td><asp:Button ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" /></td>
+            </tr>
+        </table>
+        <asp:Button ID="btnDeleteLog" runat="server" Text="删除记录" Enabled="false" OnClick="btnDeleteLog_Click" />
+        <asp:GridView ID="gvLogList" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnSorting="gvLogList_Sorting">
+            <Columns>
+                <asp:BoundField DataField="LOG_CLASS" SortExpression="LOG_CLASS_SORT" />
+                <asp:BoundField DataField="LOG_RECORD_KEY" SortExpression="LOG_RECORD_KEY" />
+                <asp:BoundField DataField="OPERATE_TYPE" SortExpression="OPERATE_TYPE_SORT" />
+                <asp:BoundField DataField="EMP_NAME" SortExpression="EMP_NAME" />
+                <asp:BoundField DataField="LOG_OPERATE_DT" SortExpression="LOG_OPERATE_DT" />
+            </Columns>
+        </asp:GridView>
+        <cc1:AspNetPager ID="pageLog" runat="server" OnPageChanged="pageLog_PageChanged"></cc1:AspNetPager>
+        <asp:HiddenField ID="hfSortField" runat="server" />
+        <asp:HiddenField ID="hfSortDirection" runat="server" Value="0" />
+    </form>
+</body>
+</html>
