@@ -30,7 +30,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         }
 
         /// <summary>Opens the form, then saves it with its inputs and the given fields, and an empty file field as a browser sends.</summary>
-        private static string Save(HttpClient http, string url, Dictionary<string, string> fields)
+        internal static string Save(HttpClient http, string url, Dictionary<string, string> fields)
         {
             string html = http.GetStringAsync(url).Result;
             MultipartFormDataContent body = new MultipartFormDataContent();
@@ -47,17 +47,24 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             return http.PostAsync(url, body).Result.Content.ReadAsStringAsync().Result;
         }
 
-        [Fact]
-        public void ProductsAreEnteredAndEdited()
+        /// <summary>An HttpClient logged in as admin (for the multipart form).</summary>
+        internal static HttpClient LoggedIn(string baseUrl)
         {
-            string no = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(site.BaseUrl) };
+            HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(baseUrl) };
             string page = http.GetStringAsync("LoginPage.aspx").Result;
             Dictionary<string, string> form = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
                 form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
             foreach (var kv in WebFormsClient.LoginForm("admin", "admin")) form[kv.Key] = kv.Value;
             http.PostAsync("LoginPage.aspx", new FormUrlEncodedContent(form)).Wait();
+            return http;
+        }
+
+        [Fact]
+        public void ProductsAreEnteredAndEdited()
+        {
+            string no = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            HttpClient http = LoggedIn(site.BaseUrl);
 
             string html = Save(http, "SystemSetting/ProductInfo.aspx?op=new", new Dictionary<string, string> { { "txtProductNumber", no }, { "txtProductName", "" }, { "txtUnitPrice", "12.5" } });
             Assert.DoesNotContain("CloseWindow()", html);

@@ -107,5 +107,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             }
             userQuery.UQ_WhereString = where.ToString();
         }
+
+        /// <summary>
+        /// 删除产品：被订单或促销引用时不删除，resVal 为引用笔数
+        /// </summary>
+        public bool Delete(string prodNo, ref int resVal)
+        {
+            resVal = dal.GetReferenceCount(prodNo);
+            return resVal == 0 && dal.Delete(prodNo);
+        }
     }
 }

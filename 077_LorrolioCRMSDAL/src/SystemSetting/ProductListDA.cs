@@ -147,5 +147,24 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             recordCount = (int)param[3].Value;
             return dt;
         }
+
+        /// <summary>
+        /// 引用此产品的订单明细 (SALES_ORDER_DETAIL) 与促销产品 (PROMO_PROD_REL) 笔数
+        /// </summary>
+        public int GetReferenceCount(string prodNo)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT (SELECT COUNT(1) FROM SALES_ORDER_DETAIL WHERE SOD_PROD_NO = @NO) + (SELECT COUNT(1) FROM PROMO_PROD_REL WHERE PPD_PROD_CD = @NO)",
+                out dt, Param("@NO", prodNo));
+            return Convert.ToInt32(dt.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// 删除产品
+        /// </summary>
+        public bool Delete(string prodNo)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM PRODUCT WHERE PROD_PROD_NO = @NO", Param("@NO", prodNo)) > 0;
+        }
     }
 }
