@@ -116,5 +116,31 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             resVal = dal.GetReferenceCount(prodNo);
             return resVal == 0 && dal.Delete(prodNo);
         }
+
+        /// <summary>
+        /// 导出产品列表：swIds 为选中的导出字段 (SETWINDOW 程序 90030 的 SW_ID，逗号分隔)，fdOrder 为排序，where 为列表的条件；
+        /// formatStr 返回以文本输出的列 (SW_FIELD_FORMAT 为 "@" 的，如产品编号)
+        /// </summary>
+        public DataTable GetExportList(string swIds, string fdOrder, string where, out string formatStr)
+        {
+            System.Collections.Generic.List<string> ids = new System.Collections.Generic.List<string>(swIds.Split(','));
+            System.Text.StringBuilder fields = new System.Text.StringBuilder();
+            System.Text.StringBuilder format = new System.Text.StringBuilder();
+            foreach (DataRow dr in new SetWindowDA().GetAllList("90030").Rows)
+            {
+                if (!ids.Contains(dr["SW_ID"].ToString()))
+                {
+                    continue;
+                }
+                string name = dr["SW_NAME"].ToString().Replace("]", "]]");
+                fields.Append(fields.Length > 0 ? ", " : "").Append(dr["SW_FIELD"]).Append(" AS [").Append(name).Append("]");
+                if (dr["SW_FIELD_FORMAT"].ToString().Trim() == "@")
+                {
+                    format.Append(format.Length > 0 ? "," : "").Append(dr["SW_NAME"]);
+                }
+            }
+            formatStr = format.ToString();
+            return dal.GetExportList(fields.Length > 0 ? fields.ToString() : "PROD_PROD_NO", where, fdOrder);
+        }
     }
 }

@@ -52,5 +52,13 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.AdjustUserSetSeq(userId, swProg, swID, direction);
         }
+
+        /// <summary>
+        /// 程序 swProg 的全部字段
+        /// </summary>
+        public DataTable GetAllList(string swProg)
+        {
+            return dal.GetAllList(swProg);
+        }
     }
 }

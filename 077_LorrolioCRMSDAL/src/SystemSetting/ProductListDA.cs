@@ -166,5 +166,17 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         {
             return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM PRODUCT WHERE PROD_PROD_NO = @NO", Param("@NO", prodNo)) > 0;
         }
+
+        /// <summary>
+        /// 导出产品：fields 为 "列 AS [名称]" 的列表，where 以 " AND ..." 起首 (PRODUCT 的列与类别名称 PROD_CLASS_NM)，order 空时按产品编号
+        /// </summary>
+        public DataTable GetExportList(string fields, string where, string order)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT " + fields + @" FROM (SELECT P.*, C.CDE_CODE_DESCR AS PROD_CLASS_NM FROM PRODUCT P
+ LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'PROD_CLASS_ID' AND C.CDE_CODE = CAST(P.PROD_CLASS_ID AS nvarchar(10))) X
+ WHERE X.PROD_PROD_NO IS NOT NULL " + where + " ORDER BY " + (string.IsNullOrEmpty(order.Trim()) ? "PROD_PROD_NO" : order), ref dt);
+            return dt;
+        }
     }
 }

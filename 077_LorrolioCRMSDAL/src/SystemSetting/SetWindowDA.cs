@@ -185,5 +185,15 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         {
             return value == null ? null : value.Replace("'", "''");
         }
+
+        /// <summary>
+        /// 程序 swProg 的全部字段 (导出时选择)，依 SW_SEQ 排序
+        /// </summary>
+        public DataTable GetAllList(string swProg)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT SW_PROG, SW_ID, SW_SEQ, SW_FIELD, SW_NAME, SW_FIELD_FORMAT FROM SETWINDOW WHERE SW_PROG = @SW_PROG ORDER BY SW_SEQ, SW_ID", ref dt, SqlHelperExtensions.Param("@SW_PROG", swProg));
+            return dt;
+        }
     }
 }
