@@ -183,9 +183,9 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             if (!string.IsNullOrEmpty(model.USER_ID))
             {
                 database.ExecuteNonqueryWithParam(CommandType.Text,
-                    "UPDATE USERS SET USER_NAME = @EMP_NAME, USER_GRP_ID = @USER_GRP_ID, USER_STATE_CD = @USER_STATE_CD, USER_KEY_LOGIN = @USER_KEY_LOGIN, USER_LST_MAINT_DT = @NOW WHERE USER_EMP_KEY = @EMP_EMP_NO",
+                    "UPDATE USERS SET USER_NAME = @EMP_NAME, USER_GRP_ID = @USER_GRP_ID, USER_STATE_CD = @USER_STATE_CD, USER_KEY_LOGIN = @USER_KEY_LOGIN, USER_LST_MAINT_DT = @NOW WHERE USER_ID = @USER_ID",
                     Param("@EMP_NAME", model.EMP_NAME), Param("@USER_GRP_ID", model.USER_GRP_ID), Param("@USER_STATE_CD", model.USER_STATE_CD),
-                    Param("@USER_KEY_LOGIN", model.USER_KEY_LOGIN), Param("@NOW", now), Param("@EMP_EMP_NO", model.EMP_EMP_NO));
+                    Param("@USER_KEY_LOGIN", model.USER_KEY_LOGIN), Param("@NOW", now), Param("@USER_ID", model.USER_ID));
             }
             return true;
         }
