@@ -151,8 +151,8 @@ public partial class SystemSetting_SMSServerInfo : PageBase
         // configured account; success is reported with the same message as sufficient credit.
         record.SMS_TO = "";
         record.SMS_CONTENT = "test";
-        string msg;
-        if (sms.SendSMS(record, false, out msg) == true)
+        string msg = null;
+        if (sms.SendSMS(record, false, ref msg) == true)
         {
             lblMsg.Text = GetMutillanguage("COMMON_SERVICE_Testing_04");
         }

@@ -40,5 +40,19 @@ namespace SendMail_Crm
                 return Encoding.UTF8.GetString(client.UploadValues(serverUrl + "send", "POST", form)).Trim();
             }
         }
+
+        /// <summary>
+        /// The gateway's answer to a balance query: the messages left, or an error code such as "-01".
+        /// </summary>
+        public static string Balance(string serverUrl, string uid, string pwd)
+        {
+            if (!serverUrl.EndsWith("/"))
+                serverUrl += "/";
+            using (WebClient client = new WebClient())
+            {
+                client.Encoding = Encoding.UTF8;
+                return client.DownloadString(serverUrl + "balance?uid=" + Uri.EscapeDataString(uid) + "&pwd=" + Uri.EscapeDataString(pwd)).Trim();
+            }
+        }
     }
 }

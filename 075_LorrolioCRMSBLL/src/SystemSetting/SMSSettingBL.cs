@@ -77,5 +77,21 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetSetting();
         }
+
+        /// <summary>
+        /// 保存短信帐号 (SMS_SETTING)
+        /// </summary>
+        public bool AddOrUpdate(string loginId, string pwd, ConstantEnum.SmsType type, int length, string split)
+        {
+            return dal.AddOrUpdate(loginId, pwd, (int)type, length, split);
+        }
+
+        /// <summary>
+        /// 改系统设定 (SYS_INFO) 的值
+        /// </summary>
+        public void UpdateSysValue(int sysId, string value)
+        {
+            new SysInfoBL().Update(sysId, value);
+        }
     }
 }

@@ -60,5 +60,16 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
                 return ex.Message;
             }
         }
+
+        /// <summary>
+        /// 短信帐号的余量："-01" 等为网关的错误码，否则为 "001/帐号/余量/发一条所需的量"
+        /// </summary>
+        public string GetUserInfo()
+        {
+            DataRow setting = dal.GetSMSSetting();
+            string uid = setting == null ? string.Empty : Method.FixToString(setting["SMS_LOGINID"]);
+            string balance = SmsGateway.Balance(ConfigurationManager.AppSettings["SMSServerURL"], uid, setting == null ? string.Empty : Method.FixToString(setting["SMS_LOGINPWD"]));
+            return balance.StartsWith("-") ? balance : "001/" + uid + "/" + balance + "/1";
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
 
 namespace Lorrolio.CRMS.DAL.SystemSetting
@@ -50,6 +51,22 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         public System.Data.SqlClient.SqlDataReader GetSetting()
         {
             return database.ExecuteReader("SELECT SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE FROM SMS_SETTING");
+        }
+
+        /// <summary>
+        /// 保存短信帐号：已有启用的帐号时改写它，没有时新增一个启用的帐号；length 为一次发送的号码数，split 为号码的分隔符
+        /// </summary>
+        public bool AddOrUpdate(string loginId, string pwd, int type, int length, string split)
+        {
+            SqlParameter[] pms = { SqlHelperExtensions.Param("@ID", loginId), SqlHelperExtensions.Param("@PWD", pwd), SqlHelperExtensions.Param("@TYPE", type),
+                SqlHelperExtensions.Param("@LEN", length), SqlHelperExtensions.Param("@SPLIT", split) };
+            if (database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SMS_SETTING SET SMS_LOGINID = @ID, SMS_LOGINPWD = @PWD, SMS_TYPE = @TYPE, SMS_BATCH_LENGTH = @LEN, SMS_SPLIT = @SPLIT WHERE SMS_ENABLE = 1", pms) > 0)
+            {
+                return true;
+            }
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "INSERT INTO SMS_SETTING (SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE, SMS_BATCH_LENGTH, SMS_SPLIT) VALUES (@ID, @PWD, @TYPE, 1, @LEN, @SPLIT)",
+                SqlHelperExtensions.Param("@ID", loginId), SqlHelperExtensions.Param("@PWD", pwd), SqlHelperExtensions.Param("@TYPE", type),
+                SqlHelperExtensions.Param("@LEN", length), SqlHelperExtensions.Param("@SPLIT", split)) > 0;
         }
     }
 }

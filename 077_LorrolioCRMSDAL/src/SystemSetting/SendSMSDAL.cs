@@ -33,8 +33,8 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 @"INSERT INTO SMS_RECORD (SMS_TO, SMS_CONTENT, SMS_CCM_KEY, SMS_CUST_KEY, SMS_CREATE_DATE, SMS_SEND_DT, SMS_CREATOR, SMS_STATUS_CD)
  VALUES (@SMS_TO, @SMS_CONTENT, @SMS_CCM_KEY, @SMS_CUST_KEY, @SMS_CREATE_DATE, @SMS_SEND_DT, @SMS_CREATOR, @SMS_STATUS_CD)",
                 Param("@SMS_TO", model.SMS_TO), Param("@SMS_CONTENT", model.SMS_CONTENT), Param("@SMS_CCM_KEY", model.SMS_CCM_KEY),
-                Param("@SMS_CUST_KEY", model.SMS_CUST_KEY), Param("@SMS_CREATE_DATE", model.SMS_CREATE_DATE),
-                Param("@SMS_SEND_DT", model.SMS_SEND_DT), Param("@SMS_CREATOR", model.SMS_CREATOR), Param("@SMS_STATUS_CD", status));
+                Param("@SMS_CUST_KEY", model.SMS_CUST_KEY), Param("@SMS_CREATE_DATE", model.SMS_CREATE_DATE == DateTime.MinValue ? (object)DBNull.Value : model.SMS_CREATE_DATE),
+                Param("@SMS_SEND_DT", model.SMS_SEND_DT == DateTime.MinValue ? (object)DBNull.Value : model.SMS_SEND_DT), Param("@SMS_CREATOR", model.SMS_CREATOR), Param("@SMS_STATUS_CD", status));
         }
 
         /// <summary>

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_SMSServerInfo" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td><asp:TextBox ID="txtLoginID" runat="server"></asp:TextBox><asp:RequiredFieldValidator ID="reqLoginID" runat="server" ControlToValidate="txtLoginID" Text="*" ForeColor="Red"></asp:RequiredFieldValidator></td></tr>
+            <tr><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password" onchange="document.getElementById('pwdState').value='1';"></asp:TextBox><asp:HiddenField ID="pwdState" runat="server" Value="0" /></td></tr>
+            <tr><td><asp:DropDownList ID="ddlSmsType" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:TextBox ID="txtBatchLength" runat="server"></asp:TextBox><asp:TextBox ID="txtSplit" runat="server"></asp:TextBox></td></tr>
+        </table>
+        <asp:Label ID="lblMsg" runat="server"></asp:Label>
+        <ky:KYButton ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" CausesValidation="false" />
+        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" Visible="false" CausesValidation="false" />
+        <ky:KYButton ID="btnTest" runat="server" Text="测试" OnClick="btnTest_Click" CausesValidation="false" />
+    </form>
+</body>
+</html>
