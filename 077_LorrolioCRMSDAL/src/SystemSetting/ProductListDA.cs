@@ -149,6 +149,37 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         }
 
         /// <summary>
+        /// 引用此产品的订单明细 (SALES_ORDER_DETAIL) 与促销产品 (PROMO_PROD_REL) 笔数
+        /// </summary>
+        public int GetReferenceCount(string prodNo)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT (SELECT COUNT(1) FROM SALES_ORDER_DETAIL WHERE SOD_PROD_NO = @NO) + (SELECT COUNT(1) FROM PROMO_PROD_REL WHERE PPD_PROD_CD = @NO)",
+                out dt, Param("@NO", prodNo));
+            return Convert.ToInt32(dt.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// 删除产品
+        /// </summary>
+        public bool Delete(string prodNo)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM PRODUCT WHERE PROD_PROD_NO = @NO", Param("@NO", prodNo)) > 0;
+        }
+
+        /// <summary>
+        /// 导出产品：fields 为 "列 AS [名称]" 的列表，where 以 " AND ..." 起首 (PRODUCT 的列与类别名称 PROD_CLASS_NM)，order 空时按产品编号
+        /// </summary>
+        public DataTable GetExportList(string fields, string where, string order)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT " + fields + @" FROM (SELECT P.*, C.CDE_CODE_DESCR AS PROD_CLASS_NM FROM PRODUCT P
+ LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'PROD_CLASS_ID' AND C.CDE_CODE = CAST(P.PROD_CLASS_ID AS nvarchar(10))) X
+ WHERE X.PROD_PROD_NO IS NOT NULL " + where + " ORDER BY " + (string.IsNullOrEmpty(order.Trim()) ? "PROD_PROD_NO" : order), ref dt);
+            return dt;
+        }
+
+        /// <summary>
         /// 记下产品最近售出的日期
         /// </summary>
         public void ChangeProductSaleDate(string prodNo, System.DateTime saleDate)
