@@ -10,6 +10,7 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Entities.CustomerResource;
+using Entities = Lorrolio.CRMS.Entities;
 
 
 public partial class CustomerResource_AddressInfo : PageBase

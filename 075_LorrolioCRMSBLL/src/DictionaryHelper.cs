@@ -316,6 +316,28 @@ namespace Lorrolio.CRMS.BLL
         {
             return dal.UpdateCity(cityID, pyCode, countryID, provinceID, areaCode, zip);
         }
+
+        /// <summary>
+        /// 新地址的默认国家、省、城市：国家列表的第一个国家，其第一个省，该省的第一个城市
+        /// </summary>
+        public static void GetDefault(System.Web.UI.HtmlControls.HtmlInputHidden country, System.Web.UI.HtmlControls.HtmlInputHidden province, System.Web.UI.HtmlControls.HtmlInputHidden city)
+        {
+            DictCountryData countries = GetAllCountry();
+            if (countries != null && countries.Tables.Count > 0 && countries.Tables[0].Rows.Count > 0)
+            {
+                country.Value = countries.Tables[0].Rows[0]["COUNTRY_ID"].ToString();
+            }
+            DictProvinceData provinces = GetProvinceListByCountryID(country.Value);
+            if (provinces != null && provinces.Tables.Count > 0 && provinces.Tables[0].Rows.Count > 0)
+            {
+                province.Value = provinces.Tables[0].Rows[0]["PROVINCE_ID"].ToString();
+            }
+            DictCityData cities = GetCityListByProvinceID(Method.FixToInt(province.Value));
+            if (cities != null && cities.Tables.Count > 0 && cities.Tables[0].Rows.Count > 0)
+            {
+                city.Value = cities.Tables[0].Rows[0]["CITY_ID"].ToString();
+            }
+        }
         #endregion
     }
 }

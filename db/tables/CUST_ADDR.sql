@@ -28,5 +28,10 @@ CREATE TABLE CUST_ADDR (
     CA_LST_MAINT_DT datetime NULL,
     CA_LST_MAINT_BY nvarchar(18) NULL,
     CA_CREATE_BY nvarchar(18) NULL,
-    CA_CREATE_DT datetime NULL
+    CA_CREATE_DT datetime NULL,
+    -- the newer generation's address (070's AddressInfo, entity CustAddr): ids of DICT_COUNTRIES/PROVINCES/CITIES and one address line
+    CA_ADDR_COUNTRY_ID int NULL,
+    CA_ADDR_STATE_ID int NULL,
+    CA_ADDR_CITY_ID int NULL,
+    CA_ADDR_LINE nvarchar(500) NULL
 )

@@ -109,5 +109,23 @@ namespace Lorrolio.CRMS.Common
 			else
 				return false;
 		}
+	
+		/// <summary>
+		/// 员工与客户的关系 (CustomAuthEnum 的数值)：员工负责该客户 (CUST_EMP_REL) 为 Own(1)，否则 None(0)；
+		/// 与 PageBase.CheckCustAuth 的权限位比较
+		/// </summary>
+		public static int ValidateCustEsc(string custKey, string empNo)
+		{
+			SqlHelper sqlHelper = SqlHelper.GetInstance();
+			SqlParameter[] parameters ={
+									   new SqlParameter("@CUST_KEY", SqlDbType.NVarChar, 20),
+									   new SqlParameter("@EMP_NO", SqlDbType.NVarChar, 20)
+								   };
+			parameters[0].Value = (object)custKey ?? DBNull.Value;
+			parameters[1].Value = (object)empNo ?? DBNull.Value;
+			DataTable dt = null;
+			sqlHelper.LoadData(CommandType.Text, "SELECT COUNT(1) FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CUST_KEY AND CER_EMP_NO = @EMP_NO", ref dt, parameters);
+			return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0 ? 1 : 0;
+		}
 	}
 }

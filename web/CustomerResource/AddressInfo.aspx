@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_AddressInfo" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <input id="hdnCountry" runat="server" type="hidden" />
+        <input id="hdnProvince" runat="server" type="hidden" />
+        <input id="hdnCity" runat="server" type="hidden" />
+        <table>
+            <tr><td>地址类型</td><td><asp:DropDownList ID="ddlAddressType" runat="server"></asp:DropDownList></td></tr>
+            <tr><td>国家/省/城市</td><td>
+                <asp:DropDownList ID="ddlCountry" runat="server"></asp:DropDownList>
+                <asp:DropDownList ID="ddlProvince" runat="server"></asp:DropDownList>
+                <asp:DropDownList ID="ddlCity" runat="server"></asp:DropDownList></td></tr>
+            <tr><td>邮编</td><td><asp:TextBox ID="txtZipCode" runat="server"></asp:TextBox></td></tr>
+            <tr><td>地址</td><td><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox>
+                <asp:RequiredFieldValidator ID="rdfddress" runat="server" ControlToValidate="txtAddress" ErrorMessage="*" EnableClientScript="false"></asp:RequiredFieldValidator></td></tr>
+        </table>
+        <asp:Label ID="lblMsg" runat="server"></asp:Label>
+        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnClose" runat="server" Text="关闭" />
+    </form>
+</body>
+</html>
