@@ -12,7 +12,6 @@ using Lorrolio.CRMS.Common;
 using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.BLL.CustomerResource;
-using Lorrolio.CRMS.Entities.CommonClass;
 using Entities = Lorrolio.CRMS.Entities;
 using System.Text;
 using Config = Lorrolio.CRMS.Entities.ConstantEnum.Config;

@@ -17,7 +17,6 @@ using System.Collections.Generic;
 using static Lorrolio.CRMS.Entities.ConstantEnum;
 using UserControl = Lorrolio.CRMS.Entities.ConstantEnum.UserControl;
 using Operate = Lorrolio.CRMS.Entities.ConstantEnum.Operate;
-using Lorrolio.CRMS.BLL.SearchPlan;
 using Lorrolio.CRMS.Entities;
 
 public partial class CustomerResource_ContactsInfo : PageBase

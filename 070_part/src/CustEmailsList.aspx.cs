@@ -12,7 +12,6 @@ using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.BLL.CustomerResource;
-using Lorrolio.CRMS.Common.Exceptions;
 using Lorrolio.CRMS.Entities;
 
 public partial class CustomerResource_CustEmailsList : PageBase

@@ -42,5 +42,12 @@ CREATE TABLE CUST_CONTACTMAN (
     CCM_HOME_TEL nvarchar(100) NULL,
     CCM_CR_DT datetime NULL,
     CCM_UP_DT datetime NULL,
-    CCM_Avatar_URL nvarchar(200) NULL
+    CCM_Avatar_URL nvarchar(200) NULL,
+    -- the newer generation's contact form (070's ContactsInfo, entity CustContactMan): job, status, department, id number, suspension, Skype
+    CCM_JOB_CD nvarchar(100) NULL,
+    CCM_Status int NULL,
+    CCM_Dept_CD smallint NULL,
+    CCM_Identity_No nvarchar(50) NULL,
+    CCM_SuspendFG bit NULL,
+    CCM_SKYPE nvarchar(100) NULL
 )

@@ -1,3 +1,6 @@
+using Lorrolio.CRMS.Entities.CustomerResource;
+using Lorrolio.CRMS.Common;
+using System.Collections.Generic;
 using Lorrolio.CRMS.DAL.CustomerResource;
 
 namespace Lorrolio.CRMS.BLL.CustomerResource
@@ -16,5 +19,38 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.CheckEmailExists(key, strWhere);
         }
-    }
+    
+        public List<CCM_Emails> GetListArray(string key)
+        {
+            return dal.GetListArray(key);
+        }
+
+        public bool Delete(int key)
+        {
+            return dal.Delete(key);
+        }
+
+        /// <summary>
+        /// 把编号为 key 的其他Email设为主Email，原主Email换入其位
+        /// </summary>
+        public bool SetMainEmail(string ownerKey, string key, string email, string empNo)
+        {
+            return dal.SetMainEmail(ownerKey, Method.FixToInt(key), email, empNo);
+        }
+
+        public CCM_Emails GetModel(int key)
+        {
+            return dal.GetModel(key);
+        }
+
+        public bool Add(CCM_Emails model)
+        {
+            return dal.Add(model);
+        }
+
+        public bool Update(CCM_Emails model)
+        {
+            return dal.Update(model);
+        }
+}
 }

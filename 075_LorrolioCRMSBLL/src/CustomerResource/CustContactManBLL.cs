@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.Data;
+using System.Text;
+using Lorrolio.CRMS.Entities;
+using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.CustomerResource;
 using Lorrolio.CRMS.Entities.CustomerData;
 using Lorrolio.CRMS.Entities.CustomerResource;
@@ -33,17 +37,78 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         /// </summary>
         public CustContactMan GetCustContactManByKey(string ccmKey)
         {
-            CustContactmanData data = new CustContactmanDA().GetModel(ccmKey);
-            if (data == null)
-            {
-                return null;
-            }
-            CustContactMan model = new CustContactMan();
-            model.CCM_TEL = data.CcmTel;
-            model.CCM_KEY = data.CcmKey;
-            model.CCM_CUST_KEY = data.CcmCustKey;
-            model.CCM_NAME = data.CcmName;
-            return model;
+            return dal.GetModel(ccmKey);
         }
-    }
+    
+        /// <summary>
+        /// 客户的联系人，主联系人在前；strTop 如 "TOP 3"
+        /// </summary>
+        public DataTable GetList(string custKey, string strTop)
+        {
+            return dal.GetList(custKey, strTop);
+        }
+
+        public bool Add(CustContactMan model)
+        {
+            return dal.Add(model);
+        }
+
+        public bool Update(CustContactMan model)
+        {
+            return dal.Update(model);
+        }
+
+        /// <summary>
+        /// 联系人的其他联系方式 (新联系人 "0" 时为空表)
+        /// </summary>
+        public List<CustOtherContact> GetOtherContactsByKey(string ccmKey)
+        {
+            return dal.GetOtherContacts(ccmKey);
+        }
+
+        public bool DeleteOtherContact(string cocId)
+        {
+            return dal.DeleteOtherContact(Method.FixToInt(cocId));
+        }
+
+        /// <summary>
+        /// 客制查询 (模块 10020 联系人) 的条件：7001 客户名称、7002 联系人姓名、7003 联系电话
+        /// </summary>
+        public void GetCondition(ref UserQuery userQuery, int moduleId)
+        {
+            StringBuilder where = new StringBuilder();
+            if (userQuery.ListUserQueryDetail != null)
+            {
+                foreach (UserQueryDetail detail in userQuery.ListUserQueryDetail)
+                {
+                    if (string.IsNullOrEmpty(detail.UQD_ColumnValue))
+                    {
+                        continue;
+                    }
+                    string value = detail.UQD_ColumnValue.Replace("'", "''");
+                    switch (detail.UQD_ColumnID)
+                    {
+                        case 7001:
+                            where.Append(" AND cc.CUS_NM_LINE LIKE N'%" + value + "%'");
+                            break;
+                        case 7002:
+                            where.Append(" AND CUST_CONTACTMAN.CCM_NAME LIKE N'%" + value + "%'");
+                            break;
+                        case 7003:
+                            where.Append(" AND CUST_CONTACTMAN.CCM_TEL LIKE N'%" + value + "%'");
+                            break;
+                    }
+                }
+            }
+            userQuery.UQ_WhereString = where.ToString();
+        }
+
+        /// <summary>
+        /// 联系人列表第 pageIndex 页；isAllView 3 时只列 empNo 负责的客户的联系人
+        /// </summary>
+        public DataTable Get_CCM_List(int pageSize, int pageIndex, ref int recordCount, string strWhere, string joinTable, string strSort, int isAllView, string empNo)
+        {
+            return dal.Get_CCM_List(pageSize, pageIndex, ref recordCount, strWhere, joinTable, strSort, isAllView, empNo);
+        }
+}
 }

@@ -1,3 +1,4 @@
+using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.DAL.CustomerResource;
 
 namespace Lorrolio.CRMS.BLL.CustomerResource
@@ -16,5 +17,30 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.CheckContactManPhoneExists(key, strWhere);
         }
-    }
+    
+        public CustContactManPhone SearchCustContactManPhoneByKey(int key)
+        {
+            return dal.GetModel(key);
+        }
+
+        public bool Add(CustContactManPhone model)
+        {
+            return dal.Add(model);
+        }
+
+        public bool Update(CustContactManPhone model)
+        {
+            return dal.Update(model);
+        }
+
+        public System.Data.DataTable GetList(string key)
+        {
+            return dal.GetList(key);
+        }
+
+        public bool Delete(int key)
+        {
+            return dal.Delete(key);
+        }
+}
 }

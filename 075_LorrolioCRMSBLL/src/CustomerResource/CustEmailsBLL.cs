@@ -1,3 +1,5 @@
+using Lorrolio.CRMS.Common;
+using System.Collections.Generic;
 using Lorrolio.CRMS.DAL.CustomerResource;
 using Lorrolio.CRMS.Entities.CustomerResource;
 
@@ -31,5 +33,23 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.GetModel(key);
         }
-    }
+    
+        public List<CUST_Emails> GetListArray(string key)
+        {
+            return dal.GetListArray(key);
+        }
+
+        public bool Delete(int key)
+        {
+            return dal.Delete(key);
+        }
+
+        /// <summary>
+        /// 把编号为 key 的其他Email设为主Email，原主Email换入其位
+        /// </summary>
+        public bool SetMainEmail(string ownerKey, string key, string email, string empNo)
+        {
+            return dal.SetMainEmail(ownerKey, Method.FixToInt(key), email, empNo);
+        }
+}
 }

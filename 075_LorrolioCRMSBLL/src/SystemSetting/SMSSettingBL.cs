@@ -77,5 +77,13 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetSetting();
         }
-    }
+    
+        /// <summary>
+        /// 短信的提醒方式 (系统参数 ConstantEnum.SysConfig.CRMConfig_AlertType_SMS)，同 GetAlertType_Email
+        /// </summary>
+        public int GetAlertType_SMS()
+        {
+            return Method.FixToInt(GetSysConfigValue(ConstantEnum.SysConfig.CRMConfig_AlertType_SMS));
+        }
+}
 }
