@@ -14,5 +14,13 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             dal.AddAppointment(model);
         }
-    }
+    
+        /// <summary>
+        /// 客户的联系人 (CCM_KEY, CCM_NAME, CCM_TEL, CCM_CHIEFLY_FG ...)，主联系人在前
+        /// </summary>
+        public System.Data.DataTable ContactList(string custKey)
+        {
+            return new Lorrolio.CRMS.BLL.CustomerResource.CustContactManBLL().GetList(custKey);
+        }
+}
 }

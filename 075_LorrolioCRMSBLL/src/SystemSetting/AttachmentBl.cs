@@ -122,17 +122,17 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         /// <summary>
         /// 保存一条附件
         /// </summary>
-        public void Add(ATTACHMENT model)
+        public bool Add(ATTACHMENT model)
         {
-            dal.AddAttachment(model);
+            return dal.AddAttachment(model);
         }
 
         /// <summary>
         /// 删除一条附件
         /// </summary>
-        public void Delete(int id)
+        public bool Delete(int id)
         {
-            dal.DeleteAttachment(id);
+            return dal.DeleteAttachment(id);
         }
 
         /// <summary>

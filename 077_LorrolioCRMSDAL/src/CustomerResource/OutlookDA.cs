@@ -50,22 +50,22 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         /// <summary>
         /// 保存附件
         /// </summary>
-        public void AddAttachment(ATTACHMENT model)
+        public bool AddAttachment(ATTACHMENT model)
         {
-            database.ExecuteNonqueryWithParam(CommandType.Text,
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
                 @"INSERT INTO ATTACHMENT (AT_FILE_NAME, AT_FILE_URL, AT_RELATION_KEY, AT_TYPE, AT_STATUS, AT_UPLOAD_BY, AT_UPLOAD_DT)
  VALUES (@AT_FILE_NAME, @AT_FILE_URL, @AT_RELATION_KEY, @AT_TYPE, @AT_STATUS, @AT_UPLOAD_BY, @AT_UPLOAD_DT)",
                 Param("@AT_FILE_NAME", model.AT_FILE_NAME), Param("@AT_FILE_URL", model.AT_FILE_URL), Param("@AT_RELATION_KEY", model.AT_RELATION_KEY),
                 Param("@AT_TYPE", model.AT_TYPE), Param("@AT_STATUS", model.AT_STATUS), Param("@AT_UPLOAD_BY", model.AT_UPLOAD_BY),
-                Param("@AT_UPLOAD_DT", model.AT_UPLOAD_DT == DateTime.MinValue ? DateTime.Now : model.AT_UPLOAD_DT));
+                Param("@AT_UPLOAD_DT", model.AT_UPLOAD_DT == DateTime.MinValue ? DateTime.Now : model.AT_UPLOAD_DT)) > 0;
         }
 
         /// <summary>
         /// 删除一条附件
         /// </summary>
-        public void DeleteAttachment(int id)
+        public bool DeleteAttachment(int id)
         {
-            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM ATTACHMENT WHERE AT_ID = @AT_ID", Param("@AT_ID", id));
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM ATTACHMENT WHERE AT_ID = @AT_ID", Param("@AT_ID", id)) > 0;
         }
 
         /// <summary>
