@@ -228,5 +228,15 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.Get_ADV_AND_CLP_MORE(pageSize, pageIndex, out recordCount, custKey);
         }
-    }
+    
+        /// <summary>
+        /// 客户列表的导出：fdOrder 为选中的客户列表栏位 (SETWINDOW 10010 的 SW_ID，逗号分隔，依此次序)，strSort 为列表的排序；
+        /// viewType 3 时只导出 empNo 负责的客户；不可导出电话 (ifExportTel) 时不含电话栏位；
+        /// fdValue 返回须按文字导出的电话栏位 (逗号分隔)
+        /// </summary>
+        public DataTable GetExportList(string fdOrder, string strSort, int viewType, string empNo, string strWhere, bool ifExportTel, ref string fdValue)
+        {
+            return dal.GetExportList(fdOrder, strSort, empNo, strWhere, viewType == 3, ifExportTel, ref fdValue);
+        }
+}
 }

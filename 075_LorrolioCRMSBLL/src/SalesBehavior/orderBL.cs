@@ -294,5 +294,13 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
                 return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
             }
         }
-    }
+    
+        /// <summary>
+        /// 订单，最近的在前；strTop 如 "TOP 3"
+        /// </summary>
+        public DataTable GetList(string strWhere, string strTop)
+        {
+            return dal.GetList(strWhere, strTop);
+        }
+}
 }

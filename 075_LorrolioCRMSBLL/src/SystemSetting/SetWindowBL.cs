@@ -52,5 +52,13 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.AdjustUserSetSeq(userId, swProg, swID, direction);
         }
-    }
+    
+        /// <summary>
+        /// 程序中用户的列表显示的字段 (SW_ID, SW_NAME ...)，同 GetUserSetWindowList
+        /// </summary>
+        public DataTable GetListByUser(string swProg, string userId)
+        {
+            return GetUserSetWindowList(swProg, userId);
+        }
+}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Text;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.Entities.SystemSetting;
@@ -327,5 +328,56 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 SqlHelperExtensions.Param("@FROM", (pageIndex - 1) * pageSize), SqlHelperExtensions.Param("@SIZE", pageSize));
             return dt;
         }
-    }
+    
+        /// <summary>
+        /// 客户列表的导出：fdOrder 为选中的客户列表栏位 (SETWINDOW 10010 的 SW_ID，逗号分隔，依此次序)，strWhere 为调用方拼好的条件 (" AND ...")；
+        /// onlyOwn 时只列 empNo 负责的客户；不可导出电话 (ifExportTel) 时不含电话栏位，fdValue 返回导出的电话栏位 (按文字导出)；列的 Caption 为显示名
+        /// </summary>
+        public DataTable GetExportList(string fdOrder, string strSort, string empNo, string strWhere, bool onlyOwn, bool ifExportTel, ref string fdValue)
+        {
+            DataTable setting = null;
+            database.LoadData("SELECT SW_ID, SW_NAME, SW_FIELD_SHOW FROM SETWINDOW WHERE SW_PROG = N'10010'", ref setting);
+            System.Collections.Generic.List<string[]> fields = new System.Collections.Generic.List<string[]>();
+            fdValue = "";
+            foreach (string id in (fdOrder ?? "").Split(','))
+            {
+                DataRow[] rows = setting.Select("SW_ID = " + Method.FixToInt(id));
+                if (rows.Length == 0 || rows[0]["SW_FIELD_SHOW"].ToString() == "")
+                {
+                    continue;
+                }
+                string field = rows[0]["SW_FIELD_SHOW"].ToString();
+                bool isTel = field.ToUpper().Contains("PHONE") || field.ToUpper().Contains("TEL");
+                if (ifExportTel || !isTel)
+                {
+                    fields.Add(new string[] { field, rows[0]["SW_NAME"].ToString() });
+                    if (isTel)
+                    {
+                        fdValue += (fdValue == "" ? "" : ",") + field;
+                    }
+                }
+            }
+            StringBuilder cols = new StringBuilder();
+            foreach (string[] field in fields)
+            {
+                cols.Append(cols.Length == 0 ? "" : ", ").Append(field[0]);
+            }
+            string sql = "SELECT " + (cols.Length == 0 ? "CUS_NM_LINE" : cols.ToString()) + " FROM CUST WHERE 1 = 1 " + strWhere
+                + (onlyOwn ? " AND EXISTS (SELECT 1 FROM CUST_EMP_REL cer WHERE cer.CER_CUST_KEY = CUST.CUST_KEY AND cer.CER_EMP_NO = N'" + (empNo ?? "").Replace("'", "''") + "')" : "")
+                + " ORDER BY " + (string.IsNullOrEmpty((strSort ?? "").Trim()) ? "CUS_CREATE_DT DESC" : strSort);
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            if (dt != null)
+            {
+                foreach (string[] field in fields)
+                {
+                    if (dt.Columns.Contains(field[0]))
+                    {
+                        dt.Columns[field[0]].Caption = field[1];
+                    }
+                }
+            }
+            return dt;
+        }
+}
 }

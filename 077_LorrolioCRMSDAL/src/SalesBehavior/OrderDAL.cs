@@ -318,5 +318,15 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_ORDER SET SO_AUDIT_STATUS = @STATUS WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 Param("@STATUS", status), Param("@SO_ORDER_NO", orderNo));
         }
-    }
+    
+        /// <summary>
+        /// 订单，最近的在前：strWhere 为调用方拼好的条件 (" AND ...")，strTop 如 "TOP 3"
+        /// </summary>
+        public DataTable GetList(string strWhere, string strTop)
+        {
+            DataTable dt = null;
+            database.LoadData("SELECT " + strTop + " SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_ORDER_STATUS FROM SALES_ORDER WHERE 1 = 1 " + strWhere + " ORDER BY SO_ORDER_DT DESC, SO_ORDER_NO DESC", ref dt);
+            return dt;
+        }
+}
 }
