@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerResource
+{
+    /// <summary>
+    /// 070: the customer list export (CustListExport, opened from 068's CustExport with its condition): the chosen
+    /// columns of the chosen customers, as tab-separated text under an Excel type.
+    /// </summary>
+    [Collection("site")]
+    public class CustListExportTests
+    {
+        private readonly SiteFixture site;
+
+        public CustListExportTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        [Fact]
+        public void ChosenColumnsOfTheChosenCustomers_AreExported()
+        {
+            string name = "导" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string first = CreateCustomerTests.NewCustomer(client, name + "甲", "0755-83");
+                string second = CreateCustomerTests.NewCustomer(client, name + "乙", "0755-84");
+                CreateCustomerTests.NewCustomer(client, name + "丙", "0755-85");
+                client.Get("CustomerResource/CustListExport.aspx");
+                MatchCollection boxes = Regex.Matches(client.Html, "name=\"([^\"]*chkSelect)\"");
+                Assert.Equal(2, boxes.Count);
+
+                // Both shown columns (name, phone); the condition the list page puts in hfWhere picks two customers.
+                client.Post(new Dictionary<string, string> { { "hfWhere", " and CUST_KEY in ('" + first + "','" + second + "')" },
+                    { boxes[0].Groups[1].Value, "on" }, { boxes[1].Groups[1].Value, "on" }, { "btnConfirm", "导出" } });
+                Assert.Contains("\t=\"0755-83\"\t", client.Html);
+                Assert.Contains("\t=\"0755-84\"\t", client.Html);
+                Assert.DoesNotContain("0755-85", client.Html);
+            }
+        }
+    }
+}
