@@ -294,6 +294,14 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
                 return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
             }
         }
+    
+        /// <summary>
+        /// 订单，最近的在前；strTop 如 "TOP 3"
+        /// </summary>
+        public DataTable GetList(string strWhere, string strTop)
+        {
+            return dal.GetList(strWhere, strTop);
+        }
 
         /// <summary>
         /// 该商机是否已有订单 (where 为另加的条件，以 " and " 起首)
@@ -302,7 +310,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.GetRefhasOrder(refNo, where);
         }
-
         /// <summary>
         /// 订单的产品 (订单画面的产品表，见 OrderDAL.GetListProduct)
         /// </summary>
@@ -310,7 +317,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.GetListProduct(orderNo);
         }
-
         /// <summary>
         /// 新增订单与其产品、附件
         /// </summary>
@@ -328,7 +334,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
             SaveAttachments(model);
             return true;
         }
-
         /// <summary>
         /// 修改订单，按各产品的 LOAD_STATUS 新增、删除或修改其产品，并存附件
         /// </summary>
@@ -342,7 +347,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
             SaveAttachments(model);
             return true;
         }
-
         /// <summary>
         /// 新上传的附件 (AT_STATUS 1) 记在订单下，文件名去掉临时前缀 temp_员工编号_；删除的 (2) 去掉
         /// </summary>
@@ -367,7 +371,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
                 }
             }
         }
-
         /// <summary>
         /// 改订单状态 (ConstantEnum.OrderStatus)
         /// </summary>
@@ -375,7 +378,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.ChangeOrderStatus(orderNo, status);
         }
-
         /// <summary>
         /// 改订单的审批状态
         /// </summary>
@@ -383,7 +385,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.ChangeAuditStatus(orderNo, status);
         }
-
         /// <summary>
         /// 订单与其商机的状态 SRF_STATUS (strWhere 以 " AND " 起首，订单别名 a)
         /// </summary>
@@ -391,7 +392,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.IsEnableEidt(strWhere, empNo);
         }
-
         /// <summary>
         /// 订单产品的序列号更换记录
         /// </summary>
@@ -399,7 +399,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.GetChangeProductList(orderNo, sodKey);
         }
-
         /// <summary>
         /// 订单的签核记录
         /// </summary>
@@ -407,7 +406,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.AuditHistory(orderNo);
         }
-
         /// <summary>
         /// 订单最近一次签核的人员编号
         /// </summary>
@@ -415,7 +413,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             return dal.GetLastAudit(orderNo);
         }
-
         /// <summary>
         /// 订单 (表头与产品) 的 HTML
         /// </summary>
@@ -442,7 +439,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
             html.Append("</body></html>");
             return html.ToString();
         }
-
         /// <summary>
         /// 订单写成 serverPath 下的 HTML 文件 temp_*.htm，返回其文件名
         /// </summary>
@@ -452,7 +448,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
             File.WriteAllText(Path.Combine(serverPath, fileName), OrderHtml(orderNo), Encoding.UTF8);
             return fileName;
         }
-
         /// <summary>
         /// 订单导出为 Excel (HTML 表格) 文件下载
         /// </summary>
@@ -466,7 +461,6 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
             response.Write(OrderHtml(orderNo));
             response.End();
         }
-
         /// <summary>
         /// 订单经 empNo 的个人发信服务器寄给订单的邮箱；withAttachments 时带上订单的附件
         /// </summary>
@@ -488,5 +482,5 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
             return SetRemidMsgBL.Send(new PersonalMailSettingBL().GetMailSetting(empNo), model.SO_EMAIL,
                 MutiLanguageHelper.GetMutillanguage("SMENUFUNC_MENUTEXT_10003_7") + " " + model.SO_ORDER_NO, OrderHtml(orderNo), attachs);
         }
-    }
+}
 }

@@ -77,6 +77,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetSetting();
         }
+    
+        /// <summary>
+        /// 短信的提醒方式 (系统参数 ConstantEnum.SysConfig.CRMConfig_AlertType_SMS)，同 GetAlertType_Email
+        /// </summary>
+        public int GetAlertType_SMS()
+        {
+            return Method.FixToInt(GetSysConfigValue(ConstantEnum.SysConfig.CRMConfig_AlertType_SMS));
+        }
 
         /// <summary>
         /// 保存短信帐号 (SMS_SETTING)
@@ -85,7 +93,6 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.AddOrUpdate(loginId, pwd, (int)type, length, split);
         }
-
         /// <summary>
         /// 改系统设定 (SYS_INFO) 的值
         /// </summary>
@@ -93,5 +100,5 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             new SysInfoBL().Update(sysId, value);
         }
-    }
+}
 }

@@ -340,6 +340,16 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_ORDER SET SO_AUDIT_STATUS = @STATUS WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 Param("@STATUS", status), Param("@SO_ORDER_NO", orderNo));
         }
+    
+        /// <summary>
+        /// 订单，最近的在前：strWhere 为调用方拼好的条件 (" AND ...")，strTop 如 "TOP 3"
+        /// </summary>
+        public DataTable GetList(string strWhere, string strTop)
+        {
+            DataTable dt = null;
+            database.LoadData("SELECT " + strTop + " SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_ORDER_STATUS FROM SALES_ORDER WHERE 1 = 1 " + strWhere + " ORDER BY SO_ORDER_DT DESC, SO_ORDER_NO DESC", ref dt);
+            return dt;
+        }
 
         /// <summary>
         /// 该商机是否已有订单 (where 为另加的条件，以 " and " 起首)
@@ -350,7 +360,6 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM SALES_ORDER WHERE SO_REF_NO = @SO_REF_NO " + where, ref dt, Param("@SO_REF_NO", refNo));
             return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
-
         /// <summary>
         /// 订单的产品，列序同订单画面的产品表：0 产品编号、1 单价、2 数量、3 折扣率、4 折扣额 (100-折扣率)、5 实价、6 金额、
         /// 7 单位、8 品名、9 规格、10 备注、11 序列号、12 服务起日、13 服务止日；另有 SOD_KEY、LOAD_STATUS (0)、订单状态
@@ -372,7 +381,6 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             }
             return dt;
         }
-
         /// <summary>
         /// 新增订单 (SO_SALES_NO 为订单的业务员 SO_EMP_NO，SO_SALES_NAME 其姓名)
         /// </summary>
@@ -387,7 +395,6 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
  @SO_PAY_METHOD, @SO_PAY_TERM, @SO_SHIP_DT, @SO_SHIP_METHOD, @SO_INVOICE_TYPE, @SO_TOTAL, @SO_FREIGHT, @SO_COMMISSION, @SO_RECEIVABLE, @SO_EFFECTDT,
  @SO_REMARK, @SO_CREATE_BY, @SO_CREATE_DT, @SO_LST_MAINT_BY, @SO_LST_MAINT_DT)", OrderParams(model));
         }
-
         /// <summary>
         /// 修改订单
         /// </summary>
@@ -401,7 +408,6 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
  SO_COMMISSION = @SO_COMMISSION, SO_RECEIVABLE = @SO_RECEIVABLE, SO_REMARK = @SO_REMARK, SO_LST_MAINT_BY = @SO_LST_MAINT_BY,
  SO_LST_MAINT_DT = @SO_LST_MAINT_DT WHERE SO_ORDER_NO = @SO_ORDER_NO", OrderParams(model));
         }
-
         private static SqlParameter[] OrderParams(orderData m)
         {
             return new SqlParameter[] {
@@ -415,12 +421,10 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                 Param("@SO_REMARK", m.SO_REMARK), Param("@SO_CREATE_BY", m.SO_CREATE_BY), Param("@SO_CREATE_DT", DateOrNull(m.SO_CREATE_DT)),
                 Param("@SO_LST_MAINT_BY", m.SO_LST_MAINT_BY), Param("@SO_LST_MAINT_DT", DateOrNull(m.SO_LST_MAINT_DT)) };
         }
-
         private static object DateOrNull(DateTime value)
         {
             return value == DateTime.MinValue ? (object)null : value;
         }
-
         /// <summary>
         /// 按产品的 LOAD_STATUS 新增 (1)、删除 (2) 或修改 (0) 订单产品
         /// </summary>
@@ -444,7 +448,6 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                 Param("@SOD_REAL_PRICE", p.SOD_REAL_PRICE), Param("@SOD_PROD_SD", DateOrNull(p.SOD_PROD_SD)), Param("@SOD_PROD_ED", DateOrNull(p.SOD_PROD_ED)),
                 Param("@SOD_REMARK", p.SOD_REMARK), Param("@SOD_KEY", p.SOD_KEY));
         }
-
         /// <summary>
         /// 改订单状态；转为生效 (8) 时记下生效日期
         /// </summary>
@@ -454,7 +457,6 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
  SO_EFFECTDT = CASE WHEN @STATUS2 = 8 THEN GETDATE() ELSE SO_EFFECTDT END WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 Param("@STATUS", status), Param("@STATUS2", status), Param("@SO_ORDER_NO", orderNo)) > 0;
         }
-
         /// <summary>
         /// 改订单的审批状态
         /// </summary>
@@ -463,7 +465,6 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_ORDER SET SO_AUDIT_STATUS = @STATUS WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 Param("@STATUS", status), Param("@SO_ORDER_NO", orderNo)) > 0;
         }
-
         /// <summary>
         /// 订单 a 与其商机 d 的状态 SRF_STATUS (strWhere 以 " AND " 起首)
         /// </summary>
@@ -474,7 +475,6 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
  WHERE 1 = 1 " + strWhere, ref dt);
             return dt;
         }
-
         /// <summary>
         /// 订单产品的序列号更换记录 (ShowChangeProduct)
         /// </summary>
@@ -486,7 +486,6 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
  WHERE SCP.SCP_ORDER_NO = @SO_ORDER_NO AND SCP.SCP_SOD_KEY = @SOD_KEY ORDER BY SCP.SCP_CRATE_DT", ref dt, Param("@SO_ORDER_NO", orderNo), Param("@SOD_KEY", sodKey));
             return dt;
         }
-
         /// <summary>
         /// 订单的签核记录 (ORDER_CHECK_FLOW)：TYPE、STATUS 为签核种类与结果的语言键
         /// </summary>
@@ -499,7 +498,6 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
  WHERE CF.CF_RLATION_KEY = @SO_ORDER_NO AND CF.CF_STATUS_CD <> 0 ORDER BY CF.CF_CHECK_DT", ref dt, Param("@SO_ORDER_NO", orderNo));
             return dt;
         }
-
         /// <summary>
         /// 订单最近一次签核的人员
         /// </summary>
@@ -510,5 +508,5 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
  ORDER BY CF_CHECK_DT DESC, CF_KEY DESC", ref dt, Param("@SO_ORDER_NO", orderNo));
             return dt == null || dt.Rows.Count == 0 ? string.Empty : Convert.ToString(dt.Rows[0][0]);
         }
-    }
+}
 }
