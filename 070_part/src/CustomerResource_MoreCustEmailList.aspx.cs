@@ -10,7 +10,6 @@ using System.Text;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.CustomerResource;
-using Lorrolio.CRMS.Entities.SystemManage;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.BLL.SystemSetting;

@@ -35,11 +35,11 @@ public partial class CustomerResource_RelationCustEmail : PageBase
     /// <summary>
     /// 获取应用程序对象
     /// </summary>
-    protected new global_asax ApplicationInstance
+    protected new Global ApplicationInstance
     {
         get
         {
-            return ((global_asax)(this.Context.ApplicationInstance));
+            return ((Global)(this.Context.ApplicationInstance));
         }
     }
     #endregion

@@ -11,7 +11,6 @@ using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Common;
 using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.BLL.CustomerResource;
-using Lorrolio.CRMS.BLL.OrganizationAndStaff;
 
 public partial class CustomerResource_RelatonCustGrid : PageBase
 {

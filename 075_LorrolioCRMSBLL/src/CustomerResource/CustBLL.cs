@@ -228,5 +228,37 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.Get_ADV_AND_CLP_MORE(pageSize, pageIndex, out recordCount, custKey);
         }
+
+        /// <summary>
+        /// 新增客户及其主要联系人 (建立人为负责人)
+        /// </summary>
+        public bool NewCust(Cust model)
+        {
+            return dal.NewCust(model);
+        }
+
+        /// <summary>
+        /// 修改客户资料
+        /// </summary>
+        public bool Update(Cust model)
+        {
+            return dal.Update(model);
+        }
+
+        /// <summary>
+        /// 把来电号码分成区号与电话：0 开头的固定电话，010、02X 取三位区号，其余取四位；其他号码没有区号
+        /// </summary>
+        public System.Collections.Generic.List<string> SplitTelphone(string callNum)
+        {
+            string area = "";
+            string tel = callNum.Trim();
+            if (tel.Length > 4 && tel.StartsWith("0"))
+            {
+                int len = (tel[1] == '1' || tel[1] == '2') ? 3 : 4;
+                area = tel.Substring(0, len);
+                tel = tel.Substring(len);
+            }
+            return new System.Collections.Generic.List<string> { area, tel };
+        }
     }
 }

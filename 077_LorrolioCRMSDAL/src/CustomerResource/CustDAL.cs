@@ -100,6 +100,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             DataTable man = null;
             database.LoadData(CommandType.Text, @"SELECT TOP 1 CCM_KEY, CCM_NAME, CCM_TEL FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CUST_KEY AND CCM_DEL_FG = 0
  ORDER BY CASE WHEN CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, CCM_CREATE_DT", ref man, SqlHelperExtensions.Param("@CUST_KEY", custKey));
+            FillDetails(model, dr);
             model.ContactMan = new CustContactMan();
             if (man != null && man.Rows.Count > 0)
             {
@@ -326,6 +327,122 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
  ORDER BY R.REQ_DATE DESC, R.REQ_KEY OFFSET @FROM ROWS FETCH NEXT @SIZE ROWS ONLY", out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey),
                 SqlHelperExtensions.Param("@FROM", (pageIndex - 1) * pageSize), SqlHelperExtensions.Param("@SIZE", pageSize));
             return dt;
+        }
+
+        /// <summary>
+        /// 客户资料中新增、修改画面所填的栏位 (NewCust, Update 写入，SearchCustByKey 读出)
+        /// </summary>
+        private static readonly string[] EditColumns = {
+            "CUS_TYP_CD", "CUS_NM_LINE", "CUS_ADDR_COUNTRY_ID", "CUS_ADDR_STATE_ID", "CUS_ADDR_CITY_ID", "CUS_ADDR_LINE", "CUS_ADDR_ZIP_CD",
+            "CUS_PHONE_CNTRY", "CUS_PHONE_AREA_CD", "CUS_PHONE_NO", "CUS_PHONE_EXT", "CUS_FAX_NO", "CUS_EMAIL", "CUS_IMPORTANCE_CD",
+            "CUS_CONTACT_CYC_DAYS", "CUS_HOME_URL", "CUS_REMARK", "CUS_NAME_KEY", "CUS_ORIGIN_CD", "CUS_ORIGIN_INFO", "CUS_SEX_CD",
+            "CUS_BIRTHDAY", "CUS_NATION_CD", "CUS_EDUCATION_CD", "CUS_LAN_CD", "CUS_DEPT", "CUS_POST", "CUS_MARRITAL_STAT_CD",
+            "CUS_CHILDREN_QTY", "CUS_REVENUE", "CUS_HOUSE", "CUS_HOBBY", "CUS_INDUSTRY_CD", "CUS_INDUSTRY_STATUS_CD", "CUS_FIRM_SCALE",
+            "CUS_EMP_QTY", "CUS_NET_INCOME", "CUS_TOTAL_OUTPUT", "CUS_PROPERTY", "CUS_OPEN_BANK", "CUS_BANK_ACCOUNT", "CUS_ANNIVERSARY",
+            "CUS_RES_FLD_1", "CUS_RES_FLD_2", "CUS_RES_FLD_3", "CUS_RES_FLD_4", "CUS_RES_FLD_5", "CUS_RES_FLD_6", "CUS_RES_FLD_7",
+            "CUS_RES_FLD_8", "CUS_RES_FLD_9", "CUS_RES_FLD_10", "CUS_RES_FLD_11", "CUS_RES_FLD_12", "CUS_RES_FLD_13", "CUS_RES_FLD_14",
+            "CUS_RES_FLD_15", "CUS_RESDATE_FLD_1", "CUS_RESDATE_FLD_2", "CUS_RESDATE_FLD_3", "CUS_RESDATE_FLD_4", "CUS_RESDATE_FLD_5",
+            "CUS_RESDROPDOWN_FLD_1", "CUS_RESDROPDOWN_FLD_2", "CUS_RESDROPDOWN_FLD_3", "CUS_RESDROPDOWN_FLD_4", "CUS_RESDROPDOWN_FLD_5",
+            "CUS_RESDROPDOWN_FLD_6", "CUS_RESDROPDOWN_FLD_7", "CUS_RESDROPDOWN_FLD_8", "CUS_RESDROPDOWN_FLD_9", "CUS_RESDROPDOWN_FLD_10" };
+
+        private static SqlParameter[] EditParams(Cust model)
+        {
+            SqlParameter[] pms = new SqlParameter[EditColumns.Length];
+            for (int i = 0; i < EditColumns.Length; i++)
+            {
+                pms[i] = SqlHelperExtensions.Param("@" + EditColumns[i], typeof(Cust).GetProperty(EditColumns[i]).GetValue(model, null));
+            }
+            return pms;
+        }
+
+        /// <summary>
+        /// SearchCustByKey 读出的其余栏位 (dr 为 CUST 的整行)；来源名称为来源营销活动或来源客户的名称
+        /// </summary>
+        private void FillDetails(Cust model, DataRow dr)
+        {
+            foreach (string col in EditColumns)
+            {
+                System.Reflection.PropertyInfo pi = typeof(Cust).GetProperty(col);
+                if (dr[col] == DBNull.Value)
+                {
+                    if (pi.PropertyType == typeof(string))
+                    {
+                        pi.SetValue(model, "", null);
+                    }
+                    continue;
+                }
+                Type t = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
+                pi.SetValue(model, Convert.ChangeType(dr[col], t), null);
+            }
+            model.CUS_STAT_CD = Method.FixToInt(dr["CUS_STAT_CD"]);
+            model.CUS_CLOSE_FG = dr["CUS_CLOSE_FG"] != DBNull.Value && Convert.ToBoolean(dr["CUS_CLOSE_FG"]);
+            model.CUS_CLOSE_BY = dr["CUS_CLOSE_BY"].ToString();
+            model.CUS_EMAIL_ACCEPT = dr["CUS_EMAIL_ACCEPT"] != DBNull.Value && Convert.ToBoolean(dr["CUS_EMAIL_ACCEPT"]);
+            model.CUS_CREATE_BY = dr["CUS_CREATE_BY"].ToString();
+            model.CUS_LST_MAINT_BY = dr["CUS_LST_MAINT_BY"].ToString();
+            if (dr["CUS_CLOSE_DT"] != DBNull.Value) model.CUS_CLOSE_DT = Convert.ToDateTime(dr["CUS_CLOSE_DT"]);
+            if (dr["CUS_SINCE_DT"] != DBNull.Value) model.CUS_SINCE_DT = Convert.ToDateTime(dr["CUS_SINCE_DT"]);
+            if (dr["CUS_LST_TRANS_DT"] != DBNull.Value) model.CUS_LST_TRANS_DT = Convert.ToDateTime(dr["CUS_LST_TRANS_DT"]);
+            if (dr["CUS_LST_ACTIVITY_DT"] != DBNull.Value) model.CUS_LST_ACTIVITY_DT = Convert.ToDateTime(dr["CUS_LST_ACTIVITY_DT"]);
+            model.CUS_ORIGIN_NAME = "";
+            if (!string.IsNullOrEmpty(model.CUS_ORIGIN_INFO))
+            {
+                DataTable origin;
+                database.LoadData(CommandType.Text, "SELECT COALESCE((SELECT MKT_NAME FROM MARKETING WHERE MKT_KEY = @KEY), (SELECT CUS_NM_LINE FROM CUST WHERE CUST_KEY = @KEY))",
+                    out origin, SqlHelperExtensions.Param("@KEY", model.CUS_ORIGIN_INFO));
+                if (origin != null && origin.Rows.Count > 0)
+                {
+                    model.CUS_ORIGIN_NAME = origin.Rows[0][0].ToString();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 新增客户及其主要联系人；建立人即负责人 (CUS_EMP_ID，CUST_EMP_REL 关系 1)，状态有效 (1)
+        /// </summary>
+        public bool NewCust(Cust model)
+        {
+            CustContactMan man = model.ContactMan;
+            string sql = "INSERT INTO CUST (CUST_KEY, " + string.Join(", ", EditColumns) + @", CUS_STAT_CD, CUS_EMP_ID, CUS_ASSIGN_DT, CUS_CREATE_BY, CUS_CREATE_DT, CUS_LST_MAINT_BY, CUS_LST_MAINT_DT)
+ VALUES (@CUST_KEY, @" + string.Join(", @", EditColumns) + @", 1, @CUS_CREATE_BY, @NOW, @CUS_CREATE_BY, @NOW, @CUS_CREATE_BY, @NOW);
+ INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD, CER_LST_MAINT_BY, CER_LST_MAINT_DT) VALUES (@CUST_KEY, @CUS_CREATE_BY, 1, @CUS_CREATE_BY, @NOW);
+ INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_PHONE_AREA, CCM_PHONE_EXT, CCM_MOBILE_PHONE, CCM_EMAIL, CCM_ACCEPT_SMS, CCM_ACCEPT_EMAIL, CCM_CHIEFLY_FG, CCM_DEL_FG, CCM_CREATE_BY, CCM_CREATE_DT, CCM_LST_MAINT_BY, CCM_LST_MAINT_DT)
+ VALUES (@CCM_KEY, @CUST_KEY, @CCM_NAME, @CUS_PHONE_NO, @CUS_PHONE_AREA_CD, @CUS_PHONE_EXT, @CCM_MOBILE_PHONE, @CUS_EMAIL, @CCM_ACCEPT_SMS, @CCM_ACCEPT_EMAIL, 1, 0, @CUS_CREATE_BY, @NOW, @CUS_CREATE_BY, @NOW)";
+            System.Collections.Generic.List<SqlParameter> pms = new System.Collections.Generic.List<SqlParameter>(EditParams(model));
+            pms.Add(SqlHelperExtensions.Param("@CUST_KEY", model.CUST_KEY));
+            pms.Add(SqlHelperExtensions.Param("@CUS_CREATE_BY", model.CUS_CREATE_BY));
+            pms.Add(SqlHelperExtensions.Param("@NOW", DateTime.Now));
+            pms.Add(SqlHelperExtensions.Param("@CCM_KEY", man.CCM_KEY));
+            pms.Add(SqlHelperExtensions.Param("@CCM_NAME", man.CCM_NAME));
+            pms.Add(SqlHelperExtensions.Param("@CCM_MOBILE_PHONE", man.CCM_MOBILE_PHONE));
+            pms.Add(SqlHelperExtensions.Param("@CCM_ACCEPT_SMS", man.CCM_ACCEPT_SMS));
+            pms.Add(SqlHelperExtensions.Param("@CCM_ACCEPT_EMAIL", man.CCM_ACCEPT_EMAIL));
+            return database.ExecuteNonqueryWithParam(CommandType.Text, sql, pms.ToArray()) > 0;
+        }
+
+        /// <summary>
+        /// 修改客户资料 (状态、关闭、接受邮件、修改人与最近活动时间一并写入)
+        /// </summary>
+        public bool Update(Cust model)
+        {
+            string sql = "UPDATE CUST SET ";
+            foreach (string col in EditColumns)
+            {
+                sql += col + " = @" + col + ", ";
+            }
+            sql += @"CUS_STAT_CD = @CUS_STAT_CD, CUS_CLOSE_FG = @CUS_CLOSE_FG, CUS_CLOSE_BY = @CUS_CLOSE_BY, CUS_CLOSE_DT = @CUS_CLOSE_DT, CUS_EMAIL_ACCEPT = @CUS_EMAIL_ACCEPT,
+ CUS_LST_MAINT_BY = @CUS_LST_MAINT_BY, CUS_LST_MAINT_DT = @NOW, CUS_LST_ACTIVITY_DT = @CUS_LST_ACTIVITY_DT WHERE CUST_KEY = @CUST_KEY";
+            System.Collections.Generic.List<SqlParameter> pms = new System.Collections.Generic.List<SqlParameter>(EditParams(model));
+            pms.Add(SqlHelperExtensions.Param("@CUS_STAT_CD", model.CUS_STAT_CD));
+            pms.Add(SqlHelperExtensions.Param("@CUS_CLOSE_FG", model.CUS_CLOSE_FG));
+            pms.Add(SqlHelperExtensions.Param("@CUS_CLOSE_BY", model.CUS_CLOSE_BY));
+            pms.Add(SqlHelperExtensions.Param("@CUS_CLOSE_DT", model.CUS_CLOSE_DT == DateTime.MinValue ? (object)null : model.CUS_CLOSE_DT));
+            pms.Add(SqlHelperExtensions.Param("@CUS_EMAIL_ACCEPT", model.CUS_EMAIL_ACCEPT));
+            pms.Add(SqlHelperExtensions.Param("@CUS_LST_MAINT_BY", model.CUS_LST_MAINT_BY));
+            pms.Add(SqlHelperExtensions.Param("@NOW", DateTime.Now));
+            pms.Add(SqlHelperExtensions.Param("@CUS_LST_ACTIVITY_DT", model.CUS_LST_ACTIVITY_DT == DateTime.MinValue ? (object)null : model.CUS_LST_ACTIVITY_DT));
+            pms.Add(SqlHelperExtensions.Param("@CUST_KEY", model.CUST_KEY));
+            return database.ExecuteNonqueryWithParam(CommandType.Text, sql, pms.ToArray()) > 0;
         }
     }
 }

@@ -12,5 +12,13 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
         public string CCM_NAME { get; set; }
         public string CCM_TEL { get; set; }
         public string CCM_CUST_KEY { get; set; }
+        public string CCM_MOBILE_PHONE { get; set; }
+        public string CCM_EMAIL { get; set; }
+        public string CCM_ACCEPT_SMS { get; set; }
+        public string CCM_ACCEPT_EMAIL { get; set; }
+        public bool CCM_CHIEFLY_FG { get; set; }
+        public string CCM_Avatar_URL { get; set; }
+        public string CCM_LST_MAINT_BY { get; set; }
+        public DateTime CCM_LST_MAINT_DT { get; set; }
     }
 }
