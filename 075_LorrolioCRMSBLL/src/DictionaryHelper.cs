@@ -317,5 +317,18 @@ namespace Lorrolio.CRMS.BLL
             return dal.UpdateCity(cityID, pyCode, countryID, provinceID, areaCode, zip);
         }
         #endregion
+
+        /// <summary>
+        /// 默认的国家、省份、城市 (各取列表的第一项) 写入三个隐藏栏位
+        /// </summary>
+        public static void GetDefault(System.Web.UI.HtmlControls.HtmlInputHidden country, System.Web.UI.HtmlControls.HtmlInputHidden province, System.Web.UI.HtmlControls.HtmlInputHidden city)
+        {
+            DictCountryData countries = GetAllCountry();
+            country.Value = countries != null && countries.Tables.Count > 0 && countries.Tables[0].Rows.Count > 0 ? countries.Tables[0].Rows[0]["COUNTRY_ID"].ToString() : "0";
+            DictProvinceData provinces = GetProvinceListByCountryID(country.Value);
+            province.Value = provinces != null && provinces.Tables.Count > 0 && provinces.Tables[0].Rows.Count > 0 ? provinces.Tables[0].Rows[0]["PROVINCE_ID"].ToString() : "0";
+            DictCityData cities = GetCityListByProvinceID(Method.FixToInt(province.Value));
+            city.Value = cities != null && cities.Tables.Count > 0 && cities.Tables[0].Rows.Count > 0 ? cities.Tables[0].Rows[0]["CITY_ID"].ToString() : "0";
+        }
     }
 }

@@ -260,5 +260,13 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
             }
             return new System.Collections.Generic.List<string> { area, tel };
         }
+
+        /// <summary>
+        /// 员工与客户的关系 (CustomAuthEnum：1 负责人，2 有关系，0 无)
+        /// </summary>
+        public int GetCustEmpRel(string custKey, string empNo)
+        {
+            return dal.GetCustEmpRel(custKey, empNo);
+        }
     }
 }

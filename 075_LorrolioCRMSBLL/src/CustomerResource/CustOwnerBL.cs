@@ -1,4 +1,9 @@
+using System.Collections.Generic;
 using System.Data;
+using Lorrolio.CRMS.BLL.SystemSetting;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.CustomerResource;
+using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.DAL.CustomerResource;
 
 namespace Lorrolio.CRMS.BLL.CustomerResource
@@ -10,9 +15,68 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
     {
         private readonly CustOwnerDAL dal = new CustOwnerDAL();
 
-        public DataTable GetCustOwnerEmpInfoList(string custKey)
+        public List<CustOwner> GetCustOwnerEmpInfoList(string custKey)
         {
-            return dal.GetCustOwnerEmpInfoList(custKey);
+            List<CustOwner> list = new List<CustOwner>();
+            foreach (DataRow dr in dal.GetCustOwnerEmpInfoList(custKey).Rows)
+            {
+                list.Add(new CustOwner { CER_CUST_KEY = custKey, CER_EMP_NO = dr["CER_EMP_NO"].ToString(), CER_EMP_NAME = dr["CER_EMP_NAME"].ToString() });
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 员工对客户的负责关系；没有时返回null
+        /// </summary>
+        public CustOwner GetCustOwner(string custKey, string empNo)
+        {
+            DataTable dt = dal.GetCustOwner(custKey, empNo);
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            return new CustOwner { CER_CUST_KEY = custKey, CER_EMP_NO = empNo, CER_EMP_NAME = dt.Rows[0]["CER_EMP_NAME"].ToString(), CER_REL_CD = Method.FixToInt(dt.Rows[0]["CER_REL_CD"]) };
+        }
+
+        public bool CheckExists(CustOwner owner)
+        {
+            return CheckExists(owner.CER_CUST_KEY, owner.CER_EMP_NO);
+        }
+
+        public bool CheckExists(string custKey, string empNo)
+        {
+            return GetCustOwner(custKey, empNo) != null;
+        }
+
+        public bool AddCustOwner(CustOwner owner)
+        {
+            return dal.AddCustOwner(owner.CER_CUST_KEY, owner.CER_EMP_NO, owner.CER_REL_CD, owner.CER_LST_MAINT_BY) > 0;
+        }
+
+        /// <summary>
+        /// 员工负责的客户数已达每个业务员的客户上限 (SYS_INFO 15；空或 0 为不限)
+        /// </summary>
+        public bool SalesCustCountExceedingMaximum(string empNo)
+        {
+            SysInfo info = new SysInfoBL().Select(15);
+            int max = info == null ? 0 : Method.FixToInt(info.Sys_Value);
+            return max > 0 && dal.GetCustCountOfEmp(empNo) >= max;
+        }
+
+        /// <summary>
+        /// 客户是否为公共客户 (没有负责人)
+        /// </summary>
+        public bool CheckCustisPublic(string custKey)
+        {
+            return dal.GetOwnerCount(custKey) == 0;
+        }
+
+        /// <summary>
+        /// 员工放弃负责客户 (设为公共客户)
+        /// </summary>
+        public bool SetCustToPublic(CustOwner owner)
+        {
+            return dal.DeleteCustOwner(owner.CER_CUST_KEY, owner.CER_EMP_NO) > 0;
         }
     }
 }

@@ -444,5 +444,16 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             pms.Add(SqlHelperExtensions.Param("@CUST_KEY", model.CUST_KEY));
             return database.ExecuteNonqueryWithParam(CommandType.Text, sql, pms.ToArray()) > 0;
         }
+
+        /// <summary>
+        /// 员工与客户的关系 (函数 GetCustEmpRel)
+        /// </summary>
+        public int GetCustEmpRel(string custKey, string empNo)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT dbo.GetCustEmpRel(@CUST_KEY, @EMP_NO)", out dt,
+                SqlHelperExtensions.Param("@CUST_KEY", custKey), SqlHelperExtensions.Param("@EMP_NO", empNo));
+            return Method.FixToInt(dt.Rows[0][0]);
+        }
     }
 }

@@ -25,5 +25,59 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             database.LoadData(CommandType.Text, sql, ref dt, pms);
             return dt;
         }
+
+        /// <summary>
+        /// 客户与员工的负责关系；没有时返回null
+        /// </summary>
+        public DataTable GetCustOwner(string custKey, string empNo)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT R.*, E.EMP_NAME AS CER_EMP_NAME FROM CUST_EMP_REL R LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.CER_EMP_NO
+ WHERE R.CER_CUST_KEY = @CER_CUST_KEY AND R.CER_EMP_NO = @CER_EMP_NO", out dt,
+                SqlHelperExtensions.Param("@CER_CUST_KEY", custKey), SqlHelperExtensions.Param("@CER_EMP_NO", empNo));
+            return dt;
+        }
+
+        /// <summary>
+        /// 加一位负责人；客户还没有负责人 (CUS_EMP_ID) 时，他成为负责人
+        /// </summary>
+        public int AddCustOwner(string custKey, string empNo, int relCd, string maintBy)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, @"INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD, CER_LST_MAINT_BY, CER_LST_MAINT_DT)
+ VALUES (@CER_CUST_KEY, @CER_EMP_NO, @CER_REL_CD, @CER_LST_MAINT_BY, @NOW);
+ UPDATE CUST SET CUS_EMP_ID = @CER_EMP_NO, CUS_ASSIGN_DT = @NOW WHERE CUST_KEY = @CER_CUST_KEY AND (CUS_EMP_ID IS NULL OR CUS_EMP_ID = '')",
+                SqlHelperExtensions.Param("@CER_CUST_KEY", custKey), SqlHelperExtensions.Param("@CER_EMP_NO", empNo), SqlHelperExtensions.Param("@CER_REL_CD", relCd),
+                SqlHelperExtensions.Param("@CER_LST_MAINT_BY", maintBy), SqlHelperExtensions.Param("@NOW", DateTime.Now));
+        }
+
+        /// <summary>
+        /// 员工负责的客户数
+        /// </summary>
+        public int GetCustCountOfEmp(string empNo)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT COUNT(*) FROM CUST_EMP_REL WHERE CER_EMP_NO = @CER_EMP_NO", out dt, SqlHelperExtensions.Param("@CER_EMP_NO", empNo));
+            return Method.FixToInt(dt.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// 客户的负责人数 (没有负责人的客户是公共客户)
+        /// </summary>
+        public int GetOwnerCount(string custKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT COUNT(*) FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CER_CUST_KEY", out dt, SqlHelperExtensions.Param("@CER_CUST_KEY", custKey));
+            return Method.FixToInt(dt.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// 员工不再负责客户；他是客户的负责人 (CUS_EMP_ID) 时，由其余负责人中的一位接替，没有时清空
+        /// </summary>
+        public int DeleteCustOwner(string custKey, string empNo)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, @"DELETE FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CER_CUST_KEY AND CER_EMP_NO = @CER_EMP_NO;
+ UPDATE CUST SET CUS_EMP_ID = (SELECT MIN(CER_EMP_NO) FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CER_CUST_KEY) WHERE CUST_KEY = @CER_CUST_KEY AND CUS_EMP_ID = @CER_EMP_NO",
+                SqlHelperExtensions.Param("@CER_CUST_KEY", custKey), SqlHelperExtensions.Param("@CER_EMP_NO", empNo));
+        }
     }
 }

@@ -7,6 +7,8 @@ namespace Lorrolio.CRMS.Common
     {
         OneRow = 1,
         TwoRow = 2,
-        FourRow = 4
+        FourRow = 4,
+        /// <summary>客户资料 (EditCustInfo) 的建立、修改信息；GetRowType 读回时按 FourRow 排列</summary>
+        Cust = 3
     }
 }

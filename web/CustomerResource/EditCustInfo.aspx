@@ -1,0 +1,128 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_EditCustInfo" %>
+<%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<%@ Register Assembly="SandTrap.WebControls" Namespace="SandTrap.WebControls" TagPrefix="st" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+    <script type="text/javascript">
+        function byId(id) { return document.getElementById(id); }
+        function changeCountry() { byId('hdnCountry').value = byId('ddlCountry').value; }
+        function changeProvince() { byId('hdnProvince').value = byId('ddlProvince').value; }
+        function changeCity() { byId('hdnCity').value = byId('ddlCity').value; }
+        function chkPhone() { }
+        function CheckPhone(custKey, areaId, telId, btnId) {
+            byId(btnId).click();
+            return false;
+        }
+        function CloseWindow() { window.close(); }
+    </script>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="topEditDiv" runat="server">
+            <asp:HyperLink ID="btnEdit" runat="server" Text="编辑"></asp:HyperLink>
+        </div>
+        <ky:KYlabel ID="lblCustInfo" runat="server" Text="客户资料"></ky:KYlabel>
+        <table id="tabInfo" runat="server">
+            <tr id="trCustType" runat="server"><td><ky:KYlabel ID="lblCustType" runat="server" Text="客户类型"></ky:KYlabel></td><td><asp:DropDownList ID="ddlCustType" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trCustNo" runat="server"><td><ky:KYlabel ID="lblCustNo" runat="server" Text="客户编号"></ky:KYlabel></td><td><asp:TextBox ID="txtCustNo" runat="server"></asp:TextBox> <input type="hidden" id="hdnCustNameKey" runat="server" /></td></tr>
+            <tr id="trCustName" runat="server"><td><ky:KYlabel ID="lblCustName" runat="server" Text="客户名称"></ky:KYlabel></td><td><asp:TextBox ID="txtCustName" runat="server"></asp:TextBox> <ky:KYRequiredFieldValidator ID="rdfCustName" runat="server" ControlToValidate="txtCustName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td></tr>
+            <tr id="trStatus" runat="server"><td><ky:KYlabel ID="lblStatus" runat="server" Text="状态"></ky:KYlabel></td><td><asp:DropDownList ID="drpStatus" runat="server"></asp:DropDownList> <asp:CheckBox ID="chbIsHidden" runat="server" Text="关闭" /> <asp:HiddenField ID="hidIsClosed" runat="server" /></td></tr>
+            <tr id="trEscOwner" runat="server"><td><ky:KYlabel ID="lblEscOwner" runat="server" Text="负责人"></ky:KYlabel></td><td><asp:TextBox ID="txtEscOwner" runat="server"></asp:TextBox> <asp:Button ID="btnEscOwner" runat="server" Text="..." /></td></tr>
+            <tr id="trCountry" runat="server"><td><ky:KYlabel ID="lblCountry" runat="server" Text="地址"></ky:KYlabel></td><td><asp:DropDownList ID="ddlCountry" runat="server"></asp:DropDownList> <asp:DropDownList ID="ddlProvince" runat="server"></asp:DropDownList> <asp:DropDownList ID="ddlCity" runat="server"></asp:DropDownList> <input type="hidden" id="hdnCountry" runat="server" /> <input type="hidden" id="hdnProvince" runat="server" /> <input type="hidden" id="hdnCity" runat="server" /></td></tr>
+            <tr id="trCountryCode" runat="server"><td><ky:KYlabel ID="lblCountryNo" runat="server" Text="国家代码"></ky:KYlabel></td><td><asp:TextBox ID="txtCountryNo" runat="server"></asp:TextBox> <input type="hidden" id="hdnCountryCode" runat="server" /></td></tr>
+            <tr id="trTel" runat="server"><td><ky:KYlabel ID="lblContactTel" runat="server" Text="电话"></ky:KYlabel></td><td><asp:TextBox ID="txtAreaCode" runat="server"></asp:TextBox> <asp:TextBox ID="txtTel" runat="server"></asp:TextBox> <asp:TextBox ID="txtCustExtNo" runat="server"></asp:TextBox> <ky:KYRegularExpressionValidator ID="revAreaCode1" runat="server" ControlToValidate="txtAreaCode" ValidationExpression="\d*" ErrorMessage="*" EnableClientScript="false"></ky:KYRegularExpressionValidator> <ky:KYRequiredFieldValidator ID="rdfTel" runat="server" ControlToValidate="txtTel" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td></tr>
+            <tr><td></td><td><asp:Button ID="btnTel" runat="server" Text="..." /></td></tr>
+            <tr id="trZip" runat="server"><td><ky:KYlabel ID="lblZipCode" runat="server" Text="邮编"></ky:KYlabel></td><td><asp:TextBox ID="txtZipCode" runat="server"></asp:TextBox> <input type="hidden" id="hdnZipCode" runat="server" /></td></tr>
+            <tr id="trAddr" runat="server"><td><ky:KYlabel ID="lblAddress" runat="server" Text="详细地址"></ky:KYlabel></td><td><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox></td></tr>
+            <tr><td></td><td><asp:Button ID="btnAddress" runat="server" Text="..." /></td></tr>
+            <tr id="trEmail" runat="server"><td><ky:KYlabel ID="lblEmail" runat="server" Text="Email"></ky:KYlabel></td><td><asp:TextBox ID="txtEmail" runat="server"></asp:TextBox> <ky:KYRegularExpressionValidator ID="revEmail1" runat="server" ControlToValidate="txtEmail" ValidationExpression="\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*" ErrorMessage="*" EnableClientScript="false"></ky:KYRegularExpressionValidator></td></tr>
+            <tr><td></td><td><asp:Button ID="btnMoreEmail" runat="server" Text="..." /> <asp:CheckBox ID="chkAcceptEmail" runat="server" Text="接收邮件" /></td></tr>
+            <tr id="trCustLevel" runat="server"><td><ky:KYlabel ID="lblCustLevel" runat="server" Text="客户等级"></ky:KYlabel></td><td><asp:DropDownList ID="ddlCustLevel" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trCycDays" runat="server"><td><ky:KYlabel ID="lblLinkCycle" runat="server" Text="跟进周期"></ky:KYlabel></td><td><asp:TextBox ID="txtCycDays" runat="server"></asp:TextBox> <ky:KYlabel ID="lblDays" runat="server" Text="天"></ky:KYlabel> <ky:KYCompareValidator ID="cvCycDays" runat="server" ControlToValidate="txtCycDays" Operator="DataTypeCheck" Type="Integer" ErrorMessage="*" EnableClientScript="false"></ky:KYCompareValidator></td></tr>
+            <tr><td><ky:KYlabel ID="lblFirstSince" runat="server" Text="首次交易"></ky:KYlabel></td><td><asp:TextBox ID="txtFirstSince" runat="server"></asp:TextBox></td></tr>
+            <tr id="trSince" runat="server"><td><ky:KYlabel ID="lblLstSince" runat="server" Text="最近交易"></ky:KYlabel></td><td><asp:TextBox ID="txtLstSince" runat="server"></asp:TextBox></td></tr>
+            <tr id="trFax" runat="server"><td><ky:KYlabel ID="lblFax" runat="server" Text="传真"></ky:KYlabel></td><td><asp:TextBox ID="txtFax" runat="server"></asp:TextBox></td></tr>
+            <tr id="trSex" runat="server"><td><ky:KYlabel ID="KYlabel1" runat="server" Text="性别"></ky:KYlabel></td><td><asp:DropDownList ID="ddlSex" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trBirthDay" runat="server"><td><ky:KYlabel ID="KYlabel3" runat="server" Text="生日"></ky:KYlabel></td><td><ky:DatePicker ID="txtBirthday" runat="server" /></td></tr>
+            <tr id="trNation" runat="server"><td><ky:KYlabel ID="KYlabel4" runat="server" Text="民族"></ky:KYlabel></td><td><asp:DropDownList ID="ddlNation" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trEducation" runat="server"><td><ky:KYlabel ID="lblEducation" runat="server" Text="学历"></ky:KYlabel></td><td><asp:DropDownList ID="ddlEducation" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trLan" runat="server"><td><ky:KYlabel ID="KYlabel5" runat="server" Text="语言"></ky:KYlabel></td><td><asp:DropDownList ID="ddlLan" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trDept" runat="server"><td><ky:KYlabel ID="KYlabel6" runat="server" Text="部门"></ky:KYlabel></td><td><asp:TextBox ID="txtDept" runat="server"></asp:TextBox></td></tr>
+            <tr id="trPost" runat="server"><td><ky:KYlabel ID="KYlabel7" runat="server" Text="职务"></ky:KYlabel></td><td><asp:TextBox ID="txtPost" runat="server"></asp:TextBox></td></tr>
+            <tr id="trMarital" runat="server"><td><ky:KYlabel ID="KYlabel8" runat="server" Text="婚姻状况"></ky:KYlabel></td><td><asp:DropDownList ID="ddlMarital" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trChildrenQty" runat="server"><td><ky:KYlabel ID="KYlabel9" runat="server" Text="子女数"></ky:KYlabel></td><td><asp:TextBox ID="txtChildrenQty" runat="server"></asp:TextBox> <ky:KYRegularExpressionValidator ID="revChildrenQty" runat="server" ControlToValidate="txtChildrenQty" ValidationExpression="\d*" ErrorMessage="*" EnableClientScript="false"></ky:KYRegularExpressionValidator></td></tr>
+            <tr id="trRevenue" runat="server"><td><ky:KYlabel ID="KYlabel10" runat="server" Text="收入"></ky:KYlabel></td><td><st:NumberBox ID="txtRevenue" runat="server"></st:NumberBox></td></tr>
+            <tr id="trHouse" runat="server"><td><ky:KYlabel ID="KYlabel11" runat="server" Text="住房情况"></ky:KYlabel></td><td><asp:DropDownList ID="ddlHouse" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trHobby" runat="server"><td><ky:KYlabel ID="KYlabel12" runat="server" Text="爱好"></ky:KYlabel></td><td><ky:KYlabel ID="lblLimitLenth" runat="server" Text=""></ky:KYlabel> <asp:TextBox ID="txtHobby" runat="server"></asp:TextBox></td></tr>
+            <tr id="trIndustry" runat="server"><td><ky:KYlabel ID="KYlabel13" runat="server" Text="所属行业"></ky:KYlabel></td><td><asp:DropDownList ID="ddlIndustry" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trIndustryStatus" runat="server"><td><ky:KYlabel ID="KYlabel14" runat="server" Text="企业地位"></ky:KYlabel></td><td><asp:DropDownList ID="ddlIndustryStatus" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trFirmScale" runat="server"><td><ky:KYlabel ID="KYlabel15" runat="server" Text="企业规模"></ky:KYlabel></td><td><asp:DropDownList ID="ddlFirmScale" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trEmpQty" runat="server"><td><ky:KYlabel ID="KYlabel16" runat="server" Text="员工人数"></ky:KYlabel></td><td><asp:TextBox ID="txtEmpQty" runat="server"></asp:TextBox> <ky:KYRegularExpressionValidator ID="revEmpQty" runat="server" ControlToValidate="txtEmpQty" ValidationExpression="\d*" ErrorMessage="*" EnableClientScript="false"></ky:KYRegularExpressionValidator></td></tr>
+            <tr id="trNetIncome" runat="server"><td><ky:KYlabel ID="KYlabel17" runat="server" Text="净利润"></ky:KYlabel></td><td><st:NumberBox ID="txtNetIncome" runat="server"></st:NumberBox></td></tr>
+            <tr id="trTotalOutput" runat="server"><td><ky:KYlabel ID="KYlabel18" runat="server" Text="总产值"></ky:KYlabel></td><td><st:NumberBox ID="txtTotalOutput" runat="server"></st:NumberBox></td></tr>
+            <tr id="trProperty" runat="server"><td><ky:KYlabel ID="KYlabel19" runat="server" Text="资产"></ky:KYlabel></td><td><st:NumberBox ID="txtProperty" runat="server"></st:NumberBox></td></tr>
+            <tr id="trOpenBank" runat="server"><td><ky:KYlabel ID="KYlabel20" runat="server" Text="开户银行"></ky:KYlabel></td><td><asp:TextBox ID="txtOpenBank" runat="server"></asp:TextBox></td></tr>
+            <tr id="trBankCount" runat="server"><td><ky:KYlabel ID="KYlabel21" runat="server" Text="银行账号"></ky:KYlabel></td><td><asp:TextBox ID="txtBankCount" runat="server"></asp:TextBox></td></tr>
+            <tr id="trAnniversary" runat="server"><td><ky:KYlabel ID="KYlabel22" runat="server" Text="纪念日"></ky:KYlabel></td><td><ky:DatePicker ID="txtAnniversary" runat="server" /></td></tr>
+            <tr id="trHomeUrl" runat="server"><td><ky:KYlabel ID="KYlabel24" runat="server" Text="网址"></ky:KYlabel></td><td><asp:TextBox ID="txtHomeUrl" runat="server"></asp:TextBox></td></tr>
+            <tr id="trCustSource" runat="server"><td><ky:KYlabel ID="KYlabel26" runat="server" Text="客户来源"></ky:KYlabel></td><td><asp:DropDownList ID="ddlOrigin" runat="server"></asp:DropDownList> <asp:TextBox ID="txtOriginInfo" runat="server"></asp:TextBox> <asp:Button ID="btnSearchMarket" runat="server" Text="..." /> <asp:Button ID="btnSearchCust" runat="server" Text="..." /> <ky:KYCustomValidator ID="CValid1" runat="server"  ErrorMessage="*" EnableClientScript="false"></ky:KYCustomValidator> <input type="hidden" id="hfOrigin" runat="server" /></td></tr>
+            <tr id="trResField1" runat="server"><td><ky:KYlabel ID="KYlabel27" runat="server" Text="预留字段1"></ky:KYlabel></td><td><asp:TextBox ID="txtResField1" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField2" runat="server"><td><ky:KYlabel ID="KYlabel28" runat="server" Text="预留字段2"></ky:KYlabel></td><td><asp:TextBox ID="txtResField2" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField3" runat="server"><td><ky:KYlabel ID="KYlabel29" runat="server" Text="预留字段3"></ky:KYlabel></td><td><asp:TextBox ID="txtResField3" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField4" runat="server"><td><ky:KYlabel ID="KYlabel30" runat="server" Text="预留字段4"></ky:KYlabel></td><td><asp:TextBox ID="txtResField4" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField5" runat="server"><td><ky:KYlabel ID="KYlabel31" runat="server" Text="预留字段5"></ky:KYlabel></td><td><asp:TextBox ID="txtResField5" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField6" runat="server"><td><ky:KYlabel ID="KYlabel32" runat="server" Text="预留字段6"></ky:KYlabel></td><td><asp:TextBox ID="txtResField6" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField7" runat="server"><td><ky:KYlabel ID="KYlabel33" runat="server" Text="预留字段7"></ky:KYlabel></td><td><asp:TextBox ID="txtResField7" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField8" runat="server"><td><ky:KYlabel ID="KYlabel34" runat="server" Text="预留字段8"></ky:KYlabel></td><td><asp:TextBox ID="txtResField8" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField9" runat="server"><td><ky:KYlabel ID="KYlabel35" runat="server" Text="预留字段9"></ky:KYlabel></td><td><asp:TextBox ID="txtResField9" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField10" runat="server"><td><ky:KYlabel ID="KYlabel36" runat="server" Text="预留字段10"></ky:KYlabel></td><td><asp:TextBox ID="txtResField10" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField11" runat="server"><td><ky:KYlabel ID="KYResFieldLbl_11" runat="server" Text="预留字段11"></ky:KYlabel></td><td><asp:TextBox ID="txtResField11" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField12" runat="server"><td><ky:KYlabel ID="KYResFieldLbl_12" runat="server" Text="预留字段12"></ky:KYlabel></td><td><asp:TextBox ID="txtResField12" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField13" runat="server"><td><ky:KYlabel ID="KYResFieldLbl_13" runat="server" Text="预留字段13"></ky:KYlabel></td><td><asp:TextBox ID="txtResField13" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField14" runat="server"><td><ky:KYlabel ID="KYResFieldLbl_14" runat="server" Text="预留字段14"></ky:KYlabel></td><td><asp:TextBox ID="txtResField14" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResField15" runat="server"><td><ky:KYlabel ID="KYResFieldLbl_15" runat="server" Text="预留字段15"></ky:KYlabel></td><td><asp:TextBox ID="txtResField15" runat="server"></asp:TextBox></td></tr>
+            <tr id="trResDrpField1" runat="server"><td><ky:KYlabel ID="KYResDrpFieldLbl_1" runat="server" Text="预留下拉字段1"></ky:KYlabel></td><td><asp:DropDownList ID="DrpResField1" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trResDrpField2" runat="server"><td><ky:KYlabel ID="KYResDrpFieldLbl_2" runat="server" Text="预留下拉字段2"></ky:KYlabel></td><td><asp:DropDownList ID="DrpResField2" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trResDrpField3" runat="server"><td><ky:KYlabel ID="KYResDrpFieldLbl_3" runat="server" Text="预留下拉字段3"></ky:KYlabel></td><td><asp:DropDownList ID="DrpResField3" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trResDrpField4" runat="server"><td><ky:KYlabel ID="KYResDrpFieldLbl_4" runat="server" Text="预留下拉字段4"></ky:KYlabel></td><td><asp:DropDownList ID="DrpResField4" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trResDrpField5" runat="server"><td><ky:KYlabel ID="KYResDrpFieldLbl_5" runat="server" Text="预留下拉字段5"></ky:KYlabel></td><td><asp:DropDownList ID="DrpResField5" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trResDrpField6" runat="server"><td><ky:KYlabel ID="KYResDrpFieldLbl_6" runat="server" Text="预留下拉字段6"></ky:KYlabel></td><td><asp:DropDownList ID="DrpResField6" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trResDrpField7" runat="server"><td><ky:KYlabel ID="KYResDrpFieldLbl_7" runat="server" Text="预留下拉字段7"></ky:KYlabel></td><td><asp:DropDownList ID="DrpResField7" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trResDrpField8" runat="server"><td><ky:KYlabel ID="KYResDrpFieldLbl_8" runat="server" Text="预留下拉字段8"></ky:KYlabel></td><td><asp:DropDownList ID="DrpResField8" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trResDrpField9" runat="server"><td><ky:KYlabel ID="KYResDrpFieldLbl_9" runat="server" Text="预留下拉字段9"></ky:KYlabel></td><td><asp:DropDownList ID="DrpResField9" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trResDrpField10" runat="server"><td><ky:KYlabel ID="KYResDrpFieldLbl_10" runat="server" Text="预留下拉字段10"></ky:KYlabel></td><td><asp:DropDownList ID="DrpResField10" runat="server"></asp:DropDownList></td></tr>
+            <tr id="trResDateField1" runat="server"><td><ky:KYlabel ID="KYResDateFieldLbl_1" runat="server" Text="预留日期字段1"></ky:KYlabel></td><td><ky:DatePicker ID="txtResDateField1" runat="server" /></td></tr>
+            <tr id="trResDateField2" runat="server"><td><ky:KYlabel ID="KYResDateFieldLbl_2" runat="server" Text="预留日期字段2"></ky:KYlabel></td><td><ky:DatePicker ID="txtResDateField2" runat="server" /></td></tr>
+            <tr id="trResDateField3" runat="server"><td><ky:KYlabel ID="KYResDateFieldLbl_3" runat="server" Text="预留日期字段3"></ky:KYlabel></td><td><ky:DatePicker ID="txtResDateField3" runat="server" /></td></tr>
+            <tr id="trResDateField4" runat="server"><td><ky:KYlabel ID="KYResDateFieldLbl_4" runat="server" Text="预留日期字段4"></ky:KYlabel></td><td><ky:DatePicker ID="txtResDateField4" runat="server" /></td></tr>
+            <tr id="trResDateField5" runat="server"><td><ky:KYlabel ID="KYResDateFieldLbl_5" runat="server" Text="预留日期字段5"></ky:KYlabel></td><td><ky:DatePicker ID="txtResDateField5" runat="server" /></td></tr>
+            <tr id="trRemark" runat="server"><td><ky:KYlabel ID="KYlabel41" runat="server" Text="备注"></ky:KYlabel></td><td><ky:KYlabel ID="KYlabel42" runat="server" Text=""></ky:KYlabel> <asp:TextBox ID="txtRemark" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+        </table>
+        <asp:Label ID="lblMsg" runat="server"></asp:Label>
+        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnAdd" runat="server" OnClick="btnAdd_Click" style="display:none" />
+        
+        <asp:Button ID="btnAppointment" runat="server" Text="预约" />
+        <asp:Button ID="btnVisit" runat="server" Text="拜访" />
+        <asp:Button ID="btnRequirement" runat="server" Text="需求" />
+        <asp:Button ID="btnQuotation" runat="server" Text="报价" />
+        <asp:Button ID="btnContract" runat="server" Text="合同" />
+        <asp:Button ID="btnSetPublic" runat="server" Text="设为公共客户" />
+        <uc1:EditInfo ID="custEdit" runat="server" />
+        <iframe id="ifrContactAvatar" runat="server" frameborder="0" width="100%" height="200"></iframe>
+        <iframe id="ifrContact" runat="server" frameborder="0" width="100%" height="200"></iframe>
+        <iframe id="ifrService" runat="server" frameborder="0" width="100%" height="200"></iframe>
+        <iframe id="ifrCustRecord" runat="server" frameborder="0" width="100%" height="200"></iframe>
+        <iframe id="ifrCustEmail" runat="server" frameborder="0" width="100%" height="200"></iframe>
+        <iframe id="ifrCustActivity" runat="server" frameborder="0" width="100%" height="200"></iframe>
+        <iframe id="ifrCommunicate" runat="server" frameborder="0" width="100%" height="200"></iframe>
+        <iframe id="ifrBusiness" runat="server" frameborder="0" width="100%" height="200"></iframe>
+        <iframe id="ifrRelatonCust" runat="server" frameborder="0" width="100%" height="200"></iframe>
+        <iframe id="ifrCustSMS" runat="server" frameborder="0" width="100%" height="200"></iframe>
+    </form>
+</body>
+</html>
