@@ -71,7 +71,7 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         }
 
         /// <summary>
-        /// 由客制查询的条件值组成查询条件 UQ_WhereString (客户模块的可查询列：201 客户名称、202 电话、203 负责人)
+        /// 由客制查询的条件值组成查询条件 UQ_WhereString (客户模块的可查询列：201 客户名称、202 电话、203 负责人；公共客户 10090 的 1009001 客户名称、1009002 电话)
         /// </summary>
         public void GetCondition(UserQuery userQuery, int moduleId)
         {
@@ -88,9 +88,11 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
                     switch (detail.UQD_ColumnID)
                     {
                         case 201:
+                        case 1009001:
                             where.Append(" AND CUS_NM_LINE LIKE N'%" + value + "%'");
                             break;
                         case 202:
+                        case 1009002:
                             where.Append(" AND CUS_PHONE_NO LIKE N'%" + value + "%'");
                             break;
                         case 203:
@@ -267,6 +269,14 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         public int GetCustEmpRel(string custKey, string empNo)
         {
             return dal.GetCustEmpRel(custKey, empNo);
+        }
+
+        /// <summary>
+        /// 公共客户列表第 pageIndex 页 (strWhere 已限定没有负责人的客户；公共客户不按负责人筛选)
+        /// </summary>
+        public DataTable GetPublicList(int pageIndex, string strSort, int viewType, string empNo, string strWhere, bool isShowAll, ref int totalCount, string joinTable)
+        {
+            return dal.GetList(pageIndex, ListPageSize, strSort, empNo, strWhere, false, out totalCount, joinTable);
         }
     }
 }

@@ -332,6 +332,15 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
 		{
 			return codeDescDA.IsExistText(txt, cdType, CDE_INT_TYP_CD);
 		}
+
+        /// <summary>
+        /// 代码类别的第一个代码 (CdeCode 为其代码)
+        /// </summary>
+        public CodeDescrData GetTopFirstInfo(string typeID)
+        {
+            return GetCodeDescrByTypeID(typeID);
+        }
+
     }
 
 }
