@@ -278,5 +278,13 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.GetList(pageIndex, ListPageSize, strSort, empNo, strWhere, false, out totalCount, joinTable);
         }
+
+        /// <summary>
+        /// 按客户编号取客户，没有时返回null
+        /// </summary>
+        public Cust GetModel(string custKey)
+        {
+            return dal.SearchCustByKey(custKey);
+        }
     }
 }

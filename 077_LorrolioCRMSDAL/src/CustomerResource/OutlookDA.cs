@@ -185,7 +185,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         public RECORDING GetRecording(int key)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT * FROM RECORDING WHERE RE_KEY = @RE_KEY", ref dt, Param("@RE_KEY", key));
+            database.LoadData(CommandType.Text, @"SELECT R.*, C.CUS_NM_LINE, M.CCM_NAME, E.EMP_NAME FROM RECORDING R LEFT JOIN CUST C ON C.CUST_KEY = R.RE_CUST_KEY
+ LEFT JOIN CUST_CONTACTMAN M ON M.CCM_KEY = R.RE_CCM_KEY LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.RE_EMP_NO WHERE R.RE_KEY = @RE_KEY", ref dt, Param("@RE_KEY", key));
             if (dt == null || dt.Rows.Count == 0)
             {
                 return null;
@@ -198,6 +199,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             model.RE_CUST_KEY = dr["RE_CUST_KEY"].ToString();
             model.RE_CCM_KEY = dr["RE_CCM_KEY"].ToString();
             model.RE_EMP_NO = dr["RE_EMP_NO"].ToString();
+            FillRecording(model, dr);
             return model;
         }
             /// <summary>
@@ -217,6 +219,62 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             model.AT_FILE_URL = Method.FixToString(dt.Rows[0]["AT_FILE_URL"]);
             model.AT_RELATION_KEY = Method.FixToString(dt.Rows[0]["AT_RELATION_KEY"]);
             return model;
+        }
+
+        /// <summary>
+        /// 录音的呼叫时间、类型与客户、联系人、负责人的名称 (dr 带 CUS_NM_LINE, CCM_NAME, EMP_NAME)
+        /// </summary>
+        private static void FillRecording(RECORDING model, DataRow dr)
+        {
+            if (dr["RE_CALL_TIME"] != DBNull.Value) model.RE_CALL_TIME = Convert.ToDateTime(dr["RE_CALL_TIME"]);
+            model.CallType = Method.FixToInt(dr["RE_TYPE"]);
+            model.Re_cust_name = dr["CUS_NM_LINE"].ToString();
+            model.Re_link_name = dr["CCM_NAME"].ToString();
+            model.Re_emp_name = dr["EMP_NAME"].ToString();
+        }
+
+        /// <summary>
+        /// 客户的录音 (strTop 如 "TOP 3")，新的在前
+        /// </summary>
+        public System.Collections.Generic.List<RECORDING> GetRecordingsByCustKey(string strTop, string custKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT " + strTop + @" R.*, C.CUS_NM_LINE, M.CCM_NAME, E.EMP_NAME FROM RECORDING R LEFT JOIN CUST C ON C.CUST_KEY = R.RE_CUST_KEY
+ LEFT JOIN CUST_CONTACTMAN M ON M.CCM_KEY = R.RE_CCM_KEY LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.RE_EMP_NO WHERE R.RE_CUST_KEY = @RE_CUST_KEY ORDER BY R.RE_CALL_TIME DESC", out dt,
+                Param("@RE_CUST_KEY", custKey));
+            System.Collections.Generic.List<RECORDING> list = new System.Collections.Generic.List<RECORDING>();
+            foreach (DataRow dr in dt.Rows)
+            {
+                RECORDING model = new RECORDING();
+                model.RE_KEY = Convert.ToInt32(dr["RE_KEY"]);
+                model.RE_PHONE = dr["RE_PHONE"].ToString();
+                model.RE_FILE_PATH = dr["RE_FILE_PATH"].ToString();
+                model.RE_CUST_KEY = dr["RE_CUST_KEY"].ToString();
+                model.RE_CCM_KEY = dr["RE_CCM_KEY"].ToString();
+                model.RE_EMP_NO = dr["RE_EMP_NO"].ToString();
+                FillRecording(model, dr);
+                list.Add(model);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 录音不再关联客户与联系人
+        /// </summary>
+        public bool ClearCustMan(int key)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE RECORDING SET RE_CUST_KEY = NULL, RE_CCM_KEY = NULL WHERE RE_KEY = @RE_KEY", Param("@RE_KEY", key)) > 0;
+        }
+
+        /// <summary>
+        /// 修改录音的号码、时间、客户、联系人与修改人
+        /// </summary>
+        public bool UpdateRecording(RECORDING model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, @"UPDATE RECORDING SET RE_PHONE = @RE_PHONE, RE_CALL_TIME = @RE_CALL_TIME, RE_CUST_KEY = @RE_CUST_KEY,
+ RE_CCM_KEY = @RE_CCM_KEY, RE_EMP_NO = @RE_EMP_NO, RE_UPDATE_BY = @RE_UPDATE_BY, RE_UPDATE_DT = @RE_UPDATE_DT WHERE RE_KEY = @RE_KEY",
+                Param("@RE_PHONE", model.RE_PHONE), Param("@RE_CALL_TIME", model.RE_CALL_TIME), Param("@RE_CUST_KEY", model.RE_CUST_KEY), Param("@RE_CCM_KEY", model.RE_CCM_KEY),
+                Param("@RE_EMP_NO", model.RE_EMP_NO), Param("@RE_UPDATE_BY", model.RE_UPDATE_BY), Param("@RE_UPDATE_DT", model.RE_UPDATE_DT), Param("@RE_KEY", model.RE_KEY)) > 0;
         }
     }
 }

@@ -21,5 +21,11 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
         public DateTime RE_CREATE_DT { get; set; }
         public string RE_UPDATE_BY { get; set; }
         public DateTime RE_UPDATE_DT { get; set; }
+        /// <summary>客户名称</summary>
+        public string Re_cust_name { get; set; }
+        /// <summary>联系人名称</summary>
+        public string Re_link_name { get; set; }
+        /// <summary>负责人姓名</summary>
+        public string Re_emp_name { get; set; }
     }
 }
