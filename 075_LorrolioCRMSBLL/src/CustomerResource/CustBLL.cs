@@ -286,5 +286,28 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.SearchCustByKey(custKey);
         }
+
+        /// <summary>
+        /// 客户的相关客户 (strTop 如 "TOP 3")
+        /// </summary>
+        public DataTable GetRelationList(string custKey, string strTop, string strWhere, string empNo)
+        {
+            return dal.GetRelationList(custKey, strTop, strWhere, empNo);
+        }
+
+        public bool AddRelation(string custKey, string relCustKey, int relType, ref int keyOut)
+        {
+            return dal.AddRelation(custKey, relCustKey, relType, ref keyOut);
+        }
+
+        public bool ExistsRel(int key)
+        {
+            return dal.ExistsRel(key);
+        }
+
+        public bool DeleteRelation(int key)
+        {
+            return dal.DeleteRelation(key);
+        }
     }
 }

@@ -455,5 +455,51 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 SqlHelperExtensions.Param("@CUST_KEY", custKey), SqlHelperExtensions.Param("@EMP_NO", empNo));
             return Method.FixToInt(dt.Rows[0][0]);
         }
+
+        /// <summary>
+        /// 客户的相关客户 (两个方向的关系都列出对方)：关系编号、对方客户及其主要联系人、电话、国家省市、关系类型名称、
+        /// REL 为 empNo 与对方客户的关系 (函数 GetCustEmpRel)；strTop 如 "TOP 3"，strWhere 以 " AND ..." 接在条件后
+        /// </summary>
+        public DataTable GetRelationList(string custKey, string strTop, string strWhere, string empNo)
+        {
+            string sql = "SELECT " + strTop + @" R.CCR_KEY, R.CCR_REL_TYP_CD, T.CDE_CODE_DESCR AS CCR_REL_TYP_NAME, C.CUST_KEY, C.CUS_NM_LINE, C.CUS_PHONE_NO,
+ (SELECT TOP 1 M.CCM_NAME FROM CUST_CONTACTMAN M WHERE M.CCM_CUST_KEY = C.CUST_KEY AND M.CCM_DEL_FG = 0 ORDER BY CASE WHEN M.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END) AS CCM_NAME,
+ DC.COUNTRY, DP.PROVINCE, DT.CITY, dbo.GetCustEmpRel(C.CUST_KEY, @EMP_NO) AS REL
+ FROM CUST_CUST_REL R INNER JOIN CUST C ON C.CUST_KEY = CASE WHEN R.CCR_CUST_KEY = @CUST_KEY THEN R.CCR_REL_CUST_KEY ELSE R.CCR_CUST_KEY END
+ LEFT JOIN CODE_DESCR T ON T.CDE_INT_TYP_CD = N'RELATIONSHIP_CD' AND T.CDE_CODE = CAST(R.CCR_REL_TYP_CD AS nvarchar(10))
+ LEFT JOIN DICT_COUNTRIES DC ON DC.COUNTRY_ID = C.CUS_ADDR_COUNTRY_ID
+ LEFT JOIN DICT_PROVINCES DP ON DP.PROVINCE_ID = C.CUS_ADDR_STATE_ID
+ LEFT JOIN DICT_CITIES DT ON DT.CITY_ID = C.CUS_ADDR_CITY_ID
+ WHERE (R.CCR_CUST_KEY = @CUST_KEY OR R.CCR_REL_CUST_KEY = @CUST_KEY) " + strWhere + " ORDER BY R.CCR_KEY DESC";
+            DataTable dt;
+            database.LoadData(CommandType.Text, sql, out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey), SqlHelperExtensions.Param("@EMP_NO", empNo));
+            return dt;
+        }
+
+        /// <summary>
+        /// 加一个客户关系，keyOut 为其编号
+        /// </summary>
+        public bool AddRelation(string custKey, string relCustKey, int relType, ref int keyOut)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"INSERT INTO CUST_CUST_REL (CCR_CUST_KEY, CCR_REL_CUST_KEY, CCR_REL_TYP_CD, CCR_EFFECTIVE_DT, CCR_LST_MAINT_DT)
+ VALUES (@CUST_KEY, @REL_CUST_KEY, @TYP, @NOW, @NOW); SELECT SCOPE_IDENTITY()", out dt,
+                SqlHelperExtensions.Param("@CUST_KEY", custKey), SqlHelperExtensions.Param("@REL_CUST_KEY", relCustKey),
+                SqlHelperExtensions.Param("@TYP", relType), SqlHelperExtensions.Param("@NOW", DateTime.Now));
+            keyOut = dt != null && dt.Rows.Count > 0 ? Method.FixToInt(dt.Rows[0][0]) : 0;
+            return keyOut > 0;
+        }
+
+        public bool ExistsRel(int key)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT COUNT(*) FROM CUST_CUST_REL WHERE CCR_KEY = @CCR_KEY", out dt, SqlHelperExtensions.Param("@CCR_KEY", key));
+            return Method.FixToInt(dt.Rows[0][0]) > 0;
+        }
+
+        public bool DeleteRelation(int key)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM CUST_CUST_REL WHERE CCR_KEY = @CCR_KEY", SqlHelperExtensions.Param("@CCR_KEY", key)) > 0;
+        }
     }
 }

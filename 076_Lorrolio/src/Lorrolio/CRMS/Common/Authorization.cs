@@ -109,5 +109,17 @@ namespace Lorrolio.CRMS.Common
 			else
 				return false;
 		}
+
+		/// <summary>
+		/// 员工与客户的关系 (函数 GetCustEmpRel，取值同 CustomAuthEnum：1 负责人，2 有关系，0 无)
+		/// </summary>
+		public static int ValidateCustEsc(string custKey, string empNo)
+		{
+			DataTable dt = null;
+			SqlHelper.GetInstance().LoadData(CommandType.Text, "SELECT dbo.GetCustEmpRel(@CustKey, @EmpNo)", ref dt,
+				new SqlParameter("@CustKey", (object)custKey ?? DBNull.Value), new SqlParameter("@EmpNo", (object)empNo ?? DBNull.Value));
+			return dt == null || dt.Rows.Count == 0 ? 0 : Method.FixToInt(dt.Rows[0][0]);
+		}
+
 	}
 }

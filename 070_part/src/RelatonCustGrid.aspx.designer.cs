@@ -1,0 +1,6 @@
+public partial class CustomerResource_RelatonCustGrid
+{
+    protected global::System.Web.UI.WebControls.GridView gvRelation;
+    protected global::System.Web.UI.WebControls.Button btnMoreRevalant;
+    protected global::System.Web.UI.WebControls.Button btnNew;
+}
