@@ -48,5 +48,6 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
         /// 联系人的其他联系方式 (CUST_OTHER_CONTACT)，随联系人一起保存
         /// </summary>
         public List<CustOtherContact> OTHER_CONTACTS { get; set; }
+        public bool CCM_CHIEFLY_FG { get; set; }
     }
 }

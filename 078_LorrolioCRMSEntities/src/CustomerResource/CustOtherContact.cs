@@ -11,6 +11,7 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
         public int COC_ID { get; set; }
         public string COC_CCM_KEY { get; set; }
         public int COC_TYPE_CD { get; set; }
+        /// <summary>联系方式类型名称 (字典)</summary>
         public string COC_TYPE_NAME { get; set; }
         public string COC_VALUE { get; set; }
     }
