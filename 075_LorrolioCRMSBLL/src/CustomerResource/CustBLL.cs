@@ -71,7 +71,7 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         }
 
         /// <summary>
-        /// 由客制查询的条件值组成查询条件 UQ_WhereString (客户模块的可查询列：201 客户名称、202 电话、203 负责人)
+        /// 由客制查询的条件值组成查询条件 UQ_WhereString (客户模块的可查询列：201 客户名称、202 电话、203 负责人；公共客户 10090 的 1009001 客户名称、1009002 电话)
         /// </summary>
         public void GetCondition(UserQuery userQuery, int moduleId)
         {
@@ -88,9 +88,11 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
                     switch (detail.UQD_ColumnID)
                     {
                         case 201:
+                        case 1009001:
                             where.Append(" AND CUS_NM_LINE LIKE N'%" + value + "%'");
                             break;
                         case 202:
+                        case 1009002:
                             where.Append(" AND CUS_PHONE_NO LIKE N'%" + value + "%'");
                             break;
                         case 203:
@@ -230,11 +232,92 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         }
 
         /// <summary>
-        /// 按客户编号取客户 (连同主要联系人)，没有时返回null (同 SearchCustByKey)
+        /// 新增客户及其主要联系人 (建立人为负责人)
+        /// </summary>
+        public bool NewCust(Cust model)
+        {
+            return dal.NewCust(model);
+        }
+
+        /// <summary>
+        /// 修改客户资料
+        /// </summary>
+        public bool Update(Cust model)
+        {
+            return dal.Update(model);
+        }
+
+        /// <summary>
+        /// 把来电号码分成区号与电话：0 开头的固定电话，010、02X 取三位区号，其余取四位；其他号码没有区号
+        /// </summary>
+        public System.Collections.Generic.List<string> SplitTelphone(string callNum)
+        {
+            string area = "";
+            string tel = callNum.Trim();
+            if (tel.Length > 4 && tel.StartsWith("0"))
+            {
+                int len = (tel[1] == '1' || tel[1] == '2') ? 3 : 4;
+                area = tel.Substring(0, len);
+                tel = tel.Substring(len);
+            }
+            return new System.Collections.Generic.List<string> { area, tel };
+        }
+
+        /// <summary>
+        /// 员工与客户的关系 (CustomAuthEnum：1 负责人，2 有关系，0 无)
+        /// </summary>
+        public int GetCustEmpRel(string custKey, string empNo)
+        {
+            return dal.GetCustEmpRel(custKey, empNo);
+        }
+
+        /// <summary>
+        /// 公共客户列表第 pageIndex 页 (strWhere 已限定没有负责人的客户；公共客户不按负责人筛选)
+        /// </summary>
+        public DataTable GetPublicList(int pageIndex, string strSort, int viewType, string empNo, string strWhere, bool isShowAll, ref int totalCount, string joinTable)
+        {
+            return dal.GetList(pageIndex, ListPageSize, strSort, empNo, strWhere, false, out totalCount, joinTable);
+        }
+
+        /// <summary>
+        /// 按客户编号取客户，没有时返回null
         /// </summary>
         public Cust GetModel(string custKey)
         {
             return dal.SearchCustByKey(custKey);
+        }
+
+        /// <summary>
+        /// 客户的相关客户 (strTop 如 "TOP 3")
+        /// </summary>
+        public DataTable GetRelationList(string custKey, string strTop, string strWhere, string empNo)
+        {
+            return dal.GetRelationList(custKey, strTop, strWhere, empNo);
+        }
+
+        public bool AddRelation(string custKey, string relCustKey, int relType, ref int keyOut)
+        {
+            return dal.AddRelation(custKey, relCustKey, relType, ref keyOut);
+        }
+
+        public bool ExistsRel(int key)
+        {
+            return dal.ExistsRel(key);
+        }
+
+        public bool DeleteRelation(int key)
+        {
+            return dal.DeleteRelation(key);
+        }
+
+        /// <summary>
+        /// 客户列表的导出：fdOrder 为选中的客户列表栏位 (SETWINDOW 10010 的 SW_ID，逗号分隔，依此次序)，strSort 为列表的排序；
+        /// viewType 3 时只导出 empNo 负责的客户；不可导出电话 (ifExportTel) 时不含电话栏位；
+        /// fdValue 返回须按文字导出的电话栏位 (逗号分隔)
+        /// </summary>
+        public DataTable GetExportList(string fdOrder, string strSort, int viewType, string empNo, string strWhere, bool ifExportTel, ref string fdValue)
+        {
+            return dal.GetExportList(fdOrder, strSort, empNo, strWhere, viewType == 3, ifExportTel, ref fdValue);
         }
     }
 }

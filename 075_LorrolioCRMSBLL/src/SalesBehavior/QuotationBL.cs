@@ -46,6 +46,12 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         }
 
         /// <summary>
+        /// 报价单的产品 (订单由报价单带入产品时用)
+        /// </summary>
+        public System.Data.DataTable GetItems(string quotNo)
+        {
+            return dal.GetItemTable(quotNo);
+        }
         /// 新增报价单与其产品明细 (QUOT_LIST)
         /// </summary>
         public bool Add(QUOTION model)
