@@ -167,6 +167,11 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                     Assert.Equal(2, Convert.ToInt32(Quotation(name + "A")["QUOT_AUDIT_STATUS"]));
                     Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM AUDIT WHERE AU_REL_TYP_CD = 2 AND AU_REL_KEY = N'" + name + "A'")));
 
+                    // The auditor's list (MyAuditting) opens it read-only (op 3).
+                    client.Get(Info + "?op=3&quotNo=" + name + "A");
+                    Assert.Contains("value=\"" + name + "A\"", client.Html);
+                    Assert.DoesNotContain("name=\"btnSave\"", client.Html);
+
                     client.Get("SalesBehavior/QuotationList_sub.aspx?custkey=" + cust);
                     string row = Row(Grid(client.Html, "gvQuotation"), name + "A");
                     Assert.Matches("<input[^>]*ckbSelect[^>]*disabled=\"disabled\"", row);
