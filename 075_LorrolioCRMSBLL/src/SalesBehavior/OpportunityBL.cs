@@ -151,5 +151,13 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
                 return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
             }
         }
+
+        /// <summary>
+        /// 把机会设为 status (2 流失)，remark 为其原因
+        /// </summary>
+        public bool ChangeLostStatus(string key, int status, string remark)
+        {
+            return dal.ChangeLostStatus(key, status, remark);
+        }
     }
 }

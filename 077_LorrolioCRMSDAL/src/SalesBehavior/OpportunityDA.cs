@@ -178,5 +178,14 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.LoadData(CommandType.Text, sql, ref dt, pms);
             return dt != null && dt.Rows.Count > 0 && Method.FixToInt(dt.Rows[0][0]) > 0;
         }
+
+        /// <summary>
+        /// 机会的状态 SRF_STATUS 设为 status，原因记在 SRF_REMARK
+        /// </summary>
+        public bool ChangeLostStatus(string key, int status, string remark)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_REFERRL SET SRF_STATUS = @STATUS, SRF_REMARK = @REMARK WHERE SRF_KEY = @KEY",
+                SqlHelperExtensions.Param("@STATUS", status), SqlHelperExtensions.Param("@REMARK", remark), SqlHelperExtensions.Param("@KEY", key)) > 0;
+        }
     }
 }
