@@ -8,13 +8,13 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Entities.SystemSetting;
-using Lorrolio.CRMS.BLL.BaseSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 
 using System.Collections.Generic;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.BLL.SalesBehavior;
+using SalesGoal = Lorrolio.CRMS.Entities.SalesBehavior.SalesGoal;
 using Lorrolio.CRMS.BLL.CRMSetting;
 using SandTrap.WebControls;
 

@@ -15,6 +15,7 @@ using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.BLL.CRMSetting;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 using Lorrolio.CRMS.BLL.SalesBehavior;
+using SalesGoal = Lorrolio.CRMS.Entities.SalesBehavior.SalesGoal;
 
 public partial class SalesBehavior_SalesGoalList : PageBase
 {

@@ -12,7 +12,6 @@ using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Entities;
-using CRMSDataAccess;
 using Lorrolio.CRMS.BLL.CRMSetting;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.DAL.CRMSetting;
+using Lorrolio.CRMS.Entities.SalesBehavior;
 
 namespace Lorrolio.CRMS.BLL.CRMSetting
 {
@@ -127,6 +128,85 @@ namespace Lorrolio.CRMS.BLL.CRMSetting
             AddTable(ds, GetMonthSummary(empNo, day));
             AddTable(ds, team);
             return ds;
+        }
+
+        /// <summary>
+        /// 新目标的 12 个月 (SGD_KEY 0、SGD_MONTH 1-12、SGD_GOAL_AMT 0、SGD_REMARK 空)
+        /// </summary>
+        public DataTable InitSalesGoalDetail()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("SGD_KEY", typeof(int));
+            dt.Columns.Add("SGD_MONTH", typeof(int));
+            dt.Columns.Add("SGD_GOAL_AMT", typeof(decimal));
+            dt.Columns.Add("SGD_REMARK", typeof(string));
+            for (int month = 1; month <= 12; month++)
+            {
+                dt.Rows.Add(0, month, 0m, "");
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// 按编号取目标 (连同员工姓名)，没有时返回null
+        /// </summary>
+        public SalesGoal GetModel(int sgoKey)
+        {
+            return dal.GetModel(sgoKey);
+        }
+
+        /// <summary>
+        /// 目标的各月金额 (SGD_KEY, SGD_MONTH, SGD_GOAL_AMT, SGD_REMARK)，按月
+        /// </summary>
+        public DataTable GetDetails(int sgoKey)
+        {
+            return dal.GetDetails(sgoKey);
+        }
+
+        /// <summary>
+        /// 新增目标与其各月金额，返回其编号
+        /// </summary>
+        public int Add(SalesGoal model)
+        {
+            return dal.Add(model);
+        }
+
+        /// <summary>
+        /// 更新目标的员工与各月金额
+        /// </summary>
+        public void Update(SalesGoal model)
+        {
+            dal.Update(model);
+        }
+
+        /// <summary>
+        /// 目标列表第 pageIndex 页 (SGO_KEY, SGO_EMP_NO, EMP_NAME, SGO_GOAL_YEAR, 目标 TARGET_AMT, 已完成 COMPLETED_AMT, 未完成 UNCOMPLETED_AMT)：
+        /// empNo 设定的或为他设定的员工目标；strWhere 以 " and " 接在条件后
+        /// </summary>
+        public DataTable GetList(int pageIndex, string strWhere, string strSort, out int recordCount, string empNo)
+        {
+            return dal.GetList(pageIndex, ListPageSize, strWhere, strSort, out recordCount, empNo);
+        }
+
+        /// <summary>
+        /// 删除目标与其各月金额
+        /// </summary>
+        public bool Delete(int sgoKey)
+        {
+            return dal.Delete(sgoKey);
+        }
+
+        /// <summary>
+        /// 列表每页行数 (SYS_INFO 10，未设时取 appSettings 的 DefaultPageSize)，与画面的分页一致
+        /// </summary>
+        private static int ListPageSize
+        {
+            get
+            {
+                Lorrolio.CRMS.Entities.SystemSetting.SysInfo info = new SystemSetting.SysInfoBL().Select(10);
+                int size = info == null ? 0 : Method.FixToInt(info.Sys_Value);
+                return size == 0 ? Method.FixToInt(System.Configuration.ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
+            }
         }
     }
 }

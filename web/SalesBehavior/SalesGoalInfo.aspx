@@ -1,0 +1,54 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_SalesGoalInfo" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<%@ Register Assembly="SandTrap.WebControls" Namespace="SandTrap.WebControls" TagPrefix="st" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <div id="topEditDiv" runat="server" visible="false">
+            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" />
+        </div>
+        <asp:HiddenField ID="hdnKey" runat="server" />
+        <asp:HiddenField ID="hfCurrencyPrecision" runat="server" />
+        <input id="EmpNo" runat="server" type="hidden" />
+        <table>
+            <tr>
+                <td><ky:KYlabel ID="lblemployee" runat="server" Lankey="SalesBehavior_lblemployee" /></td>
+                <td>
+                    <asp:TextBox ID="txtemployee" runat="server" />
+                    <ky:KYImageButton ID="searchbtn" runat="server" ImageUrl="~/images/search.gif" OnClientClick="return false;" />
+                    <ky:KYRequiredFieldValidator ID="reqemp" runat="server" ControlToValidate="txtemployee" ErrorMessage="*" Display="Dynamic" />
+                </td>
+                <td><ky:KYlabel ID="lblYear" runat="server" Lankey="SalesBehavior_Year" /></td>
+                <td><asp:DropDownList ID="ddlYear" runat="server" /></td>
+            </tr>
+        </table>
+        <ky:KYGridView ID="gvMonthList" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvMonthList_RowDataBound">
+            <Columns>
+                <asp:BoundField DataField="SGD_MONTH" />
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:HiddenField ID="hfKey" runat="server" Value='<%# Eval("SGD_KEY") %>' />
+                        <st:NumberBox ID="txtGoalAmt" runat="server" Text='<%# Eval("SGD_GOAL_AMT") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><asp:TextBox ID="txtRemark" runat="server" Text='<%# Eval("SGD_REMARK") %>' /></ItemTemplate>
+                </asp:TemplateField>
+            </Columns>
+        </ky:KYGridView>
+        <div>
+            <ky:KYlabel ID="lblTotalText" runat="server" Lankey="SalesBehavior_TargetAmount" />
+            <ky:KYlabel ID="lblTotal" runat="server" />
+        </div>
+        <ky:KYlabel ID="Errmsg" runat="server" ForeColor="Red" />
+        <div>
+            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnClose" runat="server" Text="关闭" CausesValidation="false" />
+        </div>
+    </form>
+</body>
+</html>
