@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using static Lorrolio.CRMS.Common.SqlHelperExtensions;
@@ -83,6 +84,43 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                 Param("@DT", a.SA_CONTACT_DT), Param("@REMIND", a.SA_REMIND_FG), Param("@STATUS", a.SA_STATUS), Param("@EMP", a.SA_EMP_NO),
                 Param("@CREATE_BY", a.SA_CREATE_BY), Param("@CREATE_DT", a.SA_CREATE_DT), Param("@MAINT_BY", a.SA_LST_MAINT_BY),
                 Param("@MAINT_DT", a.SA_LST_MAINT_DT));
+        }
+
+        /// <summary>
+        /// 接触记录列表第 pageIndex 页：接触记录 a 连同客户名称 (b.CUS_NM_LINE、CUST_KEY)、商机 d 的业务员姓名 (EMP.EMP_NAME)、
+        /// 接触方式与下次行动的说明 (SL_LEAD_TYPE_CDText、SL_NEXT_ACT_TYPText)、能否修改 Enable (商机进行中时 0)、
+        /// 客户与 empNo 的关系 REL (1 有，0 无)；strWhere 以 " where " 起首
+        /// </summary>
+        public DataTable GetList(string strWhere, string strSort, string empNo, int pageIndex, int pageSize, out int recordCount)
+        {
+            string query = @"SELECT x.* FROM (SELECT a.*, b.CUST_KEY, b.CUS_NM_LINE, EMP.EMP_NAME, LT.CDE_CODE_DESCR AS SL_LEAD_TYPE_CDText,
+ NA.CDE_CODE_DESCR AS SL_NEXT_ACT_TYPText, CASE WHEN d.SRF_KEY IS NULL OR d.SRF_STATUS = 0 THEN 0 ELSE 1 END AS Enable,
+ CASE WHEN dbo.GetCustEmpRel(b.CUST_KEY, N'" + (empNo ?? "").Replace("'", "''") + @"') > 0 THEN 1 ELSE 0 END AS REL
+ FROM SALES_LEAD a LEFT JOIN CUST b ON b.CUST_KEY = a.SL_CUST_KEY LEFT JOIN SALES_REFERRL d ON d.SRF_KEY = a.SL_REF_KEY
+ LEFT JOIN EMPLOYEE EMP ON EMP.EMP_EMP_NO = d.SRF_EMP_NO
+ LEFT JOIN CODE_DESCR LT ON LT.CDE_INT_TYP_CD = N'SL_LEAD_TYPE_CD' AND LT.CDE_CODE = CAST(a.SL_LEAD_TYPE_CD AS nvarchar(10))
+ LEFT JOIN CODE_DESCR NA ON NA.CDE_INT_TYP_CD = N'SL_NEXT_ACT_TYP' AND NA.CDE_CODE = CAST(a.SL_NEXT_ACT_TYP AS nvarchar(10)) "
+                + (string.IsNullOrEmpty((strWhere ?? "").Trim()) ? " WHERE 1 = 1 " : strWhere) + ") x";
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty((strSort ?? "").Trim()) ? "SL_LEAD_DT DESC" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            recordCount = (int)param[3].Value;
+            return t;
+        }
+
+        public void Delete(string key)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM SALES_LEAD WHERE SL_KEY = @KEY", Param("@KEY", key));
         }
     }
 }

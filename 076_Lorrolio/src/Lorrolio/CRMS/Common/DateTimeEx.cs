@@ -349,5 +349,10 @@ namespace Lorrolio.CRMS.Common
             return cdate;
 
         }
+
+        /// <summary>
+        /// SQL 中日期字面量的格式 (不带时间)
+        /// </summary>
+        public const string DATETIME_SHORT_FORMART = "yyyy-MM-dd";
     }
 }

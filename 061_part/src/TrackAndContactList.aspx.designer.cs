@@ -1,0 +1,18 @@
+public partial class SalesBehavior_TrackAndContactList
+{
+    protected System.Web.UI.WebControls.HiddenField hfModuleID;
+    protected System.Web.UI.WebControls.HiddenField hfIsSearch;
+    protected System.Web.UI.HtmlControls.HtmlInputHidden hiddisplay;
+    protected System.Web.UI.HtmlControls.HtmlInputHidden hfSortField;
+    protected System.Web.UI.HtmlControls.HtmlInputHidden hfSortDirection;
+    protected System.Web.UI.WebControls.DropDownList drpAllSearch;
+    protected Usercontrols_GeneralSearchControl GeneralSearchControl1;
+    protected Lorrolio.CRMS.Common.Controls.KYButton btnSearch;
+    protected Lorrolio.CRMS.Common.Controls.KYButton btnAdvancedSearch;
+    protected Lorrolio.CRMS.Common.Controls.KYButton btnNew;
+    protected Lorrolio.CRMS.Common.Controls.KYButton btnNewUp;
+    protected Lorrolio.CRMS.Common.Controls.KYButton btnDelete;
+    protected Lorrolio.CRMS.Common.Controls.KYButton btnDeleteUp;
+    protected Lorrolio.CRMS.Common.Controls.KYGridView gvTrackAndContactList;
+    protected ValraLix.AspNetPager pageUser;
+}

@@ -1,0 +1,69 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_TrackAndContactList" %>
+<%@ Register Src="~/Usercontrols/GeneralSearchControl.ascx" TagName="GeneralSearchControl" TagPrefix="uc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:HiddenField ID="hfModuleID" runat="server" />
+        <asp:HiddenField ID="hfIsSearch" runat="server" />
+        <input id="hiddisplay" runat="server" type="hidden" />
+        <input id="hfSortField" runat="server" type="hidden" />
+        <input id="hfSortDirection" runat="server" type="hidden" value="0" />
+        <div>
+            <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+            <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
+            <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+        </div>
+        <div>
+            <ky:KYButton ID="btnNewUp" runat="server" Text="新增" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        </div>
+        <ky:KYGridView ID="gvTrackAndContactList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
+            OnRowDataBound="gvTrackAndContactList_RowDataBound" OnSorting="gvTrackAndContactList_Sorting">
+            <Columns>
+                <asp:TemplateField>
+                    <HeaderTemplate><input id="chkAll" onclick="doCheckAll(this,'ckbSelect');" type="checkbox" /></HeaderTemplate>
+                    <ItemTemplate><asp:CheckBox ID="ckbSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate><ky:KYImageButton ID="Editbtn" runat="server" ImageUrl="~/images/edit.png" OnClick="Editbtn_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:Label ID="key" runat="server" style="display:none" Text='<%# Eval("SL_KEY") %>' />
+                        <asp:Label ID="Enablelabel" runat="server" style="display:none" Text='<%# Eval("Enable") %>' />
+                        <asp:Label ID="lblRel" runat="server" style="display:none" Text='<%# Eval("REL") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField SortExpression="SL_LEAD_TITLE">
+                    <ItemTemplate><asp:LinkButton ID="TitleSubject" runat="server" Text='<%# Eval("SL_LEAD_TITLE") %>' OnClick="TitleSubject_Click" /></ItemTemplate>
+                </asp:TemplateField>
+
+                <asp:TemplateField SortExpression="CUS_NM_LINE">
+                    <ItemTemplate>
+                        <asp:LinkButton ID="CustLink" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' />
+                        <asp:LinkButton ID="custkey" runat="server" style="display:none" Text='<%# Eval("CUST_KEY") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="SL_VISIT_PERSON" SortExpression="SL_VISIT_PERSON" />
+                <asp:BoundField DataField="SL_LEAD_DT" SortExpression="SL_LEAD_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="SL_LEAD_TYPE_CDText" SortExpression="SL_LEAD_TYPE_CD" />
+                <asp:BoundField DataField="SL_NEXT_ACT_TYPText" SortExpression="SL_NEXT_ACT_TYP" />
+                <asp:BoundField DataField="SL_NEXT_ACT_DT" SortExpression="SL_NEXT_ACT_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="EMP_NAME" SortExpression="EMP_NAME" />
+            </Columns>
+        </ky:KYGridView>
+        <div>
+            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        </div>
+        <cc1:AspNetPager ID="pageUser" runat="server" OnPageChanged="pageUser_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>
