@@ -80,5 +80,15 @@ namespace Lorrolio.CRMS.BLL
         {
             return dal.Delete(key);
         }
+
+        /// <summary>
+        /// 同上，总笔数带回 recordCount (关联记录的活动列表 RelateActivityList)；列表本不按员工筛选 (与员工的关系在 EMP_REL、CUST_REL)，
+        /// relateAll 时亦然
+        /// </summary>
+        public DataTable GetList(int pageIndex, string strSort, string empNo, string strWhere, out int recordCount, bool relateAll)
+        {
+            recordCount = 0;
+            return GetList(pageIndex, strSort, empNo, strWhere, ref recordCount);
+        }
     }
 }
