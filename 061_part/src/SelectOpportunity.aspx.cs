@@ -13,11 +13,9 @@ using Lorrolio.CRMS.BLL.SalesBehavior;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;
-using Lorrolio.CRMS.Common.CommonFunction;
 using System.Collections.Generic;
 using System.Text;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.BLL.OutcallManage;
 using Lorrolio.CRMS.BLL.CRMSetting;
 
 public partial class SalesBehavior_SelectOpportunity : PageBase
@@ -235,7 +233,7 @@ public partial class SalesBehavior_SelectOpportunity : PageBase
             return;
         }
 
-        dt = OpporBLL.GetList(Conditions, SortConditions, UserInfo.EMP_EMP_NO, IsPostBack, showAll, currentIndex, ref totalCount);
+        dt = OpporBLL.GetList(Conditions, SortConditions, UserInfo.EMP_EMP_NO, IsPostBack, showAll, currentIndex, out totalCount);
         GetMutillanguageDataTable(dt, "STATUS_desc", "PHASE_desc");
         gvOpportunity.DataSource = dt;
         gvOpportunity.DataBind();
@@ -262,7 +260,7 @@ public partial class SalesBehavior_SelectOpportunity : PageBase
             }
             userQuery.ListUserQueryDetail = GeneralSearchControl1.ListResult;
         }
-        OpporBLL.GetCondition(userQuery, ModuleID);
+        OpportunityBL.GetCondition(userQuery, ModuleID);
         if (userQuery != null && !string.IsNullOrEmpty(userQuery.UQ_WhereString))
         {
             strConditions.Append(userQuery.UQ_WhereString);

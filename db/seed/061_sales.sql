@@ -36,3 +36,6 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_lb
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (6140, 30040, N'SalesBehavior_VisitSubject', 0, 1, 1)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (6141, 30040, N'SalesBehavior_lblCustName', 0, 1, 2)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (6142, 30040, N'SalesBehavior_lblVisitor', 0, 1, 3)
+-- 机会选择 (SelectOpportunity，选中的机会放在 Session 的 SelectedOpportunity)
+INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6144, 3, N'SMENUFUNC_MENUTEXT_6144', N'SalesBehavior/SelectOpportunity.aspx', 61)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_6144', 2052, N'选择机会' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_6144' AND Lan_ID = 2052)
