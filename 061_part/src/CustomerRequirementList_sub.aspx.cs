@@ -9,10 +9,10 @@ using Lorrolio.CRMS.Common;
 using System.IO;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.BLL.SalesBehavior;
+using SalesCustQuestion = Lorrolio.CRMS.Entities.SalesCustQuestion;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 using Lorrolio.CRMS.Common.Controls;
-using ASP;
 using ValraLix;
 using Lorrolio.CRMS.Entities.SystemSetting;
 
@@ -26,7 +26,7 @@ public partial class SalesBehavior_CustomerRequirementList_sub : PageBase
         {
             base.AuthorizationReview(ConstantEnum.UserControl.SalesBehaviorCustReqReView);
             //画面データ取得
-            UIHelper.BindCodesToDdl(ddlLevel, "SCQ_QUEST_LEVEL_CD", true);
+            UIHelper.BindCodesToDdl(ddlLevel, "SCS_QUEST_LEVEL_CD", true);
             btnClear.Attributes.Add("onclick", "Clear()");
             InitMutilLanguage();
             ShowModalDialogClientReturn(btnrecorder, "COMMON_LABEL_EMP_SELECT", "SystemSetting/SelectEmployee_sub.aspx?SearchType=single", 863, 650, "txtrecorder|txtrecorder");

@@ -14,6 +14,7 @@ using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.SalesBehavior;
+using SalesCustQuestion = Lorrolio.CRMS.Entities.SalesCustQuestion;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.BLL.CustomerResource;
@@ -1088,7 +1089,7 @@ public partial class SalesBehavior_RequirementInfo : PageBase
         bool statusFG = false;
         bool scqStatus = false;
         bool csbFG = Authorization.Validate(UserInfo.USER_ID, UserControl.SalesCustQuestionInfo, Operate.Update);
-        DataTable DT = scqbl.GetList(1, " and q.SCQ_KEY=N'" + (key ?? "").Replace("'", "''") + "'", "", ref totalRecord,UserInfo.EMP_EMP_NO);
+        DataTable DT = scqbl.GetList(1, " and q.SCQ_KEY=N'" + (key ?? "").Replace("'", "''") + "'", "", out totalRecord,UserInfo.EMP_EMP_NO);
         if (DT != null && DT.Rows.Count > 0)
         {
             scqStatus = Method.FixToInt(DT.Rows[0]["SCQ_QUEST_STATUS_CD"]) == 0;//未关闭

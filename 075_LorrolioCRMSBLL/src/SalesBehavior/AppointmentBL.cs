@@ -1,3 +1,5 @@
+using System.Data;
+using Lorrolio.CRMS.DAL.CustomerResource;
 using Lorrolio.CRMS.DAL.SalesBehavior;
 using Lorrolio.CRMS.Entities;
 
@@ -13,6 +15,14 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         public void Add(AppointmentData model)
         {
             dal.AddAppointment(model);
+        }
+
+        /// <summary>
+        /// 客户未删除的联系人 (CCM_KEY、CCM_NAME、CCM_TEL、CCM_CHIEFLY_FG ...)，主要联系人在前
+        /// </summary>
+        public DataTable ContactList(string custKey)
+        {
+            return new CustContactManDAL().GetList(custKey);
         }
     }
 }

@@ -120,19 +120,21 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         }
 
         /// <summary>
-        /// 保存一条附件
+        /// 保存一条附件 (061 RequirementInfo 以其结果为是否保存成功)
         /// </summary>
-        public void Add(ATTACHMENT model)
+        public bool Add(ATTACHMENT model)
         {
             dal.AddAttachment(model);
+            return true;
         }
 
         /// <summary>
-        /// 删除一条附件
+        /// 删除一条附件 (061 RequirementInfo 以其结果为是否删除成功)
         /// </summary>
-        public void Delete(int id)
+        public bool Delete(int id)
         {
             dal.DeleteAttachment(id);
+            return true;
         }
 
         /// <summary>
