@@ -241,9 +241,9 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
     /// <summary>
     /// ApplicationInstance 属性。
     /// </summary>
-    protected ASP.global_asax ApplicationInstance {
+    protected ASP.Global ApplicationInstance {
         get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((ASP.Global)(this.Context.ApplicationInstance));
         }
     }
     
@@ -800,9 +800,9 @@ public class SalesBehavior_QuotProduct : PageBase, System.Web.SessionState.IRequ
     /// <summary>
     /// ApplicationInstance 属性。
     /// </summary>
-    protected ASP.global_asax ApplicationInstance {
+    protected ASP.Global ApplicationInstance {
         get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((ASP.Global)(this.Context.ApplicationInstance));
         }
     }
     #endregion

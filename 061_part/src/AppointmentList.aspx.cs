@@ -10,30 +10,14 @@ using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
 using Lorrolio.CRMS.Entities; using Lorrolio.CRMS.Entities.CustomerResource; using Lorrolio.CRMS.BLL.CustomerResource; 
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.QC;
 using ValraLix;
 using Lorrolio.CRMS.Entities.CustomSearch;
 using Lorrolio.CRMS.BLL.CustomSearch;
-using Lorrolio.CRMS.Entities.Constants;
-using Lorrolio.CRMS.Entities.Utils;
-using Lorrolio.CRMS.Entities.View;
-using Lorrolio.CRMS.BLL.Utility;
 
-using Lorrolio.CRMS.Entities.OrderForcast;
-using Lorrolio.CRMS.Entities.Sale;
-using Lorrolio.CRMS.Entities.Finance;
 
-using Lorrolio.CRMS.BLL.OrderForcast;
-using Lorrolio.CRMS.BLL.Sale;
-using Lorrolio.CRMS.BLL.Finance;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 
-using Lorrolio.CRMS.Entities.Product;
-using Lorrolio.CRMS.Entities.Logistics;
-using Lorrolio.CRMS.BLL.Product;
-using Lorrolio.CRMS.BLL.Logistics;
 
-using Lorrolio.CRMS.Entities.BaseInformation;
 using Lorrolio.CRMS.Entities.SystemSetting;  
 
 public partial class SalesBehavior_AppointmentList : PageBase

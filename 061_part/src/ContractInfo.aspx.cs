@@ -153,11 +153,11 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
             return (DefaultProfile)Context.Profile;
         }
     }
-    protected new ASP.global_asax ApplicationInstance
+    protected new ASP.Global ApplicationInstance
     {
         get
         {
-            return (ASP.global_asax)Context.ApplicationInstance;
+            return (ASP.Global)Context.ApplicationInstance;
         }
     }
 

@@ -6,7 +6,6 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using System.Data;
 using System.Text;
-using Lorrolio.CRMS.Common.LogInfo;
 using Lorrolio.CRMS.Entities;
 using System.IO;
 using Lorrolio.CRMS.BLL.SystemSetting;

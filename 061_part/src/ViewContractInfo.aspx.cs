@@ -6,14 +6,12 @@ using System.Web.UI.HtmlControls;
 using Lorrolio.CRMS.Entities.DataControl;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities.CRM.Sales;
 using System.Data;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 using ConstantEnum = Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.BLL.CRMSetting;
 using Lorrolio.CRMS.BLL.FlowAudit;
-using Lorrolio.CRMS.Entities.FlowAudie;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Entities.SystemSetting;
 

@@ -23,5 +23,12 @@ namespace Lorrolio.CRMS.Entities
         public DateTime SA_CREATE_DT { get; set; }
         public string SA_LST_MAINT_BY { get; set; }
         public DateTime SA_LST_MAINT_DT { get; set; }
+        /// <summary>客户名称 (读出时)</summary>
+        public string CUS_NM_LINE { get; set; }
+        /// <summary>列表查询：条件 (以 " where " 起首)、页次、每页笔数、总笔数</summary>
+        public string where { get; set; }
+        public int PageIndex { get; set; }
+        public int PageSize { get; set; }
+        public int RecordCount { get; set; }
     }
 }

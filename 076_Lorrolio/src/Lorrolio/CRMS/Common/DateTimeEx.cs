@@ -9,6 +9,16 @@ namespace Lorrolio.CRMS.Common
         /// </summary>
         public const string DATETIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
 
+        /// <summary>
+        /// SQL 中一天起始 (零时) 的日期时间字面量的格式
+        /// </summary>
+        public const string DATETIME_TimeStar = "yyyy-MM-dd 00:00:00";
+
+        /// <summary>
+        /// SQL 中日期字面量的格式
+        /// </summary>
+        public const string DATETIME_SHORT_FORMART = "yyyy-MM-dd";
+
         public DateTimeEx()
         {
         }

@@ -1,0 +1,64 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_AppointmentList" %>
+<%@ Register Src="~/Usercontrols/GeneralSearchControl.ascx" TagName="GeneralSearchControl" TagPrefix="uc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:HiddenField ID="hfModuleID" runat="server" />
+        <asp:HiddenField ID="hfLoad" runat="server" Value="0" />
+        <asp:HiddenField ID="hfIsSearch" runat="server" />
+        <input id="hiddisplay" runat="server" type="hidden" />
+        <input id="hfSortField" runat="server" type="hidden" />
+        <input id="hfSortDirection" runat="server" type="hidden" value="0" />
+        <div>
+            <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+            <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
+            <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <asp:Button ID="btnCust" runat="server" style="display:none" OnClick="btnCust_Click" />
+        </div>
+        <div>
+            <ky:KYButton ID="btnNewUp" runat="server" Text="新增" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        </div>
+        <ky:KYGridView ID="gvAppointMentList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
+            OnRowDataBound="gvAppointMentList_RowDataBound" OnSorting="gvAppointMentList_Sorting">
+            <Columns>
+                <asp:TemplateField>
+                    <HeaderTemplate><input id="chkAll" onclick="doCheckAll(this,'chkSelect');" type="checkbox" /></HeaderTemplate>
+                    <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:Label ID="Lkey" runat="server" style="display:none" Text='<%# Eval("SA_KEY") %>' />
+                        <asp:Label ID="custkey" runat="server" style="display:none" Text='<%# Eval("SA_CUST_KEY") %>' />
+                        <asp:Label ID="chancestatus" runat="server" style="display:none" Text='<%# Eval("SRF_STATUS") %>' />
+                        <asp:Label ID="lblRel" runat="server" style="display:none" Text='<%# Eval("REL") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField SortExpression="SA_CONTACT_TITLE">
+                    <ItemTemplate><asp:LinkButton ID="lbtnSubject" runat="server" Text='<%# Eval("SA_CONTACT_TITLE") %>' OnClick="lbtnSubject_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField SortExpression="CUS_NM_LINE">
+                    <ItemTemplate><asp:LinkButton ID="Custinfo" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' OnClick="Custinfo_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="CCM_NAME" SortExpression="CCM_NAME" />
+                <asp:BoundField DataField="CCM_TEL" SortExpression="CCM_TEL" />
+                <asp:BoundField DataField="SA_CONTACT_DT" SortExpression="SA_CONTACT_DT" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
+                <asp:BoundField DataField="CDE_CODE_DESCR" SortExpression="CDE_CODE_DESCR" />
+            </Columns>
+        </ky:KYGridView>
+        <div>
+            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        </div>
+        <cc1:AspNetPager ID="pageItem" runat="server" OnPageChanged="pageItem_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>
