@@ -264,7 +264,7 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
                 if (Request.QueryString["custkey"] != null)
                 {
                     string custkey = Request.QueryString["custkey"];
-                    Lorrolio.CRMS.Entities.CustomerResource.Cust model = new Lorrolio.CRMS.BLL.CustomerResource.CustBLL().GetModel(custkey);
+                    Lorrolio.CRMS.Entities.CustomerResource.Cust model = new Lorrolio.CRMS.BLL.CustomerResource.CustBLL().SearchCustByKey(custkey);
                     if (model != null)
                     {
                         this.txtCustName.Text = model.CUS_NM_LINE;

@@ -86,7 +86,7 @@ public partial class SalesBehavior_ContractList_sub : PageBase
             }
             ViewState["strWhere"] = sqlwhere;
         }
-        dt = bll.GetList(Index, sqlwhere, sortstr, out totalCount, UserInfo.EMP_EMP_NO);
+        dt = bll.GetList(Index, sqlwhere, sortstr, ref totalCount, UserInfo.EMP_EMP_NO);
         base.GetMutillanguageDataTable(dt, new string[] { "CDE_CODE_DESCR" });
         gvContractList.DataSource = dt;
         gvContractList.DataBind();

@@ -14,6 +14,7 @@ using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.Entities.SalesBehavior;
 using Lorrolio.CRMS.BLL.SalesBehavior;
+using CRMSetting = Lorrolio.CRMS.BLL.CRMSetting;
 
 public class SalesBehavior_ContractRemitInfo : PageBase
 {

@@ -84,5 +84,13 @@ namespace Lorrolio.CRMS.Entities
         /// 列表合乎条件的总笔数 (GetList 填入)
         /// </summary>
         public int RecordCount { get; set; }
+        /// <summary>
+        /// 联系人、地址、业务员员工号、商机、应收金额
+        /// </summary>
+        public string SO_CCM_NAME { get; set; }
+        public string SO_ADDR { get; set; }
+        public string SO_SALES_NO { get; set; }
+        public string SO_REF_NO { get; set; }
+        public decimal SO_RECEIVABLE { get; set; }
     }
 }

@@ -32,5 +32,7 @@ CREATE TABLE PRODUCT (
     PROD_AUX_UNIT      nvarchar(50)   NULL,
     PROD_AUX_QUTY      float          NULL,
     PROD_NADIR_PRICE   decimal(18,2)  NULL,
-    PROD_DEFAULT       nvarchar(500)  NULL
+    PROD_DEFAULT       nvarchar(500)  NULL,
+    -- 最近赢单售出的时间 (合同赢单时 ProductListBL.ChangeProductSaleDate)
+    PROD_SALE_DT       datetime       NULL
 )

@@ -5,5 +5,7 @@ CREATE TABLE SALES_CONT_PAY (
     SCP_SEQ int NULL,
     SCP_PAY_PERC float NULL,
     SCP_PAY_AMT decimal(18,2) NULL,
-    SCP_PAY_DT datetime NULL
+    SCP_PAY_DT datetime NULL,
+    -- 1 once the item is marked paid in full with a remittance (ContractRemitInfo)
+    SCP_END_FG int NULL
 )

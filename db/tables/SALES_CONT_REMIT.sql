@@ -7,5 +7,8 @@ CREATE TABLE SALES_CONT_REMIT (
     SCR_PAY_METHOD int NULL,
     SCR_REMARK nvarchar(500) NULL,
     SCR_CREATE_BY nvarchar(18) NULL,
-    SCR_CREATE_DT datetime NULL
+    SCR_CREATE_DT datetime NULL,
+    -- the payment item (SALES_CONT_PAY.SCP_KEY) the remittance pays, and its sequence
+    SCR_SCP_KEY int NULL,
+    SCR_SEQ int NULL
 )

@@ -1,5 +1,5 @@
 // Stands in for SandTrap's numeric text box (SandTrap.WebControls.NumberBox): a plain text box whose
-// Amount is the decimal it holds, the member the screens use besides the text box's own.
+// Amount is the decimal it holds and OnBlur its onblur script, the members the screens use besides the text box's own.
 using System;
 using System.Globalization;
 using System.Web.UI.WebControls;
@@ -16,6 +16,13 @@ namespace SandTrap.WebControls
                 return decimal.TryParse(Text, NumberStyles.Number, CultureInfo.CurrentCulture, out amount) ? amount : 0m;
             }
             set { Text = value.ToString(CultureInfo.CurrentCulture); }
+        }
+
+        /// <summary>The script run when the box loses focus (its onblur attribute).</summary>
+        public string OnBlur
+        {
+            get { return Attributes["onblur"]; }
+            set { Attributes["onblur"] = value; }
         }
     }
 }

@@ -63,5 +63,14 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
             int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
             new Lorrolio.CRMS.DAL.Studio.TrackContactOutDA().UpdateStatusColumn(sloKey, true, status);
         }
+
+        /// <summary>
+        /// 合同的审批状态改为其审批单的状态 (AU_STAT_CD：2 通过，3 未通过，其他审核中 → 1 通过，3 未通过，2 审核中)
+        /// </summary>
+        public void SetContractAuditStatus(string contractNo, int auditStatus)
+        {
+            int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
+            new Lorrolio.CRMS.DAL.SalesBehavior.ContractDAL().SetAuditStatus(contractNo, status);
+        }
 }
 }

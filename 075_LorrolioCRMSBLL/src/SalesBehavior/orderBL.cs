@@ -283,6 +283,23 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         }
 
         /// <summary>
+        /// 订单的产品 (产品号、名称、规格、数量、单价、折扣、折扣额、净价、金额)
+        /// </summary>
+        public DataTable GetListProduct(string orderNo)
+        {
+            return dal.GetListProduct(orderNo);
+        }
+
+        /// <summary>
+        /// 订单是否已执行完成 (SO_ORDER_STATUS 8)："True" 或 "False"
+        /// </summary>
+        public string GetOrderComplete(string orderNo)
+        {
+            orderData model = dal.GetOrderModel(orderNo);
+            return (model != null && model.SO_ORDER_STATUS == 8).ToString();
+        }
+
+        /// <summary>
         /// 列表每页行数 (SYS_INFO 10，未设时取 appSettings 的 DefaultPageSize)，与画面的分页一致
         /// </summary>
         private static int ListPageSize

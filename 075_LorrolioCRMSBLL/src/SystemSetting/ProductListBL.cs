@@ -107,5 +107,13 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             }
             userQuery.UQ_WhereString = where.ToString();
         }
+
+        /// <summary>
+        /// 记下产品最近售出 (赢单) 的时间
+        /// </summary>
+        public void ChangeProductSaleDate(string prodNo, System.DateTime saleDate)
+        {
+            dal.ChangeProductSaleDate(prodNo, saleDate);
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         public orderData GetOrderModel(string orderNo)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_CUST_NAME, SO_SALES_NAME, SO_ORDER_STATUS, SO_AUDIT_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
+            database.LoadData(CommandType.Text, "SELECT SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_CUST_NAME, SO_SALES_NAME, SO_ORDER_STATUS, SO_AUDIT_STATUS, SO_CCM_NAME, SO_ADDR, SO_SALES_NO, SO_REF_NO, SO_RECEIVABLE FROM SALES_ORDER WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 ref dt, Param("@SO_ORDER_NO", orderNo));
             if (dt == null || dt.Rows.Count == 0)
             {
@@ -35,6 +35,11 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             model.SO_SALES_NAME = Method.FixToString(row["SO_SALES_NAME"]);
             model.SO_ORDER_STATUS = Method.FixToInt(row["SO_ORDER_STATUS"]);
             model.SO_AUDIT_STATUS = Method.FixToInt(row["SO_AUDIT_STATUS"]);
+            model.SO_CCM_NAME = Method.FixToString(row["SO_CCM_NAME"]);
+            model.SO_ADDR = Method.FixToString(row["SO_ADDR"]);
+            model.SO_SALES_NO = Method.FixToString(row["SO_SALES_NO"]);
+            model.SO_REF_NO = Method.FixToString(row["SO_REF_NO"]);
+            model.SO_RECEIVABLE = Method.FixToDec(row["SO_RECEIVABLE"]);
             return model;
         }
 
@@ -317,6 +322,20 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
             database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_ORDER SET SO_AUDIT_STATUS = @STATUS WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 Param("@STATUS", status), Param("@SO_ORDER_NO", orderNo));
+        }
+
+        /// <summary>
+        /// 订单的产品：SOD_PROD_NO、SOD_PROD_NAME、PROD_SPEC、SOD_ORDER_QTY、SOD_ORDER_PRICE、SOD_SALEOFF (折扣)、
+        /// SALEOFF_AMT (折扣额)、SOD_REAL_PRICE (净价)、PRODUCTTOTAL (金额)
+        /// </summary>
+        public DataTable GetListProduct(string orderNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT d.SOD_PROD_NO, d.SOD_PROD_NAME, p.PROD_SPEC, d.SOD_ORDER_QTY, d.SOD_ORDER_PRICE, d.SOD_SALEOFF,
+ d.SOD_ORDER_PRICE - d.SOD_REAL_PRICE AS SALEOFF_AMT, d.SOD_REAL_PRICE, d.SOD_REAL_PRICE * d.SOD_ORDER_QTY AS PRODUCTTOTAL
+ FROM SALES_ORDER_DETAIL d LEFT JOIN PRODUCT p ON p.PROD_PROD_NO = d.SOD_PROD_NO WHERE d.SOD_ORDER_NO = @SO_ORDER_NO ORDER BY d.SOD_KEY",
+                ref dt, Param("@SO_ORDER_NO", orderNo));
+            return dt;
         }
     }
 }

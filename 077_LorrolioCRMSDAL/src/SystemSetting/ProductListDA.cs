@@ -147,5 +147,14 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             recordCount = (int)param[3].Value;
             return dt;
         }
+
+        /// <summary>
+        /// 记下产品最近售出 (赢单) 的时间 (PROD_SALE_DT)
+        /// </summary>
+        public void ChangeProductSaleDate(string prodNo, DateTime saleDate)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE PRODUCT SET PROD_SALE_DT = @DT WHERE PROD_PROD_NO = @NO",
+                new SqlParameter("@DT", saleDate), new SqlParameter("@NO", prodNo ?? ""));
+        }
     }
 }
