@@ -11,7 +11,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
     /// <summary>
     /// 061: contracts made from an order (ContractInfo with the order picked in SelectOrder and its payment items entered
     /// in ContractPayItems; ContractList listed by a saved custom query of module 30080, deleted; ContractList_sub),
-    /// and their remittances (ContractRemitInfo, ContractRemit, the paid sum on ViewContractInfo), over HTTP.
+    /// the contract selection (SelectContract), and their remittances (ContractRemitInfo, ContractRemit, the paid sum on ViewContractInfo), over HTTP.
     /// The orders stand as rows: the order form (NewOrder) is another issue's screen.
     /// </summary>
     [Collection("site")]
@@ -108,6 +108,9 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Contains("600.00", Grid(client.Html, "gvPayterms"));
                 client.Get("SalesBehavior/ContractList_sub.aspx?custkey=" + first.Rows[0]["SC_CUST_KEY"]);
                 Assert.Contains(p + "乙", Grid(client.Html, "gvContractList"));
+                client.Get("SalesBehavior/SelectContract.aspx?custkey=" + first.Rows[0]["SC_CUST_KEY"]);
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*Contract_KEYLink)&#39;,&#39;&#39;\\)\">" + no + "<").Groups[1].Value } });
+                Assert.StartsWith("<script>window.returnValue=true;window.close()</script>", client.Html);
 
                 client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30080");
                 client.Post(new Dictionary<string, string> { { "txtSearchName", p }, { "AdvancedSearchControl1$txtValue1", p }, { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });

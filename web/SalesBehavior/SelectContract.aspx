@@ -1,0 +1,67 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_SelectContract" %>
+<%@ Register Src="~/Usercontrols/GeneralSearchControl.ascx" TagName="GeneralSearchControl" TagPrefix="uc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head id="Head1" runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:HiddenField ID="hfLoad" runat="server" Value="0" />
+        <input id="hfSortField" runat="server" type="hidden" />
+        <input id="hfSortDirection" runat="server" type="hidden" value="0" />
+        <table>
+            <tr>
+                <td><ky:KYlabel ID="lblCustType" runat="server" Lankey="SalesBehavior_ContractNo" /></td>
+                <td><asp:TextBox ID="txtContractNO" runat="server" /></td>
+                <td><ky:KYlabel ID="lblRelationMgr" runat="server" Lankey="SalesBehavior_ContractStatus" /></td>
+                <td><asp:DropDownList ID="ddlContractStatus" runat="server" /></td>
+                <td><ky:KYlabel ID="lblSalesman" runat="server" Lankey="SalesBehavior_signor" /></td>
+                <td><asp:TextBox ID="txtContactSignor" runat="server" /><asp:Button ID="btnSearchEMP" runat="server" Text="..." /></td>
+            </tr>
+            <tr>
+                <td><ky:KYlabel ID="lblCityOrCounty" runat="server" Lankey="SalesBehavior_EffectDT" /></td>
+                <td><ky:MinDate ID="txtExpiryStart" runat="server" /><ky:MaxDate ID="txtExpiryEnd" runat="server" /></td>
+                <td><ky:KYlabel ID="KYlabel1" runat="server" Lankey="SalesBehavior_ContractSignDT" /></td>
+                <td><ky:MinDate ID="MinefectDate" runat="server" /><ky:MaxDate ID="MaxefectDate" runat="server" /></td>
+                <td><ky:KYlabel ID="KYlabel2" runat="server" Lankey="SalesBehavior_lblCustName" /></td>
+                <td><asp:TextBox ID="txtCustName" runat="server" /></td>
+                <td colspan="2"><ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" /><ky:KYButton ID="Reset1" runat="server" Text="重置" OnClientClick="this.form.reset();return false;" /></td>
+            </tr>
+        </table>
+        <ky:KYGridView ID="gvContractList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
+            OnRowDataBound="gvContractList_RowDataBound" OnSorting="gvContractList_Sorting">
+            <Columns>
+                <asp:TemplateField>
+                    <HeaderTemplate><input id="chkAll" onclick="doCheckAll(this,'chkSelect');" type="checkbox" /></HeaderTemplate>
+                    <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField>
+                    <ItemTemplate>
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:Label ID="Contact_STATUS" runat="server" style="display:none" Text='<%# Eval("SC_STATUS") %>' />
+                        <asp:Label ID="chanceStatus" runat="server" style="display:none" Text='<%# Eval("SRF_STATUS") %>' />
+                        <asp:Label ID="Contract_AuditStatus" runat="server" style="display:none" Text='<%# Eval("SC_AUDIT_STATUS") %>' />
+                    </ItemTemplate>
+                </asp:TemplateField>
+                <asp:TemplateField SortExpression="SC_NO">
+                    <ItemTemplate><asp:LinkButton ID="Contract_KEYLink" runat="server" Text='<%# Eval("SC_NO") %>' OnClick="Contract_KEYLink_Click" /></ItemTemplate>
+                </asp:TemplateField>
+                <asp:BoundField DataField="SC_SUBJECT" SortExpression="SC_SUBJECT" />
+                <asp:BoundField DataField="SC_SIGNED_DT" SortExpression="SC_SIGNED_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="EMP_NAME" SortExpression="EMP_NAME" />
+                <asp:BoundField DataField="SRF_SUBJECT" SortExpression="SRF_SUBJECT" />
+                <asp:BoundField DataField="CDE_CODE_DESCR" SortExpression="SC_STATUS" />
+            </Columns>
+        </ky:KYGridView>
+        <div>
+            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close();return false;" />
+        </div>
+        <cc1:AspNetPager ID="pageItem" runat="server" OnPageChanged="pageItem_PageChanged"></cc1:AspNetPager>
+    </form>
+</body>
+</html>
