@@ -144,7 +144,7 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         }
 
         /// <summary>
-        /// 记下产品最近售出的日期
+        /// 记下产品最近售出 (赢单) 的时间
         /// </summary>
         public void ChangeProductSaleDate(string prodNo, System.DateTime saleDate)
         {
