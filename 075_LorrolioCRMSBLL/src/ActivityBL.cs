@@ -84,13 +84,22 @@ namespace Lorrolio.CRMS.BLL
         }
 
         /// <summary>
+        /// 同上，总笔数带回 recordCount (关联记录的活动列表 RelateActivityList)；列表本不按员工筛选 (与员工的关系在 EMP_REL、CUST_REL)，
+        /// relateAll 时亦然
+        /// </summary>
+        public DataTable GetList(int pageIndex, string strSort, string empNo, string strWhere, out int recordCount, bool relateAll)
+        {
+            recordCount = 0;
+            return GetList(pageIndex, strSort, empNo, strWhere, ref recordCount);
+        }
+
+        /// <summary>
         /// 提醒窗口打开活动时去掉其提醒 (rmdType 为提醒的类别，1 活动)
         /// </summary>
         public void RemoveRemind(string actKey, string rmdType, string empNo)
         {
             dal.RemoveRemind(actKey, string.IsNullOrEmpty(rmdType) ? 1 : Method.FixToInt(rmdType));
         }
-
         /// <summary>
         /// 员工与活动负责人的关系：是负责人本人时为 1，否则为 0
         /// </summary>
@@ -98,7 +107,6 @@ namespace Lorrolio.CRMS.BLL
         {
             return !string.IsNullOrEmpty(assignNo) && assignNo == empNo ? 1 : 0;
         }
-
         /// <summary>
         /// 活动指派给别人时，以邮件通知负责人 (负责人有改变时也通知原负责人) 与建立人；经公司发信服务器
         /// </summary>

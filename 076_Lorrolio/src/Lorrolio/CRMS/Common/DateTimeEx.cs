@@ -359,5 +359,6 @@ namespace Lorrolio.CRMS.Common
             return cdate;
 
         }
+
     }
 }
