@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.BLL.CustomSearch;
-using Lorrolio.CRMS.BLL.DataAccess;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Common.Controls;

@@ -3,7 +3,6 @@ using System;
 using System.Data;
 using System.Text;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.BLL.CommonMethod;
 using Lorrolio.CRMS.Entities;
 using System.Web;
 using Lorrolio.CRMS.Common.Controls;
@@ -13,8 +12,6 @@ using Lorrolio.CRMS.BLL.CustomSearch;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using System.Collections.Generic;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.BLL.SMS;
-using Lorrolio.CRMS.BLL.Common;
 
 #endregion
 

@@ -20,9 +20,9 @@ public partial class CustomerResource_SMSRecordGrid : PageBase
     /// 取得App范围内的方法
     /// </summary>
     /// <value></value>
-    protected ASP.global_asax ApplicationInstance
+    protected ASP.Global ApplicationInstance
     {
-        get { return (ASP.global_asax)this.Context.ApplicationInstance; }
+        get { return (ASP.Global)this.Context.ApplicationInstance; }
     }
 
     /// <summary>

@@ -12,6 +12,7 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using System.Collections.Generic;
+using Entities = Lorrolio.CRMS.Entities;
 
 public partial class CustomerResource_SMSRecordMore : PageBase
 {

@@ -9,7 +9,6 @@ using Lorrolio.CRMS.Entities.CustomerResource;
 using Lorrolio.CRMS.Entities.SystemSetting;
 using Lorrolio.CRMS.BLL.SystemSetting;
 using Lorrolio.CRMS.BLL.CustomerResource;
-using Lorrolio.CRMS.Common.ExceptionHandling;
 using static Lorrolio.CRMS.Entities.ConstantEnum;
 using Lorrolio.CRMS.Common;
 
@@ -111,7 +110,7 @@ public partial class CustomerResource_SendSMS : PageBase
             }
             try
             {
-                result = sendbl.SendSMS(sms, true, out error);
+                result = sendbl.SendSMS(sms, true, ref error);
             }
             catch (Exception ex)
             {

@@ -228,5 +228,72 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.Get_ADV_AND_CLP_MORE(pageSize, pageIndex, out recordCount, custKey);
         }
+    
+
+        /// <summary>
+        /// 按客户编号取客户 (同 SearchCustByKey)，没有时返回null
+        /// </summary>
+        public Cust GetModel(string custKey)
+        {
+            return dal.SearchCustByKey(custKey);
+        }
+
+        /// <summary>
+        /// 客户的咨询 (REQ_TYPE 1) 与投诉 (REQ_TYPE 2)，按日期倒序；strTop 如 "TOP 3"
+        /// </summary>
+        public DataTable GetRequestAndComplaint(string custKey, string strTop)
+        {
+            return dal.GetRequestAndComplaint(custKey, strTop);
+        }
+
+        /// <summary>
+        /// 电话为 phoneNo 的客户 (REL：empNo 是否为其负责人)
+        /// </summary>
+        public DataSet SearchCustsByPhone(string phoneNo, string empNo)
+        {
+            return dal.SearchCustsByPhone(phoneNo, empNo);
+        }
+    
+
+        /// <summary>
+        /// 由客制查询的条件值组成资源分配/移转的查询条件 UQ_WhereString (rel 为 CUST_EMP_REL；资源移转模块 10005 的可查询列：
+        /// 1000501 客户名称、1000502 负责人、1000503 负责人部门)
+        /// </summary>
+        public void GetResourceAllocCondition(UserQuery userQuery, int moduleId)
+        {
+            StringBuilder where = new StringBuilder();
+            if (userQuery.ListUserQueryDetail != null)
+            {
+                foreach (UserQueryDetail detail in userQuery.ListUserQueryDetail)
+                {
+                    if (string.IsNullOrEmpty(detail.UQD_ColumnValue))
+                    {
+                        continue;
+                    }
+                    string value = detail.UQD_ColumnValue.Replace("'", "''");
+                    switch (detail.UQD_ColumnID)
+                    {
+                        case 1000501:
+                            where.Append(" AND EXISTS (SELECT 1 FROM CUST cq WHERE cq.CUST_KEY = rel.CER_CUST_KEY AND cq.CUS_NM_LINE LIKE N'%" + value + "%')");
+                            break;
+                        case 1000502:
+                            where.Append(" AND EXISTS (SELECT 1 FROM EMPLOYEE eq WHERE eq.EMP_EMP_NO = rel.CER_EMP_NO AND eq.EMP_NAME LIKE N'%" + value + "%')");
+                            break;
+                        case 1000503:
+                            where.Append(" AND EXISTS (SELECT 1 FROM EMPLOYEE eq INNER JOIN DEPT dq ON dq.DEPT_ID = eq.EMP_DEPT_NO WHERE eq.EMP_EMP_NO = rel.CER_EMP_NO AND dq.DEPT_NAME LIKE N'%" + value + "%')");
+                            break;
+                    }
+                }
+            }
+            userQuery.UQ_WhereString = where.ToString();
+        }
+
+        /// <summary>
+        /// 资源移转列表 (客户与负责员工的关系) 第 pageIndex 页；isAllView 3 时只列 empNo 可看的员工负责的；recordCount 为总行数
+        /// </summary>
+        public DataTable Get_ResourseMove_List(int pageSize, int pageIndex, ref int recordCount, string strWhere, string joinStr, string sort, int isAllView, string empNo, string countJoin)
+        {
+            return dal.GetResourceMoveList(pageSize, pageIndex, ref recordCount, strWhere, joinStr, sort, isAllView == 3, empNo, countJoin);
+        }
     }
 }

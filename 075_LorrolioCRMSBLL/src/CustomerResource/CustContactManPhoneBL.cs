@@ -1,4 +1,5 @@
 using Lorrolio.CRMS.DAL.CustomerResource;
+using Lorrolio.CRMS.Entities.CustomerResource;
 
 namespace Lorrolio.CRMS.BLL.CustomerResource
 {
@@ -15,6 +16,15 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         public bool CheckContactManPhoneExists(int key, string strWhere)
         {
             return dal.CheckContactManPhoneExists(key, strWhere);
+        }
+    
+
+        /// <summary>
+        /// 新增一个联系人电话
+        /// </summary>
+        public bool Add(CustContactManPhone model)
+        {
+            return dal.Add(model) > 0;
         }
     }
 }

@@ -48,5 +48,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             dal.RemoveRemind(string.Empty, orderNo, type);
         }
+    
+
+        /// <summary>
+        /// 提醒员工：分给他一个客户 (重要告警类提醒，RemoveRemind(empNo, custKey) 删除)
+        /// </summary>
+        public void RemindCustomerResource(string empNo, string custKey)
+        {
+            dal.AddCustRemind(empNo, custKey, (int)Lorrolio.CRMS.BLL.Studio.RemindMessageType.ImportantAlert);
+        }
     }
 }

@@ -344,5 +344,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             return CheckProductVer("LOG", logClass);
         }
         #endregion
+    
+
+        /// <summary>
+        /// 同上，功能以 ConstantEnum.UserControl 的数值给出
+        /// </summary>
+        public static bool CheckProductVerFunction(int function)
+        {
+            return CheckProductVerFunction((ConstantEnum.UserControl)function);
+        }
     }
 }

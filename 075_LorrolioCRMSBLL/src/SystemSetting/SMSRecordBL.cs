@@ -52,5 +52,38 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetSMSList(pageSize, pageIndex, sort, empNo, strWhere, out total);
         }
+    
+
+        /// <summary>
+        /// 一页短信记录 (sr 为 SMS_RECORD，emp 为发信人)
+        /// </summary>
+        public DataTable GetSMSTable(int pageSize, int pageIndex, string sort, string strWhere, out int total)
+        {
+            return dal.GetSMSTable(pageSize, pageIndex, sort, strWhere, out total);
+        }
+
+        /// <summary>
+        /// 最近的三条短信记录
+        /// </summary>
+        public DataTable GetTopThreeSMS(string strWhere, string sort)
+        {
+            return dal.GetTopThreeSMS(strWhere, sort);
+        }
+
+        /// <summary>
+        /// 保存短信记录所属的客户与联系人
+        /// </summary>
+        public bool Update(SMSRecord model)
+        {
+            return dal.UpdateSMSRelation(model.SMS_ID, model.SMS_CUST_KEY, model.SMS_CCM_KEY) > 0;
+        }
+
+        /// <summary>
+        /// 删除一条短信记录
+        /// </summary>
+        public bool Delete(int id)
+        {
+            return dal.DeleteSMS(id) > 0;
+        }
     }
 }

@@ -77,5 +77,28 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetSetting();
         }
+    
+
+        /// <summary>
+        /// 短信是否按 70 字一条拆开 (appSettings SwitchSMScontent："on" 拆开)
+        /// </summary>
+        public string getSwitchSMScontent()
+        {
+            return System.Configuration.ConfigurationManager.AppSettings["SwitchSMScontent"];
+        }
+
+        /// <summary>
+        /// 发给员工的客户短信：负责人提醒的短信模板 (SetRemidMsg) 填上客户名称、联系人、地址、电话与邮箱
+        /// </summary>
+        public string GetSMStemplate(string custName, string contactName, string address, string tel, string email)
+        {
+            SetRemidMsg msg = new SetRemidMsgBL().GetMsgModel(ConstantEnum.MailTemplateLanguage.OTHERLANGUAGE_NO);
+            if (msg == null || msg.SS_SMS_Templet == null)
+            {
+                return string.Empty;
+            }
+            return msg.SS_SMS_Templet.Replace("[Customer Name]", custName).Replace("[Contact Name]", contactName)
+                .Replace("[Customer Address]", address).Replace("[Contact Tel]", tel).Replace("[Contact Email]", email);
+        }
     }
 }

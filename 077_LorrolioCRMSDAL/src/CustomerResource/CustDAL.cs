@@ -98,7 +98,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 + model.CUS_ADDR_LINE;
             // 主要联系人：先取标为主要的，没有时取最早的
             DataTable man = null;
-            database.LoadData(CommandType.Text, @"SELECT TOP 1 CCM_KEY, CCM_NAME, CCM_TEL FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CUST_KEY AND CCM_DEL_FG = 0
+            database.LoadData(CommandType.Text, @"SELECT TOP 1 CCM_KEY, CCM_NAME, CCM_TEL, CCM_EMAIL, CCM_MOBILE_PHONE, CCM_ACCEPT_EMAIL, CCM_ACCEPT_SMS FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CUST_KEY AND CCM_DEL_FG = 0
  ORDER BY CASE WHEN CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, CCM_CREATE_DT", ref man, SqlHelperExtensions.Param("@CUST_KEY", custKey));
             model.ContactMan = new CustContactMan();
             if (man != null && man.Rows.Count > 0)
@@ -106,6 +106,10 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 model.ContactMan.CCM_KEY = man.Rows[0]["CCM_KEY"].ToString();
                 model.ContactMan.CCM_NAME = man.Rows[0]["CCM_NAME"].ToString();
                 model.ContactMan.CCM_TEL = man.Rows[0]["CCM_TEL"].ToString();
+                model.ContactMan.CCM_EMAIL = man.Rows[0]["CCM_EMAIL"].ToString();
+                model.ContactMan.CCM_MOBILE_PHONE = man.Rows[0]["CCM_MOBILE_PHONE"].ToString();
+                model.ContactMan.CCM_ACCEPT_EMAIL = man.Rows[0]["CCM_ACCEPT_EMAIL"].ToString();
+                model.ContactMan.CCM_ACCEPT_SMS = man.Rows[0]["CCM_ACCEPT_SMS"].ToString();
             }
             return model;
         }
@@ -325,6 +329,66 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
  LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.REQ_OWNER
  ORDER BY R.REQ_DATE DESC, R.REQ_KEY OFFSET @FROM ROWS FETCH NEXT @SIZE ROWS ONLY", out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey),
                 SqlHelperExtensions.Param("@FROM", (pageIndex - 1) * pageSize), SqlHelperExtensions.Param("@SIZE", pageSize));
+            return dt;
+        }
+    
+
+        /// <summary>
+        /// 客户的咨询 (REQ_TYPE 1) 与投诉 (REQ_TYPE 2)，按日期倒序；strTop 如 "TOP 3"，为空时全部
+        /// </summary>
+        public DataTable GetRequestAndComplaint(string custKey, string strTop)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT " + strTop + @" R.*, S.CDE_CODE_DESCR AS REQ_STATUS_NAME FROM (SELECT ADV_KEY AS REQ_KEY, ADV_PRO_SUMMAR AS REQ_SUBJECT, ADV_DATE AS REQ_DATE, 1 AS REQ_TYPE, ADV_STATUS AS REQ_STATUS
+ FROM ADVISORIES WHERE ADV_CUST_KEY = @CUST_KEY
+ UNION ALL SELECT CLP_KEY, CLP_SUBJECT, CLP_DATE, 2, CLP_STATUS FROM COMPLAINT WHERE CLP_CUST_KEY = @CUST_KEY) R
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'COMP_STATE_CD' AND S.CDE_CODE = CAST(R.REQ_STATUS AS nvarchar(10))
+ ORDER BY R.REQ_DATE DESC, R.REQ_KEY", out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey));
+            return dt;
+        }
+
+        /// <summary>
+        /// 电话 (客户电话、客户的其他电话、联系人的电话与手机) 为 phoneNo 的客户：类型、状态、负责人、主要联系人；
+        /// REL 为 empNo 是否为其负责人 (1/0)
+        /// </summary>
+        public DataSet SearchCustsByPhone(string phoneNo, string empNo)
+        {
+            DataSet ds = new DataSet();
+            database.LoadData(CommandType.Text, @"SELECT C.CUST_KEY, C.CUS_NM_LINE, T.CDE_CODE_DESCR AS CUS_TYP_NM, C.CUS_VALUE_CD, S.CDE_CODE_DESCR AS CUS_STAT_NM,
+ (SELECT TOP 1 E.EMP_NAME FROM CUST_EMP_REL R INNER JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.CER_EMP_NO WHERE R.CER_CUST_KEY = C.CUST_KEY ORDER BY R.CER_REL_CD, E.EMP_NAME) AS ESC_OWNER,
+ (SELECT TOP 1 M.CCM_NAME FROM CUST_CONTACTMAN M WHERE M.CCM_CUST_KEY = C.CUST_KEY AND M.CCM_DEL_FG = 0 ORDER BY CASE WHEN M.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, M.CCM_CREATE_DT) AS CCM_NAME,
+ C.CUS_PHONE_NO, (SELECT COUNT(1) FROM CUST_EMP_REL R2 WHERE R2.CER_CUST_KEY = C.CUST_KEY AND R2.CER_EMP_NO = @EMP) AS REL
+ FROM CUST C LEFT JOIN CODE_DESCR T ON T.CDE_INT_TYP_CD = N'CUS_TYP_CD' AND T.CDE_CODE = CAST(C.CUS_TYP_CD AS nvarchar(10))
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'CUS_STAT_CD' AND S.CDE_CODE = CAST(C.CUS_STAT_CD AS nvarchar(10))
+ WHERE C.CUS_PHONE_NO = @PHONE OR EXISTS (SELECT 1 FROM CUST_PHONES P WHERE P.CPH_CUST_KEY = C.CUST_KEY AND P.CPH_PHONE_NO = @PHONE)
+ OR EXISTS (SELECT 1 FROM CUST_CONTACTMAN M2 WHERE M2.CCM_CUST_KEY = C.CUST_KEY AND M2.CCM_DEL_FG = 0 AND (M2.CCM_TEL = @PHONE OR M2.CCM_MOBILE_PHONE = @PHONE))
+ ORDER BY C.CUS_NM_LINE", ds, "CUST", SqlHelperExtensions.Param("@PHONE", phoneNo), SqlHelperExtensions.Param("@EMP", empNo));
+            return ds;
+        }
+    
+
+        /// <summary>
+        /// 客户与负责员工的关系 (rel 为 CUST_EMP_REL) 第 pageIndex 页：客户名称、主要联系人与电话、负责人 EMPNAME 与其部门 EMP_DEPT_NAME；
+        /// strWhere 以 " AND ..." 接在条件后，joinStr/countJoin 为排序所需的联结，onlyRel 时只列 empNo (及其下属) 负责的；recordCount 为总行数
+        /// </summary>
+        public DataTable GetResourceMoveList(int pageSize, int pageIndex, ref int recordCount, string strWhere, string joinStr, string sort, bool onlyRel, string empNo, string countJoin)
+        {
+            string where = " WHERE 1 = 1 " + strWhere
+                + (onlyRel ? " AND rel.CER_EMP_NO IN (SELECT EMP_EMP_NO FROM V_GetAllRelEmp WHERE DL_EMP_NO = @EMP)" : "");
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM CUST_EMP_REL rel " + countJoin + where, ref dt, SqlHelperExtensions.Param("@EMP", empNo));
+            recordCount = Convert.ToInt32(dt.Rows[0][0]);
+            dt = null;
+            database.LoadData(CommandType.Text, @"SELECT rel.CER_CUST_KEY AS CUST_KEY, rel.CER_EMP_NO, rel.CER_REL_CD, rel.CER_LST_MAINT_DT,
+ (SELECT c1.CUS_NM_LINE FROM CUST c1 WHERE c1.CUST_KEY = rel.CER_CUST_KEY) AS CUS_NM_LINE,
+ (SELECT c2.CUS_LST_ACTIVITY_DT FROM CUST c2 WHERE c2.CUST_KEY = rel.CER_CUST_KEY) AS CUS_LST_ACTIVITY_DT,
+ (SELECT TOP 1 m1.CCM_NAME FROM CUST_CONTACTMAN m1 WHERE m1.CCM_CUST_KEY = rel.CER_CUST_KEY AND m1.CCM_DEL_FG = 0 ORDER BY CASE WHEN m1.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, m1.CCM_CREATE_DT) AS CCM_NAME,
+ (SELECT TOP 1 m2.CCM_TEL FROM CUST_CONTACTMAN m2 WHERE m2.CCM_CUST_KEY = rel.CER_CUST_KEY AND m2.CCM_DEL_FG = 0 ORDER BY CASE WHEN m2.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, m2.CCM_CREATE_DT) AS CCM_TEL,
+ (SELECT e1.EMP_NAME FROM EMPLOYEE e1 WHERE e1.EMP_EMP_NO = rel.CER_EMP_NO) AS EMPNAME,
+ (SELECT d1.DEPT_NAME FROM EMPLOYEE e2 INNER JOIN DEPT d1 ON d1.DEPT_ID = e2.EMP_DEPT_NO WHERE e2.EMP_EMP_NO = rel.CER_EMP_NO) AS EMP_DEPT_NAME
+ FROM CUST_EMP_REL rel " + joinStr + where + " ORDER BY " + (string.IsNullOrEmpty(sort) ? "rel.CER_LST_MAINT_DT DESC" : sort)
+                + ", rel.CER_CUST_KEY, rel.CER_EMP_NO OFFSET @FROM ROWS FETCH NEXT @SIZE ROWS ONLY",
+                ref dt, SqlHelperExtensions.Param("@EMP", empNo), SqlHelperExtensions.Param("@FROM", (Math.Max(pageIndex, 1) - 1) * pageSize), SqlHelperExtensions.Param("@SIZE", pageSize));
             return dt;
         }
     }

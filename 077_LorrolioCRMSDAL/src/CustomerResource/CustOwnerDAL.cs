@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities.CustomerResource;
 
 namespace Lorrolio.CRMS.DAL.CustomerResource
 {
@@ -24,6 +25,63 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             DataTable dt = null;
             database.LoadData(CommandType.Text, sql, ref dt, pms);
             return dt;
+        }
+    
+
+        /// <summary>
+        /// 客户的负责员工与关系类型 (CER_CUST_KEY, CER_EMP_NO, CER_EMP_NAME, CER_REL_CD, CER_REL_NAME)
+        /// </summary>
+        public DataTable GetCustOwnerList(string custKey)
+        {
+            string sql = @"SELECT R.CER_CUST_KEY, R.CER_EMP_NO, E.EMP_NAME AS CER_EMP_NAME, R.CER_REL_CD, C.CDE_CODE_DESCR AS CER_REL_NAME FROM CUST_EMP_REL R
+ INNER JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.CER_EMP_NO
+ LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'CER_REL_CD' AND C.CDE_CODE = CAST(R.CER_REL_CD AS nvarchar(10))
+ WHERE R.CER_CUST_KEY = @CER_CUST_KEY ORDER BY R.CER_REL_CD, R.CER_EMP_NO";
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, sql, ref dt, SqlHelperExtensions.Param("@CER_CUST_KEY", custKey));
+            return dt;
+        }
+
+        /// <summary>
+        /// 员工是否已是客户的负责人
+        /// </summary>
+        public bool CheckExists(string custKey, string empNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CUST AND CER_EMP_NO = @EMP", ref dt,
+                SqlHelperExtensions.Param("@CUST", custKey), SqlHelperExtensions.Param("@EMP", empNo));
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
+        }
+
+        /// <summary>
+        /// 新增客户负责人
+        /// </summary>
+        public int Add(CustOwner model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD, CER_LST_MAINT_BY, CER_LST_MAINT_DT) VALUES (@CUST, @EMP, @REL, @BY, @DT)",
+                SqlHelperExtensions.Param("@CUST", model.CER_CUST_KEY), SqlHelperExtensions.Param("@EMP", model.CER_EMP_NO), SqlHelperExtensions.Param("@REL", model.CER_REL_CD),
+                SqlHelperExtensions.Param("@BY", model.CER_LST_MAINT_BY), SqlHelperExtensions.Param("@DT", DateTime.Now));
+        }
+
+        /// <summary>
+        /// 删除客户负责人
+        /// </summary>
+        public int Delete(string custKey, string empNo)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CUST AND CER_EMP_NO = @EMP",
+                SqlHelperExtensions.Param("@CUST", custKey), SqlHelperExtensions.Param("@EMP", empNo));
+        }
+
+        /// <summary>
+        /// 员工在该客户上是否有进行中的销售机会 (SALES_REFERRL，SRF_STATUS 0)
+        /// </summary>
+        public bool ExistsOpenOpportunity(string custKey, string empNo)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM SALES_REFERRL WHERE SRF_CUST_KEY = @CUST AND (SRF_EMP_NO = @EMP OR SRF_EMP_ID = @EMP) AND SRF_STATUS = 0", ref dt,
+                SqlHelperExtensions.Param("@CUST", custKey), SqlHelperExtensions.Param("@EMP", empNo));
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
     }
 }

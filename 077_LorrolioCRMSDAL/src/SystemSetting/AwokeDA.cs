@@ -62,5 +62,18 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 "DELETE FROM SYS_REMIND WHERE RMD_CUSK_KEY = @RMD_CUSK_KEY AND RMD_EMP_ID = @RMD_EMP_ID",
                 Param("@RMD_CUSK_KEY", custKey), Param("@RMD_EMP_ID", empNo));
         }
+    
+
+        /// <summary>
+        /// 新增一条关于客户的提醒 (RMD_KEY 与 RMD_CUSK_KEY 为客户编号)
+        /// </summary>
+        public int AddCustRemind(string empNo, string custKey, int type)
+        {
+            string rmdNo = database.GetMaxID(" CAST(RMD_NO AS INT) ", "SYS_REMIND").ToString();
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO SYS_REMIND (RMD_NO, RMD_TYPE, RMD_START_DT, RMD_TRUE_DT, RMD_EMP_ID, RMD_RECEIVED_FG, RMD_KEY, RMD_CUSK_KEY)
+ VALUES (@RMD_NO, @RMD_TYPE, @NOW, @NOW, @RMD_EMP_ID, 0, @RMD_KEY, @RMD_KEY)",
+                Param("@RMD_NO", rmdNo), Param("@RMD_TYPE", type), Param("@NOW", DateTime.Now), Param("@RMD_EMP_ID", empNo), Param("@RMD_KEY", custKey));
+        }
     }
 }

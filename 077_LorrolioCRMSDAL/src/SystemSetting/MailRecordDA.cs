@@ -103,19 +103,76 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         }
 
         /// <summary>
-        /// 一条短信记录 (收信人、内容)
+        /// 一条短信记录 (收信人、内容、联系人、客户、发信人)
         /// </summary>
         public SMSRecord GetSMS(int id)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT SMS_TO, SMS_CONTENT FROM SMS_RECORD WHERE SMS_ID = @ID", ref dt, new SqlParameter("@ID", id));
+            database.LoadData(CommandType.Text, "SELECT SMS_TO, SMS_CONTENT, SMS_CCM_KEY, SMS_CUST_KEY, SMS_CREATOR FROM SMS_RECORD WHERE SMS_ID = @ID", ref dt, new SqlParameter("@ID", id));
             SMSRecord model = new SMSRecord();
             if (dt != null && dt.Rows.Count > 0)
             {
+                model.SMS_ID = id;
                 model.SMS_TO = Method.FixToString(dt.Rows[0]["SMS_TO"]);
                 model.SMS_CONTENT = Method.FixToString(dt.Rows[0]["SMS_CONTENT"]);
+                model.SMS_CCM_KEY = Method.FixToString(dt.Rows[0]["SMS_CCM_KEY"]);
+                model.SMS_CUST_KEY = Method.FixToString(dt.Rows[0]["SMS_CUST_KEY"]);
+                model.SMS_CREATOR = Method.FixToString(dt.Rows[0]["SMS_CREATOR"]);
             }
             return model;
+        }
+    
+
+        private const string SMS_TABLE_SELECT = @"SELECT sr.SMS_ID, sr.SMS_TO, sr.SMS_CONTENT, sr.SMS_CCM_KEY, sr.SMS_CUST_KEY, sr.SMS_CREATOR, emp.EMP_NAME AS SMS_SENDER,
+ sr.SMS_SEND_DT, sr.SMS_STATUS_CD, C.CDE_CODE_DESCR AS SMS_STATUS_NAME FROM SMS_RECORD sr LEFT JOIN EMPLOYEE emp ON emp.EMP_EMP_NO = sr.SMS_CREATOR
+ LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'SMS_SendStatus_ID' AND C.CDE_CODE = CAST(sr.SMS_STATUS_CD AS nvarchar(10))
+ WHERE 1 = 1 ";
+
+        /// <summary>
+        /// 一页短信记录 (pageIndex 从 1 起)；strWhere 以 " AND ..." 接在条件后 (sr 为 SMS_RECORD，emp 为发信人)，sort 为空时按发送时间倒序
+        /// </summary>
+        public DataTable GetSMSTable(int pageSize, int pageIndex, string sort, string strWhere, out int total)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, SMS_TABLE_SELECT + strWhere + " ORDER BY " + (string.IsNullOrEmpty(sort) ? "sr.SMS_SEND_DT DESC, sr.SMS_ID DESC" : sort), ref dt);
+            total = dt.Rows.Count;
+            DataTable page = dt.Clone();
+            int start = Math.Max(pageIndex - 1, 0) * pageSize;
+            for (int i = start; i < dt.Rows.Count && i < start + pageSize; i++)
+            {
+                page.ImportRow(dt.Rows[i]);
+            }
+            return page;
+        }
+
+        /// <summary>
+        /// 最近的三条短信记录；strWhere 同 GetSMSTable，sort 为空时按发送时间倒序
+        /// </summary>
+        public DataTable GetTopThreeSMS(string strWhere, string sort)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, SMS_TABLE_SELECT.Replace("SELECT sr.SMS_ID", "SELECT TOP 3 sr.SMS_ID") + strWhere
+                + " ORDER BY " + (string.IsNullOrEmpty(sort) ? "sr.SMS_SEND_DT DESC, sr.SMS_ID DESC" : sort), ref dt);
+            return dt;
+        }
+
+        /// <summary>
+        /// 改短信记录所属的客户与联系人，返回改了的笔数
+        /// </summary>
+        public int UpdateSMSRelation(int id, string custKey, string ccmKey)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "UPDATE SMS_RECORD SET SMS_CUST_KEY = @CUST, SMS_CCM_KEY = @CCM WHERE SMS_ID = @ID",
+                new SqlParameter("@CUST", SqlDbType.NVarChar, 18) { Value = (object)custKey ?? DBNull.Value },
+                new SqlParameter("@CCM", SqlDbType.NVarChar, 18) { Value = (object)ccmKey ?? DBNull.Value }, new SqlParameter("@ID", id));
+        }
+
+        /// <summary>
+        /// 删除一条短信记录
+        /// </summary>
+        public int DeleteSMS(int id)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM SMS_RECORD WHERE SMS_ID = @ID", new SqlParameter("@ID", id));
         }
     }
 }

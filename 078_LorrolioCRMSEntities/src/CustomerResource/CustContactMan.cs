@@ -12,5 +12,9 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
         public string CCM_NAME { get; set; }
         public string CCM_TEL { get; set; }
         public string CCM_CUST_KEY { get; set; }
+        public string CCM_EMAIL { get; set; }
+        public string CCM_MOBILE_PHONE { get; set; }
+        public string CCM_ACCEPT_EMAIL { get; set; }
+        public string CCM_ACCEPT_SMS { get; set; }
     }
 }

@@ -74,5 +74,9 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
             set { _sms_creator = value; }
             get { return _sms_creator; }
         }
+        /// <summary>
+        /// 编号
+        /// </summary>
+        public int SMS_ID { get; set; }
     }
 }

@@ -109,5 +109,19 @@ namespace Lorrolio.CRMS.Common
 			else
 				return false;
 		}
+	
+
+		/// <summary>
+		/// 员工与客户的关系 (CustomAuthEnum)：Own 为客户的负责人 (CUST_EMP_REL)，Re 为负责人的上级 (V_GetAllRelEmp)，否则 None
+		/// </summary>
+		public static int ValidateCustEsc(string custKey, string empNo)
+		{
+			DataTable dt = null;
+			SqlHelper.GetInstance().LoadData(CommandType.Text, @"SELECT CASE WHEN EXISTS (SELECT 1 FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CUST AND CER_EMP_NO = @EMP) THEN 1
+ WHEN EXISTS (SELECT 1 FROM CUST_EMP_REL R INNER JOIN V_GetAllRelEmp V ON V.EMP_EMP_NO = R.CER_EMP_NO WHERE R.CER_CUST_KEY = @CUST AND V.DL_EMP_NO = @EMP) THEN 2 ELSE 0 END",
+				ref dt, new SqlParameter("@CUST", SqlDbType.NVarChar, 20) { Value = (object)custKey ?? DBNull.Value },
+				new SqlParameter("@EMP", SqlDbType.NVarChar, 20) { Value = (object)empNo ?? DBNull.Value });
+			return Convert.ToInt32(dt.Rows[0][0]);
+		}
 	}
 }

@@ -9,6 +9,11 @@ namespace Lorrolio.CRMS.Common
     public static partial class Method
     {
         /// <summary>
+        /// 资源分配、移转列表每页最多的行数
+        /// </summary>
+        public const int max_allocklist = 100;
+
+        /// <summary>
         /// 转换成整型，空值或无法转换时返回0
         /// </summary>
         public static int FixToInt(this object obj)

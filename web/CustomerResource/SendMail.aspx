@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_SendMail" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <asp:HiddenField ID="hfd_email" runat="server" />
+        <asp:HiddenField ID="hfCCMKey" runat="server" />
+        <table>
+            <tr><td><asp:TextBox ID="txtMailPerson" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:TextBox ID="txtPerson" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:TextBox ID="txtSMSContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+        </table>
+        <asp:Label ID="Label1" runat="server"></asp:Label>
+        <asp:Button ID="btnSend" runat="server" Text="发送" OnClick="btnSend_Click" />
+    </form>
+</body>
+</html>
