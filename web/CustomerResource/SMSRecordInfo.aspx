@@ -11,11 +11,11 @@
         <asp:HiddenField ID="hfCCMKey" runat="server" />
         <asp:HiddenField ID="hfPhone" runat="server" />
         <table>
-            <tr><td><asp:TextBox ID="txtRecipient" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
-            <tr><td><asp:TextBox ID="txtCCMName" runat="server" ReadOnly="true"></asp:TextBox> <asp:Button ID="btnSearchCCM" runat="server" Text="..." OnClick="btnSearchCCM_Click" /></td></tr>
-            <tr><td><asp:TextBox ID="txtCustName" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
-            <tr><td><asp:TextBox ID="txtSender" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
-            <tr><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" ReadOnly="true"></asp:TextBox></td></tr>
+            <tr><td><asp:TextBox ID="txtRecipient" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:TextBox ID="txtCCMName" runat="server"></asp:TextBox> <asp:Button ID="btnSearchCCM" runat="server" Text="..." OnClick="btnSearchCCM_Click" /></td></tr>
+            <tr><td><asp:TextBox ID="txtCustName" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:TextBox ID="txtSender" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
