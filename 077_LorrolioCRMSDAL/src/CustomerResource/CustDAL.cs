@@ -334,7 +334,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
     
 
         /// <summary>
-        /// 客户的咨询 (REQ_TYPE 1) 与投诉 (REQ_TYPE 2)，按日期倒序；strTop 如 "TOP 3"，为空时全部
+        /// 客户的咨询 (REQ_TYPE 1) 与投诉 (REQ_TYPE 2)，新的在前 (按日期、编号倒序)；strTop 如 "TOP 3"，为空时全部
         /// </summary>
         public DataTable GetRequestAndComplaint(string custKey, string strTop)
         {
@@ -343,7 +343,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
  FROM ADVISORIES WHERE ADV_CUST_KEY = @CUST_KEY
  UNION ALL SELECT CLP_KEY, CLP_SUBJECT, CLP_DATE, 2, CLP_STATUS FROM COMPLAINT WHERE CLP_CUST_KEY = @CUST_KEY) R
  LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'COMP_STATE_CD' AND S.CDE_CODE = CAST(R.REQ_STATUS AS nvarchar(10))
- ORDER BY R.REQ_DATE DESC, R.REQ_KEY", out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey));
+ ORDER BY R.REQ_DATE DESC, R.REQ_KEY DESC", out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey));
             return dt;
         }
 

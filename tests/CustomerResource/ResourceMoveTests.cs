@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.SalesBehavior;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerResource
+{
+    /// <summary>
+    /// 070: the resource move (ResourceMoveList): the customers an employee owns, found by a saved custom query of module
+    /// 10005 on the owner's name, sorted, and the chosen ones handed to the re-assignment (ResetResourceInfo), over HTTP.
+    /// </summary>
+    [Collection("site")]
+    public class ResourceMoveTests
+    {
+        private readonly SiteFixture site;
+
+        public ResourceMoveTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Grid(string html)
+        {
+            return Regex.Match(html, "<table[^>]*id=\"gvResourceAlloc\".*?</table>", RegexOptions.Singleline).Value;
+        }
+
+        [Fact]
+        public void ResourceMove_ListsTheOwnersCustomersAndHandsTheChosenOnToTheReassignment()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            string emp = "RM" + tag;
+            SalesOwnerTests.NewEmployee(emp, "移" + tag);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                foreach (string name in new[] { "客户A" + tag, "客户B" + tag })
+                {
+                    client.Get("CustomerResource/SalesList.aspx?custkey=" + CustomerContactTests.NewCustomer(name));
+                    Assert.StartsWith("SetEscOwners", SalesOwnerTests.Add(client, emp, "1"));
+                }
+                client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=10005");
+                client.Post(new Dictionary<string, string> { { "txtSearchName", "移" + tag }, { "AdvancedSearchControl1$txtValue1", "移" + tag },
+                    { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
+                string query = Regex.Match(client.Html, "value=\"(\\d+)\">移" + tag + "<").Groups[1].Value;
+
+                client.Get("CustomerResource/ResourceMoveList.aspx");
+                Assert.DoesNotContain(tag, Grid(client.Html));
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                Assert.Equal(2, Regex.Matches(Grid(client.Html), "移" + tag).Count);
+                Assert.True(Grid(client.Html).IndexOf("客户B" + tag) < Grid(client.Html).IndexOf("客户A" + tag));   // the newest owner first
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvResourceAlloc" }, { "__EVENTARGUMENT", "Sort$CUS_NM_LINE" } });
+                string grid = Grid(client.Html);
+                Assert.True(grid.IndexOf("客户A" + tag) < grid.IndexOf("客户B" + tag));
+
+                string box = Regex.Match(grid, "name=\"([^\"]*chbSelect)\"").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { box, "on" }, { "btnReAlloc", "资源移转" } });
+                Assert.EndsWith("/CustomerResource/ResetResourceInfo.aspx", client.Location.AbsolutePath);
+                Assert.Equal("?op=2", client.Location.Query);
+            }
+        }
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.SalesBehavior;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.CustomerResource
+{
+    /// <summary>
+    /// 070: the owners of a customer (SalesList, which the customer card opens): employees added with their relation, each
+    /// reminded; a second add of the same employee refused; removed, but not one who still has an open sales opportunity
+    /// with the customer, over HTTP.
+    /// </summary>
+    [Collection("site")]
+    public class SalesOwnerTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private readonly SiteFixture site;
+
+        public SalesOwnerTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        internal static void NewEmployee(string no, string name)
+        {
+            db.ExecuteNonqueryWithParam("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO) VALUES (@n, @m, 1)", new SqlParameter("@n", no), new SqlParameter("@m", name));
+        }
+
+        /// <summary>The employee as the picker returns him, with the relation, confirmed; the script or alert the page gave.</summary>
+        internal static string Add(WebFormsClient client, string empNo, string relation)
+        {
+            client.Post(new Dictionary<string, string> { { "hdnEmpNo", empNo }, { "txtEscOwnerName", empNo }, { "ddlRelationType", relation }, { "btnConfirm", "确定" } });
+            return Regex.Match(client.Html, "SetEscOwners\\('[^']*'\\)|alert\\('[^']*'\\)").Value;
+        }
+
+        private static string Box(string html, string text)
+        {
+            string grid = Regex.Match(html, "<table[^>]*id=\"gvMoreCustSalesList\".*?</table>", RegexOptions.Singleline).Value;
+            string row = Regex.Match(grid, "<tr>(?:(?!</tr>).)*" + Regex.Escape(text) + ".*?</tr>", RegexOptions.Singleline).Value;
+            return Regex.Match(row, "name=\"([^\"]*chbSelect)\"").Groups[1].Value;
+        }
+
+        private static int Owners(string cust, string empNo)
+        {
+            return Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM CUST_EMP_REL WHERE CER_CUST_KEY = '" + cust + "' AND CER_EMP_NO = '" + empNo + "'"));
+        }
+
+        [Fact]
+        public void Owners_AddedOnceAndRemoved_ButNotOneWithAnOpenOpportunity()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            string first = "SO1" + tag, second = "SO2" + tag;
+            NewEmployee(first, "甲" + tag);
+            NewEmployee(second, "乙" + tag);
+            string cust = CustomerContactTests.NewCustomer("负责" + tag);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);
+                Assert.Equal("SetEscOwners('甲" + tag + "')", Add(client, first, "1"));
+                Assert.Equal("SetEscOwners('甲" + tag + ";乙" + tag + "')", Add(client, second, "2"));
+                Assert.Contains("协助负责人", client.Html);
+                Assert.Equal("alert('该员工已是此客户的负责人！')", Add(client, first, "2"));
+                Assert.Equal(1, Owners(cust, first));
+                Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_EMP_ID = '" + second + "' AND RMD_CUSK_KEY = '" + cust + "'")));
+
+                SalesChanceTests.Create(client, cust, "机会" + tag, "1000", second);
+                client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);
+                client.Post(new Dictionary<string, string> { { Box(client.Html, first), "on" }, { Box(client.Html, second), "on" }, { "btnDel", "删除" } });
+                Assert.Contains("乙" + tag + "在此客户上还有进行中的销售机会，不能删除！", client.Html);
+                Assert.Equal(0, Owners(cust, first));
+                Assert.Equal(1, Owners(cust, second));
+                Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_EMP_ID = '" + first + "' AND RMD_CUSK_KEY = '" + cust + "'")));
+            }
+        }
+    }
+}
