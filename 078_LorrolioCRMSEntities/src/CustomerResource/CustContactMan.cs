@@ -49,5 +49,6 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
         /// </summary>
         public List<CustOtherContact> OTHER_CONTACTS { get; set; }
         public bool CCM_CHIEFLY_FG { get; set; }
+
     }
 }

@@ -18,5 +18,7 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
         public string CMPH_CREATE_BY { get; set; }
         public string CMPH_LST_MAINT_BY { get; set; }
         public DateTime CMPH_LST_MAINT_DT { get; set; }
+
+        public DateTime CMPH_CREATE_DT { get; set; }
     }
 }
