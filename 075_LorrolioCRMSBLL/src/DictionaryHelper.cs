@@ -317,5 +317,36 @@ namespace Lorrolio.CRMS.BLL
             return dal.UpdateCity(cityID, pyCode, countryID, provinceID, areaCode, zip);
         }
         #endregion
+
+        #region 省的维护
+        public static DictProvinceData GetProvinceByProvinceID(int provinceID)
+        {
+            return dal.GetProvinceByProvinceID(provinceID);
+        }
+
+        /// <summary>
+        /// 同一国家的另一个省在该语言下是否已有同样的名称
+        /// </summary>
+        public static bool IsExistSameProvinceName(string lanKey, int lanID, string name, int countryID)
+        {
+            return dal.IsExistSameProvinceName(lanKey, lanID, name, countryID);
+        }
+
+        /// <summary>
+        /// 新增省：返回 1 成功；provinceID 返回新编号
+        /// </summary>
+        public static int InsertProvinder(int countryID, string province, string pyCode, out int provinceID)
+        {
+            return dal.InsertProvince(countryID, province, pyCode, out provinceID);
+        }
+
+        /// <summary>
+        /// 修改省：返回 1 成功
+        /// </summary>
+        public static int UpdateProvinder(int provinceID, string pyCode, int countryID)
+        {
+            return dal.UpdateProvince(provinceID, pyCode, countryID);
+        }
+        #endregion
     }
 }

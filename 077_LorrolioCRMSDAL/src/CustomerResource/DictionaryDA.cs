@@ -463,5 +463,44 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE DICT_CITIES SET PY_CODE = @PY_CODE, COUNTRY_ID = @COUNTRY_ID, PROVINCE_ID = @PROVINCE_ID, AREA_Code = @AREA_CODE, ZIP = @ZIP WHERE CITY_ID = @ID",
                 Param("@PY_CODE", pyCode), Param("@COUNTRY_ID", countryID), Param("@PROVINCE_ID", provinceID), Param("@AREA_CODE", areaCode), Param("@ZIP", zip), Param("@ID", cityID));
         }
+
+        /// <summary>
+        /// 按编号取省、直辖市 (DICT_PROVINCES)
+        /// </summary>
+        public DictProvinceData GetProvinceByProvinceID(int provinceID)
+        {
+            DictProvinceData provinces = new DictProvinceData();
+            database.LoadDataWithParam("SELECT PROVINCE_ID, PROVINCE, COUNTRY_ID, PY_CODE FROM DICT_PROVINCES WHERE PROVINCE_ID = @ID", provinces, "DICT_PROVINCES", Param("@ID", provinceID));
+            return provinces;
+        }
+
+        /// <summary>
+        /// 同一国家的另一个省在该语言下是否已有同样的名称
+        /// </summary>
+        public bool IsExistSameProvinceName(string lanKey, int lanID, string name, int countryID)
+        {
+            return FirstValue("SELECT COUNT(1) FROM DICT_PROVINCES P INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = P.PROVINCE WHERE P.PROVINCE <> @KEY AND P.COUNTRY_ID = @COUNTRY_ID AND L.Lan_ID = @LAN_ID AND L.Lan_Value = @NAME",
+                Param("@KEY", lanKey), Param("@COUNTRY_ID", countryID), Param("@LAN_ID", lanID), Param("@NAME", name)) != "0";
+        }
+
+        /// <summary>
+        /// 新增省，provinceID 返回新编号；返回新增的笔数
+        /// </summary>
+        public int InsertProvince(int countryID, string province, string pyCode, out int provinceID)
+        {
+            string id = FirstValue("INSERT INTO DICT_PROVINCES (PROVINCE, COUNTRY_ID, PY_CODE) VALUES (@PROVINCE, @COUNTRY_ID, @PY_CODE); SELECT SCOPE_IDENTITY()",
+                Param("@PROVINCE", province), Param("@COUNTRY_ID", countryID), Param("@PY_CODE", pyCode));
+            provinceID = Method.FixToInt(id);
+            return provinceID > 0 ? 1 : 0;
+        }
+
+        /// <summary>
+        /// 修改省的拼音码与国家；返回修改的笔数
+        /// </summary>
+        public int UpdateProvince(int provinceID, string pyCode, int countryID)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE DICT_PROVINCES SET PY_CODE = @PY_CODE, COUNTRY_ID = @COUNTRY_ID WHERE PROVINCE_ID = @ID",
+                Param("@PY_CODE", pyCode), Param("@COUNTRY_ID", countryID), Param("@ID", provinceID));
+        }
     }
 }

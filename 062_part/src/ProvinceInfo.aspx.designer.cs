@@ -1,0 +1,10 @@
+public partial class SystemSetting_ProvinceInfo
+{
+    protected System.Web.UI.HtmlControls.HtmlForm form1;
+    protected System.Web.UI.WebControls.DropDownList ddlCountry;
+    protected System.Web.UI.WebControls.GridView gbProvinceInfo;
+    protected System.Web.UI.WebControls.HiddenField hidPy_Code;
+    protected System.Web.UI.WebControls.Label lblMsg;
+    protected System.Web.UI.WebControls.Button btnSave;
+    protected System.Web.UI.WebControls.Button btnClose;
+}
