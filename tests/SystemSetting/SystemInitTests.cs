@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SystemSetting
+{
+    /// <summary>
+    /// 062's SystemInit and its execute password (SystemInitPasswordRework, SYS_INFO 20): the password is changed only
+    /// with the right old one; an initialisation with a wrong password gives the code's message and clears nothing.
+    /// (An initialisation that clears a module is not run here: it would empty tables the other tests use.)
+    /// </summary>
+    [Collection("site")]
+    public class SystemInitTests
+    {
+        private readonly SiteFixture site;
+
+        public SystemInitTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Message(string html)
+        {
+            return Regex.Match(html, "id=\"lblMsg\">([^<]*)<").Groups[1].Value;
+        }
+
+        [Fact]
+        public void TheExecutePasswordIsChangedAndAWrongOneStopsTheInitialisation()
+        {
+            SqlHelper db = SqlHelper.GetInstance();
+            string stored = Convert.ToString(db.ExecuteScalar("SELECT SYS_VALUE FROM SYS_INFO WHERE SYS_ID = 20"));
+            db.ExecuteNonquery("UPDATE SYS_INFO SET SYS_VALUE = N'D41D8CD98F00B204E9800998ECF8427E' WHERE SYS_ID = 20");
+            db.ExecuteNonquery("INSERT INTO MEMO (MEMO_KEY, MEMO_TITLE) VALUES (N'SI" + Guid.NewGuid().ToString("N").Substring(0, 12) + "', N'init')");
+            int memos = Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM MEMO"));
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    client.Get("SystemSetting/SystemInit.aspx");
+                    Assert.Contains("SystemInitPasswordRework.aspx", client.Html);
+                    client.Get("SystemSetting/SystemInitPasswordRework.aspx");
+                    client.Post(new Dictionary<string, string> { { "txtOldPassword", "x" }, { "txtNewPassword", "init1" }, { "txtConfirmNewPassword", "init1" }, { "btnSave", "保存" } });
+                    Assert.Equal("旧密码错误！", Message(client.Html));
+                    client.Post(new Dictionary<string, string> { { "txtOldPassword", "" }, { "txtNewPassword", "init1" }, { "txtConfirmNewPassword", "init1" }, { "btnSave", "保存" } });
+                    Assert.Equal("密码修改成功！", Message(client.Html));
+
+                    client.Get("SystemSetting/SystemInit.aspx");
+                    client.Post(new Dictionary<string, string> { { "txtPassword", "" }, { "Office", "on" }, { "btnInit", "初始化" } });
+                    Assert.Contains("<span id=\"rfvPsd\" style=\"color:Red;\">*</span>", client.Html);
+                    client.Post(new Dictionary<string, string> { { "txtPassword", "bad" }, { "Office", "on" }, { "btnInit", "初始化" } });
+                    Assert.Contains("alert('执行密码错误！')", client.Html);
+                    Assert.Equal(memos, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM MEMO")));
+                }
+            }
+            finally
+            {
+                db.ExecuteNonqueryWithParam("UPDATE SYS_INFO SET SYS_VALUE = @p0 WHERE SYS_ID = 20", SqlHelperExtensions.Param("@p0", stored));
+            }
+        }
+    }
+}
