@@ -142,5 +142,91 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             formatStr = format.ToString();
             return dal.GetExportList(fields.Length > 0 ? fields.ToString() : "PROD_PROD_NO", where, fdOrder);
         }
+
+        /// <summary>
+        /// 从 Excel 文件导入产品：第一个工作表，第一行为标题，各列依次为产品编号、产品名称、类别 (名称)、规格、包装、单价 (与产品导出的栏位相同)。
+        /// 产品编号空时自动编号；没有名称的行与编号已存在的行不导入，写入 msg。返回 1 有产品导入，0 没有产品导入，-1 文件不能读取
+        /// </summary>
+        public int ImportFromExcel(string filePath, string empNo, out System.Text.StringBuilder msg)
+        {
+            msg = new System.Text.StringBuilder();
+            DataTable sheet;
+            try
+            {
+                using (System.IO.FileStream stream = System.IO.File.OpenRead(filePath))
+                using (ExcelDataReader.IExcelDataReader reader = ExcelDataReader.ExcelReaderFactory.CreateReader(stream))
+                {
+                    sheet = new DataTable();
+                    while (reader.Read())
+                    {
+                        while (sheet.Columns.Count < reader.FieldCount)
+                        {
+                            sheet.Columns.Add();
+                        }
+                        DataRow row = sheet.NewRow();
+                        for (int c = 0; c < reader.FieldCount; c++)
+                        {
+                            row[c] = reader.GetValue(c) ?? System.DBNull.Value;
+                        }
+                        sheet.Rows.Add(row);
+                    }
+                }
+            }
+            catch (System.Exception ex)
+            {
+                LogHelper.WriteExceptionLog(ex);
+                return -1;
+            }
+            DataTable classes = new CodeDescription().GetCodeDescrByTypeID("PROD_CLASS_ID").CodeDescrTable;
+            int imported = 0;
+            for (int i = 1; i < sheet.Rows.Count; i++)
+            {
+                DataRow row = sheet.Rows[i];
+                string prodNo = Cell(row, 0);
+                string name = Cell(row, 1);
+                if (name == string.Empty)
+                {
+                    msg.AppendFormat("<span style=\"color:Red;\">{0}</span><br/>", string.Format(MutiLanguageHelper.GetMutillanguage("SystemSetting_ImportRowNoName"), i + 1));
+                    continue;
+                }
+                if (prodNo == string.Empty)
+                {
+                    do
+                    {
+                        prodNo = IDGenerator.GetID(ConstantEnum.AutoIDType.ProductNo);
+                    } while (Exists(prodNo));
+                }
+                else if (Exists(prodNo))
+                {
+                    msg.AppendFormat("<span style=\"color:Red;\">{0}</span><br/>", string.Format(MutiLanguageHelper.GetMutillanguage("SystemSetting_ImportRowExists"), i + 1, prodNo));
+                    continue;
+                }
+                ProductListE model = new ProductListE();
+                model.PROD_PROD_NO = prodNo;
+                model.PROD_NAME = name;
+                foreach (DataRow code in classes.Rows)
+                {
+                    if (code["CDE_CODE_DESCR"].ToString() == Cell(row, 2))
+                    {
+                        model.PROD_CLASS_ID = Method.FixToInt(code["CDE_CODE"]);
+                    }
+                }
+                model.PROD_SPEC = Cell(row, 3);
+                model.PROD_UNIT_MEASURE = Method.FixToInt(Cell(row, 4));
+                model.PROD_UNIT_PRICE = Method.FixToDec(Cell(row, 5));
+                model.PROD_CREATE_BY = model.PROD_LST_MAINT_BY = empNo;
+                model.PROD_CREATE_DT = model.PROD_LST_MAINT_DT = System.DateTime.Now;
+                if (Add(model))
+                {
+                    imported++;
+                }
+            }
+            return imported > 0 ? 1 : 0;
+        }
+
+        private static string Cell(DataRow row, int column)
+        {
+            return column < row.Table.Columns.Count && row[column] != System.DBNull.Value ? row[column].ToString().Trim() : string.Empty;
+        }
     }
 }
