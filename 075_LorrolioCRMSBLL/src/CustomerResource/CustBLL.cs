@@ -309,5 +309,55 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.DeleteRelation(key);
         }
+
+        /// <summary>
+        /// 由客制查询的条件值组成分配客户列表的条件 UQ_WhereString (模块 10030 的可查询列：1003001 客户名称、1003002 电话、1003003 负责人)
+        /// </summary>
+        public void GetResourceAllocCondition(UserQuery userQuery, int moduleId)
+        {
+            StringBuilder where = new StringBuilder();
+            if (userQuery.ListUserQueryDetail != null)
+            {
+                foreach (UserQueryDetail detail in userQuery.ListUserQueryDetail)
+                {
+                    if (string.IsNullOrEmpty(detail.UQD_ColumnValue))
+                    {
+                        continue;
+                    }
+                    string value = detail.UQD_ColumnValue.Replace("'", "''");
+                    switch (detail.UQD_ColumnID)
+                    {
+                        case 1003001:
+                            where.Append(" AND c.CUS_NM_LINE LIKE N'%" + value + "%'");
+                            break;
+                        case 1003002:
+                            where.Append(" AND c.CUS_PHONE_NO LIKE N'%" + value + "%'");
+                            break;
+                        case 1003003:
+                            where.Append(" AND e.EMP_NAME LIKE N'%" + value + "%'");
+                            break;
+                    }
+                }
+            }
+            userQuery.UQ_WhereString = where.ToString();
+        }
+
+        /// <summary>
+        /// 分配客户的列表第 pageIndex 页：不能看全部 (showAll) 时只列 empNo 负责的客户，showPublic 时只列没有负责人的客户；
+        /// 每页不超过 Method.max_allocklist 行
+        /// </summary>
+        public DataTable GetResetResourceList(int pageIndex, string strWhere, string strSort, string empNo, bool showPublic, bool showAll, ref int totalCount)
+        {
+            int size = ListPageSize > Method.max_allocklist ? Method.max_allocklist : ListPageSize;
+            return dal.GetResetResourceList(pageIndex, size, strWhere, strSort, empNo, showPublic, !showAll, out totalCount);
+        }
+
+        /// <summary>
+        /// 客户交给 newEmp (op 2 为移交：接替 oldEmp)
+        /// </summary>
+        public bool UpdateEscOwer(string custKey, string newEmp, string maintBy, int relType, string oldEmp, int op)
+        {
+            return dal.UpdateEscOwer(custKey, newEmp, maintBy, relType, oldEmp, op);
+        }
     }
 }

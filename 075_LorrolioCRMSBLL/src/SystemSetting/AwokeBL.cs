@@ -48,5 +48,13 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             dal.RemoveRemind(string.Empty, orderNo, type);
         }
+
+        /// <summary>
+        /// 客户交给新的负责人：客户未接收的提醒转给他
+        /// </summary>
+        public void RemindCustomerResource(string empNo, string custKey)
+        {
+            dal.MoveCustRemind(empNo, custKey);
+        }
     }
 }

@@ -77,5 +77,13 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetSetting();
         }
+
+        /// <summary>
+        /// 长短信是否按 70 字拆分："on" 为经已启用的短信账号发送 (SMS_ENABLE = 1) 时，否则 "off"
+        /// </summary>
+        public string getSwitchSMScontent()
+        {
+            return dal.IsEnabledAccount() ? "on" : "off";
+        }
     }
 }

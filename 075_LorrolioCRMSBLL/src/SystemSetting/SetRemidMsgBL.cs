@@ -109,5 +109,13 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.UpdateRemidMsg(dt);
         }
+
+        /// <summary>
+        /// 同 SendMail(to, title, content)；hasAttachs 为 false 时不带附件
+        /// </summary>
+        public static bool SendMail(string to, string title, string content, bool hasAttachs)
+        {
+            return SendMail(to, title, content);
+        }
     }
 }

@@ -501,5 +501,51 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         {
             return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM CUST_CUST_REL WHERE CCR_KEY = @CCR_KEY", SqlHelperExtensions.Param("@CCR_KEY", key)) > 0;
         }
+
+        /// <summary>
+        /// 分配客户的列表第 pageIndex 页：客户、主要联系人、电话、负责人 (CUS_EMP_ID) 及其姓名、部门；onlyOwn 时只列 empNo 负责的客户，
+        /// onlyPublic 时只列没有负责人的客户；strWhere 以 " AND ..." 接在条件后
+        /// </summary>
+        public DataTable GetResetResourceList(int pageIndex, int pageSize, string strWhere, string strSort, string empNo, bool onlyPublic, bool onlyOwn, out int totalCount)
+        {
+            string query = @"SELECT c.CUST_KEY, c.CUS_NM_LINE, c.CUS_PHONE_NO, c.CUS_EMP_ID, c.CUS_LST_ACTIVITY_DT, c.CUS_CREATE_DT,
+ (SELECT TOP 1 m.CCM_NAME FROM CUST_CONTACTMAN m WHERE m.CCM_CUST_KEY = c.CUST_KEY AND m.CCM_DEL_FG = 0 ORDER BY CASE WHEN m.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END) AS CCM_NAME,
+ e.EMP_NAME, d.DEPT_NAME FROM CUST c LEFT JOIN EMPLOYEE e ON e.EMP_EMP_NO = c.CUS_EMP_ID LEFT JOIN DEPT d ON d.DEPT_ID = e.EMP_DEPT_NO WHERE 1 = 1 "
+                + (onlyOwn ? " AND EXISTS (SELECT 1 FROM CUST_EMP_REL r WHERE r.CER_CUST_KEY = c.CUST_KEY AND r.CER_EMP_NO = N'" + empNo.Replace("'", "''") + "') " : "")
+                + (onlyPublic ? " AND NOT EXISTS (SELECT 1 FROM CUST_EMP_REL r WHERE r.CER_CUST_KEY = c.CUST_KEY) " : "") + strWhere;
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(strSort.Trim()) ? "CUS_CREATE_DT DESC" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            totalCount = (int)param[3].Value;
+            return t;
+        }
+
+        /// <summary>
+        /// 客户交给 newEmp：分配 (op 不为 2) 时加他为负责人 (关系 relType)，客户还没有负责人时他成为负责人；
+        /// 移交 (op 2) 时他接替 oldEmp 的负责关系与负责人 (CUS_EMP_ID)
+        /// </summary>
+        public bool UpdateEscOwer(string custKey, string newEmp, string maintBy, int relType, string oldEmp, int op)
+        {
+            string sql = op == 2
+                ? @"DELETE FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CUST_KEY AND CER_EMP_NO = @OLD_EMP;
+ INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD, CER_LST_MAINT_BY, CER_LST_MAINT_DT) SELECT @CUST_KEY, @NEW_EMP, @REL_CD, @MAINT_BY, @NOW WHERE NOT EXISTS (SELECT 1 FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CUST_KEY AND CER_EMP_NO = @NEW_EMP);
+ UPDATE CUST SET CUS_EMP_ID = @NEW_EMP, CUS_ASSIGN_DT = @NOW, CUS_LST_MAINT_BY = @MAINT_BY, CUS_LST_MAINT_DT = @NOW WHERE CUST_KEY = @CUST_KEY AND (CUS_EMP_ID = @OLD_EMP OR CUS_EMP_ID IS NULL OR CUS_EMP_ID = '')"
+                : @"INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD, CER_LST_MAINT_BY, CER_LST_MAINT_DT) VALUES (@CUST_KEY, @NEW_EMP, @REL_CD, @MAINT_BY, @NOW);
+ UPDATE CUST SET CUS_EMP_ID = @NEW_EMP, CUS_ASSIGN_DT = @NOW WHERE CUST_KEY = @CUST_KEY AND (CUS_EMP_ID IS NULL OR CUS_EMP_ID = '');
+ UPDATE CUST SET CUS_LST_MAINT_BY = @MAINT_BY, CUS_LST_MAINT_DT = @NOW WHERE CUST_KEY = @CUST_KEY";
+            return database.ExecuteNonqueryWithParam(CommandType.Text, sql, SqlHelperExtensions.Param("@CUST_KEY", custKey), SqlHelperExtensions.Param("@NEW_EMP", newEmp),
+                SqlHelperExtensions.Param("@OLD_EMP", oldEmp ?? ""), SqlHelperExtensions.Param("@REL_CD", relType), SqlHelperExtensions.Param("@MAINT_BY", maintBy),
+                SqlHelperExtensions.Param("@NOW", DateTime.Now)) > 0;
+        }
     }
 }

@@ -62,5 +62,15 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 "DELETE FROM SYS_REMIND WHERE RMD_CUSK_KEY = @RMD_CUSK_KEY AND RMD_EMP_ID = @RMD_EMP_ID",
                 Param("@RMD_CUSK_KEY", custKey), Param("@RMD_EMP_ID", empNo));
         }
+
+        /// <summary>
+        /// 客户未接收的提醒交给新的负责人
+        /// </summary>
+        public int MoveCustRemind(string empNo, string custKey)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "UPDATE SYS_REMIND SET RMD_EMP_ID = @RMD_EMP_ID WHERE RMD_RECEIVED_FG = 0 AND RMD_CUSK_KEY = @RMD_CUSK_KEY",
+                Param("@RMD_EMP_ID", empNo), Param("@RMD_CUSK_KEY", custKey));
+        }
     }
 }

@@ -51,5 +51,15 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         {
             return database.ExecuteReader("SELECT SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE FROM SMS_SETTING");
         }
+
+        /// <summary>
+        /// 是否有已启用的短信账号
+        /// </summary>
+        public bool IsEnabledAccount()
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT COUNT(*) FROM SMS_SETTING WHERE SMS_ENABLE = 1", ref dt);
+            return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
+        }
     }
 }

@@ -198,5 +198,10 @@ namespace Lorrolio.CRMS.Common
             else { return y; }
 
         }
+
+        /// <summary>
+        /// 分配、移交客户的列表每页最多的行数 (列表的资料存于 ViewState)
+        /// </summary>
+        public const int max_allocklist = 100;
     }
 }
