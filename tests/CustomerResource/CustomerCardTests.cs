@@ -28,11 +28,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             return Convert.ToString(db.ExecuteScalar("SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'" + name + "'"));
         }
 
-        /// <summary>A customer entered on NewCustInfo (as its save button's script posts the hidden add button); returns his key.</summary>
+        /// <summary>A customer entered on NewCustInfo (as its save button's script posts it: the name key filled, the hidden add button); returns his key.</summary>
         internal static string NewCustomer(WebFormsClient client, string name, string contact, string tel)
         {
             client.Get("CustomerResource/NewCustInfo.aspx");
-            client.Post(new Dictionary<string, string> { { "txtCustName", name }, { "txtContact", contact }, { "txtAreaCode", "0755" }, { "txtTel", tel },
+            client.Post(new Dictionary<string, string> { { "txtCustName", name }, { "hdnCustNameKey", name.ToLower() }, { "txtContact", contact }, { "txtAreaCode", "0755" }, { "txtTel", tel },
                 { "hdnCountry", "1" }, { "hfNewFG", "0" }, { "btnAdd", "" } });
             Assert.Contains("CloseWindow()", client.Html);
             return KeyOf(name);

@@ -13,6 +13,7 @@
         function changeCity() { byId('hdnCity').value = byId('ddlCity').value; }
         function chkPhone() { }
         function CheckPhone(custKey, areaId, telId, btnId) {
+            byId('hdnCustNameKey').value = byId('txtCustName').value.toLowerCase().replace(/\s/g, '');
             byId(btnId).click();
             return false;
         }

@@ -13,6 +13,7 @@
         function chkPhone() { }
         function CheckPhone(custKey, areaId, telId, btnId, newFg) {
             if (byId('hfNewFG')) byId('hfNewFG').value = newFg;
+            byId('hdnCustNameKey').value = byId('txtCustName').value.toLowerCase().replace(/\s/g, '');
             byId(btnId).click();
             return false;
         }

@@ -359,5 +359,13 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.UpdateEscOwer(custKey, newEmp, maintBy, relType, oldEmp, op);
         }
+
+        /// <summary>
+        /// 客户查询第 pageIndex 页 (客户、主要联系人、负责人)
+        /// </summary>
+        public DataTable GetCustomerEmpList(int pageSize, int pageIndex, string strSort, string strWhere, out int totalCount)
+        {
+            return dal.GetCustomerEmpList(pageSize, pageIndex, strSort, strWhere, out totalCount);
+        }
     }
 }

@@ -547,5 +547,30 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 SqlHelperExtensions.Param("@OLD_EMP", oldEmp ?? ""), SqlHelperExtensions.Param("@REL_CD", relType), SqlHelperExtensions.Param("@MAINT_BY", maintBy),
                 SqlHelperExtensions.Param("@NOW", DateTime.Now)) > 0;
         }
+
+        /// <summary>
+        /// 客户查询第 pageIndex 页：客户 (C) 与其主要联系人 (CM)、负责人姓名；strWhere 以 " AND ..." 接在条件后
+        /// </summary>
+        public DataTable GetCustomerEmpList(int pageSize, int pageIndex, string strSort, string strWhere, out int totalCount)
+        {
+            string query = @"SELECT C.CUST_KEY, C.CUS_NM_LINE, C.CUS_PHONE_NO, CM.CCM_NAME, CM.CCM_TEL, E.EMP_NAME FROM CUST C
+ LEFT JOIN CUST_CONTACTMAN CM ON CM.CCM_KEY = (SELECT TOP 1 M.CCM_KEY FROM CUST_CONTACTMAN M WHERE M.CCM_CUST_KEY = C.CUST_KEY AND M.CCM_DEL_FG = 0 ORDER BY CASE WHEN M.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END)
+ LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = C.CUS_EMP_ID WHERE 1 = 1 " + strWhere;
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(strSort.Trim()) ? "CUS_NM_LINE" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            totalCount = (int)param[3].Value;
+            return t;
+        }
     }
 }
