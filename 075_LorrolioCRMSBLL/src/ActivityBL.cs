@@ -80,5 +80,13 @@ namespace Lorrolio.CRMS.BLL
         {
             return dal.Delete(key);
         }
+
+        /// <summary>
+        /// 最新的三个活动 (条件以 " and " 起首)：编号、主题、计划开始、建立时间、客户
+        /// </summary>
+        public DataTable GetTopList(string strWhere)
+        {
+            return dal.GetTopList(strWhere);
+        }
     }
 }

@@ -99,5 +99,15 @@ namespace Lorrolio.CRMS.DAL
             database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM REMIND WHERE RMD_RELATE_TYP_CD = 1 AND RMD_RELATE_KEY = @KEY", Param("@KEY", key));
             return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM ACTIVITY WHERE ACT_KEY = @KEY", Param("@KEY", key)) > 0;
         }
+
+        /// <summary>
+        /// 最新的三个活动 (条件以 " and " 起首)
+        /// </summary>
+        public DataTable GetTopList(string strWhere)
+        {
+            DataTable dt = null;
+            database.LoadData("SELECT TOP 3 ACT_KEY, ACT_SUBJECT, ACT_PLAN_START_DT, ACT_CREATE_DT, ACT_CUS_KEY FROM ACTIVITY WHERE 1 = 1 " + strWhere + " ORDER BY ACT_CREATE_DT DESC", ref dt);
+            return dt;
+        }
     }
 }

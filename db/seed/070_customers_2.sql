@@ -48,6 +48,11 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CustomerResource
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CustSearch_NameLengthMustBiggerThan', 2052, N'客户名称至少要输入{0}个字！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'CustSearch_NameLengthMustBiggerThan' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CustSearch_PhoneLengthMustBiggerThan', 2052, N'电话至少要输入{0}个字！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'CustSearch_PhoneLengthMustBiggerThan' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CustSearch_ContactLengthMustBiggerThan', 2052, N'联系人至少要输入{0}个字！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'CustSearch_ContactLengthMustBiggerThan' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CustomerResource_RelateEmail', 2052, N'相关邮件' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'CustomerResource_RelateEmail' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CustomerResource_EmailSender', 2052, N'发件人' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'CustomerResource_EmailSender' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CustomerResource_EmailTo', 2052, N'收件人' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'CustomerResource_EmailTo' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_LABLE_MAILRECORD', 2052, N'邮件记录' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_LABLE_MAILRECORD' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_LABEL_FILE_UNEXSIT', 2052, N'文件不存在' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_LABEL_FILE_UNEXSIT' AND Lan_ID = 2052)
 
 -- 公共客户 (CustPublicList, 模块 10090) 的客制查询可查询列 (CustBLL.GetCondition：1009001 客户名称、1009002 电话) 与列表所显示的字段
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (1009001, 10090, N'CustomerResource_CustName', 0, 1, 1)

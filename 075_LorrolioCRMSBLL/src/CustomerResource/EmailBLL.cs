@@ -50,5 +50,55 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             dal.SaveAllReceiver(condition, type, sendObject);
         }
+
+        /// <summary>
+        /// 与客户有关的邮件 (strTop 如 "TOP 3")
+        /// </summary>
+        public System.Collections.Generic.List<Lorrolio.CRMS.Entities.Email> GetListByCustKey(string strTop, string custKey, string empNo)
+        {
+            System.Collections.Generic.List<Lorrolio.CRMS.Entities.Email> list = new System.Collections.Generic.List<Lorrolio.CRMS.Entities.Email>();
+            foreach (DataRow dr in dal.GetListByCustKey(strTop, custKey).Rows)
+            {
+                Lorrolio.CRMS.Entities.Email email = new Lorrolio.CRMS.Entities.Email();
+                email.Email_Key = dr["Email_Key"].ToString();
+                email.Email_Subject = dr["Email_Subject"].ToString();
+                email.Email_From = dr["Email_from"].ToString();
+                email.Email_EmpNo = dr["Email_EmpNo"].ToString();
+                email.EmailEmpName = dr["EmailEmpName"].ToString();
+                email.Email_Create_DT = dr["Email_Create_DT"] == System.DBNull.Value ? System.DateTime.MinValue : System.Convert.ToDateTime(dr["Email_Create_DT"]);
+                list.Add(email);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 邮件第 pageIndex 页；strWhere 为对收件关系 er 的条件，stype 1 为与客户有关的邮件
+        /// </summary>
+        public DataTable GetMailList(int pageSize, int pageIndex, string strSort, string empNo, string strWhere, ref int totalCount, int stype)
+        {
+            int total;
+            DataTable dt = dal.GetMailList(pageSize, pageIndex, strSort, strWhere, out total);
+            totalCount = total;
+            return dt;
+        }
+
+        /// <summary>
+        /// 邮件某类收件人的地址，以 ";" 分隔，最多 maxNumber 个 (多的以 "..." 表示)
+        /// </summary>
+        public string GetEmailsByEmailType(int emailType, int emailKey, int maxNumber)
+        {
+            DataTable dt = dal.GetEmailsByEmailType(emailType, emailKey);
+            System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+            foreach (DataRow dr in dt.Rows)
+            {
+                if (list.Count == maxNumber)
+                {
+                    list.Add("...");
+                    break;
+                }
+                list.Add(dr["ER_EmailAddress"].ToString());
+            }
+            return string.Join(";", list.ToArray());
+        }
     }
 }

@@ -8,5 +8,14 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
     /// </summary>
     public class EmailRelationBLL
     {
+        private readonly EmailDAL dal = new EmailDAL();
+
+        /// <summary>
+        /// 邮件不再关联客户
+        /// </summary>
+        public void ClearRel(int emailKey, string custKey)
+        {
+            dal.ClearRel(emailKey, custKey);
+        }
     }
 }

@@ -86,5 +86,63 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
  WHERE " + address + @" <> '' AND NOT EXISTS (SELECT 1 FROM RECEIVER r WHERE r.RCV_EMP_NO = @EMP_NO AND r.RCV_CUST_KEY = T.CUST_KEY AND r.RCV_CCM_KEY = T.CCM_KEY AND r.RCV_TYPE = @TYPE)",
                 SqlHelperExtensions.Param("@EMP_NO", condition.Emp_No), SqlHelperExtensions.Param("@TYPE", type));
         }
+
+        private const string MailQuery = @"SELECT e.Email_Key, e.Email_Subject, e.Email_from, e.Email_EmpNo, emp.EMP_NAME AS EmailEmpName, e.Email_Create_DT
+ FROM Email e LEFT JOIN EMPLOYEE emp ON emp.EMP_EMP_NO = e.Email_EmpNo
+ WHERE EXISTS (SELECT 1 FROM EmailRelation er WHERE er.ER_Email_Key = e.Email_Key ";
+
+        /// <summary>
+        /// 与客户有关的邮件 (strTop 如 "TOP 3")，新的在前：编号、主题、发件人、所属员工及其姓名、时间
+        /// </summary>
+        public DataTable GetListByCustKey(string strTop, string custKey)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, MailQuery.Replace("SELECT e.", "SELECT " + strTop + " e.") + " AND er.ER_Cust_Key = @CUST_KEY) ORDER BY e.Email_Create_DT DESC, e.Email_Key DESC", ref dt,
+                SqlHelperExtensions.Param("@CUST_KEY", custKey));
+            return dt;
+        }
+
+        /// <summary>
+        /// 邮件第 pageIndex 页；strWhere 为对收件关系 er 的条件 (" AND er....")
+        /// </summary>
+        public DataTable GetMailList(int pageSize, int pageIndex, string strSort, string strWhere, out int totalCount)
+        {
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = MailQuery + strWhere + ")";
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(strSort) ? "Email_Create_DT DESC" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            totalCount = (int)param[3].Value;
+            return t;
+        }
+
+        /// <summary>
+        /// 邮件某类收件人 (ER_EmailType：1 收件人，4 抄送) 的地址
+        /// </summary>
+        public DataTable GetEmailsByEmailType(int emailType, int emailKey)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT ER_EmailAddress FROM EmailRelation WHERE ER_Email_Key = @KEY AND ER_EmailType = @TYPE ORDER BY ER_Key", ref dt,
+                SqlHelperExtensions.Param("@KEY", emailKey), SqlHelperExtensions.Param("@TYPE", emailType));
+            return dt;
+        }
+
+        /// <summary>
+        /// 邮件不再关联客户 (及其联系人)
+        /// </summary>
+        public int ClearRel(int emailKey, string custKey)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "UPDATE EmailRelation SET ER_Cust_Key = NULL, ER_CustCCM_Key = NULL WHERE ER_Email_Key = @KEY AND ER_Cust_Key = @CUST_KEY",
+                SqlHelperExtensions.Param("@KEY", emailKey), SqlHelperExtensions.Param("@CUST_KEY", custKey));
+        }
     }
 }
