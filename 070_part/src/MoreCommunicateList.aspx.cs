@@ -93,7 +93,7 @@ public partial class CustomerResource_MoreCommunicateList : PageBase
         strWhere.Append(" AND CC_CUST_KEY=N'" + this.ViewState["custkey"].ToString().Replace("'", "''") + "'");
 
         DataTable dtSource = new DataTable();
-        dtSource = ccBl.GetCommunicationList(DefaultPageSize, pageIndex, out count, strWhere.ToString(), "", "", 0, this.UserInfo.EMP_EMP_NO, "");
+        dtSource = ccBl.GetCommunicationList(DefaultPageSize, pageIndex, ref count, strWhere.ToString(), "", "", 0, this.UserInfo.EMP_EMP_NO, "");
 
         // 链接表格的中英文字段切换显示
         string[] gridField = 

@@ -1,0 +1,16 @@
+using System;
+
+namespace Lorrolio.CRMS.Entities.CustomerResource
+{
+    /// <summary>
+    /// 实体类 CUST_COMMUNICATION (与客户的沟通记录)
+    /// </summary>
+    [Serializable]
+    public class CUST_COMMUNICATION
+    {
+        public string CC_KEY { get; set; }
+        public string CC_CUST_KEY { get; set; }
+        public string CC_TITLE { get; set; }
+        public string CC_CREATE_BY { get; set; }
+    }
+}
