@@ -68,3 +68,5 @@ INSERT INTO SETWINDOW (SW_PROG, SW_ID, SW_SEQ, SW_FIELD, SW_NAME, SW_SHOW_FG, SW
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (1003001, 10030, N'CustomerResource_CustName', 0, 1, 1)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (1003002, 10030, N'CustomerResource_TelNo', 0, 1, 2)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (1003003, 10030, N'CustomerResource_Owner', 0, 1, 3)
+-- 客户的联系人 (MoreContactsList, 程序 10020 = CUST_CONTACTS_MAN)：新版列表按 SW_FIELD_SHOW 显示 032 的字段
+UPDATE SETWINDOW SET SW_FIELD_SHOW = SW_FIELD WHERE SW_PROG = N'10020' AND SW_FIELD_SHOW IS NULL

@@ -43,7 +43,33 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
             model.CCM_KEY = data.CcmKey;
             model.CCM_CUST_KEY = data.CcmCustKey;
             model.CCM_NAME = data.CcmName;
+            model.CCM_CHIEFLY_FG = data.CcmChieflyFg;
+            model.CCM_Avatar_URL = dal.GetAvatarUrl(ccmKey);
             return model;
+        }
+
+        /// <summary>
+        /// 设为客户的主联系人 (客户的其他联系人不再是主联系人)
+        /// </summary>
+        public bool SetMainContactMan(CustContactMan model)
+        {
+            return dal.SetMainContactMan(model.CCM_KEY, model.CCM_CUST_KEY, model.CCM_LST_MAINT_BY, model.CCM_LST_MAINT_DT);
+        }
+
+        /// <summary>
+        /// 联系人可否删除：沟通记录、活动、预约、投诉、咨询、销售线索用到他时不可
+        /// </summary>
+        public bool AllowDelete(string ccmKey, string custKey)
+        {
+            return !dal.IsReferenced(ccmKey);
+        }
+
+        /// <summary>
+        /// 删除客户的联系人 (标为已删除)
+        /// </summary>
+        public bool Delete(string ccmKey, string custKey)
+        {
+            return dal.Delete(ccmKey, custKey);
         }
     }
 }

@@ -32,5 +32,42 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             database.LoadData(CommandType.Text, sql, ref dt, SqlHelperExtensions.Param("@CCM_TEL", phoneNo));
             return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
+
+        /// <summary>
+        /// 联系人的头像 (UploadFiles/Contact 下的文件名)
+        /// </summary>
+        public string GetAvatarUrl(string ccmKey)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT CCM_Avatar_URL FROM CUST_CONTACTMAN WHERE CCM_KEY = @CCM_KEY", ref dt, SqlHelperExtensions.Param("@CCM_KEY", ccmKey));
+            return dt == null || dt.Rows.Count == 0 ? "" : dt.Rows[0][0].ToString();
+        }
+
+        public bool SetMainContactMan(string ccmKey, string custKey, string maintBy, System.DateTime maintDt)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"UPDATE CUST_CONTACTMAN SET CCM_CHIEFLY_FG = 0 WHERE CCM_CUST_KEY = @CUST_KEY AND CCM_KEY <> @CCM_KEY;
+ UPDATE CUST_CONTACTMAN SET CCM_CHIEFLY_FG = 1, CCM_LST_MAINT_BY = @BY, CCM_LST_MAINT_DT = @DT WHERE CCM_KEY = @CCM_KEY AND CCM_CUST_KEY = @CUST_KEY",
+                SqlHelperExtensions.Param("@CCM_KEY", ccmKey), SqlHelperExtensions.Param("@CUST_KEY", custKey),
+                SqlHelperExtensions.Param("@BY", maintBy), SqlHelperExtensions.Param("@DT", maintDt)) > 0;
+        }
+
+        /// <summary>
+        /// 联系人是否为沟通记录、活动、预约、投诉、咨询或销售线索所用
+        /// </summary>
+        public bool IsReferenced(string ccmKey)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT (SELECT COUNT(1) FROM CUST_COMMUNICATION WHERE CC_CCM_KEY = @K) + (SELECT COUNT(1) FROM ACTIVITY WHERE ACT_CCM_KEY = @K)
+ + (SELECT COUNT(1) FROM SALES_APPOINTMENT WHERE SA_CCM_KEY = @K) + (SELECT COUNT(1) FROM CUST_COMPLAINTS WHERE CCMP_CCM_KEY = @K)
+ + (SELECT COUNT(1) FROM CUST_CONSULTATION WHERE CCN_CCM_KEY = @K) + (SELECT COUNT(1) FROM SALES_LEAD WHERE SL_CCM_KEY = @K)", ref dt, SqlHelperExtensions.Param("@K", ccmKey));
+            return dt != null && dt.Rows.Count > 0 && System.Convert.ToInt32(dt.Rows[0][0]) > 0;
+        }
+
+        public bool Delete(string ccmKey, string custKey)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE CUST_CONTACTMAN SET CCM_DEL_FG = 1 WHERE CCM_KEY = @CCM_KEY AND CCM_CUST_KEY = @CUST_KEY",
+                SqlHelperExtensions.Param("@CCM_KEY", ccmKey), SqlHelperExtensions.Param("@CUST_KEY", custKey)) > 0;
+        }
     }
 }
