@@ -129,5 +129,13 @@ namespace Lorrolio.CRMS.BLL
                 }
             }
         }
+
+        /// <summary>
+        /// 最新的三个活动 (条件以 " and " 起首)：编号、主题、计划开始、建立时间、客户
+        /// </summary>
+        public DataTable GetTopList(string strWhere)
+        {
+            return dal.GetTopList(strWhere);
+        }
     }
 }

@@ -336,7 +336,7 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         }
         /// <summary>
         /// 由客制查询的条件值组成资源分配/移转的查询条件 UQ_WhereString (rel 为 CUST_EMP_REL；资源移转模块 10005 的可查询列：
-        /// 1000501 客户名称、1000502 负责人、1000503 负责人部门)
+        /// 1000501 客户名称、1000502 负责人、1000503 负责人部门；资源分配模块 10030 的 1003001 客户名称、1003002 电话、1003003 负责人)
         /// </summary>
         public void GetResourceAllocCondition(UserQuery userQuery, int moduleId)
         {
@@ -361,6 +361,15 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
                         case 1000503:
                             where.Append(" AND EXISTS (SELECT 1 FROM EMPLOYEE eq INNER JOIN DEPT dq ON dq.DEPT_ID = eq.EMP_DEPT_NO WHERE eq.EMP_EMP_NO = rel.CER_EMP_NO AND dq.DEPT_NAME LIKE N'%" + value + "%')");
                             break;
+                        case 1003001:
+                            where.Append(" AND c.CUS_NM_LINE LIKE N'%" + value + "%'");
+                            break;
+                        case 1003002:
+                            where.Append(" AND c.CUS_PHONE_NO LIKE N'%" + value + "%'");
+                            break;
+                        case 1003003:
+                            where.Append(" AND e.EMP_NAME LIKE N'%" + value + "%'");
+                            break;
                     }
                 }
             }
@@ -372,6 +381,30 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         public DataTable Get_ResourseMove_List(int pageSize, int pageIndex, ref int recordCount, string strWhere, string joinStr, string sort, int isAllView, string empNo, string countJoin)
         {
             return dal.GetResourceMoveList(pageSize, pageIndex, ref recordCount, strWhere, joinStr, sort, isAllView == 3, empNo, countJoin);
+        }
+
+        /// <summary>
+        /// 分配客户的列表第 pageIndex 页：不能看全部 (showAll) 时只列 empNo 负责的客户，showPublic 时只列没有负责人的客户；
+        /// 每页不超过 Method.max_allocklist 行
+        /// </summary>
+        public DataTable GetResetResourceList(int pageIndex, string strWhere, string strSort, string empNo, bool showPublic, bool showAll, ref int totalCount)
+        {
+            int size = ListPageSize > Method.max_allocklist ? Method.max_allocklist : ListPageSize;
+            return dal.GetResetResourceList(pageIndex, size, strWhere, strSort, empNo, showPublic, !showAll, out totalCount);
+        }
+        /// <summary>
+        /// 客户交给 newEmp (op 2 为移交：接替 oldEmp)
+        /// </summary>
+        public bool UpdateEscOwer(string custKey, string newEmp, string maintBy, int relType, string oldEmp, int op)
+        {
+            return dal.UpdateEscOwer(custKey, newEmp, maintBy, relType, oldEmp, op);
+        }
+        /// <summary>
+        /// 客户查询第 pageIndex 页 (客户、主要联系人、负责人)
+        /// </summary>
+        public DataTable GetCustomerEmpList(int pageSize, int pageIndex, string strSort, string strWhere, out int totalCount)
+        {
+            return dal.GetCustomerEmpList(pageSize, pageIndex, strSort, strWhere, out totalCount);
         }
     }
 }

@@ -57,5 +57,6 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             dal.AddCustRemind(empNo, custKey, (int)Lorrolio.CRMS.BLL.Studio.RemindMessageType.ImportantAlert);
         }
+
     }
 }

@@ -121,5 +121,6 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             return msg.SS_SMS_Templet.Replace("[Customer Name]", custName).Replace("[Contact Name]", contactName)
                 .Replace("[Customer Address]", address).Replace("[Contact Tel]", tel).Replace("[Contact Email]", email);
         }
+
 }
 }

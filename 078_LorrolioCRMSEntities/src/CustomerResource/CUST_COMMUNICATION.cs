@@ -19,5 +19,6 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
         public string CC_RESULT { get; set; }
         public string CC_CREATE_BY { get; set; }
         public string CC_LST_MAINT_BY { get; set; }
+
     }
 }
