@@ -241,9 +241,9 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
     /// <summary>
     /// ApplicationInstance 属性。
     /// </summary>
-    protected ASP.global_asax ApplicationInstance {
+    protected ASP.Global ApplicationInstance {
         get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((ASP.Global)(this.Context.ApplicationInstance));
         }
     }
     
@@ -264,7 +264,7 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
                 if (Request.QueryString["custkey"] != null)
                 {
                     string custkey = Request.QueryString["custkey"];
-                    Lorrolio.CRMS.Entities.CustomerResource.Cust model = new Lorrolio.CRMS.BLL.CustomerResource.CustBLL().GetModel(custkey);
+                    Lorrolio.CRMS.Entities.CustomerResource.Cust model = new Lorrolio.CRMS.BLL.CustomerResource.CustBLL().SearchCustByKey(custkey);
                     if (model != null)
                     {
                         this.txtCustName.Text = model.CUS_NM_LINE;
@@ -800,9 +800,9 @@ public class SalesBehavior_QuotProduct : PageBase, System.Web.SessionState.IRequ
     /// <summary>
     /// ApplicationInstance 属性。
     /// </summary>
-    protected ASP.global_asax ApplicationInstance {
+    protected ASP.Global ApplicationInstance {
         get {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return ((ASP.Global)(this.Context.ApplicationInstance));
         }
     }
     #endregion

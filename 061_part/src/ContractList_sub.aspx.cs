@@ -6,7 +6,6 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.BLL.SalesBehavior;
 using System.Data;
 using System.Text;
-using Lorrolio.CRMS.Common.LogInfo;
 using Lorrolio.CRMS.Entities;
 using System.IO;
 using Lorrolio.CRMS.BLL.SystemSetting;
@@ -87,7 +86,7 @@ public partial class SalesBehavior_ContractList_sub : PageBase
             }
             ViewState["strWhere"] = sqlwhere;
         }
-        dt = bll.GetList(Index, sqlwhere, sortstr, out totalCount, UserInfo.EMP_EMP_NO);
+        dt = bll.GetList(Index, sqlwhere, sortstr, ref totalCount, UserInfo.EMP_EMP_NO);
         base.GetMutillanguageDataTable(dt, new string[] { "CDE_CODE_DESCR" });
         gvContractList.DataSource = dt;
         gvContractList.DataBind();

@@ -27,5 +27,13 @@ namespace Lorrolio.CRMS.BLL
         {
             return dal.Update(model);
         }
+
+        /// <summary>
+        /// 活动的上级意见
+        /// </summary>
+        public System.Collections.Generic.List<ActivityOpinions> GetListArray(string actKey)
+        {
+            return dal.GetListArray(actKey);
+        }
     }
 }

@@ -316,6 +316,59 @@ namespace Lorrolio.CRMS.BLL
         {
             return dal.UpdateCity(cityID, pyCode, countryID, provinceID, areaCode, zip);
         }
+
+        /// <summary>
+        /// 新地址的默认国家、省、城市：国家列表的第一个国家，其第一个省，该省的第一个城市
+        /// </summary>
+        public static void GetDefault(System.Web.UI.HtmlControls.HtmlInputHidden country, System.Web.UI.HtmlControls.HtmlInputHidden province, System.Web.UI.HtmlControls.HtmlInputHidden city)
+        {
+            DictCountryData countries = GetAllCountry();
+            if (countries != null && countries.Tables.Count > 0 && countries.Tables[0].Rows.Count > 0)
+            {
+                country.Value = countries.Tables[0].Rows[0]["COUNTRY_ID"].ToString();
+            }
+            DictProvinceData provinces = GetProvinceListByCountryID(country.Value);
+            if (provinces != null && provinces.Tables.Count > 0 && provinces.Tables[0].Rows.Count > 0)
+            {
+                province.Value = provinces.Tables[0].Rows[0]["PROVINCE_ID"].ToString();
+            }
+            DictCityData cities = GetCityListByProvinceID(Method.FixToInt(province.Value));
+            if (cities != null && cities.Tables.Count > 0 && cities.Tables[0].Rows.Count > 0)
+            {
+                city.Value = cities.Tables[0].Rows[0]["CITY_ID"].ToString();
+            }
+        }
+        #endregion
+
+        #region 省的维护
+        public static DictProvinceData GetProvinceByProvinceID(int provinceID)
+        {
+            return dal.GetProvinceByProvinceID(provinceID);
+        }
+
+        /// <summary>
+        /// 同一国家的另一个省在该语言下是否已有同样的名称
+        /// </summary>
+        public static bool IsExistSameProvinceName(string lanKey, int lanID, string name, int countryID)
+        {
+            return dal.IsExistSameProvinceName(lanKey, lanID, name, countryID);
+        }
+
+        /// <summary>
+        /// 新增省：返回 1 成功；provinceID 返回新编号
+        /// </summary>
+        public static int InsertProvinder(int countryID, string province, string pyCode, out int provinceID)
+        {
+            return dal.InsertProvince(countryID, province, pyCode, out provinceID);
+        }
+
+        /// <summary>
+        /// 修改省：返回 1 成功
+        /// </summary>
+        public static int UpdateProvinder(int provinceID, string pyCode, int countryID)
+        {
+            return dal.UpdateProvince(provinceID, pyCode, countryID);
+        }
         #endregion
     }
 }

@@ -45,5 +45,20 @@ namespace Lorrolio.CRMS.DAL
             return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE ACTIVITY_OPINIONS SET AO_CONTENT = @CONTENT, AO_LST_UPDATE_BY = @UBY, AO_LST_UPDATE_DT = @UDT WHERE AO_KEY = @KEY",
                 Param("@CONTENT", m.AoContent), Param("@UBY", m.AoLstUpdateBy), Param("@UDT", m.AoLstUpdateDt), Param("@KEY", m.AoKey)) > 0;
         }
+
+        /// <summary>
+        /// 活动的上级意见，按建立时间
+        /// </summary>
+        public System.Collections.Generic.List<ActivityOpinions> GetListArray(string actKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT AO_KEY FROM ACTIVITY_OPINIONS WHERE AO_ACT_KEY = @ACT ORDER BY AO_CREATE_DT, AO_KEY", out dt, Param("@ACT", actKey ?? ""));
+            System.Collections.Generic.List<ActivityOpinions> list = new System.Collections.Generic.List<ActivityOpinions>();
+            foreach (DataRow r in dt.Rows)
+            {
+                list.Add(GetModel(Method.FixToInt(r["AO_KEY"])));
+            }
+            return list;
+        }
     }
 }

@@ -753,7 +753,7 @@ namespace Lorrolio.CRMS.Entities
             public const string CustCommunication = "I";
             public const string Cust = "0";
             public const string CustContactMan = "1";
-            public const string Activity = "Activity";
+            public const string Activity = "ACT_KEY";
             public const string SRF_KEY = "6";
             public const string QUOTATION = "QUOTATION";
             public const string OPPORTUNITY = "6";
@@ -1002,8 +1002,8 @@ namespace Lorrolio.CRMS.Entities
 
         public enum RowAddEditOrg
         {
-            行新增数据,
-            行修改数据
+            行新增数据 = 1,
+            行修改数据 = 2
         }
 
         public enum AttachmentTypeEnum

@@ -120,21 +120,19 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         }
 
         /// <summary>
-        /// 保存一条附件 (061 RequirementInfo 以其结果为是否保存成功)
+        /// 保存一条附件
         /// </summary>
         public bool Add(ATTACHMENT model)
         {
-            dal.AddAttachment(model);
-            return true;
+            return dal.AddAttachment(model);
         }
 
         /// <summary>
-        /// 删除一条附件 (061 RequirementInfo 以其结果为是否删除成功)
+        /// 删除一条附件
         /// </summary>
         public bool Delete(int id)
         {
-            dal.DeleteAttachment(id);
-            return true;
+            return dal.DeleteAttachment(id);
         }
 
         /// <summary>

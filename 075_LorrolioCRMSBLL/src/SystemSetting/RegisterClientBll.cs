@@ -352,5 +352,6 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return CheckProductVerFunction((ConstantEnum.UserControl)function);
         }
+
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Text;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.CustomerResource;
@@ -98,13 +99,18 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 + model.CUS_ADDR_LINE;
             // 主要联系人：先取标为主要的，没有时取最早的
             DataTable man = null;
-            database.LoadData(CommandType.Text, @"SELECT TOP 1 CCM_KEY, CCM_NAME, CCM_TEL FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CUST_KEY AND CCM_DEL_FG = 0
+            database.LoadData(CommandType.Text, @"SELECT TOP 1 CCM_KEY, CCM_NAME, CCM_TEL, CCM_EMAIL, CCM_MOBILE_PHONE, CCM_ACCEPT_EMAIL, CCM_ACCEPT_SMS FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CUST_KEY AND CCM_DEL_FG = 0
  ORDER BY CASE WHEN CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, CCM_CREATE_DT", ref man, SqlHelperExtensions.Param("@CUST_KEY", custKey));
+            FillDetails(model, dr);
             model.ContactMan = new CustContactMan();
             if (man != null && man.Rows.Count > 0)
             {
                 model.ContactMan.CCM_KEY = man.Rows[0]["CCM_KEY"].ToString();
                 model.ContactMan.CCM_NAME = man.Rows[0]["CCM_NAME"].ToString();
+                model.ContactMan.CCM_EMAIL = man.Rows[0]["CCM_EMAIL"].ToString();
+                model.ContactMan.CCM_MOBILE_PHONE = man.Rows[0]["CCM_MOBILE_PHONE"].ToString();
+                model.ContactMan.CCM_ACCEPT_EMAIL = man.Rows[0]["CCM_ACCEPT_EMAIL"].ToString();
+                model.ContactMan.CCM_ACCEPT_SMS = man.Rows[0]["CCM_ACCEPT_SMS"].ToString();
                 model.ContactMan.CCM_TEL = man.Rows[0]["CCM_TEL"].ToString();
             }
             return model;
@@ -326,6 +332,355 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
  ORDER BY R.REQ_DATE DESC, R.REQ_KEY OFFSET @FROM ROWS FETCH NEXT @SIZE ROWS ONLY", out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey),
                 SqlHelperExtensions.Param("@FROM", (pageIndex - 1) * pageSize), SqlHelperExtensions.Param("@SIZE", pageSize));
             return dt;
+        }
+
+        /// <summary>
+        /// 客户资料中新增、修改画面所填的栏位 (NewCust, Update 写入，SearchCustByKey 读出)
+        /// </summary>
+        private static readonly string[] EditColumns = {
+            "CUS_TYP_CD", "CUS_NM_LINE", "CUS_ADDR_COUNTRY_ID", "CUS_ADDR_STATE_ID", "CUS_ADDR_CITY_ID", "CUS_ADDR_LINE", "CUS_ADDR_ZIP_CD",
+            "CUS_PHONE_CNTRY", "CUS_PHONE_AREA_CD", "CUS_PHONE_NO", "CUS_PHONE_EXT", "CUS_FAX_NO", "CUS_EMAIL", "CUS_IMPORTANCE_CD",
+            "CUS_CONTACT_CYC_DAYS", "CUS_HOME_URL", "CUS_REMARK", "CUS_NAME_KEY", "CUS_ORIGIN_CD", "CUS_ORIGIN_INFO", "CUS_SEX_CD",
+            "CUS_BIRTHDAY", "CUS_NATION_CD", "CUS_EDUCATION_CD", "CUS_LAN_CD", "CUS_DEPT", "CUS_POST", "CUS_MARRITAL_STAT_CD",
+            "CUS_CHILDREN_QTY", "CUS_REVENUE", "CUS_HOUSE", "CUS_HOBBY", "CUS_INDUSTRY_CD", "CUS_INDUSTRY_STATUS_CD", "CUS_FIRM_SCALE",
+            "CUS_EMP_QTY", "CUS_NET_INCOME", "CUS_TOTAL_OUTPUT", "CUS_PROPERTY", "CUS_OPEN_BANK", "CUS_BANK_ACCOUNT", "CUS_ANNIVERSARY",
+            "CUS_RES_FLD_1", "CUS_RES_FLD_2", "CUS_RES_FLD_3", "CUS_RES_FLD_4", "CUS_RES_FLD_5", "CUS_RES_FLD_6", "CUS_RES_FLD_7",
+            "CUS_RES_FLD_8", "CUS_RES_FLD_9", "CUS_RES_FLD_10", "CUS_RES_FLD_11", "CUS_RES_FLD_12", "CUS_RES_FLD_13", "CUS_RES_FLD_14",
+            "CUS_RES_FLD_15", "CUS_RESDATE_FLD_1", "CUS_RESDATE_FLD_2", "CUS_RESDATE_FLD_3", "CUS_RESDATE_FLD_4", "CUS_RESDATE_FLD_5",
+            "CUS_RESDROPDOWN_FLD_1", "CUS_RESDROPDOWN_FLD_2", "CUS_RESDROPDOWN_FLD_3", "CUS_RESDROPDOWN_FLD_4", "CUS_RESDROPDOWN_FLD_5",
+            "CUS_RESDROPDOWN_FLD_6", "CUS_RESDROPDOWN_FLD_7", "CUS_RESDROPDOWN_FLD_8", "CUS_RESDROPDOWN_FLD_9", "CUS_RESDROPDOWN_FLD_10" };
+
+        private static SqlParameter[] EditParams(Cust model)
+        {
+            SqlParameter[] pms = new SqlParameter[EditColumns.Length];
+            for (int i = 0; i < EditColumns.Length; i++)
+            {
+                pms[i] = SqlHelperExtensions.Param("@" + EditColumns[i], typeof(Cust).GetProperty(EditColumns[i]).GetValue(model, null));
+            }
+            return pms;
+        }
+
+        /// <summary>
+        /// SearchCustByKey 读出的其余栏位 (dr 为 CUST 的整行)；来源名称为来源营销活动或来源客户的名称
+        /// </summary>
+        private void FillDetails(Cust model, DataRow dr)
+        {
+            foreach (string col in EditColumns)
+            {
+                System.Reflection.PropertyInfo pi = typeof(Cust).GetProperty(col);
+                if (dr[col] == DBNull.Value)
+                {
+                    if (pi.PropertyType == typeof(string))
+                    {
+                        pi.SetValue(model, "", null);
+                    }
+                    continue;
+                }
+                Type t = Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType;
+                pi.SetValue(model, Convert.ChangeType(dr[col], t), null);
+            }
+            model.CUS_STAT_CD = Method.FixToInt(dr["CUS_STAT_CD"]);
+            model.CUS_CLOSE_FG = dr["CUS_CLOSE_FG"] != DBNull.Value && Convert.ToBoolean(dr["CUS_CLOSE_FG"]);
+            model.CUS_CLOSE_BY = dr["CUS_CLOSE_BY"].ToString();
+            model.CUS_EMAIL_ACCEPT = dr["CUS_EMAIL_ACCEPT"] != DBNull.Value && Convert.ToBoolean(dr["CUS_EMAIL_ACCEPT"]);
+            model.CUS_CREATE_BY = dr["CUS_CREATE_BY"].ToString();
+            model.CUS_LST_MAINT_BY = dr["CUS_LST_MAINT_BY"].ToString();
+            if (dr["CUS_CLOSE_DT"] != DBNull.Value) model.CUS_CLOSE_DT = Convert.ToDateTime(dr["CUS_CLOSE_DT"]);
+            if (dr["CUS_SINCE_DT"] != DBNull.Value) model.CUS_SINCE_DT = Convert.ToDateTime(dr["CUS_SINCE_DT"]);
+            if (dr["CUS_LST_TRANS_DT"] != DBNull.Value) model.CUS_LST_TRANS_DT = Convert.ToDateTime(dr["CUS_LST_TRANS_DT"]);
+            if (dr["CUS_LST_ACTIVITY_DT"] != DBNull.Value) model.CUS_LST_ACTIVITY_DT = Convert.ToDateTime(dr["CUS_LST_ACTIVITY_DT"]);
+            model.CUS_ORIGIN_NAME = "";
+            if (!string.IsNullOrEmpty(model.CUS_ORIGIN_INFO))
+            {
+                DataTable origin;
+                database.LoadData(CommandType.Text, "SELECT COALESCE((SELECT MKT_NAME FROM MARKETING WHERE MKT_KEY = @KEY), (SELECT CUS_NM_LINE FROM CUST WHERE CUST_KEY = @KEY))",
+                    out origin, SqlHelperExtensions.Param("@KEY", model.CUS_ORIGIN_INFO));
+                if (origin != null && origin.Rows.Count > 0)
+                {
+                    model.CUS_ORIGIN_NAME = origin.Rows[0][0].ToString();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 新增客户及其主要联系人；建立人即负责人 (CUS_EMP_ID，CUST_EMP_REL 关系 1)，状态有效 (1)
+        /// </summary>
+        public bool NewCust(Cust model)
+        {
+            CustContactMan man = model.ContactMan;
+            string sql = "INSERT INTO CUST (CUST_KEY, " + string.Join(", ", EditColumns) + @", CUS_STAT_CD, CUS_EMP_ID, CUS_ASSIGN_DT, CUS_CREATE_BY, CUS_CREATE_DT, CUS_LST_MAINT_BY, CUS_LST_MAINT_DT)
+ VALUES (@CUST_KEY, @" + string.Join(", @", EditColumns) + @", 1, @CUS_CREATE_BY, @NOW, @CUS_CREATE_BY, @NOW, @CUS_CREATE_BY, @NOW);
+ INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD, CER_LST_MAINT_BY, CER_LST_MAINT_DT) VALUES (@CUST_KEY, @CUS_CREATE_BY, 1, @CUS_CREATE_BY, @NOW);
+ INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_PHONE_AREA, CCM_PHONE_EXT, CCM_MOBILE_PHONE, CCM_EMAIL, CCM_ACCEPT_SMS, CCM_ACCEPT_EMAIL, CCM_CHIEFLY_FG, CCM_DEL_FG, CCM_CREATE_BY, CCM_CREATE_DT, CCM_LST_MAINT_BY, CCM_LST_MAINT_DT)
+ VALUES (@CCM_KEY, @CUST_KEY, @CCM_NAME, @CUS_PHONE_NO, @CUS_PHONE_AREA_CD, @CUS_PHONE_EXT, @CCM_MOBILE_PHONE, @CUS_EMAIL, @CCM_ACCEPT_SMS, @CCM_ACCEPT_EMAIL, 1, 0, @CUS_CREATE_BY, @NOW, @CUS_CREATE_BY, @NOW)";
+            System.Collections.Generic.List<SqlParameter> pms = new System.Collections.Generic.List<SqlParameter>(EditParams(model));
+            pms.Add(SqlHelperExtensions.Param("@CUST_KEY", model.CUST_KEY));
+            pms.Add(SqlHelperExtensions.Param("@CUS_CREATE_BY", model.CUS_CREATE_BY));
+            pms.Add(SqlHelperExtensions.Param("@NOW", DateTime.Now));
+            pms.Add(SqlHelperExtensions.Param("@CCM_KEY", man.CCM_KEY));
+            pms.Add(SqlHelperExtensions.Param("@CCM_NAME", man.CCM_NAME));
+            pms.Add(SqlHelperExtensions.Param("@CCM_MOBILE_PHONE", man.CCM_MOBILE_PHONE));
+            pms.Add(SqlHelperExtensions.Param("@CCM_ACCEPT_SMS", man.CCM_ACCEPT_SMS));
+            pms.Add(SqlHelperExtensions.Param("@CCM_ACCEPT_EMAIL", man.CCM_ACCEPT_EMAIL));
+            return database.ExecuteNonqueryWithParam(CommandType.Text, sql, pms.ToArray()) > 0;
+        }
+
+        /// <summary>
+        /// 修改客户资料 (状态、关闭、接受邮件、修改人与最近活动时间一并写入)
+        /// </summary>
+        public bool Update(Cust model)
+        {
+            string sql = "UPDATE CUST SET ";
+            foreach (string col in EditColumns)
+            {
+                sql += col + " = @" + col + ", ";
+            }
+            sql += @"CUS_STAT_CD = @CUS_STAT_CD, CUS_CLOSE_FG = @CUS_CLOSE_FG, CUS_CLOSE_BY = @CUS_CLOSE_BY, CUS_CLOSE_DT = @CUS_CLOSE_DT, CUS_EMAIL_ACCEPT = @CUS_EMAIL_ACCEPT,
+ CUS_LST_MAINT_BY = @CUS_LST_MAINT_BY, CUS_LST_MAINT_DT = @NOW, CUS_LST_ACTIVITY_DT = @CUS_LST_ACTIVITY_DT WHERE CUST_KEY = @CUST_KEY";
+            System.Collections.Generic.List<SqlParameter> pms = new System.Collections.Generic.List<SqlParameter>(EditParams(model));
+            pms.Add(SqlHelperExtensions.Param("@CUS_STAT_CD", model.CUS_STAT_CD));
+            pms.Add(SqlHelperExtensions.Param("@CUS_CLOSE_FG", model.CUS_CLOSE_FG));
+            pms.Add(SqlHelperExtensions.Param("@CUS_CLOSE_BY", model.CUS_CLOSE_BY));
+            pms.Add(SqlHelperExtensions.Param("@CUS_CLOSE_DT", model.CUS_CLOSE_DT == DateTime.MinValue ? (object)null : model.CUS_CLOSE_DT));
+            pms.Add(SqlHelperExtensions.Param("@CUS_EMAIL_ACCEPT", model.CUS_EMAIL_ACCEPT));
+            pms.Add(SqlHelperExtensions.Param("@CUS_LST_MAINT_BY", model.CUS_LST_MAINT_BY));
+            pms.Add(SqlHelperExtensions.Param("@NOW", DateTime.Now));
+            pms.Add(SqlHelperExtensions.Param("@CUS_LST_ACTIVITY_DT", model.CUS_LST_ACTIVITY_DT == DateTime.MinValue ? (object)null : model.CUS_LST_ACTIVITY_DT));
+            pms.Add(SqlHelperExtensions.Param("@CUST_KEY", model.CUST_KEY));
+            return database.ExecuteNonqueryWithParam(CommandType.Text, sql, pms.ToArray()) > 0;
+        }
+
+        /// <summary>
+        /// 员工与客户的关系 (函数 GetCustEmpRel)
+        /// </summary>
+        public int GetCustEmpRel(string custKey, string empNo)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT dbo.GetCustEmpRel(@CUST_KEY, @EMP_NO)", out dt,
+                SqlHelperExtensions.Param("@CUST_KEY", custKey), SqlHelperExtensions.Param("@EMP_NO", empNo));
+            return Method.FixToInt(dt.Rows[0][0]);
+        }
+
+        /// <summary>
+        /// 客户的相关客户 (两个方向的关系都列出对方)：关系编号、对方客户及其主要联系人、电话、国家省市、关系类型名称、
+        /// REL 为 empNo 与对方客户的关系 (函数 GetCustEmpRel)；strTop 如 "TOP 3"，strWhere 以 " AND ..." 接在条件后
+        /// </summary>
+        public DataTable GetRelationList(string custKey, string strTop, string strWhere, string empNo)
+        {
+            string sql = "SELECT " + strTop + @" R.CCR_KEY, R.CCR_REL_TYP_CD, T.CDE_CODE_DESCR AS CCR_REL_TYP_NAME, C.CUST_KEY, C.CUS_NM_LINE, C.CUS_PHONE_NO,
+ (SELECT TOP 1 M.CCM_NAME FROM CUST_CONTACTMAN M WHERE M.CCM_CUST_KEY = C.CUST_KEY AND M.CCM_DEL_FG = 0 ORDER BY CASE WHEN M.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END) AS CCM_NAME,
+ DC.COUNTRY, DP.PROVINCE, DT.CITY, dbo.GetCustEmpRel(C.CUST_KEY, @EMP_NO) AS REL
+ FROM CUST_CUST_REL R INNER JOIN CUST C ON C.CUST_KEY = CASE WHEN R.CCR_CUST_KEY = @CUST_KEY THEN R.CCR_REL_CUST_KEY ELSE R.CCR_CUST_KEY END
+ LEFT JOIN CODE_DESCR T ON T.CDE_INT_TYP_CD = N'RELATIONSHIP_CD' AND T.CDE_CODE = CAST(R.CCR_REL_TYP_CD AS nvarchar(10))
+ LEFT JOIN DICT_COUNTRIES DC ON DC.COUNTRY_ID = C.CUS_ADDR_COUNTRY_ID
+ LEFT JOIN DICT_PROVINCES DP ON DP.PROVINCE_ID = C.CUS_ADDR_STATE_ID
+ LEFT JOIN DICT_CITIES DT ON DT.CITY_ID = C.CUS_ADDR_CITY_ID
+ WHERE (R.CCR_CUST_KEY = @CUST_KEY OR R.CCR_REL_CUST_KEY = @CUST_KEY) " + strWhere + " ORDER BY R.CCR_KEY DESC";
+            DataTable dt;
+            database.LoadData(CommandType.Text, sql, out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey), SqlHelperExtensions.Param("@EMP_NO", empNo));
+            return dt;
+        }
+
+        /// <summary>
+        /// 加一个客户关系，keyOut 为其编号
+        /// </summary>
+        public bool AddRelation(string custKey, string relCustKey, int relType, ref int keyOut)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"INSERT INTO CUST_CUST_REL (CCR_CUST_KEY, CCR_REL_CUST_KEY, CCR_REL_TYP_CD, CCR_EFFECTIVE_DT, CCR_LST_MAINT_DT)
+ VALUES (@CUST_KEY, @REL_CUST_KEY, @TYP, @NOW, @NOW); SELECT SCOPE_IDENTITY()", out dt,
+                SqlHelperExtensions.Param("@CUST_KEY", custKey), SqlHelperExtensions.Param("@REL_CUST_KEY", relCustKey),
+                SqlHelperExtensions.Param("@TYP", relType), SqlHelperExtensions.Param("@NOW", DateTime.Now));
+            keyOut = dt != null && dt.Rows.Count > 0 ? Method.FixToInt(dt.Rows[0][0]) : 0;
+            return keyOut > 0;
+        }
+
+        public bool ExistsRel(int key)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT COUNT(*) FROM CUST_CUST_REL WHERE CCR_KEY = @CCR_KEY", out dt, SqlHelperExtensions.Param("@CCR_KEY", key));
+            return Method.FixToInt(dt.Rows[0][0]) > 0;
+        }
+
+        public bool DeleteRelation(int key)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM CUST_CUST_REL WHERE CCR_KEY = @CCR_KEY", SqlHelperExtensions.Param("@CCR_KEY", key)) > 0;
+        }
+
+        /// <summary>
+        /// 客户列表的导出：fdOrder 为选中的客户列表栏位 (SETWINDOW 10010 的 SW_ID，逗号分隔，依此次序)，strWhere 为调用方拼好的条件 (" AND ...")；
+        /// onlyOwn 时只列 empNo 负责的客户；不可导出电话 (ifExportTel) 时不含电话栏位，fdValue 返回导出的电话栏位 (按文字导出)；列的 Caption 为显示名
+        /// </summary>
+        public DataTable GetExportList(string fdOrder, string strSort, string empNo, string strWhere, bool onlyOwn, bool ifExportTel, ref string fdValue)
+        {
+            DataTable setting = null;
+            database.LoadData("SELECT SW_ID, SW_NAME, SW_FIELD_SHOW FROM SETWINDOW WHERE SW_PROG = N'10010'", ref setting);
+            System.Collections.Generic.List<string[]> fields = new System.Collections.Generic.List<string[]>();
+            fdValue = "";
+            foreach (string id in (fdOrder ?? "").Split(','))
+            {
+                DataRow[] rows = setting.Select("SW_ID = " + Method.FixToInt(id));
+                if (rows.Length == 0 || rows[0]["SW_FIELD_SHOW"].ToString() == "")
+                {
+                    continue;
+                }
+                string field = rows[0]["SW_FIELD_SHOW"].ToString();
+                bool isTel = field.ToUpper().Contains("PHONE") || field.ToUpper().Contains("TEL");
+                if (ifExportTel || !isTel)
+                {
+                    fields.Add(new string[] { field, rows[0]["SW_NAME"].ToString() });
+                    if (isTel)
+                    {
+                        fdValue += (fdValue == "" ? "" : ",") + field;
+                    }
+                }
+            }
+            StringBuilder cols = new StringBuilder();
+            foreach (string[] field in fields)
+            {
+                cols.Append(cols.Length == 0 ? "" : ", ").Append(field[0]);
+            }
+            string sql = "SELECT " + (cols.Length == 0 ? "CUS_NM_LINE" : cols.ToString()) + " FROM CUST WHERE 1 = 1 " + strWhere
+                + (onlyOwn ? " AND EXISTS (SELECT 1 FROM CUST_EMP_REL cer WHERE cer.CER_CUST_KEY = CUST.CUST_KEY AND cer.CER_EMP_NO = N'" + (empNo ?? "").Replace("'", "''") + "')" : "")
+                + " ORDER BY " + (string.IsNullOrEmpty((strSort ?? "").Trim()) ? "CUS_CREATE_DT DESC" : strSort);
+            DataTable dt = null;
+            database.LoadData(sql, ref dt);
+            if (dt != null)
+            {
+                foreach (string[] field in fields)
+                {
+                    if (dt.Columns.Contains(field[0]))
+                    {
+                        dt.Columns[field[0]].Caption = field[1];
+                    }
+                }
+            }
+            return dt;
+        }
+
+        /// <summary>
+        /// 客户的咨询 (REQ_TYPE 1) 与投诉 (REQ_TYPE 2)，新的在前 (按日期、编号倒序)；strTop 如 "TOP 3"，为空时全部
+        /// </summary>
+        public DataTable GetRequestAndComplaint(string custKey, string strTop)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT " + strTop + @" R.*, S.CDE_CODE_DESCR AS REQ_STATUS_NAME FROM (SELECT ADV_KEY AS REQ_KEY, ADV_PRO_SUMMAR AS REQ_SUBJECT, ADV_DATE AS REQ_DATE, 1 AS REQ_TYPE, ADV_STATUS AS REQ_STATUS
+ FROM ADVISORIES WHERE ADV_CUST_KEY = @CUST_KEY
+ UNION ALL SELECT CLP_KEY, CLP_SUBJECT, CLP_DATE, 2, CLP_STATUS FROM COMPLAINT WHERE CLP_CUST_KEY = @CUST_KEY) R
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'COMP_STATE_CD' AND S.CDE_CODE = CAST(R.REQ_STATUS AS nvarchar(10))
+ ORDER BY R.REQ_DATE DESC, R.REQ_KEY DESC", out dt, SqlHelperExtensions.Param("@CUST_KEY", custKey));
+            return dt;
+        }
+        /// <summary>
+        /// 电话 (客户电话、客户的其他电话、联系人的电话与手机) 为 phoneNo 的客户：类型、状态、负责人、主要联系人；
+        /// REL 为 empNo 是否为其负责人 (1/0)
+        /// </summary>
+        public DataSet SearchCustsByPhone(string phoneNo, string empNo)
+        {
+            DataSet ds = new DataSet();
+            database.LoadData(CommandType.Text, @"SELECT C.CUST_KEY, C.CUS_NM_LINE, T.CDE_CODE_DESCR AS CUS_TYP_NM, C.CUS_VALUE_CD, S.CDE_CODE_DESCR AS CUS_STAT_NM,
+ (SELECT TOP 1 E.EMP_NAME FROM CUST_EMP_REL R INNER JOIN EMPLOYEE E ON E.EMP_EMP_NO = R.CER_EMP_NO WHERE R.CER_CUST_KEY = C.CUST_KEY ORDER BY R.CER_REL_CD, E.EMP_NAME) AS ESC_OWNER,
+ (SELECT TOP 1 M.CCM_NAME FROM CUST_CONTACTMAN M WHERE M.CCM_CUST_KEY = C.CUST_KEY AND M.CCM_DEL_FG = 0 ORDER BY CASE WHEN M.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, M.CCM_CREATE_DT) AS CCM_NAME,
+ C.CUS_PHONE_NO, (SELECT COUNT(1) FROM CUST_EMP_REL R2 WHERE R2.CER_CUST_KEY = C.CUST_KEY AND R2.CER_EMP_NO = @EMP) AS REL
+ FROM CUST C LEFT JOIN CODE_DESCR T ON T.CDE_INT_TYP_CD = N'CUS_TYP_CD' AND T.CDE_CODE = CAST(C.CUS_TYP_CD AS nvarchar(10))
+ LEFT JOIN CODE_DESCR S ON S.CDE_INT_TYP_CD = N'CUS_STAT_CD' AND S.CDE_CODE = CAST(C.CUS_STAT_CD AS nvarchar(10))
+ WHERE C.CUS_PHONE_NO = @PHONE OR EXISTS (SELECT 1 FROM CUST_PHONES P WHERE P.CPH_CUST_KEY = C.CUST_KEY AND P.CPH_PHONE_NO = @PHONE)
+ OR EXISTS (SELECT 1 FROM CUST_CONTACTMAN M2 WHERE M2.CCM_CUST_KEY = C.CUST_KEY AND M2.CCM_DEL_FG = 0 AND (M2.CCM_TEL = @PHONE OR M2.CCM_MOBILE_PHONE = @PHONE))
+ ORDER BY C.CUS_NM_LINE", ds, "CUST", SqlHelperExtensions.Param("@PHONE", phoneNo), SqlHelperExtensions.Param("@EMP", empNo));
+            return ds;
+        }
+        /// <summary>
+        /// 客户与负责员工的关系 (rel 为 CUST_EMP_REL) 第 pageIndex 页：客户名称、主要联系人与电话、负责人 EMPNAME 与其部门 EMP_DEPT_NAME；
+        /// strWhere 以 " AND ..." 接在条件后，joinStr/countJoin 为排序所需的联结，onlyRel 时只列 empNo (及其下属) 负责的；recordCount 为总行数
+        /// </summary>
+        public DataTable GetResourceMoveList(int pageSize, int pageIndex, ref int recordCount, string strWhere, string joinStr, string sort, bool onlyRel, string empNo, string countJoin)
+        {
+            string where = " WHERE 1 = 1 " + strWhere
+                + (onlyRel ? " AND rel.CER_EMP_NO IN (SELECT EMP_EMP_NO FROM V_GetAllRelEmp WHERE DL_EMP_NO = @EMP)" : "");
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM CUST_EMP_REL rel " + countJoin + where, ref dt, SqlHelperExtensions.Param("@EMP", empNo));
+            recordCount = Convert.ToInt32(dt.Rows[0][0]);
+            dt = null;
+            database.LoadData(CommandType.Text, @"SELECT rel.CER_CUST_KEY AS CUST_KEY, rel.CER_EMP_NO, rel.CER_REL_CD, rel.CER_LST_MAINT_DT,
+ (SELECT c1.CUS_NM_LINE FROM CUST c1 WHERE c1.CUST_KEY = rel.CER_CUST_KEY) AS CUS_NM_LINE,
+ (SELECT c2.CUS_LST_ACTIVITY_DT FROM CUST c2 WHERE c2.CUST_KEY = rel.CER_CUST_KEY) AS CUS_LST_ACTIVITY_DT,
+ (SELECT TOP 1 m1.CCM_NAME FROM CUST_CONTACTMAN m1 WHERE m1.CCM_CUST_KEY = rel.CER_CUST_KEY AND m1.CCM_DEL_FG = 0 ORDER BY CASE WHEN m1.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, m1.CCM_CREATE_DT) AS CCM_NAME,
+ (SELECT TOP 1 m2.CCM_TEL FROM CUST_CONTACTMAN m2 WHERE m2.CCM_CUST_KEY = rel.CER_CUST_KEY AND m2.CCM_DEL_FG = 0 ORDER BY CASE WHEN m2.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, m2.CCM_CREATE_DT) AS CCM_TEL,
+ (SELECT e1.EMP_NAME FROM EMPLOYEE e1 WHERE e1.EMP_EMP_NO = rel.CER_EMP_NO) AS EMPNAME,
+ (SELECT d1.DEPT_NAME FROM EMPLOYEE e2 INNER JOIN DEPT d1 ON d1.DEPT_ID = e2.EMP_DEPT_NO WHERE e2.EMP_EMP_NO = rel.CER_EMP_NO) AS EMP_DEPT_NAME
+ FROM CUST_EMP_REL rel " + joinStr + where + " ORDER BY " + (string.IsNullOrEmpty(sort) ? "rel.CER_LST_MAINT_DT DESC" : sort)
+                + ", rel.CER_CUST_KEY, rel.CER_EMP_NO OFFSET @FROM ROWS FETCH NEXT @SIZE ROWS ONLY",
+                ref dt, SqlHelperExtensions.Param("@EMP", empNo), SqlHelperExtensions.Param("@FROM", (Math.Max(pageIndex, 1) - 1) * pageSize), SqlHelperExtensions.Param("@SIZE", pageSize));
+            return dt;
+        }
+
+        /// <summary>
+        /// 分配客户的列表第 pageIndex 页：客户、主要联系人、电话、负责人 (CUS_EMP_ID) 及其姓名、部门；onlyOwn 时只列 empNo 负责的客户，
+        /// onlyPublic 时只列没有负责人的客户；strWhere 以 " AND ..." 接在条件后
+        /// </summary>
+        public DataTable GetResetResourceList(int pageIndex, int pageSize, string strWhere, string strSort, string empNo, bool onlyPublic, bool onlyOwn, out int totalCount)
+        {
+            string query = @"SELECT c.CUST_KEY, c.CUS_NM_LINE, c.CUS_PHONE_NO, c.CUS_EMP_ID, c.CUS_LST_ACTIVITY_DT, c.CUS_CREATE_DT,
+ (SELECT TOP 1 m.CCM_NAME FROM CUST_CONTACTMAN m WHERE m.CCM_CUST_KEY = c.CUST_KEY AND m.CCM_DEL_FG = 0 ORDER BY CASE WHEN m.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END) AS CCM_NAME,
+ e.EMP_NAME, d.DEPT_NAME FROM CUST c LEFT JOIN EMPLOYEE e ON e.EMP_EMP_NO = c.CUS_EMP_ID LEFT JOIN DEPT d ON d.DEPT_ID = e.EMP_DEPT_NO WHERE 1 = 1 "
+                + (onlyOwn ? " AND EXISTS (SELECT 1 FROM CUST_EMP_REL r WHERE r.CER_CUST_KEY = c.CUST_KEY AND r.CER_EMP_NO = N'" + empNo.Replace("'", "''") + "') " : "")
+                + (onlyPublic ? " AND NOT EXISTS (SELECT 1 FROM CUST_EMP_REL r WHERE r.CER_CUST_KEY = c.CUST_KEY) " : "") + strWhere;
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(strSort.Trim()) ? "CUS_CREATE_DT DESC" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            totalCount = (int)param[3].Value;
+            return t;
+        }
+        /// <summary>
+        /// 客户交给 newEmp：分配 (op 不为 2) 时加他为负责人 (关系 relType)，客户还没有负责人时他成为负责人；
+        /// 移交 (op 2) 时他接替 oldEmp 的负责关系与负责人 (CUS_EMP_ID)
+        /// </summary>
+        public bool UpdateEscOwer(string custKey, string newEmp, string maintBy, int relType, string oldEmp, int op)
+        {
+            string sql = op == 2
+                ? @"DELETE FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CUST_KEY AND CER_EMP_NO = @OLD_EMP;
+ INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD, CER_LST_MAINT_BY, CER_LST_MAINT_DT) SELECT @CUST_KEY, @NEW_EMP, @REL_CD, @MAINT_BY, @NOW WHERE NOT EXISTS (SELECT 1 FROM CUST_EMP_REL WHERE CER_CUST_KEY = @CUST_KEY AND CER_EMP_NO = @NEW_EMP);
+ UPDATE CUST SET CUS_EMP_ID = @NEW_EMP, CUS_ASSIGN_DT = @NOW, CUS_LST_MAINT_BY = @MAINT_BY, CUS_LST_MAINT_DT = @NOW WHERE CUST_KEY = @CUST_KEY AND (CUS_EMP_ID = @OLD_EMP OR CUS_EMP_ID IS NULL OR CUS_EMP_ID = '')"
+                : @"INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD, CER_LST_MAINT_BY, CER_LST_MAINT_DT) VALUES (@CUST_KEY, @NEW_EMP, @REL_CD, @MAINT_BY, @NOW);
+ UPDATE CUST SET CUS_EMP_ID = @NEW_EMP, CUS_ASSIGN_DT = @NOW WHERE CUST_KEY = @CUST_KEY AND (CUS_EMP_ID IS NULL OR CUS_EMP_ID = '');
+ UPDATE CUST SET CUS_LST_MAINT_BY = @MAINT_BY, CUS_LST_MAINT_DT = @NOW WHERE CUST_KEY = @CUST_KEY";
+            return database.ExecuteNonqueryWithParam(CommandType.Text, sql, SqlHelperExtensions.Param("@CUST_KEY", custKey), SqlHelperExtensions.Param("@NEW_EMP", newEmp),
+                SqlHelperExtensions.Param("@OLD_EMP", oldEmp ?? ""), SqlHelperExtensions.Param("@REL_CD", relType), SqlHelperExtensions.Param("@MAINT_BY", maintBy),
+                SqlHelperExtensions.Param("@NOW", DateTime.Now)) > 0;
+        }
+        /// <summary>
+        /// 客户查询第 pageIndex 页：客户 (C) 与其主要联系人 (CM)、负责人姓名；strWhere 以 " AND ..." 接在条件后
+        /// </summary>
+        public DataTable GetCustomerEmpList(int pageSize, int pageIndex, string strSort, string strWhere, out int totalCount)
+        {
+            string query = @"SELECT C.CUST_KEY, C.CUS_NM_LINE, C.CUS_PHONE_NO, CM.CCM_NAME, CM.CCM_TEL, E.EMP_NAME FROM CUST C
+ LEFT JOIN CUST_CONTACTMAN CM ON CM.CCM_KEY = (SELECT TOP 1 M.CCM_KEY FROM CUST_CONTACTMAN M WHERE M.CCM_CUST_KEY = C.CUST_KEY AND M.CCM_DEL_FG = 0 ORDER BY CASE WHEN M.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END)
+ LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = C.CUS_EMP_ID WHERE 1 = 1 " + strWhere;
+            SqlParameter[] param = new SqlParameter[6]{
+                new SqlParameter("@QueryStr",SqlDbType.NVarChar,4000),new SqlParameter("@PageSize",SqlDbType.Int),
+                new SqlParameter("@PageCurrent",SqlDbType.Int),new SqlParameter("@RecordsCount",SqlDbType.Int),
+                new SqlParameter("@PageCount",SqlDbType.Int),new SqlParameter("@FdOrder",SqlDbType.NVarChar,1000)
+            };
+            param[0].Value = query;
+            param[1].Value = pageSize;
+            param[2].Value = pageIndex;
+            param[3].Direction = ParameterDirection.Output;
+            param[4].Direction = ParameterDirection.Output;
+            param[5].Value = string.IsNullOrEmpty(strSort.Trim()) ? "CUS_NM_LINE" : strSort;
+            DataTable t = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref t, param);
+            totalCount = (int)param[3].Value;
+            return t;
         }
     }
 }

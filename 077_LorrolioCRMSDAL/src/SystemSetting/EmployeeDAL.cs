@@ -183,9 +183,9 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             if (!string.IsNullOrEmpty(model.USER_ID))
             {
                 database.ExecuteNonqueryWithParam(CommandType.Text,
-                    "UPDATE USERS SET USER_NAME = @EMP_NAME, USER_GRP_ID = @USER_GRP_ID, USER_STATE_CD = @USER_STATE_CD, USER_KEY_LOGIN = @USER_KEY_LOGIN, USER_LST_MAINT_DT = @NOW WHERE USER_EMP_KEY = @EMP_EMP_NO",
+                    "UPDATE USERS SET USER_NAME = @EMP_NAME, USER_GRP_ID = @USER_GRP_ID, USER_STATE_CD = @USER_STATE_CD, USER_KEY_LOGIN = @USER_KEY_LOGIN, USER_LST_MAINT_DT = @NOW WHERE USER_ID = @USER_ID",
                     Param("@EMP_NAME", model.EMP_NAME), Param("@USER_GRP_ID", model.USER_GRP_ID), Param("@USER_STATE_CD", model.USER_STATE_CD),
-                    Param("@USER_KEY_LOGIN", model.USER_KEY_LOGIN), Param("@NOW", now), Param("@EMP_EMP_NO", model.EMP_EMP_NO));
+                    Param("@USER_KEY_LOGIN", model.USER_KEY_LOGIN), Param("@NOW", now), Param("@USER_ID", model.USER_ID));
             }
             return true;
         }
@@ -245,6 +245,19 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             model.EMP_CREATE_BY = Method.FixToString(row["EMP_CREATE_BY"]);
             model.EMP_LST_MAINT_BY = Method.FixToString(row["EMP_LST_MAINT_BY"]);
             return model;
+        }
+
+        /// <summary>
+        /// 有该功能该操作权限 (用户组有全部权限或 USER_GROUP_RIGHT 中有该记录) 的在职员工 (EMP_EMP_NO、EMP_NAME)
+        /// </summary>
+        public DataTable GetListByRight(string function, string operate)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT E.EMP_EMP_NO, E.EMP_NAME FROM EMPLOYEE E INNER JOIN USERS U ON U.USER_EMP_KEY = E.EMP_EMP_NO
+ INNER JOIN USER_GROUP G ON G.UG_ID = U.USER_GRP_ID WHERE E.EMP_DEL_FG = 0 AND U.USER_STATE_CD = 0
+ AND (G.UG_ALL_RIGHT_FG = 1 OR EXISTS (SELECT 1 FROM USER_GROUP_RIGHT R WHERE R.UGR_UG_ID = G.UG_ID AND R.UGR_FUNCTION = @FUNCTION AND R.UGR_OPERATE = @OPERATE))
+ ORDER BY E.EMP_NAME", ref dt, Param("@FUNCTION", function), Param("@OPERATE", operate));
+            return dt;
         }
     }
 }
