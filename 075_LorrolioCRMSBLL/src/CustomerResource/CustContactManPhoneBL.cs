@@ -42,5 +42,6 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.Delete(key);
         }
+
 }
 }

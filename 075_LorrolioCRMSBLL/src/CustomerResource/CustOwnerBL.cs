@@ -78,5 +78,37 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.DeleteCustOwner(owner.CER_CUST_KEY, owner.CER_EMP_NO) > 0;
         }
+
+        /// <summary>
+        /// 客户的负责员工与关系类型
+        /// </summary>
+        public List<CustOwner> GetCustOwnerList(string custKey)
+        {
+            List<CustOwner> list = new List<CustOwner>();
+            foreach (DataRow dr in dal.GetCustOwnerList(custKey).Rows)
+            {
+                CustOwner model = new CustOwner();
+                model.CER_CUST_KEY = dr["CER_CUST_KEY"].ToString();
+                model.CER_EMP_NO = dr["CER_EMP_NO"].ToString();
+                model.CER_EMP_NAME = dr["CER_EMP_NAME"].ToString();
+                model.CER_REL_CD = Method.FixToInt(dr["CER_REL_CD"]);
+                list.Add(model);
+            }
+            return list;
+        }
+        /// <summary>
+        /// 负责人在该客户上是否还有进行中的销售机会
+        /// </summary>
+        public bool CustOwnerExistsOpp(CustOwner model)
+        {
+            return dal.ExistsOpenOpportunity(model.CER_CUST_KEY, model.CER_EMP_NO);
+        }
+        /// <summary>
+        /// 删除客户负责人
+        /// </summary>
+        public bool DeleteCustOwner(CustOwner model)
+        {
+            return dal.Delete(model.CER_CUST_KEY, model.CER_EMP_NO) > 0;
+        }
     }
 }

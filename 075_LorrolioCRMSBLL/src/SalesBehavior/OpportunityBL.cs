@@ -153,6 +153,14 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         }
 
         /// <summary>
+        /// 把机会设为 status (2 流失)，remark 为其原因
+        /// </summary>
+        public bool ChangeLostStatus(string key, int status, string remark)
+        {
+            return dal.ChangeLostStatus(key, status, remark);
+        }
+
+        /// <summary>
         /// 客户与业务员的进行中 (SRF_STATUS 0) 的机会，没有时返回null
         /// </summary>
         public OpportunityData GetOppBySales(string custKey, string empNo)

@@ -94,14 +94,14 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
-        /// 沟通记录列表第 pageIndex 页：strJoin 为调用方的关联 (含客户 CUST C)，strWhere 为条件 (" AND ...")；
+        /// 沟通记录列表第 pageIndex 页：strJoin 为调用方的关联 (排序、查询所需)，strWhere 为条件 (" AND ...")；
         /// CC_METHOD、CC_FOLLOWUP 为语言字串的 KEY，REL 为 empNo 与客户的关系 (1 负责)；authority 3 时只列 empNo 负责的客户或自己建的记录
         /// </summary>
         public DataTable GetCommunicationList(int pageSize, int pageIndex, ref int recordCount, string strWhere, string strJoin, string strSort, int authority, string empNo)
         {
             string emp = empNo.Replace("'", "''");
             string rel = "EXISTS (SELECT 1 FROM CUST_EMP_REL cer WHERE cer.CER_CUST_KEY = CC.CC_CUST_KEY AND cer.CER_EMP_NO = N'" + emp + "')";
-            string query = "SELECT CC.CC_KEY, CC.CC_TITLE, CC.CC_CUST_KEY, CC.CC_CREATE_BY, CC.CC_COMMU_DT, C.CUS_NM_LINE,"
+            string query = "SELECT CC.CC_KEY, CC.CC_TITLE, CC.CC_CUST_KEY, CC.CC_CREATE_BY, CC.CC_COMMU_DT, (SELECT CUS_NM_LINE FROM CUST WHERE CUST_KEY = CC.CC_CUST_KEY) AS CUS_NM_LINE,"
                 + " N'CODE_DESCR_CC_METHOD_CD_' + CAST(CC.CC_METHOD_CD AS nvarchar(10)) AS CC_METHOD,"
                 + " CASE WHEN CC.CC_FOLLOWUP_FG = 1 THEN N'CODE_DESCR_YESORNO_1' ELSE N'CODE_DESCR_YESORNO_0' END AS CC_FOLLOWUP,"
                 + " (SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = CC.CC_CREATE_BY) AS EMP_NAME,"

@@ -340,29 +340,11 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE SALES_ORDER SET SO_AUDIT_STATUS = @STATUS WHERE SO_ORDER_NO = @SO_ORDER_NO",
                 Param("@STATUS", status), Param("@SO_ORDER_NO", orderNo));
         }
-    
-        /// <summary>
-        /// 订单，最近的在前：strWhere 为调用方拼好的条件 (" AND ...")，strTop 如 "TOP 3"
-        /// </summary>
-        public DataTable GetList(string strWhere, string strTop)
-        {
-            DataTable dt = null;
-            database.LoadData("SELECT " + strTop + " SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_ORDER_STATUS FROM SALES_ORDER WHERE 1 = 1 " + strWhere + " ORDER BY SO_ORDER_DT DESC, SO_ORDER_NO DESC", ref dt);
-            return dt;
-        }
 
         /// <summary>
-        /// 该商机是否已有订单 (where 为另加的条件，以 " and " 起首)
-        /// </summary>
-        public bool GetRefhasOrder(string refNo, string where)
-        {
-            DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM SALES_ORDER WHERE SO_REF_NO = @SO_REF_NO " + where, ref dt, Param("@SO_REF_NO", refNo));
-            return Convert.ToInt32(dt.Rows[0][0]) > 0;
-        }
-        /// <summary>
         /// 订单的产品，列序同订单画面的产品表：0 产品编号、1 单价、2 数量、3 折扣率、4 折扣额 (100-折扣率)、5 实价、6 金额、
-        /// 7 单位、8 品名、9 规格、10 备注、11 序列号、12 服务起日、13 服务止日；另有 SOD_KEY、LOAD_STATUS (0)、订单状态
+        /// 7 单位、8 品名、9 规格、10 备注、11 序列号、12 服务起日、13 服务止日；另有 SOD_KEY、LOAD_STATUS (0)、订单状态，
+        /// 及合同画面用的 SOD_ORDER_PRICE、SALEOFF_AMT (折扣额)、SOD_REAL_PRICE (净价)、PRODUCTTOTAL (金额)
         /// </summary>
         public DataTable GetListProduct(string orderNo)
         {
@@ -370,7 +352,8 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.LoadData(CommandType.Text, @"SELECT SOD.SOD_PROD_NO, SOD.SOD_ORDER_PRICE AS PROD_UNIT_PRICE, SOD.SOD_ORDER_QTY, SOD.SOD_SALEOFF,
  100 - ISNULL(SOD.SOD_SALEOFF, 0) AS SOD_SALEOFF2, SOD.SOD_REAL_PRICE AS RealPrice, SOD.SOD_REAL_PRICE * SOD.SOD_ORDER_QTY AS Total,
  SOD.SOD_PROD_UNIT, SOD.SOD_PROD_NAME, P.PROD_SPEC, SOD.SOD_REMARK AS QUIT_REMARK, SOD.SOD_PROD_SERIAL, SOD.SOD_PROD_SD, SOD.SOD_PROD_ED,
- SOD.SOD_KEY, 0 AS LOAD_STATUS, SO.SO_ORDER_STATUS, SOD.SOD_ORDER_NO
+ SOD.SOD_KEY, 0 AS LOAD_STATUS, SO.SO_ORDER_STATUS, SOD.SOD_ORDER_NO,
+ SOD.SOD_ORDER_PRICE, SOD.SOD_ORDER_PRICE - SOD.SOD_REAL_PRICE AS SALEOFF_AMT, SOD.SOD_REAL_PRICE, SOD.SOD_REAL_PRICE * SOD.SOD_ORDER_QTY AS PRODUCTTOTAL
  FROM SALES_ORDER_DETAIL SOD INNER JOIN SALES_ORDER SO ON SO.SO_ORDER_NO = SOD.SOD_ORDER_NO
  LEFT JOIN PRODUCT P ON P.PROD_PROD_NO = SOD.SOD_PROD_NO
  WHERE SOD.SOD_ORDER_NO = @SO_ORDER_NO ORDER BY SOD.SOD_KEY", ref dt, Param("@SO_ORDER_NO", orderNo ?? ""));
@@ -380,6 +363,25 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                 column.AllowDBNull = true;
             }
             return dt;
+        }
+
+        /// <summary>
+        /// 订单，最近的在前：strWhere 为调用方拼好的条件 (" AND ...")，strTop 如 "TOP 3"
+        /// </summary>
+        public DataTable GetList(string strWhere, string strTop)
+        {
+            DataTable dt = null;
+            database.LoadData("SELECT " + strTop + " SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_ORDER_STATUS FROM SALES_ORDER WHERE 1 = 1 " + strWhere + " ORDER BY SO_ORDER_DT DESC, SO_ORDER_NO DESC", ref dt);
+            return dt;
+        }
+        /// <summary>
+        /// 该商机是否已有订单 (where 为另加的条件，以 " and " 起首)
+        /// </summary>
+        public bool GetRefhasOrder(string refNo, string where)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM SALES_ORDER WHERE SO_REF_NO = @SO_REF_NO " + where, ref dt, Param("@SO_REF_NO", refNo));
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
         /// <summary>
         /// 新增订单 (SO_SALES_NO 为订单的业务员 SO_EMP_NO，SO_SALES_NAME 其姓名)
@@ -508,5 +510,5 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
  ORDER BY CF_CHECK_DT DESC, CF_KEY DESC", ref dt, Param("@SO_ORDER_NO", orderNo));
             return dt == null || dt.Rows.Count == 0 ? string.Empty : Convert.ToString(dt.Rows[0][0]);
         }
-}
+    }
 }

@@ -149,6 +149,15 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         }
 
         /// <summary>
+        /// 记下产品最近售出 (赢单) 的时间 (PROD_SALE_DT)
+        /// </summary>
+        public void ChangeProductSaleDate(string prodNo, DateTime saleDate)
+        {
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE PRODUCT SET PROD_SALE_DT = @DT WHERE PROD_PROD_NO = @NO",
+                new SqlParameter("@DT", saleDate), new SqlParameter("@NO", prodNo ?? ""));
+        }
+
+        /// <summary>
         /// 引用此产品的订单明细 (SALES_ORDER_DETAIL) 与促销产品 (PROMO_PROD_REL) 笔数
         /// </summary>
         public int GetReferenceCount(string prodNo)
@@ -158,7 +167,6 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 out dt, Param("@NO", prodNo));
             return Convert.ToInt32(dt.Rows[0][0]);
         }
-
         /// <summary>
         /// 删除产品
         /// </summary>
@@ -166,7 +174,6 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         {
             return database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM PRODUCT WHERE PROD_PROD_NO = @NO", Param("@NO", prodNo)) > 0;
         }
-
         /// <summary>
         /// 导出产品：fields 为 "列 AS [名称]" 的列表，where 以 " AND ..." 起首 (PRODUCT 的列与类别名称 PROD_CLASS_NM)，order 空时按产品编号
         /// </summary>
@@ -177,15 +184,6 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
  LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'PROD_CLASS_ID' AND C.CDE_CODE = CAST(P.PROD_CLASS_ID AS nvarchar(10))) X
  WHERE X.PROD_PROD_NO IS NOT NULL " + where + " ORDER BY " + (string.IsNullOrEmpty(order.Trim()) ? "PROD_PROD_NO" : order), ref dt);
             return dt;
-        }
-
-        /// <summary>
-        /// 记下产品最近售出的日期
-        /// </summary>
-        public void ChangeProductSaleDate(string prodNo, System.DateTime saleDate)
-        {
-            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE PRODUCT SET PROD_SALE_DT = @DT WHERE PROD_PROD_NO = @PROD_NO",
-                new SqlParameter("@DT", saleDate), new SqlParameter("@PROD_NO", prodNo));
         }
     }
 }

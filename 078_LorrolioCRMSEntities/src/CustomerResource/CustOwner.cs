@@ -14,5 +14,6 @@ namespace Lorrolio.CRMS.Entities.CustomerResource
         public string CER_EMP_NAME { get; set; }
         public int CER_REL_CD { get; set; }
         public string CER_LST_MAINT_BY { get; set; }
+
     }
 }
