@@ -42,9 +42,25 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 
         /// <summary>A new quotation of the customer through the form (no opportunity yet: the form makes one named
         /// <paramref name="opportunity"/>).</summary>
-        private static void NewQuotation(WebFormsClient client, string custKey, string quotNo, string opportunity, string remark)
+        private static void NewQuotation(WebFormsClient client, string custKey, string quotNo, string opportunity, string remark, params string[][] products)
         {
             client.Get(Info + "?op=1&custkey=" + custKey);
+            string html = client.Html;
+            Uri location = client.Location;
+            // Each product (no, name, price, qty) entered on the product dialog, then back on the form (as the browser keeps the opener).
+            foreach (string[] p in products)
+            {
+                client.Get("SalesBehavior/QuotProduct.aspx?op=1");
+                client.Post(new Dictionary<string, string> { { "txtPartNumber", p[0] }, { "txtproductname", p[1] }, { "txtPrice", p[2] },
+                    { "txtunit", "个" }, { "txtQty", p[3] }, { "btnSave", "保存" } });
+                Assert.Contains("CloseWindow()", client.Html);
+            }
+            typeof(WebFormsClient).GetProperty("Html").SetValue(client, html);
+            typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
+            if (products.Length > 0)
+            {
+                client.Post(new Dictionary<string, string> { { "btnNew", "新增" } });
+            }
             client.Post(new Dictionary<string, string> { { "txtQuotationNo", quotNo }, { "txtOppor", opportunity }, { "ddlSales", "1" },
                 { "txtremark", remark }, { "btnSave", "保存" } });
         }
@@ -74,21 +90,33 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string cust = OwnedCustomer(client, name);
-                NewQuotation(client, cust, name + "A", name + "机会", "初稿");
+                NewQuotation(client, cust, name + "A", name + "机会", "初稿", new[] { name + "P1", "甲品", "12.5", "4" }, new[] { name + "P2", "乙品", "3", "2" });
                 Assert.Contains("保存成功！", client.Html);
+                Assert.Contains("value=\"56.00\"", client.Html);
+                Assert.Equal(new[] { 50m, 6m }, new QuotationBL().GetQuotList(name + "A").Select(l => l.QUIT_AMT).ToArray());
+                Assert.Equal(56m, Convert.ToDecimal(db.ExecuteScalar("SELECT QUOT_TOTAL_AMT FROM SALES_QUOTATION WHERE QUOT_NO = N'" + name + "A'")));
                 NewQuotation(client, cust, name + "B", name + "机会乙", "");
                 DataRow row = Quotation(name + "A");
                 Assert.Equal(cust, row["QUOT_CUST_KEY"]);
                 Assert.Equal(name + "机会", row["SRF_SUBJECT"]);
                 Assert.Equal(0, Convert.ToInt32(row["QUOT_STATUS"]));
 
+                // Edited: a line's quantity changed on the product dialog (op 2), the remark on the form.
                 client.Get(Info + "?op=2&quotNo=" + name + "A");
+                string html = client.Html;
+                Uri location = client.Location;
+                client.Get("SalesBehavior/QuotProduct.aspx?op=2&quitKey=" + new QuotationBL().GetQuotList(name + "A")[0].QUIT_KEY);
+                client.Post(new Dictionary<string, string> { { "txtQty", "6" }, { "btnSave", "保存" } });
+                typeof(WebFormsClient).GetProperty("Html").SetValue(client, html);
+                typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
                 client.Post(new Dictionary<string, string> { { "txtremark", "改稿" }, { "ddlSales", "1" }, { "btnSave", "保存" } });
                 Assert.Contains("保存成功！", client.Html);
                 Assert.Equal("改稿", Quotation(name + "A")["QUOT_REMARK"]);
+                Assert.Equal(new[] { 75m, 6m }, new QuotationBL().GetQuotList(name + "A").Select(l => l.QUIT_AMT).ToArray());
 
                 client.Get("SalesBehavior/ViewQuotationInfo.aspx?quotNo=" + name + "A");
                 Assert.Contains(name + "机会", client.Html);
+                Assert.Contains("乙品", Grid(client.Html, "gvQuotProduct"));
                 Assert.Contains("改稿", client.Html);
 
                 // No audit flow for the quotation: the form offers to take it into effect.
