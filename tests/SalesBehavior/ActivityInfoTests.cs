@@ -59,8 +59,12 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Equal("1", row["ACT_ASSIGN_TO"]);
                 Assert.Equal(new DateTime(2030, 1, 2, 9, 0, 0), Convert.ToDateTime(row["RMD_RMIND_TIME"]));
 
+                // A superior's opinion entered on the dialog the form opens (061's ActivityOpinion) is shown on the form.
+                client.Get("SalesBehavior/ActivityOpinion.aspx?ACT_KEY=" + key + "&op=1");
+                client.Post(new Dictionary<string, string> { { "txtContent", name + "意见" }, { "btnSave", "保存" } });
                 client.Get(Info + "?op=0&ACT_KEY=" + key);
                 Assert.Contains(name, client.Html);
+                Assert.Contains(name + "意见", client.Html);
                 Assert.Contains("ActivityInfo.aspx?op=2&amp;ACT_KEY=" + key, client.Html);
 
                 client.Get(Info + "?op=2&ACT_KEY=" + key);
