@@ -117,5 +117,20 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM SALES_APPOINTMENT WHERE SA_CUST_KEY = '" + cust + "'")));
             }
         }
+
+        [Fact]
+        public void EditOnceTheOpportunityIsLost_IsRefusedAsChanged()
+        {
+            string name = "失" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string key = NewAppointment(client, OwnedCustomer(client, name), name, "2027-01-05 10:00");
+                client.Get(Info + "?op=edit&key=" + key);
+                db.ExecuteNonqueryWithParam("UPDATE SALES_REFERRL SET SRF_STATUS = 2 WHERE SRF_KEY = @k", new SqlParameter("@k", Appointment(key)["SA_SRF_KEY"]));
+                client.Post(new Dictionary<string, string> { { "ddlSales", "1" }, { "ddlTatchType", "1" }, { "txtSubject", name + "改" }, { "btnSave", "保存" } });
+                Assert.Contains("alert('该资料的状态已被改变！')", client.Html);
+                Assert.Equal(name, Appointment(key)["SA_CONTACT_TITLE"]);
+            }
+        }
     }
 }
