@@ -1,3 +1,4 @@
+using System.Data;
 using Lorrolio.CRMS.DAL.SystemSetting;
 
 namespace Lorrolio.CRMS.BLL.SystemSetting
@@ -21,6 +22,22 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
                 return false;
             }
             return dal.Undo(id);
+        }
+
+        /// <summary>
+        /// 导入批次列表 (分页)
+        /// </summary>
+        public DataTable GetImportMailList(int pageSize, int pageIndex, string order, string where, out int total)
+        {
+            return dal.GetImportMainList(pageSize, pageIndex, order, where, out total);
+        }
+
+        /// <summary>
+        /// 取导入批次
+        /// </summary>
+        public Lorrolio.CRMS.Entities.SystemSetting.ImportMain GetModel(int mainId)
+        {
+            return dal.GetModel(mainId);
         }
     }
 }

@@ -22,5 +22,17 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             }
             return dal.Delete(id);
         }
+
+        /// <summary>
+        /// 把导入日志写成 logPath 下的 mainId.txt
+        /// </summary>
+        public void writeLog(string mainId, string log, string logPath)
+        {
+            if (!System.IO.Directory.Exists(logPath))
+            {
+                System.IO.Directory.CreateDirectory(logPath);
+            }
+            System.IO.File.WriteAllText(System.IO.Path.Combine(logPath, mainId + ".txt"), log ?? string.Empty, System.Text.Encoding.UTF8);
+        }
     }
 }

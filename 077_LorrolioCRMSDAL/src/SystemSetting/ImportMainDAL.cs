@@ -55,5 +55,36 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 conn.Close();
             }
         }
+
+        /// <summary>
+        /// 导入批次第 pageIndex 页 (Import_Main 与建立人姓名 EMP_NAME)：where 以 "WHERE" 起首，order 如 "IMN_MAINID desc"
+        /// </summary>
+        public DataTable GetImportMainList(int pageSize, int pageIndex, string order, string where, out int total)
+        {
+            SqlParameter[] param = {
+                new SqlParameter("@QueryStr", "SELECT M.*, E.EMP_NAME FROM Import_Main M LEFT JOIN EMPLOYEE E ON E.EMP_EMP_NO = M.IMR_CREATE_BY " + where),
+                new SqlParameter("@PageSize", pageSize), new SqlParameter("@PageCurrent", pageIndex),
+                new SqlParameter("@RecordsCount", SqlDbType.Int) { Direction = ParameterDirection.Output },
+                new SqlParameter("@PageCount", SqlDbType.Int) { Direction = ParameterDirection.Output },
+                new SqlParameter("@FdOrder", order) };
+            DataTable dt = null;
+            database.LoadData(CommandType.StoredProcedure, "Pagination", ref dt, param);
+            total = (int)param[3].Value;
+            return dt;
+        }
+
+        /// <summary>
+        /// 取导入批次；没有时返回 null
+        /// </summary>
+        public Lorrolio.CRMS.Entities.SystemSetting.ImportMain GetModel(int mainId)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT IMN_MAINID, IMN_REMARK FROM Import_Main WHERE IMN_MAINID = @IMN_MAINID", ref dt, new SqlParameter("@IMN_MAINID", mainId));
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            return new Lorrolio.CRMS.Entities.SystemSetting.ImportMain { IMN_MAINID = mainId, IMN_REMARK = Method.FixToString(dt.Rows[0]["IMN_REMARK"]) };
+        }
     }
 }
