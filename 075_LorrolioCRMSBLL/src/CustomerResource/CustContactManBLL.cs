@@ -71,5 +71,34 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.Delete(ccmKey, custKey);
         }
+
+        /// <summary>
+        /// 联系人的一个其他联系方式；没有时返回null
+        /// </summary>
+        public CustOtherContact GetOtherContactByCoCID(int cocId)
+        {
+            DataTable dt = dal.GetOtherContactByCoCID(cocId);
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            CustOtherContact model = new CustOtherContact();
+            model.COC_ID = cocId;
+            model.COC_CCM_KEY = dt.Rows[0]["COC_CCM_KEY"].ToString();
+            model.COC_TYPE_CD = Lorrolio.CRMS.Common.Method.FixToInt(dt.Rows[0]["COC_TYPE_CD"]);
+            model.COC_TYPE_NAME = dt.Rows[0]["COC_TYPE_NAME"].ToString();
+            model.COC_VALUE = dt.Rows[0]["COC_VALUE"].ToString();
+            return model;
+        }
+
+        public bool AddOtherContact(CustOtherContact model)
+        {
+            return dal.AddOtherContact(model.COC_CCM_KEY, model.COC_TYPE_CD, model.COC_VALUE);
+        }
+
+        public bool UpdateOtherContact(CustOtherContact model)
+        {
+            return dal.UpdateOtherContact(model.COC_ID, model.COC_TYPE_CD, model.COC_VALUE);
+        }
     }
 }

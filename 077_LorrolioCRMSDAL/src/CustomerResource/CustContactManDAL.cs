@@ -69,5 +69,29 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE CUST_CONTACTMAN SET CCM_DEL_FG = 1 WHERE CCM_KEY = @CCM_KEY AND CCM_CUST_KEY = @CUST_KEY",
                 SqlHelperExtensions.Param("@CCM_KEY", ccmKey), SqlHelperExtensions.Param("@CUST_KEY", custKey)) > 0;
         }
+
+        /// <summary>
+        /// 联系人的一个其他联系方式 (COC_TYPE_NAME 为 LINK_TYPE_CD 的名称)；没有时返回null
+        /// </summary>
+        public DataTable GetOtherContactByCoCID(int cocId)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT O.COC_ID, O.COC_CCM_KEY, O.COC_TYPE_CD, O.COC_VALUE, C.CDE_CODE_DESCR AS COC_TYPE_NAME FROM CUST_OTHER_CONTACT O
+ LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'LINK_TYPE_CD' AND C.CDE_CODE = CAST(O.COC_TYPE_CD AS nvarchar(10)) WHERE O.COC_ID = @COC_ID", ref dt,
+                SqlHelperExtensions.Param("@COC_ID", cocId));
+            return dt;
+        }
+
+        public bool AddOtherContact(string ccmKey, int typeCd, string value)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "INSERT INTO CUST_OTHER_CONTACT (COC_CCM_KEY, COC_TYPE_CD, COC_VALUE) VALUES (@COC_CCM_KEY, @COC_TYPE_CD, @COC_VALUE)",
+                SqlHelperExtensions.Param("@COC_CCM_KEY", ccmKey), SqlHelperExtensions.Param("@COC_TYPE_CD", typeCd), SqlHelperExtensions.Param("@COC_VALUE", value)) > 0;
+        }
+
+        public bool UpdateOtherContact(int cocId, int typeCd, string value)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE CUST_OTHER_CONTACT SET COC_TYPE_CD = @COC_TYPE_CD, COC_VALUE = @COC_VALUE WHERE COC_ID = @COC_ID",
+                SqlHelperExtensions.Param("@COC_TYPE_CD", typeCd), SqlHelperExtensions.Param("@COC_VALUE", value), SqlHelperExtensions.Param("@COC_ID", cocId)) > 0;
+        }
     }
 }
