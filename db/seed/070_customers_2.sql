@@ -75,3 +75,7 @@ INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlTy
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (1003003, 10030, N'CustomerResource_Owner', 0, 1, 3)
 -- 客户的联系人 (MoreContactsList, 程序 10020 = CUST_CONTACTS_MAN)：新版列表按 SW_FIELD_SHOW 显示 032 的字段
 UPDATE SETWINDOW SET SW_FIELD_SHOW = SW_FIELD WHERE SW_PROG = N'10020' AND SW_FIELD_SHOW IS NULL
+-- 客户资料 (程序 10010) 的沟通记录框 ifrCommunicate：EditCustInfo 按栏位 DB_FieldName.Communicate (0) 的名称决定是否显示
+SET IDENTITY_INSERT FIELD_SET ON
+INSERT INTO FIELD_SET (FS_ID, FS_PROG_ID, FS_FIELD, FS_CAPTION, FS_SHOWN, FS_RES, FS_ORDER) VALUES (0, 10010, N'ifrCommunicate', N'CustomerResource_Communicate', 1, 0, 9)
+SET IDENTITY_INSERT FIELD_SET OFF

@@ -53,6 +53,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains("value=\"" + name + "乙\"", client.Html);
                 Assert.Contains("value=\"81000002\"", client.Html);
                 Assert.Contains("src=\"RecordGrid.aspx?custkey=" + second + "\"", client.Html);
+                Assert.Contains("src=\"CommunicateGrid.aspx?custkey=" + second + "\"", client.Html);
 
                 string url = "CustomerResource/EditCustInfo.aspx?rmdType=&op=edit&custkey=" + first;
                 client.Get(url);
