@@ -61,8 +61,8 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);
                 Assert.Equal("SetEscOwners('甲" + tag + "')", Add(client, first, "1"));
                 Assert.Equal("SetEscOwners('甲" + tag + ";乙" + tag + "')", Add(client, second, "2"));
-                Assert.Contains("协助负责人", client.Html);
-                Assert.Equal("alert('该员工已是此客户的负责人！')", Add(client, first, "2"));
+                Assert.Contains("相关人员", client.Html);
+                Assert.Equal("alert('您已是该客户的负责人！')", Add(client, first, "2"));
                 Assert.Equal(1, Owners(cust, first));
                 Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_EMP_ID = '" + second + "' AND RMD_CUSK_KEY = '" + cust + "'")));
 

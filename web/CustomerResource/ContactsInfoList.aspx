@@ -35,7 +35,7 @@
                     <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="CUS_NM_LINE">
-                    <ItemTemplate><asp:LinkButton ID="lbtnCustName" runat="server" Text='<%# Eval("CCM_CUST_NAME") %>' OnClick="lbtnCustName_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="lbtnCustName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' OnClick="lbtnCustName_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="CCM_NAME">
                     <ItemTemplate><asp:LinkButton ID="lbtnName" runat="server" Text='<%# Eval("CCM_NAME") %>' OnClick="lbtnName_Click" /></ItemTemplate>

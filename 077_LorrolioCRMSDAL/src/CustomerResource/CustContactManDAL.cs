@@ -19,10 +19,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         /// </summary>
         public DataTable GetList(string custKey)
         {
-            string sql = "SELECT * FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @CCM_CUST_KEY AND CCM_DEL_FG <> 1 ORDER BY CCM_CHIEFLY_FG DESC";
-            DataTable dt = null;
-            database.LoadData(CommandType.Text, sql, ref dt, SqlHelperExtensions.Param("@CCM_CUST_KEY", custKey));
-            return dt;
+            return GetList(custKey, "");
         }
 
         /// <summary>
@@ -107,6 +104,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             m.CCM_Identity_No = dr["CCM_Identity_No"].ToString();
             m.CCM_SuspendFG = dr["CCM_SuspendFG"] == DBNull.Value ? (bool?)null : Convert.ToBoolean(dr["CCM_SuspendFG"]);
             m.CCM_Avatar_URL = dr["CCM_Avatar_URL"].ToString();
+            m.CCM_CHIEFLY_FG = dr["CCM_CHIEFLY_FG"] != DBNull.Value && Convert.ToBoolean(dr["CCM_CHIEFLY_FG"]);
             m.CCM_CREATE_BY = dr["CCM_CREATE_BY"].ToString();
             m.CCM_LST_MAINT_BY = dr["CCM_LST_MAINT_BY"].ToString();
             return m;
@@ -153,7 +151,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         /// </summary>
         public DataTable GetList(string custKey, string strTop)
         {
-            string sql = "SELECT " + strTop + " CCM.*, CCM_JOB_CD AS CCM_POST, lv.CDE_CODE_DESCR AS CCM_LEVEL_NAME, sx.CDE_CODE_DESCR AS CCM_SEX_NAME FROM CUST_CONTACTMAN CCM"
+            string sql = "SELECT " + strTop + " CCM.*, CCM_JOB_CD AS CCM_POST, lv.CDE_CODE_DESCR AS CCM_LEVEL_NAME, sx.CDE_CODE_DESCR AS CCM_SEX_NAME,"
+                + " CASE WHEN CCM.CCM_CHIEFLY_FG = 1 THEN N'是' ELSE N'否' END AS CCM_CHIEFLY_NAME FROM CUST_CONTACTMAN CCM"
                 + " LEFT JOIN CODE_DESCR lv ON lv.CDE_INT_TYP_CD = N'CCM_LEVEL' AND lv.CDE_CODE = CAST(CCM.CCM_LEVEL AS nvarchar(10))"
                 + " LEFT JOIN CODE_DESCR sx ON sx.CDE_INT_TYP_CD = N'PER_SEX_CD' AND sx.CDE_CODE = CAST(CCM.CCM_SEX_CD AS nvarchar(10))"
                 + " WHERE CCM.CCM_CUST_KEY = @CCM_CUST_KEY AND CCM.CCM_DEL_FG <> 1 ORDER BY CCM.CCM_CHIEFLY_FG DESC, CCM.CCM_CREATE_DT";
@@ -212,7 +211,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         /// </summary>
         public DataTable Get_CCM_List(int pageSize, int pageIndex, ref int recordCount, string strWhere, string joinTable, string strSort, int isAllView, string empNo)
         {
-            string query = "SELECT CUST_CONTACTMAN.*, CUST_CONTACTMAN.CCM_CHIEFLY_FG AS CCM_IsMaster, cc.CUS_NM_LINE AS CCM_CUST_NAME,"
+            string query = "SELECT CUST_CONTACTMAN.*, CUST_CONTACTMAN.CCM_CHIEFLY_FG AS CCM_IsMaster, cc.CUS_NM_LINE,"
                 + " lvn.CDE_CODE_DESCR AS CCM_LEVEL_NAME, CASE WHEN CUST_CONTACTMAN.CCM_CHIEFLY_FG = 1 THEN N'是' ELSE N'否' END AS CCM_CHIEFLY_NAME"
                 + " FROM CUST_CONTACTMAN LEFT JOIN CUST cc ON cc.CUST_KEY = CUST_CONTACTMAN.CCM_CUST_KEY"
                 + " LEFT JOIN CODE_DESCR lvn ON lvn.CDE_INT_TYP_CD = N'CCM_LEVEL' AND lvn.CDE_CODE = CAST(CUST_CONTACTMAN.CCM_LEVEL AS nvarchar(10)) " + joinTable
