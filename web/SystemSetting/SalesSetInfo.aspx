@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_SalesSetInfo" %>
+<%@ Register Assembly="SandTrap.WebControls" Namespace="SandTrap.WebControls" TagPrefix="st" %>
+
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr><td><asp:GridView ID="gvSalesSet" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvSalesSet_RowDataBound">
+                <Columns>
+                    <asp:BoundField DataField="SSET_TYPE_NAME" />
+                    <asp:TemplateField><ItemTemplate><st:NumberBox ID="txtTypeValue" runat="server" Text='<%# Eval("SSET_TYPE_VALUE") %>' /></ItemTemplate></asp:TemplateField>
+                </Columns>
+            </asp:GridView></td></tr>
+            <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
+            <tr><td><asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" /> <asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" /> <asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" OnClick="btnCancel_Click" /></td></tr>
+        </table>
+    </form>
+</body>
+</html>
