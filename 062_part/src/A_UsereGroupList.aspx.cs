@@ -154,6 +154,8 @@ public partial class SystemSetting_A_UserGroupList : PageBase
     }
     protected void tvGroupList_SelectedNodeChanged(object sender, EventArgs e)
     {
+        // Mono raises this event also when the code selects or clears a node (Select(), Selected = false); only a click on the tree is meant
+        if (Request.Form["__EVENTTARGET"] != tvGroupList.UniqueID) return;
         //修改群组，清空提示信息
         lblMsg.Text = "";
 
