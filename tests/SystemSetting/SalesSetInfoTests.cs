@@ -32,7 +32,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                     client.Get("SystemSetting/SalesSetInfo.aspx");
                     Assert.Contains("value=\"12.50\"", client.Html);
                     Assert.Contains("value=\"3.00\"", client.Html);
-                    Assert.Equal("admin", SqlHelper.GetInstance().ExecuteScalar("SELECT u.USER_ID FROM SALES_SET s INNER JOIN USERS u ON u.USER_EMP_KEY = s.SSET_LST_MAINT_BY WHERE s.SSET_ID = 2").ToString());
+                    Assert.Equal(SqlHelper.GetInstance().ExecuteScalar("SELECT USER_EMP_KEY FROM USERS WHERE USER_ID = N'admin'").ToString(), SqlHelper.GetInstance().ExecuteScalar("SELECT SSET_LST_MAINT_BY FROM SALES_SET WHERE SSET_ID = 2").ToString());
                 }
             }
             finally
