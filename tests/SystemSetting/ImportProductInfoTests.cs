@@ -26,7 +26,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         }
 
         /// <summary>A workbook of one sheet with these rows of text cells.</summary>
-        private static byte[] Workbook(string[][] rows)
+        internal static byte[] Workbook(string[][] rows)
         {
             StringBuilder sheet = new StringBuilder("<?xml version=\"1.0\" encoding=\"UTF-8\"?><worksheet xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><sheetData>");
             foreach (string[] row in rows)

@@ -75,5 +75,14 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.ResetKeys(updateSqls);
         }
+    
+
+        /// <summary>
+        /// 尚无名称关键字的客户名称 (CUS_NM_LINE)
+        /// </summary>
+        public DataTable GetCustName()
+        {
+            return dal.GetCustName();
+        }
     }
 }

@@ -39,5 +39,14 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         {
             return dal.GetModel(mainId);
         }
+    
+
+        /// <summary>
+        /// 新增导入批次，返回影响的笔数
+        /// </summary>
+        public int Add(Lorrolio.CRMS.Entities.SystemSetting.ImportMain model)
+        {
+            return dal.Add(model);
+        }
     }
 }

@@ -121,5 +121,16 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 connection.Close();
             }
         }
+    
+
+        /// <summary>
+        /// 尚无名称关键字 (CUS_NAME_KEY) 的客户名称 (CUS_NM_LINE)
+        /// </summary>
+        public DataTable GetCustName()
+        {
+            DataTable dt = null;
+            database.LoadData("SELECT DISTINCT CUS_NM_LINE FROM CUST WHERE (CUS_NAME_KEY IS NULL OR CUS_NAME_KEY = '') AND CUS_NM_LINE IS NOT NULL", ref dt);
+            return dt;
+        }
     }
 }

@@ -86,5 +86,22 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             }
             return new Lorrolio.CRMS.Entities.SystemSetting.ImportMain { IMN_MAINID = mainId, IMN_REMARK = Method.FixToString(dt.Rows[0]["IMN_REMARK"]) };
         }
+    
+
+        /// <summary>
+        /// 新增导入批次，返回影响的笔数
+        /// </summary>
+        public int Add(Lorrolio.CRMS.Entities.SystemSetting.ImportMain model)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "INSERT INTO Import_Main (IMN_MAINID, IMN_MODULE_ID, IMN_ATTA_ORIG_NAME, IMN_ATTA_FILENAME, IMN_STATUS, IMN_TOTAL_COUNT, IMN_SUCCESS_COUNT, IMN_FAIL_COUNT, IMN_REMARK, IMR_CREATE_BY, IMR_CREATE_DT) " +
+                "VALUES (@IMN_MAINID, @IMN_MODULE_ID, @IMN_ATTA_ORIG_NAME, @IMN_ATTA_FILENAME, @IMN_STATUS, @IMN_TOTAL_COUNT, @IMN_SUCCESS_COUNT, @IMN_FAIL_COUNT, @IMN_REMARK, @IMR_CREATE_BY, @IMR_CREATE_DT)",
+                new SqlParameter("@IMN_MAINID", model.IMN_MAINID), new SqlParameter("@IMN_MODULE_ID", model.IMN_MODULE_ID),
+                new SqlParameter("@IMN_ATTA_ORIG_NAME", (object)model.IMN_ATTA_ORIG_NAME ?? DBNull.Value), new SqlParameter("@IMN_ATTA_FILENAME", (object)model.IMN_ATTA_FILENAME ?? DBNull.Value),
+                new SqlParameter("@IMN_STATUS", model.IMN_STATUS), new SqlParameter("@IMN_TOTAL_COUNT", model.IMN_TOTAL_COUNT),
+                new SqlParameter("@IMN_SUCCESS_COUNT", model.IMN_SUCCESS_COUNT), new SqlParameter("@IMN_FAIL_COUNT", model.IMN_FAIL_COUNT),
+                new SqlParameter("@IMN_REMARK", (object)model.IMN_REMARK ?? DBNull.Value), new SqlParameter("@IMR_CREATE_BY", (object)model.IMR_CREATE_BY ?? DBNull.Value),
+                new SqlParameter("@IMR_CREATE_DT", model.IMR_CREATE_DT));
+        }
     }
 }

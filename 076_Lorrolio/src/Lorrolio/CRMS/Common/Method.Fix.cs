@@ -141,5 +141,20 @@ namespace Lorrolio.CRMS.Common
             }
             return physical;
         }
+    
+
+        /// <summary>
+        /// 去掉导入文字中的控制字符 (换行、跳格等) 与首尾空白
+        /// </summary>
+        public static string FilterSpecialChar(string str)
+        {
+            if (string.IsNullOrEmpty(str)) return string.Empty;
+            System.Text.StringBuilder sb = new System.Text.StringBuilder(str.Length);
+            foreach (char c in str)
+            {
+                if (!char.IsControl(c)) sb.Append(c);
+            }
+            return sb.ToString().Trim();
+        }
     }
 }

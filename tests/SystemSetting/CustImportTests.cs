@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.SystemSetting
+{
+    /// <summary>
+    /// 062's customer import wizard: ImportConfig (the file and the repeat settings) → ImportMapped (file columns mapped to
+    /// customer and contact fields) → ImportTip (the counts), the batch then listed on ImportItem; a customer that exists
+    /// by name is not imported and is named in the batch's log; a file that is no .xls gives the page's message.
+    /// </summary>
+    [Collection("site")]
+    public class CustImportTests
+    {
+        private readonly SiteFixture site;
+
+        public CustImportTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static Dictionary<string, string> Hidden(string html)
+        {
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\"(?: value=\"([^\"]*)\")?"))
+                form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
+            return form;
+        }
+
+        /// <summary>Posts ImportConfig with the file, the first row a title, repeats judged by name and not imported.</summary>
+        private static string Configure(HttpClient http, byte[] file, string name)
+        {
+            MultipartFormDataContent body = new MultipartFormDataContent();
+            Dictionary<string, string> form = Hidden(http.GetStringAsync("SystemSetting/ImportConfig.aspx?ModuleName=CUST").Result);
+            foreach (var kv in new Dictionary<string, string> { { "chkIsHaveTitle", "on" }, { "chkCustName", "on" }, { "ddlYesOrNo", "0" }, { "ddlMatch", "1" },
+                { "ddlRelationType", "1" }, { "hdnEscOwner", "admin" }, { "txtRelationMgr", "" }, { "txtErrorNum", "0" }, { "KYbtnNext", "下一步" } })
+                form[kv.Key] = kv.Value;
+            foreach (var kv in form)
+                body.Add(new StringContent(kv.Value, Encoding.UTF8), kv.Key);
+            ByteArrayContent content = new ByteArrayContent(file);
+            content.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"flUpload\"", FileName = "\"" + name + "\"" };
+            body.Add(content);
+            return http.PostAsync("SystemSetting/ImportConfig.aspx?ModuleName=CUST", body).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        [Fact]
+        public void CustomersAreImportedThroughTheWizard_AnExistingNameIsLoggedNotImported()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            HttpClient http = ProductInfoTests.LoggedIn(site.BaseUrl);
+            byte[] book = ImportProductInfoTests.Workbook(new[] {
+                new[] { "公司", "电话", "联系人" },
+                new[] { "导入甲" + tag, "5550" + tag, "张" + tag },
+                new[] { "导入乙" + tag, "5551", "" },
+                new[] { "导入甲" + tag, "5552", "" } });
+
+            string html = Configure(http, book, "custs.xls");
+            Assert.Contains(">公司<", html);
+            Assert.Contains("导入甲" + tag, html);
+            Assert.Contains("<option value='CUS_NM_LINE|0|CUST|2|200'>客户名称</option>", html);
+
+            Dictionary<string, string> form = Hidden(html);
+            form["hiddenField"] = "0|公司|CUS_NM_LINE|0|CUST|2|200#1|电话|CUS_PHONE_NO|0|CUST|2|100#2|联系人|CCM_NAME|0|CUST_CONTACTMAN|2|100";
+            form["btnImport"] = "导入";
+            html = http.PostAsync("SystemSetting/ImportMapped.aspx", new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+            Assert.Contains("导入完成：成功 2 笔，失败", html);
+            string mainId = Regex.Match(html, "IMN_MAINID=([0-9]+)").Groups[1].Value;
+
+            SqlHelper db = SqlHelper.GetInstance();
+            Assert.Equal("5550" + tag + "|张" + tag + "|admin", Convert.ToString(db.ExecuteScalar(
+                "SELECT C.CUS_PHONE_NO + '|' + M.CCM_NAME + '|' + R.CER_EMP_NO FROM CUST C JOIN CUST_CONTACTMAN M ON M.CCM_CUST_KEY = C.CUST_KEY JOIN CUST_EMP_REL R ON R.CER_CUST_KEY = C.CUST_KEY WHERE C.CUS_NM_LINE = N'导入甲" + tag + "'")));
+            Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM Import_Main_Detail WHERE IMD_MAIN_ID = " + mainId)));
+            Assert.Contains("第4行：客户“导入甲" + tag + "”", Convert.ToString(db.ExecuteScalar("SELECT IMN_REMARK FROM Import_Main WHERE IMN_MAINID = " + mainId)));
+            Assert.Contains("IMN_MAINID=" + int.Parse(mainId) + "&", http.GetStringAsync("SystemSetting/ImportItem.aspx").Result);
+
+            Assert.Contains("请选择正确的文件 (.xls)！", Configure(http, Encoding.UTF8.GetBytes("a,b"), "custs.csv"));
+            http.Dispose();
+        }
+    }
+}
