@@ -13,6 +13,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
     /// 062's customer import wizard: ImportConfig (the file and the repeat settings) → ImportMapped (file columns mapped to
     /// customer and contact fields) → ImportTip (the counts), the batch then listed on ImportItem; a customer that exists
     /// by name is not imported and is named in the batch's log; a file that is no .xls gives the page's message.
+    /// ImportInfo imports the standard format at once: a row without a name is named, an existing customer is named or,
+    /// when overwriting is chosen, changed.
     /// </summary>
     [Collection("site")]
     public class CustImportTests
@@ -79,6 +81,43 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             Assert.Contains("IMN_MAINID=" + int.Parse(mainId) + "&", http.GetStringAsync("SystemSetting/ImportItem.aspx").Result);
 
             Assert.Contains("请选择正确的文件 (.xls)！", Configure(http, Encoding.UTF8.GetBytes("a,b"), "custs.csv"));
+            http.Dispose();
+        }
+
+        private static string StandardImport(HttpClient http, byte[] file, string overWrite)
+        {
+            MultipartFormDataContent body = new MultipartFormDataContent();
+            Dictionary<string, string> form = Hidden(http.GetStringAsync("SystemSetting/ImportInfo.aspx").Result);
+            foreach (var kv in new Dictionary<string, string> { { "chkCustName", "on" }, { "ddlMatch", "1" }, { "ddlYesOrNo", overWrite }, { "hdnEscOwner", "" }, { "btnImport", "导入" } })
+                form[kv.Key] = kv.Value;
+            foreach (var kv in form)
+                body.Add(new StringContent(kv.Value, Encoding.UTF8), kv.Key);
+            ByteArrayContent content = new ByteArrayContent(file);
+            content.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"myFile\"", FileName = "\"custs.xls\"" };
+            body.Add(content);
+            return http.PostAsync("SystemSetting/ImportInfo.aspx", body).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        [Fact]
+        public void StandardFormatIsImported_ExistingCustomersAreNamedOrOverwritten()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            HttpClient http = ProductInfoTests.LoggedIn(site.BaseUrl);
+            string[] title = { "客户名称", "电话", "电子邮件", "地址", "联系人", "手机", "备注" };
+            string html = StandardImport(http, ImportProductInfoTests.Workbook(new[] { title,
+                new[] { "标准甲" + tag, "111", "a@x.cn", "上海", "张" + tag, "139", "" }, new[] { "", "222", "", "", "", "", "" } }), "0");
+            Assert.Contains("第3行：客户名称不能为空！", html);
+            Assert.Contains("导入完成！", html);
+            SqlHelper db = SqlHelper.GetInstance();
+            string sql = "SELECT C.CUS_PHONE_NO + '|' + M.CCM_NAME FROM CUST C JOIN CUST_CONTACTMAN M ON M.CCM_CUST_KEY = C.CUST_KEY WHERE C.CUS_NM_LINE = N'标准甲" + tag + "'";
+            Assert.Equal("111|张" + tag, Convert.ToString(db.ExecuteScalar(sql)));
+
+            byte[] again = ImportProductInfoTests.Workbook(new[] { title, new[] { "标准甲" + tag, "333", "", "", "", "", "" } });
+            html = StandardImport(http, again, "0");
+            Assert.Contains("第2行：客户“标准甲" + tag + "”已存在！", html);
+            Assert.Contains("没有导入任何资料！", html);
+            Assert.Contains("导入完成！", StandardImport(http, again, "1"));
+            Assert.Equal("333|张" + tag, Convert.ToString(db.ExecuteScalar(sql)));
             http.Dispose();
         }
     }

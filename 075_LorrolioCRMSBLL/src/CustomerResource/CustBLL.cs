@@ -406,5 +406,74 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         {
             return dal.GetCustomerEmpList(pageSize, pageIndex, strSort, strWhere, out totalCount);
         }
+    
+        /// <summary>
+        /// 从标准格式的 Excel 文件导入客户：第一个工作表，第一行为标题，各列依次为客户名称、电话、电子邮件、地址、联系人、手机、备注。
+        /// 与已有客户比对 fldMtchs 所列的栏位 (CUS_NM_LINE, CUS_PHONE_NO, CCM_EMAIL)，matchMode 1 任一相同、2 全部相同即为重复：
+        /// overWrite 时以文件的资料修改该客户，否则不导入并写入 msg。owner 不空时为新客户的负责人，否则为 empNo。
+        /// 返回 1 有客户导入或修改，0 没有，-1 文件不能读取
+        /// </summary>
+        public int ImportFromExcel(string filePath, string empNo, string fldMtchs, int matchMode, bool overWrite, string owner, ref StringBuilder msg)
+        {
+            DataTable sheet = new ImportMapperBL().ExecleDs(new ImportSetting { ExcleWithTitle = true }, filePath, true, false);
+            if (sheet == null)
+            {
+                return -1;
+            }
+            DataTable sms = new ImportColumnBL().GetSysInfo("4");
+            DataTable email = new ImportColumnBL().GetSysInfo("3");
+            string acceptSms = sms != null && sms.Rows.Count > 0 ? Method.FixToString(sms.Rows[0]["SYS_VALUE"]) : null;
+            string acceptEmail = email != null && email.Rows.Count > 0 ? Method.FixToString(email.Rows[0]["SYS_VALUE"]) : null;
+            int done = 0;
+            for (int i = 0; i < sheet.Rows.Count; i++)
+            {
+                string[] cells = new string[7];
+                for (int c = 0; c < cells.Length; c++)
+                {
+                    cells[c] = c < sheet.Columns.Count ? Method.FilterSpecialChar(Method.FixToString(sheet.Rows[i][c])) : string.Empty;
+                }
+                if (cells[0] == string.Empty)
+                {
+                    msg.AppendFormat("<span style=\"color:Red;\">{0}</span><br/>", string.Format(MutiLanguageHelper.GetMutillanguage("SystemSetting_ImportRowNoCustName"), i + 2));
+                    continue;
+                }
+                string custKey = dal.FindImportMatch(fldMtchs, matchMode, cells[0], cells[1], cells[2]);
+                if (custKey != null && !overWrite)
+                {
+                    msg.AppendFormat("<span style=\"color:Red;\">{0}</span><br/>", string.Format(MutiLanguageHelper.GetMutillanguage("SystemSetting_ImportRowCustExists"), i + 2, cells[0]));
+                    continue;
+                }
+                Cust model = custKey != null ? dal.SearchCustByKey(custKey) : new Cust();
+                model.CUS_NM_LINE = cells[0];
+                model.CUS_PHONE_NO = cells[1];
+                model.CUS_EMAIL = cells[2];
+                model.CUS_ADDR_LINE = cells[3];
+                model.CUS_REMARK = cells[6];
+                bool ok;
+                if (custKey != null)
+                {
+                    model.CUS_LST_MAINT_BY = empNo;
+                    ok = dal.Update(model);
+                }
+                else
+                {
+                    model.CUST_KEY = IDGenerator.GetID(ConstantEnum.AutoIDType.Cust);
+                    model.CUS_CREATE_BY = string.IsNullOrEmpty(owner) ? empNo : owner;
+                    CustContactMan contact = new CustContactMan();
+                    contact.CCM_KEY = IDGenerator.GetID(ConstantEnum.AutoIDType.CustContactMan);
+                    contact.CCM_NAME = cells[4];
+                    contact.CCM_MOBILE_PHONE = cells[5];
+                    contact.CCM_ACCEPT_SMS = acceptSms;
+                    contact.CCM_ACCEPT_EMAIL = acceptEmail;
+                    model.ContactMan = contact;
+                    ok = dal.NewCust(model);
+                }
+                if (ok)
+                {
+                    done++;
+                }
+            }
+            return done > 0 ? 1 : 0;
+        }
     }
 }

@@ -682,5 +682,28 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             totalCount = (int)param[3].Value;
             return t;
         }
+    
+        /// <summary>
+        /// 导入时与已有客户比对：fields 为逗号分隔的 CUS_NM_LINE, CUS_PHONE_NO, CCM_EMAIL (主要联系人的电子邮件)，
+        /// matchMode 2 时全部相同、否则任一相同 (空的值不比对)；返回第一个相同客户的 CUST_KEY，没有时为 null
+        /// </summary>
+        public string FindImportMatch(string fields, int matchMode, string name, string phone, string email)
+        {
+            System.Collections.Generic.List<string> conds = new System.Collections.Generic.List<string>();
+            foreach (string field in (fields ?? "").Split(','))
+            {
+                if (field == "CUS_NM_LINE" && name != "") conds.Add("CUS_NM_LINE = @NAME");
+                if (field == "CUS_PHONE_NO" && phone != "") conds.Add("CUS_PHONE_NO = @PHONE");
+                if (field == "CCM_EMAIL" && email != "") conds.Add("EXISTS (SELECT 1 FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = CUST_KEY AND CCM_EMAIL = @EMAIL)");
+            }
+            if (conds.Count == 0)
+            {
+                return null;
+            }
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT TOP 1 CUST_KEY FROM CUST WHERE " + string.Join(matchMode == 2 ? " AND " : " OR ", conds.ToArray()), out dt,
+                SqlHelperExtensions.Param("@NAME", name), SqlHelperExtensions.Param("@PHONE", phone), SqlHelperExtensions.Param("@EMAIL", email));
+            return dt == null || dt.Rows.Count == 0 ? null : dt.Rows[0][0].ToString();
+        }
     }
 }

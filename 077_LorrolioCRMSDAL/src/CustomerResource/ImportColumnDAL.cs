@@ -90,9 +90,16 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         /// </summary>
         public void UpdateCustNameKey(string nameKey, string custName)
         {
-            database.ExecuteNonqueryWithParam(CommandType.Text,
-                "UPDATE CUST SET CUS_NAME_KEY = @CUS_NAME_KEY WHERE REPLACE(CUS_NM_LINE, ' ', '') = @CUS_NM_LINE AND (CUS_NAME_KEY IS NULL OR CUS_NAME_KEY = '')",
-                new SqlParameter("@CUS_NAME_KEY", nameKey), new SqlParameter("@CUS_NM_LINE", custName));
+            DataTable dt = null;
+            database.LoadData("SELECT CUST_KEY, CUS_NM_LINE FROM CUST WHERE CUS_NAME_KEY IS NULL OR CUS_NAME_KEY = ''", ref dt);
+            foreach (DataRow dr in dt.Rows)
+            {
+                if (Method.FixToString(dr["CUS_NM_LINE"]).Replace(" ", "") == custName)
+                {
+                    database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE CUST SET CUS_NAME_KEY = @CUS_NAME_KEY WHERE CUST_KEY = @CUST_KEY",
+                        new SqlParameter("@CUS_NAME_KEY", nameKey), new SqlParameter("@CUST_KEY", dr["CUST_KEY"]));
+                }
+            }
         }
     }
 }
