@@ -109,11 +109,12 @@ namespace SqlServerStandIn.Engine
             return "CAST(" + p + " AS " + Types.PgType(v.TypeName ?? "nvarchar", v.Value) + ")";
         }
 
+        // SQL Server sorts NULL below every value: first when ascending, last when descending
         string OrderBy(OrderByClause o)
         {
             if (o == null) return "";
             return " ORDER BY " + string.Join(", ", o.OrderByElements.Select(e =>
-                Expr(e.Expression) + (e.SortOrder == SortOrder.Descending ? " DESC" : "")));
+                Expr(e.Expression) + (e.SortOrder == SortOrder.Descending ? " DESC NULLS LAST" : " NULLS FIRST")));
         }
 
         public string From(IList<TableReference> refs) => string.Join(", ", refs.Select(TableRef));
