@@ -118,8 +118,6 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             Assert.Contains("没有导入任何资料！", html);
             Assert.Contains("导入完成！", StandardImport(http, again, "1"));
             Assert.Equal("333|张" + tag, Convert.ToString(db.ExecuteScalar(sql)));
-            // The customer has no last activity (as NewCust leaves it), which the stand-in sorts first in lists by activity: remove it.
-            db.ExecuteNonquery("DELETE FROM CUST_CONTACTMAN WHERE CCM_NAME = N'张" + tag + "'; DELETE FROM CUST_EMP_REL WHERE CER_CUST_KEY IN (SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'标准甲" + tag + "'); DELETE FROM CUST WHERE CUS_NM_LINE = N'标准甲" + tag + "'");
             http.Dispose();
         }
     }

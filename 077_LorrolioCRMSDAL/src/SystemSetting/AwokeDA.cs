@@ -75,15 +75,5 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
  VALUES (@RMD_NO, @RMD_TYPE, @NOW, @NOW, @RMD_EMP_ID, 0, @RMD_KEY, @RMD_KEY)",
                 Param("@RMD_NO", rmdNo), Param("@RMD_TYPE", type), Param("@NOW", DateTime.Now), Param("@RMD_EMP_ID", empNo), Param("@RMD_KEY", custKey));
         }
-
-        /// <summary>
-        /// 客户未接收的提醒交给新的负责人
-        /// </summary>
-        public int MoveCustRemind(string empNo, string custKey)
-        {
-            return database.ExecuteNonqueryWithParam(CommandType.Text,
-                "UPDATE SYS_REMIND SET RMD_EMP_ID = @RMD_EMP_ID WHERE RMD_RECEIVED_FG = 0 AND RMD_CUSK_KEY = @RMD_CUSK_KEY",
-                Param("@RMD_EMP_ID", empNo), Param("@RMD_CUSK_KEY", custKey));
-        }
     }
 }

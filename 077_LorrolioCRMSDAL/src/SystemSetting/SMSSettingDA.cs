@@ -68,15 +68,5 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 SqlHelperExtensions.Param("@ID", loginId), SqlHelperExtensions.Param("@PWD", pwd), SqlHelperExtensions.Param("@TYPE", type),
                 SqlHelperExtensions.Param("@LEN", length), SqlHelperExtensions.Param("@SPLIT", split)) > 0;
         }
-
-        /// <summary>
-        /// 是否有已启用的短信账号
-        /// </summary>
-        public bool IsEnabledAccount()
-        {
-            DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT COUNT(*) FROM SMS_SETTING WHERE SMS_ENABLE = 1", ref dt);
-            return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
-        }
     }
 }
