@@ -65,9 +65,15 @@ start_licence() { # the licence server stand-in (stubs/LicenceServer): it refuse
   wait_port 127.0.0.1 "$LICENCE_PORT" 30
 }
 
+init_script() { # web/App_Data/Initialize_DB.sql, which SystemInit's whole initialisation runs: every table emptied, the seed of db/ put back
+  { for t in $(sed -En 's/^CREATE TABLE (\[?dbo\]?\.)?\[?([A-Za-z0-9_]+).*/\2/p' "$ROOT"/db/tables/*.sql); do echo "DELETE FROM $t"; done
+    for f in $(cd "$ROOT/db/seed" && LC_ALL=C ls *.sql); do printf 'GO\n'; cat "$ROOT/db/seed/$f"; printf '\n'; done
+  } >"$ROOT/web/App_Data/Initialize_DB.sql"
+}
+
 start_site() {
   if ! pidof_file fastcgi; then
-    mkdir -p "$ROOT/web/App_Data"
+    mkdir -p "$ROOT/web/App_Data"; init_script
     (cd "$ROOT/web" && nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:$FCGI_PORT \
       /loglevels=Error /printlog=true >"$RUN/fastcgi.log" 2>&1 & echo $! >"$RUN/fastcgi.pid")
     wait_port 127.0.0.1 "$FCGI_PORT" 60

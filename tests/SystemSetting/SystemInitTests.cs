@@ -9,7 +9,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
     /// <summary>
     /// 062's SystemInit and its execute password (SystemInitPasswordRework, SYS_INFO 20): the password is changed only
     /// with the right old one; an initialisation with a wrong password gives the code's message and clears nothing.
-    /// (An initialisation that clears a module is not run here: it would empty tables the other tests use.)
+    /// The whole initialisation runs App_Data/Initialize_DB.sql (written by start.sh from db/): business rows go, the
+    /// seed comes back and admin/admin logs in as on a new install.
     /// </summary>
     [Collection("site")]
     public class SystemInitTests
@@ -58,6 +59,22 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             {
                 db.ExecuteNonqueryWithParam("UPDATE SYS_INFO SET SYS_VALUE = @p0 WHERE SYS_ID = 20", SqlHelperExtensions.Param("@p0", stored));
             }
+        }
+
+        [Fact]
+        public void TheWholeInitialisationLeavesANewInstall()
+        {
+            SqlHelper db = SqlHelper.GetInstance();
+            db.ExecuteNonquery("UPDATE SYS_INFO SET SYS_VALUE = N'D41D8CD98F00B204E9800998ECF8427E' WHERE SYS_ID = 20");
+            db.ExecuteNonquery("INSERT INTO MEMO (MEMO_KEY, MEMO_TITLE) VALUES (N'SI" + Guid.NewGuid().ToString("N").Substring(0, 12) + "', N'init')");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("SystemSetting/SystemInit.aspx");
+                client.Post(new Dictionary<string, string> { { "txtPassword", "" }, { "SystemSetting", "on" }, { "btnInit", "初始化" } });
+                Assert.Contains("alert('初始化成功！')", client.Html);
+            }
+            Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM MEMO")));
+            using (WebFormsClient.LoggedIn(site.BaseUrl)) { }
         }
     }
 }
