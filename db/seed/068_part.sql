@@ -42,7 +42,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Message_N
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Message_Update_Failed', 2052, N'修改失败！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Message_Update_Failed' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Data_Reference_NotDelete', 2052, N'“{0}”已被引用，不能删除！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Data_Reference_NotDelete' AND Lan_ID = 2052)
 -- 客户导出 (CustExport，客户模块 2 的客制查询；系统设置的导入导出 ImportList 打开它)：系统设置下的菜单
-INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6807, 8, N'SMENUFUNC_MENUTEXT_6807', N'CustomerResource/CustExport.aspx', 68)
+INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6807, 8, N'SMENUFUNC_MENUTEXT_6807', N'SystemSetting/CustExport.aspx', 68)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_6807', 2052, N'客户导出' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_6807' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_ExportToExcel', 2052, N'导出到Excel' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_ExportToExcel' AND Lan_ID = 2052)
 -- 栏位设定 (FieldSet)：客户资料 (程序 10010，NewCustInfo/EditCustInfo 的 tabInfo 各行) 可设定显示的栏位，客户名称与电话总是显示；菜单与画面的文字

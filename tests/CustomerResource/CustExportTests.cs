@@ -29,7 +29,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 string query = Regex.Match(client.Html, "value=\"(\\d+)\">" + name + "<").Groups[1].Value;
 
                 // Without a query nothing is listed and nothing can be exported.
-                client.Get("CustomerResource/CustExport.aspx");
+                client.Get("SystemSetting/CustExport.aspx");
                 Assert.Contains("disabled=\"disabled\" id=\"btnExport\"", client.Html);
 
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });

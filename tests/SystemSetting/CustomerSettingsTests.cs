@@ -41,6 +41,19 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         }
 
         [Fact]
+        public void ANonNumberIsRefusedByTheValidators()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string before = AdvancedSearchSettingTests.Value(14);
+                Assert.DoesNotContain("保存成功！", AdvancedSearchSettingTests.Save(client, "CustFollowUpCycle.aspx", new Dictionary<string, string> { { "txtFollowUpDay", "abc" } }));
+                Assert.Equal(before, AdvancedSearchSettingTests.Value(14));
+                Assert.DoesNotContain("保存成功！", AdvancedSearchSettingTests.Save(client, "EmailServerInfo.aspx", new Dictionary<string, string> { { "txtPort", "x" } }));
+                Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
+            }
+        }
+
+        [Fact]
         public void CancelPutsBackTheStoredValue()
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))

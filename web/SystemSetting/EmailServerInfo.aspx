@@ -10,7 +10,7 @@
         <table>
             <tr><td><asp:TextBox ID="txtDisplayName" runat="server" /></td></tr>
             <tr><td><asp:TextBox ID="txtServer" runat="server" /></td></tr>
-            <tr><td><asp:TextBox ID="txtPort" runat="server" /></td></tr>
+            <tr><td><asp:TextBox ID="txtPort" runat="server" /><asp:RequiredFieldValidator ID="rfvPort" runat="server" ControlToValidate="txtPort" Text="*" /><asp:CompareValidator ID="cvPort" runat="server" ControlToValidate="txtPort" Operator="DataTypeCheck" Type="Integer" Text="*" /></td></tr>
             <tr><td><asp:TextBox ID="txtEmail" runat="server" /></td></tr>
             <tr><td><asp:TextBox ID="txtLoginID" runat="server" /></td></tr>
             <tr><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password" onchange="document.getElementById('pwdState').value='1'" /></td></tr>

@@ -15,7 +15,7 @@
             <tr>
                 <td id="GeoMenu0" runat="server" onclick="go(this,'ImportItem.aspx')"><%= GetMutillanguage("SystemSetting_CustImport") %></td>
                 <td id="GeoMenu1" runat="server" onclick="go(this,'ImportProductInfo.aspx')"><%= GetMutillanguage("SMENUFUNC_MENUTEXT_6237") %></td>
-                <td id="GeoMenu2" runat="server" onclick="go(this,'../CustomerResource/CustExport.aspx')"><%= GetMutillanguage("SMENUFUNC_MENUTEXT_6807") %></td>
+                <td id="GeoMenu2" runat="server" onclick="go(this,'CustExport.aspx')"><%= GetMutillanguage("SMENUFUNC_MENUTEXT_6807") %></td>
                 <td id="GeoMenu3" runat="server" onclick="go(this,'ProductExport.aspx')"><%= GetMutillanguage("SMENUFUNC_MENUTEXT_6236") %></td>
             </tr>
         </table>
