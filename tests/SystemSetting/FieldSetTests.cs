@@ -52,7 +52,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             }
             finally
             {
-                SqlHelper.GetInstance().ExecuteNonquery("UPDATE FIELD_SET SET FS_SHOWN = 1 WHERE FS_PROG_ID = 10010 AND FS_SHOWN = 0");
+                SqlHelper.GetInstance().ExecuteNonquery("UPDATE FIELD_SET SET FS_SHOWN = 1 WHERE FS_PROG_ID = 10010 AND FS_FIELD IN (N'trCustNo', N'trFax')");
             }
         }
     }

@@ -12,7 +12,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
     /// 062's ImportProductInfo: products imported from an Excel workbook (a title row, then number, name, class, spec,
-    /// unit, price); a row without a name and a row whose number exists are left out and named; a file that is no
+    /// unit, price; the class named as ProductInfo offers it); a row without a name and a row whose number exists are left out and named; a file that is no
     /// workbook and no file at all give the page's warnings.
     /// </summary>
     [Collection("site")]
@@ -74,7 +74,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             byte[] book = Workbook(new[] {
                 new[] { "产品编号", "产品名称", "类别", "规格", "包装", "单价" },
                 new[] { "IM" + tag + "1", "导入甲", "", "A4", "", "12.5" },
-                new[] { "IM" + tag + "2", "导入乙", "", "A3", "", "8" },
+                new[] { "IM" + tag + "2", "导入乙", "服务", "A3", "", "8" },
                 new[] { "IM" + tag + "3", "", "", "", "", "1" } });
             string html = Import(http, book, "products.xls");
             Assert.Contains("第4行：产品名称不能为空！", html);
@@ -82,6 +82,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             SqlHelper db = SqlHelper.GetInstance();
             Assert.Equal("导入甲|A4|12.50", Convert.ToString(db.ExecuteScalar("SELECT PROD_NAME + '|' + PROD_SPEC + '|' + CAST(PROD_UNIT_PRICE AS nvarchar(20)) FROM PRODUCT WHERE PROD_PROD_NO = N'IM" + tag + "1'")));
             Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM PRODUCT WHERE PROD_PROD_NO LIKE N'IM" + tag + "%'")));
+            Assert.Equal(3, Convert.ToInt32(db.ExecuteScalar("SELECT PROD_CLASS_ID FROM PRODUCT WHERE PROD_PROD_NO = N'IM" + tag + "2'")));
 
             html = Import(http, book, "products.xls");
             Assert.Contains("第2行：产品编号“IM" + tag + "1”已存在！", html);

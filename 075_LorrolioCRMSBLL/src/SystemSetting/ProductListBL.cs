@@ -177,7 +177,7 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
                 LogHelper.WriteExceptionLog(ex);
                 return -1;
             }
-            DataTable classes = new CodeDescription().GetCodeDescrByTypeID("PROD_CLASS_ID").CodeDescrTable;
+            DataTable classes = new CodeDescription().GetCodeDescrByTypeID("PROD_TYP_CD").CodeDescrTable;
             int imported = 0;
             for (int i = 1; i < sheet.Rows.Count; i++)
             {
