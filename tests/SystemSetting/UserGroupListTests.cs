@@ -111,5 +111,20 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 db.ExecuteNonquery("DELETE FROM USER_GROUP WHERE UG_GROUP_NAME = N'" + name + "'");
             }
         }
+
+        /// <summary>The programs and modules of the rights (USER_CONTL_DEFINE) are shown by name, here and in CustomWindowInfo's list.</summary>
+        [Fact]
+        public void ProgramsAndModulesAreShownByName()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string html = client.Get("SystemSetting/UserGroupList.aspx");
+                Assert.Contains("<span class=\"UserGrounding\" nowrap=\"nowrap\">客户资源</span>", html);
+                Assert.Contains(">客户资料<", html);
+                html = client.Get("SystemSetting/CustomWindowInfo.aspx");
+                Assert.Contains("lbtnProg&#39;,&#39;&#39;)\">客户资料</a>", html);
+                Assert.DoesNotContain(">KHZL<", html);
+            }
+        }
     }
 }

@@ -12,7 +12,7 @@
                 <td valign="top">
                     <asp:GridView ID="gvTypeList" runat="server" AutoGenerateColumns="false" DataKeyNames="SW_PROG" ShowHeader="false" OnSelectedIndexChanged="gvTypeList_SelectedIndexChanged">
                         <Columns>
-                            <asp:TemplateField><ItemTemplate><asp:LinkButton ID="lbtnProg" runat="server" CommandName="Select" Text='<%# Eval("UC_PROG_NM") %>' /></ItemTemplate></asp:TemplateField>
+                            <asp:TemplateField><ItemTemplate><asp:LinkButton ID="lbtnProg" runat="server" CommandName="Select" Text='<%# GetMutillanguage(Eval("UC_PROG_NM").ToString()) %>' /></ItemTemplate></asp:TemplateField>
                         </Columns>
                     </asp:GridView>
                 </td>
