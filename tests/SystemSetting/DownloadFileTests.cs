@@ -1,11 +1,13 @@
 using System.IO;
+using System.Linq;
 using Lorrolio.CRMS.Common;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>062's DownloadFile: a stored attachment (ATTACHMENT, by atId) or a file under UploadFiles (by fileName)
-    /// is sent as a download; a path outside UploadFiles is not.</summary>
+    /// is sent as a download; a path outside UploadFiles is not. The import templates the import pages link (atId=LFMT) are
+    /// workbooks; a file that is gone gives the notice file.</summary>
     [Collection("site")]
     public class DownloadFileTests
     {
@@ -37,6 +39,18 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             {
                 File.Delete(Path.Combine(folder, "dl-test.txt"));
             }
+        }
+
+        [Fact]
+        public void TheImportTemplatesAreWorkbooksAndAMissingFileGivesTheNotice()
+        {
+            System.Net.Http.HttpClient http = ProductInfoTests.LoggedIn(site.BaseUrl);
+            foreach (string name in new[] { "客户导入格式.xls", "产品导入格式.xls", "报价单导入格式.xls" })
+            {
+                byte[] file = http.GetByteArrayAsync("SystemSetting/DownloadFile.aspx?atId=LFMT&fileName=" + System.Uri.EscapeDataString(name)).Result;
+                Assert.Equal(new byte[] { 0xD0, 0xCF, 0x11, 0xE0 }, file.Take(4).ToArray());
+            }
+            Assert.Contains("文件不存在", http.GetStringAsync("SystemSetting/DownloadFile.aspx?atId=LFMT&fileName=none.xls").Result);
         }
     }
 }
