@@ -6,7 +6,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>062's EmailNoteInfo: whether each reminder message (SET_REMID_MSG, the templates the reminders are
-    /// built from) goes by mail and by SMS; a channel a message does not support (flag 2) stays as it is.</summary>
+    /// built from, one seeded for each ConstantEnum.MailTemplateLanguage) goes by mail and by SMS; a channel a message does not
+    /// support (flag 2) stays as it is.</summary>
     [Collection("site")]
     public class EmailNoteInfoTests
     {
@@ -25,7 +26,6 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         [Fact]
         public void TheMailAndSmsSwitchesAreSaved()
         {
-            SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM SET_REMID_MSG WHERE SS_Class_ID IN (901, 902); INSERT INTO SET_REMID_MSG (SS_Class_ID, SS_Class_Name, SS_Mail_FG, SS_SMS_FG) VALUES (901, N'EN-订单', 1, 0), (902, N'EN-合同', 0, 2)");
             System.Data.DataTable before = null;
             SqlHelper.GetInstance().LoadData("SELECT SS_Class_ID, SS_Mail_FG, SS_SMS_FG FROM SET_REMID_MSG", ref before);
             try
@@ -34,8 +34,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 {
                     client.Get("SystemSetting/EmailNoteInfo.aspx");
                     string html = client.Post(new Dictionary<string, string> { { "btnUpdate", "修改" } });
-                    string order = Regex.Match(html, "<td>EN-订单</td><td><input id=\"(gvNote_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
-                    string contract = Regex.Match(html, "<td>EN-合同</td><td><input id=\"(gvNote_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
+                    string order = Regex.Match(html, "<td>客户分配给员工</td><td><input id=\"(gvNote_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
+                    string contract = Regex.Match(html, "<td>订单完成通知</td><td><input id=\"(gvNote_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
                     Assert.Contains("name=\"" + contract + "$chbIsNoteSNS\" disabled=\"disabled\"", html);
                     // The test client posts a ticked box's empty value, i.e. unticked; the other messages keep theirs.
                     Dictionary<string, string> form = new Dictionary<string, string>();
@@ -45,15 +45,14 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                     form[contract + "$chbIsNote"] = "on";
                     form["btnSave"] = "保存";
                     Assert.Contains("保存成功！", client.Post(form));
-                    Assert.Equal("0|1", Flags(901));
-                    Assert.Equal("1|2", Flags(902));
+                    Assert.Equal("0|1", Flags(6));
+                    Assert.Equal("1|2", Flags(1));
                 }
             }
             finally
             {
                 foreach (System.Data.DataRow r in before.Rows)
                     SqlHelper.GetInstance().ExecuteNonquery(string.Format("UPDATE SET_REMID_MSG SET SS_Mail_FG = {0}, SS_SMS_FG = {1} WHERE SS_Class_ID = {2}", r[1] is System.DBNull ? "NULL" : r[1], r[2] is System.DBNull ? "NULL" : r[2], r[0]));
-                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM SET_REMID_MSG WHERE SS_Class_ID IN (901, 902)");
             }
         }
     }
