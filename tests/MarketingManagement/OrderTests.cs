@@ -108,6 +108,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
                 string view = client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no);
                 Assert.Equal("客户" + first, Value(view, "txtCustomerName"));
                 Assert.Equal("转账", Value(view, "txtPayMode"));
+                Assert.Equal("预付", Value(view, "txtPayTerm"));
                 Assert.Contains("250.00", view);
                 Assert.Contains(">OT-Toner<", view);
             }
@@ -186,6 +187,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
 
                     string view = client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no);
                     Assert.Contains("审核记录", view);
+                    Assert.Equal("签核完成", Value(view, "txtOrderStatus"));
                     Assert.Contains("价格合适", view);
                     Assert.Contains("审批记录", view);
                 }

@@ -132,7 +132,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                             left join EMPLOYEE g on a.ODMT_AUDI=g.EMP_EMP_NO 
                             left join CODE_DESCR c on a.ODMT_CHECKED=c.CDE_CODE and c.CDE_INT_TYP_CD='ORDER_STATUS' 
                             left join CODE_DESCR d on a.ODMT_PAYMODE=d.CDE_CODE and d.CDE_INT_TYP_CD='PAYMODE' 
-                            left join CODE_DESCR e on a.ODMT_PAYMODE=e.CDE_CODE and e.CDE_INT_TYP_CD='PAYTERM' where ODMT_NO=@ODMT_NO";
+                            left join CODE_DESCR e on a.ODMT_PAYTERM=e.CDE_CODE and e.CDE_INT_TYP_CD='PAYTERM' where ODMT_NO=@ODMT_NO";
 
             SqlParameter[] prams = { new SqlParameter("@ODMT_NO", SqlDbType.NVarChar, 18) };
             prams[0].Value = orderNumber ?? string.Empty;
