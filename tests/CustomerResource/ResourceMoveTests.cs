@@ -10,11 +10,12 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
     /// 070: the resource move (ResourceMoveList): the customers an employee owns, found by a saved custom query of module
-    /// 10005 on the owner's name, sorted, and the chosen ones handed to the re-assignment (ResetResourceInfo), over HTTP.
+    /// 10005 on the owner's name, sorted, and the chosen ones handed to the re-assignment (ResetResourceInfo), which moves them to another employee, over HTTP.
     /// </summary>
     [Collection("site")]
     public class ResourceMoveTests
     {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
         private readonly SiteFixture site;
 
         public ResourceMoveTests(SiteFixture site)
@@ -25,6 +26,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         private static string Grid(string html)
         {
             return Regex.Match(html, "<table[^>]*id=\"gvResourceAlloc\".*?</table>", RegexOptions.Singleline).Value;
+        }
+
+        private static int Owns(string customer, string empNo)
+        {
+            return Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM CUST_EMP_REL r INNER JOIN CUST c ON c.CUST_KEY = r.CER_CUST_KEY WHERE c.CUS_NM_LINE = N'" + customer + "' AND r.CER_EMP_NO = '" + empNo + "'"));
         }
 
         [Fact]
@@ -58,6 +64,18 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "btnReAlloc", "资源移转" } });
                 Assert.EndsWith("/CustomerResource/ResetResourceInfo.aspx", client.Location.AbsolutePath);
                 Assert.Equal("?op=2", client.Location.Query);
+                string chosen = Grid(client.Html);   // the chosen customer with its owner, ready to move
+                Assert.Contains("客户A" + tag, chosen);
+                Assert.Contains("移" + tag, chosen);
+                Assert.DoesNotContain("客户B" + tag, chosen);
+
+                string to = "RN" + tag;
+                SalesOwnerTests.NewEmployee(to, "新" + tag);
+                client.Post(new Dictionary<string, string> { { "hdnEmpNo", to }, { "txtEmployeeName", "新" + tag }, { "btnOk", "确定" } });
+                Assert.EndsWith("/CustomerResource/ResourceMoveList.aspx", client.Location.AbsolutePath);
+                Assert.Equal(1, Owns("客户A" + tag, to));
+                Assert.Equal(0, Owns("客户A" + tag, emp));
+                Assert.Equal(1, Owns("客户B" + tag, emp));
             }
         }
     }

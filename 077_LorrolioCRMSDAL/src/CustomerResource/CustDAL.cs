@@ -590,7 +590,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             return ds;
         }
         /// <summary>
-        /// 客户与负责员工的关系 (rel 为 CUST_EMP_REL) 第 pageIndex 页：客户名称、主要联系人与电话、负责人 EMPNAME 与其部门 EMP_DEPT_NAME；
+        /// 客户与负责员工的关系 (rel 为 CUST_EMP_REL) 第 pageIndex 页：客户名称、主要联系人与电话、负责人 EMPNAME 与其部门 EMP_DEPT_NAME
+        /// (移转页 ResetResourceInfo 读作 CUS_EMP_ID、CUS_PHONE_NO、EMP_NAME、DEPT_NAME)；
         /// strWhere 以 " AND ..." 接在条件后，joinStr/countJoin 为排序所需的联结，onlyRel 时只列 empNo (及其下属) 负责的；recordCount 为总行数
         /// </summary>
         public DataTable GetResourceMoveList(int pageSize, int pageIndex, ref int recordCount, string strWhere, string joinStr, string sort, bool onlyRel, string empNo, string countJoin)
@@ -601,13 +602,16 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM CUST_EMP_REL rel " + countJoin + where, ref dt, SqlHelperExtensions.Param("@EMP", empNo));
             recordCount = Convert.ToInt32(dt.Rows[0][0]);
             dt = null;
-            database.LoadData(CommandType.Text, @"SELECT rel.CER_CUST_KEY AS CUST_KEY, rel.CER_EMP_NO, rel.CER_REL_CD, rel.CER_LST_MAINT_DT,
+            database.LoadData(CommandType.Text, @"SELECT rel.CER_CUST_KEY AS CUST_KEY, rel.CER_EMP_NO, rel.CER_EMP_NO AS CUS_EMP_ID, rel.CER_REL_CD, rel.CER_LST_MAINT_DT,
  (SELECT c1.CUS_NM_LINE FROM CUST c1 WHERE c1.CUST_KEY = rel.CER_CUST_KEY) AS CUS_NM_LINE,
  (SELECT c2.CUS_LST_ACTIVITY_DT FROM CUST c2 WHERE c2.CUST_KEY = rel.CER_CUST_KEY) AS CUS_LST_ACTIVITY_DT,
  (SELECT TOP 1 m1.CCM_NAME FROM CUST_CONTACTMAN m1 WHERE m1.CCM_CUST_KEY = rel.CER_CUST_KEY AND m1.CCM_DEL_FG = 0 ORDER BY CASE WHEN m1.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, m1.CCM_CREATE_DT) AS CCM_NAME,
  (SELECT TOP 1 m2.CCM_TEL FROM CUST_CONTACTMAN m2 WHERE m2.CCM_CUST_KEY = rel.CER_CUST_KEY AND m2.CCM_DEL_FG = 0 ORDER BY CASE WHEN m2.CCM_CHIEFLY_FG = 1 THEN 0 ELSE 1 END, m2.CCM_CREATE_DT) AS CCM_TEL,
  (SELECT e1.EMP_NAME FROM EMPLOYEE e1 WHERE e1.EMP_EMP_NO = rel.CER_EMP_NO) AS EMPNAME,
- (SELECT d1.DEPT_NAME FROM EMPLOYEE e2 INNER JOIN DEPT d1 ON d1.DEPT_ID = e2.EMP_DEPT_NO WHERE e2.EMP_EMP_NO = rel.CER_EMP_NO) AS EMP_DEPT_NAME
+ (SELECT d1.DEPT_NAME FROM EMPLOYEE e2 INNER JOIN DEPT d1 ON d1.DEPT_ID = e2.EMP_DEPT_NO WHERE e2.EMP_EMP_NO = rel.CER_EMP_NO) AS EMP_DEPT_NAME,
+ (SELECT c3.CUS_PHONE_NO FROM CUST c3 WHERE c3.CUST_KEY = rel.CER_CUST_KEY) AS CUS_PHONE_NO,
+ (SELECT e3.EMP_NAME FROM EMPLOYEE e3 WHERE e3.EMP_EMP_NO = rel.CER_EMP_NO) AS EMP_NAME,
+ (SELECT d2.DEPT_NAME FROM EMPLOYEE e4 INNER JOIN DEPT d2 ON d2.DEPT_ID = e4.EMP_DEPT_NO WHERE e4.EMP_EMP_NO = rel.CER_EMP_NO) AS DEPT_NAME
  FROM CUST_EMP_REL rel " + joinStr + where + " ORDER BY " + (string.IsNullOrEmpty(sort) ? "rel.CER_LST_MAINT_DT DESC" : sort)
                 + ", rel.CER_CUST_KEY, rel.CER_EMP_NO OFFSET @FROM ROWS FETCH NEXT @SIZE ROWS ONLY",
                 ref dt, SqlHelperExtensions.Param("@EMP", empNo), SqlHelperExtensions.Param("@FROM", (Math.Max(pageIndex, 1) - 1) * pageSize), SqlHelperExtensions.Param("@SIZE", pageSize));
