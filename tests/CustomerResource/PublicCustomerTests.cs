@@ -25,7 +25,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         }
 
         /// <summary>A new customer made inactive on his card (the status may be changed: SYS_INFO 26) and given up to the pool.</summary>
-        private static string PublicCustomer(WebFormsClient client, string name)
+        internal static string PublicCustomer(WebFormsClient client, string name)
         {
             string key = CustomerCardTests.NewCustomer(client, name, "甲", "82000001");
             string url = "CustomerResource/EditCustInfo.aspx?rmdType=&op=edit&custkey=" + key;
@@ -37,7 +37,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             return key;
         }
 
-        private static void ListPool(WebFormsClient client, string name)
+        internal static void ListPool(WebFormsClient client, string name)
         {
             client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=10090");
             client.Post(new Dictionary<string, string> { { "txtSearchName", name }, { "AdvancedSearchControl1$txtValue0", name }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
@@ -46,12 +46,12 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
         }
 
-        private static string Grid(string html)
+        internal static string Grid(string html)
         {
             return Regex.Match(html, "<table[^>]*id=\"gvCustList\".*?</table>", RegexOptions.Singleline).Value;
         }
 
-        private static string Box(string grid, string text)
+        internal static string Box(string grid, string text)
         {
             string row = Regex.Match(grid, "<tr>(?:(?!</tr>).)*" + text + ".*?</tr>", RegexOptions.Singleline).Value;
             return Regex.Match(row, "name=\"([^\"]*chkSelect)\"").Groups[1].Value;

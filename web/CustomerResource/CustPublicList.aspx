@@ -50,6 +50,8 @@
         </asp:GridView>
         <div>
             <asp:Button ID="btnAllocToYourself" runat="server" Text="分配给自己" OnClick="btnAllocToYourself_Click" />
+            <asp:Button ID="btnNewCust" runat="server" Text="新增" OnClick="btnNewCust_Click" />
+            <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
         </div>
         <cc1:AspNetPager ID="pageCustomer" runat="server" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>
     </form>
