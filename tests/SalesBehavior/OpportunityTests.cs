@@ -38,7 +38,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 
         /// <summary>A customer entered through the customer screen, owned by the administrator (employee 1): the
         /// owner relation that the salesman list of the form reads is entered by the assignment's next step, not joined.</summary>
-        private static string OwnedCustomer(WebFormsClient client, string name)
+        internal static string OwnedCustomer(WebFormsClient client, string name)
         {
             string cust = CreateCustomerTests.NewCustomer(client, name, "0755-61");
             db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, N'1', 1)", new SqlParameter("@k", cust));
@@ -46,7 +46,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>A new opportunity of the customer through the form; its key.</summary>
-        private static string NewOpportunity(WebFormsClient client, string custKey, string subject, string amount, string stage)
+        internal static string NewOpportunity(WebFormsClient client, string custKey, string subject, string amount, string stage)
         {
             client.Get(Info + "?op=new&key=&custkey=" + custKey + "&saleskey=");
             client.Post(new Dictionary<string, string> { { "txtSubject", subject }, { "txtIntention", "意向" + subject },
