@@ -1,12 +1,12 @@
 namespace Lorrolio.CRMS.Entities
 {
     /// <summary>
-    /// 订单状态
+    /// 订单状态 (SALES_ORDER.SO_ORDER_STATUS: 3 已完成, 4 已关闭)
     /// </summary>
     public enum OrderStatus
     {
         New,
-        Completed,
-        ExportStopCompleted
+        Completed = 3,
+        ExportStopCompleted = 4
     }
 }

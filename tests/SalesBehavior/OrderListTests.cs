@@ -25,14 +25,15 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        /// <summary>Orders {prefix}1 and {prefix}2 (in force, a product each) of a new customer; the saved order query for the prefix.</summary>
+        /// <summary>Orders {prefix}1 and {prefix}2 (in progress and not audited, as NewOrder saves them; a product each) of a new
+        /// customer; the saved order query for the prefix.</summary>
         private static string Orders(WebFormsClient client, string prefix)
         {
             string custKey = CreateCustomerTests.NewCustomer(client, prefix, "0755-72");
             foreach (string n in new[] { "1", "2" })
             {
                 db.ExecuteNonquery("INSERT INTO SALES_ORDER (SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_SALES_NO, SO_ORDER_STATUS, SO_AUDIT_STATUS) VALUES (N'"
-                    + prefix + n + "', GETDATE(), N'" + custKey + "', N'1', 8, 0)");
+                    + prefix + n + "', GETDATE(), N'" + custKey + "', N'1', 1, 0)");
                 db.ExecuteNonquery("INSERT INTO SALES_ORDER_DETAIL (SOD_ORDER_NO, SOD_PROD_NO, SOD_ORDER_QTY) VALUES (N'" + prefix + n + "', N'" + prefix + "P', 1)");
             }
             client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30070");
@@ -70,7 +71,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 string grid = Listed(client, query);
                 Assert.Contains(">" + prefix + "1<", grid);
                 Assert.Contains(">" + prefix + "2<", grid);
-                Assert.Contains("生效", grid);
+                Assert.Contains("进行中", grid);
                 Assert.Contains(">" + prefix + "<", grid);
 
                 client.Post(new Dictionary<string, string> { { Box(grid, prefix + "1"), "on" }, { "btnDelete", "删除" } });
@@ -84,6 +85,10 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 string target = Regex.Match(client.Html, "__doPostBack\\(&#39;(gvorder\\$ctl\\d+\\$LinkOrderNo)&#39;,&#39;&#39;\\)\">" + prefix + "2<").Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", target } });
                 Assert.Contains("window.returnValue=true;window.close()", client.Html);
+                // A completed order (3) is no longer offered for deletion.
+                db.ExecuteNonquery("UPDATE SALES_ORDER SET SO_ORDER_STATUS = 3 WHERE SO_ORDER_NO = N'" + prefix + "2'");
+                Assert.Matches("<input[^>]*disabled=\"disabled\"[^>]*ckbSelect|ckbSelect[^>]*disabled=\"disabled\"",
+                    Regex.Match(Listed(client, query), "<tr>(?:(?!</tr>).)*>" + prefix + "2<.*?</tr>", RegexOptions.Singleline).Value);
             }
         }
 
