@@ -11,7 +11,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
     /// 056's follow-ups of a sales chance: the list (TrackManager.aspx) with its search and delete,
     /// the new/edit dialog (TrackInfo.aspx), the view (TrackView.aspx) and the reminder screen
     /// (Wake.aspx). Customers are rows (see SalesChanceTests); the chance is entered on 030's dialog.
-    /// The reminder switch for customer bookings (SETREMID, no screen of the build sets it) is a row.
+    /// The reminder switch for customer bookings (SETREMID type 4) is the seeded one.
     /// </summary>
     [Collection("site")]
     public class TrackTests
@@ -70,8 +70,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         [Fact]
         public void FollowUpsAreEnteredListedCompletedAndViewed()
         {
-            db.ExecuteNonquery("DELETE FROM SETREMID WHERE SR_TYPE = 4 OR SR_ID = 4");   // another test may have switched it off
-            db.ExecuteNonquery("INSERT INTO SETREMID (SR_ID, SR_TYPE, SR_FG, SR_BEF_DAY) VALUES (4, 4, 1, 1)");
+            db.ExecuteNonquery("UPDATE SETREMID SET SR_FG = 1 WHERE SR_TYPE = 4");   // the seeded switch; another test may have switched it off
             string cust = SalesChanceTests.NewCustomer();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
