@@ -19,13 +19,13 @@
         <div>
             <div><asp:LinkButton ID="lbtnCreateCust" runat="server">新建客户</asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnCreateNewSale" runat="server">新建商机</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnCreateTrack" runat="server"></asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnTrackManager" runat="server" OnClick="lbtnTrackManager_Click"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCreateTrack" runat="server">新建跟踪</asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnTrackManager" runat="server" OnClick="lbtnTrackManager_Click">跟踪接触</asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnCreateCustDemand" runat="server">新建客户需求</asp:LinkButton></div>
             <div><asp:LinkButton ID="LinkButton1" runat="server"></asp:LinkButton></div>
             <div><asp:LinkButton ID="LinkButton2" runat="server"></asp:LinkButton></div>
             <div><asp:LinkButton ID="LinkButton5" runat="server"></asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnSalesCost" runat="server" OnClick="lbtnSalesCost_Click"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnSalesCost" runat="server" OnClick="lbtnSalesCost_Click">销售费用</asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnCreateSalesCost" runat="server">新建销售费用</asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnCreateQuto" runat="server">选择产品</asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnCreateOrder" runat="server"></asp:LinkButton></div>
