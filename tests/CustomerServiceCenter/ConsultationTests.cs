@@ -100,6 +100,10 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 client.Get(Regex.Match(client.Html, "var url = '/([^']*)'").Groups[1].Value);
                 Assert.Equal("/" + "CustomerServiceCenter/Consultation/ConsulatinDetail.aspx", client.Location.AbsolutePath);
                 Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
+                // It hosts 028's detail control: the consultation's number, content and result.
+                Assert.Contains("<span id=\"ConsulatinDetail1_lblServiceNO\">" + handled + "</span>", client.Html);
+                Assert.Matches(">\\s*保修多久</textarea>", client.Html);
+                Assert.Matches(">\\s*保修一年</textarea>", client.Html);
             }
         }
 
