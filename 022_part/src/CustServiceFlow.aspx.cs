@@ -152,7 +152,7 @@ public partial class CustServiceFlow : PageBase
     {
         if (Authorization.Validate(this.User_ID, Function.CaseAnalysis, Operate.Search))
         {
-            ExecuteClientFunction("loadMainPage('CUSTOMERSERVICECENTER/CASEANALYSE/CASEANALYSESEARCH.ASPX')");
+            ExecuteClientFunction("loadMainPage('CustomerServiceCenter/CaseAnalyse/CaseAnalyseSearch.aspx')");
         }
     }
 }

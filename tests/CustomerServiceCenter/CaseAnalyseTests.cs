@@ -64,7 +64,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 client.Get("CustServiceFlow.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "lbutCaseAnalyse" }, { "__EVENTARGUMENT", "" } });
                 string link = Regex.Match(client.Html, "loadMainPage\\('([^']*)'\\)").Groups[1].Value;
-                Assert.Equal(Url.ToUpper(), link);
+                Assert.Equal(Url, link);
                 client.Get(link);
                 // The employee tab; the employee dialog leaves the chosen employee in hfempID.
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "menuType" }, { "__EVENTARGUMENT", "1" } });
