@@ -1,8 +1,9 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_AddressInfo" %>
+<%@ Page Language="C#" AutoEventWireup="true" EnableEventValidation="false" Inherits="CustomerResource_AddressInfo" %>
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/Region.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

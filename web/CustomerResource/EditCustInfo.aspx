@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_EditCustInfo" %>
+<%@ Page Language="C#" AutoEventWireup="true" EnableEventValidation="false" Inherits="CustomerResource_EditCustInfo" %>
 <%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
 <%@ Register Assembly="SandTrap.WebControls" Namespace="SandTrap.WebControls" TagPrefix="st" %>
@@ -6,11 +6,9 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/Region.js"></script>
     <script type="text/javascript">
         function byId(id) { return document.getElementById(id); }
-        function changeCountry() { byId('hdnCountry').value = byId('ddlCountry').value; }
-        function changeProvince() { byId('hdnProvince').value = byId('ddlProvince').value; }
-        function changeCity() { byId('hdnCity').value = byId('ddlCity').value; }
         function chkPhone() { }
         function CheckPhone(custKey, areaId, telId, btnId) {
             byId('hdnCustNameKey').value = byId('txtCustName').value.toLowerCase().replace(/\s/g, '');

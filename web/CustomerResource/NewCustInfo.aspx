@@ -1,15 +1,13 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_NewCustInfo" %>
+<%@ Page Language="C#" AutoEventWireup="true" EnableEventValidation="false" Inherits="CustomerResource_NewCustInfo" %>
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
 <%@ Register Assembly="SandTrap.WebControls" Namespace="SandTrap.WebControls" TagPrefix="st" %>
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/Region.js"></script>
     <script type="text/javascript">
         function byId(id) { return document.getElementById(id); }
-        function changeCountry() { byId('hdnCountry').value = byId('ddlCountry').value; }
-        function changeProvince() { byId('hdnProvince').value = byId('ddlProvince').value; }
-        function changeCity() { byId('hdnCity').value = byId('ddlCity').value; }
         function chkPhone() { }
         function CheckPhone(custKey, areaId, telId, btnId, newFg) {
             if (byId('hfNewFG')) byId('hfNewFG').value = newFg;

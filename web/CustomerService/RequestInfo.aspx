@@ -1,9 +1,10 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerService_RequestInfo" %>
+<%@ Page Language="C#" AutoEventWireup="true" EnableEventValidation="false" Inherits="CustomerService_RequestInfo" %>
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/Region.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
