@@ -69,6 +69,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             Dictionary<string, string> form = Hidden(html);
             form["hiddenField"] = "0|公司|CUS_NM_LINE|0|CUST|2|200#1|电话|CUS_PHONE_NO|0|CUST|2|100#2|联系人|CCM_NAME|0|CUST_CONTACTMAN|2|100";
             form["btnImport"] = "导入";
+            form["chkIsMapper"] = "on";
+            form["txtMapName"] = "方案" + tag;
             html = http.PostAsync("SystemSetting/ImportMapped.aspx", new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
             Assert.Contains("导入完成：成功 2 笔，失败", html);
             string mainId = Regex.Match(html, "IMN_MAINID=([0-9]+)").Groups[1].Value;
@@ -79,6 +81,12 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM Import_Main_Detail WHERE IMD_MAIN_ID = " + mainId)));
             Assert.Contains("第4行：客户“导入甲" + tag + "”", Convert.ToString(db.ExecuteScalar("SELECT IMN_REMARK FROM Import_Main WHERE IMN_MAINID = " + mainId)));
             Assert.Contains("IMN_MAINID=" + int.Parse(mainId) + "&", http.GetStringAsync("SystemSetting/ImportItem.aspx").Result);
+
+            // The saved mapper is offered on the next file's mapping page; choosing it asks the host for its columns (file column → field).
+            string mapper = Regex.Match(Configure(http, book, "custs.xls"), "<option value=\"(\\d+)\">方案" + tag + "</option>").Groups[1].Value;
+            string columns = http.GetStringAsync("AutoCompleteAsyn.aspx?type=getmapperdetails&words=" + mapper).Result;
+            Assert.Contains("{\"itemid\":\"0\",\"text\":\"CUS_NM_LINE\"}", columns);
+            Assert.Contains("{\"itemid\":\"2\",\"text\":\"CCM_NAME\"}", columns);
 
             Assert.Contains("请选择正确的文件 (.xls)！", Configure(http, Encoding.UTF8.GetBytes("a,b"), "custs.csv"));
             http.Dispose();
