@@ -5,6 +5,17 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript">
+        // 撤消一批导入：请 AutoCompleteAsyn 撤消 (undoimport)，告知结果后重新载入
+        function undo(id) {
+            if (!confirm("<%= deleteTipText %>")) return;
+            var xhr = new XMLHttpRequest();
+            xhr.open("GET", "../AutoCompleteAsyn.aspx?type=undoimport&words=" + encodeURIComponent(id), false);
+            xhr.send(null);
+            alert(xhr.status == 200 && xhr.responseText == "True" ? "<%= UndoSuccess %>" : "<%= UndoFailed %>");
+            location.reload();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
