@@ -763,6 +763,7 @@ namespace Lorrolio.CRMS.Entities
             public const string MKT_KEY = "MKT_KEY";
             public const string BULLETIN = "BULLETIN";
             public const string MEMO = "MEMO";
+            public const string DOC = "DOC";
             public const string OpportunityInfo = "6";
             public const string CustomerRequirement = "9";
             public const string CRT_Cust_Import = "CRT_Cust_Import";

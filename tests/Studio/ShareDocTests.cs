@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>047: the shared documents (Studio/ShareDocList.aspx) and the knowledge base (KnowledgeWarehouse/DocTree,
-    /// ViewDoc, PreviewDoc). No screen in the build enters documents, so they go in as rows.</summary>
+    /// ViewDoc). The documents go in as rows here; ShareDocInfoTests enters them through the form.</summary>
     [Collection("site")]
     public class ShareDocTests
     {

@@ -53,6 +53,22 @@ namespace Lorrolio.CRMS.BLL.KnowledgeWarehouse
         }
 
         /// <summary>
+        /// 新增文档
+        /// </summary>
+        public bool Add(Doc doc)
+        {
+            return dal.Add(doc);
+        }
+
+        /// <summary>
+        /// 修改文档
+        /// </summary>
+        public bool Update(Doc doc)
+        {
+            return dal.Update(doc);
+        }
+
+        /// <summary>
         /// 删除文档及其附件记录
         /// </summary>
         public void Delete(string key)

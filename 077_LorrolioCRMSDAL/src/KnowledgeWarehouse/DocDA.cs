@@ -63,7 +63,7 @@ namespace Lorrolio.CRMS.DAL.KnowledgeWarehouse
         public Doc GetModel(string key)
         {
             DataTable dt = null;
-            database.LoadData(CommandType.Text, "SELECT DOC_KEY, DOC_TITLE, DOC_DESCR, DOC_SOLUTION, DOC_ANALYSE FROM DOC WHERE DOC_KEY = @DOC_KEY",
+            database.LoadData(CommandType.Text, "SELECT DOC_KEY, DOC_TITLE, DOC_DESCR, DOC_SOLUTION, DOC_ANALYSE, DOC_TYPE, DOC_KEYWORDS, DOC_SHARE_FG, DOC_CREATE_BY FROM DOC WHERE DOC_KEY = @DOC_KEY",
                 ref dt, Param("@DOC_KEY", SqlDbType.NVarChar, key));
             if (dt == null || dt.Rows.Count == 0)
             {
@@ -76,6 +76,10 @@ namespace Lorrolio.CRMS.DAL.KnowledgeWarehouse
             doc.DOC_DESCR = Method.FixToString(row["DOC_DESCR"]);
             doc.DOC_SOLUTION = Method.FixToString(row["DOC_SOLUTION"]);
             doc.DOC_ANALYSE = Method.FixToString(row["DOC_ANALYSE"]);
+            doc.DOC_TYPE = row["DOC_TYPE"] == DBNull.Value ? (int?)null : Convert.ToInt32(row["DOC_TYPE"]);
+            doc.DOC_KEYWORDS = Method.FixToString(row["DOC_KEYWORDS"]);
+            doc.DOC_SHARE_FG = row["DOC_SHARE_FG"] != DBNull.Value && Convert.ToBoolean(row["DOC_SHARE_FG"]);
+            doc.DOC_CREATE_BY = Method.FixToString(row["DOC_CREATE_BY"]);
             return doc;
         }
 
@@ -87,6 +91,38 @@ namespace Lorrolio.CRMS.DAL.KnowledgeWarehouse
             DataTable dt = null;
             database.LoadData(CommandType.Text, "SELECT DOC_KEYWORDS FROM DOC WHERE DOC_KEY = @DOC_KEY", ref dt, Param("@DOC_KEY", SqlDbType.NVarChar, key));
             return dt == null || dt.Rows.Count == 0 ? "" : Method.FixToString(dt.Rows[0]["DOC_KEYWORDS"]);
+        }
+
+        /// <summary>
+        /// 新增文档 (建立人、建立时间为 DOC_CREATE_BY 与当前时间)
+        /// </summary>
+        public bool Add(Doc doc)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"INSERT INTO DOC (DOC_KEY, DOC_TITLE, DOC_TYPE, DOC_KEYWORDS, DOC_DESCR, DOC_SOLUTION, DOC_ANALYSE, DOC_SHARE_FG, DOC_CREATE_BY, DOC_CREATE_DT, DOC_LST_MAINT_BY, DOC_LST_MAINT_DT)
+ VALUES (@DOC_KEY, @DOC_TITLE, @DOC_TYPE, @DOC_KEYWORDS, @DOC_DESCR, @DOC_SOLUTION, @DOC_ANALYSE, @DOC_SHARE_FG, @DOC_CREATE_BY, @NOW, @DOC_CREATE_BY, @NOW)",
+                Fields(doc, Param("@DOC_CREATE_BY", SqlDbType.NVarChar, doc.DOC_CREATE_BY))) > 0;
+        }
+
+        /// <summary>
+        /// 修改文档 (修改人为 DOC_LST_MAINT_BY)
+        /// </summary>
+        public bool Update(Doc doc)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                @"UPDATE DOC SET DOC_TITLE = @DOC_TITLE, DOC_TYPE = @DOC_TYPE, DOC_KEYWORDS = @DOC_KEYWORDS, DOC_DESCR = @DOC_DESCR, DOC_SOLUTION = @DOC_SOLUTION,
+ DOC_ANALYSE = @DOC_ANALYSE, DOC_SHARE_FG = @DOC_SHARE_FG, DOC_LST_MAINT_BY = @DOC_LST_MAINT_BY, DOC_LST_MAINT_DT = @NOW WHERE DOC_KEY = @DOC_KEY",
+                Fields(doc, Param("@DOC_LST_MAINT_BY", SqlDbType.NVarChar, doc.DOC_LST_MAINT_BY))) > 0;
+        }
+
+        private static SqlParameter[] Fields(Doc doc, SqlParameter by)
+        {
+            return new SqlParameter[] {
+                Param("@DOC_KEY", SqlDbType.NVarChar, doc.DOC_KEY), Param("@DOC_TITLE", SqlDbType.NVarChar, doc.DOC_TITLE),
+                Param("@DOC_TYPE", SqlDbType.Int, doc.DOC_TYPE), Param("@DOC_KEYWORDS", SqlDbType.NVarChar, doc.DOC_KEYWORDS),
+                Param("@DOC_DESCR", SqlDbType.NVarChar, doc.DOC_DESCR), Param("@DOC_SOLUTION", SqlDbType.NVarChar, doc.DOC_SOLUTION),
+                Param("@DOC_ANALYSE", SqlDbType.NVarChar, doc.DOC_ANALYSE), Param("@DOC_SHARE_FG", SqlDbType.Bit, doc.DOC_SHARE_FG),
+                Param("@NOW", SqlDbType.DateTime, DateTime.Now), by };
         }
 
         /// <summary>
