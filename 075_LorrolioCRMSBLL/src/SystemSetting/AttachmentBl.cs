@@ -55,7 +55,8 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         }
 
         /// <summary>
-        /// 保存附件列表的改动：新上传的行 (AT_ID 为 "L" 起头的临时号) 写入，已保存而标记删除 (AT_STATUS 2) 的删除并删去文件
+        /// 保存附件列表的改动：新上传的行 (AT_ID 为 "L" 起头的临时号) 写入，其文件去掉上传时的临时前缀 "员工编号_"
+        /// (AttachFile 首次打开时删除的文件)；已保存而标记删除 (AT_STATUS 2) 的删除并删去文件
         /// </summary>
         public void update(DataTable docItem, string relationKey, ConstantEnum.AttachMementType type, string uploadMapPath)
         {
@@ -76,6 +77,13 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
                     ATTACHMENT model = new ATTACHMENT();
                     model.AT_FILE_NAME = row["AT_FILE_NAME"].ToString();
                     model.AT_FILE_URL = row["AT_FILE_URL"].ToString();
+                    string temp = "/" + row["AT_UPLOAD_BY"] + "_";
+                    if (model.AT_FILE_URL.Contains(temp))
+                    {
+                        string saved = model.AT_FILE_URL.Replace(temp, "/");
+                        System.IO.File.Move(System.IO.Path.Combine(uploadMapPath, model.AT_FILE_URL), System.IO.Path.Combine(uploadMapPath, saved));
+                        model.AT_FILE_URL = saved;
+                    }
                     model.AT_RELATION_KEY = relationKey;
                     model.AT_TYPE = (int)type;
                     model.AT_STATUS = 1;
