@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="LeftPanelPage" %>
+<%@ Register Src="~/Usercontrols/LeftStudioPanel.ascx" TagName="LeftStudioPanel" TagPrefix="uc1" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
@@ -24,6 +25,7 @@
             <asp:Literal ID="literReminder" runat="server"></asp:Literal>
         </div>
         <asp:LinkButton ID="LinkButton1" runat="server" OnClick="LinkButton1_Click" CausesValidation="false"></asp:LinkButton>
+        <uc1:LeftStudioPanel ID="LeftStudioPanel1" runat="server" />
     </form>
 </body>
 </html>

@@ -7,9 +7,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>
-    /// 015's portal blocks, shown through 009's content viewer (Studio/ShowContent.aspx?ShowPnl=...):
-    /// the latest bulletins, the plans or tasks and the calendar of the logged-in employee (admin is
-    /// employee 1). Bulletins, plans or tasks and calendar entries are entered through the add
+    /// 015's portal blocks in the sections of 019's LeftStudioPanel, which the frame's left panel
+    /// (LeftPanelPage.aspx) hosts: the latest bulletins, the plans or tasks and the calendar of the
+    /// logged-in employee (admin is employee 1). Bulletins, plans or tasks and calendar entries are entered through the add
     /// dialogs of 039, 060 and 024.
     /// </summary>
     [Collection("site")]
@@ -27,10 +27,10 @@ namespace Lorrolio.CRMS.Tests.Studio
             SqlHelper.GetInstance().ExecuteNonqueryWithParam(sql, ps);
         }
 
-        private string Show(string control)
+        private string Show()
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
-                return client.Get("Studio/ShowContent.aspx?ShowPnl=~/Studio/Usercontrols/" + control);
+                return client.Get("LeftPanelPage.aspx");
         }
 
         [Fact]
@@ -43,7 +43,7 @@ namespace Lorrolio.CRMS.Tests.Studio
                 BulletinTests.Add(client, "Draft notice", false, "", "");
             }
 
-            string html = Show("Bulletin.ascx");
+            string html = Show();
             Assert.Contains(">Opening hours a...</span>", html);
             Assert.Contains(">Price list</span>", html);
             Assert.DoesNotContain("Draft notice", html);   // not published
@@ -59,7 +59,7 @@ namespace Lorrolio.CRMS.Tests.Studio
             // another employee's task: admin cannot enter it
             Exec("INSERT INTO MY_TASK (MT_KEY, MT_TITLE, MT_EMP_NO, MT_BEGIN_DT) VALUES ((SELECT ISNULL(MAX(MT_KEY), 0) + 1 FROM MY_TASK), N'PTT others', N'2', '2040-02-01')");
 
-            string html = Show("PlanOrTask.ascx");
+            string html = Show();
             Assert.Equal(new[] { "PTT6", "PTT5", "PTT4", "PTT3", "PTT2" }, Titles(html, "PTT"));
         }
 
@@ -75,11 +75,17 @@ namespace Lorrolio.CRMS.Tests.Studio
             Exec("INSERT INTO MY_CALENDAR (MC_KEY, MC_EMP_NO, MC_DT, MC_TITLE, MC_LST_MAINT_DT) VALUES ((SELECT ISNULL(MAX(MC_KEY), 0) + 1 FROM MY_CALENDAR), N'2', @d, N'CBT', GETDATE())",
                 new SqlParameter("@d", month.AddDays(14).AddHours(9)));
 
-            string html = Show("Calendar.ascx");
-            string link = "<a href=./Studio/MyCalendar/CalendarList.aspx?year=" + month.Year + "&month=" + month.Month + "&day=";
-            Assert.Contains(link + "10 target=main><font class='calendar-event'>10</font></a>", html);
-            Assert.Contains(link + "20 target=main><font class='calendar-event'>20</font></a>", html);
-            Assert.Contains(link + "15&flag=left target=main>15</a>", html);   // another employee's day
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string html = client.Get("LeftPanelPage.aspx");
+                string link = "./Studio/MyCalendar/CalendarList.aspx?year=" + month.Year + "&month=" + month.Month + "&day=";
+                Assert.Contains("<a href=" + link + "10 target=main><font class='calendar-event'>10</font></a>", html);
+                Assert.Contains("<a href=" + link + "20 target=main><font class='calendar-event'>20</font></a>", html);
+                Assert.Contains("<a href=" + link + "15&flag=left target=main>15</a>", html);   // another employee's day
+                // the day's link opens that day's list in the main frame
+                html = client.Get(link + "10");
+                Assert.Contains(">CBT<", html);
+            }
         }
 
         [Fact]
@@ -88,9 +94,11 @@ namespace Lorrolio.CRMS.Tests.Studio
             Exec("UPDATE USER_GROUP SET UG_ALL_RIGHT_FG = 0 WHERE UG_ID = 1");
             try
             {
-                Assert.DoesNotContain("id=\"ctl02_hf\"", Show("Bulletin.ascx"));
-                Assert.DoesNotContain("id=\"ctl02_hf\"", Show("PlanOrTask.ascx"));
-                Assert.DoesNotContain("ctl02_Calendar1", Show("Calendar.ascx"));
+                string html = Show();
+                Assert.Contains(">公告</div>", html);
+                Assert.DoesNotContain("ShrinkStudioPanel1_ctl00_hf", html);
+                Assert.DoesNotContain("ShrinkStudioPanel2_ctl00_hf", html);
+                Assert.DoesNotContain("ShrinkStudioPanel6_ctl00_Calendar1", html);
             }
             finally
             {
