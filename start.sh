@@ -66,7 +66,7 @@ start_licence() { # the licence server stand-in (stubs/LicenceServer): it refuse
 }
 
 init_script() { # web/App_Data/Initialize_DB.sql, which SystemInit's whole initialisation runs: every table emptied, the seed of db/ put back
-  { for t in $(sed -En 's/^CREATE TABLE (\[?dbo\]?\.)?\[?([A-Za-z0-9_]+).*/\2/p' "$ROOT"/db/tables/*.sql); do echo "DELETE FROM $t"; done
+  { for t in $(sed -En 's/^CREATE TABLE (\[?dbo\]?\.)?\[?([A-Za-z0-9_]+).*/\2/p' "$ROOT"/db/tables/*.sql); do echo "TRUNCATE TABLE $t"; done
     for f in $(cd "$ROOT/db/seed" && LC_ALL=C ls *.sql); do printf 'GO\n'; cat "$ROOT/db/seed/$f"; printf '\n'; done
   } >"$ROOT/web/App_Data/Initialize_DB.sql"
 }

@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:TextBox ID="txtSalesMaxCust" runat="server" /><asp:RequiredFieldValidator ID="rfvSalesMaxCust" runat="server" ControlToValidate="txtSalesMaxCust" Text="*" /><asp:CompareValidator ID="cvSalesMaxCust" runat="server" ControlToValidate="txtSalesMaxCust" Operator="DataTypeCheck" Type="Integer" Text="*" /></td></tr>
+            <tr><td><asp:TextBox ID="txtSalesMaxCust" runat="server" /><asp:CompareValidator ID="cvSalesMaxCust" runat="server" ControlToValidate="txtSalesMaxCust" Operator="DataTypeCheck" Type="Integer" Text="*" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
             <tr><td><asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" /></td></tr>
             <tr><td><asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" /></td></tr>

@@ -214,6 +214,9 @@ namespace SqlServerStandIn.Engine
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) _noCount = ps.IsOn;
                     break;
+                case TruncateTableStatement tt: // as SQL Server: every row gone, the identity back to its seed
+                    Pg("TRUNCATE TABLE " + Translator.Id(Translator.TableName(tt.TableName)) + " RESTART IDENTITY", new List<Variable>());
+                    break;
                 case SetIdentityInsertStatement si:
                     if (!si.IsOn) ResyncIdentity(Translator.TableName(si.Table));
                     break;
