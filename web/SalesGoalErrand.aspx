@@ -4,14 +4,41 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript">
+        // 销售目标：向 AutoCompleteAsyn 取 hdnEmpNo 的数字 (选“团队”时取团队的：getuserteamsalesgoaldetail，本年)，每组一个表显示在 divGoal
+        function goalText(v) { return String(v).replace(/&/g, "&amp;").replace(/</g, "&lt;"); }
+        function goalTable(title, rows) {
+            var keys = [], html;
+            for (var k in rows[0]) keys.push(k);
+            html = "<table border='1'><caption>" + title + "</caption><tr><th>" + keys.join("</th><th>") + "</th></tr>";
+            for (var i = 0; i < rows.length; i++) {
+                html += "<tr>";
+                for (var j = 0; j < keys.length; j++) html += "<td>" + goalText(rows[i][keys[j]]) + "</td>";
+                html += "</tr>";
+            }
+            return html + "</table>";
+        }
+        function loadGoal() {
+            var team = document.getElementById("rblSales_1").checked;
+            var xhr = new XMLHttpRequest();
+            xhr.open("GET", "AutoCompleteAsyn.aspx?type=" + (team ? "getuserteamsalesgoaldetail" : "getusersalesgoaldetail")
+                + "&words=" + encodeURIComponent(document.getElementById("hdnEmpNo").value) + "&condition=" + (team ? new Date().getFullYear() : ""), false);
+            xhr.send(null);
+            var data = xhr.status == 200 && xhr.responseText != "" ? JSON.parse(xhr.responseText) : {}, html = "";
+            for (var k in data) html += goalTable(k, data[k] instanceof Array ? data[k] : [data[k]]);
+            document.getElementById("divGoal").innerHTML = html;
+        }
+        window.onload = loadGoal;
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:RadioButtonList ID="rblSales" runat="server" RepeatDirection="Horizontal">
+        <asp:RadioButtonList ID="rblSales" runat="server" RepeatDirection="Horizontal" onclick="loadGoal()">
             <asp:ListItem Value="0" Selected="True"></asp:ListItem>
             <asp:ListItem Value="1"></asp:ListItem>
         </asp:RadioButtonList>
         <div id="gray" runat="server"></div>
+        <div id="divGoal"></div>
         <KY:KYlabel ID="KYlabel1" runat="server" />
         <KY:KYlabel ID="KYlabel58" runat="server" />
         <KY:KYlabel ID="KYlabel10" runat="server" />
