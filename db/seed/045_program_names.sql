@@ -1,5 +1,5 @@
 -- 权限的程序与模块名称 (USER_CONTL_DEFINE 的 UC_PROG_NM、UC_PROG_CLASSNM：UserGroupList 的权限表、CustomWindowInfo 的程序清单)，
--- MuiltEmp 的员工编号栏头，SalesGoalErrand 的个人/团队选项；简体中文、英文、繁体中文
+-- MuiltEmp 的员工编号栏头；简体中文、英文、繁体中文
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_ProgClass_1', 2052, N'客户资源' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_ProgClass_1' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_ProgClass_1', 1033, N'Customer resources' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_ProgClass_1' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_ProgClass_1', 1028, N'客戶資源' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_ProgClass_1' AND Lan_ID = 1028)
@@ -243,9 +243,3 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'F_AutoSeller', 1
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_EmpNo', 2052, N'员工编号' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_EmpNo' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_EmpNo', 1033, N'Employee no.' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_EmpNo' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_EmpNo', 1028, N'員工編號' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_EmpNo' AND Lan_ID = 1028)
-INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_SalespersonProduction', 2052, N'个人' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_SalespersonProduction' AND Lan_ID = 2052)
-INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_SalespersonProduction', 1033, N'Personal' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_SalespersonProduction' AND Lan_ID = 1033)
-INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_SalespersonProduction', 1028, N'個人' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_SalespersonProduction' AND Lan_ID = 1028)
-INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_TeamProduction', 2052, N'团队' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_TeamProduction' AND Lan_ID = 2052)
-INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_TeamProduction', 1033, N'Team' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_TeamProduction' AND Lan_ID = 1033)
-INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_TeamProduction', 1028, N'團隊' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_TeamProduction' AND Lan_ID = 1028)
