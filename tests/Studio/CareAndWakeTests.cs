@@ -36,7 +36,7 @@ namespace Lorrolio.CRMS.Tests.Studio
             Exec("DELETE FROM SETREMID WHERE SR_TYPE IN (0, 3, 4) OR SR_ID IN (1, 4, 5)");
             foreach (var t in new[] { Tuple.Create(0, 1), Tuple.Create(3, 1), Tuple.Create(4, 0) })
                 Exec("INSERT INTO SETREMID (SR_ID, SR_TYPE, SR_FG, SR_BEF_DAY, SR_URL) VALUES (@t + 1, @t, @f, 3, @u)",
-                    new SqlParameter("@t", t.Item1), new SqlParameter("@f", t.Item2), new SqlParameter("@u", "~/CustomerResource/CustomerInfo.aspx?CUST_KEY={0}"));
+                    new SqlParameter("@t", t.Item1), new SqlParameter("@f", t.Item2), new SqlParameter("@u", "~/CustomerResource/CustomerManage/CustomerInfoNew.aspx?CustKey={0}"));
             var rows = new[] {
                 Tuple.Create(1, 0, "1", false, "Birthday of Ann"), Tuple.Create(2, 0, "1", false, "Birthday of Bob"),
                 Tuple.Create(3, 3, "1", false, "Complaint about delivery"), Tuple.Create(4, 3, "1", true, "Complaint already read"),

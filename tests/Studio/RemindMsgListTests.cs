@@ -46,7 +46,7 @@ namespace Lorrolio.CRMS.Tests.Studio
                 client.Get("Studio/CareAndWake/RemindMsgList.aspx");
                 Assert.Equal(new[] { "Birthday of Ann", "Birthday of Bob", "Complaint about deli..." }, Texts(client.Html).OrderBy(t => t).ToArray());
                 Assert.Contains("ViewInfo(&#39;SysRemindDetail.aspx?RMDNO=1&#39;)", client.Html);   // texts cut at 20 characters
-                Assert.Contains("href='/Studio/CareAndWake/RemindMsgRedirector.aspx?URL=/CustomerResource/CustomerInfo.aspx?CUST_KEY=1&RMDNO=1'", client.Html);
+                Assert.Contains("href='/Studio/CareAndWake/RemindMsgRedirector.aspx?URL=/CustomerResource/CustomerManage/CustomerInfoNew.aspx?CustKey=1&RMDNO=1'", client.Html);
 
                 // Complaints, read or not; then by content.
                 client.Post(new Dictionary<string, string> { { "ddlAlertType", "3" }, { "radlReceived", "" }, { "btnSearch", "" } });
