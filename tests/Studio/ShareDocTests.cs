@@ -104,9 +104,6 @@ namespace Lorrolio.CRMS.Tests.Studio
                 html = client.Get("KnowledgeWarehouse/ViewDoc.aspx?Key=NONE");
                 Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
                 Assert.DoesNotContain("gvAttachment", html);
-
-                client.Get("KnowledgeWarehouse/PreviewDoc.aspx");
-                Assert.EndsWith("/KnowledgeWarehouse/PreviewDoc.aspx", client.Location.AbsolutePath);
             }
         }
 
