@@ -2,8 +2,8 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
-    /// <summary>024's AddCalendar and 060's AddPlanOrTask check the dates their save converts in the page functions
-    /// their save buttons call (FormCheck, CheckForm), which the markup holds.</summary>
+    /// <summary>024's AddCalendar and EditCalendar and 060's AddPlanOrTask and EidtPlanOrTask check the dates their save converts
+    /// in the page functions their save buttons call (FormCheck, CheckForm), which js/DateCheck.js holds.</summary>
     [Collection("site")]
     public class DateFormCheckTests
     {
@@ -21,11 +21,13 @@ namespace Lorrolio.CRMS.Tests.Studio
             {
                 string html = client.Get("Studio/MyCalendar/AddCalendar.aspx");
                 Assert.Contains("onclick=\"return FormCheck();\"", html);
-                Assert.Matches("function FormCheck\\(\\) \\{\\s*if \\(!IsDate\\(document.getElementById\\('txtDate'\\).value\\)\\)", html);
+                Assert.Contains("src=\"../../js/DateCheck.js\"", html);
                 html = client.Get("Studio/MyPlanOrTask/AddPlanOrTask.aspx");
                 Assert.Contains("onclick=\"return CheckForm();\"", html);
-                Assert.Matches("function CheckForm\\(\\) \\{\\s*var ids = \\['txtStartDate', 'txtEndDate'\\];", html);
-                Assert.Contains("function IsDate(value)", html);
+                Assert.Contains("src=\"../../js/DateCheck.js\"", html);
+                string script = client.Get("js/DateCheck.js");
+                Assert.Contains("function FormCheck() { return CheckDates(['txtDate']); }", script);
+                Assert.Contains("function CheckForm() { return CheckDates(['txtStartDate', 'txtEndDate']); }", script);
             }
         }
     }

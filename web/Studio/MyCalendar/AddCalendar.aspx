@@ -4,23 +4,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
-    <script type="text/javascript">
-        // 保存前检查日期 (btnSave_Click 以 DateTime.Parse 转换)
-        function IsDate(value) {
-            var m = /^(\d{4})[-\/](\d{1,2})[-\/](\d{1,2})$/.exec(value.replace(/^\s+|\s+$/g, ''));
-            if (!m) return false;
-            var d = new Date(m[1], m[2] - 1, m[3]);
-            return d.getFullYear() == m[1] && d.getMonth() == m[2] - 1 && d.getDate() == m[3];
-        }
-        function FormCheck() {
-            if (!IsDate(document.getElementById('txtDate').value)) {
-                alert('日期格式不正确！');
-                document.getElementById('txtDate').focus();
-                return false;
-            }
-            return true;
-        }
-    </script>
+    <script type="text/javascript" src="../../js/DateCheck.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -5,26 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
-    <script type="text/javascript">
-        // 保存前检查开始、结束日期 (btnSave_Click 将其存入日期栏)
-        function IsDate(value) {
-            var m = /^(\d{4})[-\/](\d{1,2})[-\/](\d{1,2})$/.exec(value.replace(/^\s+|\s+$/g, ''));
-            if (!m) return false;
-            var d = new Date(m[1], m[2] - 1, m[3]);
-            return d.getFullYear() == m[1] && d.getMonth() == m[2] - 1 && d.getDate() == m[3];
-        }
-        function CheckForm() {
-            var ids = ['txtStartDate', 'txtEndDate'];
-            for (var i = 0; i < ids.length; i++) {
-                if (!IsDate(document.getElementById(ids[i]).value)) {
-                    alert('日期格式不正确！');
-                    document.getElementById(ids[i]).focus();
-                    return false;
-                }
-            }
-            return true;
-        }
-    </script>
+    <script type="text/javascript" src="../../js/DateCheck.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
