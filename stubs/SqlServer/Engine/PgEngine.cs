@@ -59,6 +59,53 @@ namespace SqlServerStandIn.Engine
             }
         }
 
+        /// <summary>BACKUP DATABASE: the whole database written to the file by pg_dump (custom format).</summary>
+        public void Backup(string file)
+        {
+            var (code, err) = PgTool("pg_dump", null, [.. Connection(), "-Fc", "-f", file]);
+            if (code != 0) throw new TsqlException(3201, $"Cannot open backup device '{file}'. {err}");
+        }
+
+        /// <summary>RESTORE DATABASE: the database emptied and put back from the file in one transaction
+        /// (pg_restore's script run by psql), then the catalog read again.</summary>
+        public void Restore(string file)
+        {
+            var (code, script) = PgTool("pg_restore", null, ["-f", "-", file]);
+            if (code != 0) throw new TsqlException(3013, $"RESTORE DATABASE is terminating abnormally. {script}");
+            (code, var err) = PgTool("psql", script, [.. Connection(), "-q", "-X", "-1", "-v", "ON_ERROR_STOP=1", "-c", "DROP SCHEMA public CASCADE", "-c", "CREATE SCHEMA public", "-f", "-"]);
+            if (code != 0) throw new TsqlException(3013, $"RESTORE DATABASE is terminating abnormally. {err}");
+            using var c = new NpgsqlConnection(Pg);
+            c.Open();
+            Catalog.Reload(c);
+        }
+
+        string[] Connection()
+        {
+            var b = new NpgsqlConnectionStringBuilder(Pg);
+            return ["-h", b.Host, "-p", b.Port.ToString(), "-U", b.Username, "-d", b.Database];
+        }
+
+        /// <summary>Runs a PostgreSQL client program (the newest under /usr/lib/postgresql, else on the PATH);
+        /// returns its exit code and its output (pg_restore -f -) or its errors.</summary>
+        (int, string) PgTool(string tool, string input, string[] args)
+        {
+            var b = new NpgsqlConnectionStringBuilder(Pg);
+            string bin = Directory.Exists("/usr/lib/postgresql")
+                ? Directory.GetDirectories("/usr/lib/postgresql").Select(d => Path.Combine(d, "bin", tool)).Where(File.Exists)
+                      .OrderBy(p => int.TryParse(Path.GetFileName(Path.GetDirectoryName(Path.GetDirectoryName(p))), out var v) ? v : 0).LastOrDefault()
+                : null;
+            var psi = new System.Diagnostics.ProcessStartInfo(bin ?? tool)
+            { RedirectStandardOutput = true, RedirectStandardError = true, RedirectStandardInput = input != null, UseShellExecute = false };
+            foreach (var a in args) psi.ArgumentList.Add(a);
+            if (!string.IsNullOrEmpty(b.Password)) psi.Environment["PGPASSWORD"] = b.Password;
+            using var p = System.Diagnostics.Process.Start(psi);
+            var stdout = p.StandardOutput.ReadToEndAsync();
+            var stderr = p.StandardError.ReadToEndAsync();
+            if (input != null) { p.StandardInput.Write(input); p.StandardInput.Close(); }
+            p.WaitForExit();
+            return (p.ExitCode, tool == "pg_restore" && p.ExitCode == 0 ? stdout.Result : stderr.Result);
+        }
+
         public bool CheckLogin(string user, string password) =>
             string.Equals(user, _user, StringComparison.OrdinalIgnoreCase) && password == _password;
 

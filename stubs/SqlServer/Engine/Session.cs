@@ -217,6 +217,15 @@ namespace SqlServerStandIn.Engine
                 case SetIdentityInsertStatement si:
                     if (!si.IsOn) ResyncIdentity(Translator.TableName(si.Table));
                     break;
+                // BACKUP DATABASE … TO DISK = '<file>' and RESTORE DATABASE … FROM DISK = '<file>': the one database, dumped to
+                // and put back from that file (PostgreSQL's pg_dump / pg_restore). ALTER DATABASE … SET SINGLE_USER / MULTI_USER,
+                // which the code sends round a restore, changes nothing here.
+                case BackupDatabaseStatement bk: _engine.Backup(DiskFile(bk.Devices, f)); break;
+                case RestoreStatement rs when rs.Kind == RestoreStatementKind.Database:
+                    _engine.Restore(DiskFile(rs.Devices, f));
+                    lock (ProcCache) ProcCache.Clear();
+                    break;
+                case AlterDatabaseSetStatement:
                 case SetRowCountStatement: case SetTransactionIsolationLevelStatement: case UseStatement: case SetCommandStatement:
                 case SetErrorLevelStatement: case SetTextSizeStatement:
                     break;
@@ -224,6 +233,10 @@ namespace SqlServerStandIn.Engine
             }
             return Flow.Normal;
         }
+
+        /// <summary>The file of DISK = '<file>', its backslashes (a Windows path, as SQL Server takes it) made this system's separator.</summary>
+        string DiskFile(IList<DeviceInfo> devices, Frame f) =>
+            Convert.ToString(Eval(devices[0].PhysicalDevice, f)).Replace('\\', Path.DirectorySeparatorChar);
 
         Variable Var(Frame f, string name) =>
             f.Vars.TryGetValue(name, out var v) ? v : throw new TsqlException(137, $"Must declare the scalar variable \"{name}\".");
