@@ -163,6 +163,7 @@ public partial class SalesBehavior_SalesCost_AddSalesCost : PageBase
     /// <param name="e"></param>
     protected void btnCostItemSave_Click(object sender, EventArgs e)
     {
+        if (!Page.IsValid) return;
         try
         {
             //如果没有关联销售机会

@@ -839,6 +839,7 @@ public class SalesBehavior_QuotProduct : PageBase, System.Web.SessionState.IRequ
 
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        if (!Page.IsValid) return;
         lblMsg.Text = "";
         string wv_priceStr = Convert.ToDecimal(this.txtPrice.Text.Trim()).ToString();
         decimal price = Method.FixToDec(wv_priceStr);

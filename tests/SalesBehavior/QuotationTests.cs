@@ -106,7 +106,10 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 string html = client.Html;
                 Uri location = client.Location;
                 client.Get("SalesBehavior/QuotProduct.aspx?op=2&quitKey=" + new QuotationBL().GetQuotList(name + "A")[0].QUIT_KEY);
-                client.Post(new Dictionary<string, string> { { "txtQty", "6" }, { "btnSave", "保存" } });
+                // A blank price ends in its validator's mark, the line unchanged.
+                client.Post(new Dictionary<string, string> { { "txtPrice", "" }, { "txtQty", "6" }, { "btnSave", "保存" } });
+                Assert.Contains("<span id=\"reqPrice\" style=\"color:Red;\">*</span>", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtPrice", "12.5" }, { "txtQty", "6" }, { "btnSave", "保存" } });
                 typeof(WebFormsClient).GetProperty("Html").SetValue(client, html);
                 typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
                 client.Post(new Dictionary<string, string> { { "txtremark", "改稿" }, { "ddlSales", "1" }, { "btnSave", "保存" } });

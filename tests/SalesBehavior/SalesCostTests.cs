@@ -66,6 +66,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 client.Post(new Dictionary<string, string> { { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnSave", "保存" } });
                 Assert.Equal("必须有一条费用详细信息,保存失败!", Alert(client.Html));
 
+                Item(client, "SC-C1", "1", "", "taxi");   // a blank amount ends in its validator's mark
+                Assert.Contains("<span id=\"reqCostDetail\" style=\"color:Red;\">*</span>", client.Html);
                 Item(client, "SC-C1", "1", "100", "taxi");
                 Item(client, "SC-C1", "2", "250.5", "dinner");
                 Assert.Contains("value=\"350.50\"", Regex.Match(client.Html, "<input[^>]*iptTotalMoney[^>]*>").Value);

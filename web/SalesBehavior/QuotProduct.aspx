@@ -29,7 +29,10 @@
             </tr>
             <tr>
                 <td><ky:KYlabel ID="lblPrice" runat="server" Lankey="SalesBehavior_UnitPrice" /></td>
-                <td><st:NumberBox ID="txtPrice" runat="server" /></td>
+                <td>
+                    <st:NumberBox ID="txtPrice" runat="server" />
+                    <ky:KYRequiredFieldValidator ID="reqPrice" runat="server" ControlToValidate="txtPrice" Text="*" />
+                </td>
             </tr>
             <tr>
                 <td><ky:KYlabel ID="KYlabel2" runat="server" Lankey="SalesBehavior_Unit" /></td>

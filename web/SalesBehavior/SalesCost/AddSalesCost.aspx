@@ -32,13 +32,13 @@
             </tr>
             <tr>
                 <td>费用类型</td><td><asp:DropDownList ID="ddlCostType" runat="server"></asp:DropDownList></td>
-                <td>费用金额</td><td><asp:TextBox ID="txtCostDetail" runat="server"></asp:TextBox></td>
+                <td>费用金额</td><td><asp:TextBox ID="txtCostDetail" runat="server"></asp:TextBox><asp:RequiredFieldValidator ID="reqCostDetail" runat="server" ControlToValidate="txtCostDetail" ErrorMessage="*" ValidationGroup="item" /></td>
             </tr>
             <tr>
                 <td>费用内容</td><td colspan="3"><asp:TextBox ID="txtCostContent" runat="server" TextMode="MultiLine"></asp:TextBox></td>
             </tr>
         </table>
-        <asp:Button ID="btnCostItemSave" runat="server" Text=" 保 存 " OnClick="btnCostItemSave_Click" />
+        <asp:Button ID="btnCostItemSave" runat="server" Text=" 保 存 " OnClick="btnCostItemSave_Click" ValidationGroup="item" />
         <asp:Button ID="btnCostItemDelete" runat="server" Text="删除" OnClick="btnCostItemDelete_Click" />
         <asp:GridView ID="gvSalesItem" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gvSalesItem_RowDataBound">
             <PagerSettings Visible="false" />
