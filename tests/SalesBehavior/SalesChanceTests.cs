@@ -122,7 +122,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Create(client, cust, "打印机采购", "", "");   // given to nobody: a sales manager may delete it
                 Assert.Single(Search(client, cust));
                 client.Post(new Dictionary<string, string> { { "gvResult$ctl02$chkSingleSelect", "on" }, { "drpPhase", "" }, { "btnDelete", "删除" } });
-                Assert.Equal("删除失败", Alert(client.Html));   // COMMON_MESSAGE_DELETE, which the list shows when nothing was kept
+                Assert.Equal("删除", Alert(client.Html));   // COMMON_MESSAGE_DELETE, the success text
                 Assert.Empty(Search(client, cust));
             }
         }

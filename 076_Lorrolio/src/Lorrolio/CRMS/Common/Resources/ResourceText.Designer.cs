@@ -56,7 +56,7 @@ namespace Lorrolio.CRMS.Common.Resources {
         }
         
         /// <summary>
-        ///   查找类似 “删除失败” 的本地化字符串。
+        ///   查找类似 “删除” 的本地化字符串。
         /// </summary>
         internal static string COMMON_MESSAGE_DELETE {
             get {
