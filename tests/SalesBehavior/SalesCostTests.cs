@@ -66,6 +66,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 client.Post(new Dictionary<string, string> { { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnSave", "保存" } });
                 Assert.Equal("必须有一条费用详细信息,保存失败!", Alert(client.Html));
 
+                Item(client, "SC-C1", "1", "", "taxi");   // a blank amount ends in its validator's mark
+                Assert.Contains("<span id=\"reqCostDetail\" style=\"color:Red;\">*</span>", client.Html);
                 Item(client, "SC-C1", "1", "100", "taxi");
                 Item(client, "SC-C1", "2", "250.5", "dinner");
                 Assert.Contains("value=\"350.50\"", Regex.Match(client.Html, "<input[^>]*iptTotalMoney[^>]*>").Value);
@@ -110,6 +112,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 // Delete the first.
                 string row = Regex.Match(client.Html, "name=\"(gvSalesCost\\$ctl\\d+)\\$chkSelect\"(?=(?:(?!</tr>).)*>" + first + "</span>)", RegexOptions.Singleline).Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { "ddlCostType", "-1" }, { row + "$chkSelect", "on" }, { "btnDel", "删除" } });
+                Assert.Equal("删除", Alert(client.Html));   // COMMON_MESSAGE_DELETE, the success text
                 Assert.DoesNotContain(">" + first + "</span>", client.Html);
                 Assert.Contains(">" + second + "</span>", client.Html);
             }
