@@ -60,7 +60,8 @@ public class UIHelper
         CodeDescription codedesc = new CodeDescription();
         ddlControl.DataTextField = "CDE_CODE_DESCR";
         ddlControl.DataValueField = "CDE_CODE";
-        ddlControl.DataSource = codedesc.GetCodeDescrByTypeID(codeType);
+        // the descriptions are language keys: shown in the user's language
+        ddlControl.DataSource = codedesc.GetCodeDescrByTypeID(codeType, MutiLanguageHelper.GetCurrentLangID());
         ddlControl.DataBind();
         if (insertEmpty)
         {
@@ -89,7 +90,7 @@ public class UIHelper
         CodeDescription codedesc = new CodeDescription();
         rblControl.DataTextField = "CDE_CODE_DESCR";
         rblControl.DataValueField = "CDE_CODE";
-        rblControl.DataSource = codedesc.GetCodeDescrByTypeID(codeType);
+        rblControl.DataSource = codedesc.GetCodeDescrByTypeID(codeType, MutiLanguageHelper.GetCurrentLangID());
         rblControl.DataBind();
     }
     /// <summary>

@@ -6,13 +6,23 @@ Chinese (1028) rows of every language key that db/seed holds in 2052.
   names); where a key has two texts the first one loaded wins, as WHERE NOT EXISTS makes it.
 - 1033: the key -> text table db/lang/1033.tsv (key TAB text), written by hand.
 - 1028: the 2052 text converted by OpenCC (Debian package opencc, config s2tw).
-Empty 2052 texts stay empty. Run from anywhere: python3 db/lang/make_seed.py
+Empty 2052 texts stay empty.
+
+Also writes 92_language_code_descr.sql: the dictionary (CODE_DESCR) descriptions are language keys
+(MutiLanguageHelper translates CDE_CODE_DESCR; DictionaryInfo keeps each entry's texts under it), and
+the seed's descriptions are Chinese texts with no rows yet: each gets its 2052 row (the text itself),
+1033 (db/lang/1033_codes.tsv) and 1028 (OpenCC s2tw). Names (NAMES) stay as they are, with no rows.
+Run from anywhere: python3 db/lang/make_seed.py
 """
 import os, re, subprocess, sys
 
 ROOT = os.path.dirname(os.path.dirname(os.path.dirname(os.path.abspath(__file__))))
 SEED = os.path.join(ROOT, 'db', 'seed')
 OUT = {1033: '91_language_1033.sql', 1028: '91_language_1028.sql'}
+CODES_OUT = '92_language_code_descr.sql'
+NAMES = {'Email', 'MSN', 'QQ', 'LiMing', 'Winic'}  # dictionary entries that are names: the same in every language
+CODE = re.compile(r"INSERT INTO CODE_DESCR \(CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR[^)]*\) (?:SELECT |VALUES \()"
+                  r"N'((?:[^']|'')*)', N'((?:[^']|'')*)', -?\d+, N'((?:[^']|'')*)'")
 ROW = re.compile(r"INSERT INTO MUTI_LANGUAGE \(Lan_Key, Lan_ID, Lan_Value\) SELECT N'((?:[^']|'')*)', (\d+), N'((?:[^']|'')*)'")
 
 
@@ -20,10 +30,25 @@ def sql(s):
     return s.replace("'", "''")
 
 
+def seed_files():
+    for name in sorted(os.listdir(SEED)):
+        if name.endswith('.sql') and name not in OUT.values() and name != CODES_OUT:
+            with open(os.path.join(SEED, name), encoding='utf-8-sig') as f:
+                yield f.read()
+
+
+def load_codes():
+    first = {}
+    for text in seed_files():
+        for m in CODE.finditer(text):
+            first.setdefault((m.group(1).lower(), m.group(2).replace("''", "'").lower()), m.group(3).replace("''", "'"))
+    return sorted(set(first.values()))
+
+
 def load_2052():
     texts, seen = {}, set()
     for name in sorted(os.listdir(SEED)):
-        if not name.endswith('.sql') or name in OUT.values():
+        if not name.endswith('.sql') or name in OUT.values() or name == CODES_OUT:
             continue
         with open(os.path.join(SEED, name), encoding='utf-8-sig') as f:
             for m in ROW.finditer(f.read()):
@@ -51,9 +76,17 @@ def s2tw(values):
     return out[:len(values)]
 
 
+def row(key, lan, value):
+    return ("INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'%s', %d, N'%s' WHERE NOT EXISTS "
+            "(SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'%s' AND Lan_ID = %d)\n" % (sql(key), lan, sql(value), sql(key), lan))
+
+
 def main():
     zh = load_2052()
     en = load_tsv(os.path.join(ROOT, 'db', 'lang', '1033.tsv'))
+    codes_en = load_tsv(os.path.join(ROOT, 'db', 'lang', '1033_codes.tsv'))
+    known = {k.lower() for k in zh}
+    codes = [c for c in load_codes() if c and c not in NAMES and c.lower() not in known]
     keys = sorted(zh, key=str.lower)
     errors = []
     for k in keys:
@@ -69,6 +102,9 @@ def main():
         if "'" in en[k] or '"' in en[k]:  # texts go into script strings and attributes as they are
             errors.append('quote in English text: ' + k)
     errors += ['English text of a key the seed does not hold: ' + k for k in en if k not in zh]
+    errors += ['no English text of the dictionary entry: ' + c for c in codes if c not in codes_en]
+    errors += ['English text of a dictionary entry the seed does not hold: ' + c for c in codes_en if c not in codes]
+    errors += ['quote in English text: ' + c for c in codes_en if "'" in codes_en[c] or '"' in codes_en[c]]
     if errors:
         sys.exit('\n'.join(errors))
     tw = dict(zip(keys, s2tw([zh[k] for k in keys])))
@@ -79,10 +115,14 @@ def main():
         with open(os.path.join(SEED, name), 'w', encoding='utf-8') as f:
             f.write(heads[lan] + '\n')
             for k in keys:
-                f.write("INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'%s', %d, N'%s' WHERE NOT EXISTS "
-                        "(SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'%s' AND Lan_ID = %d)\n"
-                        % (sql(k), lan, sql(texts[lan][k]), sql(k), lan))
-    print('%d keys written to %s' % (len(keys), ', '.join(OUT.values())))
+                f.write(row(k, lan, texts[lan][k]))
+    codes_tw = s2tw(codes)
+    with open(os.path.join(SEED, CODES_OUT), 'w', encoding='utf-8') as f:
+        f.write('-- 090: the dictionary descriptions (CODE_DESCR.CDE_CODE_DESCR) are language keys; the seed\'s Chinese texts\n'
+                '-- in 简体中文 (2052), English (1033) and 繁體中文 (1028) (db/lang/make_seed.py from db/lang/1033_codes.tsv)\n')
+        for c, tw in zip(codes, codes_tw):
+            f.write(row(c, 2052, c) + row(c, 1033, codes_en[c]) + row(c, 1028, tw))
+    print('%d keys written to %s; %d dictionary entries to %s' % (len(keys), ', '.join(OUT.values()), len(codes), CODES_OUT))
 
 
 if __name__ == '__main__':
