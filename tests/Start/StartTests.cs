@@ -99,6 +99,10 @@ namespace Lorrolio.CRMS.Tests.Start
                 client.Post(form);
                 Assert.EndsWith("/Default.aspx", client.Location.AbsolutePath);
                 Assert.Matches("<option selected=\"selected\" value=\"1033\">", client.Html);
+                // the frame's menu in English (the 1033 strings), not in the default language
+                Assert.Contains("<div class=\"midst_en\" nowrap=\"nowrap\" >Workbench</div>", client.Html);
+                Assert.Contains("nowrap=\"nowrap\" >Today</div>", client.Html);
+                Assert.DoesNotContain(Lang("SMENUFUNC_MENUTEXT_1"), client.Html);
             }
         }
 
