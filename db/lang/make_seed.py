@@ -70,10 +70,15 @@ def load_tsv(path):
     return table
 
 
+FIX_1028 = {'籤核': '簽核', '衝消': '沖消'}  # words OpenCC converts with the wrong character (checked by hand)
+
+
 def s2tw(values):
     out = subprocess.run(['opencc', '-c', 's2tw'], input='\n'.join(values) + '\n', capture_output=True,
-                         text=True, check=True).stdout.split('\n')
-    return out[:len(values)]
+                         text=True, check=True).stdout.split('\n')[:len(values)]
+    for wrong, right in FIX_1028.items():
+        out = [v.replace(wrong, right) for v in out]
+    return out
 
 
 def row(key, lan, value):
