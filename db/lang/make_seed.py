@@ -6,7 +6,8 @@ Chinese (1028) rows of every language key that db/seed holds in 2052.
   names); where a key has two texts the first one loaded wins, as WHERE NOT EXISTS makes it.
 - 1033: the key -> text table db/lang/1033.tsv (key TAB text), written by hand.
 - 1028: the 2052 text converted by OpenCC (Debian package opencc, config s2tw).
-Empty 2052 texts stay empty.
+Empty 2052 texts stay empty. A key whose own seed file already gives it a 1033 (1028) row keeps
+that row and is left out here; a new 2052 key without one stops the script until 1033.tsv has it.
 
 Also writes 92_language_code_descr.sql: the dictionary (CODE_DESCR) descriptions are language keys
 (MutiLanguageHelper translates CDE_CODE_DESCR; DictionaryInfo keeps each entry's texts under it), and
@@ -45,18 +46,16 @@ def load_codes():
     return sorted(set(first.values()))
 
 
-def load_2052():
-    texts, seen = {}, set()
-    for name in sorted(os.listdir(SEED)):
-        if not name.endswith('.sql') or name in OUT.values() or name == CODES_OUT:
-            continue
-        with open(os.path.join(SEED, name), encoding='utf-8-sig') as f:
-            for m in ROW.finditer(f.read()):
-                key, lan, value = m.group(1).replace("''", "'"), int(m.group(2)), m.group(3).replace("''", "'")
-                if lan == 2052 and key.lower() not in seen:  # keys compare without case, as in SQL Server
-                    seen.add(key.lower())
-                    texts[key] = value
-    return texts
+def load_rows():
+    """Lan_ID -> {key: text} of the other seed files, the first row loaded of each key and language."""
+    rows, seen = {}, set()
+    for text in seed_files():
+        for m in ROW.finditer(text):
+            key, lan, value = m.group(1).replace("''", "'"), int(m.group(2)), m.group(3).replace("''", "'")
+            if (key.lower(), lan) not in seen:  # keys compare without case, as in SQL Server
+                seen.add((key.lower(), lan))
+                rows.setdefault(lan, {})[key] = value
+    return rows
 
 
 def load_tsv(path):
@@ -87,14 +86,17 @@ def row(key, lan, value):
 
 
 def main():
-    zh = load_2052()
+    rows = load_rows()
+    zh = rows[2052]
+    # keys that a part's seed file already gives its own 1033 / 1028 row keep it
+    keys_of = {lan: sorted((k for k in zh if k.lower() not in {o.lower() for o in rows.get(lan, {})}), key=str.lower)
+               for lan in OUT}
     en = load_tsv(os.path.join(ROOT, 'db', 'lang', '1033.tsv'))
     codes_en = load_tsv(os.path.join(ROOT, 'db', 'lang', '1033_codes.tsv'))
     known = {k.lower() for k in zh}
     codes = [c for c in load_codes() if c and c not in NAMES and c.lower() not in known]
-    keys = sorted(zh, key=str.lower)
     errors = []
-    for k in keys:
+    for k in keys_of[1033]:
         if zh[k] == '':
             continue
         if k not in en:
@@ -112,14 +114,14 @@ def main():
     errors += ['quote in English text: ' + c for c in codes_en if "'" in codes_en[c] or '"' in codes_en[c]]
     if errors:
         sys.exit('\n'.join(errors))
-    tw = dict(zip(keys, s2tw([zh[k] for k in keys])))
-    texts = {1033: {k: ('' if zh[k] == '' else en[k]) for k in keys}, 1028: tw}
+    texts = {1033: {k: ('' if zh[k] == '' else en[k]) for k in keys_of[1033]},
+             1028: dict(zip(keys_of[1028], s2tw([zh[k] for k in keys_of[1028]])))}
     heads = {1033: '-- 090: English (1033) strings of every key the seed holds in 2052 (db/lang/make_seed.py from db/lang/1033.tsv)',
              1028: '-- 090: 繁體中文 (1028) strings of every key the seed holds in 2052 (db/lang/make_seed.py, OpenCC s2tw of the 2052 texts)'}
     for lan, name in OUT.items():
         with open(os.path.join(SEED, name), 'w', encoding='utf-8') as f:
             f.write(heads[lan] + '\n')
-            for k in keys:
+            for k in keys_of[lan]:
                 f.write(row(k, lan, texts[lan][k]))
     codes_tw = s2tw(codes)
     with open(os.path.join(SEED, CODES_OUT), 'w', encoding='utf-8') as f:
@@ -127,7 +129,8 @@ def main():
                 '-- in 简体中文 (2052), English (1033) and 繁體中文 (1028) (db/lang/make_seed.py from db/lang/1033_codes.tsv)\n')
         for c, tw in zip(codes, codes_tw):
             f.write(row(c, 2052, c) + row(c, 1033, codes_en[c]) + row(c, 1028, tw))
-    print('%d keys written to %s; %d dictionary entries to %s' % (len(keys), ', '.join(OUT.values()), len(codes), CODES_OUT))
+    print('%d / %d keys written to %s; %d dictionary entries to %s'
+          % (len(keys_of[1033]), len(keys_of[1028]), ', '.join(OUT.values()), len(codes), CODES_OUT))
 
 
 if __name__ == '__main__':
