@@ -8,12 +8,12 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
-    /// <summary>033's older marketing search (SharchMarketing.aspx): search, page and delete campaigns.
+    /// <summary>033's older marketing search (class SharchMarketing, at SearchMarketing.aspx, the URL MarketFlow opens): search, page and delete campaigns.
     /// No screen in the build enters campaigns, so they go in through MarketingBA.InsertMarketData.</summary>
     [Collection("site")]
     public class SharchMarketingTests
     {
-        private const string Url = "MarketAnalysis/Marketing/SharchMarketing.aspx";
+        private const string Url = "MarketAnalysis/Marketing/SearchMarketing.aspx";
         private readonly SiteFixture site;
 
         public SharchMarketingTests(SiteFixture site)
