@@ -538,17 +538,17 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
         }
 
         /// <summary>
-        /// 新增 (isNew) 或修改营销活动；负责人、参与人不为 null 时重写其 MULTI_SELECT 行 ('MARKETING'，类型 0、1)
+        /// 新增 (isNew) 或修改营销活动；负责人、参与人不为 null 时重写其 MULTI_SELECT 行 ('MARKETING'，类型 0、1)，第一个负责人记入 MKT_CHARGE_EMP_NO
         /// </summary>
         public bool Save(Lorrolio.CRMS.Entities.MarketAnalysis.Marketing model, bool isNew)
         {
             string sql = isNew
                 ? @"INSERT INTO MARKETING (MKT_KEY, MKT_NAME, MKT_STATUS_CD, MKT_AUDIT_STATUS, MKT_TYPE_CD, MKT_TARGET, MKT_GOAL, MKT_DESC, MKT_BEGIN_DATE, MKT_END_DATE,
- MKT_EXPECTED_CHARGE, MKT_REAL_CHARGE, MKT_EXPECTED_OPPORTUNITIES, MKT_REAL_OPPORTUNITIES, MKT_CHARGE_DEPT, MKT_CREATE_BY, MKT_CREATE_DT, MKT_LST_MAINT_BY, MKT_LST_MAINT_DT)
- VALUES (@KEY, @NAME, @STATUS, @AUDIT, @TYPE, @TARGET, @GOAL, @DESC, @BEGIN, @END, @ECHARGE, @RCHARGE, @EOPP, @ROPP, @DEPT, @BY, GETDATE(), @BY, GETDATE())"
+ MKT_EXPECTED_CHARGE, MKT_REAL_CHARGE, MKT_EXPECTED_OPPORTUNITIES, MKT_REAL_OPPORTUNITIES, MKT_CHARGE_DEPT, MKT_CHARGE_EMP_NO, MKT_CREATE_BY, MKT_CREATE_DT, MKT_LST_MAINT_BY, MKT_LST_MAINT_DT)
+ VALUES (@KEY, @NAME, @STATUS, @AUDIT, @TYPE, @TARGET, @GOAL, @DESC, @BEGIN, @END, @ECHARGE, @RCHARGE, @EOPP, @ROPP, @DEPT, @CHARGE, @BY, GETDATE(), @BY, GETDATE())"
                 : @"UPDATE MARKETING SET MKT_NAME = @NAME, MKT_STATUS_CD = @STATUS, MKT_AUDIT_STATUS = @AUDIT, MKT_TYPE_CD = @TYPE, MKT_TARGET = @TARGET, MKT_GOAL = @GOAL,
  MKT_DESC = @DESC, MKT_BEGIN_DATE = @BEGIN, MKT_END_DATE = @END, MKT_EXPECTED_CHARGE = @ECHARGE, MKT_REAL_CHARGE = @RCHARGE, MKT_EXPECTED_OPPORTUNITIES = @EOPP,
- MKT_REAL_OPPORTUNITIES = @ROPP, MKT_CHARGE_DEPT = @DEPT, MKT_LST_MAINT_BY = @MAINT, MKT_LST_MAINT_DT = GETDATE() WHERE MKT_KEY = @KEY";
+ MKT_REAL_OPPORTUNITIES = @ROPP, MKT_CHARGE_DEPT = @DEPT, MKT_CHARGE_EMP_NO = ISNULL(@CHARGE, MKT_CHARGE_EMP_NO), MKT_LST_MAINT_BY = @MAINT, MKT_LST_MAINT_DT = GETDATE() WHERE MKT_KEY = @KEY";
             SqlConnection conn = (SqlConnection)database.Conn;
             conn.Open();
             SqlTransaction tran = conn.BeginTransaction();
@@ -563,7 +563,8 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
                     SqlHelperExtensions.Param("@ECHARGE", model.MKT_EXPECTED_CHARGE), SqlHelperExtensions.Param("@RCHARGE", model.MKT_REAL_CHARGE),
                     SqlHelperExtensions.Param("@EOPP", model.MKT_EXPECTED_OPPORTUNITIES), SqlHelperExtensions.Param("@ROPP", model.MKT_REAL_OPPORTUNITIES),
                     SqlHelperExtensions.Param("@DEPT", model.MKT_CHARGE_DEPT == null ? null : model.MKT_CHARGE_DEPT.ToString()),
-                    SqlHelperExtensions.Param("@BY", model.MKT_CREATE_BY), SqlHelperExtensions.Param("@MAINT", model.MKT_LST_MAINT_BY));
+                    SqlHelperExtensions.Param("@BY", model.MKT_CREATE_BY), SqlHelperExtensions.Param("@MAINT", model.MKT_LST_MAINT_BY),
+                    SqlHelperExtensions.Param("@CHARGE", model.MKT_PRINCIPAL == null || model.MKT_PRINCIPAL.Count == 0 ? null : model.MKT_PRINCIPAL[0].MS_SELECT_KEY));
                 SaveSelected(tran, model.MKT_KEY, 0, model.MKT_PRINCIPAL);
                 SaveSelected(tran, model.MKT_KEY, 1, model.MKT_PARTICIPANT);
                 tran.Commit();

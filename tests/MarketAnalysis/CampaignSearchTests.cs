@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Tests.SystemSetting;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.MarketAnalysis
+{
+    /// <summary>
+    /// A campaign saved on 025's MarketingInfo with a principal chosen in the people picker, put in force and executed,
+    /// is found by 033's campaign search (SearchMarketing.aspx, MarketFlow's link) with its principal and its state 执行.
+    /// </summary>
+    [Collection("site")]
+    public class CampaignSearchTests
+    {
+        private readonly SiteFixture site;
+
+        public CampaignSearchTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        [Fact]
+        public void ExecutedCampaign_IsFoundWithItsPrincipalAndState()
+        {
+            string name = "搜" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            EmployeeListTests.NewEmployee(name + "人");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string query = EmployeeListTests.NameQuery(client, name);
+                // the people picker that btnSearchEmp1 opens before it posts back: SelectEmployee, then MuiltEmp
+                client.Get("SystemSetting/SelectEmployee.aspx?SearchType=multi");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                string box = Regex.Match(client.Html, "name=\"([^\"]*ckbSelect)\"").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { box, "on" }, { "btnOK", "x" } });
+                client.Get("SystemSetting/MuiltEmp.aspx?op=1&MsRalationClass=MARKETING&MsRalationKey=&sessionName=MarketEmp1");
+                client.Post(new Dictionary<string, string> { { "btnAdd", "x" } });
+                client.Post(new Dictionary<string, string> { { "btnConfirm", "x" } });
+
+                client.Get("MarketAnalysis/MarketingInfo.aspx?op=1&status=1");
+                client.Post(new Dictionary<string, string> { { "btnSearchEmp1", "x" } });
+                client.Post(new Dictionary<string, string> { { "txtMarketName", name }, { "txtStartDT", "2026-12-01" }, { "txtEndDT", "2099-12-31" }, { "btnSave", "保存" } });
+                Assert.Contains("保存成功！", client.Html);
+                client.Post(new Dictionary<string, string> { { "btnEffect", "生效" } });
+                client.Post(new Dictionary<string, string> { { "btnExcute", "执行" } });
+                Assert.Contains("执行成功！", client.Html);
+
+                client.Get("MarketAnalysis/Marketing/SearchMarketing.aspx");
+                client.Post(new Dictionary<string, string> { { "txtMarketName", name }, { "btnSearch", "查询" } });
+                string row = Regex.Match(client.Html, "<tr>(?:(?!</tr>).)*" + name + "<.*?</tr>", RegexOptions.Singleline).Value;
+                Assert.Contains("<td>执行</td>", row);
+                Assert.Contains("<td>" + name + "人</td>", row);
+            }
+        }
+    }
+}
