@@ -4,8 +4,8 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title>客户群</title>
+    <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
     <script type="text/javascript">
-        function calendar() { }
         function Close() { window.close(); }
         function SaveClose() { window.returnValue = 1; window.close(); }
         function calTestCustCnt() {

@@ -5,8 +5,8 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title>产品推广</title>
+    <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
     <script type="text/javascript">
-        function calendar() { }
         function ShowConfirm(grid) {
             return confirm("确定要删除吗？");
         }

@@ -1,0 +1,37 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.MarketAnalysis
+{
+    /// <summary>
+    /// The read-only date boxes of 004's report controls (and 038's LogicExpression, 011's and 033's searches) call
+    /// calendar() on click: the page loads the shared Javascripts/calendar.js, which puts the date asked for into the box.
+    /// </summary>
+    [Collection("site")]
+    public class DateBoxTests
+    {
+        private readonly SiteFixture site;
+
+        public DateBoxTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        [Fact]
+        public void ReportDateBoxes_HaveTheCalendarThatFillsThem()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                foreach (string page in new[] { "MarketAnalysis/Reports/CustomerAnalysis.aspx", "MarketAnalysis/Reports/ProductAnalysis.aspx" })
+                {
+                    string html = client.Get(page);
+                    Assert.Matches("<input[^>]*onclick=\"calendar\\(\\)\"", html);
+                    string src = Regex.Match(html, "<script[^>]*src=\"([^\"]*calendar\\.js)\"").Groups[1].Value;
+                    string script = client.Get(new System.Uri(client.Location, src).ToString());
+                    Assert.Contains("function calendar(box)", script);
+                    Assert.Contains("box.value = value", script);
+                }
+            }
+        }
+    }
+}
