@@ -5,6 +5,9 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript">
+        function ShowProd(url) { window.open(url, "", "width=760,height=530,resizable=yes,scrollbars=yes"); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
