@@ -719,7 +719,7 @@ public partial class MarketAnalysis_CreateCustGroup : PageBase
         btnDisplay.Enabled = true;
 
         //实现弹出新页面
-        string strURL = "MarketAnalysis/CustListInCustGroup.aspx?CustGroupKey={0}";
+        string strURL = "MarketAnalysis/CustomerGroup/CustomerGroupProfile.aspx?custgroupkey={0}&Enabled=false";
         strURL = string.Format(strURL, intResultID);
         PageBase.ShowModalDialog2(btnDisplay, "MarketAnalysis_ViewRelateCust", strURL, 450, 500, true);
 

@@ -926,7 +926,7 @@ public partial class MarketAnalysis_CreateOrEditPromotion : PageBase
             ImageButton ibtnEdit = (ImageButton)e.Row.FindControl("ibtnEdit");
             LinkButton lbtnCustGrpName = (LinkButton)e.Row.FindControl("lbtnCustomerGroupName");
 
-            string url = string.Format("MarketAnalysis/EditCustGroup.aspx?from={0}&ID={1}&op={2}", "CreateOrEditPromotion", lbtnCustGrpName.CommandArgument, "VIEW");
+            string url = string.Format("MarketAnalysis/CustomerGroup/CustomerGroupProfile.aspx?custgroupkey={0}&Enabled={1}", lbtnCustGrpName.CommandArgument, "false");
             ShowModalDialog2(lbtnCustGrpName, "MarketAnalysis_ViewCustomerGroup", url, 750, 580, true);
 
             // Only untested groups get the edit dialog, which finds its row by GUID. Other rows

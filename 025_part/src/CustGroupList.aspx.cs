@@ -77,8 +77,8 @@ public partial class MarketAnalysis_CustGroupList : PageBase
         if (dataSource.Rows.Count == 1)
         {
             string ID = dataSource.Rows[0]["CG_CUST_GRP_KEY"].ToString();
-            string path = "MarketAnalysis/EditCustGroup.aspx?ID={0}&op={1}";
-            ShowModalDialog2(new Button(), "MarketAnalysis_ViewCustomerGroup", string.Format(path, ID, "VIEW"), 750, 580, false);
+            string path = "MarketAnalysis/CustomerGroup/CustomerGroupProfile.aspx?custgroupkey={0}&Enabled={1}";
+            ShowModalDialog2(new Button(), "MarketAnalysis_ViewCustomerGroup", string.Format(path, ID, "false"), 750, 580, false);
         }
     }
     protected void btnCreate_Click(object sender, EventArgs e)
@@ -196,9 +196,9 @@ public partial class MarketAnalysis_CustGroupList : PageBase
                 chkSelect.Enabled = false;
             }
 
-            string path = "MarketAnalysis/EditCustGroup.aspx?ID={0}&op={1}";
-            ShowModalDialog2(ibtnEdit, "MarketAnalysis_EditCustomerGroup", string.Format(path, ibtnEdit.CommandArgument, "EDIT"), 755, 580);
-            ShowModalDialog2(lbtnCustomerGroupName, "MarketAnalysis_ViewCustomerGroup", string.Format(path, lbtnCustomerGroupName.CommandArgument, "VIEW"), 755, 580);
+            string path = "MarketAnalysis/CustomerGroup/CustomerGroupProfile.aspx?custgroupkey={0}&Enabled={1}";
+            ShowModalDialog2(ibtnEdit, "MarketAnalysis_EditCustomerGroup", string.Format(path, ibtnEdit.CommandArgument, "true"), 755, 580);
+            ShowModalDialog2(lbtnCustomerGroupName, "MarketAnalysis_ViewCustomerGroup", string.Format(path, lbtnCustomerGroupName.CommandArgument, "false"), 755, 580);
         }
     }
     /// <summary>

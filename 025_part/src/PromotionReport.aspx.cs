@@ -80,10 +80,10 @@ public class MarketAnalysis_PromotionReport : PageBase, System.Web.SessionState.
             // Row numbers are counted from 1 within the rows bound to the grid.
             lblNo.Text = (e.Row.RowIndex + 1).ToString();
             LinkButton lbtnCustGroupName = (LinkButton)e.Row.FindControl("lbtnCustGroupName");
-            string url = "MarketAnalysis/EditCustGroup.aspx?ID={0}&op={1}";
-            // The group link opens the customer-group page in view mode, keyed by the row's
+            string url = "MarketAnalysis/CustomerGroup/CustomerGroupProfile.aspx?custgroupkey={0}&Enabled={1}";
+            // The group link opens the customer-group page (038's CustomerGroupProfile) read-only, keyed by the row's
             // CommandArgument.
-            ShowModalDialog2(lbtnCustGroupName, "MarketAnalysis_ViewCustomerGroup", string.Format(url, lbtnCustGroupName.CommandArgument, "VIEW"), 755, 580, true);
+            ShowModalDialog2(lbtnCustGroupName, "MarketAnalysis_ViewCustomerGroup", string.Format(url, lbtnCustGroupName.CommandArgument, "false"), 755, 580, true);
         }
     }
 
