@@ -11,8 +11,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
     /// 025's promotion form (CreateOrEditPromotion.aspx, opened from PromotionList) with the dialogs it opens: 062's
     /// SelectProduct (over a saved custom search of module 90030) and SelectCustGroup, and the trial customer group
     /// dialog (AddTestCustGroup). A promotion entered, edited and viewed; a trial group's checks; a trial, a launch
-    /// and the end of a promotion, and a page whose promotion was launched meanwhile. Products and customers are
-    /// entered as rows (their screens are not in the build); groups on CreateCustGroup.
+    /// and the end of a promotion, and a page whose promotion was launched meanwhile. Customers are entered as
+    /// rows (their screens are not in the build), products on 062's ProductInfo, groups on CreateCustGroup.
     /// </summary>
     [Collection("site")]
     public class PromotionFormTests
@@ -26,11 +26,12 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             this.site = site;
         }
 
-        /// <summary>A product, picked on SelectProduct through a saved custom search of its number.</summary>
+        /// <summary>A product entered on 062's product form (ProductInfo), picked on SelectProduct through a saved custom search of its number.</summary>
         private static void PickProduct(WebFormsClient client, string tag)
         {
-            db.ExecuteNonqueryWithParam("INSERT INTO PRODUCT (PROD_PROD_NO, PROD_PROD_CD, PROD_NAME, PROD_SHORT_DESC, PROD_UNIT_PRICE) VALUES (@c, @c, N'打印机', N'打印机', 100)",
-                new SqlParameter("@c", "PF" + tag));
+            using (System.Net.Http.HttpClient http = Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.LoggedIn(client.Location.GetLeftPart(UriPartial.Authority) + "/"))
+                Assert.Contains("CloseWindow()", Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.Save(http, "SystemSetting/ProductInfo.aspx?op=new",
+                    new Dictionary<string, string> { { "txtProductNumber", "PF" + tag }, { "txtProductName", "打印机" }, { "txtUnitPrice", "100" } }));
             client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=90030");
             client.Post(new Dictionary<string, string> { { "txtSearchName", "品" + tag }, { "AdvancedSearchControl1$txtValue0", "PF" + tag }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
             string query = Regex.Match(client.Html, "value=\"(\\d+)\">品" + tag + "<").Groups[1].Value;
