@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_FellowTraderLink" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>联系方式</td>
+                <td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td>
+            </tr>
+            <tr>
+                <td>联系内容</td>
+                <td>
+                    <asp:TextBox ID="txtValue" runat="server" MaxLength="100"></asp:TextBox>
+                    <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtValue" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
+                </td>
+            </tr>
+        </table>
+        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <input type="button" value="关闭" onclick="window.close();" />
+    </form>
+</body>
+</html>

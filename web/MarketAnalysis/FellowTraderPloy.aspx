@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_FellowTraderPloy" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>活动主题</td>
+                <td>
+                    <asp:TextBox ID="txtTitle" runat="server"></asp:TextBox>
+                    <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtTitle" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
+                </td>
+            </tr>
+            <tr><td>举办日期</td><td><ky:DatePicker ID="txtDate" runat="server" /></td></tr>
+            <tr><td>举办地点</td><td><asp:TextBox ID="txtPlace" runat="server"></asp:TextBox></td></tr>
+            <tr><td>负责人</td><td><asp:TextBox ID="txtPrincipal" runat="server"></asp:TextBox></td></tr>
+            <tr><td>活动类型</td><td><asp:TextBox ID="txtClass" runat="server"></asp:TextBox></td></tr>
+            <tr><td>活动内容</td><td><asp:TextBox ID="txtText" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+            <tr><td>活动效果</td><td><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+        </table>
+        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <input type="button" value="关闭" onclick="window.close();" />
+    </form>
+</body>
+</html>

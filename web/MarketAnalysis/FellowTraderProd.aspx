@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MarketAnalysis_FellowTraderProd" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
+<!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+    <title></title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <table>
+            <tr>
+                <td>产品名称</td>
+                <td>
+                    <asp:TextBox ID="txtName" runat="server"></asp:TextBox>
+                    <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
+                </td>
+            </tr>
+            <tr><td>类别</td><td><asp:TextBox ID="txtClass" runat="server"></asp:TextBox></td></tr>
+            <tr><td>型号</td><td><asp:TextBox ID="txtType" runat="server"></asp:TextBox></td></tr>
+            <tr><td>包装</td><td><asp:TextBox ID="txtUnit" runat="server"></asp:TextBox></td></tr>
+            <tr><td>价格</td><td><asp:TextBox ID="txtPrice" runat="server"></asp:TextBox></td></tr>
+            <tr><td>是否主要产品</td><td><asp:CheckBox ID="chkMain" runat="server" /></td></tr>
+        </table>
+        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <input type="button" value="关闭" onclick="window.close();" />
+    </form>
+</body>
+</html>
