@@ -131,7 +131,7 @@ public partial class MarketAnalysis_Promotion_PromoXSell : PageBase
                 ShowModalDialog2(ibtnEdit, "交叉销售", strUrl, 600, 600, true);
             }
 
-            string url = "MarketAnalysis/Promotion/Promotion.Aspx?PromoId={0}&Type={1}";
+            string url = "MarketAnalysis/CreateOrEditPromotion.aspx?PromotionID={0}&OP={1}";
             Label lblPromID = e.Row.FindControl("lblPromID") as Label;
             LinkButton lbtnOpen = e.Row.FindControl("lbtnPromName") as LinkButton;
             if (!object.Equals(lblPromID, null))

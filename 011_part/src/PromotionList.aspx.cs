@@ -21,7 +21,7 @@ public partial class MarketAnalysis_Promotion_PromotionList : PageBase
 
             //绑定事件的状态
             UIHelper.BindCodesToDdl(ddlPromStatCd, "PRO_STAT_CD", true);
-            ShowModalDialog2(btnAdd, "新建产品推广", "MarketAnalysis/Promotion/Promotion.Aspx", 800, 600, true);
+            ShowModalDialog2(btnAdd, "新建产品推广", "MarketAnalysis/CreateOrEditPromotion.aspx?OP=NEW", 800, 600, true);
             promoBl.AutoFinishPromotion();
 
             //对于进行检索过滤
@@ -127,8 +127,8 @@ public partial class MarketAnalysis_Promotion_PromotionList : PageBase
                 }
 
                 //对于连接
-                string url = @"MarketAnalysis/Promotion/Promotion.Aspx?PromoId={0}&Type={1}";
-                string newUrl = string.Format(url, dv["PRO_PROM_ID"].ToString(), "UPDATE");
+                string url = @"MarketAnalysis/CreateOrEditPromotion.aspx?PromotionID={0}&OP={1}";
+                string newUrl = string.Format(url, dv["PRO_PROM_ID"].ToString(), "EDIT");
                 if (!object.Equals(imgbtn, null))
                 {
                     if (dv["StatusValue"].ToString() == "0" ||

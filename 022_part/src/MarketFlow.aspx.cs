@@ -27,7 +27,7 @@ public partial class MarketFlow : PageBase
             //新建市场推广
             if (Authorization.Validate(this.UserInfo.UserID, Function.NewMarketingPlan, Operate.Add))
             {
-                PageBase.ShowModalDialog2(lbtnNewMarketGeneralize, "新建市场推广", "MarketAnalysis/Marketing/MarketingDetail.aspx", 660, 600, true);
+                PageBase.ShowModalDialog2(lbtnNewMarketGeneralize, "新建市场推广", "MarketAnalysis/MarketingInfo.aspx?op=1", 660, 600, true);
             }
             else
             {
@@ -58,7 +58,7 @@ public partial class MarketFlow : PageBase
             if (Authorization.Validate(this.UserInfo.UserID, Function.NewPromotion, Operate.Add))
             {
 
-                PageBase.ShowModalDialog2(lbtnNewCase, "新建推广方案", "MarketAnalysis/Promotion/Promotion.Aspx", 800, 600, true);
+                PageBase.ShowModalDialog2(lbtnNewCase, "新建推广方案", "MarketAnalysis/CreateOrEditPromotion.aspx?OP=NEW", 800, 600, true);
 
             }
             else

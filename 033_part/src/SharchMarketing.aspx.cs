@@ -31,7 +31,7 @@ public partial class MarketAnalysis_Marketing_SharchMarketing : PageBase
             // Check access before any controls are wired up or data is loaded.
             base.AuthorizationReview(Function.F_MARKETING);
 
-            PageBase.ShowModalDialog2(btnCreateMarketing, "新建推广活动", "MarketAnalysis/Marketing/MarketingDetail.aspx", 660, 600, true);
+            PageBase.ShowModalDialog2(btnCreateMarketing, "新建推广活动", "MarketAnalysis/MarketingInfo.aspx?op=1", 660, 600, true);
 
             txtEndBeginDT.Attributes.Add("onfocus", "calendar()");
             txtEndEndDT.Attributes.Add("onfocus", "calendar()");
@@ -163,8 +163,8 @@ public partial class MarketAnalysis_Marketing_SharchMarketing : PageBase
                 }
 
                 //编辑
-                string url = "MarketAnalysis/Marketing/MarketingDetail.aspx?MarketKey={0}&Type={1}";
-                string requestUrl = string.Format(url, data["MKT_KEY"].ToString(), "UPDATE");
+                string url = "MarketAnalysis/MarketingInfo.aspx?key={0}&op={1}";
+                string requestUrl = string.Format(url, data["MKT_KEY"].ToString(), "2");
 
                 //进行判断,如果状态为已执行则不允许编辑
                 if (!object.Equals(btnEdit, null))
@@ -193,7 +193,7 @@ public partial class MarketAnalysis_Marketing_SharchMarketing : PageBase
                 LinkButton btnView = e.Row.FindControl("lbtnMarketKey") as LinkButton;
                 if (!object.Equals(btnView, null))
                 {
-                    requestUrl = string.Format(url, data["MKT_KEY"].ToString(), "VIEW");
+                    requestUrl = string.Format(url, data["MKT_KEY"].ToString(), "0");
                     //查看推广活动
                     PageBase.ShowModalDialog2(btnView, "查看市场推广", requestUrl, 660, 600, true);
                 }

@@ -8,7 +8,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// A campaign saved on 025's MarketingInfo with a principal chosen in the people picker, put in force and executed,
-    /// is found by 033's campaign search (SearchMarketing.aspx, MarketFlow's link) with its principal and its state 执行.
+    /// is found by 033's campaign search (SearchMarketing.aspx, MarketFlow's link) with its principal and its state 执行,
+    /// and its number there opens it in MarketingInfo.
     /// </summary>
     [Collection("site")]
     public class CampaignSearchTests
@@ -50,6 +51,10 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 string row = Regex.Match(client.Html, "<tr>(?:(?!</tr>).)*" + name + "<.*?</tr>", RegexOptions.Singleline).Value;
                 Assert.Contains("<td>执行</td>", row);
                 Assert.Contains("<td>" + name + "人</td>", row);
+                // its number opens the campaign in MarketingInfo (the older MarketingDetail is not in the project)
+                string link = System.Net.WebUtility.HtmlDecode(Regex.Match(row, "<a[^>]*lbtnMarketKey[^>]*>").Value);
+                string path = Regex.Match(link, "linkPath=([^&]*)&([^']*)'").Result("$1?$2");
+                Assert.Contains("value=\"" + name + "\"", client.Get(path));
             }
         }
     }
