@@ -17,15 +17,15 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         public MarketReportTests(SiteFixture site)
         {
             this.site = site;
-            // Old-generation customers, orders and products: no screen in the site enters them yet.
+            // Old-generation customers and orders: no screen in the site enters them yet; the product is entered on 062's product form.
             foreach (string sql in new[] {
                 "DELETE FROM ORDERITEM WHERE ODIT_NO IN (N'MAO1', N'MAO2', N'MAO3')", "DELETE FROM ORDERMAST WHERE ODMT_NO IN (N'MAO1', N'MAO2', N'MAO3')",
                 "DELETE FROM CUST WHERE CUST_KEY IN (N'MAC1', N'MAC2')", "DELETE FROM PRODUCT WHERE PROD_PROD_NO = N'MAP1'",
                 "INSERT INTO CUST (CUST_KEY, CUS_STAT_CD, CUS_CLOSE_DT) VALUES (N'MAC1', 1, '2030-06-01'), (N'MAC2', 1, '2030-06-01')",
                 "INSERT INTO ORDERMAST (ODMT_NO, ODMT_CUST_KEY, ODMT_EFFICIENT_DT) VALUES (N'MAO1', N'MAC1', '2031-02-10'), (N'MAO2', N'MAC2', '2031-02-20'), (N'MAO3', N'MAC2', '2031-03-05')",
-                "INSERT INTO PRODUCT (PROD_PROD_NO, PROD_NAME, PROD_PROD_CD, PROD_SHORT_DESC) VALUES (N'MAP1', N'Report widget', N'MAP1', N'Report widget')",
                 "INSERT INTO ORDERITEM (ODIT_NO, ODIT_SEQ, ODIT_SKNO, ODIT_QTY, ODIT_STOT) VALUES (N'MAO1', 1, N'MAP1', 3, 300), (N'MAO2', 1, N'MAP1', 2, 200), (N'MAO3', 1, N'MAP1', 5, 500), (N'MAO3', 2, N'MAP0', 7, 700)" })
                 SqlHelper.GetInstance().ExecuteNonquery(sql);
+            PromotionFormTests.NewProduct(site.BaseUrl, "MAP1", "Report widget", "100");
         }
 
         /// <summary>The report's rows as "period figure", from the viewer's (or dialog's) table.</summary>

@@ -29,9 +29,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         /// <summary>A product entered on 062's product form (ProductInfo), picked on SelectProduct through a saved custom search of its number.</summary>
         private static void PickProduct(WebFormsClient client, string tag)
         {
-            using (System.Net.Http.HttpClient http = Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.LoggedIn(client.Location.GetLeftPart(UriPartial.Authority) + "/"))
-                Assert.Contains("CloseWindow()", Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.Save(http, "SystemSetting/ProductInfo.aspx?op=new",
-                    new Dictionary<string, string> { { "txtProductNumber", "PF" + tag }, { "txtProductName", "打印机" }, { "txtUnitPrice", "100" } }));
+            NewProduct(client.Location.GetLeftPart(UriPartial.Authority) + "/", "PF" + tag, "打印机", "100");
             client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=90030");
             client.Post(new Dictionary<string, string> { { "txtSearchName", "品" + tag }, { "AdvancedSearchControl1$txtValue0", "PF" + tag }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
             string query = Regex.Match(client.Html, "value=\"(\\d+)\">品" + tag + "<").Groups[1].Value;
@@ -39,6 +37,14 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
             client.Post(new Dictionary<string, string> { { "drpAllSearch", query }, { Box(client.Html, "gvProduct", "ckbSelect"), "on" }, { "btnOK", "确定" } });
             Assert.Contains("window.returnValue = true;window.close();", client.Html);
+        }
+
+        /// <summary>A product entered on 062's product form (ProductInfo).</summary>
+        internal static void NewProduct(string baseUrl, string no, string name, string price)
+        {
+            using (System.Net.Http.HttpClient http = Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.LoggedIn(baseUrl))
+                Assert.Contains("CloseWindow()", Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.Save(http, "SystemSetting/ProductInfo.aspx?op=new",
+                    new Dictionary<string, string> { { "txtProductNumber", no }, { "txtProductName", name }, { "txtUnitPrice", price } }));
         }
 
         /// <summary>A group of the two customers named <paramref name="name"/>甲/乙, made on CreateCustGroup.</summary>

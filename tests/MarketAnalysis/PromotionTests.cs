@@ -9,9 +9,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// 011's promotions: the promotion list (search, delete), a customer's cross-sells with their
-    /// detail dialog, and the test customers of a promotion. Promotions, their cross-sell prompts,
-    /// customers and products are entered as rows (the promotion form and the customer screens are
-    /// not in the build).
+    /// detail dialog, and the test customers of a promotion. Promotions, their cross-sell prompts and
+    /// customers are entered as rows (the customer screens are not in the build), products on 062's ProductInfo.
     /// </summary>
     [Collection("site")]
     public class PromotionTests
@@ -32,12 +31,12 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         }
 
         /// <summary>A customer with a chief contact and a current cross-sell prompt of the promotion for a product.</summary>
-        private static string NewPrompt(string promId, string tag)
+        private string NewPrompt(string promId, string tag)
         {
             string cust = "PX" + tag;
+            PromotionFormTests.NewProduct(site.BaseUrl, cust, "打印机", "10");
             db.ExecuteNonqueryWithParam(@"INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_ADDR_LINE1, CUS_TYP_CD, CUS_CREATE_DT) VALUES (@c, @n, N'1', N'深圳市', 2, '2020-01-01');
 INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c, @c, N'张三', N'0755-1', 1, 0);
-INSERT INTO PRODUCT (PROD_PROD_NO, PROD_PROD_CD, PROD_NAME, PROD_SHORT_DESC) VALUES (@c, @c, N'打印机', N'打印机');
 INSERT INTO CUST_XSELL_PROMPT (AXS_C_CUST_KEY, AXS_P_PROD_CD, AXS_PM_PROM_ID, AXS_EXPIRATION_DT, AXS_EFFECTIVE_DT, AXS_STATUS_CD, AXS_ST_FLG) VALUES (@c, @c, @p, '2020-01-01', '2099-01-01', 0, 0)",
                 new SqlParameter("@c", cust), new SqlParameter("@n", "客户" + cust), new SqlParameter("@p", int.Parse(promId)));
             return cust;

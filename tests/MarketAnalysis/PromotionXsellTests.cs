@@ -9,7 +9,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// 025's cross-sell screen (PromotionXsell.aspx?CustKey=...): a customer's current offers, one refused with a
-    /// reason and saved with an activity. Customers, products, promotions and their offers are entered as rows.
+    /// reason and saved with an activity. Customers, promotions and their offers are entered as rows, products on 062's ProductInfo.
     /// </summary>
     [Collection("site")]
     public class PromotionXsellTests
@@ -23,11 +23,11 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         }
 
         /// <summary>A customer with a contact and a current offer of a new promotion's product; the offer's id.</summary>
-        private static string NewOffer(string cust, string promotion)
+        private string NewOffer(string cust, string promotion)
         {
+            PromotionFormTests.NewProduct(site.BaseUrl, cust, "扫描仪", "10");
             db.ExecuteNonqueryWithParam(@"INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_TYP_CD, CUS_CREATE_DT) VALUES (@c, @n, N'1', 2, '2020-01-01');
 INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c, @c, N'张三', N'0755-88', 1, 0);
-INSERT INTO PRODUCT (PROD_PROD_NO, PROD_PROD_CD, PROD_NAME, PROD_SHORT_DESC) VALUES (@c, @c, N'扫描仪', N'扫描仪');
 INSERT INTO PROMOTION (PRO_PROM_NM, PRO_STAT_CD) VALUES (@p, 2)", new SqlParameter("@c", cust), new SqlParameter("@n", "客户" + cust), new SqlParameter("@p", promotion));
             db.ExecuteNonqueryWithParam(@"INSERT INTO CUST_XSELL_PROMPT (AXS_C_CUST_KEY, AXS_P_PROD_CD, AXS_PM_PROM_ID, AXS_EXPIRATION_DT, AXS_EFFECTIVE_DT, AXS_STATUS_CD, AXS_ST_FLG)
  SELECT @c, @c, PRO_PROM_ID, '2020-01-01', '2099-01-01', 0, 0 FROM PROMOTION WHERE PRO_PROM_NM = @p", new SqlParameter("@c", cust), new SqlParameter("@p", promotion));
