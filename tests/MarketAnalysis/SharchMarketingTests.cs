@@ -57,7 +57,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.Contains("SMDA campaign 1", html);
                 Assert.Contains("SMDA campaign 2", html);
                 Assert.Contains("SMDB campaign 1", html);
-                Assert.Contains("已提交", html);   // the status's description
+                Assert.Contains("<td>生效</td>", html);   // the status's description
                 // a sent campaign (status 1) can't be checked for deleting
                 Assert.Matches("<input[^>]*name=\"gvMarketing\\$ctl04\\$chkSingleSelect\"[^>]*disabled", html.Replace("'", "\""));
 
