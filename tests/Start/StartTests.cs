@@ -248,7 +248,7 @@ namespace Lorrolio.CRMS.Tests.Start
         {
             string key = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
             SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
-                "INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID) VALUES (@K, @N, N'1'); INSERT INTO SALES_APPOINTMENT (SA_KEY, SA_CUST_KEY, SA_EMP_NO, SA_CONTACT_DT, SA_STATUS) VALUES (@K, @K, N'1', @D, 0)",
+                "INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_CREATE_DT) VALUES (@K, @N, N'1', @D); INSERT INTO SALES_APPOINTMENT (SA_KEY, SA_CUST_KEY, SA_EMP_NO, SA_CONTACT_DT, SA_STATUS) VALUES (@K, @K, N'1', @D, 0)",
                 new SqlParameter("@K", key), new SqlParameter("@N", "Cust-" + key), new SqlParameter("@D", DateTime.Now));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
