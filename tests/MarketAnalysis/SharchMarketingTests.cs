@@ -8,12 +8,12 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
-    /// <summary>033's older marketing search (SharchMarketing.aspx): search, page and delete campaigns.
-    /// No screen in the build enters campaigns, so they go in through MarketingBA.InsertMarketData.</summary>
+    /// <summary>033's older marketing search (class SharchMarketing, at SearchMarketing.aspx, the URL MarketFlow opens): search, page and delete campaigns.
+    /// The campaigns (of the older generation's states) go in through MarketingBA.InsertMarketData.</summary>
     [Collection("site")]
     public class SharchMarketingTests
     {
-        private const string Url = "MarketAnalysis/Marketing/SharchMarketing.aspx";
+        private const string Url = "MarketAnalysis/Marketing/SearchMarketing.aspx";
         private readonly SiteFixture site;
 
         public SharchMarketingTests(SiteFixture site)
@@ -57,7 +57,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.Contains("SMDA campaign 1", html);
                 Assert.Contains("SMDA campaign 2", html);
                 Assert.Contains("SMDB campaign 1", html);
-                Assert.Contains("已提交", html);   // the status's description
+                Assert.Contains("<td>生效</td>", html);   // the status's description
                 // a sent campaign (status 1) can't be checked for deleting
                 Assert.Matches("<input[^>]*name=\"gvMarketing\\$ctl04\\$chkSingleSelect\"[^>]*disabled", html.Replace("'", "\""));
 
