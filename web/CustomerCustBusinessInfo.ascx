@@ -1,6 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="CustomerCustBusinessInfo" %>
 <%@ Register Src="~/CustomerResource/Usercontrols/CustomerComments.ascx" TagName="CustomerComments" TagPrefix="uc1" %>
 <%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+<script type="text/javascript" src='<%= ResolveUrl("~/Javascripts/calendar.js") %>'></script>
 <asp:TextBox ID="txtNow" runat="server" Visible="false" />
 <asp:Panel ID="pnlCust" runat="server">
     <asp:TextBox ID="txtCustID" runat="server" />

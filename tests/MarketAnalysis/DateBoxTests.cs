@@ -22,7 +22,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                foreach (string page in new[] { "MarketAnalysis/Reports/CustomerAnalysis.aspx", "MarketAnalysis/Reports/ProductAnalysis.aspx" })
+                foreach (string page in new[] { "MarketAnalysis/Reports/CustomerAnalysis.aspx", "MarketAnalysis/Reports/ProductAnalysis.aspx", "CustomerServiceCenter/Complain/Complain.aspx" })
                 {
                     string html = client.Get(page);
                     Assert.Matches("<input[^>]*onclick=\"calendar\\(\\)\"", html);

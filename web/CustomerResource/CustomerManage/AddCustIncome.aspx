@@ -2,6 +2,7 @@
 <%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
 <html>
 <head runat="server">
+    <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
     <title>客户收入</title>
 </head>
 <body>

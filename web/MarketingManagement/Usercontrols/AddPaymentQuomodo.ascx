@@ -1,4 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="MarketingManagement_Usercontrols_AddPaymentQuomodo" %>
+<script type="text/javascript" src='<%= ResolveUrl("~/Javascripts/calendar.js") %>'></script>
 <table>
     <tr><td>付款百分比</td><td><asp:TextBox ID="txt_SCP_PAY_PERC" runat="server"></asp:TextBox>%</td></tr>
     <tr><td>付款金额</td><td><asp:TextBox ID="txt_SCP_PAY_AMT" runat="server"></asp:TextBox></td></tr>
