@@ -72,7 +72,7 @@ public partial class CustInfoCustPersonalInfo : UserControlBase
         PageBase.ShowModalDialog(btnName, "编辑客户姓名", "CustomerResource/CustomerManage/CustOtherNameList.aspx?CustKey=" + CustKey, 600, 500, true);
         PageBase.ShowModalDialog(btnPhone, "编辑客户电话", "CustomerResource/CustomerManage/CustPhoneManager.aspx?CustKey=" + CustKey, 600, 500, true);
         PageBase.ShowModalDialog(btnEarn, "编辑客户收入", "CustomerResource/CustomerManage/CustIncomeManager.aspx?CustKey=" + CustKey, 600, 500, true);
-        btnEdit.OnClientClick = "window.document.location.href ='../CustomerManage/CustomerInof.aspx?CustKey=" + CustKey + "&CustType=PERSONAL&Status=EDIT'";
+        btnEdit.OnClientClick = "window.document.location.href ='../CustomerManage/CustomerInfoNew.aspx?CustKey=" + CustKey + "&CustType=1&Status=EDIT'";
 
         StringBuilder script = new StringBuilder();
         script.Append("<script language='javascript' type='text/javascript'>");
