@@ -4,7 +4,15 @@
     <asp:TextBox ID="txtStartDate" runat="server" />
     <asp:TextBox ID="txtEndDate" runat="server" />
     <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" />
-    <asp:GridView ID="gvOrder" runat="server" AutoGenerateColumns="true" OnRowDataBound="gvOrder_RowDataBound" />
+    <asp:GridView ID="gvOrder" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrder_RowDataBound">
+        <Columns>
+            <asp:BoundField DataField="ODMT_CREATE_DT" HeaderText="下单日期" DataFormatString="{0:yyyy-MM-dd}" />
+            <asp:BoundField DataField="EMP_NAME" HeaderText="创建人" />
+            <asp:BoundField DataField="ODMT_NO" HeaderText="订单编号" />
+            <asp:BoundField DataField="ODMT_TOTAL" HeaderText="金额" DataFormatString="{0:N2}" />
+            <asp:BoundField DataField="CDE_CODE_DESCR" HeaderText="状态" />
+        </Columns>
+    </asp:GridView>
     <cc1:AspNetPager ID="anpLink" runat="server" PageSize="10" OnPageChanged="anpLink_PageChanged" />
     <asp:TextBox ID="TotalStartDate" runat="server" />
     <asp:TextBox ID="TotalEndDate" runat="server" />
