@@ -16,7 +16,7 @@ public partial class CustomerRelation_ContactManRelateCust : System.Web.UI.UserC
         if (!IsPostBack)
         {
             btnAddCustRel.OnClientClick
-                      = string.Format("javascript:window.showModalDialog('../ContactManManage/CreateCustAndContactRel.aspx?ccm_key={0}','','dialogWidth=680px;dialogHeight=230px')", GetCcmKey());
+                      = string.Format("javascript:window.showModalDialog('{0}?ccm_key={1}','','dialogWidth=680px;dialogHeight=230px')", ResolveUrl("~/CustomerResource/ContactManManage/CreateCustAndContactRel.aspx"), GetCcmKey());
         }
         if (Request.QueryString["contact_key"] != null)
         {

@@ -34,9 +34,10 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get(Control("ContactManRelateCust", contact));
-                Assert.Contains("CreateCustAndContactRel.aspx?ccm_key=" + contact, client.Html);
                 Assert.DoesNotContain(name + "甲", client.Html);
-                client.Get("CustomerResource/ContactManManage/CreateCustAndContactRel.aspx?ccm_key=" + contact);
+                string link = Regex.Match(client.Html, "showModalDialog\\(&#39;([^&]*CreateCustAndContactRel.aspx\\?ccm_key=" + contact + ")&#39;").Groups[1].Value;
+                client.Get(new Uri(client.Location, link).PathAndQuery.TrimStart('/'));   // the link as the host page resolves it
+                Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
                 client.Post(new Dictionary<string, string> { { "txtCustNum", other.ToString() }, { "txtDepart", "销售部" },
                     { "txtZhiWu", "经理" }, { "txtLeader", "王五" }, { "radIsMain", "1" }, { "Button1", "x" } });
 
