@@ -1,4 +1,4 @@
-<%@ Page language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_CreateCustomer" %>
+<%@ Page language="C#" AutoEventWireup="true" EnableEventValidation="false" Inherits="CustomerResource_CustomerManage_CreateCustomer" %>
 <%@ Register Src="~/CustomerResource/Usercontrols/CreateCustomer.ascx" TagName="CreateCustomer" TagPrefix="uc1" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
