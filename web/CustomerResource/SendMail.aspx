@@ -3,6 +3,19 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript">
+        // The contact page (ContactsInfo) that opens this dialog through ModalDialogFrame passes its window: the recipient is its contact.
+        window.onload = function () {
+            var opener = window.parent.dialogArguments;
+            if (opener && opener.document) {
+                var fields = [['txtMailPerson', 'txtName'], ['hfd_email', 'txtEmail'], ['hfCCMKey', 'hfCCMKey']];
+                for (var i = 0; i < fields.length; i++) {
+                    var src = opener.document.getElementById(fields[i][1]);
+                    if (src) document.getElementById(fields[i][0]).value = src.value;
+                }
+            }
+        };
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
