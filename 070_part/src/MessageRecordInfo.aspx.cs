@@ -11,10 +11,9 @@ using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Entities.CustomerResource;
 using System.Collections.Generic;
 using Lorrolio.CRMS.BLL.SystemSetting;
-using Lorrolio.CRMS.Common.BasePages;
 using Lorrolio.CRMS.Common.Controls;
 
-public partial class SystemSetting_MessageRecordInfo : PageBase
+public partial class CustomerResource_EmailRecordInfo : PageBase
 {
     private EmailBLL emailBLL = new EmailBLL();
     private EmailRelationBLL ERBLL = new EmailRelationBLL();
@@ -96,7 +95,7 @@ public partial class SystemSetting_MessageRecordInfo : PageBase
         hfEmailBody.Value = EmailBody;
         if (email.Email_BodyFormat != null)
         {
-            hfEmailFormat.Value = email.Email_BodyFormat.Value.ToString();
+            hfEmailFormat.Value = email.Email_BodyFormat.ToString();
         }
 
         hfEmailKey.Value = email.Email_Key.ToString() ;
@@ -303,7 +302,7 @@ public partial class SystemSetting_MessageRecordInfo : PageBase
 
             EmailRelation model = new EmailRelation();
             model.ER_Key = int.Parse(hfERKey.Value);
-            model.ER_Email_Key = int.Parse(hfEmailKey.Value);
+            model.ER_Email_Key = hfEmailKey.Value;
             model.ER_EmailAddress = hfEREmailAddress.Value;
             model.ER_EmailType = int.Parse(hfEREmailType.Value);
             if (hfCustKey != null) model.ER_Cust_Key = hfCustKey.Value;

@@ -987,12 +987,15 @@ namespace Lorrolio.CRMS.Entities
             Send
         }
 
+        /// <summary>
+        /// 邮件来源 (群发) 与收件关系的类别 (EmailRelation.ER_EmailType：SendMail 记收件人为 1、发件人为 4)
+        /// </summary>
         public enum EmailType
         {
             群发,
-            FROM,
+            TO,
             CC,
-            TO
+            FROM = 4
         }
 
         public enum OPPORTUNITY_STATE

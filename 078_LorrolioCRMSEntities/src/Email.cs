@@ -35,6 +35,10 @@ namespace Lorrolio.CRMS.Entities
         public string ER_CustCCM_Key { get; set; }
         public string ER_EmailAddress { get; set; }
         public int ER_EmailType { get; set; }
+        public int ER_Key { get; set; }
+        public string ER_Cust_Name { get; set; }
+        public string ER_CCM_Name { get; set; }
+        public bool ER_Current_Update { get; set; }
     }
 
     /// <summary>

@@ -83,7 +83,7 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         }
 
         /// <summary>
-        /// 邮件某类收件人的地址，以 ";" 分隔，最多 maxNumber 个 (多的以 "..." 表示)
+        /// 邮件某类收件人的地址，以 ";" 分隔，最多 maxNumber 个 (多的以 "..." 表示；0 为不限)
         /// </summary>
         public string GetEmailsByEmailType(int emailType, int emailKey, int maxNumber)
         {
@@ -91,7 +91,7 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
             System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
             foreach (DataRow dr in dt.Rows)
             {
-                if (list.Count == maxNumber)
+                if (maxNumber > 0 && list.Count == maxNumber)
                 {
                     list.Add("...");
                     break;
@@ -99,6 +99,36 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
                 list.Add(dr["ER_EmailAddress"].ToString());
             }
             return string.Join(";", list.ToArray());
+        }
+
+        /// <summary>
+        /// 邮件某类收件人的地址 (邮件编号为文字时)
+        /// </summary>
+        public string GetEmailsByEmailType(int emailType, string emailKey, int maxNumber)
+        {
+            return GetEmailsByEmailType(emailType, Lorrolio.CRMS.Common.Method.FixToInt(emailKey), maxNumber);
+        }
+
+        /// <summary>
+        /// 一封邮件 (emailFrom 为邮件来源，邮件按编号即可找到)；没有时为 null
+        /// </summary>
+        public Lorrolio.CRMS.Entities.Email GetModel(int emailKey, int emailFrom)
+        {
+            DataTable dt = dal.GetModel(emailKey);
+            if (dt.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow dr = dt.Rows[0];
+            Lorrolio.CRMS.Entities.Email email = new Lorrolio.CRMS.Entities.Email();
+            email.Email_Key = dr["Email_Key"].ToString();
+            email.Email_Subject = dr["Email_Subject"].ToString();
+            email.Email_Body = dr["Email_Body"].ToString();
+            email.Email_BodyFormat = System.Convert.ToInt32(dr["Email_BodyFormat"]);
+            email.Email_From = dr["Email_from"].ToString();
+            email.Email_EmpNo = dr["Email_EmpNo"].ToString();
+            email.EmailEmpName = dr["EmailEmpName"].ToString();
+            return email;
         }
     }
 }

@@ -144,5 +144,58 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 "UPDATE EmailRelation SET ER_Cust_Key = NULL, ER_CustCCM_Key = NULL WHERE ER_Email_Key = @KEY AND ER_Cust_Key = @CUST_KEY",
                 SqlHelperExtensions.Param("@KEY", emailKey), SqlHelperExtensions.Param("@CUST_KEY", custKey));
         }
+
+        /// <summary>
+        /// 一封邮件：主题、正文及其格式、发件地址、所属员工姓名 (EmailEmpName)
+        /// </summary>
+        public DataTable GetModel(int emailKey)
+        {
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, @"SELECT e.Email_Key, e.Email_Subject, e.Email_Body, e.Email_BodyFormat, e.Email_from, e.Email_EmpNo, emp.EMP_NAME AS EmailEmpName
+ FROM Email e LEFT JOIN EMPLOYEE emp ON emp.EMP_EMP_NO = e.Email_EmpNo WHERE e.Email_Key = @KEY", ref dt, SqlHelperExtensions.Param("@KEY", emailKey));
+            return dt;
+        }
+
+        /// <summary>
+        /// 邮件收件关系的第 pageIndex 页：地址与类别、客户与联系人 (名称取客户、联系人表，没有时取关系中记下的)；custName、custKey 为空时不过滤
+        /// </summary>
+        public DataTable GetEmailRelationList(int pageSize, int pageIndex, string custName, int emailKey, string custKey, out int recordCount)
+        {
+            string from = @" FROM EmailRelation er LEFT JOIN CUST c ON c.CUST_KEY = er.ER_Cust_Key LEFT JOIN CUST_CONTACTMAN m ON m.CCM_KEY = er.ER_CustCCM_Key
+ WHERE er.ER_Email_Key = @KEY AND (@CUST_NAME = N'' OR ISNULL(c.CUS_NM_LINE, er.ER_Cust_Name) LIKE N'%' + @CUST_NAME + N'%') AND (@CUST_KEY = N'' OR er.ER_Cust_Key = @CUST_KEY)";
+            DataTable dt = null;
+            database.LoadData(CommandType.Text, "SELECT COUNT(1)" + from, ref dt, SqlHelperExtensions.Param("@KEY", emailKey),
+                SqlHelperExtensions.Param("@CUST_NAME", custName ?? ""), SqlHelperExtensions.Param("@CUST_KEY", custKey ?? ""));
+            recordCount = System.Convert.ToInt32(dt.Rows[0][0]);
+            dt = null;
+            database.LoadData(CommandType.Text, @"SELECT er.ER_Key, er.ER_Email_Key, er.ER_EmailType, er.ER_EmailAddress, er.ER_Cust_Key, er.ER_CustCCM_Key, er.ER_Current_Update,
+ ISNULL(c.CUS_NM_LINE, er.ER_Cust_Name) AS ER_Cust_Name, ISNULL(m.CCM_NAME, er.ER_CCM_Name) AS ER_CCM_Name" + from
+                + " ORDER BY er.ER_EmailType, er.ER_Key OFFSET @FROM ROWS FETCH NEXT @SIZE ROWS ONLY", ref dt, SqlHelperExtensions.Param("@KEY", emailKey),
+                SqlHelperExtensions.Param("@CUST_NAME", custName ?? ""), SqlHelperExtensions.Param("@CUST_KEY", custKey ?? ""),
+                SqlHelperExtensions.Param("@FROM", (System.Math.Max(pageIndex, 1) - 1) * pageSize), SqlHelperExtensions.Param("@SIZE", pageSize));
+            return dt;
+        }
+
+        /// <summary>
+        /// 收件关系改为关联的客户与联系人
+        /// </summary>
+        public int UpdateRelation(int erKey, string custKey, string custName, string ccmKey, string ccmName, bool currentUpdate)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "UPDATE EmailRelation SET ER_Cust_Key = @CUST_KEY, ER_Cust_Name = @CUST_NAME, ER_CustCCM_Key = @CCM_KEY, ER_CCM_Name = @CCM_NAME, ER_Current_Update = @UPD WHERE ER_Key = @KEY",
+                SqlHelperExtensions.Param("@CUST_KEY", string.IsNullOrEmpty(custKey) ? (object)System.DBNull.Value : custKey), SqlHelperExtensions.Param("@CUST_NAME", custName ?? ""),
+                SqlHelperExtensions.Param("@CCM_KEY", string.IsNullOrEmpty(ccmKey) ? (object)System.DBNull.Value : ccmKey), SqlHelperExtensions.Param("@CCM_NAME", ccmName ?? ""),
+                SqlHelperExtensions.Param("@UPD", currentUpdate), SqlHelperExtensions.Param("@KEY", erKey));
+        }
+
+        /// <summary>
+        /// 收件关系不再关联客户与联系人
+        /// </summary>
+        public int ClearRel(int erKey)
+        {
+            return database.ExecuteNonqueryWithParam(CommandType.Text,
+                "UPDATE EmailRelation SET ER_Cust_Key = NULL, ER_Cust_Name = NULL, ER_CustCCM_Key = NULL, ER_CCM_Name = NULL WHERE ER_Key = @KEY",
+                SqlHelperExtensions.Param("@KEY", erKey));
+        }
     }
 }

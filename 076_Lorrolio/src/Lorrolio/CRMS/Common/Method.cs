@@ -198,5 +198,13 @@ namespace Lorrolio.CRMS.Common
             else { return y; }
 
         }
+
+        /// <summary>
+        /// 文字以 HTML 显示 (同 PageBase.HtmlEcodeToText)：&amp;、空格、&lt;、&gt; 转义
+        /// </summary>
+        public static string HtmlEcodeToText(string text)
+        {
+            return text.Replace("&", "&amp;").Replace(" ", "&nbsp;").Replace("<", "&lt;").Replace(">", "&gt;");
+        }
     }
 }
