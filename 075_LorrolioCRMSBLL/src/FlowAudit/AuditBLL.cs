@@ -40,11 +40,21 @@ namespace Lorrolio.CRMS.BLL.FlowAudit
         }
     
         /// <summary>
-        /// 营销活动的审批状态改为其审批单的状态
+        /// 审批人审批其待审 (adKey)：auditStatus 2 通过 (审批单到下一节点，没有时审批通过)，3 未通过 (审批单未通过)；
+        /// 返回审批单，这笔待审已审或不在当前节点时返回null
+        /// </summary>
+        public AUDIT Audit(int adKey, int auditStatus, string remark)
+        {
+            return dal.Audit(adKey, auditStatus, remark);
+        }
+
+        /// <summary>
+        /// 营销活动的审批状态按其审批单的状态 (AU_STAT_CD：2 通过，3 未通过，其他审核中) 改为 1 通过、3 未通过、2 审核中
         /// </summary>
         public void SetMarketActivityAuditStatus(string mktKey, int auditStatus)
         {
-            new Lorrolio.CRMS.DAL.MarketAnalysis.Marketing.MarketingDA().UpdateAuditStatus(mktKey, auditStatus);
+            int status = auditStatus == 2 ? 1 : auditStatus == 3 ? 3 : 2;
+            new Lorrolio.CRMS.DAL.MarketAnalysis.Marketing.MarketingDA().UpdateAuditStatus(mktKey, status);
         }
 
         /// <summary>

@@ -53,9 +53,11 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
         public Lorrolio.CRMS.Entities.FlowAudit.AUDIT GetAuditByKey(int auKey)
         {
             DataTable dt;
-            database.LoadData(CommandType.Text, "SELECT AU_REL_KEY, AU_REL_TYP_CD, AU_STAT_CD, AU_CREATE_BY FROM AUDIT WHERE AU_KEY = @AU", out dt, Param("@AU", auKey));
+            database.LoadData(CommandType.Text, "SELECT AU_REL_KEY, AU_REL_TYP_CD, AU_STAT_CD, AU_CREATE_BY, AU_FP_KEY FROM AUDIT WHERE AU_KEY = @AU", out dt, Param("@AU", auKey));
             if (dt == null || dt.Rows.Count == 0) return null;
             Lorrolio.CRMS.Entities.FlowAudit.AUDIT model = new Lorrolio.CRMS.Entities.FlowAudit.AUDIT();
+            model.AU_KEY = auKey;
+            model.AU_FP_KEY = Method.FixToInt(dt.Rows[0]["AU_FP_KEY"]);
             model.AU_REL_KEY = Method.FixToString(dt.Rows[0]["AU_REL_KEY"]);
             model.AU_REL_TYP_CD = Method.FixToInt(dt.Rows[0]["AU_REL_TYP_CD"]);
             model.AU_STAT_CD = Method.FixToInt(dt.Rows[0]["AU_STAT_CD"]);
@@ -156,6 +158,65 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
  DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY = @AU AND AD_STAT_CD = 0;
  UPDATE AUDIT_DETAIL SET AD_STAT_CD = 0, AD_REMARK = @REMARK, AD_AUDIT_DT = GETDATE() WHERE AD_AU_KEY = @AU AND AD_EMP_NO = @EMP AND AD_FP_KEY = (SELECT AU_FP_KEY FROM AUDIT WHERE AU_KEY = @AU)",
                 Param("@AU", auKey), Param("@EMP", empNo), Param("@REMARK", remark));
+        }
+
+        /// <summary>
+        /// 审批人审批其待审 (adKey)：记下结果 (auditStatus：2 通过，3 未通过) 与备注。未通过时审批单未通过 (AU_STAT_CD 3)，其余待审撤去；
+        /// 通过时，节点须全部审批人通过而尚有待审的，审批单留在此节点；否则此节点其余待审撤去，审批单到下一节点 (其审批人各一笔待审)，
+        /// 没有下一节点时审批通过 (AU_STAT_CD 2)。返回审批单；这笔待审不在审批单当前节点上时返回null
+        /// </summary>
+        public Lorrolio.CRMS.Entities.FlowAudit.AUDIT Audit(int adKey, int auditStatus, string remark)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, @"SELECT D.AD_AU_KEY, D.AD_FP_KEY, P.FP_FLOW_KEY, P.FP_SEQ, P.FP_NEED_ALL_FG FROM AUDIT_DETAIL D
+ INNER JOIN AUDIT A ON A.AU_KEY = D.AD_AU_KEY AND A.AU_FP_KEY = D.AD_FP_KEY INNER JOIN FLOW_PHASE P ON P.FP_KEY = D.AD_FP_KEY
+ WHERE D.AD_KEY = @AD AND D.AD_STAT_CD = 0", out dt, Param("@AD", adKey));
+            if (dt == null || dt.Rows.Count == 0) return null;
+            int auKey = Convert.ToInt32(dt.Rows[0]["AD_AU_KEY"]);
+            int phaseKey = Convert.ToInt32(dt.Rows[0]["AD_FP_KEY"]);
+            database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE AUDIT_DETAIL SET AD_STAT_CD = @STAT, AD_REMARK = @REMARK, AD_AUDIT_DT = GETDATE() WHERE AD_KEY = @AD",
+                Param("@STAT", auditStatus), Param("@REMARK", remark), Param("@AD", adKey));
+            if (auditStatus == 3)
+            {
+                database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE AUDIT SET AU_STAT_CD = 3 WHERE AU_KEY = @AU; DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY = @AU AND AD_STAT_CD = 0",
+                    Param("@AU", auKey));
+            }
+            else
+            {
+                DataTable pending;
+                database.LoadData(CommandType.Text, "SELECT COUNT(1) FROM AUDIT_DETAIL WHERE AD_AU_KEY = @AU AND AD_FP_KEY = @FP AND AD_STAT_CD = 0",
+                    out pending, Param("@AU", auKey), Param("@FP", phaseKey));
+                if (!Convert.ToBoolean(dt.Rows[0]["FP_NEED_ALL_FG"]) || Convert.ToInt32(pending.Rows[0][0]) == 0)
+                {
+                    database.ExecuteNonqueryWithParam(CommandType.Text, "DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY = @AU AND AD_FP_KEY = @FP AND AD_STAT_CD = 0",
+                        Param("@AU", auKey), Param("@FP", phaseKey));
+                    DataTable next;
+                    database.LoadData(CommandType.Text, "SELECT TOP 1 FP_KEY FROM FLOW_PHASE WHERE FP_FLOW_KEY = @FLOW AND FP_SEQ > @SEQ ORDER BY FP_SEQ",
+                        out next, Param("@FLOW", Convert.ToInt32(dt.Rows[0]["FP_FLOW_KEY"])), Param("@SEQ", Convert.ToInt32(dt.Rows[0]["FP_SEQ"])));
+                    if (next == null || next.Rows.Count == 0)
+                    {
+                        database.ExecuteNonqueryWithParam(CommandType.Text, "UPDATE AUDIT SET AU_STAT_CD = 2 WHERE AU_KEY = @AU", Param("@AU", auKey));
+                    }
+                    else
+                    {
+                        database.ExecuteNonqueryWithParam(CommandType.Text, @"UPDATE AUDIT SET AU_FP_KEY = @FP WHERE AU_KEY = @AU;
+ INSERT INTO AUDIT_DETAIL (AD_AU_KEY, AD_FP_KEY, AD_EMP_NO, AD_STAT_CD)
+ SELECT @AU, @FP, MS_SELECT_KEY, 0 FROM MULTI_SELECT WHERE MS_RALATION_CLASS = N'FLOWAUDIT' AND MS_RALATION_KEY = CAST(@FP AS nvarchar(50))",
+                            Param("@AU", auKey), Param("@FP", Convert.ToInt32(next.Rows[0][0])));
+                    }
+                }
+            }
+            return GetAuditByKey(auKey);
+        }
+
+        /// <summary>
+        /// 审批人的一笔审批 (AD_KEY)：AD_AU_KEY、AD_FP_KEY、AD_EMP_NO、AD_STAT_CD；没有时返回null
+        /// </summary>
+        public DataRow GetAuditDetail(int adKey)
+        {
+            DataTable dt;
+            database.LoadData(CommandType.Text, "SELECT AD_AU_KEY, AD_FP_KEY, AD_EMP_NO, AD_STAT_CD FROM AUDIT_DETAIL WHERE AD_KEY = @AD", out dt, Param("@AD", adKey));
+            return dt == null || dt.Rows.Count == 0 ? null : dt.Rows[0];
         }
 
         private static DataTable Page(DataTable dt, int pageSize, int pageIndex, out int rowsCount)

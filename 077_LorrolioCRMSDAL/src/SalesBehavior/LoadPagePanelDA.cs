@@ -52,7 +52,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 
         /// <summary>
         /// 时间段内的待办事项 (EVENT_KEY, EVENT_TYPE, EVENT_TITLE, EVENT_DT)：
-        /// 拜访(2)、客户咨询请求(4)、投诉(5)
+        /// 拜访(2)、客户咨询请求(4)、投诉(5)，及待我审核的审批 (EVENT_KEY 为 AD_KEY；订单 7、合同 8、费用 9、拜访 10、报价单 11、市场活动 13，不论时间段)
         /// </summary>
         public DataTable GetHandingEvent(string empNo, DateTime startTime, DateTime endTime)
         {
@@ -67,6 +67,10 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
  SELECT P.CCMP_CCMP_NO, 5, C.CUS_NM_LINE, P.CCMP_DEAL_DT
  FROM CUST_COMPLAINTS P LEFT JOIN CUST C ON C.CUST_KEY = P.CCMP_CUST_KEY
  WHERE P.CCMP_DEAL_EMP_NO = @EMP_NO AND P.CCMP_EXECUTE_FG = 0 AND P.CCMP_DEAL_DT BETWEEN @START_DT AND @END_DT
+ UNION ALL
+ SELECT CAST(D.AD_KEY AS nvarchar(20)), CASE A.AU_REL_TYP_CD WHEN 1 THEN 7 WHEN 2 THEN 11 WHEN 3 THEN 8 WHEN 4 THEN 9 WHEN 5 THEN 10 ELSE 13 END, A.AU_REL_KEY, A.AU_CREATE_DT
+ FROM AUDIT_DETAIL D INNER JOIN AUDIT A ON A.AU_KEY = D.AD_AU_KEY AND A.AU_FP_KEY = D.AD_FP_KEY
+ WHERE D.AD_EMP_NO = @EMP_NO AND D.AD_STAT_CD = 0
  ORDER BY EVENT_DT";
             SqlParameter[] pms = {
                 new SqlParameter("@EMP_NO", SqlDbType.NVarChar, 20),

@@ -51,6 +51,11 @@ namespace Lorrolio.CRMS.Entities.FlowAudit
             get { return _au_stat_cd; }
         }
 
+        /// <summary>
+        /// 当前节点 (FLOW_PHASE.FP_KEY)
+        /// </summary>
+        public int AU_FP_KEY { get; set; }
+
         private string _au_create_by;
         /// <summary>
         /// 提单人员工号

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.SalesBehavior;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.FlowAudit
+{
+    /// <summary>
+    /// 057's Audit page: orders submitted on NewOrder to a two-phase flow whose auditor is the administrator; one is passed
+    /// through both phases from MyAuditting (after the first pass MyAudited offers its 重审), the other refused from the
+    /// home page's to-do link. The records, the audit and the order's audit state follow.
+    /// </summary>
+    [Collection("site")]
+    public class AuditTests
+    {
+        private static readonly SqlHelper db = SqlHelper.GetInstance();
+        private readonly SiteFixture site;
+
+        public AuditTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Scalar(string sql, string no)
+        {
+            return Convert.ToString(db.ExecuteScalar(sql.Replace("@n", "N'" + no + "'")));
+        }
+
+        private static string Submit(WebFormsClient client, string name, string flow)
+        {
+            string cust = NewOrderTests.OwnedCustomer(client, name);
+            NewOrderTests.SaveOrder(client, cust, name + "商机", new[] { "P" + name, "甲" + name, "100", "1", "100" });
+            string orderNo = NewOrderTests.Value(client.Html, "txtOrderNO");
+            client.Post(new Dictionary<string, string> { { "ddlFlow", flow }, { "btnSubmitToAudit", "提交审核" } });
+            Assert.Contains("提交成功！", client.Html);
+            return orderNo;
+        }
+
+        /// <summary>The audit page as the pending list links it for the order, posted with the result and remark.</summary>
+        private static void Audit(WebFormsClient client, string list, string orderNo, string node, string result, string remark)
+        {
+            string html = client.Get(list);
+            string url = Regex.Match(html, ">[^<]*" + orderNo + "</a>(?:(?!</tr>).)*?(FlowAudit/Audit\\.aspx&amp;adid=\\d+(&amp;auid=\\d+)?)", RegexOptions.Singleline).Groups[1].Value;
+            if (url.Length == 0)
+                url = Regex.Match(html, "(FlowAudit/Audit\\.aspx&amp;adid=\\d+)[^>]*>[^<]*" + orderNo + "<").Groups[1].Value;
+            Assert.NotEqual("", url);
+            client.Get(url.Replace("&amp;", "&").Replace(".aspx&", ".aspx?"));
+            Assert.Contains(orderNo, client.Html);
+            Assert.Contains(node, client.Html);
+            client.Post(new Dictionary<string, string> { { "rblResult", result }, { "txtremark", remark }, { "btnAudit", "审核" } });
+            Assert.Contains("window.returnValue=true", client.Html);
+        }
+
+        [Fact]
+        public void AnOrderIsPassedThroughItsFlow_AnotherRefusedFromTheHomePage()
+        {
+            string name = "核" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            db.ExecuteNonqueryWithParam("INSERT INTO FLOW (FLOW_NAME, FLOW_TYP_CD, FLOW_IS_VALID) VALUES (@f, 1, 1)", new SqlParameter("@f", name));
+            string flow = Scalar("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = @n", name);
+            db.ExecuteNonquery("INSERT INTO FLOW_PHASE (FP_FLOW_KEY, FP_NM, FP_SEQ, FP_NEED_ALL_FG) VALUES (" + flow + ", N'" + name + "经理', 0, 0), (" + flow + ", N'" + name + "总经理', 1, 0)");
+            db.ExecuteNonquery("INSERT INTO MULTI_SELECT (MS_RALATION_CLASS, MS_RALATION_KEY, MS_SELECT_KEY) SELECT N'FLOWAUDIT', CAST(FP_KEY AS nvarchar(50)), N'1' FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow);
+            db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_FLOW_KEY, FU_TYP_CD) VALUES (N'1', " + flow + ", 1)");
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    string passed = Submit(client, name, flow), refused = Submit(client, name + "R", flow);
+                    string au = Scalar("SELECT AU_KEY FROM AUDIT WHERE AU_REL_TYP_CD = 1 AND AU_REL_KEY = @n", passed);
+
+                    Audit(client, "FlowAudit/MyAuditting.aspx", passed, name + "经理", "2", "价格可以");
+                    client.Get("FlowAudit/MyAudited.aspx");
+                    Assert.Contains("FlowAudit/ReAudit.aspx&amp;auid=" + au + "&amp;", client.Html);
+                    Audit(client, "FlowAudit/MyAuditting.aspx", passed, name + "总经理", "2", "同意签约");
+                    Assert.Equal("2", Scalar("SELECT AU_STAT_CD FROM AUDIT WHERE AU_REL_TYP_CD = 1 AND AU_REL_KEY = @n", passed));
+                    Assert.Equal("1", Scalar("SELECT SO_AUDIT_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @n", passed));
+                    client.Get("FlowAudit/AuditRecord.aspx?auid=" + au + "&no=" + passed + "&type=1");
+                    Assert.Contains("价格可以", client.Html);
+                    Assert.Contains("同意签约", client.Html);
+                    Assert.Contains("审核通过", client.Html);
+
+                    Audit(client, "TodayErrand.aspx", refused, name + "经理", "3", "价格太低");
+                    Assert.Equal("3", Scalar("SELECT AU_STAT_CD FROM AUDIT WHERE AU_REL_TYP_CD = 1 AND AU_REL_KEY = @n", refused));
+                    Assert.Equal("3", Scalar("SELECT SO_AUDIT_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = @n", refused));
+                    Assert.DoesNotContain(">" + refused + "</a>", client.Get("FlowAudit/MyAuditting.aspx"));
+                    // The audited entry can't be audited again.
+                    string ad = Scalar("SELECT MAX(AD_KEY) FROM AUDIT_DETAIL WHERE AD_AU_KEY = (SELECT AU_KEY FROM AUDIT WHERE AU_REL_TYP_CD = 1 AND AU_REL_KEY = @n)", refused);
+                    Assert.Contains("该签核已被删除！", client.Get("FlowAudit/Audit.aspx?adid=" + ad));
+                }
+            }
+            finally
+            {
+                db.ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
+            }
+        }
+    }
+}
