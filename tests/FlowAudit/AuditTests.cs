@@ -70,6 +70,12 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
                     string passed = Submit(client, name, flow), refused = Submit(client, name + "R", flow);
                     string au = Scalar("SELECT AU_KEY FROM AUDIT WHERE AU_REL_TYP_CD = 1 AND AU_REL_KEY = @n", passed);
 
+                    // The flow view (ViewAudit) the pending list links: the flow's phases, the current one in bold.
+                    string view = Regex.Match(client.Get("FlowAudit/MyAuditting.aspx"), ">" + passed + "</a>(?:(?!</tr>).)*?FlowAudit/(ViewAudit\\.aspx&amp;node=\\d+&amp;key=\\d+)", RegexOptions.Singleline).Groups[1].Value;
+                    client.Get("FlowAudit/" + view.Replace("&amp;", "&").Replace(".aspx&", ".aspx?"));
+                    Assert.Matches("<tr[^>]*font-weight:bold;[^>]*>\\s*<td>" + name + "经理</td>", client.Html);
+                    Assert.Contains(name + "总经理", client.Html);
+
                     Audit(client, "FlowAudit/MyAuditting.aspx", passed, name + "经理", "2", "价格可以");
                     client.Get("FlowAudit/MyAudited.aspx");
                     Assert.Contains("FlowAudit/ReAudit.aspx&amp;auid=" + au + "&amp;", client.Html);
@@ -80,6 +86,14 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
                     Assert.Contains("价格可以", client.Html);
                     Assert.Contains("同意签约", client.Html);
                     Assert.Contains("审核通过", client.Html);
+                    // An attachment of the first audit is listed and downloads through 062's DownloadFile.
+                    string folder = System.IO.Path.Combine(SiteFixture.Root, "web", "UploadFiles");
+                    System.IO.Directory.CreateDirectory(folder);
+                    System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "audit-" + name + ".txt"), "AUDIT-ATT");
+                    db.ExecuteNonquery("INSERT INTO ATTACHMENT (AT_FILE_NAME, AT_FILE_URL, AT_TYPE, AT_RELATION_KEY) SELECT N'意见.txt', N'audit-" + name + ".txt', 3, CAST(MIN(AD_KEY) AS nvarchar(50)) FROM AUDIT_DETAIL WHERE AD_AU_KEY = " + au);
+                    string link = Regex.Match(client.Get("FlowAudit/AuditRecord.aspx?auid=" + au + "&no=" + passed + "&type=1"), "href=\"[./]*(SystemSetting/DownloadFile\\.aspx\\?atId=\\d+)\">意见.txt").Groups[1].Value;
+                    Assert.Equal("AUDIT-ATT", client.Get(link));
+                    System.IO.File.Delete(System.IO.Path.Combine(folder, "audit-" + name + ".txt"));
 
                     Audit(client, "TodayErrand.aspx", refused, name + "经理", "3", "价格太低");
                     Assert.Equal("3", Scalar("SELECT AU_STAT_CD FROM AUDIT WHERE AU_REL_TYP_CD = 1 AND AU_REL_KEY = @n", refused));

@@ -253,7 +253,7 @@ namespace Lorrolio.CRMS.DAOFactory.FlowAudit
         public DataTable GetAuditAttachment(int adKey)
         {
             DataTable dt;
-            database.LoadData(CommandType.Text, "SELECT AT_FILE_NAME, AT_FILE_URL FROM ATTACHMENT WHERE AT_TYPE = @TYPE AND AT_RELATION_KEY = @KEY",
+            database.LoadData(CommandType.Text, "SELECT AT_ID, AT_FILE_NAME, AT_FILE_URL FROM ATTACHMENT WHERE AT_TYPE = @TYPE AND AT_RELATION_KEY = @KEY",
                 out dt, Param("@TYPE", (int)ConstantEnum.AttachMementType.Other), Param("@KEY", adKey.ToString()));
             return dt;
         }
