@@ -21,8 +21,8 @@
                 <asp:RequiredFieldValidator ID="rdfddress" runat="server" ControlToValidate="txtAddress" ErrorMessage="*" EnableClientScript="false"></asp:RequiredFieldValidator></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnClose" runat="server" Text="关闭" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -9,14 +9,14 @@
     <form id="form1" runat="server">
         <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
         <asp:TextBox ID="txtSearchName" runat="server"></asp:TextBox>
-        <asp:Button ID="btnSetDefault" runat="server" Text="默认" />
-        <asp:Button ID="btnNew" runat="server" Text="新增" />
-        <asp:Button ID="btnDeleteQuery" runat="server" Text="删除" />
+        <asp:Button ID="btnSetDefault" runat="server" Text="<%$ Lang:默认 %>" />
+        <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" />
+        <asp:Button ID="btnDeleteQuery" runat="server" Text="<%$ Lang:删除 %>" />
         <uc1:AdvancedSearchControl ID="AdvancedSearchControl1" runat="server" />
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <asp:Button ID="btnSave" runat="server" Text="保存" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="关闭" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

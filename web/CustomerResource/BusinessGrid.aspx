@@ -8,9 +8,9 @@
 <body>
     <form id="form1" runat="server">
         <input id="hdnLoad" runat="server" type="hidden" />
-        <ky:KYlabel ID="lblBusinessInfo" runat="server" Text="订单"></ky:KYlabel>
-        <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-        <ky:KYButton ID="btnBusinessMore" runat="server" Text="更多" OnClick="btnBusinessMore_Click" />
+        <ky:KYlabel ID="lblBusinessInfo" runat="server" Lankey="DD"></ky:KYlabel>
+        <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+        <ky:KYButton ID="btnBusinessMore" runat="server" Text="<%$ Lang:COMMON_Button_More %>" OnClick="btnBusinessMore_Click" />
         <ky:KYGridView ID="gvBusinessInfo" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvBusinessInfo_RowDataBound">
             <Columns>
                 <asp:TemplateField>

@@ -9,9 +9,9 @@
         Email <asp:TextBox ID="txtEmail" runat="server"></asp:TextBox>
         <asp:RequiredFieldValidator ID="rdfddress" runat="server" ControlToValidate="txtEmail" ErrorMessage="*" EnableClientScript="false"></asp:RequiredFieldValidator>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnAdd" runat="server" Text="新增" style="display:none" />
-        <asp:Button ID="btnClose" runat="server" Text="关闭" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:新增 %>" style="display:none" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -13,8 +13,8 @@
             <ky:KYButton ID="btnConfirm" runat="server" Text="设为主Email" />
         </td></tr></table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-        <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+        <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         <ky:KYGridView ID="gvAddressList" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvAddressList_RowDataBound">
             <Columns>
                 <asp:TemplateField>
@@ -32,7 +32,7 @@
                 </asp:TemplateField>
             </Columns>
         </ky:KYGridView>
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-        <ky:KYButton ID="btnCommunicate" runat="server" Text="更多" OnClick="btnCommunicate_Click" />
+        <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+        <ky:KYButton ID="btnCommunicate" runat="server" Text="<%$ Lang:COMMON_Button_More %>" OnClick="btnCommunicate_Click" />
         <ky:KYGridView ID="gvCommunicateInfo" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvCommunicateInfo_RowDataBound">
             <Columns>
                 <asp:TemplateField>

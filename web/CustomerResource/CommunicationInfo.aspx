@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
-        <div id="topEditDiv" runat="server"><ky:KYHyperLink ID="btnEdit" runat="server" Text="编辑"></ky:KYHyperLink></div>
+        <div id="topEditDiv" runat="server"><ky:KYHyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>"></ky:KYHyperLink></div>
         <asp:HiddenField ID="hfCustKey" runat="server" />
         <asp:HiddenField ID="hfOptype" runat="server" />
         <input id="contactkey" runat="server" type="hidden" />
@@ -28,7 +28,7 @@
             <tr><td>联系内容</td><td colspan="3"><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
             <tr><td>联系结果</td><td colspan="3"><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
             <tr><td>附件</td><td colspan="3"><asp:FileUpload ID="RelatedFile" runat="server" />
-                <ky:KYButton ID="btnUpload" runat="server" Text="上传" OnClick="btnUpload_Click" CausesValidation="false" />
+                <ky:KYButton ID="btnUpload" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btnUpload_Click" CausesValidation="false" />
                 <asp:Label ID="lblFileUp" runat="server"></asp:Label></td></tr>
         </table>
         <ky:KYGridView ID="gvCommuDocInfo" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvCommuDocInfo_RowDataBound">
@@ -38,13 +38,13 @@
                 </asp:TemplateField>
                 <asp:BoundField DataField="AT_FILE_NAME" />
                 <asp:TemplateField>
-                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" Text="删除" CommandName="Delete" OnClick="lbtdelete_Click" CausesValidation="false" /></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" Text="<%$ Lang:删除 %>" CommandName="Delete" OnClick="lbtdelete_Click" CausesValidation="false" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </ky:KYGridView>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" CausesValidation="false" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" />
     </form>
 </body>
 </html>

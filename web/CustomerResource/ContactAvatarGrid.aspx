@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <input id="hdnLoad" runat="server" type="hidden" />
-        <ky:KYlabel ID="KYlabel40" runat="server" Text="联系人"></ky:KYlabel>
+        <ky:KYlabel ID="KYlabel40" runat="server" Lankey="Cust_Import_Col_CCM_NAME"></ky:KYlabel>
         <asp:Repeater ID="rptAvatar" runat="server" OnItemDataBound="rptAvatar_ItemDataBound">
             <ItemTemplate>
                 <asp:ImageButton ID="imgAvatar" runat="server" ImageUrl='<%# Eval("CCM_Avatar_URL") %>' OnClick="imgAvatar_Click" />

@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-        <ky:KYButton ID="btnContact" runat="server" Text="更多" OnClick="btnContact_Click" />
+        <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+        <ky:KYButton ID="btnContact" runat="server" Text="<%$ Lang:COMMON_Button_More %>" OnClick="btnContact_Click" />
         <ky:KYGridView ID="gvContactList" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvContactList_RowDataBound">
             <Columns>
                 <asp:TemplateField>

@@ -16,9 +16,9 @@
             <tr><td>分机</td><td><asp:TextBox ID="txtExtNo" runat="server"></asp:TextBox></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <asp:Button ID="btnSave" runat="server" Text="保存" />
-        <asp:Button ID="btnAdd" runat="server" Text="保存" OnClick="btnAdd_Click" style="display:none" />
-        <asp:Button ID="btnClose" runat="server" Text="关闭" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" />
+        <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnAdd_Click" style="display:none" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -6,8 +6,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:Button ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         <asp:GridView ID="gvContactTelList" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvContactTelList_RowDataBound">
             <Columns>
                 <asp:TemplateField>

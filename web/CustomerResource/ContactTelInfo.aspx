@@ -9,18 +9,18 @@
     <form id="form1" runat="server">
         <input id="hdnCphKey" runat="server" type="hidden" />
         <table>
-            <tr><td><ky:KYlabel ID="lblPhoneType" runat="server" Text="电话类型"></ky:KYlabel></td><td><asp:DropDownList ID="ddlTelType" runat="server"></asp:DropDownList></td></tr>
-            <tr><td><ky:KYlabel ID="lblCountryNo" runat="server" Text="国家代码"></ky:KYlabel></td><td><asp:TextBox ID="txtCountryCode" runat="server"></asp:TextBox></td></tr>
-            <tr><td><ky:KYlabel ID="lblAreaCode" runat="server" Text="区号"></ky:KYlabel></td><td><asp:TextBox ID="txtAreaCode" runat="server"></asp:TextBox>
+            <tr><td><ky:KYlabel ID="lblPhoneType" runat="server" Lankey="CustomerResource_PhoneType"></ky:KYlabel></td><td><asp:DropDownList ID="ddlTelType" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><ky:KYlabel ID="lblCountryNo" runat="server" Lankey="SystemSetting_CountryCode"></ky:KYlabel></td><td><asp:TextBox ID="txtCountryCode" runat="server"></asp:TextBox></td></tr>
+            <tr><td><ky:KYlabel ID="lblAreaCode" runat="server" Lankey="SystemSetting_AreaCode"></ky:KYlabel></td><td><asp:TextBox ID="txtAreaCode" runat="server"></asp:TextBox>
                 <ky:KYRegularExpressionValidator ID="revAreaCode1" runat="server" ControlToValidate="txtAreaCode" ValidationExpression="\d*" ErrorMessage="*" EnableClientScript="false"></ky:KYRegularExpressionValidator></td></tr>
-            <tr><td><ky:KYlabel ID="lblTelNo" runat="server" Text="电话"></ky:KYlabel></td><td><asp:TextBox ID="txtTel" runat="server"></asp:TextBox>
+            <tr><td><ky:KYlabel ID="lblTelNo" runat="server" Lankey="电话"></ky:KYlabel></td><td><asp:TextBox ID="txtTel" runat="server"></asp:TextBox>
                 <ky:KYRequiredFieldValidator ID="rdfTel" runat="server" ControlToValidate="txtTel" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td></tr>
-            <tr><td><ky:KYlabel ID="lblExtNo" runat="server" Text="分机"></ky:KYlabel></td><td><asp:TextBox ID="txtExtNo" runat="server"></asp:TextBox></td></tr>
+            <tr><td><ky:KYlabel ID="lblExtNo" runat="server" Lankey="SystemSetting_Ext"></ky:KYlabel></td><td><asp:TextBox ID="txtExtNo" runat="server"></asp:TextBox></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" />
-        <ky:KYButton ID="btnAdd" runat="server" Text="保存" OnClick="btnAdd_Click" style="display:none" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" />
+        <ky:KYButton ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnAdd_Click" style="display:none" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-        <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+        <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         <ky:KYGridView ID="gvContactTelList" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvContactTelList_RowDataBound">
             <Columns>
                 <asp:TemplateField>
@@ -29,7 +29,7 @@
                 <asp:BoundField DataField="CPH_PHONE_EXT" />
             </Columns>
         </ky:KYGridView>
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -17,8 +17,8 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <ky:KYButton ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <ky:KYButton ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
         <ky:KYGridView ID="gvLink" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnInit="gvLink_Init" OnRowDataBound="gvLink_RowDataBound" OnSorting="gvLink_Sorting">

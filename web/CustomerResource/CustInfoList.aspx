@@ -21,12 +21,12 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
         <div>
-            <asp:Button ID="btnNewCust_Up" runat="server" Text="新增" OnClick="btnNewCust_Click" />
-            <asp:Button ID="btnDelete_Up" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <asp:Button ID="btnNewCust_Up" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNewCust_Click" />
+            <asp:Button ID="btnDelete_Up" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnInit="gvCustList_Init" OnRowDataBound="gvCustList_RowDataBound" OnSorting="gvCustList_Sorting">
@@ -51,8 +51,8 @@
             </Columns>
         </asp:GridView>
         <div>
-            <asp:Button ID="btnNewCust" runat="server" Text="新增" OnClick="btnNewCust_Click" />
-            <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <asp:Button ID="btnNewCust" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNewCust_Click" />
+            <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <cc1:AspNetPager ID="pageCustomer" runat="server" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>
     </form>

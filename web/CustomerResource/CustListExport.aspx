@@ -31,7 +31,7 @@
                 <asp:BoundField DataField="SW_NAME" />
             </Columns>
         </asp:GridView>
-        <ky:KYButton ID="btnConfirm" runat="server" Text="导出" OnClick="btnConfirm_Click" />
+        <ky:KYButton ID="btnConfirm" runat="server" Text="<%$ Lang:导出 %>" OnClick="btnConfirm_Click" />
     </form>
 </body>
 </html>

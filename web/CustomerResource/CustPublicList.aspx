@@ -21,8 +21,8 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
         <div>
             <asp:Button ID="btnAllocToYourselfUp" runat="server" Text="分配给自己" OnClick="btnAllocToYourself_Click" />
@@ -50,8 +50,8 @@
         </asp:GridView>
         <div>
             <asp:Button ID="btnAllocToYourself" runat="server" Text="分配给自己" OnClick="btnAllocToYourself_Click" />
-            <asp:Button ID="btnNewCust" runat="server" Text="新增" OnClick="btnNewCust_Click" />
-            <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <asp:Button ID="btnNewCust" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNewCust_Click" />
+            <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <cc1:AspNetPager ID="pageCustomer" runat="server" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>
     </form>

@@ -15,11 +15,11 @@
         <asp:HiddenField ID="hfPhoneMsg" runat="server" />
         <asp:HiddenField ID="hfContactMsg" runat="server" />
         <div>
-            <ky:KYlabel ID="lblCustName" runat="server" Text="客户名称"></ky:KYlabel> <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
-            <ky:KYlabel ID="lblPhone" runat="server" Text="电话"></ky:KYlabel> <asp:TextBox ID="txtContactNum" runat="server"></asp:TextBox>
-            <ky:KYlabel ID="lblContactMan" runat="server" Text="联系人"></ky:KYlabel> <asp:TextBox ID="txtConactMan" runat="server"></asp:TextBox>
-            <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-            <ky:KYButton ID="Reset1" runat="server" Text="重置" UseSubmitBehavior="false" OnClientClick="this.form.reset();return false;" />
+            <ky:KYlabel ID="lblCustName" runat="server" Lankey="CustomerService_CustName"></ky:KYlabel> <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
+            <ky:KYlabel ID="lblPhone" runat="server" Lankey="电话"></ky:KYlabel> <asp:TextBox ID="txtContactNum" runat="server"></asp:TextBox>
+            <ky:KYlabel ID="lblContactMan" runat="server" Lankey="Cust_Import_Col_CCM_NAME"></ky:KYlabel> <asp:TextBox ID="txtConactMan" runat="server"></asp:TextBox>
+            <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="Reset1" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" UseSubmitBehavior="false" OnClientClick="this.form.reset();return false;" />
         </div>
         <asp:Label ID="lblError" runat="server"></asp:Label>
         <ky:KYGridView ID="gvCustList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%" OnSorting="gvCustList_Sorting">

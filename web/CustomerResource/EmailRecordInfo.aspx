@@ -15,7 +15,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="topEditDiv" runat="server" visible="false"><asp:HyperLink ID="btnEdit" runat="server" Text="编辑"></asp:HyperLink></div>
+        <div id="topEditDiv" runat="server" visible="false"><asp:HyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>"></asp:HyperLink></div>
         <asp:HiddenField ID="hfWarning" runat="server" />
         <asp:HiddenField ID="hfEmailFrom" runat="server" />
         <asp:HiddenField ID="hfEmailBody" runat="server" />
@@ -34,10 +34,10 @@
             OnRowDataBound="gvRel_RowDataBound" OnRowEditing="gvRel_RowEditing" OnRowUpdating="gvRel_RowUpdating" OnRowCancelingEdit="gvRel_RowCancelingEdit">
             <Columns>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:LinkButton ID="ibtnEdit" runat="server" CommandName="Edit" Text="编辑"></asp:LinkButton></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="ibtnEdit" runat="server" CommandName="Edit" Text="<%$ Lang:COMMON_Button_Edit %>"></asp:LinkButton></ItemTemplate>
                     <EditItemTemplate>
                         <asp:LinkButton ID="lnkUpdate" runat="server" CommandName="Update" Text="更新"></asp:LinkButton>
-                        <asp:LinkButton ID="lnkCancel" runat="server" CommandName="Cancel" Text="取消"></asp:LinkButton>
+                        <asp:LinkButton ID="lnkCancel" runat="server" CommandName="Cancel" Text="<%$ Lang:COMMON_Button_Cancel %>"></asp:LinkButton>
                         <asp:HiddenField ID="hfERKey" runat="server" Value='<%# Eval("ER_Key") %>' />
                         <asp:HiddenField ID="hfEREmailAddress" runat="server" Value='<%# Eval("ER_EmailAddress") %>' />
                         <asp:HiddenField ID="hfEREmailType" runat="server" Value='<%# Eval("ER_EmailType") %>' />
@@ -69,7 +69,7 @@
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pageRel" runat="server" OnPageChanged="pageRel_PageChanged"></cc1:AspNetPager>
-        <asp:Button ID="btnColse" runat="server" Text="关闭" />
+        <asp:Button ID="btnColse" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -29,8 +29,8 @@
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDeleteLog_Click" />
-        <asp:Button ID="btnClose" runat="server" Text="关闭" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteLog_Click" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

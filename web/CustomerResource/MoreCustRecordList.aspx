@@ -31,14 +31,14 @@
                 <asp:TemplateField>
                     <ItemTemplate>
                         <asp:LinkButton ID="ShowRadio" runat="server" Text='<%# Eval("RE_TYPE_NAME") %>'></asp:LinkButton>
-                        <asp:HyperLink ID="lnkRedio" runat="server" Target="_blank" Text="录音" NavigateUrl='<%# "RecordShow.aspx?re_Key=" + Eval("RE_KEY") %>'></asp:HyperLink>
+                        <asp:HyperLink ID="lnkRedio" runat="server" Target="_blank" Text="<%$ Lang:COMMON_LABEL_Recording %>" NavigateUrl='<%# "RecordShow.aspx?re_Key=" + Eval("RE_KEY") %>'></asp:HyperLink>
                     </ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pageLog" runat="server" OnPageChanged="pageLog_PageChanged"></cc1:AspNetPager>
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDeleteLog_Click" />
-        <asp:Button ID="btnClose" runat="server" Text="关闭" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteLog_Click" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

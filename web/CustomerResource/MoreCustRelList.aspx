@@ -12,7 +12,7 @@
             <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
             <asp:HiddenField ID="hdnCustKey" runat="server" />
             <asp:Button ID="btnSearchCust" runat="server" Text="..." />
-            <asp:Button ID="btnConfirm" runat="server" Text="确定" OnClick="btnConfirm_Click" />
+            <asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnConfirm_Click" />
         </div>
         <asp:GridView ID="gvMoreCustReleList" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvMoreCustReleList_RowDataBound">
             <Columns>
@@ -39,7 +39,7 @@
                 <asp:BoundField DataField="CITY" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+        <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
     </form>
 </body>
 </html>

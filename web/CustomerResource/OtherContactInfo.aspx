@@ -9,13 +9,13 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><ky:KYlabel ID="KYlabel4" runat="server" Text="联系方式"></ky:KYlabel></td><td><asp:DropDownList ID="ddlContactMethod" runat="server"></asp:DropDownList></td></tr>
-            <tr><td><ky:KYlabel ID="KYlabel8" runat="server" Text="联系内容"></ky:KYlabel></td><td><asp:TextBox ID="txtInfo" runat="server"></asp:TextBox>
+            <tr><td><ky:KYlabel ID="KYlabel4" runat="server" Lankey="MarketAnalysis_Contact"></ky:KYlabel></td><td><asp:DropDownList ID="ddlContactMethod" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><ky:KYlabel ID="KYlabel8" runat="server" Lankey="MarketAnalysis_ContactContent"></ky:KYlabel></td><td><asp:TextBox ID="txtInfo" runat="server"></asp:TextBox>
                 <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtInfo" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         <asp:HiddenField ID="hfOptype" runat="server" />
         <asp:HiddenField ID="hfKey" runat="server" />
     </form>

@@ -24,11 +24,11 @@
                 <asp:BoundField DataField="RE_CALL_TIME" />
                 <asp:BoundField DataField="Re_link_name" />
                 <asp:TemplateField>
-                    <ItemTemplate><asp:HyperLink ID="lnkRedio" runat="server" Target="_blank" Text="录音" NavigateUrl='<%# "RecordShow.aspx?re_Key=" + Eval("RE_KEY") %>'></asp:HyperLink></ItemTemplate>
+                    <ItemTemplate><asp:HyperLink ID="lnkRedio" runat="server" Target="_blank" Text="<%$ Lang:COMMON_LABEL_Recording %>" NavigateUrl='<%# "RecordShow.aspx?re_Key=" + Eval("RE_KEY") %>'></asp:HyperLink></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnMoreRecord" runat="server" Text="更多" />
+        <asp:Button ID="btnMoreRecord" runat="server" Text="<%$ Lang:COMMON_Button_More %>" />
         <asp:Button ID="btnMoreRevalant" runat="server" OnClick="btnMoreRevalant_Click" style="display:none" />
     </form>
 </body>

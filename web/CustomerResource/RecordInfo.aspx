@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="topEditDiv" runat="server">
-            <asp:HyperLink ID="btnEdit" runat="server" Text="编辑"></asp:HyperLink>
+            <asp:HyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>"></asp:HyperLink>
         </div>
         <table>
             <tr><td>呼叫号码</td><td><asp:TextBox ID="txtCallNo" runat="server"></asp:TextBox></td></tr>
@@ -23,8 +23,8 @@
         </table>
         <asp:HiddenField ID="hfWarningMsg" runat="server" />
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <asp:Button ID="btnSave1" runat="server" Text="保存" OnClick="btnSave1_Click1" />
-        <asp:Button ID="btnClose" runat="server" Text="关闭" />
+        <asp:Button ID="btnSave1" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave1_Click1" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -13,8 +13,8 @@
             <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
             <asp:TextBox ID="txtOwner" runat="server"></asp:TextBox>
             <asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList>
-            <asp:Button ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
-            <asp:Button ID="btnDeleteLog" runat="server" Text="删除" OnClick="btnDeleteLog_Click" />
+            <asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
+            <asp:Button ID="btnDeleteLog" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteLog_Click" />
         </div>
         <asp:GridView ID="gvRecordList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnRowDataBound="gvRecordList_RowDataBound" OnSorting="gvRecordList_Sorting">
@@ -47,11 +47,11 @@
                 </asp:TemplateField>
                 <asp:BoundField DataField="EMP_NAME" SortExpression="EMP_NAME" />
                 <asp:TemplateField>
-                    <ItemTemplate><asp:HyperLink ID="lnkRedio" runat="server" Target="_blank" Text="录音" NavigateUrl='<%# "RecordShow.aspx?re_Key=" + Eval("RE_KEY") %>'></asp:HyperLink></ItemTemplate>
+                    <ItemTemplate><asp:HyperLink ID="lnkRedio" runat="server" Target="_blank" Text="<%$ Lang:COMMON_LABEL_Recording %>" NavigateUrl='<%# "RecordShow.aspx?re_Key=" + Eval("RE_KEY") %>'></asp:HyperLink></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDeleteLog_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteLog_Click" />
         <cc1:AspNetPager ID="pageLog" runat="server" OnPageChanged="pageLog_PageChanged"></cc1:AspNetPager>
     </form>
 </body>

@@ -22,8 +22,8 @@
                 <asp:BoundField DataField="ACT_CREATE_DT" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-        <asp:Button ID="btnMoreRevalant" runat="server" Text="更多" OnClick="btnMoreRevalant_Click" />
+        <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+        <asp:Button ID="btnMoreRevalant" runat="server" Text="<%$ Lang:COMMON_Button_More %>" OnClick="btnMoreRevalant_Click" />
         <asp:Button ID="btnXsel" runat="server" OnClick="btnXsel_Click" style="display:none" />
     </form>
 </body>

@@ -22,7 +22,7 @@
                 <asp:BoundField DataField="Email_Create_DT" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnMoreRevalant" runat="server" Text="更多" OnClick="btnMoreRevalant_Click" />
+        <asp:Button ID="btnMoreRevalant" runat="server" Text="<%$ Lang:COMMON_Button_More %>" OnClick="btnMoreRevalant_Click" />
     </form>
 </body>
 </html>

@@ -18,8 +18,8 @@
                 <asp:BoundField DataField="CUS_PHONE_NO" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-        <asp:Button ID="btnMoreRevalant" runat="server" Text="更多" OnClick="btnMoreRevalant_Click" />
+        <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+        <asp:Button ID="btnMoreRevalant" runat="server" Text="<%$ Lang:COMMON_Button_More %>" OnClick="btnMoreRevalant_Click" />
     </form>
 </body>
 </html>

@@ -16,13 +16,13 @@
             <input type="hidden" id="hdnEmpNo" runat="server" />
             <asp:Button ID="btnAllocTo" runat="server" Text="..." />
             <ky:KYRequiredFieldValidator ID="rfvEmployeeName" runat="server" ControlToValidate="txtEmployeeName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
-            <ky:KYlabel ID="lblRelation" runat="server" Text="关系"></ky:KYlabel>
+            <ky:KYlabel ID="lblRelation" runat="server" Lankey="Cust_Import_Label_RelType"></ky:KYlabel>
             <asp:DropDownList ID="ddlRelationType" runat="server"></asp:DropDownList>
         </div>
         <div>
-            <ky:KYButton ID="btnclient" runat="server" Text="确定" UseSubmitBehavior="false" />
-            <ky:KYButton ID="btnOk" runat="server" Text="确定" OnClick="btnOk_Click" style="display:none" />
-            <ky:KYButton ID="btnReturnUp" runat="server" Text="返回" OnClick="btnReturn_Click" />
+            <ky:KYButton ID="btnclient" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" UseSubmitBehavior="false" />
+            <ky:KYButton ID="btnOk" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOk_Click" style="display:none" />
+            <ky:KYButton ID="btnReturnUp" runat="server" Text="<%$ Lang:COMMON_Button_Return %>" OnClick="btnReturn_Click" />
             <asp:Label ID="lbl_tips" runat="server"></asp:Label>
         </div>
         <ky:KYGridView ID="gvResourceAlloc" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvResourceAlloc_RowDataBound">
@@ -47,7 +47,7 @@
             </Columns>
         </ky:KYGridView>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <ky:KYButton ID="btnReturn" runat="server" Text="返回" OnClick="btnReturn_Click" />
+        <ky:KYButton ID="btnReturn" runat="server" Text="<%$ Lang:COMMON_Button_Return %>" OnClick="btnReturn_Click" />
     </form>
 </body>
 </html>

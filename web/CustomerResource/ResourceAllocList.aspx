@@ -18,8 +18,8 @@
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
             <asp:TextBox ID="Txt_justly" runat="server" style="display:none"></asp:TextBox>
-            <asp:Button ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
         <asp:Button ID="btnReAlloc_Up" runat="server" Text="分配" OnClick="btnReAlloc_Click" />
         <asp:GridView ID="gvResourceAlloc" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"

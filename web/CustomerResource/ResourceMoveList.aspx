@@ -18,8 +18,8 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <asp:Button ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
             <asp:Button ID="btnReAlloc_Up" runat="server" Text="资源移转" OnClick="btnReAlloc_Click" />
         </div>
         <asp:GridView ID="gvResourceAlloc" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"

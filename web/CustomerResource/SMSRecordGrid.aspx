@@ -23,7 +23,7 @@
                 <asp:BoundField DataField="SMS_STATUS_NAME" />
             </Columns>
         </asp:GridView>
-        <ky:KYButton ID="btnMore" runat="server" Text="更多" />
+        <ky:KYButton ID="btnMore" runat="server" Text="<%$ Lang:COMMON_Button_More %>" />
     </form>
 </body>
 </html>

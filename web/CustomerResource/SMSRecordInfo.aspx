@@ -6,7 +6,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="topEditDiv" runat="server"><asp:HyperLink ID="btnEdit" runat="server" Text="编辑"></asp:HyperLink></div>
+        <div id="topEditDiv" runat="server"><asp:HyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>"></asp:HyperLink></div>
         <asp:HiddenField ID="hfCustKey" runat="server" />
         <asp:HiddenField ID="hfCCMKey" runat="server" />
         <asp:HiddenField ID="hfPhone" runat="server" />
@@ -18,8 +18,8 @@
             <tr><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnClose" runat="server" Text="关闭" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

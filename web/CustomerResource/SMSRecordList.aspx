@@ -13,10 +13,10 @@
                 <td><asp:TextBox ID="txtPhone" runat="server"></asp:TextBox></td>
                 <td><asp:TextBox ID="txtSender" runat="server"></asp:TextBox></td>
                 <td><asp:DropDownList ID="ddlSendStatus" runat="server"></asp:DropDownList></td>
-                <td><asp:Button ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" /></td>
+                <td><asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" /></td>
             </tr>
         </table>
-        <asp:Button ID="btnDelete_Top" runat="server" Text="删除" OnClick="btnDeleteLog_Click" />
+        <asp:Button ID="btnDelete_Top" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteLog_Click" />
         <asp:GridView ID="gvSMSList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%" OnSorting="gvSMSList_Sorting" OnRowDataBound="gvSMSList_RowDataBound">
             <Columns>
                 <asp:TemplateField>
@@ -41,7 +41,7 @@
                 <asp:BoundField DataField="SMS_STATUS_NAME" SortExpression="sr.SMS_STATUS_CD" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnDelete_Bottom" runat="server" Text="删除" OnClick="btnDeleteLog_Click" />
+        <asp:Button ID="btnDelete_Bottom" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteLog_Click" />
         <cc1:AspNetPager ID="pageLog" runat="server" OnPageChanged="pageLog_PageChanged"></cc1:AspNetPager>
     </form>
 </body>

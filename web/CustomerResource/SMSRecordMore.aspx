@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         <asp:GridView ID="gvSMSList" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvSMSList_RowDataBound">
             <Columns>
                 <asp:TemplateField>

@@ -10,7 +10,7 @@
             <tr>
                 <td><asp:TextBox ID="txtEscOwnerName" runat="server"></asp:TextBox><asp:HiddenField ID="hdnEmpNo" runat="server" /> <asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td>
                 <td><asp:DropDownList ID="ddlRelationType" runat="server"></asp:DropDownList></td>
-                <td><asp:Button ID="btnConfirm" runat="server" Text="确定" OnClick="btnConfirm_Click" /></td>
+                <td><asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnConfirm_Click" /></td>
             </tr>
         </table>
         <asp:GridView ID="gvMoreCustSalesList" runat="server" AutoGenerateColumns="False" Width="100%">
@@ -33,7 +33,7 @@
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+        <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
     </form>
 </body>

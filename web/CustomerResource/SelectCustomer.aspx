@@ -17,9 +17,9 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
-            <ky:KYButton ID="btnNewCust_Up" runat="server" Text="新增" />
+            <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
+            <ky:KYButton ID="btnNewCust_Up" runat="server" Text="<%$ Lang:新增 %>" />
         </div>
         <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnInit="gvCustList_Init" OnRowCommand="gvCustList_RowCommand" OnSorting="gvCustList_Sorting">
@@ -39,8 +39,8 @@
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pageCustomer" runat="server" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>
-        <asp:Button ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
-        <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close(); return false;" />
+        <asp:Button ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClientClick="window.close(); return false;" />
     </form>
 </body>
 </html>

@@ -27,7 +27,7 @@
             <tr><td><span id="isMust2" runat="server" visible="false">*</span><asp:TextBox ID="txtSMSContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
         </table>
         <asp:Label ID="Label1" runat="server"></asp:Label>
-        <asp:Button ID="btnSend" runat="server" Text="发送" OnClick="btnSend_Click" />
+        <asp:Button ID="btnSend" runat="server" Text="<%$ Lang:COMMON_Button_Send %>" OnClick="btnSend_Click" />
     </form>
 </body>
 </html>

@@ -30,8 +30,8 @@
                 <asp:BoundField DataField="CUS_PHONE_NO" />
             </Columns>
         </ky:KYGridView>
-        <ky:KYButton ID="btnNewCust" runat="server" Text="新增" OnClick="btnNewCust_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnNewCust" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNewCust_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         <input id="hfSortField" runat="server" type="hidden" />
         <input id="hfSortDirection" runat="server" type="hidden" />
         <input id="hdnEscOwner" runat="server" type="hidden" />

@@ -32,7 +32,7 @@
         </div>
         <div>
             <asp:Button ID="but_NewRivallink" runat="server" Text="增加联系方式" OnClick="but_NewRivallink_Click" />
-            <asp:Button ID="but_deleRivallink" runat="server" Text="删除" OnClick="but_deleRivallink_Click" />
+            <asp:Button ID="but_deleRivallink" runat="server" Text="<%$ Lang:删除 %>" OnClick="but_deleRivallink_Click" />
             <asp:GridView ID="gr_Rivallink" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_Rivallink_RowDataBound">
                 <PagerSettings Visible="false" />
                 <Columns>
@@ -57,7 +57,7 @@
         </div>
         <div>
             <asp:Button ID="but_NewProduct" runat="server" Text="增加产品信息" OnClick="but_NewProduct_Click" />
-            <asp:Button ID="but_deletePro" runat="server" Text="删除" OnClick="but_deletePro_Click" />
+            <asp:Button ID="but_deletePro" runat="server" Text="<%$ Lang:删除 %>" OnClick="but_deletePro_Click" />
             <asp:GridView ID="gr_ProductInfo" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_ProductInfo_RowDataBound">
                 <PagerSettings Visible="false" />
                 <Columns>
@@ -89,7 +89,7 @@
         </div>
         <div>
             <asp:Button ID="but_NewPloyInfo" runat="server" Text="增加活动信息" OnClick="but_NewPloyInfo_Click" />
-            <asp:Button ID="but_delploy" runat="server" Text="删除" OnClick="but_delploy_Click" />
+            <asp:Button ID="but_delploy" runat="server" Text="<%$ Lang:删除 %>" OnClick="but_delploy_Click" />
             <asp:GridView ID="gr_PloyInfo" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_PloyInfo_RowDataBound">
                 <PagerSettings Visible="false" />
                 <Columns>
@@ -124,7 +124,7 @@
             </asp:GridView>
             <cc1:AspNetPager ID="pagerItem3" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem3_PageChanged" />
         </div>
-        <asp:Button ID="But_save" runat="server" Text="保存" OnClick="But_save_Click" />
+        <asp:Button ID="But_save" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="But_save_Click" />
     </form>
 </body>
 </html>

@@ -21,7 +21,7 @@
             <asp:Label ID="confineLength2" runat="server" />
             <asp:Label ID="alert" runat="server" />
             <uc1:ShowEditByInfo ID="ShowEditByInfo1" runat="server" />
-            <asp:Button ID="Button2" runat="server" Text="保存" OnClick="Button2_Click" />
+            <asp:Button ID="Button2" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="Button2_Click" />
         </div>
     </form>
 </body>

@@ -27,7 +27,7 @@
             <asp:TextBox ID="txt_Pnowcircs" runat="server" TextMode="MultiLine" />
             <asp:Label ID="Label1" runat="server" />
             <uc1:ShowEditByInfo ID="ShowEditByInfo1" runat="server" />
-            <asp:Button ID="Button1" runat="server" Text="保存" OnClick="Button1_Click" />
+            <asp:Button ID="Button1" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="Button1_Click" />
         </div>
     </form>
 </body>

@@ -8,7 +8,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="topEditDiv" runat="server"><ky:KYHyperLink ID="btnEdit" runat="server" Text="编辑" /></div>
+        <div id="topEditDiv" runat="server"><ky:KYHyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>" /></div>
         <input id="hfKey" runat="server" type="hidden" />
         <input id="hfLoad" runat="server" type="hidden" />
         <input id="hfProdKey" runat="server" type="hidden" />
@@ -25,25 +25,25 @@
         <asp:HiddenField ID="hfStatus" runat="server" />
         <table>
             <tr>
-                <td><ky:KYlabel ID="lblDate" runat="server" Text="投诉时间" /></td>
+                <td><ky:KYlabel ID="lblDate" runat="server" Lankey="CustomerService_ComplaintTime" /></td>
                 <td><ky:DatePicker ID="txtDate" runat="server" />
                     <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtDate" ErrorMessage="*" EnableClientScript="false" /></td>
-                <td><ky:KYlabel ID="lblComplaintNo" runat="server" Text="投诉编号" /></td>
+                <td><ky:KYlabel ID="lblComplaintNo" runat="server" Lankey="CustomerService_ComplaintNo" /></td>
                 <td><asp:TextBox ID="txtComplaintNo" runat="server" ReadOnly="true" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="KYlabel8" runat="server" Text="投诉类型" /></td>
+                <td><ky:KYlabel ID="KYlabel8" runat="server" Lankey="CustomerService_ComplainType" /></td>
                 <td><asp:DropDownList ID="ddlComplaintType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlComplaintType_SelectedIndexChanged" /></td>
             </tr>
             <tr>
-                <td colspan="4"><ky:KYlabel ID="lblCustInfo" runat="server" Text="客户信息" /></td>
+                <td colspan="4"><ky:KYlabel ID="lblCustInfo" runat="server" Lankey="CustomerResource_CustomerInfo" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="lblCustName" runat="server" Text="客户名称" /></td>
+                <td><ky:KYlabel ID="lblCustName" runat="server" Lankey="CustomerService_CustName" /></td>
                 <td><asp:TextBox ID="txtCustName" runat="server" />
                     <asp:Button ID="btnSearchCust" runat="server" Text="..." OnClick="btnSearchCust_Click" CausesValidation="false" />
                     <ky:KYRequiredFieldValidator ID="req4" runat="server" ControlToValidate="txtCustName" ErrorMessage="*" EnableClientScript="false" /></td>
-                <td><ky:KYlabel ID="lblContactTel" runat="server" Text="联系电话" /></td>
+                <td><ky:KYlabel ID="lblContactTel" runat="server" Lankey="SETWINDOW_SW_NAME_10020_4" /></td>
                 <td><asp:TextBox ID="txtContactTel" runat="server" /></td>
             </tr>
             <tr>
@@ -51,46 +51,46 @@
                 <td><asp:TextBox ID="txtEmail" runat="server" />
                     <ky:KYRegularExpressionValidator ID="revEmail1" runat="server" ControlToValidate="txtEmail" ErrorMessage="*" EnableClientScript="false"
                         ValidationExpression="\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*" /></td>
-                <td><ky:KYlabel ID="lblBirthday" runat="server" Text="联系人" /></td>
+                <td><ky:KYlabel ID="lblBirthday" runat="server" Lankey="Cust_Import_Col_CCM_NAME" /></td>
                 <td><asp:TextBox ID="txtConactMan" runat="server" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="lblCountry" runat="server" Text="国家" /></td>
+                <td><ky:KYlabel ID="lblCountry" runat="server" Lankey="SystemSetting_Country" /></td>
                 <td><asp:DropDownList ID="ddlCountry" runat="server" /></td>
-                <td><ky:KYlabel ID="lblAuthLevel" runat="server" Text="省份" /></td>
+                <td><ky:KYlabel ID="lblAuthLevel" runat="server" Lankey="SystemSetting_Province" /></td>
                 <td><asp:DropDownList ID="ddlProvince" runat="server" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="lblCity" runat="server" Text="城市" /></td>
+                <td><ky:KYlabel ID="lblCity" runat="server" Lankey="SystemSetting_City" /></td>
                 <td><asp:DropDownList ID="ddlCity" runat="server" /></td>
-                <td><ky:KYlabel ID="lblAddr" runat="server" Text="地址" /></td>
+                <td><ky:KYlabel ID="lblAddr" runat="server" Lankey="SalesBehavior_lblAddr" /></td>
                 <td><asp:TextBox ID="txtAddr" runat="server" /></td>
             </tr>
             <tr>
                 <td colspan="4"><ky:KYlabel ID="KYlabel1" runat="server" Text="投诉信息" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="KYlabel4" runat="server" Text="主题" /></td>
+                <td><ky:KYlabel ID="KYlabel4" runat="server" Lankey="SalesBehavior_Subject" /></td>
                 <td colspan="3"><asp:TextBox ID="txtSubject" runat="server" />
                     <ky:KYRequiredFieldValidator ID="rfvSubject" runat="server" ControlToValidate="txtSubject" ErrorMessage="*" EnableClientScript="false" /></td>
             </tr>
             <tr id="InformPro" runat="server">
-                <td><ky:KYlabel ID="KYlabel2" runat="server" Text="产品" /></td>
+                <td><ky:KYlabel ID="KYlabel2" runat="server" Lankey="产品" /></td>
                 <td><asp:TextBox ID="txtProdName" runat="server" />
                     <asp:Button ID="btnSearchProd" runat="server" Text="..." CausesValidation="false" />
                     <ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtProdName" ErrorMessage="*" EnableClientScript="false" /></td>
-                <td><ky:KYlabel ID="KYlabel3" runat="server" Text="产品类别" /></td>
+                <td><ky:KYlabel ID="KYlabel3" runat="server" Lankey="COMMON_LABEL_ProductClass" /></td>
                 <td><asp:DropDownList ID="ddlProduct" runat="server" /></td>
             </tr>
             <tr id="InformOthers" runat="server">
-                <td><ky:KYlabel ID="KYlabel9" runat="server" Text="投诉对象" /></td>
+                <td><ky:KYlabel ID="KYlabel9" runat="server" Lankey="CustomerService_ComplaintObject" /></td>
                 <td colspan="3"><asp:DropDownList ID="ddlObjectType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlObjectType_SelectedIndexChanged" />
                     <asp:TextBox ID="txtObject" runat="server" />
                     <asp:Button ID="btnSearchEmp" runat="server" Text="..." CausesValidation="false" Visible="false" />
                     <ky:KYRequiredFieldValidator ID="Req3" runat="server" ControlToValidate="txtObject" ErrorMessage="*" EnableClientScript="false" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="KYlabel18" runat="server" Text="来源" /></td>
+                <td><ky:KYlabel ID="KYlabel18" runat="server" Lankey="Studio_Source" /></td>
                 <td><asp:DropDownList ID="ddlSource" runat="server" /></td>
                 <td><ky:KYlabel ID="lblProblemType" runat="server" Text="问题类型" /></td>
                 <td><asp:DropDownList ID="ddlProblemType" runat="server" /></td>
@@ -100,10 +100,10 @@
                 <td colspan="3"><asp:TextBox ID="txtProblemDesc" runat="server" TextMode="MultiLine" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="lblRelatedFile" runat="server" Text="附件" /></td>
+                <td><ky:KYlabel ID="lblRelatedFile" runat="server" Lankey="FlowAudit_Attachment" /></td>
                 <td colspan="3">
                     <asp:FileUpload ID="RelatedFile" runat="server" />
-                    <ky:KYButton ID="btnUpload" runat="server" Text="上传" OnClick="btnUpload_Click" CausesValidation="false" />
+                    <ky:KYButton ID="btnUpload" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btnUpload_Click" CausesValidation="false" />
                     <ky:KYlabel ID="filelen" runat="server" />
                     <ky:KYlabel ID="lblFileUp" runat="server" />
                     <ky:KYGridView ID="gvAttachment" runat="server" AutoGenerateColumns="False">
@@ -118,20 +118,20 @@
                                 </ItemTemplate>
                             </asp:TemplateField>
                             <asp:TemplateField>
-                                <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" Text="删除" OnClick="lbtdelete_Click" CausesValidation="false" /></ItemTemplate>
+                                <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="lbtdelete_Click" CausesValidation="false" /></ItemTemplate>
                             </asp:TemplateField>
                         </Columns>
                     </ky:KYGridView>
                 </td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="KYlabel7" runat="server" Text="建立人" /></td>
+                <td><ky:KYlabel ID="KYlabel7" runat="server" Lankey="CustomerService_AskCreator" /></td>
                 <td><asp:TextBox ID="txtCreater" runat="server" ReadOnly="true" /></td>
                 <td><ky:KYlabel ID="KYlabel6" runat="server" Text="当前处理人" /></td>
                 <td><asp:TextBox ID="txtCurrProcesser" runat="server" ReadOnly="true" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="KYlabel12" runat="server" Text="状态" /></td>
+                <td><ky:KYlabel ID="KYlabel12" runat="server" Lankey="SalesBehavior_Status" /></td>
                 <td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
             </tr>
         </table>
@@ -145,16 +145,16 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnProcess" runat="server" Text="处理" OnClick="btnProcess_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnVisit" runat="server" Text="回访" OnClick="btnVisit_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnChangeProduct" runat="server" Text="产品更换" OnClick="btnChangeProduct_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnProcess" runat="server" Text="<%$ Lang:处理 %>" OnClick="btnProcess_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnVisit" runat="server" Text="<%$ Lang:回访 %>" OnClick="btnVisit_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnChangeProduct" runat="server" Text="<%$ Lang:COMMON_LABLE_PRODUCT_REPLACE %>" OnClick="btnChangeProduct_Click" CausesValidation="false" />
             <asp:Label ID="lblMsg" runat="server" />
             <ky:KYButton ID="btnSaveAttachment" runat="server" Text="保存附件" OnClick="btnSaveAttachment_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnReopen" runat="server" Text="重新开启" OnClick="btnReopen_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnReopen" runat="server" Text="<%$ Lang:CustomerService_Reopen %>" OnClick="btnReopen_Click" CausesValidation="false" />
             <ky:KYButton ID="btnEndCase" runat="server" Text="结案" OnClick="btnEndCase_Click" CausesValidation="false" />
-            <ky:KYButton ID="lnkRelateActivity" runat="server" Text="相关活动" CausesValidation="false" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" CausesValidation="false" />
+            <ky:KYButton ID="lnkRelateActivity" runat="server" Text="<%$ Lang:SalesBehavior_RelateActivity %>" CausesValidation="false" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" />
         </div>
     </form>
 </body>

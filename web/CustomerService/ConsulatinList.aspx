@@ -17,12 +17,12 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <ky:KYButton ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <ky:KYButton ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
         <div>
-            <ky:KYButton ID="btnNewUp" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnNewUp" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <ky:KYGridView ID="gvRequest" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnRowDataBound="gvRequest_RowDataBound" OnSorting="gvRequest_Sorting">
@@ -50,9 +50,9 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
-            <ky:KYButton ID="btnExcel" runat="server" Text="导出" OnClick="btnExcel_Click" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnExcel" runat="server" Text="<%$ Lang:导出 %>" OnClick="btnExcel_Click" />
         </div>
         <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
     </form>

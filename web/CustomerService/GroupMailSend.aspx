@@ -23,8 +23,8 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
         <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnRowDataBound="gvCustList_RowDataBound" OnSorting="gvCustList_Sorting">
@@ -59,7 +59,7 @@
         <div>
             <asp:Literal ID="ltAttach" runat="server"></asp:Literal>
             <asp:FileUpload ID="RelatedFile" runat="server" />
-            <asp:Button ID="btnUpload" runat="server" Text="上传" OnClick="btnUpload_Click" />
+            <asp:Button ID="btnUpload" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btnUpload_Click" />
             <asp:Label ID="filelen" runat="server"></asp:Label>
             <asp:Label ID="lblFileUp" runat="server"></asp:Label>
         </div>
@@ -74,7 +74,7 @@
             </Columns>
         </asp:GridView>
         <div>
-            <asp:Button ID="btn_SendEmail_sub" runat="server" Text="发送" OnClick="btn_SendEmail_Click" />
+            <asp:Button ID="btn_SendEmail_sub" runat="server" Text="<%$ Lang:COMMON_Button_Send %>" OnClick="btn_SendEmail_Click" />
             <asp:Label ID="lbl_tips" runat="server"></asp:Label>
             <asp:Label ID="lbl_msg" runat="server"></asp:Label>
         </div>

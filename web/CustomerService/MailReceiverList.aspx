@@ -9,8 +9,8 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <ky:KYButton ID="btnAdd" runat="server" Text="新增" OnClick="btnAdd_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnAdd" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAdd_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
             <ky:KYButton ID="btnDeleteAll" runat="server" Text="全部删除" OnClick="btnDeleteAll_Click" />
         </div>
         <ky:KYGridView ID="gvReceiverList" runat="server" AutoGenerateColumns="False" Width="100%">

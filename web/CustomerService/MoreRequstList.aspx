@@ -11,7 +11,7 @@
         <div>
             <ky:KYButton ID="btnNewRequest" runat="server" Text="新增咨询" OnClick="btnNewRequest_Click" />
             <ky:KYButton ID="btnNewComplaint" runat="server" Text="新增投诉" OnClick="btnNewComplaint_Click" />
-            <ky:KYButton ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+            <ky:KYButton ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
         </div>
         <ky:KYGridView ID="gvRequest" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvRequest_RowDataBound">
             <Columns>
@@ -40,7 +40,7 @@
             </Columns>
         </ky:KYGridView>
         <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -12,20 +12,20 @@
     <form id="form1" runat="server">
         <table id="tbbase" runat="server">
             <tr>
-                <td colspan="2"><ky:KYlabel ID="lblnote" runat="server" Text="产品更换" /></td>
+                <td colspan="2"><ky:KYlabel ID="lblnote" runat="server" Lankey="COMMON_LABLE_PRODUCT_REPLACE" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="lblOldSerial" runat="server" Text="原序列号" /></td>
+                <td><ky:KYlabel ID="lblOldSerial" runat="server" Lankey="COMMON_LABLE_PRODUCT_OSERIAL" /></td>
                 <td><asp:TextBox ID="txtOldSerial" runat="server" />
-                    <ky:KYButton ID="btnRelation" runat="server" Text="查询" OnClick="btnRelation_Click" CausesValidation="false" /></td>
+                    <ky:KYButton ID="btnRelation" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnRelation_Click" CausesValidation="false" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="lblNewSerial" runat="server" Text="新序列号" /></td>
+                <td><ky:KYlabel ID="lblNewSerial" runat="server" Lankey="COMMON_LABLE_PRODUCT_NSERIAL" /></td>
                 <td><asp:TextBox ID="txtNewSerial" runat="server" />
                     <ky:KYRequiredFieldValidator ID="reqNewSerial" runat="server" ControlToValidate="txtNewSerial" ErrorMessage="*" EnableClientScript="false" /></td>
             </tr>
         </table>
-        <ky:KYlabel ID="KYlabel3" runat="server" Text="订单" />
+        <ky:KYlabel ID="KYlabel3" runat="server" Lankey="DD" />
         <ky:KYGridView ID="gvorder" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvorder_RowDataBound">
             <Columns>
                 <asp:TemplateField>
@@ -44,7 +44,7 @@
         <div>
             <ky:KYlabel ID="lblMsg" runat="server" />
             <ky:KYButton ID="btnChange" runat="server" Text="更换" OnClick="btnChange_Click" />
-            <ky:KYButton ID="btnCancle" runat="server" Text="取消" OnClick="btnCancle_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnCancle" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancle_Click" CausesValidation="false" />
         </div>
     </form>
 </body>

@@ -38,8 +38,8 @@
         </table>
         <div>
             <ky:KYlabel ID="lblMsg" runat="server" />
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" CausesValidation="false" OnClientClick="window.close();return false;" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" OnClientClick="window.close();return false;" />
         </div>
     </form>
 </body>

@@ -15,12 +15,12 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
         <div>
-            <ky:KYButton ID="btnNewUp" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnNewUp" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <ky:KYGridView ID="gvComplaint" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnRowDataBound="gvComplain_RowDataBound" OnSorting="gvComplaint_Sorting">
@@ -48,8 +48,8 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
     </form>

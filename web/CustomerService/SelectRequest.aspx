@@ -17,13 +17,13 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-            <ky:KYButton ID="Reset1" runat="server" Text="重置" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="Reset1" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
         <div>
-            <ky:KYButton ID="btnNewUp" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnNewUp" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <ky:KYlabel ID="KYlabel1" runat="server" />
         <ky:KYGridView ID="gvRequest" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
@@ -53,11 +53,11 @@
         </ky:KYGridView>
         <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
-            <ky:KYButton ID="btnPrt" runat="server" Text="打印" />
-            <ky:KYButton ID="btnExcel" runat="server" Text="导出" OnClick="btnExcel_Click" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnPrt" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
+            <ky:KYButton ID="btnExcel" runat="server" Text="<%$ Lang:导出 %>" OnClick="btnExcel_Click" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         </div>
     </form>
 </body>

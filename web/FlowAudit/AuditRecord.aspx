@@ -20,7 +20,7 @@
                 <asp:BoundField DataField="AD_AUDIT_DT" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
             </Columns>
         </ky:KYGridView>
-        <asp:Button ID="btnClose" runat="server" Text="关闭" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

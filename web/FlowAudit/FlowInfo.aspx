@@ -34,16 +34,16 @@
             <tr>
                 <td colspan="2">
                     <input type="hidden" id="txtNodeKey" runat="server" /><input type="hidden" id="hfStatus" runat="server" />
-                    <asp:Button ID="btnNodeAdd" runat="server" Text="添加" OnClick="btnNodeAdd_Click" />
-                    <asp:Button ID="btnNodeUpdate" runat="server" Text="修改" OnClick="btnNodeUpdate_Click" />
-                    <asp:Button ID="btnNodeDelete" runat="server" Text="删除" OnClick="btnNodeDelete_OnClick" />
-                    <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+                    <asp:Button ID="btnNodeAdd" runat="server" Text="<%$ Lang:COMMON_Button_Add %>" OnClick="btnNodeAdd_Click" />
+                    <asp:Button ID="btnNodeUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnNodeUpdate_Click" />
+                    <asp:Button ID="btnNodeDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnNodeDelete_OnClick" />
+                    <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
                 </td>
             </tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnClose" runat="server" Text="关闭" OnClick="btnClose_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClick="btnClose_Click" />
     </form>
 </body>
 </html>

@@ -13,13 +13,13 @@
         <table>
             <tr>
                 <td id="condition" runat="server">
-                    <ky:KYlabel ID="lblNo" runat="server" Text="单据编号"></ky:KYlabel><asp:TextBox ID="txtNo" runat="server"></asp:TextBox>
-                    <ky:KYlabel ID="KYlabel2" runat="server" Text="审核状态"></ky:KYlabel><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList>
-                    <ky:KYlabel ID="KYlabel3" runat="server" Text="创建日期"></ky:KYlabel><ky:MinDate ID="txtStart" runat="server" /><ky:MaxDate ID="txtEnd" runat="server" />
-                    <ky:KYlabel ID="KYlabel4" runat="server" Text="单据类型"></ky:KYlabel><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList>
-                    <ky:KYlabel ID="lblProposer" runat="server" Text="提单人"></ky:KYlabel><asp:TextBox ID="txtProposer" runat="server"></asp:TextBox>
-                    <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-                    <ky:KYButton ID="Reset1" runat="server" Text="重置" />
+                    <ky:KYlabel ID="lblNo" runat="server" Lankey="FlowAudit_AuditObjectKey"></ky:KYlabel><asp:TextBox ID="txtNo" runat="server"></asp:TextBox>
+                    <ky:KYlabel ID="KYlabel2" runat="server" Lankey="FlowAudit_AuditStatus"></ky:KYlabel><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList>
+                    <ky:KYlabel ID="KYlabel3" runat="server" Lankey="COMMON_EditInfo_CreateDT"></ky:KYlabel><ky:MinDate ID="txtStart" runat="server" /><ky:MaxDate ID="txtEnd" runat="server" />
+                    <ky:KYlabel ID="KYlabel4" runat="server" Lankey="FlowAudit_AuditObjectType"></ky:KYlabel><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList>
+                    <ky:KYlabel ID="lblProposer" runat="server" Lankey="FlowAudit_OBJ_Proposer"></ky:KYlabel><asp:TextBox ID="txtProposer" runat="server"></asp:TextBox>
+                    <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+                    <ky:KYButton ID="Reset1" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" />
                 </td>
             </tr>
         </table>
@@ -39,10 +39,10 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:LinkButton ID="lnbRecord" runat="server" Text="审核记录" CommandArgument='<%# Eval("AU_KEY") %>'></asp:LinkButton></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="lnbRecord" runat="server" Text="<%$ Lang:FlowAudit_AuditRecord %>" CommandArgument='<%# Eval("AU_KEY") %>'></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:LinkButton ID="lnbToAudit" runat="server" Text="审核" CommandName="auditing" CommandArgument='<%# Eval("AD_KEY") %>'></asp:LinkButton></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="lnbToAudit" runat="server" Text="<%$ Lang:Check %>" CommandName="auditing" CommandArgument='<%# Eval("AD_KEY") %>'></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </ky:KYGridView>

@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:TextBox ID="txtremark" runat="server" TextMode="MultiLine"></asp:TextBox>
-        <ky:KYButton ID="btnReject" runat="server" Text="重提审核" />
+        <ky:KYButton ID="btnReject" runat="server" Text="<%$ Lang:Audit_Reaudit %>" />
         <asp:Button ID="btnClose" runat="server" />
     </form>
 </body>

@@ -21,8 +21,8 @@
         <uc1:AttachFile ID="AttachFile" runat="server" />
         <asp:HiddenField ID="hfOptype" runat="server" />
         <asp:HiddenField ID="hfKey" runat="server" />
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" UseSubmitBehavior="false" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" UseSubmitBehavior="false" />
     </form>
 </body>
 </html>

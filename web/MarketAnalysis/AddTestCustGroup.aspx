@@ -40,8 +40,8 @@
                 <td>试做状态</td><td><asp:TextBox ID="txtTestStatus" runat="server" ReadOnly="true"></asp:TextBox><asp:HiddenField ID="hdfTestStatusCD" runat="server" Value="0" /></td>
             </tr>
         </table>
-        <ky:KYButton ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="取消" />
+        <ky:KYButton ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" />
     </form>
 </body>
 </html>

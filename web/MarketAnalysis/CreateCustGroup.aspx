@@ -130,7 +130,7 @@
                     </asp:RadioButtonList>
                     <asp:DropDownList ID="ddlOperator" runat="server"></asp:DropDownList>
                     <asp:UpdatePanel ID="UpdatePanel4" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-                    <ky:KYButton ID="btnOK" runat="server" CausesValidation="false" Text="确定" OnClick="btnOK_Click" />
+                    <ky:KYButton ID="btnOK" runat="server" CausesValidation="false" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" />
                 </td>
             </tr>
         </table>
@@ -138,7 +138,7 @@
             OnRowDataBound="gv_RowDataBound" OnSelectedIndexChanged="gvExpression_SelectedIndexChanged">
             <Columns><asp:BoundField DataField="ExpressionText" /></Columns>
         </asp:GridView>
-        <ky:KYButton ID="btnDeleteExpression" runat="server" CausesValidation="false" Text="删除" OnClick="btnDeleteExpression_Click" />
+        <ky:KYButton ID="btnDeleteExpression" runat="server" CausesValidation="false" Text="<%$ Lang:删除 %>" OnClick="btnDeleteExpression_Click" />
         <asp:RadioButtonList ID="rblAndOr2" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="rblAndOr2_SelectedIndexChanged">
             <asp:ListItem Value=" AND ">并且</asp:ListItem>
             <asp:ListItem Value=" OR ">或者</asp:ListItem>
@@ -148,7 +148,7 @@
             OnRowDataBound="gv_RowDataBound" OnSelectedIndexChanged="gvFinalExpression_SelectedIndexChanged">
             <Columns><asp:BoundField DataField="Expression" /></Columns>
         </asp:GridView>
-        <ky:KYButton ID="btnDeleteFinalExpression" runat="server" CausesValidation="false" Text="删除" OnClick="btnDeleteFinalExpression_Click" />
+        <ky:KYButton ID="btnDeleteFinalExpression" runat="server" CausesValidation="false" Text="<%$ Lang:删除 %>" OnClick="btnDeleteFinalExpression_Click" />
         <div>
             客户群名称 <asp:TextBox ID="txtCustGroup" runat="server"></asp:TextBox>
             <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtCustGroup" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
@@ -156,8 +156,8 @@
         <asp:Label ID="lblMessage" runat="server"></asp:Label>
         <ky:KYButton ID="btnCaculate" runat="server" CausesValidation="false" Text="计算" OnClick="btnCaculate_Click" />
         <ky:KYButton ID="btnDisplay" runat="server" CausesValidation="false" Text="查看客户" OnClick="btnDisplay_Click" />
-        <ky:KYButton ID="btnComplete" runat="server" Text="完成" OnClick="btnComplete_Click" />
-        <ky:KYButton ID="btnCancel" runat="server" CausesValidation="false" Text="取消" OnClick="btnCancel_Click" />
+        <ky:KYButton ID="btnComplete" runat="server" Text="<%$ Lang:完成 %>" OnClick="btnComplete_Click" />
+        <ky:KYButton ID="btnCancel" runat="server" CausesValidation="false" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
     </form>
 </body>
 </html>

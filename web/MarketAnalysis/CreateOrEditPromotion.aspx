@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="topEditDiv" runat="server" visible="false"><ky:KYHyperLink ID="btnEdit" runat="server" Text="编辑"></ky:KYHyperLink></div>
+        <div id="topEditDiv" runat="server" visible="false"><ky:KYHyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>"></ky:KYHyperLink></div>
         <table>
             <tr>
                 <td>推广名称</td><td><asp:TextBox ID="txtPromotionName" runat="server" MaxLength="40"></asp:TextBox></td>
@@ -18,7 +18,7 @@
             </tr>
             <tr id="trExecDate" runat="server" visible="false">
                 <td>开始日期</td><td><asp:TextBox ID="txtExecStartDate" runat="server"></asp:TextBox></td>
-                <td><asp:Label ID="lblExecEndDate" runat="server" Text="结束日期"></asp:Label></td><td><asp:TextBox ID="txtExecEndDate" runat="server"></asp:TextBox></td>
+                <td><asp:Label ID="lblExecEndDate" runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>"></asp:Label></td><td><asp:TextBox ID="txtExecEndDate" runat="server"></asp:TextBox></td>
             </tr>
             <tr>
                 <td>描述</td><td colspan="3"><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" MaxLength="500"></asp:TextBox></td>
@@ -34,8 +34,8 @@
             </tr>
         </table>
         <div>
-            <ky:KYButton ID="btnAddProduct" runat="server" Text="新增" OnClick="btnAddProduct_Click" />
-            <ky:KYButton ID="btnRemoveProduct" runat="server" Text="删除" OnClick="btnRemoveProduct_Click" />
+            <ky:KYButton ID="btnAddProduct" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAddProduct_Click" />
+            <ky:KYButton ID="btnRemoveProduct" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnRemoveProduct_Click" />
         </div>
         <ky:KYGridView ID="gvProductList" runat="server" AutoGenerateColumns="false" Width="100%" OnRowDataBound="gvProductList_RowDataBound">
             <Columns>
@@ -53,8 +53,8 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnAddCustGroup" runat="server" Text="新增" OnClick="btnAddCustGroup_Click" />
-            <ky:KYButton ID="btnRemoveCustGroup" runat="server" Text="删除" OnClick="btnRemoveCustGroup_Click" />
+            <ky:KYButton ID="btnAddCustGroup" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAddCustGroup_Click" />
+            <ky:KYButton ID="btnRemoveCustGroup" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnRemoveCustGroup_Click" />
         </div>
         <ky:KYGridView ID="gvCustGroupList" runat="server" AutoGenerateColumns="false" Width="100%" OnRowDataBound="gvCustGroupList_RowDataBound">
             <Columns>
@@ -98,13 +98,13 @@
         <div>
             <ky:KYButton ID="btnExcuteTest" runat="server" Text="试做" OnClick="btnExcuteTest_Click" />
             <ky:KYButton ID="btnEndTest" runat="server" Text="终止试做" OnClick="btnEndTest_Click" />
-            <ky:KYButton ID="btnExcute_sub" runat="server" Text="执行" OnClick="btnExcute_Click" />
-            <ky:KYButton ID="btnEndExcute" runat="server" Text="终止" OnClick="btnEndExcute_Click" />
-            <ky:KYButton ID="btnAnalysis" runat="server" Text="推广分析" OnClick="btnAnalysis_Click" />
-            <ky:KYButton ID="btnViewRelateCust" runat="server" Text="客户" OnClick="btnViewRelateCust_Click" />
-            <ky:KYButton ID="btnSendEmail_sub" runat="server" Text="邮件" OnClick="btnSendEmail_Click" />
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+            <ky:KYButton ID="btnExcute_sub" runat="server" Text="<%$ Lang:执行 %>" OnClick="btnExcute_Click" />
+            <ky:KYButton ID="btnEndExcute" runat="server" Text="<%$ Lang:终止 %>" OnClick="btnEndExcute_Click" />
+            <ky:KYButton ID="btnAnalysis" runat="server" Text="<%$ Lang:MarketAnalysis_AnalysisPromotion %>" OnClick="btnAnalysis_Click" />
+            <ky:KYButton ID="btnViewRelateCust" runat="server" Text="<%$ Lang:客户 %>" OnClick="btnViewRelateCust_Click" />
+            <ky:KYButton ID="btnSendEmail_sub" runat="server" Text="<%$ Lang:邮件 %>" OnClick="btnSendEmail_Click" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         </div>
     </form>
 </body>

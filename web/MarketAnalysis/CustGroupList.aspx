@@ -14,12 +14,12 @@
                 <td>创建日期</td><td><ky:MinDate ID="dpkFrom" runat="server" /><ky:MaxDate ID="dpkTo" runat="server" /></td>
                 <td>创建人</td>
                 <td><input type="hidden" id="hdfCreateBy" /><asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox><asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" /></td>
-                <td><ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" /></td>
+                <td><ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
             </tr>
         </table>
         <div>
-            <ky:KYButton ID="btnCreateUp" runat="server" Text="新增" OnClick="btnCreate_Click" />
-            <ky:KYButton ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnCreateUp" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnCreate_Click" />
+            <ky:KYButton ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <ky:KYGridView ID="gvCustGroupList" runat="server" AutoGenerateColumns="false" AllowSorting="true" Width="100%"
             OnRowDataBound="gvCustGroupList_RowDataBound" OnSorting="gvCustGroupList_Sorting">
@@ -45,8 +45,8 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnCreate" runat="server" Text="新增" OnClick="btnCreate_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnCreate" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnCreate_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <cc1:AspNetPager ID="pageCustomerGroup" runat="server" OnPageChanged="pageCustomerGroup_PageChanged"></cc1:AspNetPager>
     </form>

@@ -10,7 +10,7 @@
         <asp:HiddenField ID="hfOptype" runat="server" />
         <asp:HiddenField ID="hfKey" runat="server" />
         <div id="topEditDiv" runat="server">
-            <ky:KYHyperLink ID="btnEdit" runat="server" Text="编辑"></ky:KYHyperLink>
+            <ky:KYHyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>"></ky:KYHyperLink>
         </div>
         <table>
             <tr>
@@ -33,8 +33,8 @@
         <table>
             <tr>
                 <td id="tdBtnLink" runat="server">
-                    <ky:KYButton ID="btnAddLink" runat="server" Text="新增" OnClick="btnAddLink_Click" />
-                    <ky:KYButton ID="btnDelLink" runat="server" Text="删除" OnClick="btnDelLink_Click" />
+                    <ky:KYButton ID="btnAddLink" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAddLink_Click" />
+                    <ky:KYButton ID="btnDelLink" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelLink_Click" />
                 </td>
             </tr>
         </table>
@@ -49,8 +49,8 @@
         <table>
             <tr>
                 <td id="tdBtnProd" runat="server">
-                    <ky:KYButton ID="btnAddProd" runat="server" Text="新增" OnClick="btnAddProd_Click" />
-                    <ky:KYButton ID="btnDelProd" runat="server" Text="删除" OnClick="btnDelProd_Click" />
+                    <ky:KYButton ID="btnAddProd" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAddProd_Click" />
+                    <ky:KYButton ID="btnDelProd" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelProd_Click" />
                 </td>
             </tr>
         </table>
@@ -69,8 +69,8 @@
         <table>
             <tr>
                 <td id="tdBtnPloy" runat="server">
-                    <ky:KYButton ID="btnAddPloy" runat="server" Text="新增" OnClick="btnAddPloy_Click" />
-                    <ky:KYButton ID="btnDelPloy" runat="server" Text="删除" OnClick="btnDelPloy_Click" />
+                    <ky:KYButton ID="btnAddPloy" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAddPloy_Click" />
+                    <ky:KYButton ID="btnDelPloy" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelPloy_Click" />
                 </td>
             </tr>
         </table>
@@ -88,8 +88,8 @@
             </Columns>
         </ky:KYGridView>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -20,7 +20,7 @@
                 </td>
             </tr>
         </table>
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <input type="button" value="关闭" onclick="window.close();" />
     </form>
 </body>

@@ -22,7 +22,7 @@
             <tr><td>活动内容</td><td><asp:TextBox ID="txtText" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
             <tr><td>活动效果</td><td><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
         </table>
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <input type="button" value="关闭" onclick="window.close();" />
     </form>
 </body>

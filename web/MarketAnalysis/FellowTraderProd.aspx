@@ -21,7 +21,7 @@
             <tr><td>价格</td><td><asp:TextBox ID="txtPrice" runat="server"></asp:TextBox></td></tr>
             <tr><td>是否主要产品</td><td><asp:CheckBox ID="chkMain" runat="server" /></td></tr>
         </table>
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <input type="button" value="关闭" onclick="window.close();" />
     </form>
 </body>

@@ -16,11 +16,11 @@
         <asp:HiddenField ID="hfChange1" runat="server" />
         <asp:HiddenField ID="hfChange2" runat="server" />
         <div id="topEditDiv" runat="server">
-            <ky:KYHyperLink ID="btnEdit" runat="server" Text="编辑"></ky:KYHyperLink>
+            <ky:KYHyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>"></ky:KYHyperLink>
         </div>
         <div id="divRecords" runat="server">
             <img id="imgHistory" runat="server" src="~/images/history.gif" alt="" />
-            <ky:KYlabel ID="lblHistory" runat="server" Text="审核记录"></ky:KYlabel>
+            <ky:KYlabel ID="lblHistory" runat="server" Lankey="FlowAudit_AuditRecord"></ky:KYlabel>
         </div>
         <table>
             <tr>
@@ -30,8 +30,8 @@
                     <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtMarketName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="lblStaus" runat="server" Text="状态"></ky:KYlabel></td><td><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList></td>
-                <td><ky:KYlabel ID="lblAuditStatus" runat="server" Text="审核状态"></ky:KYlabel></td><td><asp:DropDownList ID="ddlAuditStatus" runat="server"></asp:DropDownList></td>
+                <td><ky:KYlabel ID="lblStaus" runat="server" Lankey="SalesBehavior_Status"></ky:KYlabel></td><td><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList></td>
+                <td><ky:KYlabel ID="lblAuditStatus" runat="server" Lankey="FlowAudit_AuditStatus"></ky:KYlabel></td><td><asp:DropDownList ID="ddlAuditStatus" runat="server"></asp:DropDownList></td>
             </tr>
             <tr>
                 <td>类型</td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td>
@@ -71,12 +71,12 @@
             审核流程 <asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY"></asp:DropDownList>
         </div>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="提交审核" OnClick="btnSubmitToAudit_Click" />
-        <ky:KYButton ID="btnEffect" runat="server" Text="生效" OnClick="btnEffect_Click" />
-        <ky:KYButton ID="btnExcute" runat="server" Text="执行" OnClick="btnExcute_Click" />
-        <ky:KYButton ID="btnCompleted" runat="server" Text="完成" OnClick="btnCompleted_Click" />
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="<%$ Lang:COMMON_Button_SubmitAudit %>" OnClick="btnSubmitToAudit_Click" />
+        <ky:KYButton ID="btnEffect" runat="server" Text="<%$ Lang:生效 %>" OnClick="btnEffect_Click" />
+        <ky:KYButton ID="btnExcute" runat="server" Text="<%$ Lang:执行 %>" OnClick="btnExcute_Click" />
+        <ky:KYButton ID="btnCompleted" runat="server" Text="<%$ Lang:完成 %>" OnClick="btnCompleted_Click" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -9,9 +9,9 @@
     <form id="form1" runat="server">
         <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="false">
             <Columns>
-                <asp:BoundField DataField="CUST_KEY" HeaderText="客户编号" />
-                <asp:BoundField DataField="CUS_NM_LINE" HeaderText="客户名称" />
-                <asp:BoundField DataField="CCM_NAME" HeaderText="联系人" />
+                <asp:BoundField DataField="CUST_KEY" HeaderText="<%$ Lang:CustomerResource_CustNo %>" />
+                <asp:BoundField DataField="CUS_NM_LINE" HeaderText="<%$ Lang:CustomerService_CustName %>" />
+                <asp:BoundField DataField="CCM_NAME" HeaderText="<%$ Lang:Cust_Import_Col_CCM_NAME %>" />
             </Columns>
         </asp:GridView>
     </form>

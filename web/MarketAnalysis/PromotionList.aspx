@@ -15,12 +15,12 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
         <div>
-            <ky:KYButton ID="btnCreateUp" runat="server" Text="新增" OnClick="btnCreate_Click" />
-            <ky:KYButton ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnCreateUp" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnCreate_Click" />
+            <ky:KYButton ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <ky:KYGridView ID="gvPromotionList" runat="server" AutoGenerateColumns="false" AllowSorting="true" Width="100%"
             OnRowDataBound="gvPromotionList_RowDataBound" OnSorting="gvPromotionList_Sorting">
@@ -48,8 +48,8 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnCreate" runat="server" Text="新增" OnClick="btnCreate_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnCreate" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnCreate_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <cc1:AspNetPager ID="aspNetPagerPromotion" runat="server" OnPageChanged="aspNetPagerPromotion_PageChanged"></cc1:AspNetPager>
     </form>

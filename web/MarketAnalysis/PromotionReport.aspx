@@ -7,10 +7,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <ky:KYlabel ID="lblTitle" runat="server" Text="推广分析"></ky:KYlabel>
+        <ky:KYlabel ID="lblTitle" runat="server" Lankey="MarketAnalysis_AnalysisPromotion"></ky:KYlabel>
         <div>
-            <ky:KYlabel ID="KYlabel1" runat="server" Text="开始日期"></ky:KYlabel><asp:Label ID="lblStartDate" runat="server"></asp:Label>
-            <ky:KYlabel ID="KYlabel2" runat="server" Text="结束日期"></ky:KYlabel><asp:Label ID="lblEndDate" runat="server"></asp:Label>
+            <ky:KYlabel ID="KYlabel1" runat="server" Lankey="Studio_StartDate"></ky:KYlabel><asp:Label ID="lblStartDate" runat="server"></asp:Label>
+            <ky:KYlabel ID="KYlabel2" runat="server" Lankey="MarketAnalysis_EndDate"></ky:KYlabel><asp:Label ID="lblEndDate" runat="server"></asp:Label>
         </div>
         <ky:KYGridView ID="gvAnalysisList" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvAnalysisList_RowDataBound">
             <Columns>
@@ -21,7 +21,7 @@
                 <asp:BoundField DataField="CJL" />
             </Columns>
         </ky:KYGridView>
-        <ky:KYButton ID="btnPrint" runat="server" Text="打印" OnClick="btnPrint_Click" />
+        <ky:KYButton ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" OnClick="btnPrint_Click" />
     </form>
 </body>
 </html>

@@ -47,8 +47,8 @@
         </ky:KYGridView>
         <div>联络内容 <asp:TextBox ID="txtCommunicateContent" runat="server" TextMode="MultiLine"></asp:TextBox></div>
         <asp:Label ID="lblMessage" runat="server"></asp:Label>
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

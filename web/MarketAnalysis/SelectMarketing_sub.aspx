@@ -23,7 +23,7 @@
             <tr>
                 <td>状态</td><td><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList></td>
                 <td>类型</td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList>
-                    <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" /></td>
+                    <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
             </tr>
         </table>
         <ky:KYGridView ID="gvList" runat="server" AutoGenerateColumns="false" Width="100%" OnRowDataBound="gvList_RowDataBound">

@@ -8,9 +8,9 @@
     <asp:TextBox ID="txtEmpolyeeName" runat="server" ReadOnly="true" />
     <asp:Button ID="btnSearchEmp" runat="server" Text="..." OnClick="btnSearchEmp_Click" />
     <asp:Label ID="lbMsg" runat="server" />
-    <asp:Button ID="btnConfirm" runat="server" Text="确定" OnClick="btnConfirm_Click" />
+    <asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnConfirm_Click" />
     <asp:Button ID="btnCancel" runat="server" />
-    <asp:Button ID="btnClose" runat="server" Text="关闭" Visible="false" OnClick="btnClose_Click" />
+    <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" Visible="false" OnClick="btnClose_Click" />
     </form>
 </body>
 </html>

@@ -10,7 +10,7 @@
     <asp:TextBox ID="txtKeyWritePwdHeight" runat="server" MaxLength="8" />
     <asp:TextBox ID="txtKeyWritePwdLow" runat="server" MaxLength="8" />
     <asp:Label ID="lbMsg" runat="server" />
-    <asp:Button ID="btnConfirm" runat="server" Text="确定" OnClick="btnConfirm_Click" />
+    <asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnConfirm_Click" />
     </form>
 </body>
 </html>

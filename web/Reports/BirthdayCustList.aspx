@@ -10,7 +10,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:TextBox ID="txtStartDT" runat="server" /><asp:TextBox ID="txtEndDT" runat="server" />
-        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:HiddenField ID="hfLoad" runat="server" Value="0" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />
         <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>

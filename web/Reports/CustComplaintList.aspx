@@ -14,7 +14,7 @@
         <asp:DropDownList ID="ddlType" runat="server" /><asp:DropDownList ID="ddlStatus" runat="server" /><asp:DropDownList ID="ddlSatis" runat="server" />
         <asp:TextBox ID="txtCreator" runat="server" /><asp:TextBox ID="txtDealler" runat="server" />
         <ky:MinDate ID="txtProcessDTMin" runat="server" /><ky:MaxDate ID="txtProcessDTMax" runat="server" />
-        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />
         <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>
     </form>

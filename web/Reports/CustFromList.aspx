@@ -15,8 +15,8 @@
         <ky:KYButton ID="btnSearchEmp" runat="server" Text="..." UseSubmitBehavior="false" />
         <asp:TextBox ID="txtProvince" runat="server" /><asp:HiddenField ID="hdnProvince" runat="server" />
         <asp:TextBox ID="txtCity" runat="server" /><asp:HiddenField ID="hdnCity" runat="server" />
-        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Label ID="lblEmpty" runat="server" Visible="false" Text="没有记录" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Label ID="lblEmpty" runat="server" Visible="false" Text="<%$ Lang:COMMON_GridView_EmptyDataText %>" />
         <rsweb:ReportViewer ID="report_cust_value" runat="server" Visible="false"></rsweb:ReportViewer>
     </form>
 </body>

@@ -14,7 +14,7 @@
         <asp:TextBox ID="txtProvince" runat="server" /><asp:HiddenField ID="hdnProvince" runat="server" />
         <asp:TextBox ID="txtCity" runat="server" /><asp:HiddenField ID="hdnCity" runat="server" />
         <asp:DropDownList ID="drpTimeInteval" runat="server" />
-        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <rsweb:ReportViewer ID="rptResult" runat="server" Visible="false"></rsweb:ReportViewer>
     </form>
 </body>

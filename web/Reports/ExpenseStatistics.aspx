@@ -13,7 +13,7 @@
         <asp:DropDownList ID="ddlExpenseStatus" runat="server" /><asp:DropDownList ID="ddlExpenseType" runat="server" />
         <asp:TextBox ID="txtCustName" runat="server" /><asp:TextBox ID="txtEmpName" runat="server" /><asp:TextBox ID="txtContractNo" runat="server" />
         <asp:TextBox ID="txtOppSubject" runat="server" /><asp:TextBox ID="txtExpenseNo" runat="server" /><asp:TextBox ID="txtExpenseDetails" runat="server" />
-        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />
         <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>
     </form>

@@ -12,9 +12,9 @@
         <ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" />
         <asp:TextBox ID="txtEscOwner" runat="server" />
         <asp:TextBox ID="txtCreatedBy" runat="server" />
-        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <ky:KYButton ID="btnPrint" runat="server" Text="打印" OnClick="btnPrint_Click" />
-        <ky:KYButton ID="btnExportToExcel" runat="server" Text="导出" OnClick="btnExportToExcel_Click" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" OnClick="btnPrint_Click" />
+        <ky:KYButton ID="btnExportToExcel" runat="server" Text="<%$ Lang:导出 %>" OnClick="btnExportToExcel_Click" />
         <asp:HiddenField ID="hfLoad" runat="server" Value="0" />
         <input type="hidden" id="hfSortField" runat="server" /><input type="hidden" id="hfSortDirection" runat="server" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />

@@ -14,7 +14,7 @@
         <asp:TextBox ID="txtCustName" runat="server" /><asp:TextBox ID="txtEmpName" runat="server" /><asp:TextBox ID="txtJoiners" runat="server" />
         <asp:TextBox ID="txtCCM" runat="server" /><asp:TextBox ID="txtAddress" runat="server" /><asp:TextBox ID="txtCCMTel" runat="server" />
         <asp:TextBox ID="txtSubject" runat="server" /><asp:TextBox ID="txtRemark" runat="server" />
-        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />
         <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>
     </form>

@@ -12,7 +12,7 @@
         <ky:MinDate ID="txtOrderDateStart" runat="server" /><ky:MaxDate ID="txtOrderDateEnd" runat="server" />
         <asp:TextBox ID="txtCustName" runat="server" /><asp:TextBox ID="txtOrderNo" runat="server" /><asp:TextBox ID="txtSalesPerson" runat="server" />
         <asp:DropDownList ID="ddlPaidStatus" runat="server" />
-        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />
         <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>
     </form>

@@ -11,7 +11,7 @@
     <form id="form1" runat="server">
         <ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" />
         <asp:TextBox ID="txtProdNo" runat="server" /><asp:TextBox ID="txtProdName" runat="server" /><asp:DropDownList ID="ddlType" runat="server" />
-        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:HiddenField ID="hfLoad" runat="server" Value="0" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />
         <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>

@@ -14,7 +14,7 @@
         <asp:DropDownList ID="ddlRequestType" runat="server" /><asp:DropDownList ID="ddlStatus" runat="server" /><asp:DropDownList ID="ddlCustSatis" runat="server" />
         <asp:TextBox ID="txtCreator" runat="server" /><asp:TextBox ID="txtProcessedBy" runat="server" />
         <ky:MinDate ID="txtProcessedDateStart" runat="server" /><ky:MaxDate ID="txtProcessedDateEnd" runat="server" />
-        <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />
         <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>
     </form>

@@ -126,10 +126,10 @@
         <uc1:EditInfo ID="custEdit" runat="server" />
         <asp:Label ID="lblMsg" runat="server" />
         <div>
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" />
             <ky:KYButton ID="btnSaveNext" runat="server" Text="保存并新增" />
             <ky:KYButton ID="btnAddOpinion" runat="server" Text="意见" Visible="false" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         </div>
     </form>
 </body>

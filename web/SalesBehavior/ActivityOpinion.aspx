@@ -12,8 +12,8 @@
         </div>
         <ky:KYlabel ID="lblMsg" runat="server" ForeColor="Red" />
         <div>
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         </div>
     </form>
 </body>

@@ -27,7 +27,7 @@
                 <td><ky:DatePicker ID="txtTimeEnd" runat="server" /></td>
                 <td><ky:KYlabel ID="lblSales" runat="server" Lankey="SalesBehavior_lblSalesman" /></td>
                 <td><asp:TextBox ID="txtSales" runat="server" /></td>
-                <td><ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" /></td>
+                <td><ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
             </tr>
         </table>
         <ky:KYGridView ID="gvAppointMentList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
@@ -55,8 +55,8 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <cc1:AspNetPager ID="pageItem" runat="server" OnPageChanged="pageItem_PageChanged"></cc1:AspNetPager>
     </form>

@@ -125,12 +125,12 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" CausesValidation="false" />
-            <ky:KYButton ID="btndel" runat="server" Text="删除" OnClick="btndel_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" CausesValidation="false" />
+            <ky:KYButton ID="btndel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btndel_Click" CausesValidation="false" />
         </div>
         <div id="historydiv" runat="server">
             <input id="historyIMG" runat="server" type="image" src="../images/search.gif" onserverclick="historyIMG_ServerClick" />
-            <ky:KYLinkButton ID="historylbl" runat="server" Text="回款记录" OnClick="historylbl_Click" CausesValidation="false" />
+            <ky:KYLinkButton ID="historylbl" runat="server" Text="<%$ Lang:SalesBehavior_RemitRecord %>" OnClick="historylbl_Click" CausesValidation="false" />
             <asp:Label ID="lbl1" runat="server" />
             <asp:Label ID="lbl2" runat="server" />
         </div>
@@ -143,7 +143,7 @@
                 <td><ky:KYlabel ID="lblRelatedFile" runat="server" Lankey="SalesBehavior_AttachmentName" /></td>
                 <td>
                     <asp:FileUpload ID="RelatedFile" runat="server" />
-                    <ky:KYButton ID="btnUpload" runat="server" Text="上传" OnClick="btnUpload_Click" CausesValidation="false" />
+                    <ky:KYButton ID="btnUpload" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btnUpload_Click" CausesValidation="false" />
                     <ky:KYlabel ID="filelen" runat="server" />
                     <ky:KYlabel ID="lblFileUp" runat="server" />
                 </td>
@@ -156,7 +156,7 @@
                 </asp:TemplateField>
                 <asp:BoundField DataField="AT_FILE_NAME" />
                 <asp:TemplateField>
-                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" CommandName="Delete" Text="删除" OnClick="lbtdelete_Click" CausesValidation="false" /></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" CommandName="Delete" Text="<%$ Lang:删除 %>" OnClick="lbtdelete_Click" CausesValidation="false" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </ky:KYGridView>
@@ -170,12 +170,12 @@
         </div>
         <ky:KYlabel ID="MessageInfo" runat="server" />
         <div>
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="提交审核" OnClick="btnSubmitToAudit_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnEffect" runat="server" Text="生效" OnClick="btnEffect_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="<%$ Lang:COMMON_Button_SubmitAudit %>" OnClick="btnSubmitToAudit_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnEffect" runat="server" Text="<%$ Lang:生效 %>" OnClick="btnEffect_Click" CausesValidation="false" />
             <ky:KYButton ID="btnEndCase" runat="server" Text="赢单" OnClick="btnEndCase_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnInvalid" runat="server" Text="作废" CausesValidation="false" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" CausesValidation="false" />
+            <ky:KYButton ID="btnInvalid" runat="server" Text="<%$ Lang:作废 %>" CausesValidation="false" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" />
         </div>
     </form>
 </body>

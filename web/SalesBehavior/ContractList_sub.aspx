@@ -26,7 +26,7 @@
                 <td><ky:DatePicker ID="txtExpiryStart" runat="server" /><ky:DatePicker ID="txtExpiryEnd" runat="server" /></td>
                 <td><ky:KYlabel ID="lblSignDT" runat="server" Lankey="SalesBehavior_ContractSignDT" /></td>
                 <td><ky:DatePicker ID="MinefectDate" runat="server" /><ky:DatePicker ID="MaxefectDate" runat="server" /></td>
-                <td colspan="2"><ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" /></td>
+                <td colspan="2"><ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
             </tr>
         </table>
         <ky:KYGridView ID="gvContractList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
@@ -55,8 +55,8 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <cc1:AspNetPager ID="pageItem" runat="server" OnPageChanged="pageItem_PageChanged"></cc1:AspNetPager>
     </form>

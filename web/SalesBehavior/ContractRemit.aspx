@@ -33,9 +33,9 @@
         </ky:KYGridView>
         <asp:Label ID="lblTotal" runat="server" />
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         </div>
     </form>
 </body>

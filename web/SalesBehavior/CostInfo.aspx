@@ -35,8 +35,8 @@
             </tr>
         </table>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <ky:KYGridView ID="gvFee" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvFee_RowDataBound">
             <Columns>
@@ -71,11 +71,11 @@
         </div>
         <ky:KYlabel ID="MessageInfo" runat="server" />
         <div>
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="提交审核" OnClick="btnSubmitToAudit_Click" />
-            <ky:KYButton ID="btnEffect" runat="server" Text="生效" OnClick="btnEffect_Click" />
-            <ky:KYButton ID="btnFeeOff" runat="server" Text="冲消" OnClick="btnFeeOff_Click" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="<%$ Lang:COMMON_Button_SubmitAudit %>" OnClick="btnSubmitToAudit_Click" />
+            <ky:KYButton ID="btnEffect" runat="server" Text="<%$ Lang:生效 %>" OnClick="btnEffect_Click" />
+            <ky:KYButton ID="btnFeeOff" runat="server" Text="<%$ Lang:冲消 %>" OnClick="btnFeeOff_Click" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         </div>
     </form>
 </body>

@@ -21,8 +21,8 @@
             <ky:KYImageButton ID="btnrecorder" runat="server" ImageUrl="~/images/search.gif" OnClick="btnrecorder_Click" />
             <ky:KYlabel ID="lblQuestionTime" runat="server" Lankey="SalesBehavior_QuestionTime" />
             <ky:DatePicker ID="txtQuestionTime1" runat="server" /> - <ky:DatePicker ID="txtQuestionTime2" runat="server" />
-            <ky:KYButton ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
-            <ky:KYButton ID="btnClear" runat="server" Text="重置" />
+            <ky:KYButton ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
+            <ky:KYButton ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" />
         </div>
         <ky:KYGridView ID="gvrequ" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnRowDataBound="gvrequ_RowDataBound" OnSorting="gvrequ_Sorting">
@@ -53,8 +53,8 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <cc1:AspNetPager ID="pagerQuestion" runat="server" OnPageChanged="pagerQuestion_PageChanged"></cc1:AspNetPager>
     </form>

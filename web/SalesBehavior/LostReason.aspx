@@ -14,7 +14,7 @@
         <asp:TextBox ID="txtNote" runat="server" TextMode="MultiLine" Rows="6" Width="95%" />
         <ky:KYlabel ID="lblMsg" runat="server" ForeColor="Red" />
         <div>
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" />
         </div>
     </form>
 </body>

@@ -17,7 +17,7 @@
         <input id="CID" runat="server" type="hidden" />
         <input id="MakerNo" runat="server" type="hidden" />
         <div id="topEditDiv" runat="server">
-            <ky:KYHyperLink ID="btnEdit" runat="server" Text="编辑" />
+            <ky:KYHyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>" />
         </div>
         <table>
             <tr>
@@ -106,7 +106,7 @@
             <tr>
                 <td><ky:KYlabel ID="lbleffectDT" runat="server" Lankey="SalesBehavior_EffectDate" Visible="false" /></td>
                 <td><asp:TextBox ID="txteffectDT" runat="server" ReadOnly="true" Visible="false" /></td>
-                <td><ky:KYLinkButton ID="lnkRelateActivity" runat="server" Text="相关活动" /></td>
+                <td><ky:KYLinkButton ID="lnkRelateActivity" runat="server" Text="<%$ Lang:SalesBehavior_RelateActivity %>" /></td>
                 <td></td>
             </tr>
             <tr>
@@ -115,8 +115,8 @@
             </tr>
         </table>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" CausesValidation="false" />
-            <ky:KYButton ID="btndel" runat="server" Text="删除" OnClick="btndel_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" CausesValidation="false" />
+            <ky:KYButton ID="btndel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btndel_Click" CausesValidation="false" />
         </div>
         <ky:KYGridView ID="gvorder" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvorder_RowDataBound">
             <Columns>
@@ -158,7 +158,7 @@
                 <td><ky:KYlabel ID="lblRelatedFile" runat="server" Lankey="SalesBehavior_AttachmentName" /></td>
                 <td>
                     <asp:FileUpload ID="RelatedFile" runat="server" />
-                    <ky:KYButton ID="btnUpload" runat="server" Text="上传" OnClick="btnUpload_Click" CausesValidation="false" />
+                    <ky:KYButton ID="btnUpload" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btnUpload_Click" CausesValidation="false" />
                     <ky:KYlabel ID="lblFileUp" runat="server" />
                 </td>
             </tr>
@@ -175,7 +175,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" Text="删除" OnClick="lbtdelete_Click" CausesValidation="false" /></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="lbtdelete_Click" CausesValidation="false" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </ky:KYGridView>
@@ -192,13 +192,13 @@
         </div>
         <ky:KYlabel ID="MessageInfo" runat="server" />
         <div>
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="提交审核" OnClick="btnSubmitToAudit_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="<%$ Lang:COMMON_Button_SubmitAudit %>" OnClick="btnSubmitToAudit_Click" CausesValidation="false" />
             <ky:KYButton ID="btnSubmitToComplete" runat="server" Text="确认" OnClick="btnSubmitToComplete_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnInvalid" runat="server" Text="作废" CausesValidation="false" />
-            <ky:KYButton ID="btnPrint" runat="server" Text="打印" OnClick="btnPrint_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnExportToExcel" runat="server" Text="导出" OnClick="btnExportToExcel_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnClose" runat="server" Text="取消" CausesValidation="false" />
+            <ky:KYButton ID="btnInvalid" runat="server" Text="<%$ Lang:作废 %>" CausesValidation="false" />
+            <ky:KYButton ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" OnClick="btnPrint_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnExportToExcel" runat="server" Text="<%$ Lang:导出 %>" OnClick="btnExportToExcel_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" CausesValidation="false" />
         </div>
     </form>
 </body>

@@ -83,12 +83,12 @@
         </table>
         <ky:KYlabel ID="MessageInfo" runat="server" />
         <div>
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnLost" runat="server" Text="流失" Visible="false" OnClick="btnLost_Click" OnClientClick="return confirm(document.getElementById('hfLostWarnMsg').value) && window.showModalDialog('LostReason.aspx?srKey=' + document.getElementById('hfSrKey').value, window, 'dialogWidth:420px;dialogHeight:260px;') == 1;" CausesValidation="false" />
-            <ky:KYButton ID="btnAppiontment" runat="server" Text="预约" Visible="false" OnClick="btnAppiontment_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnnewprice" runat="server" Text="报价" Visible="false" OnClick="btnnewprice_Click" CausesValidation="false" />
-            <ky:KYButton ID="lnkRelateActivity" runat="server" Text="相关活动" CausesValidation="false" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" CausesValidation="false" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnLost" runat="server" Text="<%$ Lang:流失 %>" Visible="false" OnClick="btnLost_Click" OnClientClick="return confirm(document.getElementById('hfLostWarnMsg').value) && window.showModalDialog('LostReason.aspx?srKey=' + document.getElementById('hfSrKey').value, window, 'dialogWidth:420px;dialogHeight:260px;') == 1;" CausesValidation="false" />
+            <ky:KYButton ID="btnAppiontment" runat="server" Text="<%$ Lang:HandingEvent_Appointment %>" Visible="false" OnClick="btnAppiontment_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnnewprice" runat="server" Text="<%$ Lang:报价 %>" Visible="false" OnClick="btnnewprice_Click" CausesValidation="false" />
+            <ky:KYButton ID="lnkRelateActivity" runat="server" Text="<%$ Lang:SalesBehavior_RelateActivity %>" CausesValidation="false" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" />
         </div>
     </form>
 </body>

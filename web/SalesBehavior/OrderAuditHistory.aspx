@@ -19,7 +19,7 @@
                 <asp:BoundField DataField="CF_CHECK_TEXT" />
             </Columns>
         </ky:KYGridView>
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

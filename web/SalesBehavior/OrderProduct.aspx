@@ -88,8 +88,8 @@
                 <td><asp:TextBox ID="txtNote" runat="server" TextMode="MultiLine" /></td>
             </tr>
         </table>
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="取消" CausesValidation="false" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" CausesValidation="false" />
     </form>
 </body>
 </html>

@@ -36,9 +36,9 @@
         <asp:TextBox ID="txtremark" runat="server" TextMode="MultiLine" />
         <ky:KYlabel ID="KYlabel6" runat="server" />
         <ky:KYlabel ID="MessageInfo" runat="server" />
-        <ky:KYButton ID="btnAccept" runat="server" Text="确定" />
+        <ky:KYButton ID="btnAccept" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" />
         <ky:KYButton ID="btnReject" runat="server" Text="反审核" />
-        <ky:KYButton ID="btnClose" runat="server" Text="取消" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" />
     </form>
 </body>
 </html>

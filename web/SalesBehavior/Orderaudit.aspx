@@ -16,7 +16,7 @@
             <ky:KYlabel ID="lblOrderDate" runat="server" Lankey="SalesBehavior_lblorderdate" />
             <asp:TextBox ID="txtSubmitStart" runat="server" />
             <asp:TextBox ID="txtSubmitend" runat="server" />
-            <ky:KYButton ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
+            <ky:KYButton ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
         </div>
         <ky:KYGridView ID="gvorder" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvorder_RowDataBound">
             <Columns>
@@ -47,10 +47,10 @@
             <asp:DropDownList ID="ddlApproved" runat="server" />
             <asp:TextBox ID="txtremark" runat="server" TextMode="MultiLine" />
             <ky:KYlabel ID="MessageInfo" runat="server" />
-            <ky:KYButton ID="btnSave" runat="server" Text="审核" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnReject" runat="server" Text="驳回" />
-            <ky:KYButton ID="btnAccept" runat="server" Text="确定" />
-            <ky:KYButton ID="btnClose" runat="server" Text="取消" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:Check %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnReject" runat="server" Text="<%$ Lang:SalesBehavior_OrderCheckStatus_2 %>" />
+            <ky:KYButton ID="btnAccept" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" />
         </div>
     </form>
 </body>

@@ -81,17 +81,17 @@
                 <td><asp:TextBox ID="txtremark" runat="server" TextMode="MultiLine" /></td>
             </tr>
         </table>
-        <ky:KYLinkButton ID="lnkRelateActivity" runat="server" Text="相关活动" />
+        <ky:KYLinkButton ID="lnkRelateActivity" runat="server" Text="<%$ Lang:SalesBehavior_RelateActivity %>" />
         <asp:Panel ID="uploadPnl" runat="server">
             <asp:FileUpload ID="myFile" runat="server" />
-            <ky:KYButton ID="btnImport" runat="server" Text="导入" OnClick="btnImport_Click" />
+            <ky:KYButton ID="btnImport" runat="server" Text="<%$ Lang:导入 %>" OnClick="btnImport_Click" />
             <ky:KYButton ID="btnImport2" runat="server" style="display:none" OnClick="btnImport2_Click" />
             <asp:Image ID="imgWarn" runat="server" ImageUrl="~/images/warn.gif" />
             <a id="HPFormat" runat="server"><img id="imgFormat" runat="server" src="~/images/excel.gif" /></a>
         </asp:Panel>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <ky:KYGridView ID="gvQuotProduct" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvQuotProduct_RowDataBound">
             <Columns>
@@ -142,7 +142,7 @@
             <tr id="trUpLoad" runat="server">
                 <td>
                     <asp:FileUpload ID="RelatedFile" runat="server" />
-                    <ky:KYButton ID="btnUpload" runat="server" Text="上传" OnClick="btnUpload_Click" />
+                    <ky:KYButton ID="btnUpload" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btnUpload_Click" />
                     <asp:Label ID="lblFileUp" runat="server" />
                     <asp:Label ID="filelen" runat="server" />
                 </td>
@@ -159,13 +159,13 @@
         <asp:CheckBox ID="chkSendAtt" runat="server" />
         <asp:Label ID="lblMsg" runat="server" />
         <div>
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="提交审核" OnClick="btnSubmitToAudit_Click" />
-            <ky:KYButton ID="btnEffect" runat="server" Text="生效" OnClick="btnEffect_Click" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="<%$ Lang:COMMON_Button_SubmitAudit %>" OnClick="btnSubmitToAudit_Click" />
+            <ky:KYButton ID="btnEffect" runat="server" Text="<%$ Lang:生效 %>" OnClick="btnEffect_Click" />
             <ky:KYButton ID="btnCopy" runat="server" Text="复制" OnClick="btnCopy_Click" />
-            <ky:KYButton ID="btnExportToExcel" runat="server" Text="导出" OnClick="btnExportToExcel_Click" />
-            <ky:KYButton ID="btnPrint" runat="server" Text="打印" OnClick="btnPrint_Click" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+            <ky:KYButton ID="btnExportToExcel" runat="server" Text="<%$ Lang:导出 %>" OnClick="btnExportToExcel_Click" />
+            <ky:KYButton ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" OnClick="btnPrint_Click" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         </div>
     </form>
 </body>

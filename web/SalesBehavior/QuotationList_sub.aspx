@@ -20,7 +20,7 @@
             <asp:TextBox ID="txtPartNumber" runat="server" />
             <ky:KYlabel ID="lblSales" runat="server" Lankey="SalesBehavior_lblSalesman" />
             <asp:TextBox ID="txtSales" runat="server" />
-            <ky:KYButton ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" />
+            <ky:KYButton ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
         </div>
         <ky:KYGridView ID="gvQuotation" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnRowDataBound="gvQuotation_RowDataBound" OnSorting="gvQuotation_Sorting">
@@ -51,8 +51,8 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
     </form>

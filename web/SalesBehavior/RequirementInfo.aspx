@@ -85,7 +85,7 @@
                 <td><ky:KYlabel ID="lblAttachment" runat="server" Lankey="SalesBehavior_AttachmentName" /></td>
                 <td colspan="3">
                     <asp:FileUpload ID="RelatedFile" runat="server" />
-                    <ky:KYButton ID="btnUpload" runat="server" Text="上传" OnClick="btnUpload_Click" CausesValidation="false" />
+                    <ky:KYButton ID="btnUpload" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btnUpload_Click" CausesValidation="false" />
                     <ky:KYlabel ID="lblFileUp" runat="server" />
                 </td>
             </tr>
@@ -97,16 +97,16 @@
                 </asp:TemplateField>
                 <asp:BoundField DataField="AT_FILE_NAME" />
                 <asp:TemplateField>
-                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" Text="删除" CommandName="Delete" OnClick="lbtdelete_Click" CausesValidation="false" /></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" Text="<%$ Lang:删除 %>" CommandName="Delete" OnClick="lbtdelete_Click" CausesValidation="false" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </ky:KYGridView>
         <ky:KYlabel ID="lblMsg" runat="server" ForeColor="Red" />
         <div>
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
             <ky:KYButton ID="btnReopen" runat="server" Text="重开" Visible="false" OnClick="btnReopen_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnSaveAfterOpen" runat="server" Text="保存" Visible="false" OnClick="btnSaveAfterReopen_Click" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" CausesValidation="false" />
+            <ky:KYButton ID="btnSaveAfterOpen" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Visible="false" OnClick="btnSaveAfterReopen_Click" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" />
         </div>
     </form>
 </body>

@@ -28,7 +28,7 @@
                 <td><ky:MinDate ID="MinefectDate" runat="server" /><ky:MaxDate ID="MaxefectDate" runat="server" /></td>
                 <td><ky:KYlabel ID="KYlabel2" runat="server" Lankey="SalesBehavior_lblCustName" /></td>
                 <td><asp:TextBox ID="txtCustName" runat="server" /></td>
-                <td colspan="2"><ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" /><ky:KYButton ID="Reset1" runat="server" Text="重置" OnClientClick="this.form.reset();return false;" /></td>
+                <td colspan="2"><ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /><ky:KYButton ID="Reset1" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClientClick="this.form.reset();return false;" /></td>
             </tr>
         </table>
         <ky:KYGridView ID="gvContractList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
@@ -57,9 +57,9 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close();return false;" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClientClick="window.close();return false;" />
         </div>
         <cc1:AspNetPager ID="pageItem" runat="server" OnPageChanged="pageItem_PageChanged"></cc1:AspNetPager>
     </form>

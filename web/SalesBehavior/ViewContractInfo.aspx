@@ -107,7 +107,7 @@
         </ky:KYGridView>
         <div>
             <asp:ImageButton ID="historyIMG" runat="server" ImageUrl="~/images/search.gif" />
-            <ky:KYLinkButton ID="historylbl" runat="server" Text="回款记录" />
+            <ky:KYLinkButton ID="historylbl" runat="server" Text="<%$ Lang:SalesBehavior_RemitRecord %>" />
             <asp:Label ID="lbl1" runat="server" />
             <asp:Label ID="lbl2" runat="server" />
         </div>
@@ -120,7 +120,7 @@
                 </asp:TemplateField>
                 <asp:BoundField DataField="AT_FILE_NAME" />
                 <asp:TemplateField>
-                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" CommandName="Delete" Text="<%$ Lang:删除 %>" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </ky:KYGridView>
@@ -129,7 +129,7 @@
             <ky:KYlabel ID="lblHistory" runat="server" Lankey="FlowAudit_AuditRecord" />
         </div>
         <div>
-            <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+            <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         </div>
     </form>
 </body>

@@ -129,11 +129,11 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" Text="删除" CausesValidation="false" /></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" Text="<%$ Lang:删除 %>" CausesValidation="false" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </ky:KYGridView>
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

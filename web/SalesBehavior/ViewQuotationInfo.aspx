@@ -142,7 +142,7 @@
         <ky:KYCheckBox ID="chkSendAtt" runat="server" />
         <ky:KYlabel ID="KYlabel15" runat="server" />
         <asp:Label ID="lblMsg" runat="server" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
-        <div id="topEditDiv" runat="server"><asp:HyperLink ID="btnEdit" runat="server" Text="编辑" /></div>
+        <div id="topEditDiv" runat="server"><asp:HyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>" /></div>
         <asp:Label ID="lblMsg" runat="server" />
         <table>
             <tr><td><asp:TextBox ID="txtTitle" runat="server" /><ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtTitle" Display="Dynamic" ErrorMessage="*" EnableClientScript="false" /></td></tr>
@@ -30,8 +30,8 @@
         <asp:HiddenField ID="hfOptype" runat="server" />
         <asp:HiddenField ID="hfChange" runat="server" />
         <asp:HiddenField ID="hfBULKey" runat="server" />
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" UseSubmitBehavior="false" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" UseSubmitBehavior="false" />
     </form>
 </body>
 </html>

@@ -10,9 +10,9 @@
         <asp:RadioButtonList ID="rblEnd1" runat="server" RepeatDirection="Horizontal"></asp:RadioButtonList>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <div>
-            <asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" />
-            <asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" />
-            <asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" CausesValidation="false" OnClick="btnCancel_Click" />
+            <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" />
+            <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" />
+            <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" CausesValidation="false" OnClick="btnCancel_Click" />
         </div>
     </form>
 </body>

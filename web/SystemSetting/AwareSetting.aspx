@@ -13,7 +13,7 @@
             <asp:RadioButtonList ID="rblIsPeriod" runat="server" Visible="false"><asp:ListItem Value="1" /><asp:ListItem Value="0" /></asp:RadioButtonList>
         </ItemTemplate>
     </asp:DataList>
-    <asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" />
-    <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-    <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+    <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" />
+    <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+    <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
 </asp:Content>

@@ -12,7 +12,7 @@
             <tr><td><asp:TextBox ID="txtNote" runat="server" /></td></tr>
             <tr><td><asp:Button ID="btnBackup" runat="server" Text="备份" OnClick="btnBackup_Click" />
                 <asp:Button ID="btnRestore" runat="server" Text="恢复" CausesValidation="false" OnClick="btnRestore_Click" />
-                <asp:Button ID="btnDelete" runat="server" Text="删除" CausesValidation="false" OnClick="btnDelete_Click" /></td></tr>
+                <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" CausesValidation="false" OnClick="btnDelete_Click" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /><asp:Label ID="lblMsg2" runat="server" /></td></tr>
             <tr><td><asp:GridView ID="gvFileList" runat="server" AutoGenerateColumns="false">
                 <Columns>

@@ -11,8 +11,8 @@
         <div>
             <asp:DropDownList ID="ddlCountry" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCountry_SelectedIndexChanged" />
             <asp:DropDownList ID="ddlProvince" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlProvince_SelectedIndexChanged" />
-            <asp:Button ID="btnNewUp" runat="server" Text="新建" OnClick="btnNew_Click" />
-            <asp:Button ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <asp:Button ID="btnNewUp" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnNew_Click" />
+            <asp:Button ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
             <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/images/up.gif" />
             <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/images/down.gif" />
             <asp:HiddenField ID="hfCurrentID" runat="server" />
@@ -33,8 +33,8 @@
             </asp:GridView>
         </div>
         <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
-        <asp:Button ID="btnNew" runat="server" Text="新建" OnClick="btnNew_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnNew_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
     </form>
 </body>
 </html>

@@ -22,9 +22,9 @@
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <div>
-            <asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" />
-            <asp:Button ID="btnSave" runat="server" Text="保存" Visible="false" OnClick="btnSave_Click" />
-            <asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" />
+            <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" />
+            <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Visible="false" OnClick="btnSave_Click" />
+            <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" />
         </div>
     </form>
 </body>

@@ -20,7 +20,7 @@
     </asp:GridView>
     <asp:TextBox ID="txtCountryCode" runat="server" />
     <asp:Label ID="lblMsg" runat="server" />
-    <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+    <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     <asp:Button ID="btnClose" runat="server" />
     </form>
 </body>

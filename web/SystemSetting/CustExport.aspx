@@ -21,10 +21,10 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-            <ky:KYButton ID="Reset1" runat="server" Text="重置" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
-            <ky:KYButton ID="btnExport_Up" runat="server" Text="导出" OnClick="btnExport_Up_Click" />
+            <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="Reset1" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
+            <ky:KYButton ID="btnExport_Up" runat="server" Text="<%$ Lang:导出 %>" OnClick="btnExport_Up_Click" />
         </div>
         <ky:KYGridView ID="gvCustList" runat="server" AutoGenerateColumns="False" AllowSorting="True"
             OnInit="gvCustList_Init" OnRowDataBound="gvCustList_RowDataBound" OnSorting="gvCustList_Sorting">
@@ -44,7 +44,7 @@
             </Columns>
         </ky:KYGridView>
         <cc1:AspNetPager ID="pageCustomer" runat="server" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>
-        <ky:KYButton ID="btnExport" runat="server" Text="导出" OnClick="btnExport_Click" />
+        <ky:KYButton ID="btnExport" runat="server" Text="<%$ Lang:导出 %>" OnClick="btnExport_Click" />
     </form>
 </body>
 </html>

@@ -17,14 +17,14 @@
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <div>
-            <asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" />
-            <asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" />
-            <asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" OnClick="btnCancel_Click" />
+            <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" />
+            <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" />
+            <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" OnClick="btnCancel_Click" />
         </div>
         <table>
             <tr id="trAdd" runat="server">
                 <td><asp:TextBox ID="txtName" runat="server"></asp:TextBox>
-                    <asp:Button ID="btnNew" runat="server" Text="新建" OnClick="btnNew_Click" /></td>
+                    <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnNew_Click" /></td>
             </tr>
         </table>
         <asp:GridView ID="gvActivity" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true"
@@ -46,8 +46,8 @@
                         <asp:ImageButton ID="ibtnEdit" runat="server" CommandName="Edit" />
                     </ItemTemplate>
                     <EditItemTemplate>
-                        <asp:LinkButton ID="lbtnSave" runat="server" CommandName="Update" Text="保存"></asp:LinkButton>
-                        <asp:LinkButton ID="lbtnCancel" runat="server" CommandName="Cancel" Text="取消"></asp:LinkButton>
+                        <asp:LinkButton ID="lbtnSave" runat="server" CommandName="Update" Text="<%$ Lang:COMMON_Button_Save %>"></asp:LinkButton>
+                        <asp:LinkButton ID="lbtnCancel" runat="server" CommandName="Cancel" Text="<%$ Lang:COMMON_Button_Cancel %>"></asp:LinkButton>
                     </EditItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
@@ -63,7 +63,7 @@
         </asp:GridView>
         <cc1:AspNetPager ID="pageItem" runat="server" ShowCustomInfo="true" OnPageChanged="pageUser_PageChanged"></cc1:AspNetPager>
         <div>
-            <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+            <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>
         <table>
             <tr id="trRemark" runat="server">

@@ -10,9 +10,9 @@
         <table>
             <tr><td><asp:CheckBox ID="chkAllowChangeStatus" runat="server" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
-            <tr><td><asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" /></td></tr>
-            <tr><td><asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" /></td></tr>
-            <tr><td><asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" OnClick="btnCancel_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" OnClick="btnCancel_Click" /></td></tr>
         </table>
     </form>
 </body>

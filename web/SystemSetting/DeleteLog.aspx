@@ -10,7 +10,7 @@
         <table>
             <tr><td><asp:Image ID="imgWarn" runat="server" /></td></tr>
             <tr><td><asp:TextBox ID="txtFlagDT" runat="server" /></td></tr>
-            <tr><td><asp:Button ID="btnDeleteLog" runat="server" Text="删除" OnClick="btnDeleteLog_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnDeleteLog" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteLog_Click" /></td></tr>
         </table>
     </form>
 </body>

@@ -12,7 +12,7 @@
         <tr><td><asp:TextBox ID="txtModiBy" runat="server" /></td><td><asp:TextBox ID="txtModiDt" runat="server" /></td></tr>
         <tr><td colspan="2"><asp:TextBox ID="txtDesc" runat="server" TextMode="MultiLine" /></td></tr>
     </table>
-    <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+    <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     </form>
 </body>
 </html>

@@ -8,10 +8,10 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <asp:Button ID="btnNew_Up" runat="server" Text="新建" OnClick="btnNew_Click" />
-            <asp:Button ID="btnSave_Up" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <asp:Button ID="btnDelete_Up" runat="server" Text="删除" OnClick="btnDelete_Click" />
-            <asp:Button ID="btnCancel_Up" runat="server" Text="取消" Visible="false" OnClick="btnCancel_Click" />
+            <asp:Button ID="btnNew_Up" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnNew_Click" />
+            <asp:Button ID="btnSave_Up" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <asp:Button ID="btnDelete_Up" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
+            <asp:Button ID="btnCancel_Up" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" OnClick="btnCancel_Click" />
             <asp:Button ID="btnSetFlow" runat="server" Text="流程设置" />
         </div>
         <asp:TreeView ID="tvGroupList" runat="server" OnSelectedNodeChanged="tvGroupList_SelectedNodeChanged"></asp:TreeView>
@@ -23,8 +23,8 @@
             <tr id="trSep1" runat="server"><td></td></tr>
             <tr id="trPrincipal" runat="server">
                 <td>
-                    <asp:Button ID="btnAdd" runat="server" Text="添加" />
-                    <asp:Button ID="btnEmpDelete" runat="server" Text="删除" OnClick="btnEmpDelete_Click" />
+                    <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Button_Add %>" />
+                    <asp:Button ID="btnEmpDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnEmpDelete_Click" />
                     <asp:GridView ID="GrvPrin" runat="server" AutoGenerateColumns="false">
                         <Columns>
                             <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:Label ID="hfEmpNo" runat="server" Text='<%# Eval("EMP_EMP_NO") %>' style="display:none" /></ItemTemplate></asp:TemplateField>
@@ -49,10 +49,10 @@
             <tr id="trHidden" runat="server"><td></td></tr>
         </table>
         <div>
-            <asp:Button ID="btnNew" runat="server" Text="新建" OnClick="btnNew_Click" />
-            <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
-            <asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" OnClick="btnCancel_Click" />
+            <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnNew_Click" />
+            <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
+            <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" OnClick="btnCancel_Click" />
         </div>
         <asp:HiddenField ID="opType" runat="server" Value="0" />
         <asp:HiddenField ID="nodeValue" runat="server" />

@@ -11,8 +11,8 @@
             <tr>
                 <td valign="top"><asp:TreeView ID="tvDictList" runat="server" OnTreeNodeExpanded="tvDictList_TreeNodeExpanded" OnSelectedNodeChanged="tvDictList_SelectedNodeChanged" /></td>
                 <td valign="top">
-                    <asp:Button ID="btnNew_Up" runat="server" Text="新建" OnClick="btnNew_Click" />
-                    <asp:Button ID="btnDelete_Up" runat="server" Text="删除" OnClick="btnDelete_Click" />
+                    <asp:Button ID="btnNew_Up" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnNew_Click" />
+                    <asp:Button ID="btnDelete_Up" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
                     <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/images/up.gif" OnClick="ibtnUp_Click" />
                     <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/images/down.gif" OnClick="ibtnDown_Click" />
                     <asp:GridView ID="gvDictDetail" runat="server" AutoGenerateColumns="false" OnInit="gvDictDetail_Init" OnRowDataBound="gvDictDetail_RowDataBound">
@@ -29,8 +29,8 @@
                             </asp:TemplateField>
                         </Columns>
                     </asp:GridView>
-                    <asp:Button ID="btnNew" runat="server" Text="新建" OnClick="btnNew_Click" />
-                    <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+                    <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnNew_Click" />
+                    <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
                 </td>
             </tr>
         </table>

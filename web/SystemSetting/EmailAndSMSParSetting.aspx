@@ -20,9 +20,9 @@
             <tr><td><asp:RadioButtonList ID="rblAlert_sms" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True" /><asp:ListItem Value="1" /></asp:RadioButtonList></td></tr>
             <tr><td><asp:RadioButtonList ID="rblAlert_email" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True" /><asp:ListItem Value="1" /></asp:RadioButtonList></td></tr>
             <tr><td><asp:HiddenField ID="hfd_temp" runat="server" /><asp:Label ID="lblMsg" runat="server" /></td></tr>
-            <tr><td><asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" CausesValidation="false" />
-                <asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" />
-                <asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" OnClick="btnCancel_Click" CausesValidation="false" /></td></tr>
+            <tr><td><asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" CausesValidation="false" />
+                <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" />
+                <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" OnClick="btnCancel_Click" CausesValidation="false" /></td></tr>
         </table>
     </form>
 </body>

@@ -17,7 +17,7 @@
         <tr id="rosUserInfoPass" runat="server"><td><asp:TextBox ID="txtPassword" runat="server" /></td><td><asp:TextBox ID="txtConfrim" runat="server" /></td></tr>
     </table>
     <uc1:EditInfo ID="EditInfo1" runat="server" />
-    <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+    <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     </form>
 </body>
 </html>

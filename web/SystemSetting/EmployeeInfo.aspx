@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="topEditDiv" runat="server">
-            <asp:HyperLink ID="btnEdit" runat="server" Text="编辑" />
+            <asp:HyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>" />
         </div>
         <asp:Button ID="btnEditKey" runat="server" Visible="false" />
         <asp:Button ID="btnBindKey" runat="server" Visible="false" />
@@ -44,7 +44,7 @@
         <asp:HiddenField ID="pwdState" runat="server" />
         <asp:HiddenField ID="confirmPwd" runat="server" />
         <asp:Label ID="lblMsg" runat="server" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <asp:Button ID="btnClose" runat="server" />
     </form>
 </body>

@@ -12,11 +12,11 @@
     <div>
         <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true" />
         <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" OnClientClick="window.showModalDialog('../CustomerResource/AdvancedCustomSearch.aspx?ModuleID=' + document.getElementById('hfModuleID').value);" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" OnClientClick="window.showModalDialog('../CustomerResource/AdvancedCustomSearch.aspx?ModuleID=' + document.getElementById('hfModuleID').value);" />
     </div>
-    <asp:Button ID="btnNewUp" runat="server" Text="新增" OnClick="btnNew_Click" />
-    <asp:Button ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+    <asp:Button ID="btnNewUp" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+    <asp:Button ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
     <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="gvEmployee_RowDataBound" OnSorting="gvEmployee_Sorting">
         <Columns>
             <asp:TemplateField>
@@ -39,13 +39,13 @@
             <asp:BoundField DataField="UG_GROUP_NAME" SortExpression="UG_GROUP_NAME" />
             <asp:BoundField DataField="STATE_DESCR" SortExpression="STATE_DESCR" />
             <asp:TemplateField>
-                <ItemTemplate><ky:KYLinkButton ID="lkAuthSet" runat="server" Text="权限设置" /></ItemTemplate>
+                <ItemTemplate><ky:KYLinkButton ID="lkAuthSet" runat="server" Text="<%$ Lang:SystemSetting_AuthSetting %>" /></ItemTemplate>
             </asp:TemplateField>
         </Columns>
     </asp:GridView>
     <cc1:AspNetPager ID="pageUser" runat="server" ShowCustomInfo="true" OnPageChanged="pageUser_PageChanged" />
-    <asp:Button ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-    <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+    <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+    <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
     </form>
 </body>
 </html>

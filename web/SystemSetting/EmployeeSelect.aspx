@@ -21,7 +21,7 @@
             <td><asp:TextBox ID="txtPartPhone" runat="server" /></td>
             <td><asp:DropDownList ID="drpState" runat="server" /></td>
             <td><asp:TextBox ID="txtUserID" runat="server" /></td>
-            <td><asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" /></td>
+            <td><asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
         </tr>
     </table>
     <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowCommand="gvEmployee_RowCommand">
@@ -45,7 +45,7 @@
         </Columns>
     </asp:GridView>
     <cc1:AspNetPager ID="pagerEmp" runat="server" ShowCustomInfo="true" OnPageChanged="pagerEmp_PageChanged" />
-    <asp:Button ID="btnOk" runat="server" Text="确定" OnClick="btnOk_Click" />
+    <asp:Button ID="btnOk" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOk_Click" />
     <input type="button" id="htmClose" runat="server" value="关闭" onclick="window.close()" />
     <input type="hidden" id="hidIds" runat="server" />
     <input type="hidden" id="hidName" runat="server" />

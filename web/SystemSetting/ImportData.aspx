@@ -16,12 +16,12 @@
             </tr>
             <tr>
                 <td><asp:FileUpload ID="fuFile" runat="server" /></td>
-                <td><asp:Button ID="btnUpload" runat="server" Text="导入" ValidationGroup="import" OnClick="btnUpload_Click" /></td>
+                <td><asp:Button ID="btnUpload" runat="server" Text="<%$ Lang:导入 %>" ValidationGroup="import" OnClick="btnUpload_Click" /></td>
             </tr>
             <tr><td colspan="2"><asp:Literal ID="ltMsg" runat="server" /></td></tr>
             <tr>
                 <td><asp:DropDownList ID="ddlImportOut" runat="server" /><asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="ddlImportOut" ValidationGroup="export" Text="*" /></td>
-                <td><asp:Button ID="btnImportOut" runat="server" Text="导出" ValidationGroup="export" OnClick="btnImportOut_Click" /></td>
+                <td><asp:Button ID="btnImportOut" runat="server" Text="<%$ Lang:导出 %>" ValidationGroup="export" OnClick="btnImportOut_Click" /></td>
             </tr>
         </table>
     </form>

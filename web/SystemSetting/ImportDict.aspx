@@ -13,7 +13,7 @@
             <tr><td><%= GetMutillanguage("Cust_Import_Col_CUS_ORIGIN_CD") %></td><td><%= bindDictCUS_ORIGIN_CD("CUS_ORIGIN_CD") %></td></tr>
             <tr><td><%= GetMutillanguage("Cust_Import_Col_CUS_STAT_CD") %></td><td><%= bindDict("CUS_STAT_CD") %></td></tr>
         </table>
-        <ky:KYButton ID="KYbtnNext" runat="server" Text="关闭" />
+        <ky:KYButton ID="KYbtnNext" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

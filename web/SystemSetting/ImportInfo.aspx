@@ -19,7 +19,7 @@
             <tr><td colspan="2"><%= GetMutillanguage("Cust_Import_Label_MatchMode") %> <asp:DropDownList ID="ddlMatch" runat="server" />
                 <%= GetMutillanguage("SystemSetting_ImportOverWrite") %> <asp:DropDownList ID="ddlYesOrNo" runat="server" /></td></tr>
             <tr><td colspan="2"><%= GetMutillanguage("Cust_Import_Label_Owner") %> <asp:TextBox ID="txtRelationMgr" runat="server" /><input type="hidden" id="hdnEscOwner" runat="server" /> <asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td></tr>
-            <tr><td colspan="2"><ky:KYButton ID="btnImport" runat="server" Text="导入" OnClick="btnImport_Click" /></td></tr>
+            <tr><td colspan="2"><ky:KYButton ID="btnImport" runat="server" Text="<%$ Lang:导入 %>" OnClick="btnImport_Click" /></td></tr>
             <tr><td id="tdMsg" runat="server" colspan="2"></td></tr>
         </table>
     </form>

@@ -19,7 +19,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <ky:KYButton ID="KYBtnExport" runat="server" Text="导入" OnClientClick="location.href='ImportConfig.aspx?ModuleName=CUST';return false;" />
+        <ky:KYButton ID="KYBtnExport" runat="server" Text="<%$ Lang:导入 %>" OnClientClick="location.href='ImportConfig.aspx?ModuleName=CUST';return false;" />
         <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvCustList_RowDataBound">
             <Columns>
                 <asp:BoundField DataField="IMN_ATTA_ORIG_NAME" />

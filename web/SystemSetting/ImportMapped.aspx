@@ -54,7 +54,7 @@
         <asp:HiddenField ID="hiddenReqField" runat="server" />
         <asp:HiddenField ID="hiddenField" runat="server" />
         <ky:KYButton ID="btnPreStep" runat="server" Text="上一步" OnClick="btnPreStep_Click" />
-        <ky:KYButton ID="btnImport" runat="server" Text="导入" OnClientClick="return checkMapped();" OnClick="btnImport_Click" />
+        <ky:KYButton ID="btnImport" runat="server" Text="<%$ Lang:导入 %>" OnClientClick="return checkMapped();" OnClick="btnImport_Click" />
     </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
             <tr>
                 <td><asp:FileUpload ID="myFile" runat="server" /><asp:Image ID="imgWarn" runat="server" ImageUrl="~/images/Warn.gif" Visible="false" /></td>
                 <td><a id="HPFormat" runat="server"><img id="imgFormat" runat="server" src="~/images/excel.gif" /></a></td>
-                <td><ky:KYButton ID="btnImport" runat="server" Text="导入" OnClick="btnImport_Click" /></td>
+                <td><ky:KYButton ID="btnImport" runat="server" Text="<%$ Lang:导入 %>" OnClick="btnImport_Click" /></td>
             </tr>
             <tr><td id="tdMsg" runat="server" colspan="3"></td></tr>
         </table>

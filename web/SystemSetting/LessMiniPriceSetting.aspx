@@ -8,14 +8,14 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:CheckBox ID="cbOrder" runat="server" Text="订单" /></td></tr>
-            <tr><td><asp:CheckBox ID="cbQuotation" runat="server" Text="报价单" /></td></tr>
-            <tr><td><asp:CheckBox ID="cbContract" runat="server" Text="合同" /></td></tr>
+            <tr><td><asp:CheckBox ID="cbOrder" runat="server" Text="<%$ Lang:DD %>" /></td></tr>
+            <tr><td><asp:CheckBox ID="cbQuotation" runat="server" Text="<%$ Lang:BJD %>" /></td></tr>
+            <tr><td><asp:CheckBox ID="cbContract" runat="server" Text="<%$ Lang:合同 %>" /></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server" />
-        <asp:Button ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
     </form>
 </body>
 </html>

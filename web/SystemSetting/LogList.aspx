@@ -14,10 +14,10 @@
                 <td><asp:DropDownList ID="ddlOperType" runat="server"></asp:DropDownList></td>
                 <td><asp:TextBox ID="txtOperEmp" runat="server"></asp:TextBox><input type="hidden" id="hfEmpNo" /><asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td>
                 <td><asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox></td>
-                <td><asp:Button ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" /></td>
+                <td><asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" /></td>
             </tr>
         </table>
-        <asp:Button ID="btnDeleteLog" runat="server" Text="删除记录" Enabled="false" OnClick="btnDeleteLog_Click" />
+        <asp:Button ID="btnDeleteLog" runat="server" Text="<%$ Lang:COMMON_Button_DeleteLog %>" Enabled="false" OnClick="btnDeleteLog_Click" />
         <asp:GridView ID="gvLogList" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnSorting="gvLogList_Sorting">
             <Columns>
                 <asp:BoundField DataField="LOG_CLASS" SortExpression="LOG_CLASS_SORT" />

@@ -10,9 +10,9 @@
     <form id="form1" runat="server">
         <table>
             <tr id="trTitle" runat="server"><td>主题</td><td><asp:TextBox ID="txtTitle" runat="server" ReadOnly="true" /></td></tr>
-            <tr><td><ky:KYlabel ID="klbRecipient" runat="server" Text="收件人" /><asp:Label ID="lblSmsRecipient" runat="server" Text="接收手机号" Visible="false" /></td>
+            <tr><td><ky:KYlabel ID="klbRecipient" runat="server" Lankey="CustomerResource_EmailTo" /><asp:Label ID="lblSmsRecipient" runat="server" Text="接收手机号" Visible="false" /></td>
                 <td><asp:TextBox ID="txtRecipient" runat="server" ReadOnly="true" /></td></tr>
-            <tr><td><ky:KYlabel ID="klbContent" runat="server" Text="邮件内容" /><asp:Label ID="lblSmsContent" runat="server" Text="短信内容" Visible="false" /></td>
+            <tr><td><ky:KYlabel ID="klbContent" runat="server" Text="邮件内容" /><asp:Label ID="lblSmsContent" runat="server" Text="<%$ Lang:SystemSetting_SMSContent %>" Visible="false" /></td>
                 <td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
             <tr id="trAttachment" runat="server"><td>附件</td><td><asp:Label ID="lblAttachment" runat="server" /></td></tr>
         </table>

@@ -10,8 +10,8 @@
         <asp:HiddenField ID="hfMsRalationClass" runat="server" />
         <asp:HiddenField ID="hfMsRalationKey" runat="server" />
         <asp:HiddenField ID="hfMsSelectType" runat="server" Value="0" />
-        <asp:Button ID="btnAdd" runat="server" Text="添加" OnClick="btnAdd_Click" />
-        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+        <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Button_Add %>" OnClick="btnAdd_Click" />
+        <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
         <asp:GridView ID="gvShow" runat="server" AutoGenerateColumns="false">
             <Columns>
                 <asp:TemplateField>
@@ -22,7 +22,7 @@
                 <asp:BoundField DataField="MS_SELECT_DEPT" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnConfirm" runat="server" Text="确定" OnClick="btnConfirm_Click" />
+        <asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnConfirm_Click" />
     </form>
 </body>
 </html>

@@ -14,10 +14,10 @@
                 <td><asp:TextBox ID="txtProductName" runat="server"></asp:TextBox></td>
                 <td><asp:DropDownList ID="ddlProType" runat="server"></asp:DropDownList></td>
                 <td><asp:TextBox ID="txtStartPrice" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndPrice" runat="server"></asp:TextBox></td>
-                <td><ky:KYButton ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" /></td>
+                <td><ky:KYButton ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" /></td>
             </tr>
         </table>
-        <div><ky:KYButton ID="btnExportUp" runat="server" Text="导出到Excel" OnClick="btnExportUp_Click" /></div>
+        <div><ky:KYButton ID="btnExportUp" runat="server" Text="<%$ Lang:COMMON_Button_ExportToExcel %>" OnClick="btnExportUp_Click" /></div>
         <ky:KYGridView ID="gvProduct" runat="server" AutoGenerateColumns="false" AllowSorting="true" Width="100%"
             OnRowDataBound="gvProduct_RowDataBound" OnSorting="gvProduct_Sorting">
             <Columns>
@@ -42,7 +42,7 @@
             </Columns>
         </ky:KYGridView>
         <cc1:AspNetPager ID="pageUser" runat="server" OnPageChanged="pageUser_PageChanged"></cc1:AspNetPager>
-        <ky:KYButton ID="btnExport" runat="server" Text="导出到Excel" OnClick="btnExport_Click" />
+        <ky:KYButton ID="btnExport" runat="server" Text="<%$ Lang:COMMON_Button_ExportToExcel %>" OnClick="btnExport_Click" />
         <asp:HiddenField ID="hfWhere1" runat="server" />
         <asp:HiddenField ID="hfWhere" runat="server" />
         <asp:HiddenField ID="hfFdOrder" runat="server" />

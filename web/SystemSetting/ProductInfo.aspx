@@ -9,34 +9,34 @@
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
-        <div id="topEditDiv" runat="server"><ky:KYHyperLink ID="btnEdit" runat="server" Text="编辑" /></div>
-        <ky:KYlabel ID="lblProductInfo" runat="server" Text="产品资料" />
+        <div id="topEditDiv" runat="server"><ky:KYHyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>" /></div>
+        <ky:KYlabel ID="lblProductInfo" runat="server" Lankey="产品资料" />
         <table>
-            <tr><td><ky:KYlabel ID="lblProductNumber" runat="server" Text="产品编号" /></td>
+            <tr><td><ky:KYlabel ID="lblProductNumber" runat="server" Lankey="SalesBehavior_ProductNO" /></td>
                 <td><asp:TextBox ID="txtProductNumber" runat="server" />
                     <ky:KYRegularExpressionValidator ID="RegularEx1" runat="server" ControlToValidate="txtProductNumber" ValidationExpression="[^']*" ErrorMessage="*" />
                     <ky:KYCustomValidator ID="CValid1" runat="server" ControlToValidate="txtProductNumber" ErrorMessage="*" /></td>
                 <td rowspan="3"><img id="imgProd" runat="server" alt="" /><ky:KYlabel ID="KYlabel7" runat="server" Text="图片" /><input id="flUpload" runat="server" type="file" /></td></tr>
-            <tr><td><ky:KYlabel ID="lblProductName" runat="server" Text="产品名称" /></td>
+            <tr><td><ky:KYlabel ID="lblProductName" runat="server" Lankey="SalesBehavior_ProductName" /></td>
                 <td><asp:TextBox ID="txtProductName" runat="server" /><ky:KYRequiredFieldValidator ID="rfvProName" runat="server" ControlToValidate="txtProductName" ErrorMessage="*" /></td></tr>
-            <tr><td><ky:KYlabel ID="Category" runat="server" Text="产品类别" /></td><td><asp:DropDownList ID="ddlCategory" runat="server" /></td></tr>
-            <tr><td><ky:KYlabel ID="KYlabel2" runat="server" Text="规格" /></td><td><asp:TextBox ID="txtProductSpec" runat="server" /></td></tr>
-            <tr><td><ky:KYlabel ID="lblUnitPrice" runat="server" Text="单价" /></td><td><st:NumberBox ID="txtUnitPrice" runat="server" /></td></tr>
-            <tr><td><ky:KYlabel ID="lblPkg" runat="server" Text="单位" /></td><td><asp:DropDownList ID="ddlPkg" runat="server" /></td></tr>
+            <tr><td><ky:KYlabel ID="Category" runat="server" Lankey="COMMON_LABEL_ProductClass" /></td><td><asp:DropDownList ID="ddlCategory" runat="server" /></td></tr>
+            <tr><td><ky:KYlabel ID="KYlabel2" runat="server" Lankey="SystemSetting_ProductSize" /></td><td><asp:TextBox ID="txtProductSpec" runat="server" /></td></tr>
+            <tr><td><ky:KYlabel ID="lblUnitPrice" runat="server" Lankey="SalesBehavior_NetPrice" /></td><td><st:NumberBox ID="txtUnitPrice" runat="server" /></td></tr>
+            <tr><td><ky:KYlabel ID="lblPkg" runat="server" Lankey="SalesBehavior_Unit" /></td><td><asp:DropDownList ID="ddlPkg" runat="server" /></td></tr>
             <tr><td><ky:KYlabel ID="KYlabel3" runat="server" Text="最低价" /></td><td><st:NumberBox ID="txtLowestPrice" runat="server" /></td></tr>
             <tr><td><ky:KYlabel ID="KYlabel4" runat="server" Text="最后销售日期" /></td><td><asp:TextBox ID="txtLastSalesDate" runat="server" ReadOnly="true" /></td></tr>
-            <tr><td><ky:KYlabel ID="KYlabel8" runat="server" Text="产品类型" /></td><td><asp:DropDownList ID="ddlProType" runat="server" /></td></tr>
+            <tr><td><ky:KYlabel ID="KYlabel8" runat="server" Lankey="SystemSetting_ProductType" /></td><td><asp:DropDownList ID="ddlProType" runat="server" /></td></tr>
             <tr id="trExpiry" runat="server"><td><ky:KYlabel ID="KYlabel10" runat="server" Text="服务期限" /></td>
                 <td><asp:TextBox ID="txtExpiry" runat="server" /><ky:KYRegularExpressionValidator ID="rgePro" runat="server" ControlToValidate="txtExpiry" ValidationExpression="\d*" ErrorMessage="*" />
                     <asp:DropDownList ID="ddlExpiryType" runat="server" /></td></tr>
-            <tr><td><ky:KYlabel ID="lblDescription" runat="server" Text="描述" /><ky:KYlabel ID="KYlabel5" runat="server" /></td><td><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" /></td></tr>
-            <tr><td><ky:KYlabel ID="KYlabel1" runat="server" Text="备注" /><ky:KYlabel ID="KYlabel6" runat="server" /></td><td><asp:TextBox ID="txtRemark" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><ky:KYlabel ID="lblDescription" runat="server" Lankey="SalesBehavior_Description" /><ky:KYlabel ID="KYlabel5" runat="server" /></td><td><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><ky:KYlabel ID="KYlabel1" runat="server" Lankey="FlowAudit_FlowRemark" /><ky:KYlabel ID="KYlabel6" runat="server" /></td><td><asp:TextBox ID="txtRemark" runat="server" TextMode="MultiLine" /></td></tr>
             <tr><td></td><td><ky:KYCheckBox ID="chbIsStop" runat="server" Text="停售" /></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server" />
         <asp:HiddenField ID="hfOptype" runat="server" />
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -18,7 +18,7 @@
                 <asp:BoundField DataField="SW_NAME" />
             </Columns>
         </asp:GridView>
-        <ky:KYButton ID="btnConfirm" runat="server" Text="确定" OnClick="btnConfirm_Click" />
+        <ky:KYButton ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnConfirm_Click" />
         <asp:HiddenField ID="hfFdOrder" runat="server" />
         <asp:HiddenField ID="hfWhere" runat="server" />
         <script type="text/javascript">

@@ -23,7 +23,7 @@
                 </Columns>
             </asp:GridView><asp:HiddenField ID="hidPy_Code" runat="server" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
-            <tr><td><asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" /> <asp:Button ID="btnClose" runat="server" Text="取消" CausesValidation="false" /></td></tr>
+            <tr><td><asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" /> <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" CausesValidation="false" /></td></tr>
         </table>
     </form>
 </body>

@@ -11,8 +11,8 @@
     <asp:HiddenField ID="hfRefeshGv" runat="server" Value="0" />
     <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/images/up.gif" />
     <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/images/down.gif" />
-    <asp:Button ID="btnNewUp" runat="server" Text="新增" OnClick="btnNew_Click" />
-    <asp:Button ID="btnDeleteUp" runat="server" Text="删除" OnClick="btnDelete_Click" />
+    <asp:Button ID="btnNewUp" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+    <asp:Button ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
     <div id="provinceListHeader">
     <asp:GridView ID="gdvProvinceList" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gdvProvinceList_RowDataBound">
         <PagerSettings Visible="false" />
@@ -30,8 +30,8 @@
     </asp:GridView>
     </div>
     <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
-    <asp:Button ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-    <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+    <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+    <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
     </form>
 </body>
 </html>

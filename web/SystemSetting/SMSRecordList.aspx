@@ -15,10 +15,10 @@
                 <td id="tdlblSender" runat="server"></td>
                 <td id="tdtxtSender" runat="server"><asp:TextBox ID="txtSender" runat="server"></asp:TextBox></td>
                 <td><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList></td>
-                <td><asp:Button ID="btSearch" runat="server" Text="查询" OnClick="btSearch_Click" /></td>
+                <td><asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" /></td>
             </tr>
         </table>
-        <asp:Button ID="btnDeleteLog" runat="server" Text="删除记录" OnClick="btnDeleteLog_Click" />
+        <asp:Button ID="btnDeleteLog" runat="server" Text="<%$ Lang:COMMON_Button_DeleteLog %>" OnClick="btnDeleteLog_Click" />
         <asp:GridView ID="gvSMSList" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnSorting="gvSMSList_Sorting" OnRowDataBound="gvSMSList_RowDataBound">
             <Columns>
                 <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:Label ID="lblSMSID" runat="server" Text='<%# Eval("SMS_ID") %>' style="display:none" /></ItemTemplate></asp:TemplateField>

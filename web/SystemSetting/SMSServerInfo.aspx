@@ -14,10 +14,10 @@
             <tr><td><asp:TextBox ID="txtBatchLength" runat="server"></asp:TextBox><asp:TextBox ID="txtSplit" runat="server"></asp:TextBox></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <ky:KYButton ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" CausesValidation="false" />
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" Visible="false" CausesValidation="false" />
-        <ky:KYButton ID="btnTest" runat="server" Text="测试" OnClick="btnTest_Click" CausesValidation="false" />
+        <ky:KYButton ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" CausesValidation="false" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" Visible="false" CausesValidation="false" />
+        <ky:KYButton ID="btnTest" runat="server" Text="<%$ Lang:测试 %>" OnClick="btnTest_Click" CausesValidation="false" />
     </form>
 </body>
 </html>

@@ -14,7 +14,7 @@
                 <td>创建日期</td><td><ky:MinDate ID="dpkFrom" runat="server" /><ky:MaxDate ID="dpkTo" runat="server" /></td>
                 <td>创建人</td>
                 <td><input type="hidden" id="hdfCreateBy" /><asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox><asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" /></td>
-                <td><ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" /></td>
+                <td><ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
             </tr>
         </table>
         <ky:KYGridView ID="gvCustGroupList" runat="server" AutoGenerateColumns="false" AllowSorting="true" Width="100%"
@@ -38,8 +38,8 @@
             </Columns>
         </ky:KYGridView>
         <cc1:AspNetPager ID="pageCustomerGroup" runat="server" OnPageChanged="pageCustomerGroup_PageChanged"></cc1:AspNetPager>
-        <ky:KYButton ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close();return false;" />
+        <ky:KYButton ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClientClick="window.close();return false;" />
     </form>
 </body>
 </html>

@@ -23,8 +23,8 @@
     <div>
         <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true" />
         <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" OnClientClick="window.showModalDialog('../CustomerResource/AdvancedCustomSearch.aspx?ModuleID=' + document.getElementById('hfModuleID').value);" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" OnClientClick="window.showModalDialog('../CustomerResource/AdvancedCustomSearch.aspx?ModuleID=' + document.getElementById('hfModuleID').value);" />
     </div>
     <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="gvEmployee_RowDataBound" OnSorting="gvEmployee_Sorting">
         <Columns>
@@ -54,8 +54,8 @@
         </Columns>
     </asp:GridView>
     <cc1:AspNetPager ID="pageUser" runat="server" ShowCustomInfo="true" OnPageChanged="pageUser_PageChanged" />
-    <asp:Button ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
-    <asp:Button ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close();return false;" />
+    <asp:Button ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" />
+    <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClientClick="window.close();return false;" />
     </form>
 </body>
 </html>

@@ -21,10 +21,10 @@
         <div>
             <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
-            <ky:KYButton ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="客制查询" />
+            <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+            <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
-        <div><ky:KYButton ID="btnOKUp" runat="server" Text="确定" OnClick="btnOK_Click" /></div>
+        <div><ky:KYButton ID="btnOKUp" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" /></div>
         <ky:KYGridView ID="gvProduct" runat="server" AutoGenerateColumns="false" AllowSorting="true" Width="100%"
             OnRowDataBound="gvProduct_RowDataBound" OnSorting="gvProduct_Sorting">
             <Columns>
@@ -55,8 +55,8 @@
             </Columns>
         </ky:KYGridView>
         <cc1:AspNetPager ID="pageUser" runat="server" OnPageChanged="pageUser_PageChanged"></cc1:AspNetPager>
-        <ky:KYButton ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
-        <ky:KYButton ID="btnClose" runat="server" Text="关闭" OnClientClick="window.close();return false;" />
+        <ky:KYButton ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" />
+        <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClientClick="window.close();return false;" />
     </form>
 </body>
 </html>

@@ -12,9 +12,9 @@
             <tr><td><asp:CheckBoxList ID="cblEmail" runat="server" RepeatDirection="Horizontal"></asp:CheckBoxList></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <ky:KYButton ID="btnUpdate" runat="server" Text="修改" OnClick="btnUpdate_Click" />
-        <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <ky:KYButton ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+        <ky:KYButton ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
     </form>
 </body>
 </html>

@@ -16,7 +16,7 @@
             <asp:ListItem Text="审核" Value="1" /><asp:ListItem Text="审批" Value="2" /><asp:ListItem Text="合同生效" Value="3" /></asp:DropDownList></td></tr>
         <tr><td>订单生效标志</td><td><asp:DropDownList ID="ddlOrderEffFlag" runat="server" /></td></tr>
     </table>
-    <asp:Button ID="btnUpate" runat="server" Text="修改" OnClick="btnUpdate_Click" />
-    <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-    <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+    <asp:Button ID="btnUpate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" />
+    <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+    <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
 </asp:Content>

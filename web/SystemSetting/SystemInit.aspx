@@ -11,11 +11,11 @@
         <table>
             <tr><td><input type="checkbox" id="Customer" runat="server" /><ky:KYlabel ID="KYlabel6" runat="server" Lankey="SMENUFUNC_MENUTEXT_2" /></td></tr>
             <tr><td><input type="checkbox" id="CustService" runat="server" /><ky:KYlabel ID="KYlabel11" runat="server" Lankey="SMENUFUNC_MENUTEXT_6" /></td></tr>
-            <tr><td><input type="checkbox" id="chkActivity" runat="server" /><ky:KYlabel ID="KYlabel1" runat="server" Text="活动" /></td></tr>
+            <tr><td><input type="checkbox" id="chkActivity" runat="server" /><ky:KYlabel ID="KYlabel1" runat="server" Lankey="HandingEvent_Activity" /></td></tr>
             <tr><td><input type="checkbox" id="Sales" runat="server" /><ky:KYlabel ID="KYlabel8" runat="server" Lankey="SMENUFUNC_MENUTEXT_3" /></td></tr>
             <tr id="t_Analysis" runat="server"><td><input type="checkbox" id="MarketingAnalysis" runat="server" /><ky:KYlabel ID="KYlabel2" runat="server" Lankey="SMENUFUNC_MENUTEXT_5" /></td></tr>
             <tr><td><input type="checkbox" id="Office" runat="server" /><ky:KYlabel ID="KYlabel3" runat="server" Lankey="SMENUFUNC_MENUTEXT_1" /></td></tr>
-            <tr><td><input type="checkbox" id="SystemSetting" runat="server" /><ky:KYlabel ID="KYlabel4" runat="server" Text="全部" /></td></tr>
+            <tr><td><input type="checkbox" id="SystemSetting" runat="server" /><ky:KYlabel ID="KYlabel4" runat="server" Lankey="全部" /></td></tr>
             <tr><td><ky:KYlabel ID="KYlabel5" runat="server" /><ky:KYlabel ID="KYlabel7" runat="server" />
                 <asp:TextBox ID="txtPassword" runat="server" TextMode="Password"></asp:TextBox>
                 <ky:KYRequiredFieldValidator ID="rfvPsd" runat="server" ControlToValidate="txtPassword" Text="*" ForeColor="Red" /></td></tr>
@@ -23,7 +23,7 @@
         </table>
         <ky:KYButton ID="btnInit_Sub" runat="server" Text="初始化" OnClick="btnInit_Click" Visible="false" />
         <ky:KYButton ID="btnInit" runat="server" Text="初始化" OnClick="btnInit_Click" />
-        <ky:KYButton ID="btnChangePassword" runat="server" Text="修改执行密码" CausesValidation="false" />
+        <ky:KYButton ID="btnChangePassword" runat="server" Text="<%$ Lang:COMMON_Button_ChangeExecutePassword %>" CausesValidation="false" />
         <asp:HiddenField ID="hfSRmsg" runat="server" />
         <asp:HiddenField ID="hfConfirmMsg" runat="server" />
     </form>

@@ -34,10 +34,10 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <ky:KYButton ID="btnNew_Up" runat="server" Text="新增" OnClick="btnNew_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnDelete_Up" runat="server" Text="删除" OnClick="btnDelete_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnSave_Up" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnCancel_Up" runat="server" Text="取消" OnClick="btnCancel_Click" CausesValidation="false" Visible="false" />
+            <ky:KYButton ID="btnNew_Up" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnDelete_Up" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnSave_Up" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnCancel_Up" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" CausesValidation="false" Visible="false" />
         </div>
         <table>
             <tr>
@@ -46,7 +46,7 @@
                     <table>
                         <tr id="trInfo" runat="server"><td colspan="2"><ky:KYlabel ID="lblInfo" runat="server" /></td></tr>
                         <tr>
-                            <td><ky:KYlabel ID="lblName" runat="server" Text="名称" /></td>
+                            <td><ky:KYlabel ID="lblName" runat="server" Lankey="CustomerResource_Name" /></td>
                             <td><asp:TextBox ID="txtName" runat="server" MaxLength="50" /><ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtName" ErrorMessage="*" /></td>
                         </tr>
                         <tr id="trHidden" runat="server">
@@ -69,10 +69,10 @@
             </tr>
         </table>
         <div>
-            <ky:KYButton ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" CausesValidation="false" Visible="false" />
+            <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+            <ky:KYButton ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" CausesValidation="false" Visible="false" />
             <asp:Label ID="lblMsg" runat="server" />
             <asp:Button ID="btnhd" runat="server" OnClick="btnhd_Click" CausesValidation="false" style="display:none" />
             <asp:HiddenField ID="menuCount" runat="server" />

@@ -5,7 +5,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-    <div id="topEditDiv" runat="server" visible="false"><asp:HyperLink ID="btnEdit" runat="server" Text="修改" /></div>
+    <div id="topEditDiv" runat="server" visible="false"><asp:HyperLink ID="btnEdit" runat="server" Text="<%$ Lang:修改 %>" /></div>
     <table>
         <tr><td><asp:DropDownList ID="ddlIPType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlIPType_SelectedIndexChanged" /></td></tr>
         <tr><td><asp:Label ID="lblIPStart" runat="server" /><asp:TextBox ID="txtIPStart" runat="server" />
@@ -17,7 +17,7 @@
         <tr><td><asp:Label ID="lblTip" runat="server" /><br /><asp:Label ID="lblExample" runat="server" /></td></tr>
     </table>
     <asp:Label ID="lblMsg" runat="server" />
-    <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+    <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     <asp:Button ID="btnClose" runat="server" />
     </form>
 </body>

@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:Button ID="btnNew" runat="server" Text="新建" OnClick="btnNew_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnNew_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         <asp:GridView ID="gvIPList" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvIPList_RowDataBound">
             <Columns>
                 <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateField>

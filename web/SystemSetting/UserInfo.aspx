@@ -36,11 +36,11 @@
                 <td>密码</td><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password" onchange="document.getElementById('pwdState').value='1'" /><asp:HiddenField ID="pwdState" runat="server" Value="0" /></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server" />
-        <asp:Button ID="btnUpdate" runat="server" Text="修改" CausesValidation="false" OnClick="btnUpdate_Click" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" Enabled="false" OnClick="btnSave_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="取消" Visible="false" CausesValidation="false" OnClick="btnCancel_Click" />
-        <asp:Button ID="btnChangePassword" runat="server" Text="修改密码" CausesValidation="false" OnClick="btnChangePassword_Click" />
-        <asp:Button ID="btnTest" runat="server" Text="测试" Visible="false" CausesValidation="false" OnClick="btnTest_Click" />
+        <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" CausesValidation="false" OnClick="btnUpdate_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" CausesValidation="false" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnChangePassword" runat="server" Text="<%$ Lang:COMMON_Button_ChangePassword %>" CausesValidation="false" OnClick="btnChangePassword_Click" />
+        <asp:Button ID="btnTest" runat="server" Text="<%$ Lang:测试 %>" Visible="false" CausesValidation="false" OnClick="btnTest_Click" />
     </form>
 </body>
 </html>

@@ -19,8 +19,8 @@
         <tr><td><asp:Label ID="lab_logo" runat="server" /></td><td><asp:FileUpload ID="UploadLogo" runat="server" /></td></tr>
         <tr><td></td><td><asp:Image ID="IMG" runat="server" ImageUrl="~/SystemSetting/Image.aspx" /></td></tr>
     </table>
-    <asp:Button ID="but_update" runat="server" Text="保存" OnClick="but_update_Click" />
-    <asp:Button ID="but_alter" runat="server" Text="修改" OnClick="but_alter_Click" />
+    <asp:Button ID="but_update" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="but_update_Click" />
+    <asp:Button ID="but_alter" runat="server" Text="<%$ Lang:修改 %>" OnClick="but_alter_Click" />
     </form>
 </body>
 </html>

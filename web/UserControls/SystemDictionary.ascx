@@ -51,8 +51,8 @@
                                 <asp:TextBox ID="txtDescription" runat="server" Text='<%# Eval("CDE_CODE_DESCR") %>'></asp:TextBox>
                                 <asp:Label ID="lblCodeID1" runat="server" Text='<%# Eval("CDE_CODE") %>' Visible="false"></asp:Label>
                                 <asp:Label ID="lblOldDesc1" runat="server" Text='<%# Eval("CDE_CODE_DESCR") %>' Visible="false"></asp:Label>
-                                <asp:LinkButton ID="lbtnSave" runat="server" Text="保存" OnClick="lbtnSave_Click"></asp:LinkButton>
-                                <asp:LinkButton ID="lbtnCancel" runat="server" Text="取消" OnClick="lbtnCancel_Click"></asp:LinkButton>
+                                <asp:LinkButton ID="lbtnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="lbtnSave_Click"></asp:LinkButton>
+                                <asp:LinkButton ID="lbtnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="lbtnCancel_Click"></asp:LinkButton>
                             </EditItemTemplate>
                         </asp:TemplateField>
                     </Columns>
@@ -61,8 +61,8 @@
                 <asp:HiddenField ID="Hidden" runat="server" />
                 <asp:ImageButton ID="ibtnUp" runat="server" AlternateText="上移" OnClick="ibtnUp_Click" />
                 <asp:ImageButton ID="ibtnDown" runat="server" AlternateText="下移" OnClick="ibtnDown_Click" />
-                <asp:Button ID="btnAdd" runat="server" Text="新建" OnClick="btnAdd_Click" />
-                <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+                <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnAdd_Click" />
+                <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
             </asp:Panel>
         </td>
     </tr>

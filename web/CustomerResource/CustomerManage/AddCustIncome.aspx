@@ -16,7 +16,7 @@
             <tr><td><asp:TextBox ID="txtEffDate" runat="server" /><asp:Label ID="lblEfDate" runat="server" /></td></tr>
             <tr><td><uc1:EditInfo ID="eiInfo" runat="server" /></td></tr>
         </table>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <asp:Label ID="lblMsg" runat="server" />
     </form>
 </body>

@@ -81,7 +81,7 @@
             </tr>
             <tr class="InputRow">
                 <td height="30" align="right" style="width: 70px;">
-                    <asp:Label ID="lblAddToPublic" Text="备注" runat="server"></asp:Label>
+                    <asp:Label ID="lblAddToPublic" Text="<%$ Lang:FlowAudit_FlowRemark %>" runat="server"></asp:Label>
                 </td>
                 <td align="left">
                     <asp:CheckBox ID="cbAddPublic" runat="server" Text="列入公用电话簿" />
@@ -94,10 +94,10 @@
             </tr>
             <tr>
                 <td height="60" align="center" colspan="2">
-                    <asp:Button ID="btnSave" CssClass="button" runat="server" Text="保存" OnClick="btnSave_Click" />
-                    <asp:Button ID="btnCancel" CssClass="button" runat="server" Text="关闭" OnClientClick="window.close();" />
+                    <asp:Button ID="btnSave" CssClass="button" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+                    <asp:Button ID="btnCancel" CssClass="button" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClientClick="window.close();" />
                         
-                    <asp:Button ID="btnFillContact" CssClass="button" runat="server" Style="display: none;" Text="关闭" />
+                    <asp:Button ID="btnFillContact" CssClass="button" runat="server" Style="display: none;" Text="<%$ Lang:COMMON_Button_Close %>" />
                 </td>
             </tr>
             <tr>

@@ -62,7 +62,7 @@
                                     <ItemStyle Width="0"/>
                                 </asp:BoundField>
                                 
-                                <asp:TemplateField HeaderText="操作">
+                                <asp:TemplateField HeaderText="<%$ Lang:Cust_Import_Import_Operate %>">
                                     <ItemTemplate >
                                         <asp:ImageButton ID="imgEdit" runat="server" ToolTip='修改' ImageUrl="~/Image/Customer/edit.gif"
                                             OnClick="imgEdit_Click" Visible="true" />
@@ -89,7 +89,7 @@
                     runat="server" CustomInfoSectionWidth="25%" UrlPaging="False" ShowPageIndex="False"
                     ShowPageIndexBox="Never" PageIndexBoxType="DropDownList" OnPageChanged="pagerItem_PageChanged">
                 </cc1:AspNetPager>
-                <asp:Button ID="btnNew" runat="server" Text="新建" CssClass="button" OnClick="btnNew_Click" />
+                <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新建 %>" CssClass="button" OnClick="btnNew_Click" />
                 <asp:Button ID="btnDelete" runat="server" Text="共享" CssClass="button" OnClick="btnDelete_Click" />
                 <asp:Button ID="btnCancel" runat="server" Text="推荐" CssClass="button" Visible="False" OnClientClick="return doCancel();" />
                 <asp:Button ID="btnPostBask" runat="server" Text="" OnClick="btnPostBask_Click" Style="display: none;"/>

@@ -11,7 +11,7 @@
         <asp:Literal ID="litCustData" runat="server" />
         <br />
         <asp:Button ID="btnMerger" runat="server" Text="合并" OnClick="btnMerger_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="取消" UseSubmitBehavior="false" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" UseSubmitBehavior="false" />
     </form>
 </body>
 </html>

@@ -7,8 +7,8 @@
 <body>
     <form id="form1" runat="server">
         <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
-        <asp:Button ID="btnNew" runat="server" Text="新增" OnClick="btnNew_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         <asp:Button ID="btnPostBask" runat="server" style="display:none" OnClick="btnPostBask_Click" />
         <asp:GridView ID="grList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grList_RowDataBound">
             <Columns>

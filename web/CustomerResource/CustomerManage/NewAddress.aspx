@@ -16,7 +16,7 @@
             </table>
         </asp:Panel>
         <uc1:EditInfo ID="eiAddress" runat="server" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     </form>
 </body>
 </html>

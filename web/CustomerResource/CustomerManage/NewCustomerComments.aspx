@@ -35,14 +35,14 @@
                                         <tr class="InputRow">
                                             <td height="25" style="height: 25px" align="center" width="20%">
                                                 <label  class="titlecaption">
-                                                    <asp:Label ID="Label2" runat="server" Text="创建人"></asp:Label>：</label>
+                                                    <asp:Label ID="Label2" runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>"></asp:Label>：</label>
                                             </td>
                                             <td width="18%">
                                                 <asp:TextBox ID="txtUserId" runat="server" class="forminput" Enabled="false"></asp:TextBox>
                                             </td>
                                             <td align="center">
                                                 <label class="titlecaption">
-                                                    <asp:Label ID="Label3" runat="server" Text="创建时间"></asp:Label>：
+                                                    <asp:Label ID="Label3" runat="server" Text="<%$ Lang:CustomerResource_CreatedTime %>"></asp:Label>：
                                                 </label>
                                             </td>
                                             <td>
@@ -70,8 +70,8 @@
                                         </tr>
                                         <tr>
                                             <td height="60" colspan="6" align="center">
-                                                <asp:Button CssClass="button" ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-                                                <asp:Button CssClass="button" ID="Button1" runat="server" Text="关闭" OnClientClick="window.close();" />
+                                                <asp:Button CssClass="button" ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+                                                <asp:Button CssClass="button" ID="Button1" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClientClick="window.close();" />
                                             </td>
                                         </tr>
                                     </table>

@@ -7,10 +7,10 @@
     <asp:GridView ID="gvOrder" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrder_RowDataBound">
         <Columns>
             <asp:BoundField DataField="ODMT_CREATE_DT" HeaderText="下单日期" DataFormatString="{0:yyyy-MM-dd}" />
-            <asp:BoundField DataField="EMP_NAME" HeaderText="创建人" />
+            <asp:BoundField DataField="EMP_NAME" HeaderText="<%$ Lang:COMMON_EditInfo_CreateBy %>" />
             <asp:BoundField DataField="ODMT_NO" HeaderText="订单编号" />
-            <asp:BoundField DataField="ODMT_TOTAL" HeaderText="金额" DataFormatString="{0:N2}" />
-            <asp:BoundField DataField="CDE_CODE_DESCR" HeaderText="状态" />
+            <asp:BoundField DataField="ODMT_TOTAL" HeaderText="<%$ Lang:SalesBehavior_Amount %>" DataFormatString="{0:N2}" />
+            <asp:BoundField DataField="CDE_CODE_DESCR" HeaderText="<%$ Lang:SalesBehavior_Status %>" />
         </Columns>
     </asp:GridView>
     <cc1:AspNetPager ID="anpLink" runat="server" PageSize="10" OnPageChanged="anpLink_PageChanged" />

@@ -69,22 +69,22 @@
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField HeaderText="编号">
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="lbtnKey" runat="server" Text='<%# Eval("CCMM_KEY") %>' />
                         <asp:Label ID="lblCreateby" runat="server" Text='<%# Eval("CCMM_CREATE_BY") %>' style="display:none" />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="CCMM_CREATE_DT" HeaderText="日期" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="CCMM_CREATE_DT" HeaderText="<%$ Lang:DOCUMENT_FILEDATE %>" DataFormatString="{0:yyyy-MM-dd}" />
                 <asp:BoundField DataField="CCMM_METHOD_CD" HeaderText="沟通方式" />
                 <asp:BoundField DataField="CCMM_ISFOLLOWUP" HeaderText="是否期望联系" />
-                <asp:BoundField DataField="EMP_NAME" HeaderText="创建人" />
+                <asp:BoundField DataField="EMP_NAME" HeaderText="<%$ Lang:COMMON_EditInfo_CreateBy %>" />
                 <asp:BoundField DataField="CCMM_CONTENT" HeaderText="沟通内容" />
                 <asp:BoundField DataField="CCMM_RESULT" HeaderText="沟通结果" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnCreateGT" runat="server" Text="新建" OnClick="btnCreateGT_Click" />
-        <asp:Button ID="btnDeleteGT" runat="server" Text="删除" OnClick="btnDeleteGT_Click" />
+        <asp:Button ID="btnCreateGT" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreateGT_Click" />
+        <asp:Button ID="btnDeleteGT" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteGT_Click" />
     </asp:Panel>
     <asp:Button ID="btnQuestion" runat="server" />
 </asp:Content>

@@ -22,14 +22,14 @@
                 <asp:HiddenField ID="hfProductID" runat="server" />
                 <asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProduct_Click" />
                 <asp:TextBox ID="txtContent" runat="server" />
-                <asp:Button ID="btnClear" runat="server" Text="清空" OnClick="btnClear_Click" />
+                <asp:Button ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnClear_Click" />
             </asp:View>
             <asp:View ID="viewEmp" runat="server">
                 <asp:TextBox ID="txtEmpName" runat="server" ReadOnly="true" />
                 <asp:HiddenField ID="hfempID" runat="server" />
                 <asp:ImageButton ID="imgSelectEmp" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmp_Click" />
                 <asp:TextBox ID="txtComContent" runat="server" />
-                <asp:Button ID="btnCancelEMp" runat="server" Text="清空" OnClick="btnCancelEMp_Click" />
+                <asp:Button ID="btnCancelEMp" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnCancelEMp_Click" />
             </asp:View>
             <asp:View ID="viewQue" runat="server">
                 <asp:DropDownList ID="ddlType" runat="server" />
@@ -40,8 +40,8 @@
         <asp:TextBox ID="txtEndDate" runat="server" />
         <asp:CompareValidator ID="valcDate" runat="server" ControlToValidate="txtEndDate" ControlToCompare="txtBegDate"
             Operator="GreaterThanEqual" Type="Date" Text="*" />
-        <asp:Button ID="btnconSearch" runat="server" Text="查询" OnClick="btnconSearch_Click" />
-        <asp:Button ID="btnconClear" runat="server" Text="清空" CausesValidation="false" OnClick="btnconClear_Click" />
+        <asp:Button ID="btnconSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnconSearch_Click" />
+        <asp:Button ID="btnconClear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" CausesValidation="false" OnClick="btnconClear_Click" />
         <asp:GridView ID="gvPro" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10">
             <PagerSettings Visible="false" />
             <Columns>

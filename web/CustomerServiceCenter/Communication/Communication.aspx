@@ -45,11 +45,11 @@
                 <td>沟通结果</td><td><asp:TextBox ID="txtResult" runat="server" /></td>
             </tr>
         </table>
-        <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
-        <asp:Button ID="btnClear" runat="server" Text="清空" OnClick="btnClear_Click" />
+        <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
+        <asp:Button ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnClear_Click" />
         <asp:Button ID="btnNew" runat="server" Text="新建客户沟通" OnClick="btnNew_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
-        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:Button ID="btnPostBask" runat="server" style="display:none" />
         <asp:GridView ID="gvList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvList_RowDataBound">
             <PagerSettings Visible="false" />
@@ -64,7 +64,7 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:LinkButton ID="lbtnKey" runat="server" Text='<%# Eval("CCMM_KEY") %>' /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="客户名称">
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_CustName %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' />
                         <asp:Label ID="lblCustKey" runat="server" Visible="false" Text='<%# Eval("CCMM_CUST_KEY") %>' />
@@ -74,7 +74,7 @@
                 <asp:BoundField HeaderText="沟通方式" DataField="CCMM_METHOD_CD" />
                 <asp:BoundField HeaderText="是否期望联系" DataField="CCMM_ISFOLLOWUP" />
                 <asp:BoundField DataField="CCMM_CREATE_DT" />
-                <asp:TemplateField HeaderText="创建人">
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_EditInfo_CreateBy %>">
                     <ItemTemplate>
                         <%# Eval("EMP_NAME") %>
                         <asp:Label ID="lblCreateby" runat="server" Visible="false" Text='<%# Eval("CCMM_CREATE_BY") %>' />

@@ -32,7 +32,7 @@
             <tr><td>沟通结果</td><td><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
         <uc1:EditInfo ID="EdInfo" runat="server" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     </form>
 </body>
 </html>

@@ -29,7 +29,7 @@
             <tr><td>沟通内容</td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
             <tr><td>沟通结果</td><td><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     </form>
 </body>
 </html>

@@ -69,8 +69,8 @@
         <asp:HiddenField ID="hfMoreCondition" runat="server" Value="0" />
         <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
         <asp:Button ID="btnPostBask" runat="server" style="display:none" OnClick="btnPostBask_Click" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="Button1_Click" />
-        <asp:Button ID="btnClear" runat="server" Text="清空" OnClick="btnClear_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="Button1_Click" />
+        <asp:Button ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnClear_Click" />
         <asp:Button ID="btnMoreCondition" runat="server" Text="更多条件" />
         <asp:GridView ID="grList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grList_RowDataBound">
             <PagerSettings Visible="false" />
@@ -81,13 +81,13 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="imgEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="投诉编号" DataField="CCMP_CCMP_NO" />
-                <asp:TemplateField HeaderText="客户名称">
+                <asp:BoundField HeaderText="<%$ Lang:CustomerService_ComplaintNo %>" DataField="CCMP_CCMP_NO" />
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_CustName %>">
                     <ItemTemplate><%# Eval("CUS_NM_LINE") %></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="投诉类型" DataField="CCMP_TYPE_CD_DESCR" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerService_ComplainType %>" DataField="CCMP_TYPE_CD_DESCR" />
                 <asp:BoundField HeaderText="被投诉人" DataField="OBJECT_NAME" />
-                <asp:BoundField HeaderText="紧急程度" DataField="CCN_EMER_CD_DESCR" />
+                <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>" DataField="CCN_EMER_CD_DESCR" />
                 <asp:BoundField HeaderText="请求处理" DataField="NEED_REQUEST" />
                 <asp:BoundField HeaderText="是否已处理" DataField="HAS_DEAL" />
                 <asp:BoundField HeaderText="投诉开始时间" DataField="CCMP_CREATE_DT" />
@@ -95,7 +95,7 @@
         </asp:GridView>
         <cc1:AspNetPager ID="pagerItem" runat="server" PageSize="10" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
         <asp:Button ID="btnNew" runat="server" Text="新建客户投诉" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="Button3_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="Button3_Click" />
         <input id="btnPrint" type="button" runat="server" value="打印" />
     </form>
 </body>

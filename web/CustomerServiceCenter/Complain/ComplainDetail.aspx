@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <uc1:ComplainDetail ID="ComplainDetail1" runat="server" />
-        <asp:Button ID="Button1" runat="server" Text="关闭" OnClientClick="window.close();return false;" />
+        <asp:Button ID="Button1" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClientClick="window.close();return false;" />
     </form>
 </body>
 </html>

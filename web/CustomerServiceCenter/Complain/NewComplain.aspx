@@ -24,12 +24,12 @@
             <tr>
                 <td>投诉对象</td>
                 <td>
-                    <asp:RadioButton ID="radlPerson" runat="server" GroupName="CompObject" Text="服务人员" />
+                    <asp:RadioButton ID="radlPerson" runat="server" GroupName="CompObject" Text="<%$ Lang:服务人员 %>" />
                     <asp:TextBox ID="txtCompEmployee" runat="server" />
                     <asp:HiddenField ID="hfCompEmployee" runat="server" />
                     <asp:ImageButton ID="imgCompPerson" runat="server" ImageUrl="~/images/search.gif" OnClick="imgCompEmployee_Click" />
                     <br />
-                    <asp:RadioButton ID="radlProduct" runat="server" GroupName="CompObject" Text="产品" />
+                    <asp:RadioButton ID="radlProduct" runat="server" GroupName="CompObject" Text="<%$ Lang:产品 %>" />
                     <asp:TextBox ID="txtProduct" runat="server" />
                     <asp:HiddenField ID="hfProductID" runat="server" />
                     <asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProduct_Click" />
@@ -41,8 +41,8 @@
             <tr>
                 <td>请求处理</td>
                 <td>
-                    <asp:RadioButton ID="radlProcessYes" runat="server" GroupName="Process" Text="是" />
-                    <asp:RadioButton ID="radlProcessNo" runat="server" GroupName="Process" Text="否" />
+                    <asp:RadioButton ID="radlProcessYes" runat="server" GroupName="Process" Text="<%$ Lang:是 %>" />
+                    <asp:RadioButton ID="radlProcessNo" runat="server" GroupName="Process" Text="<%$ Lang:否 %>" />
                 </td>
             </tr>
             <tr>
@@ -56,10 +56,10 @@
             <tr><td>处理结果</td><td><asp:TextBox ID="txtProcessResult" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnProcess" runat="server" Text="处理" OnClick="btnProcess_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnProcess" runat="server" Text="<%$ Lang:处理 %>" OnClick="btnProcess_Click" />
         <asp:Button ID="btnAnswer" runat="server" Text="答复" />
-        <asp:Button ID="btnVisit" runat="server" Text="回访" />
+        <asp:Button ID="btnVisit" runat="server" Text="<%$ Lang:回访 %>" />
         <uc1:EditInfo ID="EditInfo1" runat="server" />
     </form>
 </body>

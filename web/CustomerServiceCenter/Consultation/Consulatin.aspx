@@ -66,11 +66,11 @@
             <asp:ImageButton ID="imgCreater" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCreater_Click" />
         </div>
         <asp:HiddenField ID="hfMoreCondition" runat="server" />
-        <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click1" />
-        <asp:Button ID="btnClear" runat="server" Text="清空" OnClick="btnClear_Click1" />
+        <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click1" />
+        <asp:Button ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnClear_Click1" />
         <asp:Button ID="btnNew" runat="server" Text="新建客户咨询" OnClick="Button2_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" />
-        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" />
+        <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:Button ID="Button3" runat="server" style="display:none" OnClick="Button3_Click" />
         <asp:Button ID="btnPostBask" runat="server" style="display:none" OnClick="btnPostBask_Click" />
         <asp:GridView ID="grList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grList_RowDataBound">
@@ -85,11 +85,11 @@
                 <asp:TemplateField HeaderText="咨询编号">
                     <ItemTemplate><asp:Label ID="lblNO" runat="server" Text='<%# Eval("CCN_CONS_NO") %>' /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="客户名称">
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_CustName %>">
                     <ItemTemplate><%# Eval("CUS_NM_LINE") %></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="咨询类型" DataField="CCN_CONS_TYPE_CD" />
-                <asp:BoundField HeaderText="紧急程度" DataField="CCN_EMER_CD" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerService_RequestType %>" DataField="CCN_CONS_TYPE_CD" />
+                <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>" DataField="CCN_EMER_CD" />
                 <asp:BoundField HeaderText="是否请求处理" DataField="CCN_ANSWER_FG" />
                 <asp:BoundField HeaderText="是否已解答" DataField="HASANSWERED" />
                 <asp:BoundField HeaderText="咨询内容" DataField="CCN_CONS_CONTENT" HtmlEncode="false" />

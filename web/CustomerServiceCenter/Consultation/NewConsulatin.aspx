@@ -43,8 +43,8 @@
         </table>
         <uc1:EditInfo ID="EditInfo1" runat="server" />
         <asp:Label ID="lblMsg" runat="server" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnProcess" runat="server" Text="处理" OnClick="btnProcess_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnProcess" runat="server" Text="<%$ Lang:处理 %>" OnClick="btnProcess_Click" />
         <asp:Button ID="btnAnswer" runat="server" Visible="false" />
         <asp:Button ID="btnVisit" runat="server" Visible="false" />
         <asp:Button ID="btnFillContact" runat="server" style="display:none" OnClick="btnFillContact_Click" />

@@ -35,8 +35,8 @@
             <tr><td>客户满意度</td><td><asp:DropDownList ID="drp_Satisfaction" runat="server" /></td><td>已回访</td><td><asp:CheckBox ID="ckVisit" runat="server" /></td></tr>
             <tr><td>回访内容<font id="font_CV_Content" runat="server">*</font></td><td colspan="3"><asp:TextBox ID="txt_CV_Content" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
-        <asp:Button ID="btn_Save" runat="server" Text="保存" OnClick="btn_Save_Click" />
-        <asp:Button ID="btn_Cancel" runat="server" Text="取消" OnClick="btn_Cancel_Click" />
+        <asp:Button ID="btn_Save" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btn_Save_Click" />
+        <asp:Button ID="btn_Cancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btn_Cancel_Click" />
     </form>
 </body>
 </html>

@@ -53,20 +53,20 @@
             </tr>
         </table>
         <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Button ID="But_Clear" runat="server" Text="清空" OnClick="But_Clear_Click" />
-        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="But_Clear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="But_Clear_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="grCustVisit" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grCustVisit_RowDataBound">
             <PagerSettings Visible="false" />
             <Columns>
-                <asp:TemplateField HeaderText="客户名称">
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_CustName %>">
                     <ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' OnClick="LinkButton1_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="联系人" DataField="CCM_NAME" />
-                <asp:BoundField HeaderText="客户类型" DataField="CUS_STAT_CD" />
+                <asp:BoundField HeaderText="<%$ Lang:Cust_Import_Col_CCM_NAME %>" DataField="CCM_NAME" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerResource_CustType %>" DataField="CUS_STAT_CD" />
                 <asp:BoundField HeaderText="服务类型" DataField="ServicesType" />
                 <asp:BoundField HeaderText="服务状态" DataField="ServicesSatus" />
-                <asp:BoundField HeaderText="客户满意度" DataField="CDE_CODE_DESCR" />
+                <asp:BoundField HeaderText="<%$ Lang:Report_Satisfaction %>" DataField="CDE_CODE_DESCR" />
                 <asp:BoundField HeaderText="回访员工" DataField="EMP_NAME" />
                 <asp:BoundField HeaderText="回访时间" DataField="CV_VISIT_DT" />
             </Columns>

@@ -14,8 +14,8 @@
             <tr><td>客户满意度</td><td colspan="3"><asp:DropDownList ID="drp_Satisfaction" runat="server" /></td></tr>
             <tr><td>回访内容</td><td colspan="3"><asp:TextBox ID="txt_Content" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
-        <asp:Button ID="btn_Save" runat="server" Text="保存" OnClick="btn_Save_Click" />
-        <asp:Button ID="btn_Cancel" runat="server" Text="取消" OnClick="btn_Cancel_Click" />
+        <asp:Button ID="btn_Save" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btn_Save_Click" />
+        <asp:Button ID="btn_Cancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btn_Cancel_Click" />
     </form>
 </body>
 </html>

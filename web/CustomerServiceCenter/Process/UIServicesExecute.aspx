@@ -26,8 +26,8 @@
             <tr><td>执行内容<span id="isTsC" runat="server">*</span></td><td colspan="3"><asp:TextBox ID="txt_Execute_Content" runat="server" TextMode="MultiLine" /></td></tr>
             <tr><td>执行结果<span id="isTsR" runat="server">*</span></td><td colspan="3"><asp:TextBox ID="txt_Execute_Result" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
-        <asp:Button ID="btn_Save" runat="server" Text="保存" OnClick="btn_Save_Click" />
-        <asp:Button ID="btn_Cancel" runat="server" Text="取消" />
+        <asp:Button ID="btn_Save" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btn_Save_Click" />
+        <asp:Button ID="btn_Cancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" />
     </form>
 </body>
 </html>

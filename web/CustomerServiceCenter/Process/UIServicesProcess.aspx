@@ -23,14 +23,14 @@
             <tr><td>内容</td><td colspan="3"><asp:TextBox ID="txt_Cons_Content" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
             <tr><td>提交人</td><td><asp:TextBox ID="txt_Create_By" runat="server" ReadOnly="true" /></td><td>提交时间</td><td><asp:TextBox ID="txt_Create_DT" runat="server" ReadOnly="true" /></td></tr>
             <tr><td>处理内容</td><td colspan="3"><asp:TextBox ID="txt_Process_Content" runat="server" TextMode="MultiLine" /></td></tr>
-            <tr><td>处理方式</td><td><asp:DropDownList ID="drp_Execute_Type" runat="server" /></td><td>是否执行</td><td><asp:RadioButton ID="rbt_Yes" runat="server" GroupName="Execute" Text="是" /><asp:RadioButton ID="rbt_No" runat="server" GroupName="Execute" Text="否" /></td></tr>
+            <tr><td>处理方式</td><td><asp:DropDownList ID="drp_Execute_Type" runat="server" /></td><td>是否执行</td><td><asp:RadioButton ID="rbt_Yes" runat="server" GroupName="Execute" Text="<%$ Lang:是 %>" /><asp:RadioButton ID="rbt_No" runat="server" GroupName="Execute" Text="<%$ Lang:否 %>" /></td></tr>
             <tr id="trSolution"><td>解决方案</td><td colspan="3"><asp:TextBox ID="txt_Solution" runat="server" TextMode="MultiLine" /></td></tr>
             <tr id="trExecutor"><td>执行人</td><td colspan="3"><asp:TextBox ID="txt_Process_By" runat="server" /><asp:ImageButton ID="ibtn_Find_Custoemr" runat="server" ImageUrl="~/images/search.gif" OnClick="ImageButton1_Click" /></td></tr>
             <tr id="trIntending"><td>预计执行日期</td><td colspan="3"><asp:TextBox ID="txt_Intending_Execute_DT" runat="server" /></td></tr>
             <tr><td>处理完毕</td><td colspan="3"><asp:CheckBox ID="chk_isCompleted" runat="server" /></td></tr>
         </table>
-        <asp:Button ID="btn_Save" runat="server" Text="保存" OnClick="btn_Save_Click" />
-        <asp:Button ID="btn_Cancel" runat="server" Text="取消" OnClick="btn_Cancel_Click" />
+        <asp:Button ID="btn_Save" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btn_Save_Click" />
+        <asp:Button ID="btn_Cancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btn_Cancel_Click" />
     </form>
 </body>
 </html>

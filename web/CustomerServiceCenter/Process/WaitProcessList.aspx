@@ -50,9 +50,9 @@
         <table>
             <tr>
                 <td>是否处理</td>
-                <td><asp:RadioButton ID="rbt_Process_True" runat="server" GroupName="Process" Text="是" /><asp:RadioButton ID="rbt_Process_False" runat="server" GroupName="Process" Text="否" /></td>
+                <td><asp:RadioButton ID="rbt_Process_True" runat="server" GroupName="Process" Text="<%$ Lang:是 %>" /><asp:RadioButton ID="rbt_Process_False" runat="server" GroupName="Process" Text="<%$ Lang:否 %>" /></td>
                 <td>是否执行</td>
-                <td><asp:RadioButton ID="rbt_Exec_True" runat="server" GroupName="Exec" Text="是" /><asp:RadioButton ID="rbt_Exec_False" runat="server" GroupName="Exec" Text="否" /></td>
+                <td><asp:RadioButton ID="rbt_Exec_True" runat="server" GroupName="Exec" Text="<%$ Lang:是 %>" /><asp:RadioButton ID="rbt_Exec_False" runat="server" GroupName="Exec" Text="<%$ Lang:否 %>" /></td>
                 <td>执行开始时间</td><td><asp:TextBox ID="txt_Exec_StartDT" runat="server" /></td>
                 <td>执行结束时间</td><td><asp:TextBox ID="txt_Exec_EndDT" runat="server" /></td>
             </tr>
@@ -61,26 +61,26 @@
         <asp:HiddenField ID="hfMoreCondition" runat="server" Value="0" />
         <asp:HiddenField ID="Hidden2" runat="server" />
         <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
-        <asp:Button ID="btn_Search" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btn_Search" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:Button ID="btnMoreCondition" runat="server" Text="更多条件" />
-        <asp:Button ID="btn_Process" runat="server" Text="服务处理" OnClick="btn_Process_Click" />
+        <asp:Button ID="btn_Process" runat="server" Text="<%$ Lang:FWCL %>" OnClick="btn_Process_Click" />
         <asp:Button ID="btn_Execute" runat="server" Text="服务执行" OnClick="btn_Execute_Click" />
-        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="grServicesProcessList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grServicesProcessList_RowDataBound">
             <PagerSettings Visible="false" />
             <Columns>
                 <asp:TemplateField>
                     <ItemTemplate><asp:RadioButton ID="RadioButton1" runat="server" /><input type="hidden" id="Hidden1" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="主题">
+                <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_Subject %>">
                     <ItemTemplate><asp:HyperLink ID="HyperLink1" runat="server" NavigateUrl="#" Text='<%# Eval("CDS_TITLE") %>' /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="客户名称" DataField="CUS_NM_LINE" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="CUS_NM_LINE" />
                 <asp:BoundField HeaderText="服务类型" DataField="CDS_OBJECT_TYPE_CD" />
-                <asp:BoundField HeaderText="紧急程度" DataField="CDE_CODE_DESCR1" />
+                <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>" DataField="CDE_CODE_DESCR1" />
                 <asp:BoundField HeaderText="处理状态" DataField="Deal_Status" />
-                <asp:BoundField HeaderText="处理人" DataField="CDS_LST_MAINT_BY" />
-                <asp:BoundField HeaderText="处理时间" DataField="CDS_LST_MAINT_DT" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerService_dealWith %>" DataField="CDS_LST_MAINT_BY" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerService_ProcessDT %>" DataField="CDS_LST_MAINT_DT" />
                 <asp:BoundField DataField="Exe" HeaderStyle-CssClass="hidden" ItemStyle-CssClass="hidden" />
                 <asp:BoundField DataField="CDE_EXEC_STAT_FG" HeaderStyle-CssClass="hidden" ItemStyle-CssClass="hidden" />
                 <asp:BoundField DataField="CDS_EXECUTE_FG" HeaderStyle-CssClass="hidden" ItemStyle-CssClass="hidden" />

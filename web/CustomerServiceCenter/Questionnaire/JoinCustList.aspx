@@ -9,10 +9,10 @@
 <body>
     <form id="form1" runat="server">
         客户名称 <asp:TextBox ID="txtCustName" runat="server" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvResult_RowDataBound">
             <Columns>
-                <asp:BoundField HeaderText="客户名称" DataField="cus_nm_line" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="cus_nm_line" />
                 <asp:BoundField DataField="cus_addr_line1" />
                 <asp:BoundField DataField="cus_email" />
                 <asp:BoundField DataField="cus_phone_no" />

@@ -11,9 +11,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:Button ID="btnCreate" runat="server" Text="新建" OnClick="btnCreate_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
-        <asp:Button ID="btnFinish" runat="server" Text="完成" OnClick="btnFinish_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnFinish" runat="server" Text="<%$ Lang:完成 %>" OnClick="btnFinish_Click" />
         <asp:GridView ID="gvQuestionList" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvQuestionList_RowDataBound">
             <Columns>
                 <asp:TemplateField>

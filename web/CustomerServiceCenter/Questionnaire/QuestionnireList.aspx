@@ -31,11 +31,11 @@
                 </td>
             </tr>
         </table>
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnClear" runat="server" Text="清空" OnClick="btnClear_Click" />
-        <asp:Button ID="btnCreate" runat="server" Text="新建" OnClick="btnCreate_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
-        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnClear_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvResult_RowDataBound">
             <Columns>
                 <asp:TemplateField>
@@ -50,8 +50,8 @@
                 <asp:BoundField HeaderText="问卷名称" DataField="INV_NAME" />
                 <asp:BoundField HeaderText="问卷状态" DataField="INV_STATE_DESCR" />
                 <asp:BoundField HeaderText="问卷类型" DataField="INV_TYPE_DESCR" />
-                <asp:BoundField HeaderText="开始日期" DataField="INV_START_DT" />
-                <asp:BoundField HeaderText="结束日期" DataField="INV_END_DT" />
+                <asp:BoundField HeaderText="<%$ Lang:Studio_StartDate %>" DataField="INV_START_DT" />
+                <asp:BoundField HeaderText="<%$ Lang:MarketAnalysis_EndDate %>" DataField="INV_END_DT" />
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="ibtnAdd" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnAdd_Click" /></ItemTemplate>
                 </asp:TemplateField>

@@ -25,8 +25,8 @@
         <asp:Panel ID="panelCustGroup" runat="server">
             客户群
             <asp:ListBox ID="lstCustGroup" runat="server" SelectionMode="Multiple" />
-            <asp:Button ID="btnAdd" runat="server" Text="选择客户群" OnClick="btnAdd_Click" />
-            <asp:Button ID="btnDel" runat="server" Text="移除" OnClick="btnDel_Click" Enabled="false" />
+            <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:MarketAnalysis_SelectCustGroup %>" OnClick="btnAdd_Click" />
+            <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:COMMON_Button_Remove %>" OnClick="btnDel_Click" Enabled="false" />
         </asp:Panel>
         <asp:Button ID="btnAnalyse" runat="server" Text="分析" OnClick="btnAnalyse_Click" />
         <div><asp:Label ID="lbJoinNum" runat="server" /></div>

@@ -31,5 +31,5 @@
             </asp:TemplateField>
         </Columns>
     </asp:GridView>
-    <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
+    <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
 </asp:Panel>

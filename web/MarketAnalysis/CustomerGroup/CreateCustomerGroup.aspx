@@ -23,17 +23,17 @@
             <asp:ListItem Value="2">非个人</asp:ListItem>
         </asp:RadioButtonList>
         <asp:ListBox ID="lstExpression" runat="server" AutoPostBack="True" OnSelectedIndexChanged="lstExpression_SelectedIndexChanged"></asp:ListBox>
-        <asp:Button ID="btnAddExpression" runat="server" Text="新增" OnClick="btnAddExpression_Click" />
-        <asp:Button ID="btnUpdateExpression" runat="server" Text="修改" OnClick="btnUpdateExpression_Click" />
-        <asp:Button ID="btnRemoveExpression" runat="server" Text="删除" OnClick="btnRemoveExpression_Click" />
-        <asp:Button ID="btnLogicAnd" runat="server" Text="并且" OnClick="btnLogicAnd_Click" />
-        <asp:Button ID="btnLogicOr" runat="server" Text="或者" OnClick="btnLogicOr_Click" />
+        <asp:Button ID="btnAddExpression" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAddExpression_Click" />
+        <asp:Button ID="btnUpdateExpression" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdateExpression_Click" />
+        <asp:Button ID="btnRemoveExpression" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnRemoveExpression_Click" />
+        <asp:Button ID="btnLogicAnd" runat="server" Text="<%$ Lang:MarketAnalysis_AND %>" OnClick="btnLogicAnd_Click" />
+        <asp:Button ID="btnLogicOr" runat="server" Text="<%$ Lang:MarketAnalysis_OR %>" OnClick="btnLogicOr_Click" />
         <asp:TextBox ID="txtSQL" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
             </asp:View>
             <asp:View ID="vSave" runat="server">
         <asp:TextBox ID="txtCustGrpDesc" runat="server"></asp:TextBox>
-        <asp:Button ID="btnCount" runat="server" Text="计数" OnClick="btnCount_Click" />
-        <asp:Button ID="btnExcute" runat="server" Text="保存" OnClick="btnExcute_Click" />
+        <asp:Button ID="btnCount" runat="server" Text="<%$ Lang:COMMON_LABEL_Count %>" OnClick="btnCount_Click" />
+        <asp:Button ID="btnExcute" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnExcute_Click" />
             </asp:View>
             <asp:View ID="vCust" runat="server">
         <asp:Label ID="lblCount" runat="server"></asp:Label>

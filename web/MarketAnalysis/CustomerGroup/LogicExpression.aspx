@@ -18,12 +18,12 @@
             <asp:ListItem Value="1" Selected="True">是</asp:ListItem>
             <asp:ListItem Value="0">否</asp:ListItem>
         </asp:RadioButtonList>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <asp:ListBox ID="lstExpression" runat="server"></asp:ListBox>
-        <asp:Button ID="btnRemove" runat="server" Text="删除" OnClick="btnRemove_Click" />
-        <asp:Button ID="btnAnd" runat="server" Text="并且" OnClick="btnAnd_Click" />
-        <asp:Button ID="btnOr" runat="server" Text="或者" OnClick="btnOr_Click" />
-        <asp:Button ID="btnClose" runat="server" Text="关闭" OnClick="btnClose_Click" />
+        <asp:Button ID="btnRemove" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnRemove_Click" />
+        <asp:Button ID="btnAnd" runat="server" Text="<%$ Lang:MarketAnalysis_AND %>" OnClick="btnAnd_Click" />
+        <asp:Button ID="btnOr" runat="server" Text="<%$ Lang:MarketAnalysis_OR %>" OnClick="btnOr_Click" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClick="btnClose_Click" />
     </form>
 </body>
 </html>

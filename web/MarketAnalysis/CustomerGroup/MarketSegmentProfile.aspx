@@ -13,8 +13,8 @@
         <asp:TextBox ID="txtExpression" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
         <asp:TextBox ID="txtSQL" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
         <uc1:EditInfo ID="EdInfo" runat="server" />
-        <asp:Button ID="btnUpdate" runat="server" Text="保存" OnClick="btnUpdate_Click" />
-        <asp:Button ID="btnCount" runat="server" Text="计数" OnClick="btnCount_Click" />
+        <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnUpdate_Click" />
+        <asp:Button ID="btnCount" runat="server" Text="<%$ Lang:COMMON_LABEL_Count %>" OnClick="btnCount_Click" />
         <asp:Label ID="lblCount" runat="server"></asp:Label>
         <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="10" PagerSettings-Visible="False"
             OnRowDataBound="gvCustList_RowDataBound">

@@ -15,7 +15,7 @@
         <asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox>
         <asp:HiddenField ID="hfCreateBy" runat="server" />
         <asp:ImageButton ID="ibtnSearch" runat="server" OnClick="ibtnSearch_Click" />
-        <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
+        <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
         <asp:GridView ID="gvCustGroupList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="10" AllowSorting="True"
             PagerSettings-Visible="False" OnRowDataBound="gvCustGroupList_RowDataBound" OnPageIndexChanging="gvCustGroupList_PageIndexChanging" OnSorting="gvCustGroupList_Sorting">
             <Columns>
@@ -35,8 +35,8 @@
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerCustGroup" runat="server" OnPageChanged="pagerCustGroup_PageChanged"></cc1:AspNetPager>
-        <asp:Button ID="btnSelected" runat="server" Text="选择" OnClick="btnSelected_Click" />
-        <asp:Button ID="btnOk" runat="server" Text="确定" OnClick="btnOk_Click" />
+        <asp:Button ID="btnSelected" runat="server" Text="<%$ Lang:COMMON_Button_Select %>" OnClick="btnSelected_Click" />
+        <asp:Button ID="btnOk" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOk_Click" />
     </form>
 </body>
 </html>

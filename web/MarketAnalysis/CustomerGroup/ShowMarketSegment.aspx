@@ -16,16 +16,16 @@
         <asp:Panel ID="pnlMain" runat="server">
             <asp:DropDownList ID="ddlCategory" runat="server" AutoPostBack="True" OnSelectedIndexChanged="ddlCategory_SelectedIndexChanged"></asp:DropDownList>
             <asp:DropDownList ID="ddlField" runat="server"></asp:DropDownList>
-            <asp:Button ID="btnAddCond" runat="server" Text="添加" OnClick="btnAddCond_Click" />
+            <asp:Button ID="btnAddCond" runat="server" Text="<%$ Lang:COMMON_Button_Add %>" OnClick="btnAddCond_Click" />
             <asp:ListBox ID="lstCond" runat="server" SelectionMode="Multiple"></asp:ListBox>
-            <asp:Button ID="btnRemoveCond" runat="server" Text="删除" OnClick="btnRemoveCond_Click" />
+            <asp:Button ID="btnRemoveCond" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnRemoveCond_Click" />
         </asp:Panel>
         <asp:MultiView ID="mvMain" runat="server">
             <asp:View ID="vSegment" runat="server">
-        <asp:Button ID="btnCreateMarketSegment" runat="server" Text="新建" OnClick="btnCreateMarketSegment_Click"
+        <asp:Button ID="btnCreateMarketSegment" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreateMarketSegment_Click"
             OnClientClick="window.showModalDialog('../../ModalDialogFrame.aspx?title=分割点&amp;linkPath=MarketAnalysis/CustomerGroup/CreateMarketSegment.aspx?SegmentType=1',window,'scroll:0;dialogWidth:530px;dialogHeight:500px;');" />
-        <asp:Button ID="btnSaveMarketSegment" runat="server" Text="保存" OnClick="btnSaveMarketSegment_Click" />
-        <asp:Button ID="btnDeleteMarketSegment" runat="server" Text="删除" OnClick="btnDeleteMarketSegment_Click" />
+        <asp:Button ID="btnSaveMarketSegment" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSaveMarketSegment_Click" />
+        <asp:Button ID="btnDeleteMarketSegment" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteMarketSegment_Click" />
         <asp:Button ID="btnReBuildMarketSegment" runat="server" Text="重新分割" OnClick="btnReBuildMarketSegment_Click" />
         <asp:GridView ID="gvMarketSegmentList" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvMarketSegmentList_RowDataBound">
             <Columns>
@@ -45,14 +45,14 @@
                 <asp:BoundField DataField="CG_LAST_MAINT_BY" />
             </Columns>
         </asp:GridView>
-        <asp:Label ID="lblOtherCustCntDesc" runat="server" Text="其他"></asp:Label>
+        <asp:Label ID="lblOtherCustCntDesc" runat="server" Text="<%$ Lang:其他 %>"></asp:Label>
         <asp:Label ID="lblOtherCustCnt" runat="server"></asp:Label>
             </asp:View>
             <asp:View ID="vSubSegment" runat="server">
-        <asp:Button ID="btnCreateMarketSubSegment" runat="server" Text="新建" OnClick="btnCreateMarketSubSegment_Click"
+        <asp:Button ID="btnCreateMarketSubSegment" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreateMarketSubSegment_Click"
             OnClientClick="window.showModalDialog('../../ModalDialogFrame.aspx?title=分割点&amp;linkPath=MarketAnalysis/CustomerGroup/CreateMarketSegment.aspx?SegmentType=2',window,'scroll:0;dialogWidth:530px;dialogHeight:500px;');" />
-        <asp:Button ID="btnSaveMarketSubSegment" runat="server" Text="保存" OnClick="btnSaveMarketSubSegment_Click" />
-        <asp:Button ID="btnDeleteMarketSubSegment" runat="server" Text="删除" OnClick="btnDeleteMarketSubSegment_Click" />
+        <asp:Button ID="btnSaveMarketSubSegment" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSaveMarketSubSegment_Click" />
+        <asp:Button ID="btnDeleteMarketSubSegment" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteMarketSubSegment_Click" />
         <asp:Button ID="btnReBuildMarketSubSegment" runat="server" Text="重新分割" OnClick="btnReBuildMarketSubSegment_Click" />
         <asp:GridView ID="gvMarketSubSegmentList" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvMarketSubSegmentList_RowDataBound">
             <Columns>
@@ -72,7 +72,7 @@
                 <asp:BoundField DataField="CG_LAST_MAINT_BY" />
             </Columns>
         </asp:GridView>
-        <asp:Label ID="lblSubOtherCustCntDesc" runat="server" Text="其他"></asp:Label>
+        <asp:Label ID="lblSubOtherCustCntDesc" runat="server" Text="<%$ Lang:其他 %>"></asp:Label>
         <asp:Label ID="lblSubOtherCustCnt" runat="server"></asp:Label>
             </asp:View>
         </asp:MultiView>

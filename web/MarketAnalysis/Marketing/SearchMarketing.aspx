@@ -19,12 +19,12 @@
             开始时间&lt;= <input id="txtEndBeginDT" runat="server" type="text" />
             结束时间&gt;= <input id="txtStartEndDT" runat="server" type="text" />
             结束时间&lt;= <input id="txtEndEndDT" runat="server" type="text" />
-            <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+            <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         </div>
         <div>
             <asp:Button ID="btnCreateMarketing" runat="server" Text="新建推广活动" OnClick="btnCreateMarketing_Click" />
-            <asp:Button ID="btnDeleteMarketing" runat="server" Text="删除" OnClick="btnDeleteMarketing_Click" />
-            <asp:Button ID="btnPrint" runat="server" Text="打印" />
+            <asp:Button ID="btnDeleteMarketing" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteMarketing_Click" />
+            <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         </div>
         <asp:GridView ID="gvMarketing" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvMarketing_RowDataBound">
             <Columns>

@@ -28,7 +28,7 @@
                 <asp:RegularExpressionValidator ID="revProdPictureFile" runat="server" ControlToValidate="flUpload" ValidationExpression=".*\.(jpg|JPG|gif|GIF|png|PNG|bmp|BMP)" EnableClientScript="false"></asp:RegularExpressionValidator></td></tr>
         </table>
         <uc1:EditInfo ID="EdInfo" runat="server" />
-        <asp:Button ID="btnAdd" runat="server" Text="保存" OnClick="btnAdd_Click" />
+        <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnAdd_Click" />
         <input id="btnCancel" runat="server" type="button" value="关闭" />
     </form>
 </body>

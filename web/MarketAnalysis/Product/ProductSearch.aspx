@@ -17,13 +17,13 @@
             产品类别 <asp:DropDownList ID="ddlProdClass" runat="server"></asp:DropDownList>
             单价&gt;= <asp:TextBox ID="txtProdPrice1" runat="server"></asp:TextBox>
             单价&lt;= <asp:TextBox ID="txtProdPrice2" runat="server"></asp:TextBox>
-            <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+            <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         </div>
         <div>
             <asp:Button ID="btnAdd" runat="server" Text="新建产品信息" OnClick="btnAdd_Click" />
-            <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
-            <asp:Button ID="btnSelect" runat="server" Text="选择" OnClick="btnSelect_Click" />
-            <asp:Button ID="btnPrint" runat="server" Text="打印" />
+            <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
+            <asp:Button ID="btnSelect" runat="server" Text="<%$ Lang:COMMON_Button_Select %>" OnClick="btnSelect_Click" />
+            <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         </div>
         <asp:GridView ID="gvProduct" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gvProduct_RowDataBound">
             <PagerSettings Visible="false" />
@@ -42,16 +42,16 @@
                         <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="产品编号">
+                <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_ProductNO %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="lbtnProdCD" runat="server" Text='<%# Eval("PROD_PROD_CD") %>' OnCommand="lbtnProdCD_Command"></asp:LinkButton>
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="PROD_SHORT_DESC" HeaderText="产品名称" />
-                <asp:BoundField DataField="PROD_CLASS" HeaderText="产品类别" />
+                <asp:BoundField DataField="PROD_SHORT_DESC" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />
+                <asp:BoundField DataField="PROD_CLASS" HeaderText="<%$ Lang:COMMON_LABEL_ProductClass %>" />
                 <asp:BoundField DataField="PROD_SPEC" />
                 <asp:BoundField DataField="PROD_UNIT_MEASURE" />
-                <asp:BoundField DataField="PROD_UNIT_PRICE" HeaderText="单价" />
+                <asp:BoundField DataField="PROD_UNIT_PRICE" HeaderText="<%$ Lang:SalesBehavior_NetPrice %>" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerProduct" runat="server" ShowCustomInfo="true" OnPageChanged="pagerProduct_PageChanged"></cc1:AspNetPager>

@@ -47,7 +47,7 @@
                 <td><asp:TextBox ID="txtTestEndDT" runat="server" /><asp:RequiredFieldValidator ID="rfvTestEndDT" runat="server" ControlToValidate="txtTestEndDT" Text="*" /></td>
             </tr>
         </table>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <input id="btnClose" runat="server" type="button" value="关闭" />
     </form>
 </body>

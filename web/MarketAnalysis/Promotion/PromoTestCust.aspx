@@ -11,14 +11,14 @@
         <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvCustList_RowDataBound" OnPageIndexChanging="gvCustList_PageIndexChanging">
             <PagerSettings Visible="false" />
             <Columns>
-                <asp:TemplateField HeaderText="客户名称">
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_CustName %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' />
                         <asp:Label ID="lblCustKey" runat="server" Visible="false" Text='<%# Eval("CUST_KEY") %>' />
                         <asp:Label ID="lblCustType" runat="server" Visible="false" Text='<%# Eval("CUS_TYP_CD") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="联系人">
+                <asp:TemplateField HeaderText="<%$ Lang:Cust_Import_Col_CCM_NAME %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="lbtnContactManName" runat="server" Text='<%# Eval("CCM_NAME") %>' />
                         <asp:Label ID="lblContactManKey" runat="server" Visible="false" Text='<%# Eval("CCM_KEY") %>' />

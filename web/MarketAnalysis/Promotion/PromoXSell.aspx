@@ -27,17 +27,17 @@
                         <asp:Label ID="lblXSELLID" runat="server" Visible="false" Text='<%# Eval("AXS_XSELL_ID") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="产品推广">
+                <asp:TemplateField HeaderText="<%$ Lang:CPTG %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="lbtnPromName" runat="server" Text='<%# Eval("PRO_PROM_NM") %>' />
                         <asp:Label ID="lblPromID" runat="server" Visible="false" Text='<%# Eval("PRO_PROM_ID") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="产品" DataField="PROD_SHORT_DESC" />
-                <asp:TemplateField HeaderText="推广状态">
+                <asp:BoundField HeaderText="<%$ Lang:产品 %>" DataField="PROD_SHORT_DESC" />
+                <asp:TemplateField HeaderText="<%$ Lang:MarketAnalysis_PromotionStatus %>">
                     <ItemTemplate><asp:DropDownList ID="ddlPromStatus" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlPromStatus_SelectedIndexChanged" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="拒绝原因">
+                <asp:TemplateField HeaderText="<%$ Lang:CODE_DESCR_AXS_REJ_REASON_CD_CAPTION %>">
                     <ItemTemplate><asp:DropDownList ID="ddlRejectReason" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
@@ -48,7 +48,7 @@
             <tr><td>是否跟进</td><td><asp:CheckBox ID="chkIsFollowup" runat="server" /></td></tr>
             <tr><td>交流内容</td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <asp:Button ID="btnAddSalesChance" runat="server" Text="新建销售机会" />
         <asp:Button ID="btnCreateTrack" runat="server" Text="新建跟踪" />
     </form>

@@ -23,7 +23,7 @@
             <tr><td>处理方式</td><td><asp:DropDownList ID="ddlOfferMethod" runat="server" /></td></tr>
             <tr><td></td><td><asp:TextBox ID="txtComment" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <input id="btnClose" runat="server" type="button" value="关闭" />
     </form>
 </body>

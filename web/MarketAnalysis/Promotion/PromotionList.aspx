@@ -28,10 +28,10 @@
                 <td>结束时间&lt;=</td><td><input id="txtEndEndDT" runat="server" type="text" /></td>
             </tr>
         </table>
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:Button ID="btnAdd" runat="server" Text="新建产品推广" OnClick="btnAdd_Click" />
-        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
-        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="gvPromotion" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvPromotion_RowDataBound">
             <Columns>
                 <asp:TemplateField>

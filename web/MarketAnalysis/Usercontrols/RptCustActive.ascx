@@ -14,12 +14,12 @@
         <asp:ListItem Value="1">客户群</asp:ListItem>
     </asp:RadioButtonList>
     <asp:ListBox ID="lstSearchIn" runat="server" SelectionMode="Multiple"></asp:ListBox>
-    <asp:Button ID="btnAdd" runat="server" Text="选择客户群" Enabled="False" OnClick="btnAdd_Click" />
-    <asp:Button ID="btnRemove" runat="server" Text="移除" Enabled="False" OnClick="btnRemove_Click" />
-    <asp:CheckBox ID="chkShowData" runat="server" AutoPostBack="True" Text="报表数据" OnCheckedChanged="chkShowData_CheckedChanged" />
-    <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
-    <asp:Button ID="btnShowData" runat="server" Text="报表数据" Visible="False" />
-    <asp:Button ID="btnPrint" runat="server" Text="打印" Visible="False" OnClientClick="window.print(); return false;" />
+    <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:MarketAnalysis_SelectCustGroup %>" Enabled="False" OnClick="btnAdd_Click" />
+    <asp:Button ID="btnRemove" runat="server" Text="<%$ Lang:COMMON_Button_Remove %>" Enabled="False" OnClick="btnRemove_Click" />
+    <asp:CheckBox ID="chkShowData" runat="server" AutoPostBack="True" Text="<%$ Lang:COMMON_Button_ReportData %>" OnCheckedChanged="chkShowData_CheckedChanged" />
+    <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
+    <asp:Button ID="btnShowData" runat="server" Text="<%$ Lang:COMMON_Button_ReportData %>" Visible="False" />
+    <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" Visible="False" OnClientClick="window.print(); return false;" />
     <asp:Label ID="lblDesc" runat="server"></asp:Label>
 </asp:Panel>
 <asp:Panel ID="pnlPreview" runat="server"></asp:Panel>

@@ -4,11 +4,11 @@
     <asp:TextBox ID="txtStartDate" runat="server"></asp:TextBox>
     <asp:TextBox ID="txtEndDate" runat="server"></asp:TextBox>
     <asp:ListBox ID="lstSearchIn" runat="server" SelectionMode="Multiple"></asp:ListBox>
-    <asp:Button ID="btnAdd" runat="server" Text="选择产品" OnClick="btnAdd_Click" />
-    <asp:Button ID="btnRemove" runat="server" Text="移除" Enabled="False" OnClick="btnRemove_Click" />
-    <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
-    <asp:Button ID="btnShowData" runat="server" Text="报表数据" Visible="False" />
-    <asp:Button ID="btnPrint" runat="server" Text="打印" Visible="False" OnClientClick="window.print(); return false;" />
+    <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_LABEL_PROD_SELECT %>" OnClick="btnAdd_Click" />
+    <asp:Button ID="btnRemove" runat="server" Text="<%$ Lang:COMMON_Button_Remove %>" Enabled="False" OnClick="btnRemove_Click" />
+    <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
+    <asp:Button ID="btnShowData" runat="server" Text="<%$ Lang:COMMON_Button_ReportData %>" Visible="False" />
+    <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" Visible="False" OnClientClick="window.print(); return false;" />
     <asp:Label ID="lblDesc" runat="server"></asp:Label>
 </asp:Panel>
 <asp:Panel ID="pnlPreview" runat="server"></asp:Panel>

@@ -12,9 +12,9 @@
     <asp:TextBox ID="txtProduct" runat="server" ReadOnly="True"></asp:TextBox>
     <asp:HiddenField ID="hfProductID" runat="server" />
     <asp:ImageButton ID="imgSelectProduct" runat="server" AlternateText="选择产品" OnClick="imgSelectProduct_Click" />
-    <asp:Button ID="btnQuery" runat="server" Text="查询" OnClick="btnQuery_Click" />
-    <asp:Button ID="btnShowData" runat="server" Text="报表数据" Visible="False" />
-    <asp:Button ID="btnPrint" runat="server" Text="打印" Visible="False" OnClientClick="window.print(); return false;" />
+    <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
+    <asp:Button ID="btnShowData" runat="server" Text="<%$ Lang:COMMON_Button_ReportData %>" Visible="False" />
+    <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" Visible="False" OnClientClick="window.print(); return false;" />
     <asp:Label ID="lblDesc" runat="server"></asp:Label>
 </asp:Panel>
 <asp:Panel ID="pnlPreview" runat="server"></asp:Panel>

@@ -5,5 +5,5 @@
     <tr><td>付款金额</td><td><asp:TextBox ID="txt_SCP_PAY_AMT" runat="server"></asp:TextBox></td></tr>
     <tr><td>付款日期</td><td><asp:TextBox ID="txt_SCP_PAY_DT" runat="server"></asp:TextBox></td></tr>
 </table>
-<asp:Button ID="btn_Save" runat="server" Text="保存" OnClick="btn_Save_Click" />
-<asp:Button ID="btn_Cancel" runat="server" Text="取消" OnClick="btn_Cancel_Click" />
+<asp:Button ID="btn_Save" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btn_Save_Click" />
+<asp:Button ID="btn_Cancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btn_Cancel_Click" />

@@ -10,5 +10,5 @@
     <tr><td>付款方式</td><td><asp:DropDownList ID="ddl_QUIT_PAYMODE" runat="server"></asp:DropDownList></td></tr>
     <tr><td>付款条件</td><td><asp:DropDownList ID="ddl_QUIT_PAYTERM" runat="server"></asp:DropDownList></td></tr>
 </table>
-<asp:Button ID="btn_Save" runat="server" Text="保存" OnClick="btn_Save_Click" />
-<asp:Button ID="btn_Cancel" runat="server" Text="取消" OnClick="btn_Cancel_Click" />
+<asp:Button ID="btn_Save" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btn_Save_Click" />
+<asp:Button ID="btn_Cancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btn_Cancel_Click" />

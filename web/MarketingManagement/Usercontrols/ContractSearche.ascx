@@ -19,10 +19,10 @@
             <asp:ImageButton ID="btn_OrderSearche" runat="server" OnClick="btn_OrderSearche_Click" /></td>
     </tr>
 </table>
-<asp:Button ID="btn_Searche" runat="server" Text="查询" OnClick="btn_Searche_Click" />
-<asp:Button ID="btnClear" runat="server" Text="清除" OnClick="btn_Clear_Click" />
-<asp:Button ID="btn_New" runat="server" Text="新建" OnClick="btn_New_Click" />
-<asp:Button ID="btn_Del" runat="server" Text="删除" OnClick="btn_Del_Click" />
+<asp:Button ID="btn_Searche" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btn_Searche_Click" />
+<asp:Button ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Clear %>" OnClick="btn_Clear_Click" />
+<asp:Button ID="btn_New" runat="server" Text="<%$ Lang:新建 %>" OnClick="btn_New_Click" />
+<asp:Button ID="btn_Del" runat="server" Text="<%$ Lang:删除 %>" OnClick="btn_Del_Click" />
 <input id="btnPrint" type="button" value="打印" runat="server" />
 <asp:GridView ID="gv_Contract" runat="server" AutoGenerateColumns="false" AllowPaging="true"
     OnRowDataBound="gv_Contract_RowDataBound" OnRowCommand="gv_Contract_RowCommand">
@@ -36,12 +36,12 @@
             <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="eEdit" /></ItemTemplate>
         </asp:TemplateField>
         <asp:HyperLinkField HeaderText="合同编号" DataTextField="SC_NO" />
-        <asp:BoundField HeaderText="合同主题" DataField="SC_CONT_NAME" />
-        <asp:BoundField HeaderText="客户名称" DataField="CUS_NM_LINE" />
+        <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_ContractSubject %>" DataField="SC_CONT_NAME" />
+        <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="CUS_NM_LINE" />
         <asp:BoundField HeaderText="签订人" DataField="emp_name" />
         <asp:BoundField HeaderText="签订日期" DataField="SC_SIGNED_DT" DataFormatString="{0:d}" />
-        <asp:BoundField HeaderText="生效日期" DataField="SC_CONT_EFFE_DT" DataFormatString="{0:d}" />
-        <asp:BoundField HeaderText="订单号" DataField="SC_ORDER_NO" />
+        <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_EffectDT %>" DataField="SC_CONT_EFFE_DT" DataFormatString="{0:d}" />
+        <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_OrderNo %>" DataField="SC_ORDER_NO" />
         <asp:BoundField DataField="ScContStatusCdDescription" />
     </Columns>
 </asp:GridView>

@@ -11,10 +11,10 @@
         <td>报价单结束日期</td><td><asp:TextBox ID="txt_QUOT_END_DT" runat="server" /></td>
     </tr>
 </table>
-<asp:Button ID="btn_Searche" runat="server" Text="查询" OnClick="btn_Searche_Click" />
-<asp:Button ID="btn_Clear" runat="server" Text="清除" OnClick="btn_Clear_Click" />
-<asp:Button ID="btn_New" runat="server" Text="新建" OnClick="btn_New_Click" />
-<asp:Button ID="btn_Del" runat="server" Text="删除" OnClick="btn_Del_Click" />
+<asp:Button ID="btn_Searche" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btn_Searche_Click" />
+<asp:Button ID="btn_Clear" runat="server" Text="<%$ Lang:COMMON_Button_Clear %>" OnClick="btn_Clear_Click" />
+<asp:Button ID="btn_New" runat="server" Text="<%$ Lang:新建 %>" OnClick="btn_New_Click" />
+<asp:Button ID="btn_Del" runat="server" Text="<%$ Lang:删除 %>" OnClick="btn_Del_Click" />
 <input id="btnPrint" type="button" value="打印" runat="server" />
 <asp:GridView ID="gv_Quotation" runat="server" AutoGenerateColumns="false" AllowPaging="true"
     OnRowDataBound="gv_Quotation_RowDataBound" OnRowCommand="gv_Quotation_RowCommand">
@@ -27,8 +27,8 @@
         <asp:TemplateField>
             <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="eEdit" /></ItemTemplate>
         </asp:TemplateField>
-        <asp:HyperLinkField HeaderText="报价单号" DataTextField="QUOT_NO" />
-        <asp:BoundField HeaderText="客户名称" DataField="QUOT_CUST_NAME" />
+        <asp:HyperLinkField HeaderText="<%$ Lang:SalesBehavior_QuotationNo %>" DataTextField="QUOT_NO" />
+        <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="QUOT_CUST_NAME" />
         <asp:BoundField DataField="QUOT_PHONE" />
         <asp:BoundField DataField="QUOT_CREATE_DT" DataFormatString="{0:d}" />
     </Columns>

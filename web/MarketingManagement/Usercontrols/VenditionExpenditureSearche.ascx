@@ -6,8 +6,8 @@
         <td><asp:TextBox ID="txt_SCS_EMP_NO" runat="server" /></td>
     </tr>
 </table>
-<asp:Button ID="btn_Searche" runat="server" Text="查询" OnClick="btn_Searche_Click" />
-<asp:Button ID="btn_New" runat="server" Text="新建" OnClick="btn_New_Click" />
+<asp:Button ID="btn_Searche" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btn_Searche_Click" />
+<asp:Button ID="btn_New" runat="server" Text="<%$ Lang:新建 %>" OnClick="btn_New_Click" />
 <asp:GridView ID="gv_Order" runat="server" AutoGenerateColumns="false" AllowPaging="true"
     OnRowDataBound="gv_Order_RowDataBound" OnRowCommand="gv_Order_RowCommand">
     <PagerSettings Visible="false" />

@@ -20,10 +20,10 @@
             <asp:ListItem Value="1" Text="无效" />
         </asp:DropDownList>
         <asp:DropDownList ID="ddlState" runat="server" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="重置" OnClick="btnCancel_Click" />
-        <asp:Button ID="btnAdd" runat="server" Text="新增" OnClick="btnAdd_Click" OnClientClick="window.showModalDialog('AddBulletin.aspx');" />
-        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAdd_Click" OnClientClick="window.showModalDialog('AddBulletin.aspx');" />
+        <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
         <asp:Button ID="iptDelBatch" runat="server" Text="批量删除" OnClick="iptDelBatch_Click" OnClientClick="window.showModalDialog('../../Studio/Bulletin/DelAfficheBatch.aspx');" />
         <asp:GridView ID="gvBulletin" runat="server" AutoGenerateColumns="False" AllowPaging="True" AllowSorting="True" PagerSettings-Visible="False" OnRowDataBound="gvBulletin_RowDataBound" OnSorting="gvBulletin_Sorting">
             <Columns>

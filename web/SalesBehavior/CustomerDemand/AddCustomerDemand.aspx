@@ -68,7 +68,7 @@
                 <td id="tdfile" runat="server"></td>
                 <td colspan="2">
                     <asp:FileUpload ID="fupFile" runat="server" />
-                    <asp:Button ID="btnUpload" runat="server" Text="上传" OnClick="btnUpload_Click1" />
+                    <asp:Button ID="btnUpload" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btnUpload_Click1" />
                     <asp:LinkButton ID="lkDel" runat="server" Visible="false" OnClick="ldDel_Click" />
                 </td>
             </tr>
@@ -76,7 +76,7 @@
                 <td>附件</td>
                 <td colspan="3">
                     <asp:FileUpload ID="fileUpload" runat="server" />
-                    <asp:Button ID="btn_UpFiles" runat="server" Text="上传" OnClick="btn_UpFiles_Click" />
+                    <asp:Button ID="btn_UpFiles" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btn_UpFiles_Click" />
                     <asp:Label ID="lbupload" runat="server" />
                     <asp:GridView ID="gvUpFiles" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvUpFiles_RowDataBound" OnSelectedIndexChanged="gvUpFiles_SelectedIndexChanged">
                         <Columns>
@@ -94,10 +94,10 @@
                 </td>
             </tr>
         </table>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="重置" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" />
         <asp:Button ID="btnOrder" runat="server" Text="生成订单" Visible="false" />
-        <asp:Button ID="btnAddPrice" runat="server" Text="报价" Visible="false" />
+        <asp:Button ID="btnAddPrice" runat="server" Text="<%$ Lang:报价 %>" Visible="false" />
         <asp:Button ID="btnBargain" runat="server" Text="新建合同" Visible="false" />
         <uc1:EditInfo ID="EditInfo1" runat="server" />
     </form>

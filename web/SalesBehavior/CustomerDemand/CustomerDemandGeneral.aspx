@@ -52,11 +52,11 @@
         </table>
         <input id="hidValue" runat="server" type="hidden" />
         <input id="btnMore" runat="server" type="button" value="..." />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="清空" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnCancel_Click" />
         <asp:Button ID="Button1" runat="server" Text="新建客户需求" OnClick="btnAdd_Click" />
-        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
-        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="gvCustomerDemand" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvCustomerDemand_RowDataBound">
             <PagerSettings Visible="false" />
             <Columns>
@@ -72,10 +72,10 @@
                         <asp:Label ID="ItemKey" runat="server" Visible="false" Text='<%# Eval("SCQ_KEY") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="客户名称">
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_CustName %>">
                     <ItemTemplate><%# getCustNameByCustNo(Eval("SCQ_CUST_KEY")) %></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="紧急程度">
+                <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>">
                     <ItemTemplate><%# getUrgencyNameByUrgencyNo(Eval("SCQ_QUEST_LEVEL_CD")) %></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField HeaderText="提问日期" DataField="SCQ_QUEST_DT" DataFormatString="{0:yyyy-MM-dd}" />

@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="gvDataDetail" runat="server" AutoGenerateColumns="False"></asp:GridView>
     </form>
 </body>

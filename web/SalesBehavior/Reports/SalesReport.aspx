@@ -10,8 +10,8 @@
     <form id="form1" runat="server">
         <asp:PlaceHolder ID="phQuery" runat="server"></asp:PlaceHolder>
         <asp:HiddenField ID="hidInfo" runat="server" Value="true" />
-        <asp:Button ID="btnReport" runat="server" Text="查询" OnClick="btnReport_Click" />
-        <asp:Button ID="btnDetail" runat="server" Text="报表数据" />
+        <asp:Button ID="btnReport" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnReport_Click" />
+        <asp:Button ID="btnDetail" runat="server" Text="<%$ Lang:COMMON_Button_ReportData %>" />
         <asp:Label ID="labStartDate" runat="server"></asp:Label>
         <asp:Label ID="labEndDate" runat="server"></asp:Label>
         <asp:Label ID="labError" runat="server"></asp:Label>

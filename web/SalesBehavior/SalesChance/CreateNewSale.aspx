@@ -37,7 +37,7 @@
             <tr>
                 <td>所属人</td>
                 <td><asp:TextBox ID="txtAdscription" runat="server" ReadOnly="true" /><input id="hidEmployeeID" type="hidden" runat="server" />
-                    <asp:Button ID="btnAssign" runat="server" Text="指派" OnClick="btnAssign_Click" CausesValidation="false" /></td>
+                    <asp:Button ID="btnAssign" runat="server" Text="<%$ Lang:ZP %>" OnClick="btnAssign_Click" CausesValidation="false" /></td>
             </tr>
             <tr>
                 <td>客户意向</td>
@@ -69,8 +69,8 @@
             </tr>
         </table>
         <uc1:EditInfo ID="EditInfo1" runat="server" />
-        <asp:Button ID="btnAdd" runat="server" Text="保存" OnClick="btnAdd_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="取消" CausesValidation="false" />
+        <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnAdd_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" CausesValidation="false" />
         <input id="btnTrace" type="button" runat="server" value="新建跟踪" visible="false" />
         <input id="btnQuotation" type="button" runat="server" value="新建报价单" visible="false" />
         <input id="btnOrder" type="button" runat="server" value="新建订单" visible="false" />

@@ -26,10 +26,10 @@
                 <td><input id="txtBeginDate" type="text" runat="server" /> - <input id="txtEndDate" type="text" runat="server" /></td>
             </tr>
         </table>
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnCreate" runat="server" Text="新建" OnClick="btnCreate_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click1" />
-        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click1" />
+        <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10"
             OnRowDataBound="gvResult_RowDataBound" OnRowCommand="gvResult_RowCommand">
             <PagerSettings Visible="false" />
@@ -42,14 +42,14 @@
                 </asp:TemplateField>
                 <asp:BoundField HeaderText="机会编号" DataField="SRF_NO" />
                 <asp:BoundField HeaderText="机会主题" DataField="SRF_SUBJECT" />
-                <asp:BoundField HeaderText="客户名称" DataField="CUS_NM_LINE" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="CUS_NM_LINE" />
                 <asp:BoundField HeaderText="所属人" DataField="emp_name" />
-                <asp:BoundField HeaderText="客户意向" DataField="CUST_INTENT" />
-                <asp:BoundField HeaderText="预计金额" DataField="SRF_VALUE_AMT" DataFormatString="{0:0.00}" />
+                <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_Intention %>" DataField="CUST_INTENT" />
+                <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_EstdAmount %>" DataField="SRF_VALUE_AMT" DataFormatString="{0:0.00}" />
                 <asp:BoundField HeaderText="可能性" DataField="PROB_PERCENT" />
-                <asp:BoundField HeaderText="状态" DataField="STATUS" />
-                <asp:BoundField HeaderText="销售阶段" DataField="srf_phase" />
-                <asp:BoundField HeaderText="创建时间" DataField="SRF_CREATE_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_Status %>" DataField="STATUS" />
+                <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_SalesStage %>" DataField="srf_phase" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerResource_CreatedTime %>" DataField="SRF_CREATE_DT" DataFormatString="{0:yyyy-MM-dd}" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerNav" runat="server" ShowCustomInfo="true" OnPageChanged="pagerNav_PageChanged" />

@@ -16,7 +16,7 @@
             <tr><td>联系电话</td><td><asp:Label ID="lblTel" runat="server" /></td></tr>
             <tr><td>地址</td><td><asp:Label ID="lblAddress" runat="server" /></td></tr>
             <tr><td><asp:Label ID="lblType" runat="server" /></td><td><asp:Label ID="lblForm" runat="server" /></td></tr>
-            <tr><td>所属人</td><td><asp:Label ID="lblEmployee" runat="server" /> <asp:Button ID="btnAssign" runat="server" Text="指派" OnClick="btnAssign_Click" /></td></tr>
+            <tr><td>所属人</td><td><asp:Label ID="lblEmployee" runat="server" /> <asp:Button ID="btnAssign" runat="server" Text="<%$ Lang:ZP %>" OnClick="btnAssign_Click" /></td></tr>
             <tr><td>客户意向</td><td><asp:Label ID="lblWill" runat="server" /></td></tr>
             <tr><td>机会描述</td><td><asp:Label ID="lblDescription" runat="server" /></td></tr>
             <tr><td>重要级别</td><td><asp:Label ID="lblImportent" runat="server" /></td></tr>

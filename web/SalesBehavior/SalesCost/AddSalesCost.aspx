@@ -39,7 +39,7 @@
             </tr>
         </table>
         <asp:Button ID="btnCostItemSave" runat="server" Text=" 保 存 " OnClick="btnCostItemSave_Click" ValidationGroup="item" />
-        <asp:Button ID="btnCostItemDelete" runat="server" Text="删除" OnClick="btnCostItemDelete_Click" />
+        <asp:Button ID="btnCostItemDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnCostItemDelete_Click" />
         <asp:GridView ID="gvSalesItem" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gvSalesItem_RowDataBound">
             <PagerSettings Visible="false" />
             <Columns>
@@ -54,21 +54,21 @@
                         <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="客户">
+                <asp:TemplateField HeaderText="<%$ Lang:客户 %>">
                     <ItemTemplate>
                         <%# GetCustNameByCustKey(Eval("SCS_CUST_KEY")) %>
                         <asp:TextBox ID="gvtxtCustNo" runat="server" Text='<%# Eval("SCS_CUST_KEY") %>' Visible="false"></asp:TextBox>
                         <asp:Label ID="lbSaleChance" runat="server" Text='<%# Eval("SCS_REFF_KEY") %>' Visible="false"></asp:Label>
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="SCS_REFF_KEY" HeaderText="销售机会" />
-                <asp:TemplateField HeaderText="费用类型">
+                <asp:BoundField DataField="SCS_REFF_KEY" HeaderText="<%$ Lang:XSJH %>" />
+                <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_FeeTpye %>">
                     <ItemTemplate>
                         <%# GetDictionaryNameByNo(Eval("SCI_COSTS_TYPE_CD"), "costType") %>
                         <asp:TextBox ID="gvtxtCostType" runat="server" Text='<%# Eval("SCI_COSTS_TYPE_CD") %>' Visible="false"></asp:TextBox>
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="费用金额">
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_LABEL_CostAmount %>">
                     <ItemTemplate>
                         <asp:TextBox ID="gvtxtCostMoney" runat="server" Text='<%# Eval("SCI_COSTS_AMT", "{0:0.00}") %>' ReadOnly="true"></asp:TextBox>
                     </ItemTemplate>
@@ -81,7 +81,7 @@
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="AspNetPager1" runat="server" ShowCustomInfo="true" OnPageChanged="AspNetPager1_PageChanged"></cc1:AspNetPager>
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <asp:Button ID="btnCheck" runat="server" Text="核销" OnClick="btnCheck_Click" />
         <uc1:EditInfo ID="EditInfo" runat="server" />
     </form>

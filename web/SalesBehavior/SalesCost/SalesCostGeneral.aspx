@@ -35,13 +35,13 @@
             </tr>
         </table>
         <input type="hidden" id="hidValue" runat="server" value="none" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="清除" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Clear %>" OnClick="btnCancel_Click" />
         <input type="button" id="btnMore" runat="server" value="更多" />
         <div>
             <asp:Button ID="btnAdd" runat="server" Text="新建销售费用" OnClick="btnAdd_Click" />
-            <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
-            <asp:Button ID="btnPrint" runat="server" Text="打印" />
+            <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
+            <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         </div>
         <asp:GridView ID="gvSalesCost" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gvSalesCost_RowDataBound">
             <PagerSettings Visible="false" />
@@ -56,13 +56,13 @@
                         <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="费用编号">
+                <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_FeeNO %>">
                     <ItemTemplate>
                         <asp:HyperLink ID="hlCost" runat="server" NavigateUrl='<%# "ShowSalesCost.aspx?id=" + Eval("SCS_KEY") %>'><asp:Label ID="ItemKey" runat="server" Text='<%# Eval("SCS_KEY") %>'></asp:Label></asp:HyperLink>
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="SCS_COSTS_DT" HeaderText="费用日期" DataFormatString="{0:yyyy-MM-dd}" />
-                <asp:BoundField DataField="SCS_TOTAL_AMT" HeaderText="费用金额" DataFormatString="{0:0.00}" />
+                <asp:BoundField DataField="SCS_TOTAL_AMT" HeaderText="<%$ Lang:COMMON_LABEL_CostAmount %>" DataFormatString="{0:0.00}" />
                 <asp:BoundField DataField="StatusValue" HeaderText="费用状态" />
                 <asp:BoundField DataField="EMP_NAME" HeaderText="消费员工" />
             </Columns>

@@ -16,14 +16,14 @@
         <asp:GridView ID="gvSalesItem" runat="server" AutoGenerateColumns="false" AllowPaging="true">
             <PagerSettings Visible="false" />
             <Columns>
-                <asp:TemplateField HeaderText="客户">
+                <asp:TemplateField HeaderText="<%$ Lang:客户 %>">
                     <ItemTemplate><%# GetCustNameByCustKey(Eval("SCS_CUST_KEY")) %></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="SCS_REFF_KEY" HeaderText="销售机会" />
-                <asp:TemplateField HeaderText="费用类型">
+                <asp:BoundField DataField="SCS_REFF_KEY" HeaderText="<%$ Lang:XSJH %>" />
+                <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_FeeTpye %>">
                     <ItemTemplate><%# GetDictionaryNameByNo(Eval("SCI_COSTS_TYPE_CD"), "costType") %></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="SCI_COSTS_AMT" HeaderText="费用金额" DataFormatString="{0:0.00}" />
+                <asp:BoundField DataField="SCI_COSTS_AMT" HeaderText="<%$ Lang:COMMON_LABEL_CostAmount %>" DataFormatString="{0:0.00}" />
                 <asp:BoundField DataField="SCI_COSTS_CONTENT" HeaderText="费用内容" />
             </Columns>
         </asp:GridView>

@@ -21,10 +21,10 @@
                 <td>实际接触结束时间</td><td><input id="txtEndData" type="text" runat="server" /></td>
             </tr>
         </table>
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnCreate" runat="server" Text="新建" OnClick="btnCreate_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="删除" OnClick="btnDelete_Click" />
-        <asp:Button ID="btnPrint" runat="server" Text="打印" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false"
             OnRowDataBound="gvResult_RowDataBound" OnRowCommand="gvResult_RowCommand">
             <Columns>
@@ -34,8 +34,8 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="EditBind" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="客户名称" DataField="cus_nm_line" />
-                <asp:BoundField HeaderText="联系人" DataField="ccm_name" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="cus_nm_line" />
+                <asp:BoundField HeaderText="<%$ Lang:Cust_Import_Col_CCM_NAME %>" DataField="ccm_name" />
                 <asp:BoundField HeaderText="联系人电话" DataField="ccm_tel" />
                 <asp:BoundField HeaderText="接触主题" DataField="SL_LEAD_TITLE" />
                 <asp:BoundField HeaderText="预约时间" DataField="SL_SCHE_DT" />

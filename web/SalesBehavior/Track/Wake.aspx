@@ -13,7 +13,7 @@
             <tr><td>接触主题</td><td><asp:Label ID="labTrackTitle" runat="server" /></td></tr>
             <tr><td>接触方式</td><td><asp:Label ID="labTrackType" runat="server" /></td></tr>
         </table>
-        <asp:Button ID="btnCreate" runat="server" Text="新建" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreate_Click" />
     </form>
 </body>
 </html>

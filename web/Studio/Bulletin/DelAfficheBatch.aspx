@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <input type="text" id="iptDate" runat="server" />
-        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+        <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
     </form>
 </body>
 </html>

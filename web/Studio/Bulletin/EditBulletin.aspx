@@ -14,8 +14,8 @@
         </asp:RadioButtonList>
         <asp:Panel ID="pnlSelRen" runat="server" Visible="False">
             <asp:ListBox ID="lib_ResponsMen" runat="server" />
-            <asp:Button ID="btnSelectMen" runat="server" Text="选择" OnClick="btnSelectMen_Click" />
-            <asp:Button ID="Button1" runat="server" Text="移除" OnClick="Button1_Click" />
+            <asp:Button ID="btnSelectMen" runat="server" Text="<%$ Lang:COMMON_Button_Select %>" OnClick="btnSelectMen_Click" />
+            <asp:Button ID="Button1" runat="server" Text="<%$ Lang:COMMON_Button_Remove %>" OnClick="Button1_Click" />
         </asp:Panel>
         <input type="hidden" id="hidEmployeeIds" runat="server" />
         <input type="hidden" id="hidEmpName" runat="server" />
@@ -23,8 +23,8 @@
         <input type="text" id="txtLeaveDay" runat="server" />
         <asp:CheckBox ID="cboxIssue" runat="server" Text="发布" />
         <asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
     </form>
 </body>
 </html>

@@ -15,8 +15,8 @@
         <asp:DropDownList ID="ddlMinite" runat="server" />
         <asp:TextBox ID="txtTheme" runat="server" />
         <asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="返回" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Return %>" OnClick="btnCancel_Click" />
     </form>
 </body>
 </html>

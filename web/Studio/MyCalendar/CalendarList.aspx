@@ -11,9 +11,9 @@
         <input type="hidden" id="txtPrompt" runat="server" />
         <asp:TextBox ID="txtStartDate" runat="server" />
         <asp:TextBox ID="txtEndDate" runat="server" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnAdd" runat="server" Text="新增" OnClick="btnAdd_Click" />
-        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAdd_Click" />
+        <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
         <asp:GridView ID="gvCalendar" runat="server" AutoGenerateColumns="False" AllowPaging="True" PagerSettings-Visible="False" OnRowDataBound="gvCalendar_RowDataBound" OnRowCommand="gvCalendar_RowCommand">
             <Columns>
                 <asp:TemplateField>

@@ -21,11 +21,11 @@
         <input type="hidden" id="inpHidEmpNo" runat="server" />
         <input type="hidden" id="inpHidEmpName" runat="server" />
         <asp:ImageButton ID="ibtnSeletEmp" runat="server" OnClick="ibtnSeletEmp_Click" />
-        <asp:Button ID="btn_DelResponsMen" runat="server" Text="移除" OnClick="btn_DelResponsMen_Click" />
+        <asp:Button ID="btn_DelResponsMen" runat="server" Text="<%$ Lang:COMMON_Button_Remove %>" OnClick="btn_DelResponsMen_Click" />
         <asp:TextBox ID="txtMemo" runat="server" TextMode="MultiLine" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
-        <asp:Button ID="btnSelectMen" runat="server" Text="选择" OnClick="btnSelectMen_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="取消" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSelectMen" runat="server" Text="<%$ Lang:COMMON_Button_Select %>" OnClick="btnSelectMen_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" />
     </form>
 </body>
 </html>

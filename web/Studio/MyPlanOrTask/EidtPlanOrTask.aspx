@@ -21,12 +21,12 @@
         <input type="hidden" id="inpHidEmpNo" runat="server" />
         <input type="hidden" id="inpHidEmpName" runat="server" />
         <asp:ImageButton ID="ibtnSeletEmp" runat="server" OnClick="ibtnSeletEmp_Click" />
-        <asp:Button ID="btn_DelResponsMen" runat="server" Text="移除" OnClick="btn_DelResponsMen_Click" />
+        <asp:Button ID="btn_DelResponsMen" runat="server" Text="<%$ Lang:COMMON_Button_Remove %>" OnClick="btn_DelResponsMen_Click" />
         <asp:TextBox ID="txtMemo" runat="server" TextMode="MultiLine" />
-        <asp:Button ID="btnSave" runat="server" Text="保存" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <img id="imgSelEmp" runat="server" alt="" />
-        <asp:Button ID="btnSelectmen" runat="server" Text="选择" OnClick="btnSelectmen_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnSelectmen" runat="server" Text="<%$ Lang:COMMON_Button_Select %>" OnClick="btnSelectmen_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
     </form>
 </body>
 </html>

@@ -15,10 +15,10 @@
         <asp:DropDownList ID="ddlState" runat="server" />
         <input type="text" id="iptStartDate1" runat="server" />
         <input type="text" id="iptStartDate2" runat="server" />
-        <asp:Button ID="btnSearch" runat="server" Text="查询" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="重置" OnClick="btnCancel_Click" />
-        <asp:Button ID="btnAdd" runat="server" Text="新增" OnClick="btnAdd_Click" OnClientClick="return OpenerSubFeature('AddPlanOrTask.aspx','750','450');" />
-        <asp:Button ID="btnDel" runat="server" Text="删除" OnClick="btnDel_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAdd_Click" OnClientClick="return OpenerSubFeature('AddPlanOrTask.aspx','750','450');" />
+        <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
         <asp:GridView ID="gvPlanOrTask" runat="server" AutoGenerateColumns="False" AllowPaging="True" PagerSettings-Visible="False">
             <Columns>
                 <asp:TemplateField>
