@@ -3,6 +3,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/ModalReturn.js"></script>
     <script type="text/javascript">function CloseWindow() { window.close(); }</script>
 </head>
 <body>

@@ -5,6 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/ModalReturn.js"></script>
     <script type="text/javascript" src="../js/Region.js"></script>
     <script type="text/javascript">
         function byId(id) { return document.getElementById(id); }

@@ -4,14 +4,9 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/ModalReturn.js"></script>
     <script type="text/javascript">
         function returnVal(val) { window.returnValue = val; window.close(); }
-        function GetReturnVal(ids, val) {
-            if (!val) return false;
-            var v = val.split('|'), c = ids.split('|');
-            for (var i = 0; i < c.length; i++) document.getElementById(c[i]).value = v[i];
-            return false;
-        }
     </script>
 </head>
 <body>
