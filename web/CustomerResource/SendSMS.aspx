@@ -16,6 +16,7 @@
             }
         };
     </script>
+    <script type="text/javascript" src="../js/ModalReturn.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
