@@ -6,6 +6,10 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript">
+        // a customer's link (onclick returnVal(key, name)): the choice goes back to the opener as key|name
+        function returnVal() { window.returnValue = Array.prototype.join.call(arguments, '|'); window.close(); }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
