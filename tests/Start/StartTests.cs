@@ -103,6 +103,8 @@ namespace Lorrolio.CRMS.Tests.Start
                 Assert.Contains("<div class=\"midst_en\" nowrap=\"nowrap\" >Workbench</div>", client.Html);
                 Assert.Contains("nowrap=\"nowrap\" >Today</div>", client.Html);
                 Assert.DoesNotContain(Lang("SMENUFUNC_MENUTEXT_1"), client.Html);
+                // a screen's buttons, named in the markup by their language keys, in English too
+                Assert.Contains("name=\"btSearch\" value=\"Search\"", client.Get("CustomerResource/ContactsInfoList.aspx"));
             }
         }
 
