@@ -7,7 +7,14 @@
     <title></title>
     <script type="text/javascript">
         function returnVal(empNo, empName, deptName) { window.returnValue = empNo + '|' + empName + '|' + deptName; window.close(); }
-        function returnMobileVal(empNo, empName, deptName, emptyMsg) { window.returnValue = empNo + '|' + empName + '|' + deptName; window.close(); }
+        // ForMobile (070's SendSMS): the clicked employee's mobile (the row's mobile column) is the last value; none: emptyMsg
+        function returnMobileVal(empNo, empName, deptName, emptyMsg) {
+            var e = window.event, tr = e && (e.srcElement || e.target);
+            while (tr && tr.tagName != 'TR') tr = tr.parentNode;
+            var mobile = tr ? (tr.cells[7].innerText || tr.cells[7].textContent || '').replace(/^\s+|\s+$/g, '') : '';
+            if (mobile == '') { alert(emptyMsg); return false; }
+            window.returnValue = empNo + '|' + empName + '|' + mobile; window.close();
+        }
         function CloseWindow() { window.returnValue = true; window.close(); }
         function CheckSelected(gridId, message) {
             var boxes = document.getElementById(gridId).getElementsByTagName('input');
