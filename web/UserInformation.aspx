@@ -24,7 +24,7 @@
             <tr><td><asp:TextBox ID="txtOldPassword" runat="server" TextMode="Password"></asp:TextBox></td></tr>
             <tr><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password"></asp:TextBox></td></tr>
             <tr><td><asp:TextBox ID="txtConfirmPassword" runat="server" TextMode="Password"></asp:TextBox> <asp:Label ID="labError" runat="server"></asp:Label></td></tr>
-            <tr><td><asp:Button ID="btnSave" runat="server" Text="保存用户信息" OnClick="btnSave_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Markup_SaveUserInformation %>" OnClick="btnSave_Click" /></td></tr>
         </table>
     </form>
 </body>

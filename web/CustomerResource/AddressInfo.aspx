@@ -11,13 +11,13 @@
         <input id="hdnProvince" runat="server" type="hidden" />
         <input id="hdnCity" runat="server" type="hidden" />
         <table>
-            <tr><td>地址类型</td><td><asp:DropDownList ID="ddlAddressType" runat="server"></asp:DropDownList></td></tr>
-            <tr><td>国家/省/城市</td><td>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_AddressType %>" /></td><td><asp:DropDownList ID="ddlAddressType" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CountryProvinceCity %>" /></td><td>
                 <asp:DropDownList ID="ddlCountry" runat="server"></asp:DropDownList>
                 <asp:DropDownList ID="ddlProvince" runat="server"></asp:DropDownList>
                 <asp:DropDownList ID="ddlCity" runat="server"></asp:DropDownList></td></tr>
-            <tr><td>邮编</td><td><asp:TextBox ID="txtZipCode" runat="server"></asp:TextBox></td></tr>
-            <tr><td>地址</td><td><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_ZipCode %>" /></td><td><asp:TextBox ID="txtZipCode" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblAddr %>" /></td><td><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox>
                 <asp:RequiredFieldValidator ID="rdfddress" runat="server" ControlToValidate="txtAddress" ErrorMessage="*" EnableClientScript="false"></asp:RequiredFieldValidator></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>

@@ -8,9 +8,9 @@
 <body>
     <form id="form1" runat="server">
         <table><tr><td id="tdAction" runat="server">
-            <ky:KYlabel ID="lblMainContact" runat="server" Text="主Email"></ky:KYlabel>
+            <ky:KYlabel ID="lblMainContact" runat="server" Lankey="COMMON_Markup_MainEMail"></ky:KYlabel>
             <asp:DropDownList ID="ddlEmails" runat="server"></asp:DropDownList>
-            <ky:KYButton ID="btnConfirm" runat="server" Text="设为主Email" />
+            <ky:KYButton ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Markup_SetAsMainEMail %>" />
         </td></tr></table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <ky:KYButton ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />

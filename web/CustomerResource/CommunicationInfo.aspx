@@ -12,22 +12,22 @@
         <asp:HiddenField ID="hfOptype" runat="server" />
         <input id="contactkey" runat="server" type="hidden" />
         <table>
-            <tr><td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
                 <asp:RequiredFieldValidator ID="rfv1" runat="server" ControlToValidate="txtCustName" ErrorMessage="*" EnableClientScript="false"></asp:RequiredFieldValidator>
                 <ky:KYButton ID="btnSearchCust" runat="server" Text="..." OnClick="btnSearchCust_Click" /></td>
-                <td>联系人</td><td><asp:DropDownList ID="ddlContact" runat="server"></asp:DropDownList></td></tr>
-            <tr><td>联系电话</td><td><asp:TextBox ID="txtContactTel" runat="server"></asp:TextBox></td>
-                <td>地址</td><td><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox></td></tr>
-            <tr><td>联系方式</td><td><asp:DropDownList ID="ddlContactMethod" runat="server"></asp:DropDownList></td>
-                <td>联系时间</td><td><ky:DatePicker ID="txtContactDT" runat="server" />
+                <td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:DropDownList ID="ddlContact" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SETWINDOW_SW_NAME_10020_4 %>" /></td><td><asp:TextBox ID="txtContactTel" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblAddr %>" /></td><td><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_Contact %>" /></td><td><asp:DropDownList ID="ddlContactMethod" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CommunicatTime %>" /></td><td><ky:DatePicker ID="txtContactDT" runat="server" />
                 <asp:RequiredFieldValidator ID="rfvContactDT" runat="server" ControlToValidate="txtContactDT" ErrorMessage="*" EnableClientScript="false"></asp:RequiredFieldValidator></td></tr>
-            <tr><td>期望联系</td><td><asp:CheckBox ID="chbExpContact" runat="server" /></td>
-                <td>创建人</td><td><asp:TextBox ID="txtCreateBy" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
-            <tr><td>主题</td><td colspan="3"><asp:TextBox ID="txtSubject" runat="server"></asp:TextBox>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ExpContact %>" /></td><td><asp:CheckBox ID="chbExpContact" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /></td><td><asp:TextBox ID="txtCreateBy" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Subject %>" /></td><td colspan="3"><asp:TextBox ID="txtSubject" runat="server"></asp:TextBox>
                 <asp:RequiredFieldValidator ID="rfvSubject" runat="server" ControlToValidate="txtSubject" ErrorMessage="*" EnableClientScript="false"></asp:RequiredFieldValidator></td></tr>
-            <tr><td>联系内容</td><td colspan="3"><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
-            <tr><td>联系结果</td><td colspan="3"><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
-            <tr><td>附件</td><td colspan="3"><asp:FileUpload ID="RelatedFile" runat="server" />
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_ContactContent %>" /></td><td colspan="3"><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactResult2 %>" /></td><td colspan="3"><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Attachment %>" /></td><td colspan="3"><asp:FileUpload ID="RelatedFile" runat="server" />
                 <ky:KYButton ID="btnUpload" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btnUpload_Click" CausesValidation="false" />
                 <asp:Label ID="lblFileUp" runat="server"></asp:Label></td></tr>
         </table>

@@ -8,12 +8,12 @@
     <form id="form1" runat="server">
         <asp:HiddenField ID="hdnCphKey" runat="server" />
         <table>
-            <tr><td>电话类型</td><td><asp:DropDownList ID="ddlTelType" runat="server"></asp:DropDownList></td></tr>
-            <tr><td>国家代码</td><td><asp:TextBox ID="txtCountryCode" runat="server"></asp:TextBox></td></tr>
-            <tr><td>区号</td><td><asp:TextBox ID="txtAreaCode" runat="server"></asp:TextBox></td></tr>
-            <tr><td>电话</td><td><asp:TextBox ID="txtTel" runat="server"></asp:TextBox>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_PhoneType %>" /></td><td><asp:DropDownList ID="ddlTelType" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_CountryCode %>" /></td><td><asp:TextBox ID="txtCountryCode" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_AreaCode %>" /></td><td><asp:TextBox ID="txtAreaCode" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:电话 %>" /></td><td><asp:TextBox ID="txtTel" runat="server"></asp:TextBox>
                 <asp:RequiredFieldValidator ID="rfvTel" runat="server" ControlToValidate="txtTel" ErrorMessage="*" EnableClientScript="false"></asp:RequiredFieldValidator></td></tr>
-            <tr><td>分机</td><td><asp:TextBox ID="txtExtNo" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Ext %>" /></td><td><asp:TextBox ID="txtExtNo" runat="server"></asp:TextBox></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" />

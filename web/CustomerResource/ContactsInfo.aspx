@@ -18,25 +18,25 @@
         <asp:HiddenField ID="hfd_custkey" runat="server" />
         <asp:HiddenField ID="hfCCMKey" runat="server" />
         <asp:HiddenField ID="hfCCMAvatar" runat="server" />
-        <ky:KYlabel ID="lblBasicInfo" runat="server" Text="基本信息"></ky:KYlabel>
+        <ky:KYlabel ID="lblBasicInfo" runat="server" Lankey="COMMON_Markup_BasicInformation"></ky:KYlabel>
         <table>
             <tr><td><ky:KYlabel ID="lblName" runat="server" Lankey="SystemSetting_EmpName"></ky:KYlabel></td>
                 <td><asp:TextBox ID="txtName" runat="server"></asp:TextBox>
                     <ky:KYRequiredFieldValidator ID="rfvName" runat="server" ControlToValidate="txtName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
-                <td><ky:KYlabel ID="lblNickName" runat="server" Text="昵称"></ky:KYlabel></td><td><asp:TextBox ID="txtNickName" runat="server"></asp:TextBox></td>
+                <td><ky:KYlabel ID="lblNickName" runat="server" Lankey="COMMON_Markup_Nickname"></ky:KYlabel></td><td><asp:TextBox ID="txtNickName" runat="server"></asp:TextBox></td>
                 <td rowspan="3"><img id="imgAvatar" runat="server" src="" alt="" /></td></tr>
             <tr><td><ky:KYlabel ID="lblSex" runat="server" Lankey="SETWINDOW_SW_NAME_10020_14"></ky:KYlabel></td><td><asp:DropDownList ID="ddlSex" runat="server"></asp:DropDownList></td>
                 <td><ky:KYlabel ID="lblPost" runat="server" Lankey="CustomerResource_Post"></ky:KYlabel></td><td><asp:TextBox ID="txtJobName" runat="server"></asp:TextBox></td></tr>
             <tr><td><ky:KYlabel ID="lblAuthLevel" runat="server" Lankey="SETWINDOW_SW_NAME_10020_2"></ky:KYlabel></td><td><asp:DropDownList ID="ddlAuthLevel" runat="server"></asp:DropDownList></td>
-                <td><ky:KYlabel ID="lblNative" runat="server" Text="籍贯"></ky:KYlabel></td><td><asp:TextBox ID="txtNative" runat="server"></asp:TextBox></td></tr>
-            <tr><td><ky:KYlabel ID="lblEducation" runat="server" Text="教育程度"></ky:KYlabel></td><td><asp:DropDownList ID="ddlEducate" runat="server"></asp:DropDownList></td>
+                <td><ky:KYlabel ID="lblNative" runat="server" Lankey="COMMON_Markup_NativePlace"></ky:KYlabel></td><td><asp:TextBox ID="txtNative" runat="server"></asp:TextBox></td></tr>
+            <tr><td><ky:KYlabel ID="lblEducation" runat="server" Lankey="COMMON_Markup_EducationLevel"></ky:KYlabel></td><td><asp:DropDownList ID="ddlEducate" runat="server"></asp:DropDownList></td>
                 <td><ky:KYlabel ID="lblBirthday" runat="server" Lankey="COMMON_LABEL_Birthday"></ky:KYlabel></td><td><ky:DatePicker ID="txtBirthday" runat="server" /></td></tr>
             <tr><td><ky:KYlabel ID="lblMaritalStatus" runat="server" Lankey="COMMON_LABEL_MaritalStatus"></ky:KYlabel></td><td><asp:DropDownList ID="ddlMarital" runat="server"></asp:DropDownList></td>
-                <td><ky:KYlabel ID="lblHealth" runat="server" Text="身体状况"></ky:KYlabel></td><td><asp:DropDownList ID="ddlHealth" runat="server"></asp:DropDownList></td></tr>
-            <tr><td><ky:KYlabel ID="lblDisability" runat="server" Text="残疾描述"></ky:KYlabel></td><td><asp:TextBox ID="txtDisabilityDesc" runat="server"></asp:TextBox></td>
-                <td><ky:KYlabel ID="lblWebSite" runat="server" Text="个人主页"></ky:KYlabel></td><td><asp:TextBox ID="txtWebSite" runat="server"></asp:TextBox></td></tr>
-            <tr><td><ky:KYlabel ID="KYlabel6" runat="server" Text="所属部门"></ky:KYlabel></td><td><asp:DropDownList ID="drpDept" runat="server"></asp:DropDownList></td>
-                <td><ky:KYlabel ID="KYlabel7" runat="server" Text="身份证号"></ky:KYlabel></td><td><asp:TextBox ID="txtCCMIdentityNo" runat="server"></asp:TextBox></td></tr>
+                <td><ky:KYlabel ID="lblHealth" runat="server" Lankey="COMMON_Markup_Health"></ky:KYlabel></td><td><asp:DropDownList ID="ddlHealth" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><ky:KYlabel ID="lblDisability" runat="server" Lankey="COMMON_Markup_DisabilityDescription"></ky:KYlabel></td><td><asp:TextBox ID="txtDisabilityDesc" runat="server"></asp:TextBox></td>
+                <td><ky:KYlabel ID="lblWebSite" runat="server" Lankey="COMMON_Markup_PersonalHomepage"></ky:KYlabel></td><td><asp:TextBox ID="txtWebSite" runat="server"></asp:TextBox></td></tr>
+            <tr><td><ky:KYlabel ID="KYlabel6" runat="server" Lankey="COMMON_Markup_Department"></ky:KYlabel></td><td><asp:DropDownList ID="drpDept" runat="server"></asp:DropDownList></td>
+                <td><ky:KYlabel ID="KYlabel7" runat="server" Lankey="COMMON_Markup_IDCardNo"></ky:KYlabel></td><td><asp:TextBox ID="txtCCMIdentityNo" runat="server"></asp:TextBox></td></tr>
             <tr><td><ky:KYlabel ID="KYlabel5" runat="server" Lankey="SalesBehavior_Status"></ky:KYlabel></td><td><asp:DropDownList ID="drpStatus" runat="server"></asp:DropDownList></td>
                 <td><ky:KYlabel ID="lblSuspendCheck" runat="server" Lankey="暂停"></ky:KYlabel></td><td><asp:CheckBox ID="chkSuspend" runat="server" /></td></tr>
             <tr><td><ky:KYlabel ID="lblRemarks" runat="server" Lankey="FlowAudit_FlowRemark"></ky:KYlabel><ky:KYlabel ID="lblLimitLenth" runat="server"></ky:KYlabel></td>
@@ -60,12 +60,12 @@
                 <td><asp:TextBox ID="txtEmail" runat="server"></asp:TextBox><asp:Button ID="btnMoreEmail" runat="server" Text="..." />
                     <ky:KYRegularExpressionValidator ID="revEmail" runat="server" ControlToValidate="txtEmail" ValidationExpression="\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*" ErrorMessage="*" EnableClientScript="false"></ky:KYRegularExpressionValidator></td>
                 <td><ky:KYlabel ID="KYlabel3" runat="server" Lankey="COMMON_LABEL_AcceptEmail"></ky:KYlabel></td><td><asp:CheckBoxList ID="cbl_email" runat="server" RepeatDirection="Horizontal"></asp:CheckBoxList></td>
-                <td colspan="2"><ky:KYButton ID="btnEmail" runat="server" Text="发邮件" /></td></tr>
+                <td colspan="2"><ky:KYButton ID="btnEmail" runat="server" Text="<%$ Lang:COMMON_Markup_SendEMail %>" /></td></tr>
             <tr><td><ky:KYlabel ID="KYlabel25" runat="server" Lankey="手机"></ky:KYlabel></td><td><asp:TextBox ID="txtMobile" runat="server"></asp:TextBox></td>
-                <td><ky:KYlabel ID="KYlabel4" runat="server" Text="接收短信"></ky:KYlabel></td><td><asp:CheckBoxList ID="cbl_sms" runat="server" RepeatDirection="Horizontal"></asp:CheckBoxList></td>
-                <td colspan="2"><ky:KYButton ID="btnSMS" runat="server" Text="发短信" /></td></tr>
+                <td><ky:KYlabel ID="KYlabel4" runat="server" Lankey="COMMON_Markup_AcceptsSMS"></ky:KYlabel></td><td><asp:CheckBoxList ID="cbl_sms" runat="server" RepeatDirection="Horizontal"></asp:CheckBoxList></td>
+                <td colspan="2"><ky:KYButton ID="btnSMS" runat="server" Text="<%$ Lang:COMMON_Markup_SendSMS %>" /></td></tr>
         </table>
-        <ky:KYlabel ID="KYlabel2" runat="server" Text="其他联系方式"></ky:KYlabel>
+        <ky:KYlabel ID="KYlabel2" runat="server" Lankey="COMMON_Markup_OtherContactMethods"></ky:KYlabel>
         <ky:KYGridView ID="gvOtherContact" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvOtherContact_RowDataBound">
             <Columns>
                 <asp:TemplateField>
@@ -84,7 +84,7 @@
         </td></tr></table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" />
-        <ky:KYButton ID="btnSMSone" runat="server" Text="发短信" />
+        <ky:KYButton ID="btnSMSone" runat="server" Text="<%$ Lang:COMMON_Markup_SendSMS %>" />
         <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         <ky:KYButton ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnAdd_Click" style="display:none" />
     </form>

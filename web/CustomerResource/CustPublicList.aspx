@@ -25,7 +25,7 @@
             <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
         <div>
-            <asp:Button ID="btnAllocToYourselfUp" runat="server" Text="分配给自己" OnClick="btnAllocToYourself_Click" />
+            <asp:Button ID="btnAllocToYourselfUp" runat="server" Text="<%$ Lang:COMMON_Markup_AssignToMyself %>" OnClick="btnAllocToYourself_Click" />
         </div>
         <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnInit="gvCustList_Init" OnRowDataBound="gvCustList_RowDataBound" OnSorting="gvCustList_Sorting">
@@ -49,7 +49,7 @@
             </Columns>
         </asp:GridView>
         <div>
-            <asp:Button ID="btnAllocToYourself" runat="server" Text="分配给自己" OnClick="btnAllocToYourself_Click" />
+            <asp:Button ID="btnAllocToYourself" runat="server" Text="<%$ Lang:COMMON_Markup_AssignToMyself %>" OnClick="btnAllocToYourself_Click" />
             <asp:Button ID="btnNewCust" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNewCust_Click" />
             <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         </div>

@@ -22,12 +22,12 @@
         <asp:HiddenField ID="hfEmailFormat" runat="server" />
         <asp:HiddenField ID="hfEmailKey" runat="server" />
         <table>
-            <tr><td>主题</td><td><asp:TextBox ID="txtSubject" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
-            <tr><td>发件人</td><td><asp:TextBox ID="txtSender" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
-            <tr><td>收件人</td><td><asp:TextBox ID="txtRecipient" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
-            <tr><td>抄送</td><td><asp:TextBox ID="txtCC" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
-            <tr><td>所属员工</td><td><asp:TextBox ID="txtOwner" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
-            <tr><td>附件</td><td><div id="divAttachments" runat="server"></div></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Subject %>" /></td><td><asp:TextBox ID="txtSubject" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Sender %>" /></td><td><asp:TextBox ID="txtSender" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_EmailTo %>" /></td><td><asp:TextBox ID="txtRecipient" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Cc %>" /></td><td><asp:TextBox ID="txtCC" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Employee %>" /></td><td><asp:TextBox ID="txtOwner" runat="server" ReadOnly="true"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Attachment %>" /></td><td><div id="divAttachments" runat="server"></div></td></tr>
         </table>
         <div id="divBody"></div>
         <asp:GridView ID="gvRel" runat="server" AutoGenerateColumns="false" DataKeyNames="ER_Key" Width="100%"
@@ -36,7 +36,7 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:LinkButton ID="ibtnEdit" runat="server" CommandName="Edit" Text="<%$ Lang:COMMON_Button_Edit %>"></asp:LinkButton></ItemTemplate>
                     <EditItemTemplate>
-                        <asp:LinkButton ID="lnkUpdate" runat="server" CommandName="Update" Text="更新"></asp:LinkButton>
+                        <asp:LinkButton ID="lnkUpdate" runat="server" CommandName="Update" Text="<%$ Lang:COMMON_Markup_Update %>"></asp:LinkButton>
                         <asp:LinkButton ID="lnkCancel" runat="server" CommandName="Cancel" Text="<%$ Lang:COMMON_Button_Cancel %>"></asp:LinkButton>
                         <asp:HiddenField ID="hfERKey" runat="server" Value='<%# Eval("ER_Key") %>' />
                         <asp:HiddenField ID="hfEREmailAddress" runat="server" Value='<%# Eval("ER_EmailAddress") %>' />

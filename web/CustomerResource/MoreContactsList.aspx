@@ -11,7 +11,7 @@
             <tr>
                 <td id="tdAction" runat="server">
                     <asp:DropDownList ID="ddlContacts" runat="server"></asp:DropDownList>
-                    <asp:Button ID="btnConfirm" runat="server" Text="设为主联系人" OnClick="btnConfirm_Click" />
+                    <asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Markup_SetAsMainContact %>" OnClick="btnConfirm_Click" />
                     <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
                     <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
                 </td>

@@ -11,15 +11,15 @@
             <asp:HyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>"></asp:HyperLink>
         </div>
         <table>
-            <tr><td>呼叫号码</td><td><asp:TextBox ID="txtCallNo" runat="server"></asp:TextBox></td></tr>
-            <tr><td>呼叫时间</td><td><asp:TextBox ID="txtCallTime" runat="server"></asp:TextBox></td></tr>
-            <tr><td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server"></asp:TextBox><asp:HiddenField ID="RE_CUST_KEY" runat="server" />
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CODE_DESCR_CALLNO %>" /></td><td><asp:TextBox ID="txtCallNo" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CODE_DESCR_CALLTIME %>" /></td><td><asp:TextBox ID="txtCallTime" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txtCustName" runat="server"></asp:TextBox><asp:HiddenField ID="RE_CUST_KEY" runat="server" />
                 <ky:KYRequiredFieldValidator ID="Required2" runat="server" ControlToValidate="txtCustName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
                 <asp:Button ID="btnSearchCust" runat="server" Text="..." OnClick="btnSearchCust_Click" /></td></tr>
-            <tr><td>联系人</td><td><asp:TextBox ID="txtClientName" runat="server"></asp:TextBox><asp:HiddenField ID="RE_CCM_KEY" runat="server" />
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:TextBox ID="txtClientName" runat="server"></asp:TextBox><asp:HiddenField ID="RE_CCM_KEY" runat="server" />
                 <asp:Button ID="btnSearchCCM" runat="server" Text="..." OnClick="btnSearchCCM_Click" /></td></tr>
-            <tr><td>负责人</td><td><asp:TextBox ID="txtOwner" runat="server"></asp:TextBox></td></tr>
-            <tr><td>呼叫类型</td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:负责人 %>" /></td><td><asp:TextBox ID="txtOwner" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CallType %>" /></td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td></tr>
         </table>
         <asp:HiddenField ID="hfWarningMsg" runat="server" />
         <asp:Label ID="lblMsg" runat="server"></asp:Label>

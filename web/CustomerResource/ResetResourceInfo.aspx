@@ -12,7 +12,7 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <ky:KYlabel ID="lblAllocTo" runat="server" Text="分配给"></ky:KYlabel>
+            <ky:KYlabel ID="lblAllocTo" runat="server" Lankey="COMMON_Markup_AssignTo"></ky:KYlabel>
             <asp:TextBox ID="txtEmployeeName" runat="server"></asp:TextBox>
             <input type="hidden" id="hdnEmpNo" runat="server" />
             <asp:Button ID="btnAllocTo" runat="server" Text="..." />

@@ -21,7 +21,7 @@
             <asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
             <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
         </div>
-        <asp:Button ID="btnReAlloc_Up" runat="server" Text="分配" OnClick="btnReAlloc_Click" />
+        <asp:Button ID="btnReAlloc_Up" runat="server" Text="<%$ Lang:COMMON_Markup_Assign %>" OnClick="btnReAlloc_Click" />
         <asp:GridView ID="gvResourceAlloc" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnRowDataBound="gvResourceAlloc_RowDataBound" OnSorting="gvResourceAlloc_Sorting">
             <Columns>
@@ -41,7 +41,7 @@
                 <asp:BoundField DataField="EMP_NAME" SortExpression="EMP_NAME" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnReAlloc" runat="server" Text="分配" OnClick="btnReAlloc_Click" />
+        <asp:Button ID="btnReAlloc" runat="server" Text="<%$ Lang:COMMON_Markup_Assign %>" OnClick="btnReAlloc_Click" />
         <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
     </form>
 </body>

@@ -20,7 +20,7 @@
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
             <asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
             <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
-            <asp:Button ID="btnReAlloc_Up" runat="server" Text="资源移转" OnClick="btnReAlloc_Click" />
+            <asp:Button ID="btnReAlloc_Up" runat="server" Text="<%$ Lang:COMMON_Markup_TransferResources %>" OnClick="btnReAlloc_Click" />
         </div>
         <asp:GridView ID="gvResourceAlloc" runat="server" AutoGenerateColumns="False" AllowSorting="True" Width="100%"
             OnRowDataBound="gvResourceAlloc_RowDataBound" OnSorting="gvResourceAlloc_Sorting">
@@ -44,7 +44,7 @@
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pager" runat="server" OnPageChanged="pager_PageChanged"></cc1:AspNetPager>
-        <asp:Button ID="btnReAlloc" runat="server" Text="资源移转" OnClick="btnReAlloc_Click" />
+        <asp:Button ID="btnReAlloc" runat="server" Text="<%$ Lang:COMMON_Markup_TransferResources %>" OnClick="btnReAlloc_Click" />
     </form>
 </body>
 </html>

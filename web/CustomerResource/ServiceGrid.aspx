@@ -8,8 +8,8 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <ky:KYButton ID="btnNewRequest" runat="server" Text="新增咨询" OnClick="btnNewRequest_Click" />
-            <ky:KYButton ID="btnNewComplaint" runat="server" Text="新增投诉" OnClick="btnNewComplaint_Click" />
+            <ky:KYButton ID="btnNewRequest" runat="server" Text="<%$ Lang:COMMON_Markup_NewConsultation %>" OnClick="btnNewRequest_Click" />
+            <ky:KYButton ID="btnNewComplaint" runat="server" Text="<%$ Lang:COMMON_Markup_NewComplaint %>" OnClick="btnNewComplaint_Click" />
             <ky:KYButton ID="btnRequest" runat="server" Text="<%$ Lang:COMMON_Button_More %>" OnClick="btnRequest_Click" />
         </div>
         <asp:GridView ID="gvServiceInfo" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvServiceInfo_RowDataBound">

@@ -31,7 +31,7 @@
             <uc1:ShowEditByInfo ID="ShowEditByInfo1" runat="server" />
         </div>
         <div>
-            <asp:Button ID="but_NewRivallink" runat="server" Text="增加联系方式" OnClick="but_NewRivallink_Click" />
+            <asp:Button ID="but_NewRivallink" runat="server" Text="<%$ Lang:COMMON_Markup_AddContactMethod %>" OnClick="but_NewRivallink_Click" />
             <asp:Button ID="but_deleRivallink" runat="server" Text="<%$ Lang:删除 %>" OnClick="but_deleRivallink_Click" />
             <asp:GridView ID="gr_Rivallink" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_Rivallink_RowDataBound">
                 <PagerSettings Visible="false" />
@@ -56,7 +56,7 @@
             <cc1:AspNetPager ID="pagerItem1" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem1_PageChanged" />
         </div>
         <div>
-            <asp:Button ID="but_NewProduct" runat="server" Text="增加产品信息" OnClick="but_NewProduct_Click" />
+            <asp:Button ID="but_NewProduct" runat="server" Text="<%$ Lang:COMMON_Markup_AddProductInformation %>" OnClick="but_NewProduct_Click" />
             <asp:Button ID="but_deletePro" runat="server" Text="<%$ Lang:删除 %>" OnClick="but_deletePro_Click" />
             <asp:GridView ID="gr_ProductInfo" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_ProductInfo_RowDataBound">
                 <PagerSettings Visible="false" />
@@ -88,7 +88,7 @@
             <cc1:AspNetPager ID="pagerItem2" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem2_PageChanged" />
         </div>
         <div>
-            <asp:Button ID="but_NewPloyInfo" runat="server" Text="增加活动信息" OnClick="but_NewPloyInfo_Click" />
+            <asp:Button ID="but_NewPloyInfo" runat="server" Text="<%$ Lang:COMMON_Markup_AddActivityInformation %>" OnClick="but_NewPloyInfo_Click" />
             <asp:Button ID="but_delploy" runat="server" Text="<%$ Lang:删除 %>" OnClick="but_delploy_Click" />
             <asp:GridView ID="gr_PloyInfo" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_PloyInfo_RowDataBound">
                 <PagerSettings Visible="false" />

@@ -68,7 +68,7 @@
                 <td><asp:TextBox ID="txtAddr" runat="server" /></td>
             </tr>
             <tr>
-                <td colspan="4"><ky:KYlabel ID="KYlabel1" runat="server" Text="投诉信息" /></td>
+                <td colspan="4"><ky:KYlabel ID="KYlabel1" runat="server" Lankey="COMMON_Markup_ComplaintInformation" /></td>
             </tr>
             <tr>
                 <td><ky:KYlabel ID="KYlabel4" runat="server" Lankey="SalesBehavior_Subject" /></td>
@@ -93,11 +93,11 @@
             <tr>
                 <td><ky:KYlabel ID="KYlabel18" runat="server" Lankey="Studio_Source" /></td>
                 <td><asp:DropDownList ID="ddlSource" runat="server" /></td>
-                <td><ky:KYlabel ID="lblProblemType" runat="server" Text="问题类型" /></td>
+                <td><ky:KYlabel ID="lblProblemType" runat="server" Lankey="COMMON_Markup_ProblemType" /></td>
                 <td><asp:DropDownList ID="ddlProblemType" runat="server" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="KYlabel5" runat="server" Text="问题描述" /><ky:KYlabel ID="lblLimit500" runat="server" /></td>
+                <td><ky:KYlabel ID="KYlabel5" runat="server" Lankey="COMMON_Markup_ProblemDescription" /><ky:KYlabel ID="lblLimit500" runat="server" /></td>
                 <td colspan="3"><asp:TextBox ID="txtProblemDesc" runat="server" TextMode="MultiLine" /></td>
             </tr>
             <tr>
@@ -128,7 +128,7 @@
             <tr>
                 <td><ky:KYlabel ID="KYlabel7" runat="server" Lankey="CustomerService_AskCreator" /></td>
                 <td><asp:TextBox ID="txtCreater" runat="server" ReadOnly="true" /></td>
-                <td><ky:KYlabel ID="KYlabel6" runat="server" Text="当前处理人" /></td>
+                <td><ky:KYlabel ID="KYlabel6" runat="server" Lankey="COMMON_Markup_CurrentHandler" /></td>
                 <td><asp:TextBox ID="txtCurrProcesser" runat="server" ReadOnly="true" /></td>
             </tr>
             <tr>
@@ -136,7 +136,7 @@
                 <td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
             </tr>
         </table>
-        <ky:KYlabel ID="KYlabel10" runat="server" Text="处理记录" />
+        <ky:KYlabel ID="KYlabel10" runat="server" Lankey="COMMON_Markup_ProcessingRecords" />
         <ky:KYGridView ID="gvFee" runat="server" AutoGenerateColumns="False">
             <Columns>
                 <asp:BoundField DataField="REV_DEALWITH_DT" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
@@ -150,10 +150,10 @@
             <ky:KYButton ID="btnVisit" runat="server" Text="<%$ Lang:回访 %>" OnClick="btnVisit_Click" CausesValidation="false" />
             <ky:KYButton ID="btnChangeProduct" runat="server" Text="<%$ Lang:COMMON_LABLE_PRODUCT_REPLACE %>" OnClick="btnChangeProduct_Click" CausesValidation="false" />
             <asp:Label ID="lblMsg" runat="server" />
-            <ky:KYButton ID="btnSaveAttachment" runat="server" Text="保存附件" OnClick="btnSaveAttachment_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnSaveAttachment" runat="server" Text="<%$ Lang:COMMON_Markup_SaveAttachment %>" OnClick="btnSaveAttachment_Click" CausesValidation="false" />
             <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
             <ky:KYButton ID="btnReopen" runat="server" Text="<%$ Lang:CustomerService_Reopen %>" OnClick="btnReopen_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnEndCase" runat="server" Text="结案" OnClick="btnEndCase_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnEndCase" runat="server" Text="<%$ Lang:COMMON_Markup_CloseCase %>" OnClick="btnEndCase_Click" CausesValidation="false" />
             <ky:KYButton ID="lnkRelateActivity" runat="server" Text="<%$ Lang:SalesBehavior_RelateActivity %>" CausesValidation="false" />
             <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" />
         </div>

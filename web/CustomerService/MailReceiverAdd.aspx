@@ -55,7 +55,7 @@
         <cc1:AspNetPager ID="pageCustomer" runat="server" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>
         <div>
             <asp:Button ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" />
-            <asp:Button ID="btnAll" runat="server" Text="全部加入" OnClick="btnAll_Click" />
+            <asp:Button ID="btnAll" runat="server" Text="<%$ Lang:COMMON_Markup_AddAll %>" OnClick="btnAll_Click" />
         </div>
     </form>
 </body>

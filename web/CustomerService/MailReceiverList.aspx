@@ -11,7 +11,7 @@
         <div>
             <ky:KYButton ID="btnAdd" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAdd_Click" />
             <ky:KYButton ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
-            <ky:KYButton ID="btnDeleteAll" runat="server" Text="全部删除" OnClick="btnDeleteAll_Click" />
+            <ky:KYButton ID="btnDeleteAll" runat="server" Text="<%$ Lang:COMMON_Markup_DeleteAll %>" OnClick="btnDeleteAll_Click" />
         </div>
         <ky:KYGridView ID="gvReceiverList" runat="server" AutoGenerateColumns="False" Width="100%">
             <Columns>

@@ -9,8 +9,8 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <ky:KYButton ID="btnNewRequest" runat="server" Text="新增咨询" OnClick="btnNewRequest_Click" />
-            <ky:KYButton ID="btnNewComplaint" runat="server" Text="新增投诉" OnClick="btnNewComplaint_Click" />
+            <ky:KYButton ID="btnNewRequest" runat="server" Text="<%$ Lang:COMMON_Markup_NewConsultation %>" OnClick="btnNewRequest_Click" />
+            <ky:KYButton ID="btnNewComplaint" runat="server" Text="<%$ Lang:COMMON_Markup_NewComplaint %>" OnClick="btnNewComplaint_Click" />
             <ky:KYButton ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
         </div>
         <ky:KYGridView ID="gvRequest" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvRequest_RowDataBound">

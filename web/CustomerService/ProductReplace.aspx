@@ -43,7 +43,7 @@
         </ky:KYGridView>
         <div>
             <ky:KYlabel ID="lblMsg" runat="server" />
-            <ky:KYButton ID="btnChange" runat="server" Text="更换" OnClick="btnChange_Click" />
+            <ky:KYButton ID="btnChange" runat="server" Text="<%$ Lang:COMMON_Markup_Replace %>" OnClick="btnChange_Click" />
             <ky:KYButton ID="btnCancle" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancle_Click" CausesValidation="false" />
         </div>
     </form>

@@ -64,7 +64,7 @@
                 <td><asp:TextBox ID="txtCustAddress" runat="server" /></td>
             </tr>
             <tr>
-                <td colspan="4"><ky:KYlabel ID="lblContactInfo" runat="server" Text="咨询信息" /></td>
+                <td colspan="4"><ky:KYlabel ID="lblContactInfo" runat="server" Lankey="COMMON_Markup_ConsultationInformation" /></td>
             </tr>
             <tr>
                 <td><ky:KYlabel ID="lblAreaCode" runat="server" Lankey="产品" /></td>
@@ -81,7 +81,7 @@
                 <td><asp:TextBox ID="txtPN" runat="server" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="lblType" runat="server" Text="问题类型" /></td>
+                <td><ky:KYlabel ID="lblType" runat="server" Lankey="COMMON_Markup_ProblemType" /></td>
                 <td><asp:DropDownList ID="ddlProblemType" runat="server" /></td>
                 <td><ky:KYlabel ID="KYlabel9" runat="server" Lankey="Studio_Source" /></td>
                 <td><asp:DropDownList ID="ddlSource" runat="server" /></td>
@@ -92,7 +92,7 @@
                     <ky:KYRequiredFieldValidator ID="rdvSummar" runat="server" ControlToValidate="txtSummar" ErrorMessage="*" EnableClientScript="false" /></td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="lblProblemDesc" runat="server" Text="问题描述" /><ky:KYlabel ID="lblLimitLenth" runat="server" /></td>
+                <td><ky:KYlabel ID="lblProblemDesc" runat="server" Lankey="COMMON_Markup_ProblemDescription" /><ky:KYlabel ID="lblLimitLenth" runat="server" /></td>
                 <td colspan="3"><asp:TextBox ID="txtDesc" runat="server" TextMode="MultiLine" /></td>
             </tr>
             <tr>
@@ -123,7 +123,7 @@
             <tr>
                 <td><ky:KYlabel ID="KYlabel7" runat="server" Lankey="CustomerService_AskCreator" /></td>
                 <td><asp:TextBox ID="txtcreator" runat="server" ReadOnly="true" /></td>
-                <td><ky:KYlabel ID="KYlabel3" runat="server" Text="当前处理人" /></td>
+                <td><ky:KYlabel ID="KYlabel3" runat="server" Lankey="COMMON_Markup_CurrentHandler" /></td>
                 <td><asp:TextBox ID="txtCurrProcesser" runat="server" ReadOnly="true" /></td>
             </tr>
             <tr>
@@ -131,7 +131,7 @@
                 <td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
             </tr>
         </table>
-        <ky:KYlabel ID="KYlabel4" runat="server" Text="处理记录" />
+        <ky:KYlabel ID="KYlabel4" runat="server" Lankey="COMMON_Markup_ProcessingRecords" />
         <ky:KYGridView ID="gvdealwith" runat="server" AutoGenerateColumns="False">
             <Columns>
                 <asp:BoundField DataField="REV_DEALWITH_DT" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
@@ -145,10 +145,10 @@
             <ky:KYButton ID="btnVisit" runat="server" Text="<%$ Lang:回访 %>" OnClick="btnVisit_Click" CausesValidation="false" />
             <ky:KYButton ID="btnChangeProduct" runat="server" Text="<%$ Lang:COMMON_LABLE_PRODUCT_REPLACE %>" OnClick="btnChangeProduct_Click" CausesValidation="false" />
             <asp:Label ID="lblMsg" runat="server" />
-            <ky:KYButton ID="btnSaveAttachment" runat="server" Text="保存附件" OnClick="btnSaveAttachment_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnSaveAttachment" runat="server" Text="<%$ Lang:COMMON_Markup_SaveAttachment %>" OnClick="btnSaveAttachment_Click" CausesValidation="false" />
             <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
             <ky:KYButton ID="btnReopen" runat="server" Text="<%$ Lang:CustomerService_Reopen %>" OnClick="btnReopen_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnEndCase" runat="server" Text="结案" OnClick="btnEndCase_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnEndCase" runat="server" Text="<%$ Lang:COMMON_Markup_CloseCase %>" OnClick="btnEndCase_Click" CausesValidation="false" />
             <ky:KYButton ID="lnkRelateActivity" runat="server" Text="<%$ Lang:SalesBehavior_RelateActivity %>" CausesValidation="false" />
             <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" />
         </div>

@@ -10,26 +10,26 @@
         <div id="topEditDiv" runat="server"><asp:HyperLink ID="btnEdit" runat="server">编辑</asp:HyperLink></div>
         <table>
             <tr>
-                <td>流程标题</td><td><asp:TextBox ID="txtName" runat="server"></asp:TextBox></td>
-                <td>流程类别</td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_FlowName %>" /></td><td><asp:TextBox ID="txtName" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_FlowType %>" /></td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td>
             </tr>
             <tr>
-                <td>有效</td><td><asp:CheckBox ID="chkIsValid" runat="server" Checked="true" /></td>
-                <td>备注</td><td><asp:TextBox ID="txtRemark" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:有效 %>" /></td><td><asp:CheckBox ID="chkIsValid" runat="server" Checked="true" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_FlowRemark %>" /></td><td><asp:TextBox ID="txtRemark" runat="server" TextMode="MultiLine"></asp:TextBox></td>
             </tr>
         </table>
         <table>
             <tr>
                 <td rowspan="4"><asp:ListBox ID="listboxNode" runat="server" DataTextField="FP_NM" DataValueField="FP_KEY" AutoPostBack="true" OnSelectedIndexChanged="listboxNode_SelectedIndexChanged"></asp:ListBox></td>
-                <td>审批节点</td><td><asp:TextBox ID="txtNodeName" runat="server"></asp:TextBox><asp:Label ID="lblExistName" runat="server"></asp:Label></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ApprovalNode %>" /></td><td><asp:TextBox ID="txtNodeName" runat="server"></asp:TextBox><asp:Label ID="lblExistName" runat="server"></asp:Label></td>
             </tr>
             <tr>
-                <td>审批人</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Approver %>" /></td>
                 <td><asp:TextBox ID="txtAuditor" runat="server" ReadOnly="true"></asp:TextBox>
                     <asp:Button ID="btnSearchEmp" runat="server" Text="..." OnClick="btnSearchEmp_Click" /></td>
             </tr>
             <tr>
-                <td>审批方式</td><td><asp:RadioButtonList ID="radAuditType" runat="server" RepeatDirection="Horizontal"></asp:RadioButtonList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ApprovalMethod %>" /></td><td><asp:RadioButtonList ID="radAuditType" runat="server" RepeatDirection="Horizontal"></asp:RadioButtonList></td>
             </tr>
             <tr>
                 <td colspan="2">

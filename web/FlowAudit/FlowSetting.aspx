@@ -9,7 +9,7 @@
     <form id="form1" runat="server">
         <table>
             <tr id="trOrder" runat="server">
-                <td>订单</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:DD %>" /></td>
                 <td>
                     <asp:Repeater ID="repOrderflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="orderFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
@@ -18,7 +18,7 @@
                 </td>
             </tr>
             <tr id="trQuotation" runat="server">
-                <td>报价单</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:BJD %>" /></td>
                 <td>
                     <asp:Repeater ID="repPriceflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="priceFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
@@ -27,7 +27,7 @@
                 </td>
             </tr>
             <tr id="trContract" runat="server">
-                <td>合同</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:合同 %>" /></td>
                 <td>
                     <asp:Repeater ID="repContactflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="contactFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
@@ -36,7 +36,7 @@
                 </td>
             </tr>
             <tr id="trFee" runat="server">
-                <td>费用</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:费用 %>" /></td>
                 <td>
                     <asp:Repeater ID="repFeesflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="feesFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
@@ -45,7 +45,7 @@
                 </td>
             </tr>
             <tr id="trVisiting" runat="server">
-                <td>拜访</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:拜访 %>" /></td>
                 <td>
                     <asp:Repeater ID="repVisitingflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="visitingFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
@@ -54,7 +54,7 @@
                 </td>
             </tr>
             <tr id="trMarketing" runat="server">
-                <td>市场活动</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:市场活动 %>" /></td>
                 <td>
                     <asp:Repeater ID="repMarketflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="marketActivityFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>

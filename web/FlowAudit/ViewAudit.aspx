@@ -12,7 +12,7 @@
         <ky:KYGridView ID="gvPhase" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvPhase_RowDataBound">
             <Columns>
                 <asp:BoundField DataField="FP_NM" />
-                <asp:TemplateField HeaderText="审批人"></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_Approver %>"></asp:TemplateField>
             </Columns>
         </ky:KYGridView>
         <asp:Button ID="btnClose" runat="server" />

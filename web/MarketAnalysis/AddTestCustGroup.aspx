@@ -9,7 +9,7 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户群名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CustomerGroupName %>" /></td>
                 <td>
                     <asp:TextBox ID="txtCustGroupName" runat="server"></asp:TextBox>
                     <asp:HiddenField ID="hdfCustGroupCustCount" runat="server" />
@@ -18,7 +18,7 @@
                 </td>
             </tr>
             <tr>
-                <td>试做比例</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_TestPercent %>" /></td>
                 <td>
                     <asp:TextBox ID="txtTestPercent" runat="server"></asp:TextBox>%
                     <ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtTestPercent" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
@@ -26,18 +26,18 @@
                 </td>
             </tr>
             <tr>
-                <td>试做客户数</td><td><asp:TextBox ID="txtTestQty" runat="server" ReadOnly="true"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_TestQty %>" /></td><td><asp:TextBox ID="txtTestQty" runat="server" ReadOnly="true"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>开始日期</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td>
                 <td><ky:DatePicker ID="txtStartDate" runat="server" /><ky:KYRequiredFieldValidator ID="Req3" runat="server" ControlToValidate="txtStartDate" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
             </tr>
             <tr>
-                <td>结束日期</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /></td>
                 <td><ky:DatePicker ID="txtEndDate" runat="server" /><ky:KYRequiredFieldValidator ID="Req4" runat="server" ControlToValidate="txtEndDate" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
             </tr>
             <tr>
-                <td>试做状态</td><td><asp:TextBox ID="txtTestStatus" runat="server" ReadOnly="true"></asp:TextBox><asp:HiddenField ID="hdfTestStatusCD" runat="server" Value="0" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_TestStatus %>" /></td><td><asp:TextBox ID="txtTestStatus" runat="server" ReadOnly="true"></asp:TextBox><asp:HiddenField ID="hdfTestStatusCD" runat="server" Value="0" /></td>
             </tr>
         </table>
         <ky:KYButton ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" />

@@ -143,19 +143,19 @@
             <asp:ListItem Value=" AND ">并且</asp:ListItem>
             <asp:ListItem Value=" OR ">或者</asp:ListItem>
         </asp:RadioButtonList>
-        <ky:KYButton ID="btnAddExpression" runat="server" CausesValidation="false" Text="加入" OnClick="btnAddExpression_Click" />
+        <ky:KYButton ID="btnAddExpression" runat="server" CausesValidation="false" Text="<%$ Lang:COMMON_Markup_Add %>" OnClick="btnAddExpression_Click" />
         <asp:GridView ID="gvFinalExpression" runat="server" AutoGenerateColumns="false" ShowHeader="false"
             OnRowDataBound="gv_RowDataBound" OnSelectedIndexChanged="gvFinalExpression_SelectedIndexChanged">
             <Columns><asp:BoundField DataField="Expression" /></Columns>
         </asp:GridView>
         <ky:KYButton ID="btnDeleteFinalExpression" runat="server" CausesValidation="false" Text="<%$ Lang:删除 %>" OnClick="btnDeleteFinalExpression_Click" />
         <div>
-            客户群名称 <asp:TextBox ID="txtCustGroup" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CustomerGroupName %>" /> <asp:TextBox ID="txtCustGroup" runat="server"></asp:TextBox>
             <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtCustGroup" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
         </div>
         <asp:Label ID="lblMessage" runat="server"></asp:Label>
-        <ky:KYButton ID="btnCaculate" runat="server" CausesValidation="false" Text="计算" OnClick="btnCaculate_Click" />
-        <ky:KYButton ID="btnDisplay" runat="server" CausesValidation="false" Text="查看客户" OnClick="btnDisplay_Click" />
+        <ky:KYButton ID="btnCaculate" runat="server" CausesValidation="false" Text="<%$ Lang:COMMON_Markup_Calculate %>" OnClick="btnCaculate_Click" />
+        <ky:KYButton ID="btnDisplay" runat="server" CausesValidation="false" Text="<%$ Lang:COMMON_Markup_ViewCustomers %>" OnClick="btnDisplay_Click" />
         <ky:KYButton ID="btnComplete" runat="server" Text="<%$ Lang:完成 %>" OnClick="btnComplete_Click" />
         <ky:KYButton ID="btnCancel" runat="server" CausesValidation="false" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
     </form>

@@ -10,21 +10,21 @@
         <div id="topEditDiv" runat="server" visible="false"><ky:KYHyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>"></ky:KYHyperLink></div>
         <table>
             <tr>
-                <td>推广名称</td><td><asp:TextBox ID="txtPromotionName" runat="server" MaxLength="40"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_PromotionName %>" /></td><td><asp:TextBox ID="txtPromotionName" runat="server" MaxLength="40"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>开始日期</td><td><ky:DatePicker ID="txtStartDate" runat="server" /></td>
-                <td>结束日期</td><td><ky:DatePicker ID="txtEndDate" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><ky:DatePicker ID="txtStartDate" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /></td><td><ky:DatePicker ID="txtEndDate" runat="server" /></td>
             </tr>
             <tr id="trExecDate" runat="server" visible="false">
-                <td>开始日期</td><td><asp:TextBox ID="txtExecStartDate" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><asp:TextBox ID="txtExecStartDate" runat="server"></asp:TextBox></td>
                 <td><asp:Label ID="lblExecEndDate" runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>"></asp:Label></td><td><asp:TextBox ID="txtExecEndDate" runat="server"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>描述</td><td colspan="3"><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" MaxLength="500"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Description %>" /></td><td colspan="3"><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" MaxLength="500"></asp:TextBox></td>
             </tr>
             <tr id="trIsTest" runat="server">
-                <td>试做</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_TrialRun %>" /></td>
                 <td>
                     <asp:RadioButtonList ID="rblIsTest" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="rblIsTest_SelectedIndexChanged">
                         <asp:ListItem Value="1"></asp:ListItem>
@@ -96,8 +96,8 @@
         <asp:HiddenField ID="hdfMessage3" runat="server" />
         <asp:HiddenField ID="hdfMessage4" runat="server" />
         <div>
-            <ky:KYButton ID="btnExcuteTest" runat="server" Text="试做" OnClick="btnExcuteTest_Click" />
-            <ky:KYButton ID="btnEndTest" runat="server" Text="终止试做" OnClick="btnEndTest_Click" />
+            <ky:KYButton ID="btnExcuteTest" runat="server" Text="<%$ Lang:COMMON_Markup_TrialRun %>" OnClick="btnExcuteTest_Click" />
+            <ky:KYButton ID="btnEndTest" runat="server" Text="<%$ Lang:COMMON_Markup_StopTrialRun %>" OnClick="btnEndTest_Click" />
             <ky:KYButton ID="btnExcute_sub" runat="server" Text="<%$ Lang:执行 %>" OnClick="btnExcute_Click" />
             <ky:KYButton ID="btnEndExcute" runat="server" Text="<%$ Lang:终止 %>" OnClick="btnEndExcute_Click" />
             <ky:KYButton ID="btnAnalysis" runat="server" Text="<%$ Lang:MarketAnalysis_AnalysisPromotion %>" OnClick="btnAnalysis_Click" />

@@ -14,20 +14,20 @@
         </div>
         <table>
             <tr>
-                <td>编号</td><td><asp:TextBox ID="txtNo" runat="server" ReadOnly="true"></asp:TextBox></td>
-                <td>名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_No %>" /></td><td><asp:TextBox ID="txtNo" runat="server" ReadOnly="true"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Name %>" /></td>
                 <td><asp:TextBox ID="txtName" runat="server"></asp:TextBox>
                     <ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
             </tr>
             <tr>
-                <td>市场区域</td><td><asp:TextBox ID="txtArea" runat="server"></asp:TextBox></td>
-                <td>负责人</td><td><asp:TextBox ID="txtLeader" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MarketArea %>" /></td><td><asp:TextBox ID="txtArea" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:负责人 %>" /></td><td><asp:TextBox ID="txtLeader" runat="server"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>面向行业</td><td colspan="3"><asp:TextBox ID="txtOrientedTrade" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_TargetIndustry %>" /></td><td colspan="3"><asp:TextBox ID="txtOrientedTrade" runat="server"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>简介</td><td colspan="3"><asp:TextBox ID="txtIntro" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Summary %>" /></td><td colspan="3"><asp:TextBox ID="txtIntro" runat="server" TextMode="MultiLine"></asp:TextBox></td>
             </tr>
         </table>
         <table>

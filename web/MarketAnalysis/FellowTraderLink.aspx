@@ -9,11 +9,11 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>联系方式</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_Contact %>" /></td>
                 <td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td>
             </tr>
             <tr>
-                <td>联系内容</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_ContactContent %>" /></td>
                 <td>
                     <asp:TextBox ID="txtValue" runat="server" MaxLength="100"></asp:TextBox>
                     <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtValue" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>

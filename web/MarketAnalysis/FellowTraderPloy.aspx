@@ -9,18 +9,18 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>活动主题</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_PloyTitle %>" /></td>
                 <td>
                     <asp:TextBox ID="txtTitle" runat="server"></asp:TextBox>
                     <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtTitle" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
                 </td>
             </tr>
-            <tr><td>举办日期</td><td><ky:DatePicker ID="txtDate" runat="server" /></td></tr>
-            <tr><td>举办地点</td><td><asp:TextBox ID="txtPlace" runat="server"></asp:TextBox></td></tr>
-            <tr><td>负责人</td><td><asp:TextBox ID="txtPrincipal" runat="server"></asp:TextBox></td></tr>
-            <tr><td>活动类型</td><td><asp:TextBox ID="txtClass" runat="server"></asp:TextBox></td></tr>
-            <tr><td>活动内容</td><td><asp:TextBox ID="txtText" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
-            <tr><td>活动效果</td><td><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_HoldDate %>" /></td><td><ky:DatePicker ID="txtDate" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_HoldPlace %>" /></td><td><asp:TextBox ID="txtPlace" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:负责人 %>" /></td><td><asp:TextBox ID="txtPrincipal" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ActType %>" /></td><td><asp:TextBox ID="txtClass" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_PloyContent %>" /></td><td><asp:TextBox ID="txtText" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_PloyEffect %>" /></td><td><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
         </table>
         <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <input type="button" value="关闭" onclick="window.close();" />

@@ -9,17 +9,17 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>产品名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductName %>" /></td>
                 <td>
                     <asp:TextBox ID="txtName" runat="server"></asp:TextBox>
                     <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
                 </td>
             </tr>
-            <tr><td>类别</td><td><asp:TextBox ID="txtClass" runat="server"></asp:TextBox></td></tr>
-            <tr><td>型号</td><td><asp:TextBox ID="txtType" runat="server"></asp:TextBox></td></tr>
-            <tr><td>包装</td><td><asp:TextBox ID="txtUnit" runat="server"></asp:TextBox></td></tr>
-            <tr><td>价格</td><td><asp:TextBox ID="txtPrice" runat="server"></asp:TextBox></td></tr>
-            <tr><td>是否主要产品</td><td><asp:CheckBox ID="chkMain" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_Class %>" /></td><td><asp:TextBox ID="txtClass" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_Model %>" /></td><td><asp:TextBox ID="txtType" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Pkg %>" /></td><td><asp:TextBox ID="txtUnit" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_Price %>" /></td><td><asp:TextBox ID="txtPrice" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_IsMainProd %>" /></td><td><asp:CheckBox ID="chkMain" runat="server" /></td></tr>
         </table>
         <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <input type="button" value="关闭" onclick="window.close();" />

@@ -24,8 +24,8 @@
         </div>
         <table>
             <tr>
-                <td>编号</td><td><asp:TextBox ID="txtMarketNo" runat="server" ReadOnly="true"></asp:TextBox></td>
-                <td>名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_No %>" /></td><td><asp:TextBox ID="txtMarketNo" runat="server" ReadOnly="true"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Name %>" /></td>
                 <td><asp:TextBox ID="txtMarketName" runat="server"></asp:TextBox>
                     <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtMarketName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
             </tr>
@@ -34,41 +34,41 @@
                 <td><ky:KYlabel ID="lblAuditStatus" runat="server" Lankey="FlowAudit_AuditStatus"></ky:KYlabel></td><td><asp:DropDownList ID="ddlAuditStatus" runat="server"></asp:DropDownList></td>
             </tr>
             <tr>
-                <td>类型</td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td>
-                <td>部门</td><td><uc1:department ID="ddlDept" runat="server" /><asp:TextBox ID="txtDept" runat="server" Visible="false"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Type %>" /></td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:部门 %>" /></td><td><uc1:department ID="ddlDept" runat="server" /><asp:TextBox ID="txtDept" runat="server" Visible="false"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>目标</td><td><asp:TextBox ID="txtTarget" runat="server" TextMode="MultiLine"></asp:TextBox></td>
-                <td>目的</td><td><asp:TextBox ID="txtAim" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_target %>" /></td><td><asp:TextBox ID="txtTarget" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Purpose %>" /></td><td><asp:TextBox ID="txtAim" runat="server" TextMode="MultiLine"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>开始日期</td><td><ky:MinDate ID="txtStartDT" runat="server" />
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><ky:MinDate ID="txtStartDT" runat="server" />
                     <ky:KYRequiredFieldValidator ID="Req3" runat="server" ControlToValidate="txtStartDT" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
-                <td>结束日期</td><td><ky:MaxDate ID="txtEndDT" runat="server" />
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /></td><td><ky:MaxDate ID="txtEndDT" runat="server" />
                     <ky:KYRequiredFieldValidator ID="Req4" runat="server" ControlToValidate="txtEndDT" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
             </tr>
             <tr>
-                <td>预算</td><td><st:NumberBox ID="txtBudget" runat="server"></st:NumberBox></td>
-                <td>预计商机</td><td><asp:TextBox ID="txtEstdOpp" runat="server"></asp:TextBox>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Budget %>" /></td><td><st:NumberBox ID="txtBudget" runat="server"></st:NumberBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ExpectedOpportunities %>" /></td><td><asp:TextBox ID="txtEstdOpp" runat="server"></asp:TextBox>
                     <ky:KYRangeValidator ID="Valid2" runat="server" ControlToValidate="txtEstdOpp" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="*" EnableClientScript="false"></ky:KYRangeValidator></td>
             </tr>
             <tr id="trReal" runat="server" visible="false">
-                <td>实际费用</td><td><st:NumberBox ID="txtRealExpense" runat="server"></st:NumberBox></td>
-                <td>实际商机</td><td><asp:TextBox ID="txtRealOpp" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ActualCost %>" /></td><td><st:NumberBox ID="txtRealExpense" runat="server"></st:NumberBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ActualOpportunities %>" /></td><td><asp:TextBox ID="txtRealOpp" runat="server"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>描述</td><td colspan="3"><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Description %>" /></td><td colspan="3"><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>负责人</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:负责人 %>" /></td>
                 <td><asp:TextBox ID="txtLeader" runat="server"></asp:TextBox><asp:Button ID="btnSearchEmp1" runat="server" Text="..." OnClick="btnSearchEmp1_Click" />
                     <ky:KYRequiredFieldValidator ID="Req5" runat="server" ControlToValidate="txtLeader" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator></td>
-                <td>参与人</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_GoToVisitCust_Join %>" /></td>
                 <td><asp:TextBox ID="txtParticipant" runat="server"></asp:TextBox><asp:Button ID="btnSearchEmp2" runat="server" Text="..." OnClick="btnSearchEmp2_Click" /></td>
             </tr>
         </table>
         <div id="divFlow" runat="server">
-            审核流程 <asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ApprovalFlow %>" /> <asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY"></asp:DropDownList>
         </div>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="<%$ Lang:COMMON_Button_SubmitAudit %>" OnClick="btnSubmitToAudit_Click" />

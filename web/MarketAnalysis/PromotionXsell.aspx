@@ -9,12 +9,12 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server"></asp:TextBox></td>
-                <td>地址</td><td><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txtCustName" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblAddr %>" /></td><td><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>联系人</td><td><asp:DropDownList ID="ddlContact" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlContact_SelectedIndexChanged"></asp:DropDownList></td>
-                <td>电话</td><td><asp:TextBox ID="txtTelephone" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:DropDownList ID="ddlContact" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlContact_SelectedIndexChanged"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:电话 %>" /></td><td><asp:TextBox ID="txtTelephone" runat="server"></asp:TextBox></td>
             </tr>
         </table>
         <ky:KYGridView ID="gvXsell" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvXsell_RowDataBound">
@@ -45,7 +45,7 @@
                 </asp:TemplateField>
             </Columns>
         </ky:KYGridView>
-        <div>联络内容 <asp:TextBox ID="txtCommunicateContent" runat="server" TextMode="MultiLine"></asp:TextBox></div>
+        <div><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_LiaisonContent %>" /> <asp:TextBox ID="txtCommunicateContent" runat="server" TextMode="MultiLine"></asp:TextBox></div>
         <asp:Label ID="lblMessage" runat="server"></asp:Label>
         <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />

@@ -12,16 +12,16 @@
         <asp:HiddenField ID="hfSortDirection" runat="server" Value="0" />
         <table>
             <tr>
-                <td>编号</td><td><asp:TextBox ID="txtMarketNo" runat="server"></asp:TextBox></td>
-                <td>名称</td><td><asp:TextBox ID="txtMarketName" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_No %>" /></td><td><asp:TextBox ID="txtMarketNo" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Name %>" /></td><td><asp:TextBox ID="txtMarketName" runat="server"></asp:TextBox></td>
             </tr>
             <tr>
-                <td>开始日期</td><td><ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" /></td>
-                <td>结束日期</td><td><ky:MinDate ID="txtStartDT2" runat="server" /><ky:MaxDate ID="txtEndDT2" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /></td><td><ky:MinDate ID="txtStartDT2" runat="server" /><ky:MaxDate ID="txtEndDT2" runat="server" /></td>
             </tr>
             <tr>
-                <td>状态</td><td><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList></td>
-                <td>类型</td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Status %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Type %>" /></td><td><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList>
                     <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
             </tr>
         </table>

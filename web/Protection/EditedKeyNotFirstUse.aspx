@@ -6,7 +6,7 @@
 <body>
     <form id="form1" runat="server">
     <asp:Label ID="lbMsg" runat="server" />
-    <asp:Button ID="btnUnBind" runat="server" Text="解除绑定" OnClick="btnUnBind_Click" />
+    <asp:Button ID="btnUnBind" runat="server" Text="<%$ Lang:COMMON_Markup_Unbind %>" OnClick="btnUnBind_Click" />
     </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
     <form id="form1" runat="server">
     <asp:Button ID="btnEditKey" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>" OnClick="btnEditKey_Click" />
     <asp:Button ID="btnEnable" runat="server" Text="<%$ Lang:COMMON_Button_Key_Enable %>" OnClientClick="return confirm(EnableConfrimMessage);" OnClick="btnEnable_Click" />
-    <asp:Button ID="btnDisable" runat="server" Text="禁用" OnClientClick="return confirm(DisableConfrimMessage);" OnClick="btnDisable_Click" />
+    <asp:Button ID="btnDisable" runat="server" Text="<%$ Lang:COMMON_Markup_Disable %>" OnClientClick="return confirm(DisableConfrimMessage);" OnClick="btnDisable_Click" />
     <asp:GridView ID="gvKeyList" runat="server" AutoGenerateColumns="false" DataKeyNames="IdHeight,IdLow">
         <Columns>
             <asp:TemplateField>

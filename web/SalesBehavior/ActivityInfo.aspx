@@ -128,8 +128,8 @@
         <asp:Label ID="lblMsg" runat="server" />
         <div>
             <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" />
-            <ky:KYButton ID="btnSaveNext" runat="server" Text="保存并新增" />
-            <ky:KYButton ID="btnAddOpinion" runat="server" Text="意见" Visible="false" />
+            <ky:KYButton ID="btnSaveNext" runat="server" Text="<%$ Lang:COMMON_Markup_SaveAndNew %>" />
+            <ky:KYButton ID="btnAddOpinion" runat="server" Text="<%$ Lang:COMMON_Markup_Opinion %>" Visible="false" />
             <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
         </div>
     </form>

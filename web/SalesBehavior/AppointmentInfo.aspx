@@ -73,7 +73,7 @@
         <ky:KYlabel ID="MessageInfo" runat="server" />
         <div>
             <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnNewVisit" runat="server" Text="跟踪接触" CausesValidation="false" />
+            <ky:KYButton ID="btnNewVisit" runat="server" Text="<%$ Lang:COMMON_Markup_FollowUpContact %>" CausesValidation="false" />
             <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" />
         </div>
     </form>

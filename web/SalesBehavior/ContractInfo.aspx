@@ -120,7 +120,7 @@
                 <asp:TemplateField>
                     <ItemTemplate>
                         <asp:LinkButton ID="lbHasPay" runat="server" Text='<%# Eval("HAS_PAY_AMT") %>' OnClick="lbHasPay_Click" CausesValidation="false" />
-                        <asp:LinkButton ID="lnkRemit" runat="server" Text="回款" OnClick="lnkRemit_Click" CausesValidation="false" />
+                        <asp:LinkButton ID="lnkRemit" runat="server" Text="<%$ Lang:COMMON_Markup_Remittance %>" OnClick="lnkRemit_Click" CausesValidation="false" />
                     </ItemTemplate>
                 </asp:TemplateField>
             </Columns>
@@ -174,7 +174,7 @@
             <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
             <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="<%$ Lang:COMMON_Button_SubmitAudit %>" OnClick="btnSubmitToAudit_Click" CausesValidation="false" />
             <ky:KYButton ID="btnEffect" runat="server" Text="<%$ Lang:生效 %>" OnClick="btnEffect_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnEndCase" runat="server" Text="赢单" OnClick="btnEndCase_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnEndCase" runat="server" Text="<%$ Lang:COMMON_Markup_Won %>" OnClick="btnEndCase_Click" CausesValidation="false" />
             <ky:KYButton ID="btnInvalid" runat="server" Text="<%$ Lang:作废 %>" CausesValidation="false" />
             <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" />
         </div>

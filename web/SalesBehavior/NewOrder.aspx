@@ -194,7 +194,7 @@
         <div>
             <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
             <ky:KYButton ID="btnSubmitToAudit" runat="server" Text="<%$ Lang:COMMON_Button_SubmitAudit %>" OnClick="btnSubmitToAudit_Click" CausesValidation="false" />
-            <ky:KYButton ID="btnSubmitToComplete" runat="server" Text="确认" OnClick="btnSubmitToComplete_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnSubmitToComplete" runat="server" Text="<%$ Lang:COMMON_Markup_Confirm %>" OnClick="btnSubmitToComplete_Click" CausesValidation="false" />
             <ky:KYButton ID="btnInvalid" runat="server" Text="<%$ Lang:作废 %>" CausesValidation="false" />
             <ky:KYButton ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" OnClick="btnPrint_Click" CausesValidation="false" />
             <ky:KYButton ID="btnExportToExcel" runat="server" Text="<%$ Lang:导出 %>" OnClick="btnExportToExcel_Click" CausesValidation="false" />

@@ -37,7 +37,7 @@
         <ky:KYlabel ID="KYlabel6" runat="server" />
         <ky:KYlabel ID="MessageInfo" runat="server" />
         <ky:KYButton ID="btnAccept" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" />
-        <ky:KYButton ID="btnReject" runat="server" Text="反审核" />
+        <ky:KYButton ID="btnReject" runat="server" Text="<%$ Lang:COMMON_Markup_CancelApproval %>" />
         <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" />
     </form>
 </body>

@@ -104,7 +104,7 @@
         <ky:KYlabel ID="lblMsg" runat="server" ForeColor="Red" />
         <div>
             <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-            <ky:KYButton ID="btnReopen" runat="server" Text="重开" Visible="false" OnClick="btnReopen_Click" CausesValidation="false" />
+            <ky:KYButton ID="btnReopen" runat="server" Text="<%$ Lang:COMMON_Markup_Reopen %>" Visible="false" OnClick="btnReopen_Click" CausesValidation="false" />
             <ky:KYButton ID="btnSaveAfterOpen" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Visible="false" OnClick="btnSaveAfterReopen_Click" />
             <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" CausesValidation="false" />
         </div>

@@ -100,7 +100,7 @@
                 <asp:TemplateField>
                     <ItemTemplate>
                         <asp:LinkButton ID="lbHasPay" runat="server" Text='<%# Eval("HAS_PAY_AMT") %>' />
-                        <asp:LinkButton ID="lnkRemit" runat="server" Text="回款" />
+                        <asp:LinkButton ID="lnkRemit" runat="server" Text="<%$ Lang:COMMON_Markup_Remittance %>" />
                     </ItemTemplate>
                 </asp:TemplateField>
             </Columns>

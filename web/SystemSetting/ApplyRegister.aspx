@@ -18,7 +18,7 @@
             <tr><td><asp:TextBox ID="txtAddress" runat="server" /></td></tr>
             <tr><td><asp:CheckBox ID="chkClearData" runat="server" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
-            <tr><td><asp:Button ID="btnSubmit" runat="server" Text="提交" CausesValidation="false" OnClick="btnSubmit_Click" /> <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" CausesValidation="false" /></td></tr>
+            <tr><td><asp:Button ID="btnSubmit" runat="server" Text="<%$ Lang:COMMON_Markup_Submit %>" CausesValidation="false" OnClick="btnSubmit_Click" /> <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" CausesValidation="false" /></td></tr>
         </table>
     </form>
 </body>

@@ -10,8 +10,8 @@
         <table>
             <tr><td><asp:TextBox ID="txtPath" runat="server" /><asp:RegularExpressionValidator ID="validPath" runat="server" ControlToValidate="txtPath" ErrorMessage="*" /></td></tr>
             <tr><td><asp:TextBox ID="txtNote" runat="server" /></td></tr>
-            <tr><td><asp:Button ID="btnBackup" runat="server" Text="备份" OnClick="btnBackup_Click" />
-                <asp:Button ID="btnRestore" runat="server" Text="恢复" CausesValidation="false" OnClick="btnRestore_Click" />
+            <tr><td><asp:Button ID="btnBackup" runat="server" Text="<%$ Lang:COMMON_Markup_BackUp %>" OnClick="btnBackup_Click" />
+                <asp:Button ID="btnRestore" runat="server" Text="<%$ Lang:COMMON_Markup_Restore %>" CausesValidation="false" OnClick="btnRestore_Click" />
                 <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" CausesValidation="false" OnClick="btnDelete_Click" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /><asp:Label ID="lblMsg2" runat="server" /></td></tr>
             <tr><td><asp:GridView ID="gvFileList" runat="server" AutoGenerateColumns="false">

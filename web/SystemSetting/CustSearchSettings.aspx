@@ -67,7 +67,7 @@
         </div>
         <table>
             <tr id="trRemark" runat="server">
-                <td><asp:Button ID="btnReset" runat="server" Text="重置关键字" OnClick="btnReset_Click" />
+                <td><asp:Button ID="btnReset" runat="server" Text="<%$ Lang:COMMON_Markup_ResetKeywords %>" OnClick="btnReset_Click" />
                     <asp:Label ID="lblErrorMsg" runat="server"></asp:Label></td>
             </tr>
         </table>

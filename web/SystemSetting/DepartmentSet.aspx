@@ -12,7 +12,7 @@
             <asp:Button ID="btnSave_Up" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
             <asp:Button ID="btnDelete_Up" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
             <asp:Button ID="btnCancel_Up" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" OnClick="btnCancel_Click" />
-            <asp:Button ID="btnSetFlow" runat="server" Text="流程设置" />
+            <asp:Button ID="btnSetFlow" runat="server" Text="<%$ Lang:COMMON_Markup_FlowSettings %>" />
         </div>
         <asp:TreeView ID="tvGroupList" runat="server" OnSelectedNodeChanged="tvGroupList_SelectedNodeChanged"></asp:TreeView>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>

@@ -31,7 +31,7 @@
                     <%= GetMutillanguage("Cust_Import_Label_RelType") %> <asp:DropDownList ID="ddlRelationType" runat="server" /></td></tr>
             <tr><td><%= GetMutillanguage("Cust_Import_Label_ErrorNum") %></td><td><asp:TextBox ID="txtErrorNum" runat="server" Text="0" /></td></tr>
             <tr><td colspan="2"><asp:Label ID="SystemSetting_ImportRemark" runat="server" /></td></tr>
-            <tr><td colspan="2"><ky:KYButton ID="KYbtnNext" runat="server" Text="下一步" OnClick="KYbtnNext_Click" /></td></tr>
+            <tr><td colspan="2"><ky:KYButton ID="KYbtnNext" runat="server" Text="<%$ Lang:COMMON_Markup_Next %>" OnClick="KYbtnNext_Click" /></td></tr>
         </table>
     </form>
 </body>

@@ -12,7 +12,7 @@
         <table>
             <tr>
                 <td><asp:DropDownList ID="ddlImportTable" runat="server" /><asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="ddlImportTable" ValidationGroup="import" Text="*" /></td>
-                <td><asp:Button ID="btnDownload" runat="server" Text="模板下载" CausesValidation="false" OnClick="btnDownload_Click" /></td>
+                <td><asp:Button ID="btnDownload" runat="server" Text="<%$ Lang:COMMON_Markup_DownloadTemplate %>" CausesValidation="false" OnClick="btnDownload_Click" /></td>
             </tr>
             <tr>
                 <td><asp:FileUpload ID="fuFile" runat="server" /></td>

@@ -53,7 +53,7 @@
         <div><asp:CheckBox ID="chkIsMapper" runat="server" /><%= GetMutillanguage("Cust_Import_Label_SaveMapper") %> <input type="text" id="txtMapName" runat="server" maxlength="100" /></div>
         <asp:HiddenField ID="hiddenReqField" runat="server" />
         <asp:HiddenField ID="hiddenField" runat="server" />
-        <ky:KYButton ID="btnPreStep" runat="server" Text="上一步" OnClick="btnPreStep_Click" />
+        <ky:KYButton ID="btnPreStep" runat="server" Text="<%$ Lang:COMMON_Markup_Back %>" OnClick="btnPreStep_Click" />
         <ky:KYButton ID="btnImport" runat="server" Text="<%$ Lang:导入 %>" OnClientClick="return checkMapped();" OnClick="btnImport_Click" />
     </form>
 </body>

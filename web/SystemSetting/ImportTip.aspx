@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <div><ky:KYlabel ID="kyLblTip" runat="server" /></div>
-        <ky:KYButton ID="KYBtnContinue" runat="server" Text="继续导入" OnClick="KYBtnContinue_Click" />
+        <ky:KYButton ID="KYBtnContinue" runat="server" Text="<%$ Lang:COMMON_Markup_ContinueImport %>" OnClick="KYBtnContinue_Click" />
         <a href="ImportItem.aspx"><%= GetMutillanguage("SystemSetting_CustImport") %></a>
     </form>
 </body>

@@ -6,7 +6,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-    <asp:Button ID="btnForceExit" runat="server" Text="强制退出" OnClick="btnForceExit_Click" />
+    <asp:Button ID="btnForceExit" runat="server" Text="<%$ Lang:COMMON_Markup_ForceLogout %>" OnClick="btnForceExit_Click" />
     <asp:Button ID="btnRefrech" runat="server" Text="<%$ Lang:LoginPage_Refresh %>" OnClick="btnRefrech_Click" />
     <asp:GridView ID="gvLoginedUserList" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10"
         OnRowDataBound="gvLoginedUserList_RowDataBound" OnSorting="gvLoginedUserList_Sorting" OnPageIndexChanging="gvLoginedUserList_PageIndexChanging">

@@ -9,12 +9,12 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr id="trTitle" runat="server"><td>主题</td><td><asp:TextBox ID="txtTitle" runat="server" ReadOnly="true" /></td></tr>
-            <tr><td><ky:KYlabel ID="klbRecipient" runat="server" Lankey="CustomerResource_EmailTo" /><asp:Label ID="lblSmsRecipient" runat="server" Text="接收手机号" Visible="false" /></td>
+            <tr id="trTitle" runat="server"><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Subject %>" /></td><td><asp:TextBox ID="txtTitle" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td><ky:KYlabel ID="klbRecipient" runat="server" Lankey="CustomerResource_EmailTo" /><asp:Label ID="lblSmsRecipient" runat="server" Text="<%$ Lang:COMMON_Markup_RecipientMobile %>" Visible="false" /></td>
                 <td><asp:TextBox ID="txtRecipient" runat="server" ReadOnly="true" /></td></tr>
-            <tr><td><ky:KYlabel ID="klbContent" runat="server" Text="邮件内容" /><asp:Label ID="lblSmsContent" runat="server" Text="<%$ Lang:SystemSetting_SMSContent %>" Visible="false" /></td>
+            <tr><td><ky:KYlabel ID="klbContent" runat="server" Lankey="COMMON_Markup_MailContent" /><asp:Label ID="lblSmsContent" runat="server" Text="<%$ Lang:SystemSetting_SMSContent %>" Visible="false" /></td>
                 <td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
-            <tr id="trAttachment" runat="server"><td>附件</td><td><asp:Label ID="lblAttachment" runat="server" /></td></tr>
+            <tr id="trAttachment" runat="server"><td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Attachment %>" /></td><td><asp:Label ID="lblAttachment" runat="server" /></td></tr>
         </table>
     </form>
 </body>

@@ -8,8 +8,8 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>产品类型</td><td><asp:DropDownList ID="ddlCategory" runat="server" /></td></tr>
-            <tr><td>服务期限单位</td><td><asp:DropDownList ID="ddlExpiryUnit" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_ProductType %>" /></td><td><asp:DropDownList ID="ddlCategory" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServicePeriodUnit %>" /></td><td><asp:DropDownList ID="ddlExpiryUnit" runat="server" /></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server" />
         <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" />

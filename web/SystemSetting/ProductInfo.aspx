@@ -16,22 +16,22 @@
                 <td><asp:TextBox ID="txtProductNumber" runat="server" />
                     <ky:KYRegularExpressionValidator ID="RegularEx1" runat="server" ControlToValidate="txtProductNumber" ValidationExpression="[^']*" ErrorMessage="*" />
                     <ky:KYCustomValidator ID="CValid1" runat="server" ControlToValidate="txtProductNumber" ErrorMessage="*" /></td>
-                <td rowspan="3"><img id="imgProd" runat="server" alt="" /><ky:KYlabel ID="KYlabel7" runat="server" Text="图片" /><input id="flUpload" runat="server" type="file" /></td></tr>
+                <td rowspan="3"><img id="imgProd" runat="server" alt="" /><ky:KYlabel ID="KYlabel7" runat="server" Lankey="COMMON_Markup_Picture" /><input id="flUpload" runat="server" type="file" /></td></tr>
             <tr><td><ky:KYlabel ID="lblProductName" runat="server" Lankey="SalesBehavior_ProductName" /></td>
                 <td><asp:TextBox ID="txtProductName" runat="server" /><ky:KYRequiredFieldValidator ID="rfvProName" runat="server" ControlToValidate="txtProductName" ErrorMessage="*" /></td></tr>
             <tr><td><ky:KYlabel ID="Category" runat="server" Lankey="COMMON_LABEL_ProductClass" /></td><td><asp:DropDownList ID="ddlCategory" runat="server" /></td></tr>
             <tr><td><ky:KYlabel ID="KYlabel2" runat="server" Lankey="SystemSetting_ProductSize" /></td><td><asp:TextBox ID="txtProductSpec" runat="server" /></td></tr>
             <tr><td><ky:KYlabel ID="lblUnitPrice" runat="server" Lankey="SalesBehavior_NetPrice" /></td><td><st:NumberBox ID="txtUnitPrice" runat="server" /></td></tr>
             <tr><td><ky:KYlabel ID="lblPkg" runat="server" Lankey="SalesBehavior_Unit" /></td><td><asp:DropDownList ID="ddlPkg" runat="server" /></td></tr>
-            <tr><td><ky:KYlabel ID="KYlabel3" runat="server" Text="最低价" /></td><td><st:NumberBox ID="txtLowestPrice" runat="server" /></td></tr>
-            <tr><td><ky:KYlabel ID="KYlabel4" runat="server" Text="最后销售日期" /></td><td><asp:TextBox ID="txtLastSalesDate" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td><ky:KYlabel ID="KYlabel3" runat="server" Lankey="COMMON_Markup_LowestPrice" /></td><td><st:NumberBox ID="txtLowestPrice" runat="server" /></td></tr>
+            <tr><td><ky:KYlabel ID="KYlabel4" runat="server" Lankey="COMMON_Markup_LastSaleDate" /></td><td><asp:TextBox ID="txtLastSalesDate" runat="server" ReadOnly="true" /></td></tr>
             <tr><td><ky:KYlabel ID="KYlabel8" runat="server" Lankey="SystemSetting_ProductType" /></td><td><asp:DropDownList ID="ddlProType" runat="server" /></td></tr>
-            <tr id="trExpiry" runat="server"><td><ky:KYlabel ID="KYlabel10" runat="server" Text="服务期限" /></td>
+            <tr id="trExpiry" runat="server"><td><ky:KYlabel ID="KYlabel10" runat="server" Lankey="COMMON_Markup_ServicePeriod" /></td>
                 <td><asp:TextBox ID="txtExpiry" runat="server" /><ky:KYRegularExpressionValidator ID="rgePro" runat="server" ControlToValidate="txtExpiry" ValidationExpression="\d*" ErrorMessage="*" />
                     <asp:DropDownList ID="ddlExpiryType" runat="server" /></td></tr>
             <tr><td><ky:KYlabel ID="lblDescription" runat="server" Lankey="SalesBehavior_Description" /><ky:KYlabel ID="KYlabel5" runat="server" /></td><td><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" /></td></tr>
             <tr><td><ky:KYlabel ID="KYlabel1" runat="server" Lankey="FlowAudit_FlowRemark" /><ky:KYlabel ID="KYlabel6" runat="server" /></td><td><asp:TextBox ID="txtRemark" runat="server" TextMode="MultiLine" /></td></tr>
-            <tr><td></td><td><ky:KYCheckBox ID="chbIsStop" runat="server" Text="停售" /></td></tr>
+            <tr><td></td><td><ky:KYCheckBox ID="chbIsStop" runat="server" Text="<%$ Lang:COMMON_Markup_Discontinue %>" /></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server" />
         <asp:HiddenField ID="hfOptype" runat="server" />

@@ -8,8 +8,8 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>促销活动到期自动结束</td><td><asp:RadioButtonList ID="rblEnd1" runat="server" RepeatDirection="Horizontal" /></td></tr>
-            <tr><td>营销活动到期自动结束</td><td><asp:RadioButtonList ID="rblEnd2" runat="server" RepeatDirection="Horizontal" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_PromotionsEndAutomaticallyWhenDue %>" /></td><td><asp:RadioButtonList ID="rblEnd1" runat="server" RepeatDirection="Horizontal" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CampaignsEndAutomaticallyWhenDue %>" /></td><td><asp:RadioButtonList ID="rblEnd2" runat="server" RepeatDirection="Horizontal" /></td></tr>
             <tr><td colspan="2"><asp:Label ID="lblMsg" runat="server" /></td></tr>
             <tr><td colspan="2"><asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" /> <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" /> <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" OnClick="btnCancel_Click" /></td></tr>
         </table>

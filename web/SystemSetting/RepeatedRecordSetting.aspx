@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:CheckBox ID="cbNotAllow" runat="server" Text="不允许重复" /></td></tr>
+            <tr><td><asp:CheckBox ID="cbNotAllow" runat="server" Text="<%$ Lang:COMMON_Markup_NoDuplicates %>" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
             <tr><td><asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" /> <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" /> <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" /></td></tr>
         </table>

@@ -21,8 +21,8 @@
                 <ky:KYRequiredFieldValidator ID="rfvPsd" runat="server" ControlToValidate="txtPassword" Text="*" ForeColor="Red" /></td></tr>
             <tr><td id="tdMsg" runat="server"><asp:Label ID="LbMsg" runat="server"></asp:Label></td></tr>
         </table>
-        <ky:KYButton ID="btnInit_Sub" runat="server" Text="初始化" OnClick="btnInit_Click" Visible="false" />
-        <ky:KYButton ID="btnInit" runat="server" Text="初始化" OnClick="btnInit_Click" />
+        <ky:KYButton ID="btnInit_Sub" runat="server" Text="<%$ Lang:COMMON_Markup_Initialize %>" OnClick="btnInit_Click" Visible="false" />
+        <ky:KYButton ID="btnInit" runat="server" Text="<%$ Lang:COMMON_Markup_Initialize %>" OnClick="btnInit_Click" />
         <ky:KYButton ID="btnChangePassword" runat="server" Text="<%$ Lang:COMMON_Button_ChangeExecutePassword %>" CausesValidation="false" />
         <asp:HiddenField ID="hfSRmsg" runat="server" />
         <asp:HiddenField ID="hfConfirmMsg" runat="server" />

@@ -29,7 +29,7 @@
             </tr>
             <tr class="InputRow">
                 <td height="30" align="right" style="width: 70px;">
-                    国家：
+                    <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Country %>" />：
                 </td>
                 <td align="left">
                     <asp:TextBox ID="txtCountryCode" Enabled="False" Width="40px" Height="15px" runat="server"></asp:TextBox>
@@ -40,7 +40,7 @@
             </tr>
             <tr class="InputRow">
                 <td height="30" align="right" style="width: 70px;">
-                    地区代码：
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AreaCode %>" />：
                 </td>
                 <td align="left">
                     <asp:TextBox ID="txtArea" Width="40" Height="15px" runat="server" MaxLength="4"></asp:TextBox>
@@ -64,7 +64,7 @@
             </tr>
             <tr class="InputRow">
                 <td height="30" align="right" style="width: 70px;">
-                    <asp:Label ID="lblSmsService" Text="短信功能：" runat="server"></asp:Label>
+                    <asp:Label ID="lblSmsService" Text="<%$ Lang:COMMON_Markup_SMSFunction %>" runat="server"></asp:Label>
                 </td>
                 <td align="left">
                     <asp:CheckBox ID="chbSMSService" runat="server" CssClass="checkbox" />
@@ -84,7 +84,7 @@
                     <asp:Label ID="lblAddToPublic" Text="<%$ Lang:FlowAudit_FlowRemark %>" runat="server"></asp:Label>
                 </td>
                 <td align="left">
-                    <asp:CheckBox ID="cbAddPublic" runat="server" Text="列入公用电话簿" />
+                    <asp:CheckBox ID="cbAddPublic" runat="server" Text="<%$ Lang:COMMON_Markup_ListInPublicPhoneBook %>" />
                 </td>
             </tr>
             <tr class="InputRow">

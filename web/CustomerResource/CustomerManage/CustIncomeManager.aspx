@@ -34,31 +34,31 @@
                                     </ItemTemplate>
                                 </asp:TemplateField>
                                 
-                                <asp:TemplateField HeaderText="客户公司名称">
+                                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_CustomerCompanyName %>">
                                     <ItemTemplate>
                                         <asp:Label ID="lbCustName" runat="server" Width="100%" Text='<%#Eval("CI_INC_TYP_CD_NAME")%>'
                                             ToolTip='<%#Eval("CI_INC_TYP_CD_NAME")%>'></asp:Label>
                                     </ItemTemplate>
                                 </asp:TemplateField>
                                 
-                                <asp:TemplateField HeaderText="客户收入(ᵡ万元)">
+                                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_CustomerIncome10000 %>">
                                     <ItemTemplate>
                                         <asp:Label Width="100%" ID="lbIncome" runat="server" Text='<%#Eval("CI_INC_TOT_AMT")%>'></asp:Label>
                                     </ItemTemplate>
                                 </asp:TemplateField>
                                 
-                                <asp:TemplateField HeaderText="更新日期">
+                                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_UpdateDate %>">
                                     <ItemTemplate>
                                         <asp:Label Width="100%" ID="lbStartTime" runat="server" Text='<%#Eval("CI_LST_MAINT_DT")%>'></asp:Label>
                                     </ItemTemplate>
                                 </asp:TemplateField>
                                 
-                                <asp:BoundField HeaderText="查询日期" DataField="CI_INC_EFF_DT" DataFormatString="{0:d}" />
-                                <asp:BoundField HeaderText="客户代理编号" DataField="CI_CUST_KEY" Visible="false" >
+                                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_QueryDate %>" DataField="CI_INC_EFF_DT" DataFormatString="{0:d}" />
+                                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_CustomerAgentNo %>" DataField="CI_CUST_KEY" Visible="false" >
                                     <ItemStyle Width="0"/>
                                 </asp:BoundField>
                                 
-                                <asp:BoundField HeaderText="客户收入记录编号" DataField="CI_KEY" Visible="false" >
+                                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_IncomeRecordNo %>" DataField="CI_KEY" Visible="false" >
                                     <ItemStyle Width="0"/>
                                 </asp:BoundField>
                                 
@@ -76,7 +76,7 @@
             </table>
             <div style="height: 40px; line-height: 40px;">
                 <div style="float: right;">
-                    <asp:Label ID="Label1" Text="总计:" runat="server"></asp:Label>
+                    <asp:Label ID="Label1" Text="<%$ Lang:COMMON_Markup_Total %>" runat="server"></asp:Label>
                     <asp:Label ID="lbCount" runat="server" Visible="False"></asp:Label>
                     <asp:TextBox ID="txtCount" runat="server" BackColor="White" BorderColor="White" BorderWidth="0px"
                         Columns="10" Font-Bold="True" ForeColor="Red" ReadOnly="true" Font-Names="Consolas"
@@ -90,8 +90,8 @@
                     ShowPageIndexBox="Never" PageIndexBoxType="DropDownList" OnPageChanged="pagerItem_PageChanged">
                 </cc1:AspNetPager>
                 <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新建 %>" CssClass="button" OnClick="btnNew_Click" />
-                <asp:Button ID="btnDelete" runat="server" Text="共享" CssClass="button" OnClick="btnDelete_Click" />
-                <asp:Button ID="btnCancel" runat="server" Text="推荐" CssClass="button" Visible="False" OnClientClick="return doCancel();" />
+                <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:COMMON_Markup_Share %>" CssClass="button" OnClick="btnDelete_Click" />
+                <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Markup_Recommend %>" CssClass="button" Visible="False" OnClientClick="return doCancel();" />
                 <asp:Button ID="btnPostBask" runat="server" Text="" OnClick="btnPostBask_Click" Style="display: none;"/>
                 <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
             </div>

@@ -10,7 +10,7 @@
     <form id="form1" runat="server">
         <asp:Literal ID="litCustData" runat="server" />
         <br />
-        <asp:Button ID="btnMerger" runat="server" Text="合并" OnClick="btnMerger_Click" />
+        <asp:Button ID="btnMerger" runat="server" Text="<%$ Lang:COMMON_Markup_Merge %>" OnClick="btnMerger_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" UseSubmitBehavior="false" />
     </form>
 </body>

@@ -52,7 +52,7 @@
                                         <tr class="InputRow">
                                             <td height="25" style="height: 25px" align="center">
                                                 <label  class="titlecaption">
-                                                    <asp:Label ID="lbComments" runat="server" Text="意见"></asp:Label>：</label>
+                                                    <asp:Label ID="lbComments" runat="server" Text="<%$ Lang:COMMON_Markup_Opinion %>"></asp:Label>：</label>
                                             </td>
                                             <td colspan="3" align="left">
                                                 <asp:TextBox ID="txtComments" CssClass="forminput" runat="server" Width="500px" Height="150px"

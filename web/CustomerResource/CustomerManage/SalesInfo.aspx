@@ -6,9 +6,9 @@
     <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" />
     <asp:GridView ID="gvOrder" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrder_RowDataBound">
         <Columns>
-            <asp:BoundField DataField="ODMT_CREATE_DT" HeaderText="下单日期" DataFormatString="{0:yyyy-MM-dd}" />
+            <asp:BoundField DataField="ODMT_CREATE_DT" HeaderText="<%$ Lang:COMMON_Markup_OrderDate %>" DataFormatString="{0:yyyy-MM-dd}" />
             <asp:BoundField DataField="EMP_NAME" HeaderText="<%$ Lang:COMMON_EditInfo_CreateBy %>" />
-            <asp:BoundField DataField="ODMT_NO" HeaderText="订单编号" />
+            <asp:BoundField DataField="ODMT_NO" HeaderText="<%$ Lang:COMMON_Markup_OrderNo %>" />
             <asp:BoundField DataField="ODMT_TOTAL" HeaderText="<%$ Lang:SalesBehavior_Amount %>" DataFormatString="{0:N2}" />
             <asp:BoundField DataField="CDE_CODE_DESCR" HeaderText="<%$ Lang:SalesBehavior_Status %>" />
         </Columns>

@@ -76,11 +76,11 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="CCMM_CREATE_DT" HeaderText="<%$ Lang:DOCUMENT_FILEDATE %>" DataFormatString="{0:yyyy-MM-dd}" />
-                <asp:BoundField DataField="CCMM_METHOD_CD" HeaderText="沟通方式" />
-                <asp:BoundField DataField="CCMM_ISFOLLOWUP" HeaderText="是否期望联系" />
+                <asp:BoundField DataField="CCMM_METHOD_CD" HeaderText="<%$ Lang:COMMON_Markup_CommunicationMethod %>" />
+                <asp:BoundField DataField="CCMM_ISFOLLOWUP" HeaderText="<%$ Lang:COMMON_Markup_ExpectsContact %>" />
                 <asp:BoundField DataField="EMP_NAME" HeaderText="<%$ Lang:COMMON_EditInfo_CreateBy %>" />
-                <asp:BoundField DataField="CCMM_CONTENT" HeaderText="沟通内容" />
-                <asp:BoundField DataField="CCMM_RESULT" HeaderText="沟通结果" />
+                <asp:BoundField DataField="CCMM_CONTENT" HeaderText="<%$ Lang:COMMON_Markup_CommunicationContent %>" />
+                <asp:BoundField DataField="CCMM_RESULT" HeaderText="<%$ Lang:COMMON_Markup_CommunicationResult %>" />
             </Columns>
         </asp:GridView>
         <asp:Button ID="btnCreateGT" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreateGT_Click" />

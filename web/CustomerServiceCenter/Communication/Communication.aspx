@@ -19,9 +19,9 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
-                <td>沟通方式</td><td><asp:DropDownList ID="ddlMethod" runat="server" /></td>
-                <td>是否期望联系</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CommunicationMethod %>" /></td><td><asp:DropDownList ID="ddlMethod" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ExpectsContact %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlRequestAnswer" runat="server">
                         <asp:ListItem Value="" Text="" />
@@ -31,9 +31,9 @@
                 </td>
             </tr>
             <tr>
-                <td>沟通开始时间</td><td><asp:TextBox ID="txtRequestStartDate" runat="server" /></td>
-                <td>沟通结束时间</td><td><asp:TextBox ID="txtRequestEndDate" runat="server" /></td>
-                <td>创建人</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CommunicationStartTime %>" /></td><td><asp:TextBox ID="txtRequestStartDate" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CommunicationEndTime %>" /></td><td><asp:TextBox ID="txtRequestEndDate" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /></td>
                 <td>
                     <asp:TextBox ID="txtCreatedBy" runat="server" />
                     <asp:HiddenField ID="hfCreatedBy" runat="server" />
@@ -41,13 +41,13 @@
                 </td>
             </tr>
             <tr>
-                <td>沟通内容</td><td><asp:TextBox ID="txtContent" runat="server" /></td>
-                <td>沟通结果</td><td><asp:TextBox ID="txtResult" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CommunicationContent %>" /></td><td><asp:TextBox ID="txtContent" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CommunicationResult %>" /></td><td><asp:TextBox ID="txtResult" runat="server" /></td>
             </tr>
         </table>
         <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
         <asp:Button ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnClear_Click" />
-        <asp:Button ID="btnNew" runat="server" Text="新建客户沟通" OnClick="btnNew_Click" />
+        <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerCommunication %>" OnClick="btnNew_Click" />
         <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:Button ID="btnPostBask" runat="server" style="display:none" />
@@ -71,8 +71,8 @@
                         <asp:Label ID="lblCustType" runat="server" Visible="false" Text='<%# Eval("CUS_TYP_CD") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="沟通方式" DataField="CCMM_METHOD_CD" />
-                <asp:BoundField HeaderText="是否期望联系" DataField="CCMM_ISFOLLOWUP" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_CommunicationMethod %>" DataField="CCMM_METHOD_CD" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ExpectsContact %>" DataField="CCMM_ISFOLLOWUP" />
                 <asp:BoundField DataField="CCMM_CREATE_DT" />
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_EditInfo_CreateBy %>">
                     <ItemTemplate>
@@ -80,8 +80,8 @@
                         <asp:Label ID="lblCreateby" runat="server" Visible="false" Text='<%# Eval("CCMM_CREATE_BY") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="沟通内容" DataField="CCMM_CONTENT" />
-                <asp:BoundField HeaderText="沟通结果" DataField="CCMM_RESULT" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_CommunicationContent %>" DataField="CCMM_CONTENT" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_CommunicationResult %>" DataField="CCMM_RESULT" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />

@@ -9,7 +9,7 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td>
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" ReadOnly="true" />
                     <asp:HiddenField ID="hfCustKey" runat="server" />
@@ -24,10 +24,10 @@
                     <asp:TextBox ID="txtContactmanPhone" runat="server" ReadOnly="true" />
                 </td>
             </tr>
-            <tr><td>沟通方式</td><td><asp:DropDownList ID="ddlOfferMeth" runat="server" /></td></tr>
-            <tr><td>是否期望联系</td><td><asp:CheckBox ID="chkIsFollowup" runat="server" /></td></tr>
-            <tr><td>沟通内容</td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
-            <tr><td>沟通结果</td><td><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CommunicationMethod %>" /></td><td><asp:DropDownList ID="ddlOfferMeth" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ExpectsContact %>" /></td><td><asp:CheckBox ID="chkIsFollowup" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CommunicationContent %>" /></td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CommunicationResult %>" /></td><td><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     </form>

@@ -26,17 +26,17 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
-                <td>投诉类型</td><td><asp:DropDownList ID="ddlCompType" runat="server" /></td>
-                <td>投诉开始时间</td><td><asp:TextBox ID="txtStartTime" runat="server" /></td>
-                <td>投诉结束时间</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_ComplainType %>" /></td><td><asp:DropDownList ID="ddlCompType" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ComplaintStartTime %>" /></td><td><asp:TextBox ID="txtStartTime" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ComplaintEndTime %>" /></td>
                 <td>
                     <asp:TextBox ID="txtEndTime" runat="server" />
                     <asp:CompareValidator ID="cbDate" runat="server" ControlToValidate="txtEndTime" ControlToCompare="txtStartTime" Operator="GreaterThanEqual" Type="Date" EnableClientScript="false" />
                 </td>
             </tr>
             <tr>
-                <td>请求处理</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RequestProcessing %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlIsRequest" runat="server">
                         <asp:ListItem Value="2" Text="" />
@@ -44,7 +44,7 @@
                         <asp:ListItem Value="0" Text="否" />
                     </asp:DropDownList>
                 </td>
-                <td>是否已处理</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Processed %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlIsDeal" runat="server">
                         <asp:ListItem Value="2" Text="" />
@@ -52,17 +52,17 @@
                         <asp:ListItem Value="0" Text="否" />
                     </asp:DropDownList>
                 </td>
-                <td>紧急程度</td><td><asp:DropDownList ID="ddlUrgencyType" runat="server" /></td>
-                <td>投诉状态</td><td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td><td><asp:DropDownList ID="ddlUrgencyType" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ComplaintStatus %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
             </tr>
             <tr id="moreCondition" runat="server" style="display:none">
-                <td>处理人</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_dealWith %>" /></td>
                 <td><asp:TextBox ID="txtProcesser" runat="server" /><asp:ImageButton ID="imgProcesser" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" /></td>
-                <td>创建人</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /></td>
                 <td><asp:TextBox ID="txtCreater" runat="server" /><asp:ImageButton ID="imgCreater" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" /></td>
-                <td id="opsti" runat="server">被投诉产品</td>
+                <td id="opsti" runat="server"><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProductComplainedAbout %>" /></td>
                 <td><asp:TextBox ID="txtProduct" runat="server" /><asp:HiddenField ID="hfProductID" runat="server" /><asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProduct_Click" /></td>
-                <td>被投诉人</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_PersonComplainedAbout %>" /></td>
                 <td><asp:TextBox ID="txtCompPerson" runat="server" /><asp:ImageButton ID="imgPerson" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" /></td>
             </tr>
         </table>
@@ -71,7 +71,7 @@
         <asp:Button ID="btnPostBask" runat="server" style="display:none" OnClick="btnPostBask_Click" />
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="Button1_Click" />
         <asp:Button ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnClear_Click" />
-        <asp:Button ID="btnMoreCondition" runat="server" Text="更多条件" />
+        <asp:Button ID="btnMoreCondition" runat="server" Text="<%$ Lang:COMMON_Markup_MoreConditions %>" />
         <asp:GridView ID="grList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grList_RowDataBound">
             <PagerSettings Visible="false" />
             <Columns>
@@ -86,15 +86,15 @@
                     <ItemTemplate><%# Eval("CUS_NM_LINE") %></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField HeaderText="<%$ Lang:CustomerService_ComplainType %>" DataField="CCMP_TYPE_CD_DESCR" />
-                <asp:BoundField HeaderText="被投诉人" DataField="OBJECT_NAME" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_PersonComplainedAbout %>" DataField="OBJECT_NAME" />
                 <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>" DataField="CCN_EMER_CD_DESCR" />
-                <asp:BoundField HeaderText="请求处理" DataField="NEED_REQUEST" />
-                <asp:BoundField HeaderText="是否已处理" DataField="HAS_DEAL" />
-                <asp:BoundField HeaderText="投诉开始时间" DataField="CCMP_CREATE_DT" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_RequestProcessing %>" DataField="NEED_REQUEST" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_Processed %>" DataField="HAS_DEAL" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ComplaintStartTime %>" DataField="CCMP_CREATE_DT" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerItem" runat="server" PageSize="10" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
-        <asp:Button ID="btnNew" runat="server" Text="新建客户投诉" />
+        <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerComplaint %>" />
         <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="Button3_Click" />
         <input id="btnPrint" type="button" runat="server" value="打印" />
     </form>

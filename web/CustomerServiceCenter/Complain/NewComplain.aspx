@@ -9,20 +9,20 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>服务编号</td><td><asp:TextBox ID="txtServiceNo" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServiceNo %>" /></td><td><asp:TextBox ID="txtServiceNo" runat="server" /></td></tr>
             <tr>
-                <td>客户名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td>
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
                     <asp:HiddenField ID="hfCustKey" runat="server" />
                     <asp:ImageButton ID="imgSelectCust" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" />
                 </td>
             </tr>
-            <tr><td>联系人</td><td><asp:DropDownList ID="ddlContact" runat="server" /></td></tr>
-            <tr><td>联系电话</td><td><asp:TextBox ID="txtContactTel" runat="server" /></td></tr>
-            <tr><td>联系地址</td><td><asp:TextBox ID="txtContactAddress" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:DropDownList ID="ddlContact" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SETWINDOW_SW_NAME_10020_4 %>" /></td><td><asp:TextBox ID="txtContactTel" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactAddress %>" /></td><td><asp:TextBox ID="txtContactAddress" runat="server" /></td></tr>
             <tr>
-                <td>投诉对象</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_ComplaintObject %>" /></td>
                 <td>
                     <asp:RadioButton ID="radlPerson" runat="server" GroupName="CompObject" Text="<%$ Lang:服务人员 %>" />
                     <asp:TextBox ID="txtCompEmployee" runat="server" />
@@ -35,30 +35,30 @@
                     <asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProduct_Click" />
                 </td>
             </tr>
-            <tr><td>紧急程度</td><td><asp:DropDownList ID="ddlUrgencyLevel" runat="server" /></td></tr>
-            <tr><td>投诉描述</td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
-            <tr><td>客户意见</td><td><asp:TextBox ID="txtComment" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td><td><asp:DropDownList ID="ddlUrgencyLevel" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ComplaintDescription %>" /></td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CustomerOpinion %>" /></td><td><asp:TextBox ID="txtComment" runat="server" TextMode="MultiLine" /></td></tr>
             <tr>
-                <td>请求处理</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RequestProcessing %>" /></td>
                 <td>
                     <asp:RadioButton ID="radlProcessYes" runat="server" GroupName="Process" Text="<%$ Lang:是 %>" />
                     <asp:RadioButton ID="radlProcessNo" runat="server" GroupName="Process" Text="<%$ Lang:否 %>" />
                 </td>
             </tr>
             <tr>
-                <td>处理人</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_dealWith %>" /></td>
                 <td>
                     <asp:TextBox ID="txtTo" runat="server" />
                     <asp:HiddenField ID="hfToEmployee" runat="server" />
                     <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmployee_Click" />
                 </td>
             </tr>
-            <tr><td>处理结果</td><td><asp:TextBox ID="txtProcessResult" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Result %>" /></td><td><asp:TextBox ID="txtProcessResult" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server" />
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <asp:Button ID="btnProcess" runat="server" Text="<%$ Lang:处理 %>" OnClick="btnProcess_Click" />
-        <asp:Button ID="btnAnswer" runat="server" Text="答复" />
+        <asp:Button ID="btnAnswer" runat="server" Text="<%$ Lang:COMMON_Markup_Reply %>" />
         <asp:Button ID="btnVisit" runat="server" Text="<%$ Lang:回访 %>" />
         <uc1:EditInfo ID="EditInfo1" runat="server" />
     </form>

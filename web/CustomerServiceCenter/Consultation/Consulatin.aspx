@@ -28,17 +28,17 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
-                <td>咨询类型</td><td><asp:DropDownList ID="ddlConsuType" runat="server" /></td>
-                <td>紧急程度</td><td><asp:DropDownList ID="ddlUrgency" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_RequestType %>" /></td><td><asp:DropDownList ID="ddlConsuType" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td><td><asp:DropDownList ID="ddlUrgency" runat="server" /></td>
             </tr>
             <tr>
-                <td>咨询开始时间</td><td><asp:TextBox ID="txtRequestStartDate" runat="server" /></td>
-                <td>咨询结束时间</td><td><asp:TextBox ID="txtRequestEndDate" runat="server" /></td>
-                <td>咨询状态</td><td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ConsultationStartTime %>" /></td><td><asp:TextBox ID="txtRequestStartDate" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ConsultationEndTime %>" /></td><td><asp:TextBox ID="txtRequestEndDate" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ConsultationStatus %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
             </tr>
             <tr>
-                <td>是否请求处理</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProcessingRequested %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlRequestAnswer" runat="server">
                         <asp:ListItem Value="-1" Text="" />
@@ -46,7 +46,7 @@
                         <asp:ListItem Value="0" Text="否" />
                     </asp:DropDownList>
                 </td>
-                <td>是否已解答</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Answered %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlHasAnswer" runat="server">
                         <asp:ListItem Value="-1" Text="" />
@@ -58,7 +58,7 @@
             </tr>
         </table>
         <div id="moreCondition" style="display:none">
-            解答人 <asp:TextBox ID="txtProcessor" runat="server" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AnsweredBy %>" /> <asp:TextBox ID="txtProcessor" runat="server" />
             <asp:HiddenField ID="hfProcesserID" runat="server" />
             <asp:ImageButton ID="imgSelectProcesser" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProcesser_Click" />
             创建人 <asp:TextBox ID="txtCreater" runat="server" />
@@ -68,7 +68,7 @@
         <asp:HiddenField ID="hfMoreCondition" runat="server" />
         <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click1" />
         <asp:Button ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnClear_Click1" />
-        <asp:Button ID="btnNew" runat="server" Text="新建客户咨询" OnClick="Button2_Click" />
+        <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerConsultation %>" OnClick="Button2_Click" />
         <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" />
         <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:Button ID="Button3" runat="server" style="display:none" OnClick="Button3_Click" />
@@ -82,7 +82,7 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/Images/edit.png" OnClick="imgEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="咨询编号">
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_ConsultationNo %>">
                     <ItemTemplate><asp:Label ID="lblNO" runat="server" Text='<%# Eval("CCN_CONS_NO") %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:CustomerService_CustName %>">
@@ -90,9 +90,9 @@
                 </asp:TemplateField>
                 <asp:BoundField HeaderText="<%$ Lang:CustomerService_RequestType %>" DataField="CCN_CONS_TYPE_CD" />
                 <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>" DataField="CCN_EMER_CD" />
-                <asp:BoundField HeaderText="是否请求处理" DataField="CCN_ANSWER_FG" />
-                <asp:BoundField HeaderText="是否已解答" DataField="HASANSWERED" />
-                <asp:BoundField HeaderText="咨询内容" DataField="CCN_CONS_CONTENT" HtmlEncode="false" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ProcessingRequested %>" DataField="CCN_ANSWER_FG" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_Answered %>" DataField="HASANSWERED" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ConsultationContent %>" DataField="CCN_CONS_CONTENT" HtmlEncode="false" />
                 <asp:BoundField DataField="CCN_CREATE_DT" />
             </Columns>
         </asp:GridView>

@@ -9,21 +9,21 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>咨询编号</td><td><asp:TextBox ID="txtServiceNo" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ConsultationNo %>" /></td><td><asp:TextBox ID="txtServiceNo" runat="server" /></td></tr>
             <tr>
-                <td>客户名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td>
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
                     <asp:HiddenField ID="hfCustKey" runat="server" />
                     <asp:ImageButton ID="imgSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" />
                 </td>
             </tr>
-            <tr><td>联系人</td><td><asp:DropDownList ID="ddlContact" runat="server" OnSelectedIndexChanged="ddlContact_SelectedIndexChanged" /></td></tr>
-            <tr><td>联系电话</td><td><asp:TextBox ID="txtContactTel" runat="server" /></td></tr>
-            <tr><td>联系地址</td><td><asp:TextBox ID="txtContactAddress" runat="server" /></td></tr>
-            <tr><td>咨询类型</td><td><asp:DropDownList ID="ddlQuestinoType" runat="server" /></td></tr>
-            <tr><td>紧急程度</td><td><asp:DropDownList ID="ddlUrgencyLevel" runat="server" /></td></tr>
-            <tr><td>咨询内容</td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:DropDownList ID="ddlContact" runat="server" OnSelectedIndexChanged="ddlContact_SelectedIndexChanged" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SETWINDOW_SW_NAME_10020_4 %>" /></td><td><asp:TextBox ID="txtContactTel" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactAddress %>" /></td><td><asp:TextBox ID="txtContactAddress" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_RequestType %>" /></td><td><asp:DropDownList ID="ddlQuestinoType" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td><td><asp:DropDownList ID="ddlUrgencyLevel" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ConsultationContent %>" /></td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
             <tr>
                 <td></td>
                 <td>
@@ -31,7 +31,7 @@
                     <asp:RadioButton ID="radRequest" runat="server" GroupName="Request" />
                 </td>
             </tr>
-            <tr><td>处理结果</td><td><asp:TextBox ID="txtProcessResult" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Result %>" /></td><td><asp:TextBox ID="txtProcessResult" runat="server" TextMode="MultiLine" /></td></tr>
             <tr>
                 <td></td>
                 <td>

@@ -17,8 +17,8 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户名称</td><td><asp:TextBox ID="txt_Customer" runat="server" /></td>
-                <td>客户类型</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txt_Customer" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustType %>" /></td>
                 <td>
                     <asp:DropDownList ID="drp_Cust_Type" runat="server">
                         <asp:ListItem Value="" Text="" />
@@ -26,7 +26,7 @@
                         <asp:ListItem Value="2" Text="企业" />
                     </asp:DropDownList>
                 </td>
-                <td>服务类型</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServiceType %>" /></td>
                 <td>
                     <asp:DropDownList ID="drp_Services_Type" runat="server">
                         <asp:ListItem Value="" Text="" />
@@ -34,7 +34,7 @@
                         <asp:ListItem Value="2" Text="投诉" />
                     </asp:DropDownList>
                 </td>
-                <td>服务状态</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServiceStatus %>" /></td>
                 <td>
                     <asp:DropDownList ID="drp_Service_Status" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drp_Service_Status_SelectedIndexChanged">
                         <asp:ListItem Value="1" Text="已处理" />
@@ -44,12 +44,12 @@
                 </td>
             </tr>
             <tr id="trVisit" runat="server">
-                <td>客户满意度</td><td><asp:DropDownList ID="drp_Satisfaction" runat="server" /></td>
-                <td>回访员工</td><td><asp:TextBox ID="txt_Create_By" runat="server" /><asp:ImageButton ID="btn_Find_Emp" runat="server" OnClick="btn_Find_Emp_Click" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Report_Satisfaction %>" /></td><td><asp:DropDownList ID="drp_Satisfaction" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_VisitingEmployee %>" /></td><td><asp:TextBox ID="txt_Create_By" runat="server" /><asp:ImageButton ID="btn_Find_Emp" runat="server" OnClick="btn_Find_Emp_Click" /></td>
             </tr>
             <tr id="trDate" runat="server">
-                <td>回访开始时间</td><td><asp:TextBox ID="txt_Visit_StartDT" runat="server" /></td>
-                <td>回访结束时间</td><td><asp:TextBox ID="txt_Visit_EndDT" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_VisitStartTime %>" /></td><td><asp:TextBox ID="txt_Visit_StartDT" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_VisitEndTime %>" /></td><td><asp:TextBox ID="txt_Visit_EndDT" runat="server" /></td>
             </tr>
         </table>
         <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
@@ -64,11 +64,11 @@
                 </asp:TemplateField>
                 <asp:BoundField HeaderText="<%$ Lang:Cust_Import_Col_CCM_NAME %>" DataField="CCM_NAME" />
                 <asp:BoundField HeaderText="<%$ Lang:CustomerResource_CustType %>" DataField="CUS_STAT_CD" />
-                <asp:BoundField HeaderText="服务类型" DataField="ServicesType" />
-                <asp:BoundField HeaderText="服务状态" DataField="ServicesSatus" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ServiceType %>" DataField="ServicesType" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ServiceStatus %>" DataField="ServicesSatus" />
                 <asp:BoundField HeaderText="<%$ Lang:Report_Satisfaction %>" DataField="CDE_CODE_DESCR" />
-                <asp:BoundField HeaderText="回访员工" DataField="EMP_NAME" />
-                <asp:BoundField HeaderText="回访时间" DataField="CV_VISIT_DT" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_VisitingEmployee %>" DataField="EMP_NAME" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_VisitTime %>" DataField="CV_VISIT_DT" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerItem" runat="server" PageSize="10" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />

@@ -9,10 +9,10 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>客户名称</td><td><asp:TextBox ID="txt_Customer" runat="server" ReadOnly="true" /></td><td>联系电话</td><td><asp:TextBox ID="txt_Contact_Tel" runat="server" ReadOnly="true" /></td></tr>
-            <tr><td>回访日期</td><td><asp:TextBox ID="txt_Visit_DT" runat="server" /></td><td>回访员工</td><td><asp:TextBox ID="txt_CreateBy" runat="server" ReadOnly="true" /></td></tr>
-            <tr><td>客户满意度</td><td colspan="3"><asp:DropDownList ID="drp_Satisfaction" runat="server" /></td></tr>
-            <tr><td>回访内容</td><td colspan="3"><asp:TextBox ID="txt_Content" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txt_Customer" runat="server" ReadOnly="true" /></td><td><asp:Literal runat="server" Text="<%$ Lang:SETWINDOW_SW_NAME_10020_4 %>" /></td><td><asp:TextBox ID="txt_Contact_Tel" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_VisitDate %>" /></td><td><asp:TextBox ID="txt_Visit_DT" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_VisitingEmployee %>" /></td><td><asp:TextBox ID="txt_CreateBy" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Report_Satisfaction %>" /></td><td colspan="3"><asp:DropDownList ID="drp_Satisfaction" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_VisitContent %>" /></td><td colspan="3"><asp:TextBox ID="txt_Content" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
         <asp:Button ID="btn_Save" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btn_Save_Click" />
         <asp:Button ID="btn_Cancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btn_Cancel_Click" />

@@ -22,39 +22,39 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>主题</td><td><asp:TextBox ID="txt_Topic" runat="server" /></td>
-                <td>客户名称</td><td><asp:TextBox ID="txt_Customer" runat="server" /></td>
-                <td>服务类型</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Subject %>" /></td><td><asp:TextBox ID="txt_Topic" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txt_Customer" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServiceType %>" /></td>
                 <td>
                     <asp:DropDownList ID="drp_ServiceClass" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drp_ServiceClass_SelectedIndexChanged">
                         <asp:ListItem Value="1" Text="咨询" />
                         <asp:ListItem Value="2" Text="投诉" />
                     </asp:DropDownList>
                 </td>
-                <td>处理状态</td><td><asp:DropDownList ID="drp_ExecuteFG" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProcessingStatus %>" /></td><td><asp:DropDownList ID="drp_ExecuteFG" runat="server" /></td>
             </tr>
             <tr>
-                <td>提交开始时间</td><td><asp:TextBox ID="txt_Commit_StartDT" runat="server" /></td>
-                <td>提交结束时间</td><td><asp:TextBox ID="txt_Commit_EndDT" runat="server" /></td>
-                <td>紧急程度</td><td><asp:DropDownList ID="drp_Urgency_Level" runat="server" /></td>
-                <td>内容</td><td><asp:TextBox ID="txt_Content" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SubmittedFrom %>" /></td><td><asp:TextBox ID="txt_Commit_StartDT" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SubmittedUntil %>" /></td><td><asp:TextBox ID="txt_Commit_EndDT" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td><td><asp:DropDownList ID="drp_Urgency_Level" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Content %>" /></td><td><asp:TextBox ID="txt_Content" runat="server" /></td>
             </tr>
             <tr id="moreCondition" style="display:none">
-                <td>提交人</td><td><asp:TextBox ID="txt_Commit_Emp" runat="server" /></td>
-                <td>处理人</td><td><asp:TextBox ID="txt_Process_Emp" runat="server" /></td>
-                <td>执行人</td><td><asp:TextBox ID="txt_Execute_Emp" runat="server" /></td>
-                <td>处理开始时间</td><td><asp:TextBox ID="txt_Process_StartDT" runat="server" /></td>
-                <td>处理结束时间</td><td><asp:TextBox ID="txt_Process_EndDT" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Submitby %>" /></td><td><asp:TextBox ID="txt_Commit_Emp" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_dealWith %>" /></td><td><asp:TextBox ID="txt_Process_Emp" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Executor %>" /></td><td><asp:TextBox ID="txt_Execute_Emp" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProcessingStartTime %>" /></td><td><asp:TextBox ID="txt_Process_StartDT" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProcessingEndTime %>" /></td><td><asp:TextBox ID="txt_Process_EndDT" runat="server" /></td>
             </tr>
         </table>
         <table>
             <tr>
-                <td>是否处理</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Processed3 %>" /></td>
                 <td><asp:RadioButton ID="rbt_Process_True" runat="server" GroupName="Process" Text="<%$ Lang:是 %>" /><asp:RadioButton ID="rbt_Process_False" runat="server" GroupName="Process" Text="<%$ Lang:否 %>" /></td>
-                <td>是否执行</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Executed %>" /></td>
                 <td><asp:RadioButton ID="rbt_Exec_True" runat="server" GroupName="Exec" Text="<%$ Lang:是 %>" /><asp:RadioButton ID="rbt_Exec_False" runat="server" GroupName="Exec" Text="<%$ Lang:否 %>" /></td>
-                <td>执行开始时间</td><td><asp:TextBox ID="txt_Exec_StartDT" runat="server" /></td>
-                <td>执行结束时间</td><td><asp:TextBox ID="txt_Exec_EndDT" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ExecutionStartTime %>" /></td><td><asp:TextBox ID="txt_Exec_StartDT" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ExecutionEndTime %>" /></td><td><asp:TextBox ID="txt_Exec_EndDT" runat="server" /></td>
             </tr>
         </table>
         <asp:HiddenField ID="hfEmpId" runat="server" />
@@ -62,9 +62,9 @@
         <asp:HiddenField ID="Hidden2" runat="server" />
         <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
         <asp:Button ID="btn_Search" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnMoreCondition" runat="server" Text="更多条件" />
+        <asp:Button ID="btnMoreCondition" runat="server" Text="<%$ Lang:COMMON_Markup_MoreConditions %>" />
         <asp:Button ID="btn_Process" runat="server" Text="<%$ Lang:FWCL %>" OnClick="btn_Process_Click" />
-        <asp:Button ID="btn_Execute" runat="server" Text="服务执行" OnClick="btn_Execute_Click" />
+        <asp:Button ID="btn_Execute" runat="server" Text="<%$ Lang:COMMON_Markup_ServiceExecution %>" OnClick="btn_Execute_Click" />
         <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="grServicesProcessList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grServicesProcessList_RowDataBound">
             <PagerSettings Visible="false" />
@@ -76,9 +76,9 @@
                     <ItemTemplate><asp:HyperLink ID="HyperLink1" runat="server" NavigateUrl="#" Text='<%# Eval("CDS_TITLE") %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="CUS_NM_LINE" />
-                <asp:BoundField HeaderText="服务类型" DataField="CDS_OBJECT_TYPE_CD" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ServiceType %>" DataField="CDS_OBJECT_TYPE_CD" />
                 <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>" DataField="CDE_CODE_DESCR1" />
-                <asp:BoundField HeaderText="处理状态" DataField="Deal_Status" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ProcessingStatus %>" DataField="Deal_Status" />
                 <asp:BoundField HeaderText="<%$ Lang:CustomerService_dealWith %>" DataField="CDS_LST_MAINT_BY" />
                 <asp:BoundField HeaderText="<%$ Lang:CustomerService_ProcessDT %>" DataField="CDS_LST_MAINT_DT" />
                 <asp:BoundField DataField="Exe" HeaderStyle-CssClass="hidden" ItemStyle-CssClass="hidden" />

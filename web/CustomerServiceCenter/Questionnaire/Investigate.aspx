@@ -11,12 +11,12 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>问卷编号</td><td><asp:Label ID="lblNo" runat="server" /></td></tr>
-            <tr><td>问卷状态</td><td><asp:Label ID="lblStatus" runat="server" /></td></tr>
-            <tr><td>问卷名称</td><td><asp:TextBox ID="txtName" runat="server" /></td></tr>
-            <tr><td>问卷类型</td><td><asp:DropDownList ID="ddlType" runat="server" /></td></tr>
-            <tr><td>开始日期</td><td><asp:TextBox ID="txtStartDate" runat="server" /></td></tr>
-            <tr><td>结束日期</td><td><asp:TextBox ID="txtEndDate" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireNo %>" /></td><td><asp:Label ID="lblNo" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireStatus %>" /></td><td><asp:Label ID="lblStatus" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireName %>" /></td><td><asp:TextBox ID="txtName" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireType %>" /></td><td><asp:DropDownList ID="ddlType" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><asp:TextBox ID="txtStartDate" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /></td><td><asp:TextBox ID="txtEndDate" runat="server" /></td></tr>
         </table>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     </form>

@@ -12,14 +12,14 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>问卷编号</td><td><asp:Label ID="lblNo" runat="server" /></td>
-                <td>问卷名称</td><td><asp:Label ID="lblName" runat="server" /></td>
-                <td>问卷状态</td><td><asp:Label ID="lblState" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireNo %>" /></td><td><asp:Label ID="lblNo" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireName %>" /></td><td><asp:Label ID="lblName" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireStatus %>" /></td><td><asp:Label ID="lblState" runat="server" /></td>
             </tr>
             <tr>
-                <td>问卷类型</td><td><asp:Label ID="lblType" runat="server" /></td>
-                <td>开始日期</td><td><asp:Label ID="lblStartDate" runat="server" /></td>
-                <td>结束日期</td><td><asp:Label ID="lblEndDate" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireType %>" /></td><td><asp:Label ID="lblType" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><asp:Label ID="lblStartDate" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /></td><td><asp:Label ID="lblEndDate" runat="server" /></td>
             </tr>
         </table>
         <iframe id="frmList" name="frmList" width="100%" height="260" frameborder="0"></iframe>

@@ -11,17 +11,17 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>问卷名称</td><td><asp:TextBox ID="txtName" runat="server" /></td>
-                <td>问卷类型</td><td><asp:DropDownList ID="ddlType" runat="server" /></td>
-                <td id="htmlState" runat="server">问卷状态</td><td id="htmlStateDll" runat="server"><asp:DropDownList ID="ddlState" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireName %>" /></td><td><asp:TextBox ID="txtName" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireType %>" /></td><td><asp:DropDownList ID="ddlType" runat="server" /></td>
+                <td id="htmlState" runat="server"><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireStatus %>" /></td><td id="htmlStateDll" runat="server"><asp:DropDownList ID="ddlState" runat="server" /></td>
             </tr>
             <tr>
-                <td>客户名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td>
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
                     <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" />
                 </td>
-                <td><asp:Label ID="lblCustAnswerStatus" runat="server" Text="是否调查过" /></td>
+                <td><asp:Label ID="lblCustAnswerStatus" runat="server" Text="<%$ Lang:COMMON_Markup_Surveyed %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlCustAnswerStatus" runat="server">
                         <asp:ListItem Value="" Text="" />
@@ -44,12 +44,12 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="问卷编号">
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_QuestionnaireNo %>">
                     <ItemTemplate><asp:LinkButton ID="lbtnInvNo" runat="server" Text='<%# Eval("INV_ID") %>' OnClick="lbtnInvNo_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="问卷名称" DataField="INV_NAME" />
-                <asp:BoundField HeaderText="问卷状态" DataField="INV_STATE_DESCR" />
-                <asp:BoundField HeaderText="问卷类型" DataField="INV_TYPE_DESCR" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_QuestionnaireName %>" DataField="INV_NAME" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_QuestionnaireStatus %>" DataField="INV_STATE_DESCR" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_QuestionnaireType %>" DataField="INV_TYPE_DESCR" />
                 <asp:BoundField HeaderText="<%$ Lang:Studio_StartDate %>" DataField="INV_START_DT" />
                 <asp:BoundField HeaderText="<%$ Lang:MarketAnalysis_EndDate %>" DataField="INV_END_DT" />
                 <asp:TemplateField>

@@ -10,16 +10,16 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>问卷名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireName %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlQues" runat="server" />
                     <asp:ImageButton ID="ibtnDetail" runat="server" ImageUrl="~/images/search.gif" />
                 </td>
-                <td>客户状态</td><td><asp:DropDownList ID="ddlCust" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CUS_STAT_CD %>" /></td><td><asp:DropDownList ID="ddlCust" runat="server" /></td>
             </tr>
             <tr>
-                <td>开始日期</td><td><asp:TextBox ID="txtBeginTime" runat="server" /></td>
-                <td>结束日期</td><td><asp:TextBox ID="txtEndTime" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><asp:TextBox ID="txtBeginTime" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /></td><td><asp:TextBox ID="txtEndTime" runat="server" /></td>
             </tr>
         </table>
         <asp:Panel ID="panelCustGroup" runat="server">
@@ -28,7 +28,7 @@
             <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:MarketAnalysis_SelectCustGroup %>" OnClick="btnAdd_Click" />
             <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:COMMON_Button_Remove %>" OnClick="btnDel_Click" Enabled="false" />
         </asp:Panel>
-        <asp:Button ID="btnAnalyse" runat="server" Text="分析" OnClick="btnAnalyse_Click" />
+        <asp:Button ID="btnAnalyse" runat="server" Text="<%$ Lang:COMMON_Markup_Analyze %>" OnClick="btnAnalyse_Click" />
         <div><asp:Label ID="lbJoinNum" runat="server" /></div>
         <div><asp:Label ID="lbRelateToNum" runat="server" /></div>
         <asp:GridView ID="gvAnalyseList" runat="server" AutoGenerateColumns="false" ShowHeader="false">

@@ -1,10 +1,10 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Usercontrols_MultiQuestion" %>
 <asp:Panel ID="gptQue" runat="server" GroupingText="单选题">
     <table>
-        <tr><td>序号</td><td><asp:TextBox ID="txtNo" runat="server" /></td></tr>
-        <tr><td>问题内容</td><td><asp:TextBox ID="txtQuestion" runat="server" TextMode="MultiLine" /></td></tr>
+        <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_NO. %>" /></td><td><asp:TextBox ID="txtNo" runat="server" /></td></tr>
+        <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemContent %>" /></td><td><asp:TextBox ID="txtQuestion" runat="server" TextMode="MultiLine" /></td></tr>
         <tr>
-            <td>是否必答</td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RequiredAnswer %>" /></td>
             <td>
                 <asp:RadioButtonList ID="radlMust" runat="server" RepeatDirection="Horizontal">
                     <asp:ListItem Value="0" Text="是" Selected="True" />
@@ -22,7 +22,7 @@
             <asp:TemplateField>
                 <ItemTemplate><asp:CheckBox ID="chkItem" runat="server" /></ItemTemplate>
             </asp:TemplateField>
-            <asp:BoundField HeaderText="选项" DataField="InvQustItemText" />
+            <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_Options %>" DataField="InvQustItemText" />
             <asp:CommandField ButtonType="Image" ShowEditButton="true" EditImageUrl="~/Images/edit.png" UpdateImageUrl="~/Images/save.gif" CancelImageUrl="~/Images/cancel.gif" />
             <asp:TemplateField>
                 <ItemTemplate>

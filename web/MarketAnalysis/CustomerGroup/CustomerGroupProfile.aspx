@@ -20,8 +20,8 @@
         <uc1:EditInfo ID="EdInfo" runat="server" />
         <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnUpdate_Click" />
         <asp:Button ID="btnCount" runat="server" Text="<%$ Lang:COMMON_LABEL_Count %>" OnClick="btnCount_Click" />
-        <asp:Button ID="btnExcute" runat="server" Text="重建" OnClick="btnExcute_Click" />
-        <asp:Button ID="btnViewReSearch" runat="server" Text="编辑调查问卷" />
+        <asp:Button ID="btnExcute" runat="server" Text="<%$ Lang:COMMON_Markup_Rebuild %>" OnClick="btnExcute_Click" />
+        <asp:Button ID="btnViewReSearch" runat="server" Text="<%$ Lang:COMMON_Markup_EditQuestionnaire %>" />
         <asp:Button ID="btnRemoveCust" runat="server" Text="<%$ Lang:COMMON_Button_Remove %>" OnClick="btnRemoveCust_Click" />
         <asp:Label ID="lblCount" runat="server"></asp:Label>
         <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="10" PagerSettings-Visible="False"

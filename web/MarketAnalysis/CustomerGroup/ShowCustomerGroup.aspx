@@ -16,7 +16,7 @@
         <asp:HiddenField ID="hfCreateBy" runat="server" />
         <asp:ImageButton ID="ibtnSearch" runat="server" OnClick="ibtnSearch_Click" />
         <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
-        <asp:Button ID="btnCreateCustGroup" runat="server" Text="新建客户群" OnClick="btnCreateCustGroup_Click" />
+        <asp:Button ID="btnCreateCustGroup" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerGroup %>" OnClick="btnCreateCustGroup_Click" />
         <asp:Button ID="btnDeleteCustGroup" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteCustGroup_Click" />
         <asp:GridView ID="gvCustGroupList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="10" AllowSorting="True"
             PagerSettings-Visible="False" OnRowDataBound="gvCustGroupList_RowDataBound" OnPageIndexChanging="gvCustGroupList_PageIndexChanging" OnSorting="gvCustGroupList_Sorting">

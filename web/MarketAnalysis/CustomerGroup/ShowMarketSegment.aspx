@@ -26,7 +26,7 @@
             OnClientClick="window.showModalDialog('../../ModalDialogFrame.aspx?title=分割点&amp;linkPath=MarketAnalysis/CustomerGroup/CreateMarketSegment.aspx?SegmentType=1',window,'scroll:0;dialogWidth:530px;dialogHeight:500px;');" />
         <asp:Button ID="btnSaveMarketSegment" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSaveMarketSegment_Click" />
         <asp:Button ID="btnDeleteMarketSegment" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteMarketSegment_Click" />
-        <asp:Button ID="btnReBuildMarketSegment" runat="server" Text="重新分割" OnClick="btnReBuildMarketSegment_Click" />
+        <asp:Button ID="btnReBuildMarketSegment" runat="server" Text="<%$ Lang:COMMON_Markup_ReDivide %>" OnClick="btnReBuildMarketSegment_Click" />
         <asp:GridView ID="gvMarketSegmentList" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvMarketSegmentList_RowDataBound">
             <Columns>
                 <asp:TemplateField>
@@ -53,7 +53,7 @@
             OnClientClick="window.showModalDialog('../../ModalDialogFrame.aspx?title=分割点&amp;linkPath=MarketAnalysis/CustomerGroup/CreateMarketSegment.aspx?SegmentType=2',window,'scroll:0;dialogWidth:530px;dialogHeight:500px;');" />
         <asp:Button ID="btnSaveMarketSubSegment" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSaveMarketSubSegment_Click" />
         <asp:Button ID="btnDeleteMarketSubSegment" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteMarketSubSegment_Click" />
-        <asp:Button ID="btnReBuildMarketSubSegment" runat="server" Text="重新分割" OnClick="btnReBuildMarketSubSegment_Click" />
+        <asp:Button ID="btnReBuildMarketSubSegment" runat="server" Text="<%$ Lang:COMMON_Markup_ReDivide %>" OnClick="btnReBuildMarketSubSegment_Click" />
         <asp:GridView ID="gvMarketSubSegmentList" runat="server" AutoGenerateColumns="False" OnRowDataBound="gvMarketSubSegmentList_RowDataBound">
             <Columns>
                 <asp:TemplateField>

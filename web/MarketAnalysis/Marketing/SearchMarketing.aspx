@@ -10,7 +10,7 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            市场推广编号 <asp:TextBox ID="txtMarketKey" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CampaignNo %>" /> <asp:TextBox ID="txtMarketKey" runat="server"></asp:TextBox>
             市场推广名称 <asp:TextBox ID="txtMarketName" runat="server"></asp:TextBox>
             市场推广状态 <asp:DropDownList ID="ddlMarketStatus" runat="server"></asp:DropDownList>
             市场推广类型 <asp:DropDownList ID="ddlMarketType" runat="server"></asp:DropDownList>
@@ -22,7 +22,7 @@
             <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         </div>
         <div>
-            <asp:Button ID="btnCreateMarketing" runat="server" Text="新建推广活动" OnClick="btnCreateMarketing_Click" />
+            <asp:Button ID="btnCreateMarketing" runat="server" Text="<%$ Lang:COMMON_Markup_NewPromotionActivity %>" OnClick="btnCreateMarketing_Click" />
             <asp:Button ID="btnDeleteMarketing" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteMarketing_Click" />
             <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         </div>
@@ -39,15 +39,15 @@
                         <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="推广编号">
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_PromotionNo %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="lbtnMarketKey" runat="server" Text='<%# Eval("MKT_KEY") %>'></asp:LinkButton>
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="MKT_NAME" HeaderText="市场推广名称" />
-                <asp:BoundField DataField="MKT_STATUS_CD" HeaderText="市场推广状态" />
-                <asp:BoundField DataField="MKT_BEGIN_DATE" HeaderText="开始时间" DataFormatString="{0:d}" />
-                <asp:BoundField DataField="MKT_END_DATE" HeaderText="结束时间" DataFormatString="{0:d}" />
+                <asp:BoundField DataField="MKT_NAME" HeaderText="<%$ Lang:COMMON_Markup_CampaignName %>" />
+                <asp:BoundField DataField="MKT_STATUS_CD" HeaderText="<%$ Lang:COMMON_Markup_CampaignStatus %>" />
+                <asp:BoundField DataField="MKT_BEGIN_DATE" HeaderText="<%$ Lang:COMMON_Markup_StartTime %>" DataFormatString="{0:d}" />
+                <asp:BoundField DataField="MKT_END_DATE" HeaderText="<%$ Lang:COMMON_Markup_EndTime %>" DataFormatString="{0:d}" />
                 <asp:BoundField DataField="MKT_EXPECTED_CHARGE" />
                 <asp:BoundField DataField="MKT_REAL_CHARGE" />
                 <asp:BoundField DataField="MKT_EXPECTED_OPPORTUNITIES" />

@@ -9,10 +9,10 @@
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
         <table>
-            <tr><td>产品编号</td><td><asp:TextBox ID="txtProdCD" runat="server"></asp:TextBox></td></tr>
-            <tr><td>产品名称</td><td><asp:TextBox ID="txtProdName" runat="server"></asp:TextBox></td></tr>
-            <tr><td>产品类别</td><td><asp:DropDownList ID="ddlProdClass" runat="server"></asp:DropDownList></td></tr>
-            <tr><td>单价</td><td><asp:TextBox ID="txtProdPrice" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductNO %>" /></td><td><asp:TextBox ID="txtProdCD" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductName %>" /></td><td><asp:TextBox ID="txtProdName" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_ProductClass %>" /></td><td><asp:DropDownList ID="ddlProdClass" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_NetPrice %>" /></td><td><asp:TextBox ID="txtProdPrice" runat="server"></asp:TextBox></td></tr>
             <tr><td></td><td><asp:TextBox ID="txtMinPrice" runat="server"></asp:TextBox></td></tr>
             <tr><td></td><td><asp:DropDownList ID="ddlProdUM" runat="server"></asp:DropDownList></td></tr>
             <tr><td></td><td><asp:TextBox ID="txtProdSpec" runat="server"></asp:TextBox></td></tr>

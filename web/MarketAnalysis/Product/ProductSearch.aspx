@@ -12,7 +12,7 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            产品编号 <asp:TextBox ID="txtProdCD" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductNO %>" /> <asp:TextBox ID="txtProdCD" runat="server"></asp:TextBox>
             产品名称 <asp:TextBox ID="txtProdName" runat="server"></asp:TextBox>
             产品类别 <asp:DropDownList ID="ddlProdClass" runat="server"></asp:DropDownList>
             单价&gt;= <asp:TextBox ID="txtProdPrice1" runat="server"></asp:TextBox>
@@ -20,7 +20,7 @@
             <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         </div>
         <div>
-            <asp:Button ID="btnAdd" runat="server" Text="新建产品信息" OnClick="btnAdd_Click" />
+            <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Markup_NewProductInformation %>" OnClick="btnAdd_Click" />
             <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
             <asp:Button ID="btnSelect" runat="server" Text="<%$ Lang:COMMON_Button_Select %>" OnClick="btnSelect_Click" />
             <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />

@@ -23,7 +23,7 @@
         <asp:HiddenField ID="hfCustGroupDesc" runat="server" />
         <table>
             <tr>
-                <td>客户群</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:KHQ %>" /></td>
                 <td>
                     <asp:TextBox ID="txtCustGroupName" runat="server" ReadOnly="true" />
                     <asp:ImageButton ID="imgSelectCustGroup" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCustGroup_Click" />
@@ -39,11 +39,11 @@
                 <td><asp:TextBox ID="txtTestCustCnt" runat="server" /><asp:CompareValidator ID="cvCustCnt" runat="server" ControlToValidate="txtTestCustCnt" Operator="DataTypeCheck" Type="Integer" Text="*" /></td>
             </tr>
             <tr id="trTestStartDT" runat="server">
-                <td>开始时间</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_StartTime %>" /></td>
                 <td><asp:TextBox ID="txtTestStartDT" runat="server" /><asp:RequiredFieldValidator ID="rfvTestStartDT" runat="server" ControlToValidate="txtTestStartDT" Text="*" /></td>
             </tr>
             <tr id="trTestEndDT" runat="server">
-                <td>结束时间</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndTime %>" /></td>
                 <td><asp:TextBox ID="txtTestEndDT" runat="server" /><asp:RequiredFieldValidator ID="rfvTestEndDT" runat="server" ControlToValidate="txtTestEndDT" Text="*" /></td>
             </tr>
         </table>

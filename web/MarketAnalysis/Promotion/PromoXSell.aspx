@@ -10,12 +10,12 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server" ReadOnly="true" /></td>
-                <td>客户地址</td><td><asp:TextBox ID="txtCustAddr" runat="server" ReadOnly="true" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txtCustName" runat="server" ReadOnly="true" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CustomerAddress %>" /></td><td><asp:TextBox ID="txtCustAddr" runat="server" ReadOnly="true" /></td>
             </tr>
             <tr>
-                <td>联系人</td><td><asp:DropDownList ID="ddlCustContactman" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustContactman_SelectedIndexChanged" /></td>
-                <td>联系人电话</td><td><asp:TextBox ID="txtContactmanPhone" runat="server" ReadOnly="true" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:DropDownList ID="ddlCustContactman" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustContactman_SelectedIndexChanged" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactPhone %>" /></td><td><asp:TextBox ID="txtContactmanPhone" runat="server" ReadOnly="true" /></td>
             </tr>
         </table>
         <asp:GridView ID="gvXSell" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gvXSell_RowDataBound">
@@ -44,13 +44,13 @@
         </asp:GridView>
         <cc1:AspNetPager ID="pagerXsell" runat="server" ShowCustomInfo="true" OnPageChanged="pagerXsell_PageChanged" />
         <table>
-            <tr><td>处理方式</td><td><asp:DropDownList ID="ddlOfferMeth" runat="server" /></td></tr>
-            <tr><td>是否跟进</td><td><asp:CheckBox ID="chkIsFollowup" runat="server" /></td></tr>
-            <tr><td>交流内容</td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProcessingMethod %>" /></td><td><asp:DropDownList ID="ddlOfferMeth" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_FollowedUp %>" /></td><td><asp:CheckBox ID="chkIsFollowup" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ExchangeContent %>" /></td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-        <asp:Button ID="btnAddSalesChance" runat="server" Text="新建销售机会" />
-        <asp:Button ID="btnCreateTrack" runat="server" Text="新建跟踪" />
+        <asp:Button ID="btnAddSalesChance" runat="server" Text="<%$ Lang:COMMON_Markup_NewSalesOpportunity %>" />
+        <asp:Button ID="btnCreateTrack" runat="server" Text="<%$ Lang:COMMON_Markup_NewFollowUp %>" />
     </form>
 </body>
 </html>

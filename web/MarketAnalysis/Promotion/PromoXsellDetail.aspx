@@ -14,13 +14,13 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>产品推广</td><td id="tdPromoName" runat="server"></td></tr>
-            <tr><td>产品</td><td id="tdProdName" runat="server"></td></tr>
-            <tr><td>开始时间</td><td id="tdStartDT" runat="server"></td></tr>
-            <tr><td>结束时间</td><td id="tdEndDT" runat="server"></td></tr>
-            <tr><td>推广状态</td><td><asp:DropDownList ID="ddlStatus" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlStatus_SelectedIndexChanged" /></td></tr>
-            <tr><td>拒绝原因</td><td><asp:DropDownList ID="ddlRej" runat="server" /></td></tr>
-            <tr><td>处理方式</td><td><asp:DropDownList ID="ddlOfferMethod" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CPTG %>" /></td><td id="tdPromoName" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:产品 %>" /></td><td id="tdProdName" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_StartTime %>" /></td><td id="tdStartDT" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndTime %>" /></td><td id="tdEndDT" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_PromotionStatus %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlStatus_SelectedIndexChanged" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CODE_DESCR_AXS_REJ_REASON_CD_CAPTION %>" /></td><td><asp:DropDownList ID="ddlRej" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProcessingMethod %>" /></td><td><asp:DropDownList ID="ddlOfferMethod" runat="server" /></td></tr>
             <tr><td></td><td><asp:TextBox ID="txtComment" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />

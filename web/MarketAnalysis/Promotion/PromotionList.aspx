@@ -16,8 +16,8 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>方案名称</td><td><asp:TextBox ID="txtPromoName" runat="server" /></td>
-                <td>方案状态</td><td><asp:DropDownList ID="ddlPromStatCd" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_PlanName %>" /></td><td><asp:TextBox ID="txtPromoName" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_PlanStatus %>" /></td><td><asp:DropDownList ID="ddlPromStatCd" runat="server" /></td>
             </tr>
             <tr>
                 <td>开始时间&gt;=</td><td><input id="txtStartBeginDT" runat="server" type="text" /></td>
@@ -29,7 +29,7 @@
             </tr>
         </table>
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnAdd" runat="server" Text="新建产品推广" OnClick="btnAdd_Click" />
+        <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Markup_NewProductPromotion %>" OnClick="btnAdd_Click" />
         <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
         <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="gvPromotion" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvPromotion_RowDataBound">
@@ -43,13 +43,13 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="推广编号">
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_PromotionNo %>">
                     <ItemTemplate><asp:LinkButton ID="lbtnPromId" runat="server" Text='<%# Eval("PRO_PROM_ID") %>' OnClick="lbtnPromId_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="方案名称" DataField="PRO_PROM_NM" />
-                <asp:BoundField HeaderText="开始时间" DataField="PRO_START_DT" DataFormatString="{0:yyyy-MM-dd}" />
-                <asp:BoundField HeaderText="结束时间" DataField="PRO_END_DT" DataFormatString="{0:yyyy-MM-dd}" />
-                <asp:BoundField HeaderText="方案状态" DataField="PRO_STAT_CD" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_PlanName %>" DataField="PRO_PROM_NM" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_StartTime %>" DataField="PRO_START_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_EndTime %>" DataField="PRO_END_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_PlanStatus %>" DataField="PRO_STAT_CD" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerPromotion" runat="server" ShowCustomInfo="true" OnPageChanged="pagerPromotion_PageChanged" />

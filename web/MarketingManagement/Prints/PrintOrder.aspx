@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:Button ID="btnToExcel" runat="server" Text="导出EXCEL" CssClass="Button" style="color:Black;border-width:1px;border-style:solid;" OnClick="btnToExcel_Click" />
+        <asp:Button ID="btnToExcel" runat="server" Text="<%$ Lang:COMMON_Markup_ExportToExcel %>" CssClass="Button" style="color:Black;border-width:1px;border-style:solid;" OnClick="btnToExcel_Click" />
         <input class="input_button" id="btnprint" onclick="javascript:window.print()" style="height: 20px" type="button" value=" 打 印 ">
         <table>
             <tr><td id="tdCompany" runat="server"></td></tr>

@@ -3,19 +3,19 @@
 <script type="text/javascript" src='<%= ResolveUrl("~/Javascripts/calendar.js") %>'></script>
 <table>
     <tr>
-        <td>合同编号</td><td><asp:TextBox ID="txt_SC_NO" runat="server" /></td>
-        <td>合同主题</td><td><asp:TextBox ID="txt_SC_CONT_NAME" runat="server" /></td>
-        <td>客户名称</td><td><asp:TextBox ID="txt_CUS_NM_LINE" runat="server" />
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContractNo %>" /></td><td><asp:TextBox ID="txt_SC_NO" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ContractSubject %>" /></td><td><asp:TextBox ID="txt_SC_CONT_NAME" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txt_CUS_NM_LINE" runat="server" />
             <asp:ImageButton ID="btn_CustSearche" runat="server" OnClick="btn_CustSearche_Click1" /></td>
     </tr>
     <tr>
-        <td>签订人</td><td><asp:TextBox ID="txt_SC_SIGNED_EMP_NAME" runat="server" />
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SignedBy %>" /></td><td><asp:TextBox ID="txt_SC_SIGNED_EMP_NAME" runat="server" />
             <asp:ImageButton ID="imgSelectSigner" runat="server" OnClick="btn_SelectSigner_Click1" /></td>
-        <td>生效日期</td><td><asp:TextBox ID="txt_SC_CONT_EFFE_DT" runat="server" /></td>
-        <td>签订日期</td><td><asp:TextBox ID="txt_SC_SIGNED_DT" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_EffectDT %>" /></td><td><asp:TextBox ID="txt_SC_CONT_EFFE_DT" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SigningDate %>" /></td><td><asp:TextBox ID="txt_SC_SIGNED_DT" runat="server" /></td>
     </tr>
     <tr>
-        <td>订单号</td><td><asp:TextBox ID="txt_SC_ORDER_NO" runat="server" />
+        <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_OrderNo %>" /></td><td><asp:TextBox ID="txt_SC_ORDER_NO" runat="server" />
             <asp:ImageButton ID="btn_OrderSearche" runat="server" OnClick="btn_OrderSearche_Click" /></td>
     </tr>
 </table>
@@ -35,11 +35,11 @@
         <asp:TemplateField>
             <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="eEdit" /></ItemTemplate>
         </asp:TemplateField>
-        <asp:HyperLinkField HeaderText="合同编号" DataTextField="SC_NO" />
+        <asp:HyperLinkField HeaderText="<%$ Lang:COMMON_Markup_ContractNo %>" DataTextField="SC_NO" />
         <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_ContractSubject %>" DataField="SC_CONT_NAME" />
         <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="CUS_NM_LINE" />
-        <asp:BoundField HeaderText="签订人" DataField="emp_name" />
-        <asp:BoundField HeaderText="签订日期" DataField="SC_SIGNED_DT" DataFormatString="{0:d}" />
+        <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_SignedBy %>" DataField="emp_name" />
+        <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_SigningDate %>" DataField="SC_SIGNED_DT" DataFormatString="{0:d}" />
         <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_EffectDT %>" DataField="SC_CONT_EFFE_DT" DataFormatString="{0:d}" />
         <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_OrderNo %>" DataField="SC_ORDER_NO" />
         <asp:BoundField DataField="ScContStatusCdDescription" />

@@ -2,7 +2,7 @@
 <%@ Register Src="~/MarketingManagement/Usercontrols/AddQuotationPorducts.ascx" TagName="AddQuotationPorducts" TagPrefix="uc1" %>
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
 <asp:Panel ID="MastSheet" runat="server">
-    <asp:Button ID="btn_Add" runat="server" Text="增加" OnClick="btn_Add_Click" />
+    <asp:Button ID="btn_Add" runat="server" Text="<%$ Lang:COMMON_Markup_Add2 %>" OnClick="btn_Add_Click" />
     <asp:Button ID="btn_Del" runat="server" Text="<%$ Lang:删除 %>" OnClick="btn_Del_Click" />
     <asp:GridView ID="gv_Producets" runat="server" AutoGenerateColumns="false" AllowPaging="true">
         <PagerSettings Visible="false" />
@@ -23,9 +23,9 @@
             <asp:BoundField DataField="QUIT_SEQ" />
             <asp:BoundField DataField="QUIT_SKNO" HeaderText="<%$ Lang:SalesBehavior_ProductNO %>" />
             <asp:BoundField DataField="QUIT_SKNAME" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />
-            <asp:BoundField DataField="QUIT_UNIT" HeaderText="产品单位" />
-            <asp:BoundField DataField="QUIT_QTY" HeaderText="产品数量" />
-            <asp:BoundField DataField="QUIT_PRICE" HeaderText="产品价格" DataFormatString="{0:0.00}" />
+            <asp:BoundField DataField="QUIT_UNIT" HeaderText="<%$ Lang:COMMON_Markup_ProductUnit %>" />
+            <asp:BoundField DataField="QUIT_QTY" HeaderText="<%$ Lang:COMMON_Markup_ProductQuantity %>" />
+            <asp:BoundField DataField="QUIT_PRICE" HeaderText="<%$ Lang:COMMON_Markup_ProductPrice %>" DataFormatString="{0:0.00}" />
             <asp:BoundField DataField="付款方式" HeaderText="<%$ Lang:SalesBehavior_PayMethod %>" />
             <asp:BoundField DataField="付款条件" HeaderText="<%$ Lang:SalesBehavior_PayCondition %>" />
             <asp:BoundField DataField="QUIT_STOT" DataFormatString="{0:0.00}" />

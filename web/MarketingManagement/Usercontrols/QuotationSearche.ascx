@@ -3,12 +3,12 @@
 <script type="text/javascript" src='<%= ResolveUrl("~/Javascripts/calendar.js") %>'></script>
 <table>
     <tr>
-        <td>报价单编号</td><td><asp:TextBox ID="txt_QuotNo" runat="server" /></td>
-        <td>客户名称</td><td><asp:TextBox ID="txt_QuotCustName" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuotationNo %>" /></td><td><asp:TextBox ID="txt_QuotNo" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txt_QuotCustName" runat="server" /></td>
     </tr>
     <tr>
-        <td>报价单开始日期</td><td><asp:TextBox ID="txt_QUOT_START_DT" runat="server" /></td>
-        <td>报价单结束日期</td><td><asp:TextBox ID="txt_QUOT_END_DT" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuotationStartDate %>" /></td><td><asp:TextBox ID="txt_QUOT_START_DT" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuotationEndDate %>" /></td><td><asp:TextBox ID="txt_QUOT_END_DT" runat="server" /></td>
     </tr>
 </table>
 <asp:Button ID="btn_Searche" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btn_Searche_Click" />

@@ -30,9 +30,9 @@
         <asp:BoundField DataField="QUIT_SEQ" />
         <asp:BoundField DataField="QUIT_SKNO" HeaderText="<%$ Lang:SalesBehavior_ProductNO %>" />
         <asp:BoundField DataField="QUIT_SKNAME" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />
-        <asp:BoundField DataField="QUIT_UNIT" HeaderText="产品单位" />
-        <asp:BoundField DataField="QUIT_QTY" HeaderText="产品数量" />
-        <asp:BoundField DataField="QUIT_PRICE" HeaderText="产品价格" DataFormatString="{0:0.00}" />
+        <asp:BoundField DataField="QUIT_UNIT" HeaderText="<%$ Lang:COMMON_Markup_ProductUnit %>" />
+        <asp:BoundField DataField="QUIT_QTY" HeaderText="<%$ Lang:COMMON_Markup_ProductQuantity %>" />
+        <asp:BoundField DataField="QUIT_PRICE" HeaderText="<%$ Lang:COMMON_Markup_ProductPrice %>" DataFormatString="{0:0.00}" />
         <asp:BoundField DataField="付款方式" HeaderText="<%$ Lang:SalesBehavior_PayMethod %>" />
         <asp:BoundField DataField="付款条件" HeaderText="<%$ Lang:SalesBehavior_PayCondition %>" />
         <asp:BoundField DataField="QUIT_STOT" DataFormatString="{0:0.00}" />
@@ -42,7 +42,7 @@
 <asp:TextBox ID="txt_Total" runat="server" ReadOnly="true" />
 <asp:Label ID="lbl_Money" runat="server" />
 <uc1:EditInfo ID="EdInfo" runat="server" />
-<asp:Button ID="btnPrint" runat="server" Text="打印报价单" />
+<asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Markup_PrintQuotation %>" />
 <asp:Button ID="ibtn_Close" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
 <asp:ImageButton ID="ibtn_Delete" runat="server" Visible="false" />
 <asp:ImageButton ID="ibtn_Cancel" runat="server" Visible="false" />

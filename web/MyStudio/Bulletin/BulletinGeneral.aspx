@@ -24,7 +24,7 @@
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" />
         <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAdd_Click" OnClientClick="window.showModalDialog('AddBulletin.aspx');" />
         <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
-        <asp:Button ID="iptDelBatch" runat="server" Text="批量删除" OnClick="iptDelBatch_Click" OnClientClick="window.showModalDialog('../../Studio/Bulletin/DelAfficheBatch.aspx');" />
+        <asp:Button ID="iptDelBatch" runat="server" Text="<%$ Lang:COMMON_Markup_BatchDelete %>" OnClick="iptDelBatch_Click" OnClientClick="window.showModalDialog('../../Studio/Bulletin/DelAfficheBatch.aspx');" />
         <asp:GridView ID="gvBulletin" runat="server" AutoGenerateColumns="False" AllowPaging="True" AllowSorting="True" PagerSettings-Visible="False" OnRowDataBound="gvBulletin_RowDataBound" OnSorting="gvBulletin_Sorting">
             <Columns>
                 <asp:TemplateField>

@@ -20,9 +20,9 @@
         <input id="hfRequest" runat="server" type="hidden" />
         <table>
             <tr>
-                <td>需求编号</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RequirementNo %>" /></td>
                 <td><input id="txtCustNo" runat="server" type="text" readonly="readonly" /></td>
-                <td>客户名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td>
                 <td>
                     <input id="txtCustName" runat="server" type="text" readonly="readonly" />
                     <input id="hidEmployeeID" runat="server" type="hidden" />
@@ -30,41 +30,41 @@
                 </td>
             </tr>
             <tr>
-                <td>联系人</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td>
                 <td><input id="txtCustLinkMan" runat="server" type="text" readonly="readonly" /></td>
-                <td>联系人电话</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactPhone %>" /></td>
                 <td><input id="txtLinkManTel" runat="server" type="text" readonly="readonly" /></td>
             </tr>
             <tr>
-                <td>联系人地址</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactSAddress %>" /></td>
                 <td><input id="txtCustAddr" runat="server" type="text" readonly="readonly" /></td>
-                <td>紧急程度</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td>
                 <td><asp:DropDownList ID="ddlUrgency" runat="server" /></td>
             </tr>
             <tr>
-                <td>提问日期</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionDate %>" /></td>
                 <td><input id="iptAskDate" runat="server" type="text" /></td>
-                <td>最后处理日期</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_LastProcessingDate %>" /></td>
                 <td><input id="txtLastDate" runat="server" type="text" /></td>
             </tr>
             <tr>
-                <td>问题主题</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemSubject %>" /></td>
                 <td colspan="3"><asp:TextBox ID="txtQestionTheme" runat="server" /></td>
             </tr>
             <tr>
-                <td>问题描述</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemDescription %>" /></td>
                 <td colspan="3"><asp:TextBox ID="txtDescript" runat="server" TextMode="MultiLine" /></td>
             </tr>
             <tr>
-                <td id="tdSolveDateTxt" runat="server" style="display:none">解决日期</td>
+                <td id="tdSolveDateTxt" runat="server" style="display:none"><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ResultDT %>" /></td>
                 <td id="tdSolveDate" runat="server" style="display:none"><input id="inpRealDate" runat="server" type="text" /></td>
             </tr>
             <tr id="trSolveScript" runat="server" style="display:none">
-                <td>解决描述</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SolutionDescription %>" /></td>
                 <td colspan="3"><asp:TextBox ID="txtSolveDecript" runat="server" TextMode="MultiLine" /></td>
             </tr>
             <tr id="trfile" runat="server">
-                <td>附件</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Attachment %>" /></td>
                 <td id="tdfile" runat="server"></td>
                 <td colspan="2">
                     <asp:FileUpload ID="fupFile" runat="server" />
@@ -73,7 +73,7 @@
                 </td>
             </tr>
             <tr id="trDocument" runat="server" style="display:none">
-                <td>附件</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Attachment %>" /></td>
                 <td colspan="3">
                     <asp:FileUpload ID="fileUpload" runat="server" />
                     <asp:Button ID="btn_UpFiles" runat="server" Text="<%$ Lang:COMMON_Button_Upload %>" OnClick="btn_UpFiles_Click" />
@@ -96,9 +96,9 @@
         </table>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" />
-        <asp:Button ID="btnOrder" runat="server" Text="生成订单" Visible="false" />
+        <asp:Button ID="btnOrder" runat="server" Text="<%$ Lang:COMMON_Markup_CreateOrder %>" Visible="false" />
         <asp:Button ID="btnAddPrice" runat="server" Text="<%$ Lang:报价 %>" Visible="false" />
-        <asp:Button ID="btnBargain" runat="server" Text="新建合同" Visible="false" />
+        <asp:Button ID="btnBargain" runat="server" Text="<%$ Lang:COMMON_Markup_NewContract %>" Visible="false" />
         <uc1:EditInfo ID="EditInfo1" runat="server" />
     </form>
 </body>

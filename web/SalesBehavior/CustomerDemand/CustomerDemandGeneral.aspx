@@ -24,29 +24,29 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户名称</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td>
                 <td>
                     <input id="txtCustName" runat="server" type="text" readonly="readonly" />
                     <asp:TextBox ID="hidCustNo" runat="server" style="display:none" />
                     <asp:ImageButton ID="imgSelectCust" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCust_Click" />
                 </td>
-                <td>问题记录人</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RecordedBy %>" /></td>
                 <td>
                     <input id="txtCreator" runat="server" type="text" readonly="readonly" />
                     <input id="iptHidEmpNo" runat="server" type="hidden" />
                     <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmployee_Click" />
                 </td>
-                <td>紧急程度</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td>
                 <td><asp:DropDownList ID="ddlUrgency" runat="server" /></td>
             </tr>
             <tr id="trMore" style="display:none">
-                <td>问题主题</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemSubject %>" /></td>
                 <td><asp:TextBox ID="txtQuestionTheme" runat="server" /></td>
-                <td>提出开始时间</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RaisedFrom %>" /></td>
                 <td><input id="iptDate1" runat="server" type="text" /></td>
-                <td>提出结束时间</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RaisedUntil %>" /></td>
                 <td><input id="iptDate2" runat="server" type="text" /></td>
-                <td>问题描述</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemDescription %>" /></td>
                 <td><asp:TextBox ID="txtDescript" runat="server" /></td>
             </tr>
         </table>
@@ -54,7 +54,7 @@
         <input id="btnMore" runat="server" type="button" value="..." />
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnCancel_Click" />
-        <asp:Button ID="Button1" runat="server" Text="新建客户需求" OnClick="btnAdd_Click" />
+        <asp:Button ID="Button1" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerRequirement %>" OnClick="btnAdd_Click" />
         <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
         <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         <asp:GridView ID="gvCustomerDemand" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvCustomerDemand_RowDataBound">
@@ -66,7 +66,7 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="问题主题">
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_ProblemSubject %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="Link" runat="server" Text='<%# Eval("SCQ_QUEST_TITLE") %>' />
                         <asp:Label ID="ItemKey" runat="server" Visible="false" Text='<%# Eval("SCQ_KEY") %>' />
@@ -78,9 +78,9 @@
                 <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>">
                     <ItemTemplate><%# getUrgencyNameByUrgencyNo(Eval("SCQ_QUEST_LEVEL_CD")) %></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="提问日期" DataField="SCQ_QUEST_DT" DataFormatString="{0:yyyy-MM-dd}" />
-                <asp:BoundField HeaderText="问题记录人" DataField="emp_Name" />
-                <asp:TemplateField HeaderText="是否解决">
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_QuestionDate %>" DataField="SCQ_QUEST_DT" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_RecordedBy %>" DataField="emp_Name" />
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_Solved %>">
                     <ItemTemplate><%# getSolveStateByStateNo(Eval("SCQ_QUEST_STATUS_CD")) %></ItemTemplate>
                 </asp:TemplateField>
             </Columns>

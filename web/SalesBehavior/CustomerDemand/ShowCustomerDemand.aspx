@@ -9,18 +9,18 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>需求编号</td><td id="tdCustDemandNo" runat="server"></td></tr>
-            <tr><td>客户名称</td><td id="tdCustName" runat="server"></td></tr>
-            <tr><td>联系人</td><td id="tdCustLinkMan" runat="server"></td></tr>
-            <tr><td>联系人电话</td><td id="tdLinkManTel" runat="server"></td></tr>
-            <tr><td>联系人地址</td><td id="tdCustAddr" runat="server"></td></tr>
-            <tr><td>问题主题</td><td id="tdQestionTheme" runat="server"></td></tr>
-            <tr><td>紧急程度</td><td><asp:Label ID="lbUrgency" runat="server" /></td></tr>
-            <tr><td>提问日期</td><td id="tdAskDate" runat="server"></td></tr>
-            <tr><td>问题描述</td><td><asp:Label ID="lbDescript" runat="server" /></td></tr>
-            <tr><td>最后处理日期</td><td id="tdLastDate" runat="server"></td></tr>
-            <tr><td>解决日期</td><td><asp:Label ID="lbRealDate" runat="server" /></td></tr>
-            <tr><td>解决描述</td><td><asp:Label ID="lbSolveDecript" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RequirementNo %>" /></td><td id="tdCustDemandNo" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td id="tdCustName" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td id="tdCustLinkMan" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactPhone %>" /></td><td id="tdLinkManTel" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactSAddress %>" /></td><td id="tdCustAddr" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemSubject %>" /></td><td id="tdQestionTheme" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td><td><asp:Label ID="lbUrgency" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionDate %>" /></td><td id="tdAskDate" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemDescription %>" /></td><td><asp:Label ID="lbDescript" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_LastProcessingDate %>" /></td><td id="tdLastDate" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ResultDT %>" /></td><td><asp:Label ID="lbRealDate" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SolutionDescription %>" /></td><td><asp:Label ID="lbSolveDecript" runat="server" /></td></tr>
         </table>
         <asp:GridView ID="gvShowFiles" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvShowFiles_RowDataBound">
             <Columns>

@@ -10,19 +10,19 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户编号</td><td><asp:TextBox ID="txtCustomerNumber" runat="server" /></td>
-                <td>客户名称</td><td><asp:TextBox ID="txtCustomer" runat="server" /></td>
-                <td>联系人</td><td><asp:TextBox ID="txtLinkman" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustNo %>" /></td><td><asp:TextBox ID="txtCustomerNumber" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txtCustomer" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:TextBox ID="txtLinkman" runat="server" /></td>
             </tr>
             <tr>
-                <td>联系电话</td><td><asp:TextBox ID="txtPhone" runat="server" /></td>
-                <td>地址</td><td><asp:TextBox ID="txtAddress" runat="server" /></td>
-                <td>机会主题</td><td><asp:TextBox ID="txtTheme" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SETWINDOW_SW_NAME_10020_4 %>" /></td><td><asp:TextBox ID="txtPhone" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblAddr %>" /></td><td><asp:TextBox ID="txtAddress" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OpportunitySubject %>" /></td><td><asp:TextBox ID="txtTheme" runat="server" /></td>
             </tr>
             <tr>
-                <td>销售阶段</td><td><asp:DropDownList ID="drpPhase" runat="server" /></td>
-                <td>机会描述</td><td><asp:TextBox ID="txtDescript" runat="server" /></td>
-                <td>创建时间</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_SalesStage %>" /></td><td><asp:DropDownList ID="drpPhase" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OpportunityDescription %>" /></td><td><asp:TextBox ID="txtDescript" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CreatedTime %>" /></td>
                 <td><input id="txtBeginDate" type="text" runat="server" /> - <input id="txtEndDate" type="text" runat="server" /></td>
             </tr>
         </table>
@@ -40,13 +40,13 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="EditBind" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField HeaderText="机会编号" DataField="SRF_NO" />
-                <asp:BoundField HeaderText="机会主题" DataField="SRF_SUBJECT" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_OpportunityNo %>" DataField="SRF_NO" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_OpportunitySubject %>" DataField="SRF_SUBJECT" />
                 <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="CUS_NM_LINE" />
-                <asp:BoundField HeaderText="所属人" DataField="emp_name" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_Owner %>" DataField="emp_name" />
                 <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_Intention %>" DataField="CUST_INTENT" />
                 <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_EstdAmount %>" DataField="SRF_VALUE_AMT" DataFormatString="{0:0.00}" />
-                <asp:BoundField HeaderText="可能性" DataField="PROB_PERCENT" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_Probability %>" DataField="PROB_PERCENT" />
                 <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_Status %>" DataField="STATUS" />
                 <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_SalesStage %>" DataField="srf_phase" />
                 <asp:BoundField HeaderText="<%$ Lang:CustomerResource_CreatedTime %>" DataField="SRF_CREATE_DT" DataFormatString="{0:yyyy-MM-dd}" />

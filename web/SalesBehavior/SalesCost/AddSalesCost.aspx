@@ -11,34 +11,34 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>费用编号</td><td><input type="text" id="txtCostNo" runat="server" readonly="readonly" /></td>
-                <td>费用日期</td><td><input type="text" id="iptDate" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_FeeNO %>" /></td><td><input type="text" id="txtCostNo" runat="server" readonly="readonly" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CostDate %>" /></td><td><input type="text" id="iptDate" runat="server" /></td>
             </tr>
             <tr>
-                <td>销售人员</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Salesman %>" /></td>
                 <td><input type="text" id="iptSalesManName" runat="server" readonly="readonly" /><input type="hidden" id="iptHidSalesManNo" runat="server" />
                     <asp:ImageButton ID="ibtnSaleManSel" runat="server" OnClick="ibtnSaleManSel_Click" /></td>
-                <td>合计</td><td><input type="text" id="iptTotalMoney" runat="server" readonly="readonly" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Total2 %>" /></td><td><input type="text" id="iptTotalMoney" runat="server" readonly="readonly" /></td>
             </tr>
         </table>
         <table>
             <tr>
-                <td>客户</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:客户 %>" /></td>
                 <td><asp:DropDownList ID="ddlCustomer" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustomer_SelectedIndexChanged"></asp:DropDownList>
                     <input type="text" id="txtCustName" runat="server" readonly="readonly" /><input type="hidden" id="iptCustNo" runat="server" />
                     <asp:ImageButton ID="ibtnCustSel" runat="server" OnClick="ibtnCustSel_Click" /></td>
-                <td>销售机会</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:XSJH %>" /></td>
                 <td><asp:DropDownList ID="ddlSalewChance" runat="server"></asp:DropDownList><input type="hidden" id="iptSalesChance" runat="server" /></td>
             </tr>
             <tr>
-                <td>费用类型</td><td><asp:DropDownList ID="ddlCostType" runat="server"></asp:DropDownList></td>
-                <td>费用金额</td><td><asp:TextBox ID="txtCostDetail" runat="server"></asp:TextBox><asp:RequiredFieldValidator ID="reqCostDetail" runat="server" ControlToValidate="txtCostDetail" ErrorMessage="*" ValidationGroup="item" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_FeeTpye %>" /></td><td><asp:DropDownList ID="ddlCostType" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_CostAmount %>" /></td><td><asp:TextBox ID="txtCostDetail" runat="server"></asp:TextBox><asp:RequiredFieldValidator ID="reqCostDetail" runat="server" ControlToValidate="txtCostDetail" ErrorMessage="*" ValidationGroup="item" /></td>
             </tr>
             <tr>
-                <td>费用内容</td><td colspan="3"><asp:TextBox ID="txtCostContent" runat="server" TextMode="MultiLine"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CostContent %>" /></td><td colspan="3"><asp:TextBox ID="txtCostContent" runat="server" TextMode="MultiLine"></asp:TextBox></td>
             </tr>
         </table>
-        <asp:Button ID="btnCostItemSave" runat="server" Text=" 保 存 " OnClick="btnCostItemSave_Click" ValidationGroup="item" />
+        <asp:Button ID="btnCostItemSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnCostItemSave_Click" ValidationGroup="item" />
         <asp:Button ID="btnCostItemDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnCostItemDelete_Click" />
         <asp:GridView ID="gvSalesItem" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gvSalesItem_RowDataBound">
             <PagerSettings Visible="false" />
@@ -73,7 +73,7 @@
                         <asp:TextBox ID="gvtxtCostMoney" runat="server" Text='<%# Eval("SCI_COSTS_AMT", "{0:0.00}") %>' ReadOnly="true"></asp:TextBox>
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="费用内容">
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_CostContent %>">
                     <ItemTemplate>
                         <asp:TextBox ID="gvtxtCostContent" runat="server" Text='<%# Eval("SCI_COSTS_CONTENT") %>' ReadOnly="true"></asp:TextBox>
                     </ItemTemplate>
@@ -82,7 +82,7 @@
         </asp:GridView>
         <cc1:AspNetPager ID="AspNetPager1" runat="server" ShowCustomInfo="true" OnPageChanged="AspNetPager1_PageChanged"></cc1:AspNetPager>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-        <asp:Button ID="btnCheck" runat="server" Text="核销" OnClick="btnCheck_Click" />
+        <asp:Button ID="btnCheck" runat="server" Text="<%$ Lang:COMMON_Markup_WriteOff %>" OnClick="btnCheck_Click" />
         <uc1:EditInfo ID="EditInfo" runat="server" />
     </form>
 </body>

@@ -10,23 +10,23 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>销售人员</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Salesman %>" /></td>
                 <td><input type="text" id="iptSaleMan" runat="server" readonly="readonly" /><asp:TextBox ID="hidSaleManNo" runat="server" style="display: none"></asp:TextBox>
                     <asp:ImageButton ID="imgSaleManSel" runat="server" OnClick="imgSaleManSel_Click" /></td>
-                <td>关联客户</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RelatedCustomers %>" /></td>
                 <td><input type="text" id="iptCustName" runat="server" readonly="readonly" /><input type="hidden" id="iptHidCustNo" runat="server" />
                     <asp:ImageButton ID="imgCustSel" runat="server" OnClick="imgCustSel_Click" /></td>
-                <td>费用类型</td><td><asp:DropDownList ID="ddlCostType" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_FeeTpye %>" /></td><td><asp:DropDownList ID="ddlCostType" runat="server"></asp:DropDownList></td>
             </tr>
             <tr>
-                <td>最小费用金额</td><td><asp:TextBox ID="txtCostMoney1" runat="server"></asp:TextBox></td>
-                <td>最高费用金额</td><td><asp:TextBox ID="txtCostMoney2" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_LowestCostAmount %>" /></td><td><asp:TextBox ID="txtCostMoney1" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_HighestCostAmount %>" /></td><td><asp:TextBox ID="txtCostMoney2" runat="server"></asp:TextBox></td>
                 <td colspan="2"><div id="div_Money" runat="server" visible="false"></div></td>
             </tr>
             <tr id="trMore">
-                <td>终止开始时间</td><td><input type="text" id="iptDate1" runat="server" /></td>
-                <td>终止结束时间</td><td><input type="text" id="iptDate2" runat="server" /></td>
-                <td>是否核销</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndedFrom %>" /></td><td><input type="text" id="iptDate1" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndedUntil %>" /></td><td><input type="text" id="iptDate2" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_WrittenOff %>" /></td>
                 <td><asp:RadioButtonList ID="rblCheck" runat="server" RepeatDirection="Horizontal">
                         <asp:ListItem Value="-1" Selected="True">全部</asp:ListItem>
                         <asp:ListItem Value="0">未核销</asp:ListItem>
@@ -39,7 +39,7 @@
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Clear %>" OnClick="btnCancel_Click" />
         <input type="button" id="btnMore" runat="server" value="更多" />
         <div>
-            <asp:Button ID="btnAdd" runat="server" Text="新建销售费用" OnClick="btnAdd_Click" />
+            <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Markup_NewSalesCost %>" OnClick="btnAdd_Click" />
             <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
             <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" />
         </div>
@@ -61,10 +61,10 @@
                         <asp:HyperLink ID="hlCost" runat="server" NavigateUrl='<%# "ShowSalesCost.aspx?id=" + Eval("SCS_KEY") %>'><asp:Label ID="ItemKey" runat="server" Text='<%# Eval("SCS_KEY") %>'></asp:Label></asp:HyperLink>
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="SCS_COSTS_DT" HeaderText="费用日期" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="SCS_COSTS_DT" HeaderText="<%$ Lang:COMMON_Markup_CostDate %>" DataFormatString="{0:yyyy-MM-dd}" />
                 <asp:BoundField DataField="SCS_TOTAL_AMT" HeaderText="<%$ Lang:COMMON_LABEL_CostAmount %>" DataFormatString="{0:0.00}" />
-                <asp:BoundField DataField="StatusValue" HeaderText="费用状态" />
-                <asp:BoundField DataField="EMP_NAME" HeaderText="消费员工" />
+                <asp:BoundField DataField="StatusValue" HeaderText="<%$ Lang:COMMON_Markup_CostStatus %>" />
+                <asp:BoundField DataField="EMP_NAME" HeaderText="<%$ Lang:COMMON_Markup_SpendingEmployee %>" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="AspNetPager1" runat="server" ShowCustomInfo="true" OnPageChanged="AspNetPager1_PageChanged"></cc1:AspNetPager>

@@ -10,8 +10,8 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>费用编号</td><td id="tdCostNo" runat="server"></td><td>费用日期</td><td id="tdDate" runat="server"></td></tr>
-            <tr><td>销售人员</td><td id="tdSalesManName" runat="server"></td><td>合计</td><td id="tdTotalMoney" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_FeeNO %>" /></td><td id="tdCostNo" runat="server"></td><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CostDate %>" /></td><td id="tdDate" runat="server"></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Salesman %>" /></td><td id="tdSalesManName" runat="server"></td><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Total2 %>" /></td><td id="tdTotalMoney" runat="server"></td></tr>
         </table>
         <asp:GridView ID="gvSalesItem" runat="server" AutoGenerateColumns="false" AllowPaging="true">
             <PagerSettings Visible="false" />
@@ -24,7 +24,7 @@
                     <ItemTemplate><%# GetDictionaryNameByNo(Eval("SCI_COSTS_TYPE_CD"), "costType") %></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="SCI_COSTS_AMT" HeaderText="<%$ Lang:COMMON_LABEL_CostAmount %>" DataFormatString="{0:0.00}" />
-                <asp:BoundField DataField="SCI_COSTS_CONTENT" HeaderText="费用内容" />
+                <asp:BoundField DataField="SCI_COSTS_CONTENT" HeaderText="<%$ Lang:COMMON_Markup_CostContent %>" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="AspNetPager1" runat="server" ShowCustomInfo="true" OnPageChanged="AspNetPager1_PageChanged"></cc1:AspNetPager>

@@ -10,15 +10,15 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td>客户名称</td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
-                <td>联系人</td><td><asp:TextBox ID="txtLinkMan" runat="server" /></td>
-                <td>联系人电话</td><td><asp:TextBox ID="txtLinkTel" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txtCustName" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:TextBox ID="txtLinkMan" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactPhone %>" /></td><td><asp:TextBox ID="txtLinkTel" runat="server" /></td>
             </tr>
             <tr>
-                <td>客户地址</td><td><asp:TextBox ID="txtAddress" runat="server" /></td>
-                <td>所属人</td><td><asp:TextBox ID="txtEmployeeName" runat="server" /></td>
-                <td>实际接触开始时间</td><td><input id="txtStartData" type="text" runat="server" /></td>
-                <td>实际接触结束时间</td><td><input id="txtEndData" type="text" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CustomerAddress %>" /></td><td><asp:TextBox ID="txtAddress" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Owner %>" /></td><td><asp:TextBox ID="txtEmployeeName" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ActualContactFrom %>" /></td><td><input id="txtStartData" type="text" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ActualContactUntil %>" /></td><td><input id="txtEndData" type="text" runat="server" /></td>
             </tr>
         </table>
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
@@ -36,13 +36,13 @@
                 </asp:TemplateField>
                 <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="cus_nm_line" />
                 <asp:BoundField HeaderText="<%$ Lang:Cust_Import_Col_CCM_NAME %>" DataField="ccm_name" />
-                <asp:BoundField HeaderText="联系人电话" DataField="ccm_tel" />
-                <asp:BoundField HeaderText="接触主题" DataField="SL_LEAD_TITLE" />
-                <asp:BoundField HeaderText="预约时间" DataField="SL_SCHE_DT" />
-                <asp:BoundField HeaderText="实际接触时间" DataField="SL_RESULT_DT" />
-                <asp:BoundField HeaderText="接触结果" DataField="SL_RESULT_CD" />
-                <asp:BoundField HeaderText="所属人" DataField="emp_name" />
-                <asp:BoundField HeaderText="接触编号" DataField="sl_key" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ContactPhone %>" DataField="ccm_tel" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ContactSubject %>" DataField="SL_LEAD_TITLE" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_AppointmentTime %>" DataField="SL_SCHE_DT" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ActualContactTime %>" DataField="SL_RESULT_DT" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ContactResult %>" DataField="SL_RESULT_CD" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_Owner %>" DataField="emp_name" />
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ContactNo %>" DataField="sl_key" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerNav" runat="server" ShowCustomInfo="true" OnPageChanged="pagerNav_PageChanged" />

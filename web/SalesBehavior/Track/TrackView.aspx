@@ -9,20 +9,20 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>接触编号</td><td><asp:Label ID="labNO" runat="server" /></td></tr>
-            <tr><td>客户名称</td><td><asp:Label ID="labCustName" runat="server" /> <asp:Label ID="labCustNo" runat="server" /></td></tr>
-            <tr><td>联系人</td><td><asp:Label ID="labLinkMan" runat="server" /> <asp:Label ID="labCcmNO" runat="server" /></td></tr>
-            <tr><td>联系人电话</td><td><asp:Label ID="labTel" runat="server" /></td></tr>
-            <tr><td>客户地址</td><td><asp:Label ID="labAddress" runat="server" /></td></tr>
-            <tr><td>机会主题</td><td><asp:Label ID="labSalesTheme" runat="server" /> <asp:Label ID="labSalesNo" runat="server" /></td></tr>
-            <tr><td>所属人</td><td><asp:Label ID="labEmployeeNo" runat="server" /></td></tr>
-            <tr><td>预约时间</td><td><asp:Label ID="labTrackDate" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactNo %>" /></td><td><asp:Label ID="labNO" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:Label ID="labCustName" runat="server" /> <asp:Label ID="labCustNo" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:Label ID="labLinkMan" runat="server" /> <asp:Label ID="labCcmNO" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactPhone %>" /></td><td><asp:Label ID="labTel" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CustomerAddress %>" /></td><td><asp:Label ID="labAddress" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OpportunitySubject %>" /></td><td><asp:Label ID="labSalesTheme" runat="server" /> <asp:Label ID="labSalesNo" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Owner %>" /></td><td><asp:Label ID="labEmployeeNo" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AppointmentTime %>" /></td><td><asp:Label ID="labTrackDate" runat="server" /></td></tr>
             <tr><td>接触方式</td><td><asp:Label ID="labTrackType" runat="server" /></td></tr>
-            <tr><td>接触主题</td><td><asp:TextBox ID="txtTrackTheme" runat="server" ReadOnly="true" /></td></tr>
-            <tr><td>接触内容</td><td><asp:TextBox ID="txtTrackContent" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
-            <tr><td>接触结果</td><td><asp:TextBox ID="txtResult" runat="server" ReadOnly="true" /><br /><asp:TextBox ID="txtDescript" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
-            <tr><td>接触时间</td><td><asp:Label ID="labResultDate" runat="server" /></td></tr>
-            <tr><td>消息提醒</td><td><asp:Label ID="labMessage" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactSubject %>" /></td><td><asp:TextBox ID="txtTrackTheme" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_VisitContent %>" /></td><td><asp:TextBox ID="txtTrackContent" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactResult %>" /></td><td><asp:TextBox ID="txtResult" runat="server" ReadOnly="true" /><br /><asp:TextBox ID="txtDescript" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactTime %>" /></td><td><asp:Label ID="labResultDate" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MessageReminder %>" /></td><td><asp:Label ID="labMessage" runat="server" /></td></tr>
         </table>
         <uc1:EditInfo ID="EditInfo1" runat="server" />
     </form>

@@ -8,9 +8,9 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td>客户名称</td><td><asp:Label ID="labCustName" runat="server" /></td></tr>
-            <tr><td>预约时间</td><td><asp:Label ID="labTrackDate" runat="server" /></td></tr>
-            <tr><td>接触主题</td><td><asp:Label ID="labTrackTitle" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:Label ID="labCustName" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AppointmentTime %>" /></td><td><asp:Label ID="labTrackDate" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactSubject %>" /></td><td><asp:Label ID="labTrackTitle" runat="server" /></td></tr>
             <tr><td>接触方式</td><td><asp:Label ID="labTrackType" runat="server" /></td></tr>
         </table>
         <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreate_Click" />

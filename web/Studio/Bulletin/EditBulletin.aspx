@@ -21,7 +21,7 @@
         <input type="hidden" id="hidEmpName" runat="server" />
         <input type="hidden" id="inpLstEditDate" runat="server" />
         <input type="text" id="txtLeaveDay" runat="server" />
-        <asp:CheckBox ID="cboxIssue" runat="server" Text="发布" />
+        <asp:CheckBox ID="cboxIssue" runat="server" Text="<%$ Lang:COMMON_Markup_Publish %>" />
         <asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" />
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
