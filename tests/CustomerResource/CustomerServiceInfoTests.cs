@@ -63,5 +63,22 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains(name + "态度差", grid);
             }
         }
+
+        /// <summary>The service list's title link of a complaint (page function ViewCompInfo2) opens the complaint's details.</summary>
+        [Fact]
+        public void AComplaintOfTheServiceList_OpensItsDetails()
+        {
+            string cust = Lorrolio.CRMS.Tests.CustomerServiceCenter.ServiceProcessTests.NewCustomer("SI" + Guid.NewGuid().ToString("N").Substring(0, 14));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string no = Lorrolio.CRMS.Tests.CustomerServiceCenter.ServiceProcessTests.HandedOver(client, cust, "屏幕闪烁" + cust);
+                client.Get("CustomerResource/CustomerManage/ServiceInfo.aspx?CustKey=" + cust + "&Status=EDIT");
+                Assert.Contains("onclick=\"ViewCompInfo2(&#39;" + no + "&#39;)\"", client.Html);
+                Assert.Contains("/ModalDialogFrame.aspx?title=KYTS&linkPath=CustomerServiceCenter/Complain/ComplainDetail.aspx&CMPNO=' + encodeURIComponent(no)", client.Html);
+                client.Get("ModalDialogFrame.aspx?title=KYTS&linkPath=CustomerServiceCenter/Complain/ComplainDetail.aspx&CMPNO=" + no);
+                string details = client.Get(Regex.Unescape(Regex.Match(client.Html, "LoadPage\\('([^']*)'\\)").Groups[1].Value));
+                Assert.Contains("屏幕闪烁" + cust, details);
+            }
+        }
     }
 }

@@ -28,7 +28,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             this.site = site;
         }
 
-        private static string NewCustomer(string key)
+        internal static string NewCustomer(string key)
         {
             db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD, CUS_STAT_CD, CUS_ADDR_LINE1, CUS_PHONE_NO) VALUES (@k, @n, 2, 1, N'深圳市', N'0755-8888')",
                 new SqlParameter("@k", key), new SqlParameter("@n", "客户" + key));
@@ -38,7 +38,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         }
 
         /// <summary>A complaint handed to the administrator in 017's dialog: its number.</summary>
-        private static string HandedOver(WebFormsClient client, string cust, string content)
+        internal static string HandedOver(WebFormsClient client, string cust, string content)
         {
             client.Get("CustomerServiceCenter/Complain/NewComplain.aspx?Action=ADD&CustKey=" + cust);
             string no = Regex.Match(client.Html, "value=\"(\\d+)\" name=\"txtServiceNo\"").Groups[1].Value;

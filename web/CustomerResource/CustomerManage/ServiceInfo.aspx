@@ -1,5 +1,14 @@
 <%@ Page Language="C#" MasterPageFile="~/CustomerResource/CustomerManage/CustomerHeadOne.Master" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_ServiceInfo" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <script type="text/javascript">
+        // 服务列表的标题链接 (grServicesProcessList)：按服务的编号打开咨询或投诉的详细页
+        function ViewConsuInfo(no) {
+            window.showModalDialog('<%= ResolveUrl("~/ModalDialogFrame.aspx") %>?title=KYZX&linkPath=CustomerServiceCenter/Consultation/ConsulatinDetail.aspx&CCNNO=' + encodeURIComponent(no), window, 'dialogWidth:620px;dialogHeight:500px;');
+        }
+        function ViewCompInfo2(no) {
+            window.showModalDialog('<%= ResolveUrl("~/ModalDialogFrame.aspx") %>?title=KYTS&linkPath=CustomerServiceCenter/Complain/ComplainDetail.aspx&CMPNO=' + encodeURIComponent(no), window, 'dialogWidth:620px;dialogHeight:500px;');
+        }
+    </script>
     <asp:Panel ID="pnlFW" runat="server">
         <asp:GridView ID="grServicesProcessList" runat="server" AutoGenerateColumns="false" OnRowDataBound="grServicesProcessList_RowDataBound">
             <Columns>
