@@ -60,6 +60,10 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             {
                 client.Get(Page);
                 string first = Value(client.Html, Uc + "txtPersonalCustID");
+                // He is his own contact (chkSelf): the page functions fill the contact's name and phone from his, as posted here.
+                Assert.Contains("function ChangeSelf() { if (chkSelf.checked) txtLinkman.value = txtName.value; }", client.Html);
+                Assert.Contains("function ChangeTel(linkmanPhone) { if (chkSelf.checked) linkmanPhone.value = txtCustPhone.value; }", client.Html);
+                Assert.Contains("onKeyUp=\"ChangeTel(CreateCustomer1_txtLinkmanPhone)\"", client.Html);
                 client.Post(Personal(name + "甲", "0755-1"));
                 Assert.Contains("ConfirmMessage('CreateCustomer1_btnInit')", client.Html);
                 client.Get(Page);

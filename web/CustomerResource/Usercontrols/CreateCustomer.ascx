@@ -1,4 +1,9 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="CustomerResource_Usercontrols_CreateCustomer" %>
+<script type="text/javascript">
+    // 联系人为本人 (chkSelf) 时：联系人姓名随客户姓名 (txtName)、联系人电话随客户电话 (txtCustPhone) 填入
+    function ChangeSelf() { if (chkSelf.checked) txtLinkman.value = txtName.value; }
+    function ChangeTel(linkmanPhone) { if (chkSelf.checked) linkmanPhone.value = txtCustPhone.value; }
+</script>
 <table>
     <tr><td colspan="4"><asp:RadioButtonList ID="rbtLstCustomer" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="rbtLstCustomer_SelectedIndexChanged">
         <asp:ListItem Value="1" Selected="True" />
