@@ -51,7 +51,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 // His own name (key 0) is changed on the customer.
                 client.Get(Dir + "CustOtherNameInfo.aspx?Type=UPDATE&CNKEY=0&CustKey=" + key);
                 client.Post(Name("0", name + "新"));
-                client.Get(Dir + "CustOtherNameInfo.aspx?CNKEY=" + second + "&CustKey=" + key);
+                // The name type's link (page function ViewOtherName) opens the name's view.
+                client.Get(Dir + "CustOtherNameList.aspx?CustKey=" + key);
+                Assert.Contains("ViewOtherName(" + second + ",1,&#39;" + key + "&#39;);", client.Html);
+                Assert.Contains("linkPath=CustomerResource/CustomerManage/' + page + '&Type=VIEW&CNKEY=' + cnKey + '&CustKey=' + encodeURIComponent(custKey)", client.Html);
+                client.Get(Dir + "CustOtherNameInfo.aspx?Type=VIEW&CNKEY=" + second + "&CustKey=" + key);
                 Assert.Matches("name=\"txtName\"[^>]*value=\"" + name + "丙\"|value=\"" + name + "丙\"[^>]*disabled", client.Html);
                 Assert.DoesNotContain("name=\"btnOK\"", client.Html);
 

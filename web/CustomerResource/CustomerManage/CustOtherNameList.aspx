@@ -3,6 +3,13 @@
 <html>
 <head runat="server">
     <title>客户其它名称</title>
+    <script type="text/javascript">
+        // 名称类别的链接：打开该名称的查看页 (个人客户 CustOtherNameInfo，非个人 CustNPOtherNameInfo)
+        function ViewOtherName(cnKey, custType, custKey) {
+            var page = custType == 1 ? 'CustOtherNameInfo.aspx' : 'CustNPOtherNameInfo.aspx';
+            window.showModalDialog('../../ModalDialogFrame.aspx?title=客户其它名称&linkPath=CustomerResource/CustomerManage/' + page + '&Type=VIEW&CNKEY=' + cnKey + '&CustKey=' + encodeURIComponent(custKey), window, 'dialogWidth:300px;dialogHeight:300px;');
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
