@@ -41,6 +41,12 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Equal(before + 1, Count());
                 Assert.Contains("<td>" + menu + "</td>", Grid(client.Html, "gvShow"));
                 Assert.DoesNotContain("<td>" + menu + "</td>", Grid(client.Html, "gvNotShow"));
+                // The page function refreshLeft reloads the frame's left panel, which lists the shortcut now.
+                Assert.Contains("<script>refreshLeft()</script>", client.Html);
+                Assert.Contains("function refreshLeft() { parent.frames['left'].location.reload(); }", client.Html);
+                Assert.Contains("id=\"left\" name=\"left\" src=\"LeftPanelPage.aspx\"", client.Get("Default.aspx"));
+                Assert.Contains(">" + menu + "<", client.Get("LeftPanelPage.aspx"));
+                client.Get("SystemSetting/ShortcutList.aspx");
 
                 int row = Regex.Matches(Grid(client.Html, "gvShow").Substring(0, Grid(client.Html, "gvShow").IndexOf("<td>" + menu + "</td>")), "<tr").Count;
                 client.Post(new Dictionary<string, string> { { "gvShow$ctl" + (row).ToString("00") + "$chkSelect", "on" }, { "btnLeft", "" } });
