@@ -63,6 +63,31 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             }
         }
 
+        /// <summary>The save button's page function CheckEmailExist asks AutoCompleteAsyn (checkccmmoreemailexists) whether
+        /// the contact has the address already; the host answers 1 for an address he has, 0 for a new one.</summary>
+        [Fact]
+        public void AnAddressTheContactHas_IsFoundBeforeSaving()
+        {
+            string name = "箱" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string ccm = MainContact(client, name, "0755-77");
+                client.Get("CustomerResource/CCMEmailInfo.aspx?op=1&CCM_Key=" + ccm);
+                client.Post(new Dictionary<string, string> { { "txtEmail", "a@" + name + ".cn" }, { "btnSave", "保存" } });
+                client.Get("CustomerResource/CCMEmailInfo.aspx?op=1&CCM_Key=" + ccm);
+                Assert.Contains("return CheckEmailExist(&#39;0&#39;,&#39;txtEmail&#39;", client.Html);
+                Assert.Contains("var owner = '" + ccm + "';", client.Html);
+                Assert.Contains("AutoCompleteAsyn.aspx?type=checkccmmoreemailexists&words=\" + key", client.Html);
+                Assert.Contains("\" AND CCE_EmailAddress = N'\" + email + \"' AND CCE_CCM_KEY = N'\" + owner + \"'\"", client.Html);
+                foreach (string[] mail in new[] { new[] { "a", "1" }, new[] { "b", "0" } })
+                {
+                    client.Get("AutoCompleteAsyn.aspx?type=checkccmmoreemailexists&words=0&condition="
+                        + Uri.EscapeDataString(" AND CCE_EmailAddress = N'" + mail[0] + "@" + name + ".cn' AND CCE_CCM_KEY = N'" + ccm + "'"));
+                    Assert.Equal("({value:\"" + mail[1] + "\"})", client.Html);
+                }
+            }
+        }
+
         [Fact]
         public void EmptyEmail_IsRefused()
         {

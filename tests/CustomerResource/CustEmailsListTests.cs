@@ -50,5 +50,29 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains(">c@" + name + ".cn<", client.Html);
             }
         }
+
+        /// <summary>069 CustEmailInfo's save button: its page function CheckEmailExist asks AutoCompleteAsyn
+        /// (checkcustmoreemailexists) whether the customer has the address already: 1 for one he has, 0 for a new one.</summary>
+        [Fact]
+        public void AnAddressTheCustomerHas_IsFoundBeforeSaving()
+        {
+            string name = "邮" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string key = CreateCustomerTests.NewCustomer(client, name, "0755-78");
+                client.Get("CustomerResource/CustEmailInfo.aspx?op=1&CustKey=" + key);
+                client.Post(new Dictionary<string, string> { { "txtEmail", "a@" + name + ".cn" }, { "btnSave", "保存" } });
+                client.Get("CustomerResource/CustEmailInfo.aspx?op=1&CustKey=" + key);
+                Assert.Contains("return CheckEmailExist(&#39;0&#39;,&#39;txtEmail&#39;", client.Html);
+                Assert.Contains("var owner = '" + key + "';", client.Html);
+                Assert.Contains("\" AND CE_EmailAddress = N'\" + email + \"' AND CE_CUST_KEY = N'\" + owner + \"'\"", client.Html);
+                foreach (string[] mail in new[] { new[] { "a", "1" }, new[] { "b", "0" } })
+                {
+                    client.Get("AutoCompleteAsyn.aspx?type=checkcustmoreemailexists&words=0&condition="
+                        + Uri.EscapeDataString(" AND CE_EmailAddress = N'" + mail[0] + "@" + name + ".cn' AND CE_CUST_KEY = N'" + key + "'"));
+                    Assert.Equal("({value:\"" + mail[1] + "\"})", client.Html);
+                }
+            }
+        }
     }
 }

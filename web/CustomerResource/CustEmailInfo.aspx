@@ -6,6 +6,19 @@
 </head>
 <body>
     <form id="form1" runat="server">
+        <script type="text/javascript">
+            // 保存前向 AutoCompleteAsyn 查同一客户/联系人 (owner) 在本记录 (key) 以外是否已有此 Email (checkcustmoreemailexists)：已有则提示 (warning)，不保存
+            function CheckEmailExist(key, emailId, warning, addId) {
+                var email = document.getElementById(emailId).value.replace(/^\s+|\s+$/g, '').replace(/'/g, "''");
+                var owner = '<%= HttpUtility.JavaScriptStringEncode((Request.QueryString["CustKey"] ?? "").Replace("'", "''")) %>';
+                var xhr = new XMLHttpRequest();
+                xhr.open("GET", "../AutoCompleteAsyn.aspx?type=checkcustmoreemailexists&words=" + key + "&condition="
+                    + encodeURIComponent(" AND CE_EmailAddress = N'" + email + "' AND CE_CUST_KEY = N'" + owner + "'"), false);
+                xhr.send(null);
+                if (eval(xhr.responseText).value == "1") { alert(warning); return false; }
+                return true;
+            }
+        </script>
         Email <asp:TextBox ID="txtEmail" runat="server"></asp:TextBox>
         <asp:RequiredFieldValidator ID="rdfddress" runat="server" ControlToValidate="txtEmail" ErrorMessage="*" EnableClientScript="false"></asp:RequiredFieldValidator>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
