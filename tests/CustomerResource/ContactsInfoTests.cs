@@ -84,8 +84,16 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Matches("UploadFiles/Contact/[0-9a-f-]+\\.gif", avatars);
 
                 string edit = "CustomerResource/ContactsInfo.aspx?op=edit&custkey=" + key + "&key=" + ccm;
-                Assert.Contains("保存成功！", Save(http, edit, new Dictionary<string, string> { { "txtName", "张" + name }, { "txtContactTel", "13800000079" } }, "", new byte[0]));
+                // Health 其他 (4): the page function CheckIsHealth opens the disability box, whose text is saved.
+                Assert.Contains("保存成功！", Save(http, edit, new Dictionary<string, string> { { "txtName", "张" + name }, { "txtContactTel", "13800000079" },
+                    { "ddlHealth", "4" }, { "txtDisabilityDesc", "左腿" + name } }, "", new byte[0]));
                 Assert.Contains("13800000079", http.GetStringAsync("CustomerResource/ContactGrid.aspx?custkey=" + key).Result);
+                string page = http.GetStringAsync(edit).Result;
+                Assert.Contains("onchange=\"CheckIsHealth(this,&#39;txtDisabilityDesc&#39;)\"", page);
+                Assert.Contains("function CheckIsHealth(ddl, descId) { document.getElementById(descId).readOnly = ddl.value != '4'; }", page);
+                string desc = Regex.Match(page, "<input[^>]*name=\"txtDisabilityDesc\"[^>]*>").Value;
+                Assert.Contains("value=\"左腿" + name + "\"", desc);
+                Assert.DoesNotContain("readOnly", desc);
             }
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
