@@ -62,6 +62,10 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Equal("SetEscOwners('甲" + tag + "')", Add(client, first, "1"));
                 Assert.Equal("SetEscOwners('甲" + tag + ";乙" + tag + "')", Add(client, second, "2"));
                 Assert.Contains("相关人员", client.Html);
+                // The page function SetEscOwners writes them into the customer form's owner box, the one that opens this list.
+                Assert.Contains("opener.document.getElementById('txtEscOwner').value = names;", client.Html);
+                Assert.Contains("id=\"txtEscOwner\"", client.Get("CustomerResource/EditCustInfo.aspx?custkey=" + cust));
+                client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);
                 Assert.Equal("alert('您已是该客户的负责人！')", Add(client, first, "2"));
                 Assert.Equal(1, Owners(cust, first));
                 Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_EMP_ID = '" + second + "' AND RMD_CUSK_KEY = '" + cust + "'")));

@@ -4,6 +4,13 @@
 <head runat="server">
     <title></title>
     <script type="text/javascript" src="../js/ModalReturn.js"></script>
+    <script type="text/javascript">
+        // 负责人加入或删除后，把客户现在的负责人 (names) 填回打开此窗口的客户编辑页 (EditCustInfo 的 txtEscOwner)
+        function SetEscOwners(names) {
+            var opener = window.dialogArguments || parent.dialogArguments;
+            opener.document.getElementById('txtEscOwner').value = names;
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
