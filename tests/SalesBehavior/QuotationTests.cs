@@ -272,5 +272,45 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             Assert.Empty(bl.GetQuotList(name));
             Assert.False(bl.HasProduct(name));
         }
+
+        /// <summary>The form's import of a workbook holding a stopped product: the page function importStopProdConfirm puts the
+        /// answer into ImportFG and posts btnImport2; answered yes (1), both products are listed on the form.</summary>
+        [Fact]
+        public void AnImportWithAStoppedProduct_AsksAndListsItWhenAnsweredYes()
+        {
+            string no = "停" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (System.Net.Http.HttpClient http = Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.LoggedIn(site.BaseUrl))
+            {
+                foreach (string p in new[] { "A", "B" })
+                {
+                    Dictionary<string, string> product = new Dictionary<string, string> { { "txtProductNumber", no + p }, { "txtProductName", no + p }, { "txtUnitPrice", "10" } };
+                    if (p == "B") product["chbIsStop"] = "on";   // B stopped
+                    Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.Save(http, "SystemSetting/ProductInfo.aspx?op=new", product);
+                }
+                string file = Sheet(new[] { "no", "qty", "price", "remark" }, new[] { no + "A", "1", "", "" }, new[] { no + "B", "2", "", "" });
+                System.Net.Http.MultipartFormDataContent body = new System.Net.Http.MultipartFormDataContent();
+                string html = http.GetStringAsync(Info + "?op=1").Result;
+                foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+                    if (m.Groups[1].Value != "filechk") body.Add(new System.Net.Http.StringContent(System.Net.WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
+                body.Add(new System.Net.Http.StringContent("1"), "filechk");
+                body.Add(new System.Net.Http.StringContent("导入"), "btnImport");
+                body.Add(new System.Net.Http.ByteArrayContent(File.ReadAllBytes(file)), "myFile", "q.xlsx");
+                File.Delete(file);
+                html = http.PostAsync(Info + "?op=1", body).Result.Content.ReadAsStringAsync().Result;
+                Assert.Contains("importStopProdConfirm('导入的产品中有停售的产品，是否一并导入？')", html);
+                Assert.DoesNotContain(no + "A", Regex.Match(html, "<table[^>]*id=\"gvQuotProduct\".*?</table>", RegexOptions.Singleline).Value);
+                Assert.Contains("document.getElementById('ImportFG').value = confirm(msg) ? '1' : '0';", html);
+                Assert.Contains("document.getElementById('btnImport2').click();", html);
+                Dictionary<string, string> form = new Dictionary<string, string>();
+                foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+                    form[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
+                form["ImportFG"] = "1";
+                form["btnImport2"] = "";
+                html = http.PostAsync(Info + "?op=1", new System.Net.Http.FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+                string grid = Regex.Match(html, "<table[^>]*id=\"gvQuotProduct\".*?</table>", RegexOptions.Singleline).Value;
+                Assert.Contains(no + "A", grid);
+                Assert.Contains(no + "B", grid);
+            }
+        }
     }
 }

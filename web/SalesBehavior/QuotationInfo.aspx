@@ -4,6 +4,13 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript">
+        // 导入的产品中有停售产品时问是否一并导入：答案记入 ImportFG (1 一并导入，0 不导入)，再由 btnImport2 回传列出导入的产品
+        function importStopProdConfirm(msg) {
+            document.getElementById('ImportFG').value = confirm(msg) ? '1' : '0';
+            document.getElementById('btnImport2').click();
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
