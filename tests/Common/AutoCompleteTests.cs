@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.CustomerResource;
+using Xunit;
+
+namespace Lorrolio.CRMS.Tests.Common
+{
+    /// <summary>
+    /// 001's auto-complete boxes (AutoCompleteAsyn.SetAttribute): the page loads js/AutoComplete.js, whose showdata lists
+    /// the host's matches and whose CheckData puts the key the host answers for the name into the hidden field; a
+    /// consultation entered from the list (no customer in the URL) is then the customer's, over HTTP.
+    /// </summary>
+    [Collection("site")]
+    public class AutoCompleteTests
+    {
+        private readonly SiteFixture site;
+
+        public AutoCompleteTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        [Fact]
+        public void RequestInfo_CustomerBoxFillsTheKeyFromTheHost_AndTheConsultationIsTheCustomers()
+        {
+            string name = "联" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = CustomerCardTests.NewCustomer(client, name, "张" + name, "81000041");
+                string script = client.Get("js/AutoComplete.js");
+                Assert.Contains("function showdata(box, hidden, validator, P, type, filter, startIdx)", script);
+                Assert.Contains("function CheckData(box, type, Do, hiddenId, validator, P)", script);
+                Assert.Contains("\"itemid\":\"" + cust + "\",\"text\":\"" + name + "\"", client.Get("AutoCompleteAsyn.aspx?type=GetCustName&words=" + Uri.EscapeDataString(name.Substring(0, 5)) + "&condition="));
+                string key = Regex.Match(client.Get("AutoCompleteAsyn.aspx?type=CheckCustData&words=" + Uri.EscapeDataString(name) + "&condition="), "value:\"([^\"]*)\"").Groups[1].Value;
+                Assert.Equal(cust, key);
+
+                client.Get("CustomerService/RequestInfo.aspx?op=new&reqKey=");
+                Assert.Contains("<script type=\"text/javascript\" src=\"../js/AutoComplete.js\">", client.Html);
+                Assert.Contains("onkeyup=\"showdata(this,hdnCustKey,rdvCustName,", client.Html);
+                Assert.Contains("onblur=\"CheckData(this,", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtCustName", name }, { "hdnCustKey", key }, { "txtSummar", name + "咨询" }, { "txtDesc", "说明" }, { "btnSave", "保存" } });
+                Assert.Contains("保存成功！", client.Html);
+                Assert.Equal(cust, Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT ADV_CUST_KEY FROM ADVISORIES WHERE ADV_PRO_SUMMAR = N'" + name + "咨询'")));
+            }
+        }
+    }
+}
