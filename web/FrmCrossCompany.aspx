@@ -4,6 +4,12 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript">
+        // 找回密码的链接 (lnkResetUrl)：在新窗口打开 web.config 的 ResetPasswordURL
+        function openwindow(url, name, width, height) {
+            window.open(url, name, 'width=' + width + ',height=' + height);
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
