@@ -6,6 +6,15 @@
     <title></title>
     <script type="text/javascript" src="../js/ModalReturn.js"></script>
     <script type="text/javascript" src="../js/Region.js"></script>
+    <script type="text/javascript">
+        // 投诉类型改变回传后 (ddlComplaintType_SelectedIndexChanged)：省、城市列表按隐藏栏位里的选择重新取得并选定
+        function BindDDl() {
+            regionFill("getprovinces", document.getElementById('hdnCountry').value, 'ddlProvince');
+            document.getElementById('ddlProvince').value = document.getElementById('hdnProvince').value;
+            regionFill("getcities", document.getElementById('hdnProvince').value, 'ddlCity');
+            document.getElementById('ddlCity').value = document.getElementById('hdnCity').value;
+        }
+    </script>
     <script type="text/javascript" src="../js/AutoComplete.js"></script>
 </head>
 <body>
