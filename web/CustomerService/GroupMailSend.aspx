@@ -6,6 +6,15 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript">
+        // 取消“全选”回传后 (chkHeader_all_CheckedChanged 已清空收件人 txt_Keeping_email)：清单 gridId 里 ID 含 boxName 的勾选框都取消
+        function CheckAllNoWithcheckBoxName(gridId, boxName) {
+            var boxes = document.getElementById(gridId).getElementsByTagName('input');
+            for (var i = 0; i < boxes.length; i++) {
+                if (boxes[i].type == 'checkbox' && boxes[i].id.indexOf(boxName) >= 0) boxes[i].checked = false;
+            }
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
