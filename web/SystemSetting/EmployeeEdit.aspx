@@ -3,6 +3,27 @@
 <html>
 <head runat="server">
     <title></title>
+    <script type="text/javascript">
+        // 是否为系统用户 (ckbIsUser)：勾选时显示登录名、角色与密码栏，并记入 hidValue
+        function showUserInfo(box) {
+            var display = box.checked ? '' : 'none';
+            document.getElementById('rowUserInfo').style.display = display;
+            document.getElementById('rosUserInfoPass').style.display = display;
+            document.getElementById('hidValue').value = box.checked ? 'true' : 'false';
+        }
+        function onLoad() { showUserInfo(document.getElementById('ckbIsUser')); }
+        // 保存前：程序有登录名就建立用户，不比较两次密码；所以不是用户时清空登录名与密码，是用户时登录名必填、两次密码须一致
+        function btnSave_onClick() {
+            var user = document.getElementById('txtUserName'), pwd = document.getElementById('txtPassword'), confirm = document.getElementById('txtConfrim');
+            if (!document.getElementById('ckbIsUser').checked) {
+                user.value = pwd.value = confirm.value = '';
+                return true;
+            }
+            if (user.value.replace(/^\s+|\s+$/g, '') == '') { alert('用户名不能为空'); user.focus(); return false; }
+            if (pwd.value != confirm.value) { alert('两次输入的密码不一致！'); pwd.focus(); return false; }
+            return true;
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
