@@ -40,20 +40,20 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_AddAttach
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_processing', 2052, N'处理中……' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_processing' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Message_IsSureToDelete', 2052, N'确定要删除吗？' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Message_IsSureToDelete' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_FileExiste', 2052, N'该文件已存在！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_FileExiste' AND Lan_ID = 2052)
--- 031 客户服务：投诉 (ComplainList 与其开启的 ComplainInfo、SelectComplain、ProductReplace) 的菜单 (投诉列表、选择投诉与两者的客制查询：模块 22 ComplainList、
+-- 031 客户服务：投诉 (ComplainList 与其开启的 ComplainInfo、SelectComplain、ProductReplace) 的菜单 (投诉列表、选择投诉与两者的客制查询：模块 20090 ComplainList、
 -- 20020 CustomerServiceComplaintList)；客制查询的可查询列 (ComplainBL.GetCondition：2201/2211 投诉编号、2202/2212 客户名称、2203/2213 主题)；
 -- 投诉类型 (COMP_TYP_CD，0 产品投诉)、状态 (COMP_STATE_CD，1 处理中、2 结案)、来源、问题类型、投诉对象类型 (COMP_OBJ_TYP_CD，2 员工)、产品类别、处理方式 (COMP_PROCESS_TYPE) 的字典；画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3151, 6, N'SMENUFUNC_MENUTEXT_3151', N'CustomerService/ComplainList.aspx', 3151)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_3151', 2052, N'投诉管理' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_3151' AND Lan_ID = 2052)
-INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3152, 6, N'SMENUFUNC_MENUTEXT_3152', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=22', 3152)
+INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3152, 6, N'SMENUFUNC_MENUTEXT_3152', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=20090', 3152)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_3152', 2052, N'投诉客制查询' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_3152' AND Lan_ID = 2052)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3153, 6, N'SMENUFUNC_MENUTEXT_3153', N'CustomerService/SelectComplain.aspx', 3153)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_3153', 2052, N'选择投诉' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_3153' AND Lan_ID = 2052)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3154, 6, N'SMENUFUNC_MENUTEXT_3154', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=20020', 3154)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_3154', 2052, N'选择投诉客制查询' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_3154' AND Lan_ID = 2052)
-INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2201, 22, N'CustomerService_ComplaintNo', 0, 1, 1)
-INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2202, 22, N'CustomerResource_CustName', 0, 1, 2)
-INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2203, 22, N'CustomerService_Subject', 0, 1, 3)
+INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2201, 20090, N'CustomerService_ComplaintNo', 0, 1, 1)
+INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2202, 20090, N'CustomerResource_CustName', 0, 1, 2)
+INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2203, 20090, N'CustomerService_Subject', 0, 1, 3)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2211, 20020, N'CustomerService_ComplaintNo', 0, 1, 1)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2212, 20020, N'CustomerResource_CustName', 0, 1, 2)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2213, 20020, N'CustomerService_Subject', 0, 1, 3)
@@ -103,18 +103,18 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_Qt
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_NetPrice', 2052, N'单价' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_NetPrice' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_TotalAmount', 2052, N'金额' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_TotalAmount' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_10003_7', 2052, N'订单' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_10003_7' AND Lan_ID = 2052)
--- 031 客户服务：客户咨询 (ConsulatinList 与其打开的 RequestInfo，选择咨询 SelectRequest) 的菜单与两者的客制查询 (模块 26 Advisories、20010 GridViewRequest_CustomerRequest)；
+-- 031 客户服务：客户咨询 (ConsulatinList 与其打开的 RequestInfo，选择咨询 SelectRequest) 的菜单与两者的客制查询 (模块 20100 Advisories、20010 GridViewRequest_CustomerRequest)；
 -- 其可查询列 (AdvisoriesBL.GetCondition：2601/20011 客户名称，2602/20012 主题) (状态、来源、产品类别、问题类型的字典同投诉，见上)；画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3141, 6, N'SMENUFUNC_MENUTEXT_3141', N'CustomerService/ConsulatinList.aspx', 3141)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_3141', 2052, N'客户咨询' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_3141' AND Lan_ID = 2052)
-INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3142, 6, N'SMENUFUNC_MENUTEXT_3142', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=26', 3142)
+INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3142, 6, N'SMENUFUNC_MENUTEXT_3142', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=20100', 3142)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_3142', 2052, N'咨询客制查询' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_3142' AND Lan_ID = 2052)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3143, 6, N'SMENUFUNC_MENUTEXT_3143', N'CustomerService/SelectRequest.aspx', 3143)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_3143', 2052, N'选择咨询' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_3143' AND Lan_ID = 2052)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3144, 6, N'SMENUFUNC_MENUTEXT_3144', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=20010', 3144)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_3144', 2052, N'选择咨询客制查询' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_3144' AND Lan_ID = 2052)
-INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2601, 26, N'CustomerService_CustName', 0, 1, 1)
-INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2602, 26, N'CustomerService_Subject', 0, 1, 2)
+INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2601, 20100, N'CustomerService_CustName', 0, 1, 1)
+INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (2602, 20100, N'CustomerService_Subject', 0, 1, 2)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (20011, 20010, N'CustomerService_CustName', 0, 1, 1)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (20012, 20010, N'CustomerService_Subject', 0, 1, 2)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CustomerService_No', 2052, N'编号' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'CustomerService_No' AND Lan_ID = 2052)

@@ -1,4 +1,4 @@
--- 用户组功能权限 (Authorization.Validate：功能为 ConstantEnum.UserControl 的名称，操作为 ConstantEnum.Operate 的名称)
+-- 用户组功能权限 (Authorization.Validate)：UGR_FUNCTION 为程序编号 (ConstantEnum.UserControl 或 Common.Function 的数值)，UGR_OPERATE 为权限项的编号 (permissionTerm.xml 的 1-8)
 CREATE TABLE USER_GROUP_RIGHT (
     UGR_UG_ID     int           NOT NULL,
     UGR_FUNCTION  nvarchar(100) NOT NULL,

@@ -157,9 +157,10 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             {
                 return false;
             }
+            // The user gets the seeded role (the first of user_role), which 045's UserPermission and UserInfo join.
             return database.ExecuteNonqueryWithParam(CommandType.Text,
-                @"INSERT INTO USERS (USER_ID, USER_NAME, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_STATE_CD, USER_KEY_LOGIN)
- VALUES (@USER_ID, @EMP_NAME, @USER_PASSWORD, @EMP_EMP_NO, @USER_GRP_ID, @USER_STATE_CD, @USER_KEY_LOGIN)",
+                @"INSERT INTO USERS (USER_ID, USER_NAME, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_ROLE_ID, USER_STATE_CD, USER_KEY_LOGIN)
+ VALUES (@USER_ID, @EMP_NAME, @USER_PASSWORD, @EMP_EMP_NO, @USER_GRP_ID, (SELECT MIN(UR_ID) FROM user_role), @USER_STATE_CD, @USER_KEY_LOGIN)",
                 Param("@USER_ID", model.USER_ID), Param("@EMP_NAME", model.EMP_NAME), Param("@USER_PASSWORD", model.USER_PASSWORD), Param("@EMP_EMP_NO", model.EMP_EMP_NO),
                 Param("@USER_GRP_ID", model.USER_GRP_ID), Param("@USER_STATE_CD", model.USER_STATE_CD), Param("@USER_KEY_LOGIN", model.USER_KEY_LOGIN)) > 0;
         }

@@ -26,7 +26,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             return dt;
         }
         /// <summary>
-        /// 用户有权限但未设为快捷菜单的子菜单
+        /// 用户有权限 (全部权限、USER_GROUP_MENU 或其程序 MENU_PROG 的权限，无程序的人人可见) 但未设为快捷菜单的子菜单
         /// </summary>
         public DataTable GetUserUnShowMenu(string userId)
         {
@@ -34,7 +34,8 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
  WHERE M.MENU_VALID_FG = 1 AND M.MENU_PARENT_ID <> 0
  AND NOT EXISTS (SELECT 1 FROM USER_SHORTCUT_MENU S WHERE S.USM_USER_ID = @USER_ID AND S.USM_MENU_ID = M.MENU_ID)
  AND EXISTS (SELECT 1 FROM USERS U INNER JOIN USER_GROUP G ON G.UG_ID = U.USER_GRP_ID WHERE U.USER_ID = @USER_ID
- AND (G.UG_ALL_RIGHT_FG = 1 OR EXISTS (SELECT 1 FROM USER_GROUP_MENU GM WHERE GM.UGM_UG_ID = G.UG_ID AND GM.UGM_MENU_ID = M.MENU_ID)))
+ AND (G.UG_ALL_RIGHT_FG = 1 OR EXISTS (SELECT 1 FROM USER_GROUP_MENU GM WHERE GM.UGM_UG_ID = G.UG_ID AND GM.UGM_MENU_ID = M.MENU_ID)
+ OR M.MENU_PROG IS NULL OR EXISTS (SELECT 1 FROM USER_GROUP_RIGHT R WHERE R.UGR_UG_ID = G.UG_ID AND R.UGR_FUNCTION = M.MENU_PROG)))
  ORDER BY M.MENU_PARENT_ID, M.MENU_ORDER, M.MENU_ID";
             SqlParameter[] pms = { new SqlParameter("@USER_ID", SqlDbType.NVarChar, 20) };
             pms[0].Value = (object)userId ?? DBNull.Value;

@@ -46,27 +46,12 @@ namespace Lorrolio.CRMS.Common
 		}
 
 		/// <summary>
-		/// 按功能(ConstantEnum.UserControl)与操作(ConstantEnum.Operate)验证用户权限：
-		/// 用户所在用户组拥有全部权限，或在 USER_GROUP_RIGHT 中有该功能该操作的记录
+		/// 按功能(ConstantEnum.UserControl：画面的程序编号)与操作(ConstantEnum.Operate：权限项的编号)验证用户权限，
+		/// 与上面的 Validate 相同，比较的是数值
 		/// </summary>
 		public static bool Validate(string userName, Lorrolio.CRMS.Entities.ConstantEnum.UserControl function, Lorrolio.CRMS.Entities.ConstantEnum.Operate operate)
 		{
-			SqlHelper sqlHelper = SqlHelper.GetInstance();
-			string sql = @"SELECT COUNT(1) FROM USERS U INNER JOIN USER_GROUP G ON G.UG_ID = U.USER_GRP_ID
- WHERE U.USER_ID = @USER_ID AND U.USER_STATE_CD = 0
- AND (G.UG_ALL_RIGHT_FG = 1 OR EXISTS (SELECT 1 FROM USER_GROUP_RIGHT R WHERE R.UGR_UG_ID = G.UG_ID AND R.UGR_FUNCTION = @FUNCTION AND R.UGR_OPERATE = @OPERATE))";
-			SqlParameter[] parameters ={
-									   new SqlParameter("@USER_ID", SqlDbType.NVarChar, 20),
-									   new SqlParameter("@FUNCTION", SqlDbType.NVarChar, 100),
-									   new SqlParameter("@OPERATE", SqlDbType.NVarChar, 50)
-								   };
-			parameters[0].Value = (object)userName ?? DBNull.Value;
-			parameters[1].Value = function.ToString();
-			parameters[2].Value = operate.ToString();
-
-			DataTable dt = null;
-			sqlHelper.LoadData(CommandType.Text, sql, ref dt, parameters);
-			return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
+			return Validate(userName, (Function)(int)function, (Operate)(int)operate);
 		}
 
 		/// <summary>

@@ -13,8 +13,9 @@ namespace Lorrolio.CRMS.Common
 		Check=6,
 		Approve=7,
         Print=8,
-        Read=9,
-        Search=10,
+        // Reading and searching are the rights screen's Review (UserGroupList's eight terms have no others).
+        Read=Review,
+        Search=Review,
         Design=11,
         // The names 022's flow pages use for the operations above.
         Add=Create,
