@@ -242,7 +242,7 @@ public partial class SystemSetting_DepartmentSet : PageBase
             item.Status = 1;
             item.EMP_JOB_NAME = MutiLanguageHelper.GetMutillanguage(codeDescriptionBL.GetCodeDescrName("EMP_JOB_CD", item.EMP_JOB_CD.ToString()));
             leaders.Add(item);
-            if (Convert.ToInt32(opType.Value) != (int)Operate.ADD)
+            if (Convert.ToInt32(opType.Value) != (int)ConstantEnum.OperateOfPage.ADD)
             {
                 if (Editleaders == null)
                 {
@@ -342,9 +342,9 @@ public partial class SystemSetting_DepartmentSet : PageBase
                     {
                         if (leaders[i].EMP_EMP_NO == hfEmpNo.Text)
                         {
-                            if (Convert.ToInt32(opType.Value) != (int)Operate.ADD)
+                            if (Convert.ToInt32(opType.Value) != (int)ConstantEnum.OperateOfPage.ADD)
                             {
-                                if (leaders[i].Status != (int)Operate.ADD)
+                                if (leaders[i].Status != (int)ConstantEnum.OperateOfPage.ADD)
                                 {
                                     if (Editleaders == null)
                                     {
@@ -395,7 +395,7 @@ public partial class SystemSetting_DepartmentSet : PageBase
         {
             deptInfo.DEPT_LEVEL = arry.Length;
         }
-        if (op != (int)Operate.ADD)
+        if (op != (int)ConstantEnum.OperateOfPage.ADD)
         {
             deptInfo.DEPT_PARENT = Convert.ToInt32(node.Parent.Value);
             deptInfo.DEPT_ID = Convert.ToInt32(node.Value);
@@ -408,7 +408,7 @@ public partial class SystemSetting_DepartmentSet : PageBase
             return;
 
         }
-        if (op == (int)Operate.ADD)
+        if (op == (int)ConstantEnum.OperateOfPage.ADD)
         {
             deptInfo.DEPT_LEADERS = leaders;
 

@@ -34,6 +34,7 @@ public partial class SalesBehavior_ActivityInfo : PageBase
                 ExecuteClientFunction("window.returnValue = true;");
             }
             Session.Remove("ActMultiEmpList");
+            // op is the page's code as its callers link it (OperateOfPage: 0 view, 1 new, 2 edit), not a right's term
             OperateIndex = Method.QueryStringToInt("op");
             ACT_KEY = Method.QueryString("ACT_KEY");
             InitMultiLanguage();
@@ -211,7 +212,7 @@ public partial class SalesBehavior_ActivityInfo : PageBase
 
     private void BindData()
     {
-        if (OperateIndex == (int)Operate.Add)
+        if (OperateIndex == (int)OperateOfPage.ADD)
         {
             return;
         }
@@ -419,7 +420,7 @@ public partial class SalesBehavior_ActivityInfo : PageBase
     {
         ShowModalDialog2(btnSearchCust, "COMMON_LABEL_CUST_SELECT", "CustomerResource/SelectCustomer.aspx?SearchType=single&isUpdate=y", 863, 660);
         ShowModalDialogClientReturn(btnAssignTo, "COMMON_LABEL_EMP_SELECT", "SystemSetting/SelectEmployee_sub.aspx?SearchType=single", 863, 650, "hfAssignEmpNo|txtAssignTo", "reqAssignTo");
-        ShowModalDialog2(btnAddOpinion, "SalesBehavior_SuperiorOpinion", "SalesBehavior/ActivityOpinion.aspx?ACT_KEY=" + ACT_KEY + "&op=" + (int)Operate.Add, 600, 350);
+        ShowModalDialog2(btnAddOpinion, "SalesBehavior_SuperiorOpinion", "SalesBehavior/ActivityOpinion.aspx?ACT_KEY=" + ACT_KEY + "&op=" + (int)OperateOfPage.ADD, 600, 350);
         if(drpActStatus.SelectedValue =="2")
         {
             ShowModalDialog2(btnSearchEmp, "COMMON_LABEL_EMP_SELECT", "SystemSetting/MuiltEmp.aspx?op=0&MsRalationClass=Activity&MsRalationKey=" + ACT_KEY + "&sessionName=ActMultiEmpList", 600, 450);
@@ -536,7 +537,7 @@ public partial class SalesBehavior_ActivityInfo : PageBase
             if (isempRel)
             {
                 topEditDiv.Visible = true;
-                btnEdit.NavigateUrl = "~/SalesBehavior/ActivityInfo.aspx?op=" + (int)Operate.Edit + "&ACT_KEY=" + ACT_KEY;
+                btnEdit.NavigateUrl = "~/SalesBehavior/ActivityInfo.aspx?op=" + (int)OperateOfPage.EDIT + "&ACT_KEY=" + ACT_KEY;
             }
         }
     }
@@ -685,7 +686,7 @@ public partial class SalesBehavior_ActivityInfo : PageBase
         {
             Session["NextActContactDesc"] = txtActContactDesc.Text;
         }
-        Response.Redirect("~/SalesBehavior/ActivityInfo.aspx?op=" + (int)Operate.Add + "&nextFg=1");
+        Response.Redirect("~/SalesBehavior/ActivityInfo.aspx?op=" + (int)OperateOfPage.ADD + "&nextFg=1");
     }
 
     void btnAddOpinion_Click(object sender, EventArgs e)
@@ -834,7 +835,7 @@ public partial class SalesBehavior_ActivityInfo : PageBase
                 if (isCurrentUser)
                 {
                     lnkEditRecord.Visible = true;
-                    ShowModalDialog2(lnkEditRecord, "SalesBehavior_SuperiorOpinion", "SalesBehavior/ActivityOpinion.aspx?AO_KEY=" + hkAoKey.Value + "&op=" + (int)Operate.Edit, 600, 350);
+                    ShowModalDialog2(lnkEditRecord, "SalesBehavior_SuperiorOpinion", "SalesBehavior/ActivityOpinion.aspx?AO_KEY=" + hkAoKey.Value + "&op=" + (int)OperateOfPage.EDIT, 600, 350);
                 }
             }
         }
@@ -893,7 +894,7 @@ public partial class SalesBehavior_ActivityInfo : PageBase
     {
         get
         {
-            return OperateIndex == (int)Operate.Edit;
+            return OperateIndex == (int)OperateOfPage.EDIT;
         }
     }
 

@@ -1097,6 +1097,7 @@ namespace Lorrolio.CRMS.Entities
         public enum OperateOfPage
         {
             VIEW = 0,
+            ADD = 1,
             EDIT = 2
         }
 

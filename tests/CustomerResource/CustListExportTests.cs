@@ -31,9 +31,9 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 CreateCustomerTests.NewCustomer(client, name + "丙", "0755-85");
                 client.Get("CustomerResource/CustListExport.aspx");
                 MatchCollection boxes = Regex.Matches(client.Html, "name=\"([^\"]*chkSelect)\"");
-                Assert.Equal(2, boxes.Count);
+                Assert.Equal(3, boxes.Count);   // the columns of My customers (program 10010): name, phone, created
 
-                // Both shown columns (name, phone); the condition the list page puts in hfWhere picks two customers.
+                // Two of them (name, phone); the condition the list page puts in hfWhere picks two customers.
                 client.Post(new Dictionary<string, string> { { "hfWhere", " and CUST_KEY in ('" + first + "','" + second + "')" },
                     { boxes[0].Groups[1].Value, "on" }, { boxes[1].Groups[1].Value, "on" }, { "btnConfirm", "导出" } });
                 Assert.Contains("\t=\"0755-83\"\t", client.Html);

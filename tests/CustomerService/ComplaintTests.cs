@@ -71,7 +71,7 @@ namespace Lorrolio.CRMS.Tests.CustomerService
                 string second = Key(client.Html);
                 Assert.NotEqual(first, second);
 
-                string query = Query(client, 22, tag);
+                string query = Query(client, 20090, tag);
                 client.Get(List);
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 string row = Row(client.Html, first);
@@ -114,7 +114,7 @@ namespace Lorrolio.CRMS.Tests.CustomerService
                 client.Post(new Dictionary<string, string> { { "btnEndCase", "结案" } });
                 Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("SELECT CLP_STATUS FROM COMPLAINT WHERE CLP_KEY = N'" + key + "'")));
 
-                string query = Query(client, 22, "投诉丁" + tag);
+                string query = Query(client, 20090, "投诉丁" + tag);
                 client.Get(List);
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 string row = Row(client.Html, key);

@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerService
 {
     /// <summary>
-    /// 031: consultations (RequestInfo entered from a customer, ConsulatinList listed by a saved custom query of module 26, one closed and
+    /// 031: consultations (RequestInfo entered from a customer, ConsulatinList listed by a saved custom query of module 20100, one closed and
     /// kept from change, another deleted; SelectRequest chooses one; MoreRequstList lists a customer's consultations and complaints), over HTTP.
     /// </summary>
     [Collection("site")]
@@ -85,7 +85,7 @@ namespace Lorrolio.CRMS.Tests.CustomerService
                 client.Post(new Dictionary<string, string> { { "btnEndCase", "结案" } });
                 Assert.Equal(2, Convert.ToInt32(Rows("SELECT ADV_STATUS FROM ADVISORIES WHERE ADV_KEY = '" + first + "'").Rows[0][0]));
 
-                string query = Query(client, 26, name);
+                string query = Query(client, 20100, name);
                 client.Get("CustomerService/ConsulatinList.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 string grid = Grid(client.Html);

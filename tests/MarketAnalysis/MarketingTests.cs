@@ -8,7 +8,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// 025's marketing campaigns: MarketingInfo (saved, put in force, executed), MarketingList listed by a saved
-    /// custom query of module 19 (a new one deleted, one in force kept), SelectMarketing (an executed one chosen), over HTTP.
+    /// custom query of module 40050 (a new one deleted, one in force kept), SelectMarketing (an executed one chosen), over HTTP.
     /// </summary>
     [Collection("site")]
     public class MarketingTests
@@ -30,10 +30,10 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             return Regex.Match(client.Html, "value=\"(\\d+)\" readonly=\"ReadOnly\" name=\"txtMarketNo\"").Groups[1].Value;
         }
 
-        /// <summary>MarketingList listed by a query of module 19 whose campaign name contains the given text.</summary>
+        /// <summary>MarketingList listed by a query of module 40050 whose campaign name contains the given text.</summary>
         private static string List(WebFormsClient client, string name)
         {
-            client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=19");
+            client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=40050");
             client.Post(new Dictionary<string, string> { { "txtSearchName", name }, { "AdvancedSearchControl1$txtValue0", name }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
             string query = Regex.Match(client.Html, "value=\"(\\d+)\">" + name + "<").Groups[1].Value;
             client.Get("MarketAnalysis/MarketingList.aspx");

@@ -113,7 +113,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Equal("1", cost.Rows[0]["SCS_EMP_NO"]);
                 Assert.Equal(2, Rows("SELECT * FROM SALES_COSTS_ITEM WHERE SCI_KEY = '" + first + "'").Rows.Count);
 
-                string query = Query(client, 249, name);
+                string query = Query(client, 30090, name);
                 client.Get("SalesBehavior/CostList.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 string grid = Grid(client.Html);

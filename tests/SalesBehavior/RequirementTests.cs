@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>061: customer requirements (RequirementInfo: new on a new opportunity and on that one, edit, closed with its result;
-    /// CustomerRequirementList through a saved query of module 92; CustomerRequirementList_sub on a customer's page), over HTTP.</summary>
+    /// CustomerRequirementList through a saved query of module 30050; CustomerRequirementList_sub on a customer's page), over HTTP.</summary>
     [Collection("site")]
     public class RequirementTests
     {
@@ -53,7 +53,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Contains("保存成功！", client.Html);
                 Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("SELECT SCQ_QUEST_STATUS_CD FROM SALES_CUST_QUESTION WHERE SCQ_KEY = N'" + second + "'")));
 
-                client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=92");
+                client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30050");
                 client.Post(new Dictionary<string, string> { { "txtSearchName", name }, { "AdvancedSearchControl1$txtValue0", name }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
                 string query = Regex.Match(client.Html, "value=\"(\\d+)\">" + name + "<").Groups[1].Value;
                 client.Get("SalesBehavior/CustomerRequirementList.aspx");

@@ -91,29 +91,19 @@ namespace Lorrolio.CRMS.Tests.Studio
         [Fact]
         public void WithoutTheUpdateRight_TheEditIsRefusedWithTheCodesMessage()
         {
-            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            // A user of a group given on UserGroupList only the calendar's (RCBW) Review, which lets him list and enter.
+            Dictionary<int, string> reviewOnly = new Dictionary<int, string> { { (int)Function.RCBW, "01000000" } };
+            Lorrolio.CRMS.Tests.SystemSetting.GroupRightsTests.AsUserWith(site.BaseUrl, reviewOnly, (client, login) =>
             {
                 Add(client, 2031, 4, 2, "09", "Rights check", "");
                 client.Get("Studio/MyCalendar/CalendarList.aspx?year=2031&month=4&day=2");
                 string key = Key(client.Html, "Rights check");
-                Exec("UPDATE USER_GROUP SET UG_ALL_RIGHT_FG = 0 WHERE UG_ID = 1");
-                Exec("INSERT INTO USER_GROUP_RIGHT (UGR_UG_ID, UGR_FUNCTION, UGR_OPERATE) VALUES (1, @f, @o)",
-                    new SqlParameter("@f", ((int)Function.RCBW).ToString()), new SqlParameter("@o", ((int)Operate.Search).ToString()));
-                try
-                {
-                    client.Get("Studio/MyCalendar/CalendarList.aspx?year=2031&month=4&day=2");
-                    Assert.Contains("src=\"../../Images/disedit.png\"", client.Html);   // no edit
-                    Assert.Contains("disabled", Regex.Match(client.Html, "<input[^>]*name=\"btnDel\"[^>]*>").Value);   // no delete
-                    client.Get("Studio/MyCalendar/EditCalendar.aspx?id=" + key);
-                    Assert.Contains("alert('" + ResourceManager.Resource.GetString("SYSTEM_PERMISSION_HAVENOT") + "')", client.Html);
-                    Assert.DoesNotContain("value=\"Rights check\"", client.Html);
-                }
-                finally
-                {
-                    Exec("UPDATE USER_GROUP SET UG_ALL_RIGHT_FG = 1 WHERE UG_ID = 1");
-                    Exec("DELETE FROM USER_GROUP_RIGHT WHERE UGR_UG_ID = 1");
-                }
-            }
+                Assert.Contains("src=\"../../Images/disedit.png\"", client.Html);   // no edit
+                Assert.Contains("disabled", Regex.Match(client.Html, "<input[^>]*name=\"btnDel\"[^>]*>").Value);   // no delete
+                client.Get("Studio/MyCalendar/EditCalendar.aspx?id=" + key);
+                Assert.Contains("alert('" + ResourceManager.Resource.GetString("SYSTEM_PERMISSION_HAVENOT") + "')", client.Html);
+                Assert.DoesNotContain("value=\"Rights check\"", client.Html);
+            });
         }
     }
 }
