@@ -3,7 +3,10 @@ namespace Lorrolio.CRMS.Entities
     /// <summary>
     /// 常量枚举。Numbers are the ones the code shows (casts against literals, SQL, the module
     /// ids of the pages); members the code gives no number take free values. Rights are checked
-    /// by member name, so UserControl and Operate keep each value to one member where they can.
+    /// by number (USER_GROUP_RIGHT): a UserControl member that a screen checks is its screen's program
+    /// number (module digit first; members that name one screen share it), an Operate member is its
+    /// term of App_Data/permissionTerm.xml (1 execute, 2 review, 3 create, 4 update, 5 delete,
+    /// 6 check, 7 approve, 8 print).
     /// </summary>
     public class ConstantEnum
     {
