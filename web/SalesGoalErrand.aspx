@@ -6,11 +6,20 @@
     <title></title>
     <script type="text/javascript">
         // 销售目标：向 AutoCompleteAsyn 取 hdnEmpNo 的数字 (选“团队”时取团队的：getuserteamsalesgoaldetail，本年)，每组一个表显示在 divGoal
+        // 表的标题与栏头取 divGoalNames 中 KYlabel 的多语言文字 (data-goal 为 caption:组名、head:栏名)
         function goalText(v) { return String(v).replace(/&/g, "&amp;").replace(/</g, "&lt;"); }
+        function goalName(name) {
+            var labels = document.getElementById("divGoalNames").getElementsByTagName("span");
+            for (var i = 0; i < labels.length; i++)
+                if (labels[i].getAttribute("data-goal") == name) return labels[i].innerHTML;
+            return name.substring(name.indexOf(":") + 1);
+        }
         function goalTable(title, rows) {
             var keys = [], html;
             for (var k in rows[0]) keys.push(k);
-            html = "<table border='1'><caption>" + title + "</caption><tr><th>" + keys.join("</th><th>") + "</th></tr>";
+            html = "<table border='1'><caption>" + goalName("caption:" + title) + "</caption><tr>";
+            for (var j = 0; j < keys.length; j++) html += "<th>" + goalName("head:" + keys[j]) + "</th>";
+            html += "</tr>";
             for (var i = 0; i < rows.length; i++) {
                 html += "<tr>";
                 for (var j = 0; j < keys.length; j++) html += "<td>" + goalText(rows[i][keys[j]]) + "</td>";
@@ -39,67 +48,37 @@
         </asp:RadioButtonList>
         <div id="gray" runat="server"></div>
         <div id="divGoal"></div>
-        <KY:KYlabel ID="KYlabel1" runat="server" />
-        <KY:KYlabel ID="KYlabel58" runat="server" />
-        <KY:KYlabel ID="KYlabel10" runat="server" />
-        <KY:KYlabel ID="KYlabel12" runat="server" />
-        <KY:KYlabel ID="KYlabel19" runat="server" />
-        <KY:KYlabel ID="KYlabel32" runat="server" />
-        <KY:KYlabel ID="KYlabel26" runat="server" />
-        <KY:KYlabel ID="KYlabel33" runat="server" />
-        <KY:KYlabel ID="KYlabel34" runat="server" />
-        <KY:KYlabel ID="KYlabel42" runat="server" />
-        <KY:KYlabel ID="KYlabel35" runat="server" />
-        <KY:KYlabel ID="KYlabel36" runat="server" />
-        <KY:KYlabel ID="KYlabel52" runat="server" />
-        <KY:KYlabel ID="KYlabel46" runat="server" />
-        <KY:KYlabel ID="KYlabel45" runat="server" />
-        <KY:KYlabel ID="KYlabel37" runat="server" />
-        <KY:KYlabel ID="KYlabel47" runat="server" />
-        <KY:KYlabel ID="KYlabel38" runat="server" />
-        <KY:KYlabel ID="KYlabel53" runat="server" />
-        <KY:KYlabel ID="KYlabel48" runat="server" />
-        <KY:KYlabel ID="KYlabel39" runat="server" />
-        <KY:KYlabel ID="KYlabel54" runat="server" />
-        <KY:KYlabel ID="KYlabel51" runat="server" />
-        <KY:KYlabel ID="KYlabel57" runat="server" />
-        <KY:KYlabel ID="KYlabel40" runat="server" />
-        <KY:KYlabel ID="KYlabel41" runat="server" />
-        <KY:KYlabel ID="KYlabel43" runat="server" />
-        <KY:KYlabel ID="KYlabel55" runat="server" />
-        <KY:KYlabel ID="KYlabel56" runat="server" />
-        <KY:KYlabel ID="KYlabel44" runat="server" />
-        <KY:KYlabel ID="KYlabel49" runat="server" />
-        <KY:KYlabel ID="KYlabel50" runat="server" />
-        <KY:KYlabel ID="KYlabel9" runat="server" />
-        <KY:KYlabel ID="lblSubject" runat="server" />
-        <KY:KYlabel ID="KYlabel4" runat="server" />
-        <KY:KYlabel ID="lblContact" runat="server" />
-        <KY:KYlabel ID="KYlabel5" runat="server" />
-        <KY:KYlabel ID="KYlabel2" runat="server" />
-        <KY:KYlabel ID="KYlabel6" runat="server" />
-        <KY:KYlabel ID="lblPresentStage" runat="server" />
-        <KY:KYlabel ID="KYlabel7" runat="server" />
-        <KY:KYlabel ID="KYlabel3" runat="server" />
-        <KY:KYlabel ID="KYlabel8" runat="server" />
-        <KY:KYlabel ID="KYlabel11" runat="server" />
-        <KY:KYlabel ID="KYlabel18" runat="server" />
-        <KY:KYlabel ID="KYlabel25" runat="server" />
-        <KY:KYlabel ID="KYlabel13" runat="server" />
-        <KY:KYlabel ID="KYlabel20" runat="server" />
-        <KY:KYlabel ID="KYlabel27" runat="server" />
-        <KY:KYlabel ID="KYlabel14" runat="server" />
-        <KY:KYlabel ID="KYlabel21" runat="server" />
-        <KY:KYlabel ID="KYlabel28" runat="server" />
-        <KY:KYlabel ID="KYlabel15" runat="server" />
-        <KY:KYlabel ID="KYlabel22" runat="server" />
-        <KY:KYlabel ID="KYlabel29" runat="server" />
-        <KY:KYlabel ID="KYlabel16" runat="server" />
-        <KY:KYlabel ID="KYlabel23" runat="server" />
-        <KY:KYlabel ID="KYlabel30" runat="server" />
-        <KY:KYlabel ID="KYlabel17" runat="server" />
-        <KY:KYlabel ID="KYlabel24" runat="server" />
-        <KY:KYlabel ID="KYlabel31" runat="server" />
+        <div id="divGoalNames" style="display: none">
+            <KY:KYlabel ID="KYlabel1" runat="server" Lankey="SalesGoalErrand_CaptionItems" data-goal="caption:Items" />
+            <KY:KYlabel ID="KYlabel2" runat="server" Lankey="SalesGoalErrand_CaptionMTD" data-goal="caption:MTD" />
+            <KY:KYlabel ID="KYlabel3" runat="server" Lankey="SalesGoalErrand_CaptionQuarter" data-goal="caption:Quarter" />
+            <KY:KYlabel ID="KYlabel4" runat="server" Lankey="SalesGoalErrand_CaptionHalfYear" data-goal="caption:HalfYear" />
+            <KY:KYlabel ID="KYlabel5" runat="server" Lankey="SalesGoalErrand_CaptionYear" data-goal="caption:Year" />
+            <KY:KYlabel ID="KYlabel6" runat="server" Lankey="SalesGoalErrand_CaptionReference" data-goal="caption:Reference" />
+            <KY:KYlabel ID="KYlabel7" runat="server" Lankey="SalesGoalErrand_CaptionMonth" data-goal="caption:Month" />
+            <KY:KYlabel ID="KYlabel8" runat="server" Lankey="SalesGoalErrand_CaptionWeek" data-goal="caption:Week" />
+            <KY:KYlabel ID="KYlabel9" runat="server" Lankey="SalesGoalErrand_CaptionDay" data-goal="caption:Day" />
+            <KY:KYlabel ID="KYlabel10" runat="server" Lankey="SalesGoalErrand_CaptionDetails" data-goal="caption:Details" />
+            <KY:KYlabel ID="KYlabel11" runat="server" Lankey="COMMON_Markup_Salesman" data-goal="head:Salesperson" />
+            <KY:KYlabel ID="KYlabel12" runat="server" Lankey="SalesBehavior_target" data-goal="head:Goal" />
+            <KY:KYlabel ID="KYlabel13" runat="server" Lankey="SalesGoalErrand_MTD" data-goal="head:MTD" />
+            <KY:KYlabel ID="KYlabel14" runat="server" Lankey="SalesGoalErrand_Remain" data-goal="head:Remain" />
+            <KY:KYlabel ID="KYlabel15" runat="server" Lankey="SalesGoalErrand_RemainDays" data-goal="head:RemainDays" />
+            <KY:KYlabel ID="KYlabel16" runat="server" Lankey="SalesGoalErrand_RunRate" data-goal="head:RunRate" />
+            <KY:KYlabel ID="KYlabel17" runat="server" Lankey="SalesGoalErrand_Scheduled" data-goal="head:Scheduled" />
+            <KY:KYlabel ID="KYlabel18" runat="server" Lankey="SalesGoalErrand_MonthExcess" data-goal="head:MonthExcess" />
+            <KY:KYlabel ID="KYlabel19" runat="server" Lankey="SalesGoalErrand_MonthExcessPercent" data-goal="head:MonthExcessPercent" />
+            <KY:KYlabel ID="KYlabel20" runat="server" Lankey="SalesGoalErrand_Sale" data-goal="head:Sale" />
+            <KY:KYlabel ID="KYlabel21" runat="server" Lankey="SalesGoalErrand_ComNum" data-goal="head:ComNum" />
+            <KY:KYlabel ID="KYlabel22" runat="server" Lankey="XSJH" data-goal="head:OpportNum" />
+            <KY:KYlabel ID="KYlabel23" runat="server" Lankey="SalesGoalErrand_AppointNum" data-goal="head:AppointNum" />
+            <KY:KYlabel ID="KYlabel24" runat="server" Lankey="SalesGoalErrand_LeadNum" data-goal="head:LeadNum" />
+            <KY:KYlabel ID="KYlabel25" runat="server" Lankey="SalesGoalErrand_DealDoneNum" data-goal="head:DealDoneNum" />
+            <KY:KYlabel ID="KYlabel26" runat="server" Lankey="SalesGoalErrand_Sales" data-goal="head:Sales" />
+            <KY:KYlabel ID="KYlabel27" runat="server" Lankey="SalesGoalErrand_Tracking" data-goal="head:Tracking" />
+            <KY:KYlabel ID="KYlabel28" runat="server" Lankey="CustomerResource_Type" data-goal="head:ShowType" />
+            <KY:KYlabel ID="KYlabel29" runat="server" Lankey="COMMON_NO." data-goal="head:EmpOrTeamNo" />
+        </div>
         <input id="hdnEmpNo" runat="server" type="hidden" />
         <input id="hdnPath" runat="server" type="hidden" />
         <input id="hdnPathName" runat="server" type="hidden" />

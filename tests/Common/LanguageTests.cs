@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Common;
@@ -11,6 +13,35 @@ namespace Lorrolio.CRMS.Tests.Common
     [Collection("site")]
     public class LanguageTests
     {
+        private readonly SiteFixture site;
+
+        public LanguageTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        [Fact]
+        public void EnglishLogin_FlowLinksAndSalesGoalFiguresReadEnglish()
+        {
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("LoginPage.aspx");
+                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
+                form["hdfCurrentLangKey"] = "1033";
+                client.Post(form);
+                // the sales flow's links, named by language key
+                string flow = client.Get("flow.aspx");
+                Assert.Contains(">New&nbsp;customer</a>", flow);
+                Assert.Contains(">New&nbsp;contract</a>", flow);
+                Assert.DoesNotMatch("[\\u4e00-\\u9fff]", Regex.Replace(flow, "<script.*?</script>|<[^>]*>", "", RegexOptions.Singleline));
+                // the goal page's labels, which its script takes for the captions and heads of the figures
+                string goal = client.Get("SalesGoalErrand.aspx");
+                Assert.Matches("data-goal=\"caption:Items\"[^>]*>Sales goal of this month</span>", goal);
+                Assert.Matches("data-goal=\"head:RunRate\"[^>]*>Run rate</span>", goal);
+                Assert.Contains("goalName(\"head:\" + keys[j])", goal);
+            }
+        }
+
         [Fact]
         public void StringByKeyAndLcid_FallsBackToDefaultLanguageThenKey()
         {
