@@ -17,14 +17,14 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <div><asp:LinkButton ID="lbuNewCust" runat="server">新建客户</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnSee" runat="server" OnClick="lbtnSee_Click">查看客户</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnProcess" runat="server" OnClick="lbtnProcess_Click">处理回访信息</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbutConsultation" runat="server" OnClick="lbutConsultation_Click">客户咨询</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnComplain" runat="server" OnClick="lbtnComplain_Click">投诉管理</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbutreturn" runat="server" OnClick="lbutreturn_Click">浏览客户回访</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbutInquiry" runat="server" OnClick="lbutInquiry_Click">查看调查问卷</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbutCaseAnalyse" runat="server" OnClick="lbutCaseAnalyse_Click">案件分析</asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbuNewCust" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomer %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnSee" runat="server" OnClick="lbtnSee_Click" Text="<%$ Lang:COMMON_Markup_ViewCustomers %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnProcess" runat="server" OnClick="lbtnProcess_Click" Text="<%$ Lang:COMMON_Markup_ProcessCustVisit %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbutConsultation" runat="server" OnClick="lbutConsultation_Click" Text="<%$ Lang:SMENUFUNC_MENUTEXT_3141 %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnComplain" runat="server" OnClick="lbtnComplain_Click" Text="<%$ Lang:SMENUFUNC_MENUTEXT_3151 %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbutreturn" runat="server" OnClick="lbutreturn_Click" Text="<%$ Lang:COMMON_Markup_BrowseCustVisits %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbutInquiry" runat="server" OnClick="lbutInquiry_Click" Text="<%$ Lang:COMMON_Markup_ViewQuestionnaires %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbutCaseAnalyse" runat="server" OnClick="lbutCaseAnalyse_Click" Text="<%$ Lang:COMMON_Markup_CaseAnalysis %>"></asp:LinkButton></div>
         </div>
     </form>
 </body>

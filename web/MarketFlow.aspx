@@ -17,18 +17,18 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <div><asp:LinkButton ID="lbtnNewMarketGeneralize" runat="server">新建市场推广</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnApprovePloy" runat="server" OnClick="lbtnApprovePloy_Click">浏览推广方案</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnUpGeneralizeInfo" runat="server" OnClick="lbtnUpGeneralizeInfo_Click">修改市场推广信息</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnNewCustGroup" runat="server">新建客户群</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnNewCustInfo" runat="server">新建客户信息</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnNewCase" runat="server">新建推广方案</asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnNewMarketGeneralize" runat="server" Text="<%$ Lang:COMMON_Markup_NewMarketing %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnApprovePloy" runat="server" OnClick="lbtnApprovePloy_Click" Text="<%$ Lang:COMMON_Markup_BrowsePromotionPlans %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnUpGeneralizeInfo" runat="server" OnClick="lbtnUpGeneralizeInfo_Click" Text="<%$ Lang:COMMON_Markup_EditMarketing %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnNewCustGroup" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerGroup %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnNewCustInfo" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerInfo %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnNewCase" runat="server" Text="<%$ Lang:COMMON_Markup_NewPromotionPlan %>"></asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnMarketAnalyse" runat="server"></asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnSeeInquiryContent" runat="server" OnClick="lbtnSeeInquiryContent_Click">查看问卷分析结果</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnCreateQuestionnaire" runat="server">新建调查问卷</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnProductAnalyse" runat="server" OnClick="lbtnProductAnalyse_Click">产品分析</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnCustAnalyse" runat="server" OnClick="lbtnCustAnalyse_Click">客户带来销售收入总额统计表</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnNewProductinfo" runat="server">新建产品信息</asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnSeeInquiryContent" runat="server" OnClick="lbtnSeeInquiryContent_Click" Text="<%$ Lang:COMMON_Markup_ViewQuestionnaireAnalysis %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCreateQuestionnaire" runat="server" Text="<%$ Lang:COMMON_Markup_NewQuestionnaire %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnProductAnalyse" runat="server" OnClick="lbtnProductAnalyse_Click" Text="<%$ Lang:CPFX %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCustAnalyse" runat="server" OnClick="lbtnCustAnalyse_Click" Text="<%$ Lang:COMMON_Markup_CustSalesIncomeReport %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnNewProductinfo" runat="server" Text="<%$ Lang:COMMON_Markup_NewProductInformation %>"></asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnProductGeneralizeAnalyse" runat="server"></asp:LinkButton></div>
         </div>
     </form>

@@ -17,19 +17,19 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <div><asp:LinkButton ID="lbtnCreateCust" runat="server">新建客户</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnCreateNewSale" runat="server">新建商机</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnCreateTrack" runat="server">新建跟踪</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnTrackManager" runat="server" OnClick="lbtnTrackManager_Click">跟踪接触</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnCreateCustDemand" runat="server">新建客户需求</asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCreateCust" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomer %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCreateNewSale" runat="server" Text="<%$ Lang:COMMON_Markup_NewOpportunity %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCreateTrack" runat="server" Text="<%$ Lang:COMMON_Markup_NewFollowUp %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnTrackManager" runat="server" OnClick="lbtnTrackManager_Click" Text="<%$ Lang:COMMON_Markup_FollowUpContact %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCreateCustDemand" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerRequirement %>"></asp:LinkButton></div>
             <div><asp:LinkButton ID="LinkButton1" runat="server"></asp:LinkButton></div>
             <div><asp:LinkButton ID="LinkButton2" runat="server"></asp:LinkButton></div>
             <div><asp:LinkButton ID="LinkButton5" runat="server"></asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnSalesCost" runat="server" OnClick="lbtnSalesCost_Click">销售费用</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnCreateSalesCost" runat="server">新建销售费用</asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnCreateQuto" runat="server">选择产品</asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnSalesCost" runat="server" OnClick="lbtnSalesCost_Click" Text="<%$ Lang:XSFY %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCreateSalesCost" runat="server" Text="<%$ Lang:COMMON_Markup_NewSalesCost %>"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCreateQuto" runat="server" Text="<%$ Lang:COMMON_LABEL_PROD_SELECT %>"></asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnCreateOrder" runat="server"></asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnCreateCont" runat="server">新建合同</asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCreateCont" runat="server" Text="<%$ Lang:COMMON_Markup_NewContract %>"></asp:LinkButton></div>
         </div>
     </form>
 </body>

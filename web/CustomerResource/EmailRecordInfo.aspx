@@ -64,7 +64,7 @@
                 </asp:TemplateField>
                 <asp:BoundField DataField="ER_EmailAddress" ReadOnly="true" />
                 <asp:TemplateField>
-                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" CommandName="Delete" CommandArgument='<%# Eval("ER_Key") %>' Text="清空" OnClick="lbtdelete_Click"></asp:LinkButton></ItemTemplate>
+                    <ItemTemplate><asp:LinkButton ID="lbtdelete" runat="server" CommandName="Delete" CommandArgument='<%# Eval("ER_Key") %>' Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="lbtdelete_Click"></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>

@@ -45,7 +45,7 @@
                     </asp:TemplateField>
                     <asp:TemplateField>
                         <ItemTemplate>
-                            <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="更新联系内容" OnClick="ImageButton1_Click" />
+                            <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="<%$ Lang:AddRivalinfo_UpdateContact %>" OnClick="ImageButton1_Click" />
                         </ItemTemplate>
                     </asp:TemplateField>
                     <asp:BoundField DataField="RIVL_VALUE" HeaderText="RIVL_VALUE" />
@@ -70,7 +70,7 @@
                     </asp:TemplateField>
                     <asp:TemplateField>
                         <ItemTemplate>
-                            <asp:ImageButton ID="imgbut_Edit" runat="server" AlternateText="更新产品信息内容" OnClick="imgbut_Edit_Click" />
+                            <asp:ImageButton ID="imgbut_Edit" runat="server" AlternateText="<%$ Lang:AddRivalinfo_UpdateProduct %>" OnClick="imgbut_Edit_Click" />
                         </ItemTemplate>
                     </asp:TemplateField>
                     <asp:TemplateField HeaderText="RIVP_NAME">
@@ -102,7 +102,7 @@
                     </asp:TemplateField>
                     <asp:TemplateField>
                         <ItemTemplate>
-                            <asp:ImageButton ID="ImageButton2" runat="server" AlternateText="更新活动信息内容" OnClick="ImageButton2_Click" />
+                            <asp:ImageButton ID="ImageButton2" runat="server" AlternateText="<%$ Lang:AddRivalinfo_UpdateActivity %>" OnClick="ImageButton2_Click" />
                         </ItemTemplate>
                     </asp:TemplateField>
                     <asp:TemplateField HeaderText="RIVY_TITLE">

@@ -69,7 +69,7 @@
                     <ItemTemplate><asp:Label ID="lblKey" runat="server" Text='<%# Eval("AT_ID") %>'></asp:Label></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><%# Eval("AT_FILE_NAME") %> <asp:LinkButton ID="lbtdelete" runat="server" CommandName="Delete" OnClick="lbtdelete_Click">删除</asp:LinkButton></ItemTemplate>
+                    <ItemTemplate><%# Eval("AT_FILE_NAME") %> <asp:LinkButton ID="lbtdelete" runat="server" CommandName="Delete" OnClick="lbtdelete_Click" Text="<%$ Lang:删除 %>"></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>

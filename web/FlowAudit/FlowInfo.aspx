@@ -3,11 +3,11 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>流程详情</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_AddFlow %>" /></title>
 </head>
 <body>
     <form id="form1" runat="server">
-        <div id="topEditDiv" runat="server"><asp:HyperLink ID="btnEdit" runat="server">编辑</asp:HyperLink></div>
+        <div id="topEditDiv" runat="server"><asp:HyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>"></asp:HyperLink></div>
         <table>
             <tr>
                 <td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_FlowName %>" /></td><td><asp:TextBox ID="txtName" runat="server"></asp:TextBox></td>

@@ -21,7 +21,7 @@
             </tr>
         </table>
         <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-        <input type="button" value="关闭" onclick="window.close();" />
+        <input runat="server" type="button" value="<%$ Lang:COMMON_Button_Close %>" onclick="window.close();" />
     </form>
 </body>
 </html>

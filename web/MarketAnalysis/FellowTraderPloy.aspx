@@ -23,7 +23,7 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_PloyEffect %>" /></td><td><asp:TextBox ID="txtResult" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
         </table>
         <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-        <input type="button" value="关闭" onclick="window.close();" />
+        <input runat="server" type="button" value="<%$ Lang:COMMON_Button_Close %>" onclick="window.close();" />
     </form>
 </body>
 </html>

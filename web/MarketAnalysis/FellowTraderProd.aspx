@@ -22,7 +22,7 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_IsMainProd %>" /></td><td><asp:CheckBox ID="chkMain" runat="server" /></td></tr>
         </table>
         <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-        <input type="button" value="关闭" onclick="window.close();" />
+        <input runat="server" type="button" value="<%$ Lang:COMMON_Button_Close %>" onclick="window.close();" />
     </form>
 </body>
 </html>

@@ -6,7 +6,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-    <input type="button" id="btnNew" runat="server" value="新建" onclick="window.showModalDialog('DepartmentEdit.aspx?mode=1','','dialogWidth:560px')" onserverclick="btnNew_ServerClick" />
+    <input type="button" id="btnNew" runat="server" value="<%$ Lang:新建 %>" onclick="window.showModalDialog('DepartmentEdit.aspx?mode=1','','dialogWidth:560px')" onserverclick="btnNew_ServerClick" />
     <asp:Button ID="btnDele" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDele_Click" />
     <asp:GridView ID="gvDepartment" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvDepartment_RowDataBound">
         <PagerSettings Visible="false" />

@@ -9,7 +9,7 @@
         <tr><td><%= ObjectToString(DepatmentDataById.DeptNo) %></td><td><%= ObjectToString(DepatmentDataById.DeptName) %></td></tr>
         <tr><td colspan="2"><%= ObjectToString(DepatmentDataById.DeptDesc) %></td></tr>
     </table>
-    <input type="button" id="btnModify" runat="server" value="修改" />
+    <input type="button" id="btnModify" runat="server" value="<%$ Lang:修改 %>" />
     </form>
 </body>
 </html>

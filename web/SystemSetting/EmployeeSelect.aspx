@@ -46,7 +46,7 @@
     </asp:GridView>
     <cc1:AspNetPager ID="pagerEmp" runat="server" ShowCustomInfo="true" OnPageChanged="pagerEmp_PageChanged" />
     <asp:Button ID="btnOk" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOk_Click" />
-    <input type="button" id="htmClose" runat="server" value="关闭" onclick="window.close()" />
+    <input type="button" id="htmClose" runat="server" value="<%$ Lang:COMMON_Button_Close %>" onclick="window.close()" />
     <input type="hidden" id="hidIds" runat="server" />
     <input type="hidden" id="hidName" runat="server" />
     </form>

@@ -2,7 +2,7 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <table>
         <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Amount %>" /></td><td><asp:TextBox ID="txtMoney" runat="server" /></td></tr>
-        <tr><td>订单复核</td><td><asp:CheckBox ID="ckOrderCheck" runat="server" />
+        <tr><td><asp:Literal runat="server" Text="<%$ Lang:SMENUFUNC_MENUTEXT_6120 %>" /></td><td><asp:CheckBox ID="ckOrderCheck" runat="server" />
             <asp:RadioButtonList ID="rblOrderCheck" runat="server" Visible="false"><asp:ListItem Value="Y" /><asp:ListItem Value="N" /></asp:RadioButtonList></td></tr>
         <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OrderApproval %>" /></td><td><asp:CheckBox ID="ckOrderAgree" runat="server" />
             <asp:RadioButtonList ID="rblOrderAgree" runat="server" Visible="false"><asp:ListItem Value="Y" /><asp:ListItem Value="N" /></asp:RadioButtonList></td></tr>

@@ -3,7 +3,7 @@
 <html>
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>客户收入</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_CustIncome %>" /></title>
 </head>
 <body>
     <form id="form1" runat="server">

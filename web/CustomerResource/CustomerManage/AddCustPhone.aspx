@@ -6,7 +6,7 @@
 
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
-    <title>联系方式</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_ContactMethod %>" /></title>
     <script type="text/javascript">
         if (!window.opener || window.opener.closed) {
             window.open("/CRMLogin.aspx", "_top");
@@ -19,7 +19,7 @@
             <tr class="InputRow">
                 <td align="right" style="width: 70px;">
                     <label for="<%=ddlPhoneType.ClientID %>">
-                        <span style="color: Red;">*</span>类型：</label>
+                        <span style="color: Red;">*</span><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Type %>" />：</label>
                 </td>
                 <td>
                     <asp:DropDownList ID="ddlPhoneType" Width="125px" runat="server">
@@ -51,7 +51,7 @@
             </tr>
             <tr class="InputRow">
                 <td height="30" align="right" style="width: 70px;">
-                    <span style="color: Red;">*</span>号码：
+                    <span style="color: Red;">*</span><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Number %>" />：
                 </td>
                 <td align="left">
                     <asp:TextBox ID="txtTelphon" Width="125px" Height="15px" runat="server" MaxLength="20"></asp:TextBox>
@@ -72,7 +72,7 @@
             </tr>
             <tr class="InputRow" id="trExt" runat="server">
                 <td height="30" align="right" style="width: 70px;">
-                    分机号：
+                    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ExtNo %>" />：
                 </td>
                 <td align="left">
                     <asp:TextBox ID="txtPhoneExt" Width="130px" Height="15px" runat="server"></asp:TextBox>

@@ -5,7 +5,7 @@
 
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
-    <title>客户管理</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_CustManage %>" /></title>
     <script type="text/javascript">
         if (!window.opener || window.opener.closed) {
             window.open("/CRMLogin.aspx", "_top");

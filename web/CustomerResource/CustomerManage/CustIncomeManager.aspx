@@ -4,7 +4,7 @@
 
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
-    <title>无标题页</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_Untitled %>" /></title>
 </head>
 <body style="height:378px;">
     <form id="form1" runat="server">
@@ -64,7 +64,7 @@
                                 
                                 <asp:TemplateField HeaderText="<%$ Lang:Cust_Import_Import_Operate %>">
                                     <ItemTemplate >
-                                        <asp:ImageButton ID="imgEdit" runat="server" ToolTip='修改' ImageUrl="~/Image/Customer/edit.gif"
+                                        <asp:ImageButton ID="imgEdit" runat="server" ToolTip="<%$ Lang:修改 %>" ImageUrl="~/Image/Customer/edit.gif"
                                             OnClick="imgEdit_Click" Visible="true" />
                                         <asp:HyperLink ID="hlDetails" runat="server" Text='<img src="../../../Image/SalesChance/ico_details.gif" border="0" alt="客户的详细信息" />'></asp:HyperLink>
                                     </ItemTemplate>
@@ -84,8 +84,8 @@
                 </div>
             </div>
             <div style="display: none">
-                <cc1:AspNetPager ID="pagerItem" FirstPageText="首页" LastPageText="尾页" NextPageText="下一页" PageSize="7"
-                    PrevPageText="上一页" Width="100%" ShowCustomInfoSection="Right" CustomInfoHTML="第%currentPageIndex%页/共%PageCount%页&nbsp;&nbsp;共计%RecordCount%条&nbsp;&nbsp; "
+                <cc1:AspNetPager ID="pagerItem" FirstPageText="<%$ Lang:COMMON_Pager_First %>" LastPageText="<%$ Lang:COMMON_Pager_Last %>" NextPageText="<%$ Lang:COMMON_Pager_Next %>" PageSize="7"
+                    PrevPageText="<%$ Lang:COMMON_Pager_Prev %>" Width="100%" ShowCustomInfoSection="Right" CustomInfoHTML="第%currentPageIndex%页/共%PageCount%页&nbsp;&nbsp;共计%RecordCount%条&nbsp;&nbsp; "
                     runat="server" CustomInfoSectionWidth="25%" UrlPaging="False" ShowPageIndex="False"
                     ShowPageIndexBox="Never" PageIndexBoxType="DropDownList" OnPageChanged="pagerItem_PageChanged">
                 </cc1:AspNetPager>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_CustMerger" %>
 <html>
 <head runat="server">
-    <title>客户合并</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:KHHB %>" /></title>
     <script type="text/javascript">
         function closewindow(msg) { alert(msg); window.close(); }
     </script>

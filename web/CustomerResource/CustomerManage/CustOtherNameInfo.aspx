@@ -2,7 +2,7 @@
 <%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
 <html>
 <head runat="server">
-    <title>客户其它名称</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_CustOtherName %>" /></title>
 </head>
 <body>
     <form id="form1" runat="server">

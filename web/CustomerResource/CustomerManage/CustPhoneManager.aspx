@@ -2,7 +2,7 @@
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
 <html>
 <head runat="server">
-    <title>客户电话</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustomerTel %>" /></title>
 </head>
 <body>
     <form id="form1" runat="server">

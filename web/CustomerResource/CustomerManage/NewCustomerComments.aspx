@@ -7,7 +7,7 @@
 
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
-    <title>新建客户用意见</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_NewCustomerComments %>" /></title>
     <script type="text/javascript">
         if (!window.opener || window.opener.closed) {
             window.open("/CRMLogin.aspx", "_top");

@@ -5,7 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>案件分析</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CaseAnalysis %>" /></title>
 </head>
 <body>
     <form id="Form1" runat="server">

@@ -5,7 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>客户沟通</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:KHGT %>" /></title>
     <script type="text/javascript">
         function showChecked(header) {
             var boxes = document.getElementsByTagName("input");

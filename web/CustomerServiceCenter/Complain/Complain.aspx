@@ -5,7 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>投诉管理</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:SMENUFUNC_MENUTEXT_3151 %>" /></title>
     <script type="text/javascript">
         function DisplayControl(id, hiddenId) {
             var row = document.getElementById(id), flag = document.getElementById(hiddenId);
@@ -96,7 +96,7 @@
         <cc1:AspNetPager ID="pagerItem" runat="server" PageSize="10" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />
         <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerComplaint %>" />
         <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="Button3_Click" />
-        <input id="btnPrint" type="button" runat="server" value="打印" />
+        <input id="btnPrint" type="button" runat="server" value="<%$ Lang:COMMON_Button_Print %>" />
     </form>
 </body>
 </html>

@@ -5,7 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>客户咨询</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:SMENUFUNC_MENUTEXT_3141 %>" /></title>
     <script type="text/javascript">
         function DisplayControl(id, hfId) {
             var div = document.getElementById(id), hf = document.getElementById(hfId);
@@ -61,7 +61,7 @@
             <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AnsweredBy %>" /> <asp:TextBox ID="txtProcessor" runat="server" />
             <asp:HiddenField ID="hfProcesserID" runat="server" />
             <asp:ImageButton ID="imgSelectProcesser" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProcesser_Click" />
-            创建人 <asp:TextBox ID="txtCreater" runat="server" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /> <asp:TextBox ID="txtCreater" runat="server" />
             <asp:HiddenField ID="hfCreater" runat="server" />
             <asp:ImageButton ID="imgCreater" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCreater_Click" />
         </div>

@@ -14,8 +14,8 @@
             </Items>
         </asp:Menu>
         <asp:MultiView ID="MultiView1" runat="server">
-            <asp:View ID="viewComplain" runat="server">投诉管理</asp:View>
-            <asp:View ID="viewConsultation" runat="server">客户咨询</asp:View>
+            <asp:View ID="viewComplain" runat="server"><asp:Literal runat="server" Text="<%$ Lang:SMENUFUNC_MENUTEXT_3151 %>" /></asp:View>
+            <asp:View ID="viewConsultation" runat="server"><asp:Literal runat="server" Text="<%$ Lang:SMENUFUNC_MENUTEXT_3141 %>" /></asp:View>
         </asp:MultiView>
     </form>
 </body>

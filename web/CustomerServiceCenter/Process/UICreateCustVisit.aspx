@@ -4,7 +4,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>客户回访</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:KHHF %>" /></title>
     <script type="text/javascript">
         function closed() { window.returnValue = 1; window.close(); }
     </script>

@@ -5,10 +5,10 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>客户回访</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:KHHF %>" /></title>
     <script type="text/javascript">
         function ViewConsuInfo(str) {
-            var url = '<%= ResolveUrl("~/ModalDialogFrame.aspx") %>?title=客户回访&linkPath=CustomerServiceCenter/Process/UICreateCustVisit.aspx&str=' + str;
+            var url = '<%= ResolveUrl("~/ModalDialogFrame.aspx") %>?title=KHHF&linkPath=CustomerServiceCenter/Process/UICreateCustVisit.aspx&str=' + str;
             if (window.showModalDialog(url, window, 'dialogWidth:620px;dialogHeight:680px;') != 1) event.returnValue = false;
         }
     </script>

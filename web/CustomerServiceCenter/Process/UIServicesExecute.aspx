@@ -4,7 +4,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>服务执行</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServiceExecution %>" /></title>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -4,7 +4,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>服务处理</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:FWCL %>" /></title>
     <script type="text/javascript">
         function executed(flag) {
             var rows = ["trSolution", "trExecutor", "trIntending"];

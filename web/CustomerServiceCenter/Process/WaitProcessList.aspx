@@ -5,7 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>服务处理</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:FWCL %>" /></title>
     <style type="text/css">.hidden { display: none; }</style>
     <script type="text/javascript">
         function DisplayControl(id, hiddenId) {

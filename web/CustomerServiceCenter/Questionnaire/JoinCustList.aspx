@@ -4,11 +4,11 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>详细问卷信息</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_QuestionnaireDetail %>" /></title>
 </head>
 <body>
     <form id="form1" runat="server">
-        客户名称 <asp:TextBox ID="txtCustName" runat="server" />
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /> <asp:TextBox ID="txtCustName" runat="server" />
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvResult_RowDataBound">
             <Columns>

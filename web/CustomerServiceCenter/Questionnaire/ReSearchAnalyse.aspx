@@ -4,7 +4,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>问卷分析</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_QuestionnaireAnalysis %>" /></title>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -23,7 +23,7 @@
             </tr>
         </table>
         <asp:Panel ID="panelCustGroup" runat="server">
-            客户群
+            <asp:Literal runat="server" Text="<%$ Lang:KHQ %>" />
             <asp:ListBox ID="lstCustGroup" runat="server" SelectionMode="Multiple" />
             <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:MarketAnalysis_SelectCustGroup %>" OnClick="btnAdd_Click" />
             <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:COMMON_Button_Remove %>" OnClick="btnDel_Click" Enabled="false" />

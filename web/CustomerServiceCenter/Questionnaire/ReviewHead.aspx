@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        调查人 <asp:Label ID="lblEmployeeName" runat="server" />
-        客户名称 <asp:TextBox ID="txtCustName" runat="server" ReadOnly="true" />
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Investigator %>" /> <asp:Label ID="lblEmployeeName" runat="server" />
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /> <asp:TextBox ID="txtCustName" runat="server" ReadOnly="true" />
         <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" />
     </form>
 </body>

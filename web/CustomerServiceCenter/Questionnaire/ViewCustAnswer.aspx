@@ -3,7 +3,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>问卷调查</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_Survey %>" /></title>
     <script type="text/javascript">
         function Navigation(url) { document.getElementById("frmBody").src = url; }
     </script>

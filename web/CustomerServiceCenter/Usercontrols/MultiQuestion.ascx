@@ -1,5 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="CustomerServiceCenter_Usercontrols_MultiQuestion" %>
-<asp:Panel ID="gptQue" runat="server" GroupingText="单选题">
+<asp:Panel ID="gptQue" runat="server" GroupingText="<%$ Lang:COMMON_Markup_SingleChoice %>">
     <table>
         <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_NO. %>" /></td><td><asp:TextBox ID="txtNo" runat="server" /></td></tr>
         <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemContent %>" /></td><td><asp:TextBox ID="txtQuestion" runat="server" TextMode="MultiLine" /></td></tr>
@@ -14,7 +14,7 @@
         </tr>
     </table>
 </asp:Panel>
-<asp:Panel ID="gptItem" runat="server" GroupingText="单选题选项">
+<asp:Panel ID="gptItem" runat="server" GroupingText="<%$ Lang:COMMON_Markup_SingleChoiceOptions %>">
     <asp:GridView ID="gvItem" runat="server" AutoGenerateColumns="false" DataKeyNames="InvQustItemId"
         OnRowDataBound="gvItem_RowDataBound" OnRowEditing="gvItem_RowEditing" OnRowCancelingEdit="gvItem_RowCancelingEdit"
         OnRowUpdating="gvItem_RowUpdating" OnRowDeleting="gvItem_RowDeleting" OnRowDeleted="gvItem_RowDeleted">

@@ -23,7 +23,7 @@
         <asp:MultiView ID="mvMain" runat="server">
             <asp:View ID="vSegment" runat="server">
         <asp:Button ID="btnCreateMarketSegment" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreateMarketSegment_Click"
-            OnClientClick="window.showModalDialog('../../ModalDialogFrame.aspx?title=分割点&amp;linkPath=MarketAnalysis/CustomerGroup/CreateMarketSegment.aspx?SegmentType=1',window,'scroll:0;dialogWidth:530px;dialogHeight:500px;');" />
+            OnClientClick="window.showModalDialog('../../ModalDialogFrame.aspx?title=MarketAnalysis_SegmentPoint&amp;linkPath=MarketAnalysis/CustomerGroup/CreateMarketSegment.aspx?SegmentType=1',window,'scroll:0;dialogWidth:530px;dialogHeight:500px;');" />
         <asp:Button ID="btnSaveMarketSegment" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSaveMarketSegment_Click" />
         <asp:Button ID="btnDeleteMarketSegment" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteMarketSegment_Click" />
         <asp:Button ID="btnReBuildMarketSegment" runat="server" Text="<%$ Lang:COMMON_Markup_ReDivide %>" OnClick="btnReBuildMarketSegment_Click" />
@@ -50,7 +50,7 @@
             </asp:View>
             <asp:View ID="vSubSegment" runat="server">
         <asp:Button ID="btnCreateMarketSubSegment" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreateMarketSubSegment_Click"
-            OnClientClick="window.showModalDialog('../../ModalDialogFrame.aspx?title=分割点&amp;linkPath=MarketAnalysis/CustomerGroup/CreateMarketSegment.aspx?SegmentType=2',window,'scroll:0;dialogWidth:530px;dialogHeight:500px;');" />
+            OnClientClick="window.showModalDialog('../../ModalDialogFrame.aspx?title=MarketAnalysis_SegmentPoint&amp;linkPath=MarketAnalysis/CustomerGroup/CreateMarketSegment.aspx?SegmentType=2',window,'scroll:0;dialogWidth:530px;dialogHeight:500px;');" />
         <asp:Button ID="btnSaveMarketSubSegment" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSaveMarketSubSegment_Click" />
         <asp:Button ID="btnDeleteMarketSubSegment" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteMarketSubSegment_Click" />
         <asp:Button ID="btnReBuildMarketSubSegment" runat="server" Text="<%$ Lang:COMMON_Markup_ReDivide %>" OnClick="btnReBuildMarketSubSegment_Click" />

@@ -4,21 +4,21 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>市场推广</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:SCTG %>" /></title>
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
         <div>
             <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CampaignNo %>" /> <asp:TextBox ID="txtMarketKey" runat="server"></asp:TextBox>
-            市场推广名称 <asp:TextBox ID="txtMarketName" runat="server"></asp:TextBox>
-            市场推广状态 <asp:DropDownList ID="ddlMarketStatus" runat="server"></asp:DropDownList>
-            市场推广类型 <asp:DropDownList ID="ddlMarketType" runat="server"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CampaignName %>" /> <asp:TextBox ID="txtMarketName" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CampaignStatus %>" /> <asp:DropDownList ID="ddlMarketStatus" runat="server"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CampaignType %>" /> <asp:DropDownList ID="ddlMarketType" runat="server"></asp:DropDownList>
             <br />
-            开始时间&gt;= <input id="txtStartBeginDT" runat="server" type="text" />
-            开始时间&lt;= <input id="txtEndBeginDT" runat="server" type="text" />
-            结束时间&gt;= <input id="txtStartEndDT" runat="server" type="text" />
-            结束时间&lt;= <input id="txtEndEndDT" runat="server" type="text" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_StartTime %>" />&gt;= <input id="txtStartBeginDT" runat="server" type="text" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_StartTime %>" />&lt;= <input id="txtEndBeginDT" runat="server" type="text" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndTime %>" />&gt;= <input id="txtStartEndDT" runat="server" type="text" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndTime %>" />&lt;= <input id="txtEndEndDT" runat="server" type="text" />
             <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         </div>
         <div>

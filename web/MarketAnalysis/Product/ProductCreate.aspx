@@ -4,7 +4,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>新建产品信息</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_NewProductInformation %>" /></title>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
@@ -29,7 +29,7 @@
         </table>
         <uc1:EditInfo ID="EdInfo" runat="server" />
         <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnAdd_Click" />
-        <input id="btnCancel" runat="server" type="button" value="关闭" />
+        <input id="btnCancel" runat="server" type="button" value="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

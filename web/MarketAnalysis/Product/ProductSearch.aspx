@@ -13,10 +13,10 @@
     <form id="form1" runat="server">
         <div>
             <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductNO %>" /> <asp:TextBox ID="txtProdCD" runat="server"></asp:TextBox>
-            产品名称 <asp:TextBox ID="txtProdName" runat="server"></asp:TextBox>
-            产品类别 <asp:DropDownList ID="ddlProdClass" runat="server"></asp:DropDownList>
-            单价&gt;= <asp:TextBox ID="txtProdPrice1" runat="server"></asp:TextBox>
-            单价&lt;= <asp:TextBox ID="txtProdPrice2" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_ProductName %>" /> <asp:TextBox ID="txtProdName" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_ProductClass %>" /> <asp:DropDownList ID="ddlProdClass" runat="server"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_UnitPrice %>" />&gt;= <asp:TextBox ID="txtProdPrice1" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_UnitPrice %>" />&lt;= <asp:TextBox ID="txtProdPrice2" runat="server"></asp:TextBox>
             <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         </div>
         <div>

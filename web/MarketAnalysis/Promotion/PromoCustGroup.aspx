@@ -3,7 +3,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>客户群</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:KHQ %>" /></title>
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
     <script type="text/javascript">
         function Close() { window.close(); }
@@ -48,7 +48,7 @@
             </tr>
         </table>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-        <input id="btnClose" runat="server" type="button" value="关闭" />
+        <input id="btnClose" runat="server" type="button" value="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

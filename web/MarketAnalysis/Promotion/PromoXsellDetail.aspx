@@ -3,7 +3,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>交叉销售</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_CrossSelling %>" /></title>
     <script type="text/javascript">
         function saveClose() {
             window.returnValue = 1;
@@ -24,7 +24,7 @@
             <tr><td></td><td><asp:TextBox ID="txtComment" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-        <input id="btnClose" runat="server" type="button" value="关闭" />
+        <input id="btnClose" runat="server" type="button" value="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

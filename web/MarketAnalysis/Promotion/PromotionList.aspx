@@ -4,7 +4,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>产品推广</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:SMENUFUNC_MENUTEXT_2506 %>" /></title>
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
     <script type="text/javascript">
         function ShowConfirm(grid) {
@@ -20,12 +20,12 @@
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_PlanStatus %>" /></td><td><asp:DropDownList ID="ddlPromStatCd" runat="server" /></td>
             </tr>
             <tr>
-                <td>开始时间&gt;=</td><td><input id="txtStartBeginDT" runat="server" type="text" /></td>
-                <td>开始时间&lt;=</td><td><input id="txtEndBeginDT" runat="server" type="text" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_StartTime %>" />&gt;=</td><td><input id="txtStartBeginDT" runat="server" type="text" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_StartTime %>" />&lt;=</td><td><input id="txtEndBeginDT" runat="server" type="text" /></td>
             </tr>
             <tr>
-                <td>结束时间&gt;=</td><td><input id="txtStartEndDT" runat="server" type="text" /></td>
-                <td>结束时间&lt;=</td><td><input id="txtEndEndDT" runat="server" type="text" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndTime %>" />&gt;=</td><td><input id="txtStartEndDT" runat="server" type="text" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndTime %>" />&lt;=</td><td><input id="txtEndEndDT" runat="server" type="text" /></td>
             </tr>
         </table>
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />

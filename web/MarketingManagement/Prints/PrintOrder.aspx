@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:Button ID="btnToExcel" runat="server" Text="<%$ Lang:COMMON_Markup_ExportToExcel %>" CssClass="Button" style="color:Black;border-width:1px;border-style:solid;" OnClick="btnToExcel_Click" />
-        <input class="input_button" id="btnprint" onclick="javascript:window.print()" style="height: 20px" type="button" value=" 打 印 ">
+        <input class="input_button" id="btnprint" onclick="javascript:window.print()" style="height: 20px" type="button" value="<%= Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_Button_Print") %>">
         <table>
             <tr><td id="tdCompany" runat="server"></td></tr>
             <tr><td id="tdCompanyAddr" runat="server"></td></tr>

@@ -15,7 +15,7 @@
 <asp:Button ID="btn_Clear" runat="server" Text="<%$ Lang:COMMON_Button_Clear %>" OnClick="btn_Clear_Click" />
 <asp:Button ID="btn_New" runat="server" Text="<%$ Lang:新建 %>" OnClick="btn_New_Click" />
 <asp:Button ID="btn_Del" runat="server" Text="<%$ Lang:删除 %>" OnClick="btn_Del_Click" />
-<input id="btnPrint" type="button" value="打印" runat="server" />
+<input id="btnPrint" type="button" value="<%$ Lang:COMMON_Button_Print %>" runat="server" />
 <asp:GridView ID="gv_Quotation" runat="server" AutoGenerateColumns="false" AllowPaging="true"
     OnRowDataBound="gv_Quotation_RowDataBound" OnRowCommand="gv_Quotation_RowCommand">
     <PagerSettings Visible="false" />

@@ -4,7 +4,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>客户需求</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:KHXQ %>" /></title>
     <script type="text/javascript">
         var count = 0;
         function showMoreCondition(value) {

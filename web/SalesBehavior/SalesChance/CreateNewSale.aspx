@@ -4,7 +4,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
-    <title>销售机会</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:XSJH %>" /></title>
     <script type="text/javascript">
         function Close() { window.close(); }
         function DisableCreateSale() { document.getElementById("btnAdd").disabled = true; }
@@ -71,9 +71,9 @@
         <uc1:EditInfo ID="EditInfo1" runat="server" />
         <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnAdd_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" CausesValidation="false" />
-        <input id="btnTrace" type="button" runat="server" value="新建跟踪" visible="false" />
-        <input id="btnQuotation" type="button" runat="server" value="新建报价单" visible="false" />
-        <input id="btnOrder" type="button" runat="server" value="新建订单" visible="false" />
+        <input id="btnTrace" type="button" runat="server" value="<%$ Lang:COMMON_Markup_NewFollowUp %>" visible="false" />
+        <input id="btnQuotation" type="button" runat="server" value="<%$ Lang:COMMON_Markup_NewQuotation %>" visible="false" />
+        <input id="btnOrder" type="button" runat="server" value="<%$ Lang:COMMON_Markup_NewOrder %>" visible="false" />
     </form>
 </body>
 </html>

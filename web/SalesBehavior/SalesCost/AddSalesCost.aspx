@@ -5,7 +5,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>销售费用</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:XSFY %>" /></title>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -4,7 +4,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>销售费用</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:XSFY %>" /></title>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -37,7 +37,7 @@
         <input type="hidden" id="hidValue" runat="server" value="none" />
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Clear %>" OnClick="btnCancel_Click" />
-        <input type="button" id="btnMore" runat="server" value="更多" />
+        <input type="button" id="btnMore" runat="server" value="<%$ Lang:COMMON_Button_More %>" />
         <div>
             <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_Markup_NewSalesCost %>" OnClick="btnAdd_Click" />
             <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />

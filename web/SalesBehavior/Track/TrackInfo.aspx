@@ -4,7 +4,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>跟踪接触</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_FollowUpContact %>" /></title>
     <script type="text/javascript">
         function ShowOnGoing() { window.returnValue = 1; }
     </script>
@@ -28,7 +28,7 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OpportunitySubject %>" /></td><td><asp:Label ID="labSalesTheme" runat="server" /> <asp:Label ID="labSalesNo" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Owner %>" /></td><td><asp:Label ID="labEmployeeNo" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AppointmentTime %>" /></td><td><input id="txtTrackDate" type="text" runat="server" /></td></tr>
-            <tr><td>接触方式</td><td><asp:DropDownList ID="drpTrackType" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Visittype %>" /></td><td><asp:DropDownList ID="drpTrackType" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactSubject %>" /></td><td><asp:TextBox ID="txtTrackTheme" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_VisitContent %>" /></td><td><asp:TextBox ID="txtTrackContent" runat="server" TextMode="MultiLine" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MessageReminder %>" /></td><td><asp:CheckBox ID="chkCreateWake" runat="server" /></td></tr>
