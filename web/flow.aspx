@@ -28,7 +28,7 @@
             <div><asp:LinkButton ID="lbtnSalesCost" runat="server" OnClick="lbtnSalesCost_Click" Text="<%$ Lang:XSFY %>"></asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnCreateSalesCost" runat="server" Text="<%$ Lang:COMMON_Markup_NewSalesCost %>"></asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnCreateQuto" runat="server" Text="<%$ Lang:COMMON_LABEL_PROD_SELECT %>"></asp:LinkButton></div>
-            <div><asp:LinkButton ID="lbtnCreateOrder" runat="server"></asp:LinkButton></div>
+            <div><asp:LinkButton ID="lbtnCreateOrder" runat="server" Text="<%$ Lang:COMMON_Markup_NewOrder %>"></asp:LinkButton></div>
             <div><asp:LinkButton ID="lbtnCreateCont" runat="server" Text="<%$ Lang:COMMON_Markup_NewContract %>"></asp:LinkButton></div>
         </div>
     </form>
