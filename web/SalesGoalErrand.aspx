@@ -77,7 +77,7 @@
             <KY:KYlabel ID="KYlabel26" runat="server" Lankey="SalesGoalErrand_Sales" data-goal="head:Sales" />
             <KY:KYlabel ID="KYlabel27" runat="server" Lankey="SalesGoalErrand_Tracking" data-goal="head:Tracking" />
             <KY:KYlabel ID="KYlabel28" runat="server" Lankey="CustomerResource_Type" data-goal="head:ShowType" />
-            <KY:KYlabel ID="KYlabel29" runat="server" Lankey="COMMON_NO." data-goal="head:EmpOrTeamNo" />
+            <KY:KYlabel ID="KYlabel29" runat="server" Lankey="CustomerService_No" data-goal="head:EmpOrTeamNo" />
         </div>
         <input id="hdnEmpNo" runat="server" type="hidden" />
         <input id="hdnPath" runat="server" type="hidden" />

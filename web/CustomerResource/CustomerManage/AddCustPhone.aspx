@@ -72,7 +72,7 @@
             </tr>
             <tr class="InputRow" id="trExt" runat="server">
                 <td height="30" align="right" style="width: 70px;">
-                    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ExtNo %>" />：
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ExtNo %>" />：
                 </td>
                 <td align="left">
                     <asp:TextBox ID="txtPhoneExt" Width="130px" Height="15px" runat="server"></asp:TextBox>

@@ -28,7 +28,7 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OpportunitySubject %>" /></td><td><asp:Label ID="labSalesTheme" runat="server" /> <asp:Label ID="labSalesNo" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Owner %>" /></td><td><asp:Label ID="labEmployeeNo" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AppointmentTime %>" /></td><td><input id="txtTrackDate" type="text" runat="server" /></td></tr>
-            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Visittype %>" /></td><td><asp:DropDownList ID="drpTrackType" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactType %>" /></td><td><asp:DropDownList ID="drpTrackType" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactSubject %>" /></td><td><asp:TextBox ID="txtTrackTheme" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_VisitContent %>" /></td><td><asp:TextBox ID="txtTrackContent" runat="server" TextMode="MultiLine" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MessageReminder %>" /></td><td><asp:CheckBox ID="chkCreateWake" runat="server" /></td></tr>

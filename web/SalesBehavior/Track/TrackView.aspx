@@ -17,7 +17,7 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OpportunitySubject %>" /></td><td><asp:Label ID="labSalesTheme" runat="server" /> <asp:Label ID="labSalesNo" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Owner %>" /></td><td><asp:Label ID="labEmployeeNo" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AppointmentTime %>" /></td><td><asp:Label ID="labTrackDate" runat="server" /></td></tr>
-            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Visittype %>" /></td><td><asp:Label ID="labTrackType" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactType %>" /></td><td><asp:Label ID="labTrackType" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactSubject %>" /></td><td><asp:TextBox ID="txtTrackTheme" runat="server" ReadOnly="true" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_VisitContent %>" /></td><td><asp:TextBox ID="txtTrackContent" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactResult %>" /></td><td><asp:TextBox ID="txtResult" runat="server" ReadOnly="true" /><br /><asp:TextBox ID="txtDescript" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>

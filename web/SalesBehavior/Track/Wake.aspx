@@ -11,7 +11,7 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:Label ID="labCustName" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AppointmentTime %>" /></td><td><asp:Label ID="labTrackDate" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactSubject %>" /></td><td><asp:Label ID="labTrackTitle" runat="server" /></td></tr>
-            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Visittype %>" /></td><td><asp:Label ID="labTrackType" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactType %>" /></td><td><asp:Label ID="labTrackType" runat="server" /></td></tr>
         </table>
         <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreate_Click" />
     </form>
