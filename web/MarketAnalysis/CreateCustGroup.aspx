@@ -125,8 +125,8 @@
                 </td>
                 <td>
                     <asp:RadioButtonList ID="rblAndOr1" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="rblAndOr1_SelectedIndexChanged">
-                        <asp:ListItem Value=" AND ">并且</asp:ListItem>
-                        <asp:ListItem Value=" OR ">或者</asp:ListItem>
+                        <asp:ListItem Value=" AND " Text="<%$ Lang:MarketAnalysis_AND %>"></asp:ListItem>
+                        <asp:ListItem Value=" OR " Text="<%$ Lang:MarketAnalysis_OR %>"></asp:ListItem>
                     </asp:RadioButtonList>
                     <asp:DropDownList ID="ddlOperator" runat="server"></asp:DropDownList>
                     <asp:UpdatePanel ID="UpdatePanel4" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -140,8 +140,8 @@
         </asp:GridView>
         <ky:KYButton ID="btnDeleteExpression" runat="server" CausesValidation="false" Text="<%$ Lang:删除 %>" OnClick="btnDeleteExpression_Click" />
         <asp:RadioButtonList ID="rblAndOr2" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="rblAndOr2_SelectedIndexChanged">
-            <asp:ListItem Value=" AND ">并且</asp:ListItem>
-            <asp:ListItem Value=" OR ">或者</asp:ListItem>
+            <asp:ListItem Value=" AND " Text="<%$ Lang:MarketAnalysis_AND %>"></asp:ListItem>
+            <asp:ListItem Value=" OR " Text="<%$ Lang:MarketAnalysis_OR %>"></asp:ListItem>
         </asp:RadioButtonList>
         <ky:KYButton ID="btnAddExpression" runat="server" CausesValidation="false" Text="<%$ Lang:COMMON_Markup_Add %>" OnClick="btnAddExpression_Click" />
         <asp:GridView ID="gvFinalExpression" runat="server" AutoGenerateColumns="false" ShowHeader="false"

@@ -13,7 +13,7 @@
         <tr><td><asp:Literal runat="server" Text="<%$ Lang:Check %>" /></td><td><asp:CheckBox ID="ckCheck" runat="server" AutoPostBack="true" OnCheckedChanged="ckCheck_CheckedChanged" /></td></tr>
         <tr><td><asp:Literal runat="server" Text="<%$ Lang:审批 %>" /></td><td><asp:CheckBox ID="ckAudi" runat="server" AutoPostBack="true" OnCheckedChanged="ckAudi_CheckedChanged" /></td></tr>
         <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OrderCompletionFlag %>" /></td><td><asp:DropDownList ID="ddlOrderFinishFlag" runat="server">
-            <asp:ListItem Text="审核" Value="1" /><asp:ListItem Text="审批" Value="2" /><asp:ListItem Text="合同生效" Value="3" /></asp:DropDownList></td></tr>
+            <asp:ListItem Text="<%$ Lang:FlowAudit_ToAudit %>" Value="1" /><asp:ListItem Text="<%$ Lang:审批 %>" Value="2" /><asp:ListItem Text="<%$ Lang:COMMON_List_ContractEffective %>" Value="3" /></asp:DropDownList></td></tr>
         <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OrderEffectiveFlag %>" /></td><td><asp:DropDownList ID="ddlOrderEffFlag" runat="server" /></td></tr>
     </table>
     <asp:Button ID="btnUpate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" />

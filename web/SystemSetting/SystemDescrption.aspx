@@ -10,11 +10,11 @@
     <form id="form1" runat="server">
         <asp:Menu ID="menuNav" runat="server" Orientation="Horizontal" OnMenuItemClick="menuNav_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="客户资源" Value="1"></asp:MenuItem>
-                <asp:MenuItem Text="客户服务" Value="2"></asp:MenuItem>
-                <asp:MenuItem Text="销售行动" Value="3"></asp:MenuItem>
-                <asp:MenuItem Text="市场分析" Value="4"></asp:MenuItem>
-                <asp:MenuItem Text="基础资料" Value="5"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:SystemSetting_ProgClass_1 %>" Value="1"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:SMENUFUNC_MENUTEXT_6 %>" Value="2"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:销售行动 %>" Value="3"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:SMENUFUNC_MENUTEXT_5 %>" Value="4"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:基础资料 %>" Value="5"></asp:MenuItem>
             </Items>
         </asp:Menu>
         <asp:MultiView ID="muvList" runat="server">

@@ -26,8 +26,8 @@
                     <td><asp:TextBox ID="txtNickName" runat="server"></asp:TextBox></td>
                     <td>
                         <asp:RadioButtonList ID="rblSex" runat="server" RepeatDirection="Horizontal">
-                            <asp:ListItem Value="1" Selected="True">男</asp:ListItem>
-                            <asp:ListItem Value="0">女</asp:ListItem>
+                            <asp:ListItem Value="1" Selected="True" Text="<%$ Lang:男 %>"></asp:ListItem>
+                            <asp:ListItem Value="0" Text="<%$ Lang:女 %>"></asp:ListItem>
                         </asp:RadioButtonList>
                     </td>
                 </tr>

@@ -21,8 +21,8 @@
             <tr>
                 <td>
                     <asp:RadioButtonList ID="radIsMain" runat="server" RepeatDirection="Horizontal">
-                        <asp:ListItem Value="1">是</asp:ListItem>
-                        <asp:ListItem Value="0" Selected="True">否</asp:ListItem>
+                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>"></asp:ListItem>
+                        <asp:ListItem Value="0" Selected="True" Text="<%$ Lang:否 %>"></asp:ListItem>
                     </asp:RadioButtonList>
                 </td>
             </tr>

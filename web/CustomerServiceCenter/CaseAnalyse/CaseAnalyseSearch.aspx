@@ -11,9 +11,9 @@
     <form id="Form1" runat="server">
         <asp:Menu ID="menuType" runat="server" Orientation="Horizontal" OnMenuItemClick="Menu1_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="产品" Value="0" />
-                <asp:MenuItem Text="被投诉人" Value="1" />
-                <asp:MenuItem Text="客户咨询" Value="2" />
+                <asp:MenuItem Text="<%$ Lang:产品 %>" Value="0" />
+                <asp:MenuItem Text="<%$ Lang:COMMON_Markup_PersonComplainedAbout %>" Value="1" />
+                <asp:MenuItem Text="<%$ Lang:SMENUFUNC_MENUTEXT_3141 %>" Value="2" />
             </Items>
         </asp:Menu>
         <asp:MultiView ID="mvType" runat="server">

@@ -25,8 +25,8 @@
                 <td>
                     <asp:DropDownList ID="ddlRequestAnswer" runat="server">
                         <asp:ListItem Value="" Text="" />
-                        <asp:ListItem Value="1" Text="是" />
-                        <asp:ListItem Value="0" Text="否" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>" />
+                        <asp:ListItem Value="0" Text="<%$ Lang:否 %>" />
                     </asp:DropDownList>
                 </td>
             </tr>

@@ -40,16 +40,16 @@
                 <td>
                     <asp:DropDownList ID="ddlIsRequest" runat="server">
                         <asp:ListItem Value="2" Text="" />
-                        <asp:ListItem Value="1" Text="是" />
-                        <asp:ListItem Value="0" Text="否" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>" />
+                        <asp:ListItem Value="0" Text="<%$ Lang:否 %>" />
                     </asp:DropDownList>
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Processed %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlIsDeal" runat="server">
                         <asp:ListItem Value="2" Text="" />
-                        <asp:ListItem Value="1" Text="是" />
-                        <asp:ListItem Value="0" Text="否" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>" />
+                        <asp:ListItem Value="0" Text="<%$ Lang:否 %>" />
                     </asp:DropDownList>
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td><td><asp:DropDownList ID="ddlUrgencyType" runat="server" /></td>

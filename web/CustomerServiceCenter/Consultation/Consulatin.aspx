@@ -42,16 +42,16 @@
                 <td>
                     <asp:DropDownList ID="ddlRequestAnswer" runat="server">
                         <asp:ListItem Value="-1" Text="" />
-                        <asp:ListItem Value="1" Text="是" />
-                        <asp:ListItem Value="0" Text="否" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>" />
+                        <asp:ListItem Value="0" Text="<%$ Lang:否 %>" />
                     </asp:DropDownList>
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Answered %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlHasAnswer" runat="server">
                         <asp:ListItem Value="-1" Text="" />
-                        <asp:ListItem Value="1" Text="是" />
-                        <asp:ListItem Value="0" Text="否" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>" />
+                        <asp:ListItem Value="0" Text="<%$ Lang:否 %>" />
                     </asp:DropDownList>
                 </td>
                 <td><asp:Button ID="btnMoreCondition" runat="server" Text="..." /></td>

@@ -9,8 +9,8 @@
     <form id="form1" runat="server">
         <asp:Menu ID="Menu1" runat="server" Orientation="Horizontal" OnMenuItemClick="Menu1_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="投诉管理" Value="0" />
-                <asp:MenuItem Text="客户咨询" Value="1" />
+                <asp:MenuItem Text="<%$ Lang:SMENUFUNC_MENUTEXT_3151 %>" Value="0" />
+                <asp:MenuItem Text="<%$ Lang:SMENUFUNC_MENUTEXT_3141 %>" Value="1" />
             </Items>
         </asp:Menu>
         <asp:MultiView ID="MultiView1" runat="server">

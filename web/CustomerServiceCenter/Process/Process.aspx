@@ -15,12 +15,12 @@
     <form id="form1" runat="server">
         <asp:Menu ID="Menu1" runat="server" Orientation="Horizontal" OnMenuItemClick="Menu1_MenuItemClick">
             <Items>
-                <asp:MenuItem Value="0" Text="投诉信息" />
-                <asp:MenuItem Value="1" Text="咨询信息" />
-                <asp:MenuItem Value="2" Text="待处理" />
-                <asp:MenuItem Value="3" Text="处理信息" />
-                <asp:MenuItem Value="4" Text="待执行" />
-                <asp:MenuItem Value="5" Text="执行信息" />
+                <asp:MenuItem Value="0" Text="<%$ Lang:COMMON_Markup_ComplaintInformation %>" />
+                <asp:MenuItem Value="1" Text="<%$ Lang:COMMON_Markup_ConsultationInformation %>" />
+                <asp:MenuItem Value="2" Text="<%$ Lang:COMMON_Menu_WaitProcess %>" />
+                <asp:MenuItem Value="3" Text="<%$ Lang:COMMON_Menu_ProcessInfo %>" />
+                <asp:MenuItem Value="4" Text="<%$ Lang:COMMON_Menu_WaitExecute %>" />
+                <asp:MenuItem Value="5" Text="<%$ Lang:COMMON_Menu_ExecuteInfo %>" />
             </Items>
         </asp:Menu>
         <asp:MultiView ID="MultiView1" runat="server" ActiveViewIndex="0">

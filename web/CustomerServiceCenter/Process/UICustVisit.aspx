@@ -22,24 +22,24 @@
                 <td>
                     <asp:DropDownList ID="drp_Cust_Type" runat="server">
                         <asp:ListItem Value="" Text="" />
-                        <asp:ListItem Value="1" Text="个人" />
-                        <asp:ListItem Value="2" Text="企业" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:COMMON_List_Individual %>" />
+                        <asp:ListItem Value="2" Text="<%$ Lang:COMMON_List_Enterprise %>" />
                     </asp:DropDownList>
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServiceType %>" /></td>
                 <td>
                     <asp:DropDownList ID="drp_Services_Type" runat="server">
                         <asp:ListItem Value="" Text="" />
-                        <asp:ListItem Value="1" Text="咨询" />
-                        <asp:ListItem Value="2" Text="投诉" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:咨询 %>" />
+                        <asp:ListItem Value="2" Text="<%$ Lang:投诉 %>" />
                     </asp:DropDownList>
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServiceStatus %>" /></td>
                 <td>
                     <asp:DropDownList ID="drp_Service_Status" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drp_Service_Status_SelectedIndexChanged">
-                        <asp:ListItem Value="1" Text="已处理" />
-                        <asp:ListItem Value="2" Text="已执行" />
-                        <asp:ListItem Value="3" Text="已回访" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:COMMON_List_Processed %>" />
+                        <asp:ListItem Value="2" Text="<%$ Lang:COMMON_List_Executed %>" />
+                        <asp:ListItem Value="3" Text="<%$ Lang:COMMON_Markup_Visited %>" />
                     </asp:DropDownList>
                 </td>
             </tr>

@@ -27,8 +27,8 @@
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServiceType %>" /></td>
                 <td>
                     <asp:DropDownList ID="drp_ServiceClass" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drp_ServiceClass_SelectedIndexChanged">
-                        <asp:ListItem Value="1" Text="咨询" />
-                        <asp:ListItem Value="2" Text="投诉" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:咨询 %>" />
+                        <asp:ListItem Value="2" Text="<%$ Lang:投诉 %>" />
                     </asp:DropDownList>
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProcessingStatus %>" /></td><td><asp:DropDownList ID="drp_ExecuteFG" runat="server" /></td>

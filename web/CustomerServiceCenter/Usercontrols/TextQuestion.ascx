@@ -6,8 +6,8 @@
         <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RequiredAnswer %>" /></td>
         <td>
             <asp:RadioButtonList ID="radlYesNo" runat="server" RepeatDirection="Horizontal">
-                <asp:ListItem Value="1" Text="是" Selected="True" />
-                <asp:ListItem Value="0" Text="否" />
+                <asp:ListItem Value="1" Text="<%$ Lang:是 %>" Selected="True" />
+                <asp:ListItem Value="0" Text="<%$ Lang:否 %>" />
             </asp:RadioButtonList>
         </td>
     </tr>

@@ -10,17 +10,17 @@
     <form id="form1" runat="server">
         <asp:Menu ID="menuNav" runat="server" Orientation="Horizontal" OnMenuItemClick="menuNav_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="逻辑表达式" Value="0"></asp:MenuItem>
-                <asp:MenuItem Text="保存" Value="1"></asp:MenuItem>
-                <asp:MenuItem Text="客户" Value="2"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_LogicExpression %>" Value="0"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Button_Save %>" Value="1"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:客户 %>" Value="2"></asp:MenuItem>
             </Items>
         </asp:Menu>
         <asp:MultiView ID="mvMain" runat="server">
             <asp:View ID="vExpression" runat="server">
         <asp:RadioButtonList ID="radlCustType" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" OnSelectedIndexChanged="radlCustType_SelectedIndexChanged">
-            <asp:ListItem Value="0" Selected="True">全部</asp:ListItem>
-            <asp:ListItem Value="1">个人</asp:ListItem>
-            <asp:ListItem Value="2">非个人</asp:ListItem>
+            <asp:ListItem Value="0" Selected="True" Text="<%$ Lang:全部 %>"></asp:ListItem>
+            <asp:ListItem Value="1" Text="<%$ Lang:COMMON_List_Individual %>"></asp:ListItem>
+            <asp:ListItem Value="2" Text="<%$ Lang:COMMON_List_NonIndividual %>"></asp:ListItem>
         </asp:RadioButtonList>
         <asp:ListBox ID="lstExpression" runat="server" AutoPostBack="True" OnSelectedIndexChanged="lstExpression_SelectedIndexChanged"></asp:ListBox>
         <asp:Button ID="btnAddExpression" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAddExpression_Click" />

@@ -10,9 +10,9 @@
     <form id="form1" runat="server">
         <asp:Menu ID="menuNav" runat="server" Orientation="Horizontal" OnMenuItemClick="menuNav_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="逻辑表达式" Value="0"></asp:MenuItem>
-                <asp:MenuItem Text="保存" Value="1"></asp:MenuItem>
-                <asp:MenuItem Text="客户" Value="2"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_LogicExpression %>" Value="0"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Button_Save %>" Value="1"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:客户 %>" Value="2"></asp:MenuItem>
             </Items>
         </asp:Menu>
         <asp:MultiView ID="mvMain" runat="server">

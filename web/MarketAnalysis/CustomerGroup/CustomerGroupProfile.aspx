@@ -10,9 +10,9 @@
 <body>
     <form id="form1" runat="server">
         <asp:RadioButtonList ID="radlCustType" runat="server" Enabled="False" RepeatDirection="Horizontal">
-            <asp:ListItem Value="0">全部</asp:ListItem>
-            <asp:ListItem Value="1">个人</asp:ListItem>
-            <asp:ListItem Value="2">非个人</asp:ListItem>
+            <asp:ListItem Value="0" Text="<%$ Lang:全部 %>"></asp:ListItem>
+            <asp:ListItem Value="1" Text="<%$ Lang:COMMON_List_Individual %>"></asp:ListItem>
+            <asp:ListItem Value="2" Text="<%$ Lang:COMMON_List_NonIndividual %>"></asp:ListItem>
         </asp:RadioButtonList>
         <asp:TextBox ID="txtCustGrpDesc" runat="server"></asp:TextBox>
         <asp:TextBox ID="txtExpression" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>

@@ -15,8 +15,8 @@
         <asp:TextBox ID="txtDate" runat="server"></asp:TextBox>
         <asp:DropDownList ID="ddlValue" runat="server" AutoPostBack="True" OnSelectedIndexChanged="ddlValue_SelectedIndexChanged"></asp:DropDownList>
         <asp:RadioButtonList ID="radlValue" runat="server" RepeatDirection="Horizontal">
-            <asp:ListItem Value="1" Selected="True">是</asp:ListItem>
-            <asp:ListItem Value="0">否</asp:ListItem>
+            <asp:ListItem Value="1" Selected="True" Text="<%$ Lang:是 %>"></asp:ListItem>
+            <asp:ListItem Value="0" Text="<%$ Lang:否 %>"></asp:ListItem>
         </asp:RadioButtonList>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <asp:ListBox ID="lstExpression" runat="server"></asp:ListBox>

@@ -9,8 +9,8 @@
     <form id="form1" runat="server">
         <asp:Menu ID="menuNav" runat="server" Orientation="Horizontal" OnMenuItemClick="menuNav_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="市场细分" Value="1"></asp:MenuItem>
-                <asp:MenuItem Text="子市场细分" Value="2"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_MarketSegment %>" Value="1"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_SubMarketSegment %>" Value="2"></asp:MenuItem>
             </Items>
         </asp:Menu>
         <asp:Panel ID="pnlMain" runat="server">

@@ -12,8 +12,8 @@
     <form id="form1" runat="server">
         <asp:Menu ID="menuNav" runat="server" Orientation="Horizontal" OnMenuItemClick="menuNav_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="客户磨损分析报表" Value="0"></asp:MenuItem>
-                <asp:MenuItem Text="客户趋势分析报表" Value="1"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_CustLostReport %>" Value="0"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_CustTrendReport %>" Value="1"></asp:MenuItem>
             </Items>
         </asp:Menu>
         <asp:MultiView ID="mvMain" runat="server">

@@ -15,11 +15,11 @@
     <form id="form1" runat="server">
         <asp:Menu ID="menuNav" runat="server" Orientation="Horizontal" OnMenuItemClick="menuNav_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="总销售量分析报表" Value="0"></asp:MenuItem>
-                <asp:MenuItem Text="总销售额分析报表" Value="1"></asp:MenuItem>
-                <asp:MenuItem Text="产品满意度分析报表" Value="2"></asp:MenuItem>
-                <asp:MenuItem Text="产品销售量分析报表" Value="3"></asp:MenuItem>
-                <asp:MenuItem Text="产品销售额分析报表" Value="4"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_TotalSalesQuantityReport %>" Value="0"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_TotalSalesAmountReport %>" Value="1"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_ProductSatisfactionReport %>" Value="2"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_ProductSalesQuantityReport %>" Value="3"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_ProductSalesAmountReport %>" Value="4"></asp:MenuItem>
             </Items>
         </asp:Menu>
         <asp:MultiView ID="mvMain" runat="server">

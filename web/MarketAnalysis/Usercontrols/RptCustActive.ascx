@@ -4,14 +4,14 @@
     <asp:TextBox ID="txtStartDate" runat="server" OnTextChanged="txtStartDate_TextChanged"></asp:TextBox>
     <asp:TextBox ID="txtEndDate" runat="server" OnTextChanged="txtEndDate_TextChanged"></asp:TextBox>
     <asp:RadioButtonList ID="radlCyc" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" OnSelectedIndexChanged="radlCyc_SelectedIndexChanged">
-        <asp:ListItem Value="byWeek">周</asp:ListItem>
-        <asp:ListItem Value="byMonth" Selected="True">月</asp:ListItem>
-        <asp:ListItem Value="byQuarter">季度</asp:ListItem>
-        <asp:ListItem Value="byYear">年度</asp:ListItem>
+        <asp:ListItem Value="byWeek" Text="<%$ Lang:周 %>"></asp:ListItem>
+        <asp:ListItem Value="byMonth" Selected="True" Text="<%$ Lang:月 %>"></asp:ListItem>
+        <asp:ListItem Value="byQuarter" Text="<%$ Lang:COMMON_List_Quarter %>"></asp:ListItem>
+        <asp:ListItem Value="byYear" Text="<%$ Lang:SalesBehavior_Year %>"></asp:ListItem>
     </asp:RadioButtonList>
     <asp:RadioButtonList ID="radlType" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" OnSelectedIndexChanged="radlType_SelectedIndexChanged">
-        <asp:ListItem Value="0" Selected="True">全部客户</asp:ListItem>
-        <asp:ListItem Value="1">客户群</asp:ListItem>
+        <asp:ListItem Value="0" Selected="True" Text="<%$ Lang:COMMON_List_AllCustomers %>"></asp:ListItem>
+        <asp:ListItem Value="1" Text="<%$ Lang:KHQ %>"></asp:ListItem>
     </asp:RadioButtonList>
     <asp:ListBox ID="lstSearchIn" runat="server" SelectionMode="Multiple"></asp:ListBox>
     <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:MarketAnalysis_SelectCustGroup %>" Enabled="False" OnClick="btnAdd_Click" />

@@ -4,10 +4,10 @@
     <asp:TextBox ID="txtStartDate" runat="server" OnTextChanged="txtStartDate_TextChanged"></asp:TextBox>
     <asp:TextBox ID="txtEndDate" runat="server" OnTextChanged="txtEndDate_TextChanged"></asp:TextBox>
     <asp:RadioButtonList ID="radlCyc" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" OnSelectedIndexChanged="radlCyc_SelectedIndexChanged">
-        <asp:ListItem Value="byWeek">周</asp:ListItem>
-        <asp:ListItem Value="byMonth" Selected="True">月</asp:ListItem>
-        <asp:ListItem Value="byQuarter">季度</asp:ListItem>
-        <asp:ListItem Value="byYear">年度</asp:ListItem>
+        <asp:ListItem Value="byWeek" Text="<%$ Lang:周 %>"></asp:ListItem>
+        <asp:ListItem Value="byMonth" Selected="True" Text="<%$ Lang:月 %>"></asp:ListItem>
+        <asp:ListItem Value="byQuarter" Text="<%$ Lang:COMMON_List_Quarter %>"></asp:ListItem>
+        <asp:ListItem Value="byYear" Text="<%$ Lang:SalesBehavior_Year %>"></asp:ListItem>
     </asp:RadioButtonList>
     <asp:TextBox ID="txtProduct" runat="server" ReadOnly="True"></asp:TextBox>
     <asp:HiddenField ID="hfProductID" runat="server" />

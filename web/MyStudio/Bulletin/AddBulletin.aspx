@@ -9,8 +9,8 @@
     <form id="form1" runat="server">
         <asp:TextBox ID="txtTheme" runat="server" />
         <asp:RadioButtonList ID="rblType" runat="server" AutoPostBack="True" RepeatDirection="Horizontal" RepeatLayout="Flow" OnSelectedIndexChanged="rblType_SelectedIndexChanged">
-            <asp:ListItem Value="0" Text="所有人" Selected="True" />
-            <asp:ListItem Value="1" Text="指定人" />
+            <asp:ListItem Value="0" Text="<%$ Lang:COMMON_List_Everyone %>" Selected="True" />
+            <asp:ListItem Value="1" Text="<%$ Lang:COMMON_List_Specified %>" />
         </asp:RadioButtonList>
         <asp:Panel ID="pnlSelRen" runat="server" Visible="False">
             <asp:ListBox ID="lib_ResponsMen" runat="server" />

@@ -16,8 +16,8 @@
         <input type="hidden" id="iptHidEmpNo" runat="server" />
         <asp:ImageButton ID="imgSelectEmployee" runat="server" OnClick="imgSelectEmployee_Click" />
         <asp:DropDownList ID="ddlEff" runat="server">
-            <asp:ListItem Value="0" Text="有效" />
-            <asp:ListItem Value="1" Text="无效" />
+            <asp:ListItem Value="0" Text="<%$ Lang:有效 %>" />
+            <asp:ListItem Value="1" Text="<%$ Lang:无效 %>" />
         </asp:DropDownList>
         <asp:DropDownList ID="ddlState" runat="server" />
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />

@@ -28,9 +28,9 @@
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndedUntil %>" /></td><td><input type="text" id="iptDate2" runat="server" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_WrittenOff %>" /></td>
                 <td><asp:RadioButtonList ID="rblCheck" runat="server" RepeatDirection="Horizontal">
-                        <asp:ListItem Value="-1" Selected="True">全部</asp:ListItem>
-                        <asp:ListItem Value="0">未核销</asp:ListItem>
-                        <asp:ListItem Value="1">已核销</asp:ListItem>
+                        <asp:ListItem Value="-1" Selected="True" Text="<%$ Lang:全部 %>"></asp:ListItem>
+                        <asp:ListItem Value="0" Text="<%$ Lang:未核销 %>"></asp:ListItem>
+                        <asp:ListItem Value="1" Text="<%$ Lang:已核销 %>"></asp:ListItem>
                     </asp:RadioButtonList></td>
             </tr>
         </table>

@@ -14,9 +14,9 @@
     <form id="form1" runat="server">
         <asp:DropDownList ID="ddlAlertType" runat="server" />
         <asp:RadioButtonList ID="radlReceived" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow">
-            <asp:ListItem Value="1" Text="已读" />
-            <asp:ListItem Value="0" Text="未读" Selected="True" />
-            <asp:ListItem Value="" Text="全部" />
+            <asp:ListItem Value="1" Text="<%$ Lang:COMMON_List_Read %>" />
+            <asp:ListItem Value="0" Text="<%$ Lang:COMMON_List_Unread %>" Selected="True" />
+            <asp:ListItem Value="" Text="<%$ Lang:全部 %>" />
         </asp:RadioButtonList>
         <asp:TextBox ID="txtStartTime" runat="server" />
         <asp:TextBox ID="txtEndTime" runat="server" />
