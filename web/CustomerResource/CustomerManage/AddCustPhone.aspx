@@ -45,7 +45,7 @@
                 <td align="left">
                     <asp:TextBox ID="txtArea" Width="40" Height="15px" runat="server" MaxLength="4"></asp:TextBox>
                     <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="txtArea"
-                        ValidationExpression="\S{1,4}" ErrorMessage="地区代码不超过4位!"></asp:RegularExpressionValidator>
+                        ValidationExpression="\S{1,4}" ErrorMessage="<%$ Lang:AddCustPhone_AreaCodeTooLong %>"></asp:RegularExpressionValidator>
                     <asp:Label ID="lblAreaCode" runat="server"></asp:Label>
                 </td>
             </tr>
@@ -56,9 +56,9 @@
                 <td align="left">
                     <asp:TextBox ID="txtTelphon" Width="125px" Height="15px" runat="server" MaxLength="20"></asp:TextBox>
                     <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtTelphon"
-                        ErrorMessage="号码必填!"></asp:RequiredFieldValidator>
+                        ErrorMessage="<%$ Lang:AddCustPhone_NumberRequired %>"></asp:RequiredFieldValidator>
                     <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="txtTelphon"
-                        ValidationExpression="\S{1,20}" ErrorMessage="号码不超过20位!"></asp:RegularExpressionValidator>
+                        ValidationExpression="\S{1,20}" ErrorMessage="<%$ Lang:AddCustPhone_NumberTooLong %>"></asp:RegularExpressionValidator>
                     <asp:Label ID="lblTelephone" runat="server"></asp:Label>
                 </td>
             </tr>

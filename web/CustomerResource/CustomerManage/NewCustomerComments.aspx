@@ -57,7 +57,7 @@
                                             <td colspan="3" align="left">
                                                 <asp:TextBox ID="txtComments" CssClass="forminput" runat="server" Width="500px" Height="150px"
                                                     TextMode="MultiLine"></asp:TextBox>
-                                                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ErrorMessage="请输入意见"
+                                                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ErrorMessage="<%$ Lang:NewCustomerComments_CommentRequired %>"
                                                     ControlToValidate="txtComments"></asp:RequiredFieldValidator>
                                             </td>
                                         </tr>

@@ -42,7 +42,7 @@
                     <ItemTemplate><asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>'></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:Label ID="lblCustType" runat="server" Text='<%# Eval("CUS_TYP_CD").ToString() == "1" ? "个人" : Eval("CUS_TYP_CD").ToString() == "2" ? "非个人" : "" %>'></asp:Label></ItemTemplate>
+                    <ItemTemplate><asp:Label ID="lblCustType" runat="server" Text='<%# Eval("CUS_TYP_CD").ToString() == "1" ? Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_List_Individual") : Eval("CUS_TYP_CD").ToString() == "2" ? Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_List_NonIndividual") : "" %>'></asp:Label></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" /></ItemTemplate>
