@@ -8,7 +8,7 @@
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
     <script type="text/javascript">
         function ShowConfirm(grid) {
-            return confirm("确定要删除吗？");
+            return confirm("<%= Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_Message_IsSureToDelete") %>");
         }
     </script>
 </head>

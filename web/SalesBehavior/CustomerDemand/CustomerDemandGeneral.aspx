@@ -16,7 +16,7 @@
             showMoreCondition(hid.value);
         }
         function ShowConfirm() {
-            return confirm("确定要删除吗？");
+            return confirm("<%= Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_Message_IsSureToDelete") %>");
         }
     </script>
 </head>
