@@ -7,7 +7,7 @@
 
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
-    <title>新建客户用意见</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_NewCustomerComments %>" /></title>
     <script type="text/javascript">
         if (!window.opener || window.opener.closed) {
             window.open("/CRMLogin.aspx", "_top");
@@ -57,7 +57,7 @@
                                             <td colspan="3" align="left">
                                                 <asp:TextBox ID="txtComments" CssClass="forminput" runat="server" Width="500px" Height="150px"
                                                     TextMode="MultiLine"></asp:TextBox>
-                                                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ErrorMessage="请输入意见"
+                                                <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ErrorMessage="<%$ Lang:NewCustomerComments_CommentRequired %>"
                                                     ControlToValidate="txtComments"></asp:RequiredFieldValidator>
                                             </td>
                                         </tr>

@@ -5,15 +5,15 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>案件分析</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CaseAnalysis %>" /></title>
 </head>
 <body>
     <form id="Form1" runat="server">
         <asp:Menu ID="menuType" runat="server" Orientation="Horizontal" OnMenuItemClick="Menu1_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="产品" Value="0" />
-                <asp:MenuItem Text="被投诉人" Value="1" />
-                <asp:MenuItem Text="客户咨询" Value="2" />
+                <asp:MenuItem Text="<%$ Lang:产品 %>" Value="0" />
+                <asp:MenuItem Text="<%$ Lang:COMMON_Markup_PersonComplainedAbout %>" Value="1" />
+                <asp:MenuItem Text="<%$ Lang:SMENUFUNC_MENUTEXT_3141 %>" Value="2" />
             </Items>
         </asp:Menu>
         <asp:MultiView ID="mvType" runat="server">

@@ -5,7 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>客户咨询</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:SMENUFUNC_MENUTEXT_3141 %>" /></title>
     <script type="text/javascript">
         function DisplayControl(id, hfId) {
             var div = document.getElementById(id), hf = document.getElementById(hfId);
@@ -42,16 +42,16 @@
                 <td>
                     <asp:DropDownList ID="ddlRequestAnswer" runat="server">
                         <asp:ListItem Value="-1" Text="" />
-                        <asp:ListItem Value="1" Text="是" />
-                        <asp:ListItem Value="0" Text="否" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>" />
+                        <asp:ListItem Value="0" Text="<%$ Lang:否 %>" />
                     </asp:DropDownList>
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Answered %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlHasAnswer" runat="server">
                         <asp:ListItem Value="-1" Text="" />
-                        <asp:ListItem Value="1" Text="是" />
-                        <asp:ListItem Value="0" Text="否" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>" />
+                        <asp:ListItem Value="0" Text="<%$ Lang:否 %>" />
                     </asp:DropDownList>
                 </td>
                 <td><asp:Button ID="btnMoreCondition" runat="server" Text="..." /></td>
@@ -61,7 +61,7 @@
             <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AnsweredBy %>" /> <asp:TextBox ID="txtProcessor" runat="server" />
             <asp:HiddenField ID="hfProcesserID" runat="server" />
             <asp:ImageButton ID="imgSelectProcesser" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProcesser_Click" />
-            创建人 <asp:TextBox ID="txtCreater" runat="server" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /> <asp:TextBox ID="txtCreater" runat="server" />
             <asp:HiddenField ID="hfCreater" runat="server" />
             <asp:ImageButton ID="imgCreater" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCreater_Click" />
         </div>

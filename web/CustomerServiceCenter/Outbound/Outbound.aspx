@@ -9,13 +9,13 @@
     <form id="form1" runat="server">
         <asp:Menu ID="Menu1" runat="server" Orientation="Horizontal" OnMenuItemClick="Menu1_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="投诉管理" Value="0" />
-                <asp:MenuItem Text="客户咨询" Value="1" />
+                <asp:MenuItem Text="<%$ Lang:SMENUFUNC_MENUTEXT_3151 %>" Value="0" />
+                <asp:MenuItem Text="<%$ Lang:SMENUFUNC_MENUTEXT_3141 %>" Value="1" />
             </Items>
         </asp:Menu>
         <asp:MultiView ID="MultiView1" runat="server">
-            <asp:View ID="viewComplain" runat="server">投诉管理</asp:View>
-            <asp:View ID="viewConsultation" runat="server">客户咨询</asp:View>
+            <asp:View ID="viewComplain" runat="server"><asp:Literal runat="server" Text="<%$ Lang:SMENUFUNC_MENUTEXT_3151 %>" /></asp:View>
+            <asp:View ID="viewConsultation" runat="server"><asp:Literal runat="server" Text="<%$ Lang:SMENUFUNC_MENUTEXT_3141 %>" /></asp:View>
         </asp:MultiView>
     </form>
 </body>

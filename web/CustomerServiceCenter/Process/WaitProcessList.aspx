@@ -5,7 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <title>服务处理</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:FWCL %>" /></title>
     <style type="text/css">.hidden { display: none; }</style>
     <script type="text/javascript">
         function DisplayControl(id, hiddenId) {
@@ -27,8 +27,8 @@
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServiceType %>" /></td>
                 <td>
                     <asp:DropDownList ID="drp_ServiceClass" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drp_ServiceClass_SelectedIndexChanged">
-                        <asp:ListItem Value="1" Text="咨询" />
-                        <asp:ListItem Value="2" Text="投诉" />
+                        <asp:ListItem Value="1" Text="<%$ Lang:咨询 %>" />
+                        <asp:ListItem Value="2" Text="<%$ Lang:投诉 %>" />
                     </asp:DropDownList>
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProcessingStatus %>" /></td><td><asp:DropDownList ID="drp_ExecuteFG" runat="server" /></td>

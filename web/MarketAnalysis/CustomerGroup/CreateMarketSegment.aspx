@@ -10,9 +10,9 @@
     <form id="form1" runat="server">
         <asp:Menu ID="menuNav" runat="server" Orientation="Horizontal" OnMenuItemClick="menuNav_MenuItemClick">
             <Items>
-                <asp:MenuItem Text="逻辑表达式" Value="0"></asp:MenuItem>
-                <asp:MenuItem Text="保存" Value="1"></asp:MenuItem>
-                <asp:MenuItem Text="客户" Value="2"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Menu_LogicExpression %>" Value="0"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:COMMON_Button_Save %>" Value="1"></asp:MenuItem>
+                <asp:MenuItem Text="<%$ Lang:客户 %>" Value="2"></asp:MenuItem>
             </Items>
         </asp:Menu>
         <asp:MultiView ID="mvMain" runat="server">
@@ -42,7 +42,7 @@
                     <ItemTemplate><asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>'></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:Label ID="lblCustType" runat="server" Text='<%# Eval("CUS_TYP_CD").ToString() == "1" ? "个人" : Eval("CUS_TYP_CD").ToString() == "2" ? "非个人" : "" %>'></asp:Label></ItemTemplate>
+                    <ItemTemplate><asp:Label ID="lblCustType" runat="server" Text='<%# Eval("CUS_TYP_CD").ToString() == "1" ? Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_List_Individual") : Eval("CUS_TYP_CD").ToString() == "2" ? Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_List_NonIndividual") : "" %>'></asp:Label></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" /></ItemTemplate>

@@ -10,9 +10,9 @@
 <body>
     <form id="form1" runat="server">
         <asp:RadioButtonList ID="radlCustType" runat="server" Enabled="False" RepeatDirection="Horizontal">
-            <asp:ListItem Value="0">全部</asp:ListItem>
-            <asp:ListItem Value="1">个人</asp:ListItem>
-            <asp:ListItem Value="2">非个人</asp:ListItem>
+            <asp:ListItem Value="0" Text="<%$ Lang:全部 %>"></asp:ListItem>
+            <asp:ListItem Value="1" Text="<%$ Lang:COMMON_List_Individual %>"></asp:ListItem>
+            <asp:ListItem Value="2" Text="<%$ Lang:COMMON_List_NonIndividual %>"></asp:ListItem>
         </asp:RadioButtonList>
         <asp:TextBox ID="txtCustGrpDesc" runat="server"></asp:TextBox>
         <asp:TextBox ID="txtExpression" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
@@ -38,7 +38,7 @@
                     <ItemTemplate><asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>'></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:Label ID="lblCustType" runat="server" Text='<%# Eval("CUS_TYP_CD").ToString() == "1" ? "个人" : Eval("CUS_TYP_CD").ToString() == "2" ? "非个人" : "" %>'></asp:Label></ItemTemplate>
+                    <ItemTemplate><asp:Label ID="lblCustType" runat="server" Text='<%# Eval("CUS_TYP_CD").ToString() == "1" ? Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_List_Individual") : Eval("CUS_TYP_CD").ToString() == "2" ? Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_List_NonIndividual") : "" %>'></asp:Label></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate><asp:Label ID="lblContactManKey" runat="server" Visible="False" Text='<%# Eval("CCM_KEY") %>'></asp:Label><asp:LinkButton ID="lbtnContactManName" runat="server" Text='<%# Eval("CCM_NAME") %>'></asp:LinkButton></ItemTemplate>

@@ -4,7 +4,7 @@
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
-    <title>客户需求</title>
+    <title><asp:Literal runat="server" Text="<%$ Lang:KHXQ %>" /></title>
     <script type="text/javascript">
         var count = 0;
         function showMoreCondition(value) {
@@ -16,7 +16,7 @@
             showMoreCondition(hid.value);
         }
         function ShowConfirm() {
-            return confirm("确定要删除吗？");
+            return confirm("<%= Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_Message_IsSureToDelete") %>");
         }
     </script>
 </head>
