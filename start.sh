@@ -106,6 +106,8 @@ http {
     root $ROOT/web;
     charset utf-8;
     index LoginPage.aspx;
+    # the date picker stand-in that the pages' date boxes call (stubs/WdatePicker)
+    location /WdatePicker/ { alias $ROOT/stubs/WdatePicker/; }
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

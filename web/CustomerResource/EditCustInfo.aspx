@@ -18,6 +18,7 @@
         }
         function CloseWindow() { window.close(); }
     </script>
+    <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -6,6 +6,7 @@
     <title></title>
     <script type="text/javascript" src="../js/ModalReturn.js"></script>
     <script type="text/javascript" src="../js/Region.js"></script>
+    <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

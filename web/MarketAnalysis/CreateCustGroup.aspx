@@ -107,6 +107,7 @@
         function and_or_1_click() { btnOKClickOnce = 1; setValueCotrolEnable(needsValue()); cancelHightLight(); hightLightPart1(); }
         function and_or_2_click() { btnOKClickOnce = 1; btnAddExpressionClickOnce = 1; setValueCotrolEnable(needsValue()); cancelHightLight(); hightLightPart1(); }
     </script>
+    <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

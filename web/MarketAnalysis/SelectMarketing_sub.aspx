@@ -8,6 +8,7 @@
     <script type="text/javascript">
         function returnVal() { window.returnValue = Array.prototype.join.call(arguments, '|'); window.close(); }
     </script>
+    <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
