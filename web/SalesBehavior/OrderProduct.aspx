@@ -6,6 +6,24 @@
 <head runat="server">
     <title></title>
     <script type="text/javascript" src="../js/ModalReturn.js"></script>
+    <script type="text/javascript" src="../js/jquery-3.7.1.min.js"></script>
+    <script type="text/javascript">
+        // 序列号 (txtSerial 的 onchange)：问 AutoCompleteAsyn 该序列号是否已用于本订单的其他产品或其他订单，已用则显示提示 EmailTipImg
+        function CheckSerialUnique() {
+            var serial = jQuery.trim(jQuery("#txtSerial").val());
+            if (serial == "") { jQuery("#EmailTipImg").hide(); return; }
+            jQuery.get("../AutoCompleteAsyn.aspx", { type: "checkserialunique", words: serial, condition: jQuery("#hfRowID").val() }, function (data) {
+                jQuery("#EmailTipImg").css("display", eval(data).value == "YES" ? "block" : "none");
+            }, "text");
+        }
+        // 服务起始日期改变时，按产品的期限 (hdExpiry，单位 hdExpiryUnit：1 天、2 月、3 年) 由 AutoCompleteAsyn 算出结束日期
+        function GetProductExpiry(flag) {
+            var words = jQuery("#StartDate").val() + "," + jQuery("#hdExpiry").val() + "," + jQuery("#hdExpiryUnit").val();
+            jQuery.get("../AutoCompleteAsyn.aspx", { type: "getenddate", words: words }, function (data) {
+                if (data) jQuery("#EndDate").val(eval("(" + data + ")").eDate);
+            }, "text");
+        }
+    </script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -78,7 +96,7 @@
             </tr>
             <tr id="serial1">
                 <td><ky:KYlabel ID="lblStartDate" runat="server" Lankey="SalesBehavior_ServiceStartDate" /></td>
-                <td><asp:TextBox ID="StartDate" runat="server" /></td>
+                <td><asp:TextBox ID="StartDate" runat="server" onchange="GetProductExpiry(0);" /></td>
             </tr>
             <tr id="serial2">
                 <td><ky:KYlabel ID="lblEndDate" runat="server" Lankey="SalesBehavior_ServiceEndDate" /></td>
