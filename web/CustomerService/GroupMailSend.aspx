@@ -6,8 +6,9 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
-<body>
+<body onload="keepingSelectOption()">
     <form id="form1" runat="server" enctype="multipart/form-data">
         <asp:HiddenField ID="hfModuleID" runat="server" />
         <asp:HiddenField ID="hfShow" runat="server" />

@@ -1,0 +1,40 @@
+// 多个页面共用的页面函数 (代码的 onchange 属性与 ExecuteClientFunction 所调用)
+
+// 联系人下拉框 (ddlContact / ddlContacts) 的 onchange：所选联系人的主键放入隐藏栏位 contactkey (保存时服务器读它)，
+// 其电话由 AutoCompleteAsyn (gettelfromcontacts) 填入电话栏 (txtContactTel 或 txtTel)
+function ddlContactChange(select) {
+    var key = document.getElementById('contactkey');
+    if (key) key.value = select.value;
+    var tel = document.getElementById('txtContactTel') || document.getElementById('txtTel');
+    if (!tel) return;
+    var xhr = new XMLHttpRequest();
+    xhr.open("GET", "../AutoCompleteAsyn.aspx?type=gettelfromcontacts&words=" + encodeURIComponent(select.value), false);
+    xhr.send(null);
+    tel.value = eval(xhr.responseText).value;
+}
+
+// 列表绑定后 (换页、查询)：所选收件人记在隐藏栏位 txt_Keeping_email ("{;$~" 分隔的 "联系人主键{|$^邮箱…"，发送时服务器读它)。
+// 本页的勾选框 (…chkSelect，值为 "联系人主键{|$^邮箱") 按其中的主键勾上，勾选或取消时增删其值，换页后所选仍在
+function keepingSelectOption(pageSize) {
+    var keep = document.getElementById('txt_Keeping_email');
+    if (!keep) return;
+    var inputs = document.getElementsByTagName('input');
+    for (var i = 0; i < inputs.length; i++) {
+        var box = inputs[i];
+        if (box.type != 'checkbox' || !/chkSelect$/.test(box.id) || box.value.indexOf('{|$^') < 0) continue;
+        box.checked = keptAt(keep, box.value) >= 0;
+        box.onclick = function () {
+            var values = keep.value == '' ? [] : keep.value.split('{;$~'), at = keptAt(keep, this.value);
+            if (this.checked && at < 0) values.push(this.value);
+            if (!this.checked && at >= 0) values.splice(at, 1);
+            keep.value = values.join('{;$~');
+        };
+    }
+}
+function keptAt(keep, value) {
+    var values = keep.value == '' ? [] : keep.value.split('{;$~');
+    for (var i = 0; i < values.length; i++) {
+        if (values[i].split('{|$^')[0] == value.split('{|$^')[0]) return i;
+    }
+    return -1;
+}
