@@ -38,3 +38,16 @@ function keptAt(keep, value) {
     }
     return -1;
 }
+
+// 新增保存成功后 (ProvinceInfo、CityInfo、DictionaryInfo、CountryInfo)：提示，并如修改保存时那样置 window.returnValue = true，
+// 窗口关闭后打开它的列表页回传，列表重新绑定
+function AddSuccess(message) {
+    window.returnValue = true;
+    alert(message);
+}
+
+// 修改保存成功后 (CustAlertInfo、CustOtherNameInfo、CustNPOtherNameInfo)：window.returnValue = true 并关闭窗口，打开它的列表页回传刷新
+function ShowSaveOk() {
+    window.returnValue = true;
+    window.close();
+}
