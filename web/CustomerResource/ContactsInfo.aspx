@@ -8,6 +8,7 @@
         // 健康状况选“其他” (4) 时残疾描述方可填写，其他选项时只读 (同服务器按所选项的设定)
         function CheckIsHealth(ddl, descId) { document.getElementById(descId).readOnly = ddl.value != '4'; }
     </script>
+    <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">

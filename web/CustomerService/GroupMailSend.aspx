@@ -15,8 +15,9 @@
             }
         }
     </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
-<body>
+<body onload="keepingSelectOption()">
     <form id="form1" runat="server" enctype="multipart/form-data">
         <asp:HiddenField ID="hfModuleID" runat="server" />
         <asp:HiddenField ID="hfShow" runat="server" />

@@ -5,6 +5,7 @@
 <head id="Head1" runat="server">
     <title></title>
     <script type="text/javascript" src="../js/AutoComplete.js"></script>
+    <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
 </head>
 <body>
     <form id="frmQuotation" runat="server">
