@@ -8,7 +8,8 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
     /// <summary>
     /// 051's contact controls, which no page of the project hosts: they open in CommonPage.aspx?Val=...
     /// with the contact's key: his base details (ContactManBaseInfo) and the customers he is related
-    /// to (ContactManRelateCust, ContactManAttachInfo), after a relation entered on 032's screen.
+    /// to (ContactManRelateCust, ContactManAttachInfo), after a relation entered on 032's screen with a customer of the
+    /// customer list, whose key (0000001…) the screen writes as a number.
     /// </summary>
     [Collection("site")]
     public class ContactRelatedCustomersTests
@@ -29,16 +30,18 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         public void AContactShowsHisDetailsAndTheCustomersHeIsRelatedTo()
         {
             string name = "联" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            int other = ContactSearchTests.NewCustomerWithContacts(name + "甲");
             int contact = ContactSearchTests.NewCustomerWithContacts(name + "乙") + 20000;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string other = CustomerCardTests.NewCustomer(client, name + "甲", "张" + name, "81000031");    // numbered 0000001… by the customer list
                 client.Get(Control("ContactManRelateCust", contact));
                 Assert.DoesNotContain(name + "甲", client.Html);
                 string link = Regex.Match(client.Html, "showModalDialog\\(&#39;([^&]*CreateCustAndContactRel.aspx\\?ccm_key=" + contact + ")&#39;").Groups[1].Value;
                 client.Get(new Uri(client.Location, link).PathAndQuery.TrimStart('/'));   // the link as the host page resolves it
                 Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
-                client.Post(new Dictionary<string, string> { { "txtCustNum", other.ToString() }, { "txtDepart", "销售部" },
+                Assert.Contains("function selectCustomer(custNumId, custNameId)", client.Html);      // the … picker: 069's customer picker
+                Assert.Contains("linkPath=CustomerResource/SelectCustomer_sub.aspx", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtCustNum", other }, { "txtDepart", "销售部" },
                     { "txtZhiWu", "经理" }, { "txtLeader", "王五" }, { "radIsMain", "1" }, { "Button1", "x" } });
 
                 client.Get(Control("ContactManBaseInfo", contact));
