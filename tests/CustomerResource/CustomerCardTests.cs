@@ -81,5 +81,18 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM CUST_CONTACTMAN WHERE CCM_NAME = N'" + contact + "'")));
             }
         }
+
+        [Fact]
+        public void ACustomerOfNewCustInfo_OpensOnTheCardHisRemindersOpen()
+        {
+            string name = "醒" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string key = NewCustomer(client, name, "赵" + name, "81000041");
+                client.Get("CustomerResource/CustomerManage/CustomerInfoNew.aspx?CustKey=" + key);    // the 打开 of his reminders of type 0 and 5
+                Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
+                Assert.Contains("value=\"" + name + "\"", client.Html);
+            }
+        }
     }
 }
