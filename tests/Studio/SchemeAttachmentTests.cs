@@ -10,7 +10,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>037's AttachFile on 049's SchemeInfo: an attachment uploaded with a new scheme is kept when the scheme
-    /// is opened again (AttachFile deletes the user's unsaved uploads on opening) and its link gives the file.</summary>
+    /// is opened again (AttachFile deletes the user's unsaved uploads on opening) and its link gives the file; a saved
+    /// attachment removed (X) on the edited scheme is deleted with the save.</summary>
     [Collection("site")]
     public class SchemeAttachmentTests
     {
@@ -45,16 +46,21 @@ namespace Lorrolio.CRMS.Tests.Studio
             return http.PostAsync(url, body).Result.Content.ReadAsStringAsync().Result;
         }
 
+        private HttpClient LoggedIn()
+        {
+            HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(site.BaseUrl) };
+            Dictionary<string, string> login = Fields(http.GetStringAsync("LoginPage.aspx").Result);
+            foreach (var kv in WebFormsClient.LoginForm("admin", "admin")) login[kv.Key] = kv.Value;
+            http.PostAsync("LoginPage.aspx", new FormUrlEncodedContent(login)).Wait();
+            return http;
+        }
+
         [Fact]
         public void SavedAttachment_IsStillThereWhenTheSchemeIsOpenedAgain()
         {
             SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM SCHEME WHERE SCH_TITLE = N'SAT-attached'");
-            using (HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(site.BaseUrl) })
+            using (HttpClient http = LoggedIn())
             {
-                Dictionary<string, string> login = Fields(http.GetStringAsync("LoginPage.aspx").Result);
-                foreach (var kv in WebFormsClient.LoginForm("admin", "admin")) login[kv.Key] = kv.Value;
-                http.PostAsync("LoginPage.aspx", new FormUrlEncodedContent(login)).Wait();
-
                 string url = "Studio/SchemeInfo.aspx?op=1";
                 string html = Post(http, url, http.GetStringAsync(url).Result, new Dictionary<string, string> { { "AttachFile$btnUpload", ">" } }, "plan.txt", Encoding.ASCII.GetBytes("scheme plan"));
                 Assert.Contains(">plan.txt</a>", html);
@@ -67,6 +73,26 @@ namespace Lorrolio.CRMS.Tests.Studio
                 string link = Regex.Match(html, "href=\"\\.\\./(UploadFiles/Scheme/[^\"]+)\"[^>]*>plan.txt<").Groups[1].Value;
                 Assert.NotEqual("", link);
                 Assert.Equal("scheme plan", http.GetStringAsync(link).Result);
+            }
+        }
+
+        [Fact]
+        public void SavedAttachment_IsRemovedOnTheEditedScheme()
+        {
+            SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM SCHEME WHERE SCH_TITLE = N'SAT-removed'");
+            using (HttpClient http = LoggedIn())
+            {
+                string url = "Studio/SchemeInfo.aspx?op=1";
+                string html = Post(http, url, http.GetStringAsync(url).Result, new Dictionary<string, string> { { "AttachFile$btnUpload", ">" } }, "old.txt", Encoding.ASCII.GetBytes("old plan"));
+                Post(http, url, html, new Dictionary<string, string> { { "txtTitle", "SAT-removed" }, { "ddlStatus", "1" }, { "ddlPriority", "1" }, { "btnSave", "x" } }, null, null);
+                string key = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT SCH_KEY FROM SCHEME WHERE SCH_TITLE = N'SAT-removed'"));
+
+                url = "Studio/SchemeInfo.aspx?op=2&key=" + key;
+                html = Post(http, url, http.GetStringAsync(url).Result, new Dictionary<string, string> { { "__EVENTTARGET", "AttachFile$gvAttach$ctl02$lbtdelete" } }, null, null);
+                Assert.DoesNotContain(">old.txt</a>", html);
+                Post(http, url, html, new Dictionary<string, string> { { "ddlStatus", "1" }, { "ddlPriority", "1" }, { "btnSave", "x" } }, null, null);
+                Assert.Equal(0, Convert.ToInt32(SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(1) FROM ATTACHMENT WHERE AT_RELATION_KEY = N'" + key + "' AND AT_FILE_NAME = N'old.txt'")));
+                Assert.DoesNotContain(">old.txt</a>", http.GetStringAsync("Studio/SchemeInfo.aspx?op=0&key=" + key).Result);
             }
         }
     }

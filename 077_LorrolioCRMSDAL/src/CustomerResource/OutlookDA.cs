@@ -95,7 +95,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         }
 
         /// <summary>
-        /// 关联记录的附件 (AT_ID 为字符串主键，便于页面中加入尚未保存的附件)
+        /// 关联记录的附件 (AT_ID 为字符串主键，便于页面中加入尚未保存的附件；已保存的行 AT_STATUS 为 0，同 AttachmentBl.GetModelList)
         /// </summary>
         public DataTable GetItems(string relationKey, int type)
         {
@@ -106,7 +106,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             DataTable items = GetDocItemDataTable();
             foreach (DataRow row in dt.Rows)
             {
-                items.Rows.Add(row["AT_ID"].ToString(), row["AT_FILE_NAME"], row["AT_FILE_URL"], row["AT_RELATION_KEY"], row["AT_TYPE"], row["AT_STATUS"], row["AT_UPLOAD_BY"], row["AT_UPLOAD_DT"]);
+                items.Rows.Add(row["AT_ID"].ToString(), row["AT_FILE_NAME"], row["AT_FILE_URL"], row["AT_RELATION_KEY"], row["AT_TYPE"], 0, row["AT_UPLOAD_BY"], row["AT_UPLOAD_DT"]);
             }
             return items;
         }
