@@ -57,5 +57,20 @@ namespace Lorrolio.CRMS.Tests.Studio
                 Assert.Contains("id=\"sharedoc_analysis\">cable<", html);
             }
         }
+
+        [Fact]
+        public void ADocumentIsNumberedApartFromTheDaysBulletins()
+        {
+            string title = "SDI-own-" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("KnowledgeWarehouse/ShareDocInfo.aspx?op=1");
+                client.Post(new Dictionary<string, string> { { "txtTitle", title }, { "ddlType", "1" }, { "btnSave", "保存" } });
+                Assert.Contains("CloseWindow()", client.Html);
+                // a bulletin of the day is numbered yyyyMMdd0001…, and both keep their files under one attachment type
+                Assert.DoesNotMatch("^" + System.DateTime.Now.ToString("yyyyMMdd") + "\\d{4}$", Key(title));
+                Assert.Contains("value=\"" + title + "\"", client.Get("KnowledgeWarehouse/ShareDocInfo.aspx?op=0&key=" + Key(title)));
+            }
+        }
     }
 }
