@@ -66,5 +66,26 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains("returnMobileVal(&#39;" + no + "&#39;", Grid(client.Html));
             }
         }
+
+        [Fact]
+        public void AnEmployeeEnteredAsWorking_IsOffered()
+        {
+            string login = "sw" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("SystemSetting/EmployeeInfo.aspx?op=1");
+                string working = Regex.Match(client.Html, "<option[^>]*value=\"(\\d+)\">在职</option>").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { "txtEmpName", "在" + login }, { "txtTel", "021-5555" }, { "txtEmail", login + "@example.com" }, { "txtLoginName", login },
+                    { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" }, { "ddlDept$hfdeptid", "1" }, { "ddlDept$divshow", "总公司" }, { "ddlGroup", "1" },
+                    { "ddlJobStatus", working }, { "btnSave", "保存" } });
+                Assert.Contains("CloseWindow()", client.Html);
+                string no = Convert.ToString(Lorrolio.CRMS.Common.SqlHelper.GetInstance().ExecuteScalar("SELECT USER_EMP_KEY FROM USERS WHERE USER_ID = N'" + login + "'"));
+
+                string query = EmployeeListTests.NameQuery(client, "在" + login);
+                client.Get(Page + "?SearchType=single");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                Assert.Contains("returnVal(&#39;" + no + "&#39;,&#39;在" + login + "&#39;", Grid(client.Html));
+            }
+        }
     }
 }
