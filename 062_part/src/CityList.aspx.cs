@@ -252,6 +252,7 @@ public partial class SystemSetting_CityList : PageBase
         base.OnInit(e);
         // Bind Country list
         DictCountryData countryData = DictionaryHelper.GetAllCountry();
+        GetMutillanguageDataTable(countryData, new string[] { "COUNTRY" });
         DataView dataView = countryData.Tables["DICT_COUNTRIES"].DefaultView;
         this.ddlCountry.DataSource = dataView;
         this.ddlCountry.DataTextField = "COUNTRY";

@@ -40,6 +40,7 @@ public partial class SystemSetting_ProvinceInfo : PageBase
             return;
         }
         DictCountryData dictAll = DictionaryHelper.GetAllCountry();
+        GetMutillanguageDataTable(dictAll, new string[] { "COUNTRY" });
         DataView dataView = dictAll.Tables["DICT_COUNTRIES"].DefaultView;
         dataView.Sort = "COUNTRY";
         ddlCountry.DataSource = dataView.ToTable();

@@ -59,6 +59,7 @@ public partial class SystemSetting_CityInfo : PageBase
         }
 
         DictCountryData countryDataList = DictionaryHelper.GetAllCountry();
+        GetMutillanguageDataTable(countryDataList, new string[] { "COUNTRY" });
 
         DataView dv = countryDataList.Tables["DICT_COUNTRIES"].DefaultView;
         dv.Sort = "COUNTRY";

@@ -221,6 +221,7 @@ public partial class SystemSetting_ProvinceList : PageBase
         base.OnInit(e);
 
         DictCountryData cOuntryDbSet = DictionaryHelper.GetAllCountry();
+        GetMutillanguageDataTable(cOuntryDbSet, new string[] { "COUNTRY" });
         DataView dv = cOuntryDbSet.Tables["DICT_COUNTRIES"].DefaultView;
         this.ddlCountry.DataSource = dv;
         ddlCountry.DataTextField = "COUNTRY";

@@ -398,6 +398,7 @@ public partial class CustomerResource_EditCustInfo : PageBase
     {
         //国家
         DictCountryData dtCountry = DictionaryHelper.GetAllCountry();
+        GetMutillanguageDataTable(dtCountry, new string[] { "COUNTRY" });
         ddlCountry.DataTextField = "COUNTRY";
         ddlCountry.DataValueField = "COUNTRY_ID";
         if (dtCountry != null && dtCountry.Tables.Count > 0)

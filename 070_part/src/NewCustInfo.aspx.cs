@@ -129,6 +129,7 @@ public partial class CustomerResource_NewCustInfo : PageBase
         ddlCountry.DataTextField = "COUNTRY";
         ddlCountry.DataValueField = "COUNTRY_ID";
         DictCountryData countries = DictionaryHelper.GetAllCountry();
+        GetMutillanguageDataTable(countries, new string[] { "COUNTRY" });
         if (countries != null && countries.Tables.Count > 0)
         {
             DataView view = countries.Tables[0].DefaultView;

@@ -87,5 +87,19 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Equal("0", SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(1) FROM DICT_CITIES WHERE PROVINCE_ID = " + province).ToString());
             }
         }
+
+        [Fact]
+        public void ACountryAddedOnCountryInfo_IsListedByItsName()
+        {
+            string name = "国" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("SystemSetting/CountryInfo.aspx?op=new&key=");
+                client.Post(new Dictionary<string, string> { { "gbCountryInfo$ctl02$txtLangData", name }, { "txtCountryCode", "CL" }, { "btnSave", "" } });
+                string id = SqlHelper.GetInstance().ExecuteScalar("SELECT C.COUNTRY_ID FROM DICT_COUNTRIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.COUNTRY WHERE L.Lan_Value = N'" + name + "'").ToString();
+                foreach (string page in new[] { "SystemSetting/CityList.aspx", "SystemSetting/ProvinceList.aspx", "CustomerResource/NewCustInfo.aspx" })
+                    Assert.Contains("<option value=\"" + id + "\">" + name + "</option>", client.Get(page));    // not its language key
+            }
+        }
     }
 }
