@@ -64,5 +64,20 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains("=\"0X" + tag + "2\"", sheet);
             }
         }
+
+        [Fact]
+        public void AServiceProduct_ShowsItsCategory()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (HttpClient http = ProductInfoTests.LoggedIn(site.BaseUrl))
+                Assert.Contains("CloseWindow()", ProductInfoTests.Save(http, "SystemSetting/ProductInfo.aspx?op=new",
+                    new Dictionary<string, string> { { "txtProductNumber", "0S" + tag }, { "txtProductName", "服" + tag }, { "ddlCategory", "3" }, { "txtUnitPrice", "5" } }));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("SystemSetting/ProductExport.aspx");
+                client.Post(new Dictionary<string, string> { { "ddlProType", "" }, { "txtProductName", "服" + tag }, { "btSearch", "查询" } });
+                Assert.Matches("(?s)>0S" + tag + "</a>(?:(?!</tr>).)*<td>服务</td>", client.Html);    // 类别: code 3 of PROD_TYP_CD
+            }
+        }
     }
 }

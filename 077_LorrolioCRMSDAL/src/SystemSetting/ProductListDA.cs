@@ -128,12 +128,12 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         }
 
         /// <summary>
-        /// 产品列表第 pageIndex 页 (where 以 " AND ..." 起首，order 如 "PROD_NAME DESC"，空时按产品编号)；PROD_CLASS_NM 为类别名称
+        /// 产品列表第 pageIndex 页 (where 以 " AND ..." 起首，order 如 "PROD_NAME DESC"，空时按产品编号)；PROD_CLASS_NM 为类别名称 (PROD_CLASS_ID 是代码表 PROD_TYP_CD 的代码，ProductInfo 与产品导入所选)
         /// </summary>
         public DataTable GetProductList(int pageSize, int pageIndex, out int recordCount, string where, string order)
         {
             string query = @"SELECT P.PROD_PROD_NO, P.PROD_NAME, P.PROD_CLASS_ID, C.CDE_CODE_DESCR AS PROD_CLASS_NM, P.PROD_SPEC, P.PROD_UNIT_MEASURE,
- P.PROD_UNIT_PRICE, P.PORD_STOP_FG FROM PRODUCT P LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'PROD_CLASS_ID' AND C.CDE_CODE = CAST(P.PROD_CLASS_ID AS nvarchar(10))
+ P.PROD_UNIT_PRICE, P.PORD_STOP_FG FROM PRODUCT P LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'PROD_TYP_CD' AND C.CDE_CODE = CAST(P.PROD_CLASS_ID AS nvarchar(10))
  WHERE P.PROD_PROD_NO IS NOT NULL " + where;
             System.Data.SqlClient.SqlParameter[] param = {
                 Param("@QueryStr", query), Param("@PageSize", pageSize), Param("@PageCurrent", pageIndex),
@@ -181,7 +181,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         {
             DataTable dt = null;
             database.LoadData(CommandType.Text, "SELECT " + fields + @" FROM (SELECT P.*, C.CDE_CODE_DESCR AS PROD_CLASS_NM FROM PRODUCT P
- LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'PROD_CLASS_ID' AND C.CDE_CODE = CAST(P.PROD_CLASS_ID AS nvarchar(10))) X
+ LEFT JOIN CODE_DESCR C ON C.CDE_INT_TYP_CD = N'PROD_TYP_CD' AND C.CDE_CODE = CAST(P.PROD_CLASS_ID AS nvarchar(10))) X
  WHERE X.PROD_PROD_NO IS NOT NULL " + where + " ORDER BY " + (string.IsNullOrEmpty(order.Trim()) ? "PROD_PROD_NO" : order), ref dt);
             return dt;
         }
