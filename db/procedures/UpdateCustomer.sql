@@ -1,5 +1,5 @@
--- A customer's row changed on 023's detail controls (CustomerDA.UpdateCustomer): the values the control leaves
--- empty (null) keep the customer's; CUS_ID_MAINT_DT and CUS_STAT_MAINT_DT come in as small numbers and are not written.
+-- A customer's row changed on 023's detail controls (CustomerDA.UpdateCustomer), his contact cycle (ddlLnkTerm) too: the values
+-- the control leaves empty (null) keep the customer's; CUS_ID_MAINT_DT and CUS_STAT_MAINT_DT come in as small numbers and are not written.
 CREATE PROCEDURE UpdateCustomer
     @CUST_KEY nvarchar(200),
     @CUS_TYP_CD smallint,
@@ -53,7 +53,8 @@ CREATE PROCEDURE UpdateCustomer
     @CUS_LST_MAINT_BY nvarchar(200),
     @CUS_ORIGIN_CD smallint,
     @CUS_ORIGIN_IFO nvarchar(200),
-    @CUS_IMPORTANCE_CD smallint
+    @CUS_IMPORTANCE_CD smallint,
+    @CUS_CON_CYC_CD smallint
 AS
 BEGIN
     UPDATE CUST SET CUS_TYP_CD = ISNULL(@CUS_TYP_CD, CUS_TYP_CD),
@@ -105,6 +106,7 @@ BEGIN
         CUS_LST_MAINT_BY = ISNULL(@CUS_LST_MAINT_BY, CUS_LST_MAINT_BY),
         CUS_ORIGIN_CD = ISNULL(@CUS_ORIGIN_CD, CUS_ORIGIN_CD),
         CUS_ORIGIN_IFO = ISNULL(@CUS_ORIGIN_IFO, CUS_ORIGIN_IFO),
-        CUS_IMPORTANCE_CD = ISNULL(@CUS_IMPORTANCE_CD, CUS_IMPORTANCE_CD)
+        CUS_IMPORTANCE_CD = ISNULL(@CUS_IMPORTANCE_CD, CUS_IMPORTANCE_CD),
+        CUS_CON_CYC_CD = ISNULL(@CUS_CON_CYC_CD, CUS_CON_CYC_CD)
     WHERE CUST_KEY = @CUST_KEY
 END

@@ -62,5 +62,21 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.DoesNotContain("name=\"" + Uc + "btnSave\"", client.Html);     // browsing shows no save
             }
         }
+
+        [Fact]
+        public void PersonalInfo_SetsTheContactCycleAndItsReminder()
+        {
+            string key = NewCustomer("周" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + key + "&Status=EDIT");
+                Assert.Contains("<option value=\"3\">一周</option>", client.Html);
+                client.Post(new Dictionary<string, string> { { Uc + "ddlLnkTerm", "3" }, { Uc + "btnSave", "x" } });
+                Assert.Contains("alert('更新工作室记录成功！')", client.Html);
+                client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + key + "&Status=EDIT");
+                Assert.Contains("<option selected=\"selected\" value=\"3\">一周</option>", client.Html);
+                Assert.Equal(DateTime.Now.Date.AddDays(7), Convert.ToDateTime(db.ExecuteScalar("SELECT RMD_TRUE_DT FROM SYS_REMIND WHERE RMD_TYPE = 6 AND RMD_CUSK_KEY = N'" + key + "'")).Date);
+            }
+        }
     }
 }
