@@ -50,6 +50,10 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
 
                 client.Post(new Dictionary<string, string> { { "ddlSmsType", "0" }, { "btnTest", "测试" } });
                 Assert.Equal("短信余额充足！", Message(client.Html));
+                // the menu leads to this page, not to 062's unfinished EmailAndSMSParSetting, which reads the account otherwise
+                client.Get("Default.aspx");
+                Assert.Contains("SystemSetting/SMSServerInfo.aspx", client.Html);
+                Assert.DoesNotContain("EmailAndSMSParSetting", client.Html);
             }
         }
 
