@@ -109,6 +109,24 @@ namespace Lorrolio.CRMS.Tests.Start
         }
 
         [Fact]
+        public void ATraditionalChineseLogin_OpensTheFrameWithItsPanelsAndReminders()
+        {
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("LoginPage.aspx");
+                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
+                form["hdfCurrentLangKey"] = "1028";     // the times of this culture read 下午 11:59:59
+                client.Post(form);
+                Assert.EndsWith("/Default.aspx", client.Location.AbsolutePath);
+                foreach (string page in new[] { "LeftPanelPage.aspx", "RefreshCache.aspx", "RefreshCacheForDialog.aspx", "Studio/CareAndWake/RemindMsgList.aspx" })
+                {
+                    client.Get(page);
+                    Assert.True(client.Status == System.Net.HttpStatusCode.OK, page + ": " + Regex.Match(client.Html, "Conversion failed[^<]*").Value);
+                }
+            }
+        }
+
+        [Fact]
         public void ModalDialogFrame_LoadsTheDialogWithItsTitle()
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))

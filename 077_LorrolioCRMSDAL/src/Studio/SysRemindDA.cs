@@ -53,8 +53,8 @@ namespace Lorrolio.CRMS.DAL.Studio
 			strSql.Append(" values (");
 			strSql.Append("'"+model.RmdNo+"',");
 			strSql.Append(""+model.RmdType+",");
-			strSql.Append("'"+model.RmdStartDt+"',");
-            strSql.Append("'" + model.RmdTrueDt + "',");
+			strSql.Append("'"+model.RmdStartDt.ToString("yyyy-MM-dd HH:mm:ss")+"',");
+            strSql.Append("'" + model.RmdTrueDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
 			strSql.Append("'"+SqlText(model.RmdEmpId)+"',");
             string recFg = model.RmdReceivedFg ? "1" : "0";
             strSql.Append("" + recFg + ",");
@@ -75,8 +75,8 @@ namespace Lorrolio.CRMS.DAL.Studio
 			StringBuilder strSql=new StringBuilder();
 			strSql.Append("update SYS_REMIND set ");
 			strSql.Append("RMD_TYPE=" + model.RmdType + ",");
-			strSql.Append("RMD_START_DT='" + model.RmdStartDt + "',");
-			strSql.Append("RMD_TRUE_DT='" + model.RmdTrueDt + "',");
+			strSql.Append("RMD_START_DT='" + model.RmdStartDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
+			strSql.Append("RMD_TRUE_DT='" + model.RmdTrueDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
 			strSql.Append("RMD_EMP_ID='"+SqlText(model.RmdEmpId)+"',");
             string recFg = model.RmdReceivedFg ? "1" : "0";
             strSql.Append("RMD_RECEIVED_FG=" + recFg + ",");
@@ -97,8 +97,8 @@ namespace Lorrolio.CRMS.DAL.Studio
 
             StringBuilder strSql = new StringBuilder();
             strSql.Append("update SYS_REMIND set ");
-            strSql.Append("RMD_TRUE_DT='" + model.RmdTrueDt + "',");                 
-            strSql.Append(" RMD_Start_DT='" + model.RmdTrueDt.AddDays(-srBefDay) + "' ");
+            strSql.Append("RMD_TRUE_DT='" + model.RmdTrueDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");                 
+            strSql.Append(" RMD_Start_DT='" + model.RmdTrueDt.AddDays(-srBefDay).ToString("yyyy-MM-dd HH:mm:ss") + "' ");
             strSql.Append(" where RMD_TYPE ='"+model.RmdType+"'");
             strSql.Append(" and RMD_KEY='" + SqlText(model.RmdKey) + "'");
             database.ExecuteNonquery(strSql.ToString());
@@ -170,7 +170,7 @@ namespace Lorrolio.CRMS.DAL.Studio
                                                  INNER JOIN SETREMID C ON A.RMD_TYPE = C.SR_TYPE 
                                             WHERE RMD_EMP_ID ='{0}' AND RMD_RECEIVED_FG=0 AND C.SR_FG = 1 
 		                                            AND RMD_START_DT <= '{1} 23:59:59.000' AND RMD_TRUE_DT >= '{2} 00:00:00.000'
-                                            GROUP BY A.RMD_TYPE,B.CDE_CODE_DESCR", SqlText(employeID), alertDate.ToShortDateString(),DateTime.Now.ToShortDateString());
+                                            GROUP BY A.RMD_TYPE,B.CDE_CODE_DESCR", SqlText(employeID), alertDate.ToString("yyyy-MM-dd"),DateTime.Now.ToString("yyyy-MM-dd"));
             DataSet ds = new DataSet();
             database.LoadData(strSql.ToString(), ds, "Statistic");
             return ds;
@@ -183,10 +183,10 @@ namespace Lorrolio.CRMS.DAL.Studio
         {
             string strSql = "";
             strSql = " update sys_remind " + 
-                     " set rmd_start_dt = dateadd (year,datediff(year,rmd_start_dt,'"+DateTime.Now+"'),rmd_start_dt), " + 
-                     " RMD_TRUE_DT = dateadd (year,datediff(year,RMD_TRUE_DT,'"+DateTime.Now+"'),RMD_TRUE_DT)  "+
+                     " set rmd_start_dt = dateadd (year,datediff(year,rmd_start_dt,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"'),rmd_start_dt), " + 
+                     " RMD_TRUE_DT = dateadd (year,datediff(year,RMD_TRUE_DT,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"'),RMD_TRUE_DT)  "+
                     " where RMD_RECEIVED_FG =0 " +
-                     " and  rmd_true_dt < '{0}' and (RMD_TYPE = 0 or RMD_TYPE =5) ";
+                     " and  rmd_true_dt < '{0:yyyy-MM-dd HH:mm:ss}' and (RMD_TYPE = 0 or RMD_TYPE =5) ";
 
             strSql = string.Format(strSql,DateTime.Now.Date.AddDays(1).AddSeconds(-1));
             database.ExecuteNonquery(strSql);
@@ -195,7 +195,7 @@ namespace Lorrolio.CRMS.DAL.Studio
 
             //更新所有生日
              strSql = "select * from  sys_remind " +
-                     " where  rmd_true_dt < '{0}' and rmd_type =6 and RMD_RECEIVED_FG =0";
+                     " where  rmd_true_dt < '{0:yyyy-MM-dd HH:mm:ss}' and rmd_type =6 and RMD_RECEIVED_FG =0";
 
             strSql = string.Format(strSql, DateTime.Now.Date.AddDays(1).AddSeconds(-1));
             DataTable dt = new DataTable();
@@ -212,7 +212,7 @@ namespace Lorrolio.CRMS.DAL.Studio
                     string cust = Convert.ToString(row["RMD_CUSK_KEY"]);
                     DateTime time = Convert.ToDateTime(row["RMD_START_DT"]);
                     DateTime updateTime = GetDate(cust, time);
-                    strSql = " update SYS_REMIND set RMD_START_DT ='{0}'  ,RMD_TRUE_DT= '{1}' where RMD_NO = {2}";
+                    strSql = " update SYS_REMIND set RMD_START_DT ='{0:yyyy-MM-dd HH:mm:ss}'  ,RMD_TRUE_DT= '{1:yyyy-MM-dd HH:mm:ss}' where RMD_NO = {2}";
                     strSql = string.Format(strSql, updateTime, updateTime, ID);
                     database.ExecuteNonquery(strSql);
                 }
@@ -350,7 +350,7 @@ namespace Lorrolio.CRMS.DAL.Studio
             {
                 strSql.AppendFormat(@" AND A.RMD_TYPE= {0} ", Convert.ToInt32(type));
             }
-            strSql.AppendFormat(@" AND (A.RMD_START_DT BETWEEN '{0} 00:00:00.000' AND '{1} 23:59:59.000') ", startDate.ToShortDateString(), endDate.ToShortDateString());
+            strSql.AppendFormat(@" AND (A.RMD_START_DT BETWEEN '{0} 00:00:00.000' AND '{1} 23:59:59.000') ", startDate.ToString("yyyy-MM-dd"), endDate.ToString("yyyy-MM-dd"));
             strSql.AppendFormat(@" AND A.RMD_EMP_ID='{0}' ", SqlText(employeeID));
             if (!string.IsNullOrEmpty(hasReceived))
             {

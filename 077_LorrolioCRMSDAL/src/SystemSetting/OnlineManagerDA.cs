@@ -43,7 +43,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
 
             int cnt = 0;
             string strSQL = "Select Count(User_ID) as LoginedCnt From USER_ONLINE Where USER_ISLOGOUT=0 And DateDiff(ss,USER_LastActiveTime,'"
-                + DateTime.Now.ToString() + "')<=" + this._TimeoutSpan.ToString();		// Oracle该函数有区别
+                + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')<=" + this._TimeoutSpan.ToString();		// Oracle该函数有区别
             DataTable tbl = GetDataTable(strSQL);
             DataRow row = tbl.Rows[0];
             cnt = Convert.ToInt32(row["LoginedCnt"]);
@@ -58,7 +58,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         public bool IsLogined(string UserID)
         {
             string strSQL = "Select * From USER_ONLINE Where USER_ISLOGOUT=0 And USER_ID='{0}' And DateDiff(ss,USER_LastActiveTime,'"
-                + DateTime.Now.ToString() + "')<=" + this._TimeoutSpan.ToString();		// Oracle该函数有区别
+                + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')<=" + this._TimeoutSpan.ToString();		// Oracle该函数有区别
             UserID = UserID.Replace("'", "''").Trim();		// 防止SQL注入式攻击
             strSQL = string.Format(strSQL, UserID);
             DataTable tbl = GetDataTable(strSQL);
@@ -74,7 +74,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         public string InsertLoginedStatus(string UserID)
         {
             this.RemoveLoginedUser(UserID);
-            string strSQL = "Insert USER_ONLINE (User_ID,USER_LastActiveTime,USER_GUID) values('{0}','" + DateTime.Now.ToString() + "','{1}')";
+            string strSQL = "Insert USER_ONLINE (User_ID,USER_LastActiveTime,USER_GUID) values('{0}','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','{1}')";
             UserID = UserID.Replace("'", "''").Trim();		// 防止SQL注入式攻击
             string guid = Guid.NewGuid().ToString();		// 生成GUID
             strSQL = string.Format(strSQL, UserID, guid);
@@ -109,7 +109,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         /// <returns>true:操作成功；false:操作失败</returns>
         public bool RefreshLoginedStatus(string UserID)
         {
-            string strSQL = "Update USER_ONLINE Set USER_LastActiveTime='" + DateTime.Now.ToString()
+            string strSQL = "Update USER_ONLINE Set USER_LastActiveTime='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
                 + "' Where USER_ISLOGOUT=0 And USER_ID='{0}'";
             UserID = UserID.Replace("'", "''").Trim();		// 防止SQL注入式攻击
             strSQL = string.Format(strSQL, UserID);
@@ -206,7 +206,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             try
             {
                 string strSQL = "Delete From USER_ONLINE Where DateDiff(ss,USER_LastActiveTime,'"
-                    + DateTime.Now.ToString() + "')>" + this._TimeoutSpan.ToString();		// Oracle该函数有区别
+                    + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')>" + this._TimeoutSpan.ToString();		// Oracle该函数有区别
                 database.ExecuteNonquery(strSQL);
             }
             catch
