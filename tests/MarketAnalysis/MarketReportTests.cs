@@ -7,7 +7,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// The market analysis reports (066's CustomerAnalysis and ProductAnalysis with 004's report controls, and
-    /// the ReportData dialog): lost and active customers, a product's sales by month, the code's checks.
+    /// the ReportData dialog): lost and active customers, a product's sales by month, a 062 product picked in 064's
+    /// search dialog, the code's checks.
     /// </summary>
     [Collection("site")]
     public class MarketReportTests
@@ -98,6 +99,28 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 
                 client.Get("MarketAnalysis/Reports/ReportData.aspx?ReportName=SingleProductSaleroom");
                 Assert.Equal(new[] { "第1月 0", "第2月 500", "第3月 500" }, Figures(client.Html, "gvResult"));
+            }
+        }
+
+        [Fact]
+        public void ProductAnalysis_AProductOfTheProductFormIsPickedInTheSearchDialog()
+        {
+            string no = "MAP" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            PromotionFormTests.NewProduct(site.BaseUrl, no, "Picked " + no, "50");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string report = client.Get("MarketAnalysis/Reports/ProductAnalysis.aspx");
+                System.Uri at = client.Location;
+                Assert.Contains("linkPath=MarketAnalysis/Product/ProductSearch.aspx&amp;SearchType=SearchMult", report);   // 选择产品's dialog
+                client.Get("MarketAnalysis/Product/ProductSearch.aspx?SearchType=SearchMult");
+                client.Post(new Dictionary<string, string> { { "txtProdCD", no }, { "btnSearch", "查询" } });
+                Assert.Contains(no, client.Html);
+                client.Post(new Dictionary<string, string> { { "gvProduct$ctl02$chkSingleSelect", "on" }, { "btnSelect", "选择" } });
+                Assert.Contains("window.close();", client.Html);
+                typeof(WebFormsClient).GetProperty("Html").SetValue(client, report);
+                typeof(WebFormsClient).GetProperty("Location").SetValue(client, at);
+                client.Post(new Dictionary<string, string> { { "RptProductSalesQuantity$btnAdd", "选择产品" } });
+                Assert.Contains("<option value=\"" + no + "\">Picked " + no + "</option>", client.Html);
             }
         }
 
