@@ -9,7 +9,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// 038: customer groups. CreateCustomerGroup with its condition built in the LogicExpression dialog,
-    /// the list ShowCustomerGroup, the group's CustomerGroupProfile and the dialog SelectCustomerGroup.
+    /// the list ShowCustomerGroup, the group's CustomerGroupProfile and the dialog SelectCustomerGroup; a condition on the
+    /// customer's creation date, entered in the dialog's date box.
     /// </summary>
     [Collection("site")]
     public class CustomerGroupTests
@@ -109,6 +110,32 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.DoesNotContain(tag, Regex.Match(client.Html, "<table[^>]*id=\"gvCustGroupList\".*?</table>", RegexOptions.Singleline).Value);
             }
             Assert.Equal(0, Convert.ToInt32(SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(*) FROM CUST_CUST_GRP_REL WHERE CGR_GRP_KEY = " + key)));
+        }
+
+        [Fact]
+        public void ADateConditionOnTheCreationDate_TakesItsDateBox_AndCountsANewCustomer()
+        {
+            const string DateField = "Key\u0006CUST\u0006CUS_CREATE_DT\u0006135\u0006";
+            string today = DateTime.Today.ToString("yyyy-MM-dd");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                CreateCustomerTests.NewCustomer(client, "日" + Guid.NewGuid().ToString("N").Substring(0, 6), "0755-3");
+                string pageHtml = client.Get(Create);
+                Uri pageUri = client.Location;
+                client.Get("MarketAnalysis/CustomerGroup/LogicExpression.aspx?ActionMode=actAdd&CustType=0");
+                Assert.Contains(">创建日期</option>", client.Html);
+                client.Post(new Dictionary<string, string> { { "ddlCategory", "1" }, { "ddlField", DateField }, { "__EVENTTARGET", "ddlField" } });
+                Assert.Contains("name=\"txtDate\" id=\"txtDate\" onclick=\"calendar()\"", client.Html);
+                Assert.DoesNotContain("name=\"txtValue\"", client.Html);
+                client.Post(new Dictionary<string, string> { { "ddlCategory", "1" }, { "ddlField", DateField }, { "ddlOperator", ">=" }, { "txtDate", today }, { "btnSave", "保存" } });
+                Assert.Contains("(创建日期 大于等于 " + today + ")", client.Html);
+                typeof(WebFormsClient).GetProperty("Html").SetValue(client, pageHtml);
+                typeof(WebFormsClient).GetProperty("Location").SetValue(client, pageUri);
+                client.Post(new Dictionary<string, string> { { "btnAddExpression", "新增" } });
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "menuNav" }, { "__EVENTARGUMENT", "1" } });
+                client.Post(new Dictionary<string, string> { { "txtCustGrpDesc", "日期" }, { "btnCount", "计数" } });
+                Assert.Matches("^找到[1-9]\\d*条记录!$", Alert(client.Html));
+            }
         }
 
         [Fact]
