@@ -164,7 +164,7 @@ public partial class MarketAnalysis_Marketing_SharchMarketing : PageBase
 
                 //编辑
                 string url = "MarketAnalysis/MarketingInfo.aspx?key={0}&op={1}";
-                string requestUrl = string.Format(url, data["MKT_KEY"].ToString(), "2");
+                string requestUrl = string.Format(url, data["MKT_KEY"].ToString(), "2") + "&status=" + data["StatusValue"].ToString();
 
                 //进行判断,如果状态为已执行则不允许编辑
                 if (!object.Equals(btnEdit, null))
