@@ -9,8 +9,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerRival
 {
     /// <summary>
-    /// The competitor form (AddRivalinfo) with its product dialog (UpdateRivalprod): a new competitor
-    /// with its products kept in the session until the form is saved, then opened again to edit.
+    /// The competitor form (AddRivalinfo) with its product and contact dialogs (UpdateRivalprod, UpdateRivallink): a new
+    /// competitor with its products or contacts kept in the session until the form is saved, then opened again to edit.
     /// </summary>
     [Collection("site")]
     public class RivalFormTests
@@ -68,6 +68,41 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
                 Assert.Equal(true, prods.Rows[0]["RIVP_MAIN"]);
                 Assert.Equal("1", prods.Rows[0]["RIVP_LST_MAINT_BY"]);
             }
+        }
+
+        [Fact]
+        public void NewCompetitorWithTwoContacts_OneEdited_IsSaved()
+        {
+            using (WebFormsClient c = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string name = "L" + Guid.NewGuid().ToString("N").Substring(0, 10);
+                c.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string no = Value(c.Html, "txt_NO");
+                // A contact without its value is refused; two are added, the first then changed in its edit dialog.
+                Assert.DoesNotContain("window.returnValue=1", Dialog(c, "CustomerRival/UpdateRivallink.aspx?type=1", Link("1", "")));
+                Assert.Contains("window.returnValue=1", Dialog(c, "CustomerRival/UpdateRivallink.aspx?type=1", Link("1", "0755-1")));
+                Dialog(c, "CustomerRival/UpdateRivallink.aspx?type=1", Link("4", "a@b.c"));
+                string form = c.Html;
+                Uri at = c.Location;
+                Assert.Contains("value=\"0755-1\"", c.Get("CustomerRival/UpdateRivallink.aspx?index=0&type=2"));
+                Assert.Contains(">电子邮件</option>", c.Html);
+                Assert.Contains("window.returnValue=1", c.Post(Link("2", "138")));
+                typeof(WebFormsClient).GetProperty("Html").SetValue(c, form);
+                typeof(WebFormsClient).GetProperty("Location").SetValue(c, at);
+                c.Post(Form(name, "", "But_save"));
+                Assert.Contains("保存成功,是否继续?", c.Html);
+                DataTable links = Rows("SELECT RIVL_ID, RIVL_TYPE_CD, RIVL_VALUE, RIVL_DEFAULT, RIVL_CREATE_BY, RIVL_LST_MAINT_BY FROM RIVALLINK WHERE RIVL_NO = '" + no + "' ORDER BY RIVL_ID");
+                Assert.Equal(2, links.Rows.Count);
+                Assert.Equal("2 138 是 1 1", string.Join(" ", links.Rows[0]["RIVL_TYPE_CD"], links.Rows[0]["RIVL_VALUE"], links.Rows[0]["RIVL_DEFAULT"], links.Rows[0]["RIVL_CREATE_BY"], links.Rows[0]["RIVL_LST_MAINT_BY"]));
+                Assert.Equal("4 a@b.c", links.Rows[1]["RIVL_TYPE_CD"] + " " + links.Rows[1]["RIVL_VALUE"]);
+                c.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + no);
+                Assert.Contains(">138<", c.Html);
+            }
+        }
+
+        private static Dictionary<string, string> Link(string type, string value)
+        {
+            return new Dictionary<string, string> { { "ddl_Ltype", type }, { "txt_Lvalue", value }, { "chk_default", "on" }, { "Button1", "x" } };
         }
 
         [Fact]
