@@ -124,7 +124,7 @@ public partial class FlowAudit_Audit : PageBase
             }
         }
 
-        //提醒：未通过时 (3) 提醒此前各节点的审批人与提单人；通过到下一节点时 (2) 提醒其审批人，审批通过时提醒提单人
+        //提醒：未通过时 (3) 提醒此前各节点的审批人与提单人；通过到下一节点时 (2) 提醒其审批人，审批通过时 (1) 以提单人的配置提醒提单人
         FlowBLL flowBLL = new FlowBLL();
         FLOW_PHASE flowPhase = flowBLL.GetPhaseModel(detail["AD_FP_KEY"].ToString());
         List<MultiSelect> receivers = new List<MultiSelect>();
@@ -148,6 +148,7 @@ public partial class FlowAudit_Audit : PageBase
         }
         else if (audit.AU_STAT_CD == 2)
         {
+            remindType = 1;
             receivers.Add(creator);
         }
         else if (audit.AU_FP_KEY != Method.FixToInt(flowPhase.FP_KEY))

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
@@ -11,7 +12,8 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
     /// <summary>
     /// 057's Audit page: orders submitted on NewOrder to a two-phase flow whose auditor is the administrator; one is passed
     /// through both phases from MyAuditting (after the first pass MyAudited offers its 重审), the other refused from the
-    /// home page's to-do link. The records, the audit and the order's audit state follow.
+    /// home page's to-do link. The records, the audit and the order's audit state follow; the last pass mails the order's
+    /// creator the creator's text.
     /// </summary>
     [Collection("site")]
     public class AuditTests
@@ -52,6 +54,44 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             Assert.Contains(node, client.Html);
             client.Post(new Dictionary<string, string> { { "rblResult", result }, { "txtremark", remark }, { "btnAudit", "审核" } });
             Assert.Contains("window.returnValue=true", client.Html);
+        }
+
+        [Fact]
+        public void TheLastPassMailsTheOrdersCreatorTheAuditedText()
+        {
+            string name = "终" + Guid.NewGuid().ToString("N").Substring(0, 6), address = "audited-" + name.Substring(1) + "@localhost";
+            db.ExecuteNonqueryWithParam("INSERT INTO FLOW (FLOW_NAME, FLOW_TYP_CD, FLOW_IS_VALID) VALUES (@f, 1, 1)", new SqlParameter("@f", name));
+            string flow = Scalar("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = @n", name);
+            db.ExecuteNonquery("INSERT INTO FLOW_PHASE (FP_FLOW_KEY, FP_NM, FP_SEQ, FP_NEED_ALL_FG) VALUES (" + flow + ", N'" + name + "经理', 0, 0)");
+            db.ExecuteNonquery("INSERT INTO MULTI_SELECT (MS_RALATION_CLASS, MS_RALATION_KEY, MS_SELECT_KEY) SELECT N'FLOWAUDIT', CAST(FP_KEY AS nvarchar(50)), N'1' FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow);
+            db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_FLOW_KEY, FU_TYP_CD) VALUES (N'1', " + flow + ", 1)");
+            string email = Scalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = @n", "1");
+            db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_EMAIL = @e WHERE EMP_EMP_NO = N'1'", new SqlParameter("@e", address));
+            // The creator's (11, 订单已审核) and the auditor's (12) mails on, told apart by their subjects.
+            SendMail.SendMailHost.RunServers();
+            SendMail.SendMailHost.UseMailServer(2525);
+            SendMail.SendMailHost.SetTemplate(11, 1, 0, "订单已审核 " + name, "[Order Number]", "");
+            SendMail.SendMailHost.SetTemplate(12, 1, 0, "待审核 " + name, "[Order Number]", "");
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    string orderNo = Submit(client, name, flow);
+                    System.Threading.Thread.Sleep(2000);
+                    int before = SendMail.SendMailHost.MailsTo(address).Count;
+                    Audit(client, "FlowAudit/MyAuditting.aspx", orderNo, name + "经理", "2", "同意");
+                    List<SendMail.SendMailHost.Mail> mails = null;
+                    for (int i = 0; i < 100 && (mails = SendMail.SendMailHost.MailsTo(address)).Count <= before; i++) System.Threading.Thread.Sleep(200);
+                    Assert.Equal("订单已审核 " + name, mails.Skip(before).Select(m => m.Subject).FirstOrDefault());
+                    Assert.Equal(orderNo, mails[before].Body.Trim());
+                }
+            }
+            finally
+            {
+                db.ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
+                db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_EMAIL = @e WHERE EMP_EMP_NO = N'1'", new SqlParameter("@e", (object)email ?? DBNull.Value));
+                SendMail.SendMailHost.Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = 0 WHERE SS_Class_ID IN (11, 12)");
+            }
         }
 
         [Fact]
