@@ -199,6 +199,27 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         }
 
         [Fact]
+        public void ACompletedOrderShowsItsState()
+        {
+            Product("OT-P7", "OT-Lamp", 30m);
+            string name = "完" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                // a customer of the administrator's, who may complete its order
+                string cust = Lorrolio.CRMS.Tests.CustomerResource.CreateCustomerTests.NewCustomer(client, name, "0755-7");
+                SalesChanceTests.Create(client, cust, "灯具采购", "60", "1");
+                NewOrder(client, cust, "OT-P7");
+                string no = Value(client.Html, "txtOrderNumber");
+                Save(client, cust);
+                client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no);
+                Assert.Contains("ShowConform('订单已完成！')", client.Post(new Dictionary<string, string> { { "btnComplete", "Complete" } }));
+                Assert.Equal("完成单据", Value(client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no), "txtOrderStatus"));
+                client.Get("MarketingManagement/Orders/SearchOrder.aspx");
+                Assert.Matches(">" + no + "<(?:(?!</tr>).)*>完成单据<", client.Post(new Dictionary<string, string> { { "txtCustomerName", name }, { "btnSearch", "Search" } }));
+            }
+        }
+
+        [Fact]
         public void ADraftOrderIsEditedThenDeleted()
         {
             Product("OT-P5", "OT-Desk", 80m);
