@@ -7,7 +7,8 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>061: yearly sales goals (SalesGoalList with its SalesGoalInfo: new, edit, search, delete; a goal removed meanwhile), over HTTP.</summary>
+    /// <summary>061: yearly sales goals (SalesGoalList with its SalesGoalInfo: new, edit, search, delete; a goal removed meanwhile;
+    /// the save button's CheckTarget and the host's answer it asks), over HTTP.</summary>
     [Collection("site")]
     public class SalesGoalListTests
     {
@@ -24,6 +25,27 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         private static string Rows(string html)
         {
             return string.Join("|", Regex.Matches(html, "\">(Goal061)</a></td><td>(\\d+)</td><td>([^<]*)</td>").Cast<Match>().Select(m => m.Groups[2].Value + ":" + m.Groups[3].Value));
+        }
+
+        [Fact]
+        public void SaveAsksCheckTarget_WhichTheHostTellsOfAGoalOfTheEmployeeAndYear()
+        {
+            int year = DateTime.Today.Year;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string page = client.Get(Info + "?op=new&&key=");
+                Assert.Contains("onclick=\"return CheckTarget();\"", page);
+                string script = Regex.Match(page, "function CheckTarget\\(\\) \\{.*?\n            \\}", RegexOptions.Singleline).Value;
+                Assert.Contains("alert(\"员工：必填\");", script);
+                Assert.Contains("\"../AutoCompleteAsyn.aspx?type=checksalesgoalexists&words=\" + encodeURIComponent(empNo)", script);
+                Assert.Contains("\"&condition=\" + document.getElementById(\"ddlYear\").value + \",1\"", script);
+                Assert.Contains("alert(\"此资料已存在！\");", script);
+                // The admin's own goal for next year, then the host's answer for it and for the year after.
+                client.Post(new Dictionary<string, string> { { "ddlYear", (year + 1).ToString() }, { "gvMonthList$ctl02$txtGoalAmt", "100" }, { "btnSave", "保存" } });
+                Assert.Contains("CloseWindow()", client.Html);
+                Assert.Equal("({value:\"1\"})", client.Get("AutoCompleteAsyn.aspx?type=checksalesgoalexists&words=1&condition=" + (year + 1) + ",1"));
+                Assert.Equal("({value:\"0\"})", client.Get("AutoCompleteAsyn.aspx?type=checksalesgoalexists&words=1&condition=" + (year + 2) + ",1"));
+            }
         }
 
         [Fact]

@@ -9,6 +9,26 @@
 </head>
 <body>
     <form id="form1" runat="server">
+        <script type="text/javascript">
+            // 保存前：须有员工；新目标再向 AutoCompleteAsyn 问登录员工是否已为该员工设定了所选年度的目标 (checksalesgoalexists)
+            function CheckTarget() {
+                var empNo = document.getElementById("EmpNo").value;
+                if (empNo == "" || document.getElementById("txtemployee").value == "") {
+                    alert("<%= GetMutillanguageForScript("SalesBehavior_lblemployee") %>：<%= GetMutillanguageForScript("COMMON_Validate_Message_9") %>");
+                    return false;
+                }
+                if (document.getElementById("hdnKey").value != "") return true;
+                var xhr = new XMLHttpRequest();
+                xhr.open("GET", "../AutoCompleteAsyn.aspx?type=checksalesgoalexists&words=" + encodeURIComponent(empNo)
+                    + "&condition=" + document.getElementById("ddlYear").value + ",<%= UserInfo.EMP_EMP_NO %>", false);
+                xhr.send(null);
+                if (eval(xhr.responseText).value == "1") {
+                    alert("<%= GetMutillanguageForScript("SystemSetting_ThisInfoExit") %>");
+                    return false;
+                }
+                return true;
+            }
+        </script>
         <div id="topEditDiv" runat="server" visible="false">
             <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" />
         </div>
