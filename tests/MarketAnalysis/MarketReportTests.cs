@@ -7,7 +7,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// The market analysis reports (066's CustomerAnalysis and ProductAnalysis with 004's report controls, and
-    /// the ReportData dialog): lost and active customers, a product's sales by month, the code's checks.
+    /// the ReportData dialog): lost and active customers, a product's sales by month, a 062 product picked in 064's
+    /// search dialog, the code's checks.
     /// </summary>
     [Collection("site")]
     public class MarketReportTests
@@ -22,6 +23,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 "DELETE FROM ORDERITEM WHERE ODIT_NO IN (N'MAO1', N'MAO2', N'MAO3')", "DELETE FROM ORDERMAST WHERE ODMT_NO IN (N'MAO1', N'MAO2', N'MAO3')",
                 "DELETE FROM CUST WHERE CUST_KEY IN (N'MAC1', N'MAC2')", "DELETE FROM PRODUCT WHERE PROD_PROD_NO = N'MAP1'",
                 "INSERT INTO CUST (CUST_KEY, CUS_STAT_CD, CUS_CLOSE_DT) VALUES (N'MAC1', 1, '2030-06-01'), (N'MAC2', 1, '2030-06-01')",
+                // the customers whose orders other tests completed (closed) would count as lost too
+                "UPDATE CUST SET CUS_CLOSE_DT = NULL WHERE CUS_CLOSE_DT IS NOT NULL AND CUST_KEY NOT IN (N'MAC1', N'MAC2')",
                 "INSERT INTO ORDERMAST (ODMT_NO, ODMT_CUST_KEY, ODMT_EFFICIENT_DT) VALUES (N'MAO1', N'MAC1', '2031-02-10'), (N'MAO2', N'MAC2', '2031-02-20'), (N'MAO3', N'MAC2', '2031-03-05')",
                 "INSERT INTO ORDERITEM (ODIT_NO, ODIT_SEQ, ODIT_SKNO, ODIT_QTY, ODIT_STOT) VALUES (N'MAO1', 1, N'MAP1', 3, 300), (N'MAO2', 1, N'MAP1', 2, 200), (N'MAO3', 1, N'MAP1', 5, 500), (N'MAO3', 2, N'MAP0', 7, 700)" })
                 SqlHelper.GetInstance().ExecuteNonquery(sql);
@@ -98,6 +101,28 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 
                 client.Get("MarketAnalysis/Reports/ReportData.aspx?ReportName=SingleProductSaleroom");
                 Assert.Equal(new[] { "第1月 0", "第2月 500", "第3月 500" }, Figures(client.Html, "gvResult"));
+            }
+        }
+
+        [Fact]
+        public void ProductAnalysis_AProductOfTheProductFormIsPickedInTheSearchDialog()
+        {
+            string no = "MAP" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            PromotionFormTests.NewProduct(site.BaseUrl, no, "Picked " + no, "50");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string report = client.Get("MarketAnalysis/Reports/ProductAnalysis.aspx");
+                System.Uri at = client.Location;
+                Assert.Contains("linkPath=MarketAnalysis/Product/ProductSearch.aspx&amp;SearchType=SearchMult", report);   // 选择产品's dialog
+                client.Get("MarketAnalysis/Product/ProductSearch.aspx?SearchType=SearchMult");
+                client.Post(new Dictionary<string, string> { { "txtProdCD", no }, { "btnSearch", "查询" } });
+                Assert.Contains(no, client.Html);
+                client.Post(new Dictionary<string, string> { { "gvProduct$ctl02$chkSingleSelect", "on" }, { "btnSelect", "选择" } });
+                Assert.Contains("window.close();", client.Html);
+                typeof(WebFormsClient).GetProperty("Html").SetValue(client, report);
+                typeof(WebFormsClient).GetProperty("Location").SetValue(client, at);
+                client.Post(new Dictionary<string, string> { { "RptProductSalesQuantity$btnAdd", "选择产品" } });
+                Assert.Contains("<option value=\"" + no + "\">Picked " + no + "</option>", client.Html);
             }
         }
 
