@@ -15,8 +15,8 @@
                 <td><asp:TextBox ID="txtPhone" runat="server"></asp:TextBox></td>
                 <td><asp:DropDownList ID="drpDecisionLevel" runat="server"></asp:DropDownList></td>
                 <td><asp:TextBox ID="txtRemark" runat="server"></asp:TextBox></td>
-                <td><asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" /></td>
-                <td><asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" /></td>
+                <td><asp:Button ID="btnSearch" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btnSearch_Click" /></td>
+                <td><asp:Button ID="btnDelete" Text="<%$ Lang:删除 %>" runat="server" OnClick="btnDelete_Click" /></td>
             </tr>
         </table>
         <uc1:LinkManGridView ID="LinkManGridView1" runat="server" OnEdit_OnClick="Edit_Click" />

@@ -36,21 +36,21 @@
             <asp:GridView ID="gr_Rivallink" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_Rivallink_RowDataBound">
                 <PagerSettings Visible="false" />
                 <Columns>
-                    <asp:TemplateField>
+                    <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>">
                         <ItemTemplate>
                             <asp:CheckBox ID="ck_rivallink" runat="server" />
                             <asp:Label ID="Label2" runat="server" Text='<%# Eval("RIVL_NO") %>' Visible="false" />
                             <asp:Label ID="Label5" runat="server" Text='<%# Eval("RIVL_ID") %>' Visible="false" />
                         </ItemTemplate>
                     </asp:TemplateField>
-                    <asp:TemplateField>
+                    <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
                         <ItemTemplate>
                             <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="更新联系内容" OnClick="ImageButton1_Click" />
                         </ItemTemplate>
                     </asp:TemplateField>
-                    <asp:BoundField DataField="RIVL_VALUE" HeaderText="RIVL_VALUE" />
-                    <asp:BoundField DataField="RIVL_TYPE_CD" HeaderText="RIVL_TYPE_CD" />
-                    <asp:TemplateField />
+                    <asp:BoundField DataField="RIVL_VALUE" HeaderText="<%$ Lang:MarketAnalysis_ContactContent %>" />
+                    <asp:BoundField DataField="RIVL_TYPE_CD" HeaderText="<%$ Lang:CustomerResource_Type %>" />
+                    <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_ContactMethod %>" />
                 </Columns>
             </asp:GridView>
             <cc1:AspNetPager ID="pagerItem1" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem1_PageChanged" />
@@ -61,28 +61,28 @@
             <asp:GridView ID="gr_ProductInfo" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_ProductInfo_RowDataBound">
                 <PagerSettings Visible="false" />
                 <Columns>
-                    <asp:TemplateField>
+                    <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>">
                         <ItemTemplate>
                             <asp:CheckBox ID="ckb_select" runat="server" />
                             <asp:Label ID="Label3" runat="server" Text='<%# Eval("RIVP_NO") %>' Visible="false" />
                             <asp:Label ID="Label6" runat="server" Text='<%# Eval("RIVP_ID") %>' Visible="false" />
                         </ItemTemplate>
                     </asp:TemplateField>
-                    <asp:TemplateField>
+                    <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
                         <ItemTemplate>
                             <asp:ImageButton ID="imgbut_Edit" runat="server" AlternateText="更新产品信息内容" OnClick="imgbut_Edit_Click" />
                         </ItemTemplate>
                     </asp:TemplateField>
-                    <asp:TemplateField HeaderText="RIVP_NAME">
+                    <asp:TemplateField HeaderText="<%$ Lang:MarketAnalysis_ProductName %>">
                         <ItemTemplate>
                             <asp:LinkButton ID="LinkButton1" runat="server" Text='<%# Eval("RIVP_NAME") %>' />
                         </ItemTemplate>
                     </asp:TemplateField>
-                    <asp:BoundField DataField="RIVP_CLASS" HeaderText="RIVP_CLASS" />
-                    <asp:BoundField DataField="RIVP_SPEC" HeaderText="RIVP_SPEC" />
-                    <asp:BoundField DataField="RIVP_TYPE" HeaderText="RIVP_TYPE" />
-                    <asp:BoundField DataField="RIVP_PRICE" HeaderText="RIVP_PRICE" DataFormatString="{0:0.00}" />
-                    <asp:BoundField DataField="RIVP_MAIN" HeaderText="RIVP_MAIN" />
+                    <asp:BoundField DataField="RIVP_CLASS" HeaderText="<%$ Lang:COMMON_LABEL_ProductClass %>" />
+                    <asp:BoundField DataField="RIVP_SPEC" HeaderText="<%$ Lang:MarketAnalysis_Specification %>" />
+                    <asp:BoundField DataField="RIVP_TYPE" HeaderText="<%$ Lang:MarketAnalysis_Model %>" />
+                    <asp:BoundField DataField="RIVP_PRICE" HeaderText="<%$ Lang:MarketAnalysis_Price %>" DataFormatString="{0:0.00}" />
+                    <asp:BoundField DataField="RIVP_MAIN" HeaderText="<%$ Lang:AddRivalinfo_ProductMain %>" />
                 </Columns>
             </asp:GridView>
             <cc1:AspNetPager ID="pagerItem2" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem2_PageChanged" />
@@ -93,33 +93,33 @@
             <asp:GridView ID="gr_PloyInfo" runat="server" AutoGenerateColumns="false" AllowPaging="true" OnRowDataBound="gr_PloyInfo_RowDataBound">
                 <PagerSettings Visible="false" />
                 <Columns>
-                    <asp:TemplateField>
+                    <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>">
                         <ItemTemplate>
                             <asp:CheckBox ID="chx_ploy" runat="server" />
                             <asp:Label ID="Label4" runat="server" Text='<%# Eval("RIVY_NO") %>' Visible="false" />
                             <asp:Label ID="Label7" runat="server" Text='<%# Eval("RIVY_ID") %>' Visible="false" />
                         </ItemTemplate>
                     </asp:TemplateField>
-                    <asp:TemplateField>
+                    <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
                         <ItemTemplate>
                             <asp:ImageButton ID="ImageButton2" runat="server" AlternateText="更新活动信息内容" OnClick="ImageButton2_Click" />
                         </ItemTemplate>
                     </asp:TemplateField>
-                    <asp:TemplateField HeaderText="RIVY_TITLE">
+                    <asp:TemplateField HeaderText="<%$ Lang:MarketAnalysis_PloyTitle %>">
                         <ItemTemplate>
                             <asp:LinkButton ID="LinkButton2" runat="server" Text='<%# Eval("RIVY_TITLE") %>' />
                         </ItemTemplate>
                     </asp:TemplateField>
-                    <asp:TemplateField HeaderText="RIVY_TEXT">
+                    <asp:TemplateField HeaderText="<%$ Lang:MarketAnalysis_PloyContent %>">
                         <ItemTemplate>
                             <asp:Label ID="Label1" runat="server" />
                         </ItemTemplate>
                     </asp:TemplateField>
-                    <asp:BoundField DataField="RIVY_DT" HeaderText="RIVY_DT" DataFormatString="{0:d}" />
-                    <asp:BoundField DataField="RIVY_PLACE" HeaderText="RIVY_PLACE" />
-                    <asp:BoundField DataField="RIVY_PRINCIPAL" HeaderText="RIVY_PRINCIPAL" />
-                    <asp:BoundField DataField="RIVY_CLASS" HeaderText="RIVY_CLASS" />
-                    <asp:BoundField DataField="RIVY_RESULT" HeaderText="RIVY_RESULT" />
+                    <asp:BoundField DataField="RIVY_DT" HeaderText="<%$ Lang:DOCUMENT_FILEDATE %>" DataFormatString="{0:d}" />
+                    <asp:BoundField DataField="RIVY_PLACE" HeaderText="<%$ Lang:AddRivalinfo_PloyPlace %>" />
+                    <asp:BoundField DataField="RIVY_PRINCIPAL" HeaderText="<%$ Lang:MarketAnalysis_Principal %>" />
+                    <asp:BoundField DataField="RIVY_CLASS" HeaderText="<%$ Lang:MarketAnalysis_Class %>" />
+                    <asp:BoundField DataField="RIVY_RESULT" HeaderText="<%$ Lang:MarketAnalysis_PloyEffect %>" />
                 </Columns>
             </asp:GridView>
             <cc1:AspNetPager ID="pagerItem3" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem3_PageChanged" />

@@ -10,15 +10,15 @@
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
         <asp:Label ID="lblMsg" runat="server" />
-        <asp:TextBox ID="txtTitle" runat="server" />
-        <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtTitle" Display="Dynamic" ErrorMessage="*" EnableClientScript="false" />
-        <asp:DropDownList ID="ddlType" runat="server" />
-        <asp:TextBox ID="txtKeyWords" runat="server" />
-        <asp:CheckBox ID="chkShare" runat="server" />
-        <asp:TextBox ID="txtDescr" runat="server" TextMode="MultiLine" />
-        <asp:TextBox ID="txtSolution" runat="server" TextMode="MultiLine" />
-        <asp:TextBox ID="txtAnalyse" runat="server" TextMode="MultiLine" />
-        <uc1:AttachFile ID="AttachFile" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Knowledge_Title %>" /></td><td><asp:TextBox ID="txtTitle" runat="server" /><ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtTitle" Display="Dynamic" ErrorMessage="*" EnableClientScript="false" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Type %>" /></td><td><asp:DropDownList ID="ddlType" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Knowledge_Keyword %>" /></td><td><asp:TextBox ID="txtKeyWords" runat="server" /> <asp:CheckBox ID="chkShare" Text="<%$ Lang:COMMON_Markup_Share %>" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemDescription %>" /></td><td><asp:TextBox ID="txtDescr" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Solution %>" /></td><td><asp:TextBox ID="txtSolution" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Analyze %>" /></td><td><asp:TextBox ID="txtAnalyse" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Attachment %>" /></td><td><uc1:AttachFile ID="AttachFile" runat="server" /></td></tr>
+        </table>
         <asp:HiddenField ID="hfOptype" runat="server" />
         <asp:HiddenField ID="hfKey" runat="server" />
         <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />

@@ -26,15 +26,15 @@
                     <td><asp:TextBox ID="txtNickName" runat="server"></asp:TextBox></td>
                     <td>
                         <asp:RadioButtonList ID="rblSex" runat="server" RepeatDirection="Horizontal">
-                            <asp:ListItem Value="1" Selected="True">男</asp:ListItem>
-                            <asp:ListItem Value="0">女</asp:ListItem>
+                            <asp:ListItem Value="1" Selected="True" Text="<%$ Lang:男 %>" />
+                            <asp:ListItem Value="0" Text="<%$ Lang:女 %>" />
                         </asp:RadioButtonList>
                     </td>
                 </tr>
                 <tr>
                     <td><asp:DropDownList ID="drpDecisionLevel" runat="server"></asp:DropDownList></td>
-                    <td><asp:CheckBox ID="chkMasterLink" runat="server" /></td>
-                    <td><asp:CheckBox ID="cbxSMSService" runat="server" /></td>
+                    <td><asp:CheckBox ID="chkMasterLink" Text="<%$ Lang:COMMON_Markup_MainContact %>" runat="server" /></td>
+                    <td><asp:CheckBox ID="cbxSMSService" Text="<%$ Lang:COMMON_Markup_AcceptsSMS %>" runat="server" /></td>
                 </tr>
                 <tr>
                     <td><asp:TextBox ID="txtPhoneAreaId" runat="server"></asp:TextBox></td>
@@ -71,10 +71,10 @@
         <asp:Label ID="labCreateDate" runat="server" Visible="false"></asp:Label>
         <uc1:ContactManComments ID="ContactManComments1" runat="server" />
         <uc1:EditInfo ID="eiInfo" runat="server" />
-        <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
-        <asp:Button ID="btnUpdate" runat="server" OnClick="btnUpdate_Click" />
-        <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" />
-        <asp:Button ID="btnReturn" runat="server" />
+        <asp:Button ID="btnSave" Text="<%$ Lang:COMMON_Button_Save %>" runat="server" OnClick="btnSave_Click" />
+        <asp:Button ID="btnUpdate" Text="<%$ Lang:修改 %>" runat="server" OnClick="btnUpdate_Click" />
+        <asp:Button ID="btnCancel" Text="<%$ Lang:COMMON_Button_Cancel %>" runat="server" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnReturn" Text="<%$ Lang:COMMON_Button_Return %>" runat="server" />
     </form>
 </body>
 </html>

@@ -21,17 +21,17 @@
             <tr>
                 <td>
                     <asp:RadioButtonList ID="radIsMain" runat="server" RepeatDirection="Horizontal">
-                        <asp:ListItem Value="1">是</asp:ListItem>
-                        <asp:ListItem Value="0" Selected="True">否</asp:ListItem>
+                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>" />
+                        <asp:ListItem Value="0" Selected="True" Text="<%$ Lang:否 %>" />
                     </asp:RadioButtonList>
                 </td>
             </tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
-        <asp:Button ID="btnRefresh" runat="server" />
-        <asp:ImageButton ID="btnSave" runat="server" OnClick="btnSave_Click" />
-        <asp:ImageButton ID="ImageButton1" runat="server" OnClick="ImageButton1_Click" />
+        <asp:Button ID="Button1" Text="<%$ Lang:COMMON_Button_Save %>" runat="server" OnClick="Button1_Click" />
+        <asp:Button ID="btnRefresh" Text="<%$ Lang:COMMON_Button_Close %>" runat="server" />
+        <asp:ImageButton ID="btnSave" AlternateText="<%$ Lang:COMMON_Button_Save %>" ImageUrl="~/Images/save.gif" runat="server" OnClick="btnSave_Click" />
+        <asp:ImageButton ID="ImageButton1" AlternateText="<%$ Lang:COMMON_Button_Cancel %>" ImageUrl="~/Images/cancel.gif" runat="server" OnClick="ImageButton1_Click" />
     </form>
 </body>
 </html>

@@ -23,7 +23,7 @@
             </tr>
         </table>
         <uc1:EditInfo ID="eiInfo" runat="server" />
-        <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" Text="<%$ Lang:COMMON_Button_Save %>" runat="server" OnClick="btnSave_Click" />
     </form>
 </body>
 </html>

@@ -3,7 +3,7 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <asp:TextBox ID="txtStartDate" runat="server" />
     <asp:TextBox ID="txtEndDate" runat="server" />
-    <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" />
+    <asp:Button ID="btnSearch" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btnSearch_Click" />
     <asp:GridView ID="gvOrder" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrder_RowDataBound">
         <Columns>
             <asp:BoundField DataField="ODMT_CREATE_DT" HeaderText="<%$ Lang:COMMON_Markup_OrderDate %>" DataFormatString="{0:yyyy-MM-dd}" />
@@ -16,7 +16,7 @@
     <cc1:AspNetPager ID="anpLink" runat="server" PageSize="10" OnPageChanged="anpLink_PageChanged" />
     <asp:TextBox ID="TotalStartDate" runat="server" />
     <asp:TextBox ID="TotalEndDate" runat="server" />
-    <asp:Button ID="btnTotal" runat="server" OnClick="btnTotal_Click" />
+    <asp:Button ID="btnTotal" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btnTotal_Click" />
     <asp:GridView ID="gvTotal" runat="server" AutoGenerateColumns="true" AllowPaging="true" PageSize="10" PagerSettings-Visible="false" />
     <cc1:AspNetPager ID="Pager" runat="server" OnPageChanged="Pager_PageChanged" />
 </asp:Content>

@@ -3,62 +3,62 @@
     <asp:Panel ID="pnlFW" runat="server">
         <asp:GridView ID="grServicesProcessList" runat="server" AutoGenerateColumns="false" OnRowDataBound="grServicesProcessList_RowDataBound">
             <Columns>
-                <asp:TemplateField><ItemTemplate><asp:RadioButton ID="RadioButton1" runat="server" /><input type="hidden" id="Hidden1" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:HyperLink ID="HyperLink1" runat="server" Text='<%# Eval("CDS_TITLE") %>' /></ItemTemplate></asp:TemplateField>
-                <asp:BoundField DataField="CUS_NM_LINE" />
-                <asp:BoundField DataField="CDE_CODE_DESCR2" />
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:RadioButton ID="RadioButton1" runat="server" /><input type="hidden" id="Hidden1" runat="server" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:Studio_Title %>"><ItemTemplate><asp:HyperLink ID="HyperLink1" runat="server" Text='<%# Eval("CDS_TITLE") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:BoundField DataField="CUS_NM_LINE" HeaderText="<%$ Lang:CustomerResource_CustName %>" />
+                <asp:BoundField DataField="CDE_CODE_DESCR2" HeaderText="<%$ Lang:CustomerService_Status %>" />
             </Columns>
         </asp:GridView>
         <input type="hidden" id="Hidden2" runat="server" />
-        <asp:Button ID="btn_Process" runat="server" OnClick="btn_Process_Click" />
-        <asp:Button ID="btn_Execute" runat="server" OnClick="btn_Execute_Click" />
+        <asp:Button ID="btn_Process" Text="<%$ Lang:处理 %>" runat="server" OnClick="btn_Process_Click" />
+        <asp:Button ID="btn_Execute" Text="<%$ Lang:Execute %>" runat="server" OnClick="btn_Execute_Click" />
     </asp:Panel>
     <asp:Panel ID="pnlJC" runat="server">
         <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvResult_RowDataBound" OnRowCommand="gvResult_RowCommand">
             <Columns>
-                <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" CommandName="EditBind" /></ItemTemplate></asp:TemplateField>
-                <asp:BoundField DataField="cus_nm_line" />
-                <asp:BoundField DataField="ccm_name" />
-                <asp:BoundField DataField="ccm_tel" />
-                <asp:BoundField DataField="SL_LEAD_TITLE" />
-                <asp:BoundField DataField="SL_RESULT_CD" />
-                <asp:BoundField DataField="emp_name" />
-                <asp:BoundField DataField="sl_key" />
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" CommandName="EditBind" /></ItemTemplate></asp:TemplateField>
+                <asp:BoundField DataField="cus_nm_line" HeaderText="<%$ Lang:CustomerResource_CustName %>" />
+                <asp:BoundField DataField="ccm_name" HeaderText="<%$ Lang:CustomerResource_Contact %>" />
+                <asp:BoundField DataField="ccm_tel" HeaderText="<%$ Lang:CustomerResource_ContactTel %>" />
+                <asp:BoundField DataField="SL_LEAD_TITLE" HeaderText="<%$ Lang:SalesBehavior_Subject %>" />
+                <asp:BoundField DataField="SL_RESULT_CD" HeaderText="<%$ Lang:COMMON_Markup_ContactResult %>" />
+                <asp:BoundField DataField="emp_name" HeaderText="<%$ Lang:SalesBehavior_lblSalesman %>" />
+                <asp:BoundField DataField="sl_key" HeaderText="<%$ Lang:CustomerService_No %>" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" />
-        <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnCreate" Text="<%$ Lang:新建 %>" runat="server" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" Text="<%$ Lang:删除 %>" runat="server" OnClick="btnDelete_Click" />
     </asp:Panel>
     <asp:Panel ID="pnlZX" runat="server">
         <asp:GridView ID="gvZX" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvZX_RowDataBound">
             <Columns>
-                <asp:TemplateField><ItemTemplate><asp:CheckBox ID="cbItem" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="imgEditZX" runat="server" OnClick="imgEditZX_Click" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:Label ID="lblNO" runat="server" Text='<%# Eval("CCN_CONS_NO") %>' /></ItemTemplate></asp:TemplateField>
-                <asp:BoundField DataField="CCN_CONS_TYPE_CD" />
-                <asp:BoundField DataField="CCN_EMER_CD" />
-                <asp:BoundField DataField="CCN_CONS_CONTENT" />
-                <asp:BoundField DataField="HASANSWERED" />
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="cbItem" runat="server" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="imgEditZX" runat="server" OnClick="imgEditZX_Click" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>"><ItemTemplate><asp:Label ID="lblNO" runat="server" Text='<%# Eval("CCN_CONS_NO") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:BoundField DataField="CCN_CONS_TYPE_CD" HeaderText="<%$ Lang:CustomerService_RequestType %>" />
+                <asp:BoundField DataField="CCN_EMER_CD" HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>" />
+                <asp:BoundField DataField="CCN_CONS_CONTENT" HeaderText="<%$ Lang:COMMON_Markup_ConsultationContent %>" />
+                <asp:BoundField DataField="HASANSWERED" HeaderText="<%$ Lang:COMMON_Markup_Answered %>" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnNew" runat="server" OnClick="Button2_Click" />
-        <asp:Button ID="Button1" runat="server" OnClick="Button3_Click" />
+        <asp:Button ID="btnNew" Text="<%$ Lang:新建 %>" runat="server" OnClick="Button2_Click" />
+        <asp:Button ID="Button1" Text="<%$ Lang:删除 %>" runat="server" OnClick="Button3_Click" />
     </asp:Panel>
     <asp:Panel ID="pnlTS" runat="server">
         <asp:GridView ID="grList" runat="server" AutoGenerateColumns="false" OnRowDataBound="grList_RowDataBound">
             <Columns>
-                <asp:TemplateField><ItemTemplate><asp:CheckBox ID="cbItems" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" OnClick="imgEdit_Click" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:Label ID="lblNO" runat="server" Text='<%# Eval("CCMP_CCMP_NO") %>' /></ItemTemplate></asp:TemplateField>
-                <asp:BoundField DataField="CCMP_TYPE_CD_DESCR" />
-                <asp:BoundField DataField="CCN_EMER_CD_DESCR" />
-                <asp:BoundField DataField="CCMP_CONTENT" />
-                <asp:BoundField DataField="HAS_DEAL" />
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="cbItems" runat="server" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" OnClick="imgEdit_Click" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>"><ItemTemplate><asp:Label ID="lblNO" runat="server" Text='<%# Eval("CCMP_CCMP_NO") %>' /></ItemTemplate></asp:TemplateField>
+                <asp:BoundField DataField="CCMP_TYPE_CD_DESCR" HeaderText="<%$ Lang:CustomerService_ComplainType %>" />
+                <asp:BoundField DataField="CCN_EMER_CD_DESCR" HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>" />
+                <asp:BoundField DataField="CCMP_CONTENT" HeaderText="<%$ Lang:COMMON_Markup_ComplaintContent %>" />
+                <asp:BoundField DataField="HAS_DEAL" HeaderText="<%$ Lang:COMMON_Markup_Processed3 %>" />
             </Columns>
         </asp:GridView>
-        <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" />
-        <asp:Button ID="btnDel" runat="server" OnClick="btnDel_Click" />
+        <asp:Button ID="btnAdd" Text="<%$ Lang:新建 %>" runat="server" OnClick="btnAdd_Click" />
+        <asp:Button ID="btnDel" Text="<%$ Lang:删除 %>" runat="server" OnClick="btnDel_Click" />
         <asp:LinkButton ID="LinkButton1" runat="server" />
     </asp:Panel>
     <asp:Panel ID="pnlGT" runat="server">
@@ -68,7 +68,7 @@
                     <HeaderTemplate><asp:CheckBox ID="chkHeader" runat="server" /></HeaderTemplate>
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="lbtnKey" runat="server" Text='<%# Eval("CCMM_KEY") %>' />
@@ -86,5 +86,5 @@
         <asp:Button ID="btnCreateGT" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreateGT_Click" />
         <asp:Button ID="btnDeleteGT" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteGT_Click" />
     </asp:Panel>
-    <asp:Button ID="btnQuestion" runat="server" />
+    <asp:Button ID="btnQuestion" Text="<%$ Lang:ServiceInfo_btnQuestion %>" runat="server" />
 </asp:Content>

@@ -8,7 +8,7 @@
         <td><asp:TextBox ID="txtEmployee" runat="server" /><asp:TextBox ID="txtEmpId" runat="server" /></td>
         <td><asp:DropDownList ID="ddlDepart" runat="server" /></td>
         <td><asp:DropDownList ID="ddlJob" runat="server" /></td>
-        <td><asp:Button ID="btSearch" runat="server" OnClick="btSearch_Click" /><asp:Button ID="btnAssign" runat="server" OnClick="btnAssign_Click" /></td>
+        <td><asp:Button ID="btSearch" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btSearch_Click" /><asp:Button ID="btnAssign" Text="<%$ Lang:COMMON_Markup_Assign %>" runat="server" OnClick="btnAssign_Click" /></td>
     </tr>
 </table>
 <asp:GridView ID="gvCustomer" runat="server" AutoGenerateColumns="false" DataKeyNames="CUST_KEY">
@@ -17,12 +17,12 @@
             <HeaderTemplate><input type="checkbox" onclick="showChecked(this)" /></HeaderTemplate>
             <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
         </asp:TemplateField>
-        <asp:BoundField DataField="CUS_NM_LINE" />
-        <asp:BoundField DataField="custType" />
-        <asp:BoundField DataField="CUS_PHONE_NO" />
-        <asp:TemplateField><ItemTemplate><%# GetEmployeeName(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
-        <asp:TemplateField><ItemTemplate><%# GetEmployeeDepartment(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
-        <asp:TemplateField><ItemTemplate><%# GetEmployeeJob(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
+        <asp:BoundField DataField="CUS_NM_LINE" HeaderText="<%$ Lang:CustomerResource_CustName %>" />
+        <asp:BoundField DataField="custType" HeaderText="<%$ Lang:CustomerResource_CustType %>" />
+        <asp:BoundField DataField="CUS_PHONE_NO" HeaderText="<%$ Lang:CustomerResource_TelNo %>" />
+        <asp:TemplateField HeaderText="<%$ Lang:CustomerResource_Owner %>"><ItemTemplate><%# GetEmployeeName(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
+        <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_Department %>"><ItemTemplate><%# GetEmployeeDepartment(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
+        <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_Post %>"><ItemTemplate><%# GetEmployeeJob(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
     </Columns>
 </asp:GridView>
 <cc1:AspNetPager ID="pageCustomer" runat="server" PageSize="10" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>

@@ -8,7 +8,7 @@
         <td><asp:TextBox ID="txtLink" runat="server" /></td>
         <td><asp:TextBox ID="txtAddress" runat="server" /></td>
         <td><asp:DropDownList ID="ddlCustType" runat="server" /></td>
-        <td><asp:Button ID="btSearch" runat="server" OnClick="btSearch_Click" /><asp:Button ID="btnAssign" runat="server" OnClick="btnAssign_Click" /></td>
+        <td><asp:Button ID="btSearch" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btSearch_Click" /><asp:Button ID="btnAssign" Text="<%$ Lang:COMMON_Markup_Assign %>" runat="server" OnClick="btnAssign_Click" /></td>
     </tr>
 </table>
 <asp:GridView ID="gvCustomer" runat="server" AutoGenerateColumns="false" DataKeyNames="CUST_KEY">
@@ -17,12 +17,12 @@
             <HeaderTemplate><input type="checkbox" onclick="showChecked(this)" /></HeaderTemplate>
             <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
         </asp:TemplateField>
-        <asp:BoundField DataField="CUS_NM_LINE" />
-        <asp:BoundField DataField="custType" />
-        <asp:BoundField DataField="CUS_PHONE_NO" />
-        <asp:BoundField DataField="CUS_ADDR_LINE1" />
-        <asp:TemplateField><ItemTemplate><%# GetEmployeeName(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
-        <asp:TemplateField><ItemTemplate><%# GetCustomerAssignStatus(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
+        <asp:BoundField DataField="CUS_NM_LINE" HeaderText="<%$ Lang:CustomerResource_CustName %>" />
+        <asp:BoundField DataField="custType" HeaderText="<%$ Lang:CustomerResource_CustType %>" />
+        <asp:BoundField DataField="CUS_PHONE_NO" HeaderText="<%$ Lang:CustomerResource_TelNo %>" />
+        <asp:BoundField DataField="CUS_ADDR_LINE1" HeaderText="<%$ Lang:CustomerResource_Address %>" />
+        <asp:TemplateField HeaderText="<%$ Lang:CustomerResource_Owner %>"><ItemTemplate><%# GetEmployeeName(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
+        <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_Status %>"><ItemTemplate><%# GetCustomerAssignStatus(Convert.ToString(Eval("CUS_EMP_ID"))) %></ItemTemplate></asp:TemplateField>
     </Columns>
 </asp:GridView>
 <cc1:AspNetPager ID="pageCustomer" runat="server" PageSize="10" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>

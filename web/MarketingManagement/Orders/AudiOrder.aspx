@@ -23,16 +23,16 @@
         <asp:TextBox ID="txtPayTerm" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:Label ID="lblTotalMoney" runat="server"></asp:Label>
         <asp:GridView ID="gvOrderItem" runat="server" AutoGenerateColumns="false"><Columns>
-<asp:BoundField DataField="ODIT_SEQ" HeaderText="ODIT_SEQ" />
-<asp:BoundField DataField="ODIT_SKNO" HeaderText="ODIT_SKNO" />
-<asp:BoundField DataField="ODIT_SKNAME" HeaderText="ODIT_SKNAME" />
-<asp:BoundField DataField="ODIT_SPEC" HeaderText="ODIT_SPEC" />
-<asp:BoundField DataField="ODIT_UNIT" HeaderText="ODIT_UNIT" />
-<asp:BoundField DataField="ODIT_PRICE" HeaderText="ODIT_PRICE" />
-<asp:BoundField DataField="ODIT_QTY" HeaderText="ODIT_QTY" />
-<asp:BoundField DataField="ODIT_DIS" HeaderText="ODIT_DIS" />
-<asp:BoundField DataField="FACT_PRICE" HeaderText="FACT_PRICE" />
-<asp:BoundField DataField="TOTAL_MONEY" HeaderText="TOTAL_MONEY" />
+<asp:BoundField DataField="ODIT_SEQ" HeaderText="<%$ Lang:SalesBehavior_QuotSN %>" />
+<asp:BoundField DataField="ODIT_SKNO" HeaderText="<%$ Lang:SalesBehavior_ProductNO %>" />
+<asp:BoundField DataField="ODIT_SKNAME" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />
+<asp:BoundField DataField="ODIT_SPEC" HeaderText="<%$ Lang:SystemSetting_ProductSize %>" />
+<asp:BoundField DataField="ODIT_UNIT" HeaderText="<%$ Lang:SalesBehavior_Unit %>" />
+<asp:BoundField DataField="ODIT_PRICE" HeaderText="<%$ Lang:SalesBehavior_UnitPrice %>" />
+<asp:BoundField DataField="ODIT_QTY" HeaderText="<%$ Lang:SalesBehavior_Qty %>" />
+<asp:BoundField DataField="ODIT_DIS" HeaderText="<%$ Lang:SalesBehavior_Discount %>" />
+<asp:BoundField DataField="FACT_PRICE" HeaderText="<%$ Lang:COMMON_Markup_ActualPrice %>" />
+<asp:BoundField DataField="TOTAL_MONEY" HeaderText="<%$ Lang:COMMON_Markup_Subtotal %>" />
 </Columns></asp:GridView>
         <uc1:ViewCheckRecord ID="vcrCheck" runat="server" />
         <uc1:ViewCheckRecord ID="vcrAudi" runat="server" />
@@ -44,9 +44,9 @@
         <tr id="trdate" runat="server"><td>
         <asp:TextBox ID="txtCheckDate" runat="server" ReadOnly="true"></asp:TextBox>
         </td></tr></table></fieldset>
-        <asp:RadioButtonList ID="rbtnlAudiFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="6" Selected="True">6</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem></asp:RadioButtonList>
+        <asp:RadioButtonList ID="rbtnlAudiFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="6" Selected="True" Text="<%$ Lang:COMMON_Markup_Agree %>" /><asp:ListItem Value="5" Text="<%$ Lang:COMMON_Markup_Disagree %>" /></asp:RadioButtonList>
         <asp:TextBox ID="txtAudiContent" runat="server" TextMode="MultiLine"></asp:TextBox>
-        <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     </form>
 </body>
 </html>

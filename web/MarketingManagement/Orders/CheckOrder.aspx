@@ -23,27 +23,27 @@
         <asp:TextBox ID="txtPayTerm" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:Label ID="lblTotalMoney" runat="server"></asp:Label>
         <asp:GridView ID="gvOrderItem" runat="server" AutoGenerateColumns="false"><Columns>
-<asp:BoundField DataField="ODIT_SEQ" HeaderText="ODIT_SEQ" />
-<asp:BoundField DataField="ODIT_SKNO" HeaderText="ODIT_SKNO" />
-<asp:BoundField DataField="ODIT_SKNAME" HeaderText="ODIT_SKNAME" />
-<asp:BoundField DataField="ODIT_SPEC" HeaderText="ODIT_SPEC" />
-<asp:BoundField DataField="ODIT_UNIT" HeaderText="ODIT_UNIT" />
-<asp:BoundField DataField="ODIT_PRICE" HeaderText="ODIT_PRICE" />
-<asp:BoundField DataField="ODIT_QTY" HeaderText="ODIT_QTY" />
-<asp:BoundField DataField="ODIT_DIS" HeaderText="ODIT_DIS" />
-<asp:BoundField DataField="FACT_PRICE" HeaderText="FACT_PRICE" />
-<asp:BoundField DataField="TOTAL_MONEY" HeaderText="TOTAL_MONEY" />
+<asp:BoundField DataField="ODIT_SEQ" HeaderText="<%$ Lang:SalesBehavior_QuotSN %>" />
+<asp:BoundField DataField="ODIT_SKNO" HeaderText="<%$ Lang:SalesBehavior_ProductNO %>" />
+<asp:BoundField DataField="ODIT_SKNAME" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />
+<asp:BoundField DataField="ODIT_SPEC" HeaderText="<%$ Lang:SystemSetting_ProductSize %>" />
+<asp:BoundField DataField="ODIT_UNIT" HeaderText="<%$ Lang:SalesBehavior_Unit %>" />
+<asp:BoundField DataField="ODIT_PRICE" HeaderText="<%$ Lang:SalesBehavior_UnitPrice %>" />
+<asp:BoundField DataField="ODIT_QTY" HeaderText="<%$ Lang:SalesBehavior_Qty %>" />
+<asp:BoundField DataField="ODIT_DIS" HeaderText="<%$ Lang:SalesBehavior_Discount %>" />
+<asp:BoundField DataField="FACT_PRICE" HeaderText="<%$ Lang:COMMON_Markup_ActualPrice %>" />
+<asp:BoundField DataField="TOTAL_MONEY" HeaderText="<%$ Lang:COMMON_Markup_Subtotal %>" />
 </Columns></asp:GridView>
         <uc1:ViewCheckRecord ID="ViewCheckRecord1" runat="server" />
         <uc1:ViewCheckRecord ID="ViewCheckRecord2" runat="server" />
-        <asp:RadioButtonList ID="rbtnlCheckFlag" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="rbtnlCheckFlag_SelectedIndexChanged"><asp:ListItem Value="1" Selected="True">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem></asp:RadioButtonList>
+        <asp:RadioButtonList ID="rbtnlCheckFlag" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="rbtnlCheckFlag_SelectedIndexChanged"><asp:ListItem Value="1" Selected="True" Text="<%$ Lang:COMMON_Markup_Agree %>" /><asp:ListItem Value="2" Text="<%$ Lang:COMMON_Markup_Disagree %>" /></asp:RadioButtonList>
         <asp:TextBox ID="txtCheckContent" runat="server" TextMode="MultiLine"></asp:TextBox>
         <asp:Label ID="lbShow" runat="server"></asp:Label>
         <asp:TextBox ID="txtChecker" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:TextBox ID="txtEmployeeId" runat="server" style="display:none"></asp:TextBox>
-        <asp:ImageButton ID="ibtnSearchChecker" runat="server" OnClick="ibtnSearchChecker_Click" />
-        <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
-        <asp:Button ID="btnSubmission" runat="server" Text="Submission" OnClick="btnSubmission_Click" />
+        <asp:ImageButton ID="ibtnSearchChecker" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchChecker_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSubmission" runat="server" Text="<%$ Lang:COMMON_Button_SubmitApproval %>" OnClick="btnSubmission_Click" />
     </form>
 </body>
 </html>

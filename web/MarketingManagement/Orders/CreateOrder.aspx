@@ -13,9 +13,9 @@
         <asp:DropDownList ID="ddlCustomer" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustomer_SelectedIndexChanged"></asp:DropDownList>
         <asp:TextBox ID="txtCustomerKey" runat="server" style="display:none"></asp:TextBox>
         <asp:TextBox ID="txtCustomerName" runat="server" style="display:none"></asp:TextBox>
-        <asp:ImageButton ID="ibtnSearchCustomer" runat="server" OnClick="ibtnSearchCustomer_Click" />
+        <asp:ImageButton ID="ibtnSearchCustomer" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchCustomer_Click" />
         <asp:TextBox ID="txtQuoteNumber" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:ImageButton ID="ibtnSearchQuot" runat="server" OnClick="ibtnSearchQuot_Click" />
+        <asp:ImageButton ID="ibtnSearchQuot" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchQuot_Click" />
         <asp:TextBox ID="txtSaleHap" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:TextBox ID="txtAddress" runat="server"></asp:TextBox>
         <asp:TextBox ID="txtState" runat="server"></asp:TextBox>
@@ -27,25 +27,25 @@
         <asp:Label ID="lbtitle" runat="server"></asp:Label>
         <asp:TextBox ID="txtChecker" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:TextBox ID="txtEmployeeId" runat="server" style="display:none"></asp:TextBox>
-        <asp:ImageButton ID="ibtnSearchChecker" runat="server" OnClick="ibtnSearchChecker_Click" />
+        <asp:ImageButton ID="ibtnSearchChecker" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchChecker_Click" />
         <asp:GridView ID="gvOrderItem" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrderItem_RowDataBound"><Columns>
-<asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate></asp:TemplateField>
-<asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
-<asp:BoundField DataField="NUMBER" HeaderText="NUMBER" />
-<asp:BoundField DataField="PRODUCTNUMBER" HeaderText="PRODUCTNUMBER" />
-<asp:BoundField DataField="PRODUCTNAME" HeaderText="PRODUCTNAME" />
-<asp:BoundField DataField="PRODUCTSPEC" HeaderText="PRODUCTSPEC" />
-<asp:BoundField DataField="PRODUCTUNIT" HeaderText="PRODUCTUNIT" />
-<asp:BoundField DataField="PRODUCTPRICE" HeaderText="PRODUCTPRICE" />
-<asp:BoundField DataField="PRODUCTQTY" HeaderText="PRODUCTQTY" />
-<asp:BoundField DataField="PRODUCTDIS" HeaderText="PRODUCTDIS" />
-<asp:BoundField DataField="PRODUCTFACTPRICE" HeaderText="PRODUCTFACTPRICE" />
-<asp:BoundField DataField="PRODUCTTOTAL" HeaderText="PRODUCTTOTAL" />
+<asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="NUMBER" HeaderText="<%$ Lang:SalesBehavior_QuotSN %>" />
+<asp:BoundField DataField="PRODUCTNUMBER" HeaderText="<%$ Lang:SalesBehavior_ProductNO %>" />
+<asp:BoundField DataField="PRODUCTNAME" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />
+<asp:BoundField DataField="PRODUCTSPEC" HeaderText="<%$ Lang:SystemSetting_ProductSize %>" />
+<asp:BoundField DataField="PRODUCTUNIT" HeaderText="<%$ Lang:SalesBehavior_Unit %>" />
+<asp:BoundField DataField="PRODUCTPRICE" HeaderText="<%$ Lang:SalesBehavior_UnitPrice %>" />
+<asp:BoundField DataField="PRODUCTQTY" HeaderText="<%$ Lang:SalesBehavior_Qty %>" />
+<asp:BoundField DataField="PRODUCTDIS" HeaderText="<%$ Lang:SalesBehavior_Discount %>" />
+<asp:BoundField DataField="PRODUCTFACTPRICE" HeaderText="<%$ Lang:COMMON_Markup_ActualPrice %>" />
+<asp:BoundField DataField="PRODUCTTOTAL" HeaderText="<%$ Lang:COMMON_Markup_Subtotal %>" />
 </Columns></asp:GridView>
-        <asp:Button ID="btnCreate" runat="server" Text="Create" OnClick="btnCreate_Click" />
-        <asp:Button ID="btnDelete" runat="server" Text="Delete" OnClick="btnDelete_Click" />
-        <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
-        <asp:Button ID="btnSubmission" runat="server" Text="Submission" OnClick="btnSubmission_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSubmission" runat="server" Text="<%$ Lang:COMMON_Button_SubmitAudit %>" OnClick="btnSubmission_Click" />
     </form>
 </body>
 </html>
