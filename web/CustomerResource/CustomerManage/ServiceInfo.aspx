@@ -17,7 +17,7 @@
         <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvResult_RowDataBound" OnRowCommand="gvResult_RowCommand">
             <Columns>
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" CommandName="EditBind" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" CommandName="EditBind" /></ItemTemplate></asp:TemplateField>
                 <asp:BoundField DataField="cus_nm_line" HeaderText="<%$ Lang:CustomerResource_CustName %>" />
                 <asp:BoundField DataField="ccm_name" HeaderText="<%$ Lang:CustomerResource_Contact %>" />
                 <asp:BoundField DataField="ccm_tel" HeaderText="<%$ Lang:CustomerResource_ContactTel %>" />
