@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Lorrolio.CRMS.BLL;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.CustomerResource;
+using Lorrolio.CRMS.Tests.MarketingManagement;
+using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Common
@@ -11,6 +16,13 @@ namespace Lorrolio.CRMS.Tests.Common
     [Collection("site")]
     public class LanguageTests
     {
+        private readonly SiteFixture site;
+
+        public LanguageTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
         [Fact]
         public void StringByKeyAndLcid_FallsBackToDefaultLanguageThenKey()
         {
@@ -70,6 +82,42 @@ namespace Lorrolio.CRMS.Tests.Common
             Assert.Equal(new[] { "2052", "1033", "1028" }, Array.ConvertAll(ds.Tables[0].Select(), r => r["Lan_ID"].ToString()));
             Assert.True(LanguageSetBA.CheckLanValid(1033));
             Assert.False(LanguageSetBA.CheckLanValid(1041));
+        }
+
+        [Fact]
+        public void OlderScreens_AfterAnEnglishLogin_ShowEnglishButtonsAndHeads()
+        {
+            const string Uc = "ctl00$ContentPlaceHolder1$CustPersonalInfo1$";
+            string person = CustomerDetailsTests.NewCustomer("英" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            string buyer = SalesChanceTests.NewCustomer();
+            OrderTests.Product("LT-P1", "LT-Pen", 3m);
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("LoginPage.aspx");
+                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
+                form["hdfCurrentLangKey"] = "1033";
+                client.Post(form);
+
+                // 023's personal customer page (CustInfoCustPersonalInfo.ascx): its buttons and choices
+                string info = client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + person + "&Status=EDIT");
+                Assert.Contains("name=\"" + Uc + "btnSave\" value=\"Save\"", info);
+                Assert.Contains("name=\"" + Uc + "btnReturn\" value=\"Back\"", info);
+                Assert.Contains("name=\"" + Uc + "btnName\" value=\"Edit\"", info);
+                Assert.Contains(">Male</label>", info);
+                Assert.Contains("CustomerComments1$btnNew\" value=\"New\"", info);
+
+                // 072's order list: buttons, links and the heads of an order found
+                SalesChanceTests.Create(client, buyer, "笔", "30");
+                OrderTests.NewOrder(client, buyer, "LT-P1");
+                OrderTests.Save(client, buyer);
+                client.Get("MarketingManagement/Orders/SearchOrder.aspx");
+                string list = client.Post(new Dictionary<string, string> { { "txtCustomerName", "客户" + buyer }, { "drpOrderStatus", "" }, { "btnSearch", "Search" } });
+                Assert.Contains("name=\"btnCreate\" value=\"New\"", list);
+                Assert.Contains("name=\"btnPrint\" value=\"Print\"", list);
+                foreach (string head in new[] { "Order no.", "Customer name", "Salesperson", "Order status", "Review status" })
+                    Assert.Contains(">" + head + "</th>", list);
+                Assert.DoesNotContain("ODMT_", Regex.Replace(list, "<[^>]*>", ""));
+            }
         }
     }
 }

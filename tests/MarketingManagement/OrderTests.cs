@@ -43,14 +43,14 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         }
 
         /// <summary>A product row with the given code, name and price.</summary>
-        private static void Product(string code, string name, decimal price)
+        internal static void Product(string code, string name, decimal price)
         {
             db.ExecuteNonqueryWithParam("DELETE FROM PRODUCT WHERE PROD_PROD_CD = @c; INSERT INTO PRODUCT (PROD_PROD_CD, PROD_SHORT_DESC, PROD_CLASS_ID, PROD_UNIT_PRICE, PROD_UNIT_MEASURE, PROD_SPEC, PORD_SALES_STATUS) VALUES (@c, @n, 1, @p, N'个', N'标准', 0)",
                 new SqlParameter("@c", code), new SqlParameter("@n", name), new SqlParameter("@p", price));
         }
 
         /// <summary>Opens the order form for the customer (as the customer pages do) and adds the products through the item dialog.</summary>
-        private static void NewOrder(WebFormsClient client, string custKey, params string[] products)
+        internal static void NewOrder(WebFormsClient client, string custKey, params string[] products)
         {
             string form = client.Get(Create + "?SaleCustNo=" + custKey);
             Uri at = client.Location;
@@ -68,7 +68,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
             client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "drpOrderStatus", "0" }, { "drpPayMode", "2" }, { "drpPayTerm", "1" }, { "btnCreate", "Create" } });
         }
 
-        private static string Save(WebFormsClient client, string custKey)
+        internal static string Save(WebFormsClient client, string custKey)
         {
             return client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "drpOrderStatus", "0" }, { "drpPayMode", "2" }, { "drpPayTerm", "1" }, { "btnSave", "Save" } });
         }
