@@ -57,7 +57,7 @@ public class SalesBehavior_OrderReAudit : PageBase
         gvorder.DataBind();
         if (dt.Rows.Count == 0)
         {
-            CloseConfirm(btnClose, "COMMON_Button_Close","");
+            CloseConfirm(btnClose, "COMMON_Button_Close", "", false);
             btnReject.Enabled = false;
         }
         else
