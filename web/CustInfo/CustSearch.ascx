@@ -2,21 +2,21 @@
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
 <table>
     <tr>
-        <td><asp:TextBox ID="txtCustName" runat="server" /></td>
-        <td><asp:DropDownList ID="ddlCustType" runat="server" /></td>
-        <td><asp:TextBox ID="txtPhoneNo" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtCustName" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustType %>" /><asp:DropDownList ID="ddlCustType" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ContactTel %>" /><asp:TextBox ID="txtPhoneNo" runat="server" /></td>
         <td><asp:Button ID="btSearch" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btSearch_Click" /><asp:Button ID="btnMore" Text="<%$ Lang:COMMON_Button_More %>" runat="server" OnClientClick="return false;" /><asp:HiddenField ID="hidValue" runat="server" /></td>
     </tr>
     <tr id="trMore" style="display:none">
-        <td><asp:TextBox ID="txtAddress" runat="server" /></td>
-        <td><asp:TextBox ID="txtPhoneArea" runat="server" /></td>
-        <td><asp:TextBox ID="txtOrderId" runat="server" /></td>
-        <td><asp:TextBox ID="txtInculdEmp" runat="server" /></td>
-        <td><asp:DropDownList ID="ddlResource" runat="server" /></td>
-        <td><asp:DropDownList ID="ddlCustStatus" runat="server" /></td>
-        <td><asp:DropDownList ID="ddlGroup" runat="server" /></td>
-        <td><asp:DropDownList ID="ddlArea" runat="server" /></td>
-        <td><asp:TextBox ID="txtLinkMan" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Address %>" /><asp:TextBox ID="txtAddress" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_AreaCode %>" /><asp:TextBox ID="txtPhoneArea" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OrderNo %>" /><asp:TextBox ID="txtOrderId" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Owner %>" /><asp:TextBox ID="txtInculdEmp" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CUS_ORIGIN_CD %>" /><asp:DropDownList ID="ddlResource" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustStatus %>" /><asp:DropDownList ID="ddlCustStatus" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:KHQ %>" /><asp:DropDownList ID="ddlGroup" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MarketArea %>" /><asp:DropDownList ID="ddlArea" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Contact %>" /><asp:TextBox ID="txtLinkMan" runat="server" /></td>
     </tr>
 </table>
 <asp:Button ID="btnNewCust" Text="<%$ Lang:XJKH %>" runat="server" OnClick="btnNewCust_Click" />

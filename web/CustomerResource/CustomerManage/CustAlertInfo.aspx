@@ -7,9 +7,9 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlType_SelectedIndexChanged" /><asp:Image ID="imgShow" runat="server" /></td></tr>
-            <tr><td><asp:RadioButtonList ID="rblAlertInd" runat="server" RepeatDirection="Horizontal" /></td></tr>
-            <tr><td id="tdContent" runat="server"><asp:TextBox ID="txtExplain" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_AwokeType %>" /><asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlType_SelectedIndexChanged" /><asp:Image ID="imgShow" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_AwokeIsOrNot %>" /><asp:RadioButtonList ID="rblAlertInd" runat="server" RepeatDirection="Horizontal" /></td></tr>
+            <tr><td id="tdContent" runat="server"><asp:Literal runat="server" Text="<%$ Lang:DOCUMENT_FILEDESCR %>" /><asp:TextBox ID="txtExplain" runat="server" TextMode="MultiLine" /></td></tr>
             <tr><td><uc1:EditInfo ID="eiInfo" runat="server" /></td></tr>
         </table>
         <asp:Button ID="btnOK" Text="<%$ Lang:COMMON_Button_OK %>" runat="server" OnClick="btnOK_Click" />

@@ -12,7 +12,7 @@
                     <ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /><asp:Label ID="CN_KEY" runat="server" Visible="false" Text='<%# Eval("CN_KEY") %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.gif" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" ImageUrl="~/images/edit.gif" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:CustomerResource_Type %>">
                     <ItemTemplate><asp:Label ID="lblNameType" runat="server" Text='<%# Eval("CUS_NM_TYP") %>' /></ItemTemplate>

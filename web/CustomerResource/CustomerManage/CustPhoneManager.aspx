@@ -16,7 +16,7 @@
                     <ItemTemplate><asp:CheckBox ID="cbItem" runat="server" /><asp:Label ID="lblNO" runat="server" Visible="false" Text='<%# Eval("CPH_KEY") %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
-                    <ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/images/edit.gif" OnClick="imgEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="imgEdit" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" ImageUrl="~/images/edit.gif" OnClick="imgEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:CustomerResource_TelNo %>">
                     <ItemTemplate><asp:HyperLink ID="hlDetails" runat="server" Text='<%# Eval("CPH_PHONE_NO") %>' /></ItemTemplate>

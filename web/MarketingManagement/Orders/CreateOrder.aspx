@@ -7,23 +7,23 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtOrderNumber" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtEmployeeName" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtOrderDate" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:DropDownList ID="ddlCustomer" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustomer_SelectedIndexChanged"></asp:DropDownList>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OrderNo %>" /><asp:TextBox ID="txtOrderNumber" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblSalesman %>" /><asp:TextBox ID="txtEmployeeName" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblorderdate %>" /><asp:TextBox ID="txtOrderDate" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:DropDownList ID="ddlCustomer" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustomer_SelectedIndexChanged"></asp:DropDownList>
         <asp:TextBox ID="txtCustomerKey" runat="server" style="display:none"></asp:TextBox>
         <asp:TextBox ID="txtCustomerName" runat="server" style="display:none"></asp:TextBox>
         <asp:ImageButton ID="ibtnSearchCustomer" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchCustomer_Click" />
-        <asp:TextBox ID="txtQuoteNumber" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuotationNo %>" /><asp:TextBox ID="txtQuoteNumber" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:ImageButton ID="ibtnSearchQuot" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchQuot_Click" />
-        <asp:TextBox ID="txtSaleHap" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtAddress" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtState" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtCity" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtZip" runat="server"></asp:TextBox>
-        <asp:DropDownList ID="drpOrderStatus" runat="server"></asp:DropDownList>
-        <asp:DropDownList ID="drpPayMode" runat="server"></asp:DropDownList>
-        <asp:DropDownList ID="drpPayTerm" runat="server"></asp:DropDownList>
+        <asp:Literal runat="server" Text="<%$ Lang:销售机会 %>" /><asp:TextBox ID="txtSaleHap" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Address %>" /><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Province %>" /><asp:TextBox ID="txtState" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_City %>" /><asp:TextBox ID="txtCity" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ZipCode %>" /><asp:TextBox ID="txtZip" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_OrderStatus %>" /><asp:DropDownList ID="drpOrderStatus" runat="server"></asp:DropDownList>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_PayMethod %>" /><asp:DropDownList ID="drpPayMode" runat="server"></asp:DropDownList>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_PayCondition %>" /><asp:DropDownList ID="drpPayTerm" runat="server"></asp:DropDownList>
         <asp:Label ID="lbtitle" runat="server"></asp:Label>
         <asp:TextBox ID="txtChecker" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:TextBox ID="txtEmployeeId" runat="server" style="display:none"></asp:TextBox>
