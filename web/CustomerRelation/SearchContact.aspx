@@ -11,10 +11,10 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:TextBox ID="txtName" runat="server"></asp:TextBox></td>
-                <td><asp:TextBox ID="txtPhone" runat="server"></asp:TextBox></td>
-                <td><asp:DropDownList ID="drpDecisionLevel" runat="server"></asp:DropDownList></td>
-                <td><asp:TextBox ID="txtRemark" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ContactName %>" /><asp:TextBox ID="txtName" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ContactTel %>" /><asp:TextBox ID="txtPhone" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SETWINDOW_SW_NAME_10020_2 %>" /><asp:DropDownList ID="drpDecisionLevel" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Remark %>" /><asp:TextBox ID="txtRemark" runat="server"></asp:TextBox></td>
                 <td><asp:Button ID="btnSearch" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btnSearch_Click" /></td>
                 <td><asp:Button ID="btnDelete" Text="<%$ Lang:删除 %>" runat="server" OnClick="btnDelete_Click" /></td>
             </tr>

@@ -10,17 +10,17 @@
         <table>
             <tr>
                 <td>
-                    <asp:TextBox ID="txtCustNum" runat="server"></asp:TextBox>
-                    <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
+                    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustNo %>" /><asp:TextBox ID="txtCustNum" runat="server"></asp:TextBox>
+                    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
                     <a id="hrefSearchCust" runat="server" href="#">...</a>
                 </td>
             </tr>
-            <tr><td><asp:TextBox ID="txtDepart" runat="server"></asp:TextBox></td></tr>
-            <tr><td><asp:TextBox ID="txtZhiWu" runat="server"></asp:TextBox></td></tr>
-            <tr><td><asp:TextBox ID="txtLeader" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:部门 %>" /><asp:TextBox ID="txtDepart" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Post %>" /><asp:TextBox ID="txtZhiWu" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Superior %>" /><asp:TextBox ID="txtLeader" runat="server"></asp:TextBox></td></tr>
             <tr>
                 <td>
-                    <asp:RadioButtonList ID="radIsMain" runat="server" RepeatDirection="Horizontal">
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MainContact %>" /><asp:RadioButtonList ID="radIsMain" runat="server" RepeatDirection="Horizontal">
                         <asp:ListItem Value="1" Text="<%$ Lang:是 %>" />
                         <asp:ListItem Value="0" Selected="True" Text="<%$ Lang:否 %>" />
                     </asp:RadioButtonList>

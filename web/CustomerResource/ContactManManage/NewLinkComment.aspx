@@ -15,11 +15,11 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:TextBox ID="txtUserId" runat="server" ReadOnly="true"></asp:TextBox></td>
-                <td><asp:TextBox ID="txtUserTime" runat="server" ReadOnly="true"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /><asp:TextBox ID="txtUserId" runat="server" ReadOnly="true"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Report_CreatedDate %>" /><asp:TextBox ID="txtUserTime" runat="server" ReadOnly="true"></asp:TextBox></td>
             </tr>
             <tr>
-                <td colspan="2"><asp:TextBox ID="txtComments" runat="server" TextMode="MultiLine" Rows="8"></asp:TextBox></td>
+                <td colspan="2"><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Content %>" /><asp:TextBox ID="txtComments" runat="server" TextMode="MultiLine" Rows="8"></asp:TextBox></td>
             </tr>
         </table>
         <uc1:EditInfo ID="eiInfo" runat="server" />

@@ -1,8 +1,8 @@
 <%@ Page Language="C#" MasterPageFile="~/CustomerResource/CustomerManage/CustomerHeadOne.Master" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_SalesInfo" %>
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
-    <asp:TextBox ID="txtStartDate" runat="server" />
-    <asp:TextBox ID="txtEndDate" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /><asp:TextBox ID="txtStartDate" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /><asp:TextBox ID="txtEndDate" runat="server" />
     <asp:Button ID="btnSearch" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btnSearch_Click" />
     <asp:GridView ID="gvOrder" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrder_RowDataBound">
         <Columns>
@@ -14,8 +14,8 @@
         </Columns>
     </asp:GridView>
     <cc1:AspNetPager ID="anpLink" runat="server" PageSize="10" OnPageChanged="anpLink_PageChanged" />
-    <asp:TextBox ID="TotalStartDate" runat="server" />
-    <asp:TextBox ID="TotalEndDate" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /><asp:TextBox ID="TotalStartDate" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /><asp:TextBox ID="TotalEndDate" runat="server" />
     <asp:Button ID="btnTotal" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btnTotal_Click" />
     <asp:GridView ID="gvTotal" runat="server" AutoGenerateColumns="true" AllowPaging="true" PageSize="10" PagerSettings-Visible="false" />
     <cc1:AspNetPager ID="Pager" runat="server" OnPageChanged="Pager_PageChanged" />

@@ -2,12 +2,12 @@
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
 <table>
     <tr>
-        <td><asp:TextBox ID="txtCustName" runat="server" /></td>
-        <td><asp:TextBox ID="txtPhoneNo" runat="server" /></td>
-        <td><asp:DropDownList ID="ddlAssignStatus" runat="server" /></td>
-        <td><asp:TextBox ID="txtLink" runat="server" /></td>
-        <td><asp:TextBox ID="txtAddress" runat="server" /></td>
-        <td><asp:DropDownList ID="ddlCustType" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtCustName" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_TelNo %>" /><asp:TextBox ID="txtPhoneNo" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AssignStatus %>" /><asp:DropDownList ID="ddlAssignStatus" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Contact %>" /><asp:TextBox ID="txtLink" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Address %>" /><asp:TextBox ID="txtAddress" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustType %>" /><asp:DropDownList ID="ddlCustType" runat="server" /></td>
         <td><asp:Button ID="btSearch" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btSearch_Click" /><asp:Button ID="btnAssign" Text="<%$ Lang:COMMON_Markup_Assign %>" runat="server" OnClick="btnAssign_Click" /></td>
     </tr>
 </table>
