@@ -4,28 +4,28 @@
 <script type="text/javascript" src='<%= ResolveUrl("~/Javascripts/calendar.js") %>'></script>
 <asp:TextBox ID="txtNow" runat="server" Visible="false" />
 <asp:Panel ID="pnlPersonal" runat="server">
-    <asp:TextBox ID="txtCustID" runat="server" />
-    <asp:TextBox ID="txtName" runat="server" /><asp:Label ID="lbName" runat="server" /><asp:Button ID="btnName" runat="server" OnClick="btnName_Click" />
-    <asp:RadioButton ID="rdbMan" runat="server" GroupName="sex" Checked="true" /><asp:RadioButton ID="rbdWoman" runat="server" GroupName="sex" />
-    <asp:TextBox ID="txtBirthDay" runat="server" />
-    <asp:TextBox ID="txtPhoneAreaId" runat="server" /><asp:TextBox ID="txtPhone" runat="server" /><asp:TextBox ID="txt_ext" runat="server" /><asp:Button ID="btnPhone" runat="server" OnClick="btnPhone_Click" />
-    <asp:CheckBox ID="cbxSmsService" runat="server" />
-    <asp:TextBox ID="txtEmail" runat="server" />
-    <asp:DropDownList ID="ddlCountry" runat="server" /><asp:DropDownList ID="ddlProvince" runat="server" /><asp:DropDownList ID="ddlCity" runat="server" />
-    <asp:TextBox ID="txtPostId" runat="server" /><asp:TextBox ID="txtAddress" runat="server" /><asp:Button ID="btnAddress" runat="server" OnClick="btnAddress_Click" />
-    <asp:DropDownList ID="ddlLanguage" runat="server" /><asp:DropDownList ID="ddlNation" runat="server" /><asp:DropDownList ID="ddlEduLevel" runat="server" /><asp:DropDownList ID="ddlMark" runat="server" />
-    <asp:TextBox ID="txtCompany" runat="server" /><asp:TextBox ID="txtDepartment" runat="server" /><asp:TextBox ID="txtOccup" runat="server" /><asp:TextBox ID="txtChildren" runat="server" />
-    <asp:DropDownList ID="ddlNo" runat="server" /><asp:TextBox ID="txtOther" runat="server" />
-    <asp:TextBox ID="txtEarn" runat="server" /><asp:Button ID="btnEarn" runat="server" OnClick="btnEarn_Click" />
-    <asp:RadioButtonList ID="rlstHouse" runat="server"><asp:ListItem Value="0" /><asp:ListItem Value="1" /></asp:RadioButtonList>
-    <asp:DropDownList ID="ddlRelLevel" runat="server" /><asp:DropDownList ID="ddlImport" runat="server" /><asp:DropDownList ID="ddlCustValue" runat="server" /><asp:DropDownList ID="ddlLnkTerm" runat="server" /><asp:DropDownList ID="ddlTypeInd" runat="server" />
-    <asp:Label ID="lblSource" runat="server" /><asp:Label ID="lblMainArea" runat="server" /><asp:Label ID="lblSubArea" runat="server" /><asp:Label ID="labCustState" runat="server" />
-    <asp:CheckBoxList ID="clstLife" runat="server" RepeatDirection="Horizontal" /><asp:CheckBoxList ID="clstCulture" runat="server" RepeatDirection="Horizontal" /><asp:CheckBoxList ID="clstRelax" runat="server" RepeatDirection="Horizontal" /><asp:CheckBoxList ID="clstSport" runat="server" RepeatDirection="Horizontal" /><asp:CheckBoxList ID="clstLoveOther" runat="server" RepeatDirection="Horizontal" />
+    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustNo %>" /><asp:TextBox ID="txtCustID" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtName" runat="server" /><asp:Label ID="lbName" runat="server" /><asp:Button ID="btnName" Text="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="btnName_Click" />
+    <asp:Literal runat="server" Text="<%$ Lang:SETWINDOW_SW_NAME_10020_14 %>" /><asp:RadioButton ID="rdbMan" Text="<%$ Lang:男 %>" runat="server" GroupName="sex" Checked="true" /><asp:RadioButton ID="rbdWoman" Text="<%$ Lang:女 %>" runat="server" GroupName="sex" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_Birthday %>" /><asp:TextBox ID="txtBirthDay" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_TelNo %>" /><asp:TextBox ID="txtPhoneAreaId" runat="server" /><asp:TextBox ID="txtPhone" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ExtNo %>" /><asp:TextBox ID="txt_ext" runat="server" /><asp:Button ID="btnPhone" Text="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="btnPhone_Click" />
+    <asp:CheckBox ID="cbxSmsService" Text="<%$ Lang:COMMON_Markup_AcceptsSMS %>" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_EMAIL %>" /><asp:TextBox ID="txtEmail" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Country %>" /><asp:DropDownList ID="ddlCountry" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Province %>" /><asp:DropDownList ID="ddlProvince" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_City %>" /><asp:DropDownList ID="ddlCity" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ZipCode %>" /><asp:TextBox ID="txtPostId" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Address %>" /><asp:TextBox ID="txtAddress" runat="server" /><asp:Button ID="btnAddress" Text="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="btnAddress_Click" />
+    <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Language %>" /><asp:DropDownList ID="ddlLanguage" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Ethnicity %>" /><asp:DropDownList ID="ddlNation" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EducationLevel %>" /><asp:DropDownList ID="ddlEduLevel" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_MaritalStatus %>" /><asp:DropDownList ID="ddlMark" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Employer %>" /><asp:TextBox ID="txtCompany" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:部门 %>" /><asp:TextBox ID="txtDepartment" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Occupation %>" /><asp:TextBox ID="txtOccup" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_FamilySize %>" /><asp:TextBox ID="txtChildren" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Health %>" /><asp:DropDownList ID="ddlNo" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:其他 %>" /><asp:TextBox ID="txtOther" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:年收入 %>" /><asp:TextBox ID="txtEarn" runat="server" /><asp:Button ID="btnEarn" Text="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="btnEarn_Click" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Housing %>" /><asp:RadioButtonList ID="rlstHouse" runat="server"><asp:ListItem Value="0" Text="<%$ Lang:COMMON_Markup_Leased %>" /><asp:ListItem Value="1" Text="<%$ Lang:COMMON_Markup_Owned %>" /></asp:RadioButtonList>
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RelationLevel %>" /><asp:DropDownList ID="ddlRelLevel" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CUS_IMPORTANCE_CD %>" /><asp:DropDownList ID="ddlImport" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustLevel %>" /><asp:DropDownList ID="ddlCustValue" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_FollowUpCycle %>" /><asp:DropDownList ID="ddlLnkTerm" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CustomerLevel %>" /><asp:DropDownList ID="ddlTypeInd" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CUS_ORIGIN_CD %>" /><asp:Label ID="lblSource" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MarketArea %>" /><asp:Label ID="lblMainArea" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SubArea %>" /><asp:Label ID="lblSubArea" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustStatus %>" /><asp:Label ID="labCustState" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_HobbyLife %>" /><asp:CheckBoxList ID="clstLife" runat="server" RepeatDirection="Horizontal" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_HobbyCulture %>" /><asp:CheckBoxList ID="clstCulture" runat="server" RepeatDirection="Horizontal" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_HobbyLeisure %>" /><asp:CheckBoxList ID="clstRelax" runat="server" RepeatDirection="Horizontal" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_HobbySports %>" /><asp:CheckBoxList ID="clstSport" runat="server" RepeatDirection="Horizontal" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_HobbyOther %>" /><asp:CheckBoxList ID="clstLoveOther" runat="server" RepeatDirection="Horizontal" />
 </asp:Panel>
 <table><tr id="trAddressBrowse" runat="server"><td><asp:Label ID="lblPoseCode" runat="server" /></td><td><asp:Label ID="lblAddress" runat="server" /></td></tr></table>
 <asp:HiddenField ID="hdnCountry" runat="server" /><asp:HiddenField ID="hdnProvince" runat="server" /><asp:HiddenField ID="hdnCity" runat="server" />
 <uc1:CustomerComments ID="CustomerComments1" runat="server" />
 <uc1:EditInfo ID="eiCust" runat="server" />
-<asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
-<asp:Button ID="btnEdit" runat="server" OnClick="btnEdit_Click" />
-<asp:Button ID="btnReturn" runat="server" OnClientClick="window.close();return false;" />
+<asp:Button ID="btnSave" Text="<%$ Lang:COMMON_Button_Save %>" runat="server" OnClick="btnSave_Click" />
+<asp:Button ID="btnEdit" Text="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="btnEdit_Click" />
+<asp:Button ID="btnReturn" Text="<%$ Lang:COMMON_Button_Return %>" runat="server" OnClientClick="window.close();return false;" />

@@ -4,24 +4,24 @@
 <script type="text/javascript" src='<%= ResolveUrl("~/Javascripts/calendar.js") %>'></script>
 <asp:TextBox ID="txtNow" runat="server" Visible="false" />
 <asp:Panel ID="pnlCust" runat="server">
-    <asp:TextBox ID="txtCustID" runat="server" />
-    <asp:TextBox ID="txtName" runat="server" /><asp:Label ID="lbName" runat="server" /><asp:Button ID="btnName" runat="server" OnClick="btnName_Click" />
-    <asp:TextBox ID="txtPhoneAreaId" runat="server" /><asp:TextBox ID="txtPhone" runat="server" /><asp:Button ID="btnPhone" runat="server" OnClick="btnPhone_Click" />
-    <asp:CheckBox ID="cbxSmsService" runat="server" />
-    <asp:TextBox ID="txtEmail" runat="server" /><asp:TextBox ID="txtUrl" runat="server" />
-    <asp:DropDownList ID="ddlCountry" runat="server" /><asp:DropDownList ID="ddlProvince" runat="server" /><asp:DropDownList ID="ddlCity" runat="server" />
-    <asp:TextBox ID="txtAddArea" runat="server" /><asp:TextBox ID="txtPostId" runat="server" /><asp:TextBox ID="txtAddress" runat="server" /><asp:Button ID="btnAddress" runat="server" OnClick="btnAddress_Click" />
-    <asp:DropDownList ID="ddlSic" runat="server" /><asp:DropDownList ID="ddlcopSize" runat="server" /><asp:DropDownList ID="ddlSicStatus" runat="server" />
-    <asp:TextBox ID="txtEmpNm" runat="server" /><asp:TextBox ID="txtCIEDate" runat="server" /><asp:TextBox ID="txtObserve" runat="server" />
-    <asp:TextBox ID="txtAmt" runat="server" /><asp:TextBox ID="txtComPower" runat="server" />
-    <asp:RadioButton ID="rbHouse1" runat="server" GroupName="house" Checked="true" /><asp:RadioButton ID="rbHouse2" runat="server" GroupName="house" /><asp:TextBox ID="txtHouseValue" runat="server" />
-    <asp:TextBox ID="txtBank" runat="server" /><asp:TextBox ID="txtAccount" runat="server" /><asp:TextBox ID="txtTax" runat="server" />
-    <asp:DropDownList ID="ddlRelLevel" runat="server" /><asp:DropDownList ID="ddlImport" runat="server" /><asp:DropDownList ID="ddlCustValue" runat="server" /><asp:DropDownList ID="ddlLnkTerm" runat="server" /><asp:DropDownList ID="ddlTypeInd" runat="server" />
-    <asp:Label ID="lblSource" runat="server" /><asp:Label ID="lblMainArea" runat="server" /><asp:Label ID="lblSubArea" runat="server" /><asp:Label ID="labCustState" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustNo %>" /><asp:TextBox ID="txtCustID" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtName" runat="server" /><asp:Label ID="lbName" runat="server" /><asp:Button ID="btnName" Text="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="btnName_Click" />
+    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_TelNo %>" /><asp:TextBox ID="txtPhoneAreaId" runat="server" /><asp:TextBox ID="txtPhone" runat="server" /><asp:Button ID="btnPhone" Text="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="btnPhone_Click" />
+    <asp:CheckBox ID="cbxSmsService" Text="<%$ Lang:COMMON_Markup_AcceptsSMS %>" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_EMAIL %>" /><asp:TextBox ID="txtEmail" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_HomeUrl %>" /><asp:TextBox ID="txtUrl" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Country %>" /><asp:DropDownList ID="ddlCountry" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Province %>" /><asp:DropDownList ID="ddlProvince" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_City %>" /><asp:DropDownList ID="ddlCity" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_District %>" /><asp:TextBox ID="txtAddArea" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ZipCode %>" /><asp:TextBox ID="txtPostId" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Address %>" /><asp:TextBox ID="txtAddress" runat="server" /><asp:Button ID="btnAddress" Text="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="btnAddress_Click" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Industry %>" /><asp:DropDownList ID="ddlSic" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CompanySize %>" /><asp:DropDownList ID="ddlcopSize" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_BusinessStatus %>" /><asp:DropDownList ID="ddlSicStatus" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Employees %>" /><asp:TextBox ID="txtEmpNm" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_FoundedOn %>" /><asp:TextBox ID="txtCIEDate" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Anniversary %>" /><asp:TextBox ID="txtObserve" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Revenue %>" /><asp:TextBox ID="txtAmt" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_BorrowingPower %>" /><asp:TextBox ID="txtComPower" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Housing %>" /><asp:RadioButton ID="rbHouse1" Text="<%$ Lang:COMMON_Markup_Leased %>" runat="server" GroupName="house" Checked="true" /><asp:RadioButton ID="rbHouse2" Text="<%$ Lang:COMMON_Markup_Owned %>" runat="server" GroupName="house" /><asp:TextBox ID="txtHouseValue" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Bank %>" /><asp:TextBox ID="txtBank" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_BankAccount %>" /><asp:TextBox ID="txtAccount" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_TaxNo %>" /><asp:TextBox ID="txtTax" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RelationLevel %>" /><asp:DropDownList ID="ddlRelLevel" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CUS_IMPORTANCE_CD %>" /><asp:DropDownList ID="ddlImport" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustLevel %>" /><asp:DropDownList ID="ddlCustValue" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_FollowUpCycle %>" /><asp:DropDownList ID="ddlLnkTerm" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CustomerLevel %>" /><asp:DropDownList ID="ddlTypeInd" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CUS_ORIGIN_CD %>" /><asp:Label ID="lblSource" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MarketArea %>" /><asp:Label ID="lblMainArea" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SubArea %>" /><asp:Label ID="lblSubArea" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustStatus %>" /><asp:Label ID="labCustState" runat="server" />
 </asp:Panel>
 <asp:HiddenField ID="hdnCountry" runat="server" /><asp:HiddenField ID="hdnProvince" runat="server" /><asp:HiddenField ID="hdnCity" runat="server" />
 <uc1:CustomerComments ID="CustomerComments1" runat="server" />
 <uc1:EditInfo ID="eiCust" runat="server" />
-<asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
-<asp:Button ID="btnEdit" runat="server" OnClick="btnEdit_Click" />
-<asp:Button ID="btnReturn" runat="server" OnClientClick="window.close();return false;" />
+<asp:Button ID="btnSave" Text="<%$ Lang:COMMON_Button_Save %>" runat="server" OnClick="btnSave_Click" />
+<asp:Button ID="btnEdit" Text="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="btnEdit_Click" />
+<asp:Button ID="btnReturn" Text="<%$ Lang:COMMON_Button_Return %>" runat="server" OnClientClick="window.close();return false;" />

@@ -18,28 +18,28 @@
         <table>
             <tr>
                 <td>
-                    <asp:TextBox ID="txtCustNum" runat="server"></asp:TextBox>
-                    <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
+                    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustNo %>" /><asp:TextBox ID="txtCustNum" runat="server"></asp:TextBox>
+                    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
                     <a id="hrefSearchCust" runat="server" href="#">...</a>
                 </td>
             </tr>
-            <tr><td><asp:TextBox ID="txtDepart" runat="server"></asp:TextBox></td></tr>
-            <tr><td><asp:TextBox ID="txtZhiWu" runat="server"></asp:TextBox></td></tr>
-            <tr><td><asp:TextBox ID="txtLeader" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:部门 %>" /><asp:TextBox ID="txtDepart" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Post %>" /><asp:TextBox ID="txtZhiWu" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Superior %>" /><asp:TextBox ID="txtLeader" runat="server"></asp:TextBox></td></tr>
             <tr>
                 <td>
-                    <asp:RadioButtonList ID="radIsMain" runat="server" RepeatDirection="Horizontal">
-                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>"></asp:ListItem>
-                        <asp:ListItem Value="0" Selected="True" Text="<%$ Lang:否 %>"></asp:ListItem>
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MainContact %>" /><asp:RadioButtonList ID="radIsMain" runat="server" RepeatDirection="Horizontal">
+                        <asp:ListItem Value="1" Text="<%$ Lang:是 %>" />
+                        <asp:ListItem Value="0" Selected="True" Text="<%$ Lang:否 %>" />
                     </asp:RadioButtonList>
                 </td>
             </tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
-        <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
-        <asp:Button ID="btnRefresh" runat="server" />
-        <asp:ImageButton ID="btnSave" runat="server" OnClick="btnSave_Click" />
-        <asp:ImageButton ID="ImageButton1" runat="server" OnClick="ImageButton1_Click" />
+        <asp:Button ID="Button1" Text="<%$ Lang:COMMON_Button_Save %>" runat="server" OnClick="Button1_Click" />
+        <asp:Button ID="btnRefresh" Text="<%$ Lang:COMMON_Button_Close %>" runat="server" />
+        <asp:ImageButton ID="btnSave" AlternateText="<%$ Lang:COMMON_Button_Save %>" ImageUrl="~/Images/save.gif" runat="server" OnClick="btnSave_Click" />
+        <asp:ImageButton ID="ImageButton1" AlternateText="<%$ Lang:COMMON_Button_Cancel %>" ImageUrl="~/Images/cancel.gif" runat="server" OnClick="ImageButton1_Click" />
     </form>
 </body>
 </html>

@@ -15,15 +15,15 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:TextBox ID="txtUserId" runat="server" ReadOnly="true"></asp:TextBox></td>
-                <td><asp:TextBox ID="txtUserTime" runat="server" ReadOnly="true"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /><asp:TextBox ID="txtUserId" runat="server" ReadOnly="true"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Report_CreatedDate %>" /><asp:TextBox ID="txtUserTime" runat="server" ReadOnly="true"></asp:TextBox></td>
             </tr>
             <tr>
-                <td colspan="2"><asp:TextBox ID="txtComments" runat="server" TextMode="MultiLine" Rows="8"></asp:TextBox></td>
+                <td colspan="2"><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Content %>" /><asp:TextBox ID="txtComments" runat="server" TextMode="MultiLine" Rows="8"></asp:TextBox></td>
             </tr>
         </table>
         <uc1:EditInfo ID="eiInfo" runat="server" />
-        <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" Text="<%$ Lang:COMMON_Button_Save %>" runat="server" OnClick="btnSave_Click" />
     </form>
 </body>
 </html>

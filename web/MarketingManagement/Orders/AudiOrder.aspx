@@ -8,45 +8,45 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtOrderNumber" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtEmployeeName" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtOrderDate" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtQuoteNumber" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtCustomerName" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtOrderStatus" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtSaleHap" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtAddress" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtState" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtCity" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtZip" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtPayMode" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtPayTerm" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:Label ID="lblTotalMoney" runat="server"></asp:Label>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OrderNo %>" /><asp:TextBox ID="txtOrderNumber" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblSalesman %>" /><asp:TextBox ID="txtEmployeeName" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblorderdate %>" /><asp:TextBox ID="txtOrderDate" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuotationNo %>" /><asp:TextBox ID="txtQuoteNumber" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtCustomerName" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_OrderStatus %>" /><asp:TextBox ID="txtOrderStatus" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:销售机会 %>" /><asp:TextBox ID="txtSaleHap" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Address %>" /><asp:TextBox ID="txtAddress" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Province %>" /><asp:TextBox ID="txtState" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_City %>" /><asp:TextBox ID="txtCity" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ZipCode %>" /><asp:TextBox ID="txtZip" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_PayMethod %>" /><asp:TextBox ID="txtPayMode" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_PayCondition %>" /><asp:TextBox ID="txtPayTerm" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_TotalAmount %>" /><asp:Label ID="lblTotalMoney" runat="server"></asp:Label>
         <asp:GridView ID="gvOrderItem" runat="server" AutoGenerateColumns="false"><Columns>
-<asp:BoundField DataField="ODIT_SEQ" HeaderText="ODIT_SEQ" />
-<asp:BoundField DataField="ODIT_SKNO" HeaderText="ODIT_SKNO" />
-<asp:BoundField DataField="ODIT_SKNAME" HeaderText="ODIT_SKNAME" />
-<asp:BoundField DataField="ODIT_SPEC" HeaderText="ODIT_SPEC" />
-<asp:BoundField DataField="ODIT_UNIT" HeaderText="ODIT_UNIT" />
-<asp:BoundField DataField="ODIT_PRICE" HeaderText="ODIT_PRICE" />
-<asp:BoundField DataField="ODIT_QTY" HeaderText="ODIT_QTY" />
-<asp:BoundField DataField="ODIT_DIS" HeaderText="ODIT_DIS" />
-<asp:BoundField DataField="FACT_PRICE" HeaderText="FACT_PRICE" />
-<asp:BoundField DataField="TOTAL_MONEY" HeaderText="TOTAL_MONEY" />
+<asp:BoundField DataField="ODIT_SEQ" HeaderText="<%$ Lang:SalesBehavior_QuotSN %>" />
+<asp:BoundField DataField="ODIT_SKNO" HeaderText="<%$ Lang:SalesBehavior_ProductNO %>" />
+<asp:BoundField DataField="ODIT_SKNAME" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />
+<asp:BoundField DataField="ODIT_SPEC" HeaderText="<%$ Lang:SystemSetting_ProductSize %>" />
+<asp:BoundField DataField="ODIT_UNIT" HeaderText="<%$ Lang:SalesBehavior_Unit %>" />
+<asp:BoundField DataField="ODIT_PRICE" HeaderText="<%$ Lang:SalesBehavior_UnitPrice %>" />
+<asp:BoundField DataField="ODIT_QTY" HeaderText="<%$ Lang:SalesBehavior_Qty %>" />
+<asp:BoundField DataField="ODIT_DIS" HeaderText="<%$ Lang:SalesBehavior_Discount %>" />
+<asp:BoundField DataField="FACT_PRICE" HeaderText="<%$ Lang:COMMON_Markup_ActualPrice %>" />
+<asp:BoundField DataField="TOTAL_MONEY" HeaderText="<%$ Lang:COMMON_Markup_Subtotal %>" />
 </Columns></asp:GridView>
         <uc1:ViewCheckRecord ID="vcrCheck" runat="server" />
         <uc1:ViewCheckRecord ID="vcrAudi" runat="server" />
         <fieldset id="Fieldset1" runat="server">
         <table><tr id="trCheck" runat="server"><td>
-        <asp:TextBox ID="txtCheckName" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtCheckContent" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Reviewer %>" /><asp:TextBox ID="txtCheckName" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ReviewComment %>" /><asp:TextBox ID="txtCheckContent" runat="server" ReadOnly="true"></asp:TextBox>
         </td></tr>
         <tr id="trdate" runat="server"><td>
-        <asp:TextBox ID="txtCheckDate" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_OrderAudit_DT %>" /><asp:TextBox ID="txtCheckDate" runat="server" ReadOnly="true"></asp:TextBox>
         </td></tr></table></fieldset>
-        <asp:RadioButtonList ID="rbtnlAudiFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="6" Selected="True">6</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem></asp:RadioButtonList>
-        <asp:TextBox ID="txtAudiContent" runat="server" TextMode="MultiLine"></asp:TextBox>
-        <asp:Button ID="btnSave" runat="server" Text="Save" OnClick="btnSave_Click" />
+        <asp:Literal runat="server" Text="<%$ Lang:审批 %>" /><asp:RadioButtonList ID="rbtnlAudiFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="6" Selected="True" Text="<%$ Lang:COMMON_Markup_Agree %>" /><asp:ListItem Value="5" Text="<%$ Lang:COMMON_Markup_Disagree %>" /></asp:RadioButtonList>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ApprovalComment %>" /><asp:TextBox ID="txtAudiContent" runat="server" TextMode="MultiLine"></asp:TextBox>
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     </form>
 </body>
 </html>
