@@ -45,7 +45,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             {
                 string user = Create(client, new Dictionary<string, string> { { "txtEmpName", "EM" + tag + "张伟" }, { "txtTel", "021-1234" }, { "txtPhoneExt", "801" },
                     { "ckbIsUser", "on" }, { "txtUserName", "em" + tag }, { "txtPassword", "pw" }, { "txtConfrim", "pw" } });
-                Assert.Contains("OnGoing()", client.Html);
+                Assert.Contains("<script>OnGoing()</script>", client.Html);
+                Assert.Contains("function OnGoing() { window.returnValue = 1; }", client.Html);   // the list's 新建 then posts back and lists it
                 string plain = Create(client, new Dictionary<string, string> { { "txtEmpName", "EM" + tag + "李娜" }, { "txtTel", "021-5678" } });
                 Assert.Contains("OnGoing()", client.Html);
 

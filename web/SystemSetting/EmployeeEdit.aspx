@@ -12,6 +12,8 @@
             document.getElementById('hidValue').value = box.checked ? 'true' : 'false';
         }
         function onLoad() { showUserInfo(document.getElementById('ckbIsUser')); }
+        // 新建保存后：窗口留着建下一位 (服务器已给出下一个员工号)，关闭时返回 1，员工列表回传重新列出
+        function OnGoing() { window.returnValue = 1; }
         // 保存前：程序有登录名就建立用户，不比较两次密码；所以不是用户时清空登录名与密码，是用户时登录名必填、两次密码须一致
         function btnSave_onClick() {
             var user = document.getElementById('txtUserName'), pwd = document.getElementById('txtPassword'), confirm = document.getElementById('txtConfrim');
