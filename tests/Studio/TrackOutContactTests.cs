@@ -66,8 +66,12 @@ namespace Lorrolio.CRMS.Tests.Studio
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string cust = CreateCustomerTests.NewCustomer(client, name, "0755-49");
+                // The name typed in: leaving the box, txtCustNameOnblur puts the key the host answers for it into CID.
+                string key = Regex.Match(client.Get("AutoCompleteAsyn.aspx?type=CheckCustData&words=" + Uri.EscapeDataString(name) + "&condition="), "value:\"([^\"]*)\"").Groups[1].Value;
                 client.Get(Info + "?op=new");
-                Save(client, new Dictionary<string, string> { { "CID", cust }, { "txtCustName", name }, { "txtContactMan", "张三" }, { "txtContactPhone", "139" },
+                Assert.Contains("onblur=\"txtCustNameOnblur()\"", client.Html);
+                Assert.Contains("function txtCustNameOnblur() { CheckData(document.getElementById('txtCustName'), 'CheckCustData', \"\", 'CID',", client.Html);
+                Save(client, new Dictionary<string, string> { { "CID", key }, { "txtCustName", name }, { "txtContactMan", "张三" }, { "txtContactPhone", "139" },
                     { "txtVisitSubject", name + "甲" }, { "TxtVisitContent", "介绍产品" } });
                 Assert.Contains("保存成功！", client.Html);
                 client.Post(new Dictionary<string, string> { { "btnEffect", "生效" } });
