@@ -64,7 +64,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains("相关人员", client.Html);
                 // The page function SetEscOwners writes them into the customer form's owner box, the one that opens this list.
                 Assert.Contains("opener.document.getElementById('txtEscOwner').value = names;", client.Html);
-                Assert.Contains("id=\"txtEscOwner\"", client.Get("CustomerResource/EditCustInfo.aspx?custkey=" + cust));
+                Assert.Contains("value=\"甲" + tag + ";乙" + tag + "\" name=\"txtEscOwner\"", client.Get("CustomerResource/EditCustInfo.aspx?op=edit&custkey=" + cust));
                 client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);
                 Assert.Equal("alert('您已是该客户的负责人！')", Add(client, first, "2"));
                 Assert.Equal(1, Owners(cust, first));
