@@ -35,6 +35,9 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             {
                 client.Get("SystemSetting/EmployeeInfo.aspx?op=1");
                 Assert.Contains("自动编号", client.Html);
+                // A click on a department of the tree: setdeptvalue puts its number into ddlDept$hfdeptid, which the save reads.
+                Assert.Contains("href=\"javascript:setdeptvalue(&#39;1&#39;,", client.Html);
+                Assert.Contains("box.querySelector(\"input[id$='hfdeptid']\").value = id;", client.Html);
                 client.Post(Form("员工" + login, login));
                 Assert.Contains("CloseWindow()", client.Html);
                 string no = Convert.ToString(db.ExecuteScalar("SELECT USER_EMP_KEY FROM USERS WHERE USER_ID = N'" + login + "'"));
