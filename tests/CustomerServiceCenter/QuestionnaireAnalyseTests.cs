@@ -88,6 +88,8 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 string page = Regex.Match(client.Html, "Navigation\\('\\.\\./Files/([^']*)'\\)").Groups[1].Value;
                 client.Get("CustomerServiceCenter/Files/" + page);
                 Assert.Contains("FillDataToItems('" + qid + "','2','Qchoise')", client.Html);
+                Assert.Contains("src='../../Javascripts/DevJsFunction.js'", client.Html);
+                Assert.Contains("function FillDataToItems(id, value, type)", client.Get("Javascripts/DevJsFunction.js"));
             }
         }
     }

@@ -64,6 +64,8 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 CreateCustomerTests.NewCustomer(client, word + "乙", "0755-92");
 
                 Choose(client, word + "甲");
+                Assert.Contains("onclick='ValidateMustFill(\"" + qid + ",\")'", client.Get("CustomerServiceCenter/Files/" + inv + ".html"));
+                Assert.Contains("document.forms[0].submit();", client.Get("Javascripts/DevJsFunction.js"));   // once the must-fill questions are answered
                 Answer(client, inv, qid, "1");
                 Assert.DoesNotContain("该客户已经答过问卷", client.Html);
                 // The chosen customer is cleared once he has answered: a second post records nothing.
