@@ -93,6 +93,9 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get(Dialog);
+                // The lookup script that the product number's blur calls finds its boxes through the control's $.
+                Assert.Contains("onblur=\"GetProductData();\"", client.Html);
+                Assert.Contains("function $(id) { return document.getElementById(id); }", client.Html);
                 Dictionary<string, string> call = new Dictionary<string, string> { { "Ajax_CallBackType", "MarketingManagement_AddQuotationPorducts" },
                     { "Ajax_CallBackMethod", "GetProductData" }, { "Ajax_CallBackArgument0", " QP-3 " } };
                 Assert.Equal("{\"value\":\"new Array('QP-3','Chair','20.00','个');\",\"error\":null}", client.Post(call));

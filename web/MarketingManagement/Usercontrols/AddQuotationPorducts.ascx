@@ -1,4 +1,8 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="MarketingManagement_Usercontrols_AddQuotationPorducts" %>
+<script type="text/javascript">
+    // 服务器输出的产品查询脚本 (编号框离开时 GetProductData 填名称、单价、单位) 以 $('id') 取栏位
+    function $(id) { return document.getElementById(id); }
+</script>
 <table>
     <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductNO %>" /></td><td><asp:TextBox ID="txt_QUIT_SKNO" runat="server"></asp:TextBox>
         <asp:ImageButton ID="ibtn_Searche" runat="server" AlternateText="查找产品" OnClick="ibtn_Searche_Click" /></td></tr>
