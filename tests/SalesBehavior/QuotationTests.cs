@@ -115,6 +115,12 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 client.Post(new Dictionary<string, string> { { "txtremark", "改稿" }, { "ddlSales", "1" }, { "btnSave", "保存" } });
                 Assert.Contains("保存成功！", client.Html);
                 Assert.Equal("改稿", Quotation(name + "A")["QUOT_REMARK"]);
+                // 打印: the quotation on Print.aspx, whose print button calls the page's FunSet.
+                client.Post(new Dictionary<string, string> { { "btnPrint", "打印" } });
+                string print = client.Get("Print.aspx?title=SalesBehavior_Quotation");
+                Assert.Contains("甲品", print);
+                Assert.Contains("onclick='FunSet();'", print);
+                Assert.Contains("function FunSet() { window.print(); }", print);
                 Assert.Equal(new[] { 75m, 6m }, new QuotationBL().GetQuotList(name + "A").Select(l => l.QUIT_AMT).ToArray());
 
                 client.Get("SalesBehavior/ViewQuotationInfo.aspx?quotNo=" + name + "A");
