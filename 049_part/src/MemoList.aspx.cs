@@ -124,7 +124,7 @@ public partial class Studio_MemoList : PageBase
             }
             else
             {
-                strWhere.AppendFormat("  and MEMO_REMIND_FG=1 AND MEMO_CREATE_BY=N'{1}' AND EXISTS(SELECT 1 FROM dbo.REMIND rmd WHERE rmd.RMD_RELATE_KEY=MEMO_KEY AND rmd.RMD_RELATE_TYP_CD=2 AND RMD_RMIND_TIME<=N'{0}' ) ", DateTime.Now, UserInfo.EMP_EMP_NO);
+                strWhere.AppendFormat("  and MEMO_REMIND_FG=1 AND MEMO_CREATE_BY=N'{1}' AND EXISTS(SELECT 1 FROM dbo.REMIND rmd WHERE rmd.RMD_RELATE_KEY=MEMO_KEY AND rmd.RMD_RELATE_TYP_CD=2 AND RMD_RMIND_TIME<=N'{0:yyyy-MM-dd HH:mm:ss}' ) ", DateTime.Now, UserInfo.EMP_EMP_NO);
             }
             this.ViewState["strWhere"] = strWhere.ToString();
         }

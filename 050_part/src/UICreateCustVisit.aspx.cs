@@ -195,7 +195,7 @@ public partial class CustomerServiceCenter_Process_UICreateCustVisit : PageBase
                 + SqlText(drp_Satisfaction.SelectedValue) + "','"
                 + SqlText(VisitContent) + "','"
                 + SqlText(UserInfo.EmployeeID) + "','"
-                + DateTime.Now.ToString() + "')";
+                + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')";
 
 
             CustDealServiceDA.ExecuteCmdText(sql);

@@ -98,7 +98,7 @@ public class CustomerServiceCenter_Process_UICustVisitOP : PageBase
         switch (opType)
         {
             case "1":
-                string custVisit = "INSERT INTO cust_Visit(CV_KEY,CV_CUST_KEY,CV_VISIT_DT,CV_SATISFACTION,CV_CONTENT,CV_CREATE_BY,CV_CREATE_DT) VALUES('" + IDGenerator.GetID("F") + "','" + this.ViewState["custId"].ToString() + "','" + visit_DT.Replace("'", "''") + "'," + staisfaction + ",'" + content + "'," + this.UserInfo.EmployeeID.ToString() + ",'" + System.DateTime.Now.ToString() + "')";
+                string custVisit = "INSERT INTO cust_Visit(CV_KEY,CV_CUST_KEY,CV_VISIT_DT,CV_SATISFACTION,CV_CONTENT,CV_CREATE_BY,CV_CREATE_DT) VALUES('" + IDGenerator.GetID("F") + "','" + this.ViewState["custId"].ToString() + "','" + visit_DT.Replace("'", "''") + "'," + staisfaction + ",'" + content + "'," + this.UserInfo.EmployeeID.ToString() + ",'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')";
                 CustDealServiceDA.ExecuteCmdText(custVisit);
                 break;
             case "2":

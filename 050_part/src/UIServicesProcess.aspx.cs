@@ -268,7 +268,7 @@ public partial class CustomerServiceCenter_Process_UIServicesProcess : PageBase
         updateStr.Append("',CDE_TYPE_CD = " + execType);
         updateStr.Append(",CDE_SOLUTION ='" + solution + "' ,CDS_DEAL_CONTENT='" + procContent
             + "',CDE_EXEC_DT='" + intendingDT + "',CDS_LST_MAINT_BY ='" + base.UserInfo.EmployeeID
-            + "', CDS_LST_MAINT_DT ='" + DateTime.Now.ToString() + "' ,CDS_DEAL_FG= " + isCompleted + " , CDS_DEAL_DT = '" + DateTime.Now.ToString()
+            + "', CDS_LST_MAINT_DT ='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' ,CDS_DEAL_FG= " + isCompleted + " , CDS_DEAL_DT = '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
             + "'  WHERE cds_object_type_Cd =" + ViewState["typeId"].ToString() + " AND cds_object_no='" + txt_Object_Id.Text.Replace("'", "''") + "';");
         
         CustDealServiceDA serviceDA = new CustDealServiceDA();
@@ -290,7 +290,7 @@ public partial class CustomerServiceCenter_Process_UIServicesProcess : PageBase
                 if (isExecute == "1" && isCompleted == "1")
                 {
                     string updata = "update CUST_CONSULTATION set CCN_STATUS_CD = 2,CCN_ANSWER_DT ='" 
-                        + DateTime.Now.ToString()  + "' where CCN_CONS_NO = '{0}'";
+                        + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")  + "' where CCN_CONS_NO = '{0}'";
                     updata = string.Format(updata, txt_Object_Id.Text.Replace("'", "''"));
                     serviceDA.UpdateConsultation(updata);
                 }
@@ -307,7 +307,7 @@ public partial class CustomerServiceCenter_Process_UIServicesProcess : PageBase
                 if (isExecute == "1" && isCompleted == "1")
                 {
                     string updata = "update CUST_COMPLAINTS set CCMP_STATUS_CD = 2 ,CCMP_DEAL_DT ='" 
-                        + DateTime.Now.ToString() + "' where CCMP_CCMP_NO = '{0}'";
+                        + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCMP_CCMP_NO = '{0}'";
                     updata = string.Format(updata, txt_Object_Id.Text.Replace("'", "''"));
                     serviceDA.UpdateConsultation(updata);
                 }

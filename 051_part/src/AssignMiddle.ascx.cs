@@ -126,7 +126,7 @@ public partial class CustomerResource_Usercontrols_AssignMiddle : UserControlBas
         Customer custBLL = new Customer();
         // CustomerWhere selects the customers to assign; the current user and time are recorded as
         // the assigner.
-        if (custBLL.AssignCustomer(CustomerWhere, txtEmpId.Value, UserInfo.EmployeeID, System.DateTime.Now.ToString()))
+        if (custBLL.AssignCustomer(CustomerWhere, txtEmpId.Value, UserInfo.EmployeeID, System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")))
         {
             // The employee picked through the search button is read from session; it is expected
             // to be set before confirming.

@@ -96,7 +96,7 @@ public partial class FlowAudit_MyAudited : PageBase
         {
             DateTime end = DateTime.Parse(dtEnd);
             DateTime enda = end.AddDays(1);
-            where += " and T2.AU_CREATE_DT<'" + enda + "'";
+            where += " and T2.AU_CREATE_DT<'" + enda.ToString("yyyy-MM-dd HH:mm:ss") + "'";
         }
 
         string status = ddlStatus.SelectedValue;

@@ -94,7 +94,7 @@ public class FlowAudit_MyAuditting : PageBase
         {
             DateTime dtEnd = DateTime.Parse(strEnd);
             DateTime today = dtEnd.AddDays(1);
-            strWhere += " and T2.AU_CREATE_DT<'" + today + "'";
+            strWhere += " and T2.AU_CREATE_DT<'" + today.ToString("yyyy-MM-dd HH:mm:ss") + "'";
         }
         //审核状态
         string strStatus = ddlStatus.SelectedValue;

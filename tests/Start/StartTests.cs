@@ -127,6 +127,34 @@ namespace Lorrolio.CRMS.Tests.Start
         }
 
         [Fact]
+        public void ATraditionalChineseLogin_SavesACustomersCommentAContactsCommentAndATask()
+        {
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("LoginPage.aspx");
+                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
+                form["hdfCurrentLangKey"] = "1028";     // the dates these pages write into their SQL read 下午 11:59:59 in this culture
+                client.Post(form);
+                string cust = Tests.CustomerResource.CreateCustomerTests.NewCustomer(client, "繁" + Guid.NewGuid().ToString("N").Substring(0, 8), "0755-28");
+                client.Get("CustomerResource/CustomerManage/NewCustomerComments.aspx?model=new&CustId=" + cust);
+                client.Post(new Dictionary<string, string> { { "txtComments", "繁體意見" }, { "btnSave", "x" } });
+                string id = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT MAX(CCO_KEY) FROM CUST_COMMENTS WHERE CCO_CUST_KEY = '" + cust + "'"));
+                client.Get("CustomerResource/CustomerManage/NewCustomerComments.aspx?model=Update&CommId=" + id);
+                client.Post(new Dictionary<string, string> { { "txtComments", "繁體意見改" }, { "btnSave", "x" } });
+                Assert.Contains("window.returnValue = true;window.close();", client.Html);
+
+                string contact = Tests.CustomerResource.CustomerContactTests.SaveNew(client, cust, new Dictionary<string, string> { { "txtName", "繁體人" }, { "rblSex", "1" } });
+                client.Get("CustomerResource/ContactManManage/NewLinkComment.aspx?LinkManId=" + contact);
+                client.Post(new Dictionary<string, string> { { "txtComments", "聯繫人意見" }, { "btnSave", "x" } });
+                Assert.Contains("window.returnValue = true;", client.Html);
+
+                client.Get("Studio/MyPlanOrTask/AddPlanOrTask.aspx");
+                client.Post(new Dictionary<string, string> { { "txtTheme", "繁體任務" }, { "txtStartDate", "2031-03-01" }, { "txtEndDate", "2031-12-31" }, { "ddlState", "0" }, { "ddlPriority", "1" }, { "btnSave", "x" } });
+                Assert.Contains("AddContinueConfirm(", client.Html);
+            }
+        }
+
+        [Fact]
         public void ModalDialogFrame_LoadsTheDialogWithItsTitle()
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))

@@ -290,7 +290,7 @@ namespace Lorrolio.CRMS.BLL.Studio
                 // datediff(...) <= 0 keeps notices whose effective day is today or later, e.g.
                 // effective on the 12th, today the 10th gives 12 - 10 = 2 days ahead... the
                 // expression returns -2, so it passes.
-                sb.Append("and datediff(day,convert(char(10),MA_EFF_DT,21),convert(char(10),'" + System.DateTime.Now.ToString() + "',21))<=0 ");
+                sb.Append("and datediff(day,convert(char(10),MA_EFF_DT,21),convert(char(10),'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "',21))<=0 ");
                 return dal1.GetAuthorList(sb.ToString(), showNum);
             }
             else

@@ -141,7 +141,7 @@ namespace Lorrolio.CRMS.BLL.Studio
 
         public void Delete(RemindMessageType msgType, DateTime occurDate,string employeeID,string reminObjectKey)
         {
-            string wh = " RMD_TYPE = {0} AND RMD_TRUE_DT = '{1}' AND RMD_EMP_ID = '{2}' AND RMD_KEY = '{3}' ";
+            string wh = " RMD_TYPE = {0} AND RMD_TRUE_DT = '{1:yyyy-MM-dd HH:mm:ss}' AND RMD_EMP_ID = '{2}' AND RMD_KEY = '{3}' ";
             SysRemindData isExists = GetList(string.Format(wh, Convert.ToInt32(msgType), occurDate, EscapeSql(employeeID), EscapeSql(reminObjectKey)));
             if (isExists.Tables["SYS_REMIND"].Rows.Count > 0)//已经存在
             {

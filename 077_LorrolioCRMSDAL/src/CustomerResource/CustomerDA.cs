@@ -754,7 +754,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             try
             {
                 i = database.ExecuteNonquery("Update CUST SET CUS_EMP_ID = '" + EscapeSql(EmployeeId) +
-                    "', cus_LST_MAINT_BY = '" + EscapeSql(LST_MAINT_BY) + "',cus_LST_ACTIVITY_DT ='" + EscapeSql(LST_ACTIVITY_DT) + "',CUS_ASSIGN_DT='" + DateTime.Now.ToString() + "'  where " + CustWhere);
+                    "', cus_LST_MAINT_BY = '" + EscapeSql(LST_MAINT_BY) + "',cus_LST_ACTIVITY_DT ='" + EscapeSql(LST_ACTIVITY_DT) + "',CUS_ASSIGN_DT='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'  where " + CustWhere);
 
                 //更新作废机会点相关员工信息
 

@@ -140,9 +140,9 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
             string strCMP_EXECUTE_FG = model.CcmpExecuteFg == true ? "1" : "0";
             strSql.Append("CCMP_EXECUTE_FG=" + strCMP_EXECUTE_FG + ",");
             strSql.Append("CCMP_DEAL_EMP_NO='" + SqlText(model.CcmpDealEmpNo) + "',");
-            strSql.Append("CCMP_DEAL_DT='" + model.CcmpDealDt + "',");
+            strSql.Append("CCMP_DEAL_DT='" + model.CcmpDealDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("CCMP_LST_MAINT_BY='" + SqlText(model.CcmpLstMaintBy) + "',");
-            strSql.Append("CCMP_LST_MAINT_DT='" + model.CcmpLstMaintDt + "',");
+            strSql.Append("CCMP_LST_MAINT_DT='" + model.CcmpLstMaintDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("CCMP_STATUS_CD=" + model.CcmpStatusCd + " ");
             strSql.Append(" where CCMP_CCMP_NO='" + SqlText(model.CcmpCcmpNo) + "'");
             database.ExecuteNonquery(strSql.ToString());

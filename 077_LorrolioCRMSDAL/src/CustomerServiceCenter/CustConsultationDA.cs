@@ -63,7 +63,7 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
             strSql.Append("'" + EscapeSql(model.CcnConsContent) + "',");
             strSql.Append("" + (model.CcnAnswerFg ? "1" : "0") + ",");
             strSql.Append("" + (model.CcnVisitedFg ? "1" : "0") + ",");
-            strSql.Append("'" + model.CcnCreateDt + "',");
+            strSql.Append("'" + model.CcnCreateDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("'" + EscapeSql(model.CcnCreateBy) + "',");            
             strSql.Append("'" + EscapeSql(model.CcnAnswerEmpNo) + "'");
             strSql.Append(")");

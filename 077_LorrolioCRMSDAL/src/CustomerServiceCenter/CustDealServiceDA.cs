@@ -20,7 +20,7 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
 
         public static int CreatCustVisit(string cv_key, string cv_cust_key, string cv_object_type_cd, string cv_object_no, string cv_visit_date, string cv_satisfaction, string cv_content, string cv_create_by)
         {
-            string cmdText = "INSERT INTO cust_Visit(CV_KEY,CV_CUST_KEY,CV_OBJECT_TYPE_CD,CV_OBJECT_NO,CV_VISIT_DT,CV_SATISFACTION,CV_CONTENT,CV_CREATE_BY,CV_CREATE_DT) VALUES('" + Quote(cv_key) + "','" + Quote(cv_cust_key) + "','" + Quote(cv_object_type_cd) + "','" + Quote(cv_object_no) + "','" + Quote(cv_visit_date) + "','" + Quote(cv_satisfaction) + "','" + Quote(cv_content) + "','" + Quote(cv_create_by) + "','" + DateTime.Now.ToString() + "')";
+            string cmdText = "INSERT INTO cust_Visit(CV_KEY,CV_CUST_KEY,CV_OBJECT_TYPE_CD,CV_OBJECT_NO,CV_VISIT_DT,CV_SATISFACTION,CV_CONTENT,CV_CREATE_BY,CV_CREATE_DT) VALUES('" + Quote(cv_key) + "','" + Quote(cv_cust_key) + "','" + Quote(cv_object_type_cd) + "','" + Quote(cv_object_no) + "','" + Quote(cv_visit_date) + "','" + Quote(cv_satisfaction) + "','" + Quote(cv_content) + "','" + Quote(cv_create_by) + "','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "')";
             return database.ExecuteNonquery(cmdText);
         }
 
@@ -91,13 +91,13 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
 
         public static int UpdateCustVisit(string cv_key, string cv_cust_key, string cv_visit_date, string cv_satisfaction, string cv_content)
         {
-            string cmdText = "UPDATE Cust_visit SET CV_VISIT_DT='" + Quote(cv_visit_date) + "',CV_SATISFACTION='" + Quote(cv_satisfaction) + "',CV_CONTENT='" + Quote(cv_content) + "',CV_CREATE_DT='" + DateTime.Now.ToString() + "' WHERE cv_Key='" + Quote(cv_key) + "'";
+            string cmdText = "UPDATE Cust_visit SET CV_VISIT_DT='" + Quote(cv_visit_date) + "',CV_SATISFACTION='" + Quote(cv_satisfaction) + "',CV_CONTENT='" + Quote(cv_content) + "',CV_CREATE_DT='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' WHERE cv_Key='" + Quote(cv_key) + "'";
             return database.ExecuteNonquery(cmdText);
         }
 
         public bool UpdateComplanintsStatus(string complanintsID)
         {
-            string cmdText = "update CUST_COMPLAINTS set CCMP_STATUS_CD = 3 ,CCMP_DEAL_DT ='" + DateTime.Now.ToString() + "' where CCMP_CCMP_NO = '{0}'";
+            string cmdText = "update CUST_COMPLAINTS set CCMP_STATUS_CD = 3 ,CCMP_DEAL_DT ='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCMP_CCMP_NO = '{0}'";
             cmdText = string.Format(cmdText, Quote(complanintsID));
             bool flag = true;
             try
@@ -114,7 +114,7 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
         public bool UpdateCompVisitedStatus(string ComplaintID)
         {
             StringBuilder builder = new StringBuilder();
-            builder.AppendFormat(" update CUST_COMPLAINTS set CCMP_VISITED_FG=1 ,CCMP_VISITED_DT ='" + DateTime.Now.ToString() + "' where CCMP_CCMP_NO = '{0}'", Quote(ComplaintID));
+            builder.AppendFormat(" update CUST_COMPLAINTS set CCMP_VISITED_FG=1 ,CCMP_VISITED_DT ='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCMP_CCMP_NO = '{0}'", Quote(ComplaintID));
             bool flag = true;
             try
             {
@@ -129,7 +129,7 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
 
         public bool UpdateConsultationStauts(string consultationID)
         {
-            string cmdText = "update CUST_CONSULTATION set CCN_STATUS_CD = 3 ,CCN_ANSWER_DT ='" + DateTime.Now.ToString() + "' where CCN_CONS_NO = '{0}'";
+            string cmdText = "update CUST_CONSULTATION set CCN_STATUS_CD = 3 ,CCN_ANSWER_DT ='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCN_CONS_NO = '{0}'";
             cmdText = string.Format(cmdText, Quote(consultationID));
             bool flag = true;
             try
@@ -145,7 +145,7 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
 
         public bool UpdateVisitedStatus(string consultationID)
         {
-            string cmdText = "update CUST_CONSULTATION set CCN_VISITED_FG = 1 ,CCN_VISITED_DT ='" + DateTime.Now.ToString() + "' where CCN_CONS_NO = '{0}'";
+            string cmdText = "update CUST_CONSULTATION set CCN_VISITED_FG = 1 ,CCN_VISITED_DT ='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCN_CONS_NO = '{0}'";
             cmdText = string.Format(cmdText, Quote(consultationID));
             bool flag = true;
             try
@@ -169,14 +169,14 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
             StringBuilder builder = new StringBuilder();
             builder.Append("update CUST_DEAL_SERVICE set ");
             builder.Append("CDS_DEAL_CONTENT='" + Quote(model.CdsDealContent) + "',");
-            builder.Append("CDS_DEAL_DT='" + model.CdsDealDt + "',");
+            builder.Append("CDS_DEAL_DT='" + model.CdsDealDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             string str = model.CdsDealFg ? "1" : "0";
             builder.Append(" CDS_DEAL_FG =" + str + ",");
             builder.Append("CDS_DEAL_EMP_NO='" + Quote(model.CdsDealEmpNo) + "',");
             string str2 = model.CdsExecuteFg ? "1" : "0";
             builder.Append("CDS_EXECUTE_FG=" + str2 + ",");
             builder.Append("CDS_LST_MAINT_BY='" + Quote(model.CdsLstMaintBy) + "',");
-            builder.Append("CDS_LST_MAINT_DT='" + model.CdsLstMaintDt + "' ");
+            builder.Append("CDS_LST_MAINT_DT='" + model.CdsLstMaintDt.ToString("yyyy-MM-dd HH:mm:ss") + "' ");
             builder.AppendFormat(" where CDS_OBJECT_TYPE_CD='{0}' AND CDS_OBJECT_NO='{1}'", Quote(model.CdsObjectTypeCd), Quote(model.CdsObjectNo));
             database.ExecuteNonquery(builder.ToString());
         }

@@ -388,7 +388,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                     this.salesDA.UpdateSaleSrfPhase(refNumber, tran);
 
                     //修改 签约客户 
-                    sql = @"update cust set CUS_STAT_CD = 1 ,CUS_SINCE_DT= '{0}' where CUS_STAT_CD =0 and   CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
+                    sql = @"update cust set CUS_STAT_CD = 1 ,CUS_SINCE_DT= '{0:yyyy-MM-dd HH:mm:ss}' where CUS_STAT_CD =0 and   CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
                     sql = string.Format(sql, DateTime.Now);
 
                     prams = new SqlParameter[1];
@@ -396,7 +396,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                     prams[0].Value = orderNumber;
                     database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, prams);
 
-                    sql = @"update cust set CUS_CLOSE_DT = '{0}' where  CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
+                    sql = @"update cust set CUS_CLOSE_DT = '{0:yyyy-MM-dd HH:mm:ss}' where  CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
                     sql = string.Format(sql, DateTime.Now);
 
                     prams = new SqlParameter[1];
@@ -595,7 +595,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                     this.salesDA.UpdateSaleSrfPhase(refNumber, tran);
 
                     //修改 客户状态
-                    sql = @"update cust set CUS_STAT_CD = 1 ,CUS_SINCE_DT= '{0}' where CUS_STAT_CD =0 and CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
+                    sql = @"update cust set CUS_STAT_CD = 1 ,CUS_SINCE_DT= '{0:yyyy-MM-dd HH:mm:ss}' where CUS_STAT_CD =0 and CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
                     sql = string.Format(sql, DateTime.Now);
 
                     prams = new SqlParameter[1];
@@ -603,7 +603,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                     prams[0].Value = orderNumber;
                     database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, prams);
 
-                    sql = @"update cust set CUS_CLOSE_DT = '{0}' where  CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
+                    sql = @"update cust set CUS_CLOSE_DT = '{0:yyyy-MM-dd HH:mm:ss}' where  CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
                     sql = string.Format(sql, DateTime.Now);
 
                     prams = new SqlParameter[1];
@@ -1194,7 +1194,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                 this.InsertOrderCheckOpinion(orderNumber, checkContent, "0", empNo, DateTime.Now, (checkFlag==2?false:true), tran);
                 if (status == 1)
                 {
-                    sql = @"update ORDERMAST set ODMT_EFFICIENT_DT = '{0}' where  ODMT_NO=@ODMT_NO";
+                    sql = @"update ORDERMAST set ODMT_EFFICIENT_DT = '{0:yyyy-MM-dd HH:mm:ss}' where  ODMT_NO=@ODMT_NO";
                     sql = string.Format(sql, System.DateTime.Now);
 
                     prams = new SqlParameter[1];
@@ -1212,7 +1212,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                     this.salesDA.UpdateSaleSrfPhase(refNumber, tran);
 
                     //修改 签约客户 
-                    sql = @"update cust set CUS_STAT_CD = 1 ,CUS_SINCE_DT= '{0}' where CUS_STAT_CD =0 and  CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
+                    sql = @"update cust set CUS_STAT_CD = 1 ,CUS_SINCE_DT= '{0:yyyy-MM-dd HH:mm:ss}' where CUS_STAT_CD =0 and  CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
                     sql = string.Format(sql, DateTime.Now);
 
                     prams = new SqlParameter[1];
@@ -1220,7 +1220,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                     prams[0].Value = orderNumber;
                     database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, prams);
 
-                    sql = @"update cust set CUS_CLOSE_DT = '{0}' where  CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
+                    sql = @"update cust set CUS_CLOSE_DT = '{0:yyyy-MM-dd HH:mm:ss}' where  CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
                     sql = string.Format(sql, DateTime.Now);
 
                     prams = new SqlParameter[1];
@@ -1295,7 +1295,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                 this.InsertOrderCheckOpinion(orderNumber, audiContent, "1", empId, DateTime.Now, (checkFlag==6?true:false), tran);
                 if (status == 1)
                 {
-                    sql = @"update ORDERMAST set ODMT_EFFICIENT_DT = '{0}' where  ODMT_NO=@ODMT_NO";
+                    sql = @"update ORDERMAST set ODMT_EFFICIENT_DT = '{0:yyyy-MM-dd HH:mm:ss}' where  ODMT_NO=@ODMT_NO";
                     sql = string.Format(sql, System.DateTime.Now);
 
                     prams = new SqlParameter[1];
@@ -1313,7 +1313,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                     this.salesDA.UpdateSaleSrfPhase(refNumber, tran);
 
                     //修改 签约客户 
-                    sql = @"update cust set CUS_STAT_CD = 1 ,CUS_SINCE_DT= '{0}' where CUS_STAT_CD =0 and CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
+                    sql = @"update cust set CUS_STAT_CD = 1 ,CUS_SINCE_DT= '{0:yyyy-MM-dd HH:mm:ss}' where CUS_STAT_CD =0 and CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
                     sql = string.Format(sql, DateTime.Now);
 
                     prams = new SqlParameter[1];
@@ -1321,7 +1321,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                     prams[0].Value = orderNumber;
                     database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, prams);
 
-                    sql = @"update cust set CUS_CLOSE_DT = '{0}' where  CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
+                    sql = @"update cust set CUS_CLOSE_DT = '{0:yyyy-MM-dd HH:mm:ss}' where  CUST_KEY = (select ODMT_CUST_KEY from ORDERMAST where ODMT_NO = @ODMT_NO)";
                     sql = string.Format(sql, DateTime.Now);
 
                     prams = new SqlParameter[1];

@@ -305,7 +305,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         {
             DateTime lstMaintDt = System.DateTime.Now;
 
-            string sql = @"update cust set CUS_LST_ACTIVITY_DT = '{0}' where cust_key = @custKey";
+            string sql = @"update cust set CUS_LST_ACTIVITY_DT = '{0:yyyy-MM-dd HH:mm:ss}' where cust_key = @custKey";
             sql = string.Format(sql, lstMaintDt);
             SqlParameter[] cmdParams = new SqlParameter[]{
                  new SqlParameter("@custKey", SqlDbType.NVarChar)

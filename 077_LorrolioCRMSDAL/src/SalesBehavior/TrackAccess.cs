@@ -122,7 +122,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             SqlParameter[] sqlparms = MatchSQLParms(parms);
             string strSql = "insert into SALES_LEAD (SL_KEY,SL_EMP_NO,SL_CUST_KEY,SL_CCM_KEY,SL_REF_KEY,SL_LEAD_TYPE_CD,SL_SCHE_DT,SL_STATUS" +
                             " , SL_LEAD_TITLE,SL_LEAD_CONTENT,SL_CREATE_BY,SL_CREATE_DT) values('{0}',@SL_EMP_NO,@SL_CUST_KEY,@SL_CCM_KEY,@SL_REF_KEY,@SL_LEAD_TYPE_CD,@SL_SCHE_DT,@SL_STATUS" +
-                            ", @SL_LEAD_TITLE,@SL_LEAD_CONTENT,'{1}','" + System.DateTime.Now.ToString() + "') update SALES_REFERRL set srf_phase = 1 where srf_no = @SL_REF_KEY ";
+                            ", @SL_LEAD_TITLE,@SL_LEAD_CONTENT,'{1}','" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "') update SALES_REFERRL set srf_phase = 1 where srf_no = @SL_REF_KEY ";
             strSql = string.Format(strSql, EscapeQuote(newTrackID), EscapeQuote(createBy));
 
             try
@@ -185,7 +185,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             SqlParameter[] sqlparms = MatchSQLParms(parms);
             string strSql = "update sales_lead set SL_STATUS = @SL_STATUS, SL_EMP_NO = @SL_EMP_NO,SL_CUST_KEY = @SL_CUST_KEY,SL_CCM_KEY = @SL_CCM_KEY," +
                 "SL_REF_KEY = @SL_REF_KEY,SL_SCHE_DT = @SL_SCHE_DT,SL_LEAD_TYPE_CD = @SL_LEAD_TYPE_CD,SL_LEAD_TITLE = @SL_LEAD_TITLE,SL_LEAD_CONTENT = @SL_LEAD_CONTENT,SL_RESULT_DT = @SL_RESULT_DT," +
-                "SL_RESULT_CD = @SL_RESULT_CD,SL_RESULT_CONTENT = @SL_RESULT_CONTENT,SL_LST_MAINT_BY = '{1}',SL_LST_MAINT_DT = '" + System.DateTime.Now.ToString() + "'" +
+                "SL_RESULT_CD = @SL_RESULT_CD,SL_RESULT_CONTENT = @SL_RESULT_CONTENT,SL_LST_MAINT_BY = '{1}',SL_LST_MAINT_DT = '" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'" +
                 "where SL_KEY = '{0}'";
             strSql = string.Format(strSql, EscapeQuote(trackID), EscapeQuote(updateBy));
 

@@ -16,7 +16,7 @@ namespace Lorrolio.CRMS.DAL.Studio
 
         public static SqlHelper database = SqlHelper.GetInstance();
         
-        public static readonly string EXIST_SQL = "SELECT MC_KEY FROM MY_CALENDAR WHERE MC_DT = '{0}' AND MC_EMP_NO = '{1}' AND MC_TITLE = '{2}'";
+        public static readonly string EXIST_SQL = "SELECT MC_KEY FROM MY_CALENDAR WHERE MC_DT = '{0:yyyy-MM-dd HH:mm:ss}' AND MC_EMP_NO = '{1}' AND MC_TITLE = '{2}'";
 
         private static string EscapeSql(string value)
         {

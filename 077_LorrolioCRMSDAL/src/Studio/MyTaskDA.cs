@@ -59,7 +59,7 @@ namespace Lorrolio.CRMS.DAL.Studio
 
             #region SqlString
             StringBuilder strSql = new StringBuilder();
-            strSql.AppendFormat(" where MT_CREATE_BY = '{0}' and MT_BEGIN_DT = '{1}' and MT_END_DT = '{2}' and MT_TITLE = '{3}' and MT_CONTENT = '{4}'", EscapeSql(pUserId), startDate, endDate, EscapeSql(theme), EscapeSql(content));
+            strSql.AppendFormat(" where MT_CREATE_BY = '{0}' and MT_BEGIN_DT = '{1:yyyy-MM-dd HH:mm:ss}' and MT_END_DT = '{2:yyyy-MM-dd HH:mm:ss}' and MT_TITLE = '{3}' and MT_CONTENT = '{4}'", EscapeSql(pUserId), startDate, endDate, EscapeSql(theme), EscapeSql(content));
             #endregion
             object strObj = strSql.ToString();
             int cmdResult;
@@ -124,8 +124,8 @@ namespace Lorrolio.CRMS.DAL.Studio
 			strSql.Append(")");
 			strSql.Append(" values (");
 			strSql.Append("" + dr["MT_KEY"] + ",");
-            strSql.Append("'" + dr["MT_BEGIN_DT"] + "',");
-            strSql.Append("'" + dr["MT_END_DT"] + "',");
+            strSql.Append("'" + ((DateTime)dr["MT_BEGIN_DT"]).ToString("yyyy-MM-dd HH:mm:ss") + "',");
+            strSql.Append("'" + ((DateTime)dr["MT_END_DT"]).ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("'" + EscapeSql(dr["MT_TITLE"]) + "',");
             strSql.Append("'" + EscapeSql(dr["MT_EMP_NO"]) + "',");
             strSql.Append("'" + EscapeSql(dr["MT_CONTENT"]) + "',");
@@ -133,9 +133,9 @@ namespace Lorrolio.CRMS.DAL.Studio
             strSql.Append("" + dr["MT_LEVEL_CD"] + ",");
             strSql.Append("'" + EscapeSql(dr["MT_REMARK"]) + "',");
             strSql.Append("'" + EscapeSql(dr["MT_CREATE_BY"]) + "',");
-            strSql.Append("'" + dr["MT_CREATE_DT"] + "',");
+            strSql.Append("'" + ((DateTime)dr["MT_CREATE_DT"]).ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("'" + EscapeSql(dr["MT_LST_MAINT_BY"]) + "',");
-            strSql.Append("'" + dr["MT_LST_MAINT_DT"] + "'");
+            strSql.Append("'" + ((DateTime)dr["MT_LST_MAINT_DT"]).ToString("yyyy-MM-dd HH:mm:ss") + "'");
 			strSql.Append(")");
 
             #region Update
@@ -195,8 +195,8 @@ namespace Lorrolio.CRMS.DAL.Studio
             #region StirngBuilder Update
             StringBuilder strTask = new StringBuilder();
 			strTask.Append("update MY_TASK set ");
-            strTask.Append("MT_BEGIN_DT='" + taskReal.MtBeginDt + "',");
-            strTask.Append("MT_END_DT='" + taskReal.MtEndDt + "',");
+            strTask.Append("MT_BEGIN_DT='" + taskReal.MtBeginDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
+            strTask.Append("MT_END_DT='" + taskReal.MtEndDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strTask.Append("MT_TITLE='" + EscapeSql(taskReal.MtTitle) + "',");
             strTask.Append("MT_EMP_NO='" + EscapeSql(taskReal.MtEmpNo) + "',");
             strTask.Append("MT_CONTENT='" + EscapeSql(taskReal.MtContent) + "',");
@@ -204,9 +204,9 @@ namespace Lorrolio.CRMS.DAL.Studio
             strTask.Append("MT_LEVEL_CD=" + taskReal.MtLevelCd + ",");
             strTask.Append("MT_REMARK='" + EscapeSql(taskReal.MtRemark) + "',");
             strTask.Append("MT_CREATE_BY='" + EscapeSql(taskReal.MtCreateBy) + "',");
-            strTask.Append("MT_CREATE_DT='" + taskReal.MtCreateDt + "',");
+            strTask.Append("MT_CREATE_DT='" + taskReal.MtCreateDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strTask.Append("MT_LST_MAINT_BY='" + EscapeSql(taskReal.MtLstMaintBy) + "',");
-            strTask.Append("MT_LST_MAINT_DT='" + taskReal.MtLstMaintDt + "'");
+            strTask.Append("MT_LST_MAINT_DT='" + taskReal.MtLstMaintDt.ToString("yyyy-MM-dd HH:mm:ss") + "'");
             strTask.Append(" where MT_KEY=" + taskReal.MtKey + "");
 
             StringBuilder strUpdateEmp = new StringBuilder();

@@ -42,8 +42,8 @@ namespace Lorrolio.CRMS.DAL.Studio
             strSql.Append(" values (");
             strSql.Append("'" + EscapeSql(model.RmdNo) + "',");
             strSql.Append("" + model.RmdType + ",");
-            strSql.Append("'" + model.RmdStartDt + "',");
-            strSql.Append("'" + model.RmdTrueDt + "',");
+            strSql.Append("'" + model.RmdStartDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
+            strSql.Append("'" + model.RmdTrueDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("'" + EscapeSql(model.RmdEmpId) + "',");
             strSql.Append("" + model.RmdReceivedFg + ",");
             strSql.Append("'" + EscapeSql(model.RmdKey) + "',");
@@ -61,8 +61,8 @@ namespace Lorrolio.CRMS.DAL.Studio
             strSql.Append("update SYS_REMIND set ");
             
             strSql.Append("RMD_TYPE=" + model.RmdType + ",");
-            strSql.Append("RMD_START_DT='" + model.RmdStartDt + "',");
-            strSql.Append("RMD_TRUE_DT='" + model.RmdTrueDt + "',");
+            strSql.Append("RMD_START_DT='" + model.RmdStartDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
+            strSql.Append("RMD_TRUE_DT='" + model.RmdTrueDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("RMD_EMP_ID='" + EscapeSql(model.RmdEmpId) + "',");
             strSql.Append("RMD_RECEIVED_FG=" + model.RmdReceivedFg + ",");
             strSql.Append("RMD_KEY='" + EscapeSql(model.RmdKey) + "',");

@@ -21,7 +21,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.ContactMan
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append(" insert into CCM_COMMENTS (CCO_CCM_KEY,CCO_CMNT_LINE,CCO_CREATE_DT,CCO_CREATE_BY)");
-            strSql.Append( " values(@CCO_CCM_KEY,@CCO_CMNT_LINE,'"+DateTime.Now.ToString()+"',@CCO_CREATE_BY)");
+            strSql.Append( " values(@CCO_CCM_KEY,@CCO_CMNT_LINE,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"',@CCO_CREATE_BY)");
             
             SqlParameter[] parameters = {
 					new SqlParameter("@CCO_CCM_KEY", SqlDbType.NVarChar,18),
@@ -42,7 +42,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.ContactMan
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append(" insert into CCM_COMMENTS (CCO_CCM_KEY,CCO_CMNT_LINE,CCO_CMNT_DATE,CCO_CREATE_BY,CCO_CREATE_DT)");
-            strSql.Append( " values(@CCO_CCM_KEY,@CCO_CMNT_LINE,'" + DateTime.Now.ToString() + "',@CCO_CREATE_BY,'"+DateTime.Now.ToString()+"')");
+            strSql.Append( " values(@CCO_CCM_KEY,@CCO_CMNT_LINE,'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "',@CCO_CREATE_BY,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"')");
 
             SqlParameter[] parameters = {
 					new SqlParameter("@CCO_CCM_KEY", SqlDbType.NVarChar,18),
@@ -124,7 +124,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.ContactMan
         /// <returns></returns>
         public bool Update(int key,string text,string userId)
         {
-            string strSql = "Update CCM_COMMENTS set CCO_CMNT_LINE =@CCO_CMNT_LINE,CCO_LST_MAINT_BY=@CCO_LST_MAINT_BY,CCO_LST_MAINT_DT='" + DateTime.Now.ToString() + "' where CCO_KEY=@CCO_KEY";
+            string strSql = "Update CCM_COMMENTS set CCO_CMNT_LINE =@CCO_CMNT_LINE,CCO_LST_MAINT_BY=@CCO_LST_MAINT_BY,CCO_LST_MAINT_DT='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCO_KEY=@CCO_KEY";
             int n = 0;
             SqlParameter[] pars ={
                                   new SqlParameter("@CCO_CMNT_LINE",SqlDbType.NVarChar),

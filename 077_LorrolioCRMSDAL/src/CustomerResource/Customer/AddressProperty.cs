@@ -70,7 +70,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.Customer
             strSql.Append("CA_ADDR_ZIP_CD,CA_ADDR_COUNTRY,CA_CREATE_DT,CA_CREATE_BY)");
             // The creation date is written into the SQL text as a local-culture string, so the
             // server must be able to parse that format.
-            strSql.Append( "values(@CA_CUST_KEY,@CA_ADDR_TYP,@CA_ADDR_LINE1,@CA_ADDR_CITY,@CA_ADDR_STATE,@CA_ADDR_ZIP_CD,@CA_ADDR_COUNTRY,'"+DateTime.Now.ToString()+"',@CA_CREATE_BY)");
+            strSql.Append( "values(@CA_CUST_KEY,@CA_ADDR_TYP,@CA_ADDR_LINE1,@CA_ADDR_CITY,@CA_ADDR_STATE,@CA_ADDR_ZIP_CD,@CA_ADDR_COUNTRY,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"',@CA_CREATE_BY)");
            
             int n = 0;
             SqlParameter[] pars ={

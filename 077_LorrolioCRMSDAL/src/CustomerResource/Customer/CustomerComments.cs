@@ -171,7 +171,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.Customer
         {
             // The maintenance date is spliced as text in the server's current culture format,
             // unlike the other values, which are parameters.
-            string sql = @"Update CUST_COMMENTS set CCO_CMNT_LINE =@CCO_CMNT_LINE,CCO_LST_MAINT_BY=@CCO_LST_MAINT_BY,CCO_LST_MAINT_DT='" + System.DateTime.Now.ToString() + "' where CCO_KEY=@CCO_KEY";
+            string sql = @"Update CUST_COMMENTS set CCO_CMNT_LINE =@CCO_CMNT_LINE,CCO_LST_MAINT_BY=@CCO_LST_MAINT_BY,CCO_LST_MAINT_DT='" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCO_KEY=@CCO_KEY";
             int iRet = 0;
             SqlParameter[] pms = new SqlParameter[] { 
                 new SqlParameter("@CCO_CMNT_LINE",SqlDbType.NVarChar),

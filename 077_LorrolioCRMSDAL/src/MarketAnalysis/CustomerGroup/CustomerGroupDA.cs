@@ -349,7 +349,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
                   "' AND (" + whereCondition + ")", transaction);
 
                 string strSQL = "UPDATE CUSTOMER_GROUP SET CG_CUST_GRP_CNT=CG_CUST_GRP_CNT-" + keys.Length.ToString() +
-                ",CG_LAST_MAINT_BY=@CG_LAST_MAINT_BY,CG_LAST_MAINT_DT='" + DateTime.Now.ToString() + "' WHERE CG_CUST_GRP_KEY = @CG_CUST_GRP_KEY";
+                ",CG_LAST_MAINT_BY=@CG_LAST_MAINT_BY,CG_LAST_MAINT_DT='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' WHERE CG_CUST_GRP_KEY = @CG_CUST_GRP_KEY";
                 SqlParameter[] parms = new SqlParameter[]
             {
                 new SqlParameter("@CG_CUST_GRP_KEY", SqlDbType.Int,4),
@@ -461,7 +461,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
             try
             {
                 //create a new group
-                sSQl = "INSERT INTO CUSTOMER_GROUP (CG_CUST_GRP_KEY,CG_GRP_DESC,CG_GRP_TYP,CG_CUST_TYP,CG_EXPRESSION,CG_SQL,CG_CUST_GRP_CNT,CG_CREATE_DT,CG_CREATE_BY) Values(@CG_CUST_GRP_KEY,@CG_GRP_DESC,@CG_GRP_TYP,@CG_CUST_TYP,@CG_EXPRESSION,@CG_SQL,@CG_CUST_GRP_CNT,'" + DateTime.Now.ToString() + "',@CG_CREATE_BY)";
+                sSQl = "INSERT INTO CUSTOMER_GROUP (CG_CUST_GRP_KEY,CG_GRP_DESC,CG_GRP_TYP,CG_CUST_TYP,CG_EXPRESSION,CG_SQL,CG_CUST_GRP_CNT,CG_CREATE_DT,CG_CREATE_BY) Values(@CG_CUST_GRP_KEY,@CG_GRP_DESC,@CG_GRP_TYP,@CG_CUST_TYP,@CG_EXPRESSION,@CG_SQL,@CG_CUST_GRP_CNT,'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "',@CG_CREATE_BY)";
                 
                 for (int iLoop = segments.Count - 1; iLoop >= 0; iLoop--)
                 {

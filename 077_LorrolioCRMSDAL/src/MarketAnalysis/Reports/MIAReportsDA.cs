@@ -72,7 +72,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Reports
                 //Y轴值
                 sql = "Select count(cust_key) as YValue from cust where cus_stat_cd=1 and cust_key not in " +
                        "(Select distinct ODMT_CUST_KEY from ordermast where ODMT_EFFICIENT_DT " +
-                       " Between '" + Condition1 + "' And '" + Condition2 + "') and CUS_CLOSE_DT<'" + Condition1 + "'";
+                       " Between '" + Condition1.ToString("yyyy-MM-dd HH:mm:ss") + "' And '" + Condition2.ToString("yyyy-MM-dd HH:mm:ss") + "') and CUS_CLOSE_DT<'" + Condition1.ToString("yyyy-MM-dd HH:mm:ss") + "'";
                 // A new list is made each period because BuildInList numbers its @IN names from
                 // the list's current count.
                 List<SqlParameter> prams = new List<SqlParameter>();
@@ -140,7 +140,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Reports
 
                 sql = "Select count(cust_key) as YValue from cust where cus_stat_cd=1 and " +
                        " cust_key in (Select distinct ODMT_CUST_KEY from ordermast where ODMT_EFFICIENT_DT " +
-                       " Between '" + Condition1 + "' And '" + Condition2 + "')";
+                       " Between '" + Condition1.ToString("yyyy-MM-dd HH:mm:ss") + "' And '" + Condition2.ToString("yyyy-MM-dd HH:mm:ss") + "')";
                 List<SqlParameter> prams = new List<SqlParameter>();
                 // strIn is applied only for "CustGroup" or "Cust". Any other SearchType ignores it
                 // and counts all active customers.
@@ -264,7 +264,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Reports
             // into 0.
             sql = "select prod_short_desc as XValue,(select sum(ODIT_QTY) " +
                    "from orderitem where odit_skno=prod_prod_cd and odit_no in " +
-                   "(SELECT ODMT_NO FROM ORDERMAST WHERE ODMT_EFFICIENT_DT between '" + StartDate1.ToString() + "' And '" + EndDate1.ToString() + "')) YValue " +
+                   "(SELECT ODMT_NO FROM ORDERMAST WHERE ODMT_EFFICIENT_DT between '" + StartDate1.ToString("yyyy-MM-dd HH:mm:ss") + "' And '" + EndDate1.ToString("yyyy-MM-dd HH:mm:ss") + "')) YValue " +
                    "from product where prod_prod_cd in (" + BuildInList(strIn, prams) + ")";
             DataTable dt = GetDataTable(sql, prams.ToArray());
 
@@ -313,7 +313,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Reports
             // Same shape as the quantity report, summing ODIT_STOT instead of ODIT_QTY.
             sql = "select prod_short_desc as XValue,(select sum(ODIT_STOT) " +
                    "from orderitem where odit_skno=prod_prod_cd and odit_no in " +
-                   "(SELECT ODMT_NO FROM ORDERMAST WHERE ODMT_EFFICIENT_DT between '" + StartDate1.ToString() + "' And '" + EndDate1.ToString() + "')) as YValue " +
+                   "(SELECT ODMT_NO FROM ORDERMAST WHERE ODMT_EFFICIENT_DT between '" + StartDate1.ToString("yyyy-MM-dd HH:mm:ss") + "' And '" + EndDate1.ToString("yyyy-MM-dd HH:mm:ss") + "')) as YValue " +
                    "from product where prod_prod_cd in (" + BuildInList(strIn, prams) + ")";
 
             DataTable dt = GetDataTable(sql, prams.ToArray());
@@ -365,7 +365,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Reports
             // below is kept the same as in the other reports.
             sql = "select prod_short_desc as XValue,(select Count(CMO_OBJECT_ID) " +
                    "from CUST_COMPLAINTS_OBJECT where CMO_OBJECT_ID=prod_prod_cd and CMO_CMP_NO in " +
-                   "(SELECT CCMP_CCMP_NO FROM CUST_COMPLAINTS WHERE CCMP_CREATE_DT between '" + StartDate1.ToString() + "' And '" + EndDate1.ToString() + "')) YValue " +
+                   "(SELECT CCMP_CCMP_NO FROM CUST_COMPLAINTS WHERE CCMP_CREATE_DT between '" + StartDate1.ToString("yyyy-MM-dd HH:mm:ss") + "' And '" + EndDate1.ToString("yyyy-MM-dd HH:mm:ss") + "')) YValue " +
                    "from product where prod_prod_cd in (" + BuildInList(strIn, prams) + ")";
             DataTable dt = GetDataTable(sql, prams.ToArray());
             //Y轴值
@@ -436,7 +436,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Reports
                 //Y轴值
                 sql = "Select Sum(ODIT_QTY) as YValue from orderitem where ODIT_NO in" +
                        "(Select distinct ODMT_NO from ordermast where ODMT_EFFICIENT_DT " +
-                       " Between '" + Condition1 + "' And '" + Condition2 + "')";
+                       " Between '" + Condition1.ToString("yyyy-MM-dd HH:mm:ss") + "' And '" + Condition2.ToString("yyyy-MM-dd HH:mm:ss") + "')";
                 List<SqlParameter> prams = new List<SqlParameter>();
                 // Without strIn, the total covers all products.
                 if (!string.IsNullOrEmpty(strIn))
@@ -493,7 +493,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Reports
                 //Y轴值
                 sql = "Select sum(ODIT_STOT) as YValue from orderitem where ODIT_NO in" +
                        "(Select distinct ODMT_NO from ordermast where ODMT_EFFICIENT_DT " +
-                       " Between '" + Condition1 + "' And '" + Condition2 + "')";
+                       " Between '" + Condition1.ToString("yyyy-MM-dd HH:mm:ss") + "' And '" + Condition2.ToString("yyyy-MM-dd HH:mm:ss") + "')";
                 List<SqlParameter> prams = new List<SqlParameter>();
                 // Without strIn, the total covers all products. A NULL sum for an empty period
                 // becomes 0.
