@@ -221,7 +221,7 @@ public class SalesBehavior_SalesChance_CreateNewSale : PageBase, System.Web.Sess
                                 {"phase", phase},
                                 {"createby",UserInfo.EmployeeID},
                                 {"lstMaintBy",UserInfo.EmployeeID},
-                                {"lstMaintDt",DateTime.Now.ToString()}
+                                {"lstMaintDt",DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")}
                             };
         if (Request.QueryString["operate"] == "Edit")
         {

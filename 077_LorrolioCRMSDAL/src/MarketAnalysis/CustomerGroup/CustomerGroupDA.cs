@@ -101,7 +101,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
                 new SqlParameter("@CG_CUST_GRP_KEY", SqlDbType.Int,4),
                 new SqlParameter("@CG_GRP_DESC", SqlDbType.NVarChar),
                 new SqlParameter("@CG_LAST_MAINT_BY", SqlDbType.NVarChar),
-                new SqlParameter("@CG_LAST_MAINT_DT", SqlDbType.NVarChar)
+                new SqlParameter("@CG_LAST_MAINT_DT", SqlDbType.DateTime)
             };
             parms[0].Value = custgrpKey;
             parms[1].Value = custgrpDesc;
@@ -149,7 +149,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
                     new SqlParameter("@CG_EXPRESSION",SqlDbType.NVarChar),
                     new SqlParameter("@CG_SQL",SqlDbType.NVarChar),
                     new SqlParameter("@CG_CUST_GRP_CNT",SqlDbType.Int,4),
-                    new SqlParameter("@CG_CREATE_DT",SqlDbType.NVarChar),
+                    new SqlParameter("@CG_CREATE_DT",SqlDbType.DateTime),
                     new SqlParameter("@CG_CREATE_BY",SqlDbType.NVarChar)
                 };
                 parms[0].Value = customergroup.CgCustGrpKey;
@@ -201,7 +201,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
                     new SqlParameter("@CG_CUST_GRP_KEY",SqlDbType.Int,4),
                     new SqlParameter("@CG_GRP_DESC",SqlDbType.NVarChar),                            
                     new SqlParameter("@CG_LAST_MAINT_BY",SqlDbType.NVarChar),
-                    new SqlParameter("@CG_LAST_MAINT_DT",SqlDbType.NVarChar),
+                    new SqlParameter("@CG_LAST_MAINT_DT",SqlDbType.DateTime),
 					new SqlParameter("@CG_CUST_GRP_CNT",SqlDbType.Int,4)
                 };
                 parms[0].Value = customergroup.CgCustGrpKey;
