@@ -376,7 +376,7 @@ public partial class SalesBehavior_ActivityList : PageBase
             if (rmd == "28")
             {
                 // The employee number is escaped before being placed inside N'...' literals.
-                // DateTime.Now is formatted with the current culture.
+                // DateTime.Now is written in the invariant yyyy-MM-dd HH:mm:ss form.
                 strWhere = string.Format(" and RMD_RMIND_TIME <=N'{0:yyyy-MM-dd HH:mm:ss}' AND ISNULL(ACT_REMIND_FG,0) =1 AND ACT_STATUS!=2 AND  RMD_RELATE_TYP_CD=1  AND (ACT_ASSIGN_TO=N'{1}' OR EXISTS(SELECT 1 FROM dbo.MULTI_SELECT WHERE MS_RALATION_KEY=RMD_RELATE_KEY AND MS_RALATION_CLASS='Activity' AND MS_SELECT_KEY=N'{1}')) ", DateTime.Now, empNo);
             }
             else if (rmd == "34")

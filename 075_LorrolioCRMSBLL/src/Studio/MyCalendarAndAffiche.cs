@@ -285,8 +285,8 @@ namespace Lorrolio.CRMS.BLL.Studio
                 sb.Append(" or (a.MA_STATUS_CD = 1 and MA_TYPE_CD = 0) ");
                 sb.Append(" or (a.MA_STATUS_CD = 1 and a.MA_TYPE_CD=1 and '" + EscapeSql(userId) + "' =b.MARR_EMP_NO )");
                 sb.Append(")");
-                // The current time is rendered with the server culture's default format and then
-                // parsed by SQL Server; the pair must agree on date order for this to work.
+                // The current time is written in the invariant yyyy-MM-dd HH:mm:ss form, which
+                // SQL Server parses in every language.
                 // datediff(...) <= 0 keeps notices whose effective day is today or later, e.g.
                 // effective on the 12th, today the 10th gives 12 - 10 = 2 days ahead... the
                 // expression returns -2, so it passes.

@@ -68,8 +68,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.Customer
             strSql.Append("Insert into CUST_ADDR(CA_CUST_KEY,CA_ADDR_TYP,");
             strSql.Append("CA_ADDR_LINE1,CA_ADDR_CITY,CA_ADDR_STATE,");
             strSql.Append("CA_ADDR_ZIP_CD,CA_ADDR_COUNTRY,CA_CREATE_DT,CA_CREATE_BY)");
-            // The creation date is written into the SQL text as a local-culture string, so the
-            // server must be able to parse that format.
+            // The creation date is written into the SQL text in the invariant yyyy-MM-dd HH:mm:ss form.
             strSql.Append( "values(@CA_CUST_KEY,@CA_ADDR_TYP,@CA_ADDR_LINE1,@CA_ADDR_CITY,@CA_ADDR_STATE,@CA_ADDR_ZIP_CD,@CA_ADDR_COUNTRY,'"+DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"',@CA_CREATE_BY)");
            
             int n = 0;

@@ -169,7 +169,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.Customer
         /// <returns></returns>
         public bool Update(int key, string text, string userId)
         {
-            // The maintenance date is spliced as text in the server's current culture format,
+            // The maintenance date is spliced as text in the invariant yyyy-MM-dd HH:mm:ss form,
             // unlike the other values, which are parameters.
             string sql = @"Update CUST_COMMENTS set CCO_CMNT_LINE =@CCO_CMNT_LINE,CCO_LST_MAINT_BY=@CCO_LST_MAINT_BY,CCO_LST_MAINT_DT='" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCO_KEY=@CCO_KEY";
             int iRet = 0;
