@@ -101,7 +101,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
                 new SqlParameter("@CG_CUST_GRP_KEY", SqlDbType.Int,4),
                 new SqlParameter("@CG_GRP_DESC", SqlDbType.NVarChar),
                 new SqlParameter("@CG_LAST_MAINT_BY", SqlDbType.NVarChar),
-                new SqlParameter("@CG_LAST_MAINT_DT", SqlDbType.NVarChar)
+                new SqlParameter("@CG_LAST_MAINT_DT", SqlDbType.DateTime)
             };
             parms[0].Value = custgrpKey;
             parms[1].Value = custgrpDesc;
@@ -149,7 +149,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
                     new SqlParameter("@CG_EXPRESSION",SqlDbType.NVarChar),
                     new SqlParameter("@CG_SQL",SqlDbType.NVarChar),
                     new SqlParameter("@CG_CUST_GRP_CNT",SqlDbType.Int,4),
-                    new SqlParameter("@CG_CREATE_DT",SqlDbType.NVarChar),
+                    new SqlParameter("@CG_CREATE_DT",SqlDbType.DateTime),
                     new SqlParameter("@CG_CREATE_BY",SqlDbType.NVarChar)
                 };
                 parms[0].Value = customergroup.CgCustGrpKey;
@@ -201,7 +201,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
                     new SqlParameter("@CG_CUST_GRP_KEY",SqlDbType.Int,4),
                     new SqlParameter("@CG_GRP_DESC",SqlDbType.NVarChar),                            
                     new SqlParameter("@CG_LAST_MAINT_BY",SqlDbType.NVarChar),
-                    new SqlParameter("@CG_LAST_MAINT_DT",SqlDbType.NVarChar),
+                    new SqlParameter("@CG_LAST_MAINT_DT",SqlDbType.DateTime),
 					new SqlParameter("@CG_CUST_GRP_CNT",SqlDbType.Int,4)
                 };
                 parms[0].Value = customergroup.CgCustGrpKey;
@@ -349,7 +349,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
                   "' AND (" + whereCondition + ")", transaction);
 
                 string strSQL = "UPDATE CUSTOMER_GROUP SET CG_CUST_GRP_CNT=CG_CUST_GRP_CNT-" + keys.Length.ToString() +
-                ",CG_LAST_MAINT_BY=@CG_LAST_MAINT_BY,CG_LAST_MAINT_DT='" + DateTime.Now.ToString() + "' WHERE CG_CUST_GRP_KEY = @CG_CUST_GRP_KEY";
+                ",CG_LAST_MAINT_BY=@CG_LAST_MAINT_BY,CG_LAST_MAINT_DT='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' WHERE CG_CUST_GRP_KEY = @CG_CUST_GRP_KEY";
                 SqlParameter[] parms = new SqlParameter[]
             {
                 new SqlParameter("@CG_CUST_GRP_KEY", SqlDbType.Int,4),
@@ -461,7 +461,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
             try
             {
                 //create a new group
-                sSQl = "INSERT INTO CUSTOMER_GROUP (CG_CUST_GRP_KEY,CG_GRP_DESC,CG_GRP_TYP,CG_CUST_TYP,CG_EXPRESSION,CG_SQL,CG_CUST_GRP_CNT,CG_CREATE_DT,CG_CREATE_BY) Values(@CG_CUST_GRP_KEY,@CG_GRP_DESC,@CG_GRP_TYP,@CG_CUST_TYP,@CG_EXPRESSION,@CG_SQL,@CG_CUST_GRP_CNT,'" + DateTime.Now.ToString() + "',@CG_CREATE_BY)";
+                sSQl = "INSERT INTO CUSTOMER_GROUP (CG_CUST_GRP_KEY,CG_GRP_DESC,CG_GRP_TYP,CG_CUST_TYP,CG_EXPRESSION,CG_SQL,CG_CUST_GRP_CNT,CG_CREATE_DT,CG_CREATE_BY) Values(@CG_CUST_GRP_KEY,@CG_GRP_DESC,@CG_GRP_TYP,@CG_CUST_TYP,@CG_EXPRESSION,@CG_SQL,@CG_CUST_GRP_CNT,'" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "',@CG_CREATE_BY)";
                 
                 for (int iLoop = segments.Count - 1; iLoop >= 0; iLoop--)
                 {
