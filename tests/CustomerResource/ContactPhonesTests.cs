@@ -25,6 +25,9 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             foreach (string no in new[] { tag + "1", tag + "2" })
             {
                 client.Get(form + "op=new");
+                // the save button's CheckPhone (js/PageFunctions.js, which the form loads) clicks btnAdd, which saves
+                Assert.Contains("<script type=\"text/javascript\" src=\"../js/PageFunctions.js\"></script>", client.Html);
+                Assert.Matches("name=\"btnSave\"[^>]*onclick=\"return CheckPhone\\([^\"]*&#39;btnAdd&#39;\\);\"", client.Html);
                 client.Post(new Dictionary<string, string> { { "txtAreaCode", "0755" }, { "txtTel", no }, { "btnAdd", "保存" } });
                 Assert.Contains("CloseWindow()", client.Html);
             }

@@ -43,7 +43,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         /// <summary>Opens the form and saves it (btnAdd, which the save button's script clicks) with the fields and avatar file.</summary>
         private static string Save(HttpClient http, string url, Dictionary<string, string> fields, string fileName, byte[] avatar)
         {
-            Dictionary<string, string> form = Fields(http.GetStringAsync(url).Result);
+            string page = http.GetStringAsync(url).Result;
+            // the save button's CheckPhone (js/PageFunctions.js, which the form loads) clicks btnAdd
+            Assert.Contains("<script type=\"text/javascript\" src=\"../js/PageFunctions.js\"></script>", page);
+            Assert.Matches("name=\"btnSave\"[^>]*onclick=\"return CheckPhone\\([^\"]*&#39;btnAdd&#39;\\);\"", page);
+            Dictionary<string, string> form = Fields(page);
             foreach (var kv in fields) form[kv.Key] = kv.Value;
             form["btnAdd"] = "保存";
             MultipartFormDataContent body = new MultipartFormDataContent();

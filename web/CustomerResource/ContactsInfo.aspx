@@ -4,6 +4,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
     <script type="text/javascript">
         // 健康状况选“其他” (4) 时残疾描述方可填写，其他选项时只读 (同服务器按所选项的设定)
         function CheckIsHealth(ddl, descId) { document.getElementById(descId).readOnly = ddl.value != '4'; }

@@ -51,3 +51,16 @@ function ShowSaveOk() {
     window.returnValue = true;
     window.close();
 }
+
+// 联系人、客户电话的保存按钮 (ContactsInfo、ContactTelInfo、ContactManTelInfo)：点击做保存的隐藏按钮 btnAdd (最后一个参数)，
+// 服务器的 btnAdd_Click 保存；本按钮不回传。电话已存在时的提示不在此
+function CheckPhone(key, areaId, telId, extId, message, btnId) {
+    document.getElementById(btnId).click();
+    return false;
+}
+
+// 公告、日程、计划或任务的列表增删改后 (BulletinGeneral 1、PlanOrTaskGeneral 2、CalendarList 5)：
+// 框架左边的面板 (LeftPanelPage，其中有公告、计划或任务与日程) 重新载入，显示变动
+function RefreshLeftWind(n) {
+    if (window.parent && window.parent.frames['left']) window.parent.frames['left'].location.reload();
+}
