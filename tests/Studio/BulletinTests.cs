@@ -99,6 +99,46 @@ namespace Lorrolio.CRMS.Tests.Studio
         }
 
         [Fact]
+        public void TheValidUntilDay_IsCheckedByTheFormsDateCheck()
+        {
+            string title = "BT Until " + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Add(client, title, false, "2031-3-1", "");
+                string key = Regex.Match(client.Get(List), "ShowBullentin.aspx\\?id=(\\d+)' target=\"_blank\">" + title + "<").Groups[1].Value;
+                // both forms load js/DateCheck.js, whose CheckDates their save's FormCheck runs on the day (empty: no end)
+                foreach (string page in new[] { "MyStudio/Bulletin/AddBulletin.aspx", "Studio/Bulletin/EditBulletin.aspx?id=" + key })
+                {
+                    client.Get(page);
+                    Assert.Contains("<script type=\"text/javascript\" src=\"../../js/DateCheck.js\"></script>", client.Html);
+                    Assert.Contains("function FormCheck() { return document.getElementById('txtLeaveDay').value.replace(/\\s/g, '') == '' || CheckDates(['txtLeaveDay']); }", client.Html);
+                    Assert.Contains("onclick=\"return FormCheck();\"", client.Html);
+                }
+                client.Post(new Dictionary<string, string> { { "txtLeaveDay", "2031-4-1" }, { "btnSave", "保存" } });
+                Assert.Contains("有效期至：2031/4/1", client.Get("Studio/Bulletin/ShowBullentin.aspx?id=" + key));
+            }
+        }
+
+        [Fact]
+        public void ABulletinPublishedFromTheList_ShowsInTheLeftPanel()
+        {
+            string title = "BT Left " + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Add(client, title, true, "", "");
+                // the add dialog closed: the list posts back and reloads the frame's left panel (RefreshLeftWind of js/PageFunctions.js)
+                client.Get(List);
+                Assert.Contains("<script type=\"text/javascript\" src=\"../../js/PageFunctions.js\"></script>", client.Html);
+                client.Post(new Dictionary<string, string> { { "btnAdd", "新增" } });
+                Assert.Contains("RefreshLeftWind(1)", client.Html);
+                Assert.Contains("<span title='" + title + "'>", client.Get("LeftPanelPage.aspx"));
+                // the calendar's and the plans' lists call it too (RefreshLeftWind(5), (2))
+                foreach (string page in new[] { "Studio/MyCalendar/CalendarList.aspx", "Studio/MyPlanOrTask/PlanOrTaskGeneral.aspx" })
+                    Assert.Contains("<script type=\"text/javascript\" src=\"../../js/PageFunctions.js\"></script>", client.Get(page));
+            }
+        }
+
+        [Fact]
         public void ABulletinForChosenReadersWithoutReaders_IsRefused()
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))

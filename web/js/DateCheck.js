@@ -1,10 +1,13 @@
-// 日程 (024 AddCalendar, EditCalendar) 与计划或任务 (060 AddPlanOrTask, EidtPlanOrTask) 保存前检查日期：
+// 日程 (024 AddCalendar, EditCalendar)、计划或任务 (060 AddPlanOrTask, EidtPlanOrTask) 与公告 (039 AddBulletin, EditBulletin 的有效期) 保存前检查日期：
 // 保存按钮调用 FormCheck() / CheckForm()，程序再把日期栏转换为日期
+// yyyy-M-d、yyyy/M/d，或英文 (en-US) 浏览器时程序填入的短日期 M/d/yyyy
 function IsDate(value) {
-    var m = /^(\d{4})[-\/](\d{1,2})[-\/](\d{1,2})$/.exec(value.replace(/^\s+|\s+$/g, ''));
+    value = value.replace(/^\s+|\s+$/g, '');
+    var m = /^(\d{4})[-\/](\d{1,2})[-\/](\d{1,2})$/.exec(value), y = 1, mo = 2, da = 3;
+    if (!m) { m = /^(\d{1,2})\/(\d{1,2})\/(\d{4})$/.exec(value); y = 3; mo = 1; da = 2; }
     if (!m) return false;
-    var d = new Date(m[1], m[2] - 1, m[3]);
-    return d.getFullYear() == m[1] && d.getMonth() == m[2] - 1 && d.getDate() == m[3];
+    var d = new Date(m[y], m[mo] - 1, m[da]);
+    return d.getFullYear() == m[y] && d.getMonth() == m[mo] - 1 && d.getDate() == m[da];
 }
 function CheckDates(ids) {
     for (var i = 0; i < ids.length; i++) {
