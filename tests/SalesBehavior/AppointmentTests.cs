@@ -25,13 +25,6 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        private static string OwnedCustomer(WebFormsClient client, string name)
-        {
-            string cust = CreateCustomerTests.NewCustomer(client, name, "0755-62");
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, N'1', 1)", new SqlParameter("@k", cust));
-            return cust;
-        }
-
         /// <summary>A new appointment of the customer through the form (its opportunity made from txtOppor); its key.</summary>
         private static string NewAppointment(WebFormsClient client, string custKey, string subject, string time)
         {
@@ -66,7 +59,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "约" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 string first = NewAppointment(client, cust, name + "甲", "2027-01-05 10:00");
                 Assert.Contains("保存成功！", client.Html);
                 string second = NewAppointment(client, cust, name + "乙", "2027-01-06 09:30");
@@ -111,7 +104,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "空" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 Assert.Equal("", NewAppointment(client, cust, "", "2027-01-05 10:00"));
                 Assert.Contains("<span id=\"reqSubject\" style=\"color:Red;\">*</span>", client.Html);
                 Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM SALES_APPOINTMENT WHERE SA_CUST_KEY = '" + cust + "'")));
@@ -124,9 +117,9 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "失" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string key = NewAppointment(client, OwnedCustomer(client, name), name, "2027-01-05 10:00");
+                string key = NewAppointment(client, NewOrderTests.OwnedCustomer(client, name), name, "2027-01-05 10:00");
                 client.Get(Info + "?op=edit&key=" + key);
-                db.ExecuteNonqueryWithParam("UPDATE SALES_REFERRL SET SRF_STATUS = 2 WHERE SRF_KEY = @k", new SqlParameter("@k", Appointment(key)["SA_SRF_KEY"]));
+                OpportunityLostTests.Lose(client, Appointment(key)["SA_SRF_KEY"].ToString());
                 client.Post(new Dictionary<string, string> { { "ddlSales", "1" }, { "ddlTatchType", "1" }, { "txtSubject", name + "改" }, { "btnSave", "保存" } });
                 Assert.Contains("alert('该资料的状态已被改变！')", client.Html);
                 Assert.Equal(name, Appointment(key)["SA_CONTACT_TITLE"]);

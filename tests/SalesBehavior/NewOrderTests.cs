@@ -39,10 +39,12 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return dt.Rows.Count == 0 ? null : dt.Rows[0];
         }
 
+        /// <summary>A customer entered through the customer screen, made the administrator's (employee 1) on his owners' list.</summary>
         internal static string OwnedCustomer(WebFormsClient client, string name)
         {
             string cust = CreateCustomerTests.NewCustomer(client, name, "0755-61");
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, N'1', 1)", new SqlParameter("@k", cust));
+            client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);   // the customer's owners, as the card opens them
+            SalesOwnerTests.Add(client, "1", "1");
             return cust;
         }
 

@@ -20,13 +20,25 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
+        /// <summary>The opportunity lost with a reason on LostReason (which the form's btnLost opens), then back on the page the
+        /// client had open (as the other window leaves it).</summary>
+        internal static void Lose(WebFormsClient client, string key)
+        {
+            string html = client.Html;
+            Uri location = client.Location;
+            client.Get("SalesBehavior/LostReason.aspx?srKey=" + key);
+            Assert.Contains("returnValue=1", client.Post(new Dictionary<string, string> { { "txtNote", "预算取消" }, { "btnSave", "保存" } }));
+            typeof(WebFormsClient).GetProperty("Html").SetValue(client, html);
+            typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
+        }
+
         [Fact]
         public void Lost_OpensTheReasonDialog_AndTheOpportunityIsLostWithItsReason()
         {
             string name = "失" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string key = OpportunityTests.NewOpportunity(client, OpportunityTests.OwnedCustomer(client, name), name, "900", "0");
+                string key = OpportunityTests.NewOpportunity(client, NewOrderTests.OwnedCustomer(client, name), name, "900", "0");
                 client.Get(Info + "?op=view&key=" + key);
                 Assert.Contains("value=\"" + key + "\"", Regex.Match(client.Html, "<input[^>]*id=\"hfSrKey\"[^>]*>").Value);
                 Assert.Contains("showModalDialog(&#39;LostReason.aspx?srKey=&#39; + document.getElementById(&#39;hfSrKey&#39;).value",

@@ -36,15 +36,6 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return System.Net.WebUtility.HtmlDecode(s);
         }
 
-        /// <summary>A customer entered through the customer screen, owned by the administrator (employee 1): the
-        /// owner relation that the salesman list of the form reads is entered by the assignment's next step, not joined.</summary>
-        internal static string OwnedCustomer(WebFormsClient client, string name)
-        {
-            string cust = CreateCustomerTests.NewCustomer(client, name, "0755-61");
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, N'1', 1)", new SqlParameter("@k", cust));
-            return cust;
-        }
-
         /// <summary>A new opportunity of the customer through the form; its key.</summary>
         internal static string NewOpportunity(WebFormsClient client, string custKey, string subject, string amount, string stage)
         {
@@ -72,7 +63,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "机" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 string first = NewOpportunity(client, cust, name + "甲", "1200.50", "0");
                 Assert.Contains("保存成功！", client.Html);
                 string second = NewOpportunity(client, cust, name + "乙", "800", "0");
@@ -113,7 +104,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "空" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 Assert.Equal("", NewOpportunity(client, cust, "", "10", "0"));
                 Assert.Contains("<span id=\"Required1\" style=\"color:Red;\">*</span>", client.Html);
                 Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM SALES_REFERRL WHERE SRF_CUST_KEY = '" + cust + "'")));
@@ -126,7 +117,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "阶" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string key = NewOpportunity(client, OwnedCustomer(client, name), name, "10", "0");
+                string key = NewOpportunity(client, NewOrderTests.OwnedCustomer(client, name), name, "10", "0");
                 client.Get(Info + "?op=edit&key=" + key);
                 client.Post(new Dictionary<string, string> { { "txtSubject", name + "改" }, { "ddlPresentStage", "1" }, { "btnSave", "保存" } });
                 Assert.Contains("alert('该资料的状态已被改变！')", client.Html);

@@ -32,14 +32,6 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        /// <summary>A customer entered through the customer screen, owned by the administrator (employee 1).</summary>
-        private static string OwnedCustomer(WebFormsClient client, string name)
-        {
-            string cust = CreateCustomerTests.NewCustomer(client, name, "0755-71");
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, N'1', 1)", new SqlParameter("@k", cust));
-            return cust;
-        }
-
         /// <summary>A new quotation of the customer through the form (no opportunity yet: the form makes one named
         /// <paramref name="opportunity"/>).</summary>
         private static void NewQuotation(WebFormsClient client, string custKey, string quotNo, string opportunity, string remark, params string[][] products)
@@ -89,7 +81,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "报" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 NewQuotation(client, cust, name + "A", name + "机会", "初稿", new[] { name + "P1", "甲品", "12.5", "4" }, new[] { name + "P2", "乙品", "3", "2" });
                 Assert.Contains("保存成功！", client.Html);
                 Assert.Contains("value=\"56.00\"", client.Html);
@@ -165,12 +157,12 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "失" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 NewQuotation(client, cust, name + "A", name + "机会", "");
                 string refKey = Convert.ToString(db.ExecuteScalar("SELECT QUOT_REF_KEY FROM SALES_QUOTATION WHERE QUOT_NO = N'" + name + "A'"));
                 client.Get(Info + "?op=1&custkey=" + cust);
-                // The opportunity is lost meanwhile (OpportunityList's lost button sets the same status).
-                db.ExecuteNonqueryWithParam("UPDATE SALES_REFERRL SET SRF_STATUS = 2 WHERE SRF_KEY = @k", new SqlParameter("@k", refKey));
+                // The opportunity is lost meanwhile, on its form.
+                OpportunityLostTests.Lose(client, refKey);
                 client.Post(new Dictionary<string, string> { { "txtQuotationNo", name + "B" }, { "ddlSales", "1" }, { "ddlOppor", refKey }, { "btnSave", "保存" } });
                 Assert.Contains("该资料的状态已被改变！", client.Html);
                 Assert.Null(Quotation(name + "B"));
@@ -183,7 +175,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "审" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 client.Get("FlowAudit/FlowInfo.aspx?op=1");
                 client.Post(new Dictionary<string, string> { { "txtNodeName", "经理" }, { "radAuditType", "0" }, { "chkIsValid", "on" }, { "btnNodeAdd", "添加" } });
                 client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "2" }, { "chkIsValid", "on" }, { "btnSave", "保存" } });
@@ -243,11 +235,13 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         public void ImportedLines_AreCheckedSavedAndEdited()
         {
             string name = "导" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            foreach (string[] p in new[] { new[] { "A", "0" }, new[] { "B", "1" } })
-            {
-                db.ExecuteNonqueryWithParam("INSERT INTO PRODUCT (PROD_PROD_NO, PROD_NAME, PROD_UNIT_PRICE, PROD_MINI_PRICE, PORD_STOP_FG) VALUES (@no, @no, 100, 80, @stop)",
-                    new SqlParameter("@no", name + p[0]), new SqlParameter("@stop", p[1] == "1"));
-            }
+            using (System.Net.Http.HttpClient http = Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.LoggedIn(site.BaseUrl))
+                foreach (string p in new[] { "A", "B" })
+                {
+                    Dictionary<string, string> product = new Dictionary<string, string> { { "txtProductNumber", name + p }, { "txtProductName", name + p }, { "txtUnitPrice", "100" }, { "txtLowestPrice", "80" } };
+                    if (p == "B") product["chbIsStop"] = "on";   // B stopped
+                    Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.Save(http, "SystemSetting/ProductInfo.aspx?op=new", product);
+                }
             string file = Sheet(new[] { "no", "qty", "price", "remark" }, new[] { name + "A", "2", "50", "r" }, new[] { name + "B", "1", "", "" }, new[] { name + "X", "1", "", "" });
             StringBuilder err = new StringBuilder(), stop = new StringBuilder();
             QuotationBL bl = new QuotationBL();

@@ -31,7 +31,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "需" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = TrackAndContactListTests.OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 // The first on a new opportunity typed in, the second on that one, now offered.
                 client.Get(Info + "?op=new&scqKey=&custkey=" + cust);
                 Assert.Contains("value=\"" + name + "\"", client.Html);

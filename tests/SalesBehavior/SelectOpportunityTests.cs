@@ -30,7 +30,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "选" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = TrackAndContactListTests.OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 // Two opportunities entered on OpportunityInfo, the first in the tracking stage (1), the second in the first stage (0).
                 foreach (string stage in new[] { "1", "0" })
                 {

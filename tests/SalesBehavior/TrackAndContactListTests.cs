@@ -26,21 +26,13 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return Regex.Match(html, "<table[^>]*id=\"gvTrackAndContactList\".*?</table>", RegexOptions.Singleline).Value;
         }
 
-        /// <summary>A customer entered through the customer screen, related to the administrator (employee 1).</summary>
-        internal static string OwnedCustomer(WebFormsClient client, string name)
-        {
-            string cust = CreateCustomerTests.NewCustomer(client, name, "0755-61");
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, N'1', 1)", new SqlParameter("@k", cust));
-            return cust;
-        }
-
         [Fact]
         public void Contacts_ListedByASavedQueryAndForTheirCustomer_OneDeleted()
         {
             string name = "触" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 // The first on a new opportunity, the second on that one, now open.
                 foreach (string subject in new[] { "甲", "乙" })
                 {

@@ -25,14 +25,6 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        /// <summary>A customer entered through the customer screen, owned by the administrator (employee 1).</summary>
-        private static string OwnedCustomer(WebFormsClient client, string name)
-        {
-            string cust = CreateCustomerTests.NewCustomer(client, name, "0755-81");
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, N'1', 1)", new SqlParameter("@k", cust));
-            return cust;
-        }
-
         private static DataTable Rows(string sql)
         {
             DataTable dt = new DataTable();
@@ -52,7 +44,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "访" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 client.Get(Info + "?op=new&custkey=" + cust);
                 Assert.Contains("value=\"" + name + "\" name=\"txtVisitor\"", client.Html);
                 Save(client, new Dictionary<string, string> { { "txtOppor", name + "机会" }, { "txtVisitSubject", name + "甲" }, { "TxtVisitContent", "介绍产品" } });
@@ -87,7 +79,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string name = "删" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string cust = OwnedCustomer(client, name);
+                string cust = NewOrderTests.OwnedCustomer(client, name);
                 client.Get(Info + "?op=new&custkey=" + cust);
                 Save(client, new Dictionary<string, string> { { "txtOppor", name + "机会" }, { "txtVisitSubject", name }, { "TxtVisitContent", "x" } });
                 client.Get(Info + "?op=new&custkey=" + cust);
