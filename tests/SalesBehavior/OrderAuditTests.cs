@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Xunit;
 
@@ -10,8 +11,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
     /// 061: the order check flow. An order made on NewOrder, sent for checking to the administrator, is checked on
     /// Orderaudit without a next checker (it takes effect, SYSSLB 9 = 2), shown on OrderAuditHistory and re-audited on
     /// OrderReAudit; a check of an order whose state moved on is refused. An order is also submitted on NewOrder to an audit
-    /// flow of its maker (057's flow classes), which then waits on the auditor's MyAuditting list. The flow rows stand as rows: nothing in the build
-    /// submits an order to this flow (NewOrder's Submit is never called).
+    /// flow of its maker (made on 057's FlowInfo and FlowSetting), which then waits on the auditor's MyAuditting list. The check rows
+    /// (ORDER_CHECK_FLOW) stand as rows: nothing in the build submits an order to the check flow (NewOrder's Submit is never called).
     /// </summary>
     [Collection("site")]
     public class OrderAuditTests
@@ -91,16 +92,35 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         public void Order_SubmittedToItsAuditFlow_WaitsForTheFlowsAuditor()
         {
             string name = "流" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            db.ExecuteNonqueryWithParam("INSERT INTO FLOW (FLOW_NAME, FLOW_TYP_CD, FLOW_IS_VALID) VALUES (@f, 1, 1)", new SqlParameter("@f", name));
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                // The flow on FlowInfo, the administrator its node's auditor (picked on SelectEmployee and MuiltEmp, which
+                // btnSearchEmp opens), given to him on FlowSetting.
+                string query = Lorrolio.CRMS.Tests.SystemSetting.EmployeeListTests.NameQuery(admin, "admin");
+                admin.Get("FlowAudit/FlowInfo.aspx?op=1");
+                string html = admin.Html;
+                Uri location = admin.Location;
+                admin.Get("SystemSetting/SelectEmployee.aspx?SearchType=multi");
+                admin.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                string box = Regex.Match(admin.Html, "name=\"([^\"]*ckbSelect)\"(?:(?!</tr>).)*>admin<", RegexOptions.Singleline).Groups[1].Value;
+                admin.Post(new Dictionary<string, string> { { box, "on" }, { "btnOK", "x" } });
+                admin.Get("SystemSetting/MuiltEmp.aspx?op=1&MsRalationClass=FLOWAUDIT&MsRalationKey=&sessionName=AUDITList");
+                admin.Post(new Dictionary<string, string> { { "btnAdd", "x" } });
+                admin.Post(new Dictionary<string, string> { { "btnConfirm", "x" } });
+                typeof(WebFormsClient).GetProperty("Html").SetValue(admin, html);
+                typeof(WebFormsClient).GetProperty("Location").SetValue(admin, location);
+                admin.Post(new Dictionary<string, string> { { "btnSearchEmp", "..." } });
+                admin.Post(new Dictionary<string, string> { { "txtNodeName", "经理" }, { "radAuditType", "0" }, { "chkIsValid", "on" }, { "btnNodeAdd", "添加" } });
+                admin.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "1" }, { "chkIsValid", "on" }, { "btnSave", "保存" } });
+            }
             string flow = NewOrderTests.Row("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = @f", new SqlParameter("@f", name))[0].ToString();
-            db.ExecuteNonquery("INSERT INTO FLOW_PHASE (FP_FLOW_KEY, FP_NM, FP_SEQ, FP_NEED_ALL_FG) VALUES (" + flow + ", N'经理', 0, 0)");
             string phase = NewOrderTests.Row("SELECT FP_KEY FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow)[0].ToString();
-            db.ExecuteNonquery("INSERT INTO MULTI_SELECT (MS_RALATION_CLASS, MS_RALATION_KEY, MS_SELECT_KEY) VALUES (N'FLOWAUDIT', N'" + phase + "', N'1')");
-            db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_FLOW_KEY, FU_TYP_CD) VALUES (N'1', " + flow + ", 1)");
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
+                    client.Get("FlowAudit/FlowSetting.aspx?from=1&uid=1");
+                    client.Post(new Dictionary<string, string> { { "orderFlow", flow }, { "priceFlow", "" }, { "btnSave", "保存" } });
                     string cust = NewOrderTests.OwnedCustomer(client, name);
                     NewOrderTests.SaveOrder(client, cust, name + "商机", new[] { "P" + name, "甲" + name, "100", "1", "100" });
                     string orderNo = NewOrderTests.Value(client.Html, "txtOrderNO");

@@ -180,7 +180,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 client.Post(new Dictionary<string, string> { { "txtNodeName", "经理" }, { "radAuditType", "0" }, { "chkIsValid", "on" }, { "btnNodeAdd", "添加" } });
                 client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "2" }, { "chkIsValid", "on" }, { "btnSave", "保存" } });
                 string flow = Convert.ToString(db.ExecuteScalar("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = N'" + name + "'"));
-                db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_TYP_CD, FU_FLOW_KEY) VALUES (N'1', 2, " + flow + ")");
+                client.Get("FlowAudit/FlowSetting.aspx?from=1&uid=1");   // the administrator's own flows
+                client.Post(new Dictionary<string, string> { { "orderFlow", "" }, { "priceFlow", flow }, { "btnSave", "保存" } });
                 try
                 {
                     NewQuotation(client, cust, name + "A", name + "机会", "");
