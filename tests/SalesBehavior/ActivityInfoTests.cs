@@ -23,10 +23,11 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        /// <summary>A new activity of the customer through the form (opened from the customer: RelateModuleID 1).</summary>
-        private static void NewActivity(WebFormsClient client, string cust, string subject, Dictionary<string, string> more)
+        /// <summary>A new activity of the customer through the form (opened from the customer: RelateModuleID 1; or from another
+        /// module's record, whose customer it takes).</summary>
+        internal static void NewActivity(WebFormsClient client, string cust, string subject, Dictionary<string, string> more, string module = "1")
         {
-            client.Get(Info + "?op=1&RelateModuleID=1&RelateKey=" + cust);
+            client.Get(Info + "?op=1&RelateModuleID=" + module + "&RelateKey=" + cust);
             Dictionary<string, string> form = new Dictionary<string, string> { { "txtActSubject", subject }, { "drpActType", "1" }, { "drpActStatus", "0" },
                 { "txtActPlanStartDt", "2030-01-02 10:00" }, { "chkRemind", "on" }, { "txtRemindValue", "1" }, { "drpRemindType", "2" }, { "btnSave", "保存" } };
             foreach (KeyValuePair<string, string> kv in more)
@@ -36,7 +37,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             client.Post(form);
         }
 
-        private static DataRow Activity(string subject)
+        internal static DataRow Activity(string subject)
         {
             DataTable dt = new DataTable();
             db.LoadData("SELECT A.*, R.RMD_RMIND_TIME FROM ACTIVITY A LEFT JOIN REMIND R ON R.RMD_RELATE_KEY = A.ACT_KEY AND R.RMD_RELATE_TYP_CD = 1"
@@ -86,9 +87,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         public void AnotherEmployeesActivity_OffersNoEdit()
         {
             string name = "他" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string emp = "T" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            db.ExecuteNonqueryWithParam("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO, EMP_JOB_CD, EMP_STATUS_CD) VALUES (@e, @e, N'1', N'1', N'0')",
-                new SqlParameter("@e", emp));
+            string emp = Lorrolio.CRMS.Tests.SystemSetting.EmployeeListTests.NewEmployee("他人" + name);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string cust = CreateCustomerTests.NewCustomer(client, name, "0755-73");

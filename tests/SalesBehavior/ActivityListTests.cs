@@ -24,15 +24,6 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        private static void Activity(string key, string subject, string custKey, string empNo)
-        {
-            db.ExecuteNonqueryWithParam(@"INSERT INTO ACTIVITY (ACT_KEY, ACT_SUBJECT, ACT_CUS_KEY, ACT_ASSIGN_TO, ACT_CREATE_BY, ACT_TYPE, ACT_STATUS, ACT_RELATE_MODULE, ACT_CREATE_DT)
- VALUES (@k, @s, @c, @e, @e, 2, 1, N'1', GETDATE());
- INSERT INTO MULTI_SELECT (MS_RALATION_CLASS, MS_RALATION_KEY, MS_SELECT_KEY) VALUES ('Activity', @k, @e);
- INSERT INTO REMIND (RMD_RELATE_KEY, RMD_RELATE_TYP_CD, RMD_RMIND_TIME) VALUES (@k, 1, GETDATE())",
-                new SqlParameter("@k", key), new SqlParameter("@s", subject), new SqlParameter("@c", custKey), new SqlParameter("@e", empNo));
-        }
-
         /// <summary>The activities whose subject holds the text, listed through a saved query of the activity module.</summary>
         private static string Listed(WebFormsClient client, string text)
         {
@@ -55,16 +46,17 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string key = "A" + Guid.NewGuid().ToString("N").Substring(0, 10);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string custKey = CreateCustomerTests.NewCustomer(client, key, "0755-73");
-                Activity(key + "1", key + "拜访一", custKey, "1");
-                Activity(key + "2", key + "拜访二", custKey, "1");
+                string opportunity = OpportunityTests.NewOpportunity(client, NewOrderTests.OwnedCustomer(client, key), key, "100", "0");
+                foreach (string subject in new[] { "拜访一", "拜访二" })
+                    ActivityInfoTests.NewActivity(client, opportunity, key + subject, new Dictionary<string, string> { { "drpActType", "2" }, { "drpActStatus", "1" } }, "2");
+                string first = ActivityInfoTests.Activity(key + "拜访一")["ACT_KEY"].ToString();
                 string grid = Listed(client, key);
                 Assert.Contains(key + "拜访一", grid);
                 Assert.Contains(key + "拜访二", grid);
-                Assert.Matches("<td>电话</td>.*" + key + "1", Row(grid, key + "1"));
-                Assert.Contains("<td>客户</td><td>进行中</td>", Row(grid, key + "1"));
+                Assert.Matches("<td>电话</td>.*" + first, Row(grid, first));
+                Assert.Contains("<td>商机</td><td>进行中</td>", Row(grid, first));
 
-                string box = Regex.Match(Row(grid, key + "1"), "name=\"([^\"]*chkSelect)\"").Groups[1].Value;
+                string box = Regex.Match(Row(grid, first), "name=\"([^\"]*chkSelect)\"").Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDelete", "删除" } });
                 Assert.DoesNotContain(key + "拜访一", client.Html);
                 Assert.Contains(key + "拜访二", client.Html);
@@ -78,11 +70,15 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         public void AnotherEmployeesActivity_CanNeitherBeEditedNorDeleted()
         {
             string key = "B" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            string custKey;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                custKey = CreateCustomerTests.NewCustomer(client, key, "0755-74");
+            // entered on ActivityInfo by a user of a group that may review and create activities
+            Lorrolio.CRMS.Tests.SystemSetting.GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 30100, "11100000" } },
+                (user, login) => ActivityInfoTests.NewActivity(user, custKey, key + "别人的", new Dictionary<string, string>()));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string custKey = CreateCustomerTests.NewCustomer(client, key, "0755-74");
-                Activity(key + "1", key + "别人的", custKey, "OTHER");
-                string row = Row(Listed(client, key), key + "1");
+                string row = Row(Listed(client, key), ActivityInfoTests.Activity(key + "别人的")["ACT_KEY"].ToString());
                 Assert.Matches("<input[^>]*chkSelect\"[^>]*disabled=\"disabled\"", row);
                 Assert.Contains("disedit.png", row);
             }

@@ -20,11 +20,10 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         public void Opportunity_IsSetLostWithItsReason_AnUnknownOneIsRefused()
         {
             SqlHelper db = SqlHelper.GetInstance();
-            string key = "LR" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            // An open opportunity as OpportunityInfo saves it.
-            db.ExecuteNonquery("INSERT INTO SALES_REFERRL (SRF_KEY, SRF_SUBJECT, SRF_STATUS, SRF_EMP_NO) VALUES (N'" + key + "', N'流失机会', 0, N'1')");
+            string name = "流" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string key = OpportunityTests.NewOpportunity(client, NewOrderTests.OwnedCustomer(client, name), "流失机会", "100", "0");   // open
                 client.Get("SalesBehavior/LostReason.aspx?srKey=" + key);
                 client.Post(new Dictionary<string, string> { { "txtNote", "价格太高" }, { "btnSave", "保存" } });
                 Assert.Contains("window.close();returnValue=1", client.Html);

@@ -20,35 +20,32 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        /// <summary>An activity as ActivityInfo saves it, related to a record of a module.</summary>
-        private static void Activity(string key, string cust, string module, string relateKey)
-        {
-            db.ExecuteNonqueryWithParam(@"INSERT INTO ACTIVITY (ACT_KEY, ACT_SUBJECT, ACT_CUS_KEY, ACT_ASSIGN_TO, ACT_CREATE_BY, ACT_TYPE, ACT_STATUS, ACT_RELATE_MODULE, ACT_RELATE_KEY, ACT_CREATE_DT)
- VALUES (@k, @k, @c, N'1', N'1', 2, 1, @m, @r, GETDATE())", new SqlParameter("@k", key), new SqlParameter("@c", cust), new SqlParameter("@m", module), new SqlParameter("@r", relateKey));
-        }
-
         [Fact]
         public void ActivitiesOfAnOpportunityAndOfACustomer_AreListed_OneDeleted()
         {
             string key = "R" + Guid.NewGuid().ToString("N").Substring(0, 9);
-            Activity(key + "1", key + "C", "2", key + "O");
-            Activity(key + "2", key + "C", "2", key + "O");
-            Activity(key + "3", key + "C", "2", key + "P");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                client.Get("SalesBehavior/RelateActivityList.aspx?RelateModuleID=2&RelateKey=" + key + "O");
-                Assert.Contains(">" + key + "1</a>", client.Html);
-                Assert.Contains(">" + key + "2</a>", client.Html);
-                Assert.DoesNotContain(key + "3", client.Html);
+                // Activities entered on ActivityInfo from two opportunities of one customer.
+                string cust = NewOrderTests.OwnedCustomer(client, key);
+                string o = OpportunityTests.NewOpportunity(client, cust, key + "O", "100", "0"), p = OpportunityTests.NewOpportunity(client, cust, key + "P", "100", "0");
+                foreach (string[] a in new[] { new[] { "1", o }, new[] { "2", o }, new[] { "3", p } })
+                    ActivityInfoTests.NewActivity(client, a[1], key + a[0], new Dictionary<string, string>(), "2");
+                Func<string, string> act = n => ActivityInfoTests.Activity(key + n)["ACT_KEY"].ToString();
+                string first = act("1"), second = act("2"), third = act("3");
+                client.Get("SalesBehavior/RelateActivityList.aspx?RelateModuleID=2&RelateKey=" + o);
+                Assert.Contains(">" + first + "</a>", client.Html);
+                Assert.Contains(">" + second + "</a>", client.Html);
+                Assert.DoesNotContain(third, client.Html);
 
-                string box = Regex.Match(client.Html, "name=\"([^\"]*chkSelect)\"(?:(?!</tr>).)*>" + key + "1<", RegexOptions.Singleline).Groups[1].Value;
+                string box = Regex.Match(client.Html, "name=\"([^\"]*chkSelect)\"(?:(?!</tr>).)*>" + first + "<", RegexOptions.Singleline).Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDelete", "删除" } });
-                Assert.DoesNotContain(">" + key + "1</a>", client.Html);
-                Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM ACTIVITY WHERE ACT_KEY = N'" + key + "1'")));
+                Assert.DoesNotContain(">" + first + "</a>", client.Html);
+                Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM ACTIVITY WHERE ACT_KEY = N'" + first + "'")));
 
-                client.Get("SalesBehavior/RelateActivityList.aspx?RelateModuleID=1&RelateKey=" + key + "C");
-                Assert.Contains(">" + key + "2</a>", client.Html);
-                Assert.Contains(">" + key + "3</a>", client.Html);
+                client.Get("SalesBehavior/RelateActivityList.aspx?RelateModuleID=1&RelateKey=" + cust);
+                Assert.Contains(">" + second + "</a>", client.Html);
+                Assert.Contains(">" + third + "</a>", client.Html);
             }
         }
     }
