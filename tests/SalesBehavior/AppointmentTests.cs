@@ -26,7 +26,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>A new appointment of the customer through the form (its opportunity made from txtOppor); its key.</summary>
-        private static string NewAppointment(WebFormsClient client, string custKey, string subject, string time)
+        internal static string NewAppointment(WebFormsClient client, string custKey, string subject, string time)
         {
             client.Get(Info + "?op=new&custKey=" + custKey);
             Dictionary<string, string> form = new Dictionary<string, string> { { "ddlSales", "1" }, { "ddlTatchType", "1" },

@@ -206,44 +206,56 @@ namespace Lorrolio.CRMS.Tests.Start
         [Fact]
         public void UserIP_LimitsLoginToTheGivenAddresses()
         {
-            string user = "_ip" + Guid.NewGuid().ToString("N").Substring(0, 12);
             UserIPBL bl = new UserIPBL();
-            Assert.True(bl.IsAllowedIP("10.0.0.5", user));                       // no setting: no limit
-            AddIP(user, 1, "10.0.0.1", "10.0.0.9");
-            AddIP(user, 2, "192.168.*.*", null);
+            string user;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                user = NewUser(client, false);
+                Assert.True(bl.IsAllowedIP("10.0.0.5", user));                       // no setting: no limit
+                AddIP(client, user, "1", "10.0.0.1", "10.0.0.9");
+                AddIP(client, user, "2", "192.168.*.*", null);
+            }
             Assert.True(bl.IsAllowedIP("10.0.0.5", user));
             Assert.True(bl.IsAllowedIP("192.168.7.1", user));
             Assert.False(bl.IsAllowedIP("10.0.1.5", user));
         }
 
-        private static void AddIP(string user, int type, string start, string end)
+        /// <summary>An address setting of the user entered on UserIPInfo (the type chosen first, as its postback clears the boxes).</summary>
+        private static void AddIP(WebFormsClient client, string user, string type, string start, string end)
         {
-            SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
-                "INSERT INTO USER_IP (IP_USER_ID, IP_TYPE_CD, IP_VAL_START, IP_VAL_END) VALUES (@U, @T, @S, @E)",
-                new SqlParameter("@U", user), new SqlParameter("@T", (short)type), new SqlParameter("@S", start),
-                new SqlParameter("@E", (object)end ?? DBNull.Value));
+            client.Get("SystemSetting/UserIPInfo.aspx?op=new&userid=" + user);
+            client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "ddlIPType" }, { "ddlIPType", type } });
+            Dictionary<string, string> form = new Dictionary<string, string> { { "ddlIPType", type }, { "txtIPStart", start }, { "btnSave", "" } };
+            if (end != null) form["txtIPEnd"] = end;   // a range's end (the box shows for type 1 only)
+            client.Post(form);
         }
+
+        /// <summary>A user (password pw1), suspended or not, entered on EmployeeInfo; his login.</summary>
+        private static string NewUser(WebFormsClient admin, bool suspended)
+        {
+            string login = "_u" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            admin.Get("SystemSetting/EmployeeInfo.aspx?op=1");
+            Dictionary<string, string> form = new Dictionary<string, string> { { "txtEmpName", "E" + login }, { "txtTel", "021-5555" }, { "txtEmail", login + "@example.com" },
+                { "txtLoginName", login }, { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" }, { "ddlDept$hfdeptid", "1" }, { "ddlDept$divshow", "总公司" }, { "ddlGroup", "1" }, { "btnSave", "保存" } };
+            if (suspended) form["chkSuspend"] = "on";
+            Assert.Contains("CloseWindow()", admin.Post(form));
+            return login;
+        }
+
         [Fact]
         public void Login_Unregistered_AdmitsOnlyTheUsersTheLicenceAllows()
         {
-            // A second user, suspended at first: refused with the suspension message.
-            string user = "_u" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            string md5 = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile("pw", "MD5");
-            SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
-                "INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME) VALUES (@E, @E); INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_STATE_CD) VALUES (@U, @P, @E, 1, 1)",
-                new SqlParameter("@E", "E" + user), new SqlParameter("@U", user), new SqlParameter("@P", md5));
+            // A second user, suspended: refused with the suspension message.
             using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
             using (WebFormsClient other = new WebFormsClient(site.BaseUrl))
             {
                 other.Get("LoginPage.aspx");
-                other.Post(WebFormsClient.LoginForm(user, "pw"));
+                other.Post(WebFormsClient.LoginForm(NewUser(admin, true), "pw1"));
                 Assert.Contains(Lang("LoginPage_ErrorMsg_UserSuspended"), other.Html);
 
-                // Active now, but the unregistered install admits one user at a time and admin is in.
-                SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
-                    "UPDATE USERS SET USER_STATE_CD = 0 WHERE USER_ID = @U", new SqlParameter("@U", user));
+                // A third, active, but the unregistered install admits one user at a time and admin is in.
                 other.Get("LoginPage.aspx");
-                other.Post(WebFormsClient.LoginForm(user, "pw"));
+                other.Post(WebFormsClient.LoginForm(NewUser(admin, false), "pw1"));
                 Assert.EndsWith("/LoginPage.aspx", other.Location.AbsolutePath);
                 Assert.Contains(Lang("LoginPage_Msg_LoginUserOverMax"), other.Html);
             }
@@ -253,11 +265,10 @@ namespace Lorrolio.CRMS.Tests.Start
         public void HomePage_ShowsTheUsersCustomersAndTodaysVisits()
         {
             string key = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            SqlHelper.GetInstance().ExecuteNonqueryWithParam(CommandType.Text,
-                "INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_CREATE_DT) VALUES (@K, @N, N'1', @D); INSERT INTO SALES_APPOINTMENT (SA_KEY, SA_CUST_KEY, SA_EMP_NO, SA_CONTACT_DT, SA_STATUS) VALUES (@K, @K, N'1', @D, 0)",
-                new SqlParameter("@K", key), new SqlParameter("@N", "Cust-" + key), new SqlParameter("@D", DateTime.Now));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                // the customer entered today and made his, a visit to him entered on AppointmentInfo for now
+                SalesBehavior.AppointmentTests.NewAppointment(client, SalesBehavior.NewOrderTests.OwnedCustomer(client, "Cust-" + key), key, DateTime.Now.ToString("yyyy-MM-dd HH:mm"));
                 client.Get("TodayErrand.aspx");
                 Assert.Matches("id=\"gvNewCust_ctl\\d+_linknewcust\"[^>]*>Cust-" + key + "<", client.Html);
                 // today's visit is a to-do of type APPOINTMENT, titled with its kind and the customer
