@@ -21,19 +21,17 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>The goal's rows as the list shows them: employee, year, goal, done, left.</summary>
-        private static string Rows(string html)
+        private static string Rows(string html, string name)
         {
-            return string.Join("|", Regex.Matches(html, "\">(Goal061)</a></td><td>(\\d+)</td><td>([^<]*)</td>").Cast<Match>().Select(m => m.Groups[2].Value + ":" + m.Groups[3].Value));
+            return string.Join("|", Regex.Matches(html, "\">(" + name + ")</a></td><td>(\\d+)</td><td>([^<]*)</td>").Cast<Match>().Select(m => m.Groups[2].Value + ":" + m.Groups[3].Value));
         }
 
         [Fact]
         public void Goals_EnteredForTwoYears_AreListedEditedAndDeleted()
         {
             SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery("DELETE FROM SALES_GOAL_DETAIL WHERE SGD_SGO_KEY IN (SELECT SGO_KEY FROM SALES_GOAL WHERE SGO_EMP_NO = N'SG061')");
-            db.ExecuteNonquery("DELETE FROM SALES_GOAL WHERE SGO_EMP_NO = N'SG061'");
-            db.ExecuteNonquery("DELETE FROM EMPLOYEE WHERE EMP_EMP_NO = N'SG061'");
-            db.ExecuteNonquery("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO) VALUES (N'SG061', N'Goal061', 1)");
+            string name = "Goal" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            string emp = Lorrolio.CRMS.Tests.SystemSetting.EmployeeListTests.NewEmployee(name);
             int year = DateTime.Today.Year;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
@@ -41,23 +39,23 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 {
                     client.Get(Info + "?op=new&&key=");
                     // The employee as the employee dialog leaves it; January and February's amounts.
-                    client.Post(new Dictionary<string, string> { { "EmpNo", "SG061" }, { "txtemployee", "Goal061" }, { "ddlYear", y.ToString() },
+                    client.Post(new Dictionary<string, string> { { "EmpNo", emp }, { "txtemployee", name }, { "ddlYear", y.ToString() },
                         { "gvMonthList$ctl02$txtGoalAmt", "1000" }, { "gvMonthList$ctl03$txtGoalAmt", "2000" }, { "btnSave", "保存" } });
                     Assert.Contains("CloseWindow()", client.Html);
                 }
                 client.Get(List);
-                client.Post(new Dictionary<string, string> { { "txtemployee", "Goal061" }, { "btSearch", "查询" } });
-                Assert.Equal((year + 1) + ":3,000.00|" + year + ":3,000.00", Rows(client.Html));
+                client.Post(new Dictionary<string, string> { { "txtemployee", name }, { "btSearch", "查询" } });
+                Assert.Equal((year + 1) + ":3,000.00|" + year + ":3,000.00", Rows(client.Html, name));
 
-                string key = Convert.ToString(db.ExecuteScalar("SELECT SGO_KEY FROM SALES_GOAL WHERE SGO_EMP_NO = N'SG061' AND SGO_GOAL_YEAR = " + year));
+                string key = Convert.ToString(db.ExecuteScalar("SELECT SGO_KEY FROM SALES_GOAL WHERE SGO_EMP_NO = N'" + emp + "' AND SGO_GOAL_YEAR = " + year));
                 client.Get(Info + "?op=edit&&key=" + key);
                 client.Post(new Dictionary<string, string> { { "gvMonthList$ctl04$txtGoalAmt", "500" }, { "btnSave", "保存" } });
                 Assert.Contains("保存成功！", client.Html);
                 Assert.Contains(">3,500.00<", client.Html);
 
                 client.Get(List);
-                client.Post(new Dictionary<string, string> { { "txtemployee", "Goal061" }, { "txtGoalYear", year.ToString() }, { "btSearch", "查询" } });
-                Assert.Equal(year + ":3,500.00", Rows(client.Html));
+                client.Post(new Dictionary<string, string> { { "txtemployee", name }, { "txtGoalYear", year.ToString() }, { "btSearch", "查询" } });
+                Assert.Equal(year + ":3,500.00", Rows(client.Html, name));
                 client.Post(new Dictionary<string, string> { { "gvSalesGoal$ctl02$SelCheck", "on" }, { "btnDelete", "删除" } });
                 Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM SALES_GOAL WHERE SGO_KEY = " + key)));
 

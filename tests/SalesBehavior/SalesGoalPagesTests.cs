@@ -31,9 +31,9 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>The form as the employee dialog leaves it (name and number), with the goal's fields; no amount where its row is hidden.</summary>
-        private static Dictionary<string, string> Goal(string type, string count, string money, string period)
+        private static Dictionary<string, string> Goal(string type, string count, string money, string period, string name = "Goal Seller", string emp = "SG013")
         {
-            Dictionary<string, string> form = new Dictionary<string, string> { { "txtTaskMan", "Goal Seller" }, { "hidEmployeeID", "SG013" }, { "ddlSalesType", type },
+            Dictionary<string, string> form = new Dictionary<string, string> { { "txtTaskMan", name }, { "hidEmployeeID", emp }, { "ddlSalesType", type },
                 { "txtTotalCount", count }, { "iptEffDay", "2026-12-01" }, { "ddlPeriodUnit", period }, { "btnSave", "" } };
             if (money != null) form["txtTotalMoney"] = money;
             return form;
@@ -43,27 +43,26 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         public void GoalsSetForASalesman_AreShownAndEdited()
         {
             SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery("DELETE FROM SALES_GOALS WHERE SGO_EMP_ID = N'SG013'");
-            db.ExecuteNonquery("DELETE FROM EMPLOYEE WHERE EMP_EMP_NO = N'SG013'");
-            db.ExecuteNonquery("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO) VALUES (N'SG013', N'Goal Seller', 1)");
+            string name = "Goal Seller " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            string emp = Lorrolio.CRMS.Tests.SystemSetting.EmployeeListTests.NewEmployee(name);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 // A deal goal (type 2, 销售成交: amount and count) and, after switching the type (the amount row goes), a follow-up goal.
                 client.Get(Page);
                 Assert.Contains("新建销售目标", client.Html);
-                client.Post(Goal("2", "3", "5000", "4"));
+                client.Post(Goal("2", "3", "5000", "4", name, emp));
                 Assert.Contains("AddContinueConfirm('销售目标')", client.Html);
                 client.Post(new Dictionary<string, string> { { "ddlSalesType", "1" }, { "ddlPeriodUnit", "" }, { "__EVENTTARGET", "ddlSalesType" } });
                 Assert.DoesNotContain("id=\"divTotalMoney\"", client.Html);
-                client.Post(Goal("1", "12", null, "3"));
+                client.Post(Goal("1", "12", null, "3", name, emp));
                 Assert.Contains("AddContinueConfirm('销售目标')", client.Html);
 
                 DataTable goals = null;
-                db.LoadData("SELECT SGO_KEY FROM SALES_GOALS WHERE SGO_EMP_ID = N'SG013' ORDER BY SGO_KEY", ref goals);
+                db.LoadData("SELECT SGO_KEY FROM SALES_GOALS WHERE SGO_EMP_ID = N'" + emp + "' ORDER BY SGO_KEY", ref goals);
                 int[] keys = goals.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray();
                 Assert.Equal(2, keys.Length);
                 client.Get("SalesBehavior/SalesGoal/ShowSalesGoal.aspx?id=" + keys[0]);
-                Assert.Equal("Goal Seller", Cell(client.Html, "tdTaskMan"));
+                Assert.Equal(name, Cell(client.Html, "tdTaskMan"));
                 Assert.Equal("销售成交", Cell(client.Html, "tdsalesType"));
                 Assert.Equal("3", Cell(client.Html, "tdCount"));
                 Assert.Equal("5,000.00", Cell(client.Html, "tdTotalMoney"));
@@ -80,13 +79,13 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 client.Get(Page + "?id=" + keys[1]);
                 Assert.Contains("修改销售目标", client.Html);
                 Assert.Contains("value=\"12\"", client.Html);
-                client.Post(Goal("1", "20", null, "5"));
+                client.Post(Goal("1", "20", null, "5", name, emp));
                 Assert.Equal(string.Format(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString("STUDIO_UPDATE_SUCCESS"), "销售目标"), Alert(client.Html));
                 client.Get("SalesBehavior/SalesGoal/ShowSalesGoal.aspx?id=" + keys[1]);
                 Assert.Equal("20", Cell(client.Html, "tdCount"));
                 Assert.Equal("季", Cell(client.Html, "tdPeriod"));
             }
-            Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM SALES_GOALS WHERE SGO_EMP_ID = N'SG013'")));
+            Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM SALES_GOALS WHERE SGO_EMP_ID = N'" + emp + "'")));
         }
 
         [Fact]
