@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
@@ -30,14 +31,17 @@ namespace Lorrolio.CRMS.Tests.Start
         public void TheHomePageScriptGetsTheUsersGoalAndThisMonthsSales()
         {
             SqlHelper db = SqlHelper.GetInstance();
-            string order = "SGE" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            db.ExecuteNonqueryWithParam("INSERT INTO SALES_GOAL (SGO_EMP_NO, SGO_GOAL_YEAR, SGO_TYPE_CD, SGO_CREATE_BY) VALUES (N'1', @y, 1, N'1')", new SqlParameter("@y", DateTime.Today.Year));
-            int key = Convert.ToInt32(db.ExecuteScalar("SELECT MAX(SGO_KEY) FROM SALES_GOAL WHERE SGO_EMP_NO = N'1'"));
+            string order = "", name = "SGE" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int key = 0;
             try
             {
-                db.ExecuteNonqueryWithParam("INSERT INTO SALES_GOAL_DETAIL (SGD_SGO_KEY, SGD_MONTH, SGD_GOAL_AMT) VALUES (@k, @m, 4500)", new SqlParameter("@k", key), new SqlParameter("@m", DateTime.Today.Month));
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
+                    // The administrator's goal of this year on SalesGoalInfo: 4500 this month.
+                    client.Get("SalesBehavior/SalesGoalInfo.aspx?op=new&&key=");
+                    Assert.Contains("CloseWindow()", client.Post(new Dictionary<string, string> { { "EmpNo", "1" }, { "txtemployee", "admin" }, { "ddlYear", DateTime.Today.Year.ToString() },
+                        { string.Format("gvMonthList$ctl{0:00}$txtGoalAmt", DateTime.Today.Month + 1), "4500" }, { "btnSave", "保存" } }));
+                    key = Convert.ToInt32(db.ExecuteScalar("SELECT MAX(SGO_KEY) FROM SALES_GOAL WHERE SGO_EMP_NO = N'1'"));
                     client.Get("SalesGoalErrand.aspx");
                     Assert.Matches("<input[^>]*id=\"hdnEmpNo\"[^>]*value=\"1\"", client.Html);
                     Assert.Contains("<div id=\"divGoal\"></div>", client.Html);
@@ -47,8 +51,8 @@ namespace Lorrolio.CRMS.Tests.Start
                     // The script's request for the personal figures, before and after an order of today.
                     string before = client.Get("AutoCompleteAsyn.aspx?type=getusersalesgoaldetail&words=1&condition=");
                     Assert.Equal(4500m, Figure(before, "Goal"));
-                    db.ExecuteNonqueryWithParam("INSERT INTO SALES_ORDER (SO_ORDER_NO, SO_ORDER_DT, SO_SALES_NO, SO_ORDER_STATUS, SO_TOTAL) VALUES (@n, @d, N'1', 1, 800)",
-                        new SqlParameter("@n", order), new SqlParameter("@d", DateTime.Now));
+                    SalesBehavior.NewOrderTests.SaveOrder(client, SalesBehavior.NewOrderTests.OwnedCustomer(client, name), name, new[] { "P" + name, name, "800", "1", "800" });
+                    order = SalesBehavior.NewOrderTests.Value(client.Html, "txtOrderNO");
                     string after = client.Get("AutoCompleteAsyn.aspx?type=getusersalesgoaldetail&words=1&condition=");
                     Assert.Equal(Figure(before, "MTD") + 800m, Figure(after, "MTD"));
                     // 团队: the team's figures of this year.
@@ -57,7 +61,7 @@ namespace Lorrolio.CRMS.Tests.Start
             }
             finally
             {
-                db.ExecuteNonquery("DELETE FROM SALES_ORDER WHERE SO_ORDER_NO = N'" + order + "'");
+                db.ExecuteNonquery("DELETE FROM SALES_ORDER_DETAIL WHERE SOD_ORDER_NO = N'" + order + "'; DELETE FROM SALES_ORDER WHERE SO_ORDER_NO = N'" + order + "'");
                 db.ExecuteNonquery("DELETE FROM SALES_GOAL_DETAIL WHERE SGD_SGO_KEY = " + key);
                 db.ExecuteNonquery("DELETE FROM SALES_GOAL WHERE SGO_KEY = " + key);
             }
