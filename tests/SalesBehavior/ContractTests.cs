@@ -12,7 +12,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
     /// 061: contracts made from an order (ContractInfo with the order picked in SelectOrder and its payment items entered
     /// in ContractPayItems; ContractList listed by a saved custom query of module 30080, deleted; ContractList_sub),
     /// the contract selection (SelectContract), and their remittances (ContractRemitInfo, ContractRemit, the paid sum on ViewContractInfo), over HTTP.
-    /// The orders stand as rows: the order form (NewOrder) is another issue's screen.
+    /// The orders are entered on NewOrder.
     /// </summary>
     [Collection("site")]
     public class ContractTests
@@ -24,22 +24,6 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         public ContractTests(SiteFixture site)
         {
             this.site = site;
-        }
-
-        /// <summary>Orders {prefix}1 and {prefix}2 of a new customer, receivable 1000, a product each; the saved order query.</summary>
-        private static string Orders(WebFormsClient client, string prefix)
-        {
-            string cust = CreateCustomerTests.NewCustomer(client, prefix, "0755-61");
-            foreach (string n in new[] { "1", "2" })
-            {
-                db.ExecuteNonquery("INSERT INTO SALES_ORDER (SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_CUST_NAME, SO_CCM_NAME, SO_SALES_NO, SO_SALES_NAME, SO_ORDER_STATUS, SO_AUDIT_STATUS, SO_RECEIVABLE) VALUES (N'"
-                    + prefix + n + "', GETDATE(), N'" + cust + "', N'" + prefix + "', N'联系人', N'1', N'admin', 1, 1, 1000)");
-                db.ExecuteNonquery("INSERT INTO SALES_ORDER_DETAIL (SOD_ORDER_NO, SOD_PROD_NO, SOD_PROD_NAME, SOD_ORDER_QTY, SOD_ORDER_PRICE, SOD_REAL_PRICE) VALUES (N'"
-                    + prefix + n + "', N'" + prefix + "P', N'产品', 2, 500, 500)");
-            }
-            client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30070");
-            client.Post(new Dictionary<string, string> { { "txtSearchName", prefix }, { "AdvancedSearchControl1$txtValue0", prefix }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
-            return Regex.Match(client.Html, "value=\"(\\d+)\">" + Regex.Escape(prefix) + "<").Groups[1].Value;
         }
 
         /// <summary>The new contract form with the order picked in SelectOrder.</summary>
@@ -69,7 +53,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>A new contract of the order with payment items of the given amounts; the page after saving.</summary>
-        private static string NewContract(WebFormsClient client, string orderQuery, string orderNo, string subject, params string[] amounts)
+        internal static string NewContract(WebFormsClient client, string orderQuery, string orderNo, string subject, params string[] amounts)
         {
             OpenWithOrder(client, orderQuery, orderNo);
             return Save(client, client.Html, client.Location, subject, amounts);
@@ -93,10 +77,11 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string p = "合" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string orders = Orders(client, p);
-                Assert.Contains("保存成功！", NewContract(client, orders, p + "1", p + "甲", "600", "400"));
-                NewContract(client, orders, p + "2", p + "乙", "1000");
-                DataTable first = Rows("SELECT SC_NO, SC_CONT_NAME, SC_TOTAL_AMT, SC_STATUS, SC_CUST_KEY FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + p + "1'");
+                string[] nos;
+                string orders = NewOrderTests.Orders(client, p, out nos);
+                Assert.Contains("保存成功！", NewContract(client, orders, nos[0], p + "甲", "600", "400"));
+                NewContract(client, orders, nos[1], p + "乙", "1000");
+                DataTable first = Rows("SELECT SC_NO, SC_CONT_NAME, SC_TOTAL_AMT, SC_STATUS, SC_CUST_KEY FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'");
                 string no = first.Rows[0]["SC_NO"].ToString();
                 Assert.Equal(p + "甲", first.Rows[0]["SC_CONT_NAME"]);
                 Assert.Equal(1000m, Convert.ToDecimal(first.Rows[0]["SC_TOTAL_AMT"]));
@@ -134,16 +119,17 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string p = "缺" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string orders = Orders(client, p);
-                Assert.Contains("付款条项的金额合计与合同金额不符！", NewContract(client, orders, p + "1", p, "600"));
-                Assert.Equal(0, Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + p + "1'").Rows.Count);
+                string[] nos;
+                string orders = NewOrderTests.Orders(client, p, out nos);
+                Assert.Contains("付款条项的金额合计与合同金额不符！", NewContract(client, orders, nos[0], p, "600"));
+                Assert.Equal(0, Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'").Rows.Count);
                 // a second form on the same order, left open while the first contract is saved
-                OpenWithOrder(client, orders, p + "1");
+                OpenWithOrder(client, orders, nos[0]);
                 string form = client.Html;
                 Uri page = client.Location;
-                NewContract(client, orders, p + "1", p, "1000");
+                NewContract(client, orders, nos[0], p, "1000");
                 Assert.Contains("该订单已有合同！", Save(client, form, page, p + "二", "1000"));
-                Assert.Equal(1, Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + p + "1'").Rows.Count);
+                Assert.Equal(1, Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'").Rows.Count);
             }
         }
 
@@ -153,9 +139,10 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string p = "款" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string orders = Orders(client, p);
-                NewContract(client, orders, p + "1", p, "600", "400");
-                string no = Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + p + "1'").Rows[0][0].ToString();
+                string[] nos;
+                string orders = NewOrderTests.Orders(client, p, out nos);
+                NewContract(client, orders, nos[0], p, "600", "400");
+                string no = Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'").Rows[0][0].ToString();
                 string item = Rows("SELECT MIN(SCP_KEY) FROM SALES_CONT_PAY WHERE SCP_SC_NO = N'" + no + "'").Rows[0][0].ToString();
 
                 client.Get("SalesBehavior/ContractRemitInfo.aspx?op=1&SCP_KEY=" + item + "&ContractNo=" + no);

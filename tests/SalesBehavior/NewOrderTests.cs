@@ -73,6 +73,22 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return client.Post(new Dictionary<string, string> { { "txtOppor", opportunity }, { "btnSave", "保存" } });
         }
 
+        /// <summary>Two orders (in progress and not audited; 2 of a product at 500 each) of a new customer named {prefix} entered on NewOrder:
+        /// their numbers, and the saved order query for the customer.</summary>
+        internal static string Orders(WebFormsClient client, string prefix, out string[] nos)
+        {
+            string custKey = NewOrderTests.OwnedCustomer(client, prefix);
+            nos = new string[2];
+            for (int n = 0; n < 2; n++)
+            {
+                NewOrderTests.SaveOrder(client, custKey, prefix + "商机", new[] { prefix + "P", "产品", "500", "2", "500" });
+                nos[n] = NewOrderTests.Value(client.Html, "txtOrderNO");
+            }
+            client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30070");
+            client.Post(new Dictionary<string, string> { { "txtSearchName", prefix }, { "AdvancedSearchControl1$txtValue1", prefix }, { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
+            return Regex.Match(client.Html, "value=\"(\\d+)\">" + Regex.Escape(prefix) + "<").Groups[1].Value;
+        }
+
         [Fact]
         public void Order_SavedWithItsProducts_ListedViewedAndDeleted()
         {

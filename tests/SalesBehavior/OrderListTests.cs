@@ -25,22 +25,6 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        /// <summary>Orders {prefix}1 and {prefix}2 (in progress and not audited, as NewOrder saves them; a product each) of a new
-        /// customer; the saved order query for the prefix.</summary>
-        private static string Orders(WebFormsClient client, string prefix)
-        {
-            string custKey = CreateCustomerTests.NewCustomer(client, prefix, "0755-72");
-            foreach (string n in new[] { "1", "2" })
-            {
-                db.ExecuteNonquery("INSERT INTO SALES_ORDER (SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_SALES_NO, SO_ORDER_STATUS, SO_AUDIT_STATUS) VALUES (N'"
-                    + prefix + n + "', GETDATE(), N'" + custKey + "', N'1', 1, 0)");
-                db.ExecuteNonquery("INSERT INTO SALES_ORDER_DETAIL (SOD_ORDER_NO, SOD_PROD_NO, SOD_ORDER_QTY) VALUES (N'" + prefix + n + "', N'" + prefix + "P', 1)");
-            }
-            client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30070");
-            client.Post(new Dictionary<string, string> { { "txtSearchName", prefix }, { "AdvancedSearchControl1$txtValue0", prefix }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
-            return Regex.Match(client.Html, "value=\"(\\d+)\">" + Regex.Escape(prefix) + "<").Groups[1].Value;
-        }
-
         private static string Listed(WebFormsClient client, string query)
         {
             client.Get("SalesBehavior/OrderList.aspx");
@@ -67,28 +51,29 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string prefix = "OL" + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string query = Orders(client, prefix);
+                string[] nos;
+                string query = NewOrderTests.Orders(client, prefix, out nos);
                 string grid = Listed(client, query);
-                Assert.Contains(">" + prefix + "1<", grid);
-                Assert.Contains(">" + prefix + "2<", grid);
+                Assert.Contains(">" + nos[0] + "<", grid);
+                Assert.Contains(">" + nos[1] + "<", grid);
                 Assert.Contains("进行中", grid);
                 Assert.Contains(">" + prefix + "<", grid);
 
-                client.Post(new Dictionary<string, string> { { Box(grid, prefix + "1"), "on" }, { "btnDelete", "删除" } });
-                Assert.DoesNotContain(">" + prefix + "1<", client.Html);
-                Assert.Contains(">" + prefix + "2<", client.Html);
-                Assert.Equal(0, Count("SELECT COUNT(1) FROM SALES_ORDER_DETAIL WHERE SOD_ORDER_NO = N'" + prefix + "1'"));
-                Assert.Equal(0, Count("SELECT COUNT(1) FROM SALES_ORDER WHERE SO_ORDER_NO = N'" + prefix + "1'"));
+                client.Post(new Dictionary<string, string> { { Box(grid, nos[0]), "on" }, { "btnDelete", "删除" } });
+                Assert.DoesNotContain(">" + nos[0] + "<", client.Html);
+                Assert.Contains(">" + nos[1] + "<", client.Html);
+                Assert.Equal(0, Count("SELECT COUNT(1) FROM SALES_ORDER_DETAIL WHERE SOD_ORDER_NO = N'" + nos[0] + "'"));
+                Assert.Equal(0, Count("SELECT COUNT(1) FROM SALES_ORDER WHERE SO_ORDER_NO = N'" + nos[0] + "'"));
 
                 client.Get("SalesBehavior/SelectOrder.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
-                string target = Regex.Match(client.Html, "__doPostBack\\(&#39;(gvorder\\$ctl\\d+\\$LinkOrderNo)&#39;,&#39;&#39;\\)\">" + prefix + "2<").Groups[1].Value;
+                string target = Regex.Match(client.Html, "__doPostBack\\(&#39;(gvorder\\$ctl\\d+\\$LinkOrderNo)&#39;,&#39;&#39;\\)\">" + nos[1] + "<").Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", target } });
                 Assert.Contains("window.returnValue=true;window.close()", client.Html);
                 // A completed order (3) is no longer offered for deletion.
-                db.ExecuteNonquery("UPDATE SALES_ORDER SET SO_ORDER_STATUS = 3 WHERE SO_ORDER_NO = N'" + prefix + "2'");
+                db.ExecuteNonquery("UPDATE SALES_ORDER SET SO_ORDER_STATUS = 3 WHERE SO_ORDER_NO = N'" + nos[1] + "'");
                 Assert.Matches("<input[^>]*disabled=\"disabled\"[^>]*ckbSelect|ckbSelect[^>]*disabled=\"disabled\"",
-                    Regex.Match(Listed(client, query), "<tr>(?:(?!</tr>).)*>" + prefix + "2<.*?</tr>", RegexOptions.Singleline).Value);
+                    Regex.Match(Listed(client, query), "<tr>(?:(?!</tr>).)*>" + nos[1] + "<.*?</tr>", RegexOptions.Singleline).Value);
             }
         }
 
@@ -98,17 +83,18 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string prefix = "OC" + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string query = Orders(client, prefix);
-                db.ExecuteNonquery("INSERT INTO SALES_CONTRACT (SC_NO, SC_ORDER_NO) VALUES (N'" + prefix + "C', N'" + prefix + "1')");
-                client.Post(new Dictionary<string, string> { { Box(Listed(client, query), prefix + "1"), "on" }, { "btnDelete", "删除" } });
+                string[] nos;
+                string query = NewOrderTests.Orders(client, prefix, out nos);
+                ContractTests.NewContract(client, query, nos[0], prefix + "C", "1000");
+                client.Post(new Dictionary<string, string> { { Box(Listed(client, query), nos[0]), "on" }, { "btnDelete", "删除" } });
                 Assert.Contains("alert('该订单已生成合同，不能删除！')", client.Html);
-                Assert.Equal(1, Count("SELECT COUNT(1) FROM SALES_ORDER WHERE SO_ORDER_NO = N'" + prefix + "1'"));
+                Assert.Equal(1, Count("SELECT COUNT(1) FROM SALES_ORDER WHERE SO_ORDER_NO = N'" + nos[0] + "'"));
 
                 client.Get("SalesBehavior/SelectOrder.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
-                Assert.DoesNotContain("LinkOrderNo&#39;,&#39;&#39;)\">" + prefix + "1<", client.Html);
-                Assert.Contains(prefix + "1", client.Html);
-                Assert.Contains("LinkOrderNo&#39;,&#39;&#39;)\">" + prefix + "2<", client.Html);
+                Assert.DoesNotContain("LinkOrderNo&#39;,&#39;&#39;)\">" + nos[0] + "<", client.Html);
+                Assert.Contains(nos[0], client.Html);
+                Assert.Contains("LinkOrderNo&#39;,&#39;&#39;)\">" + nos[1] + "<", client.Html);
             }
         }
     }
