@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Tests.CustomerResource;
+using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the deals done report (Reports/DealDoneList.aspx). The sales orders stand as rows: the order
-    /// screens that write SALES_ORDER are not in the build; the customer is entered on CreateCustomer.</summary>
+    /// <summary>048: the deals done report (Reports/DealDoneList.aspx); the customer is entered on CreateCustomer, his orders on NewOrder.</summary>
     [Collection("site")]
     public class DealDoneListTests
     {
@@ -18,20 +18,44 @@ namespace Lorrolio.CRMS.Tests.Reports
             this.site = site;
         }
 
-        /// <summary>Orders {prefix}1 and {prefix}2 of the customer by the administrator, in force today (100 and 200, a product
-        /// each), and {prefix}3 (400) not yet in force.</summary>
-        internal static void Orders(string prefix, string custKey)
+        /// <summary>Three orders of the customer by the administrator entered on NewOrder, 2 of product {prefix}P1/2/3 ({prefix}prod1/2/3)
+        /// each, and given to <paramref name="made"/>; the first two (100 and 200) then confirmed on the order's page and so in force
+        /// today (AuditProcessInfo set meanwhile to let an order take effect on its confirmation, and no order flow for the
+        /// administrator's department on FlowSetting, so that the order offers its confirmation), the third (400) not; their numbers.</summary>
+        internal static string[] Orders(WebFormsClient client, string prefix, string custKey, Action<string[]> made = null)
         {
-            SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery("DELETE FROM SALES_ORDER_DETAIL WHERE SOD_ORDER_NO LIKE N'" + prefix + "%'; DELETE FROM SALES_ORDER WHERE SO_ORDER_NO LIKE N'" + prefix + "%'");
-            string[][] orders = { new[] { "1", "100", "GETDATE()" }, new[] { "2", "200", "GETDATE()" }, new[] { "3", "400", "NULL" } };
-            foreach (string[] o in orders)
+            SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM SALES_ORDER_DETAIL WHERE SOD_PROD_NO LIKE N'" + prefix + "P%'");   // earlier runs' lines
+            string[] nos = new string[3];
+            foreach (int n in new[] { 1, 2, 3 })
             {
-                db.ExecuteNonquery("INSERT INTO SALES_ORDER (SO_ORDER_NO, SO_ORDER_DT, SO_CUST_KEY, SO_SALES_NO, SO_EMP_NO, SO_TOTAL, SO_EFFECTDT) VALUES (N'"
-                    + prefix + o[0] + "', GETDATE(), N'" + custKey + "', N'1', N'1', " + o[1] + ", " + o[2] + ")");
-                db.ExecuteNonquery("INSERT INTO SALES_ORDER_DETAIL (SOD_ORDER_NO, SOD_PROD_NO, SOD_PROD_NAME, SOD_ORDER_QTY, SOD_REAL_PRICE) VALUES (N'"
-                    + prefix + o[0] + "', N'" + prefix + "P" + o[0] + "', N'" + prefix + "prod" + o[0] + "', 2, " + o[1] + " / 2)");
+                string price = (50 * (n == 3 ? 4 : n)).ToString();
+                NewOrderTests.SaveOrder(client, custKey, prefix + "商机" + n, new[] { prefix + "P" + n, prefix + "prod" + n, price, "2", price });
+                nos[n - 1] = NewOrderTests.Value(client.Html, "txtOrderNO");
             }
+            if (made != null) made(nos);
+            client.Get("FlowAudit/FlowSetting.aspx?from=0&dept=1");
+            client.Post(new Dictionary<string, string> { { "orderFlow", "" }, { "chkOrderflow2", "on" }, { "btnSave", "保存" } });
+            string before = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT SY_VALUE FROM SYSSLB WHERE SY_NO = 9"));
+            Action<string> effect = flag =>
+            {
+                client.Get("SystemSetting/AuditProcessInfo.aspx");
+                client.Post(new Dictionary<string, string> { { "btnUpate", "修改" } });
+                client.Post(new Dictionary<string, string> { { "ddlOrderEffFlag", flag }, { "btnSave", "保存" } });
+            };
+            effect("0");
+            try
+            {
+                foreach (string no in new[] { nos[0], nos[1] })
+                {
+                    client.Get("SalesBehavior/NewOrder.aspx?op=view&key=" + no);
+                    Assert.Contains("window.returnValue = true;", client.Post(new Dictionary<string, string> { { "btnSubmitToComplete", "确认" } }));
+                }
+            }
+            finally
+            {
+                effect(before);
+            }
+            return nos;
         }
 
         [Fact]
@@ -41,7 +65,7 @@ namespace Lorrolio.CRMS.Tests.Reports
             string today = DateTime.Now.ToString("yyyy-MM-dd");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                Orders("DDO-", CreateCustomerTests.NewCustomer(client, name, "0755-51"));
+                Orders(client, "DDO-", NewOrderTests.OwnedCustomer(client, name));
                 client.Get("Reports/DealDoneList.aspx");
                 string html = client.Post(new Dictionary<string, string> { { "txtStartDT", today }, { "txtEndDT", today }, { "txtEscOwner", "admin" }, { "btnSearch", "x" } });
                 Assert.Matches("<td>" + name + "</td><td>admin</td><td>2</td><td>300[.0]*</td>", html);

@@ -29,15 +29,15 @@ namespace Lorrolio.CRMS.Tests.Reports
             string name = "PD" + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                PaidProfileTests.Contracts(client, "PDO-", name);
+                string[] nos = PaidProfileTests.Contracts(client, "PDO-", name);
                 string all = Search(client, name, "", "");
-                Assert.Matches("<td>PDO-1</td><td>[^<]*</td><td>admin</td><td>[^<]*</td><td>现金</td><td>admin</td><td>100[.0]*</td>", all);
-                Assert.Matches("<td>PDO-2</td><td>[^<]*</td><td>admin</td><td>[^<]*</td><td>转账</td><td>admin</td><td>50[.0]*</td>", all);
+                Assert.Matches("<td>" + nos[0] + "</td><td>[^<]*</td><td>admin</td><td>[^<]*</td><td>现金</td><td>admin</td><td>100[.0]*</td>", all);
+                Assert.Matches("<td>" + nos[1] + "</td><td>[^<]*</td><td>admin</td><td>[^<]*</td><td>转账</td><td>admin</td><td>50[.0]*</td>", all);
 
                 string transfer = Search(client, name, "2", "");
-                Assert.DoesNotContain("PDO-1", transfer);
-                Assert.Contains("<td>PDO-2</td>", transfer);
-                Assert.DoesNotContain("PDO-2", Search(client, name, "", "1"));   // only paid in full
+                Assert.DoesNotContain(nos[0], transfer);
+                Assert.Contains("<td>" + nos[1] + "</td>", transfer);
+                Assert.DoesNotContain(nos[1], Search(client, name, "", "1"));   // only paid in full
             }
         }
     }

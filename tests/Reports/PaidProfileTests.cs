@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Tests.CustomerResource;
+using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
@@ -18,13 +19,22 @@ namespace Lorrolio.CRMS.Tests.Reports
             this.site = site;
         }
 
-        /// <summary>Contracts {prefix}C1 (100, paid in full in cash) and {prefix}C2 (200, 50 paid by transfer) of orders {prefix}1 and {prefix}2.</summary>
-        internal static void Contracts(WebFormsClient client, string prefix, string name)
+        /// <summary>Orders 1 and 2 in force of DealDoneListTests.Orders, each made a contract on ContractInfo before its confirmation: the
+        /// first's (100) paid in full in cash, the second's (200) 50 by transfer, on ContractRemitInfo today; the orders' numbers.</summary>
+        internal static string[] Contracts(WebFormsClient client, string prefix, string name)
         {
-            DealDoneListTests.Orders(prefix, CreateCustomerTests.NewCustomer(client, name, "0755-56"));
-            SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM SALES_CONT_REMIT WHERE SCR_SC_NO LIKE N'" + prefix + "%'; DELETE FROM SALES_CONTRACT WHERE SC_NO LIKE N'" + prefix + "%';"
-                + " INSERT INTO SALES_CONTRACT (SC_NO, SC_ORDER_NO, SC_TOTAL_AMT) VALUES (N'" + prefix + "C1', N'" + prefix + "1', 100), (N'" + prefix + "C2', N'" + prefix + "2', 200);"
-                + " INSERT INTO SALES_CONT_REMIT (SCR_SC_NO, SCR_REMIT_DT, SCR_REMIT_AMT, SCR_PAY_METHOD, SCR_CREATE_BY) VALUES (N'" + prefix + "C1', GETDATE(), 100, 1, N'1'), (N'" + prefix + "C2', GETDATE(), 50, 2, N'1')");
+            return DealDoneListTests.Orders(client, prefix, NewOrderTests.OwnedCustomer(client, name), nos =>
+            {
+                string query = NewOrderTests.OrderQuery(client, name);
+                foreach (string[] c in new[] { new[] { nos[0], "100", "1", "100" }, new[] { nos[1], "200", "2", "50" } })
+                {
+                    ContractTests.NewContract(client, query, c[0], name + c[0], c[1]);
+                    string no = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + c[0] + "'"));
+                    string item = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT MIN(SCP_KEY) FROM SALES_CONT_PAY WHERE SCP_SC_NO = N'" + no + "'"));
+                    client.Get("SalesBehavior/ContractRemitInfo.aspx?op=1&SCP_KEY=" + item + "&ContractNo=" + no);
+                    client.Post(new Dictionary<string, string> { { "ddlPayMethod", c[2] }, { "txtPayDate", DateTime.Now.ToString("yyyy-MM-dd") }, { "txtPayAcount", c[3] }, { "btnSave", "保存" } });
+                }
+            });
         }
 
         private static string Search(WebFormsClient client, string name, string status)
@@ -40,14 +50,14 @@ namespace Lorrolio.CRMS.Tests.Reports
             string name = "PP" + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                Contracts(client, "PPO-", name);
+                string[] nos = Contracts(client, "PPO-", name);
                 string paid = Search(client, name, "1");
-                Assert.Matches("<td>" + name + "</td><td>PPO-1</td><td>[^<]*</td><td>admin</td><td>100[.0]*</td><td>[^<]*</td><td>100[.0]*</td><td>0[.0]*</td>", paid);
-                Assert.DoesNotContain("PPO-2", paid);
+                Assert.Matches("<td>" + name + "</td><td>" + nos[0] + "</td><td>[^<]*</td><td>admin</td><td>100[.0]*</td><td>[^<]*</td><td>100[.0]*</td><td>0[.0]*</td>", paid);
+                Assert.DoesNotContain(nos[1], paid);
 
                 string partly = Search(client, name, "3");
-                Assert.Matches("<td>PPO-2</td><td>[^<]*</td><td>admin</td><td>200[.0]*</td><td>[^<]*</td><td>50[.0]*</td><td>150[.0]*</td>", partly);
-                Assert.DoesNotContain("PPO-1", partly);
+                Assert.Matches("<td>" + nos[1] + "</td><td>[^<]*</td><td>admin</td><td>200[.0]*</td><td>[^<]*</td><td>50[.0]*</td><td>150[.0]*</td>", partly);
+                Assert.DoesNotContain(nos[0], partly);
                 Assert.DoesNotContain("PPO-", Search(client, name, "2"));
             }
         }

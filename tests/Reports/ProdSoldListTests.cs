@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Lorrolio.CRMS.Tests.CustomerResource;
+using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
@@ -23,10 +24,10 @@ namespace Lorrolio.CRMS.Tests.Reports
             string today = DateTime.Now.ToString("yyyy-MM-dd");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                DealDoneListTests.Orders("PSO-", CreateCustomerTests.NewCustomer(client, name, "0755-52"));
+                string[] nos = DealDoneListTests.Orders(client, "PSO-", NewOrderTests.OwnedCustomer(client, name));
                 client.Get("Reports/ProdSoldList.aspx");
                 string html = client.Post(new Dictionary<string, string> { { "txtStartDT", today }, { "txtEndDT", today }, { "txtProdNo", "" }, { "txtProdName", "PSO-prod" }, { "btnSearch", "x" } });
-                Assert.Matches("<td>PSO-P1</td><td>PSO-prod1</td><td>[^<]*</td><td>PSO-1</td><td>" + name + "</td><td>2[.0]*</td><td>100[.0]*</td>", html);
+                Assert.Matches("<td>PSO-P1</td><td>PSO-prod1</td><td>[^<]*</td><td>" + nos[0] + "</td><td>" + name + "</td><td>2[.0]*</td><td>100[.0]*</td>", html);
                 Assert.Contains("<td>PSO-P2</td>", html);
                 Assert.DoesNotContain("PSO-P3", html);   // its order is not in force
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Lorrolio.CRMS.Tests.CustomerResource;
+using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
@@ -23,7 +24,7 @@ namespace Lorrolio.CRMS.Tests.Reports
             string today = DateTime.Now.ToString("yyyy-MM-dd");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                DealDoneListTests.Orders("PTO-", CreateCustomerTests.NewCustomer(client, name, "0755-53"));
+                string[] nos = DealDoneListTests.Orders(client, "PTO-", NewOrderTests.OwnedCustomer(client, name));
                 client.Get("Reports/ProdSoldStatistic.aspx");
                 string html = client.Post(new Dictionary<string, string> { { "txtStartDT", today }, { "txtEndDT", today }, { "txtProdNo", "PTO-" }, { "txtProdName", "" }, { "ddlType", "" }, { "btnSearch", "x" } });
                 // The larger sum first; the order not in force left out.

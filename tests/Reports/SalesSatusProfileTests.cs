@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Lorrolio.CRMS.Tests.CustomerResource;
+using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
@@ -23,17 +24,17 @@ namespace Lorrolio.CRMS.Tests.Reports
             string today = DateTime.Now.ToString("yyyy-MM-dd");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                DealDoneListTests.Orders("SPO-", CreateCustomerTests.NewCustomer(client, name, "0755-54"));
+                string[] nos = DealDoneListTests.Orders(client, "SPO-", NewOrderTests.OwnedCustomer(client, name));
                 client.Get("Reports/SalesSatusProfile.aspx");
                 string html = client.Post(new Dictionary<string, string> { { "txtStartDT", today }, { "txtEndDT", today }, { "txtEscOwner", "admin" }, { "txtCustName", name }, { "txtProdName", "" }, { "txtRemarks", "" }, { "btnSearch", "x" } });
-                Assert.Matches("<td>" + name + "</td><td>admin</td><td>[^<]*</td><td>SPO-1</td><td>100[.0]*</td>", html);
-                Assert.Contains("<td>SPO-2</td>", html);
-                Assert.DoesNotContain("SPO-3", html);
+                Assert.Matches("<td>" + name + "</td><td>admin</td><td>[^<]*</td><td>" + nos[0] + "</td><td>100[.0]*</td>", html);
+                Assert.Contains("<td>" + nos[1] + "</td>", html);
+                Assert.DoesNotContain(nos[2], html);
 
                 client.Get("Reports/SalesSatusProfile.aspx");
                 html = client.Post(new Dictionary<string, string> { { "txtStartDT", today }, { "txtEndDT", today }, { "txtEscOwner", "" }, { "txtCustName", name }, { "txtProdName", "SPO-prod2" }, { "txtRemarks", "" }, { "btnSearch", "x" } });
-                Assert.DoesNotContain("SPO-1", html);
-                Assert.Contains("<td>SPO-2</td>", html);
+                Assert.DoesNotContain(nos[0], html);
+                Assert.Contains("<td>" + nos[1] + "</td>", html);
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Lorrolio.CRMS.Tests.CustomerResource;
+using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
@@ -23,10 +24,10 @@ namespace Lorrolio.CRMS.Tests.Reports
             string today = DateTime.Now.ToString("yyyy-MM-dd");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                DealDoneListTests.Orders("SSO-", CreateCustomerTests.NewCustomer(client, name, "0755-55"));
+                string[] nos = DealDoneListTests.Orders(client, "SSO-", NewOrderTests.OwnedCustomer(client, name));
                 client.Get("Reports/SalesSatusStatement.aspx");
                 string html = client.Post(new Dictionary<string, string> { { "txtStartDT", today }, { "txtEndDT", today }, { "txtEscOwner", "admin" }, { "txtCustName", name }, { "txtProdName", "" }, { "txtRemarks", "" }, { "btnSearch", "x" } });
-                Assert.Matches("<td>" + name + "</td><td>admin</td><td>[^<]*</td><td>SSO-2</td><td>SSO-prod2</td><td>2[.0]*</td><td></td><td>100[.0]*</td><td>200[.0]*</td>", html);
+                Assert.Matches("<td>" + name + "</td><td>admin</td><td>[^<]*</td><td>" + nos[1] + "</td><td>SSO-prod2</td><td>2[.0]*</td><td></td><td>100[.0]*</td><td>200[.0]*</td>", html);
                 Assert.Contains("<td>SSO-prod1</td>", html);
                 Assert.DoesNotContain("SSO-prod3", html);
             }

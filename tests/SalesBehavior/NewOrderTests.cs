@@ -84,9 +84,15 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 NewOrderTests.SaveOrder(client, custKey, prefix + "商机", new[] { prefix + "P", "产品", "500", "2", "500" });
                 nos[n] = NewOrderTests.Value(client.Html, "txtOrderNO");
             }
+            return OrderQuery(client, prefix);
+        }
+
+        /// <summary>A saved query of the order module (30070) for the customer's name; its id.</summary>
+        internal static string OrderQuery(WebFormsClient client, string custName)
+        {
             client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30070");
-            client.Post(new Dictionary<string, string> { { "txtSearchName", prefix }, { "AdvancedSearchControl1$txtValue1", prefix }, { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
-            return Regex.Match(client.Html, "value=\"(\\d+)\">" + Regex.Escape(prefix) + "<").Groups[1].Value;
+            client.Post(new Dictionary<string, string> { { "txtSearchName", custName }, { "AdvancedSearchControl1$txtValue1", custName }, { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
+            return Regex.Match(client.Html, "value=\"(\\d+)\">" + Regex.Escape(custName) + "<").Groups[1].Value;
         }
 
         [Fact]
