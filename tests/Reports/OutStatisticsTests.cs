@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the visits-out statistics (Reports/OutStatistics.aspx). The visits stand as rows (TRACK_CONTACT_OUT):
-    /// the visit form that enters them is not in the build; the customer is entered on CreateCustomer.</summary>
+    /// <summary>048: the visits-out statistics (Reports/OutStatistics.aspx); the customer is entered on CreateCustomer, the visits on
+    /// TrackOutContactInfo.</summary>
     [Collection("site")]
     public class OutStatisticsTests
     {
@@ -33,14 +33,24 @@ namespace Lorrolio.CRMS.Tests.Reports
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string cust = CreateCustomerTests.NewCustomer(client, name, "0755-57");
-                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM MULTI_SELECT WHERE MS_RALATION_KEY LIKE N'OSV-%'; DELETE FROM TRACK_CONTACT_OUT WHERE SLO_KEY LIKE N'OSV-%';"
-                    + " INSERT INTO TRACK_CONTACT_OUT (SLO_KEY, SLO_CUST_KEY, SLO_CCM_NAME, SLO_CCM_PHONE, SLO_EMP_NO, SLO_LEAD_DT, SLO_SUBJECT, SLO_STATUS) VALUES"
-                    + " (N'OSV-1', N'" + cust + "', N'王经理', N'0755-1', N'1', GETDATE(), N'OS-demo', 1), (N'OSV-2', N'" + cust + "', N'李经理', N'0755-2', N'1', GETDATE(), N'OS-contract', 1),"
-                    + " (N'OSV-3', N'" + cust + "', N'张经理', N'0755-3', N'1', GETDATE(), N'OS-draft', 0);"
-                    + " INSERT INTO MULTI_SELECT (MS_RALATION_CLASS, MS_RALATION_KEY, MS_SELECT_KEY, MS_SELECT_NM) VALUES (N'TrackContactOutJoin', N'OSV-2', N'1', N'admin')");
+                // Three visits to him on TrackOutContactInfo, the first two put in effect, the second with the administrator joining.
+                string[][] visits = { new[] { "王经理", "0755-1", "OS-demo" }, new[] { "李经理", "0755-2", "OS-contract" }, new[] { "张经理", "0755-3", "OS-draft" } };
+                for (int i = 0; i < 3; i++)
+                {
+                    client.Get("Studio/TrackOutContactInfo.aspx?op=new");
+                    if (i == 1)
+                    {
+                        Lorrolio.CRMS.Tests.SystemSetting.MuiltEmpTests.PickAdmin(client, "TrackContactOutJoin", "TrackContactOutJoin");
+                        client.Post(new Dictionary<string, string> { { "ibtnMultiEmpSelect.x", "1" }, { "ibtnMultiEmpSelect.y", "1" } });
+                    }
+                    client.Post(new Dictionary<string, string> { { "CID", cust }, { "txtCustName", name }, { "txtContactMan", visits[i][0] }, { "txtContactPhone", visits[i][1] },
+                        { "txtVisitSubject", visits[i][2] }, { "TxtVisitContent", "c" }, { "btnSave", "保存" } });
+                    if (i < 2) Assert.Contains("生效成功！", client.Post(new Dictionary<string, string> { { "btnEffect", "生效" } }));
+                }
+                string first = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT SLO_KEY FROM TRACK_CONTACT_OUT WHERE SLO_CUST_KEY = N'" + cust + "' AND SLO_SUBJECT = N'OS-demo'"));
 
                 string html = Search(client, "1", "");
-                Assert.Matches("<td>OSV-1</td><td>[^<]*</td><td>admin</td><td></td><td>" + name + "</td><td>王经理</td><td>0755-1</td><td>已生效</td><td>OS-demo</td>", html);
+                Assert.Matches("<td>" + first + "</td><td>[^<]*</td><td>admin</td><td></td><td>" + name + "</td><td>王经理</td><td>0755-1</td><td>已生效</td><td>OS-demo</td>", html);
                 Assert.Contains("<td>admin</td><td>admin</td><td>" + name + "</td><td>李经理</td>", html);
                 Assert.DoesNotContain("OS-draft", html);
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Xunit;
 
@@ -96,19 +95,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             {
                 // The flow on FlowInfo, the administrator its node's auditor (picked on SelectEmployee and MuiltEmp, which
                 // btnSearchEmp opens), given to him on FlowSetting.
-                string query = Lorrolio.CRMS.Tests.SystemSetting.EmployeeListTests.NameQuery(admin, "admin");
                 admin.Get("FlowAudit/FlowInfo.aspx?op=1");
-                string html = admin.Html;
-                Uri location = admin.Location;
-                admin.Get("SystemSetting/SelectEmployee.aspx?SearchType=multi");
-                admin.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
-                string box = Regex.Match(admin.Html, "name=\"([^\"]*ckbSelect)\"(?:(?!</tr>).)*>admin<", RegexOptions.Singleline).Groups[1].Value;
-                admin.Post(new Dictionary<string, string> { { box, "on" }, { "btnOK", "x" } });
-                admin.Get("SystemSetting/MuiltEmp.aspx?op=1&MsRalationClass=FLOWAUDIT&MsRalationKey=&sessionName=AUDITList");
-                admin.Post(new Dictionary<string, string> { { "btnAdd", "x" } });
-                admin.Post(new Dictionary<string, string> { { "btnConfirm", "x" } });
-                typeof(WebFormsClient).GetProperty("Html").SetValue(admin, html);
-                typeof(WebFormsClient).GetProperty("Location").SetValue(admin, location);
+                Lorrolio.CRMS.Tests.SystemSetting.MuiltEmpTests.PickAdmin(admin, "FLOWAUDIT", "AUDITList");
                 admin.Post(new Dictionary<string, string> { { "btnSearchEmp", "..." } });
                 admin.Post(new Dictionary<string, string> { { "txtNodeName", "经理" }, { "radAuditType", "0" }, { "chkIsValid", "on" }, { "btnNodeAdd", "添加" } });
                 admin.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "1" }, { "chkIsValid", "on" }, { "btnSave", "保存" } });

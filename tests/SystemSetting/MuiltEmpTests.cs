@@ -19,6 +19,24 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             this.site = site;
         }
 
+        /// <summary>The administrator picked as a user does from the page the client has open: ticked in SelectEmployee (found by a
+        /// saved name query), added in MuiltEmp and handed back; then back on that page (as the dialog returns to its opener).</summary>
+        internal static void PickAdmin(WebFormsClient client, string relationClass, string sessionName)
+        {
+            string html = client.Html;
+            Uri location = client.Location;
+            string query = EmployeeListTests.NameQuery(client, "admin");
+            client.Get("SystemSetting/SelectEmployee.aspx?SearchType=multi");
+            client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+            string box = Regex.Match(client.Html, "name=\"([^\"]*ckbSelect)\"(?:(?!</tr>).)*>admin<", RegexOptions.Singleline).Groups[1].Value;
+            client.Post(new Dictionary<string, string> { { box, "on" }, { "btnOK", "x" } });
+            client.Get("SystemSetting/MuiltEmp.aspx?op=1&MsRalationClass=" + relationClass + "&MsRalationKey=&sessionName=" + sessionName);
+            client.Post(new Dictionary<string, string> { { "btnAdd", "x" } });
+            client.Post(new Dictionary<string, string> { { "btnConfirm", "x" } });
+            typeof(WebFormsClient).GetProperty("Html").SetValue(client, html);
+            typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
+        }
+
         private static string Grid(string html)
         {
             return Regex.Match(html, "<table[^>]*id=\"gvShow\".*?</table>", RegexOptions.Singleline).Value;
