@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.CustomerResource;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
@@ -25,12 +26,12 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        /// <summary>A customer of the given employee ("1" is the administrator's).</summary>
-        private static string NewCustomer(string employee)
+        /// <summary>A customer entered on CreateCustomer and given to the employee on his owners' list ("1" is the administrator).</summary>
+        private static string NewCustomer(WebFormsClient client, string name, string employee)
         {
-            string key = "DC" + Guid.NewGuid().ToString("N").Substring(0, 14);
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_ADDR_LINE1, CUS_CREATE_DT) VALUES (@k, @n, @e, N'深圳市', '2020-01-01')",
-                new SqlParameter("@k", key), new SqlParameter("@n", "客户" + key), new SqlParameter("@e", employee));
+            string key = CreateCustomerTests.NewCustomer(client, name, "0755-76");
+            client.Get("CustomerResource/SalesList.aspx?custkey=" + key);
+            SalesOwnerTests.Add(client, employee, "1");
             return key;
         }
 
@@ -59,19 +60,20 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         [Fact]
         public void DemandsAreEnteredViewedResolvedAndDeleted()
         {
-            string cust = NewCustomer("1");
+            string name = "客户" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = NewCustomer(client, name, "1");
                 string first = Create(client, cust, "2", "交货期");
                 string second = Create(client, cust, "1", "发票");
                 List<string> rows = Search(client, cust);
                 Assert.Equal(2, rows.Count);
-                Assert.Contains(rows, r => r.Contains("|发票|||客户" + cust + "||一般|"));
-                Assert.Contains(rows, r => r.Contains("|交货期|||客户" + cust + "||紧急|") && r.Contains("|admin||未解决|"));
+                Assert.Contains(rows, r => r.Contains("|发票|||" + name + "||一般|"));
+                Assert.Contains(rows, r => r.Contains("|交货期|||" + name + "||紧急|") && r.Contains("|admin||未解决|"));
                 Assert.Contains("linkPath=SalesBehavior/CustomerDemand/ShowCustomerDemand.aspx&amp;id=" + first, client.Html);
 
                 client.Get("SalesBehavior/CustomerDemand/ShowCustomerDemand.aspx?id=" + first);
-                Assert.Contains(">客户" + cust + "</td>", client.Html);
+                Assert.Contains(">" + name + "</td>", client.Html);
                 Assert.Contains(">交货期的描述</span>", client.Html);
 
                 // Editing with a solve date resolves the demand; a resolved demand can no longer be edited or deleted.
@@ -94,10 +96,11 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         [Fact]
         public void ADemandOnAnotherEmployeesCustomerCannotBeEditedOrDeleted()
         {
-            db.ExecuteNonquery("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO) SELECT N'CD-E2', N'Demand Seller', 1 WHERE NOT EXISTS (SELECT 1 FROM EMPLOYEE WHERE EMP_EMP_NO = N'CD-E2')");
-            string cust = NewCustomer("CD-E2");
+            string name = "客户" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string other = Lorrolio.CRMS.Tests.SystemSetting.EmployeeListTests.NewEmployee("Demand Seller");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = NewCustomer(client, name, other);
                 Create(client, cust, "1", "他人客户");
                 Assert.Single(Search(client, cust));
                 Assert.Matches("name=\"gvCustomerDemand\\$ctl02\\$chkSelect\" disabled=\"disabled\"", client.Html);
