@@ -4,13 +4,14 @@ using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.BLL.MarketingManagement;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.CustomerResource;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
     /// The sales report (021's SalesReport with 012's query panel for the sales totals) and its report data dialog
-    /// (ReportDataDetail). Orders are entered through OrderBLL, their customer as a row (no screen in the site enters it).
+    /// (ReportDataDetail). Orders are entered through OrderBLL, their customer on CreateCustomer.
     /// </summary>
     [Collection("site")]
     public class SalesReportTests
@@ -21,8 +22,9 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         {
             this.site = site;
             SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery("DELETE FROM CUST WHERE CUST_KEY = N'SRT-C1'");
-            db.ExecuteNonquery("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE) VALUES (N'SRT-C1', N'Report customer')");
+            string cust;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                cust = CreateCustomerTests.NewCustomer(client, "Report customer", "0755-77");
             foreach (string[] o in new[] { new[] { "SRT-O1", "2032-02-10", "120" }, new[] { "SRT-O2", "2032-02-25", "30" }, new[] { "SRT-O3", "2032-03-05", "45" } })
             {
                 db.ExecuteNonqueryWithParam("DELETE FROM ORDERITEM WHERE ODIT_NO = @p; DELETE FROM ORDERMAST WHERE ODMT_NO = @p", new SqlParameter("@p", o[0]));
@@ -30,7 +32,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 foreach (string c in new[] { "PRODUCTNUMBER", "PRODUCTNAME", "PRODUCTSPEC", "PRODUCTPRICE", "PRODUCTUNIT", "PRODUCTQTY", "PRODUCTUNITFLAG", "PRODUCTDIS", "PRODUCTTOTAL" })
                     items.Columns.Add(c);
                 items.Rows.Add("P-01", "Printer", "", o[2], "pc", "1", "false", "1", o[2]);
-                Assert.True(new OrderBLL().insertOrder(o[0], "", "", "SRT-C1", "SRT-C1", "", "", "", "", "", "1", 1, 0, 1, 1, 0, o[1], items));
+                Assert.True(new OrderBLL().insertOrder(o[0], "", "", cust, cust, "", "", "", "", "", "1", 1, 0, 1, 1, 0, o[1], items));
             }
         }
 
