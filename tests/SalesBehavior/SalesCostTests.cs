@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.CustomerResource;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
     /// 035: sales costs: a cost and its items entered on AddSalesCost, listed and searched on SalesCostGeneral,
-    /// shown on ShowSalesCost, written off (核销) and deleted. The customers and their sales chances stand as rows
-    /// (the sales-chance screens are not in the build).
+    /// shown on ShowSalesCost, written off (核销) and deleted. The customers are entered on CreateCustomer, the chance on CreateNewSale.
     /// </summary>
     [Collection("site")]
     public class SalesCostTests
@@ -33,10 +33,10 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "ddlCustomer" }, { "ddlCustomer", custKey }, { "ddlCostType", "1" } });
         }
 
-        private static void Item(WebFormsClient client, string custKey, string type, string amount, string content)
+        private static void Item(WebFormsClient client, string custKey, string chance, string type, string amount, string content)
         {
             Customer(client, custKey);
-            client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "ddlSalewChance", "SC-R1" }, { "ddlCostType", type },
+            client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "ddlSalewChance", chance }, { "ddlCostType", type },
                 { "txtCostDetail", amount }, { "txtCostContent", content }, { "btnCostItemSave", " 保 存 " } });
         }
 
@@ -51,35 +51,35 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         [Fact]
         public void Costs_AreEnteredWithTheirItems_Listed_Shown_WrittenOffAndDeleted()
         {
-            SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery(@"DELETE FROM SALES_COSTS_ITEM WHERE SCS_CUST_KEY LIKE N'SC-C%'; DELETE FROM SALES_COSTS WHERE SCS_KEY NOT IN (SELECT SCI_KEY FROM SALES_COSTS_ITEM);
- DELETE FROM SALES_REFERRL WHERE SRF_KEY = N'SC-R1'; DELETE FROM CUST WHERE CUST_KEY LIKE N'SC-C%';
- INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_LST_ACTIVITY_DT) VALUES (N'SC-C1', N'Cost Customer', '2099-01-01'), (N'SC-C2', N'No Chance Customer', '2099-01-01');
- INSERT INTO SALES_REFERRL (SRF_KEY, SRF_NO, SRF_SUBJECT, SRF_CUST_KEY, SRF_STATUS) VALUES (N'SC-R1', N'SC-R1', N'chance', N'SC-C1', 0)");
+            string name = "Cost Customer " + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                // Two customers entered on CreateCustomer (the latest active, so the form offers them), the first with a chance on CreateNewSale.
+                string c2 = CreateCustomerTests.NewCustomer(client, "No Chance " + name, "0755-78"), c1 = CreateCustomerTests.NewCustomer(client, name, "0755-78");
+                SalesChanceTests.Create(client, c1, "chance", "100", "1");
+                string chance = SalesChanceTests.Chances(c1)[0];
                 client.Get(Add);
                 // The code's checks: an item needs a sales chance of its customer, a cost needs an item.
-                Customer(client, "SC-C2");
-                client.Post(new Dictionary<string, string> { { "ddlCustomer", "SC-C2" }, { "ddlCostType", "1" }, { "txtCostDetail", "10" }, { "btnCostItemSave", " 保 存 " } });
+                Customer(client, c2);
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", c2 }, { "ddlCostType", "1" }, { "txtCostDetail", "10" }, { "btnCostItemSave", " 保 存 " } });
                 Assert.Equal("没有关联销售机会！", Alert(client.Html));
                 client.Post(new Dictionary<string, string> { { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnSave", "保存" } });
                 Assert.Equal("必须有一条费用详细信息,保存失败!", Alert(client.Html));
 
-                Item(client, "SC-C1", "1", "", "taxi");   // a blank amount ends in its validator's mark
+                Item(client, c1, chance, "1", "", "taxi");   // a blank amount ends in its validator's mark
                 Assert.Contains("<span id=\"reqCostDetail\" style=\"color:Red;\">*</span>", client.Html);
-                Item(client, "SC-C1", "1", "100", "taxi");
-                Item(client, "SC-C1", "2", "250.5", "dinner");
+                Item(client, c1, chance, "1", "100", "taxi");
+                Item(client, c1, chance, "2", "250.5", "dinner");
                 Assert.Contains("value=\"350.50\"", Regex.Match(client.Html, "<input[^>]*iptTotalMoney[^>]*>").Value);
                 string first = Save(client);
-                Item(client, "SC-C1", "3", "80", "gift");
+                Item(client, c1, chance, "3", "80", "gift");
                 string second = Save(client);
 
                 // Change the first on its edit page: the dinner's amount, and the taxi item deleted.
                 client.Get(Add + "?id=" + first);
                 client.Post(new Dictionary<string, string> { { "gvSalesItem$ctl03$ibtnEdit.x", "1" }, { "gvSalesItem$ctl03$ibtnEdit.y", "1" }, { "ddlCustomer", "-1" }, { "ddlCostType", "1" } });
                 Assert.Contains("value=\"250.50\" name=\"txtCostDetail\"", client.Html);
-                client.Post(new Dictionary<string, string> { { "ddlCustomer", "SC-C1" }, { "ddlSalewChance", "SC-R1" }, { "ddlCostType", "2" }, { "txtCostDetail", "300" }, { "btnCostItemSave", " 修 改 " } });
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", c1 }, { "ddlSalewChance", chance }, { "ddlCostType", "2" }, { "txtCostDetail", "300" }, { "btnCostItemSave", " 修 改 " } });
                 client.Post(new Dictionary<string, string> { { "gvSalesItem$ctl02$chkSelect", "on" }, { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnCostItemDelete", "删除" } });
                 Assert.Contains("value=\"300.00\"", Regex.Match(client.Html, "<input[^>]*iptTotalMoney[^>]*>").Value);
                 client.Post(new Dictionary<string, string> { { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnSave", "保存" } });
@@ -98,7 +98,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 
                 client.Get("SalesBehavior/SalesCost/ShowSalesCost.aspx?id=" + first);
                 Assert.Contains("<td id=\"tdTotalMoney\">300.00</td>", client.Html);
-                Assert.Contains("<td>Cost Customer</td><td>SC-R1</td><td>招待费</td><td>300.00</td><td>dinner</td>", client.Html);
+                Assert.Contains("<td>" + name + "</td><td>" + chance + "</td><td>招待费</td><td>300.00</td><td>dinner</td>", client.Html);
                 Assert.DoesNotContain("taxi", client.Html);
 
                 // Write the second off on its edit page: the list then shows it written off, not to be changed.
