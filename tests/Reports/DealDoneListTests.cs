@@ -19,9 +19,8 @@ namespace Lorrolio.CRMS.Tests.Reports
         }
 
         /// <summary>Three orders of the customer by the administrator entered on NewOrder, 2 of product {prefix}P1/2/3 ({prefix}prod1/2/3)
-        /// each, and given to <paramref name="made"/>; the first two (100 and 200) then confirmed on the order's page and so in force
-        /// today (AuditProcessInfo set meanwhile to let an order take effect on its confirmation, and no order flow for the
-        /// administrator's department on FlowSetting, so that the order offers its confirmation), the third (400) not; their numbers.</summary>
+        /// each, and given to <paramref name="made"/>; the first two (100 and 200) then confirmed (NewOrderTests.Confirm) and so in force
+        /// today (AuditProcessInfo set meanwhile to let an order take effect on its confirmation), the third (400) not; their numbers.</summary>
         internal static string[] Orders(WebFormsClient client, string prefix, string custKey, Action<string[]> made = null)
         {
             SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM SALES_ORDER_DETAIL WHERE SOD_PROD_NO LIKE N'" + prefix + "P%'");   // earlier runs' lines
@@ -33,8 +32,6 @@ namespace Lorrolio.CRMS.Tests.Reports
                 nos[n - 1] = NewOrderTests.Value(client.Html, "txtOrderNO");
             }
             if (made != null) made(nos);
-            client.Get("FlowAudit/FlowSetting.aspx?from=0&dept=1");
-            client.Post(new Dictionary<string, string> { { "orderFlow", "" }, { "chkOrderflow2", "on" }, { "btnSave", "保存" } });
             string before = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT SY_VALUE FROM SYSSLB WHERE SY_NO = 9"));
             Action<string> effect = flag =>
             {
@@ -46,10 +43,7 @@ namespace Lorrolio.CRMS.Tests.Reports
             try
             {
                 foreach (string no in new[] { nos[0], nos[1] })
-                {
-                    client.Get("SalesBehavior/NewOrder.aspx?op=view&key=" + no);
-                    Assert.Contains("window.returnValue = true;", client.Post(new Dictionary<string, string> { { "btnSubmitToComplete", "确认" } }));
-                }
+                    Assert.Contains("window.returnValue = true;", NewOrderTests.Confirm(client, no));
             }
             finally
             {

@@ -87,6 +87,16 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return OrderQuery(client, prefix);
         }
 
+        /// <summary>The order confirmed on its page (btnSubmitToComplete, which an order offers while its maker has no order flow:
+        /// the administrator's department is left none on FlowSetting first); the page after it.</summary>
+        internal static string Confirm(WebFormsClient client, string orderNo)
+        {
+            client.Get("FlowAudit/FlowSetting.aspx?from=0&dept=1");
+            client.Post(new Dictionary<string, string> { { "orderFlow", "" }, { "chkOrderflow2", "on" }, { "btnSave", "保存" } });
+            client.Get("SalesBehavior/NewOrder.aspx?op=view&key=" + orderNo);
+            return client.Post(new Dictionary<string, string> { { "btnSubmitToComplete", "确认" } });
+        }
+
         /// <summary>A saved query of the order module (30070) for the customer's name; its id.</summary>
         internal static string OrderQuery(WebFormsClient client, string custName)
         {

@@ -70,8 +70,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 string target = Regex.Match(client.Html, "__doPostBack\\(&#39;(gvorder\\$ctl\\d+\\$LinkOrderNo)&#39;,&#39;&#39;\\)\">" + nos[1] + "<").Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", target } });
                 Assert.Contains("window.returnValue=true;window.close()", client.Html);
-                // A completed order (3) is no longer offered for deletion.
-                db.ExecuteNonquery("UPDATE SALES_ORDER SET SO_ORDER_STATUS = 3 WHERE SO_ORDER_NO = N'" + nos[1] + "'");
+                // A completed order (3, confirmed on its page) is no longer offered for deletion.
+                NewOrderTests.Confirm(client, nos[1]);
                 Assert.Matches("<input[^>]*disabled=\"disabled\"[^>]*ckbSelect|ckbSelect[^>]*disabled=\"disabled\"",
                     Regex.Match(Listed(client, query), "<tr>(?:(?!</tr>).)*>" + nos[1] + "<.*?</tr>", RegexOptions.Singleline).Value);
             }
