@@ -235,7 +235,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         [Fact]
         public void AQuotationPickedFillsTheOrder()
         {
-            string cust = SalesChanceTests.NewCustomer(), quot = "OT-Q" + cust.Substring(2, 8);
+            string cust = SalesChanceTests.NewCustomer(), quot = "OT-Q" + Guid.NewGuid().ToString("N").Substring(0, 8);
             // No screen of the build enters quotations: the quotation is rows.
             db.ExecuteNonqueryWithParam(@"INSERT INTO QUOTMAST (QUOT_NO, QUOT_CUST_KEY, QUOT_CUST_NAME, QUOT_CREATE_BY, QUOT_CREATE_DT) VALUES (@q, @c, @n, N'1', GETDATE());
  INSERT INTO QUOTITEM (QUIT_NO, QUIT_SEQ, QUIT_SKNO, QUIT_SKNAME, QUIT_SPEC, QUIT_UNIT, QUIT_PRICE, QUIT_QTY, QUIT_DIS) VALUES (@q, 1, N'OT-Q1', N'OT-Projector', N'标准', N'台', 400, 2, 1), (@q, 2, N'OT-Q2', N'OT-Screen', N'标准', N'块', 100, 1, 1)",

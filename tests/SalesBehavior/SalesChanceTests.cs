@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.CustomerResource;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
@@ -26,15 +27,35 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             this.site = site;
         }
 
-        /// <summary>A customer named 客户KEY of the salesman TS-E1 (Chance Seller), with one contact (张三, 0755-1).</summary>
+        private static string seller;
+
+        /// <summary>The salesman Chance Seller, entered on EmployeeInfo once; his number.</summary>
+        internal static string Seller
+        {
+            get { return seller ?? (seller = Lorrolio.CRMS.Tests.SystemSetting.EmployeeListTests.NewEmployee("Chance Seller")); }
+        }
+
+        /// <summary>A customer named 客户KEY with one contact (张三, 0755-1), entered on CreateCustomer and given to the salesman
+        /// Chance Seller on the owners' list, by a client of its own.</summary>
         internal static string NewCustomer()
         {
-            string key = "TS" + Guid.NewGuid().ToString("N").Substring(0, 14);
-            db.ExecuteNonqueryWithParam("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO) SELECT N'TS-E1', N'Chance Seller', 1 WHERE NOT EXISTS (SELECT 1 FROM EMPLOYEE WHERE EMP_EMP_NO = N'TS-E1'); " +
-                "INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_ADDR_LINE1, CUS_EMP_ID) VALUES (@k, @n, N'深圳市', N'TS-E1'); " +
-                "INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_CHIEFLY_FG) VALUES (@k, @k, N'张三', N'0755-1', 1)",
-                new SqlParameter("@k", key), new SqlParameter("@n", "客户" + key));
-            return key;
+            const string uc = "CreateCustomer1$";
+            using (WebFormsClient client = WebFormsClient.LoggedIn("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("SITE_PORT") ?? "8080") + "/"))
+            {
+                client.Get("CustomerResource/CustomerManage/CreateCustomer.aspx");
+                string key = Regex.Match(Regex.Match(client.Html, "<input[^>]*name=\"" + Regex.Escape(uc) + "txtPersonalCustID\"[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { uc + "txtName", "客户" + key }, { uc + "txtLinkman", "张三" }, { uc + "txtCustPhone", "0755-1" },
+                    { uc + "txtLinkmanPhone", "0755-1" }, { uc + "hdnCity", "深圳" }, { uc + "txtAddress", "深圳市" }, { uc + "btnSave", "x" } });
+                client.Get("CustomerResource/SalesList.aspx?custkey=" + key);
+                SalesOwnerTests.Add(client, Seller, "1");
+                return key;
+            }
+        }
+
+        /// <summary>The customer's contact (the one NewCustomer enters); his key.</summary>
+        internal static string Contact(string custKey)
+        {
+            return Convert.ToString(db.ExecuteScalar("SELECT MIN(CCM_KEY) FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = N'" + custKey + "'"));
         }
 
         private static string Alert(string html)
@@ -43,9 +64,10 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>The new-chance dialog as the customer's pages open it (CustKey), the chance given to an employee as the
-        /// employee dialog leaves him (the customer's salesman TS-E1 unless said otherwise); returns the page after saving.</summary>
-        internal static string Create(WebFormsClient client, string custKey, string theme, string amount, string employee = "TS-E1")
+        /// employee dialog leaves him (the customer's salesman Chance Seller unless said otherwise); returns the page after saving.</summary>
+        internal static string Create(WebFormsClient client, string custKey, string theme, string amount, string employee = null)
         {
+            employee = employee ?? Seller;
             client.Get("SalesBehavior/SalesChance/CreateNewSale.aspx?CustKey=" + custKey);
             return client.Post(new Dictionary<string, string> { { "ddlCustomer", custKey }, { "hidEmployeeID", employee }, { "txtTheme", theme }, { "txtWill", "有意购买" },
                 { "txtDescription", theme + "的描述" }, { "ddlImportance", "1" }, { "txtIntending", amount }, { "txtPercent", "60" }, { "ddlPhase", "0" }, { "btnAdd", "保存" } });
@@ -94,7 +116,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Equal("更新", Alert(client.Html));
 
                 string view = Regex.Replace(Regex.Replace(client.Get("SalesBehavior/SalesChance/ViewSales.aspx?salesNum=" + no), "<[^>]*>", "|"), "\\s*\\|[\\s|]*", "|");
-                Assert.Contains("|机会编号|" + no + "|机会主题|打印机采购|客户名称|客户" + first + "|联系人|张三|联系电话|0755-1|地址|深圳市|所属人|Chance Seller|", view);
+                Assert.Contains("|机会编号|" + no + "|机会主题|打印机采购|客户名称|客户" + first + "|联系人|张三|联系电话|0755-1|地址|深圳市|个人客户|来电|所属人|Chance Seller|", view);
                 Assert.Contains("|重要级别|中|预计金额|6,000.00|可能性|60|%|销售阶段|销售跟踪|", view);
             }
         }

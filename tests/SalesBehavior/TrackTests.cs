@@ -40,7 +40,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         {
             client.Get("SalesBehavior/Track/TrackInfo.aspx?operate=Create&SaleCustNo=" + custKey);
             string no = Regex.Match(client.Html, "id=\"labNO\">([^<]*)<").Groups[1].Value;
-            Dictionary<string, string> form = new Dictionary<string, string> { { "ddlLinkMan", custKey }, { "txtTrackDate", "2026-12-20 10:00" },
+            Dictionary<string, string> form = new Dictionary<string, string> { { "ddlLinkMan", SalesChanceTests.Contact(custKey) }, { "txtTrackDate", "2026-12-20 10:00" },
                 { "drpTrackType", "3" }, { "txtTrackTheme", theme }, { "txtTrackContent", theme + "的内容" }, { "btnSave", "保存" } };
             if (wake) form["chkCreateWake"] = "on";
             client.Post(form);
@@ -63,7 +63,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         private static string Edit(WebFormsClient client, string no, string custKey, string result, string resultDate)
         {
             client.Get("SalesBehavior/Track/TrackInfo.aspx?operate=Edit&leadNo=" + no);
-            return client.Post(new Dictionary<string, string> { { "ddlLinkMan", custKey },
+            return client.Post(new Dictionary<string, string> { { "ddlLinkMan", SalesChanceTests.Contact(custKey) },
                 { "drpTrackType", "3" }, { "txtResult", result }, { "txtDescript", result + "的说明" }, { "txtResultDate", resultDate }, { "btnSave", "保存" } });
         }
 
@@ -106,7 +106,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             {
                 client.Get("SalesBehavior/Track/TrackInfo.aspx?operate=Create&SaleCustNo=" + cust);
                 Assert.Equal("没有关联销售机会！", Alert(client.Html));
-                client.Post(new Dictionary<string, string> { { "ddlLinkMan", cust }, { "txtTrackDate", "2026-12-20 10:00" }, { "drpTrackType", "1" }, { "txtTrackTheme", "x" }, { "btnSave", "保存" } });
+                client.Post(new Dictionary<string, string> { { "ddlLinkMan", SalesChanceTests.Contact(cust) }, { "txtTrackDate", "2026-12-20 10:00" }, { "drpTrackType", "1" }, { "txtTrackTheme", "x" }, { "btnSave", "保存" } });
                 Assert.Equal("没有关联销售机会！", Alert(client.Html));
                 Assert.Empty(Search(client, cust));
 
