@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
-using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Tests.CustomerResource;
 using Xunit;
 
@@ -18,7 +16,6 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
     {
         private const string List = "SalesBehavior/CustomerDemand/CustomerDemandGeneral.aspx";
         private const string Form = "SalesBehavior/CustomerDemand/AddCustomerDemand.aspx";
-        private static readonly SqlHelper db = SqlHelper.GetInstance();
         private readonly SiteFixture site;
 
         public CustomerDemandTests(SiteFixture site)

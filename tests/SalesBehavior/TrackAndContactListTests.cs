@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
-using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Tests.CustomerResource;
 using Xunit;
 
@@ -13,7 +11,6 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
     [Collection("site")]
     public class TrackAndContactListTests
     {
-        private static readonly SqlHelper db = SqlHelper.GetInstance();
         private readonly SiteFixture site;
 
         public TrackAndContactListTests(SiteFixture site)
