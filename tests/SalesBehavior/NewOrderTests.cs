@@ -39,10 +39,12 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return dt.Rows.Count == 0 ? null : dt.Rows[0];
         }
 
+        /// <summary>A customer entered through the customer screen, made the administrator's (employee 1) on his owners' list.</summary>
         internal static string OwnedCustomer(WebFormsClient client, string name)
         {
             string cust = CreateCustomerTests.NewCustomer(client, name, "0755-61");
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, N'1', 1)", new SqlParameter("@k", cust));
+            client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);   // the customer's owners, as the card opens them
+            SalesOwnerTests.Add(client, "1", "1");
             return cust;
         }
 
@@ -69,6 +71,38 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             Back(client, html, location);
             client.Post(new Dictionary<string, string> { { "btnNew", "新增" } });
             return client.Post(new Dictionary<string, string> { { "txtOppor", opportunity }, { "btnSave", "保存" } });
+        }
+
+        /// <summary>Two orders (in progress and not audited; 2 of a product at 500 each) of a new customer named {prefix} entered on NewOrder:
+        /// their numbers, and the saved order query for the customer.</summary>
+        internal static string Orders(WebFormsClient client, string prefix, out string[] nos)
+        {
+            string custKey = NewOrderTests.OwnedCustomer(client, prefix);
+            nos = new string[2];
+            for (int n = 0; n < 2; n++)
+            {
+                NewOrderTests.SaveOrder(client, custKey, prefix + "商机", new[] { prefix + "P", "产品", "500", "2", "500" });
+                nos[n] = NewOrderTests.Value(client.Html, "txtOrderNO");
+            }
+            return OrderQuery(client, prefix);
+        }
+
+        /// <summary>The order confirmed on its page (btnSubmitToComplete, which an order offers while its maker has no order flow:
+        /// the administrator's department is left none on FlowSetting first); the page after it.</summary>
+        internal static string Confirm(WebFormsClient client, string orderNo)
+        {
+            client.Get("FlowAudit/FlowSetting.aspx?from=0&dept=1");
+            client.Post(new Dictionary<string, string> { { "orderFlow", "" }, { "chkOrderflow2", "on" }, { "btnSave", "保存" } });
+            client.Get("SalesBehavior/NewOrder.aspx?op=view&key=" + orderNo);
+            return client.Post(new Dictionary<string, string> { { "btnSubmitToComplete", "确认" } });
+        }
+
+        /// <summary>A saved query of the order module (30070) for the customer's name; its id.</summary>
+        internal static string OrderQuery(WebFormsClient client, string custName)
+        {
+            client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30070");
+            client.Post(new Dictionary<string, string> { { "txtSearchName", custName }, { "AdvancedSearchControl1$txtValue1", custName }, { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
+            return Regex.Match(client.Html, "value=\"(\\d+)\">" + Regex.Escape(custName) + "<").Groups[1].Value;
         }
 
         [Fact]
