@@ -24,22 +24,13 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             this.site = site;
         }
 
-        /// <summary>A customer with a contact, for the complaint dialog (the customer screens are not in the build yet).</summary>
-        private static string NewCustomer()
-        {
-            string key = "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD) VALUES (@k, @k, 2)", new SqlParameter("@k", key));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG) VALUES (@k, @k, N'张三', 1)", new SqlParameter("@k", key));
-            return key;
-        }
-
         /// <summary>A complaint against an employee (type 2), entered in 017's new-complaint dialog; one
         /// created on another day gets that date afterwards (the dialog stamps the present).</summary>
         private static string AddComplaint(WebFormsClient client, string custKey, string empNo, string content, DateTime created)
         {
             client.Get("CustomerServiceCenter/Complain/NewComplain.aspx?Action=ADD&CustKey=" + custKey);
             string no = Regex.Match(client.Html, "value=\"(\\d+)\" name=\"txtServiceNo\"").Groups[1].Value;
-            client.Post(new Dictionary<string, string> { { "ddlContact", custKey }, { "ddlUrgencyLevel", "1" }, { "hfCompEmployee", empNo }, { "txtContent", content }, { "btnSave", "保存" } });
+            client.Post(new Dictionary<string, string> { { "ddlContact", ConsultationTests.Contact(custKey) }, { "ddlUrgencyLevel", "1" }, { "hfCompEmployee", empNo }, { "txtContent", content }, { "btnSave", "保存" } });
             Assert.Contains("保存客户投诉成功", client.Html);
             if (created.Date != DateTime.Today)
                 db.ExecuteNonqueryWithParam("UPDATE CUST_COMPLAINTS SET CCMP_CREATE_DT = @d WHERE CCMP_CCMP_NO = @n", new SqlParameter("@d", created), new SqlParameter("@n", no));
@@ -50,13 +41,13 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         public void ComplaintsAgainstAnEmployeeAndEnquiriesOfATypeAreListed()
         {
             string word = "w" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string cust = NewCustomer();
 
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                // Enquiries entered on 052's consultation form (the customer's contact has the customer's key).
-                string enquiry = ConsultationTests.Enter(client, new[] { cust, cust }, word + " 产品价格", "btnSave");
-                string otherType = ConsultationTests.Enter(client, new[] { cust, cust }, word + " 服务时间", "btnSave", type: "2");
+                string cust = ConsultationTests.NewCustomer(client);
+                // Enquiries entered on 052's consultation form.
+                string enquiry = ConsultationTests.Enter(client, new[] { cust, ConsultationTests.Contact(cust) }, word + " 产品价格", "btnSave");
+                string otherType = ConsultationTests.Enter(client, new[] { cust, ConsultationTests.Contact(cust) }, word + " 服务时间", "btnSave", type: "2");
                 string first = AddComplaint(client, cust, "1", word + " 服务态度差", DateTime.Now);
                 string second = AddComplaint(client, cust, "1", word + " 回复太慢", DateTime.Now);
                 string old = AddComplaint(client, cust, "1", word + " 去年的投诉", DateTime.Now.AddYears(-1));
@@ -91,7 +82,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             string word = "w" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string no = AddComplaint(client, NewCustomer(), "1", word, DateTime.Now);
+                string no = AddComplaint(client, ConsultationTests.NewCustomer(client), "1", word, DateTime.Now);
                 client.Get(Url);
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "menuType" }, { "__EVENTARGUMENT", "1" } });
                 client.Post(new Dictionary<string, string> { { "txtComContent", word },
@@ -106,9 +97,9 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         public void ThePagerPagesTheLastSearchTenRowsAPage()
         {
             string word = "w" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string cust = NewCustomer();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = ConsultationTests.NewCustomer(client);
                 for (int i = 0; i < 11; i++)
                     AddComplaint(client, cust, "1", word, DateTime.Now);
                 client.Get(Url);

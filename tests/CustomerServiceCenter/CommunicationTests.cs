@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Net;
 using System.Text.RegularExpressions;
-using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.SystemSetting;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
@@ -11,26 +10,17 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
     /// <summary>
     /// 014's customer communications: the list with its filters, the new-communication dialog, the
     /// detail dialog that edits one, and deleting the user's own records. The customer is entered
-    /// as a row (no customer screen is in the build yet).
+    /// on the new-customer screen.
     /// </summary>
     [Collection("site")]
     public class CommunicationTests
     {
         private const string List = "CustomerServiceCenter/Communication/Communication.aspx";
-        private static readonly SqlHelper db = SqlHelper.GetInstance();
         private readonly SiteFixture site;
 
         public CommunicationTests(SiteFixture site)
         {
             this.site = site;
-        }
-
-        private static string NewCustomer()
-        {
-            string key = "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD, CUS_ADDR_LINE1) VALUES (@k, @n, 2, N'深圳市')",
-                new SqlParameter("@k", key), new SqlParameter("@n", "客户" + key));
-            return key;
         }
 
         /// <summary>The new-communication dialog as the customer's service page opens it (with CustKey).</summary>
@@ -59,9 +49,9 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         [Fact]
         public void NewCommunicationsAreListedByCustomerAndFollowUp()
         {
-            string cust = NewCustomer();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = ConsultationTests.NewCustomer(client);
                 client.Get(List);
                 Assert.Contains("linkPath=CustomerServiceCenter/Communication/NewCommunication.aspx&amp;Action=ADD", client.Html);
                 Create(client, cust, "2", true, "询问交货期");
@@ -84,9 +74,9 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         [Fact]
         public void TheDetailDialogEditsACommunicationAndTheListDeletesIt()
         {
-            string cust = NewCustomer();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = ConsultationTests.NewCustomer(client);
                 Create(client, cust, "2", false, "初次沟通");
                 Search(client, cust, "");
                 string edit = WebUtility.HtmlDecode(Regex.Match(client.Html, "linkPath=(CustomerServiceCenter/Communication/CommunicationDetail.aspx&amp;sKey=[^&]*&amp;Enabled=True)").Groups[1].Value).Replace(".aspx&", ".aspx?");
@@ -110,9 +100,11 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         [Fact]
         public void OnlyTheCreatorsOwnRecordsCanBeEditedOrDeleted()
         {
-            string cust = NewCustomer();
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_COMMUNICATION (CCMM_KEY, CCMM_CUST_KEY, CCMM_METHOD_CD, CCMM_ISFOLLOWUP, CCMM_CONTENT, CCMM_CREATE_BY, CCMM_CREATE_DT) VALUES (@k, @c, 1, 0, N'他人的记录', N'other', GETDATE())",
-                new SqlParameter("@k", "X" + cust.Substring(2)), new SqlParameter("@c", cust));
+            string cust;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                cust = ConsultationTests.NewCustomer(client);
+            // Another user's record, entered by him in the dialog.
+            GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string>(), (user, login) => Create(user, cust, "1", false, "他人的记录"));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 Search(client, cust, "");

@@ -12,8 +12,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
     /// <summary>
     /// 017's customer complaints: the new-complaint dialog (saved, handled at once, or handed to an
     /// employee), the list with its filters, editing and deleting a saved complaint, and the detail
-    /// page. The customer, its contact and the product are entered as rows (their screens are not
-    /// in the build yet); the complained-about employee is the administrator (EMP_EMP_NO 1).
+    /// page. The customer with his contact and the product are entered on their screens; the complained-about employee is the administrator (EMP_EMP_NO 1).
     /// </summary>
     [Collection("site")]
     public class ComplainTests
@@ -28,22 +27,20 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             this.site = site;
         }
 
-        private static string NewCustomer(bool withContact)
+        /// <summary>A customer without a contact: the new-customer screen always saves one with him.</summary>
+        private static string CustomerWithoutContact()
         {
             string key = "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
             db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD, CUS_ADDR_LINE1) VALUES (@k, @n, 2, N'深圳市')",
                 new SqlParameter("@k", key), new SqlParameter("@n", "客户" + key));
-            if (withContact)
-                db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_CHIEFLY_FG) VALUES (@k, @k, N'张三', N'0755-1234', 1)",
-                    new SqlParameter("@k", key));
             return key;
         }
 
-        private static string NewProduct()
+        /// <summary>A product entered on 062's product form; returns its number.</summary>
+        private string NewProduct()
         {
             string code = "P" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            db.ExecuteNonqueryWithParam("INSERT INTO PRODUCT (PROD_PROD_NO, PROD_NAME, PROD_PROD_CD, PROD_SHORT_DESC) VALUES (@c, N'打印机', @c, @n)",
-                new SqlParameter("@c", code), new SqlParameter("@n", "打印机" + code));
+            Lorrolio.CRMS.Tests.MarketAnalysis.PromotionFormTests.NewProduct(site.BaseUrl, code, "打印机" + code, "100");
             return code;
         }
 
@@ -53,7 +50,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         {
             client.Get(New + custKey);
             string no = Regex.Match(client.Html, "value=\"(\\d+)\" name=\"txtServiceNo\"").Groups[1].Value;
-            Dictionary<string, string> form = new Dictionary<string, string> { { "ddlContact", custKey }, { "ddlUrgencyLevel", "2" } };
+            Dictionary<string, string> form = new Dictionary<string, string> { { "ddlContact", ConsultationTests.Contact(custKey) }, { "ddlUrgencyLevel", "2" } };
             foreach (KeyValuePair<string, string> kv in values) form[kv.Key] = kv.Value;
             client.Post(form);
             message = Regex.Match(client.Html, "<script>\\s*(?:if\\(!confirm|alert)\\('([^']*)'").Groups[1].Value;
@@ -75,11 +72,11 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         [Fact]
         public void ComplaintsEnteredInTheDialogAreListedAndShownInDetail()
         {
-            string cust = NewCustomer(true);
             string product = NewProduct();
             string message;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = ConsultationTests.NewCustomer(client);
                 // The service flow page's complaint link opens the list in the main frame.
                 client.Get("CustServiceFlow.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "lbtnComplain" }, { "__EVENTARGUMENT", "" } });
@@ -112,7 +109,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 
                 client.Get("CustomerServiceCenter/Complain/ComplainDetail.aspx?CMPNO=" + handled);
                 string page = Regex.Replace(Regex.Replace(client.Html, "<[^>]*>", "|"), "\\s+", "");
-                Assert.Contains("|张三|", page);
+                Assert.Contains("|客户" + cust + "|", page);
                 Assert.Contains("|打印机" + product + "|", page);
                 Assert.Contains("打印机卡纸", page);
                 Assert.Contains("已更换", page);
@@ -127,10 +124,10 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         [Fact]
         public void ASavedComplaintIsEditedAndDeletedOnlyWhileNew()
         {
-            string cust = NewCustomer(true);
             string message;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = ConsultationTests.NewCustomer(client);
                 string saved = Create(client, cust, new Dictionary<string, string> { { "hfCompEmployee", "1" }, { "txtContent", "初次投诉" }, { "btnSave", "保存" } }, out message);
                 string handled = Create(client, cust, new Dictionary<string, string> { { "hfCompEmployee", "1" }, { "txtContent", "已处理的投诉" }, { "txtProcessResult", "已道歉" }, { "btnProcess", "处理" } }, out message);
                 Search(client, cust, "2");
@@ -138,7 +135,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 string edit = WebUtility.HtmlDecode(Regex.Match(client.Html, "linkPath=(CustomerServiceCenter/Complain/NewComplain.aspx&amp;Action=EDIT&amp;CMPNO=" + saved + ")").Groups[1].Value).Replace(".aspx&", ".aspx?");
                 client.Get(edit);
                 Assert.Contains("初次投诉</textarea>", client.Html);
-                client.Post(new Dictionary<string, string> { { "ddlContact", cust }, { "ddlUrgencyLevel", "1" }, { "txtContent", "再次投诉" }, { "btnSave", "保存" } });
+                client.Post(new Dictionary<string, string> { { "ddlContact", ConsultationTests.Contact(cust) }, { "ddlUrgencyLevel", "1" }, { "txtContent", "再次投诉" }, { "btnSave", "保存" } });
                 Assert.Contains("alert('更新,');window.returnValue=1;window.close();", client.Html);
                 client.Get("CustomerServiceCenter/Complain/ComplainDetail.aspx?CMPNO=" + saved);
                 Assert.Contains("再次投诉</textarea>", client.Html);
@@ -159,10 +156,10 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         [Fact]
         public void TheListPagesTheLastSearchTenRowsAPage()
         {
-            string cust = NewCustomer(true);
             string message;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = ConsultationTests.NewCustomer(client);
                 for (int i = 0; i < 11; i++)
                     Create(client, cust, new Dictionary<string, string> { { "hfCompEmployee", "1" }, { "btnSave", "保存" } }, out message);
                 Assert.Equal(10, Search(client, cust, "2").Count);
@@ -175,10 +172,10 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         [Fact]
         public void TheDialogRefusesAnIncompleteOrDuplicateComplaintWithItsMessages()
         {
-            string cust = NewCustomer(true);
             string message;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = ConsultationTests.NewCustomer(client);
                 Create(client, cust, new Dictionary<string, string> { { "txtContent", "未选被投诉人" }, { "btnSave", "保存" } }, out message);
                 Assert.Equal("客户联系人基本信息", message);
                 Create(client, cust, new Dictionary<string, string> { { "CompObject", "radlProduct" }, { "txtContent", "未选产品" }, { "btnSave", "保存" } }, out message);
@@ -191,7 +188,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 Create(client, cust, new Dictionary<string, string> { { "hfCompEmployee", "1" }, { "txtServiceNo", saved }, { "btnSave", "保存" } }, out message);
                 Assert.Equal("该投诉编号已经存在，请重新输入!", message);
 
-                string noContact = NewCustomer(false);
+                string noContact = CustomerWithoutContact();
                 client.Get(New + noContact);
                 client.Post(new Dictionary<string, string> { { "ddlUrgencyLevel", "1" }, { "hfCompEmployee", "1" }, { "btnSave", "保存" } });
                 Assert.Contains("alert('请选择联系人!')", client.Html);

@@ -30,10 +30,26 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             return Regex.Match(input, "value=\"([^\"]*)\"").Groups[1].Value;
         }
 
-        /// <summary>A customer with one contact (entered on 026's contact form); returns the customer key and the contact key.</summary>
+        /// <summary>A customer named 客户KEY, himself his contact (0755-1234), entered on 051's new-customer screen; returns his key.</summary>
+        internal static string NewCustomer(WebFormsClient client)
+        {
+            client.Get("CustomerResource/CustomerManage/CreateCustomer.aspx");
+            string key = Value(client.Html, "CreateCustomer1$txtPersonalCustID");
+            client.Post(new Dictionary<string, string> { { "CreateCustomer1$txtName", "客户" + key }, { "CreateCustomer1$txtLinkman", "客户" + key }, { "CreateCustomer1$txtCustPhone", "0755-1234" },
+                { "CreateCustomer1$txtLinkmanPhone", "0755-1234" }, { "CreateCustomer1$hdnCity", "深圳" }, { "CreateCustomer1$txtAddress", "深圳市" }, { "CreateCustomer1$btnSave", "x" } });
+            return key;
+        }
+
+        /// <summary>The customer's first contact (the one the new-customer screen saved with him).</summary>
+        internal static string Contact(string custKey)
+        {
+            return Convert.ToString(db.ExecuteScalar("SELECT MIN(CCM_KEY) FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = '" + custKey + "'"));
+        }
+
+        /// <summary>A customer with one more contact (entered on 026's contact form); returns the customer key and the contact key.</summary>
         internal static string[] CustomerWithContact(WebFormsClient client, string name)
         {
-            string custKey = CustomerContactTests.NewCustomer(name);
+            string custKey = CreateCustomerTests.NewCustomer(client, name, "0755-1234");
             string contact = CustomerContactTests.SaveNew(client, custKey, new Dictionary<string, string> { { "txtName", "张咨询" }, { "rblSex", "1" } });
             return new[] { custKey, contact };
         }

@@ -11,8 +11,8 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
     /// <summary>
     /// 055's analysis of a finished questionnaire: ReSearchAnalyse (the list's analyse button)
     /// counts the customers who answered and each option's share, JoinCustList lists those
-    /// customers and ViewCustAnswer shows one's answers. The answers are saved through the class
-    /// Result saves with (Result itself: QuestionnaireAnswerTests).
+    /// customers and ViewCustAnswer shows one's answers. The customers are entered on the new-customer
+    /// screen and answer on the questionnaire's page (as in QuestionnaireAnswerTests).
     /// </summary>
     [Collection("site")]
     public class QuestionnaireAnalyseTests
@@ -23,21 +23,6 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         public QuestionnaireAnalyseTests(SiteFixture site)
         {
             this.site = site;
-        }
-
-        /// <summary>A customer's answer sheet, as Result saves it from the posted form.</summary>
-        private static void Answer(string invNo, string custKey, short questionId, string value)
-        {
-            QuestionnaireLogic logic = new QuestionnaireLogic();
-            QuestionValue v = new QuestionValue();
-            v.CompanyNo = "0000";
-            v.InvId = invNo;
-            v.InvCustKey = custKey;
-            v.InvEmpId = "1";
-            Assert.True(logic.SaveQuestonValueID(v));
-            v.InvQustId = questionId;
-            v.InvQustValue = value;
-            logic.SaveQuestionValue(v);
         }
 
         [Fact]
@@ -51,17 +36,18 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 client.Post(new Dictionary<string, string> { { "txtName", word }, { "ddlType", "2" }, { "txtStartDate", "2026-01-01" },
                     { "txtEndDate", "2026-12-31" }, { "btnSave", "保存" } });
                 QuestionnaireTests.AddChoice(client, inv, "服务满意吗", "满意", "不满意");
-                QuestionnaireLogic logic = new QuestionnaireLogic();
-                short qid = short.Parse(logic.GetQuestionsOfInvNo(inv).Rows[0]["INV_QUST_ID"].ToString());
+                short qid = short.Parse(new QuestionnaireLogic().GetQuestionsOfInvNo(inv).Rows[0]["INV_QUST_ID"].ToString());
                 client.Get(Dir + "QuestionList.aspx?invNo=" + inv);
                 client.Post(new Dictionary<string, string> { { "btnFinish", "完成" } });
 
-                string a = CustomerContactTests.NewCustomer(word + "甲");
-                string b = CustomerContactTests.NewCustomer(word + "乙");
-                string c = CustomerContactTests.NewCustomer(word + "丙");
-                Answer(inv, a, qid, "1");
-                Answer(inv, b, qid, "1");
-                Answer(inv, c, qid, "2");
+                CreateCustomerTests.NewCustomer(client, word + "甲", "0755-93");
+                string b = CreateCustomerTests.NewCustomer(client, word + "乙", "0755-94");
+                string c = CreateCustomerTests.NewCustomer(client, word + "丙", "0755-95");
+                foreach (string[] answer in new[] { new[] { "甲", "1" }, new[] { "乙", "1" }, new[] { "丙", "2" } })
+                {
+                    QuestionnaireAnswerTests.Choose(client, word + answer[0]);
+                    QuestionnaireAnswerTests.Answer(client, inv, qid, answer[1]);
+                }
 
                 // The list offers the analysis of an answered questionnaire.
                 client.Get(Dir + "QuestionnireList.aspx");

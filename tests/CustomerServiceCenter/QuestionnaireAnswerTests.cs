@@ -24,7 +24,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         }
 
         /// <summary>The customer picked in the search dialog by a click on his name.</summary>
-        private static void Choose(WebFormsClient client, string name)
+        internal static void Choose(WebFormsClient client, string name)
         {
             client.Get(Dir + "ReviewHead.aspx");
             Assert.Contains("CustomerGeneral.aspx&amp;SearchType=search", client.Html);
@@ -36,7 +36,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         }
 
         /// <summary>The questionnaire's saved page posted with this answer.</summary>
-        private static void Answer(WebFormsClient client, string inv, short question, string value)
+        internal static void Answer(WebFormsClient client, string inv, short question, string value)
         {
             client.Get("CustomerServiceCenter/Files/" + inv + ".html");
             // The generated page quotes its form's action with single quotes, which the client's

@@ -11,9 +11,9 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
     /// <summary>
     /// 050's service process and visits: complaints handed to the administrator (017's dialog) wait in
     /// the process list, are processed (and, where execution is asked, executed) in its dialogs, then
-    /// visited from the visit list. The customer and its contact are entered as rows (their screens
-    /// are not in the build); so is the executor, whom the process dialog picks in 034's employee
-    /// selector, not in the build either.
+    /// visited from the visit list. The customer with his contact is entered on the new-customer screen
+    /// (the visit form's own customer CUST0047, a key no screen gives, as a row); so is the executor,
+    /// whom the process dialog picks in 034's employee selector, not in the build either.
     /// </summary>
     [Collection("site")]
     public class ServiceProcessTests
@@ -28,6 +28,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             this.site = site;
         }
 
+        /// <summary>A customer of the given key (no screen takes a key), with his contact 张三.</summary>
         internal static string NewCustomer(string key)
         {
             db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD, CUS_STAT_CD, CUS_ADDR_LINE1, CUS_PHONE_NO) VALUES (@k, @n, 2, 1, N'深圳市', N'0755-8888')",
@@ -42,7 +43,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         {
             client.Get("CustomerServiceCenter/Complain/NewComplain.aspx?Action=ADD&CustKey=" + cust);
             string no = Regex.Match(client.Html, "value=\"(\\d+)\" name=\"txtServiceNo\"").Groups[1].Value;
-            client.Post(new Dictionary<string, string> { { "ddlContact", cust }, { "ddlUrgencyLevel", "2" }, { "hfCompEmployee", "1" }, { "Process", "radlProcessYes" }, { "hfToEmployee", "1" }, { "txtContent", content }, { "btnProcess", "处理" } });
+            client.Post(new Dictionary<string, string> { { "ddlContact", ConsultationTests.Contact(cust) }, { "ddlUrgencyLevel", "2" }, { "hfCompEmployee", "1" }, { "Process", "radlProcessYes" }, { "hfToEmployee", "1" }, { "txtContent", content }, { "btnProcess", "处理" } });
             return no;
         }
 
@@ -73,9 +74,9 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         [Fact]
         public void HandedOverComplaintsAreProcessedExecutedAndVisited()
         {
-            string cust = NewCustomer("TS" + Guid.NewGuid().ToString("N").Substring(0, 14));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = ConsultationTests.NewCustomer(client);
                 // The service flow page's process link opens the list in the main frame.
                 client.Get("CustServiceFlow.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "lbtnProcess" }, { "__EVENTARGUMENT", "" } });
@@ -121,7 +122,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 client.Post(new Dictionary<string, string> { { "drp_Service_Status", "2" }, { "drp_Cust_Type", "" }, { "drp_Services_Type", "" }, { "txt_Customer", "客户" + cust }, { "btnSearch", "查询" } });
                 rows = Rows(client.Html, "LinkButton1");
                 Assert.Single(rows);
-                Assert.Contains("客户" + cust + "|||张三||现行客户||投诉||已执行|", rows[0]);
+                Assert.Contains("客户" + cust + "|||客户" + cust + "||&nbsp;||投诉||已执行|", rows[0]);   // a new customer has no status yet
                 string str = Regex.Match(client.Html, "ViewConsuInfo\\(&#39;(" + executed + "\\|2\\|[^&]*)&#39;\\)").Groups[1].Value;
                 Assert.EndsWith("|2||True", str);
                 client.Get("CustomerServiceCenter/Process/UICreateCustVisit.aspx?str=" + str);
@@ -145,9 +146,9 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         [Fact]
         public void TheProcessDialogSavesNothingWithoutItsContent()
         {
-            string cust = NewCustomer("TS" + Guid.NewGuid().ToString("N").Substring(0, 14));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = ConsultationTests.NewCustomer(client);
                 string no = HandedOver(client, cust, "无人处理");
                 client.Get("CustomerServiceCenter/Process/UIServicesProcess.aspx?TypeId=False|" + no + "|2|False");
                 client.Post(new Dictionary<string, string> { { "drp_Execute_Type", "1" }, { "txt_Process_Content", " " }, { "Execute", "rbt_No" }, { "chk_isCompleted", "on" }, { "btn_Save", "保存" } });
