@@ -22,7 +22,9 @@ namespace Lorrolio.CRMS.Tests.Studio
         public void OpenLinks_LeadToTheCustomerOrTheComplaint()
         {
             string name = "RDP" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
-            string cust = CustomerResource.CustomerDetailsTests.NewCustomer(name);
+            string cust;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                cust = CustomerResource.CreateCustomerTests.NewCustomer(client, name, "0755-30");
             CareAndWakeTests.Exec("DELETE FROM SYS_REMIND WHERE RMD_NO IN (N'9901', N'9902', N'9903', N'9904')");
             CareAndWakeTests.Exec(@"INSERT INTO SYS_REMIND (RMD_NO, RMD_TYPE, RMD_START_DT, RMD_TRUE_DT, RMD_EMP_ID, RMD_RECEIVED_FG, RMD_KEY, RMD_TEXT, RMD_CUSK_KEY) VALUES
  (N'9901', 0, GETDATE(), GETDATE(), N'1', 0, @c, N'RDP founding', @c), (N'9902', 5, GETDATE(), GETDATE(), N'1', 0, @c, N'RDP anniversary', @c),

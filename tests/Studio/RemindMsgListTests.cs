@@ -31,11 +31,10 @@ namespace Lorrolio.CRMS.Tests.Studio
         public void RemindMsgList_SearchesTheEmployeesReminders_AndTheDetailMarksOneRead()
         {
             CareAndWakeTests.WriteReminders();
-            CareAndWakeTests.Exec("DELETE FROM CUST WHERE CUST_KEY = N'RMLT1'");
-            CareAndWakeTests.Exec("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD) VALUES (N'RMLT1', N'Ann Lee', 1)");
-            CareAndWakeTests.Exec("UPDATE SYS_REMIND SET RMD_CUSK_KEY = N'RMLT1' WHERE RMD_EMP_ID = N'1'");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                CareAndWakeTests.Exec("UPDATE SYS_REMIND SET RMD_CUSK_KEY = @k WHERE RMD_EMP_ID = N'1'",
+                    new SqlParameter("@k", CustomerResource.CreateCustomerTests.NewCustomer(client, "Ann Lee", "0755-31")));
                 // The frame's left panel links each type of unread reminder to the list of that type.
                 client.Get("LeftPanelPage.aspx");
                 Assert.Contains("'Studio/CareAndWake/RemindMsgList.aspx?&rmdType=0'", client.Html);
