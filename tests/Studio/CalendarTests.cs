@@ -50,7 +50,7 @@ namespace Lorrolio.CRMS.Tests.Studio
         public void Calendar_EntersListsEditsAndDeletesTheDaysAppointments()
         {
             Exec("DELETE FROM MY_CALENDAR WHERE YEAR(MC_DT) = 2031");
-            Exec("INSERT INTO MY_CALENDAR (MC_KEY, MC_EMP_NO, MC_DT, MC_TITLE) VALUES ((SELECT ISNULL(MAX(MC_KEY), 0) + 1 FROM MY_CALENDAR), N'2', '2031-03-14 10:00', N'Of another employee')");
+            SystemSetting.GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 60040, "11100000" } }, (user, login) => Add(user, 2031, 3, 14, "10", "Of another employee", ""));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 Add(client, 2031, 3, 14, "09", "Visit Acme", "Bring the price list");

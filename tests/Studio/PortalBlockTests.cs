@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
@@ -56,8 +57,8 @@ namespace Lorrolio.CRMS.Tests.Studio
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 for (int i = 1; i <= 6; i++)
                     PlanOrTaskTests.Add(client, "PTT" + i, "2040-01-0" + i, "0", false);
-            // another employee's task: admin cannot enter it
-            Exec("INSERT INTO MY_TASK (MT_KEY, MT_TITLE, MT_EMP_NO, MT_BEGIN_DT) VALUES ((SELECT ISNULL(MAX(MT_KEY), 0) + 1 FROM MY_TASK), N'PTT others', N'2', '2040-02-01')");
+            // another employee's task, entered by him
+            SystemSetting.GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 60030, "11100000" } }, (user, login) => PlanOrTaskTests.Add(user, "PTT others", "2040-02-01", "0", false));
 
             string html = Show();
             Assert.Equal(new[] { "PTT6", "PTT5", "PTT4", "PTT3", "PTT2" }, Titles(html, "PTT"));
@@ -71,9 +72,8 @@ namespace Lorrolio.CRMS.Tests.Studio
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 foreach (int day in new[] { 10, 20 })
                     CalendarTests.Add(client, month.Year, month.Month, day, "09", "CBT", "");
-            // another employee's appointment: admin cannot enter it
-            Exec("INSERT INTO MY_CALENDAR (MC_KEY, MC_EMP_NO, MC_DT, MC_TITLE, MC_LST_MAINT_DT) VALUES ((SELECT ISNULL(MAX(MC_KEY), 0) + 1 FROM MY_CALENDAR), N'2', @d, N'CBT', GETDATE())",
-                new SqlParameter("@d", month.AddDays(14).AddHours(9)));
+            // another employee's appointment, entered by him
+            SystemSetting.GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 60040, "11100000" } }, (user, login) => CalendarTests.Add(user, month.Year, month.Month, 15, "09", "CBT", ""));
 
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {

@@ -144,7 +144,9 @@ namespace Lorrolio.CRMS.Tests.Studio
                 client.Post(new Dictionary<string, string> { { "txtNodeName", "经理" }, { "radAuditType", "0" }, { "chkIsValid", "on" }, { "btnNodeAdd", "添加" } });
                 client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "5" }, { "chkIsValid", "on" }, { "btnSave", "保存" } });
                 string flow = Rows("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = N'" + name + "'").Rows[0][0].ToString();
-                db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_TYP_CD, FU_FLOW_KEY) VALUES (N'1', 5, " + flow + ")");
+                // The flow given to the administrator on his flow setting (EmployeeInfo's flow button).
+                client.Get("FlowAudit/FlowSetting.aspx?from=1&op=1&uid=1&dept=1");
+                client.Post(new Dictionary<string, string> { { "visitingFlow", flow }, { "btnSave", "保存" } });
                 try
                 {
                     client.Get(Info + "?op=new");
