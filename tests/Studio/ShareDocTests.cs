@@ -1,13 +1,16 @@
+using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
-using Lorrolio.CRMS.Entities;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>047: the shared documents (Studio/ShareDocList.aspx) and the knowledge base (KnowledgeWarehouse/DocTree,
-    /// ViewDoc). The documents go in as rows here; ShareDocInfoTests enters them through the form.</summary>
+    /// ViewDoc). The documents are entered on ShareDocInfo (as in ShareDocInfoTests), one user's and another's.</summary>
     [Collection("site")]
     public class ShareDocTests
     {
@@ -18,19 +21,36 @@ namespace Lorrolio.CRMS.Tests.Studio
             this.site = site;
         }
 
-        // DKT1 shared by another employee (type 1, with an attachment), DKT2 the administrator's own (type 2),
-        // DKT3 another employee's, not shared.
-        private static void Docs()
+        /// <summary>Enters a document on 047's ShareDocInfo as the client's user, with an attachment uploaded first when given.</summary>
+        private void Enter(WebFormsClient client, Dictionary<string, string> fields, string file)
         {
-            int knowledge = (int)ConstantEnum.AttachmentType.KNOWLEDGE;
-            foreach (string sql in new[] {
-                "DELETE FROM DOC WHERE DOC_KEY LIKE N'DKT%'", "DELETE FROM ATTACHMENT WHERE AT_RELATION_KEY LIKE N'DKT%'",
-                @"INSERT INTO DOC (DOC_KEY, DOC_TITLE, DOC_TYPE, DOC_KEYWORDS, DOC_DESCR, DOC_SOLUTION, DOC_ANALYSE, DOC_SHARE_FG, DOC_CREATE_BY, DOC_CREATE_DT) VALUES
- (N'DKT1', N'DKT-printer-jams', 1, N'paper,tray', N'first' + CHAR(10) + N'second', N'tray', N'roller', 1, N'OTHER', '2026-01-01'),
- (N'DKT2', N'DKT-screen-flickers', 2, N'display', N'flicker', N'', N'', 0, N'1', '2026-01-02'),
- (N'DKT3', N'DKT-private-note', 1, N'', N'', N'', N'', 0, N'OTHER', '2026-01-03')",
-                "INSERT INTO ATTACHMENT (AT_FILE_NAME, AT_FILE_URL, AT_RELATION_KEY, AT_TYPE) VALUES (N'jam.txt', N'jam.txt', N'DKT1', " + knowledge + "), (N'flicker.txt', N'flicker.txt', N'DKT2', " + knowledge + ")" })
-                SqlHelper.GetInstance().ExecuteNonquery(sql);
+            HttpClient http = (HttpClient)typeof(WebFormsClient).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
+            string url = site.BaseUrl + "KnowledgeWarehouse/ShareDocInfo.aspx?op=1", html = http.GetStringAsync(url).Result;
+            if (file != null)
+                html = SchemeAttachmentTests.Post(http, url, html, new Dictionary<string, string> { { "AttachFile$btnUpload", ">" } }, file, Encoding.ASCII.GetBytes(file));
+            fields["btnSave"] = "x";
+            Assert.Contains("CloseWindow()", SchemeAttachmentTests.Post(http, url, html, fields, null, null));
+        }
+
+        // DKT-printer-jams shared by another employee (type 1, with an attachment), DKT-private-note his, not shared, then
+        // DKT-screen-flickers the administrator's own (type 2); returns the keys of the shared one and the administrator's.
+        private string[] Docs()
+        {
+            SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM ATTACHMENT WHERE AT_RELATION_KEY IN (SELECT DOC_KEY FROM DOC WHERE DOC_TITLE LIKE N'DKT-%'); DELETE FROM DOC WHERE DOC_TITLE LIKE N'DKT-%'");
+            SystemSetting.GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 50050, "11100000" } }, (user, login) =>
+            {
+                Enter(user, new Dictionary<string, string> { { "txtTitle", "DKT-printer-jams" }, { "ddlType", "1" }, { "txtKeyWords", "paper,tray" }, { "txtDescr", "first\nsecond" },
+                    { "txtSolution", "tray" }, { "txtAnalyse", "roller" }, { "chkShare", "on" } }, "jam.txt");
+                Enter(user, new Dictionary<string, string> { { "txtTitle", "DKT-private-note" }, { "ddlType", "1" } }, null);
+            });
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+                Enter(admin, new Dictionary<string, string> { { "txtTitle", "DKT-screen-flickers" }, { "ddlType", "2" }, { "txtKeyWords", "display" }, { "txtDescr", "flicker" } }, "flicker.txt");
+            return new[] { Key("DKT-printer-jams"), Key("DKT-screen-flickers") };
+        }
+
+        private static string Key(string title)
+        {
+            return System.Convert.ToString(Scalar("SELECT DOC_KEY FROM DOC WHERE DOC_TITLE = N'" + title + "'"));
         }
 
         private static object Scalar(string sql)
@@ -41,7 +61,7 @@ namespace Lorrolio.CRMS.Tests.Studio
         [Fact]
         public void ShareDocList_SearchesTheVisibleDocsAndDeletesTheChecked()
         {
-            Docs();
+            string[] dkt = Docs();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("Studio/ShareDocList.aspx");
@@ -49,18 +69,18 @@ namespace Lorrolio.CRMS.Tests.Studio
                 Assert.Contains("DKT-printer-jams", html);
                 Assert.Contains("DKT-screen-flickers", html);
                 Assert.DoesNotContain("DKT-private-note", html);     // another employee's, not shared
-                // newest first: DKT2 (the administrator's) then DKT1, whose edit button is off (not his)
-                Assert.Matches("ctl02\\$hfKey\" value=\"DKT2\"[\\s\\S]*ctl03\\$hfKey\" value=\"DKT1\"", html);
+                // newest first: the administrator's then the shared one, whose edit button is off (not his)
+                Assert.Matches("ctl02\\$hfKey\" value=\"" + dkt[1] + "\"[\\s\\S]*ctl03\\$hfKey\" value=\"" + dkt[0] + "\"", html);
                 Assert.Contains("disedit.png", html);
 
                 html = client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvShareDocList" }, { "__EVENTARGUMENT", "Sort$DOC_TITLE" } });
-                Assert.Matches("ctl02\\$hfKey\" value=\"DKT1\"", html);
+                Assert.Matches("ctl02\\$hfKey\" value=\"" + dkt[0] + "\"", html);
 
                 html = client.Post(new Dictionary<string, string> { { "gvShareDocList$ctl03$chkSelect", "on" }, { "btnDel", "x" } });
                 Assert.DoesNotContain("DKT-screen-flickers", html);
                 Assert.Contains("DKT-printer-jams", html);
-                Assert.Equal(0, System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM DOC WHERE DOC_KEY = N'DKT2'")));
-                Assert.Equal(0, System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM ATTACHMENT WHERE AT_RELATION_KEY = N'DKT2'")));
+                Assert.Equal(0, System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM DOC WHERE DOC_KEY = N'" + dkt[1] + "'")));
+                Assert.Equal(0, System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM ATTACHMENT WHERE AT_RELATION_KEY = N'" + dkt[1] + "'")));
             }
         }
 
@@ -83,7 +103,7 @@ namespace Lorrolio.CRMS.Tests.Studio
         [Fact]
         public void DocTree_ListsTheVisibleDocsByTypeAndViewDocShowsOne()
         {
-            Docs();
+            string[] dkt = Docs();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string html = client.Get("KnowledgeWarehouse/DocTree.aspx");
@@ -91,10 +111,10 @@ namespace Lorrolio.CRMS.Tests.Studio
                 Assert.Contains("DKT-printer-jams", html);
                 Assert.Contains("DKT-screen-flickers", html);
                 Assert.DoesNotContain("DKT-private-note", html);
-                Assert.Contains("href=\"ViewDoc.aspx?Key=DKT2&amp;From=2\"", html);    // a doc opens in the right frame
-                Assert.Contains("LoadFistRightFrame(\"ViewDoc.aspx?Key=DKT1&From=2\")", WebUtilityDecode(html));
+                Assert.Contains("href=\"ViewDoc.aspx?Key=" + dkt[1] + "&amp;From=2\"", html);    // a doc opens in the right frame
+                Assert.Contains("LoadFistRightFrame(\"ViewDoc.aspx?Key=" + dkt[0] + "&From=2\")", WebUtilityDecode(html));
 
-                html = client.Get("KnowledgeWarehouse/ViewDoc.aspx?Key=DKT1&From=2");
+                html = client.Get("KnowledgeWarehouse/ViewDoc.aspx?Key=" + dkt[0] + "&From=2");
                 Assert.Matches("id=\"sharedoc_title\">DKT-printer-jams<", html);
                 Assert.Matches("id=\"sharedoc_keyword\">paper,tray<", html);
                 Assert.Contains("first<br />second", html);
