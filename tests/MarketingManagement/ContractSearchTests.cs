@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.BLL.MarketingManagement;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.CustomerResource;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketingManagement
@@ -27,16 +28,14 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
             this.site = site;
         }
 
-        /// <summary>A contract of the customer CS-C1 signed by the administrator (employee 1), with one payment.</summary>
-        private static void EnterContract(string no, string name, int status)
+        /// <summary>A contract of a customer 合同客户 (entered on the new-customer screen) signed by the administrator (employee 1), with one payment.</summary>
+        private static void EnterContract(WebFormsClient client, string no, string name, int status)
         {
             db.ExecuteNonqueryWithParam("DELETE FROM SALES_CONT_PAY WHERE SCP_SC_NO = @n; DELETE FROM SALES_CONTRACT WHERE SC_NO = @n", new SqlParameter("@n", no));
-            db.ExecuteNonquery("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO) SELECT N'CS-E1', N'Contract Seller', 1 WHERE NOT EXISTS (SELECT 1 FROM EMPLOYEE WHERE EMP_EMP_NO = N'CS-E1'); " +
-                "INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID) SELECT N'CS-C1', N'合同客户', N'CS-E1' WHERE NOT EXISTS (SELECT 1 FROM CUST WHERE CUST_KEY = N'CS-C1')");
             DataTable mast = ContractBLL.GetContractMastDataTable(true);
             DataRow m = mast.Rows[0];
             m["SC_NO"] = no; m["SC_CONT_NAME"] = name; m["SC_SIGNED_DT"] = new DateTime(2026, 12, 1); m["SC_CONT_EFFE_DT"] = new DateTime(2026, 12, 2);
-            m["SC_SIGNED_EMP_NAME"] = "1"; m["SC_CUST_KEY"] = "CS-C1"; m["SC_TOTAL_AMT"] = 100m; m["SC_CONT_STATUS_CD"] = status;
+            m["SC_SIGNED_EMP_NAME"] = "1"; m["SC_CUST_KEY"] = CreateCustomerTests.NewCustomer(client, "合同客户", "0755-82"); m["SC_TOTAL_AMT"] = 100m; m["SC_CONT_STATUS_CD"] = status;
             DataTable pay = ContractBLL.GetPaymentModeDataTable(false);
             pay.Rows.Add(null, null, null, 100.0, 100m, new DateTime(2026, 12, 10));
             Assert.True(ContractBLL.Save(mast, pay, null, "admin"));
@@ -77,10 +76,10 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         [Fact]
         public void Contracts_AreFoundByNameAndNumber_AndTheCheckedOneIsDeleted()
         {
-            EnterContract("CS-SC1", "CS供货合同甲", 0);
-            EnterContract("CS-SC2", "CS供货合同乙", 0);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                EnterContract(client, "CS-SC1", "CS供货合同甲", 0);
+                EnterContract(client, "CS-SC2", "CS供货合同乙", 0);
                 Dictionary<string, string> rows = Search(client, "CS供货合同");
                 Assert.Equal(new[] { "CS-SC1", "CS-SC2" }, rows.Keys.OrderBy(k => k));
                 Assert.Contains("<td>合同客户</td><td>admin</td><td>2026/12/1</td><td>2026/12/2</td>", client.Html);
@@ -100,9 +99,9 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         [Fact]
         public void AContractInForce_CannotBeChosen_AndDeleteWantsAChoice()
         {
-            EnterContract("CS-SC3", "CS生效合同", 1);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                EnterContract(client, "CS-SC3", "CS生效合同", 1);
                 Dictionary<string, string> rows = Search(client, "CS生效合同");
                 Assert.Null(rows["CS-SC3"]);
                 Assert.Contains("<td>生效</td>", client.Html);
