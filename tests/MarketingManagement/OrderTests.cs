@@ -11,7 +11,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
     /// <summary>
     /// 072's orders: CreateOrder.aspx with its item dialog (OrderItem.aspx, whose product comes from 064's
     /// ProductSearch.aspx), the list SearchOrder.aspx and the view ViewOrder.aspx. The customer and its sales
-    /// chance come as 030's tests enter them; the product is a row (its create form is 064's multipart form).
+    /// chance come as 030's tests enter them; the products are entered on 064's ProductCreate.
     /// </summary>
     [Collection("site")]
     public class OrderTests
@@ -42,11 +42,11 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
             typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
         }
 
-        /// <summary>A product row with the given code, name and price.</summary>
-        private static void Product(string code, string name, decimal price)
+        /// <summary>A product with the given name and price entered on 064's ProductCreate (one of an earlier run removed first); its number.</summary>
+        private string Product(string name, string price)
         {
-            db.ExecuteNonqueryWithParam("DELETE FROM PRODUCT WHERE PROD_PROD_CD = @c; INSERT INTO PRODUCT (PROD_PROD_CD, PROD_SHORT_DESC, PROD_CLASS_ID, PROD_UNIT_PRICE, PROD_UNIT_MEASURE, PROD_SPEC, PORD_SALES_STATUS) VALUES (@c, @n, 1, @p, N'个', N'标准', 0)",
-                new SqlParameter("@c", code), new SqlParameter("@n", name), new SqlParameter("@p", price));
+            db.ExecuteNonqueryWithParam("DELETE FROM PRODUCT WHERE PROD_SHORT_DESC = @n", new SqlParameter("@n", name));
+            return MarketAnalysis.ProductTests.NewProduct(site.BaseUrl, name, price);
         }
 
         /// <summary>Opens the order form for the customer (as the customer pages do) and adds the products through the item dialog.</summary>
@@ -76,22 +76,22 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         [Fact]
         public void NewOrdersAreListedAndViewed()
         {
-            Product("OT-P1", "OT-Printer", 100m);
-            Product("OT-P2", "OT-Toner", 25m);
+            string p1 = Product("OT-Printer", "100");
+            string p2 = Product("OT-Toner", "25");
             string first = SalesChanceTests.NewCustomer(), second = SalesChanceTests.NewCustomer();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 SalesChanceTests.Create(client, first, "打印机采购", "5000");
                 SalesChanceTests.Create(client, second, "碳粉采购", "100");
 
-                NewOrder(client, first, "OT-P1", "OT-P2");
+                NewOrder(client, first, p1, p2);
                 Assert.Contains(">OT-Printer<", client.Html);
                 Assert.Contains(">OT-Toner<", client.Html);
                 string no = Value(client.Html, "txtOrderNumber");
                 Assert.Equal(SalesChanceTests.Chances(first)[0], Value(client.Html, "txtSaleHap"));
                 Assert.Contains("ShowConform('新建订单成功,编号：" + no + ",是否继续?')", Save(client, first));
 
-                NewOrder(client, second, "OT-P2");
+                NewOrder(client, second, p2);
                 string no2 = Value(client.Html, "txtOrderNumber");
                 Assert.Contains("ShowConform('新建订单成功,编号：" + no2 + ",是否继续?')", Save(client, second));
 
@@ -117,7 +117,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         [Fact]
         public void AnOrderWithoutProductsOrWithAUsedChanceIsRefused()
         {
-            Product("OT-P3", "OT-Paper", 5m);
+            string p3 = Product("OT-Paper", "5");
             string cust = SalesChanceTests.NewCustomer();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
@@ -125,11 +125,11 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
                 client.Get(Create + "?SaleCustNo=" + cust);
                 Assert.Equal("该订单没有产品！", Alert(Save(client, cust)));
 
-                NewOrder(client, cust, "OT-P3");
+                NewOrder(client, cust, p3);
                 string form = client.Html;
                 Uri at = client.Location;
                 client.Get("MarketAnalysis/Product/ProductSearch.aspx?SearchType=SearchSingle");
-                client.Post(new Dictionary<string, string> { { "txtProdCD", "OT-P3" }, { "btnSearch", "查询" } });
+                client.Post(new Dictionary<string, string> { { "txtProdCD", p3 }, { "btnSearch", "查询" } });
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvProduct$ctl02$lbtnProdCD" } });
                 client.Get("MarketingManagement/Orders/OrderItem.aspx");
                 Assert.Equal("已经存在该产品！", Alert(client.Post(new Dictionary<string, string> { { "imgbtnSearchProduct.x", "1" }, { "imgbtnSearchProduct.y", "1" } })));
@@ -156,7 +156,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         [Fact]
         public void AnOrderSubmittedIsCheckedThenApproved()
         {
-            Product("OT-P4", "OT-Scanner", 300m);
+            string p4 = Product("OT-Scanner", "300");
             string cust = SalesChanceTests.NewCustomer();
             Flow("Y", "Y");
             try
@@ -164,7 +164,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
                     SalesChanceTests.Create(client, cust, "扫描仪采购", "600");
-                    NewOrder(client, cust, "OT-P4");
+                    NewOrder(client, cust, p4);
                     string no = Value(client.Html, "txtOrderNumber");
                     Assert.Equal("请选择审核人！", Alert(client.Post(new Dictionary<string, string> { { "ddlCustomer", cust }, { "drpOrderStatus", "0" }, { "drpPayMode", "1" }, { "drpPayTerm", "1" }, { "btnSubmission", "Submission" } })));
                     // The checker as the employee dialog leaves him: the administrator (employee 1).
@@ -201,13 +201,13 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         [Fact]
         public void ADraftOrderIsEditedThenDeleted()
         {
-            Product("OT-P5", "OT-Desk", 80m);
-            Product("OT-P6", "OT-Chair", 20m);
+            string p5 = Product("OT-Desk", "80");
+            string p6 = Product("OT-Chair", "20");
             string cust = SalesChanceTests.NewCustomer();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 SalesChanceTests.Create(client, cust, "办公家具", "200");
-                NewOrder(client, cust, "OT-P5", "OT-P6");
+                NewOrder(client, cust, p5, p6);
                 string no = Value(client.Html, "txtOrderNumber");
                 Save(client, cust);
 
