@@ -64,11 +64,11 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             return http.PostAsync(Create, body).Result.Content.ReadAsStringAsync().Result;
         }
 
-        /// <summary>A product (unit 个, on sale) entered on ProductCreate; returns the number the form gave it.</summary>
-        internal static string NewProduct(string baseUrl, string name, string price)
+        /// <summary>A product (on sale) entered on ProductCreate; returns the number the form gave it.</summary>
+        internal static string NewProduct(string baseUrl, string name, string price, string unit = "个")
         {
             using (HttpClient http = Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.LoggedIn(baseUrl))
-                Assert.Contains("ShowConform", Save(http, new Dictionary<string, string> { { "txtProdName", name }, { "txtProdPrice", price } }, null));
+                Assert.Contains("ShowConform", Save(http, new Dictionary<string, string> { { "txtProdName", name }, { "txtProdPrice", price }, { "ddlProdUM", unit } }, null));
             return Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT PROD_PROD_CD FROM PRODUCT WHERE PROD_SHORT_DESC = N'" + name + "'"));
         }
 

@@ -8,8 +8,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
 {
     /// <summary>
     /// 063: a quotation's products (QuotationPorducts, in CommonPage) with 006's add dialog
-    /// (AddQuotationPorducts) and its product lookup. The products stand in PRODUCT as rows (064's tests
-    /// enter products through its screen).
+    /// (AddQuotationPorducts) and its product lookup. The products are entered on 064's ProductCreate.
     /// </summary>
     [Collection("site")]
     public class QuotationProductsTests
@@ -46,40 +45,40 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         [Fact]
         public void ProductsAddedInTheDialog_AreListedWithTheirTotal_AndDeleted()
         {
-            SqlHelper.GetInstance().ExecuteNonquery(@"DELETE FROM PRODUCT WHERE PROD_PROD_CD LIKE N'QP-%';
- INSERT INTO PRODUCT (PROD_PROD_CD, PROD_SHORT_DESC, PROD_UNIT_MEASURE, PROD_UNIT_PRICE) VALUES (N'QP-1', N'Lamp', N'个', 12.5), (N'QP-2', N'Desk', N'箱', 80)");
+            SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM PRODUCT WHERE PROD_SHORT_DESC IN (N'QP-Lamp', N'QP-Desk')");
+            string lamp = MarketAnalysis.ProductTests.NewProduct(site.BaseUrl, "QP-Lamp", "12.5"), desk = MarketAnalysis.ProductTests.NewProduct(site.BaseUrl, "QP-Desk", "80", "箱");
             using (WebFormsClient list = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 list.Get(List);
                 Assert.Contains("AddQuotationPorducts.ascx", list.Html);   // the add button opens the dialog
 
                 // The dialog's checks.
-                Assert.Equal("产品:[QP-9]Lamp 不存在.", Alert(Add(list, "QP-9", "Lamp", "个", "1", "1")));
-                Assert.Equal("请选择产品单位.", Alert(Add(list, "QP-1", "Lamp", "", "1", "1")));
-                Assert.Equal("输入产品数量错误.", Alert(Add(list, "QP-1", "Lamp", "个", "x", "1")));
+                Assert.Equal("产品:[QP-9]QP-Lamp 不存在.", Alert(Add(list, "QP-9", "QP-Lamp", "个", "1", "1")));
+                Assert.Equal("请选择产品单位.", Alert(Add(list, lamp, "QP-Lamp", "", "1", "1")));
+                Assert.Equal("输入产品数量错误.", Alert(Add(list, lamp, "QP-Lamp", "个", "x", "1")));
 
                 // Two products, each added in the dialog and taken into the list by its add button.
-                Assert.Contains("window.parent.close()", Add(list, "QP-1", "Lamp", "个", "4", "12.50"));
+                Assert.Contains("window.parent.close()", Add(list, lamp, "QP-Lamp", "个", "4", "12.50"));
                 list.Post(new Dictionary<string, string> { { "ctl02$btn_Add", "增加" } });
-                Assert.Contains("window.parent.close()", Add(list, "QP-2", "Desk", "箱", "2", "80"));
+                Assert.Contains("window.parent.close()", Add(list, desk, "QP-Desk", "箱", "2", "80"));
                 list.Post(new Dictionary<string, string> { { "ctl02$btn_Add", "增加" } });
-                Assert.Contains("<td>QP-1</td><td>Lamp</td><td>个</td><td>4</td><td>12.50</td><td>转账</td><td>预付</td><td>50.00</td>", list.Html);
-                Assert.Contains("<td>QP-2</td><td>Desk</td><td>箱</td><td>2</td><td>80.00</td><td>转账</td><td>预付</td><td>160.00</td>", list.Html);
+                Assert.Contains("<td>" + lamp + "</td><td>QP-Lamp</td><td>个</td><td>4</td><td>12.50</td><td>转账</td><td>预付</td><td>50.00</td>", list.Html);
+                Assert.Contains("<td>" + desk + "</td><td>QP-Desk</td><td>箱</td><td>2</td><td>80.00</td><td>转账</td><td>预付</td><td>160.00</td>", list.Html);
                 Assert.Contains("value=\"210.00\" readonly=\"ReadOnly\" name=\"ctl02$txt_Total\"", list.Html);
                 Assert.Contains(">贰佰壹拾元整</span>", list.Html);
 
                 // Change the desk's quantity in the edit form under the list.
                 list.Post(new Dictionary<string, string> { { "ctl02$gv_Producets$ctl03$ibtnEdit.x", "1" }, { "ctl02$gv_Producets$ctl03$ibtnEdit.y", "1" } });
                 Assert.Contains("value=\"2\" name=\"ctl02$AddQuotationPorducts1$txt_QUIT_QTY\"", list.Html);
-                list.Post(new Dictionary<string, string> { { "ctl02$AddQuotationPorducts1$txt_QUIT_SKNO", "QP-2" }, { "ctl02$AddQuotationPorducts1$txt_QUIT_QTY", "3" },
+                list.Post(new Dictionary<string, string> { { "ctl02$AddQuotationPorducts1$txt_QUIT_SKNO", desk }, { "ctl02$AddQuotationPorducts1$txt_QUIT_QTY", "3" },
                     { "ctl02$AddQuotationPorducts1$ddl_QUIT_PAYMODE", "2" }, { "ctl02$AddQuotationPorducts1$ddl_QUIT_PAYTERM", "1" }, { "ctl02$AddQuotationPorducts1$ddl_QUIT_UNIT", "" },
                     { "ctl02$AddQuotationPorducts1$btn_Save", "保存" } });
-                Assert.Contains("<td>QP-2</td><td>Desk</td><td>箱</td><td>3</td><td>80.00</td><td>转账</td><td>预付</td><td>240.00</td>", list.Html);
+                Assert.Contains("<td>" + desk + "</td><td>QP-Desk</td><td>箱</td><td>3</td><td>80.00</td><td>转账</td><td>预付</td><td>240.00</td>", list.Html);
                 Assert.Contains(">贰佰玖拾元整</span>", list.Html);
 
                 // Delete the first.
                 list.Post(new Dictionary<string, string> { { "ctl02$gv_Producets$ctl02$chkSelect", "on" }, { "ctl02$btn_Del", "删除" } });
-                Assert.DoesNotContain("<td>QP-1</td>", list.Html);
+                Assert.DoesNotContain("<td>" + lamp + "</td>", list.Html);
                 Assert.Contains("value=\"240.00\" readonly=\"ReadOnly\" name=\"ctl02$txt_Total\"", list.Html);
                 Assert.Contains(">贰佰肆拾元整</span>", list.Html);
             }
@@ -88,14 +87,14 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         [Fact]
         public void TheProductLookup_AnswersWithTheProductOrNothing()
         {
-            SqlHelper.GetInstance().ExecuteNonquery(@"DELETE FROM PRODUCT WHERE PROD_PROD_CD = N'QP-3';
- INSERT INTO PRODUCT (PROD_PROD_CD, PROD_SHORT_DESC, PROD_UNIT_MEASURE, PROD_UNIT_PRICE) VALUES (N'QP-3', N'Chair', N'个', 20)");
+            SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM PRODUCT WHERE PROD_SHORT_DESC = N'QP-Chair'");
+            string chair = MarketAnalysis.ProductTests.NewProduct(site.BaseUrl, "QP-Chair", "20");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get(Dialog);
                 Dictionary<string, string> call = new Dictionary<string, string> { { "Ajax_CallBackType", "MarketingManagement_AddQuotationPorducts" },
-                    { "Ajax_CallBackMethod", "GetProductData" }, { "Ajax_CallBackArgument0", " QP-3 " } };
-                Assert.Equal("{\"value\":\"new Array('QP-3','Chair','20.00','个');\",\"error\":null}", client.Post(call));
+                    { "Ajax_CallBackMethod", "GetProductData" }, { "Ajax_CallBackArgument0", " " + chair + " " } };
+                Assert.Equal("{\"value\":\"new Array('" + chair + "','QP-Chair','20.00','个');\",\"error\":null}", client.Post(call));
                 client.Get(Dialog);
                 call["Ajax_CallBackArgument0"] = "QP-none";
                 Assert.Equal("{\"value\":\"\",\"error\":null}", client.Post(call));
