@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Lorrolio.CRMS.Tests.SystemSetting;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SendMail
@@ -14,27 +16,44 @@ namespace Lorrolio.CRMS.Tests.SendMail
     public class SendMailServiceTests
     {
         private readonly SendMailHost host;
+        private readonly SiteFixture site;
 
         public SendMailServiceTests(SiteFixture site)
         {
+            this.site = site;
             host = new SendMailHost();
             SendMailHost.UseMailServer(2525);
+        }
+
+        /// <summary>A memo "Title KEY" ("Content KEY") that a new user (made on the group and employee screens, his address
+        /// LOGIN@example.com) enters on MemoInfo an hour ahead, reminded two hours before; returns his log-in and the memo's key.</summary>
+        private string[] MemoToRemind(string key)
+        {
+            string login = null;
+            GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 50020, "11110000" } }, (user, l) =>
+            {
+                login = l;
+                user.Get("Studio/MemoInfo.aspx?op=1");
+                user.Post(new Dictionary<string, string> { { "txtTitle", "Title " + key }, { "txtMemoTime", DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm") }, { "txtContent", "Content " + key },
+                    { "chkRemind", "on" }, { "txtRemindValue", "2" }, { "drpRemindType", "2" }, { "btnSave", "x" } });
+            });
+            return new[] { login, Convert.ToString(SendMailHost.Scalar("SELECT MEMO_KEY FROM MEMO WHERE MEMO_TITLE = @p0", "Title " + key)) };
         }
 
         [Fact]
         public void ReminderMailIsBuiltFromTheTemplateAndTheRowsAndReachesTheMailServer()
         {
             string key = SendMailHost.NewKey();
-            string address = "emp-" + key.ToLowerInvariant() + "@localhost";
             SendMailHost.SetTemplate(13, 1, 0, "Memo: [Title]", "[Employee Name] - [Title] - [Content]", "[Title] [Time]");
-            SendMailHost.AddMemoToRemind(key, key, address, "");
+            string[] memo = MemoToRemind(key);
+            string address = memo[0] + "@example.com";
 
             host.Call("mailFunc", SendMailHost.ConnectionString);
 
             SendMailHost.Mail mail = Assert.Single(SendMailHost.MailsTo(address));
             Assert.Equal("Memo: Title " + key, mail.Subject);
-            Assert.Contains("Emp " + key + " - Title " + key + " - Content " + key, mail.Body);
-            Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_TYPE = 13 AND RMD_CUST_KEY = @p0 AND RMD_RECEIVED_FG = 1", key)));
+            Assert.Contains("员工" + memo[0] + " - Title " + key + " - Content " + key, mail.Body);
+            Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_TYPE = 13 AND RMD_CUST_KEY = @p0 AND RMD_RECEIVED_FG = 1", memo[1])));
 
             // the next pass leaves the memo out: it has been sent
             host.Call("mailFunc", SendMailHost.ConnectionString);
@@ -103,9 +122,8 @@ namespace Lorrolio.CRMS.Tests.SendMail
         public void MailTheServerRefusesIsWrittenToTheLog()
         {
             string key = SendMailHost.NewKey();
-            string address = "emp-" + key.ToLowerInvariant() + "@localhost";
             SendMailHost.SetTemplate(13, 1, 0, "Memo: [Title]", "[Title]", "[Title]");
-            SendMailHost.AddMemoToRemind(key, key, address, "");
+            string address = MemoToRemind(key)[0] + "@example.com";
             SendMailHost.UseMailServer(2526); // nothing listens there: the connection is refused
             string log = host.LogFile;
             long before = File.Exists(log) ? new FileInfo(log).Length : 0;
