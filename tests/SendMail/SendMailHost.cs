@@ -127,16 +127,6 @@ namespace Lorrolio.CRMS.Tests.SendMail
                      classId, mail, sms, subject, body, smsText);
         }
 
-        /// <summary>An employee and a memo of theirs whose remind time has come.</summary>
-        public static void AddMemoToRemind(string key, string empNo, string email, string mobile)
-        {
-            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL, EMP_MOBILE_PHONE_NO, EMP_DEL_FG) VALUES (@p0, @p1, @p2, @p3, 0)",
-                 empNo, "Emp " + empNo, email, mobile);
-            Exec("INSERT INTO MEMO (MEMO_KEY, MEMO_TITLE, MEMO_DT, MEMO_CONTENT, MEMO_REMIND_FG, MEMO_CREATE_BY, MEMO_CREATE_DT) VALUES (@p0, @p1, @p2, @p3, 1, @p4, @p5)",
-                 key, "Title " + key, DateTime.Today.AddDays(1).AddHours(10), "Content " + key, empNo, DateTime.Now);
-            Exec("INSERT INTO REMIND (RMD_RELATE_KEY, RMD_RELATE_TYP_CD, RMD_RMIND_TIME) VALUES (@p0, 2, @p1)", key, DateTime.Now.AddHours(-1));
-        }
-
         public static string NewKey() { return "T" + Guid.NewGuid().ToString("N").Substring(0, 12); }
 
         // ---- what the mail server and the SMS gateway got ----

@@ -26,8 +26,9 @@ namespace Lorrolio.CRMS.Tests.SendMail
         }
 
         /// <summary>A memo "Title KEY" ("Content KEY") that a new user (made on the group and employee screens, his address
-        /// LOGIN@example.com) enters on MemoInfo an hour ahead, reminded two hours before; returns his log-in and the memo's key.</summary>
-        private string[] MemoToRemind(string key)
+        /// LOGIN@example.com, his mobile number given there when asked) enters on MemoInfo an hour ahead, reminded two hours
+        /// before; returns his log-in and the memo's key.</summary>
+        private string[] MemoToRemind(string key, string mobile = null)
         {
             string login = null;
             GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 50020, "11110000" } }, (user, l) =>
@@ -37,6 +38,13 @@ namespace Lorrolio.CRMS.Tests.SendMail
                 user.Post(new Dictionary<string, string> { { "txtTitle", "Title " + key }, { "txtMemoTime", DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm") }, { "txtContent", "Content " + key },
                     { "chkRemind", "on" }, { "txtRemindValue", "2" }, { "drpRemindType", "2" }, { "btnSave", "x" } });
             });
+            if (mobile != null)
+                using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    admin.Get("SystemSetting/EmployeeInfo.aspx?op=2&empNo=" + SendMailHost.Scalar("SELECT EMP_EMP_NO FROM EMPLOYEE WHERE EMP_NAME = @p0", "员工" + login));
+                    admin.Post(new Dictionary<string, string> { { "txtMobile", mobile }, { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" },
+                        { "ddlDept$hfdeptid", "1" }, { "ddlDept$divshow", "总公司" }, { "btnSave", "保存" } });
+                }
             return new[] { login, Convert.ToString(SendMailHost.Scalar("SELECT MEMO_KEY FROM MEMO WHERE MEMO_TITLE = @p0", "Title " + key)) };
         }
 
@@ -107,7 +115,7 @@ namespace Lorrolio.CRMS.Tests.SendMail
             string mobile = SendMailHost.NewMobile();
             SendMailHost.UseSmsAccount();
             SendMailHost.SetTemplate(13, 0, 1, "Memo: [Title]", "[Title]", "Reminder [Title]");
-            SendMailHost.AddMemoToRemind(key, key, "", mobile);
+            string memo = MemoToRemind(key, mobile)[1];
 
             host.Call("SMSFunc", SendMailHost.ConnectionString);
 
@@ -115,7 +123,7 @@ namespace Lorrolio.CRMS.Tests.SendMail
             Assert.Contains("\"content\": \"Reminder Title " + key + "\"", line);
             Assert.Contains("\"uid\": \"crm-test\"", line);
             Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT SMS_STATUS_CD FROM SMS_RECORD WHERE SMS_TO = @p0", mobile)));
-            Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_TYPE = 13 AND RMD_CUST_KEY = @p0 AND RMD_RECEIVED_SMS_FG = 1", key)));
+            Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_TYPE = 13 AND RMD_CUST_KEY = @p0 AND RMD_RECEIVED_SMS_FG = 1", memo)));
         }
 
         [Fact]
