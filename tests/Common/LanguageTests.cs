@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -113,7 +112,7 @@ namespace Lorrolio.CRMS.Tests.Common
             const string Uc = "ctl00$ContentPlaceHolder1$CustPersonalInfo1$";
             string person = CustomerDetailsTests.NewCustomer("英" + Guid.NewGuid().ToString("N").Substring(0, 8));
             string buyer = SalesChanceTests.NewCustomer();
-            OrderTests.Product("LT-P1", "LT-Pen", 3m);
+            string pen = MarketAnalysis.ProductTests.NewProduct(site.BaseUrl, "LT-Pen" + Guid.NewGuid().ToString("N").Substring(0, 6), "3");
             using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
             {
                 client.Get("LoginPage.aspx");
@@ -131,7 +130,7 @@ namespace Lorrolio.CRMS.Tests.Common
 
                 // 072's order list: buttons, links and the heads of an order found
                 SalesChanceTests.Create(client, buyer, "笔", "30");
-                OrderTests.NewOrder(client, buyer, "LT-P1");
+                OrderTests.NewOrder(client, buyer, pen);
                 OrderTests.Save(client, buyer);
                 client.Get("MarketingManagement/Orders/SearchOrder.aspx");
                 string list = client.Post(new Dictionary<string, string> { { "txtCustomerName", "客户" + buyer }, { "drpOrderStatus", "" }, { "btnSearch", "Search" } });
