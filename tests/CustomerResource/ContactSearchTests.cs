@@ -117,7 +117,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 for (int i = 0; i < 11; i++)
                     CustomerContactTests.SaveNew(client, custKey, new Dictionary<string, string> { { "txtName", name + "-" + i }, { "rblSex", "1" } });
                 client.Get("CustomerRelation/SearchContact.aspx");
-                client.Post(Search(name));
+                client.Post(Search(name + "-"));
                 Assert.Equal(10, Regex.Matches(Grid(client.Html), "name=\"[^\"]*chkSelect\"").Count);
 
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "anpLink" }, { "__EVENTARGUMENT", "2" } });

@@ -43,6 +43,9 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 { Uc + "txtLinkmanPhone", phone }, { Uc + "hdnCity", "深圳" }, { Uc + "txtAddress", "科技园1号" }, { Uc + "btnSave", "x" } };
         }
 
+        /// <summary>The site's address as SiteFixture gives it, for the helpers that tests call without a client.</summary>
+        internal static string BaseUrl { get { return "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("SITE_PORT") ?? "8080") + "/"; } }
+
         /// <summary>A personal customer, himself his contact, entered on the screen; returns his key.</summary>
         internal static string NewCustomer(WebFormsClient client, string name, string phone)
         {

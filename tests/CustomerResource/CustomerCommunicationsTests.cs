@@ -21,19 +21,26 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             this.site = site;
         }
 
+        private static void Enter(WebFormsClient client, string key, string subject)
+        {
+            client.Get("CustomerResource/CommunicationInfo.aspx?op=1&custkey=" + key);
+            client.Post(new Dictionary<string, string> { { "txtSubject", subject }, { "chbExpContact", "on" }, { "btnSave", "保存" } });
+            Assert.Contains("CloseWindow()", client.Html);
+        }
+
         [Fact]
         public void Communications_AreListedAndTheUsersOwnDeleted()
         {
             string name = "沟" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string key;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                key = CustomerCardTests.NewCustomer(client, name, "甲", "89000002");
+            // one entered on the communication form by another user (a group with the communication's rights), two by admin
+            SystemSetting.GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 10040, "11110000" } }, (user, login) => Enter(user, key, name + "来访"));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string key = CustomerCardTests.NewCustomer(client, name, "甲", "89000002");
-                // communications as the communication form (CommunicationInfo, 070's first screens) leaves them
-                foreach (string[] c in new[] { new[] { "1", "回访" }, new[] { "1", "拜访" }, new[] { "OTHER", "来访" } })
-                {
-                    db.ExecuteNonqueryWithParam("INSERT INTO CUST_COMMUNICATION (CC_KEY, CC_CUST_KEY, CC_TITLE, CC_COMMU_DT, CC_FOLLOWUP_FG, CC_CREATE_BY) VALUES (N'"
-                        + (name + c[1]).GetHashCode().ToString("X") + "', N'" + key + "', N'" + name + c[1] + "', GETDATE(), 1, N'" + c[0] + "')");
-                }
+                Enter(client, key, name + "回访");
+                Enter(client, key, name + "拜访");
                 client.Get("CustomerResource/MoreCommunicateList.aspx?custkey=" + key);
                 string grid = Regex.Match(client.Html, "<table[^>]*id=\"gvCommunicat\".*?</table>", RegexOptions.Singleline).Value;
                 Assert.Contains(name + "来访", grid);

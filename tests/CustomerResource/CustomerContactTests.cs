@@ -25,12 +25,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             this.site = site;
         }
 
+        /// <summary>A customer (himself his contact) entered on CreateCustomer by a client of its own; returns his key.</summary>
         internal static string NewCustomer(string name)
         {
-            string key = "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD) VALUES (@k, @n, 2)",
-                new SqlParameter("@k", key), new SqlParameter("@n", name));
-            return key;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CreateCustomerTests.BaseUrl))
+                return CreateCustomerTests.NewCustomer(client, name, "");
         }
 
         private static string Input(string html, string name)

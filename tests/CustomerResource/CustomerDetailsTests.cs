@@ -29,13 +29,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             return Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value;
         }
 
-        /// <summary>A personal customer standing in the database (the rows under test are entered on the screens).</summary>
+        /// <summary>A personal customer (phone 0755-30) entered on CreateCustomer by a client of its own; returns his key.</summary>
         internal static string NewCustomer(string name)
         {
-            string key = "TD" + Guid.NewGuid().ToString("N").Substring(0, 14);
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD, CUS_PHONE_NO, CUS_PHONE_SMSSERVICE) VALUES (@k, @n, 1, N'0755-30', 0)",
-                new SqlParameter("@k", key), new SqlParameter("@n", name));
-            return key;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CreateCustomerTests.BaseUrl))
+                return CreateCustomerTests.NewCustomer(client, name, "0755-30");
         }
 
         [Fact]

@@ -39,7 +39,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string key = CustomerDetailsTests.NewCustomer(name);
-                string main = CustomerContactTests.SaveNew(client, key, new Dictionary<string, string> { { "txtName", name }, { "rblSex", "1" }, { "chkMasterLink", "on" } });
+                string main = Convert.ToString(db.ExecuteScalar("SELECT CCM_KEY FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = '" + key + "'"));   // the customer himself
                 string other = CustomerContactTests.SaveNew(client, key, new Dictionary<string, string> { { "txtName", name + "乙" }, { "rblSex", "1" } });
                 client.Get(Page(key));
                 Assert.Contains(">" + name + "<", client.Html);
@@ -58,8 +58,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             string name = "联" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string key = CustomerDetailsTests.NewCustomer(name);
-                CustomerContactTests.SaveNew(client, key, new Dictionary<string, string> { { "txtName", name }, { "rblSex", "1" } });
+                string key = CustomerDetailsTests.NewCustomer(name);   // himself his contact
                 client.Get(Page(key));
                 client.Post(new Dictionary<string, string> { { Uc + "btnDelete", "x" } });
                 Assert.Contains("alert('删除警告')", client.Html);

@@ -37,8 +37,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         public void ResourceMove_ListsTheOwnersCustomersAndHandsTheChosenOnToTheReassignment()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            string emp = "RM" + tag;
-            SalesOwnerTests.NewEmployee(emp, "移" + tag);
+            string emp = SystemSetting.EmployeeListTests.NewEmployee("移" + tag);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 foreach (string name in new[] { "客户A" + tag, "客户B" + tag })
@@ -69,8 +68,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains("移" + tag, chosen);
                 Assert.DoesNotContain("客户B" + tag, chosen);
 
-                string to = "RN" + tag;
-                SalesOwnerTests.NewEmployee(to, "新" + tag);
+                string to = SystemSetting.EmployeeListTests.NewEmployee("新" + tag);
                 client.Post(new Dictionary<string, string> { { "hdnEmpNo", to }, { "txtEmployeeName", "新" + tag }, { "btnOk", "确定" } });
                 Assert.EndsWith("/CustomerResource/ResourceMoveList.aspx", client.Location.AbsolutePath);
                 Assert.Equal(1, Owns("客户A" + tag, to));

@@ -24,11 +24,6 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             this.site = site;
         }
 
-        internal static void NewEmployee(string no, string name)
-        {
-            db.ExecuteNonqueryWithParam("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO) VALUES (@n, @m, 1)", new SqlParameter("@n", no), new SqlParameter("@m", name));
-        }
-
         /// <summary>The employee as the picker returns him, with the relation, confirmed; the script or alert the page gave.</summary>
         internal static string Add(WebFormsClient client, string empNo, string relation)
         {
@@ -52,9 +47,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         public void Owners_AddedOnceAndRemoved_ButNotOneWithAnOpenOpportunity()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            string first = "SO1" + tag, second = "SO2" + tag;
-            NewEmployee(first, "甲" + tag);
-            NewEmployee(second, "乙" + tag);
+            string first = SystemSetting.EmployeeListTests.NewEmployee("甲" + tag), second = SystemSetting.EmployeeListTests.NewEmployee("乙" + tag);
             string cust = CustomerContactTests.NewCustomer("负责" + tag);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {

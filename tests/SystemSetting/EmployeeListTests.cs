@@ -22,15 +22,21 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             this.site = site;
         }
 
-        /// <summary>An employee with his log-in account (no screen of the build enters them); returns his number.</summary>
-        internal static string NewEmployee(string name)
+        /// <summary>An employee (phone 02100000000) with his log-in account, suspended or not, entered on EmployeeInfo by a client of
+        /// its own; returns his number.</summary>
+        internal static string NewEmployee(string name, bool suspended = false)
         {
-            string no = "EL" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            db.ExecuteNonqueryWithParam("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO, EMP_JOB_CD) VALUES (@no, @n, 1, 1)",
-                new SqlParameter("@no", no), new SqlParameter("@n", name));
-            db.ExecuteNonqueryWithParam("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_STATE_CD) VALUES (@no, N'x', @no, 1, 0)",
-                new SqlParameter("@no", no));
-            return no;
+            string login = "el" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CustomerResource.CreateCustomerTests.BaseUrl))
+            {
+                client.Get("SystemSetting/EmployeeInfo.aspx?op=1");
+                Dictionary<string, string> form = new Dictionary<string, string> { { "txtEmpName", name }, { "txtTel", "02100000000" }, { "txtEmail", login + "@example.com" },
+                    { "txtLoginName", login }, { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" }, { "ddlDept$hfdeptid", "1" }, { "ddlDept$divshow", "总公司" }, { "ddlGroup", "1" }, { "btnSave", "保存" } };
+                if (suspended) form["chkSuspend"] = "on";
+                client.Post(form);
+                Assert.Contains("CloseWindow()", client.Html);
+            }
+            return Convert.ToString(db.ExecuteScalar("SELECT USER_EMP_KEY FROM USERS WHERE USER_ID = N'" + login + "'"));
         }
 
         /// <summary>A saved query of the employee module whose employee name contains the given text; its id.</summary>
@@ -62,7 +68,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 string grid = Grid(client.Html);
                 Assert.Contains(">" + name + "甲<", grid);
-                Assert.Contains("<td>" + second + "</td>", grid);
+                Assert.Contains("<td>" + db.ExecuteScalar("SELECT USER_ID FROM USERS WHERE USER_EMP_KEY = N'" + second + "'") + "</td>", grid);
 
                 string box = Regex.Match(grid, "name=\"([^\"]*ckbSelect)\"(?:(?!</tr>).)*>" + name + "甲<", RegexOptions.Singleline).Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDelete", "删除" } });

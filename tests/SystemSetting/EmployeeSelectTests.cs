@@ -23,17 +23,6 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             this.site = site;
         }
 
-        /// <summary>An employee with his log-in account (EmployeeEdit is not in the build yet); returns his number.</summary>
-        private static string NewEmployee(string name, int userState)
-        {
-            string no = "ES" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            db.ExecuteNonqueryWithParam("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_DEPT_NO, EMP_JOB_CD, EMP_PHONE_NO) VALUES (@no, @n, 1, 1, N'02100000000')",
-                new SqlParameter("@no", no), new SqlParameter("@n", name));
-            db.ExecuteNonqueryWithParam("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_STATE_CD) VALUES (@no, N'x', @no, 1, @s)",
-                new SqlParameter("@no", no), new SqlParameter("@s", userState));
-            return no;
-        }
-
         private static string Grid(string html)
         {
             return Regex.Match(html, "<table[^>]*id=\"gvEmployee\".*?</table>", RegexOptions.Singleline).Value;
@@ -43,8 +32,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         public void Choose_HandsTheEmployeeToTheSalesCostSearch()
         {
             string name = "择" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string first = NewEmployee(name + "甲", 0);
-            string second = NewEmployee(name + "乙", 0);
+            string first = EmployeeListTests.NewEmployee(name + "甲");
+            string second = EmployeeListTests.NewEmployee(name + "乙");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get(Page + "?SearchType=search");
@@ -69,8 +58,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         public void Search_ListsNoDisabledUser()
         {
             string name = "择" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            NewEmployee(name + "甲", 0);
-            NewEmployee(name + "乙", 1);
+            EmployeeListTests.NewEmployee(name + "甲");
+            EmployeeListTests.NewEmployee(name + "乙", true);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get(Page + "?SearchType=search");
