@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Xunit;
@@ -26,11 +27,10 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string key = CustomerCardTests.NewCustomer(client, name, "甲", "89000001");
-                // activities as the activity form (SalesBehavior/ActivityInfo, not in the build) leaves them
-                for (int i = 1; i <= 4; i++)
+                for (int i = 1; i <= 4; i++)   // entered on the activity form, opened from the customer
                 {
-                    db.ExecuteNonqueryWithParam("INSERT INTO ACTIVITY (ACT_KEY, ACT_SUBJECT, ACT_CUS_KEY, ACT_CREATE_DT) VALUES (N'" + name + i + "', N'主题" + i + "', N'" + key
-                        + "', DATEADD(minute, " + i + ", GETDATE()))");
+                    client.Get("SalesBehavior/ActivityInfo.aspx?op=1&RelateModuleID=1&RelateKey=" + key);
+                    client.Post(new Dictionary<string, string> { { "txtActSubject", name + i }, { "drpActType", "1" }, { "drpActStatus", "0" }, { "txtActPlanStartDt", "2030-01-02 10:00" }, { "btnSave", "保存" } });
                 }
                 client.Get("CustomerResource/RelateActivity.aspx?custkey=" + key);
                 string grid = Regex.Match(client.Html, "<table[^>]*id=\"gvActivity\".*?</table>", RegexOptions.Singleline).Value;

@@ -37,8 +37,9 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 string key = CustomerCardTests.NewCustomer(client, name, "主" + name, "89000003");
                 string second = CustomerContactTests.SaveNew(client, key, new Dictionary<string, string> { { "txtName", "乙" + name }, { "rblSex", "1" } });
                 string third = CustomerContactTests.SaveNew(client, key, new Dictionary<string, string> { { "txtName", "丙" + name }, { "rblSex", "1" } });
-                // the third contact is named in a communication (entered by the communication form)
-                db.ExecuteNonqueryWithParam("INSERT INTO CUST_COMMUNICATION (CC_KEY, CC_CUST_KEY, CC_CCM_KEY, CC_TITLE) VALUES (N'" + third + "', N'" + key + "', N'" + third + "', N'x')");
+                // the third contact is named in a communication entered on the communication form (its select's script fills contactkey)
+                client.Get("CustomerResource/CommunicationInfo.aspx?op=1&custkey=" + key);
+                client.Post(new Dictionary<string, string> { { "txtSubject", "x" }, { "ddlContact", third }, { "contactkey", third }, { "btnSave", "保存" } });
 
                 string url = "CustomerResource/MoreContactsList.aspx?custkey=" + key;
                 client.Get(url);

@@ -71,7 +71,10 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string key = CreateCustomerTests.NewCustomer(client, name, "0755-53");
-                db.ExecuteNonqueryWithParam("INSERT INTO SALES_CONTRACT (SC_NO, SC_CUST_KEY) VALUES (@k, @k)", new SqlParameter("@k", key));
+                client.Get("CustomerResource/SalesList.aspx?custkey=" + key);   // admin his owner, whose order is entered on the order form
+                SalesOwnerTests.Add(client, "1", "1");
+                SalesBehavior.NewOrderTests.SaveOrder(client, key, name, new[] { "P" + name, "甲" + name, "100", "1", "100" });
+                Assert.Contains("保存成功！", client.Html);
                 string query = NameQuery(client, name);
                 client.Get("CustomerResource/CustInfoList.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });

@@ -11,7 +11,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
     /// <summary>
     /// 070: a new customer whose source (客户来源) is a marketing activity: NewCustInfo's picker (MarketAnalysis/SelectMarketing_sub)
     /// lists the activities and returns the chosen one as "number|name", and the customer is saved with it, over HTTP.
-    /// The activities are entered directly.
+    /// The activities are entered on MarketingInfo: one made effective and run, one only made effective.
     /// </summary>
     [Collection("site")]
     public class MarketingSourceTests
@@ -24,15 +24,24 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             this.site = site;
         }
 
+        /// <summary>A campaign saved on MarketingInfo and made effective, run too if asked; its number.</summary>
+        private static string Campaign(WebFormsClient client, string name, bool run)
+        {
+            client.Get("MarketAnalysis/MarketingInfo.aspx?op=1&status=1");
+            client.Post(new Dictionary<string, string> { { "txtMarketName", name }, { "txtStartDT", "2026-12-01" }, { "txtEndDT", "2099-12-31" }, { "txtLeader", "张三" }, { "btnSave", "保存" } });
+            string no = Regex.Match(client.Html, "value=\"(\\d+)\" readonly=\"ReadOnly\" name=\"txtMarketNo\"").Groups[1].Value;
+            client.Post(new Dictionary<string, string> { { "btnEffect", "生效" } });
+            if (run) client.Post(new Dictionary<string, string> { { "btnExcute", "执行" } });
+            return no;
+        }
+
         [Fact]
         public void CustomerFromAMarketingActivity_IsSaved()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-            foreach (string[] m in new[] { new[] { "MS" + tag, "5" }, new[] { "MN" + tag, "1" } })
-                db.ExecuteNonqueryWithParam("INSERT INTO MARKETING (MKT_KEY, MKT_NAME, MKT_STATUS_CD, MKT_TYPE_CD, MKT_BEGIN_DATE, MKT_END_DATE) VALUES (@k, @n, @s, 1, GETDATE(), DATEADD(day, 30, GETDATE()))",
-                    new SqlParameter("@k", m[0]), new SqlParameter("@n", "展会" + m[0]), new SqlParameter("@s", int.Parse(m[1])));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string run = Campaign(client, "展会MS" + tag, true), effective = Campaign(client, "展会MN" + tag, false);
                 client.Get("CustomerResource/NewCustInfo.aspx");
                 Assert.Contains("linkPath=MarketAnalysis/SelectMarketing_sub.aspx", client.Html);
                 Dictionary<string, string> form = new Dictionary<string, string> { { "txtCustName", "源" + tag }, { "hdnCustNameKey", "源" + tag }, { "txtContact", "张" + tag },
@@ -42,16 +51,16 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 {
                     picker.Get("MarketAnalysis/SelectMarketing_sub.aspx");
                     Assert.Equal(HttpStatusCode.OK, picker.Status);
-                    Assert.Contains("returnVal(&#39;MS" + tag + "&#39;,&#39;展会MS" + tag + "&#39;)", picker.Html);    // an activity under way is picked
+                    Assert.Contains("returnVal(&#39;" + run + "&#39;,&#39;展会MS" + tag + "&#39;)", picker.Html);    // an activity under way is picked
                     Assert.Contains("展会MN" + tag, picker.Html);
-                    Assert.DoesNotContain("returnVal(&#39;MN" + tag, picker.Html);                                 // one not yet approved is not
+                    Assert.DoesNotContain("returnVal(&#39;" + effective + "&#39;", picker.Html);                                 // one not yet approved is not
                 }
                 client.Post(form);                                        // nothing picked: the code's check refuses it
                 Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM CUST WHERE CUS_NM_LINE = N'源" + tag + "'")));
-                form["hfOrigin"] = "MS" + tag;
+                form["hfOrigin"] = run;
                 form["txtOriginInfo"] = "展会MS" + tag;
                 client.Post(form);
-                Assert.Equal("2|MS" + tag, Convert.ToString(db.ExecuteScalar("SELECT CAST(CUS_ORIGIN_CD AS varchar) + '|' + CUS_ORIGIN_INFO FROM CUST WHERE CUS_NM_LINE = N'源" + tag + "'")));
+                Assert.Equal("2|" + run, Convert.ToString(db.ExecuteScalar("SELECT CAST(CUS_ORIGIN_CD AS varchar) + '|' + CUS_ORIGIN_INFO FROM CUST WHERE CUS_NM_LINE = N'源" + tag + "'")));
             }
         }
     }

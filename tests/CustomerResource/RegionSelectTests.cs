@@ -31,13 +31,14 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         public void ACustomerIsSavedWithTheProvinceAndCityChosenFromTheFilledLists()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-            db.ExecuteNonquery("INSERT INTO DICT_PROVINCES (PROVINCE, COUNTRY_ID) VALUES (N'省" + tag + "', 1)");
-            string province = Id("SELECT PROVINCE_ID FROM DICT_PROVINCES WHERE PROVINCE = N'省" + tag + "'");
-            db.ExecuteNonquery("INSERT INTO DICT_CITIES (CITY, COUNTRY_ID, PROVINCE_ID) VALUES (N'甲市" + tag + "', 1, " + province + "), (N'乙市" + tag + "', 1, " + province + ")");
-            string first = Id("SELECT CITY_ID FROM DICT_CITIES WHERE CITY = N'甲市" + tag + "'");
-            string second = Id("SELECT CITY_ID FROM DICT_CITIES WHERE CITY = N'乙市" + tag + "'");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                // the province and its cities entered on ProvinceInfo and CityInfo
+                string province = SystemSetting.ProvinceInfoTests.NewProvince(client, "1", "省" + tag);
+                SystemSetting.CityListTests.Save(client, "key=&countryID=1&provinceID=" + province, "甲市" + tag, "");
+                SystemSetting.CityListTests.Save(client, "key=&countryID=1&provinceID=" + province, "乙市" + tag, "");
+                string city = "SELECT C.CITY_ID FROM DICT_CITIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.CITY WHERE L.Lan_ID = 2052 AND L.Lan_Value = N'";
+                string first = Id(city + "甲市" + tag + "'"), second = Id(city + "乙市" + tag + "'");
                 client.Get("CustomerResource/NewCustInfo.aspx");
                 Assert.Contains("<script type=\"text/javascript\" src=\"../js/Region.js\">", client.Html);
                 string script = client.Get("js/Region.js");

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -18,14 +19,10 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             this.site = site;
         }
 
-        /// <summary>A province of its own, without cities, under the seeded country (no screen of this part enters provinces).</summary>
-        private static string Province()
+        /// <summary>A province of its own, without cities, under the seeded country, entered on ProvinceInfo.</summary>
+        private static string Province(WebFormsClient client)
         {
-            SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery("DELETE FROM DICT_CITIES WHERE PROVINCE_ID IN (SELECT PROVINCE_ID FROM DICT_PROVINCES WHERE PROVINCE = N'测试省')");
-            db.ExecuteNonquery("DELETE FROM DICT_PROVINCES WHERE PROVINCE = N'测试省'");
-            db.ExecuteNonquery("INSERT INTO DICT_PROVINCES (PROVINCE, COUNTRY_ID, PY_CODE) SELECT N'测试省', MIN(COUNTRY_ID), N'A' FROM DICT_COUNTRIES");
-            return db.ExecuteScalar("SELECT PROVINCE_ID FROM DICT_PROVINCES WHERE PROVINCE = N'测试省'").ToString();
+            return ProvinceInfoTests.NewProvince(client, "1", "省" + Guid.NewGuid().ToString("N").Substring(0, 8));
         }
 
         private static string NewCity(string province)
@@ -39,7 +36,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             return Regex.Matches(html, "lblCityLanID\"[^>]*>[^<]*</span>\\s*</td><td[^>]*>([^<]*)</td>").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
         }
 
-        private static string Save(WebFormsClient client, string query, string name, string zip)
+        internal static string Save(WebFormsClient client, string query, string name, string zip)
         {
             client.Get("SystemSetting/CityInfo.aspx?" + query);
             return client.Post(new Dictionary<string, string> { { "gbCityInfo$ctl02$txtLangData", name }, { "txtZip", zip }, { "btnSave", "保存" } });
@@ -54,10 +51,10 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         [Fact]
         public void Cities_AreAddedEditedAndDeleted()
         {
-            string province = Province();
-            string query = NewCity(province);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string province = Province(client);
+                string query = NewCity(province);
                 Assert.Contains("AddSuccess(\"新增成功！\")", Save(client, query, "甲市", "100001"));
                 Assert.Contains("AddSuccess(\"新增成功！\")", Save(client, query, "乙市", "100002"));
                 // Another city of the province with the same name is refused.
@@ -80,9 +77,9 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         [Fact]
         public void ACityWithoutANameIsNotSaved()
         {
-            string province = Province();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string province = Province(client);
                 Save(client, NewCity(province), "", "100001");
                 Assert.Equal("0", SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(1) FROM DICT_CITIES WHERE PROVINCE_ID = " + province).ToString());
             }

@@ -64,7 +64,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains(">C9<", client.Html);
 
                 // A country with a province is kept; its province is listed under it and deleted, then the country.
-                db.ExecuteNonqueryWithParam("INSERT INTO DICT_PROVINCES (PROVINCE, COUNTRY_ID, PY_CODE) VALUES (@p, @c, N'')", new SqlParameter("@p", name + "省"), new SqlParameter("@c", Convert.ToInt32(second)));
+                ProvinceInfoTests.NewProvince(client, second, name + "省");
+                client.Get("SystemSetting/CountryList.aspx");
                 client.Post(new Dictionary<string, string> { { Box(client.Html, second), "on" }, { "btnDelete", "" } });
                 Assert.Contains("已被引用，不能删除！", client.Html);
                 Assert.Equal(second, Id(name + "乙"));

@@ -23,10 +23,9 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         public void Keywords_AreAddedEditedDeletedAndResetTheNameKeys()
         {
             db.ExecuteNonquery("DELETE FROM CUST_NAME_ILG_ANALYSIS");
-            db.ExecuteNonquery("DELETE FROM CUST WHERE CUST_KEY = 'CSSTEST0001'");
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE) VALUES ('CSSTEST0001', @n)", new SqlParameter("@n", "Acme Trading Ltd"));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string key = CustomerResource.CreateCustomerTests.NewCustomer(client, "Acme Trading Ltd", "");
                 client.Get(Page);
                 client.Post(new Dictionary<string, string> { { "txtName", "Ltd" }, { "btnNew", "新建" } });
                 string html = client.Post(new Dictionary<string, string> { { "txtName", "Trade" }, { "btnNew", "新建" } });
@@ -42,7 +41,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
 
                 html = client.Post(new Dictionary<string, string> { { "btnReset", "重置关键字" } });
                 Assert.Contains("重置关键字成功！", html);
-                Assert.Equal("acme", db.ExecuteScalar("SELECT CUS_NAME_KEY FROM CUST WHERE CUST_KEY = 'CSSTEST0001'"));
+                Assert.Equal("acme", db.ExecuteScalar("SELECT CUS_NAME_KEY FROM CUST WHERE CUST_KEY = '" + key + "'"));
 
                 html = client.Post(new Dictionary<string, string> { { "gvActivity$ctl02$chkSelect", "on" }, { "btnDelete", "删除" } });
                 Assert.DoesNotContain("<td>Ltd</td>", html);

@@ -26,6 +26,15 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             return client.Post(new Dictionary<string, string> { { "ddlCountry", "1" }, { "gbProvinceInfo$ctl02$txtLangData", name }, { "btnSave", "保存" } });
         }
 
+        /// <summary>A province of the country entered on ProvinceInfo; its id.</summary>
+        internal static string NewProvince(WebFormsClient client, string country, string name)
+        {
+            client.Get("SystemSetting/ProvinceInfo.aspx?key=&countryID=" + country);
+            Assert.Contains("AddSuccess(\"新增成功！\")", client.Post(new Dictionary<string, string> { { "ddlCountry", country }, { "gbProvinceInfo$ctl02$txtLangData", name }, { "btnSave", "保存" } }));
+            return Convert.ToString(SqlHelper.GetInstance().ExecuteScalar(
+                "SELECT P.PROVINCE_ID FROM DICT_PROVINCES P INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = P.PROVINCE WHERE L.Lan_ID = 2052 AND L.Lan_Value = N'" + name + "'"));
+        }
+
         [Fact]
         public void ProvincesAreEnteredListedAndRenamed_ADuplicateIsRefused()
         {
