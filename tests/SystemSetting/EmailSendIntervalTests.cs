@@ -20,12 +20,14 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         public void TheIntervalIsSavedAndShownWithTheMailServer()
         {
             SqlHelper db = SqlHelper.GetInstance();
-            // The mail server is entered by a settings screen not in the build.
-            db.ExecuteNonquery("INSERT INTO Mail_Setting (MAILINFO_KEY, HOST, PORT, ENABLE) VALUES (N'T068', N'127.0.0.1', 2525, 1)");
+            db.ExecuteNonquery("UPDATE Mail_Setting SET ENABLE = 0");
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
+                    // The mail server entered on EmailServerInfo.
+                    Assert.Contains("保存成功！", AdvancedSearchSettingTests.Save(client, "EmailServerInfo.aspx", new Dictionary<string, string> { { "txtDisplayName", "CRM" },
+                        { "txtServer", "127.0.0.1" }, { "txtPort", "2525" }, { "txtEmail", "crm@local" }, { "txtLoginID", "crm" }, { "txtPassword", "secret" }, { "pwdState", "1" } }));
                     client.Get("SystemSetting/EmailSendInterval.aspx");
                     client.Post(new Dictionary<string, string> { { "btnUpdate", "" } });
 
@@ -41,7 +43,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             }
             finally
             {
-                db.ExecuteNonquery("DELETE FROM Mail_Setting WHERE MAILINFO_KEY = N'T068'");
+                db.ExecuteNonquery("DELETE FROM Mail_Setting WHERE ENABLE = 1");
             }
         }
     }

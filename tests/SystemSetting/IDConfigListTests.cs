@@ -31,12 +31,14 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         public void EditedRule_IsSavedWithTheIssuedPrefix_AndTheSecondPageListsTheRest()
         {
             SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery("DELETE FROM AUTOID WHERE AID_CLASS = N'D'");
-            db.ExecuteNonquery("INSERT INTO AUTOID (AID_CLASS, AID_PER, AID_ID) VALUES (N'D', N'D', N'D000007')");
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
+                    // A cost entered on CostInfo issues a number of class D.
+                    string name = "号" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+                    CustomerResource.CreateCustomerTests.NewCustomer(client, name, "");
+                    SalesBehavior.CostTests.NewCost(client, SalesBehavior.CostTests.Query(client, 2, name), name, "10");
                     // The rules are listed by class, ten a page; the other parts' rules (ACT_KEY, MKT_KEY ...) decide on which
                     // page D stands and in which row, so both are looked up.
                     client.Get("SystemSetting/IDGenerator/IDConfigList.aspx");

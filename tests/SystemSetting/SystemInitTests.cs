@@ -27,18 +27,26 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             return Regex.Match(html, "id=\"lblMsg\">([^<]*)<").Groups[1].Value;
         }
 
+        /// <summary>A memo entered on MemoInfo, which the initialisation is to clear.</summary>
+        private static void Memo(WebFormsClient client)
+        {
+            client.Get("Studio/MemoInfo.aspx?op=1");
+            client.Post(new Dictionary<string, string> { { "txtTitle", "init" }, { "txtMemoTime", "2030-01-05 10:00" }, { "txtContent", "c" }, { "btnSave", "x" } });
+            Assert.Contains("CloseWindow()", client.Html);
+        }
+
         [Fact]
         public void TheExecutePasswordIsChangedAndAWrongOneStopsTheInitialisation()
         {
             SqlHelper db = SqlHelper.GetInstance();
             string stored = Convert.ToString(db.ExecuteScalar("SELECT SYS_VALUE FROM SYS_INFO WHERE SYS_ID = 20"));
             db.ExecuteNonquery("UPDATE SYS_INFO SET SYS_VALUE = N'D41D8CD98F00B204E9800998ECF8427E' WHERE SYS_ID = 20");
-            db.ExecuteNonquery("INSERT INTO MEMO (MEMO_KEY, MEMO_TITLE) VALUES (N'SI" + Guid.NewGuid().ToString("N").Substring(0, 12) + "', N'init')");
-            int memos = Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM MEMO"));
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
+                    Memo(client);
+                    int memos = Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM MEMO"));
                     client.Get("SystemSetting/SystemInit.aspx");
                     Assert.Contains("SystemInitPasswordRework.aspx", client.Html);
                     client.Get("SystemSetting/SystemInitPasswordRework.aspx");
@@ -66,9 +74,9 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         {
             SqlHelper db = SqlHelper.GetInstance();
             db.ExecuteNonquery("UPDATE SYS_INFO SET SYS_VALUE = N'D41D8CD98F00B204E9800998ECF8427E' WHERE SYS_ID = 20");
-            db.ExecuteNonquery("INSERT INTO MEMO (MEMO_KEY, MEMO_TITLE) VALUES (N'SI" + Guid.NewGuid().ToString("N").Substring(0, 12) + "', N'init')");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                Memo(client);
                 client.Get("SystemSetting/SystemInit.aspx");
                 client.Post(new Dictionary<string, string> { { "txtPassword", "" }, { "SystemSetting", "on" }, { "btnInit", "初始化" } });
                 Assert.Contains("alert('初始化成功！')", client.Html);
