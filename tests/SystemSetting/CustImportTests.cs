@@ -50,6 +50,24 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             return http.PostAsync("SystemSetting/ImportConfig.aspx?ModuleName=CUST", body).Result.Content.ReadAsStringAsync().Result;
         }
 
+        /// <summary>Customers (name, phone 5559, contact name+联; a name repeated is logged, not imported) imported from the file through the wizard, owned
+        /// by admin, the mapping saved under the mapper's name if one is given; the batch's number.</summary>
+        internal static string Import(HttpClient http, string file, string mapper, params string[] names)
+        {
+            List<string[]> rows = new List<string[]> { new[] { "公司", "电话", "联系人" } };
+            foreach (string name in names) rows.Add(new[] { name, "5559", name + "联" });
+            Dictionary<string, string> form = Hidden(Configure(http, ImportProductInfoTests.Workbook(rows.ToArray()), file));
+            form["hiddenField"] = "0|公司|CUS_NM_LINE|0|CUST|2|200#1|电话|CUS_PHONE_NO|0|CUST|2|100#2|联系人|CCM_NAME|0|CUST_CONTACTMAN|2|100";
+            form["btnImport"] = "导入";
+            if (mapper != null)
+            {
+                form["chkIsMapper"] = "on";
+                form["txtMapName"] = mapper;
+            }
+            string html = http.PostAsync("SystemSetting/ImportMapped.aspx", new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+            return Regex.Match(html, "IMN_MAINID=([0-9]+)").Groups[1].Value;
+        }
+
         [Fact]
         public void CustomersAreImportedThroughTheWizard_AnExistingNameIsLoggedNotImported()
         {

@@ -26,27 +26,35 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         public void OwnBatchesAreListedWithTheirStateUndoAndLog()
         {
             SqlHelper db = SqlHelper.GetInstance();
-            int id = Math.Abs(Guid.NewGuid().GetHashCode() % 100000000) + 100000000;
-            string tag = id.ToString();
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            int id, undone;
+            using (System.Net.Http.HttpClient http = ProductInfoTests.LoggedIn(site.BaseUrl))
+            {
+                // two batches imported through the wizard, the first with a name repeated (logged, not imported), the second undone from its link
+                id = int.Parse(CustImportTests.Import(http, "A" + tag + ".xls", null, "甲客" + tag, "甲客" + tag));
+                undone = int.Parse(CustImportTests.Import(http, "B" + tag + ".xls", null, "乙客" + tag));
+                Assert.Equal("True", http.GetStringAsync("AutoCompleteAsyn.aspx?type=undoimport&words=" + undone).Result);
+            }
+            // another user's batch (the wizard is open to the rights of 90110; this one stands as the user's import leaves it)
             db.ExecuteNonquery("INSERT INTO Import_Main (IMN_MAINID, IMN_MODULE_ID, IMN_ATTA_ORIG_NAME, IMN_STATUS, IMN_TOTAL_COUNT, IMN_SUCCESS_COUNT, IMN_FAIL_COUNT, IMN_REMARK, IMR_CREATE_BY, IMR_CREATE_DT) VALUES "
-                + "(" + id + ", 1, N'甲" + tag + ".xls', 1, 3, 2, 1, N'第3行：客户名称不能为空', N'1', GETDATE()), "
-                + "(" + (id + 1) + ", 1, N'乙" + tag + ".xls', 2, 2, 2, 0, N'', N'1', GETDATE()), "
-                + "(" + (id + 2) + ", 1, N'丙" + tag + ".xls', 1, 1, 1, 0, N'', N'nobody', GETDATE())");
+                + "(" + (undone + 100000) + ", 1, N'C" + tag + ".xls', 1, 1, 1, 0, N'', N'nobody', GETDATE())");
+            string remark = Convert.ToString(db.ExecuteScalar("SELECT IMN_REMARK FROM Import_Main WHERE IMN_MAINID = " + id));
+            Assert.StartsWith("第3行：", remark);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("SystemSetting/ImportList.aspx");
                 Assert.Contains("src=\"ImportItem.aspx\"", client.Html);
                 client.Get("SystemSetting/ImportItem.aspx");
-                string first = Regex.Match(client.Html, "<tr>\\s*<td>甲" + tag + ".xls</td>.*?</tr>", RegexOptions.Singleline).Value;
-                string second = Regex.Match(client.Html, "<tr>\\s*<td>乙" + tag + ".xls</td>.*?</tr>", RegexOptions.Singleline).Value;
+                string first = Regex.Match(client.Html, "<tr>\\s*<td>A" + tag + ".xls</td>.*?</tr>", RegexOptions.Singleline).Value;
+                string second = Regex.Match(client.Html, "<tr>\\s*<td>B" + tag + ".xls</td>.*?</tr>", RegexOptions.Singleline).Value;
                 Assert.Contains("完成", first);
                 Assert.Contains("onclick=\"undo(&#39;" + id + "&#39;)\"", first);
                 Assert.Contains("href=\"ImportAttDown.aspx?DownType=ImportLog&amp;IMN_MAINID=" + id + "&amp;", first);
                 Assert.Contains("已撤消", second);
                 Assert.DoesNotContain("undo(", second);
-                Assert.DoesNotContain("丙" + tag, client.Html);
+                Assert.DoesNotContain("C" + tag, client.Html);
 
-                Assert.Equal("第3行：客户名称不能为空", client.Get("SystemSetting/ImportAttDown.aspx?DownType=ImportLog&IMN_MAINID=" + id + "&orgiName=x").Trim('\uFEFF'));
+                Assert.Equal(remark.Trim(), client.Get("SystemSetting/ImportAttDown.aspx?DownType=ImportLog&IMN_MAINID=" + id + "&orgiName=x").Trim('\uFEFF').Trim());
             }
         }
     }

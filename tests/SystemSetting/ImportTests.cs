@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>The import batches and saved mappers that AutoCompleteAsyn's undoimport / getmapperdetails / deletemappername reach.</summary>
+    /// <summary>The import batches and saved mappers (made on the import wizard) that AutoCompleteAsyn's undoimport / getmapperdetails / deletemappername reach.</summary>
     [Collection("site")]
     public class ImportTests
     {
@@ -19,29 +19,25 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         [Fact]
         public void UndoImport_RemovesTheBatchsCustomersAndMarksItUndone()
         {
-            // Batch 990001 imported customer IMPTST990001 with a contact, a phone and its owner (as ImportMapped writes them).
+            // A customer imported through the wizard with his contact, phone and owner; another entered on CreateCustomer.
             SqlHelper db = SqlHelper.GetInstance();
-            foreach (string sql in new[] {
-                "DELETE FROM Import_Main_Detail WHERE IMD_MAIN_ID = 990001", "DELETE FROM Import_Main WHERE IMN_MAINID = 990001",
-                "DELETE FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = 'IMPTST990001'", "DELETE FROM CUST_PHONES WHERE CPH_CUST_KEY = 'IMPTST990001'",
-                "DELETE FROM CUST_EMP_REL WHERE CER_CUST_KEY = 'IMPTST990001'", "DELETE FROM CUST WHERE CUST_KEY IN ('IMPTST990001', 'IMPTST990002')",
-                "INSERT INTO CUST (CUST_KEY, CUS_NM_LINE) VALUES ('IMPTST990001', N'Imported'), ('IMPTST990002', N'Kept')",
-                "INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME) VALUES ('IMPTSTCCM990001', 'IMPTST990001', N'Contact')",
-                "INSERT INTO CUST_PHONES (CPH_CUST_KEY, CPH_PHONE_NO) VALUES ('IMPTST990001', '5550001')",
-                "INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES ('IMPTST990001', 'admin', 1)",
-                "INSERT INTO Import_Main (IMN_MAINID, IMN_STATUS, IMN_TOTAL_COUNT, IMN_SUCCESS_COUNT, IMN_FAIL_COUNT) VALUES (990001, 1, 1, 1, 0)",
-                "INSERT INTO Import_Main_Detail (IMD_MAIN_ID, IMD_CUST_KEY) VALUES ('990001', 'IMPTST990001')" })
-                db.ExecuteNonquery(sql);
+            string tag = System.Guid.NewGuid().ToString("N").Substring(0, 8), id;
+            using (System.Net.Http.HttpClient http = ProductInfoTests.LoggedIn(CustomerResource.CreateCustomerTests.BaseUrl))
+                id = int.Parse(CustImportTests.Import(http, "imp.xls", null, "Imported" + tag)).ToString();
+            string imported = System.Convert.ToString(db.ExecuteScalar("SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'Imported" + tag + "'")), kept;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CustomerResource.CreateCustomerTests.BaseUrl))
+                kept = CustomerResource.CreateCustomerTests.NewCustomer(client, "Kept" + tag, "");
+            Assert.Equal(1, Number("SELECT COUNT(*) FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = '" + imported + "'"));
 
-            Assert.Equal("True", new ImportMainBL().Undo("990001").ToString());
+            Assert.Equal("True", new ImportMainBL().Undo(id).ToString());
 
-            Assert.Equal(2, Number("SELECT IMN_STATUS FROM Import_Main WHERE IMN_MAINID = 990001"));
+            Assert.Equal(2, Number("SELECT IMN_STATUS FROM Import_Main WHERE IMN_MAINID = " + id));
             DataTable left = null;
-            db.LoadData("SELECT CUST_KEY FROM CUST WHERE CUST_KEY LIKE 'IMPTST99000%'", ref left);
-            Assert.Equal(new[] { "IMPTST990002" }, left.Rows.Cast<DataRow>().Select(r => (string)r[0]).ToArray());
-            Assert.Equal(0, Number("SELECT COUNT(*) FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = 'IMPTST990001'"));
-            Assert.Equal(0, Number("SELECT COUNT(*) FROM CUST_PHONES WHERE CPH_CUST_KEY = 'IMPTST990001'"));
-            Assert.Equal(0, Number("SELECT COUNT(*) FROM CUST_EMP_REL WHERE CER_CUST_KEY = 'IMPTST990001'"));
+            db.LoadData("SELECT CUST_KEY FROM CUST WHERE CUST_KEY IN ('" + imported + "', '" + kept + "')", ref left);
+            Assert.Equal(new[] { kept }, left.Rows.Cast<DataRow>().Select(r => (string)r[0]).ToArray());
+            Assert.Equal(0, Number("SELECT COUNT(*) FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = '" + imported + "'"));
+            Assert.Equal(0, Number("SELECT COUNT(*) FROM CUST_PHONES WHERE CPH_CUST_KEY = '" + imported + "'"));
+            Assert.Equal(0, Number("SELECT COUNT(*) FROM CUST_EMP_REL WHERE CER_CUST_KEY = '" + imported + "'"));
 
             // A batch that does not exist is not undone.
             Assert.Equal("False", new ImportMainBL().Undo("990009").ToString());
@@ -50,16 +46,15 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         [Fact]
         public void SavedMapper_ListsItsColumnsAndIsDeletedWithThem()
         {
-            // As ImportMapped saves a mapper: its name, then each system field (IMD_CSV_Col) with the file's column index (IMD_Sys_Col).
-            SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery("INSERT INTO Import_Mapper (IMR_MODULE_ID, IMR_NAME, IMR_CREATE_BY) VALUES (1, N'test mapper', N'admin')");
-            int id = Number("SELECT MAX(IMR_MAP_ID) FROM Import_Mapper");
-            db.ExecuteNonqueryWithParam("INSERT INTO Import_Mapper_Detail (IMD_Mapper_ID, IMD_CSV_Col, IMD_Sys_Col) VALUES (@id, 'CUS_NM_LINE', '0'), (@id, 'CUS_EMAIL', '2')",
-                new SqlParameter("@id", id));
+            // A mapper saved on ImportMapped: its name, then each system field (IMD_CSV_Col) with the file's column index (IMD_Sys_Col).
+            string name = "map" + System.Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (System.Net.Http.HttpClient http = ProductInfoTests.LoggedIn(CustomerResource.CreateCustomerTests.BaseUrl))
+                CustImportTests.Import(http, "map.xls", name, name);
+            int id = Number("SELECT MAX(IMR_MAP_ID) FROM Import_Mapper WHERE IMR_NAME = N'" + name + "'");
 
             // GetMapperDetail's query; it answers each row as itemid = IMD_Sys_Col (file column), text = IMD_CSV_Col (system field).
             DataTable dt = new ImportMapperDetailBL().GetList(" IMD_Mapper_ID =" + id).Tables[0];
-            Assert.Equal(new[] { "CUS_EMAIL=2", "CUS_NM_LINE=0" },
+            Assert.Equal(new[] { "CCM_NAME=2", "CUS_NM_LINE=0", "CUS_PHONE_NO=1" },
                 dt.Rows.Cast<DataRow>().Select(r => r["IMD_CSV_Col"] + "=" + r["IMD_Sys_Col"]).OrderBy(x => x).ToArray());
 
             Assert.Equal("True", new ImportMapperBL().Delete(id.ToString()).ToString());

@@ -24,12 +24,11 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         public void ABatchIsUndoneFromItsLink()
         {
             SqlHelper db = SqlHelper.GetInstance();
-            int id = Math.Abs(Guid.NewGuid().GetHashCode() % 100000000) + 200000000;
-            string cust = "UI" + id;
-            db.ExecuteNonquery("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD) VALUES (N'" + cust + "', N'撤消" + id + "', 2)");
-            db.ExecuteNonquery("INSERT INTO Import_Main (IMN_MAINID, IMN_MODULE_ID, IMN_ATTA_ORIG_NAME, IMN_STATUS, IMN_TOTAL_COUNT, IMN_SUCCESS_COUNT, IMN_FAIL_COUNT, IMN_REMARK, IMR_CREATE_BY, IMR_CREATE_DT) VALUES "
-                + "(" + id + ", 1, N'撤" + id + ".xls', 1, 1, 1, 0, N'', N'1', GETDATE())");
-            db.ExecuteNonquery("INSERT INTO Import_Main_Detail (IMD_MAIN_ID, IMD_CUST_KEY) VALUES (" + id + ", N'" + cust + "')");
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            int id;
+            using (System.Net.Http.HttpClient http = ProductInfoTests.LoggedIn(site.BaseUrl))
+                id = int.Parse(CustImportTests.Import(http, "U" + tag + ".xls", null, "撤消" + tag));   // the batch imported through the wizard
+            string cust = Convert.ToString(db.ExecuteScalar("SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'撤消" + tag + "'"));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("SystemSetting/ImportItem.aspx");
@@ -39,7 +38,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains("\"撤消成功！\" : \"撤消失败！\"", client.Html);
                 Assert.Equal("True", client.Get("AutoCompleteAsyn.aspx?type=undoimport&words=" + id));
                 client.Get("SystemSetting/ImportItem.aspx");
-                string row = Regex.Match(client.Html, "<tr>\\s*<td>撤" + id + ".xls</td>.*?</tr>", RegexOptions.Singleline).Value;
+                string row = Regex.Match(client.Html, "<tr>\\s*<td>U" + tag + ".xls</td>.*?</tr>", RegexOptions.Singleline).Value;
                 Assert.Contains("已撤消", row);
                 Assert.DoesNotContain("undo(", row);
                 Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM CUST WHERE CUST_KEY = N'" + cust + "'")));
