@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -40,10 +41,10 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         {
             string name = "信" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string cust = CustomerContactTests.NewCustomer(name);
-            string contact = "9" + new Random().Next(1000, 9999);
-            db.ExecuteNonqueryWithParam("DELETE FROM CUST_CONTACTMAN WHERE CCM_KEY = @k", new SqlParameter("@k", contact));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_EMAIL, CCM_MOBILE_PHONE, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@k, @c, @n, N'0755-9', @e, N'13900000083', 1, 0)",
-                new SqlParameter("@k", contact), new SqlParameter("@c", cust), new SqlParameter("@n", name + "王"), new SqlParameter("@e", name.Substring(1) + "@example.com"));
+            using (System.Net.Http.HttpClient http = SystemSetting.ProductInfoTests.LoggedIn(site.BaseUrl))   // the contact entered on the contact form
+                ContactsInfoTests.Save(http, "CustomerResource/ContactsInfo.aspx?op=new&custkey=" + cust, new Dictionary<string, string> { { "txtName", name + "王" },
+                    { "txtContactTel", "0755-9" }, { "txtEmail", name.Substring(1) + "@example.com" }, { "txtMobile", "13900000083" } }, "", new byte[0]);
+            string contact = Convert.ToString(db.ExecuteScalar("SELECT CCM_KEY FROM CUST_CONTACTMAN WHERE CCM_NAME = N'" + name + "王'"));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string page = client.Get("CustomerResource/ContactsInfo.aspx?op=view&custkey=" + cust + "&key=" + contact);

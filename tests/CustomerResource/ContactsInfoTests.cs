@@ -41,7 +41,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         }
 
         /// <summary>Opens the form and saves it (btnAdd, which the save button's script clicks) with the fields and avatar file.</summary>
-        private static string Save(HttpClient http, string url, Dictionary<string, string> fields, string fileName, byte[] avatar)
+        internal static string Save(HttpClient http, string url, Dictionary<string, string> fields, string fileName, byte[] avatar)
         {
             Dictionary<string, string> form = Fields(http.GetStringAsync(url).Result);
             foreach (var kv in fields) form[kv.Key] = kv.Value;
