@@ -29,11 +29,16 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             string key = CustomerDetailsTests.NewCustomer("购" + tag);
-            string no = "SI" + tag;
-            db.ExecuteNonqueryWithParam("INSERT INTO ORDERMAST (ODMT_NO, ODMT_CUST_KEY, ODMT_CUST_NAME, ODMT_CREATE_BY, ODMT_CREATE_DT, ODMT_TOTAL, ODMT_STATUS, ODMT_CHECKED) VALUES (@n, @k, @c, N'1', GETDATE(), 120, 0, 0)",
-                new SqlParameter("@n", no), new SqlParameter("@k", key), new SqlParameter("@c", "购" + tag));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                // the order entered on CreateOrder for the customer's sales chance, with a product entered on ProductCreate
+                SalesBehavior.SalesChanceTests.Create(client, key, "购" + tag, "120", "1");
+                using (System.Net.Http.HttpClient http = SystemSetting.ProductInfoTests.LoggedIn(site.BaseUrl))
+                    MarketAnalysis.ProductTests.Save(http, new Dictionary<string, string> { { "txtProdName", "品" + tag }, { "txtProdPrice", "120" } }, null);
+                MarketingManagement.OrderTests.NewOrder(client, key, Convert.ToString(db.ExecuteScalar("SELECT PROD_PROD_CD FROM PRODUCT WHERE PROD_SHORT_DESC = N'品" + tag + "'")));
+                string no = Regex.Match(client.Html, "value=\"([^\"]*)\"[^>]*name=\"txtOrderNumber\"").Groups[1].Value;
+                Assert.Contains("新建订单成功,编号：" + no, client.Post(new Dictionary<string, string> { { "ddlCustomer", key }, { "drpOrderStatus", "0" },
+                    { "drpPayMode", "2" }, { "drpPayTerm", "1" }, { "btnSave", "Save" } }));
                 client.Get("CustomerResource/CustomerManage/SalesInfo.aspx?CustKey=" + key + "&Status=BROWSE");
                 client.Post(new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$btnSearch", "" } });
                 string grid = Regex.Match(client.Html, "<table[^>]*id=\"ctl00_ContentPlaceHolder1_gvOrder\".*?</table>", RegexOptions.Singleline).Value;

@@ -47,7 +47,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         }
 
         /// <summary>Opens the create form, then saves it with the given fields (over the defaults) and picture.</summary>
-        private static string Save(HttpClient http, Dictionary<string, string> fields, byte[] picture)
+        internal static string Save(HttpClient http, Dictionary<string, string> fields, byte[] picture)
         {
             string html = http.GetStringAsync(Create).Result;
             Dictionary<string, string> form = Hidden(html);

@@ -50,7 +50,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         }
 
         /// <summary>Opens the order form for the customer (as the customer pages do) and adds the products through the item dialog.</summary>
-        private static void NewOrder(WebFormsClient client, string custKey, params string[] products)
+        internal static void NewOrder(WebFormsClient client, string custKey, params string[] products)
         {
             string form = client.Get(Create + "?SaleCustNo=" + custKey);
             Uri at = client.Location;
