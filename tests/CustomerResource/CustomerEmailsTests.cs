@@ -22,18 +22,18 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             this.site = site;
         }
 
-        /// <summary>A mail to the customer as the Outlook link stores it (no screen of the build does); returns its key.</summary>
-        private static string NewMail(string custKey, string subject)
+        /// <summary>A mail to the customer's contact sent on SendMail (which keeps it in the mail list); returns its key.</summary>
+        private static string NewMail(WebFormsClient client, string contact, string subject)
         {
-            string key = db.ExecuteScalar("INSERT INTO Email (Email_Subject, Email_EmpNo, Email_Create_DT, Email_from, Email_Status) VALUES (N'" + subject
-                + "', '1', GETDATE(), 'me@example.com', 1); SELECT CAST(SCOPE_IDENTITY() AS int)").ToString();
-            db.ExecuteNonqueryWithParam("INSERT INTO EmailRelation (ER_Email_Key, ER_EmailType, ER_EmailAddress, ER_Cust_Key) VALUES (" + key + ", 1, 'to@example.com', N'" + custKey + "')");
-            return key;
+            Assert.Equal("邮件已发送！", SendMailToContactTests.Send(client, "to@example.com", contact, subject));
+            return Convert.ToString(db.ExecuteScalar("SELECT Email_Key FROM Email WHERE Email_Subject = N'" + subject + "'"));
         }
 
         [Fact]
         public void Mails_AreListedTakenOffAndTheirAttachmentDownloaded()
         {
+            SendMail.SendMailHost.RunServers();
+            SendMail.SendMailHost.UseMailServer(2525);
             string name = "邮" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string folder = Path.Combine(SiteFixture.Root, "web", "UploadFiles");
             Directory.CreateDirectory(folder);
@@ -43,8 +43,9 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
                     string key = CustomerCardTests.NewCustomer(client, name, "甲", "88000001");
-                    string first = NewMail(key, name + "报价");
-                    NewMail(key, name + "合同");
+                    string contact = Convert.ToString(db.ExecuteScalar("SELECT CCM_KEY FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = '" + key + "'"));
+                    string first = NewMail(client, contact, name + "报价");
+                    NewMail(client, contact, name + "合同");
 
                     client.Get("CustomerResource/RelationCustEmail.aspx?custkey=" + key);
                     string grid = Regex.Match(client.Html, "<table[^>]*id=\"gvRelation\".*?</table>", RegexOptions.Singleline).Value;
@@ -59,6 +60,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                     Assert.DoesNotContain(name + "报价", grid);
                     Assert.Contains(name + "合同", grid);
 
+                    // a mail's attachment as the Outlook link stores it (SendMail sends none)
                     string at = db.ExecuteScalar("INSERT INTO ATTACHMENT (AT_FILE_NAME, AT_FILE_URL, AT_RELATION_KEY, AT_TYPE) VALUES (N'报价.txt', N'/" + name + ".txt', N'" + first
                         + "', 11); SELECT CAST(SCOPE_IDENTITY() AS int)").ToString();
                     Assert.Equal("MAIL-ATTACHMENT", client.Get("CustomerResource/EmailAttachmentDownload.aspx?atId=" + at));

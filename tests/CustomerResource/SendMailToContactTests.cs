@@ -23,7 +23,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         }
 
         /// <summary>SendMail as a contact's page opens it (it fills the address, the name and the contact); the message shown.</summary>
-        private static string Send(WebFormsClient client, string address, string contact, string subject)
+        internal static string Send(WebFormsClient client, string address, string contact, string subject)
         {
             client.Get("CustomerResource/SendMail.aspx");
             client.Post(new Dictionary<string, string> { { "hfd_email", address }, { "hfCCMKey", contact }, { "txtMailPerson", "李先生" },

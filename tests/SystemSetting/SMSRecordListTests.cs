@@ -26,12 +26,14 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         [Fact]
         public void RecordsAreListedAndSearched()
         {
-            Sms("13900062301", "1", 1);
-            Sms("13900062302", "2", 0);
+            SendMail.SendMailHost.RunServers();
+            SendMail.SendMailHost.UseSmsAccount();
+            Sms("13900062302", "2", 0);   // a failed record of a creator who is no employee, which no screen leaves
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
+                    Assert.Equal("发送成功！", CustomerResource.SmsRecordTests.Send(client, "13900062301", "", "Hello"));   // sent on SendSMS
                     client.Get("SystemSetting/SMSRecordList.aspx?modelType=pb");
                     Assert.Contains("短信内容", client.Html);
                     Assert.Contains("<td>13900062301</td><td>admin</td>", client.Html);
