@@ -26,7 +26,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             this.site = site;
         }
 
-        private static Dictionary<string, string> Hidden(string html)
+        internal static Dictionary<string, string> Hidden(string html)
         {
             Dictionary<string, string> form = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\"(?: value=\"([^\"]*)\")?"))

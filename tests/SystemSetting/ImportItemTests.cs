@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
@@ -28,6 +29,21 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             SqlHelper db = SqlHelper.GetInstance();
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             int id, undone;
+            // another user's batch: a user of a group with the wizard's rights (admin logged out, as one user at a time is let in)
+            string login;
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                login = GroupRightsTests.GroupAndUser(admin, new Dictionary<int, string> { { 90110, "11110000" } });
+                GroupRightsTests.LogOut(admin);
+            }
+            using (System.Net.Http.HttpClient other = ProductInfoTests.LoggedIn(site.BaseUrl, login, "pw1"))
+            {
+                Assert.NotEmpty(CustImportTests.Import(other, "C" + tag + ".xls", null, "丙客" + tag));
+                Dictionary<string, string> exit = CustImportTests.Hidden(other.GetStringAsync("Default.aspx").Result);
+                exit["Header1$imgBtnExit.x"] = "3";
+                exit["Header1$imgBtnExit.y"] = "3";
+                other.PostAsync("Default.aspx", new System.Net.Http.FormUrlEncodedContent(exit)).Wait();
+            }
             using (System.Net.Http.HttpClient http = ProductInfoTests.LoggedIn(site.BaseUrl))
             {
                 // two batches imported through the wizard, the first with a name repeated (logged, not imported), the second undone from its link
@@ -35,9 +51,6 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 undone = int.Parse(CustImportTests.Import(http, "B" + tag + ".xls", null, "乙客" + tag));
                 Assert.Equal("True", http.GetStringAsync("AutoCompleteAsyn.aspx?type=undoimport&words=" + undone).Result);
             }
-            // another user's batch (the wizard is open to the rights of 90110; this one stands as the user's import leaves it)
-            db.ExecuteNonquery("INSERT INTO Import_Main (IMN_MAINID, IMN_MODULE_ID, IMN_ATTA_ORIG_NAME, IMN_STATUS, IMN_TOTAL_COUNT, IMN_SUCCESS_COUNT, IMN_FAIL_COUNT, IMN_REMARK, IMR_CREATE_BY, IMR_CREATE_DT) VALUES "
-                + "(" + (undone + 100000) + ", 1, N'C" + tag + ".xls', 1, 1, 1, 0, N'', N'nobody', GETDATE())");
             string remark = Convert.ToString(db.ExecuteScalar("SELECT IMN_REMARK FROM Import_Main WHERE IMN_MAINID = " + id));
             Assert.StartsWith("第3行：", remark);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))

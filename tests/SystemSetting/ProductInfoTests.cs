@@ -47,15 +47,15 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             return http.PostAsync(url, body).Result.Content.ReadAsStringAsync().Result;
         }
 
-        /// <summary>An HttpClient logged in as admin (for the multipart form).</summary>
-        internal static HttpClient LoggedIn(string baseUrl)
+        /// <summary>An HttpClient logged in as admin, or the given user (for the multipart form).</summary>
+        internal static HttpClient LoggedIn(string baseUrl, string user = "admin", string password = "admin")
         {
             HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(baseUrl) };
             string page = http.GetStringAsync("LoginPage.aspx").Result;
             Dictionary<string, string> form = new Dictionary<string, string>();
             foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
                 form[m.Groups[1].Value] = WebUtility.HtmlDecode(m.Groups[2].Value);
-            foreach (var kv in WebFormsClient.LoginForm("admin", "admin")) form[kv.Key] = kv.Value;
+            foreach (var kv in WebFormsClient.LoginForm(user, password)) form[kv.Key] = kv.Value;
             http.PostAsync("LoginPage.aspx", new FormUrlEncodedContent(form)).Wait();
             return http;
         }
