@@ -11,7 +11,7 @@ namespace Lorrolio.CRMS.Tests.Common
     /// <summary>
     /// The page functions several pages share (web/js/PageFunctions.js), over HTTP: ddlContactChange puts the chosen
     /// contact into contactkey and his phone (AutoCompleteAsyn gettelfromcontacts) into the phone box, and
-    /// CommunicationInfo saves that contact (the second contact is entered directly, as MailReceiverTests does); keepingSelectOption keeps GroupMailSend's chosen boxes in
+    /// CommunicationInfo saves that contact (the second one entered on AddCustomerContact); keepingSelectOption keeps GroupMailSend's chosen boxes in
     /// txt_Keeping_email, which the send reads; AddSuccess returns true from ProvinceInfo's dialog, so ProvinceList's
     /// new button posts back and lists the new province; ShowSaveOk does so from CustAlertInfo's edit for CustAlertsList.
     /// </summary>
@@ -34,7 +34,7 @@ namespace Lorrolio.CRMS.Tests.Common
             {
                 Assert.Contains("function ddlContactChange(select)", client.Get("js/PageFunctions.js"));
                 string key = CreateCustomerTests.NewCustomer(client, name, "0755-92");
-                NewContact(key, "李" + name, null, null, "1,1", "1,1");
+                CustomerContactTests.SaveNew(client, key, new Dictionary<string, string> { { "txtName", "李" + name }, { "rblSex", "1" } });
                 string page = "CustomerResource/CommunicationInfo.aspx?op=1&custkey=" + key;
                 client.Get(page);
                 Assert.Contains("<script type=\"text/javascript\" src=\"../js/PageFunctions.js\"></script>", client.Html);
@@ -60,7 +60,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 Search(client, "CustomerService/GroupMailSend.aspx", query);
                 Assert.Contains("src=\"../js/PageFunctions.js\"", client.Html);
                 Assert.Contains("keepingSelectOption(", client.Html);
-                string box = Regex.Match(client.Html, "<input[^>]*name=\"[^\"]*chkSelect\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
+                string box = Regex.Match(client.Html, "<input[^>]*name=\"[^\"]*chkSelect\"[^>]*value=\"([^\"]*zhang[^\"]*)\"").Groups[1].Value;   // 张留选's, not the customer's own
                 Assert.Contains("{|$^zhang@example.com", box);
                 // the box's value as the function keeps it: the send takes it as chosen (nobody chosen, it says nothing)
                 client.Post(new Dictionary<string, string> { { "drpAllSearch", query }, { "txt_Keeping_email", box }, { "txtTitle", "问候" }, { "txtSMSContent", "你好" }, { "btn_SendEmail_sub", "x" } });

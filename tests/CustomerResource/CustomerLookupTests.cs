@@ -33,10 +33,16 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             // then customers with that name key are listed.
             string word = "ilg" + Guid.NewGuid().ToString("N").Substring(0, 6);
             string nameKey = "acme" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string custKey = NewKey();
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_NAME_ILG_ANALYSIS (CNIA_NAME_KEY) VALUES (@w)", new SqlParameter("@w", word));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_NAME_KEY) VALUES (@k, @n, @nk)",
-                new SqlParameter("@k", custKey), new SqlParameter("@n", "ACME " + nameKey + " " + word), new SqlParameter("@nk", nameKey));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CreateCustomerTests.BaseUrl))
+            {
+                // The keyword entered on the keyword settings, the customer on NewCustInfo with the name key its script has from the host.
+                client.Get("SystemSetting/CustSearchSettings.aspx");
+                client.Post(new System.Collections.Generic.Dictionary<string, string> { { "txtName", word }, { "btnNew", "新建" } });
+                client.Get("CustomerResource/NewCustInfo.aspx");
+                client.Post(new System.Collections.Generic.Dictionary<string, string> { { "txtCustName", "ACME " + nameKey + " " + word }, { "hdnCustNameKey", nameKey },
+                    { "txtContact", "张" }, { "txtAreaCode", "0755" }, { "txtTel", "87" + new Random().Next(100000, 999999) }, { "hdnCountry", "1" }, { "hfNewFG", "0" }, { "btnAdd", "" } });
+                Assert.Contains("CloseWindow()", client.Html);
+            }
 
             // The name as typed on the new-customer screen: other case, the keyword still in it.
             string result = new AutoCompleteAsyn().GetSameCustName(" " + nameKey.ToUpper() + " " + word.ToUpper() + " ");

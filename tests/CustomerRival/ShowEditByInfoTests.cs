@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using Lorrolio.CRMS.BLL.CustomerRival;
@@ -16,16 +17,27 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
     {
         private static readonly SqlHelper db = SqlHelper.GetInstance();
 
-        public ShowEditByInfoTests(SiteFixture site) { }
+        private readonly SiteFixture site;
+
+        public ShowEditByInfoTests(SiteFixture site) { this.site = site; }
 
         [Fact]
         public void TheRowOfBothKeysGivesTheCreatorAndEditorNames()
         {
-            string no = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            foreach (int id in new[] { 1, 2 })
-                db.ExecuteNonqueryWithParam("INSERT INTO RIVALPLOY (RIVY_NO, RIVY_ID, RIVY_TITLE, RIVY_CREATE_DT, RIVY_CREATE_BY, RIVY_LST_MAINT_DT, RIVY_LST_MAINT_BY) VALUES (@n, @i, N't', @c, N'1', @e, @b)",
-                    new SqlParameter("@n", no), new SqlParameter("@i", id), new SqlParameter("@c", new DateTime(2026, 1, id)),
-                    new SqlParameter("@e", id == 2 ? (object)new DateTime(2026, 2, 2) : DBNull.Value), new SqlParameter("@b", id == 2 ? "1" : ""));
+            // Two activities of a competitor entered in its form's dialog (UpdateRivalploy), the second edited afterwards.
+            string no;
+            using (WebFormsClient c = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string name = "S" + Guid.NewGuid().ToString("N").Substring(0, 10);
+                c.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                no = RivalFormTests.Value(c.Html, "txt_NO");
+                foreach (string title in new[] { "t1", "t2" })
+                    RivalFormTests.Dialog(c, "CustomerRival/UpdateRivalploy.aspx?type=1", new Dictionary<string, string> { { "txt_Title", title }, { "Button2", "x" } });
+                c.Post(RivalFormTests.Form(name, "", "But_save"));
+                c.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + no);
+                RivalFormTests.Dialog(c, "CustomerRival/UpdateRivalploy.aspx?index=1&type=2", new Dictionary<string, string> { { "txt_Title", "t2x" }, { "Button2", "x" } });
+                c.Post(RivalFormTests.Form(name, "", "But_save"));
+            }
 
             // As UpdateRivalploy sets the control: RIVALPLOY by RIVY_NO and RIVY_ID.
             DataTable second = Lookup(no, "2");
@@ -33,9 +45,9 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
 
             Assert.Single(second.Rows);
             Assert.Equal("admin", second.Rows[0]["CREATEBY"]);
-            Assert.Equal(new DateTime(2026, 1, 2), second.Rows[0]["CREATEDT"]);
+            Assert.Equal(db.ExecuteScalar("SELECT RIVY_CREATE_DT FROM RIVALPLOY WHERE RIVY_ID = 2 AND RIVY_NO = '" + no + "'"), second.Rows[0]["CREATEDT"]);
             Assert.Equal("admin", second.Rows[0]["EDITBY"]);
-            Assert.Equal(new DateTime(2026, 2, 2), second.Rows[0]["EDIRDT"]);
+            Assert.Equal(db.ExecuteScalar("SELECT RIVY_LST_MAINT_DT FROM RIVALPLOY WHERE RIVY_ID = 2 AND RIVY_NO = '" + no + "'"), second.Rows[0]["EDIRDT"]);
             // Never edited: no editor, no edit date.
             Assert.Equal(DBNull.Value, first.Rows[0]["EDITBY"]);
             Assert.Equal(DBNull.Value, first.Rows[0]["EDIRDT"]);

@@ -30,7 +30,7 @@ namespace Lorrolio.CRMS.Tests.Studio
         }
 
         /// <summary>Posts the page's form as multipart (the form of a page carrying AttachFile), with a file when given.</summary>
-        private static string Post(HttpClient http, string url, string html, Dictionary<string, string> fields, string fileName, byte[] data)
+        internal static string Post(HttpClient http, string url, string html, Dictionary<string, string> fields, string fileName, byte[] data)
         {
             Dictionary<string, string> form = Fields(html);
             foreach (var kv in fields) form[kv.Key] = kv.Value;

@@ -62,6 +62,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             // Another user still gets the program's shown fields.
             DataTable other = new SetWindowDA().GetUserSetWindowList("TST_CW", "other");
             Assert.Equal(new[] { "名称", "电话" }, other.Rows.Cast<DataRow>().Select(r => r["SW_NAME"].ToString()).ToArray());
+            // The program goes again: the rights screen lists the programs of its class by number.
+            db.ExecuteNonquery("DELETE FROM USER_SETWINDOW WHERE USW_PROG = 'TST_CW'; DELETE FROM SETWINDOW WHERE SW_PROG = 'TST_CW'; DELETE FROM USER_CONTL_DEFINE WHERE UC_PROG = 'TST_CW'");
         }
     }
 }

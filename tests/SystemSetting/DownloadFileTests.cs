@@ -24,7 +24,16 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             string folder = Path.Combine(SiteFixture.Root, "web", "UploadFiles");
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "dl-test.txt"), "DL-CONTENT");
-            string id = SqlHelper.GetInstance().ExecuteScalar("INSERT INTO ATTACHMENT (AT_FILE_NAME, AT_FILE_URL, AT_TYPE) VALUES (N'报告.txt', N'dl-test.txt', 1); SELECT CAST(SCOPE_IDENTITY() AS int)").ToString();
+            // a knowledge document's attachment uploaded on ShareDocInfo (AttachFile)
+            string title = "DL" + System.Guid.NewGuid().ToString("N").Substring(0, 8), url = "KnowledgeWarehouse/ShareDocInfo.aspx?op=1";
+            using (System.Net.Http.HttpClient http = ProductInfoTests.LoggedIn(site.BaseUrl))
+            {
+                string html = Studio.SchemeAttachmentTests.Post(http, url, http.GetStringAsync(url).Result, new System.Collections.Generic.Dictionary<string, string> { { "AttachFile$btnUpload", ">" } },
+                    "report.txt", System.Text.Encoding.ASCII.GetBytes("DL-CONTENT"));
+                Assert.Contains("CloseWindow()", Studio.SchemeAttachmentTests.Post(http, url, html, new System.Collections.Generic.Dictionary<string, string> { { "txtTitle", title },
+                    { "ddlType", "1" }, { "btnSave", "保存" } }, null, null));
+            }
+            string id = SqlHelper.GetInstance().ExecuteScalar("SELECT A.AT_ID FROM ATTACHMENT A INNER JOIN DOC D ON D.DOC_KEY = A.AT_RELATION_KEY WHERE D.DOC_TITLE = N'" + title + "'").ToString();
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
