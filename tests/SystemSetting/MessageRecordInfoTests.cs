@@ -8,7 +8,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
     /// 062: a sent mail (found in EmailRecord) and a sent SMS shown in SystemSetting/MessageRecordInfo, with the mail's attachments by file name.
-    /// The records are written by the screens that send mail and SMS, as MAIL_RECORD and SMS_RECORD rows.
+    /// The SMS is sent on SendSMS; the mail record with its attachment list stands as the mail service (073) writes it.
     /// </summary>
     [Collection("site")]
     public class MessageRecordInfoTests
