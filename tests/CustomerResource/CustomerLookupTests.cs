@@ -92,13 +92,23 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         public void CustomerListOfAnEmployeeWithoutTheManagersRight_HoldsHisOwnAndRelatedCustomers()
         {
             // The condition PageBase.GetCustListByAuth adds for a user who may not view all customers.
-            string own = NewKey(), related = NewKey(), other = NewKey();
-            foreach (string key in new[] { own, related, other })
-                db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID) VALUES (@k, @k, @e)",
-                    new SqlParameter("@k", key), new SqlParameter("@e", key == own ? "E77" : "E78"));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, 'E77', 1)", new SqlParameter("@k", related));
+            // Employees entered on EmployeeInfo, customers on CreateCustomer, their owners added on SalesList: the employee owns the
+            // first, the other employee the second, which the employee is related to too, and the third.
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), own, related, other;
+            string emp = SystemSetting.EmployeeListTests.NewEmployee("甲" + tag), otherEmp = SystemSetting.EmployeeListTests.NewEmployee("乙" + tag);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CreateCustomerTests.BaseUrl))
+            {
+                own = CreateCustomerTests.NewCustomer(client, "自" + tag, "");
+                related = CreateCustomerTests.NewCustomer(client, "关" + tag, "");
+                other = CreateCustomerTests.NewCustomer(client, "他" + tag, "");
+                foreach (string[] owner in new[] { new[] { own, emp }, new[] { related, otherEmp }, new[] { related, emp }, new[] { other, otherEmp } })
+                {
+                    client.Get("CustomerResource/SalesList.aspx?custkey=" + owner[0]);
+                    Assert.StartsWith("SetEscOwners", SalesOwnerTests.Add(client, owner[1], "1"));
+                }
+            }
 
-            string where = " CUST_KEY IN ('" + own + "','" + related + "','" + other + "') AND dbo.GetCustEmpRel(CUST_KEY,N'E77')> 0 ";
+            string where = " CUST_KEY IN ('" + own + "','" + related + "','" + other + "') AND dbo.GetCustEmpRel(CUST_KEY,N'" + emp + "')> 0 ";
             DataTable dt = new CustBLL().GetCustListByAuth(where, " top 10 ", "CUST_KEY");
 
             Assert.Equal(new[] { own, related }.OrderBy(k => k), dt.Rows.Cast<DataRow>().Select(r => (string)r["CUST_KEY"]));
