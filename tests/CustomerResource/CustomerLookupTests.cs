@@ -1,7 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.CustomerResource;
@@ -21,11 +22,6 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
 
         public CustomerLookupTests(SiteFixture site) { }
 
-        private static string NewKey()
-        {
-            return "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
-        }
-
         [Fact]
         public void SameCustomerNameIsFoundWithoutTheIgnoredKeywords()
         {
@@ -37,9 +33,9 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             {
                 // The keyword entered on the keyword settings, the customer on NewCustInfo with the name key its script has from the host.
                 client.Get("SystemSetting/CustSearchSettings.aspx");
-                client.Post(new System.Collections.Generic.Dictionary<string, string> { { "txtName", word }, { "btnNew", "新建" } });
+                client.Post(new Dictionary<string, string> { { "txtName", word }, { "btnNew", "新建" } });
                 client.Get("CustomerResource/NewCustInfo.aspx");
-                client.Post(new System.Collections.Generic.Dictionary<string, string> { { "txtCustName", "ACME " + nameKey + " " + word }, { "hdnCustNameKey", nameKey },
+                client.Post(new Dictionary<string, string> { { "txtCustName", "ACME " + nameKey + " " + word }, { "hdnCustNameKey", nameKey },
                     { "txtContact", "张" }, { "txtAreaCode", "0755" }, { "txtTel", "87" + new Random().Next(100000, 999999) }, { "hdnCountry", "1" }, { "hfNewFG", "0" }, { "btnAdd", "" } });
                 Assert.Contains("CloseWindow()", client.Html);
             }
@@ -56,23 +52,28 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         public void CustomerOtherInfoHasTheOwnerTheFullAddressAndTheMainContactFirst()
         {
             // CustOtherInfo: the customer with its owner's name and full address, then its contacts.
-            string custKey = NewKey();
-            string country = "C" + custKey;
-            db.ExecuteNonqueryWithParam("INSERT INTO DICT_COUNTRIES (COUNTRY) VALUES (@n)", new SqlParameter("@n", country));
-            int id = Convert.ToInt32(db.ExecuteScalar("SELECT COUNTRY_ID FROM DICT_COUNTRIES WHERE COUNTRY=N'" + country + "'"));
-            db.ExecuteNonqueryWithParam("INSERT INTO DICT_PROVINCES (PROVINCE, COUNTRY_ID) VALUES (@n, @i)", new SqlParameter("@n", country), new SqlParameter("@i", id));
-            int province = Convert.ToInt32(db.ExecuteScalar("SELECT PROVINCE_ID FROM DICT_PROVINCES WHERE PROVINCE=N'" + country + "'"));
-            db.ExecuteNonqueryWithParam("INSERT INTO DICT_CITIES (CITY, PROVINCE_ID, COUNTRY_ID) VALUES (N'深圳', @p, @i)", new SqlParameter("@p", province), new SqlParameter("@i", id));
-            int city = Convert.ToInt32(db.ExecuteScalar("SELECT MAX(CITY_ID) FROM DICT_CITIES WHERE PROVINCE_ID=" + province));
-            db.ExecuteNonqueryWithParam(@"INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_PHONE_NO, CUS_ADDR_COUNTRY_ID, CUS_ADDR_STATE_ID, CUS_ADDR_CITY_ID, CUS_ADDR_LINE)
- VALUES (@k, N'客户', N'1', @p, @i, @s, @c, N'科技园路1号')",
-                new SqlParameter("@k", custKey), new SqlParameter("@p", custKey), new SqlParameter("@i", id), new SqlParameter("@s", province), new SqlParameter("@c", city));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'other', 0, 0)",
-                new SqlParameter("@c1", custKey + "A"), new SqlParameter("@k", custKey));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'main', 1, 0)",
-                new SqlParameter("@c1", custKey + "B"), new SqlParameter("@k", custKey));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'gone', 1, 1)",
-                new SqlParameter("@c1", custKey + "C"), new SqlParameter("@k", custKey));
+            // The country, its province and city entered on the dictionary screens, the customer on NewCustInfo with his main contact,
+            // two more contacts on AddCustomerContact, one of them deleted on MoreContactsList.
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), country = "C" + tag, phone = "88" + tag, custKey;
+            int city;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CreateCustomerTests.BaseUrl))
+            {
+                SystemSetting.CountryProvinceTests.NewCountry(client, country, tag.Substring(0, 3));
+                string id = SystemSetting.CountryProvinceTests.Id(country), province = SystemSetting.ProvinceInfoTests.NewProvince(client, id, country);
+                SystemSetting.CityListTests.Save(client, "key=&countryID=" + id + "&provinceID=" + province, "深圳", "");
+                city = Convert.ToInt32(db.ExecuteScalar("SELECT MAX(CITY_ID) FROM DICT_CITIES WHERE PROVINCE_ID=" + province));
+                client.Get("CustomerResource/NewCustInfo.aspx");
+                client.Post(new Dictionary<string, string> { { "txtCustName", "客户" + tag }, { "hdnCustNameKey", "客户" + tag }, { "txtContact", "main" },
+                    { "txtAreaCode", "0755" }, { "txtTel", phone }, { "ddlCountry", id }, { "ddlProvince", province }, { "ddlCity", city.ToString() }, { "hdnCountry", id },
+                    { "hdnProvince", province }, { "hdnCity", city.ToString() }, { "txtAddress", "科技园路1号" }, { "hfNewFG", "0" }, { "btnAdd", "" } });
+                custKey = Convert.ToString(db.ExecuteScalar("SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'客户" + tag + "'"));
+                foreach (string name in new[] { "other", "gone" })
+                    CustomerContactTests.SaveNew(client, custKey, new Dictionary<string, string> { { "txtName", name }, { "rblSex", "1" } });
+                client.Get("CustomerResource/MoreContactsList.aspx?custkey=" + custKey);
+                string grid = Regex.Match(client.Html, "<table[^>]*id=\"gvContactList\".*?</table>", RegexOptions.Singleline).Value;
+                string row = Regex.Match(grid, "<tr>(?:(?!</tr>).)*>gone<.*?</tr>", RegexOptions.Singleline).Value;
+                client.Post(new Dictionary<string, string> { { Regex.Match(row, "name=\"([^\"]*chbSelect)\"").Groups[1].Value, "on" }, { "btnDel", "删除" } });
+            }
 
             Cust model = new CustBLL().SearchCustByKey(custKey);
             DataTable contacts = new CustContactManBLL().GetList(custKey);
@@ -84,8 +85,8 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             Assert.Equal("main", contacts.Rows[0]["CCM_NAME"]);
             Assert.Null(new CustBLL().SearchCustByKey(custKey + "X"));
             // CheckCustPhoneExists: the phone is taken, except by the customer itself (the condition the page passes).
-            Assert.True(new CustBLL().CheckPhoneExists(custKey, ""));
-            Assert.False(new CustBLL().CheckPhoneExists(custKey, " AND CUST_KEY<>N'" + custKey + "'"));
+            Assert.True(new CustBLL().CheckPhoneExists(phone, ""));
+            Assert.False(new CustBLL().CheckPhoneExists(phone, " AND CUST_KEY<>N'" + custKey + "'"));
         }
 
         [Fact]

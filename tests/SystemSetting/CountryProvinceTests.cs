@@ -19,13 +19,13 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             this.site = site;
         }
 
-        private static void NewCountry(WebFormsClient client, string name, string code)
+        internal static void NewCountry(WebFormsClient client, string name, string code)
         {
             client.Get("SystemSetting/CountryInfo.aspx?op=new&key=");
             client.Post(new Dictionary<string, string> { { "gbCountryInfo$ctl02$txtLangData", name }, { "txtCountryCode", code }, { "btnSave", "" } });
         }
 
-        private static string Id(string name)
+        internal static string Id(string name)
         {
             return Convert.ToString(db.ExecuteScalar("SELECT C.COUNTRY_ID FROM DICT_COUNTRIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.COUNTRY WHERE L.Lan_ID = 2052 AND L.Lan_Value = N'" + name + "'"));
         }
