@@ -75,6 +75,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 client.Post(new Dictionary<string, string> { { Regex.Match(row, "name=\"([^\"]*chbSelect)\"").Groups[1].Value, "on" }, { "btnDel", "删除" } });
             }
 
+            MutiLanguageHelper.RemoveCache();   // the dictionary screens added language keys since this process read them
             Cust model = new CustBLL().SearchCustByKey(custKey);
             DataTable contacts = new CustContactManBLL().GetList(custKey);
 
