@@ -41,7 +41,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         }
 
         /// <summary>Opens the form and saves it (btnAdd, which the save button's script clicks) with the fields and avatar file.</summary>
-        private static string Save(HttpClient http, string url, Dictionary<string, string> fields, string fileName, byte[] avatar)
+        internal static string Save(HttpClient http, string url, Dictionary<string, string> fields, string fileName, byte[] avatar)
         {
             string page = http.GetStringAsync(url).Result;
             // the save button's CheckPhone (js/PageFunctions.js, which the form loads) clicks btnAdd

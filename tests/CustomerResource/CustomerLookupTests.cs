@@ -1,7 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Lorrolio.CRMS.BLL.CustomerResource;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.CustomerResource;
@@ -21,11 +22,6 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
 
         public CustomerLookupTests(SiteFixture site) { }
 
-        private static string NewKey()
-        {
-            return "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
-        }
-
         [Fact]
         public void SameCustomerNameIsFoundWithoutTheIgnoredKeywords()
         {
@@ -33,10 +29,16 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             // then customers with that name key are listed.
             string word = "ilg" + Guid.NewGuid().ToString("N").Substring(0, 6);
             string nameKey = "acme" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string custKey = NewKey();
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_NAME_ILG_ANALYSIS (CNIA_NAME_KEY) VALUES (@w)", new SqlParameter("@w", word));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_NAME_KEY) VALUES (@k, @n, @nk)",
-                new SqlParameter("@k", custKey), new SqlParameter("@n", "ACME " + nameKey + " " + word), new SqlParameter("@nk", nameKey));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CreateCustomerTests.BaseUrl))
+            {
+                // The keyword entered on the keyword settings, the customer on NewCustInfo with the name key its script has from the host.
+                client.Get("SystemSetting/CustSearchSettings.aspx");
+                client.Post(new Dictionary<string, string> { { "txtName", word }, { "btnNew", "新建" } });
+                client.Get("CustomerResource/NewCustInfo.aspx");
+                client.Post(new Dictionary<string, string> { { "txtCustName", "ACME " + nameKey + " " + word }, { "hdnCustNameKey", nameKey },
+                    { "txtContact", "张" }, { "txtAreaCode", "0755" }, { "txtTel", "87" + new Random().Next(100000, 999999) }, { "hdnCountry", "1" }, { "hfNewFG", "0" }, { "btnAdd", "" } });
+                Assert.Contains("CloseWindow()", client.Html);
+            }
 
             // The name as typed on the new-customer screen: other case, the keyword still in it.
             string result = new AutoCompleteAsyn().GetSameCustName(" " + nameKey.ToUpper() + " " + word.ToUpper() + " ");
@@ -50,24 +52,30 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         public void CustomerOtherInfoHasTheOwnerTheFullAddressAndTheMainContactFirst()
         {
             // CustOtherInfo: the customer with its owner's name and full address, then its contacts.
-            string custKey = NewKey();
-            string country = "C" + custKey;
-            db.ExecuteNonqueryWithParam("INSERT INTO DICT_COUNTRIES (COUNTRY) VALUES (@n)", new SqlParameter("@n", country));
-            int id = Convert.ToInt32(db.ExecuteScalar("SELECT COUNTRY_ID FROM DICT_COUNTRIES WHERE COUNTRY=N'" + country + "'"));
-            db.ExecuteNonqueryWithParam("INSERT INTO DICT_PROVINCES (PROVINCE, COUNTRY_ID) VALUES (@n, @i)", new SqlParameter("@n", country), new SqlParameter("@i", id));
-            int province = Convert.ToInt32(db.ExecuteScalar("SELECT PROVINCE_ID FROM DICT_PROVINCES WHERE PROVINCE=N'" + country + "'"));
-            db.ExecuteNonqueryWithParam("INSERT INTO DICT_CITIES (CITY, PROVINCE_ID, COUNTRY_ID) VALUES (N'深圳', @p, @i)", new SqlParameter("@p", province), new SqlParameter("@i", id));
-            int city = Convert.ToInt32(db.ExecuteScalar("SELECT MAX(CITY_ID) FROM DICT_CITIES WHERE PROVINCE_ID=" + province));
-            db.ExecuteNonqueryWithParam(@"INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_PHONE_NO, CUS_ADDR_COUNTRY_ID, CUS_ADDR_STATE_ID, CUS_ADDR_CITY_ID, CUS_ADDR_LINE)
- VALUES (@k, N'客户', N'1', @p, @i, @s, @c, N'科技园路1号')",
-                new SqlParameter("@k", custKey), new SqlParameter("@p", custKey), new SqlParameter("@i", id), new SqlParameter("@s", province), new SqlParameter("@c", city));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'other', 0, 0)",
-                new SqlParameter("@c1", custKey + "A"), new SqlParameter("@k", custKey));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'main', 1, 0)",
-                new SqlParameter("@c1", custKey + "B"), new SqlParameter("@k", custKey));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c1, @k, N'gone', 1, 1)",
-                new SqlParameter("@c1", custKey + "C"), new SqlParameter("@k", custKey));
+            // The country, its province and city entered on the dictionary screens, the customer on NewCustInfo with his main contact,
+            // two more contacts on AddCustomerContact, one of them deleted on MoreContactsList.
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), country = "C" + tag, phone = "88" + tag, custKey;
+            int city;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CreateCustomerTests.BaseUrl))
+            {
+                SystemSetting.CountryProvinceTests.NewCountry(client, country, tag.Substring(0, 3));
+                string id = SystemSetting.CountryProvinceTests.Id(country), province = SystemSetting.ProvinceInfoTests.NewProvince(client, id, country);
+                SystemSetting.CityListTests.Save(client, "key=&countryID=" + id + "&provinceID=" + province, "深圳", "");
+                city = Convert.ToInt32(db.ExecuteScalar("SELECT MAX(CITY_ID) FROM DICT_CITIES WHERE PROVINCE_ID=" + province));
+                client.Get("CustomerResource/NewCustInfo.aspx");
+                client.Post(new Dictionary<string, string> { { "txtCustName", "客户" + tag }, { "hdnCustNameKey", "客户" + tag }, { "txtContact", "main" },
+                    { "txtAreaCode", "0755" }, { "txtTel", phone }, { "ddlCountry", id }, { "ddlProvince", province }, { "ddlCity", city.ToString() }, { "hdnCountry", id },
+                    { "hdnProvince", province }, { "hdnCity", city.ToString() }, { "txtAddress", "科技园路1号" }, { "hfNewFG", "0" }, { "btnAdd", "" } });
+                custKey = Convert.ToString(db.ExecuteScalar("SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'客户" + tag + "'"));
+                foreach (string name in new[] { "other", "gone" })
+                    CustomerContactTests.SaveNew(client, custKey, new Dictionary<string, string> { { "txtName", name }, { "rblSex", "1" } });
+                client.Get("CustomerResource/MoreContactsList.aspx?custkey=" + custKey);
+                string grid = Regex.Match(client.Html, "<table[^>]*id=\"gvContactList\".*?</table>", RegexOptions.Singleline).Value;
+                string row = Regex.Match(grid, "<tr>(?:(?!</tr>).)*>gone<.*?</tr>", RegexOptions.Singleline).Value;
+                client.Post(new Dictionary<string, string> { { Regex.Match(row, "name=\"([^\"]*chbSelect)\"").Groups[1].Value, "on" }, { "btnDel", "删除" } });
+            }
 
+            MutiLanguageHelper.RemoveCache();   // the dictionary screens added language keys since this process read them
             Cust model = new CustBLL().SearchCustByKey(custKey);
             DataTable contacts = new CustContactManBLL().GetList(custKey);
 
@@ -78,21 +86,31 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             Assert.Equal("main", contacts.Rows[0]["CCM_NAME"]);
             Assert.Null(new CustBLL().SearchCustByKey(custKey + "X"));
             // CheckCustPhoneExists: the phone is taken, except by the customer itself (the condition the page passes).
-            Assert.True(new CustBLL().CheckPhoneExists(custKey, ""));
-            Assert.False(new CustBLL().CheckPhoneExists(custKey, " AND CUST_KEY<>N'" + custKey + "'"));
+            Assert.True(new CustBLL().CheckPhoneExists(phone, ""));
+            Assert.False(new CustBLL().CheckPhoneExists(phone, " AND CUST_KEY<>N'" + custKey + "'"));
         }
 
         [Fact]
         public void CustomerListOfAnEmployeeWithoutTheManagersRight_HoldsHisOwnAndRelatedCustomers()
         {
             // The condition PageBase.GetCustListByAuth adds for a user who may not view all customers.
-            string own = NewKey(), related = NewKey(), other = NewKey();
-            foreach (string key in new[] { own, related, other })
-                db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID) VALUES (@k, @k, @e)",
-                    new SqlParameter("@k", key), new SqlParameter("@e", key == own ? "E77" : "E78"));
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_EMP_REL (CER_CUST_KEY, CER_EMP_NO, CER_REL_CD) VALUES (@k, 'E77', 1)", new SqlParameter("@k", related));
+            // Employees entered on EmployeeInfo, customers on CreateCustomer, their owners added on SalesList: the employee owns the
+            // first, the other employee the second, which the employee is related to too, and the third.
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8), own, related, other;
+            string emp = SystemSetting.EmployeeListTests.NewEmployee("甲" + tag), otherEmp = SystemSetting.EmployeeListTests.NewEmployee("乙" + tag);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CreateCustomerTests.BaseUrl))
+            {
+                own = CreateCustomerTests.NewCustomer(client, "自" + tag, "");
+                related = CreateCustomerTests.NewCustomer(client, "关" + tag, "");
+                other = CreateCustomerTests.NewCustomer(client, "他" + tag, "");
+                foreach (string[] owner in new[] { new[] { own, emp }, new[] { related, otherEmp }, new[] { related, emp }, new[] { other, otherEmp } })
+                {
+                    client.Get("CustomerResource/SalesList.aspx?custkey=" + owner[0]);
+                    Assert.StartsWith("SetEscOwners", SalesOwnerTests.Add(client, owner[1], "1"));
+                }
+            }
 
-            string where = " CUST_KEY IN ('" + own + "','" + related + "','" + other + "') AND dbo.GetCustEmpRel(CUST_KEY,N'E77')> 0 ";
+            string where = " CUST_KEY IN ('" + own + "','" + related + "','" + other + "') AND dbo.GetCustEmpRel(CUST_KEY,N'" + emp + "')> 0 ";
             DataTable dt = new CustBLL().GetCustListByAuth(where, " top 10 ", "CUST_KEY");
 
             Assert.Equal(new[] { own, related }.OrderBy(k => k), dt.Rows.Cast<DataRow>().Select(r => (string)r["CUST_KEY"]));

@@ -19,13 +19,13 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             this.site = site;
         }
 
-        private static void NewCountry(WebFormsClient client, string name, string code)
+        internal static void NewCountry(WebFormsClient client, string name, string code)
         {
             client.Get("SystemSetting/CountryInfo.aspx?op=new&key=");
             client.Post(new Dictionary<string, string> { { "gbCountryInfo$ctl02$txtLangData", name }, { "txtCountryCode", code }, { "btnSave", "" } });
         }
 
-        private static string Id(string name)
+        internal static string Id(string name)
         {
             return Convert.ToString(db.ExecuteScalar("SELECT C.COUNTRY_ID FROM DICT_COUNTRIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.COUNTRY WHERE L.Lan_ID = 2052 AND L.Lan_Value = N'" + name + "'"));
         }
@@ -64,7 +64,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains(">C9<", client.Html);
 
                 // A country with a province is kept; its province is listed under it and deleted, then the country.
-                db.ExecuteNonqueryWithParam("INSERT INTO DICT_PROVINCES (PROVINCE, COUNTRY_ID, PY_CODE) VALUES (@p, @c, N'')", new SqlParameter("@p", name + "省"), new SqlParameter("@c", Convert.ToInt32(second)));
+                ProvinceInfoTests.NewProvince(client, second, name + "省");
+                client.Get("SystemSetting/CountryList.aspx");
                 client.Post(new Dictionary<string, string> { { Box(client.Html, second), "on" }, { "btnDelete", "" } });
                 Assert.Contains("已被引用，不能删除！", client.Html);
                 Assert.Equal(second, Id(name + "乙"));
