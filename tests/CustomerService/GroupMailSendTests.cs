@@ -34,10 +34,6 @@ namespace Lorrolio.CRMS.Tests.CustomerService
         public void GroupMail_ChoosesTheAcceptingContactsAndIsRefusedToTheUnregisteredInstall()
         {
             string cust = "群发客户" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            string key = CustomerContactTests.NewCustomer(cust);
-            NewContact(key, "张群发", "zhang@example.com", null, "1,1", "1,1");
-            NewContact(key, "李拒收", "li@example.com", null, "0,1", "1,1");
-            NewContact(key, "王群发", "wang@example.com", null, "1,1", "1,1");
             if (Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM Mail_Setting WHERE ENABLE = 1")) == 0)
             {
                 db.ExecuteNonquery("INSERT INTO Mail_Setting (MAILINFO_KEY, HOST, PORT, ENABLE, REPLYADDRESS) VALUES ('GROUPMAIL_TEST', '127.0.0.1', 2525, 1, 'crm@example.com')");
@@ -45,6 +41,10 @@ namespace Lorrolio.CRMS.Tests.CustomerService
             string subject = "问候" + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string key = CreateCustomerTests.NewCustomer(client, cust, "0755-0");
+                NewContact(key, "张群发", "zhang@example.com", null, "1,1", "1,1");
+                NewContact(key, "李拒收", "li@example.com", null, "0,1", "1,1");
+                NewContact(key, "王群发", "wang@example.com", null, "1,1", "1,1");
                 string query = SaveQuery(client, cust);
                 Search(client, Page, query);
                 // nobody chosen yet: nothing is sent

@@ -28,10 +28,10 @@ namespace Lorrolio.CRMS.Tests.CustomerService
         public void UncheckAll_EmptiesTheRecipientsAndUnticksTheRows()
         {
             string cust = "全选客户" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            NewContact(CustomerContactTests.NewCustomer(cust), "赵全选", "zhao@example.com", null, "1,1", "1,1");
             string subject = "全选" + Guid.NewGuid().ToString("N").Substring(0, 6);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                NewContact(CreateCustomerTests.NewCustomer(client, cust, "0755-0"), "赵全选", "zhao@example.com", null, "1,1", "1,1");
                 string query = SaveQuery(client, cust);
                 Search(client, Page, query);
                 Assert.Contains("function CheckAllNoWithcheckBoxName(gridId, boxName)", client.Html);

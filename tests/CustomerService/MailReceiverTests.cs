@@ -82,12 +82,12 @@ namespace Lorrolio.CRMS.Tests.CustomerService
         public void Receivers_AreAddedFromTheQueryListedAndDeleted()
         {
             string cust = "邮件客户" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            string key = CustomerContactTests.NewCustomer(cust);
-            NewContact(key, "张邮件", "zhang@example.com", "13800000001", "1,1", "1,1");
-            NewContact(key, "李拒收", "li@example.com", "13800000002", "0,1", "1,1");
-            NewContact(key, "王无址", null, null, "1,1", "1,1");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string key = CreateCustomerTests.NewCustomer(client, cust, "0755-0");
+                NewContact(key, "张邮件", "zhang@example.com", "13800000001", "1,1", "1,1");
+                NewContact(key, "李拒收", "li@example.com", "13800000002", "0,1", "1,1");
+                NewContact(key, "王无址", null, null, "1,1", "1,1");
                 string query = SaveQuery(client, cust);
 
                 Search(client, Add, query);

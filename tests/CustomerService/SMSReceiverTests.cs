@@ -25,13 +25,13 @@ namespace Lorrolio.CRMS.Tests.CustomerService
         public void Receivers_AreAddedWithTheirMobileListedAndDeleted()
         {
             string cust = "短信客户" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            string key = CustomerContactTests.NewCustomer(cust);
-            NewContact(key, "赵短信", null, "13900000001", "0,1", "1,1");
-            NewContact(key, "钱短信", "qian@example.com", "13900000002", "1,1", "1,1");
-            NewContact(key, "孙拒收", "sun@example.com", "13900000003", "1,1", "0,1");
-            NewContact(key, "周无号", "zhou@example.com", null, "1,1", "1,1");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string key = CreateCustomerTests.NewCustomer(client, cust, "0755-0");
+                NewContact(key, "赵短信", null, "13900000001", "0,1", "1,1");
+                NewContact(key, "钱短信", "qian@example.com", "13900000002", "1,1", "1,1");
+                NewContact(key, "孙拒收", "sun@example.com", "13900000003", "1,1", "0,1");
+                NewContact(key, "周无号", "zhou@example.com", null, "1,1", "1,1");
                 string query = SaveQuery(client, cust);
                 Search(client, "CustomerService/SMSReceiverAdd.aspx", query);
                 // what counts is the mobile and the SMS flag, not the mail
