@@ -36,11 +36,10 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         public void GroupLink_OpensTheGroupWithItsCustomers()
         {
             string name = "页" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            foreach (string n in new[] { "甲", "乙" })
-                SqlHelper.GetInstance().ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_TYP_CD, CUS_CREATE_DT) VALUES (@k, @n, N'1', 2, '2020-01-01')",
-                    new SqlParameter("@k", "CG" + Guid.NewGuid().ToString("N").Substring(0, 12)), new SqlParameter("@n", name + n));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                foreach (string n in new[] { "甲", "乙" })
+                    CustomerResource.CreateCustomerTests.NewCustomer(client, name + n, "0755-1");
                 client.Get("MarketAnalysis/CreateCustGroup.aspx");
                 client.Post(new Dictionary<string, string> { { "ddlCategory", "1" }, { "ddlOperator", "LIKE '%~v~%'" }, { "hdfValue", name }, { "hdfValueDesc", name }, { "btnOK", "确定" } });
                 client.Post(new Dictionary<string, string> { { "ddlCategory", "1" }, { "btnAddExpression", "加入" } });

@@ -24,7 +24,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         {
             string id = Guid.NewGuid().ToString("N").Substring(0, 6);
             foreach (string p in new[] { "PR" + id + "A", "PR" + id + "B", "PX" + id + "C" })
-                SqlHelper.GetInstance().ExecuteNonquery("INSERT INTO PRODUCT (PROD_PROD_CD, PROD_SHORT_DESC, PROD_CLASS_ID, PROD_UNIT_PRICE) VALUES (N'" + p + "', N'印" + p + "', 1, 12.5)");
+                PromotionFormTests.NewProduct(site.BaseUrl, p, "印" + p, "12.5");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("MarketAnalysis/Product/ProductSearch.aspx");
@@ -42,12 +42,14 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         public void Print_ShowsTheSearchedCommunications()
         {
             string id = Guid.NewGuid().ToString("N").Substring(0, 6);
-            foreach (string c in new[] { "PA", "PA", "PB" })
-                SqlHelper.GetInstance().ExecuteNonquery("INSERT INTO CUST_COMMUNICATION (CCMM_KEY, CCMM_CUST_KEY, CCMM_METHOD_CD, CCMM_CONTENT, CCMM_CREATE_BY, CCMM_CREATE_DT) VALUES (N'"
-                    + Guid.NewGuid().ToString("N").Substring(0, 16) + "', N'" + c + id + "', 1, N'沟通" + c + id + "', N'1', GETDATE())");
-            SqlHelper.GetInstance().ExecuteNonquery("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD) VALUES (N'PA" + id + "', N'印甲" + id + "', 2), (N'PB" + id + "', N'印乙" + id + "', 2)");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string a = CustomerResource.CreateCustomerTests.NewCustomer(client, "印甲" + id, "0755-1"), b = CustomerResource.CreateCustomerTests.NewCustomer(client, "印乙" + id, "0755-2");
+                foreach (string c in new[] { a, a, b })
+                {
+                    client.Get("CustomerServiceCenter/Communication/NewCommunication.aspx?Action=ADD&CustKey=" + c);
+                    client.Post(new Dictionary<string, string> { { "ddlOfferMeth", "1" }, { "txtContent", "沟通" + (c == a ? "PA" : "PB") + id }, { "btnSave", "保存" } });
+                }
                 client.Get("CustomerServiceCenter/Communication/Communication.aspx");
                 client.Post(new Dictionary<string, string> { { "txtCustName", "印甲" + id }, { "btnQuery", "查询" } });
                 string print = Regex.Replace(client.Get("Print.aspx?reportID=20080"), "\\s*<[^>]*>\\s*", "|");

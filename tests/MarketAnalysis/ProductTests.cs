@@ -110,15 +110,13 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         [Fact]
         public void Delete_KeepsAProductThatAnOrderHolds()
         {
-            SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery("DELETE FROM PRODUCT WHERE PROD_PROD_CD = N'PTORD'");
-            db.ExecuteNonquery("DELETE FROM SALES_ORDER_DETAIL WHERE SOD_PROD_NO = N'PTORD'");
-            db.ExecuteNonquery("INSERT INTO PRODUCT (PROD_PROD_CD, PROD_SHORT_DESC, PROD_CLASS_ID) VALUES (N'PTORD', N'PTC-ordered', 1)");
-            db.ExecuteNonquery("INSERT INTO SALES_ORDER_DETAIL (SOD_ORDER_NO, SOD_PROD_NO) VALUES (N'PTORD', N'PTORD')");
+            string no = "PO" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            PromotionFormTests.NewProduct(site.BaseUrl, no, "PTC-ordered", "1");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                SalesBehavior.NewOrderTests.SaveOrder(client, SalesBehavior.NewOrderTests.OwnedCustomer(client, "订" + no), no, new[] { no, "PTC-ordered", "1", "1", "1" });
                 client.Get("MarketAnalysis/Product/ProductSearch.aspx");
-                client.Post(new Dictionary<string, string> { { "txtProdCD", "PTORD" }, { "btnSearch", "查询" } });
+                client.Post(new Dictionary<string, string> { { "txtProdCD", no }, { "btnSearch", "查询" } });
                 string html = client.Post(new Dictionary<string, string> { { "gvProduct$ctl02$chkSingleSelect", "on" }, { "btnDel", "删除" } });
                 Assert.Contains("alert('" + Message("PROD_DEL_ERR") + "')", html);
                 Assert.Contains("PTC-ordered", html);

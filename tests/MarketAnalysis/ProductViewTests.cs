@@ -20,13 +20,12 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         [Fact]
         public void ProductNumber_OpensTheProduct()
         {
-            SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery("DELETE FROM PRODUCT WHERE PROD_PROD_CD = N'PTVIEW'");
-            db.ExecuteNonquery("INSERT INTO PRODUCT (PROD_PROD_CD, PROD_SHORT_DESC, PROD_CLASS_ID) VALUES (N'PTVIEW', N'PTV-lamp', 1)");
+            string no = "PV" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            PromotionFormTests.NewProduct(site.BaseUrl, no, "PTV-lamp", "1");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("MarketAnalysis/Product/ProductSearch.aspx");
-                client.Post(new Dictionary<string, string> { { "txtProdCD", "PTVIEW" }, { "btnSearch", "查询" } });
+                client.Post(new Dictionary<string, string> { { "txtProdCD", no }, { "btnSearch", "查询" } });
                 string html = client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvProduct$ctl02$lbtnProdCD" } });
                 Assert.Matches("function ShowProd\\(url\\) \\{ window.open\\(url", html);
                 string url = Regex.Match(html, "ShowProd\\('([^']*)'\\)").Groups[1].Value;

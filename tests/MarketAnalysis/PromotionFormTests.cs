@@ -51,8 +51,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         private static void NewGroup(WebFormsClient client, string name)
         {
             foreach (string n in new[] { "甲", "乙" })
-                db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_TYP_CD, CUS_CREATE_DT) VALUES (@k, @n, N'1', 2, '2020-01-01')",
-                    new SqlParameter("@k", "PF" + Guid.NewGuid().ToString("N").Substring(0, 12)), new SqlParameter("@n", name + n));
+                CustomerResource.CreateCustomerTests.NewCustomer(client, name + n, "0755-1");
             client.Get("MarketAnalysis/CreateCustGroup.aspx");
             client.Post(new Dictionary<string, string> { { "ddlCategory", "1" }, { "ddlOperator", "LIKE '%~v~%'" }, { "hdfValue", name }, { "hdfValueDesc", name }, { "btnOK", "确定" } });
             client.Post(new Dictionary<string, string> { { "ddlCategory", "1" }, { "btnAddExpression", "加入" } });
