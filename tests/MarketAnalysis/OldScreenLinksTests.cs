@@ -35,10 +35,9 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         public void OldLinks_OpenTheNewerForms()
         {
             string name = "旧" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            SqlHelper.GetInstance().ExecuteNonqueryWithParam("INSERT INTO PROMOTION (PRO_PROM_NM, PRO_START_DT, PRO_END_DT, PRO_STAT_CD) VALUES (@n, '2030-03-01', '2030-03-31', 0)",
-                new SqlParameter("@n", name));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                PromotionFormTests.Enter(client, name.Substring(1), name);
                 string flow = client.Get("MarketFlow.aspx");
                 Assert.Contains("name=\"txtMarketName\"", client.Get(Dialog(flow, "lbtnNewMarketGeneralize")));
                 Assert.Contains("name=\"txtPromotionName\"", client.Get(Dialog(flow, "lbtnNewCase")));

@@ -104,14 +104,14 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         }
 
         /// <summary>A promotion entered on the form with a product and a group (new unless given) picked in its dialogs; returns its id.</summary>
-        internal static string Enter(WebFormsClient client, string tag, string name, string group = null)
+        internal static string Enter(WebFormsClient client, string tag, string name, string group = null, string start = "2030-03-01", string end = "2030-03-31")
         {
             if (group == null)
                 NewGroup(client, group = "群" + tag);
             PickProduct(client, tag);
             client.Get(Form + "?OP=NEW");
             client.Post(new Dictionary<string, string> { { "btnAddProduct", "新增" } });
-            client.Post(Fields(name, "2030-03-01", "2030-03-31"));
+            client.Post(Fields(name, start, end));
             Assert.Equal("请加入推广的客户群！", Message(client.Html));
             string html = client.Html;
             Uri location = client.Location;
@@ -119,9 +119,16 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             Back(client, html, location);
             client.Post(new Dictionary<string, string> { { "btnAddCustGroup", "新增" } });
             Assert.Contains(group, client.Html);
-            client.Post(Fields(name, "2030-03-01", "2030-03-31"));
+            client.Post(Fields(name, start, end));
             Assert.Equal("保存成功！", Message(client.Html));
             return Promotion(name);
+        }
+
+        /// <summary>A promotion running from today, entered and launched on the form: its group's customer 群tag甲 is offered its product; returns his key.</summary>
+        internal static string Offered(WebFormsClient client, string tag, string name)
+        {
+            Launch(client, Enter(client, tag, name, null, DateTime.Today.ToString("yyyy-MM-dd"), DateTime.Today.AddDays(30).ToString("yyyy-MM-dd")));
+            return db.ExecuteScalar("SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'群" + tag + "甲'").ToString();
         }
 
         /// <summary>The promotion launched on the form for its (only) group.</summary>

@@ -23,25 +23,6 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             this.site = site;
         }
 
-        private static string NewPromotion(string name, int state)
-        {
-            db.ExecuteNonqueryWithParam("INSERT INTO PROMOTION (PRO_PROM_NM, PRO_START_DT, PRO_END_DT, PRO_STAT_CD) VALUES (@n, '2030-03-01', '2030-03-31', @s)",
-                new SqlParameter("@n", name), new SqlParameter("@s", state));
-            return db.ExecuteScalar("SELECT MAX(PRO_PROM_ID) FROM PROMOTION").ToString();
-        }
-
-        /// <summary>A customer with a chief contact and a current cross-sell prompt of the promotion for a product.</summary>
-        private string NewPrompt(string promId, string tag)
-        {
-            string cust = "PX" + tag;
-            PromotionFormTests.NewProduct(site.BaseUrl, cust, "打印机", "10");
-            db.ExecuteNonqueryWithParam(@"INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_ADDR_LINE1, CUS_TYP_CD, CUS_CREATE_DT) VALUES (@c, @n, N'1', N'深圳市', 2, '2020-01-01');
-INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_TEL, CCM_CHIEFLY_FG, CCM_DEL_FG) VALUES (@c, @c, N'张三', N'0755-1', 1, 0);
-INSERT INTO CUST_XSELL_PROMPT (AXS_C_CUST_KEY, AXS_P_PROD_CD, AXS_PM_PROM_ID, AXS_EXPIRATION_DT, AXS_EFFECTIVE_DT, AXS_STATUS_CD, AXS_ST_FLG) VALUES (@c, @c, @p, '2020-01-01', '2099-01-01', 0, 0)",
-                new SqlParameter("@c", cust), new SqlParameter("@n", "客户" + cust), new SqlParameter("@p", int.Parse(promId)));
-            return cust;
-        }
-
         private static List<string> Rows(string html, string grid)
         {
             List<string> rows = new List<string>();
@@ -56,10 +37,11 @@ INSERT INTO CUST_XSELL_PROMPT (AXS_C_CUST_KEY, AXS_P_PROD_CD, AXS_PM_PROM_ID, AX
         public void PromotionsAreSearchedAndOnlyNewOnesDeleted()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-            string fresh = NewPromotion("春季" + tag, 0);
-            string running = NewPromotion("夏季" + tag, 2);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string fresh = PromotionFormTests.Enter(client, tag + "a", "春季" + tag);
+                string running = PromotionFormTests.Enter(client, tag + "b", "夏季" + tag);
+                PromotionFormTests.Launch(client, running);
                 client.Get("MarketAnalysis/Promotion/PromotionList.aspx");
                 client.Post(new Dictionary<string, string> { { "txtPromoName", tag }, { "ddlPromStatCd", "" }, { "btnSearch", "查询" } });
                 List<string> rows = Rows(client.Html, "gvPromotion");
@@ -85,13 +67,13 @@ INSERT INTO CUST_XSELL_PROMPT (AXS_C_CUST_KEY, AXS_P_PROD_CD, AXS_PM_PROM_ID, AX
         public void ACustomersCrossSellIsAnsweredAndItsTalkRecorded()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-            string prom = NewPromotion("交叉" + tag, 2);
-            string cust = NewPrompt(prom, tag);
-            string xsell = db.ExecuteScalar("SELECT AXS_XSELL_ID FROM CUST_XSELL_PROMPT WHERE AXS_C_CUST_KEY = N'" + cust + "'").ToString();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string cust = PromotionFormTests.Offered(client, tag, "交叉" + tag);
+                string xsell = db.ExecuteScalar("SELECT AXS_XSELL_ID FROM CUST_XSELL_PROMPT WHERE AXS_C_CUST_KEY = N'" + cust + "'").ToString();
+                string contact = db.ExecuteScalar("SELECT CCM_KEY FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = N'" + cust + "'").ToString();
                 client.Get("MarketAnalysis/Promotion/PromoXSell.aspx?CustKey=" + cust);
-                Assert.Contains("value=\"客户" + cust + "\"", client.Html);
+                Assert.Contains("value=\"群" + tag + "甲\"", client.Html);
                 Assert.Contains("|交叉" + tag + "|||打印机|", Rows(client.Html, "gvXSell")[0]);
                 Assert.Contains("linkPath=MarketAnalysis/Promotion/PromoXsellDetail.aspx&amp;XSellID=" + xsell, client.Html);
 
@@ -105,7 +87,7 @@ INSERT INTO CUST_XSELL_PROMPT (AXS_C_CUST_KEY, AXS_P_PROD_CD, AXS_PM_PROM_ID, AX
 
                 // Answering on the customer's page records the talk and takes the prompt off the customer's list.
                 client.Get("MarketAnalysis/Promotion/PromoXSell.aspx?CustKey=" + cust);
-                client.Post(new Dictionary<string, string> { { "gvXSell$ctl02$ddlPromStatus", "2" }, { "ddlCustContactman", cust }, { "ddlOfferMeth", "1" }, { "txtContent", "推荐打印机" }, { "btnSave", "保存" } });
+                client.Post(new Dictionary<string, string> { { "gvXSell$ctl02$ddlPromStatus", "2" }, { "ddlCustContactman", contact }, { "ddlOfferMeth", "1" }, { "txtContent", "推荐打印机" }, { "btnSave", "保存" } });
                 Assert.Contains("alert('保存成功！')", client.Html);
                 Assert.Equal("产品推广:交叉" + tag + ";推广状态:接受;", db.ExecuteScalar("SELECT CCMM_RESULT FROM CUST_COMMUNICATION WHERE CCMM_CUST_KEY = N'" + cust + "'").ToString().Trim());
                 client.Get("MarketAnalysis/Promotion/PromoXSell.aspx?CustKey=" + cust);
@@ -117,15 +99,14 @@ INSERT INTO CUST_XSELL_PROMPT (AXS_C_CUST_KEY, AXS_P_PROD_CD, AXS_PM_PROM_ID, AX
         public void TheTestCustomersAreAtMostTheTestCount()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-            string prom = NewPromotion("测试" + tag, 1);
-            NewPrompt(prom, tag + "a");
-            NewPrompt(prom, tag + "b");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                string prom = PromotionFormTests.Enter(client, tag, "测试" + tag);
+                PromotionFormTests.Launch(client, prom);   // offers the product to the group's two customers
                 client.Get("MarketAnalysis/Promotion/PromoTestCust.aspx?PromID=" + prom + "&TestCnt=5");
                 List<string> rows = Rows(client.Html, "gvCustList");
                 Assert.Equal(2, rows.Count);
-                Assert.Contains("|张三|", rows[0]);
+                Assert.Contains("|群" + tag, rows[0]);   // the chief contact: the customer himself
                 client.Get("MarketAnalysis/Promotion/PromoTestCust.aspx?PromID=" + prom + "&TestCnt=1");
                 Assert.Single(Rows(client.Html, "gvCustList"));
             }
