@@ -24,7 +24,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         }
 
         /// <summary>A new questionnaire saved on Investigate; returns its number.</summary>
-        private static string Create(WebFormsClient client, string name)
+        internal static string Create(WebFormsClient client, string name)
         {
             client.Get(Dir + "Investigate.aspx");
             string no = Regex.Match(client.Html, "<span id=\"lblNo\">([^<]*)</span>").Groups[1].Value;

@@ -36,7 +36,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 
         /// <summary>The segment list with no segments saved (the saved ones split anew) and the customer
         /// name as the field the segments test.</summary>
-        private static void OpenWithNameField(WebFormsClient client)
+        internal static void OpenWithNameField(WebFormsClient client)
         {
             client.Get(Show);
             if (client.Html.Contains("id=\"btnReBuildMarketSegment\""))
@@ -46,7 +46,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 
         /// <summary>The dialog CreateMarketSegment (in the list's session): the segment of the customers whose
         /// name contains <paramref name="part"/>; returns its answer and leaves the client on the list.</summary>
-        private static string NewSegment(WebFormsClient client, string name, string part)
+        internal static string NewSegment(WebFormsClient client, string name, string part)
         {
             string listHtml = client.Html;
             Uri listUri = client.Location;

@@ -17,20 +17,25 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         public ReSearchAssignTests(SiteFixture site)
         {
             this.site = site;
-            SqlHelper db = SqlHelper.GetInstance();
-            // The customer groups are entered on 038's CreateCustomerGroup (NewGroups). The market segment stays
-            // a row here: saving segments on 038's ShowMarketSegment splits all customers anew. Questionnaires
-            // are entered by screens of 055, which are not in the site yet.
-            foreach (string sql in new[] {
-                "DELETE FROM INV_CUST_GRP_REL WHERE CG_CUST_GRP_KEY IN (SELECT CG_CUST_GRP_KEY FROM CUSTOMER_GROUP WHERE CG_GRP_DESC LIKE N'RSA group %')",
-                "DELETE FROM CUSTOMER_GROUP WHERE CG_CUST_GRP_KEY = 703 OR CG_GRP_DESC LIKE N'RSA group %'",
-                "DELETE FROM INVESTIGATION WHERE INV_ID LIKE N'RSA%'",
-                "INSERT INTO CUSTOMER_GROUP (CG_CUST_GRP_KEY, CG_GRP_DESC, CG_GRP_TYP, CG_CUST_GRP_CNT, CG_CREATE_BY) VALUES (703, N'RSA segment', 1, 1, N'1')",
-                "INSERT INTO INVESTIGATION (INV_ID, INV_NAME, INV_STATE_CD, INV_TYPE_CD, INV_CREATE_BY) VALUES (N'RSA00', N'RSA draft', 0, 1, N'1')" })
-                db.ExecuteNonquery(sql);
-            for (int i = 1; i <= 16; i++)
-                db.ExecuteNonqueryWithParam("INSERT INTO INVESTIGATION (INV_ID, INV_NAME, INV_STATE_CD, INV_TYPE_CD, INV_CREATE_BY) VALUES (@id, @name, 1, 1, N'1')",
-                    new SqlParameter("@id", "RSA" + i.ToString("00")), new SqlParameter("@name", "RSA survey " + i.ToString("00")));
+            // The customer groups are entered on 038's CreateCustomerGroup (NewGroups), the market segment on 038's
+            // ShowMarketSegment, the questionnaires on 055's Investigate (with a question, published by QuestionList's finish).
+            SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM INV_CUST_GRP_REL WHERE CG_CUST_GRP_KEY IN (SELECT CG_CUST_GRP_KEY FROM CUSTOMER_GROUP WHERE CG_GRP_DESC LIKE N'RSA group %'); "
+                + "DELETE FROM CUSTOMER_GROUP WHERE CG_GRP_DESC LIKE N'RSA group %'; DELETE FROM INVESTIGATION WHERE INV_NAME LIKE N'RSA %'");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                MarketSegmentTests.OpenWithNameField(client);
+                MarketSegmentTests.NewSegment(client, "RSA segment", "RSA");
+                client.Post(new Dictionary<string, string> { { "btnCreateMarketSegment", "新建" } });
+                client.Post(new Dictionary<string, string> { { "btnSaveMarketSegment", "保存" } });
+                CustomerServiceCenter.QuestionnaireTests.Create(client, "RSA draft");
+                for (int i = 1; i <= 16; i++)
+                {
+                    string no = CustomerServiceCenter.QuestionnaireTests.Create(client, "RSA survey " + i.ToString("00"));
+                    CustomerServiceCenter.QuestionnaireTests.AddChoice(client, no, "满意吗", "是", "否");
+                    client.Get("CustomerServiceCenter/Questionnaire/QuestionList.aspx?invNo=" + no);
+                    client.Post(new Dictionary<string, string> { { "btnFinish", "完成" } });
+                }
+            }
         }
 
         private string one, two;
