@@ -58,11 +58,14 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         public void AnOrderIsPassedThroughItsFlow_AnotherRefusedFromTheHomePage()
         {
             string name = "核" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            db.ExecuteNonqueryWithParam("INSERT INTO FLOW (FLOW_NAME, FLOW_TYP_CD, FLOW_IS_VALID) VALUES (@f, 1, 1)", new SqlParameter("@f", name));
-            string flow = Scalar("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = @n", name);
-            db.ExecuteNonquery("INSERT INTO FLOW_PHASE (FP_FLOW_KEY, FP_NM, FP_SEQ, FP_NEED_ALL_FG) VALUES (" + flow + ", N'" + name + "经理', 0, 0), (" + flow + ", N'" + name + "总经理', 1, 0)");
-            db.ExecuteNonquery("INSERT INTO MULTI_SELECT (MS_RALATION_CLASS, MS_RALATION_KEY, MS_SELECT_KEY) SELECT N'FLOWAUDIT', CAST(FP_KEY AS nvarchar(50)), N'1' FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow);
-            db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_FLOW_KEY, FU_TYP_CD) VALUES (N'1', " + flow + ", 1)");
+            string flow;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                // The order flow, audited by the administrator, made his own on FlowSetting.
+                flow = FlowTests.AuditedFlow(client, name, "1", name + "经理", name + "总经理");
+                client.Get("FlowAudit/FlowSetting.aspx?from=1&uid=1");
+                client.Post(new Dictionary<string, string> { { "orderFlow", flow }, { "priceFlow", "" }, { "btnSave", "保存" } });
+            }
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))

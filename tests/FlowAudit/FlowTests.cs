@@ -8,7 +8,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
     /// <summary>
     /// 057: audit flows: a flow and its nodes entered on FlowInfo (new, then edit), listed on ViewFlow.
     /// (A browser posts a checked box as "on"; the test client posts the box's empty value, so the tests give "on".)
-    /// The node's auditors come from the employee selection dialog (062's MuiltEmp, not in the build), so the nodes here have none.
+    /// The nodes here have no auditors; AuditedFlow picks them in the employee selection dialogs (SelectEmployee, 062's MuiltEmp).
     /// </summary>
     [Collection("site")]
     public class FlowTests
@@ -36,6 +36,31 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             client.Get(Info + "?op=1");
             foreach (string node in nodes) Node(client, node);
             client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "1" }, { "chkIsValid", "on" }, { "txtRemark", "r " + name }, { "btnSave", "保存" } });
+        }
+
+        /// <summary>A flow of the type entered on FlowInfo, each node audited by the administrator (employee 1) picked on
+        /// SelectEmployee and MuiltEmp, which btnSearchEmp opens and then reads; returns its key.</summary>
+        internal static string AuditedFlow(WebFormsClient client, string name, string type, params string[] nodes)
+        {
+            string query = SystemSetting.EmployeeListTests.NameQuery(client, "admin");
+            client.Get(Info + "?op=1");
+            foreach (string node in nodes)
+            {
+                string html = client.Html;
+                System.Uri at = client.Location;
+                client.Get("SystemSetting/SelectEmployee.aspx?SearchType=multi");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                client.Post(new Dictionary<string, string> { { Regex.Match(client.Html, "name=\"([^\"]*ckbSelect)\"(?:(?!</tr>).)*>admin<", RegexOptions.Singleline).Groups[1].Value, "on" }, { "btnOK", "x" } });
+                client.Get("SystemSetting/MuiltEmp.aspx?op=1&MsRalationClass=FLOWAUDIT&MsRalationKey=&sessionName=AUDITList");
+                client.Post(new Dictionary<string, string> { { "btnAdd", "x" } });
+                client.Post(new Dictionary<string, string> { { "btnConfirm", "x" } });
+                MarketAnalysis.PromotionFormTests.Back(client, html, at);
+                client.Post(new Dictionary<string, string> { { "btnSearchEmp", "x" } });
+                Node(client, node);
+            }
+            client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", type }, { "chkIsValid", "on" }, { "btnSave", "保存" } });
+            Assert.Contains("CloseWindow()", client.Html);
+            return SqlHelper.GetInstance().ExecuteScalar("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = N'" + name + "'").ToString();
         }
 
         [Fact]

@@ -97,7 +97,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         }
 
         /// <summary>Back on the opener window (the form) after a dialog: its page as it was left.</summary>
-        private static void Back(WebFormsClient client, string html, Uri location)
+        internal static void Back(WebFormsClient client, string html, Uri location)
         {
             typeof(WebFormsClient).GetProperty("Html").SetValue(client, html);
             typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
