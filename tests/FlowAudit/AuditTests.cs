@@ -29,7 +29,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             return Convert.ToString(db.ExecuteScalar(sql.Replace("@n", "N'" + no + "'")));
         }
 
-        private static string Submit(WebFormsClient client, string name, string flow)
+        internal static string Submit(WebFormsClient client, string name, string flow)
         {
             string cust = NewOrderTests.OwnedCustomer(client, name);
             NewOrderTests.SaveOrder(client, cust, name + "商机", new[] { "P" + name, "甲" + name, "100", "1", "100" });
@@ -40,7 +40,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         }
 
         /// <summary>The audit page as the pending list links it for the order, posted with the result and remark.</summary>
-        private static void Audit(WebFormsClient client, string list, string orderNo, string node, string result, string remark)
+        internal static void Audit(WebFormsClient client, string list, string orderNo, string node, string result, string remark)
         {
             string html = client.Get(list);
             string url = Regex.Match(html, ">[^<]*" + orderNo + "</a>(?:(?!</tr>).)*?(FlowAudit/Audit\\.aspx&amp;adid=\\d+(&amp;auid=\\d+)?)", RegexOptions.Singleline).Groups[1].Value;

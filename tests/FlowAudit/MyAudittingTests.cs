@@ -41,37 +41,39 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         [Fact]
         public void MyPendingAudits_AreListedAndSearched_WithTheirRecord()
         {
-            SqlHelper db = SqlHelper.GetInstance();
-            db.ExecuteNonquery(@"DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY IN (SELECT AU_KEY FROM AUDIT WHERE AU_REL_KEY LIKE N'MA-%'); DELETE FROM AUDIT WHERE AU_REL_KEY LIKE N'MA-%';
- DELETE FROM FLOW_PHASE WHERE FP_FLOW_KEY IN (SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = N'MA-F'); DELETE FROM FLOW WHERE FLOW_NAME = N'MA-F';
- INSERT INTO FLOW (FLOW_NAME, FLOW_TYP_CD, FLOW_IS_VALID) VALUES (N'MA-F', 1, 1)");
-            string flow = Key("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = N'MA-F'");
-            db.ExecuteNonquery("INSERT INTO FLOW_PHASE (FP_FLOW_KEY, FP_NM, FP_SEQ, FP_NEED_ALL_FG) VALUES (" + flow + ", N'MA-经理', 0, 0), (" + flow + ", N'MA-总经理', 1, 0)");
-            string p1 = Key("SELECT FP_KEY FROM FLOW_PHASE WHERE FP_NM = N'MA-经理'"), p2 = Key("SELECT FP_KEY FROM FLOW_PHASE WHERE FP_NM = N'MA-总经理'");
-            Detail(Audit(flow, p1, "MA-O1", 1, 0, "2026-01-05"), p1, "1", 0, "");
-            string q = Audit(flow, p2, "MA-O2", 1, 1, "2026-02-01");
-            Detail(q, p1, "1", 2, "MA-ok");
-            Detail(q, p2, "1", 0, "");
-            Detail(Audit(flow, p1, "MA-C1", 3, 0, "2026-02-02"), p1, "X9", 0, "");
-
+            string tag = System.Guid.NewGuid().ToString("N").Substring(0, 6), o1, o2, q;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
+                // An order submitted to the administrator's order flow (FlowInfo, FlowSetting) and passed its first node.
+                string flow = FlowTests.AuditedFlow(client, "MA-F" + tag, "1", "MA-经理", "MA-总经理");
+                client.Get("FlowAudit/FlowSetting.aspx?from=1&uid=1");
+                client.Post(new Dictionary<string, string> { { "orderFlow", flow }, { "priceFlow", "" }, { "btnSave", "保存" } });
+                o2 = AuditTests.Submit(client, "MA" + tag, flow);
+                AuditTests.Audit(client, List, o2, "MA-经理", "2", "MA-ok");
+                q = Key("SELECT AU_KEY FROM AUDIT WHERE AU_REL_TYP_CD = 1 AND AU_REL_KEY = N'" + o2 + "'");
+                // An order's audit not started (state 0: a submit starts it at 1) and a contract's pending on another employee.
+                string p1 = Key("SELECT MIN(FP_KEY) FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow);
+                Detail(Audit(flow, p1, o1 = "MA-O1" + tag, 1, 0, "2026-01-05"), p1, "1", 0, "");
+                Detail(Audit(flow, p1, "MA-C1" + tag, 3, 0, "2026-02-02"), p1, "X9", 0, "");
+                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
+
                 client.Get(List);
-                Assert.Contains(">MA-O1</a>", client.Html);
-                Assert.Contains(">MA-O2</a>", client.Html);
-                Assert.DoesNotContain("MA-C1", client.Html);
-                Assert.Contains("FlowAudit/AuditRecord.aspx&amp;auid=" + q + "&amp;no=MA-O2&amp;type=1", client.Html);
+                Assert.Contains(">" + o1 + "</a>", client.Html);
+                Assert.Contains(">" + o2 + "</a>", client.Html);
+                Assert.DoesNotContain("MA-C1" + tag, client.Html);
+                Assert.Contains("FlowAudit/AuditRecord.aspx&amp;auid=" + q + "&amp;no=" + o2 + "&amp;type=1", client.Html);
 
-                client.Post(new Dictionary<string, string> { { "txtNo", "MA-O1" }, { "btnSearch", "查询" } });
-                Assert.Contains(">MA-O1</a>", client.Html);
-                Assert.DoesNotContain("MA-O2", client.Html);
-                client.Post(new Dictionary<string, string> { { "txtNo", "MA-" }, { "ddlType", "1" }, { "ddlStatus", "1" }, { "btnSearch", "查询" } });
-                Assert.Contains(">MA-O2</a>", client.Html);
-                Assert.DoesNotContain(">MA-O1</a>", client.Html);
-                client.Post(new Dictionary<string, string> { { "txtNo", "MA-" }, { "ddlType", "2" }, { "ddlStatus", "" }, { "btnSearch", "查询" } });
-                Assert.DoesNotContain(">MA-O", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtNo", o1 }, { "btnSearch", "查询" } });
+                Assert.Contains(">" + o1 + "</a>", client.Html);
+                Assert.DoesNotContain(">" + o2 + "</a>", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtNo", "" }, { "ddlType", "1" }, { "ddlStatus", "1" }, { "btnSearch", "查询" } });
+                Assert.Contains(">" + o2 + "</a>", client.Html);
+                Assert.DoesNotContain(">" + o1 + "</a>", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtNo", "" }, { "ddlType", "2" }, { "ddlStatus", "" }, { "btnSearch", "查询" } });
+                Assert.DoesNotContain(">" + o1 + "</a>", client.Html);
+                Assert.DoesNotContain(">" + o2 + "</a>", client.Html);
 
-                client.Get("FlowAudit/AuditRecord.aspx?auid=" + q + "&no=MA-O2&type=1");
+                client.Get("FlowAudit/AuditRecord.aspx?auid=" + q + "&no=" + o2 + "&type=1");
                 Assert.Matches("MA-经理</td><td>[^<]*</td><td>审核通过</td><td>MA-ok</td>", client.Html);
                 Assert.DoesNotContain("MA-总经理", client.Html);
                 // A number with no audit: the code's "deleted" message, and the window closes.
