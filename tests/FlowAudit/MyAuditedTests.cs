@@ -43,12 +43,11 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             SqlHelper db = SqlHelper.GetInstance();
             db.ExecuteNonquery(@"DELETE FROM AUDIT_DETAIL WHERE AD_AU_KEY IN (SELECT AU_KEY FROM AUDIT WHERE AU_REL_KEY LIKE N'RA-%'); DELETE FROM AUDIT WHERE AU_REL_KEY LIKE N'RA-%';
  DELETE FROM SALES_CONTRACT WHERE SC_NO LIKE N'RA-%';
- DELETE FROM FLOW_PHASE WHERE FP_FLOW_KEY IN (SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = N'RA-F'); DELETE FROM FLOW WHERE FLOW_NAME = N'RA-F';
- INSERT INTO FLOW (FLOW_NAME, FLOW_TYP_CD, FLOW_IS_VALID) VALUES (N'RA-F', 3, 1);
  INSERT INTO SALES_CONTRACT (SC_NO, SC_STATUS, SC_AUDIT_STATUS) VALUES (N'RA-C1', 1, 1), (N'RA-C2', 2, 1)");
-            string flow = Key("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = N'RA-F'");
-            db.ExecuteNonquery("INSERT INTO FLOW_PHASE (FP_FLOW_KEY, FP_NM, FP_SEQ, FP_NEED_ALL_FG) VALUES (" + flow + ", N'RA-经理', 0, 0), (" + flow + ", N'RA-总经理', 1, 0)");
-            string p1 = Key("SELECT FP_KEY FROM FLOW_PHASE WHERE FP_NM = N'RA-经理'"), p2 = Key("SELECT FP_KEY FROM FLOW_PHASE WHERE FP_NM = N'RA-总经理'");
+            string flow;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                flow = FlowTests.AuditedFlow(client, "RA-F" + System.Guid.NewGuid().ToString("N").Substring(0, 6), "3", "RA-经理", "RA-总经理");
+            string p1 = Key("SELECT MIN(FP_KEY) FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow), p2 = Key("SELECT MAX(FP_KEY) FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow);
             string a1 = Audit(flow, p2, "RA-C1", 1);
             Detail(a1, p1, "1", 2);
             Detail(a1, p2, "X9", 0);
