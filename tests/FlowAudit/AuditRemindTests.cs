@@ -8,6 +8,7 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.FlowAudit;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
 using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 using static Lorrolio.CRMS.Tests.SendMail.SendMailHost;
@@ -21,20 +22,33 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
     [Collection("site")]
     public class AuditRemindTests
     {
-        public AuditRemindTests(SiteFixture site) { }
+        private readonly SiteFixture site;
+
+        public AuditRemindTests(SiteFixture site) { this.site = site; }
 
         private static readonly SqlHelper Db = SqlHelper.GetInstance();
 
         private static readonly DateTime OrderDate = new DateTime(2026, 3, 14);
 
-        /// <summary>An employee (with a login, as EmployeeBL reads them) and an order of the same key.</summary>
-        private static void AddEmployeeAndOrder(string key, string email, string mobile)
+        /// <summary>An employee "Emp {key}" with his login entered on EmployeeInfo (as EmployeeBL reads them) and an order of the
+        /// customer "Cust {key}" entered on NewOrder; the employee's number and the order's.</summary>
+        private string[] AddEmployeeAndOrder(string key, string email, string mobile)
         {
-            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL, EMP_MOBILE_PHONE_NO, EMP_DEL_FG) VALUES (@p0, @p1, @p2, @p3, 0)",
-                 key, "Emp " + key, email, mobile);
-            Exec("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY) VALUES (@p0, '', @p0)", key);
-            Exec("INSERT INTO SALES_ORDER (SO_ORDER_NO, SO_ORDER_DT, SO_CUST_NAME, SO_SALES_NAME) VALUES (@p0, @p1, @p2, @p3)",
-                 key, OrderDate, "Cust " + key, "Sales " + key);
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                admin.Get("SystemSetting/EmployeeInfo.aspx?op=1");
+                admin.Post(new Dictionary<string, string> { { "txtEmpName", "Emp " + key }, { "txtTel", "021-5555" }, { "txtEmail", email }, { "txtMobile", mobile }, { "txtLoginName", key },
+                    { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" }, { "ddlDept$hfdeptid", "1" }, { "ddlDept$divshow", "总公司" }, { "ddlGroup", "1" }, { "btnSave", "保存" } });
+                Assert.Contains("CloseWindow()", admin.Html);
+                NewOrderTests.SaveOrder(admin, NewOrderTests.OwnedCustomer(admin, "Cust " + key), key, new[] { "P" + key, "甲" + key, "1", "1", "1" });
+                return new[] { Convert.ToString(Scalar("SELECT EMP_EMP_NO FROM EMPLOYEE WHERE EMP_NAME = @p0", "Emp " + key)), NewOrderTests.Value(admin.Html, "txtOrderNO") };
+            }
+        }
+
+        /// <summary>A column of the order's row.</summary>
+        private static object Of(string order, string column)
+        {
+            return Scalar("SELECT " + column + " FROM SALES_ORDER WHERE SO_ORDER_NO = @p0", order);
         }
 
         /// <summary>Runs a reminder with the mail server (127.0.0.1:2525) as the enabled Mail_Setting row; gives the first
@@ -61,9 +75,9 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             return new List<MultiSelect> { new MultiSelect { MS_SELECT_KEY = empNo } };
         }
 
-        private static void Remind(string key)
+        private static void Remind(string[] empAndOrder)
         {
-            new AuditRemind().SendOrderAuditReminder(new AUDIT { AU_REL_KEY = key }, Auditor(key), 1);
+            new AuditRemind().SendOrderAuditReminder(new AUDIT { AU_REL_KEY = empAndOrder[1] }, Auditor(empAndOrder[0]), 1);
         }
 
         [Fact]
@@ -71,18 +85,17 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         {
             string key = NewKey();
             string address = "aud-" + key.ToLowerInvariant() + "@localhost";
-            AddEmployeeAndOrder(key, address, "");
+            string[] empAndOrder = AddEmployeeAndOrder(key, address, "");
             SetTemplate((int)ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, 1, 0, "Order to audit " + key,
                 "[Employee Name]: [Order Number] of [Order Date], [Customer Name], [Salesman], [Company Name]", "");
 
-            Mail mail = Mailed(address, () => Remind(key), 30000);
+            Mail mail = Mailed(address, () => Remind(empAndOrder), 30000);
 
             Assert.NotNull(mail);
             Assert.Contains(address, mail.Recipients);
             // the subject template is sent as it stands; the body's tags are filled in
             Assert.Equal("Order to audit " + key, mail.Subject);
-            Assert.Equal("Emp " + key + ": " + key + " of " + OrderDate.ToShortDateString() + ", Cust " + key + ", Sales " + key + ", " + Company(),
-                         mail.Body.Trim());
+            Assert.Equal("Emp " + key + ": " + empAndOrder[1] + " of " + Convert.ToDateTime(Of(empAndOrder[1], "SO_ORDER_DT")).ToShortDateString() + ", Cust " + key + ", " + Of(empAndOrder[1], "SO_SALES_NAME") + ", " + Company(), mail.Body.Trim());
         }
 
         private static string Company() { return new CompanyInfoBL().GetModel().CP_NAME; }
@@ -93,15 +106,15 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             RunServers(); // the SMS gateway stand-in
             string key = NewKey();
             string mobile = NewMobile();
-            AddEmployeeAndOrder(key, "aud-" + key.ToLowerInvariant() + "@localhost", mobile);
+            string[] empAndOrder = AddEmployeeAndOrder(key, "aud-" + key.ToLowerInvariant() + "@localhost", mobile);
             SetTemplate((int)ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, 0, 1, "", "", "[Order Number] [Customer Name] [Salesman]");
             UseSmsAccount();
-            Remind(key);
+            Remind(empAndOrder);
 
             DataTable sent = null;
             Db.LoadData(CommandType.Text, "SELECT SMS_CONTENT, SMS_STATUS_CD FROM SMS_RECORD WHERE SMS_TO = @p0", ref sent, Param("@p0", mobile));
             DataRow row = Assert.Single(sent.Rows.Cast<DataRow>());
-            Assert.Equal(key + " Cust " + key + " Sales " + key, row["SMS_CONTENT"]);
+            Assert.Equal(empAndOrder[1] + " Cust " + key + " " + Of(empAndOrder[1], "SO_SALES_NAME"), row["SMS_CONTENT"]);
             Assert.Equal(1, Convert.ToInt32(row["SMS_STATUS_CD"])); // the gateway answered 000
         }
 
