@@ -8,6 +8,7 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.FlowAudit;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using Lorrolio.CRMS.Tests.CustomerResource;
 using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
 using static Lorrolio.CRMS.Common.SqlHelperExtensions;
@@ -28,22 +29,29 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
 
         private static readonly SqlHelper Db = SqlHelper.GetInstance();
 
-        private static readonly DateTime OrderDate = new DateTime(2026, 3, 14);
+        /// <summary>An employee with his login entered on EmployeeInfo (as EmployeeBL reads them); his number.</summary>
+        private static string Employee(WebFormsClient admin, string name, string email, string mobile)
+        {
+            admin.Get("SystemSetting/EmployeeInfo.aspx?op=1");
+            admin.Post(new Dictionary<string, string> { { "txtEmpName", name }, { "txtTel", "021-5555" }, { "txtEmail", email }, { "txtMobile", mobile }, { "txtLoginName", "ar" + Guid.NewGuid().ToString("N").Substring(0, 8) },
+                { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" }, { "ddlDept$hfdeptid", "1" }, { "ddlDept$divshow", "总公司" }, { "ddlGroup", "1" }, { "btnSave", "保存" } });
+            Assert.Contains("CloseWindow()", admin.Html);
+            return Convert.ToString(Scalar("SELECT EMP_EMP_NO FROM EMPLOYEE WHERE EMP_NAME = @p0", name));
+        }
 
-        /// <summary>An employee "Emp {key}" with his login entered on EmployeeInfo (as EmployeeBL reads them) and an order of the
-        /// customer "Cust {key}" entered on NewOrder; the employee's number and the order's.</summary>
+        /// <summary>An employee "Emp {key}" and an order of the customer "Cust {key}" entered on NewOrder; the employee's number and the order's.</summary>
         private string[] AddEmployeeAndOrder(string key, string email, string mobile)
         {
             using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                admin.Get("SystemSetting/EmployeeInfo.aspx?op=1");
-                admin.Post(new Dictionary<string, string> { { "txtEmpName", "Emp " + key }, { "txtTel", "021-5555" }, { "txtEmail", email }, { "txtMobile", mobile }, { "txtLoginName", key },
-                    { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" }, { "ddlDept$hfdeptid", "1" }, { "ddlDept$divshow", "总公司" }, { "ddlGroup", "1" }, { "btnSave", "保存" } });
-                Assert.Contains("CloseWindow()", admin.Html);
+                string emp = Employee(admin, "Emp " + key, email, mobile);
                 NewOrderTests.SaveOrder(admin, NewOrderTests.OwnedCustomer(admin, "Cust " + key), key, new[] { "P" + key, "甲" + key, "1", "1", "1" });
-                return new[] { Convert.ToString(Scalar("SELECT EMP_EMP_NO FROM EMPLOYEE WHERE EMP_NAME = @p0", "Emp " + key)), NewOrderTests.Value(admin.Html, "txtOrderNO") };
+                return new[] { emp, NewOrderTests.Value(admin.Html, "txtOrderNO") };
             }
         }
+
+        /// <summary>The administrator's name: the salesman of what he enters.</summary>
+        private static object Admin() { return Scalar("SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = N'1'"); }
 
         /// <summary>A column of the order's row.</summary>
         private static object Of(string order, string column)
@@ -125,18 +133,20 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             string address = "auditor-" + id.ToLowerInvariant() + "@localhost";
             SetTemplate((int)ConstantEnum.MailTemplateLanguage.QuotationCreatorConfigure, 1, 0, "Quotation to audit",
                 "[Employee Name]: [Quotation Number] of [Quotation Date], [Customer Name], [Salesman], [Company Name]", "");
-            Exec("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE) VALUES (@p0, @p1)", id, "Quoted Customer");
-            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME) VALUES (@p0, @p1)", id, "Sales Person");
-            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL) VALUES (@p0, @p1, @p2)", id + "A", "Auditor", address);
-            Exec("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY) VALUES (@p0, '', @p0)", id + "A");
-            Exec("INSERT INTO SALES_REFERRL (SRF_KEY, SRF_SUBJECT, SRF_CUST_KEY, SRF_EMP_NO) VALUES (@p0, @p1, @p0, @p0)", id, "chance");
-            Exec("INSERT INTO SALES_QUOTATION (QUOT_NO, QUOT_DATE, QUOT_CUST_KEY, QUOT_REF_KEY) VALUES (@p0, @p1, @p0, @p0)", id, OrderDate);
+            string auditor;
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                auditor = Employee(admin, "Auditor " + id, address, "");
+                // The quotation (QuotationInfo) and the opportunity it makes, whose salesman is the administrator.
+                QuotationTests.NewQuotation(admin, NewOrderTests.OwnedCustomer(admin, "Quoted " + id), id, "chance", "", new[] { "P" + id, "甲", "1", "1" });
+            }
 
-            Mail mail = Mailed(address, () => new AuditRemind().SendQuotationAuditReminder(new AUDIT { AU_REL_KEY = id }, Auditor(id + "A"), 1), 30000);
+            Mail mail = Mailed(address, () => new AuditRemind().SendQuotationAuditReminder(new AUDIT { AU_REL_KEY = id }, Auditor(auditor), 1), 30000);
 
             Assert.NotNull(mail);
             Assert.Contains(address, mail.Recipients);
-            Assert.Equal("Auditor: " + id + " of " + OrderDate.ToShortDateString() + ", Quoted Customer, Sales Person, " + Company(), mail.Body.Trim());
+            Assert.Equal("Auditor " + id + ": " + id + " of " + Convert.ToDateTime(Scalar("SELECT QUOT_DATE FROM SALES_QUOTATION WHERE QUOT_NO = @p0", id)).ToShortDateString()
+                + ", Quoted " + id + ", " + Admin() + ", " + Company(), mail.Body.Trim());
         }
 
         [Fact]
@@ -145,16 +155,23 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             string id = NewKey();
             string address = "visit-" + id.ToLowerInvariant() + "@localhost";
             SetTemplate((int)ConstantEnum.MailTemplateLanguage.VisitCreatorConfigure, 1, 0, "Visit to audit", "[Out Number] [Out Date] [Customer Name] [Salesman]", "");
-            Exec("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE) VALUES (@p0, @p1)", id, "Visited Customer");
-            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL) VALUES (@p0, @p1, @p2)", id, "Visitor", address);
-            Exec("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY) VALUES (@p0, '', @p0)", id);
-            Exec("INSERT INTO TRACK_CONTACT_OUT (SLO_KEY, SLO_CUST_KEY, SLO_EMP_NO, SLO_LEAD_DT) VALUES (@p0, @p0, @p0, @p1)", id, OrderDate);
+            string auditor, visit;
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                auditor = Employee(admin, "Visitor " + id, address, "");
+                // The administrator's visit of the customer, entered on TrackOutContactInfo.
+                string cust = CreateCustomerTests.NewCustomer(admin, "Visited " + id, "0755-49");
+                admin.Get("Studio/TrackOutContactInfo.aspx?op=new");
+                admin.Post(new Dictionary<string, string> { { "CID", cust }, { "txtCustName", "Visited " + id }, { "txtContactMan", "张三" }, { "txtContactPhone", "139" },
+                    { "txtVisitSubject", "访" + id }, { "TxtVisitContent", "介绍产品" }, { "btnSave", "保存" } });
+                visit = Convert.ToString(Scalar("SELECT SLO_KEY FROM TRACK_CONTACT_OUT WHERE SLO_SUBJECT = @p0", "访" + id));
+            }
 
-            Mail mail = Mailed(address, () => new AuditRemind().SendVisitedAuditReminder(new AUDIT { AU_REL_KEY = id }, Auditor(id), 1), 30000);
+            Mail mail = Mailed(address, () => new AuditRemind().SendVisitedAuditReminder(new AUDIT { AU_REL_KEY = visit }, Auditor(auditor), 1), 30000);
             Assert.NotNull(mail);
-            Assert.Equal(id + " " + OrderDate.ToShortDateString() + " Visited Customer Visitor", mail.Body.Trim());
+            Assert.Equal(visit + " " + Convert.ToDateTime(Scalar("SELECT SLO_LEAD_DT FROM TRACK_CONTACT_OUT WHERE SLO_KEY = @p0", visit)).ToShortDateString() + " Visited " + id + " " + Admin(), mail.Body.Trim());
 
-            Assert.Null(Mailed(address, () => new AuditRemind().SendVisitedAuditReminder(new AUDIT { AU_REL_KEY = id + "X" }, Auditor(id), 1), 2000));
+            Assert.Null(Mailed(address, () => new AuditRemind().SendVisitedAuditReminder(new AUDIT { AU_REL_KEY = visit + "X" }, Auditor(auditor), 1), 2000));
         }
 
     }

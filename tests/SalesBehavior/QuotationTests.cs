@@ -42,7 +42,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 
         /// <summary>A new quotation of the customer through the form (no opportunity yet: the form makes one named
         /// <paramref name="opportunity"/>).</summary>
-        private static void NewQuotation(WebFormsClient client, string custKey, string quotNo, string opportunity, string remark, params string[][] products)
+        internal static void NewQuotation(WebFormsClient client, string custKey, string quotNo, string opportunity, string remark, params string[][] products)
         {
             client.Get(Info + "?op=1&custkey=" + custKey);
             string html = client.Html;
