@@ -17,8 +17,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         public MarketReportTests(SiteFixture site)
         {
             this.site = site;
-            // Old-generation customers and orders stay rows: no screen writes a customer's close date or an order's effective date but
-            // as the moment of saving (the months counted here are set ones); the product is entered on 062's product form.
+            // Old-generation customers and orders stay rows: no screen writes an order's effective date, and a customer's close date only
+            // as the moment an order is saved (the months counted here are set ones); the product is entered on 062's product form.
             foreach (string sql in new[] {
                 "DELETE FROM ORDERITEM WHERE ODIT_NO IN (N'MAO1', N'MAO2', N'MAO3')", "DELETE FROM ORDERMAST WHERE ODMT_NO IN (N'MAO1', N'MAO2', N'MAO3')",
                 "DELETE FROM CUST WHERE CUST_KEY IN (N'MAC1', N'MAC2')", "DELETE FROM PRODUCT WHERE PROD_PROD_NO = N'MAP1'",
