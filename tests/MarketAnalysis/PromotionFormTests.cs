@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Xunit;
