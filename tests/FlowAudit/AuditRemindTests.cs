@@ -30,7 +30,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         private static readonly SqlHelper Db = SqlHelper.GetInstance();
 
         /// <summary>An employee with his login entered on EmployeeInfo (as EmployeeBL reads them); his number.</summary>
-        private static string Employee(WebFormsClient admin, string name, string email, string mobile)
+        internal static string Employee(WebFormsClient admin, string name, string email, string mobile)
         {
             admin.Get("SystemSetting/EmployeeInfo.aspx?op=1");
             admin.Post(new Dictionary<string, string> { { "txtEmpName", name }, { "txtTel", "021-5555" }, { "txtEmail", email }, { "txtMobile", mobile }, { "txtLoginName", "ar" + Guid.NewGuid().ToString("N").Substring(0, 8) },

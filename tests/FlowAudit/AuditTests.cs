@@ -61,7 +61,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 // The order flow, audited by the administrator, made his own on FlowSetting.
-                flow = FlowTests.AuditedFlow(client, name, "1", name + "经理", name + "总经理");
+                flow = FlowTests.AuditedFlow(client, name, "1", "admin", name + "经理", name + "总经理");
                 client.Get("FlowAudit/FlowSetting.aspx?from=1&uid=1");
                 client.Post(new Dictionary<string, string> { { "orderFlow", flow }, { "priceFlow", "" }, { "btnSave", "保存" } });
             }

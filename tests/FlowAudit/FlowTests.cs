@@ -38,11 +38,11 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "1" }, { "chkIsValid", "on" }, { "txtRemark", "r " + name }, { "btnSave", "保存" } });
         }
 
-        /// <summary>A flow of the type entered on FlowInfo, each node audited by the administrator (employee 1) picked on
-        /// SelectEmployee and MuiltEmp, which btnSearchEmp opens and then reads; returns its key.</summary>
-        internal static string AuditedFlow(WebFormsClient client, string name, string type, params string[] nodes)
+        /// <summary>A flow of the type entered on FlowInfo, each node audited by the employee of that name (the administrator is
+        /// "admin") picked on SelectEmployee and MuiltEmp, which btnSearchEmp opens and then reads; returns its key.</summary>
+        internal static string AuditedFlow(WebFormsClient client, string name, string type, string auditor, params string[] nodes)
         {
-            string query = SystemSetting.EmployeeListTests.NameQuery(client, "admin");
+            string query = SystemSetting.EmployeeListTests.NameQuery(client, auditor);
             client.Get(Info + "?op=1");
             foreach (string node in nodes)
             {
@@ -50,7 +50,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
                 System.Uri at = client.Location;
                 client.Get("SystemSetting/SelectEmployee.aspx?SearchType=multi");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
-                client.Post(new Dictionary<string, string> { { Regex.Match(client.Html, "name=\"([^\"]*ckbSelect)\"(?:(?!</tr>).)*>admin<", RegexOptions.Singleline).Groups[1].Value, "on" }, { "btnOK", "x" } });
+                client.Post(new Dictionary<string, string> { { Regex.Match(client.Html, "name=\"([^\"]*ckbSelect)\"(?:(?!</tr>).)*>" + auditor + "<", RegexOptions.Singleline).Groups[1].Value, "on" }, { "btnOK", "x" } });
                 client.Get("SystemSetting/MuiltEmp.aspx?op=1&MsRalationClass=FLOWAUDIT&MsRalationKey=&sessionName=AUDITList");
                 client.Post(new Dictionary<string, string> { { "btnAdd", "x" } });
                 client.Post(new Dictionary<string, string> { { "btnConfirm", "x" } });

@@ -46,7 +46,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
  INSERT INTO SALES_CONTRACT (SC_NO, SC_STATUS, SC_AUDIT_STATUS) VALUES (N'RA-C1', 1, 1), (N'RA-C2', 2, 1)");
             string flow;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
-                flow = FlowTests.AuditedFlow(client, "RA-F" + System.Guid.NewGuid().ToString("N").Substring(0, 6), "3", "RA-经理", "RA-总经理");
+                flow = FlowTests.AuditedFlow(client, "RA-F" + System.Guid.NewGuid().ToString("N").Substring(0, 6), "3", "admin", "RA-经理", "RA-总经理");
             string p1 = Key("SELECT MIN(FP_KEY) FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow), p2 = Key("SELECT MAX(FP_KEY) FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow);
             string a1 = Audit(flow, p2, "RA-C1", 1);
             Detail(a1, p1, "1", 2);

@@ -41,26 +41,29 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         [Fact]
         public void MyPendingAudits_AreListedAndSearched_WithTheirRecord()
         {
-            string tag = System.Guid.NewGuid().ToString("N").Substring(0, 6), o1, o2, q;
+            string tag = System.Guid.NewGuid().ToString("N").Substring(0, 6), o1, o2, c1, q;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                // An order submitted to the administrator's order flow (FlowInfo, FlowSetting) and passed its first node.
-                string flow = FlowTests.AuditedFlow(client, "MA-F" + tag, "1", "MA-经理", "MA-总经理");
+                // Order flows of the administrator (FlowInfo, FlowSetting): one he audits, one another employee (EmployeeInfo) audits.
+                string flow = FlowTests.AuditedFlow(client, "MA-F" + tag, "1", "admin", "MA-经理", "MA-总经理");
+                AuditRemindTests.Employee(client, "MA-X" + tag, "x@example.com", "");
+                string other = FlowTests.AuditedFlow(client, "MA-G" + tag, "1", "MA-X" + tag, "MA-主管");
                 client.Get("FlowAudit/FlowSetting.aspx?from=1&uid=1");
-                client.Post(new Dictionary<string, string> { { "orderFlow", flow }, { "priceFlow", "" }, { "btnSave", "保存" } });
+                client.Post(new Dictionary<string, string> { { "orderFlow", flow + "," + other }, { "priceFlow", "" }, { "btnSave", "保存" } });
+                // An order passed its first node, another pending on the other employee.
                 o2 = AuditTests.Submit(client, "MA" + tag, flow);
                 AuditTests.Audit(client, List, o2, "MA-经理", "2", "MA-ok");
+                c1 = AuditTests.Submit(client, "MC" + tag, other);
                 q = Key("SELECT AU_KEY FROM AUDIT WHERE AU_REL_TYP_CD = 1 AND AU_REL_KEY = N'" + o2 + "'");
-                // An order's audit not started (state 0: a submit starts it at 1) and a contract's pending on another employee.
+                // An order's audit not started stays a row (state 0: a submit starts it at 1).
                 string p1 = Key("SELECT MIN(FP_KEY) FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow);
                 Detail(Audit(flow, p1, o1 = "MA-O1" + tag, 1, 0, "2026-01-05"), p1, "1", 0, "");
-                Detail(Audit(flow, p1, "MA-C1" + tag, 3, 0, "2026-02-02"), p1, "X9", 0, "");
-                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
+                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY IN (" + flow + ", " + other + ")");
 
                 client.Get(List);
                 Assert.Contains(">" + o1 + "</a>", client.Html);
                 Assert.Contains(">" + o2 + "</a>", client.Html);
-                Assert.DoesNotContain("MA-C1" + tag, client.Html);
+                Assert.DoesNotContain(">" + c1 + "</a>", client.Html);
                 Assert.Contains("FlowAudit/AuditRecord.aspx&amp;auid=" + q + "&amp;no=" + o2 + "&amp;type=1", client.Html);
 
                 client.Post(new Dictionary<string, string> { { "txtNo", o1 }, { "btnSearch", "查询" } });
