@@ -8,6 +8,8 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Entities.FlowAudit;
 using Lorrolio.CRMS.Entities.SystemSetting;
+using Lorrolio.CRMS.Tests.CustomerResource;
+using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
 using static Lorrolio.CRMS.Common.SqlHelperExtensions;
 using static Lorrolio.CRMS.Tests.SendMail.SendMailHost;
@@ -21,20 +23,40 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
     [Collection("site")]
     public class AuditRemindTests
     {
-        public AuditRemindTests(SiteFixture site) { }
+        private readonly SiteFixture site;
+
+        public AuditRemindTests(SiteFixture site) { this.site = site; }
 
         private static readonly SqlHelper Db = SqlHelper.GetInstance();
 
-        private static readonly DateTime OrderDate = new DateTime(2026, 3, 14);
-
-        /// <summary>An employee (with a login, as EmployeeBL reads them) and an order of the same key.</summary>
-        private static void AddEmployeeAndOrder(string key, string email, string mobile)
+        /// <summary>An employee with his login entered on EmployeeInfo (as EmployeeBL reads them); his number.</summary>
+        internal static string Employee(WebFormsClient admin, string name, string email, string mobile)
         {
-            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL, EMP_MOBILE_PHONE_NO, EMP_DEL_FG) VALUES (@p0, @p1, @p2, @p3, 0)",
-                 key, "Emp " + key, email, mobile);
-            Exec("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY) VALUES (@p0, '', @p0)", key);
-            Exec("INSERT INTO SALES_ORDER (SO_ORDER_NO, SO_ORDER_DT, SO_CUST_NAME, SO_SALES_NAME) VALUES (@p0, @p1, @p2, @p3)",
-                 key, OrderDate, "Cust " + key, "Sales " + key);
+            admin.Get("SystemSetting/EmployeeInfo.aspx?op=1");
+            admin.Post(new Dictionary<string, string> { { "txtEmpName", name }, { "txtTel", "021-5555" }, { "txtEmail", email }, { "txtMobile", mobile }, { "txtLoginName", "ar" + Guid.NewGuid().ToString("N").Substring(0, 8) },
+                { "txtPassword", "pw1" }, { "txtConfirmPassword", "pw1" }, { "ddlDept$hfdeptid", "1" }, { "ddlDept$divshow", "总公司" }, { "ddlGroup", "1" }, { "btnSave", "保存" } });
+            Assert.Contains("CloseWindow()", admin.Html);
+            return Convert.ToString(Scalar("SELECT EMP_EMP_NO FROM EMPLOYEE WHERE EMP_NAME = @p0", name));
+        }
+
+        /// <summary>An employee "Emp {key}" and an order of the customer "Cust {key}" entered on NewOrder; the employee's number and the order's.</summary>
+        private string[] AddEmployeeAndOrder(string key, string email, string mobile)
+        {
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string emp = Employee(admin, "Emp " + key, email, mobile);
+                NewOrderTests.SaveOrder(admin, NewOrderTests.OwnedCustomer(admin, "Cust " + key), key, new[] { "P" + key, "甲" + key, "1", "1", "1" });
+                return new[] { emp, NewOrderTests.Value(admin.Html, "txtOrderNO") };
+            }
+        }
+
+        /// <summary>The administrator's name: the salesman of what he enters.</summary>
+        private static object Admin() { return Scalar("SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = N'1'"); }
+
+        /// <summary>A column of the order's row.</summary>
+        private static object Of(string order, string column)
+        {
+            return Scalar("SELECT " + column + " FROM SALES_ORDER WHERE SO_ORDER_NO = @p0", order);
         }
 
         /// <summary>Runs a reminder with the mail server (127.0.0.1:2525) as the enabled Mail_Setting row; gives the first
@@ -61,9 +83,9 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             return new List<MultiSelect> { new MultiSelect { MS_SELECT_KEY = empNo } };
         }
 
-        private static void Remind(string key)
+        private static void Remind(string[] empAndOrder)
         {
-            new AuditRemind().SendOrderAuditReminder(new AUDIT { AU_REL_KEY = key }, Auditor(key), 1);
+            new AuditRemind().SendOrderAuditReminder(new AUDIT { AU_REL_KEY = empAndOrder[1] }, Auditor(empAndOrder[0]), 1);
         }
 
         [Fact]
@@ -71,18 +93,17 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         {
             string key = NewKey();
             string address = "aud-" + key.ToLowerInvariant() + "@localhost";
-            AddEmployeeAndOrder(key, address, "");
+            string[] empAndOrder = AddEmployeeAndOrder(key, address, "");
             SetTemplate((int)ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, 1, 0, "Order to audit " + key,
                 "[Employee Name]: [Order Number] of [Order Date], [Customer Name], [Salesman], [Company Name]", "");
 
-            Mail mail = Mailed(address, () => Remind(key), 30000);
+            Mail mail = Mailed(address, () => Remind(empAndOrder), 30000);
 
             Assert.NotNull(mail);
             Assert.Contains(address, mail.Recipients);
             // the subject template is sent as it stands; the body's tags are filled in
             Assert.Equal("Order to audit " + key, mail.Subject);
-            Assert.Equal("Emp " + key + ": " + key + " of " + OrderDate.ToShortDateString() + ", Cust " + key + ", Sales " + key + ", " + Company(),
-                         mail.Body.Trim());
+            Assert.Equal("Emp " + key + ": " + empAndOrder[1] + " of " + Convert.ToDateTime(Of(empAndOrder[1], "SO_ORDER_DT")).ToShortDateString() + ", Cust " + key + ", " + Of(empAndOrder[1], "SO_SALES_NAME") + ", " + Company(), mail.Body.Trim());
         }
 
         private static string Company() { return new CompanyInfoBL().GetModel().CP_NAME; }
@@ -93,15 +114,15 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             RunServers(); // the SMS gateway stand-in
             string key = NewKey();
             string mobile = NewMobile();
-            AddEmployeeAndOrder(key, "aud-" + key.ToLowerInvariant() + "@localhost", mobile);
+            string[] empAndOrder = AddEmployeeAndOrder(key, "aud-" + key.ToLowerInvariant() + "@localhost", mobile);
             SetTemplate((int)ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, 0, 1, "", "", "[Order Number] [Customer Name] [Salesman]");
             UseSmsAccount();
-            Remind(key);
+            Remind(empAndOrder);
 
             DataTable sent = null;
             Db.LoadData(CommandType.Text, "SELECT SMS_CONTENT, SMS_STATUS_CD FROM SMS_RECORD WHERE SMS_TO = @p0", ref sent, Param("@p0", mobile));
             DataRow row = Assert.Single(sent.Rows.Cast<DataRow>());
-            Assert.Equal(key + " Cust " + key + " Sales " + key, row["SMS_CONTENT"]);
+            Assert.Equal(empAndOrder[1] + " Cust " + key + " " + Of(empAndOrder[1], "SO_SALES_NAME"), row["SMS_CONTENT"]);
             Assert.Equal(1, Convert.ToInt32(row["SMS_STATUS_CD"])); // the gateway answered 000
         }
 
@@ -112,18 +133,20 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             string address = "auditor-" + id.ToLowerInvariant() + "@localhost";
             SetTemplate((int)ConstantEnum.MailTemplateLanguage.QuotationCreatorConfigure, 1, 0, "Quotation to audit",
                 "[Employee Name]: [Quotation Number] of [Quotation Date], [Customer Name], [Salesman], [Company Name]", "");
-            Exec("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE) VALUES (@p0, @p1)", id, "Quoted Customer");
-            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME) VALUES (@p0, @p1)", id, "Sales Person");
-            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL) VALUES (@p0, @p1, @p2)", id + "A", "Auditor", address);
-            Exec("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY) VALUES (@p0, '', @p0)", id + "A");
-            Exec("INSERT INTO SALES_REFERRL (SRF_KEY, SRF_SUBJECT, SRF_CUST_KEY, SRF_EMP_NO) VALUES (@p0, @p1, @p0, @p0)", id, "chance");
-            Exec("INSERT INTO SALES_QUOTATION (QUOT_NO, QUOT_DATE, QUOT_CUST_KEY, QUOT_REF_KEY) VALUES (@p0, @p1, @p0, @p0)", id, OrderDate);
+            string auditor;
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                auditor = Employee(admin, "Auditor " + id, address, "");
+                // The quotation (QuotationInfo) and the opportunity it makes, whose salesman is the administrator.
+                QuotationTests.NewQuotation(admin, NewOrderTests.OwnedCustomer(admin, "Quoted " + id), id, "chance", "", new[] { "P" + id, "甲", "1", "1" });
+            }
 
-            Mail mail = Mailed(address, () => new AuditRemind().SendQuotationAuditReminder(new AUDIT { AU_REL_KEY = id }, Auditor(id + "A"), 1), 30000);
+            Mail mail = Mailed(address, () => new AuditRemind().SendQuotationAuditReminder(new AUDIT { AU_REL_KEY = id }, Auditor(auditor), 1), 30000);
 
             Assert.NotNull(mail);
             Assert.Contains(address, mail.Recipients);
-            Assert.Equal("Auditor: " + id + " of " + OrderDate.ToShortDateString() + ", Quoted Customer, Sales Person, " + Company(), mail.Body.Trim());
+            Assert.Equal("Auditor " + id + ": " + id + " of " + Convert.ToDateTime(Scalar("SELECT QUOT_DATE FROM SALES_QUOTATION WHERE QUOT_NO = @p0", id)).ToShortDateString()
+                + ", Quoted " + id + ", " + Admin() + ", " + Company(), mail.Body.Trim());
         }
 
         [Fact]
@@ -132,16 +155,23 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             string id = NewKey();
             string address = "visit-" + id.ToLowerInvariant() + "@localhost";
             SetTemplate((int)ConstantEnum.MailTemplateLanguage.VisitCreatorConfigure, 1, 0, "Visit to audit", "[Out Number] [Out Date] [Customer Name] [Salesman]", "");
-            Exec("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE) VALUES (@p0, @p1)", id, "Visited Customer");
-            Exec("INSERT INTO EMPLOYEE (EMP_EMP_NO, EMP_NAME, EMP_EMAIL) VALUES (@p0, @p1, @p2)", id, "Visitor", address);
-            Exec("INSERT INTO USERS (USER_ID, USER_PASSWORD, USER_EMP_KEY) VALUES (@p0, '', @p0)", id);
-            Exec("INSERT INTO TRACK_CONTACT_OUT (SLO_KEY, SLO_CUST_KEY, SLO_EMP_NO, SLO_LEAD_DT) VALUES (@p0, @p0, @p0, @p1)", id, OrderDate);
+            string auditor, visit;
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                auditor = Employee(admin, "Visitor " + id, address, "");
+                // The administrator's visit of the customer, entered on TrackOutContactInfo.
+                string cust = CreateCustomerTests.NewCustomer(admin, "Visited " + id, "0755-49");
+                admin.Get("Studio/TrackOutContactInfo.aspx?op=new");
+                admin.Post(new Dictionary<string, string> { { "CID", cust }, { "txtCustName", "Visited " + id }, { "txtContactMan", "张三" }, { "txtContactPhone", "139" },
+                    { "txtVisitSubject", "访" + id }, { "TxtVisitContent", "介绍产品" }, { "btnSave", "保存" } });
+                visit = Convert.ToString(Scalar("SELECT SLO_KEY FROM TRACK_CONTACT_OUT WHERE SLO_SUBJECT = @p0", "访" + id));
+            }
 
-            Mail mail = Mailed(address, () => new AuditRemind().SendVisitedAuditReminder(new AUDIT { AU_REL_KEY = id }, Auditor(id), 1), 30000);
+            Mail mail = Mailed(address, () => new AuditRemind().SendVisitedAuditReminder(new AUDIT { AU_REL_KEY = visit }, Auditor(auditor), 1), 30000);
             Assert.NotNull(mail);
-            Assert.Equal(id + " " + OrderDate.ToShortDateString() + " Visited Customer Visitor", mail.Body.Trim());
+            Assert.Equal(visit + " " + Convert.ToDateTime(Scalar("SELECT SLO_LEAD_DT FROM TRACK_CONTACT_OUT WHERE SLO_KEY = @p0", visit)).ToShortDateString() + " Visited " + id + " " + Admin(), mail.Body.Trim());
 
-            Assert.Null(Mailed(address, () => new AuditRemind().SendVisitedAuditReminder(new AUDIT { AU_REL_KEY = id + "X" }, Auditor(id), 1), 2000));
+            Assert.Null(Mailed(address, () => new AuditRemind().SendVisitedAuditReminder(new AUDIT { AU_REL_KEY = visit + "X" }, Auditor(auditor), 1), 2000));
         }
 
     }

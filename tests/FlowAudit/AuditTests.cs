@@ -31,7 +31,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             return Convert.ToString(db.ExecuteScalar(sql.Replace("@n", "N'" + no + "'")));
         }
 
-        private static string Submit(WebFormsClient client, string name, string flow)
+        internal static string Submit(WebFormsClient client, string name, string flow)
         {
             string cust = NewOrderTests.OwnedCustomer(client, name);
             NewOrderTests.SaveOrder(client, cust, name + "商机", new[] { "P" + name, "甲" + name, "100", "1", "100" });
@@ -42,7 +42,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         }
 
         /// <summary>The audit page as the pending list links it for the order, posted with the result and remark.</summary>
-        private static void Audit(WebFormsClient client, string list, string orderNo, string node, string result, string remark)
+        internal static void Audit(WebFormsClient client, string list, string orderNo, string node, string result, string remark)
         {
             string html = client.Get(list);
             string url = Regex.Match(html, ">[^<]*" + orderNo + "</a>(?:(?!</tr>).)*?(FlowAudit/Audit\\.aspx&amp;adid=\\d+(&amp;auid=\\d+)?)", RegexOptions.Singleline).Groups[1].Value;
@@ -60,11 +60,13 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         public void TheLastPassMailsTheOrdersCreatorTheAuditedText()
         {
             string name = "终" + Guid.NewGuid().ToString("N").Substring(0, 6), address = "audited-" + name.Substring(1) + "@localhost";
-            db.ExecuteNonqueryWithParam("INSERT INTO FLOW (FLOW_NAME, FLOW_TYP_CD, FLOW_IS_VALID) VALUES (@f, 1, 1)", new SqlParameter("@f", name));
-            string flow = Scalar("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = @n", name);
-            db.ExecuteNonquery("INSERT INTO FLOW_PHASE (FP_FLOW_KEY, FP_NM, FP_SEQ, FP_NEED_ALL_FG) VALUES (" + flow + ", N'" + name + "经理', 0, 0)");
-            db.ExecuteNonquery("INSERT INTO MULTI_SELECT (MS_RALATION_CLASS, MS_RALATION_KEY, MS_SELECT_KEY) SELECT N'FLOWAUDIT', CAST(FP_KEY AS nvarchar(50)), N'1' FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow);
-            db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_FLOW_KEY, FU_TYP_CD) VALUES (N'1', " + flow + ", 1)");
+            string flow;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                flow = FlowTests.AuditedFlow(client, name, "1", "admin", name + "经理");
+                client.Get("FlowAudit/FlowSetting.aspx?from=1&uid=1");
+                client.Post(new Dictionary<string, string> { { "orderFlow", flow }, { "priceFlow", "" }, { "btnSave", "保存" } });
+            }
             string email = Scalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = @n", "1");
             db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_EMAIL = @e WHERE EMP_EMP_NO = N'1'", new SqlParameter("@e", address));
             // The creator's (11, 订单已审核) and the auditor's (12) mails on, told apart by their subjects.
@@ -98,11 +100,14 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         public void AnOrderIsPassedThroughItsFlow_AnotherRefusedFromTheHomePage()
         {
             string name = "核" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            db.ExecuteNonqueryWithParam("INSERT INTO FLOW (FLOW_NAME, FLOW_TYP_CD, FLOW_IS_VALID) VALUES (@f, 1, 1)", new SqlParameter("@f", name));
-            string flow = Scalar("SELECT FLOW_KEY FROM FLOW WHERE FLOW_NAME = @n", name);
-            db.ExecuteNonquery("INSERT INTO FLOW_PHASE (FP_FLOW_KEY, FP_NM, FP_SEQ, FP_NEED_ALL_FG) VALUES (" + flow + ", N'" + name + "经理', 0, 0), (" + flow + ", N'" + name + "总经理', 1, 0)");
-            db.ExecuteNonquery("INSERT INTO MULTI_SELECT (MS_RALATION_CLASS, MS_RALATION_KEY, MS_SELECT_KEY) SELECT N'FLOWAUDIT', CAST(FP_KEY AS nvarchar(50)), N'1' FROM FLOW_PHASE WHERE FP_FLOW_KEY = " + flow);
-            db.ExecuteNonquery("INSERT INTO FLOW_USER (FU_EMP_NO, FU_FLOW_KEY, FU_TYP_CD) VALUES (N'1', " + flow + ", 1)");
+            string flow;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                // The order flow, audited by the administrator, made his own on FlowSetting.
+                flow = FlowTests.AuditedFlow(client, name, "1", "admin", name + "经理", name + "总经理");
+                client.Get("FlowAudit/FlowSetting.aspx?from=1&uid=1");
+                client.Post(new Dictionary<string, string> { { "orderFlow", flow }, { "priceFlow", "" }, { "btnSave", "保存" } });
+            }
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Xunit;
@@ -51,8 +50,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         private static void NewGroup(WebFormsClient client, string name)
         {
             foreach (string n in new[] { "甲", "乙" })
-                db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_EMP_ID, CUS_TYP_CD, CUS_CREATE_DT) VALUES (@k, @n, N'1', 2, '2020-01-01')",
-                    new SqlParameter("@k", "PF" + Guid.NewGuid().ToString("N").Substring(0, 12)), new SqlParameter("@n", name + n));
+                CustomerResource.CreateCustomerTests.NewCustomer(client, name + n, "0755-1");
             client.Get("MarketAnalysis/CreateCustGroup.aspx");
             client.Post(new Dictionary<string, string> { { "ddlCategory", "1" }, { "ddlOperator", "LIKE '%~v~%'" }, { "hdfValue", name }, { "hdfValueDesc", name }, { "btnOK", "确定" } });
             client.Post(new Dictionary<string, string> { { "ddlCategory", "1" }, { "btnAddExpression", "加入" } });
@@ -98,21 +96,21 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         }
 
         /// <summary>Back on the opener window (the form) after a dialog: its page as it was left.</summary>
-        private static void Back(WebFormsClient client, string html, Uri location)
+        internal static void Back(WebFormsClient client, string html, Uri location)
         {
             typeof(WebFormsClient).GetProperty("Html").SetValue(client, html);
             typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
         }
 
         /// <summary>A promotion entered on the form with a product and a group (new unless given) picked in its dialogs; returns its id.</summary>
-        internal static string Enter(WebFormsClient client, string tag, string name, string group = null)
+        internal static string Enter(WebFormsClient client, string tag, string name, string group = null, string start = "2030-03-01", string end = "2030-03-31")
         {
             if (group == null)
                 NewGroup(client, group = "群" + tag);
             PickProduct(client, tag);
             client.Get(Form + "?OP=NEW");
             client.Post(new Dictionary<string, string> { { "btnAddProduct", "新增" } });
-            client.Post(Fields(name, "2030-03-01", "2030-03-31"));
+            client.Post(Fields(name, start, end));
             Assert.Equal("请加入推广的客户群！", Message(client.Html));
             string html = client.Html;
             Uri location = client.Location;
@@ -120,9 +118,16 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             Back(client, html, location);
             client.Post(new Dictionary<string, string> { { "btnAddCustGroup", "新增" } });
             Assert.Contains(group, client.Html);
-            client.Post(Fields(name, "2030-03-01", "2030-03-31"));
+            client.Post(Fields(name, start, end));
             Assert.Equal("保存成功！", Message(client.Html));
             return Promotion(name);
+        }
+
+        /// <summary>A promotion running from today, entered and launched on the form: its group's customer 群tag甲 is offered its product; returns his key.</summary>
+        internal static string Offered(WebFormsClient client, string tag, string name)
+        {
+            Launch(client, Enter(client, tag, name, null, DateTime.Today.ToString("yyyy-MM-dd"), DateTime.Today.AddDays(30).ToString("yyyy-MM-dd")));
+            return db.ExecuteScalar("SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'群" + tag + "甲'").ToString();
         }
 
         /// <summary>The promotion launched on the form for its (only) group.</summary>
