@@ -68,7 +68,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         [Fact]
         public void AComplaintOfTheServiceList_OpensItsDetails()
         {
-            string cust = Lorrolio.CRMS.Tests.CustomerServiceCenter.ServiceProcessTests.NewCustomer("SI" + Guid.NewGuid().ToString("N").Substring(0, 14));
+            string cust = Lorrolio.CRMS.Tests.CustomerServiceCenter.ServiceProcessTests.NewCustomer(new Random().Next(900000000, 999999999).ToString());
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string no = Lorrolio.CRMS.Tests.CustomerServiceCenter.ServiceProcessTests.HandedOver(client, cust, "屏幕闪烁" + cust);

@@ -30,7 +30,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         /// <summary>A customer without a contact: the new-customer screen always saves one with him.</summary>
         private static string CustomerWithoutContact()
         {
-            string key = "TC" + Guid.NewGuid().ToString("N").Substring(0, 14);
+            string key = new Random().Next(900000000, 999999999).ToString();            // a number, as the program numbers customers
             db.ExecuteNonqueryWithParam("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD, CUS_ADDR_LINE1) VALUES (@k, @n, 2, N'深圳市')",
                 new SqlParameter("@k", key), new SqlParameter("@n", "客户" + key));
             return key;

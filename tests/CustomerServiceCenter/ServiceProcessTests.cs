@@ -184,6 +184,8 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 Assert.Contains("top.Refresh();", client.Html);
                 Assert.StartsWith("F", Scalar("SELECT CV_KEY, CV_SATISFACTION, CV_CREATE_BY FROM CUST_VISIT WHERE CV_CUST_KEY = N'CUST0047' AND CV_CONTENT = @k", content));
             }
+            // the program numbers its customers: a lettered key left behind would break the lists that join customers by number
+            db.ExecuteNonquery("DELETE FROM CUST WHERE CUST_KEY = N'CUST0047'");
         }
     }
 }

@@ -22,11 +22,11 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             // as the moment an order is saved (the months counted here are set ones); the product is entered on 062's product form.
             foreach (string sql in new[] {
                 "DELETE FROM ORDERITEM WHERE ODIT_NO IN (N'MAO1', N'MAO2', N'MAO3')", "DELETE FROM ORDERMAST WHERE ODMT_NO IN (N'MAO1', N'MAO2', N'MAO3')",
-                "DELETE FROM CUST WHERE CUST_KEY IN (N'MAC1', N'MAC2')", "DELETE FROM PRODUCT WHERE PROD_PROD_NO = N'MAP1'",
-                "INSERT INTO CUST (CUST_KEY, CUS_STAT_CD, CUS_CLOSE_DT) VALUES (N'MAC1', 1, '2030-06-01'), (N'MAC2', 1, '2030-06-01')",
+                "DELETE FROM CUST WHERE CUST_KEY IN (N'900000101', N'900000102')", "DELETE FROM PRODUCT WHERE PROD_PROD_NO = N'MAP1'",
+                "INSERT INTO CUST (CUST_KEY, CUS_STAT_CD, CUS_CLOSE_DT) VALUES (N'900000101', 1, '2030-06-01'), (N'900000102', 1, '2030-06-01')",
                 // the customers whose orders other tests completed (closed) would count as lost too
-                "UPDATE CUST SET CUS_CLOSE_DT = NULL WHERE CUS_CLOSE_DT IS NOT NULL AND CUST_KEY NOT IN (N'MAC1', N'MAC2')",
-                "INSERT INTO ORDERMAST (ODMT_NO, ODMT_CUST_KEY, ODMT_EFFICIENT_DT) VALUES (N'MAO1', N'MAC1', '2031-02-10'), (N'MAO2', N'MAC2', '2031-02-20'), (N'MAO3', N'MAC2', '2031-03-05')",
+                "UPDATE CUST SET CUS_CLOSE_DT = NULL WHERE CUS_CLOSE_DT IS NOT NULL AND CUST_KEY NOT IN (N'900000101', N'900000102')",
+                "INSERT INTO ORDERMAST (ODMT_NO, ODMT_CUST_KEY, ODMT_EFFICIENT_DT) VALUES (N'MAO1', N'900000101', '2031-02-10'), (N'MAO2', N'900000102', '2031-02-20'), (N'MAO3', N'900000102', '2031-03-05')",
                 "INSERT INTO ORDERITEM (ODIT_NO, ODIT_SEQ, ODIT_SKNO, ODIT_QTY, ODIT_STOT) VALUES (N'MAO1', 1, N'MAP1', 3, 300), (N'MAO2', 1, N'MAP1', 2, 200), (N'MAO3', 1, N'MAP1', 5, 500), (N'MAO3', 2, N'MAP0', 7, 700)" })
                 SqlHelper.GetInstance().ExecuteNonquery(sql);
             PromotionFormTests.NewProduct(site.BaseUrl, "MAP1", "Report widget", "100");
@@ -53,7 +53,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("MarketAnalysis/Reports/CustomerAnalysis.aspx");
-                // Lost: no order within the month (closed before it); both in January, MAC1 in March.
+                // Lost: no order within the month (closed before it); both in January, 900000101 in March.
                 client.Post(Query("RptCustLost", "2031-01-01", "2031-03-31"));
                 Assert.Equal(new[] { "第1月 2", "第2月 0", "第3月 1" }, Figures(client.Html, "RptCustLost_rvMain"));
 
