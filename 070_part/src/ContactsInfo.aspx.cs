@@ -37,8 +37,8 @@ public partial class CustomerResource_ContactsInfo : PageBase
         {
             this.Session.Remove("Othercontacts");
             ViewState.Remove("hasSave");
-            string SMSSetting = sbl.GetSysConfigValue(SysConfig.CRMConfig_AlertType_SMS);
-            string EmailSetting = sbl.GetSysConfigValue(SysConfig.CRMConfig_AlertType_Email);
+            string SMSSetting = sbl.GetSysConfigValue(SysConfig.SMS_ReceiveType);
+            string EmailSetting = sbl.GetSysConfigValue(SysConfig.EMail_ReceiveType);
 
 
 
@@ -164,11 +164,15 @@ public partial class CustomerResource_ContactsInfo : PageBase
             }
             if (Request["op"].ToString().ToUpper() == "NEW")
             {
-                string SMSSetting = sbl.GetSysConfigValue(SysConfig.CRMConfig_AlertType_SMS);
-                string EmailSetting = sbl.GetSysConfigValue(SysConfig.CRMConfig_AlertType_Email);
+                string SMSSetting = sbl.GetSysConfigValue(SysConfig.SMS_ReceiveType);
+                string EmailSetting = sbl.GetSysConfigValue(SysConfig.EMail_ReceiveType);
 
-                SetMsgType(cbl_sms, SMSSetting);
-                SetMsgType(cbl_email, EmailSetting);
+                // only on opening: a post keeps the boxes the user ticked
+                if (!IsPostBack)
+                {
+                    SetMsgType(cbl_sms, SMSSetting);
+                    SetMsgType(cbl_email, EmailSetting);
+                }
 
                 cbl_sms.Visible = true;
                 cbl_email.Visible = true;

@@ -72,7 +72,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             string newUrl = "CustomerResource/ContactsInfo.aspx?op=new&custkey=" + key;
             using (HttpClient http = LoggedIn())
             {
-                Assert.Contains("CloseWindow()", Save(http, newUrl, new Dictionary<string, string> { { "txtName", "张" + name }, { "txtContactTel", "13800000071" }, { "txtJobName", "经理" } }, "", new byte[0]));
+                Assert.Contains("CloseWindow()", Save(http, newUrl, new Dictionary<string, string> { { "txtName", "张" + name }, { "txtContactTel", "13800000071" }, { "txtJobName", "经理" }, { "cbl_email$0", "1" } }, "", new byte[0]));
                 Assert.Contains("CloseWindow()", Save(http, newUrl, new Dictionary<string, string> { { "txtName", "李" + name }, { "txtContactTel", "13800000072" } }, "li.gif", Gif));
 
                 string grid = http.GetStringAsync("CustomerResource/ContactGrid.aspx?custkey=" + key).Result;
@@ -88,6 +88,8 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Matches("UploadFiles/Contact/[0-9a-f-]+\\.gif", avatars);
 
                 string edit = "CustomerResource/ContactsInfo.aspx?op=edit&custkey=" + key + "&key=" + ccm;
+                // The accept-mail box 群发 ticked on entry (the types are those of the SMS/mail receive setting) shows ticked.
+                Assert.Matches("<input id=\"cbl_email_0\" type=\"checkbox\" name=\"cbl_email\\$0\" checked=\"checked\"[^>]*/><label[^>]*>群发</label>", http.GetStringAsync(edit).Result);
                 // Health 其他 (4): the page function CheckIsHealth opens the disability box, whose text is saved.
                 Assert.Contains("保存成功！", Save(http, edit, new Dictionary<string, string> { { "txtName", "张" + name }, { "txtContactTel", "13800000079" },
                     { "ddlHealth", "4" }, { "txtDisabilityDesc", "左腿" + name } }, "", new byte[0]));
