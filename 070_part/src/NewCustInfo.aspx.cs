@@ -54,10 +54,10 @@ public partial class CustomerResource_NewCustInfo : PageBase
     private void BindSmsSettings()
     {
         SMSSettingBL smsSetting = new SMSSettingBL();
-        string smsTypes = smsSetting.GetSysConfigValue(ConstantEnum.SysConfig.SmsReceiveType);
+        string smsTypes = smsSetting.GetSysConfigValue(ConstantEnum.SysConfig.SMS_ReceiveType);
         showMsgType(cbl_sms, smsTypes);
         setMsgType(cbl_sms, smsTypes);
-        string mailTypes = smsSetting.GetSysConfigValue(ConstantEnum.SysConfig.EmailReceiveType);
+        string mailTypes = smsSetting.GetSysConfigValue(ConstantEnum.SysConfig.EMail_ReceiveType);
         showMsgType(chkMailList, mailTypes);
         setMsgType(chkMailList, mailTypes);
     }

@@ -47,6 +47,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 string first = NewCustomer(client, name + "甲", "张" + name, "81000001");
                 string second = NewCustomer(client, name + "乙", "李" + name, "81000002");
                 Assert.NotEqual(first, second);
+                // the accept boxes are the message types of 短信邮件接收设置 (SYS_INFO 3, 4); a ticked one is saved with the contact
+                client.Get("CustomerResource/NewCustInfo.aspx");
+                client.Post(new Dictionary<string, string> { { "txtCustName", name + "丁" }, { "hdnCustNameKey", name + "丁" }, { "txtContact", "王" + name }, { "txtAreaCode", "0755" },
+                    { "txtTel", "81000004" }, { "hdnCountry", "1" }, { "hfNewFG", "0" }, { "chkMailList$0", "1" }, { "btnAdd", "" } });
+                Assert.StartsWith("1,", Convert.ToString(db.ExecuteScalar("SELECT CCM_ACCEPT_EMAIL FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = '" + KeyOf(name + "丁") + "'")));
                 Assert.Equal("张" + name, Convert.ToString(db.ExecuteScalar("SELECT CCM_NAME FROM CUST_CONTACTMAN WHERE CCM_CHIEFLY_FG = 1 AND CCM_CUST_KEY = '" + first + "'")));
 
                 client.Get("CustomerResource/EditCustInfo.aspx?rmdType=&op=view&custkey=" + second);
