@@ -23,9 +23,9 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             this.site = site;
         }
 
-        private HttpClient LoggedIn()
+        internal static HttpClient LoggedIn()
         {
-            HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(site.BaseUrl) };
+            HttpClient http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(CreateCustomerTests.BaseUrl) };
             Dictionary<string, string> form = Fields(http.GetStringAsync("LoginPage.aspx").Result);
             foreach (KeyValuePair<string, string> kv in WebFormsClient.LoginForm("admin", "admin")) form[kv.Key] = kv.Value;
             Assert.EndsWith("/Default.aspx", http.PostAsync("LoginPage.aspx", new FormUrlEncodedContent(form)).Result.RequestMessage.RequestUri.AbsolutePath);

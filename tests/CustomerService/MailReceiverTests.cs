@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
+using System.Net.Http;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Tests.CustomerResource;
@@ -25,13 +25,21 @@ namespace Lorrolio.CRMS.Tests.CustomerService
             this.site = site;
         }
 
-        /// <summary>A contact of the customer with his mail and mobile and what he accepts ("1,1" both).</summary>
+        /// <summary>A contact of the customer entered on the contact form with his mail and mobile and what he accepts
+        /// ("1,1" both: the boxes 群发 and 提醒 of 接收邮件/接收短信 ticked).</summary>
         internal static void NewContact(string custKey, string name, string email, string mobile, string acceptEmail, string acceptSms)
         {
-            db.ExecuteNonqueryWithParam("INSERT INTO CUST_CONTACTMAN (CCM_KEY, CCM_CUST_KEY, CCM_NAME, CCM_EMAIL, CCM_MOBILE_PHONE, CCM_ACCEPT_EMAIL, CCM_ACCEPT_SMS) VALUES (@k, @c, @n, @e, @m, @ae, @as)",
-                new SqlParameter("@k", "TM" + Guid.NewGuid().ToString("N").Substring(0, 14)), new SqlParameter("@c", custKey), new SqlParameter("@n", name),
-                new SqlParameter("@e", (object)email ?? DBNull.Value), new SqlParameter("@m", (object)mobile ?? DBNull.Value),
-                new SqlParameter("@ae", acceptEmail), new SqlParameter("@as", acceptSms));
+            Dictionary<string, string> fields = new Dictionary<string, string> { { "txtName", name }, { "txtContactTel", "0755-0" }, { "txtEmail", email ?? "" }, { "txtMobile", mobile ?? "" } };
+            string[] mail = acceptEmail.Split(','), sms = acceptSms.Split(',');
+            for (int i = 0; i < mail.Length; i++)
+            {
+                if (mail[i] == "1") fields["cbl_email$" + i] = (i + 1).ToString();
+                if (sms[i] == "1") fields["cbl_sms$" + i] = (i + 1).ToString();
+            }
+            using (HttpClient http = ContactsInfoTests.LoggedIn())
+            {
+                Assert.Contains("CloseWindow()", ContactsInfoTests.Save(http, "CustomerResource/ContactsInfo.aspx?op=new&custkey=" + custKey, fields, "", new byte[0]));
+            }
         }
 
         /// <summary>Saves a group-send query (AdvancedCustomSearch, module 3) for the contacts (send object 2) of customers named like the given name; returns its id.</summary>
