@@ -68,7 +68,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         [Fact]
         public void AComplaintOfTheServiceList_OpensItsDetails()
         {
-            string cust = Lorrolio.CRMS.Tests.CustomerServiceCenter.ServiceProcessTests.NewCustomer(new Random().Next(900000000, 999999999).ToString());
+            string cust = CustomerDetailsTests.NewCustomer("闪" + Guid.NewGuid().ToString("N").Substring(0, 8));
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string no = Lorrolio.CRMS.Tests.CustomerServiceCenter.ServiceProcessTests.HandedOver(client, cust, "屏幕闪烁" + cust);
