@@ -39,13 +39,14 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         }
 
         /// <summary>A flow of the type entered on FlowInfo, each node audited by the employee of that name (the administrator is
-        /// "admin") picked on SelectEmployee and MuiltEmp, which btnSearchEmp opens and then reads; returns its key.</summary>
-        internal static string AuditedFlow(WebFormsClient client, string name, string type, string auditor, params string[] nodes)
+        /// "admin"; "a,b" names one per node) picked on SelectEmployee and MuiltEmp, which btnSearchEmp opens and then reads; returns its key.</summary>
+        internal static string AuditedFlow(WebFormsClient client, string name, string type, string auditors, params string[] nodes)
         {
-            string query = SystemSetting.EmployeeListTests.NameQuery(client, auditor);
+            string[] names = auditors.Split(','), queries = System.Array.ConvertAll(names, n => SystemSetting.EmployeeListTests.NameQuery(client, n));
             client.Get(Info + "?op=1");
-            foreach (string node in nodes)
+            for (int i = 0; i < nodes.Length; i++)
             {
+                string node = nodes[i], auditor = names[System.Math.Min(i, names.Length - 1)], query = queries[System.Math.Min(i, names.Length - 1)];
                 string html = client.Html;
                 System.Uri at = client.Location;
                 client.Get("SystemSetting/SelectEmployee.aspx?SearchType=multi");
