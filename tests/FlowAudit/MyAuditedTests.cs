@@ -38,7 +38,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
         [Fact]
         public void MyAuditedList_ReAuditTakesBackMyPass()
         {
-            string tag = System.Guid.NewGuid().ToString("N").Substring(0, 6), flow = "", one = "", c1, c2, c3, a1, a2, p1, p2;
+            string tag = System.Guid.NewGuid().ToString("N").Substring(0, 6), flow = "0", one = "0", c1, c2, c3, a1, a2, p1, p2;
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
@@ -92,7 +92,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             }
             finally
             {
-                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY IN (" + (flow + "," + one).Trim(',') + ")");
+                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY IN (" + flow + ", " + one + ")");
             }
         }
     }
