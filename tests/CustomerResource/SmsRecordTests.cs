@@ -105,7 +105,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         [Fact]
         public void SendSms_WithoutAnSmsAccount_GivesTheCodesMessage()
         {
-            db.ExecuteNonquery("UPDATE SMS_SETTING SET SMS_ENABLE = 0");
+            db.ExecuteNonquery("DELETE FROM SMS_SETTING WHERE SMS_ENABLE = 1");
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))

@@ -99,21 +99,24 @@ namespace Lorrolio.CRMS.Tests.SendMail
             }
         }
 
-        /// <summary>The one enabled company mail server setting, pointing at 127.0.0.1:port.</summary>
+        /// <summary>The company mail server, entered on its settings screen (062 EmailServerInfo) as 127.0.0.1:port.</summary>
         public static void UseMailServer(int port)
         {
-            Exec("UPDATE Mail_Setting SET ENABLE = 0");
-            if (Exec("UPDATE Mail_Setting SET HOST = '127.0.0.1', PORT = @p0, ENABLE = 1 WHERE MAILINFO_KEY = 'SENDMAIL_TEST'", port) == 0)
-                Exec("INSERT INTO Mail_Setting (MAILINFO_KEY, MAILINFO_NAME, DISPLAYNAME, HOST, PORT, LOGIN, PASSOWORD, ENABLE, REPLYADDRESS) " +
-                     "VALUES ('SENDMAIL_TEST', 'test', 'CRM', '127.0.0.1', @p0, 'crm', 'crm', 1, 'crm@localhost')", port);
+            Save("EmailServerInfo.aspx", new Dictionary<string, string> { { "txtDisplayName", "CRM" }, { "txtServer", "127.0.0.1" }, { "txtPort", port.ToString() },
+                { "txtEmail", "crm@localhost" }, { "txtLoginID", "crm" }, { "txtPassword", "crm" }, { "pwdState", "1" } });
         }
 
-        /// <summary>The one enabled SMS gateway account.</summary>
+        /// <summary>The SMS gateway account, entered on its settings screen (062 SMSServerInfo).</summary>
         public static void UseSmsAccount()
         {
-            Exec("UPDATE SMS_SETTING SET SMS_ENABLE = 0");
-            if (Exec("UPDATE SMS_SETTING SET SMS_ENABLE = 1 WHERE SMS_LOGINID = 'crm-test'") == 0)
-                Exec("INSERT INTO SMS_SETTING (SMS_LOGINID, SMS_LOGINPWD, SMS_TYPE, SMS_ENABLE) VALUES ('crm-test', 'secret', 0, 1)");
+            Save("SMSServerInfo.aspx", new Dictionary<string, string> { { "txtLoginID", "crm-test" }, { "txtPassword", "secret" }, { "pwdState", "1" }, { "ddlSmsType", "0" } });
+        }
+
+        private static void Save(string page, Dictionary<string, string> fields)
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn("http://127.0.0.1:" + (Environment.GetEnvironmentVariable("SITE_PORT") ?? "8080") + "/"))
+                if (!SystemSetting.AdvancedSearchSettingTests.Save(client, page, fields).Contains("保存成功！"))
+                    throw new InvalidOperationException(page + " did not save");
         }
 
         public static string NewMobile() { return "139" + Guid.NewGuid().GetHashCode().ToString("D10").Replace("-", "").Substring(0, 8); }
