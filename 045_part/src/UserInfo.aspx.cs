@@ -55,7 +55,7 @@ public partial class SystemSetting_UserManage_UserInfo : PageBase
     {
         string userID = txtUserID.Text.Trim();
         string password = FormsAuthentication.HashPasswordForStoringInConfigFile(txtPassWord.Text.Trim(), "MD5");
-        string createUser = UserInfo.EmployeeID;
+        string createUser = PickedEmployee(UserInfo.EmployeeID);
         int role = int.Parse(drpRole.SelectedValue);
         int state = int.Parse(drpState.SelectedValue);
         UserLogic user = UserLogic.GetInstance();
@@ -72,7 +72,8 @@ public partial class SystemSetting_UserManage_UserInfo : PageBase
     {
         string userID = txtUserID.Text.Trim();
         string password = FormsAuthentication.HashPasswordForStoringInConfigFile(txtPassWord.Text.Trim(), "MD5");
-        string createUser = UserInfo.EmployeeID;
+        Lorrolio.CRMS.Entities.SystemSetting.EMPLOYEE own = new EmployeeBL().GetModelByUser(this.ViewState["OldUserName"].ToString());
+        string createUser = PickedEmployee(own == null ? null : own.EMP_EMP_NO);
         int role = int.Parse(drpRole.SelectedValue);
         int state = int.Parse(drpState.SelectedValue);
         UserLogic user = UserLogic.GetInstance();
@@ -84,5 +85,13 @@ public partial class SystemSetting_UserManage_UserInfo : PageBase
         {
             DisplayClientMessage("保存失败!请重新输入.");
         }
+    }
+
+    /// <summary>The employee chosen in EmployeeSelect (Session["EmployeeExtend"]), else the given one.</summary>
+    private string PickedEmployee(string own)
+    {
+        Lorrolio.CRMS.Common.EmployeeExtend picked = Session["EmployeeExtend"] as Lorrolio.CRMS.Common.EmployeeExtend;
+        Session.Remove("EmployeeExtend");
+        return picked != null ? picked.EmployeeId : own;
     }
 }

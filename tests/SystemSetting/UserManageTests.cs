@@ -76,6 +76,35 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             }
         }
 
+        private static string EmployeeOf(string userID)
+        {
+            return Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT USER_EMP_KEY FROM users WHERE USER_ID = N'" + userID + "'"));
+        }
+
+        [Fact]
+        public void Save_KeepsTheUsersEmployee_UnlessAnotherIsPickedInEmployeeSelect()
+        {
+            string name = "换" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string first = EmployeeListTests.NewEmployee(name + "甲"), second = EmployeeListTests.NewEmployee(name + "乙");
+            string a = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT USER_ID FROM users WHERE USER_EMP_KEY = N'" + first + "'"));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("SystemSetting/UserManage/UserInfo.aspx?UserID=" + a);
+                client.Post(new Dictionary<string, string> { { "txtUserID", a + "x" }, { "txtPassWord", "pw" }, { "btnUpdate", "" } });
+                Assert.Contains("alert('保存成功')", client.Html);
+                Assert.Equal(first, EmployeeOf(a + "x"));
+
+                // The page's employee picker (htmlbtnFind opens EmployeeSelect): the second employee chosen, then the user saved again.
+                client.Get("SystemSetting/EmployeeSelect.aspx?operate=find");
+                client.Post(new Dictionary<string, string> { { "txtEmployeeName", name + "乙" }, { "btnSearch", "x" } });
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;&#39;\\)\">" + name + "乙<").Groups[1].Value }, { "__EVENTARGUMENT", "" } });
+                client.Get("SystemSetting/UserManage/UserInfo.aspx?UserID=" + a + "x");
+                client.Post(new Dictionary<string, string> { { "txtUserID", a + "y" }, { "txtPassWord", "pw" }, { "btnUpdate", "" } });
+                Assert.Contains("alert('保存成功')", client.Html);
+                Assert.Equal(second, EmployeeOf(a + "y"));
+            }
+        }
+
         private static string FormsAuthenticationMd5(string password)
         {
             return System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(password, "MD5");
