@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>068's ChangePassword: the logged-in user's password, changed when the old one matches (MD5 in USERS).</summary>
+    /// <summary>068's ChangePassword: the logged-in user's password, changed when the old one matches (MD5 in USERS); opened from
+    /// its menu row and, at SystemSetting/UserPasswordRework.aspx, from 062's 个人信息 (UserInfo) 修改密码 button.</summary>
     [Collection("site")]
     public class ChangePasswordTests
     {
@@ -21,15 +23,23 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             return Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT USER_PASSWORD FROM USERS WHERE USER_ID = N'admin'"));
         }
 
-        [Fact]
-        public void ThePasswordIsChangedOnlyWithTheRightOldOne()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ThePasswordIsChangedOnlyWithTheRightOldOne(bool fromUserInfo)
         {
-            string before = Hash();
+            string before = Hash(), page = "SystemSetting/ChangePassword.aspx";
+            if (fromUserInfo) // read on a login of its own: 个人信息 reloads the session's user by employee, who may have other logins
+                using (WebFormsClient info = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    info.Get("SystemSetting/UserInfo.aspx");
+                    page = Regex.Match(info.Html, "linkPath=([^&]+)&#39;[^>]*id=\"btnChangePassword\"").Groups[1].Value;
+                }
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
-                    client.Get("SystemSetting/ChangePassword.aspx");
+                    client.Get(page);
                     Assert.Contains("value=\"admin\" readonly=\"ReadOnly\" name=\"txtUserID\"", client.Html);
 
                     client.Post(new Dictionary<string, string> { { "txtOldPassword", "wrong" }, { "txtNewPassword", "pw2" }, { "txtConfirmNewPassword", "pw2" }, { "btnSave", "" } });
