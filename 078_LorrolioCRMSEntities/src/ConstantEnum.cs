@@ -656,9 +656,11 @@ namespace Lorrolio.CRMS.Entities
             _3_DEL = 3
         }
 
+        /// <summary>SET_REMID_MSG.SS_Class_ID of the program's templates, from 40 on: 073's SendMail_Crm reads the same
+        /// table under its own numbers (CRMService.Enums.MailTemplateLanguage, 1-37).</summary>
         public enum MailTemplateLanguage
         {
-            Marketing,
+            Marketing = 40,
             ORDER_COMPLATE_TO_ALL,
             ORDER_UNCHECK_COMPLETE_TO_ALL,
             ORDER_WAIT_AUDIT,

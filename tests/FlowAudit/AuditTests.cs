@@ -69,11 +69,11 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             }
             string email = Scalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = @n", "1");
             db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_EMAIL = @e WHERE EMP_EMP_NO = N'1'", new SqlParameter("@e", address));
-            // The creator's (11, 订单已审核) and the auditor's (12) mails on, told apart by their subjects.
+            // The creator's (订单审核通知提交人) and the auditor's (订单待审核提醒) mails on, told apart by their subjects.
             SendMail.SendMailHost.RunServers();
             SendMail.SendMailHost.UseMailServer(2525);
-            SendMail.SendMailHost.SetTemplate(11, 1, 0, "订单已审核 " + name, "[Order Number]", "");
-            SendMail.SendMailHost.SetTemplate(12, 1, 0, "待审核 " + name, "[Order Number]", "");
+            SendMail.SendMailHost.SetTemplate((int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, 1, 0, "订单已审核 " + name, "[Order Number]", "");
+            SendMail.SendMailHost.SetTemplate((int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderMemberAuditConfigure, 1, 0, "待审核 " + name, "[Order Number]", "");
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
@@ -92,7 +92,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             {
                 db.ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
                 db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_EMAIL = @e WHERE EMP_EMP_NO = N'1'", new SqlParameter("@e", (object)email ?? DBNull.Value));
-                SendMail.SendMailHost.Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = 0 WHERE SS_Class_ID IN (11, 12)");
+                SendMail.SendMailHost.Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = 0 WHERE SS_Class_ID IN (@p0, @p1)", (int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, (int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderMemberAuditConfigure);
             }
         }
 

@@ -48,19 +48,28 @@ namespace Lorrolio.CRMS.Tests.SendMail
             return new[] { login, Convert.ToString(SendMailHost.Scalar("SELECT MEMO_KEY FROM MEMO WHERE MEMO_TITLE = @p0", "Title " + key)) };
         }
 
+        /// <summary>The memo reminder's switches (备忘录提醒, SendMail_Crm's class 13) set on EmailNoteInfo.</summary>
+        private void MemoSwitches(bool mail, bool sms)
+        {
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+                Assert.Contains("保存成功！", EmailNoteInfoTests.Switch(admin, "备忘录提醒", mail, sms));
+        }
+
         [Fact]
-        public void ReminderMailIsBuiltFromTheTemplateAndTheRowsAndReachesTheMailServer()
+        public void ReminderMailIsBuiltFromTheMemoTemplateAndTheRowsAndReachesTheMailServer()
         {
             string key = SendMailHost.NewKey();
-            SendMailHost.SetTemplate(13, 1, 0, "Memo: [Title]", "[Employee Name] - [Title] - [Content]", "[Title] [Time]");
+            MemoSwitches(true, false);
             string[] memo = MemoToRemind(key);
             string address = memo[0] + "@example.com";
 
             host.Call("mailFunc", SendMailHost.ConnectionString);
 
             SendMailHost.Mail mail = Assert.Single(SendMailHost.MailsTo(address));
-            Assert.Equal("Memo: Title " + key, mail.Subject);
-            Assert.Contains("员工" + memo[0] + " - Title " + key + " - Content " + key, mail.Body);
+            Assert.Equal("备忘录：Title " + key, mail.Subject);
+            Assert.Contains("员工" + memo[0] + "：<br/>备忘录“Title " + key + "”", mail.Body);
+            Assert.Contains("Content " + key, mail.Body);
+            Assert.DoesNotContain("[", mail.Body);
             Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_TYPE = 13 AND RMD_CUST_KEY = @p0 AND RMD_RECEIVED_FG = 1", memo[1])));
 
             // the next pass leaves the memo out: it has been sent
@@ -114,13 +123,14 @@ namespace Lorrolio.CRMS.Tests.SendMail
             string key = SendMailHost.NewKey();
             string mobile = SendMailHost.NewMobile();
             SendMailHost.UseSmsAccount();
-            SendMailHost.SetTemplate(13, 0, 1, "Memo: [Title]", "[Title]", "Reminder [Title]");
+            MemoSwitches(false, true);
             string memo = MemoToRemind(key, mobile)[1];
 
             host.Call("SMSFunc", SendMailHost.ConnectionString);
 
             string line = SendMailHost.SmsRecorded().Split('\n').Single(l => l.Contains("\"to\": \"" + mobile + "\""));
-            Assert.Contains("\"content\": \"Reminder Title " + key + "\"", line);
+            Assert.Contains("\"content\": \"备忘录：Title " + key + " ", line);
+            Assert.DoesNotContain("[", line);
             Assert.Contains("\"uid\": \"crm-test\"", line);
             Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT SMS_STATUS_CD FROM SMS_RECORD WHERE SMS_TO = @p0", mobile)));
             Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_TYPE = 13 AND RMD_CUST_KEY = @p0 AND RMD_RECEIVED_SMS_FG = 1", memo)));
@@ -130,7 +140,7 @@ namespace Lorrolio.CRMS.Tests.SendMail
         public void MailTheServerRefusesIsWrittenToTheLog()
         {
             string key = SendMailHost.NewKey();
-            SendMailHost.SetTemplate(13, 1, 0, "Memo: [Title]", "[Title]", "[Title]");
+            MemoSwitches(true, false);
             string address = MemoToRemind(key)[0] + "@example.com";
             SendMailHost.UseMailServer(2526); // nothing listens there: the connection is refused
             string log = host.LogFile;

@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Entities;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>062's EmailNoteInfo: whether each reminder message (SET_REMID_MSG, the templates the reminders are
-    /// built from, one seeded for each ConstantEnum.MailTemplateLanguage) goes by mail and by SMS; a channel a message does not
+    /// built from, one seeded for each ConstantEnum.MailTemplateLanguage and
+    /// each class of SendMail_Crm) goes by mail and by SMS; a channel a message does not
     /// support (flag 2) stays as it is.</summary>
     [Collection("site")]
     public class EmailNoteInfoTests
@@ -23,6 +25,24 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             return SqlHelper.GetInstance().ExecuteScalar("SELECT CAST(SS_Mail_FG AS nvarchar(5)) + '|' + CAST(SS_SMS_FG AS nvarchar(5)) FROM SET_REMID_MSG WHERE SS_Class_ID = " + id).ToString();
         }
 
+        /// <summary>Sets the mail and SMS switches of the message named name on EmailNoteInfo (修改, then 保存); the
+        /// other messages keep theirs (the test client posts a ticked box's empty value, i.e. unticked).</summary>
+        public static string Switch(WebFormsClient client, string name, bool mail, bool sms)
+        {
+            client.Get("SystemSetting/EmailNoteInfo.aspx");
+            string html = client.Post(new Dictionary<string, string> { { "btnUpdate", "修改" } });
+            string row = Regex.Match(html, "<td>" + Regex.Escape(name) + "</td><td><input id=\"(gvNote_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
+            Assert.NotEqual("", row);
+            Dictionary<string, string> form = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(html, "name=\"(gvNote\\$ctl\\d+\\$chbIsNote(SNS)?)\" checked")) form[m.Groups[1].Value] = "on";
+            form[row + "$chbIsNote"] = mail ? "on" : "";
+            form[row + "$chbIsNoteSNS"] = sms ? "on" : "";
+            form["btnSave"] = "保存";
+            return client.Post(form);
+        }
+
+        /// <summary>The program's messages (ConstantEnum.MailTemplateLanguage, 40 on) and SendMail_Crm's (its own numbers,
+        /// 1 the contact's birthday) are listed side by side; a flag-2 channel stays 2.</summary>
         [Fact]
         public void TheMailAndSmsSwitchesAreSaved()
         {
@@ -32,21 +52,12 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
-                    client.Get("SystemSetting/EmailNoteInfo.aspx");
-                    string html = client.Post(new Dictionary<string, string> { { "btnUpdate", "修改" } });
-                    string order = Regex.Match(html, "<td>客户分配给员工</td><td><input id=\"(gvNote_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
-                    string contract = Regex.Match(html, "<td>订单完成通知</td><td><input id=\"(gvNote_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
-                    Assert.Contains("name=\"" + contract + "$chbIsNoteSNS\" disabled=\"disabled\"", html);
-                    // The test client posts a ticked box's empty value, i.e. unticked; the other messages keep theirs.
-                    Dictionary<string, string> form = new Dictionary<string, string>();
-                    foreach (Match m in Regex.Matches(html, "name=\"(gvNote\\$ctl\\d+\\$chbIsNote(SNS)?)\" checked")) form[m.Groups[1].Value] = "on";
-                    form[order + "$chbIsNote"] = "";
-                    form[order + "$chbIsNoteSNS"] = "on";
-                    form[contract + "$chbIsNote"] = "on";
-                    form["btnSave"] = "保存";
-                    Assert.Contains("保存成功！", client.Post(form));
-                    Assert.Equal("0|1", Flags(6));
-                    Assert.Equal("1|2", Flags(1));
+                    Assert.Contains("保存成功！", Switch(client, "客户分配给员工", false, true));
+                    Assert.Contains("保存成功！", Switch(client, "订单完成通知", true, true));
+                    Assert.Contains("保存成功！", Switch(client, "客户生日关怀", true, false));
+                    Assert.Equal("0|1", Flags((int)ConstantEnum.MailTemplateLanguage.ResourceAllocToEmployee));
+                    Assert.Equal("1|2", Flags((int)ConstantEnum.MailTemplateLanguage.ORDER_COMPLATE_TO_ALL));
+                    Assert.Equal("1|0", Flags(1));
                 }
             }
             finally
