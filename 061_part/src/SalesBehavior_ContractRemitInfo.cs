@@ -108,7 +108,7 @@ public class SalesBehavior_ContractRemitInfo : PageBase
 
             btnClose.Enabled = true;
 
-            CloseConfirm(btnClose, "COMMON_Button_Close", "");
+            CloseConfirm(btnClose, "COMMON_Button_Close", "", false);
         }
         else
         {
@@ -248,7 +248,7 @@ public class SalesBehavior_ContractRemitInfo : PageBase
                     lblMsg.Text = GetMutillanguage("COMMON_Message_Save_OK");
                     btnSave.Enabled = false;
                     ExecuteClientFunction("window.returnValue = true;");
-                    CloseConfirm(btnClose, "COMMON_Button_Close", "");
+                    CloseConfirm(btnClose, "COMMON_Button_Close", "", false);
                 }
                 else
                 {

@@ -49,7 +49,7 @@ public partial class CustomerResource_MoreCommunicateList : PageBase
             }
 
             // 添加关闭按键的提示信息
-            CloseConfirm(btnClose, RESOURCE_COMMON_BUTTONS.COMMON_Button_Close, "");
+            CloseConfirm(btnClose, RESOURCE_COMMON_BUTTONS.COMMON_Button_Close, "", false);
         }
     }
 
