@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:Button ID="btnClearCache" runat="server" />
+        <asp:Button ID="btnClearCache" runat="server" Text="<%$ Lang:COMMON_Button_ClearCache %>" />
     </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <asp:Menu ID="Menu1" runat="server" Orientation="Horizontal" OnMenuItemClick="Menu1_MenuItemClick"></asp:Menu>
-        <input type="button" id="btnReturn" runat="server" />
+        <input type="button" id="btnReturn" runat="server" value="<%$ Lang:COMMON_Button_Return %>" />
     </form>
 </body>
 </html>

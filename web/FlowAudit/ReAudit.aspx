@@ -10,7 +10,7 @@
     <form id="form1" runat="server">
         <asp:TextBox ID="txtremark" runat="server" TextMode="MultiLine"></asp:TextBox>
         <ky:KYButton ID="btnReject" runat="server" Text="<%$ Lang:Audit_Reaudit %>" />
-        <asp:Button ID="btnClose" runat="server" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" />
     </form>
 </body>
 </html>

@@ -13,8 +13,8 @@
         </div>
         <asp:Button ID="btnEditKey" runat="server" Visible="false" />
         <asp:Button ID="btnBindKey" runat="server" Visible="false" />
-        <asp:Button ID="btnSetFlow" runat="server" />
-        <asp:Button ID="btnIPSet" runat="server" />
+        <asp:Button ID="btnSetFlow" runat="server" Text="<%$ Lang:审核流程设置 %>" />
+        <asp:Button ID="btnIPSet" runat="server" Text="<%$ Lang:登录IP设置 %>" />
         <table>
             <tr><td><asp:TextBox ID="txtEmpNo" runat="server" /></td>
                 <td><asp:TextBox ID="txtEmpName" runat="server" /><asp:RequiredFieldValidator ID="reqEmpName" runat="server" ControlToValidate="txtEmpName" ErrorMessage="*" /></td></tr>
@@ -45,7 +45,7 @@
         <asp:HiddenField ID="confirmPwd" runat="server" />
         <asp:Label ID="lblMsg" runat="server" />
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-        <asp:Button ID="btnClose" runat="server" />
+        <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />
     </form>
 </body>
 </html>

@@ -17,7 +17,7 @@
     <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
     <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:COMMON_Markup_NewEmployee %>" OnClick="btnNew_Click" />
     <asp:Button ID="btnDele" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDele_Click" />
-    <asp:Button ID="btnLoginedUsers" runat="server" OnClick="btnLoginedUsers_Click" />
+    <asp:Button ID="btnLoginedUsers" runat="server" Text="<%$ Lang:COMMON_Button_LoginedUsers %>" OnClick="btnLoginedUsers_Click" />
     <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvEmployee_RowDataBound">
         <PagerSettings Visible="false" />
         <Columns>

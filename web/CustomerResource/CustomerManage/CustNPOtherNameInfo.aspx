@@ -12,8 +12,8 @@
             <tr><td><asp:TextBox ID="txtName" runat="server" /></td></tr>
             <tr><td><uc1:EditInfo ID="eiCustName" runat="server" /></td></tr>
         </table>
-        <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" />
-        <asp:Button ID="btnCancel" runat="server" />
+        <asp:Button ID="btnOK" Text="<%$ Lang:COMMON_Button_OK %>" runat="server" OnClick="btnOK_Click" />
+        <asp:Button ID="btnCancel" Text="<%$ Lang:COMMON_Button_Cancel %>" runat="server" />
     </form>
 </body>
 </html>

@@ -34,8 +34,8 @@
             </tr>
         </table>
         <uc1:EditInfo ID="EditInfo1" runat="server" />
-        <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
-        <asp:Button ID="btnCancel" runat="server" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" CausesValidation="false" OnClientClick="window.close(); return false;" />
         <asp:Label ID="lblMsg" runat="server" />
     </form>
 </body>

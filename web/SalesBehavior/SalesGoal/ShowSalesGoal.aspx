@@ -17,7 +17,7 @@
             <tr><td id="tdTotalMoney" runat="server"></td></tr>
         </table>
         <uc1:EditInfo ID="EditInfo1" runat="server" />
-        <asp:Button ID="btnCancel" runat="server" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" OnClientClick="window.close(); return false;" />
         <asp:Label ID="lblMsg" runat="server" />
     </form>
 </body>

@@ -21,28 +21,28 @@
         <asp:TextBox ID="txtStartTime" runat="server" />
         <asp:TextBox ID="txtEndTime" runat="server" />
         <asp:TextBox ID="txtContent" runat="server" />
-        <asp:Button ID="btnSearch" runat="server" OnClick="Button1_Click" />
-        <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="Button1_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" />
         <asp:GridView ID="grList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PagerSettings-Visible="False" OnRowDataBound="grList_RowDataBound">
             <Columns>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:TX %>">
                     <ItemTemplate><asp:Image ID="imgHasReaded" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="RMD_TYPE_NAME" />
-                <asp:TemplateField>
+                <asp:BoundField DataField="RMD_TYPE_NAME" HeaderText="<%$ Lang:SystemSetting_AwokeType %>" />
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_Content %>">
                     <ItemTemplate><asp:LinkButton ID="lkRemind" runat="server" OnClick="lkRemind_Click" ToolTip='<%# Eval("RMD_TEXT") %>'><%# TrimContent(Eval("RMD_TEXT")) %></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerResource_CustName %>">
                     <ItemTemplate><a href='<%# GetDetailPageURL(Eval("RMD_TYPE"), Eval("RMD_KEY"), Eval("RMD_NO")) %>' target="_blank"><%# Eval("CUS_NM_LINE") %></a></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="RMD_TRUE_DT" DataFormatString="{0:yyyy-MM-dd}" />
-                <asp:BoundField DataField="RMD_RECEIVED_FG_NAME" />
-                <asp:BoundField DataField="EMP_NAME" />
+                <asp:BoundField DataField="RMD_TRUE_DT" DataFormatString="{0:yyyy-MM-dd}" HeaderText="<%$ Lang:CustomerService_Date %>" />
+                <asp:BoundField DataField="RMD_RECEIVED_FG_NAME" HeaderText="<%$ Lang:SystemSetting_Status %>" />
+                <asp:BoundField DataField="EMP_NAME" HeaderText="<%$ Lang:SalesBehavior_lblemployee %>" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerItem" runat="server" OnPageChanged="pagerItem_PageChanged" />
         <asp:HiddenField ID="hidFieldPageIndex" runat="server" />
-        <asp:Button ID="btnChangeReaded" runat="server" OnClick="btnChangeReaded_Click" />
+        <asp:Button ID="btnChangeReaded" runat="server" Text="<%$ Lang:RemindMsgList_ChangeReaded %>" OnClick="btnChangeReaded_Click" />
         <asp:Button ID="btnPostBask" runat="server" OnClick="btnPostBask_Click" Style="display: none;" />
     </form>
 </body>

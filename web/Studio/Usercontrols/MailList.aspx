@@ -8,8 +8,8 @@
 <body>
     <form id="form1" runat="server">
         <asp:Label ID="LoginResult" runat="server" />
-        <input id="btnAdd" type="button" runat="server" />
-        <asp:Button ID="btnDel" runat="server" />
+        <input id="btnAdd" type="button" runat="server" value="<%$ Lang:新增 %>" />
+        <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" />
     </form>
 </body>
 </html>

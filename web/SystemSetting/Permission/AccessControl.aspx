@@ -17,17 +17,17 @@
                 <td><asp:TextBox ID="txtUser" runat="server"></asp:TextBox></td>
             </tr>
         </table>
-        <asp:Button ID="btnFind" runat="server" OnClick="btnFind_Click" />
+        <asp:Button ID="btnFind" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnFind_Click" />
         <table id="property" runat="server">
             <tr id="group">
                 <td><asp:Label ID="labRole" runat="server"></asp:Label></td>
                 <td><asp:DropDownList ID="drpGroup" runat="server"></asp:DropDownList></td>
-                <td><asp:Button ID="btnOKGroup" runat="server" OnClick="btnOKGroup_Click" /></td>
+                <td><asp:Button ID="btnOKGroup" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOKGroup_Click" /></td>
             </tr>
             <tr id="role">
                 <td><asp:Label ID="labUser" runat="server"></asp:Label></td>
                 <td><asp:DropDownList ID="drpChooseRole" runat="server"></asp:DropDownList></td>
-                <td><asp:Button ID="btnOKRole" runat="server" OnClick="btnOKRole_Click" /></td>
+                <td><asp:Button ID="btnOKRole" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOKRole_Click" /></td>
             </tr>
         </table>
         <table id="permission" runat="server">
@@ -39,8 +39,8 @@
                             <asp:BoundField DataField="uc_prog_nm" />
                         </Columns>
                     </asp:GridView>
-                    <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" />
-                    <asp:Button ID="btnCancel" runat="server" OnClick="btnCancel_Click" />
+                    <asp:Button ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnOK_Click" />
+                    <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" />
                 </td>
             </tr>
         </table>

@@ -16,8 +16,8 @@
         <input id="htmlbtnFind" runat="server" type="button" value="..." />
         <asp:DropDownList ID="drpRole" runat="server"></asp:DropDownList>
         <asp:DropDownList ID="drpState" runat="server"></asp:DropDownList>
-        <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" />
-        <asp:Button ID="btnUpdate" runat="server" OnClick="btnUpdate_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnUpdate_Click" />
     </form>
 </body>
 </html>

@@ -20,7 +20,7 @@
                             <asp:BoundField DataField="uc_prog_nm" />
                         </Columns>
                     </asp:GridView>
-                    <asp:Button ID="btnOK" runat="server" OnClick="btnOK_Click" />
+                    <asp:Button ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" />
                 </td>
             </tr>
         </table>

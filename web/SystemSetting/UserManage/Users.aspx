@@ -12,9 +12,9 @@
         <asp:TextBox ID="txtEmployeeName" runat="server"></asp:TextBox>
         <asp:DropDownList ID="drpRole" runat="server"></asp:DropDownList>
         <asp:DropDownList ID="drpActive" runat="server"></asp:DropDownList>
-        <asp:Button ID="btnSearch" runat="server" OnClick="btnSearch_Click" />
-        <asp:Button ID="btnCreate" runat="server" OnClick="btnCreate_Click" />
-        <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
         <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="gvResult_RowDataBound">
             <PagerSettings Visible="false" />
             <Columns>

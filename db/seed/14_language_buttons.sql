@@ -1,0 +1,10 @@
+-- 按钮上的文字，代码与同类画面都没有给出语言字串的 (标记以 <%$ Lang:KEY %> 取用)：简体中文、英文、繁体中文
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'RemindMsgList_ChangeReaded', 2052, N'标记为已读' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'RemindMsgList_ChangeReaded' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'RemindMsgList_ChangeReaded', 1033, N'Mark as read' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'RemindMsgList_ChangeReaded' AND Lan_ID = 1033)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'RemindMsgList_ChangeReaded', 1028, N'標記為已讀' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'RemindMsgList_ChangeReaded' AND Lan_ID = 1028)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_LoginedUsers', 2052, N'在线用户' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_LoginedUsers' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_LoginedUsers', 1033, N'Online users' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_LoginedUsers' AND Lan_ID = 1033)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_LoginedUsers', 1028, N'在線用戶' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_LoginedUsers' AND Lan_ID = 1028)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_ClearCache', 2052, N'清除缓存' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_ClearCache' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_ClearCache', 1033, N'Clear cache' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_ClearCache' AND Lan_ID = 1033)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_ClearCache', 1028, N'清除緩存' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_ClearCache' AND Lan_ID = 1028)
