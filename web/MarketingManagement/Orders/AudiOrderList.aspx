@@ -12,14 +12,14 @@
         <asp:TextBox ID="txtCustomerName" runat="server"></asp:TextBox>
         <asp:TextBox ID="txtStartDate" runat="server"></asp:TextBox>
         <asp:TextBox ID="txtEndDate" runat="server"></asp:TextBox>
-        <asp:Button ID="btnSearch" runat="server" Text="Search" OnClick="btnSearch_Click" />
+        <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:GridView ID="gvOrder" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrder_RowDataBound"><Columns>
-<asp:TemplateField HeaderText="ODMT_NO"><ItemTemplate><asp:Label ID="lblOrderNo" runat="server" Visible="false" Text='<%# Eval("ODMT_NO") %>'></asp:Label><asp:LinkButton ID="lbtnOrderNo" runat="server" OnClick="lbtnOrderNo_Click" Text='<%# Eval("ODMT_NO") %>'></asp:LinkButton></ItemTemplate></asp:TemplateField>
-<asp:BoundField DataField="ODMT_CUST_NAME" HeaderText="ODMT_CUST_NAME" />
-<asp:BoundField DataField="EMP_NAME" HeaderText="EMP_NAME" />
-<asp:BoundField DataField="CDE_CODE_DESCR" HeaderText="CDE_CODE_DESCR" />
-<asp:BoundField DataField="ODMT_TOTAL" HeaderText="ODMT_TOTAL" />
-<asp:BoundField DataField="ODMT_CREATE_DT" HeaderText="ODMT_CREATE_DT" />
+<asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_OrderNo %>"><ItemTemplate><asp:Label ID="lblOrderNo" runat="server" Visible="false" Text='<%# Eval("ODMT_NO") %>'></asp:Label><asp:LinkButton ID="lbtnOrderNo" runat="server" OnClick="lbtnOrderNo_Click" Text='<%# Eval("ODMT_NO") %>'></asp:LinkButton></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="ODMT_CUST_NAME" HeaderText="<%$ Lang:CustomerResource_CustName %>" />
+<asp:BoundField DataField="EMP_NAME" HeaderText="<%$ Lang:SalesBehavior_lblSalesman %>" />
+<asp:BoundField DataField="CDE_CODE_DESCR" HeaderText="<%$ Lang:SalesBehavior_OrderStatus %>" />
+<asp:BoundField DataField="ODMT_TOTAL" HeaderText="<%$ Lang:SalesBehavior_TotalAmount %>" />
+<asp:BoundField DataField="ODMT_CREATE_DT" HeaderText="<%$ Lang:Report_CreatedDate %>" />
 </Columns></asp:GridView>
         <cc1:AspNetPager ID="anpLink" runat="server" PageSize="10" OnPageChanged="anpLink_PageChanged"></cc1:AspNetPager>
     </form>

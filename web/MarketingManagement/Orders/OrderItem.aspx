@@ -9,7 +9,7 @@
     <form id="form1" runat="server">
         <asp:TextBox ID="txtProductNumber" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:TextBox ID="txtProductName" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:ImageButton ID="imgbtnSearchProduct" runat="server" OnClick="imgbtnSearchProduct_Click" CausesValidation="false" />
+        <asp:ImageButton ID="imgbtnSearchProduct" ImageUrl="~/Images/search.gif" runat="server" OnClick="imgbtnSearchProduct_Click" CausesValidation="false" />
         <asp:RequiredFieldValidator ID="rfvProdName" runat="server" ControlToValidate="txtProductName" Text="*"></asp:RequiredFieldValidator>
         <asp:TextBox ID="txtProductPrice" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:TextBox ID="txtProductSpec" runat="server" ReadOnly="true"></asp:TextBox>
@@ -26,7 +26,7 @@
         <asp:CompareValidator ID="CompareValidator1" runat="server" ControlToValidate="txtProductDIS" Operator="LessThanEqual" ValueToCompare="100" Type="Double" Text="*"></asp:CompareValidator>
         <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtProductQTY" Text="*"></asp:RequiredFieldValidator>
         <input id="txtProductTotal" runat="server" type="text" />
-        <asp:Button ID="btnCreate" runat="server" Text="Create" OnClick="btnCreate_Click" />
+        <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnCreate_Click" />
     </form>
 </body>
 </html>

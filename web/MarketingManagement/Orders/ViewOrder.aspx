@@ -25,21 +25,21 @@
         <asp:TextBox ID="txtPayTerm" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:Label ID="lblTotalMoney" runat="server"></asp:Label>
         <asp:GridView ID="gvOrderItem" runat="server" AutoGenerateColumns="false"><Columns>
-<asp:BoundField DataField="ODIT_SEQ" HeaderText="ODIT_SEQ" />
-<asp:BoundField DataField="ODIT_SKNO" HeaderText="ODIT_SKNO" />
-<asp:BoundField DataField="ODIT_SKNAME" HeaderText="ODIT_SKNAME" />
-<asp:BoundField DataField="ODIT_SPEC" HeaderText="ODIT_SPEC" />
-<asp:BoundField DataField="ODIT_UNIT" HeaderText="ODIT_UNIT" />
-<asp:BoundField DataField="ODIT_PRICE" HeaderText="ODIT_PRICE" />
-<asp:BoundField DataField="ODIT_QTY" HeaderText="ODIT_QTY" />
-<asp:BoundField DataField="ODIT_DIS" HeaderText="ODIT_DIS" />
-<asp:BoundField DataField="FACT_PRICE" HeaderText="FACT_PRICE" />
-<asp:BoundField DataField="TOTAL_MONEY" HeaderText="TOTAL_MONEY" />
+<asp:BoundField DataField="ODIT_SEQ" HeaderText="<%$ Lang:SalesBehavior_QuotSN %>" />
+<asp:BoundField DataField="ODIT_SKNO" HeaderText="<%$ Lang:SalesBehavior_ProductNO %>" />
+<asp:BoundField DataField="ODIT_SKNAME" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />
+<asp:BoundField DataField="ODIT_SPEC" HeaderText="<%$ Lang:SystemSetting_ProductSize %>" />
+<asp:BoundField DataField="ODIT_UNIT" HeaderText="<%$ Lang:SalesBehavior_Unit %>" />
+<asp:BoundField DataField="ODIT_PRICE" HeaderText="<%$ Lang:SalesBehavior_UnitPrice %>" />
+<asp:BoundField DataField="ODIT_QTY" HeaderText="<%$ Lang:SalesBehavior_Qty %>" />
+<asp:BoundField DataField="ODIT_DIS" HeaderText="<%$ Lang:SalesBehavior_Discount %>" />
+<asp:BoundField DataField="FACT_PRICE" HeaderText="<%$ Lang:COMMON_Markup_ActualPrice %>" />
+<asp:BoundField DataField="TOTAL_MONEY" HeaderText="<%$ Lang:COMMON_Markup_Subtotal %>" />
 </Columns></asp:GridView>
         <uc1:ViewCheckRecord ID="ViewCheckRecord1" runat="server" />
         <uc1:ViewCheckRecord ID="ViewCheckRecord2" runat="server" />
         <uc2:EditInfo ID="EditInfo" runat="server" />
-        <asp:Button ID="btnComplete" runat="server" Text="Complete" OnClick="btnComplete_Click" />
+        <asp:Button ID="btnComplete" runat="server" Text="<%$ Lang:完成 %>" OnClick="btnComplete_Click" />
     </form>
 </body>
 </html>
