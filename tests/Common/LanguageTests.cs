@@ -139,6 +139,62 @@ namespace Lorrolio.CRMS.Tests.Common
                 foreach (string head in new[] { "Order no.", "Customer name", "Salesperson", "Order status", "Review status" })
                     Assert.Contains(">" + head + "</th>", list);
                 Assert.DoesNotContain("ODMT_", Regex.Replace(list, "<[^>]*>", ""));
+
+                // 072's order picker and order view: their heads and buttons by the keys SearchOrder/EditOrder use
+                string found = client.Get("MarketingManagement/Orders/FindOrder.aspx?SearchType=Search&CustName=" + Uri.EscapeDataString("客户" + buyer));
+                Assert.Contains("name=\"btnSearch\" value=\"Search\"", found);
+                foreach (string head in new[] { "Order no.", "Customer name", "Salesperson", "Order status", "Amount", "Created on" })
+                    Assert.Contains(">" + head + "</th>", found);
+                string view = client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + Regex.Match(list, "lkViewOrder\"[^>]*>([^<]*)<").Groups[1].Value);
+                foreach (string head in new[] { "No.", "Product no.", "Product name", "Unit price", "Quantity", "Discount", "Actual unit price", "Subtotal" })
+                    Assert.Contains(">" + head + "</th>", view);
+                Assert.Contains(">LT-Pen", view);
+                Assert.Contains("name=\"btnCreate\" value=\"Save\"", client.Get("MarketingManagement/Orders/OrderItem.aspx"));
+                Assert.Contains("src=\"../../Images/search.gif\"", client.Html);
+            }
+        }
+
+        [Fact]
+        public void ButtonsTheCodeGivesNoText_ReadTheLoginLanguage()
+        {
+            Studio.CareAndWakeTests.WriteReminders();
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("LoginPage.aspx");
+                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
+                form["hdfCurrentLangKey"] = "1033";
+                client.Post(form);
+                foreach (string[] page in new[] {
+                    new[] { "Studio/CareAndWake/RemindMsgList.aspx", "btnSearch=Search", "btnCancel=Reset", "btnChangeReaded=Mark as read" },
+                    new[] { "CustomerResource/CustomerManage/CustNPOtherNameInfo.aspx", "btnOK=OK", "btnCancel=Cancel" },
+                    new[] { "CustomerRelation/ContactmanDetail.aspx", "btnReturn=Back" },
+                    new[] { "SalesBehavior/SalesGoal/AddSalesGoal.aspx", "btnSave=Save", "btnCancel=Cancel" },
+                    new[] { "SalesBehavior/SalesGoal/ShowSalesGoal.aspx", "btnCancel=Close" },
+                    new[] { "Studio/Usercontrols/MailList.aspx", "btnAdd=Add", "btnDel=Delete" },
+                    new[] { "SystemSetting/EmployeeInfo.aspx", "btnSetFlow=Approval flow settings", "btnIPSet=Login IP settings", "btnClose=Close" },
+                    new[] { "SystemSetting/EmployeeManage.aspx", "btnLoginedUsers=Online users" },
+                    new[] { "SystemSetting/UserManage/Users.aspx", "btnSearch=Search", "btnCreate=Add", "btnDelete=Delete" },
+                    new[] { "SystemSetting/UserManage/UserInfo.aspx", "btnCreate=Add" },
+                    new[] { "SystemSetting/UserManage/UserInfo.aspx?UserID=admin", "btnUpdate=Save" },
+                    new[] { "SystemSetting/UserManage/UserPermission.aspx?UserID=admin", "btnOK=OK" },
+                    new[] { "FlowAudit/ReAudit.aspx", "btnClose=Cancel" },
+                    new[] { "ClearCache.aspx", "btnClearCache=Clear cache" },
+                    new[] { "CustomerResource/MoreCommunicateList.aspx", "btnClose=Close" },
+                    new[] { "SalesBehavior/ContractRemitInfo.aspx?op=0", "btnClose=Close" },
+                    new[] { "MarketingManagement/Orders/CheckOrderList.aspx", "btnSearch=Search" },
+                    new[] { "MarketingManagement/Orders/AudiOrderList.aspx", "btnSearch=Search" } })
+                {
+                    string html = client.Get(page[0]);
+                    for (int i = 1; i < page.Length; i++)
+                        Assert.Matches("name=\"" + page[i].Replace("=", "\"[^>]*value=\"") + "\"", html);
+                }
+                client.Get("Studio/CareAndWake/RemindMsgList.aspx");
+                foreach (string head in new[] { "Reminders", "Reminder type", "Content", "Customer name", "Date", "Status", "Employee" })
+                    Assert.Contains(">" + head + "</th>", client.Html);
+                client.Get("SystemSetting/Permission/AccessControl.aspx");
+                string rights = client.Post(new Dictionary<string, string> { { "radType", "radRole" }, { "btnFind", "" } });
+                foreach (string button in new[] { "btnOKGroup\" value=\"OK", "btnOK\" value=\"Save", "btnCancel\" value=\"Cancel" })
+                    Assert.Contains("name=\"" + button + "\"", rights);
             }
         }
     }
