@@ -32,7 +32,7 @@ public partial class SystemSetting_UserManage_UserPermission : PageBase
             dataUserInfo = id.InitTreeView();
             foreach (DataRow row in dataUserInfo.Rows)
             {
-                tvModel.Nodes.Add(new TreeNode(row[0].ToString(), row[1].ToString()));
+                tvModel.Nodes.Add(new TreeNode(GetMutillanguage(row[0].ToString()), row[1].ToString()));
             }
             #endregion
             #region 添加GridView列

@@ -87,12 +87,14 @@ namespace Lorrolio.CRMS.DAL
         }
 
             // A row shows to a group with all rights, with the row in USER_GROUP_MENU, or with a right on the program of the
-            // row (MENU_PROG; a row without one shows to all), a top row when one of its rows shows.
+            // row (MENU_PROG; a row without one shows to all) given to the group or to the user himself (his USER_CONTROL row,
+            // UC_TYPE 0, with a term set), a top row when one of its rows shows.
             private const string MENU_BY_RIGHT = @"SELECT M.MENU_ID, M.MENU_PARENT_ID, M.MENU_TEXT, M.MENU_URL, M.MENU_ORDER
- FROM MENU M WHERE M.MENU_VALID_FG = 1 AND EXISTS (SELECT 1 FROM USERS U INNER JOIN USER_GROUP G ON G.UG_ID = U.USER_GRP_ID
+ FROM MENU M WHERE M.MENU_VALID_FG = 1 AND EXISTS (SELECT 1 FROM USERS U LEFT JOIN USER_GROUP G ON G.UG_ID = U.USER_GRP_ID
  WHERE U.USER_ID = @USER_ID AND (G.UG_ALL_RIGHT_FG = 1 OR EXISTS (SELECT 1 FROM USER_GROUP_MENU GM WHERE GM.UGM_UG_ID = G.UG_ID AND GM.UGM_MENU_ID = M.MENU_ID)
  OR EXISTS (SELECT 1 FROM MENU P WHERE P.MENU_VALID_FG = 1 AND P.MENU_PARENT_ID <> 0 AND (P.MENU_ID = M.MENU_ID OR P.MENU_PARENT_ID = M.MENU_ID)
- AND (P.MENU_PROG IS NULL OR EXISTS (SELECT 1 FROM USER_GROUP_RIGHT R WHERE R.UGR_UG_ID = G.UG_ID AND R.UGR_FUNCTION = P.MENU_PROG))))) ";
+ AND (P.MENU_PROG IS NULL OR EXISTS (SELECT 1 FROM USER_GROUP_RIGHT R WHERE R.UGR_UG_ID = G.UG_ID AND R.UGR_FUNCTION = P.MENU_PROG)
+ OR EXISTS (SELECT 1 FROM USER_CONTROL C WHERE C.UC_USER_ID = U.USER_ID AND C.UC_TYPE = 0 AND C.UC_PROG = P.MENU_PROG AND C.UC_CNTL LIKE '%1%'))))) ";
 
         /// <summary>
         /// 说明：得到这个user有权限的顶层菜单 (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL)

@@ -111,5 +111,32 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains("没有操作权限", user.Html);
             });
         }
+
+        /// <summary>A user's own rights, saved on 045's UserPermission (USER_CONTROL), count beside his group's: in a
+        /// group with no rights, given every box of 10010, he sees the customer menu rows and the list with its buttons.</summary>
+        [Fact]
+        public void OwnRightsSavedOnUserPermission_OpenTheMenuRowsAndButtons()
+        {
+            AsUserWith(site.BaseUrl, new Dictionary<int, string>(), (user, login) =>
+            {
+                Assert.DoesNotContain("CustomerResource/CustInfoList.aspx", user.Html);
+                LogOut(user);
+                using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    admin.Get("SystemSetting/UserManage/UserPermission.aspx?UserID=" + login);
+                    Dictionary<string, string> boxes = new Dictionary<string, string> { { "btnOK", "" } };
+                    string row = Regex.Match(admin.Html, "<td>客户资料</td><td><input id=\"gvPermission_(ctl\\d+)_").Groups[1].Value;
+                    for (int term = 0; term < 8; term++)
+                        boxes["gvPermission$" + row + "$ctl0" + term] = "on";
+                    Assert.Contains("权限信息修改成功！", admin.Post(boxes));
+                    LogOut(admin);
+                }
+                user.Get("LoginPage.aspx");
+                user.Post(WebFormsClient.LoginForm(login, "pw1"));
+                Assert.Contains("CustomerResource/CustInfoList.aspx", user.Html);
+                user.Get("CustomerResource/CustInfoList.aspx");
+                Assert.Contains("name=\"btnNewCust\"", user.Html);
+            });
+        }
     }
 }

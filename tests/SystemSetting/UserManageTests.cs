@@ -104,8 +104,9 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 CreateUser(client, a, "0");
                 client.Get("SystemSetting/UserManage/UserPermission.aspx?UserID=" + a);
                 Assert.Contains("<span id=\"labState\">正常</span>", client.Html);
-                // The first module (1) opens: KHZL in row ctl02, LXRGL in ctl03; the boxes follow PermissionTerm.xml (Execute … Print).
-                Assert.Contains("<td>KHZL</td>", client.Html);
+                // The first module (1) opens, its programs by name: 客户资料 (10010) in row ctl02, 联系人管理 in ctl03; the boxes follow PermissionTerm.xml (Execute … Print).
+                Assert.Contains("<td>客户资料</td>", client.Html);
+                Assert.Contains(">营销管理</a>", client.Html);
                 client.Post(new Dictionary<string, string> { { "gvPermission$ctl02$ctl00", "on" }, { "gvPermission$ctl02$ctl02", "on" }, { "gvPermission$ctl03$ctl07", "on" }, { "btnOK", "" } });
                 Assert.Contains("alert('权限信息修改成功！')", client.Html);
                 Assert.Equal("10100000", SqlHelper.GetInstance().ExecuteScalar("SELECT UC_CNTL FROM USER_CONTROL WHERE UC_USER_ID = N'" + a + "' AND UC_PROG = N'10010' AND UC_TYPE = 0"));
@@ -114,7 +115,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Equal(new[] { "ctl02$ctl00", "ctl02$ctl02", "ctl03$ctl07" }, Checked(client.Html));
                 // Another module's programs come with no rights.
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "tvModel" }, { "__EVENTARGUMENT", "sel|4" } });
-                Assert.Contains("<td>DD</td>", client.Html);
+                Assert.Contains("<td>订单</td>", client.Html);
                 Assert.Empty(Checked(client.Html));
 
                 // A user deleted meanwhile has no rights to show.
