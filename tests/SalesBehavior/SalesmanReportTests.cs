@@ -32,7 +32,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                     nos[i] = Convert.ToString(db.ExecuteScalar("SELECT USER_EMP_KEY FROM USERS WHERE USER_ID = N'" + logins[i] + "'"));
                     admin.Get("SystemSetting/UserManage/UserPermission.aspx?UserID=" + logins[i]);
                     admin.Post(new Dictionary<string, string> { { "__EVENTTARGET", "tvModel" }, { "__EVENTARGUMENT", "sel|8" } });   // module 9, after 1-8
-                    string box = Regex.Match(admin.Html, "<td>分配销售机会</td>(?:(?!</tr>).)*?name=\"(gvPermission\\$ctl\\d+\\$ctl00)\"", RegexOptions.Singleline).Groups[1].Value;
+                    string box = Regex.Match(admin.Html, "<td>产品；旧版：分配销售机会</td>(?:(?!</tr>).)*?name=\"(gvPermission\\$ctl\\d+\\$ctl00)\"", RegexOptions.Singleline).Groups[1].Value;
                     Assert.Contains("权限信息修改成功！", admin.Post(new Dictionary<string, string> { { box, "on" }, { "btnOK", "" } }));
                 }
                 Lorrolio.CRMS.Tests.SystemSetting.GroupRightsTests.LogOut(admin);

@@ -112,6 +112,37 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             });
         }
 
+        /// <summary>A number that both generations check is one row named after the screens of both: ticked for a
+        /// group, its user opens each screen named, the newer from its menu row and the older at its URL.</summary>
+        [Fact]
+        public void SharedProgramRows_NameTheScreensTheyOpen()
+        {
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                admin.Get("SystemSetting/UserGroupList.aspx");
+                admin.Post(new Dictionary<string, string> { { "btnNew", "新增" } });
+                admin.Post(new Dictionary<string, string> { { "btnhd", "" }, { "menuKey", "5" } });
+                Assert.Contains(">公告<", admin.Html);
+                Assert.Contains(">外出拜访；旧版：订单<", admin.Html);
+                Assert.DoesNotContain("客户预约", admin.Html);
+                LogOut(admin);
+            }
+            Dictionary<int, string> rights = new Dictionary<int, string> { { 50010, "11000000" }, { 50040, "11000000" }, { 30040, "11000000" } };
+            AsUserWith(site.BaseUrl, rights, (user, login) =>
+            {
+                string frame = user.Html;
+                foreach (string url in new[] { "Studio/BulletinList.aspx", "Studio/TrackOutContactList.aspx", "SalesBehavior/TrackAndContactList.aspx" })
+                {
+                    Assert.Contains(url, frame);
+                    Assert.DoesNotContain("没有操作权限", user.Get(url));
+                    Assert.Equal(System.Net.HttpStatusCode.OK, user.Status);
+                }
+                Assert.Contains("name=\"btnSearch\"", user.Get("MarketingManagement/Orders/SearchOrder.aspx"));                   // 50040's older orders
+                Assert.Contains("name=\"btnSearch\"", user.Get("SalesBehavior/CustomerDemand/CustomerDemandGeneral.aspx"));        // 30040's older requirements
+                Assert.Contains("没有操作权限", user.Get("SalesBehavior/AppointmentList.aspx"));                                // 30030, no longer named by 50010
+            });
+        }
+
         /// <summary>A user's own rights, saved on 045's UserPermission (USER_CONTROL), count beside his group's: in a
         /// group with no rights, given every box of 10010, he sees the customer menu rows and the list with its buttons.</summary>
         [Fact]

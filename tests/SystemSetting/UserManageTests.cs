@@ -115,7 +115,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Equal(new[] { "ctl02$ctl00", "ctl02$ctl02", "ctl03$ctl07" }, Checked(client.Html));
                 // Another module's programs come with no rights.
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "tvModel" }, { "__EVENTARGUMENT", "sel|4" } });
-                Assert.Contains("<td>订单</td>", client.Html);
+                Assert.Contains("<td>外出拜访；旧版：订单</td>", client.Html);
                 Assert.Empty(Checked(client.Html));
 
                 // A user deleted meanwhile has no rights to show.
