@@ -292,6 +292,7 @@ public class CustomerService_ComplainInfo : PageBase
     private void BindCountryProviceCity(int iCountryID, int iProvieceID, int iCityID)
     {
         DictCountryData allCountry = DictionaryHelper.GetAllCountry();
+        GetMutillanguageDataTable(allCountry, new string[] { "COUNTRY" });
         ddlCountry.DataTextField = "COUNTRY";
         ddlCountry.DataValueField = "COUNTRY_ID";
         if (allCountry != null && allCountry.Tables.Count > 0)

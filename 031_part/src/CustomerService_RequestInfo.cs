@@ -364,6 +364,7 @@ public class CustomerService_RequestInfo : global::PageBase, System.Web.SessionS
     private void BindCountryProviceCity(int iCountryID, int iProvieceID, int iCityID)
     {
         DictCountryData dataCountry = DictionaryHelper.GetAllCountry();
+        GetMutillanguageDataTable(dataCountry, new string[] { "COUNTRY" });
         ddlCountry.DataTextField = "COUNTRY";
         ddlCountry.DataValueField = "COUNTRY_ID";
         if (dataCountry != null && dataCountry.Tables.Count > 0)

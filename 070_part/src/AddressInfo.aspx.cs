@@ -68,6 +68,7 @@ public partial class CustomerResource_AddressInfo : PageBase
     private void BindCountryProviceCity(int iCountryID, int iProvieceID, int iCityID)
     {
         Entities.DictCountryData dictCountryData = DictionaryHelper.GetAllCountry();
+        GetMutillanguageDataTable(dictCountryData, new string[] { "COUNTRY" });
 
 
         ddlCountry.DataTextField = "COUNTRY";

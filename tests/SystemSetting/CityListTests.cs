@@ -94,7 +94,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 client.Get("SystemSetting/CountryInfo.aspx?op=new&key=");
                 client.Post(new Dictionary<string, string> { { "gbCountryInfo$ctl02$txtLangData", name }, { "txtCountryCode", "CL" }, { "btnSave", "" } });
                 string id = SqlHelper.GetInstance().ExecuteScalar("SELECT C.COUNTRY_ID FROM DICT_COUNTRIES C INNER JOIN MUTI_LANGUAGE L ON L.Lan_Key = C.COUNTRY WHERE L.Lan_Value = N'" + name + "'").ToString();
-                foreach (string page in new[] { "SystemSetting/CityList.aspx", "SystemSetting/ProvinceList.aspx", "CustomerResource/NewCustInfo.aspx" })
+                foreach (string page in new[] { "SystemSetting/CityList.aspx", "SystemSetting/ProvinceList.aspx", "CustomerResource/NewCustInfo.aspx",
+                    "CustomerService/ComplainInfo.aspx?op=new", "CustomerService/RequestInfo.aspx?op=new", "CustomerResource/AddressInfo.aspx?op=new" })
                     Assert.Contains("<option value=\"" + id + "\">" + name + "</option>", client.Get(page));    // not its language key
             }
         }
