@@ -8,7 +8,7 @@ namespace Lorrolio.CRMS.Tests.Common
 {
     /// <summary>
     /// The read-only date boxes (DatePicker, MinDate, MaxDate) open WdatePicker(), which the page loads from the stand-in
-    /// (/WdatePicker/WdatePicker.js); the date it puts into the box reaches the server: a birthday on NewCustInfo, a
+    /// (/WdatePicker/WdatePicker.js); the date it puts into the box (a mistyped one leaves it as it was) reaches the server: a birthday on NewCustInfo, a
     /// start date filter on SelectMarketing_sub, over HTTP.
     /// </summary>
     [Collection("site")]
@@ -28,7 +28,7 @@ namespace Lorrolio.CRMS.Tests.Common
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                Assert.Contains("function WdatePicker(options)", client.Get("WdatePicker/WdatePicker.js"));
+                Assert.Contains("(value == '' || isDate(value, format) || isDate(value, own))) box.value = value", client.Get("WdatePicker/WdatePicker.js"));   // a date, else the box stays
                 client.Get("CustomerResource/NewCustInfo.aspx");
                 Assert.Matches("<input[^>]*name=\"txtBirthday\"[^>]*onclick=\"WdatePicker\\(\\)\"", client.Html);
                 Assert.Contains("<script type=\"text/javascript\" src=\"../WdatePicker/WdatePicker.js\"></script>", client.Html);
