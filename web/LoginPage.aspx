@@ -48,13 +48,20 @@
                     <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtPassword" Display="Dynamic"></asp:RequiredFieldValidator>
                 </td>
             </tr>
-            <tr>
+            <tr id="trCode">
                 <td>
                     <asp:Label ID="lb1Vallidate" runat="server"></asp:Label>
                     <input id="txtCode" runat="server" type="text" maxlength="4" />
                     <img id="imgCode" src="Validate.aspx" alt="" />
                     <a id="HfRefresh" runat="server" href="#" onclick="return RefreshCode();"></a>
                     <asp:RequiredFieldValidator ID="reqCode" runat="server" ControlToValidate="txtCode" Display="Dynamic"></asp:RequiredFieldValidator>
+                    <script type="text/javascript">
+                        // the server checks the code only when ValidateCtrl is on: else its row and validator are off too
+                        if (ValidateCtrl != 'on') {
+                            document.getElementById('trCode').style.display = 'none';
+                            document.getElementById('<%= reqCode.ClientID %>').enabled = 'False';
+                        }
+                    </script>
                 </td>
             </tr>
             <tr>

@@ -93,7 +93,13 @@ namespace Lorrolio.CRMS.Tests.Start
             using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
             {
                 client.Get("LoginPage.aspx");
-                Assert.Contains("value=\"1033\"", client.Html);                   // the language list
+                Assert.Contains("value=\"1033\"><img src=\"Images/language1033.gif\" />", client.Html);   // the language list
+                using (HttpClient http = new HttpClient())                          // its rows' images name the languages: not 1x1 blanks
+                    foreach (string lan in new[] { "2052", "1033", "1028" })
+                        Assert.True(BitConverter.ToUInt16(http.GetByteArrayAsync(site.BaseUrl + "Images/language" + lan + ".gif").Result, 6) > 50);
+                // the server checks no code (ValidateCtrl off): the code's row and its validator are off, the form posts none
+                Assert.Matches("var ValidateCtrl='off'.*<tr id=\"trCode\">.*if \\(ValidateCtrl != 'on'\\) \\{\\s*document.getElementById\\('trCode'\\).style.display = 'none';"
+                    + "\\s*document.getElementById\\('reqCode'\\).enabled = 'False';", client.Html.Replace("\n", " "));
                 Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
                 form["hdfCurrentLangKey"] = "1033";
                 client.Post(form);
