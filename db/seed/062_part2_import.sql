@@ -84,7 +84,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Cust_Import_Comp
 -- 字典参考 (ImportDict)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Cust_Import_Label_Dict', 2052, N'字典类栏位请填写括号中的代码' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Cust_Import_Label_Dict' AND Lan_ID = 2052)
 -- 客户导入 (ImportInfo：标准格式的 Excel，第一个工作表，标题行之后各列为客户名称、电话、电子邮件、地址、联系人、手机、备注)
-INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6239, 8, N'SMENUFUNC_MENUTEXT_6239', N'SystemSetting/ImportInfo.aspx', 62)
+INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6239, 10, N'SMENUFUNC_MENUTEXT_6239', N'SystemSetting/ImportInfo.aspx', 62)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_6239', 2052, N'客户导入 (标准格式)' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_6239' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_CustStandFormat', 2052, N'客户导入格式.xls' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_CustStandFormat' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_ImportOverWrite', 2052, N'重复的客户以文件的资料修改' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_ImportOverWrite' AND Lan_ID = 2052)

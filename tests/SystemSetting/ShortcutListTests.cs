@@ -54,5 +54,52 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains("<td>" + menu + "</td>", Grid(client.Html, "gvNotShow"));
             }
         }
+
+        /// <summary>Opens a link of the frame (relative to Default.aspx) and checks that the page itself answers.</summary>
+        private void Opens(WebFormsClient client, string link)
+        {
+            client.Get(link);
+            Assert.True(client.Status == System.Net.HttpStatusCode.OK && client.Location == new Uri(new Uri(site.BaseUrl), link), link + " opens " + client.Status + " " + client.Location);
+        }
+
+        /// <summary>Ticks the named menus in a grid of ShortcutList and moves them with the button.</summary>
+        private static void Move(WebFormsClient client, string grid, string button, List<string> names)
+        {
+            client.Get("SystemSetting/ShortcutList.aspx");
+            Dictionary<string, string> form = new Dictionary<string, string> { { button, "" } };
+            foreach (string name in names)
+                form[Regex.Match(Grid(client.Html, grid), "name=\"([^\"]*)\" /></td><td>" + name + "</td>").Groups[1].Value] = "on";
+            client.Post(form);
+        }
+
+        [Fact]
+        public void TheReportAndSettingsRowsOfTheFrameAndTheirShortcutsOpenTheirPages()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                // Menu 8, the reports (its rows under ReportPath), and 10, the system settings, in the frame's menu.
+                string frame = client.Html;
+                List<string> names = new List<string>();
+                foreach (string menu in new[] { "8", "10" })
+                {
+                    string rows = Regex.Match(frame, "id=\"subMenu" + menu + "\">(.*?)\n</div>", RegexOptions.Singleline).Groups[1].Value;
+                    MatchCollection links = Regex.Matches(rows, "loadMainPage\\('([^']*)',this\\)\">\\s*<div[^>]*>([^<]*)<");
+                    Assert.True(links.Count > 10, menu);
+                    foreach (Match link in links) Opens(client, link.Groups[1].Value);
+                    names.Add(links[0].Groups[2].Value);
+                }
+                Assert.StartsWith("/Reports/", Regex.Match(frame, "id=\"subMenu8\">.*?loadMainPage\\('([^']*)'", RegexOptions.Singleline).Groups[1].Value);
+
+                // The first row of each, made a shortcut of the left panel, opens there too; then taken off again.
+                int before = Count();
+                Move(client, "gvNotShow", "btnRight", names);
+                Assert.Equal(before + 2, Count());
+                string panel = client.Get("LeftPanelPage.aspx");
+                Assert.Contains("FocusLeftMenu(1,this,'/Reports/", panel);
+                foreach (Match shortcut in Regex.Matches(panel, "FocusLeftMenu\\(1,this,'([^']*)'\\)")) Opens(client, shortcut.Groups[1].Value);
+                Move(client, "gvShow", "btnLeft", names);
+                Assert.Equal(before, Count());
+            }
+        }
     }
 }
