@@ -94,7 +94,7 @@ public class UIHelper
         rblControl.DataBind();
     }
     /// <summary>
-    /// 取得指定的代码的描述信息(中文)
+    /// 取得指定的代码的描述信息(当前语言)
     /// </summary>
     /// <param name="codeType">代码类型</param>
     /// <param name="codeID">代码值</param>
@@ -105,7 +105,7 @@ public class UIHelper
         string result = string.Empty;
 
         CodeDescription codedesc = new CodeDescription();
-        CodeDescrData codeData = codedesc.GetCodeDescrByTypeID(codeType);
+        CodeDescrData codeData = codedesc.GetCodeDescrByTypeID(codeType, MutiLanguageHelper.GetCurrentLangID());
 
         foreach (DataRow dataRow in codeData.Tables[0].Rows)
         {

@@ -278,6 +278,7 @@ public partial class CustInfoCustPersonalInfo : UserControlBase
     private void BindInterest(CheckBoxList chbLst, int parentID)
     {
         HobbyDefData dt = custBll.GetInterestByParentID(parentID);
+        GetMutillanguageDataTable(dt, "HBY_TEXT");
         chbLst.DataSource = dt;
         chbLst.DataTextField = "HBY_TEXT";
         chbLst.DataValueField = "HBY_NO";
@@ -910,7 +911,7 @@ public partial class CustInfoCustPersonalInfo : UserControlBase
         // The lookup uses the custKey field, so it relies on the key having been set earlier in
         // the same request.
         txtName.Text = custBll.GetCustName(custKey, out sNmCd, "1");
-        lbName.Text = sNmCd;
+        lbName.Text = GetMutillanguage(sNmCd);
     }
 
     protected void btnAddress_Click(object sender, EventArgs e)

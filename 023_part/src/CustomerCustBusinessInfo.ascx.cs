@@ -877,7 +877,7 @@ public partial class CustomerCustBusinessInfo : UserControlBase
         string s;
         this.txtName.Text = custBll.GetCustName(CustKey, out  s, "2");
 
-        this.lbName.Text = s;
+        this.lbName.Text = GetMutillanguage(s);
 
 
     }

@@ -332,22 +332,22 @@ public partial class CustomerRelation_AddCustomerContact : PageBase
         Lorrolio.CRMS.BLL.SystemSetting.CodeDescription cdBLL = new CodeDescription();
         this.drpDecisionLevel.DataTextField = "CDE_CODE_DESCR";
         this.drpDecisionLevel.DataValueField = "CDE_CODE";
-        this.drpDecisionLevel.DataSource = cdBLL.GetCodeDescrByTypeID("CCM_LEVEL");
+        this.drpDecisionLevel.DataSource = cdBLL.GetCodeDescrByTypeID("CCM_LEVEL", MutiLanguageHelper.GetCurrentLangID());
         this.drpDecisionLevel.DataBind();
 
         this.drpMarried.DataTextField = "CDE_CODE_DESCR";
         this.drpMarried.DataValueField = "CDE_CODE";
-        this.drpMarried.DataSource = cdBLL.GetCodeDescrByTypeID("PER_MARIT_STAT_CD");
+        this.drpMarried.DataSource = cdBLL.GetCodeDescrByTypeID("PER_MARIT_STAT_CD", MutiLanguageHelper.GetCurrentLangID());
         this.drpMarried.DataBind();
 
         this.drpHealthState.DataTextField = "CDE_CODE_DESCR";
         this.drpHealthState.DataValueField = "CDE_CODE";
-        this.drpHealthState.DataSource = cdBLL.GetCodeDescrByTypeID("CCM_HEALTH_CD");
+        this.drpHealthState.DataSource = cdBLL.GetCodeDescrByTypeID("CCM_HEALTH_CD", MutiLanguageHelper.GetCurrentLangID());
         this.drpHealthState.DataBind();
 
         this.drpDegree.DataTextField = "CDE_CODE_DESCR";
         this.drpDegree.DataValueField = "CDE_CODE";
-        this.drpDegree.DataSource = cdBLL.GetCodeDescrByTypeID("PER_EDUC_LEVEL_CD");
+        this.drpDegree.DataSource = cdBLL.GetCodeDescrByTypeID("PER_EDUC_LEVEL_CD", MutiLanguageHelper.GetCurrentLangID());
         this.drpDegree.DataBind();
 
         // 绑定兴趣列表
@@ -548,6 +548,7 @@ public partial class CustomerRelation_AddCustomerContact : PageBase
     {
         Lorrolio.CRMS.BLL.Customer custBLL = new Lorrolio.CRMS.BLL.Customer();
         HobbyDefData dtInterest = custBLL.GetInterestByParentID(parentID);
+        GetMutillanguageDataTable(dtInterest, "HBY_TEXT");
         chbLst.DataSource = dtInterest;
         chbLst.DataTextField = "HBY_TEXT";
         chbLst.DataValueField = "HBY_NO";

@@ -33,7 +33,7 @@ public partial class KnowledgeWarehouse_DocTree : PageBase
     {
         DocBL bll = new DocBL();
         CodeDescription codebll = new CodeDescription();
-        Lorrolio.CRMS.Entities.SystemSetting.CodeDescrData code = codebll.GetCodeDescrByTypeID("Knowledge_CD");
+        Lorrolio.CRMS.Entities.SystemSetting.CodeDescrData code = codebll.GetCodeDescrByTypeID("Knowledge_CD", MutiLanguageHelper.GetCurrentLangID());
         if (code != null && code.Tables[0].Rows.Count > 0)
         {
             TreeNode node;

@@ -338,20 +338,20 @@ public partial class CustomerResource_Usercontrols_LinkManGridView : UserControl
             if (row["SW_FIELD"].Equals("CCM_NAME"))
             {
                 //副单位名称,
-                gvLink.Columns[2].HeaderText = Convert.ToString(row["SW_SHOW_NAME"] == null ? "" : row["SW_SHOW_NAME"]);
+                gvLink.Columns[2].HeaderText = GetMutillanguage(Convert.ToString(row["SW_SHOW_NAME"] == null ? "" : row["SW_SHOW_NAME"]));
             }
             if (row["SW_FIELD"].Equals("CCM_CHIEFLY_FG"))
             {
                 FalgIndex = index + 4;
                 BoundField bd = new BoundField();
-                bd.HeaderText = Convert.ToString(row["SW_SHOW_NAME"] == null ? "" : row["SW_SHOW_NAME"]);
+                bd.HeaderText = GetMutillanguage(Convert.ToString(row["SW_SHOW_NAME"] == null ? "" : row["SW_SHOW_NAME"]));
                 bd.DataField = Convert.ToString(row["SW_FIELD"] == null ? "" : row["SW_FIELD"]);
                 gvLink.Columns.Add(bd);
             }
             else
             {
                 BoundField bf = new BoundField();
-                bf.HeaderText = Convert.ToString(row["SW_SHOW_NAME"] == null ? "" : row["SW_SHOW_NAME"]);
+                bf.HeaderText = GetMutillanguage(Convert.ToString(row["SW_SHOW_NAME"] == null ? "" : row["SW_SHOW_NAME"]));
                 bf.DataField = Convert.ToString(row["SW_FIELD"] == null ? "" : row["SW_FIELD"]);
                 gvLink.Columns.Add(bf);
             }

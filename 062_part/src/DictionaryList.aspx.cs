@@ -124,7 +124,7 @@ public partial class SystemSetting_DictionaryList : PageBase
         bool isFirstLoad = false;
         CodeDescription code_des = new CodeDescription();
         CodeDescrData data = new CodeDescrData();
-        data = code_des.GetCodeDescrByTypeID("CDE_CLASS_CD");
+        data = code_des.GetCodeDescrByTypeID("CDE_CLASS_CD", MutiLanguageHelper.GetCurrentLangID());
 
         tvDictList.Nodes.Clear();
         for (int i = 0; i < data.Tables[0].Rows.Count; i++)
@@ -153,7 +153,7 @@ public partial class SystemSetting_DictionaryList : PageBase
                 foreach (DataRow dr in dt.Rows)
                 {
                     TreeNode node = new TreeNode();
-                    node.Text = dr["CDE_CAPTION"].ToString();
+                    node.Text = GetMutillanguage(dr["CDE_CAPTION"].ToString());
                     node.Value = dr["CDE_INT_TYP_CD"].ToString();
                     tvDictList.Nodes[i].ChildNodes.Add(node);
                 }

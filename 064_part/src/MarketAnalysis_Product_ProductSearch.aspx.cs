@@ -53,6 +53,7 @@ public partial class MarketAnalysis_Product_ProductSearch : PageBase
             pagerProduct.CustomInfoText = string.Format(GetMessageByKey("COMMON_PAGE_CUSTOMER_TEXT"), DT.Rows.Count.ToString(), gvProduct.PageCount.ToString());
             this.pagerProduct.DataBind();
             DT = prodBL.GetAllProdClassName();
+            GetMutillanguageDataTable(DT, "CDE_CODE_DESCR");
             ddlProdClass.DataSource = DT;
             ddlProdClass.DataTextField = "CDE_CODE_DESCR";
             ddlProdClass.DataValueField = "CDE_CODE";

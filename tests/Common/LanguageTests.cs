@@ -106,6 +106,63 @@ namespace Lorrolio.CRMS.Tests.Common
             Assert.False(LanguageSetBA.CheckLanValid(1041));
         }
 
+        private WebFormsClient LoggedIn(string lcid)
+        {
+            WebFormsClient client = new WebFormsClient(site.BaseUrl);
+            client.Get("LoginPage.aspx");
+            Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
+            form["hdfCurrentLangKey"] = lcid;
+            client.Post(form);
+            return client;
+        }
+
+        [Fact]
+        public void CustomerScreens_AfterAnEnglishLogin_ShowTheirDictionariesAndInterestsInEnglish()
+        {
+            string name = "典" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string person = CustomerDetailsTests.NewCustomer(name);
+            string company;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CustomerResource/CustomerManage/CreateCustomer.aspx");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "CreateCustomer1$rbtLstCustomer$1" }, { "CreateCustomer1$rbtLstCustomer", "2" } });
+                company = Regex.Match(Regex.Match(client.Html, "<input[^>]*name=\"CreateCustomer1\\$txtCommerceCustID\"[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { "CreateCustomer1$txtCommerceName", name + "司" }, { "CreateCustomer1$txtLinkman", name }, { "CreateCustomer1$btnSave", "x" } });
+            }
+            using (WebFormsClient client = LoggedIn("1033"))
+            {
+                // the name type and source (CODE_DESCR) and the interests (HOBBY_DEF) of the customer forms
+                string info = client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + person + "&Status=EDIT");
+                Assert.Matches("_lbName\">Name</span>", info);
+                Assert.Matches("_lblSource\">Incoming call</span>", info);
+                Assert.Contains(">Cooking</label>", info);
+                Assert.Matches("_lbName\">Legal name</span>", client.Get("CustomerResource/CustomerManage/Business.aspx?CustKey=" + company + "&Status=EDIT"));
+                // the contact form's lists
+                string contact = client.Get("CustomerResource/ContactManManage/AddCustomerContact.aspx?CustKey=" + person);
+                foreach (string item in new[] { ">Decision maker</option>", ">Single</option>", ">High school</option>", ">Cooking</label>" })
+                    Assert.Contains(item, contact);
+            }
+        }
+
+        [Fact]
+        public void CategoryLists_AfterAnEnglishLogin_ReadEnglish()
+        {
+            string pen = "LC-Pen" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            MarketAnalysis.ProductTests.NewProduct(site.BaseUrl, pen, "3");
+            using (WebFormsClient client = LoggedIn("1033"))
+            {
+                client.Get("MarketAnalysis/Product/ProductSearch.aspx");
+                Assert.Contains("<option value=\"1\">Hardware</option>", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtProdName", pen }, { "btnSearch", "Search" } });
+                Assert.Matches(pen + "</td><td>Hardware</td>", client.Html);
+                Assert.Contains(">Product knowledge</a>", client.Get("KnowledgeWarehouse/DocTree.aspx"));
+                client.Get("SystemSetting/DictionaryList.aspx");
+                string tree = client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "tvDictList" }, { "__EVENTARGUMENT", "ec|1" } });
+                Assert.Contains(">Customer resources</a>", tree);
+                Assert.Contains(">Contact level</a>", tree);
+            }
+        }
+
         [Fact]
         public void OlderScreens_AfterAnEnglishLogin_ShowEnglishButtonsAndHeads()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -34,6 +35,27 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains("姓名", heads);
                 Assert.Contains("决策级别", heads);
                 Assert.DoesNotContain("CCM_NAME", heads);
+            }
+        }
+
+        [Fact]
+        public void ContactGrid_HeadsTheFieldsInTheChosenLanguage()
+        {
+            // 051's LinkManGridView (here on SearchContact) heads its columns with SETWINDOW's stored names, language keys
+            string name = "繁" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            CustomerContactTests.NewCustomer(name);
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("LoginPage.aspx");
+                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
+                form["hdfCurrentLangKey"] = "1028";
+                client.Post(form);
+                client.Get("CustomerRelation/SearchContact.aspx");
+                client.Post(new Dictionary<string, string> { { "txtName", name }, { "btnSearch", "x" } });
+                string grid = Regex.Match(client.Html, "<table[^>]*id=\"LinkManGridView1_gvLink\".*?</table>", RegexOptions.Singleline).Value;
+                Assert.Contains(name, grid);
+                foreach (string head in new[] { "決策級別", "聯繫電話", "主聯繫人", "備註", "客戶名稱" })
+                    Assert.Contains(">" + head + "</th>", grid);
             }
         }
     }

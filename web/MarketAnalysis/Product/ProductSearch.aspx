@@ -48,7 +48,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="PROD_SHORT_DESC" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />
-                <asp:BoundField DataField="PROD_CLASS" HeaderText="<%$ Lang:COMMON_LABEL_ProductClass %>" />
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_LABEL_ProductClass %>"><ItemTemplate><%# GetMutillanguage(Eval("PROD_CLASS").ToString()) %></ItemTemplate></asp:TemplateField>
                 <asp:BoundField DataField="PROD_SPEC" />
                 <asp:BoundField DataField="PROD_UNIT_MEASURE" />
                 <asp:BoundField DataField="PROD_UNIT_PRICE" HeaderText="<%$ Lang:SalesBehavior_NetPrice %>" />
