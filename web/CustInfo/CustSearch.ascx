@@ -32,7 +32,7 @@
             <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
         </asp:TemplateField>
         <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
-            <ItemTemplate><asp:ImageButton ID="ibtnEdit" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
+            <ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
         </asp:TemplateField>
         <asp:TemplateField HeaderText="<%$ Lang:CustomerResource_CustName %>">
             <ItemTemplate><asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>' OnClick="lbtnCustomerName_Click" /><asp:Label ID="lblCustKey" runat="server" Visible="false" Text='<%# Eval("CUST_KEY") %>' /></ItemTemplate>

@@ -10,7 +10,7 @@
                 <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
             </asp:TemplateField>
             <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
-                <ItemTemplate><asp:ImageButton ID="ibtnEdit" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                <ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
             </asp:TemplateField>
             <asp:BoundField DataField="CCO_CMNT_LINE" HeaderText="<%$ Lang:COMMON_Markup_Content %>" />
             <asp:BoundField DataField="CCO_CREATE_BY" HeaderText="<%$ Lang:COMMON_EditInfo_CreateBy %>" />

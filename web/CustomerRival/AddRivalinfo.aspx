@@ -45,7 +45,7 @@
                     </asp:TemplateField>
                     <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
                         <ItemTemplate>
-                            <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="<%$ Lang:AddRivalinfo_UpdateContact %>" OnClick="ImageButton1_Click" />
+                            <asp:ImageButton ID="ImageButton1" ImageUrl="~/images/edit.png" runat="server" AlternateText="<%$ Lang:AddRivalinfo_UpdateContact %>" OnClick="ImageButton1_Click" />
                         </ItemTemplate>
                     </asp:TemplateField>
                     <asp:BoundField DataField="RIVL_VALUE" HeaderText="<%$ Lang:MarketAnalysis_ContactContent %>" />
@@ -70,7 +70,7 @@
                     </asp:TemplateField>
                     <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
                         <ItemTemplate>
-                            <asp:ImageButton ID="imgbut_Edit" runat="server" AlternateText="<%$ Lang:AddRivalinfo_UpdateProduct %>" OnClick="imgbut_Edit_Click" />
+                            <asp:ImageButton ID="imgbut_Edit" ImageUrl="~/images/edit.png" runat="server" AlternateText="<%$ Lang:AddRivalinfo_UpdateProduct %>" OnClick="imgbut_Edit_Click" />
                         </ItemTemplate>
                     </asp:TemplateField>
                     <asp:TemplateField HeaderText="<%$ Lang:MarketAnalysis_ProductName %>">
@@ -102,7 +102,7 @@
                     </asp:TemplateField>
                     <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
                         <ItemTemplate>
-                            <asp:ImageButton ID="ImageButton2" runat="server" AlternateText="<%$ Lang:AddRivalinfo_UpdateActivity %>" OnClick="ImageButton2_Click" />
+                            <asp:ImageButton ID="ImageButton2" ImageUrl="~/images/edit.png" runat="server" AlternateText="<%$ Lang:AddRivalinfo_UpdateActivity %>" OnClick="ImageButton2_Click" />
                         </ItemTemplate>
                     </asp:TemplateField>
                     <asp:TemplateField HeaderText="<%$ Lang:MarketAnalysis_PloyTitle %>">

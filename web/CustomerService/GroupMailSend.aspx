@@ -63,8 +63,8 @@
         </asp:GridView>
         <cc1:AspNetPager ID="pageCustomer" runat="server" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>
         <div>
-            <asp:TextBox ID="txtTitle" runat="server"></asp:TextBox><img id="tips1" runat="server" alt="" src="" />
-            <asp:TextBox ID="txtSMSContent" runat="server" TextMode="MultiLine"></asp:TextBox><img id="tips2" runat="server" alt="" src="" /><img id="tips3" runat="server" alt="" src="" />
+            <asp:TextBox ID="txtTitle" runat="server"></asp:TextBox><img id="tips1" runat="server" alt="" src="~/images/Warn.gif" />
+            <asp:TextBox ID="txtSMSContent" runat="server" TextMode="MultiLine"></asp:TextBox><img id="tips2" runat="server" alt="" src="~/images/Warn.gif" /><img id="tips3" runat="server" alt="" src="~/images/Warn.gif" />
         </div>
         <div>
             <asp:Literal ID="ltAttach" runat="server"></asp:Literal>

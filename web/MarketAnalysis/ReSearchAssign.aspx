@@ -43,7 +43,7 @@
             OnRowDataBound="gvQuesListSelect_RowDataBound" OnRowDeleting="gvQuesListSelect_RowDeleting">
             <Columns>
                 <asp:BoundField DataField="INV_NAME" />
-                <asp:CommandField ShowDeleteButton="True" ButtonType="Image" />
+                <asp:CommandField ShowDeleteButton="True" ButtonType="Image" DeleteImageUrl="~/images/delete.gif" DeleteText="<%$ Lang:删除 %>" />
             </Columns>
         </asp:GridView>
     </form>

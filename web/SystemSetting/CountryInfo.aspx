@@ -9,10 +9,10 @@
     <asp:HiddenField ID="hidPy_Code" runat="server" />
     <asp:GridView ID="gbCountryInfo" runat="server" AutoGenerateColumns="false" OnRowDataBound="gbCountryInfo_RowDataBound">
         <Columns>
-            <asp:TemplateField>
+            <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_Language %>">
                 <ItemTemplate><asp:Label ID="lblLangID" runat="server" Text='<%# Eval("Lan_ID") %>' Visible="false" /><asp:Label ID="lblLangName" runat="server" Text='<%# Eval("Lan_Name_key") %>' /></ItemTemplate>
             </asp:TemplateField>
-            <asp:TemplateField>
+            <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_Country %>">
                 <ItemTemplate><asp:TextBox ID="txtLangData" runat="server" Text='<%# Eval("Lan_Value") %>' />
                     <asp:Label ID="lblMsg" runat="server" Text="*" />
                     <asp:RequiredFieldValidator ID="rfvLangData" runat="server" ControlToValidate="txtLangData" Text="*" /></ItemTemplate>

@@ -19,7 +19,7 @@
             <asp:TemplateField>
                 <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
             </asp:TemplateField>
-            <asp:TemplateField>
+            <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>">
                 <ItemTemplate><asp:Label ID="lblCountryID" runat="server" Text='<%# Eval("COUNTRY_ID") %>' /><asp:Label ID="lblCountryLanID" runat="server" Text='<%# Eval("COUNTRY") %>' Visible="false" /></ItemTemplate>
             </asp:TemplateField>
             <asp:TemplateField>

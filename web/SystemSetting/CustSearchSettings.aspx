@@ -43,7 +43,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" CommandName="Edit" />
+                        <asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" CommandName="Edit" />
                     </ItemTemplate>
                     <EditItemTemplate>
                         <asp:LinkButton ID="lbtnSave" runat="server" CommandName="Update" Text="<%$ Lang:COMMON_Button_Save %>"></asp:LinkButton>

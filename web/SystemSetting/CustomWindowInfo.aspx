@@ -19,7 +19,7 @@
                 <td valign="top">
                     <asp:GridView ID="gvDontShow" runat="server" AutoGenerateColumns="false">
                         <Columns>
-                            <asp:TemplateField>
+                            <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>">
                                 <ItemTemplate>
                                     <asp:CheckBox ID="chbItem" runat="server" />
                                     <asp:Label ID="lblProg" runat="server" Text='<%# Eval("SW_PROG") %>' style="display:none" />
@@ -37,7 +37,7 @@
                 <td valign="top">
                     <asp:GridView ID="gvCode" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvCode_RowDataBound">
                         <Columns>
-                            <asp:TemplateField>
+                            <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>">
                                 <ItemTemplate>
                                     <asp:CheckBox ID="chbItem" runat="server" />
                                     <asp:Label ID="lblProg" runat="server" Text='<%# Eval("SW_PROG") %>' style="display:none" />

@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:Image ID="imgWarn" runat="server" /></td></tr>
+            <tr><td><asp:Image ID="imgWarn" runat="server" ImageUrl="~/images/Warn.gif" /></td></tr>
             <tr><td><asp:TextBox ID="txtFlagDT" runat="server" /></td></tr>
             <tr><td><asp:Button ID="btnDeleteLog" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteLog_Click" /></td></tr>
         </table>

@@ -15,7 +15,7 @@
                 <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
             </asp:TemplateField>
             <asp:TemplateField>
-                <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                <ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
             </asp:TemplateField>
             <asp:BoundField DataField="DEPT_NO" />
             <asp:HyperLinkField DataTextField="DEPT_NAME" DataNavigateUrlFields="DEPT_NO" DataNavigateUrlFormatString="DepartmentView.aspx?deptId={0}" />

@@ -17,7 +17,7 @@
                     <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/images/down.gif" OnClick="ibtnDown_Click" />
                     <asp:GridView ID="gvDictDetail" runat="server" AutoGenerateColumns="false" OnInit="gvDictDetail_Init" OnRowDataBound="gvDictDetail_RowDataBound">
                         <Columns>
-                            <asp:TemplateField>
+                            <asp:TemplateField HeaderText="<%$ Lang:Cust_Import_Import_Operate %>">
                                 <ItemTemplate>
                                     <asp:CheckBox ID="ckbSelect" runat="server" />
                                     <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />

@@ -12,8 +12,8 @@
             <tr><td><asp:DropDownList ID="ddlCountry" runat="server" /></td></tr>
             <tr><td><asp:GridView ID="gbProvinceInfo" runat="server" AutoGenerateColumns="false" OnRowDataBound="gbProvinceInfo_RowDataBound">
                 <Columns>
-                    <asp:BoundField DataField="Lan_Name_key" />
-                    <asp:TemplateField>
+                    <asp:BoundField DataField="Lan_Name_key" HeaderText="<%$ Lang:SystemSetting_Language %>" />
+                    <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_Province %>">
                         <ItemTemplate>
                             <asp:Label ID="lblLangID" runat="server" Text='<%# Eval("Lan_ID") %>' style="display:none" />
                             <asp:TextBox ID="txtLangData" runat="server" Text='<%# Eval("Lan_Value") %>' />

@@ -11,8 +11,8 @@
         <table>
             <tr><td><asp:GridView ID="gvDesc" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvDesc_RowDataBound">
                 <Columns>
-                    <asp:BoundField DataField="Lan_Name_key" />
-                    <asp:TemplateField>
+                    <asp:BoundField DataField="Lan_Name_key" HeaderText="<%$ Lang:SystemSetting_Language %>" />
+                    <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_HeaderText_Name %>">
                         <ItemTemplate>
                             <asp:Label ID="lblLangID" runat="server" Text='<%# Eval("Lan_ID") %>' style="display:none" />
                             <asp:TextBox ID="txtLangData" runat="server" Text='<%# Eval("Lan_Value") %>' />

@@ -9,9 +9,9 @@
     <asp:GridView ID="gvSysSetting" runat="server" AutoGenerateColumns="false" DataKeyNames="SY_NO" AllowPaging="true" PageSize="10">
         <PagerSettings Visible="false" />
         <Columns>
-            <asp:BoundField DataField="SY_NO" ReadOnly="true" />
-            <asp:BoundField DataField="SY_MEMO" ReadOnly="true" />
-            <asp:TemplateField>
+            <asp:BoundField DataField="SY_NO" ReadOnly="true" HeaderText="<%$ Lang:CustomerService_No %>" />
+            <asp:BoundField DataField="SY_MEMO" ReadOnly="true" HeaderText="<%$ Lang:SystemSetting_ParameterDescription %>" />
+            <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_Value %>">
                 <ItemTemplate><asp:Label ID="lblParmValue" runat="server" Text='<%# Eval("SY_VALUE") %>' /></ItemTemplate>
                 <EditItemTemplate>
                     <asp:TextBox ID="txtParmValue" runat="server" Text='<%# Eval("SY_VALUE") %>' />
@@ -19,10 +19,10 @@
                 </EditItemTemplate>
             </asp:TemplateField>
             <asp:TemplateField>
-                <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 <EditItemTemplate>
-                    <asp:ImageButton ID="iibtnSave" runat="server" OnClick="iibtnSave_Click" />
-                    <asp:ImageButton ID="ibtnCancel" runat="server" OnClick="ibtnCancel_Click" />
+                    <asp:ImageButton ID="iibtnSave" runat="server" ImageUrl="~/Images/save.gif" AlternateText="<%$ Lang:COMMON_Button_Save %>" OnClick="iibtnSave_Click" />
+                    <asp:ImageButton ID="ibtnCancel" runat="server" ImageUrl="~/Images/cancel.gif" AlternateText="<%$ Lang:COMMON_Button_Cancel %>" OnClick="ibtnCancel_Click" />
                 </EditItemTemplate>
             </asp:TemplateField>
         </Columns>

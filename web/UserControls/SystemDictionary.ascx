@@ -36,11 +36,11 @@
                         </asp:TemplateField>
                         <asp:TemplateField>
                             <ItemTemplate>
-                                <asp:ImageButton ID="ibtnEdit" runat="server" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
+                                <asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" runat="server" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                             </ItemTemplate>
                             <EditItemTemplate>
-                                <asp:ImageButton ID="iibtnSave" runat="server" AlternateText="<%$ Lang:COMMON_Button_Save %>" OnClick="iibtnSave_Click" />
-                                <asp:ImageButton ID="ibtnCancel" runat="server" AlternateText="<%$ Lang:COMMON_Button_Cancel %>" OnClick="ibtnCancel_Click" />
+                                <asp:ImageButton ID="iibtnSave" ImageUrl="~/Images/save.gif" runat="server" AlternateText="<%$ Lang:COMMON_Button_Save %>" OnClick="iibtnSave_Click" />
+                                <asp:ImageButton ID="ibtnCancel" ImageUrl="~/Images/cancel.gif" runat="server" AlternateText="<%$ Lang:COMMON_Button_Cancel %>" OnClick="ibtnCancel_Click" />
                             </EditItemTemplate>
                         </asp:TemplateField>
                         <asp:TemplateField>
@@ -59,8 +59,8 @@
                 </asp:GridView>
                 <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged"></cc1:AspNetPager>
                 <asp:HiddenField ID="Hidden" runat="server" />
-                <asp:ImageButton ID="ibtnUp" runat="server" AlternateText="<%$ Lang:COMMON_Button_MoveUp %>" OnClick="ibtnUp_Click" />
-                <asp:ImageButton ID="ibtnDown" runat="server" AlternateText="<%$ Lang:COMMON_Button_MoveDown %>" OnClick="ibtnDown_Click" />
+                <asp:ImageButton ID="ibtnUp" ImageUrl="~/images/up.gif" runat="server" AlternateText="<%$ Lang:COMMON_Button_MoveUp %>" OnClick="ibtnUp_Click" />
+                <asp:ImageButton ID="ibtnDown" ImageUrl="~/images/down.gif" runat="server" AlternateText="<%$ Lang:COMMON_Button_MoveDown %>" OnClick="ibtnDown_Click" />
                 <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnAdd_Click" />
                 <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
             </asp:Panel>

@@ -26,7 +26,7 @@
         <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvResult_RowDataBound" OnRowCommand="gvResult_RowCommand">
             <Columns>
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" CommandName="EditBind" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" CommandName="EditBind" /></ItemTemplate></asp:TemplateField>
                 <asp:BoundField DataField="cus_nm_line" HeaderText="<%$ Lang:CustomerResource_CustName %>" />
                 <asp:BoundField DataField="ccm_name" HeaderText="<%$ Lang:CustomerResource_Contact %>" />
                 <asp:BoundField DataField="ccm_tel" HeaderText="<%$ Lang:CustomerResource_ContactTel %>" />
@@ -43,7 +43,7 @@
         <asp:GridView ID="gvZX" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvZX_RowDataBound">
             <Columns>
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="cbItem" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="imgEditZX" runat="server" OnClick="imgEditZX_Click" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="imgEditZX" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="imgEditZX_Click" /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>"><ItemTemplate><asp:Label ID="lblNO" runat="server" Text='<%# Eval("CCN_CONS_NO") %>' /></ItemTemplate></asp:TemplateField>
                 <asp:BoundField DataField="CCN_CONS_TYPE_CD" HeaderText="<%$ Lang:CustomerService_RequestType %>" />
                 <asp:BoundField DataField="CCN_EMER_CD" HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>" />
@@ -58,7 +58,7 @@
         <asp:GridView ID="grList" runat="server" AutoGenerateColumns="false" OnRowDataBound="grList_RowDataBound">
             <Columns>
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="cbItems" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" OnClick="imgEdit_Click" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="imgEdit_Click" /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>"><ItemTemplate><asp:Label ID="lblNO" runat="server" Text='<%# Eval("CCMP_CCMP_NO") %>' /></ItemTemplate></asp:TemplateField>
                 <asp:BoundField DataField="CCMP_TYPE_CD_DESCR" HeaderText="<%$ Lang:CustomerService_ComplainType %>" />
                 <asp:BoundField DataField="CCN_EMER_CD_DESCR" HeaderText="<%$ Lang:SalesBehavior_UrgencyLevel %>" />

@@ -9,7 +9,7 @@
             <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
         </asp:TemplateField>
         <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>">
-            <ItemTemplate><asp:ImageButton ID="ibtnEdit" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
+            <ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
         </asp:TemplateField>
         <asp:BoundField DataField="CA_ADDR_TYP" HeaderText="<%$ Lang:CustomerResource_AddressType %>" />
         <asp:BoundField DataField="CA_ADDR_COUNTRY" HeaderText="<%$ Lang:CustomerResource_Country %>" />

@@ -11,6 +11,6 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtEmployee" runat="server" ReadOnly="true" />
 <asp:HiddenField ID="txtEmpId" runat="server" />
-<asp:ImageButton ID="ibtnSearchEmp" runat="server" OnClick="ibtnSearchEmp_Click" />
+<asp:ImageButton ID="ibtnSearchEmp" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" runat="server" OnClick="ibtnSearchEmp_Click" />
 <asp:Button ID="btnOk" runat="server" OnClick="btnOk_Click" />
 <asp:Button ID="btnReturn" runat="server" />

@@ -14,7 +14,7 @@
         <asp:TextBox ID="txtEndTime" runat="server"></asp:TextBox>
         <asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox>
         <asp:HiddenField ID="hfCreateBy" runat="server" />
-        <asp:ImageButton ID="ibtnSearch" runat="server" OnClick="ibtnSearch_Click" />
+        <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSearch_Click" />
         <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
         <asp:GridView ID="gvCustGroupList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="10" AllowSorting="True"
             PagerSettings-Visible="False" OnRowDataBound="gvCustGroupList_RowDataBound" OnPageIndexChanging="gvCustGroupList_PageIndexChanging" OnSorting="gvCustGroupList_Sorting">

@@ -14,7 +14,7 @@
         <asp:TextBox ID="txtEndTime" runat="server"></asp:TextBox>
         <asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox>
         <asp:HiddenField ID="hfCreateBy" runat="server" />
-        <asp:ImageButton ID="ibtnSearch" runat="server" OnClick="ibtnSearch_Click" />
+        <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSearch_Click" />
         <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
         <asp:Button ID="btnCreateCustGroup" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerGroup %>" OnClick="btnCreateCustGroup_Click" />
         <asp:Button ID="btnDeleteCustGroup" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteCustGroup_Click" />

@@ -39,7 +39,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_ProductNO %>">
@@ -49,8 +49,8 @@
                 </asp:TemplateField>
                 <asp:BoundField DataField="PROD_SHORT_DESC" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />
                 <asp:BoundField DataField="PROD_CLASS" HeaderText="<%$ Lang:COMMON_LABEL_ProductClass %>" />
-                <asp:BoundField DataField="PROD_SPEC" />
-                <asp:BoundField DataField="PROD_UNIT_MEASURE" />
+                <asp:BoundField DataField="PROD_SPEC" HeaderText="<%$ Lang:MarketAnalysis_Specification %>" />
+                <asp:BoundField DataField="PROD_UNIT_MEASURE" HeaderText="<%$ Lang:SalesBehavior_Unit %>" />
                 <asp:BoundField DataField="PROD_UNIT_PRICE" HeaderText="<%$ Lang:SalesBehavior_NetPrice %>" />
             </Columns>
         </asp:GridView>

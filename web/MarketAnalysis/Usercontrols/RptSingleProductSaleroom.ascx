@@ -11,7 +11,7 @@
     </asp:RadioButtonList>
     <asp:TextBox ID="txtProduct" runat="server" ReadOnly="True"></asp:TextBox>
     <asp:HiddenField ID="hfProductID" runat="server" />
-    <asp:ImageButton ID="imgSelectProduct" runat="server" AlternateText="<%$ Lang:COMMON_LABEL_PROD_SELECT %>" OnClick="imgSelectProduct_Click" />
+    <asp:ImageButton ID="imgSelectProduct" ImageUrl="~/images/search.gif" runat="server" AlternateText="<%$ Lang:COMMON_LABEL_PROD_SELECT %>" OnClick="imgSelectProduct_Click" />
     <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
     <asp:Button ID="btnShowData" runat="server" Text="<%$ Lang:COMMON_Button_ReportData %>" Visible="False" />
     <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" Visible="False" OnClientClick="window.print(); return false;" />

@@ -32,7 +32,7 @@
         <asp:ImageButton ID="ibtnSearchChecker" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchChecker_Click" />
         <asp:GridView ID="gvOrderItem" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrderItem_RowDataBound"><Columns>
 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate></asp:TemplateField>
-<asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="NUMBER" HeaderText="<%$ Lang:SalesBehavior_QuotSN %>" />
 <asp:BoundField DataField="PRODUCTNUMBER" HeaderText="<%$ Lang:SalesBehavior_ProductNO %>" />
 <asp:BoundField DataField="PRODUCTNAME" HeaderText="<%$ Lang:SalesBehavior_ProductName %>" />

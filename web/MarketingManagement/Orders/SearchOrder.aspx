@@ -22,7 +22,7 @@
         <table><tr><td id="tdbg" runat="server">
         <asp:GridView ID="gvOrder" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrder_RowDataBound"><Columns>
 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate></asp:TemplateField>
-<asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_OrderNo %>"><ItemTemplate><asp:LinkButton ID="lkViewOrder" runat="server" OnClick="lkViewOrder_Click" Text='<%# Eval("ODMT_NO") %>'></asp:LinkButton></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="ODMT_CUST_NAME" HeaderText="<%$ Lang:CustomerResource_CustName %>" />
 <asp:BoundField DataField="EMP_NAME" HeaderText="<%$ Lang:SalesBehavior_lblSalesman %>" />

@@ -5,7 +5,7 @@
 </script>
 <table>
     <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductNO %>" /></td><td><asp:TextBox ID="txt_QUIT_SKNO" runat="server"></asp:TextBox>
-        <asp:ImageButton ID="ibtn_Searche" runat="server" AlternateText="<%$ Lang:COMMON_Button_FindProduct %>" OnClick="ibtn_Searche_Click" /></td></tr>
+        <asp:ImageButton ID="ibtn_Searche" ImageUrl="~/images/search.gif" runat="server" AlternateText="<%$ Lang:COMMON_Button_FindProduct %>" OnClick="ibtn_Searche_Click" /></td></tr>
     <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductName %>" /></td><td><asp:TextBox ID="txt_QUIT_SKNAME" runat="server"></asp:TextBox></td></tr>
     <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProductUnit %>" /></td><td><asp:TextBox ID="txt_QUIT_UNIT" runat="server"></asp:TextBox>
         <asp:DropDownList ID="ddl_QUIT_UNIT" runat="server" style="display: none"></asp:DropDownList></td></tr>

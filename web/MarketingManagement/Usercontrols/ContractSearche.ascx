@@ -6,17 +6,17 @@
         <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContractNo %>" /></td><td><asp:TextBox ID="txt_SC_NO" runat="server" /></td>
         <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ContractSubject %>" /></td><td><asp:TextBox ID="txt_SC_CONT_NAME" runat="server" /></td>
         <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txt_CUS_NM_LINE" runat="server" />
-            <asp:ImageButton ID="btn_CustSearche" runat="server" OnClick="btn_CustSearche_Click1" /></td>
+            <asp:ImageButton ID="btn_CustSearche" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" runat="server" OnClick="btn_CustSearche_Click1" /></td>
     </tr>
     <tr>
         <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SignedBy %>" /></td><td><asp:TextBox ID="txt_SC_SIGNED_EMP_NAME" runat="server" />
-            <asp:ImageButton ID="imgSelectSigner" runat="server" OnClick="btn_SelectSigner_Click1" /></td>
+            <asp:ImageButton ID="imgSelectSigner" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" runat="server" OnClick="btn_SelectSigner_Click1" /></td>
         <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_EffectDT %>" /></td><td><asp:TextBox ID="txt_SC_CONT_EFFE_DT" runat="server" /></td>
         <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SigningDate %>" /></td><td><asp:TextBox ID="txt_SC_SIGNED_DT" runat="server" /></td>
     </tr>
     <tr>
         <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_OrderNo %>" /></td><td><asp:TextBox ID="txt_SC_ORDER_NO" runat="server" />
-            <asp:ImageButton ID="btn_OrderSearche" runat="server" OnClick="btn_OrderSearche_Click" /></td>
+            <asp:ImageButton ID="btn_OrderSearche" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_Button_Select %>" runat="server" OnClick="btn_OrderSearche_Click" /></td>
     </tr>
 </table>
 <asp:Button ID="btn_Searche" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btn_Searche_Click" />

@@ -17,7 +17,7 @@
             </asp:TemplateField>
             <asp:TemplateField>
                 <ItemTemplate>
-                    <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
+                    <asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" />
                 </ItemTemplate>
             </asp:TemplateField>
             <asp:BoundField DataField="QUIT_SEQ" />

@@ -15,7 +15,7 @@
         <input type="text" id="issueTime2" runat="server" />
         <input type="text" id="txtIssueMan" runat="server" readonly="readonly" />
         <input type="hidden" id="iptHidEmpNo" runat="server" />
-        <asp:ImageButton ID="imgSelectEmployee" runat="server" OnClick="imgSelectEmployee_Click" />
+        <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectEmployee_Click" />
         <asp:DropDownList ID="ddlEff" runat="server">
             <asp:ListItem Value="0" Text="<%$ Lang:有效 %>" />
             <asp:ListItem Value="1" Text="<%$ Lang:无效 %>" />
@@ -42,7 +42,7 @@
                     <ItemTemplate><asp:Label ID="Label1" runat="server" Text='<%# GetAfficheStateName(Eval("MA_STATUS_CD")) %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" CommandArgument='<%# Eval("MA_KEY") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CommandArgument='<%# Eval("MA_KEY") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>

@@ -17,7 +17,7 @@
             <tr>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Salesman %>" /></td>
                 <td><input type="text" id="iptSalesManName" runat="server" readonly="readonly" /><input type="hidden" id="iptHidSalesManNo" runat="server" />
-                    <asp:ImageButton ID="ibtnSaleManSel" runat="server" OnClick="ibtnSaleManSel_Click" /></td>
+                    <asp:ImageButton ID="ibtnSaleManSel" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSaleManSel_Click" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Total2 %>" /></td><td><input type="text" id="iptTotalMoney" runat="server" readonly="readonly" /></td>
             </tr>
         </table>
@@ -26,7 +26,7 @@
                 <td><asp:Literal runat="server" Text="<%$ Lang:客户 %>" /></td>
                 <td><asp:DropDownList ID="ddlCustomer" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustomer_SelectedIndexChanged"></asp:DropDownList>
                     <input type="text" id="txtCustName" runat="server" readonly="readonly" /><input type="hidden" id="iptCustNo" runat="server" />
-                    <asp:ImageButton ID="ibtnCustSel" runat="server" OnClick="ibtnCustSel_Click" /></td>
+                    <asp:ImageButton ID="ibtnCustSel" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" OnClick="ibtnCustSel_Click" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:XSJH %>" /></td>
                 <td><asp:DropDownList ID="ddlSalewChance" runat="server"></asp:DropDownList><input type="hidden" id="iptSalesChance" runat="server" /></td>
             </tr>
@@ -51,7 +51,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:客户 %>">

@@ -12,10 +12,10 @@
             <tr>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Salesman %>" /></td>
                 <td><input type="text" id="iptSaleMan" runat="server" readonly="readonly" /><asp:TextBox ID="hidSaleManNo" runat="server" style="display: none"></asp:TextBox>
-                    <asp:ImageButton ID="imgSaleManSel" runat="server" OnClick="imgSaleManSel_Click" /></td>
+                    <asp:ImageButton ID="imgSaleManSel" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSaleManSel_Click" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RelatedCustomers %>" /></td>
                 <td><input type="text" id="iptCustName" runat="server" readonly="readonly" /><input type="hidden" id="iptHidCustNo" runat="server" />
-                    <asp:ImageButton ID="imgCustSel" runat="server" OnClick="imgCustSel_Click" /></td>
+                    <asp:ImageButton ID="imgCustSel" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" OnClick="imgCustSel_Click" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_FeeTpye %>" /></td><td><asp:DropDownList ID="ddlCostType" runat="server"></asp:DropDownList></td>
             </tr>
             <tr>
@@ -53,7 +53,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_FeeNO %>">

@@ -11,7 +11,7 @@
         <table>
             <tr>
                 <td><input id="txtTaskMan" type="text" runat="server" />
-                    <asp:ImageButton ID="ibtnTaskManSel" runat="server" OnClick="ibtnTaskManSel_Click" />
+                    <asp:ImageButton ID="ibtnTaskManSel" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnTaskManSel_Click" />
                     <input id="hidEmployeeID" type="hidden" runat="server" /></td>
             </tr>
             <tr>

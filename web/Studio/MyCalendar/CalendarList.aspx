@@ -27,7 +27,7 @@
                 </asp:TemplateField>
                 <asp:BoundField DataField="MC_CONTENT" />
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" CommandArgument='<%# Eval("MC_KEY") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" CommandArgument='<%# Eval("MC_KEY") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>

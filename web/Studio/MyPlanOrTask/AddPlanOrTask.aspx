@@ -20,7 +20,7 @@
         <asp:ListBox ID="lib_ResponsMen" runat="server" />
         <input type="hidden" id="inpHidEmpNo" runat="server" />
         <input type="hidden" id="inpHidEmpName" runat="server" />
-        <asp:ImageButton ID="ibtnSeletEmp" runat="server" OnClick="ibtnSeletEmp_Click" />
+        <asp:ImageButton ID="ibtnSeletEmp" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSeletEmp_Click" />
         <asp:Button ID="btn_DelResponsMen" runat="server" Text="<%$ Lang:COMMON_Button_Remove %>" OnClick="btn_DelResponsMen_Click" />
         <asp:TextBox ID="txtMemo" runat="server" TextMode="MultiLine" />
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />

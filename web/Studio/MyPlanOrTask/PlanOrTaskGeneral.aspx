@@ -13,7 +13,7 @@
         <asp:TextBox ID="txtTitle" runat="server" />
         <input type="text" id="txtCreator" runat="server" readonly="readonly" />
         <input type="hidden" id="iptHidEmpNo" runat="server" />
-        <asp:ImageButton ID="imgSelectEmployee" runat="server" OnClick="imgSelectEmployee_Click" />
+        <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectEmployee_Click" />
         <asp:DropDownList ID="ddlState" runat="server" />
         <input type="text" id="iptStartDate1" runat="server" />
         <input type="text" id="iptStartDate2" runat="server" />
@@ -41,7 +41,7 @@
                     <ItemTemplate><%# TaskComeFrom(Eval("MT_KEY")) %></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" CommandName='<%# Eval("MT_KEY") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CommandName='<%# Eval("MT_KEY") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>

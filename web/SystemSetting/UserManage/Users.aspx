@@ -22,12 +22,12 @@
                     <ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="userID" />
-                <asp:BoundField DataField="employeeName" />
-                <asp:BoundField DataField="stateName" />
-                <asp:BoundField DataField="roleName" />
+                <asp:BoundField DataField="userID" HeaderText="<%$ Lang:SystemSetting_UserID %>" />
+                <asp:BoundField DataField="employeeName" HeaderText="<%$ Lang:SystemSetting_EmpName %>" />
+                <asp:BoundField DataField="stateName" HeaderText="<%$ Lang:SystemSetting_Status %>" />
+                <asp:BoundField DataField="roleName" HeaderText="<%$ Lang:SystemSetting_UserGroup %>" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerNav" runat="server" OnPageChanged="pagerNav_PageChanged"></cc1:AspNetPager>
