@@ -66,7 +66,7 @@
                                     <ItemTemplate >
                                         <asp:ImageButton ID="imgEdit" runat="server" ToolTip="<%$ Lang:修改 %>" ImageUrl="~/Image/Customer/edit.gif"
                                             OnClick="imgEdit_Click" Visible="true" />
-                                        <asp:HyperLink ID="hlDetails" runat="server" Text='<img src="../../../Image/SalesChance/ico_details.gif" border="0" alt="客户的详细信息" />'></asp:HyperLink>
+                                        <asp:HyperLink ID="hlDetails" runat="server" ImageUrl="~/Image/SalesChance/ico_details.gif" Text="<%$ Lang:CustIncomeManager_Details %>"></asp:HyperLink>
                                     </ItemTemplate>
                                 </asp:TemplateField>
                             </Columns>
