@@ -11,10 +11,10 @@
         <asp:GridView ID="gvCustGropList" runat="server" AutoGenerateColumns="False" DataKeyNames="CG_CUST_GRP_KEY"
             OnSelectedIndexChanged="gvCustGropList_SelectedIndexChanged">
             <Columns>
-                <asp:CommandField ShowSelectButton="True" />
-                <asp:BoundField DataField="CG_GRP_DESC" />
-                <asp:BoundField DataField="CG_CUST_GRP_CNT" />
-                <asp:BoundField DataField="CREATEBY" />
+                <asp:CommandField ShowSelectButton="True" SelectText="<%$ Lang:COMMON_Button_Select %>" />
+                <asp:BoundField DataField="CG_GRP_DESC" HeaderText="<%$ Lang:MarketAnalysis_CustomerGroupName %>" />
+                <asp:BoundField DataField="CG_CUST_GRP_CNT" HeaderText="<%$ Lang:MarketAnalysis_CustomerCount %>" />
+                <asp:BoundField DataField="CREATEBY" HeaderText="<%$ Lang:MarketAnalysis_CreateUser %>" />
             </Columns>
         </asp:GridView>
         <asp:GridView ID="gvQuestList" runat="server" AutoGenerateColumns="False" DataKeyNames="INV_ID"
@@ -25,15 +25,15 @@
                         <asp:CheckBox ID="chkSelect" runat="server" />
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_QuestionnaireName %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="lkbtnQuesnire" runat="server" Text='<%# Eval("INV_NAME") %>'></asp:LinkButton>
                     </ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="INV_TYPE_DESCR" />
-                <asp:BoundField DataField="INV_STATE_DESCR" />
-                <asp:BoundField DataField="INV_START_DT" />
-                <asp:BoundField DataField="INV_END_DT" />
+                <asp:BoundField DataField="INV_TYPE_DESCR" HeaderText="<%$ Lang:COMMON_Markup_QuestionnaireType %>" />
+                <asp:BoundField DataField="INV_STATE_DESCR" HeaderText="<%$ Lang:COMMON_Markup_QuestionnaireStatus %>" />
+                <asp:BoundField DataField="INV_START_DT" HeaderText="<%$ Lang:Studio_StartDate %>" />
+                <asp:BoundField DataField="INV_END_DT" HeaderText="<%$ Lang:MarketAnalysis_EndDate %>" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="ANPageQues" runat="server" OnPageChanged="ANPageQues_PageChanged">
@@ -42,7 +42,7 @@
         <asp:GridView ID="gvQuesListSelect" runat="server" AutoGenerateColumns="False" DataKeyNames="INV_ID"
             OnRowDataBound="gvQuesListSelect_RowDataBound" OnRowDeleting="gvQuesListSelect_RowDeleting">
             <Columns>
-                <asp:BoundField DataField="INV_NAME" />
+                <asp:BoundField DataField="INV_NAME" HeaderText="<%$ Lang:COMMON_Markup_QuestionnaireName %>" />
                 <asp:CommandField ShowDeleteButton="True" ButtonType="Image" DeleteImageUrl="~/images/delete.gif" DeleteText="<%$ Lang:删除 %>" />
             </Columns>
         </asp:GridView>

@@ -50,7 +50,7 @@
                         <asp:LinkButton ID="lbtnCancel" runat="server" CommandName="Cancel" Text="<%$ Lang:COMMON_Button_Cancel %>"></asp:LinkButton>
                     </EditItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_HeaderText_RuningNumbers %>">
                     <ItemTemplate><%# Container.DataItemIndex + 1 %></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="CNIA_NAME_KEY">

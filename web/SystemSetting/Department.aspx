@@ -17,9 +17,9 @@
             <asp:TemplateField>
                 <ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate>
             </asp:TemplateField>
-            <asp:BoundField DataField="DEPT_NO" />
-            <asp:HyperLinkField DataTextField="DEPT_NAME" DataNavigateUrlFields="DEPT_NO" DataNavigateUrlFormatString="DepartmentView.aspx?deptId={0}" />
-            <asp:BoundField DataField="DEPT_DESC" />
+            <asp:BoundField DataField="DEPT_NO" HeaderText="<%$ Lang:CustomerService_No %>" />
+            <asp:HyperLinkField DataTextField="DEPT_NAME" HeaderText="<%$ Lang:SystemSetting_Dept %>" DataNavigateUrlFields="DEPT_NO" DataNavigateUrlFormatString="DepartmentView.aspx?deptId={0}" />
+            <asp:BoundField DataField="DEPT_DESC" HeaderText="<%$ Lang:SalesBehavior_Description %>" />
         </Columns>
     </asp:GridView>
     <cc1:AspNetPager ID="pagerDep" runat="server" ShowCustomInfo="true" OnPageChanged="pagerDep_PageChanged" />

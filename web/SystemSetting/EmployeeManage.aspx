@@ -23,16 +23,16 @@
         <Columns>
             <asp:TemplateField><ItemTemplate><asp:CheckBox ID="ckbSelect" runat="server" /></ItemTemplate></asp:TemplateField>
             <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
-            <asp:BoundField DataField="emp_emp_no" />
-            <asp:BoundField DataField="emp_name" />
-            <asp:BoundField DataField="user_id" />
-            <asp:BoundField DataField="dept_desc" />
-            <asp:BoundField DataField="job" />
-            <asp:BoundField DataField="jobstate" />
-            <asp:BoundField DataField="emp_phone_no" />
-            <asp:BoundField DataField="emp_phone_ext" />
-            <asp:BoundField DataField="ur_desc" />
-            <asp:BoundField DataField="state" />
+            <asp:BoundField DataField="emp_emp_no" HeaderText="<%$ Lang:SystemSetting_EmpNo %>" />
+            <asp:BoundField DataField="emp_name" HeaderText="<%$ Lang:SystemSetting_EmpName %>" />
+            <asp:BoundField DataField="user_id" HeaderText="<%$ Lang:SystemSetting_LoginName %>" />
+            <asp:BoundField DataField="dept_desc" HeaderText="<%$ Lang:SystemSetting_Dept %>" />
+            <asp:BoundField DataField="job" HeaderText="<%$ Lang:SystemSetting_Post %>" />
+            <asp:BoundField DataField="jobstate" HeaderText="<%$ Lang:COMMON_Markup_EmploymentStatus %>" />
+            <asp:BoundField DataField="emp_phone_no" HeaderText="<%$ Lang:SalesBehavior_Tel %>" />
+            <asp:BoundField DataField="emp_phone_ext" HeaderText="<%$ Lang:SystemSetting_Ext %>" />
+            <asp:BoundField DataField="ur_desc" HeaderText="<%$ Lang:SystemSetting_UserGroup %>" />
+            <asp:BoundField DataField="state" HeaderText="<%$ Lang:SystemSetting_Status %>" />
             <asp:TemplateField><ItemTemplate><asp:Label ID="labSet" runat="server" /></ItemTemplate></asp:TemplateField>
         </Columns>
     </asp:GridView>

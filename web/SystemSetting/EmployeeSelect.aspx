@@ -30,18 +30,18 @@
             <asp:TemplateField>
                 <ItemTemplate><asp:CheckBox ID="ckbSelect" runat="server" /></ItemTemplate>
             </asp:TemplateField>
-            <asp:BoundField DataField="dept_desc" />
-            <asp:BoundField DataField="emp_emp_no" />
-            <asp:BoundField DataField="emp_name" />
-            <asp:TemplateField>
+            <asp:BoundField DataField="dept_desc" HeaderText="<%$ Lang:SystemSetting_Dept %>" />
+            <asp:BoundField DataField="emp_emp_no" HeaderText="<%$ Lang:SystemSetting_EmpNo %>" />
+            <asp:BoundField DataField="emp_name" HeaderText="<%$ Lang:SystemSetting_EmpName %>" />
+            <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_EmpName %>">
                 <ItemTemplate><asp:LinkButton ID="lbtnChoise" runat="server" CommandName="Choise" CommandArgument='<%# Eval("emp_emp_no") %>' Text='<%# Eval("emp_name") %>' /></ItemTemplate>
             </asp:TemplateField>
-            <asp:BoundField DataField="job" />
-            <asp:BoundField DataField="user_id" />
-            <asp:BoundField DataField="emp_phone_no" />
-            <asp:BoundField DataField="emp_phone_ext" />
-            <asp:BoundField DataField="ur_desc" />
-            <asp:BoundField DataField="state" />
+            <asp:BoundField DataField="job" HeaderText="<%$ Lang:SystemSetting_Post %>" />
+            <asp:BoundField DataField="user_id" HeaderText="<%$ Lang:SystemSetting_LoginName %>" />
+            <asp:BoundField DataField="emp_phone_no" HeaderText="<%$ Lang:SalesBehavior_Tel %>" />
+            <asp:BoundField DataField="emp_phone_ext" HeaderText="<%$ Lang:SystemSetting_Ext %>" />
+            <asp:BoundField DataField="ur_desc" HeaderText="<%$ Lang:SystemSetting_UserGroup %>" />
+            <asp:BoundField DataField="state" HeaderText="<%$ Lang:SystemSetting_Status %>" />
         </Columns>
     </asp:GridView>
     <cc1:AspNetPager ID="pagerEmp" runat="server" ShowCustomInfo="true" OnPageChanged="pagerEmp_PageChanged" />

@@ -23,15 +23,15 @@
                     <HeaderTemplate><asp:CheckBox ID="chkHeader" runat="server" /></HeaderTemplate>
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>">
                     <ItemTemplate><asp:Label ID="lblKey" runat="server" Text='<%# Eval("CG_CUST_GRP_KEY") %>'></asp:Label></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="CG_GRP_DESC" SortExpression="CG_GRP_DESC" />
-                <asp:BoundField DataField="CG_CUST_GRP_CNT" SortExpression="CG_CUST_GRP_CNT" />
-                <asp:BoundField DataField="CG_CREATE_DT" SortExpression="CG_CREATE_DT" />
-                <asp:BoundField DataField="CREATEBY" SortExpression="CREATEBY" />
-                <asp:BoundField DataField="CG_LAST_MAINT_DT" SortExpression="CG_LAST_MAINT_DT" />
-                <asp:BoundField DataField="LASTMAINBY" SortExpression="LASTMAINBY" />
+                <asp:BoundField DataField="CG_GRP_DESC" SortExpression="CG_GRP_DESC" HeaderText="<%$ Lang:MarketAnalysis_CustomerGroupName %>" />
+                <asp:BoundField DataField="CG_CUST_GRP_CNT" SortExpression="CG_CUST_GRP_CNT" HeaderText="<%$ Lang:MarketAnalysis_CustomerCount %>" />
+                <asp:BoundField DataField="CG_CREATE_DT" SortExpression="CG_CREATE_DT" HeaderText="<%$ Lang:MarketAnalysis_CreateDate %>" />
+                <asp:BoundField DataField="CREATEBY" SortExpression="CREATEBY" HeaderText="<%$ Lang:MarketAnalysis_CreateUser %>" />
+                <asp:BoundField DataField="CG_LAST_MAINT_DT" SortExpression="CG_LAST_MAINT_DT" HeaderText="<%$ Lang:COMMON_EditInfo_EditDT %>" />
+                <asp:BoundField DataField="LASTMAINBY" SortExpression="LASTMAINBY" HeaderText="<%$ Lang:COMMON_EditInfo_EditBy %>" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerCustGroup" runat="server" OnPageChanged="pagerCustGroup_PageChanged"></cc1:AspNetPager>

@@ -48,11 +48,11 @@
                 <asp:BoundField DataField="MKT_STATUS_CD" HeaderText="<%$ Lang:COMMON_Markup_CampaignStatus %>" />
                 <asp:BoundField DataField="MKT_BEGIN_DATE" HeaderText="<%$ Lang:COMMON_Markup_StartTime %>" DataFormatString="{0:d}" />
                 <asp:BoundField DataField="MKT_END_DATE" HeaderText="<%$ Lang:COMMON_Markup_EndTime %>" DataFormatString="{0:d}" />
-                <asp:BoundField DataField="MKT_EXPECTED_CHARGE" />
-                <asp:BoundField DataField="MKT_REAL_CHARGE" />
-                <asp:BoundField DataField="MKT_EXPECTED_OPPORTUNITIES" />
-                <asp:BoundField DataField="MKT_REAL_OPPORTUNITIES" />
-                <asp:BoundField DataField="MKT_CHARGE_EMP_NO" />
+                <asp:BoundField DataField="MKT_EXPECTED_CHARGE" HeaderText="<%$ Lang:COMMON_Markup_Budget %>" />
+                <asp:BoundField DataField="MKT_REAL_CHARGE" HeaderText="<%$ Lang:COMMON_Markup_ActualCost %>" />
+                <asp:BoundField DataField="MKT_EXPECTED_OPPORTUNITIES" HeaderText="<%$ Lang:COMMON_Markup_ExpectedOpportunities %>" />
+                <asp:BoundField DataField="MKT_REAL_OPPORTUNITIES" HeaderText="<%$ Lang:COMMON_Markup_ActualOpportunities %>" />
+                <asp:BoundField DataField="MKT_CHARGE_EMP_NO" HeaderText="<%$ Lang:负责人 %>" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerMarketing" runat="server" ShowCustomInfo="true" OnPageChanged="pagerMarketing_PageChanged"></cc1:AspNetPager>

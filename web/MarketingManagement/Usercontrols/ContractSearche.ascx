@@ -42,7 +42,7 @@
         <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_SigningDate %>" DataField="SC_SIGNED_DT" DataFormatString="{0:d}" />
         <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_EffectDT %>" DataField="SC_CONT_EFFE_DT" DataFormatString="{0:d}" />
         <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_OrderNo %>" DataField="SC_ORDER_NO" />
-        <asp:BoundField DataField="ScContStatusCdDescription" />
+        <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_ContractStatus %>" DataField="ScContStatusCdDescription" />
     </Columns>
 </asp:GridView>
 <cc1:AspNetPager ID="pagerNav" runat="server" ShowCustomInfo="true" OnPageChanged="pagerNav_PageChanged" />

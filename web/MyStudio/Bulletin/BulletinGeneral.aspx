@@ -31,14 +31,14 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:Label ID="ItemKey" runat="server" Text='<%# Eval("MA_KEY") %>' Visible="False" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:Studio_Title %>">
                     <ItemTemplate><a href='../../Studio/Bulletin/ShowBullentin.aspx?id=<%# Eval("MA_KEY") %>' target="_blank"><%# Eval("MA_TITLE") %></a></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="MA_ISSUE_DT" DataFormatString="{0:yyyy-MM-dd}" />
-                <asp:TemplateField>
+                <asp:BoundField DataField="MA_ISSUE_DT" HeaderText="<%$ Lang:Studio_ReleasedTime %>" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:TemplateField HeaderText="<%$ Lang:Studio_ReleasedBy %>">
                     <ItemTemplate><%# GetAfficheIssueNameById(Eval("MA_CREATE_BY")) %></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:Studio_CurrentStatus %>">
                     <ItemTemplate><asp:Label ID="Label1" runat="server" Text='<%# GetAfficheStateName(Eval("MA_STATUS_CD")) %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>

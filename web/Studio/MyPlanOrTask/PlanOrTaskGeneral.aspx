@@ -26,18 +26,18 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:Label ID="lblPlanId" runat="server" Text='<%# Eval("MT_KEY") %>' Visible="False" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:Studio_Title %>">
                     <ItemTemplate><a href='PlanOrTaskDetail.aspx?id=<%# Eval("MT_KEY") %>' target="_blank"><%# Eval("MT_TITLE") %></a></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="MT_BEGIN_DT" DataFormatString="{0:yyyy-MM-dd}" />
-                <asp:BoundField DataField="MT_END_DT" DataFormatString="{0:yyyy-MM-dd}" />
-                <asp:TemplateField>
+                <asp:BoundField DataField="MT_BEGIN_DT" HeaderText="<%$ Lang:Studio_StartDate %>" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:BoundField DataField="MT_END_DT" HeaderText="<%$ Lang:Studio_CompletionDate %>" DataFormatString="{0:yyyy-MM-dd}" />
+                <asp:TemplateField HeaderText="<%$ Lang:Studio_CurrentStatus %>">
                     <ItemTemplate><span class="state"><%# GetNameByCode(Eval("MT_STATUS_CD").ToString(), "state") %></span></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:CODE_DESCR_SCH_PRIORITY_CAPTION %>">
                     <ItemTemplate><%# GetNameByCode(Eval("MT_LEVEL_CD").ToString(), "prior") %></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:Studio_Source %>">
                     <ItemTemplate><%# TaskComeFrom(Eval("MT_KEY")) %></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
