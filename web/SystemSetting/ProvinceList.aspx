@@ -20,7 +20,7 @@
             <asp:TemplateField>
                 <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
             </asp:TemplateField>
-            <asp:TemplateField>
+            <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>">
                 <ItemTemplate><asp:Label ID="lblProvinceID" runat="server" Text='<%# Eval("PROVINCE_ID") %>' /><asp:Label ID="lblProvinceLanID" runat="server" Text='<%# Eval("PROVINCE") %>' Visible="false" /></ItemTemplate>
             </asp:TemplateField>
             <asp:TemplateField>

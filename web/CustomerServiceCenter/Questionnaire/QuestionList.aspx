@@ -23,10 +23,10 @@
                     <ItemTemplate><img src="../../images/edit.png" alt="" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="INV_QUST_ID" HeaderStyle-CssClass="hide" ItemStyle-CssClass="hide" />
-                <asp:BoundField DataField="INV_QUST_SEQ" />
-                <asp:BoundField DataField="INV_QUST_TEXT" />
+                <asp:BoundField DataField="INV_QUST_SEQ" HeaderText="<%$ Lang:SystemSetting_HeaderText_RuningNumbers %>" />
+                <asp:BoundField DataField="INV_QUST_TEXT" HeaderText="<%$ Lang:COMMON_Markup_ProblemContent %>" />
                 <asp:BoundField DataField="INV_QUST_TYPE_CD" HeaderStyle-CssClass="hide" ItemStyle-CssClass="hide" />
-                <asp:BoundField DataField="INV_QUST_TYPE_DESCR" />
+                <asp:BoundField DataField="INV_QUST_TYPE_DESCR" HeaderText="<%$ Lang:COMMON_Markup_ProblemType %>" />
             </Columns>
         </asp:GridView>
     </form>

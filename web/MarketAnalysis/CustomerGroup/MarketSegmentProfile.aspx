@@ -19,16 +19,16 @@
         <asp:GridView ID="gvCustList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="10" PagerSettings-Visible="False"
             OnRowDataBound="gvCustList_RowDataBound">
             <Columns>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerResource_CustNo %>">
                     <ItemTemplate><asp:Label ID="lblCustKey" runat="server" Text='<%# Eval("CUST_KEY") %>'></asp:Label></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerResource_CustName %>">
                     <ItemTemplate><asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CUS_NM_LINE") %>'></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerResource_CustType %>">
                     <ItemTemplate><asp:Label ID="lblCustType" runat="server" Text='<%# Eval("CUS_TYP_CD").ToString() == "1" ? Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_List_Individual") : Eval("CUS_TYP_CD").ToString() == "2" ? Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_List_NonIndividual") : "" %>'></asp:Label></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerResource_Contact %>">
                     <ItemTemplate><asp:Label ID="lblContactManKey" runat="server" Visible="False" Text='<%# Eval("CCM_KEY") %>'></asp:Label><asp:LinkButton ID="lbtnContactManName" runat="server" Text='<%# Eval("CCM_NAME") %>'></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>

@@ -36,13 +36,13 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:Label ID="lblKey" runat="server" Visible="False" Text='<%# Eval("CG_CUST_GRP_KEY") %>'></asp:Label><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="CG_GRP_DESC" />
-                <asp:BoundField DataField="CG_CUST_GRP_CNT" />
+                <asp:BoundField DataField="CG_GRP_DESC" HeaderText="<%$ Lang:MarketAnalysis_CustomerGroupName %>" />
+                <asp:BoundField DataField="CG_CUST_GRP_CNT" HeaderText="<%$ Lang:MarketAnalysis_CustomerCount %>" />
                 <asp:BoundField DataField="CG_GRP_TYP" Visible="False" />
-                <asp:BoundField DataField="CG_CREATE_DT" />
-                <asp:BoundField DataField="CG_CREATE_BY" />
-                <asp:BoundField DataField="CG_LAST_MAINT_DT" />
-                <asp:BoundField DataField="CG_LAST_MAINT_BY" />
+                <asp:BoundField DataField="CG_CREATE_DT" HeaderText="<%$ Lang:MarketAnalysis_CreateDate %>" />
+                <asp:BoundField DataField="CG_CREATE_BY" HeaderText="<%$ Lang:MarketAnalysis_CreateUser %>" />
+                <asp:BoundField DataField="CG_LAST_MAINT_DT" HeaderText="<%$ Lang:COMMON_EditInfo_EditDT %>" />
+                <asp:BoundField DataField="CG_LAST_MAINT_BY" HeaderText="<%$ Lang:COMMON_EditInfo_EditBy %>" />
             </Columns>
         </asp:GridView>
         <asp:Label ID="lblOtherCustCntDesc" runat="server" Text="<%$ Lang:其他 %>"></asp:Label>
@@ -63,13 +63,13 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:Label ID="lblKey" runat="server" Visible="False" Text='<%# Eval("CG_CUST_GRP_KEY") %>'></asp:Label><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="CG_GRP_DESC" />
-                <asp:BoundField DataField="CG_CUST_GRP_CNT" />
+                <asp:BoundField DataField="CG_GRP_DESC" HeaderText="<%$ Lang:MarketAnalysis_CustomerGroupName %>" />
+                <asp:BoundField DataField="CG_CUST_GRP_CNT" HeaderText="<%$ Lang:MarketAnalysis_CustomerCount %>" />
                 <asp:BoundField DataField="CG_GRP_TYP" Visible="False" />
-                <asp:BoundField DataField="CG_CREATE_DT" />
-                <asp:BoundField DataField="CG_CREATE_BY" />
-                <asp:BoundField DataField="CG_LAST_MAINT_DT" />
-                <asp:BoundField DataField="CG_LAST_MAINT_BY" />
+                <asp:BoundField DataField="CG_CREATE_DT" HeaderText="<%$ Lang:MarketAnalysis_CreateDate %>" />
+                <asp:BoundField DataField="CG_CREATE_BY" HeaderText="<%$ Lang:MarketAnalysis_CreateUser %>" />
+                <asp:BoundField DataField="CG_LAST_MAINT_DT" HeaderText="<%$ Lang:COMMON_EditInfo_EditDT %>" />
+                <asp:BoundField DataField="CG_LAST_MAINT_BY" HeaderText="<%$ Lang:COMMON_EditInfo_EditBy %>" />
             </Columns>
         </asp:GridView>
         <asp:Label ID="lblSubOtherCustCntDesc" runat="server" Text="<%$ Lang:其他 %>"></asp:Label>

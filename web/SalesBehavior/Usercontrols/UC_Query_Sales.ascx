@@ -25,10 +25,10 @@
             <asp:GridView ID="gvCustGroup" runat="server" AutoGenerateColumns="false">
                 <Columns>
                     <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSingle" runat="server" /></ItemTemplate></asp:TemplateField>
-                    <asp:BoundField DataField="custGroupName" />
-                    <asp:BoundField DataField="count" />
-                    <asp:BoundField DataField="createDate" />
-                    <asp:BoundField DataField="custGroupKey" />
+                    <asp:BoundField DataField="custGroupName" HeaderText="<%$ Lang:MarketAnalysis_CustomerGroupName %>" />
+                    <asp:BoundField DataField="count" HeaderText="<%$ Lang:MarketAnalysis_CustomerCount %>" />
+                    <asp:BoundField DataField="createDate" HeaderText="<%$ Lang:MarketAnalysis_CreateDate %>" />
+                    <asp:BoundField DataField="custGroupKey" HeaderText="<%$ Lang:CustomerService_No %>" />
                 </Columns>
             </asp:GridView>
         </td>

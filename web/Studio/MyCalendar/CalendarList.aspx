@@ -21,11 +21,11 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:Label ID="ItemKey" runat="server" Text='<%# Eval("MC_KEY") %>' Visible="False" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="MC_DT" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
-                <asp:TemplateField>
+                <asp:BoundField DataField="MC_DT" HeaderText="<%$ Lang:Studio_MemoTime %>" DataFormatString="{0:yyyy-MM-dd HH:mm}" />
+                <asp:TemplateField HeaderText="<%$ Lang:Studio_MemoTitle %>">
                     <ItemTemplate><a href='MyCalendarDetail.aspx?id=<%# Eval("MC_KEY") %>' target="_blank"><%# Eval("MC_TITLE") %></a></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="MC_CONTENT" />
+                <asp:BoundField DataField="MC_CONTENT" HeaderText="<%$ Lang:COMMON_Markup_Content %>" />
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" CommandArgument='<%# Eval("MC_KEY") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
