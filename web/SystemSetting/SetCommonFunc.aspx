@@ -22,7 +22,7 @@
                                 <asp:Label ID="lblPtCode" runat="server" Text='<%# Eval("PTCODE") %>' style="display:none" />
                             </ItemTemplate>
                         </asp:TemplateField>
-                        <asp:BoundField DataField="MENUTEXT" />
+                        <asp:BoundField DataField="MENUTEXT" HeaderText="<%$ Lang:SystemSetting_Function %>" />
                     </Columns>
                 </asp:GridView>
                 <cc1:AspNetPager ID="anpUnsetShortCutMenu" runat="server" ShowCustomInfo="true" OnPageChanged="anpUnsetShortCutMenu_PageChanged" />
@@ -44,7 +44,7 @@
                                 <asp:Label ID="lblmenuSqe" runat="server" Text='<%# Eval("MENUSQE") %>' style="display:none" />
                             </ItemTemplate>
                         </asp:TemplateField>
-                        <asp:BoundField DataField="MENUTEXT" />
+                        <asp:BoundField DataField="MENUTEXT" HeaderText="<%$ Lang:SystemSetting_Function %>" />
                         <asp:CommandField ShowSelectButton="true" Visible="false" />
                     </Columns>
                 </asp:GridView>
