@@ -793,6 +793,9 @@ public partial class CustInfoCustPersonalInfo : UserControlBase
         DataSet dsCountry = DictionaryHelper.GetAllCountry();
         DataSet dsProvince = DictionaryHelper.GetAllProvinder();
         DataSet dsCity = DictionaryHelper.GetAllCity();
+        GetMutillanguageDataTable(dsCountry, new string[] { "COUNTRY" });
+        GetMutillanguageDataTable(dsProvince, "PROVINCE");
+        GetMutillanguageDataTable(dsCity, "CITY");
 
         StringBuilder aryCountry = new StringBuilder();
         StringBuilder aryProvince = new StringBuilder();

@@ -497,6 +497,9 @@ public partial class CustomerCustBusinessInfo : UserControlBase
         DictCountryData countryData = DictionaryHelper.GetAllCountry();
         DictProvinceData proviceData = DictionaryHelper.GetAllProvinder();
         DictCityData cityData = DictionaryHelper.GetAllCity();
+        GetMutillanguageDataTable(countryData, new string[] { "COUNTRY" });
+        GetMutillanguageDataTable(proviceData, "PROVINCE");
+        GetMutillanguageDataTable(cityData, "CITY");
         StringBuilder countryAry = new StringBuilder();
         StringBuilder proAry = new StringBuilder();
         StringBuilder cityAry = new StringBuilder();

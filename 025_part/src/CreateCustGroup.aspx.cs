@@ -224,6 +224,7 @@ public partial class MarketAnalysis_CreateCustGroup : PageBase
                     {
                         case "COUNTRY":
                             System.Data.DataSet dsCountry = DictionaryHelper.GetAllCountry();
+                            GetMutillanguageDataTable(dsCountry, new string[] { "COUNTRY" });
                             drpValue.DataTextField = "COUNTRY";
                             drpValue.DataValueField = "COUNTRY_ID";
                             if (dsCountry != null && dsCountry.Tables.Count > 0)
@@ -237,6 +238,7 @@ public partial class MarketAnalysis_CreateCustGroup : PageBase
 
                         case "PROVINCE":
                             Lorrolio.CRMS.Entities.DictProvinceData dsProvince = DictionaryHelper.GetAllProvinder();
+                            GetMutillanguageDataTable(dsProvince, "PROVINCE");
                             drpValue.DataTextField = "PROVINCE";
                             drpValue.DataValueField = "PROVINCE_ID";
                             if (dsProvince != null && dsProvince.Tables.Count > 0)
@@ -250,6 +252,7 @@ public partial class MarketAnalysis_CreateCustGroup : PageBase
 
                         case "CITY":
                             Lorrolio.CRMS.Entities.DictCityData dsCity = DictionaryHelper.GetAllCity();
+                            GetMutillanguageDataTable(dsCity, "CITY");
                             drpValue.DataTextField = "CITY";
                             drpValue.DataValueField = "CITY_ID";
                             if (dsCity != null && dsCity.Tables.Count > 0)

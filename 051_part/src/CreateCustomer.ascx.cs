@@ -390,6 +390,9 @@ public partial class CustomerResource_Usercontrols_CreateCustomer :UserControlBa
         DataSet countryData = DictionaryHelper.GetAllCountry();
         DataSet provinceData = DictionaryHelper.GetAllProvinder();
         DataSet cityData = DictionaryHelper.GetAllCity();
+        GetMutillanguageDataTable(countryData, new string[] { "COUNTRY" });
+        GetMutillanguageDataTable(provinceData, "PROVINCE");
+        GetMutillanguageDataTable(cityData, "CITY");
 
         System.Text.StringBuilder sbCountry = new StringBuilder();
         System.Text.StringBuilder sbProvince = new StringBuilder();

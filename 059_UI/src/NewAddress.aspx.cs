@@ -326,6 +326,9 @@ public partial class CustomerResource_CustomerManage_NewAddress : PageBase
         DictCountryData ddtCountry = DictionaryHelper.GetAllCountry();
         DictProvinceData ddtProvinces = DictionaryHelper.GetAllProvinder();
         DictCityData ddtCities = DictionaryHelper.GetAllCity();
+        GetMutillanguageDataTable(ddtCountry, new string[] { "COUNTRY" });
+        GetMutillanguageDataTable(ddtProvinces, "PROVINCE");
+        GetMutillanguageDataTable(ddtCities, "CITY");
         StringBuilder sbCountryArray = new StringBuilder();
         StringBuilder sbProvinceArray = new StringBuilder();
         StringBuilder sbCityArray = new StringBuilder();
