@@ -97,6 +97,9 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 foreach (string page in new[] { "SystemSetting/CityList.aspx", "SystemSetting/ProvinceList.aspx", "CustomerResource/NewCustInfo.aspx",
                     "CustomerService/ComplainInfo.aspx?op=new", "CustomerService/RequestInfo.aspx?op=new", "CustomerResource/AddressInfo.aspx?op=new" })
                     Assert.Contains("<option value=\"" + id + "\">" + name + "</option>", client.Get(page));    // not its language key
+                string key = CustomerResource.CreateCustomerTests.NewCustomer(client, name, "0755-31");
+                foreach (string page in new[] { "CreateCustomer.aspx", "NewAddress.aspx?model=new&CustId=" + key, "PersonalInfoNew.aspx?Status=EDIT&CustKey=" + key, "Business.aspx?Status=EDIT&CustKey=" + key })
+                    Assert.Contains("[" + id + ", '" + name + "'", client.Get("CustomerResource/CustomerManage/" + page));    // the country list of the page script
             }
         }
     }
