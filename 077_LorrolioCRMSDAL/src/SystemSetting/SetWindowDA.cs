@@ -96,7 +96,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
  FROM SETWINDOW S LEFT JOIN USER_SETWINDOW U ON U.USW_PROG = S.SW_PROG AND U.USW_ID = S.SW_ID AND U.USW_USER_ID = @USER_ID
  WHERE S.SW_PROG = @SW_PROG AND (U.USW_ID IS NOT NULL OR (S.SW_SHOW_FG = 1 AND NOT EXISTS (SELECT 1 FROM USER_SETWINDOW X WHERE X.USW_USER_ID = @USER_ID AND X.USW_PROG = @SW_PROG)))
  ORDER BY ISNULL(U.USW_SEQ, S.SW_SEQ), S.SW_ID", ref dt, SqlHelperExtensions.Param("@SW_PROG", swProg), SqlHelperExtensions.Param("@USER_ID", (object)userId ?? DBNull.Value));
-            return dt;
+            return ReadNames(dt);
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                     dt.Rows.Remove(field);
                 }
             }
-            return dt;
+            return ReadNames(dt);
         }
 
         /// <summary>
@@ -193,6 +193,22 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         {
             DataTable dt = null;
             database.LoadData(CommandType.Text, "SELECT SW_PROG, SW_ID, SW_SEQ, SW_FIELD, SW_NAME, SW_FIELD_FORMAT FROM SETWINDOW WHERE SW_PROG = @SW_PROG ORDER BY SW_SEQ, SW_ID", ref dt, SqlHelperExtensions.Param("@SW_PROG", swProg));
+            return ReadNames(dt);
+        }
+
+        /// <summary>
+        /// 字段名 SW_NAME 取语言KEY SETWINDOW_SW_NAME_程序_序号 在目前语言的字串；存的名称不是该KEY的简体字串 (改过的或没有KEY的) 时照存的显示
+        /// </summary>
+        private static DataTable ReadNames(DataTable dt)
+        {
+            foreach (DataRow row in dt.Rows)
+            {
+                string key = "SETWINDOW_SW_NAME_" + row["SW_PROG"] + "_" + row["SW_ID"];
+                if (row["SW_NAME"].ToString() == MutiLanguageHelper.GetMutillanguage(key, MutiLanguageHelper.DEFAULT_LAN_ID))
+                {
+                    row["SW_NAME"] = MutiLanguageHelper.GetMutillanguage(key);
+                }
+            }
             return dt;
         }
     }
