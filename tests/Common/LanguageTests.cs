@@ -141,6 +141,12 @@ namespace Lorrolio.CRMS.Tests.Common
                 string contact = client.Get("CustomerResource/ContactManManage/AddCustomerContact.aspx?CustKey=" + person);
                 foreach (string item in new[] { ">Decision maker</option>", ">Single</option>", ">High school</option>", ">Cooking</label>" })
                     Assert.Contains(item, contact);
+                // the customer list's heads, SETWINDOW's stored names by their keys SETWINDOW_SW_NAME_10010_<SW_ID>; sorted by the name
+                string query = SalesBehavior.CostTests.Query(client, 2, name);
+                client.Get("CustomerResource/CustInfoList.aspx");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                string list = client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvCustList" }, { "__EVENTARGUMENT", "Sort$CUS_NM_LINE" } });
+                Assert.Matches("Sort\\$CUS_NM_LINE&#39;\\)\">Customer name</a></th>.*>Phone</a></th>.*>Created on</a></th>(?s:.*)>" + name + "<", list);
             }
         }
 
