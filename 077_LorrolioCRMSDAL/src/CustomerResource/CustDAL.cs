@@ -514,7 +514,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         public DataTable GetExportList(string fdOrder, string strSort, string empNo, string strWhere, bool onlyOwn, bool ifExportTel, ref string fdValue)
         {
             DataTable setting = null;
-            database.LoadData("SELECT SW_ID, SW_NAME, SW_FIELD_SHOW FROM SETWINDOW WHERE SW_PROG = N'10010'", ref setting);
+            database.LoadData("SELECT SW_PROG, SW_ID, SW_NAME, SW_FIELD_SHOW FROM SETWINDOW WHERE SW_PROG = N'10010'", ref setting);
+            Lorrolio.CRMS.DAL.SystemSetting.SetWindowDA.ReadNames(setting);
             System.Collections.Generic.List<string[]> fields = new System.Collections.Generic.List<string[]>();
             fdValue = "";
             foreach (string id in (fdOrder ?? "").Split(','))

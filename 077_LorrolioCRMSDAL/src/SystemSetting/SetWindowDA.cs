@@ -199,7 +199,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         /// <summary>
         /// 字段名 SW_NAME 取语言KEY SETWINDOW_SW_NAME_程序_序号 在目前语言的字串；存的名称不是该KEY的简体字串 (改过的或没有KEY的) 时照存的显示
         /// </summary>
-        private static DataTable ReadNames(DataTable dt)
+        internal static DataTable ReadNames(DataTable dt)
         {
             foreach (DataRow row in dt.Rows)
             {
