@@ -70,7 +70,7 @@ public partial class SystemSetting_Permission_AccessControl : PageBase
         dtStore = initData.InitTreeView();
         foreach (DataRow dr in dtStore.Rows)
         {
-            tvModel.Nodes.Add(new TreeNode(dr[0].ToString(), dr[1].ToString()));
+            tvModel.Nodes.Add(new TreeNode(GetMutillanguage(dr[0].ToString()), dr[1].ToString()));
         }
         //默认不显示访问权限列表
         permission.Visible = false;

@@ -32,12 +32,13 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 client.Get("SystemSetting/UserManage/UserInfo.aspx");
                 client.Post(new Dictionary<string, string> { { "txtUserID", user }, { "txtPassWord", "pw" }, { "drpRole", "1" }, { "drpState", "0" }, { "btnCreate", "" } });
 
-                // The role 市场部: its group is shown, and its rights in the first module (1) are ticked and saved.
+                // The role 市场部: its group is shown, modules and programs by name, and its rights in the first module (1) are ticked and saved.
                 client.Get("SystemSetting/Permission/AccessControl.aspx");
                 client.Post(new Dictionary<string, string> { { "radType", "radRole" }, { "drpRole", "1" }, { "btnFind", "" } });
                 Assert.Contains("<span id=\"labRole\">市场部</span>", client.Html);
                 Assert.Contains("<option selected=\"selected\" value=\"0\">默认</option>", client.Html);
-                Assert.Contains("<td>KHZL</td><td>10010</td>", client.Html);
+                Assert.Contains("<td>客户资料</td><td>10010</td>", client.Html);
+                Assert.Contains(">营销管理</a>", client.Html);
                 client.Post(new Dictionary<string, string> { { "radType", "radRole" }, { "gvPermission$ctl02$ctl01", "on" }, { "gvPermission$ctl03$ctl04", "on" }, { "btnOK", "" } });
                 Assert.Contains("alert('权限信息修改成功！')", client.Html);
                 Assert.Equal("01000000", Scalar("SELECT UC_CNTL FROM USER_CONTROL WHERE UC_USER_ID = N'1' AND UC_PROG = N'10010' AND UC_TYPE = 1"));

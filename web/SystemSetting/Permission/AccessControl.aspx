@@ -36,7 +36,7 @@
                 <td>
                     <asp:GridView ID="gvPermission" runat="server" AutoGenerateColumns="false">
                         <Columns>
-                            <asp:BoundField DataField="uc_prog_nm" />
+                            <asp:TemplateField><ItemTemplate><%# GetMutillanguage(Eval("uc_prog_nm").ToString()) %></ItemTemplate></asp:TemplateField>
                         </Columns>
                     </asp:GridView>
                     <asp:Button ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnOK_Click" />
