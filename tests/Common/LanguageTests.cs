@@ -149,6 +149,12 @@ namespace Lorrolio.CRMS.Tests.Common
                 foreach (string head in new[] { "No.", "Product no.", "Product name", "Unit price", "Quantity", "Discount", "Actual unit price", "Subtotal" })
                     Assert.Contains(">" + head + "</th>", view);
                 Assert.Contains(">LT-Pen", view);
+                // 072's quotation picker: its heads and button (no screen enters these quotations: a row, as OrderTests has it)
+                SqlHelper.GetInstance().ExecuteNonqueryWithParam("INSERT INTO QUOTMAST (QUOT_NO, QUOT_CUST_KEY, QUOT_CUST_NAME, QUOT_CREATE_BY, QUOT_CREATE_DT) VALUES (@c, @c, @c, N'1', GETDATE())", new System.Data.SqlClient.SqlParameter("@c", buyer));
+                string quots = client.Get("MarketingManagement/Orders/SearcheQuotation.aspx?custNO=" + buyer);
+                Assert.Contains("name=\"btn_Searche\" value=\"Search\"", quots);
+                foreach (string head in new[] { "Customer no.", "Quotation no.", "Customer name", "Created on", "Amount" })
+                    Assert.Contains(">" + head + "</th>", quots);
                 Assert.Contains("name=\"btnCreate\" value=\"Save\"", client.Get("MarketingManagement/Orders/OrderItem.aspx"));
                 Assert.Contains("src=\"../../Images/search.gif\"", client.Html);
             }

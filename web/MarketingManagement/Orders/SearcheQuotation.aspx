@@ -12,13 +12,13 @@
         <asp:TextBox ID="txtQuotCustName" runat="server"></asp:TextBox>
         <asp:TextBox ID="txtStartDate" runat="server"></asp:TextBox>
         <asp:TextBox ID="txtEndDate" runat="server"></asp:TextBox>
-        <asp:Button ID="btn_Searche" runat="server" Text="_Searche" OnClick="btn_Searche_Click" />
+        <asp:Button ID="btn_Searche" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btn_Searche_Click" />
         <asp:GridView ID="gvQuotation" runat="server" AutoGenerateColumns="false"><Columns>
-<asp:BoundField DataField="QUOT_CUST_KEY" HeaderText="QUOT_CUST_KEY" />
-<asp:TemplateField HeaderText="QUOT_NO"><ItemTemplate><asp:LinkButton ID="lbtnQuot" runat="server" OnClick="lbtnQuot_Click" Text='<%# Eval("QUOT_NO") %>'></asp:LinkButton></ItemTemplate></asp:TemplateField>
-<asp:BoundField DataField="QUOT_CUST_NAME" HeaderText="QUOT_CUST_NAME" />
-<asp:BoundField DataField="QUOT_CREATE_DT" HeaderText="QUOT_CREATE_DT" />
-<asp:BoundField DataField="QUOT_TOTAL" HeaderText="QUOT_TOTAL" />
+<asp:BoundField DataField="QUOT_CUST_KEY" HeaderText="<%$ Lang:CustomerResource_CustNo %>" />
+<asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_QuotationNo %>"><ItemTemplate><asp:LinkButton ID="lbtnQuot" runat="server" OnClick="lbtnQuot_Click" Text='<%# Eval("QUOT_NO") %>'></asp:LinkButton></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="QUOT_CUST_NAME" HeaderText="<%$ Lang:SalesBehavior_lblCustName %>" />
+<asp:BoundField DataField="QUOT_CREATE_DT" HeaderText="<%$ Lang:Report_CreatedDate %>" />
+<asp:BoundField DataField="QUOT_TOTAL" HeaderText="<%$ Lang:SalesBehavior_TotalAmount %>" />
 </Columns></asp:GridView>
         <cc1:AspNetPager ID="pagerNav" runat="server" PageSize="10" OnPageChanged="pagerNav_PageChanged"></cc1:AspNetPager>
     </form>
