@@ -194,6 +194,8 @@ namespace Lorrolio.CRMS.Tests.Common
                     for (int i = 1; i < page.Length; i++)
                         Assert.Matches("name=\"" + page[i].Replace("=", "\"[^>]*value=\"") + "\"", html);
                 }
+                // A dialog title passed as a language key (EmployeeInfo's IP settings) reads the language in the dialog frame
+                Assert.Matches("<title>\\s*Login IP settings\\s*</title>", client.Get("ModalDialogFrame.aspx?title=SystemSetting_IP_Set&linkPath=SystemSetting/UserIPList.aspx"));
                 client.Get("Studio/CareAndWake/RemindMsgList.aspx");
                 foreach (string head in new[] { "Reminders", "Reminder type", "Content", "Customer name", "Date", "Status", "Employee" })
                     Assert.Contains(">" + head + "</th>", client.Html);
