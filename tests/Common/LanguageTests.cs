@@ -212,6 +212,12 @@ namespace Lorrolio.CRMS.Tests.Common
                 foreach (string head in new[] { "No.", "Product no.", "Product name", "Unit price", "Quantity", "Discount", "Actual unit price", "Subtotal" })
                     Assert.Contains(">" + head + "</th>", view);
                 Assert.Contains(">LT-Pen", view);
+                // 072's quotation picker: its heads and button (no screen enters these quotations: a row, as OrderTests has it)
+                SqlHelper.GetInstance().ExecuteNonqueryWithParam("INSERT INTO QUOTMAST (QUOT_NO, QUOT_CUST_KEY, QUOT_CUST_NAME, QUOT_CREATE_BY, QUOT_CREATE_DT) VALUES (@c, @c, @c, N'1', GETDATE())", new System.Data.SqlClient.SqlParameter("@c", buyer));
+                string quots = client.Get("MarketingManagement/Orders/SearcheQuotation.aspx?custNO=" + buyer);
+                Assert.Contains("name=\"btn_Searche\" value=\"Search\"", quots);
+                foreach (string head in new[] { "Customer no.", "Quotation no.", "Customer name", "Created on", "Amount" })
+                    Assert.Contains(">" + head + "</th>", quots);
                 Assert.Contains("name=\"btnCreate\" value=\"Save\"", client.Get("MarketingManagement/Orders/OrderItem.aspx"));
                 Assert.Contains("src=\"../../Images/search.gif\"", client.Html);
             }
@@ -251,6 +257,8 @@ namespace Lorrolio.CRMS.Tests.Common
                     for (int i = 1; i < page.Length; i++)
                         Assert.Matches("name=\"" + page[i].Replace("=", "\"[^>]*value=\"") + "\"", html);
                 }
+                // A dialog title passed as a language key (EmployeeInfo's IP settings) reads the language in the dialog frame
+                Assert.Matches("<title>\\s*Login IP settings\\s*</title>", client.Get("ModalDialogFrame.aspx?title=SystemSetting_IP_Set&linkPath=SystemSetting/UserIPList.aspx"));
                 client.Get("Studio/CareAndWake/RemindMsgList.aspx");
                 foreach (string head in new[] { "Reminders", "Reminder type", "Content", "Customer name", "Date", "Status", "Employee" })
                     Assert.Contains(">" + head + "</th>", client.Html);
