@@ -124,6 +124,7 @@ namespace Lorrolio.CRMS.Tests.Start
                 form["hdfCurrentLangKey"] = "1028";     // the times of this culture read 下午 11:59:59
                 client.Post(form);
                 Assert.EndsWith("/Default.aspx", client.Location.AbsolutePath);
+                Assert.Matches("id=\"[^\"]*btnSubmit\"[^>]*value=\"確定\"|value=\"確定\"[^>]*btnSubmit", client.Html);   // the frame's language button
                 foreach (string page in new[] { "LeftPanelPage.aspx", "RefreshCache.aspx", "RefreshCacheForDialog.aspx", "Studio/CareAndWake/RemindMsgList.aspx" })
                 {
                     client.Get(page);

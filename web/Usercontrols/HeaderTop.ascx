@@ -4,5 +4,5 @@
     <asp:Label ID="lblRegisterInfo" runat="server"></asp:Label>
     <div id="myAdv" runat="server"></div>
     <asp:DropDownList ID="ddlLanguage" runat="server"></asp:DropDownList>
-    <input id="btnSubmit" runat="server" type="button" value="OK" onserverclick="btnSubmit_ServerClick" />
+    <input id="btnSubmit" runat="server" type="button" value="<%$ Lang:COMMON_Button_OK %>" onserverclick="btnSubmit_ServerClick" />
 </div>
