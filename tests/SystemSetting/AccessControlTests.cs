@@ -26,9 +26,11 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         {
             string user = "ac" + Guid.NewGuid().ToString("N").Substring(0, 10);
             SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM USER_CONTROL WHERE UC_USER_ID = N'1' AND UC_TYPE = 1");
+            EmployeeListTests.NewEmployee("员" + user);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                // The user, as UserInfo enters it.
+                // The user, as UserInfo enters it, of the employee picked there.
+                UserManageTests.PickEmployee(client, "员" + user);
                 client.Get("SystemSetting/UserManage/UserInfo.aspx");
                 client.Post(new Dictionary<string, string> { { "txtUserID", user }, { "txtPassWord", "pw" }, { "drpRole", "1" }, { "drpState", "0" }, { "btnCreate", "" } });
 

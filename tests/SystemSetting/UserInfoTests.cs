@@ -28,50 +28,62 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         [Fact]
         public void OwnRecordAndMailServerAreSaved()
         {
-            string tel = Scalar("SELECT EMP_PHONE_NO FROM EMPLOYEE WHERE EMP_EMP_NO = N'1'");
-            string email = Scalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = N'1'");
-            string other = "ui" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            try
+            string name = "ui" + Guid.NewGuid().ToString("N").Substring(0, 8), other = name + "b";
+            string emp = EmployeeListTests.NewEmployee(name), login = Scalar("SELECT USER_ID FROM USERS WHERE USER_EMP_KEY = N'" + emp + "'");
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                // 045's user screen makes a login only for the employee picked in its dialog: none picked, it is refused;
+                // the employee picked, he has a second login.
+                Dictionary<string, string> create = new Dictionary<string, string> { { "txtUserID", other }, { "txtPassWord", "pw" }, { "drpRole", "1" }, { "drpState", "0" }, { "btnCreate", "" } };
+                admin.Get("SystemSetting/UserManage/UserInfo.aspx");
+                admin.Post(create);
+                Assert.Contains("alert('新建失败!请重新输入.')", admin.Html);
+                Assert.Equal("", Scalar("SELECT USER_EMP_KEY FROM USERS WHERE USER_ID = N'" + other + "'"));
+                UserManageTests.PickEmployee(admin, name);
+                admin.Get("SystemSetting/UserManage/UserInfo.aspx");
+                admin.Post(create);
+                Assert.Equal(emp, Scalar("SELECT USER_EMP_KEY FROM USERS WHERE USER_ID = N'" + other + "'"));
+                GroupRightsTests.LogOut(admin);
+            }
+            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            {
+                client.Get("LoginPage.aspx");
+                client.Post(WebFormsClient.LoginForm(login, "pw1"));
+                try
                 {
-                    // A second login on the administrator's employee (045's user screen binds a new login to the employee who makes it).
-                    client.Get("SystemSetting/UserManage/UserInfo.aspx");
-                    client.Post(new Dictionary<string, string> { { "txtUserID", other }, { "txtPassWord", "pw" }, { "drpRole", "1" }, { "drpState", "0" }, { "btnCreate", "" } });
-                    Assert.Equal("1", Scalar("SELECT USER_EMP_KEY FROM USERS WHERE USER_ID = N'" + other + "'"));
-
                     client.Get("SystemSetting/UserInfo.aspx");
-                    Assert.Contains("value=\"1\" readonly=\"ReadOnly\" name=\"txtEmpNo\"", client.Html);
+                    Assert.Contains("value=\"" + emp + "\" readonly=\"ReadOnly\" name=\"txtEmpNo\"", client.Html);
                     client.Post(new Dictionary<string, string> { { "btnUpdate", "" } });
 
                     // No phone: the page's validators show and nothing is saved.
                     client.Post(new Dictionary<string, string> { { "txtTel", "" }, { "txtEmail", "me@example.com" }, { "btnSave", "" } });
                     Assert.Contains("<span id=\"reqTel\" style=\"color:Red;\">*", client.Html);
-                    Assert.Equal(tel, Scalar("SELECT EMP_PHONE_NO FROM EMPLOYEE WHERE EMP_EMP_NO = N'1'"));
+                    Assert.Equal("02100000000", Scalar("SELECT EMP_PHONE_NO FROM EMPLOYEE WHERE EMP_EMP_NO = N'" + emp + "'"));
 
                     client.Post(new Dictionary<string, string> { { "txtTel", "021-6230" }, { "txtEmail", "me@example.com" }, { "hfMailSettingRemark", "1" },
                         { "txtServer", "127.0.0.1" }, { "txtPort", "25" }, { "txtLoginID", "me" }, { "txtMailSetAddr", "me@example.com" }, { "txtPassword", "pw" }, { "pwdState", "1" }, { "btnSave", "" } });
                     Assert.Contains("保存成功！", client.Html);
-                    Assert.Equal("021-6230", Scalar("SELECT EMP_PHONE_NO FROM EMPLOYEE WHERE EMP_EMP_NO = N'1'"));
-                    Assert.Equal("pw", Scalar("SELECT PASSOWORD FROM PERSONAL_MAIL_SETTING WHERE EMP_EMP_NO = N'1'"));
+                    Assert.Equal("021-6230", Scalar("SELECT EMP_PHONE_NO FROM EMPLOYEE WHERE EMP_EMP_NO = N'" + emp + "'"));
+                    Assert.Equal("pw", Scalar("SELECT PASSOWORD FROM PERSONAL_MAIL_SETTING WHERE EMP_EMP_NO = N'" + emp + "'"));
                     Assert.Contains("name=\"btnTest\"", client.Html);
 
                     // The save wrote the login fields back to the one login it read, not over the employee's other login.
-                    Assert.Equal("1", Scalar("SELECT USER_GRP_ID FROM USERS WHERE USER_ID = N'admin'"));
+                    Assert.Equal("1", Scalar("SELECT USER_GRP_ID FROM USERS WHERE USER_ID = N'" + login + "'"));
                     Assert.Equal("", Scalar("SELECT USER_GRP_ID FROM USERS WHERE USER_ID = N'" + other + "'"));
 
                     // Saved again without the mail fields: the personal mail server is removed.
                     client.Post(new Dictionary<string, string> { { "btnUpdate", "" } });
                     client.Post(new Dictionary<string, string> { { "txtTel", "021-6230" }, { "txtEmail", "me@example.com" }, { "hfMailSettingRemark", "0" }, { "btnSave", "" } });
                     Assert.Contains("保存成功！", client.Html);
-                    Assert.Equal("0", Scalar("SELECT COUNT(1) FROM PERSONAL_MAIL_SETTING WHERE EMP_EMP_NO = N'1'"));
+                    Assert.Equal("0", Scalar("SELECT COUNT(1) FROM PERSONAL_MAIL_SETTING WHERE EMP_EMP_NO = N'" + emp + "'"));
+
+                    // Its reloads of the session's user by employee kept the session's own login.
+                    Assert.Contains("value=\"" + login + "\" readonly=\"ReadOnly\" name=\"txtUserID\"", client.Get("SystemSetting/ChangePassword.aspx"));
                 }
-            }
-            finally
-            {
-                db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_PHONE_NO = @p0, EMP_EMAIL = @p1 WHERE EMP_EMP_NO = N'1'",
-                    SqlHelperExtensions.Param("@p0", tel), SqlHelperExtensions.Param("@p1", email));
-                db.ExecuteNonquery("DELETE FROM USERS WHERE USER_ID = N'" + other + "'");
+                finally
+                {
+                    GroupRightsTests.LogOut(client);
+                }
             }
         }
     }

@@ -22,8 +22,18 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             return "um" + Guid.NewGuid().ToString("N").Substring(0, 10);
         }
 
-        private static void CreateUser(WebFormsClient client, string userID, string state)
+        /// <summary>Chooses in UserInfo's employee picker (htmlbtnFind opens EmployeeSelect, which hands its choice over in the session) the employee of that name.</summary>
+        internal static void PickEmployee(WebFormsClient client, string name)
         {
+            client.Get("SystemSetting/EmployeeSelect.aspx?operate=find");
+            client.Post(new Dictionary<string, string> { { "txtEmployeeName", name }, { "btnSearch", "x" } });
+            client.Post(new Dictionary<string, string> { { "__EVENTTARGET", Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;&#39;\\)\">" + name + "<").Groups[1].Value }, { "__EVENTARGUMENT", "" } });
+        }
+
+        /// <summary>A user of the employee of that name (made on EmployeeInfo beforehand), picked as UserInfo asks.</summary>
+        private static void CreateUser(WebFormsClient client, string userID, string state, string employee)
+        {
+            PickEmployee(client, employee);
             client.Get("SystemSetting/UserManage/UserInfo.aspx");
             client.Post(new Dictionary<string, string> { { "txtUserID", userID }, { "txtPassWord", "pw" }, { "drpRole", "1" }, { "drpState", state }, { "btnCreate", "" } });
             Assert.Contains("<script>ShowConform()</script>", client.Html);
@@ -42,10 +52,12 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         public void UsersCreatedAndEdited_AreFoundBySearch_AndDeleted()
         {
             string a = NewUserID(), b = NewUserID(), prefix = a.Substring(0, 2);
+            EmployeeListTests.NewEmployee("员" + a);
+            EmployeeListTests.NewEmployee("员" + b);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                CreateUser(client, a, "0");
-                CreateUser(client, b, "0");
+                CreateUser(client, a, "0", "员" + a);
+                CreateUser(client, b, "0", "员" + b);
                 Assert.Equal(FormsAuthenticationMd5("pw"), SqlHelper.GetInstance().ExecuteScalar("SELECT USER_PASSWORD FROM users WHERE USER_ID = N'" + a + "'"));
 
                 // UserInfo opened for b shows its role and state; b is disabled (state 1).
@@ -57,11 +69,11 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
 
                 client.Get("SystemSetting/UserManage/Users.aspx");
                 client.Post(new Dictionary<string, string> { { "txtUserID", b }, { "drpActive", "1" }, { "btnSearch", "" } });
-                Assert.Equal(new[] { b + "|admin|停用|市场部" }, Rows(client.Html, b).ToArray());
+                Assert.Equal(new[] { b + "|员" + b + "|停用|市场部" }, Rows(client.Html, b).ToArray());
                 client.Post(new Dictionary<string, string> { { "txtUserID", a }, { "drpActive", "1" }, { "btnSearch", "" } });
                 Assert.Empty(Rows(client.Html, a));
                 client.Post(new Dictionary<string, string> { { "txtUserID", a }, { "drpActive", "0" }, { "btnSearch", "" } });
-                Assert.Equal(new[] { a + "|admin|正常|市场部" }, Rows(client.Html, a).ToArray());
+                Assert.Equal(new[] { a + "|员" + a + "|正常|市场部" }, Rows(client.Html, a).ToArray());
 
                 // Both ticked and deleted: the list (still searching by a) comes back without them.
                 client.Post(new Dictionary<string, string> { { "txtUserID", prefix }, { "drpActive", "-1" }, { "btnSearch", "" } });
@@ -95,9 +107,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Equal(first, EmployeeOf(a + "x"));
 
                 // The page's employee picker (htmlbtnFind opens EmployeeSelect): the second employee chosen, then the user saved again.
-                client.Get("SystemSetting/EmployeeSelect.aspx?operate=find");
-                client.Post(new Dictionary<string, string> { { "txtEmployeeName", name + "乙" }, { "btnSearch", "x" } });
-                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*)&#39;,&#39;&#39;\\)\">" + name + "乙<").Groups[1].Value }, { "__EVENTARGUMENT", "" } });
+                PickEmployee(client, name + "乙");
                 client.Get("SystemSetting/UserManage/UserInfo.aspx?UserID=" + a + "x");
                 client.Post(new Dictionary<string, string> { { "txtUserID", a + "y" }, { "txtPassWord", "pw" }, { "btnUpdate", "" } });
                 Assert.Contains("alert('保存成功')", client.Html);
@@ -114,9 +124,10 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         public void UserDeletedWhileOpen_IsNotSaved()
         {
             string a = NewUserID();
+            EmployeeListTests.NewEmployee("员" + a);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                CreateUser(client, a, "0");
+                CreateUser(client, a, "0", "员" + a);
                 client.Get("SystemSetting/UserManage/UserInfo.aspx?UserID=" + a);
                 SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM users WHERE USER_ID = N'" + a + "'");
                 client.Post(new Dictionary<string, string> { { "txtPassWord", "pw2" }, { "btnUpdate", "" } });
@@ -128,9 +139,10 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         public void Permissions_TickedAndSaved_AreShownAgain()
         {
             string a = NewUserID();
+            EmployeeListTests.NewEmployee("员" + a);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                CreateUser(client, a, "0");
+                CreateUser(client, a, "0", "员" + a);
                 client.Get("SystemSetting/UserManage/UserPermission.aspx?UserID=" + a);
                 Assert.Contains("<span id=\"labState\">正常</span>", client.Html);
                 // The first module (1) opens, its programs by name: 客户资料 (10010) in row ctl02, 联系人管理 in ctl03; the boxes follow PermissionTerm.xml (Execute … Print).

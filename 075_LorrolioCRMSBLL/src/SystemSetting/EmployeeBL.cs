@@ -59,7 +59,9 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         /// </summary>
         public EMPLOYEE GetModel(string empNo)
         {
-            return dal.GetModel(empNo);
+            // The logged-in user's employee gives back his own login (the employee may have others), so a page that reloads the session's user keeps him.
+            EMPLOYEE own = System.Web.HttpContext.Current == null || System.Web.HttpContext.Current.Session == null ? null : System.Web.HttpContext.Current.Session["UserInfo"] as EMPLOYEE;
+            return own != null && own.EMP_EMP_NO == empNo ? dal.GetModelByUser(own.USER_ID) : dal.GetModel(empNo);
         }
 
         /// <summary>
