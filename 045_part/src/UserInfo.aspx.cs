@@ -55,11 +55,11 @@ public partial class SystemSetting_UserManage_UserInfo : PageBase
     {
         string userID = txtUserID.Text.Trim();
         string password = FormsAuthentication.HashPasswordForStoringInConfigFile(txtPassWord.Text.Trim(), "MD5");
-        string createUser = PickedEmployee(null);
+        string createUser = PickedEmployee(UserInfo.EmployeeID);
         int role = int.Parse(drpRole.SelectedValue);
         int state = int.Parse(drpState.SelectedValue);
         UserLogic user = UserLogic.GetInstance();
-        if (createUser != null && user.CreateUser(userID, password, createUser, role, state))
+        if (user.CreateUser(userID, password, createUser, role, state))
         {
             ExecuteClientFunction("ShowConform()");
         }

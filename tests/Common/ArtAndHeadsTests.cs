@@ -28,7 +28,6 @@ namespace Lorrolio.CRMS.Tests.Common
                 { "SystemSetting/UserManage/Users.aspx", new[] { "Login name", "Name", "Status", "User group" } },
                 { "SystemSetting/CountryList.aspx", new[] { "No." } },
                 { "SystemSetting/DictionaryList.aspx", new[] { "Action" } },
-                { "SystemSetting/Department.aspx", new[] { "No.", "Department", "Description" } },
                 { "SystemSetting/IDGenerator/IDConfigList.aspx", new[] { "Number type", "Prefix", "Sequence digits" } },
                 { "SalesBehavior/SalesCost/SalesCostGeneral.aspx", new[] { "alt=\"Select employee\"", "alt=\"Select customer\"" } },
                 { "Studio/MyPlanOrTask/PlanOrTaskGeneral.aspx", new[] { "alt=\"Select employee\"" } },

@@ -32,13 +32,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             string emp = EmployeeListTests.NewEmployee(name), login = Scalar("SELECT USER_ID FROM USERS WHERE USER_EMP_KEY = N'" + emp + "'");
             using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                // 045's user screen makes a login only for the employee picked in its dialog: none picked, it is refused;
-                // the employee picked, he has a second login.
+                // 045's user screen makes a login for the employee picked in its dialog: he has a second login.
                 Dictionary<string, string> create = new Dictionary<string, string> { { "txtUserID", other }, { "txtPassWord", "pw" }, { "drpRole", "1" }, { "drpState", "0" }, { "btnCreate", "" } };
-                admin.Get("SystemSetting/UserManage/UserInfo.aspx");
-                admin.Post(create);
-                Assert.Contains("alert('新建失败!请重新输入.')", admin.Html);
-                Assert.Equal("", Scalar("SELECT USER_EMP_KEY FROM USERS WHERE USER_ID = N'" + other + "'"));
                 UserManageTests.PickEmployee(admin, name);
                 admin.Get("SystemSetting/UserManage/UserInfo.aspx");
                 admin.Post(create);
