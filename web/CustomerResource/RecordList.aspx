@@ -46,7 +46,7 @@
                     <ItemTemplate><asp:LinkButton ID="lbtnName" runat="server" Text='<%# Eval("CCM_NAME") %>' OnClick="lbtnName_Click"></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="EMP_NAME" SortExpression="EMP_NAME" />
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_LABEL_Recording %>">
                     <ItemTemplate><asp:HyperLink ID="lnkRedio" runat="server" Target="_blank" Text="<%$ Lang:COMMON_LABEL_Recording %>" NavigateUrl='<%# "RecordShow.aspx?re_Key=" + Eval("RE_KEY") %>'></asp:HyperLink></ItemTemplate>
                 </asp:TemplateField>
             </Columns>

@@ -12,7 +12,7 @@
         <div id="sharedoc_keyword" runat="server"></div>
         <asp:GridView ID="gvAttachment" runat="server" AutoGenerateColumns="false">
             <Columns>
-                <asp:BoundField DataField="AT_FILE_NAME" />
+                <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_AttachmentName %>" DataField="AT_FILE_NAME" />
             </Columns>
         </asp:GridView>
         <div id="sharedoc_caseDesc" runat="server"></div>

@@ -16,10 +16,10 @@
                 <HeaderTemplate><asp:CheckBox ID="chkHeader" runat="server" /></HeaderTemplate>
                 <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
             </asp:TemplateField>
-            <asp:TemplateField SortExpression="User_ID">
+            <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_UserID %>" SortExpression="User_ID">
                 <ItemTemplate><asp:Label ID="lblKey" runat="server" Text='<%# Eval("User_ID") %>' /></ItemTemplate>
             </asp:TemplateField>
-            <asp:BoundField DataField="USER_LastActiveTime" SortExpression="USER_LastActiveTime" />
+            <asp:BoundField HeaderText="<%$ Lang:SystemSetting_LastActiveTime %>" DataField="USER_LastActiveTime" SortExpression="USER_LastActiveTime" />
         </Columns>
     </asp:GridView>
     <cc1:AspNetPager ID="pagerLoginedUser" runat="server" ShowCustomInfo="true" OnPageChanged="pagerLoginedUser_PageChanged" />

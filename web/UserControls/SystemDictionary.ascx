@@ -7,7 +7,7 @@
                 <asp:GridView ID="gvTypeList" runat="server" AutoGenerateColumns="false" DataKeyNames="CDE_INT_TYP_CD"
                     OnSelectedIndexChanged="gvTypeList_SelectedIndexChanged">
                     <Columns>
-                        <asp:TemplateField>
+                        <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_Category %>">
                             <ItemTemplate>
                                 <asp:LinkButton ID="lbtnType" runat="server" CommandName="Select" Text='<%# Eval("CDE_CAPTION") %>'></asp:LinkButton>
                             </ItemTemplate>

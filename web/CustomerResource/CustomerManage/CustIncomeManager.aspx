@@ -17,7 +17,7 @@
                             OnRowDataBound="grList_RowDataBound">
                             <PagerStyle HorizontalAlign="Center" />
                             <Columns>
-                                <asp:TemplateField>
+                                <asp:TemplateField HeaderText="<%$ Lang:COMMON_NO. %>">
                                     <ItemTemplate>
                                         <asp:Label ID="lblSerail" runat="server" Text="<%#Container.DataItemIndex+1 %>"></asp:Label>
                                     </ItemTemplate>

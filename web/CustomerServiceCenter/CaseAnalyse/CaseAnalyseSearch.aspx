@@ -45,10 +45,10 @@
         <asp:GridView ID="gvPro" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10">
             <PagerSettings Visible="false" />
             <Columns>
-                <asp:BoundField DataField="objNo" />
-                <asp:BoundField DataField="ObjName" />
-                <asp:BoundField DataField="Content" />
-                <asp:BoundField DataField="CreateDate" />
+                <asp:BoundField DataField="objNo" HeaderText="<%$ Lang:CustomerService_No %>" />
+                <asp:BoundField DataField="ObjName" HeaderText="<%$ Lang:CustomerResource_Name %>" />
+                <asp:BoundField DataField="Content" HeaderText="<%$ Lang:COMMON_Markup_Content %>" />
+                <asp:BoundField DataField="CreateDate" HeaderText="<%$ Lang:Report_CreatedDate %>" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerItem" runat="server" PageSize="10" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />

@@ -61,7 +61,7 @@
                 <asp:TemplateField>
                     <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>">
                     <ItemTemplate><asp:LinkButton ID="lbtnKey" runat="server" Text='<%# Eval("CCMM_KEY") %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:CustomerService_CustName %>">
@@ -73,7 +73,7 @@
                 </asp:TemplateField>
                 <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_CommunicationMethod %>" DataField="CCMM_METHOD_CD" />
                 <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ExpectsContact %>" DataField="CCMM_ISFOLLOWUP" />
-                <asp:BoundField DataField="CCMM_CREATE_DT" />
+                <asp:BoundField HeaderText="<%$ Lang:DOCUMENT_FILEDATE %>" DataField="CCMM_CREATE_DT" />
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_EditInfo_CreateBy %>">
                     <ItemTemplate>
                         <%# Eval("EMP_NAME") %>

@@ -93,7 +93,7 @@
                 <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ProcessingRequested %>" DataField="CCN_ANSWER_FG" />
                 <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_Answered %>" DataField="HASANSWERED" />
                 <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_ConsultationContent %>" DataField="CCN_CONS_CONTENT" HtmlEncode="false" />
-                <asp:BoundField DataField="CCN_CREATE_DT" />
+                <asp:BoundField HeaderText="<%$ Lang:Report_CreatedDate %>" DataField="CCN_CREATE_DT" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerItem" runat="server" ShowCustomInfo="true" OnPageChanged="pagerItem_PageChanged" />

@@ -69,7 +69,7 @@
         <asp:GridView ID="grServicesProcessList" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="10" OnRowDataBound="grServicesProcessList_RowDataBound">
             <PagerSettings Visible="false" />
             <Columns>
-                <asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>">
                     <ItemTemplate><asp:RadioButton ID="RadioButton1" runat="server" /><input type="hidden" id="Hidden1" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_Subject %>">

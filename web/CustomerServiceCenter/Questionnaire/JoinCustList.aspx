@@ -13,10 +13,10 @@
         <asp:GridView ID="gvResult" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvResult_RowDataBound">
             <Columns>
                 <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="cus_nm_line" />
-                <asp:BoundField DataField="cus_addr_line1" />
-                <asp:BoundField DataField="cus_email" />
-                <asp:BoundField DataField="cus_phone_no" />
-                <asp:BoundField DataField="cust_key" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerResource_Address %>" DataField="cus_addr_line1" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerResource_Email %>" DataField="cus_email" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerResource_TelNo %>" DataField="cus_phone_no" />
+                <asp:BoundField HeaderText="<%$ Lang:CustomerResource_CustNo %>" DataField="cust_key" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="navPager" runat="server" ShowCustomInfo="true" OnPageChanged="navPager_PageChanged" />

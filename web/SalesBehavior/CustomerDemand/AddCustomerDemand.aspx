@@ -80,8 +80,8 @@
                     <asp:Label ID="lbupload" runat="server" />
                     <asp:GridView ID="gvUpFiles" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvUpFiles_RowDataBound" OnSelectedIndexChanged="gvUpFiles_SelectedIndexChanged">
                         <Columns>
-                            <asp:BoundField />
-                            <asp:TemplateField>
+                            <asp:BoundField HeaderText="<%$ Lang:COMMON_NO. %>" />
+                            <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_AttachmentName %>">
                                 <ItemTemplate>
                                     <asp:LinkButton ID="likFileName" runat="server" Text='<%# Eval("SCA_ATTACHED_FILE_NAME") %>' OnClick="likFileName_Click" />
                                     <asp:TextBox ID="txtScaKey" runat="server" style="display:none" Text='<%# Eval("SCA_KEY") %>' />

@@ -24,8 +24,8 @@
         </table>
         <asp:GridView ID="gvShowFiles" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvShowFiles_RowDataBound">
             <Columns>
-                <asp:BoundField />
-                <asp:TemplateField>
+                <asp:BoundField HeaderText="<%$ Lang:COMMON_NO. %>" />
+                <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_AttachmentName %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="likFileName" runat="server" Text='<%# Eval("SCA_ATTACHED_FILE_NAME") %>' OnClick="likFileName_Click" />
                         <asp:TextBox ID="txtScaURL" runat="server" style="display:none" Text='<%# Eval("SCA_ATTACHED_FILE_URL") %>' />

@@ -10,8 +10,8 @@
             <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false">
                 <Columns>
                     <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSingle" runat="server" /></ItemTemplate></asp:TemplateField>
-                    <asp:BoundField DataField="employeeKey" />
-                    <asp:BoundField DataField="employeeName" />
+                    <asp:BoundField DataField="employeeKey" HeaderText="<%$ Lang:SystemSetting_EmpNo %>" />
+                    <asp:BoundField DataField="employeeName" HeaderText="<%$ Lang:SystemSetting_EmpName %>" />
                 </Columns>
             </asp:GridView>
         </td>
