@@ -121,7 +121,7 @@
                     <asp:DropDownList ID="ddlCategory" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCategory_SelectedIndexChanged"></asp:DropDownList>
                     <asp:GridView ID="gvColumnDefine" runat="server" AutoGenerateColumns="false" DataKeyNames="COL_ID" ShowHeader="false"
                         OnRowDataBound="gv_RowDataBound" OnSelectedIndexChanged="gvColumnDefine_SelectedIndexChanged">
-                        <Columns><asp:BoundField DataField="COL_BUS_NM" /></Columns>
+                        <Columns><asp:TemplateField><ItemTemplate><%# GetMutillanguage(Convert.ToString(Eval("COL_BUS_NM"))) %></ItemTemplate></asp:TemplateField></Columns>
                     </asp:GridView>
                 </td>
                 <td>
