@@ -34,6 +34,8 @@ namespace Lorrolio.CRMS.Tests.Common
                 { "Studio/MyPlanOrTask/PlanOrTaskGeneral.aspx", new[] { "alt=\"Select employee\"" } },
                 { "MyStudio/Bulletin/BulletinGeneral.aspx", new[] { "alt=\"Select employee\"" } },
                 { "SystemSetting/SetCommonFunc.aspx", new string[0] },
+                { "SystemSetting/SystemDescrption.aspx", new[] { "Category" } },
+                { "SystemSetting/LoginedUsers.aspx", new[] { ">Login name</a></th>", ">Last active</a></th>" } },
             };
             using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
             {
@@ -46,7 +48,7 @@ namespace Lorrolio.CRMS.Tests.Common
                     string html = client.Get(page.Key);
                     Uri at = client.Location;
                     foreach (string text in page.Value)
-                        Assert.Contains(text.StartsWith("alt") ? text : "<th scope=\"col\">" + text + "</th>", html);
+                        Assert.Contains(text.StartsWith("alt") || text.EndsWith("</th>") ? text : "<th scope=\"col\">" + text + "</th>", html);
                     foreach (Match m in Regex.Matches(html, "<(?:img|input type=\"image\")[^>]*>"))
                     {
                         string src = Regex.Match(m.Value, " src=\"([^\"]*)\"").Groups[1].Value;

@@ -166,6 +166,10 @@ namespace Lorrolio.CRMS.Tests.Common
                 string tree = client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "tvDictList" }, { "__EVENTARGUMENT", "ec|1" } });
                 Assert.Contains(">Customer resources</a>", tree);
                 Assert.Contains(">Contact level</a>", tree);
+                // 025 CreateCustGroup: the category and field names it stores in Chinese, by that text as key
+                string group = client.Get("MarketAnalysis/CreateCustGroup.aspx");
+                Assert.Contains(">Customer basic information</option>", group);
+                Assert.Contains(">City</td>", group);
             }
         }
 
