@@ -12,5 +12,5 @@
 <asp:TextBox ID="txtEmployee" runat="server" ReadOnly="true" />
 <asp:HiddenField ID="txtEmpId" runat="server" />
 <asp:ImageButton ID="ibtnSearchEmp" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" runat="server" OnClick="ibtnSearchEmp_Click" />
-<asp:Button ID="btnOk" runat="server" OnClick="btnOk_Click" />
-<asp:Button ID="btnReturn" runat="server" />
+<asp:Button ID="btnOk" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOk_Click" />
+<asp:Button ID="btnReturn" runat="server" Text="<%$ Lang:COMMON_Button_Return %>" />

@@ -20,8 +20,8 @@
     </tr>
     <tr id="trCustGroup" runat="server" style="display:none">
         <td>
-            <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" />
-            <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" />
+            <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:MarketAnalysis_SelectCustGroup %>" OnClick="btnAdd_Click" />
+            <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
             <asp:GridView ID="gvCustGroup" runat="server" AutoGenerateColumns="false">
                 <Columns>
                     <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSingle" runat="server" /></ItemTemplate></asp:TemplateField>

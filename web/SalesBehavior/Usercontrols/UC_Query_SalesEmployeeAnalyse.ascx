@@ -5,8 +5,8 @@
     </tr>
     <tr>
         <td>
-            <asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" />
-            <asp:Button ID="btnDelete" runat="server" OnClick="btnDelete_Click" />
+            <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="btnAdd_Click" />
+            <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
             <asp:GridView ID="gvEmployee" runat="server" AutoGenerateColumns="false">
                 <Columns>
                     <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSingle" runat="server" /></ItemTemplate></asp:TemplateField>
