@@ -88,7 +88,7 @@
                                     <asp:TextBox ID="txtScaURL" runat="server" style="display:none" Text='<%# Eval("SCA_ATTACHED_FILE_URL") %>' />
                                 </ItemTemplate>
                             </asp:TemplateField>
-                            <asp:CommandField ShowSelectButton="true" SelectText="<%$ Lang:删除 %>" />
+                            <asp:CommandField HeaderText="<%$ Lang:Cust_Import_Import_Operate %>" ShowSelectButton="true" SelectText="<%$ Lang:删除 %>" />
                         </Columns>
                     </asp:GridView>
                 </td>
