@@ -327,7 +327,7 @@ public partial class SalesBehavior_CustomerDemand_AddCustomerDemand : PageBase
     private void InitPage()
     {
         CodeDescription cinfos = new CodeDescription();
-        this.ddlUrgency.DataSource = cinfos.GetCodeDescrByTypeID("SCS_QUEST_LEVEL_CD");
+        this.ddlUrgency.DataSource = cinfos.GetCodeDescrByTypeID("SCS_QUEST_LEVEL_CD", MutiLanguageHelper.GetCurrentLangID());
         this.ddlUrgency.DataTextField = "CDE_CODE_DESCR";
         this.ddlUrgency.DataValueField = "CDE_CODE";
         this.ddlUrgency.DataBind();

@@ -209,7 +209,7 @@ public partial class SalesBehavior_CustomerDemand_CustomerDemandGeneral : PageBa
     private void InitPage()
     {
         CodeDescription codeDesc = new CodeDescription();
-        ddlUrgency.DataSource = codeDesc.GetCodeDescrByTypeID("SCS_QUEST_LEVEL_CD");//--紧急程度
+        ddlUrgency.DataSource = codeDesc.GetCodeDescrByTypeID("SCS_QUEST_LEVEL_CD", MutiLanguageHelper.GetCurrentLangID());//--紧急程度
         ddlUrgency.DataTextField = "CDE_CODE_DESCR";
         ddlUrgency.DataValueField = "CDE_CODE";
         ddlUrgency.DataBind();
