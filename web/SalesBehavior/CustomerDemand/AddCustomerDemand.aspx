@@ -80,15 +80,15 @@
                     <asp:Label ID="lbupload" runat="server" />
                     <asp:GridView ID="gvUpFiles" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvUpFiles_RowDataBound" OnSelectedIndexChanged="gvUpFiles_SelectedIndexChanged">
                         <Columns>
-                            <asp:BoundField />
-                            <asp:TemplateField>
+                            <asp:BoundField HeaderText="<%$ Lang:COMMON_NO. %>" />
+                            <asp:TemplateField HeaderText="<%$ Lang:SalesBehavior_AttachmentName %>">
                                 <ItemTemplate>
                                     <asp:LinkButton ID="likFileName" runat="server" Text='<%# Eval("SCA_ATTACHED_FILE_NAME") %>' OnClick="likFileName_Click" />
                                     <asp:TextBox ID="txtScaKey" runat="server" style="display:none" Text='<%# Eval("SCA_KEY") %>' />
                                     <asp:TextBox ID="txtScaURL" runat="server" style="display:none" Text='<%# Eval("SCA_ATTACHED_FILE_URL") %>' />
                                 </ItemTemplate>
                             </asp:TemplateField>
-                            <asp:CommandField ShowSelectButton="true" SelectText="<%$ Lang:删除 %>" />
+                            <asp:CommandField HeaderText="<%$ Lang:Cust_Import_Import_Operate %>" ShowSelectButton="true" SelectText="<%$ Lang:删除 %>" />
                         </Columns>
                     </asp:GridView>
                 </td>
