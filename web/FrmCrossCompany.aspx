@@ -18,7 +18,7 @@
         <asp:TextBox ID="txtPassword" runat="server" TextMode="Password" />
         <input id="txtCode" runat="server" type="text" />
         <asp:HiddenField ID="hdfCurrentLangKey" runat="server" />
-        <asp:Button ID="btnLogin" runat="server" OnClick="btnLogin_Click" />
+        <asp:Button ID="btnLogin" runat="server" Text="<%$ Lang:LoginPage_Button_Login %>" OnClick="btnLogin_Click" />
         <asp:Label ID="lblMsg" runat="server" />
         <a id="lnkReg" runat="server"></a>
         <a id="lnkResetUrl" runat="server"></a>

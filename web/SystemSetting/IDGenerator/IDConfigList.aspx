@@ -30,7 +30,7 @@
                     <ItemTemplate><%# Eval("SAI_LONG") %></ItemTemplate>
                     <EditItemTemplate><asp:TextBox ID="txtLong" runat="server" Text='<%# Eval("SAI_LONG") %>'></asp:TextBox></EditItemTemplate>
                 </asp:TemplateField>
-                <asp:CommandField ShowEditButton="true" EditText="<%$ Lang:COMMON_Button_Edit %>" UpdateText="<%$ Lang:COMMON_Button_Save %>" CancelText="<%$ Lang:COMMON_Button_Cancel %>" />
+                <asp:CommandField HeaderText="<%$ Lang:Cust_Import_Import_Operate %>" ShowEditButton="true" EditText="<%$ Lang:COMMON_Button_Edit %>" UpdateText="<%$ Lang:COMMON_Button_Save %>" CancelText="<%$ Lang:COMMON_Button_Cancel %>" />
             </Columns>
         </asp:GridView>
         <cc1:AspNetPager ID="pagerItem" runat="server" OnPageChanged="pagerItem_PageChanged"></cc1:AspNetPager>
