@@ -478,7 +478,7 @@ public partial class SalesBehavior_SalesCost_AddSalesCost : PageBase
     private void ddlBind()
     {
         CodeDescription codeDescr = new CodeDescription();
-        this.ddlCostType.DataSource = codeDescr.GetCodeDescrByTypeID("SCS_COSTS_TYPE_CD");
+        this.ddlCostType.DataSource = codeDescr.GetCodeDescrByTypeID("SCS_COSTS_TYPE_CD", MutiLanguageHelper.GetCurrentLangID());
         this.ddlCostType.DataTextField = "CDE_CODE_DESCR";
         this.ddlCostType.DataValueField = "CDE_CODE";
         this.ddlCostType.DataBind();

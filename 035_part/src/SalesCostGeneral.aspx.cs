@@ -224,7 +224,7 @@ public partial class SalesBehavior_SalesCost_SalesCostGeneral : PageBase
     private void ddlBind()
     {
         CodeDescription codeDesc = new CodeDescription();
-        ddlCostType.DataSource = codeDesc.GetCodeDescrByTypeID("SCS_COSTS_TYPE_CD");
+        ddlCostType.DataSource = codeDesc.GetCodeDescrByTypeID("SCS_COSTS_TYPE_CD", MutiLanguageHelper.GetCurrentLangID());
         ddlCostType.DataTextField = "CDE_CODE_DESCR";
         ddlCostType.DataValueField = "CDE_CODE";
         ddlCostType.DataBind();

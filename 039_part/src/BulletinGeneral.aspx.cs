@@ -67,7 +67,7 @@ public partial class MyStudio_Bulletin_BulletinGeneral : PageBase
     {
         CodeDescription codeDescription = new CodeDescription();
 
-        this.ddlState.DataSource = codeDescription.GetCodeDescrByTypeID("STD_ISSUE_STATE_CD");
+        this.ddlState.DataSource = codeDescription.GetCodeDescrByTypeID("STD_ISSUE_STATE_CD", MutiLanguageHelper.GetCurrentLangID());
         this.ddlState.DataTextField = "CDE_CODE_DESCR";
         this.ddlState.DataValueField = "CDE_CODE";
         this.ddlState.DataBind();

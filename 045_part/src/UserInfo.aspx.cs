@@ -23,6 +23,7 @@ public partial class SystemSetting_UserManage_UserInfo : PageBase
             drpRole.Items.Insert(0, new ListItem("",  "-1"));
             drpRole.SelectedIndex = -1;
 
+            GetMutillanguageDataTable(dsInitData.Tables["state"], "cde_code_descr");
             drpState.DataTextField = "cde_code_descr";
             drpState.DataValueField = "cde_code";
             drpState.DataSource = dsInitData.Tables["state"];

@@ -27,6 +27,7 @@ public partial class SystemSetting_UserManage_Users :PageBase
             drpRole.DataBind();
             drpRole.Items.Insert(0, new ListItem("", "-1"));
 
+            GetMutillanguageDataTable(dsInitData.Tables["state"], "cde_code_descr");
             drpActive.DataTextField = "cde_code_descr";
             drpActive.DataValueField = "cde_code";
             drpActive.DataSource = dsInitData.Tables["state"];

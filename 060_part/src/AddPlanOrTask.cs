@@ -66,11 +66,11 @@ public class AddPlanOrTask : global::PageBase, IRequiresSessionState
     private void ddlBind()
     {
         Lorrolio.CRMS.BLL.SystemSetting.CodeDescription code = new Lorrolio.CRMS.BLL.SystemSetting.CodeDescription();
-        this.ddlState.DataSource = code.GetCodeDescrByTypeID("STD_FINISH_STAT_CD");
+        this.ddlState.DataSource = code.GetCodeDescrByTypeID("STD_FINISH_STAT_CD", Lorrolio.CRMS.Common.MutiLanguageHelper.GetCurrentLangID());
         this.ddlState.DataTextField = "CDE_CODE_DESCR";
         this.ddlState.DataValueField = "CDE_CODE";
         this.ddlState.DataBind();
-        this.ddlPriority.DataSource = code.GetCodeDescrByTypeID("STD_PRIORITY");
+        this.ddlPriority.DataSource = code.GetCodeDescrByTypeID("STD_PRIORITY", Lorrolio.CRMS.Common.MutiLanguageHelper.GetCurrentLangID());
         this.ddlPriority.DataTextField = "CDE_CODE_DESCR";
         this.ddlPriority.DataValueField = "CDE_CODE";
         this.ddlPriority.DataBind();

@@ -177,7 +177,7 @@ public class PlanOrTaskGeneral : PageBase, System.Web.SessionState.IRequiresSess
     
     private void InitPage() {
         CodeDescription codeDescription = new CodeDescription();
-        ddlState.DataSource = codeDescription.GetCodeDescrByTypeID("STD_FINISH_STAT_CD");
+        ddlState.DataSource = codeDescription.GetCodeDescrByTypeID("STD_FINISH_STAT_CD", MutiLanguageHelper.GetCurrentLangID());
         ddlState.DataTextField = "CDE_CODE_DESCR";
         ddlState.DataValueField = "CDE_CODE";
         ddlState.DataBind();

@@ -35,7 +35,9 @@ using Lorrolio.CRMS.BLL.SystemSetting;
             }
             ddlProdClass.DataTextField = "CDE_CODE_DESCR";
             ddlProdClass.DataValueField = "CDE_CODE";
-            ddlProdClass.DataSource = prod.GetAllProdClassName();
+            DataTable dtClass = prod.GetAllProdClassName();
+            GetMutillanguageDataTable(dtClass, "CDE_CODE_DESCR");
+            ddlProdClass.DataSource = dtClass;
             ddlProdClass.DataBind();
             ddlProdAuxUM.DataTextField = "CDE_CODE_DESCR";
             ddlProdAuxUM.DataValueField = "CDE_CODE_DESCR";
