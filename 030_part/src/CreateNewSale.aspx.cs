@@ -84,12 +84,16 @@ public class SalesBehavior_SalesChance_CreateNewSale : PageBase, System.Web.Sess
 
         ddlPhase.DataTextField = "cde_code_descr";
         ddlPhase.DataValueField = "cde_code_num";
-        ddlPhase.DataSource = sales.InitPhaseDDL();
+        DataTable dtPhase = sales.InitPhaseDDL();
+        GetMutillanguageDataTable(dtPhase, "cde_code_descr");
+        ddlPhase.DataSource = dtPhase;
         ddlPhase.DataBind();
 
         ddlImportance.DataTextField = "cde_code_descr";
         ddlImportance.DataValueField = "cde_code_num";
-        ddlImportance.DataSource = sales.InitImportanceDDL();
+        DataTable dtImportance = sales.InitImportanceDDL();
+        GetMutillanguageDataTable(dtImportance, "cde_code_descr");
+        ddlImportance.DataSource = dtImportance;
         ddlImportance.DataBind();
         if (Request["CustKey"] != null)
         {

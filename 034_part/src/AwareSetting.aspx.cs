@@ -87,7 +87,7 @@ public partial class SystemSetting_AwareSetting : PageBase
             str_awarename = cd.GetCodeDescrName("RMD_TYPE_CD", awareTypeId.ToString());
         }
 
-        return str_awarename;
+        return GetMutillanguage(str_awarename);
         
     }
 

@@ -3,7 +3,7 @@
     <asp:DataList ID="dlstNote" runat="server" OnItemDataBound="dlstNote_ItemDataBound">
         <ItemTemplate>
             <asp:Label ID="lblClassId" runat="server" Text='<%# Eval("SMS_CLASSID") %>' style="display:none" />
-            <asp:Label ID="lblClassName" runat="server" Text='<%# Eval("SMS_CLASSNAME") %>' />
+            <asp:Label ID="lblClassName" runat="server" Text='<%# GetMutillanguage(Eval("SMS_CLASSNAME").ToString()) %>' />
             <asp:CheckBox ID="chkIsAware" runat="server" />
         </ItemTemplate>
     </asp:DataList>
