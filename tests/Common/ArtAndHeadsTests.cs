@@ -7,8 +7,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Common
 {
     /// <summary>
-    /// Issue 104.3/4/6: in English the listed screens' image buttons and images show art that answers
-    /// (the placeholders under web/images, web/Images), the pickers their alt by key, and the grids head their data.
+    /// Issue 104.3/4/5/6: in English the listed screens' image buttons and images show art that answers
+    /// (the placeholders under web/images, web/Images), the pickers their alt by key, the grids head their data and the dictionary lists read English.
     /// </summary>
     [Collection("site")]
     public class ArtAndHeadsTests
@@ -25,14 +25,16 @@ namespace Lorrolio.CRMS.Tests.Common
         {
             Dictionary<string, string[]> pages = new Dictionary<string, string[]> {
                 { "SystemSetting/SysParaSetting.aspx", new[] { "No.", "Parameter description", "Value" } },
-                { "SystemSetting/UserManage/Users.aspx", new[] { "Login name", "Name", "Status", "User group" } },
+                { "SystemSetting/UserManage/Users.aspx", new[] { "Login name", "Name", "Status", "User group", ">Disabled</option>" } },
                 { "SystemSetting/CountryList.aspx", new[] { "No." } },
                 { "SystemSetting/DictionaryList.aspx", new[] { "Action" } },
-                { "SystemSetting/IDGenerator/IDConfigList.aspx", new[] { "Number type", "Prefix", "Sequence digits" } },
-                { "SalesBehavior/SalesCost/SalesCostGeneral.aspx", new[] { "alt=\"Select employee\"", "alt=\"Select customer\"" } },
-                { "Studio/MyPlanOrTask/PlanOrTaskGeneral.aspx", new[] { "alt=\"Select employee\"" } },
-                { "MyStudio/Bulletin/BulletinGeneral.aspx", new[] { "alt=\"Select employee\"" } },
+                { "SystemSetting/IDGenerator/IDConfigList.aspx", new[] { "Number type", "Prefix", "Sequence digits", "Action" } },
+                { "SalesBehavior/SalesCost/SalesCostGeneral.aspx", new[] { "alt=\"Select employee\"", "alt=\"Select customer\"", ">Travel</option>" } },
+                { "Studio/MyPlanOrTask/PlanOrTaskGeneral.aspx", new[] { "alt=\"Select employee\"", ">Not started</option>" } },
+                { "MyStudio/Bulletin/BulletinGeneral.aspx", new[] { "alt=\"Select employee\"", ">Published</option>" } },
                 { "SystemSetting/SetCommonFunc.aspx", new string[0] },
+                { "SystemSetting/AwareSetting.aspx", new[] { ">Customer birthday</span>" } },
+                { "SalesBehavior/SalesChance/CreateNewSale.aspx", new[] { ">High</option>" } },
                 { "SystemSetting/SystemDescrption.aspx", new[] { "Category" } },
                 { "SystemSetting/LoginedUsers.aspx", new[] { ">Login name</a></th>", ">Last active</a></th>" } },
             };
@@ -47,7 +49,7 @@ namespace Lorrolio.CRMS.Tests.Common
                     string html = client.Get(page.Key);
                     Uri at = client.Location;
                     foreach (string text in page.Value)
-                        Assert.Contains(text.StartsWith("alt") || text.EndsWith("</th>") ? text : "<th scope=\"col\">" + text + "</th>", html);
+                        Assert.Contains(text.StartsWith("alt") || text.EndsWith(">") ? text : "<th scope=\"col\">" + text + "</th>", html);
                     foreach (Match m in Regex.Matches(html, "<(?:img|input type=\"image\")[^>]*>"))
                     {
                         string src = Regex.Match(m.Value, " src=\"([^\"]*)\"").Groups[1].Value;
