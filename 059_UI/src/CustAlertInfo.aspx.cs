@@ -25,7 +25,9 @@ public partial class CustomerResource_CustomerManage_CustAlertInfo :PageBase
             imgShow.ImageUrl = string.Format("~/CustomerResource/Images/alert{0}.gif", ddlType.SelectedValue.ToString());
             rblAlertInd.DataTextField = "CDE_CODE_DESCR";
             rblAlertInd.DataValueField = "CDE_CODE";
-            rblAlertInd.DataSource = bl.GetAllAlerInd();
+            DataTable dtAlertInd = bl.GetAllAlerInd();
+            GetMutillanguageDataTable(dtAlertInd, "CDE_CODE_DESCR");
+            rblAlertInd.DataSource = dtAlertInd;
             rblAlertInd.DataBind();
             rblAlertInd.SelectedIndex = 0;
             string calkey = "";

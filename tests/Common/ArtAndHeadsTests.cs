@@ -34,6 +34,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 { "MyStudio/Bulletin/BulletinGeneral.aspx", new[] { "alt=\"Select employee\"", ">Published</option>" } },
                 { "SystemSetting/SetCommonFunc.aspx", new string[0] },
                 { "SystemSetting/AwareSetting.aspx", new[] { ">Customer birthday</span>" } },
+                { "CustomerResource/CustomerManage/CustAlertInfo.aspx", new[] { ">Valid</label>" } },
                 { "SalesBehavior/SalesChance/CreateNewSale.aspx", new[] { ">High</option>" } },
                 { "SystemSetting/SystemDescrption.aspx", new[] { "Category" } },
                 { "SystemSetting/LoginedUsers.aspx", new[] { ">Login name</a></th>", ">Last active</a></th>" } },
