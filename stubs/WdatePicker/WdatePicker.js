@@ -1,7 +1,7 @@
 // Stand-in for the third-party date picker WdatePicker (its WdatePicker.js, which no package registry here serves),
 // served at /WdatePicker/WdatePicker.js (start.sh's nginx). The date boxes of the DatePicker controls and of
-// UIHelper.SetCalendarToWebControl are read-only and call WdatePicker() on click; as the shared calendar(box) prompt
-// (Javascripts/calendar.js) does, it asks for the date in the box's format (its option dateFmt, else yyyy-MM-dd), the
+// UIHelper.SetCalendarToWebControl are read-only and call WdatePicker() on click (so does the shared calendar(box) of
+// Javascripts/calendar.js); it asks for the date in the box's format (its option dateFmt, else yyyy-MM-dd), the
 // box's date or today's offered, and puts the answer into the clicked box (option el: the box or its id) when it is a
 // date in that format or in the format of the date the box holds (the culture's, e.g. M/d/yyyy), or empty (the box
 // cleared); any other answer leaves the box as it was, as the real picker hands over only dates.

@@ -5,8 +5,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// The read-only date boxes of 004's report controls (and 038's LogicExpression, 011's and 033's searches) call
-    /// calendar() on click: the page loads the shared Javascripts/calendar.js, which puts the date asked for into the box
-    /// (a mistyped one leaves the box as it was).
+    /// calendar() on click: the page loads the shared Javascripts/calendar.js, which hands the box to the WdatePicker
+    /// stand-in: it puts the date asked for into the box (a mistyped one leaves the box as it was).
     /// </summary>
     [Collection("site")]
     public class DateBoxTests
@@ -30,7 +30,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                     string src = Regex.Match(html, "<script[^>]*src=\"([^\"]*calendar\\.js)\"").Groups[1].Value;
                     string script = client.Get(new System.Uri(client.Location, src).ToString());
                     Assert.Contains("function calendar(box)", script);
-                    Assert.Contains("(value == '' || isDate(value, 'yyyy-MM-dd') || isDate(value, own))) box.value = value", script);   // a date, else the box stays
+                    Assert.Contains("WdatePicker({ el: box", script);   // the date box stand-in: a date, else the box stays
+                    Assert.Contains("(value == '' || isDate(value, format) || isDate(value, own))) box.value = value", client.Get("WdatePicker/WdatePicker.js"));
                 }
             }
         }
