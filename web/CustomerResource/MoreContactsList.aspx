@@ -4,6 +4,7 @@
 <head runat="server">
     <title></title>
     <script type="text/javascript">function CloseWindow() { window.close(); } function CloseWindow2() { window.close(); }</script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -11,6 +11,7 @@
             opener.document.getElementById('txtEscOwner').value = names;
         }
     </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -10,6 +10,7 @@
         // a customer's link (onclick returnVal(key, name)): the choice goes back to the opener as key|name
         function returnVal() { window.returnValue = Array.prototype.join.call(arguments, '|'); window.close(); }
     </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -12,6 +12,7 @@
             document.getElementById('btnImport2').click();
         }
     </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">

@@ -11,6 +11,7 @@
         // 客户名称框离开时：同 AutoCompleteAsyn 设的 CheckData，按名称向主机取客户键值填入 CID (打入名称而未点选时，保存的客户只由此而来)
         function txtCustNameOnblur() { CheckData(document.getElementById('txtCustName'), 'CheckCustData', "", 'CID', '', 'TRK_TRACK_CONTACT'); }
     </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -6,6 +6,7 @@
         // 快捷菜单改动后重载框架的左栏 (Default.aspx 的 left：LeftPanelPage.aspx)，新的快捷菜单即显示在那里
         function refreshLeft() { parent.frames['left'].location.reload(); }
     </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -1,4 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="Usercontrols_AttachFile" %>
+<script type="text/javascript" src='<%= ResolveUrl("~/js/PageFunctions.js") %>'></script>
 <div>
         
         

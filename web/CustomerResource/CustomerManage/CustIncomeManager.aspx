@@ -5,6 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
     <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_Untitled %>" /></title>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body style="height:378px;">
     <form id="form1" runat="server">

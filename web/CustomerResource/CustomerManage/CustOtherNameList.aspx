@@ -10,6 +10,7 @@
             window.showModalDialog('../../ModalDialogFrame.aspx?title=COMMON_Title_CustOtherName&linkPath=CustomerResource/CustomerManage/' + page + '&Type=VIEW&CNKEY=' + cnKey + '&CustKey=' + encodeURIComponent(custKey), window, 'dialogWidth:300px;dialogHeight:300px;');
         }
     </script>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

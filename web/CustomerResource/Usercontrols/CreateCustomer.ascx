@@ -1,4 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="CustomerResource_Usercontrols_CreateCustomer" %>
+<script type="text/javascript" src='<%= ResolveUrl("~/js/PageFunctions.js") %>'></script>
 <script type="text/javascript">
     // 联系人为本人 (chkSelf) 时：联系人姓名随客户姓名 (txtName)、联系人电话随客户电话 (txtCustPhone) 填入
     function ChangeSelf() { if (chkSelf.checked) txtLinkman.value = txtName.value; }

@@ -8,6 +8,7 @@
     <script type="text/javascript">
         function ShowProd(url) { window.open(url, "", "width=760,height=530,resizable=yes,scrollbars=yes"); }
     </script>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -9,6 +9,7 @@
         // 保存前：有效期可空 (长期有效)，填了须为日期 (程序把它转换为日期)
         function FormCheck() { return document.getElementById('txtLeaveDay').value.replace(/\s/g, '') == '' || CheckDates(['txtLeaveDay']); }
     </script>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -1,4 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_Usercontrols_UC_Query_Analyse" %>
+<script type="text/javascript" src='<%= ResolveUrl("~/js/PageFunctions.js") %>'></script>
 <table>
     <tr>
         <td><input id="txtStartDate" type="text" runat="server" /> - <input id="txtEndDate" type="text" runat="server" /></td>
