@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:DropDownList ID="ddlOrderEffFlag" runat="server" Enabled="false" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OrderEffectiveFlag %>" /></td><td><asp:DropDownList ID="ddlOrderEffFlag" runat="server" Enabled="false" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
             <tr><td><asp:Button ID="btnUpate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpate_Click" /></td></tr>
             <tr><td><asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" /></td></tr>

@@ -4,9 +4,9 @@
         <ItemTemplate>
             <asp:Label ID="lbClass" runat="server" Text='<%# Eval("SAI_CLASS") %>' />
             <asp:Label ID="lbType" runat="server" Text='<%# Eval("SAI_TYPE") %>' style="display:none" />
-            <asp:TextBox ID="txtPreFix" runat="server" Text='<%# Eval("SAI_PRE") %>' />
-            <asp:TextBox ID="txtBegin" runat="server" Text='<%# Eval("SAI_SINCE") %>' />
-            <asp:TextBox ID="txtMaxLen" runat="server" Text='<%# Eval("SAI_LONG") %>' />
+            <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Prefix %>" /> <asp:TextBox ID="txtPreFix" runat="server" Text='<%# Eval("SAI_PRE") %>' />
+            <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_StartValue %>" /> <asp:TextBox ID="txtBegin" runat="server" Text='<%# Eval("SAI_SINCE") %>' />
+            <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_GlideNumBitDigit %>" /> <asp:TextBox ID="txtMaxLen" runat="server" Text='<%# Eval("SAI_LONG") %>' />
         </ItemTemplate>
     </asp:DataList>
     <asp:Label ID="lblMsg" runat="server" />

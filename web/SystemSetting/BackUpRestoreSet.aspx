@@ -9,8 +9,8 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:TextBox ID="txtPath" runat="server" /><asp:RegularExpressionValidator ID="validPath" runat="server" ControlToValidate="txtPath" ErrorMessage="*" /></td></tr>
-            <tr><td><asp:TextBox ID="txtNote" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:DOCUMENT_FILEPATH %>" /></td><td><asp:TextBox ID="txtPath" runat="server" /><asp:RegularExpressionValidator ID="validPath" runat="server" ControlToValidate="txtPath" ErrorMessage="*" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:DOCUMENT_FILEDESCR %>" /></td><td><asp:TextBox ID="txtNote" runat="server" /></td></tr>
             <tr><td><asp:Button ID="btnBackup" runat="server" Text="<%$ Lang:COMMON_Markup_BackUp %>" OnClick="btnBackup_Click" />
                 <asp:Button ID="btnRestore" runat="server" Text="<%$ Lang:COMMON_Markup_Restore %>" CausesValidation="false" OnClick="btnRestore_Click" />
                 <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" CausesValidation="false" OnClick="btnDelete_Click" /></td></tr>

@@ -9,8 +9,8 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:DropDownList ID="ddlCountry" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCountry_SelectedIndexChanged" /></td></tr>
-            <tr><td><asp:DropDownList ID="ddlProvince" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Country %>" /></td><td><asp:DropDownList ID="ddlCountry" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCountry_SelectedIndexChanged" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Province %>" /></td><td><asp:DropDownList ID="ddlProvince" runat="server" /></td></tr>
             <tr><td><asp:GridView ID="gbCityInfo" runat="server" AutoGenerateColumns="false" OnRowDataBound="gbCityInfo_RowDataBound">
                 <Columns>
                     <asp:BoundField DataField="Lan_Name_key" HeaderText="<%$ Lang:SystemSetting_Language %>" />
@@ -24,8 +24,8 @@
                     </asp:TemplateField>
                 </Columns>
             </asp:GridView></td></tr>
-            <tr><td><asp:TextBox ID="txtAreaCode" runat="server" /></td></tr>
-            <tr><td><asp:TextBox ID="txtZip" runat="server" /><asp:HiddenField ID="hidPy_Code" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_AreaCode %>" /></td><td><asp:TextBox ID="txtAreaCode" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_ZipCode %>" /></td><td><asp:TextBox ID="txtZip" runat="server" /><asp:HiddenField ID="hidPy_Code" runat="server" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
             <tr><td><asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" /> <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" CausesValidation="false" /></td></tr>
         </table>

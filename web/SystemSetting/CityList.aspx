@@ -10,12 +10,12 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <asp:DropDownList ID="ddlCountry" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCountry_SelectedIndexChanged" />
-            <asp:DropDownList ID="ddlProvince" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlProvince_SelectedIndexChanged" />
+            <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Country %>" /> <asp:DropDownList ID="ddlCountry" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCountry_SelectedIndexChanged" />
+            <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Province %>" /> <asp:DropDownList ID="ddlProvince" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlProvince_SelectedIndexChanged" />
             <asp:Button ID="btnNewUp" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnNew_Click" />
             <asp:Button ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
-            <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/images/up.gif" />
-            <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/images/down.gif" />
+            <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/images/up.gif" AlternateText="<%$ Lang:COMMON_Button_MoveUp %>" />
+            <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/images/down.gif" AlternateText="<%$ Lang:COMMON_Button_MoveDown %>" />
             <asp:HiddenField ID="hfCurrentID" runat="server" />
             <asp:HiddenField ID="hfRefeshGv" runat="server" Value="0" />
         </div>
@@ -25,7 +25,7 @@
                     <asp:TemplateField>
                         <ItemTemplate>
                             <asp:CheckBox ID="chkSelect" runat="server" />
-                            <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                            <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" AlternateText="<%$ Lang:COMMON_Button_Edit %>" />
                             <asp:Label ID="lblCityID" runat="server" Text='<%# Eval("CITY_ID") %>' style="display:none" />
                             <asp:Label ID="lblCityLanID" runat="server" Text='<%# Eval("CITY") %>' style="display:none" />
                         </ItemTemplate>

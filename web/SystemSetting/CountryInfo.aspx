@@ -19,7 +19,7 @@
             </asp:TemplateField>
         </Columns>
     </asp:GridView>
-    <asp:TextBox ID="txtCountryCode" runat="server" />
+    <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_CountryCode %>" /> <asp:TextBox ID="txtCountryCode" runat="server" />
     <asp:Label ID="lblMsg" runat="server" />
     <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
     <asp:Button ID="btnClose" runat="server" />

@@ -9,8 +9,8 @@
     <form id="form1" runat="server">
     <asp:HiddenField ID="hfCurrentID" runat="server" />
     <asp:HiddenField ID="hfRefeshGv" runat="server" Value="0" />
-    <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/images/up.gif" />
-    <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/images/down.gif" />
+    <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/images/up.gif" AlternateText="<%$ Lang:COMMON_Button_MoveUp %>" />
+    <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/images/down.gif" AlternateText="<%$ Lang:COMMON_Button_MoveDown %>" />
     <asp:Button ID="btnNewUp" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
     <asp:Button ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
     <div id="countryListHeader">
@@ -24,7 +24,7 @@
                 <ItemTemplate><asp:Label ID="lblCountryID" runat="server" Text='<%# Eval("COUNTRY_ID") %>' /><asp:Label ID="lblCountryLanID" runat="server" Text='<%# Eval("COUNTRY") %>' Visible="false" /></ItemTemplate>
             </asp:TemplateField>
             <asp:TemplateField>
-                <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" AlternateText="<%$ Lang:COMMON_Button_Edit %>" /></ItemTemplate>
             </asp:TemplateField>
         </Columns>
     </asp:GridView>

@@ -11,9 +11,9 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:TextBox ID="txtCustNameLength" runat="server"></asp:TextBox></td>
-                <td><asp:TextBox ID="txtPhoneLength" runat="server"></asp:TextBox></td>
-                <td><asp:TextBox ID="txtContactLength" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_CustNameMinLength %>" /></td><td><asp:TextBox ID="txtCustNameLength" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_PhoneMinLength %>" /></td><td><asp:TextBox ID="txtPhoneLength" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_ContactMinLength %>" /></td><td><asp:TextBox ID="txtContactLength" runat="server"></asp:TextBox></td>
             </tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
@@ -24,7 +24,7 @@
         </div>
         <table>
             <tr id="trAdd" runat="server">
-                <td><asp:TextBox ID="txtName" runat="server"></asp:TextBox>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Knowledge_Keyword %>" /></td><td><asp:TextBox ID="txtName" runat="server"></asp:TextBox>
                     <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新建 %>" OnClick="btnNew_Click" /></td>
             </tr>
         </table>

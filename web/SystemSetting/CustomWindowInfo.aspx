@@ -52,8 +52,8 @@
                     </asp:GridView>
                 </td>
                 <td valign="middle">
-                    <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/images/up.gif" OnClick="ibtnUp_Click" /><br />
-                    <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/images/down.gif" OnClick="ibtnDown_Click" />
+                    <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/images/up.gif" OnClick="ibtnUp_Click" AlternateText="<%$ Lang:COMMON_Button_MoveUp %>" /><br />
+                    <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/images/down.gif" OnClick="ibtnDown_Click" AlternateText="<%$ Lang:COMMON_Button_MoveDown %>" />
                 </td>
             </tr>
         </table>

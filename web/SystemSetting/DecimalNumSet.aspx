@@ -9,11 +9,11 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:TextBox ID="txtDecimalNumForCurrency" runat="server"></asp:TextBox>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_DecimalNumForCurrency %>" /></td><td><asp:TextBox ID="txtDecimalNumForCurrency" runat="server"></asp:TextBox>
                     <asp:Label ID="lblTips" runat="server"></asp:Label></td>
             </tr>
             <tr>
-                <td><asp:TextBox ID="txtDecimalNumForQty" runat="server"></asp:TextBox>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_DecimalNumForQty %>" /></td><td><asp:TextBox ID="txtDecimalNumForQty" runat="server"></asp:TextBox>
                     <asp:Label ID="lbldefaultpagesize" runat="server"></asp:Label></td>
             </tr>
         </table>

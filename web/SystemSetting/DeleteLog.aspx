@@ -10,7 +10,7 @@
     <form id="form1" runat="server">
         <table>
             <tr><td><asp:Image ID="imgWarn" runat="server" ImageUrl="~/images/Warn.gif" /></td></tr>
-            <tr><td><asp:TextBox ID="txtFlagDT" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_DeleteLogReq %>" /></td><td><asp:TextBox ID="txtFlagDT" runat="server" /></td></tr>
             <tr><td><asp:Button ID="btnDeleteLog" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteLog_Click" /></td></tr>
         </table>
     </form>

@@ -18,9 +18,9 @@
         <asp:TreeView ID="tvGroupList" runat="server" OnSelectedNodeChanged="tvGroupList_SelectedNodeChanged"></asp:TreeView>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <table>
-            <tr><td><asp:TextBox ID="txtDeptName" runat="server" MaxLength="100"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Dept %>" /></td><td><asp:TextBox ID="txtDeptName" runat="server" MaxLength="100"></asp:TextBox></td></tr>
             <tr id="trSep0" runat="server"><td></td></tr>
-            <tr id="trdescr" runat="server"><td><asp:TextBox ID="txtDescr" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+            <tr id="trdescr" runat="server"><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Description %>" /></td><td><asp:TextBox ID="txtDescr" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
             <tr id="trSep1" runat="server"><td></td></tr>
             <tr id="trPrincipal" runat="server">
                 <td>

@@ -9,11 +9,11 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:TextBox ID="txtSMSAcount" runat="server" />
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_SMSCount %>" /></td><td><asp:TextBox ID="txtSMSAcount" runat="server" />
                 <ky:KYRangeValidator ID="KYRange_sms" runat="server" ControlToValidate="txtSMSAcount" Type="Integer" MinimumValue="0" MaximumValue="0" /></td></tr>
-            <tr><td><asp:TextBox ID="txtSMSGroupAcount" runat="server" />
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_SMSGroupCount %>" /></td><td><asp:TextBox ID="txtSMSGroupAcount" runat="server" />
                 <asp:CustomValidator ID="CV_SMSGroup" runat="server" ControlToValidate="txtSMSGroupAcount" /></td></tr>
-            <tr><td><asp:TextBox ID="txtEmailAcount" runat="server" />
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_EmailCount %>" /></td><td><asp:TextBox ID="txtEmailAcount" runat="server" />
                 <ky:KYRangeValidator ID="KYRange_email" runat="server" ControlToValidate="txtEmailAcount" Type="Integer" MinimumValue="0" MaximumValue="0" /></td></tr>
             <tr><td><asp:CheckBoxList ID="cbl_sms" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" /><asp:ListItem Value="2" /></asp:CheckBoxList></td></tr>
             <tr><td><asp:CheckBoxList ID="cbl_email" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" /><asp:ListItem Value="2" /></asp:CheckBoxList></td></tr>

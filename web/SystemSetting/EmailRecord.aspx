@@ -11,11 +11,11 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox></td>
-                <td><asp:TextBox ID="txtSubject" runat="server"></asp:TextBox></td>
-                <td id="tdlblSender" runat="server"></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_SendDateTime %>" /></td><td><asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Emailtitle %>" /></td><td><asp:TextBox ID="txtSubject" runat="server"></asp:TextBox></td>
+                <td id="tdlblSender" runat="server"><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Sender %>" /></td>
                 <td id="tdtxtSender" runat="server"><asp:TextBox ID="txtSender" runat="server"></asp:TextBox></td>
-                <td><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Status %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList></td>
                 <td><asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" /></td>
             </tr>
         </table>

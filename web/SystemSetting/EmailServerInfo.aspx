@@ -8,12 +8,12 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:TextBox ID="txtDisplayName" runat="server" /></td></tr>
-            <tr><td><asp:TextBox ID="txtServer" runat="server" /></td></tr>
-            <tr><td><asp:TextBox ID="txtPort" runat="server" /><asp:RequiredFieldValidator ID="rfvPort" runat="server" ControlToValidate="txtPort" Text="*" /><asp:CompareValidator ID="cvPort" runat="server" ControlToValidate="txtPort" Operator="DataTypeCheck" Type="Integer" Text="*" /></td></tr>
-            <tr><td><asp:TextBox ID="txtEmail" runat="server" /></td></tr>
-            <tr><td><asp:TextBox ID="txtLoginID" runat="server" /></td></tr>
-            <tr><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password" onchange="document.getElementById('pwdState').value='1'" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_DisplayName %>" /></td><td><asp:TextBox ID="txtDisplayName" runat="server" /></td></tr>
+            <tr><td>SMTP</td><td><asp:TextBox ID="txtServer" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Port %>" /></td><td><asp:TextBox ID="txtPort" runat="server" /><asp:RequiredFieldValidator ID="rfvPort" runat="server" ControlToValidate="txtPort" Text="*" /><asp:CompareValidator ID="cvPort" runat="server" ControlToValidate="txtPort" Operator="DataTypeCheck" Type="Integer" Text="*" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ReplyAddress %>" /></td><td><asp:TextBox ID="txtEmail" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Account %>" /></td><td><asp:TextBox ID="txtLoginID" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Password %>" /></td><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password" onchange="document.getElementById('pwdState').value='1'" /></td></tr>
             <tr><td><asp:HiddenField ID="pwdState" runat="server" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
             <tr><td><asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" /></td></tr>

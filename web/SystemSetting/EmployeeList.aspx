@@ -11,7 +11,7 @@
     <form id="form1" runat="server">
     <asp:HiddenField ID="hfModuleID" runat="server" />
     <div>
-        <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true" />
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" /> <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true" />
         <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" OnClientClick="window.showModalDialog('../CustomerResource/AdvancedCustomSearch.aspx?ModuleID=' + document.getElementById('hfModuleID').value);" />
@@ -27,7 +27,7 @@
                     <asp:HiddenField ID="hfUrGroup" runat="server" Value='<%# Eval("USER_GRP_ID") %>' /></ItemTemplate>
             </asp:TemplateField>
             <asp:TemplateField>
-                <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" AlternateText="<%$ Lang:COMMON_Button_Edit %>" /></ItemTemplate>
             </asp:TemplateField>
             <asp:TemplateField SortExpression="EMP_NAME">
                 <ItemTemplate><asp:LinkButton ID="lbtnEmpName" runat="server" Text='<%# Eval("EMP_NAME") %>' OnClick="lbtnEmpName_Click" /></ItemTemplate>

@@ -6,14 +6,16 @@
 </head>
 <body>
     <form id="form1" runat="server">
-    <asp:TextBox ID="txtEmployeeName" runat="server" />
-    <asp:TextBox ID="txtUserID" runat="server" />
-    <asp:TextBox ID="txtPhone" runat="server" />
-    <asp:TextBox ID="txtPartPhone" runat="server" />
-    <asp:DropDownList ID="drpDepartment" runat="server" />
-    <asp:DropDownList ID="drpJob" runat="server" />
-    <asp:DropDownList ID="drpRole" runat="server" />
-    <asp:DropDownList ID="drpState" runat="server" />
+    <table>
+        <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_EmpName %>" /></td><td><asp:TextBox ID="txtEmployeeName" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_LoginName %>" /></td><td><asp:TextBox ID="txtUserID" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Tel %>" /></td><td><asp:TextBox ID="txtPhone" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Ext %>" /></td><td><asp:TextBox ID="txtPartPhone" runat="server" /></td></tr>
+        <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Dept %>" /></td><td><asp:DropDownList ID="drpDepartment" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Post %>" /></td><td><asp:DropDownList ID="drpJob" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_UserGroup %>" /></td><td><asp:DropDownList ID="drpRole" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Status %>" /></td><td><asp:DropDownList ID="drpState" runat="server" /></td></tr>
+    </table>
     <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
     <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:COMMON_Markup_NewEmployee %>" OnClick="btnNew_Click" />
     <asp:Button ID="btnDele" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDele_Click" />
@@ -22,7 +24,7 @@
         <PagerSettings Visible="false" />
         <Columns>
             <asp:TemplateField><ItemTemplate><asp:CheckBox ID="ckbSelect" runat="server" /></ItemTemplate></asp:TemplateField>
-            <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
+            <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" AlternateText="<%$ Lang:COMMON_Button_Edit %>" /></ItemTemplate></asp:TemplateField>
             <asp:BoundField DataField="emp_emp_no" HeaderText="<%$ Lang:SystemSetting_EmpNo %>" />
             <asp:BoundField DataField="emp_name" HeaderText="<%$ Lang:SystemSetting_EmpName %>" />
             <asp:BoundField DataField="user_id" HeaderText="<%$ Lang:SystemSetting_LoginName %>" />

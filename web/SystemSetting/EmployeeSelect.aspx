@@ -11,16 +11,16 @@
     <form id="form1" runat="server">
     <table>
         <tr>
-            <td><asp:TextBox ID="txtEmployeeName" runat="server" /></td>
-            <td><asp:DropDownList ID="drpDepartment" runat="server" /></td>
-            <td><asp:DropDownList ID="drpJob" runat="server" /></td>
-            <td><asp:DropDownList ID="drpRole" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_EmpName %>" /></td><td><asp:TextBox ID="txtEmployeeName" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Dept %>" /></td><td><asp:DropDownList ID="drpDepartment" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Post %>" /></td><td><asp:DropDownList ID="drpJob" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_UserGroup %>" /></td><td><asp:DropDownList ID="drpRole" runat="server" /></td>
         </tr>
         <tr>
-            <td><asp:TextBox ID="txtPhone" runat="server" /></td>
-            <td><asp:TextBox ID="txtPartPhone" runat="server" /></td>
-            <td><asp:DropDownList ID="drpState" runat="server" /></td>
-            <td><asp:TextBox ID="txtUserID" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Tel %>" /></td><td><asp:TextBox ID="txtPhone" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Ext %>" /></td><td><asp:TextBox ID="txtPartPhone" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Status %>" /></td><td><asp:DropDownList ID="drpState" runat="server" /></td>
+            <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_LoginName %>" /></td><td><asp:TextBox ID="txtUserID" runat="server" /></td>
             <td><asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
         </tr>
     </table>

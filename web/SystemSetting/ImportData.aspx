@@ -11,7 +11,7 @@
     <form id="form1" runat="server" enctype="multipart/form-data">
         <table>
             <tr>
-                <td><asp:DropDownList ID="ddlImportTable" runat="server" /><asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="ddlImportTable" ValidationGroup="import" Text="*" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:导入 %>" /></td><td><asp:DropDownList ID="ddlImportTable" runat="server" /><asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="ddlImportTable" ValidationGroup="import" Text="*" /></td>
                 <td><asp:Button ID="btnDownload" runat="server" Text="<%$ Lang:COMMON_Markup_DownloadTemplate %>" CausesValidation="false" OnClick="btnDownload_Click" /></td>
             </tr>
             <tr>
@@ -20,7 +20,7 @@
             </tr>
             <tr><td colspan="2"><asp:Literal ID="ltMsg" runat="server" /></td></tr>
             <tr>
-                <td><asp:DropDownList ID="ddlImportOut" runat="server" /><asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="ddlImportOut" ValidationGroup="export" Text="*" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:导出 %>" /></td><td><asp:DropDownList ID="ddlImportOut" runat="server" /><asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="ddlImportOut" ValidationGroup="export" Text="*" /></td>
                 <td><asp:Button ID="btnImportOut" runat="server" Text="<%$ Lang:导出 %>" ValidationGroup="export" OnClick="btnImportOut_Click" /></td>
             </tr>
         </table>

@@ -12,10 +12,10 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:DropDownList ID="ddlFunction" runat="server"></asp:DropDownList></td>
-                <td><asp:DropDownList ID="ddlOperType" runat="server"></asp:DropDownList></td>
-                <td><asp:TextBox ID="txtOperEmp" runat="server"></asp:TextBox><input type="hidden" id="hfEmpNo" /><asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td>
-                <td><asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Function %>" /></td><td><asp:DropDownList ID="ddlFunction" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_OperType %>" /></td><td><asp:DropDownList ID="ddlOperType" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_OperEmp %>" /></td><td><asp:TextBox ID="txtOperEmp" runat="server"></asp:TextBox><input type="hidden" id="hfEmpNo" /><asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_OperTime %>" /></td><td><asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox></td>
                 <td><asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" /></td>
             </tr>
         </table>

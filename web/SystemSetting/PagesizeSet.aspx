@@ -7,10 +7,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="TextPageSize" runat="server" />
-        <asp:RangeValidator ID="valpagesize" runat="server" ControlToValidate="TextPageSize" Type="Integer" MinimumValue="1" MaximumValue="100" />
-        <asp:HiddenField ID="hidpagesize" runat="server" />
-        <asp:Label ID="lbldefaultpagesize" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:每页显示笔数 %>" /></td><td><asp:TextBox ID="TextPageSize" runat="server" /> <asp:RangeValidator ID="valpagesize" runat="server" ControlToValidate="TextPageSize" Type="Integer" MinimumValue="1" MaximumValue="100" /> <asp:HiddenField ID="hidpagesize" runat="server" /> <asp:Label ID="lbldefaultpagesize" runat="server" /></td></tr>
+        </table>
         <asp:Label ID="lblMsg" runat="server" />
         <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" />
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />

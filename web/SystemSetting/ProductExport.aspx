@@ -10,10 +10,10 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:TextBox ID="txtProductNo" runat="server"></asp:TextBox></td>
-                <td><asp:TextBox ID="txtProductName" runat="server"></asp:TextBox></td>
-                <td><asp:DropDownList ID="ddlProType" runat="server"></asp:DropDownList></td>
-                <td><asp:TextBox ID="txtStartPrice" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndPrice" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_lblProductNumber %>" /></td><td><asp:TextBox ID="txtProductNo" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_lblProductName %>" /></td><td><asp:TextBox ID="txtProductName" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Category %>" /></td><td><asp:DropDownList ID="ddlProType" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_lblUnitPrice %>" /></td><td><asp:TextBox ID="txtStartPrice" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndPrice" runat="server"></asp:TextBox></td>
                 <td><ky:KYButton ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" /></td>
             </tr>
         </table>

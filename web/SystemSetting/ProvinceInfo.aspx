@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:DropDownList ID="ddlCountry" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Country %>" /></td><td><asp:DropDownList ID="ddlCountry" runat="server" /></td></tr>
             <tr><td><asp:GridView ID="gbProvinceInfo" runat="server" AutoGenerateColumns="false" OnRowDataBound="gbProvinceInfo_RowDataBound">
                 <Columns>
                     <asp:BoundField DataField="Lan_Name_key" HeaderText="<%$ Lang:SystemSetting_Language %>" />

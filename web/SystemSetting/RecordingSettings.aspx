@@ -9,11 +9,11 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:TextBox ID="txtPath" runat="server"></asp:TextBox>
+                <td><asp:Literal runat="server" Text="<%$ Lang:DOCUMENT_FILEPATH %>" /></td><td><asp:TextBox ID="txtPath" runat="server"></asp:TextBox>
                     <asp:RegularExpressionValidator ID="validPath" runat="server" ControlToValidate="txtPath" Text="*" EnableClientScript="false"></asp:RegularExpressionValidator></td>
             </tr>
             <tr>
-                <td><asp:TextBox ID="txtInterval" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_RecordingInterval %>" /></td><td><asp:TextBox ID="txtInterval" runat="server"></asp:TextBox></td>
             </tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>

@@ -8,10 +8,10 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:TextBox ID="txtLoginID" runat="server"></asp:TextBox><asp:RequiredFieldValidator ID="reqLoginID" runat="server" ControlToValidate="txtLoginID" Text="*" ForeColor="Red"></asp:RequiredFieldValidator></td></tr>
-            <tr><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password" onchange="document.getElementById('pwdState').value='1';"></asp:TextBox><asp:HiddenField ID="pwdState" runat="server" Value="0" /></td></tr>
-            <tr><td><asp:DropDownList ID="ddlSmsType" runat="server"></asp:DropDownList></td></tr>
-            <tr><td><asp:TextBox ID="txtBatchLength" runat="server"></asp:TextBox><asp:TextBox ID="txtSplit" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Account %>" /></td><td><asp:TextBox ID="txtLoginID" runat="server"></asp:TextBox><asp:RequiredFieldValidator ID="reqLoginID" runat="server" ControlToValidate="txtLoginID" Text="*" ForeColor="Red"></asp:RequiredFieldValidator></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Password %>" /></td><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password" onchange="document.getElementById('pwdState').value='1';"></asp:TextBox><asp:HiddenField ID="pwdState" runat="server" Value="0" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_SMSType %>" /></td><td><asp:DropDownList ID="ddlSmsType" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_SMSBatchLength %>" /></td><td><asp:TextBox ID="txtBatchLength" runat="server"></asp:TextBox> <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_SMSSplit %>" /> <asp:TextBox ID="txtSplit" runat="server"></asp:TextBox></td></tr>
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <ky:KYButton ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" CausesValidation="false" />

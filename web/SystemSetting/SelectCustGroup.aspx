@@ -14,9 +14,9 @@
         <table>
             <tr>
                 <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CustomerGroupName %>" /></td><td><asp:TextBox ID="txtCustGroupName" runat="server"></asp:TextBox></td>
-                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateDT %>" /></td><td><ky:MinDate ID="dpkFrom" runat="server" /><ky:MaxDate ID="dpkTo" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateDT %>" /></td><td><ky:MinDate ID="dpkFrom" runat="server" /> - <ky:MaxDate ID="dpkTo" runat="server" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /></td>
-                <td><input type="hidden" id="hdfCreateBy" /><asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox><asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" /></td>
+                <td><input type="hidden" id="hdfCreateBy" /><asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox><asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" /></td>
                 <td><ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
             </tr>
         </table>

@@ -11,7 +11,7 @@
     <form id="form1" runat="server">
     <asp:HiddenField ID="hfModuleID" runat="server" />
     <div>
-        <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true" />
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" /> <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true" />
         <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" OnClientClick="window.showModalDialog('../CustomerResource/AdvancedCustomSearch.aspx?ModuleID=' + document.getElementById('hfModuleID').value);" />

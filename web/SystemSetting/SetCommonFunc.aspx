@@ -51,8 +51,8 @@
                 <cc1:AspNetPager ID="anpShorCutMenu" runat="server" ShowCustomInfo="true" OnPageChanged="anpShorCutMenu_PageChanged" />
             </td>
             <td>
-                <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/Images/up.gif" OnClick="ibtnUp_Click" /><br />
-                <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/Images/down.gif" OnClick="ibtnDown_Click" />
+                <asp:ImageButton ID="ibtnUp" runat="server" ImageUrl="~/Images/up.gif" OnClick="ibtnUp_Click" AlternateText="<%$ Lang:COMMON_Button_MoveUp %>" /><br />
+                <asp:ImageButton ID="ibtnDown" runat="server" ImageUrl="~/Images/down.gif" OnClick="ibtnDown_Click" AlternateText="<%$ Lang:COMMON_Button_MoveDown %>" />
             </td>
         </tr>
     </table>

@@ -12,8 +12,8 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:TextBox ID="txtOperEmp" runat="server"></asp:TextBox><input type="hidden" id="hfEmpNo" /><asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td>
-                <td><asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_OperEmp %>" /></td><td><asp:TextBox ID="txtOperEmp" runat="server"></asp:TextBox><input type="hidden" id="hfEmpNo" /><asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_LoginIn %>" /></td><td><asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox></td>
                 <td><asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" /></td>
             </tr>
         </table>

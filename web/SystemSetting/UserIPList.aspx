@@ -13,7 +13,7 @@
         <asp:GridView ID="gvIPList" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvIPList_RowDataBound">
             <Columns>
                 <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" AlternateText="<%$ Lang:COMMON_Button_Edit %>" />
                     <asp:Label ID="lblId" runat="server" Visible="false" Text='<%# Eval("IP_ID") %>' />
                     <asp:Label ID="lblUserId" runat="server" Visible="false" Text='<%# Eval("IP_USER_ID") %>' /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField><ItemTemplate><asp:LinkButton ID="lbtnIPTypeName" runat="server" Text='<%# Eval("IP_TYPE_CD") %>' /></ItemTemplate></asp:TemplateField>

@@ -6,10 +6,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-    <asp:TextBox ID="txtUserID" runat="server" ReadOnly="true" />
-    <asp:TextBox ID="txtOldPassword" runat="server" TextMode="Password" />
-    <asp:TextBox ID="txtNewPassword" runat="server" TextMode="Password" />
-    <asp:TextBox ID="txtConfirmNewPassword" runat="server" TextMode="Password" />
+    <table>
+        <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_UserID %>" /></td><td><asp:TextBox ID="txtUserID" runat="server" ReadOnly="true" /></td></tr>
+        <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_OldPassword %>" /></td><td><asp:TextBox ID="txtOldPassword" runat="server" TextMode="Password" /></td></tr>
+        <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_NewPassword %>" /></td><td><asp:TextBox ID="txtNewPassword" runat="server" TextMode="Password" /></td></tr>
+        <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_ConfirmPassword %>" /></td><td><asp:TextBox ID="txtConfirmNewPassword" runat="server" TextMode="Password" /></td></tr>
+    </table>
     <asp:HiddenField ID="oldPwd" runat="server" />
     <asp:HiddenField ID="newPwd" runat="server" />
     <asp:Label ID="lblMsg" runat="server" />

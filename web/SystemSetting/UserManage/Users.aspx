@@ -8,10 +8,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtUserID" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtEmployeeName" runat="server"></asp:TextBox>
-        <asp:DropDownList ID="drpRole" runat="server"></asp:DropDownList>
-        <asp:DropDownList ID="drpActive" runat="server"></asp:DropDownList>
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_UserID %>" /></td><td><asp:TextBox ID="txtUserID" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_EmpName %>" /></td><td><asp:TextBox ID="txtEmployeeName" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_UserGroup %>" /></td><td><asp:DropDownList ID="drpRole" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Status %>" /></td><td><asp:DropDownList ID="drpActive" runat="server"></asp:DropDownList></td></tr>
+        </table>
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnCreate_Click" />
         <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />

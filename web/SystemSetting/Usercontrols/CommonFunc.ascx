@@ -4,7 +4,7 @@
         <div>
             <input type="hidden" id="iptHidImg" runat="server" value='<%# Eval("ICOKIND") %>' />
             <input type="hidden" id="iptHidHref" runat="server" value='<%# Eval("HREF") %>' />
-            <asp:ImageButton ID="imgShow" runat="server" />
+            <asp:ImageButton ID="imgShow" runat="server" AlternateText='<%# Eval("MENUTEXT") %>' />
             <asp:HyperLink ID="hlkFuncName" runat="server" Text='<%# Eval("MENUTEXT") %>'></asp:HyperLink>
         </div>
     </ItemTemplate>
