@@ -215,14 +215,7 @@ public partial class Usercontrols_department : UserControlBase
         // Resets the hidden fields that the deptID and deptName getters read.
         this.hfdeptid.Value = "0";
         this.hfdeptname.Value = "";
-        string js = "function cleardeptname()";
-        js += "{";
-        js += "var divshow=document.getElementById('<%=this.divshow.ClientID%>');";
-        js += "divshow.value=\"\"";
-        js += "}";
-        // Uses the same "js" key as SetDepartmentInfo, so only the first of the two scripts
-        // registered in a request is emitted. The <%= %> text is not expanded inside a C# string.
-        this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "js", "<script>" + js + "</script>");
+        this.divshow.Value = "";
         this.deptID = 0;
         this.deptName = "";
     }
@@ -241,14 +234,7 @@ public partial class Usercontrols_department : UserControlBase
             this.hfdeptname.Value = deptBaseInfo.DEPT_NAME.ToString();
             // Remembers which span to highlight, using the same "spnode_" id format as the tree.
             hfselecid.Value = "spnode_" + this.hfdeptid.Value;
-            string js = "function GetDeptName()";
-            js += "{";
-            js += "var divshow=document.getElementById('<%=this.divshow.ClientID%>');";
-            string NavigateUrl = deptBaseInfo.DEPT_NAME;
-            NavigateUrl = NavigateUrl.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("'", "\\\'").Replace("&nbsp;", " ");
-            js += "divshow.value='" + NavigateUrl + "';";
-            js += "}";
-            this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "js", "<script>" + js + "</script>");
+            this.divshow.Value = deptBaseInfo.DEPT_NAME;
         }
     }
 }
