@@ -248,7 +248,7 @@ public partial class SystemSetting_BackUpRestoreSet : PageBase
                 if (restoreBackupObj.RestoreDataBase(restorePath))
                 {
                     WriteBusinessLog(LogClass.DataBase_Maintenance, "", LogEditType.Import);
-                    string url = "~/LoginPage.aspx";
+                    string url = ResolveUrl("~/LoginPage.aspx");
                     Page.RegisterStartupScript("ad", "<script>alert('" + GetMutillanguageForScript("COMMON_Execute_SuccessAndReLogin") + "');window.top.location.href='" + url + "';</script>");
                     System.Web.Security.FormsAuthentication.SignOut();
                     System.Web.HttpContext.Current.Cache.Remove(Lorrolio.CRMS.Entities.ConstantEnum.Cache.SYSTEMRIGHTS.ToString());

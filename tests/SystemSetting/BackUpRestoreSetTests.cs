@@ -61,6 +61,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains("alert('请选择一个备份文件！')", client.Post(new Dictionary<string, string> { { "btnRestore", "恢复" } }));
                 html = client.Post(new Dictionary<string, string> { { Row(client.Html, file), "on" }, { "btnRestore", "恢复" } });
                 Assert.Contains("执行成功，请重新登录！", html);
+                Assert.Contains("window.top.location.href='/LoginPage.aspx'", html);   // the login page, at the site's root
+                Assert.Contains("id=\"txtUser\"", client.Get("LoginPage.aspx"));
                 Assert.Equal(0, Customers(key));
             }
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
