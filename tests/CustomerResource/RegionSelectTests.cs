@@ -43,6 +43,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains("<script type=\"text/javascript\" src=\"../js/Region.js\">", client.Html);
                 string script = client.Get("js/Region.js");
                 Assert.Contains("\"../AutoCompleteAsyn.aspx?type=\" + type", script);
+                Assert.Matches("function regionFill\\(type, words, selectId\\) \\{\\s*if \\(words == \"\"\\) \\{[^}]*return; \\}", script);   // no province chosen: no request (it answers 500)
                 // The requests the page functions send when 中国 and then the province are chosen.
                 Assert.Contains("{\"itemid\":\"" + province + "\",\"text\":\"省" + tag + "\"}", client.Get("AutoCompleteAsyn.aspx?type=getprovinces&words=1"));
                 string cities = client.Get("AutoCompleteAsyn.aspx?type=getcities&words=" + province);

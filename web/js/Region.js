@@ -1,6 +1,7 @@
 // 国家、省 (直辖市)、城市三个下拉框 (ddlCountry, ddlProvince, ddlCity) 的页面函数：选定一级后向 AutoCompleteAsyn
 // 取下一级的列表 (getprovinces, getcities) 填入下一个下拉框，再把选定的值记入隐藏栏位 (hdnCountry, hdnProvince, hdnCity)
 function regionFill(type, words, selectId) {
+    if (words == "") { document.getElementById(selectId).options.length = 0; return; }   // 未选上一级 (如省)：不向服务器取，下一级留空
     var xhr = new XMLHttpRequest();
     xhr.open("GET", "../AutoCompleteAsyn.aspx?type=" + type + "&words=" + encodeURIComponent(words), false);
     xhr.send(null);
