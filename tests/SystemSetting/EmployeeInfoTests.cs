@@ -35,6 +35,9 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             {
                 client.Get("SystemSetting/EmployeeInfo.aspx?op=1");
                 Assert.Contains("自动编号", client.Html);
+                // Each box has its caption (issue 109); the nation list holds 汉族 once (issue 108.6).
+                Assert.Empty(Lorrolio.CRMS.Tests.Common.Captions.Unlabelled(client.Html));
+                Assert.Matches("<option value=\"0\">汉族</option>\\s*<option value=\"1\">少数民族</option>\\s*</select>", client.Html);
                 // A click on a department of the tree: setdeptvalue puts its number into ddlDept$hfdeptid, which the save reads.
                 Assert.Contains("href=\"javascript:setdeptvalue(&#39;1&#39;,", client.Html);
                 Assert.Contains("box.querySelector(\"input[id$='hfdeptid']\").value = id;", client.Html);
@@ -50,9 +53,11 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
 
                 client.Get("SystemSetting/EmployeeInfo.aspx?op=2&empNo=" + no);
                 Assert.Contains("linkPath=FlowAudit/FlowSetting.aspx&amp;from=1&amp;op=1&amp;uid=" + no + "&amp;", client.Html);
-                client.Post(new Dictionary<string, string> { { "txtEmpName", "改名" + login }, { "ddlDept$divshow", "总公司" }, { "btnSave", "保存" } });
+                // The department box shows the employee's department, so a save that changes only the phone passes its validator and keeps it.
+                Assert.Matches("name=\"ddlDept\\$divshow\"[^>]*value=\"总部\"", client.Html);
+                client.Post(new Dictionary<string, string> { { "txtTel", "021-6666" }, { "btnSave", "保存" } });
                 Assert.Contains("保存成功！", client.Html);
-                Assert.Equal("改名" + login, Convert.ToString(db.ExecuteScalar("SELECT EMP_NAME FROM EMPLOYEE WHERE EMP_EMP_NO = N'" + no + "'")));
+                Assert.Equal("021-6666|1", Convert.ToString(db.ExecuteScalar("SELECT EMP_PHONE_NO + '|' + CAST(EMP_DEPT_NO AS nvarchar(10)) FROM EMPLOYEE WHERE EMP_EMP_NO = N'" + no + "'")));
             }
         }
     }

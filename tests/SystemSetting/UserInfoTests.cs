@@ -48,7 +48,10 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 {
                     client.Get("SystemSetting/UserInfo.aspx");
                     Assert.Contains("value=\"" + emp + "\" readonly=\"ReadOnly\" name=\"txtEmpNo\"", client.Html);
+                    Assert.Matches("name=\"ddlDept\\$divshow\"[^>]*value=\"总部\"", client.Html);   // his department shows
+                    Assert.Empty(Common.Captions.Unlabelled(client.Html));
                     client.Post(new Dictionary<string, string> { { "btnUpdate", "" } });
+                    Assert.Matches("<input[^>]*name=\"txtBirthday\"[^>]*readonly=\"readonly\" onclick=\"WdatePicker\\(\\)\"", client.Html);   // the date picker's box
 
                     // No phone: the page's validators show and nothing is saved.
                     client.Post(new Dictionary<string, string> { { "txtTel", "" }, { "txtEmail", "me@example.com" }, { "btnSave", "" } });
@@ -56,9 +59,10 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                     Assert.Equal("02100000000", Scalar("SELECT EMP_PHONE_NO FROM EMPLOYEE WHERE EMP_EMP_NO = N'" + emp + "'"));
 
                     client.Post(new Dictionary<string, string> { { "txtTel", "021-6230" }, { "txtEmail", "me@example.com" }, { "hfMailSettingRemark", "1" },
-                        { "txtServer", "127.0.0.1" }, { "txtPort", "25" }, { "txtLoginID", "me" }, { "txtMailSetAddr", "me@example.com" }, { "txtPassword", "pw" }, { "pwdState", "1" }, { "btnSave", "" } });
+                        { "txtServer", "127.0.0.1" }, { "txtPort", "25" }, { "txtLoginID", "me" }, { "txtMailSetAddr", "me@example.com" }, { "txtPassword", "pw" }, { "pwdState", "1" }, { "txtBirthday", "1981-06-18" }, { "btnSave", "" } });
                     Assert.Contains("保存成功！", client.Html);
                     Assert.Equal("021-6230", Scalar("SELECT EMP_PHONE_NO FROM EMPLOYEE WHERE EMP_EMP_NO = N'" + emp + "'"));
+                    Assert.Equal(new DateTime(1981, 6, 18), Convert.ToDateTime(db.ExecuteScalar("SELECT EMP_DOB FROM EMPLOYEE WHERE EMP_EMP_NO = N'" + emp + "'")));
                     Assert.Equal("pw", Scalar("SELECT PASSOWORD FROM PERSONAL_MAIL_SETTING WHERE EMP_EMP_NO = N'" + emp + "'"));
                     Assert.Contains("name=\"btnTest\"", client.Html);
 

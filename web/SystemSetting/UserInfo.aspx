@@ -1,10 +1,12 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_UserInfo" %>
 <%@ Register Src="~/Usercontrols/department.ascx" TagName="department" TagPrefix="uc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -17,13 +19,13 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:电话 %>" /></td><td><asp:TextBox ID="txtTel" runat="server" /><asp:RequiredFieldValidator ID="reqTel" runat="server" ControlToValidate="txtTel" Text="*" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Ext %>" /></td><td><asp:TextBox ID="txtExt" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:手机 %>" /></td><td><asp:TextBox ID="txtMobile" runat="server" /></td>
-                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_Birthday %>" /></td><td><asp:TextBox ID="txtBirthday" runat="server" /></td></tr>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_Birthday %>" /></td><td><ky:DatePicker ID="txtBirthday" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:部门 %>" /></td><td><uc1:department ID="ddlDept" runat="server" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EmploymentStatus %>" /></td><td><asp:DropDownList ID="ddlJobStatus" runat="server" Enabled="false" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Post %>" /></td><td><asp:DropDownList ID="ddlPost" runat="server" Enabled="false" /></td>
                 <td><asp:Label ID="lblHomeStyle" runat="server" Text="<%$ Lang:COMMON_Markup_DefaultHomePage %>" /></td><td><asp:DropDownList ID="ddlHomePageStyle" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblAddr %>" /></td><td><asp:TextBox ID="txtAddr" runat="server" /></td>
-                <td>Email</td><td><asp:TextBox ID="txtEmail" runat="server" /><asp:RequiredFieldValidator ID="reqEmail" runat="server" ControlToValidate="txtEmail" Text="*" /></td></tr>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Email %>" /></td><td><asp:TextBox ID="txtEmail" runat="server" /><asp:RequiredFieldValidator ID="reqEmail" runat="server" ControlToValidate="txtEmail" Text="*" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_FlowRemark %>" /></td><td colspan="3"><asp:TextBox ID="txtEmpRemarks" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
         <asp:HiddenField ID="hfMailSettingRemark" runat="server" />
