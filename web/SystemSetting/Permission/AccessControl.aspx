@@ -1,4 +1,13 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_Permission_AccessControl" %>
+<script runat="server">
+    // 权限列的表头：PermissionTerm.xml 的 name 作语言 KEY，同 UserGroupList；程序编号列的表头
+    protected void gvPermission_RowCreated(object sender, GridViewRowEventArgs e)
+    {
+        if (e.Row.RowType != DataControlRowType.Header) return;
+        foreach (TableCell cell in e.Row.Cells) cell.Text = GetMutillanguage(cell.Text);
+        e.Row.Cells[1].Text = GetMutillanguage("CustomerService_No");
+    }
+</script>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
@@ -10,10 +19,12 @@
         <table>
             <tr id="trRole" runat="server">
                 <td><input id="radRole" name="radType" type="radio" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_UserGroup %>" /></td>
                 <td><asp:DropDownList ID="drpRole" runat="server"></asp:DropDownList></td>
             </tr>
             <tr id="trUser" runat="server">
                 <td><input id="radUser" name="radType" type="radio" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_UserID %>" /></td>
                 <td><asp:TextBox ID="txtUser" runat="server"></asp:TextBox></td>
             </tr>
         </table>
@@ -21,11 +32,13 @@
         <table id="property" runat="server">
             <tr id="group">
                 <td><asp:Label ID="labRole" runat="server"></asp:Label></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:AccessControl_RoleGroup %>" /></td>
                 <td><asp:DropDownList ID="drpGroup" runat="server"></asp:DropDownList></td>
                 <td><asp:Button ID="btnOKGroup" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOKGroup_Click" /></td>
             </tr>
             <tr id="role">
                 <td><asp:Label ID="labUser" runat="server"></asp:Label></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_UserGroup %>" /></td>
                 <td><asp:DropDownList ID="drpChooseRole" runat="server"></asp:DropDownList></td>
                 <td><asp:Button ID="btnOKRole" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOKRole_Click" /></td>
             </tr>
@@ -34,9 +47,9 @@
             <tr>
                 <td><asp:TreeView ID="tvModel" runat="server" OnSelectedNodeChanged="tvModel_SelectedNodeChanged"></asp:TreeView></td>
                 <td>
-                    <asp:GridView ID="gvPermission" runat="server" AutoGenerateColumns="false">
+                    <asp:GridView ID="gvPermission" runat="server" AutoGenerateColumns="false" OnRowCreated="gvPermission_RowCreated">
                         <Columns>
-                            <asp:TemplateField><ItemTemplate><%# GetMutillanguage(Eval("uc_prog_nm").ToString()) %></ItemTemplate></asp:TemplateField>
+                            <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_Function %>"><ItemTemplate><%# GetMutillanguage(Eval("uc_prog_nm").ToString()) %></ItemTemplate></asp:TemplateField>
                         </Columns>
                     </asp:GridView>
                     <asp:Button ID="btnOK" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnOK_Click" />
