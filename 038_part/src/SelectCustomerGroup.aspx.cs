@@ -56,6 +56,7 @@ public partial class SelectCustomerGroup : PageBase,IRequiresSessionState
         ddlConds.DataTextField = "COL_BUS_NM";
         ddlConds.DataValueField = "COL_BUS_NM";
         ddlConds.DataBind();
+        foreach (ListItem item in ddlConds.Items) item.Text = GetMutillanguage(item.Value);
     }
 
     private string BuildWhere()

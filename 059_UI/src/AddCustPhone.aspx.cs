@@ -158,6 +158,7 @@ public partial class CustomerResource_CustomerManage_AddCustPhone : PageBase
         ddlCountry.DataValueField = "COUNTRY_CODE";
 
         ddlCountry.DataSource = DictionaryHelper.GetCountryList();
+        GetMutillanguageDataTable((System.Data.DataSet)ddlCountry.DataSource, "COUNTRY");
         ddlCountry.DataBind();
         ddlCountry.SelectedIndex = 0;
         txtCountryCode.Text = ddlCountry.SelectedValue;

@@ -30,7 +30,7 @@ public partial class ImportDict : PageBase
 
         CodeDescription cd = new CodeDescription();
 
-        Lorrolio.CRMS.Entities.SystemSetting.CodeDescrData info = cd.GetCodeDescrByTypeID(codeType);
+        Lorrolio.CRMS.Entities.SystemSetting.CodeDescrData info = cd.GetCodeDescrByTypeID(codeType, Lorrolio.CRMS.Common.MutiLanguageHelper.GetCurrentLangID());
 
         foreach (System.Data.DataRow dr in info.CodeDescrTable.Rows)
         {
@@ -45,7 +45,7 @@ public partial class ImportDict : PageBase
 
         CodeDescription cd = new CodeDescription();
 
-        Lorrolio.CRMS.Entities.SystemSetting.CodeDescrData info = cd.GetCodeDescrByTypeID(codeType);
+        Lorrolio.CRMS.Entities.SystemSetting.CodeDescrData info = cd.GetCodeDescrByTypeID(codeType, Lorrolio.CRMS.Common.MutiLanguageHelper.GetCurrentLangID());
 
         foreach (System.Data.DataRow dr in info.CodeDescrTable.Rows)
         {

@@ -32,9 +32,9 @@
                     <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Country %>" />：
                 </td>
                 <td align="left">
-                    <asp:TextBox ID="txtCountryCode" Enabled="False" Width="40px" Height="15px" runat="server"></asp:TextBox>
                     <asp:DropDownList ID="ddlCountry" runat="server">
                     </asp:DropDownList>
+                    +<asp:TextBox ID="txtCountryCode" Enabled="False" Width="40px" Height="15px" runat="server"></asp:TextBox>
                     <asp:Label ID="lblCountry" runat="server"></asp:Label>
                 </td>
             </tr>

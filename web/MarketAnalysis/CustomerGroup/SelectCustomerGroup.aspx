@@ -8,13 +8,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtCustGroupName" runat="server"></asp:TextBox>
-        <asp:DropDownList ID="ddlConds" runat="server"></asp:DropDownList>
-        <asp:TextBox ID="txtBeginTime" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtEndTime" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox>
-        <asp:HiddenField ID="hfCreateBy" runat="server" />
-        <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSearch_Click" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CustomerGroupName %>" /></td><td><asp:TextBox ID="txtCustGroupName" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CondField %>" /></td><td><asp:DropDownList ID="ddlConds" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CreateDate %>" /></td><td><asp:TextBox ID="txtBeginTime" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndTime" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CreateUser %>" /></td><td><asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox>
+                <asp:HiddenField ID="hfCreateBy" runat="server" />
+                <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSearch_Click" /></td></tr>
+        </table>
         <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
         <asp:GridView ID="gvCustGroupList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PageSize="10" AllowSorting="True"
             PagerSettings-Visible="False" OnRowDataBound="gvCustGroupList_RowDataBound" OnPageIndexChanging="gvCustGroupList_PageIndexChanging" OnSorting="gvCustGroupList_Sorting">

@@ -9,13 +9,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtCustGroupName" runat="server"></asp:TextBox>
-        <asp:DropDownList ID="ddlConds" runat="server"></asp:DropDownList>
-        <asp:TextBox ID="txtBeginTime" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtEndTime" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox>
-        <asp:HiddenField ID="hfCreateBy" runat="server" />
-        <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSearch_Click" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CustomerGroupName %>" /></td><td><asp:TextBox ID="txtCustGroupName" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CondField %>" /></td><td><asp:DropDownList ID="ddlConds" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CreateDate %>" /></td><td><asp:TextBox ID="txtBeginTime" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndTime" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CreateUser %>" /></td><td><asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox>
+                <asp:HiddenField ID="hfCreateBy" runat="server" />
+                <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSearch_Click" /></td></tr>
+        </table>
         <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click" />
         <asp:Button ID="btnCreateCustGroup" runat="server" Text="<%$ Lang:COMMON_Markup_NewCustomerGroup %>" OnClick="btnCreateCustGroup_Click" />
         <asp:Button ID="btnDeleteCustGroup" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteCustGroup_Click" />
@@ -37,8 +38,8 @@
                 <asp:BoundField DataField="CREATEBY" SortExpression="CREATEBY" HeaderText="<%$ Lang:MarketAnalysis_CreateUser %>" />
                 <asp:BoundField DataField="CG_LAST_MAINT_DT" SortExpression="CG_LAST_MAINT_DT" HeaderText="<%$ Lang:COMMON_EditInfo_EditDT %>" />
                 <asp:BoundField DataField="LASTMAINBY" SortExpression="LASTMAINBY" HeaderText="<%$ Lang:COMMON_EditInfo_EditBy %>" />
-                <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                <asp:TemplateField HeaderText="<%$ Lang:Cust_Import_Import_Operate %>">
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>
