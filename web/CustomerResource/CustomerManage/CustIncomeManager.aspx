@@ -35,10 +35,10 @@
                                     </ItemTemplate>
                                 </asp:TemplateField>
                                 
-                                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_CustomerCompanyName %>">
+                                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_IncomeType %>">
                                     <ItemTemplate>
-                                        <asp:Label ID="lbCustName" runat="server" Width="100%" Text='<%#Eval("CI_INC_TYP_CD_NAME")%>'
-                                            ToolTip='<%#Eval("CI_INC_TYP_CD_NAME")%>'></asp:Label>
+                                        <asp:Label ID="lbCustName" runat="server" Width="100%" Text='<%#GetMutillanguage(Eval("CI_INC_TYP_CD_NAME").ToString())%>'
+                                            ToolTip='<%#GetMutillanguage(Eval("CI_INC_TYP_CD_NAME").ToString())%>'></asp:Label>
                                     </ItemTemplate>
                                 </asp:TemplateField>
                                 
@@ -65,7 +65,7 @@
                                 
                                 <asp:TemplateField HeaderText="<%$ Lang:Cust_Import_Import_Operate %>">
                                     <ItemTemplate >
-                                        <asp:ImageButton ID="imgEdit" runat="server" ToolTip="<%$ Lang:修改 %>" ImageUrl="~/Image/Customer/edit.gif"
+                                        <asp:ImageButton ID="imgEdit" runat="server" ToolTip="<%$ Lang:修改 %>" AlternateText="<%$ Lang:修改 %>" ImageUrl="~/Image/Customer/edit.gif"
                                             OnClick="imgEdit_Click" Visible="true" />
                                         <asp:HyperLink ID="hlDetails" runat="server" ImageUrl="~/Image/SalesChance/ico_details.gif" Text="<%$ Lang:CustIncomeManager_Details %>"></asp:HyperLink>
                                     </ItemTemplate>
