@@ -9,6 +9,8 @@ namespace Lorrolio.CRMS.Tests.Common
     /// <summary>
     /// Issue 104.3/4/5/6: in English the listed screens' image buttons and images show art that answers
     /// (the placeholders under web/images, web/Images), the pickers their alt by key, the grids head their data and the dictionary lists read English.
+    /// Issue 109.2/3/4: the art is of icon size (16x16), the rights screens head their columns in the language, and the left panel's reminders,
+    /// AddCustPhone's countries, the customer group searches' conditions and ImportDict's dictionary lines read English.
     /// </summary>
     [Collection("site")]
     public class ArtAndHeadsTests
@@ -20,9 +22,20 @@ namespace Lorrolio.CRMS.Tests.Common
             this.site = site;
         }
 
+        private WebFormsClient English()
+        {
+            WebFormsClient client = new WebFormsClient(site.BaseUrl);
+            client.Get("LoginPage.aspx");
+            Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
+            form["hdfCurrentLangKey"] = "1033";
+            client.Post(form);
+            return client;
+        }
+
         [Fact]
         public void Screens_ShowTheirButtonsArt_AndHeadTheirData()
         {
+            Lorrolio.CRMS.Tests.Studio.CareAndWakeTests.WriteReminders();
             Dictionary<string, string[]> pages = new Dictionary<string, string[]> {
                 { "SystemSetting/SysParaSetting.aspx", new[] { "No.", "Parameter description", "Value" } },
                 { "SystemSetting/UserManage/Users.aspx", new[] { "Login name", "Name", "Status", "User group", ">Disabled</option>" } },
@@ -38,13 +51,14 @@ namespace Lorrolio.CRMS.Tests.Common
                 { "SalesBehavior/SalesChance/CreateNewSale.aspx", new[] { ">High</option>" } },
                 { "SystemSetting/SystemDescrption.aspx", new[] { "Category" } },
                 { "SystemSetting/LoginedUsers.aspx", new[] { ">Login name</a></th>", ">Last active</a></th>" } },
+                { "Studio/ShowContent.aspx?ShowPnl=~/Studio/Usercontrols/CareAndWake.ascx", new[] { ">Customer birthday (2)</a>" } },
+                { "CustomerResource/CustomerManage/AddCustPhone.aspx?Action=ADD&CustKey=1", new[] { ">China</option>" } },
+                { "MarketAnalysis/CustomerGroup/SelectCustomerGroup.aspx", new[] { ">Customer name</option>" } },
+                { "MarketAnalysis/CustomerGroup/ShowCustomerGroup.aspx", new[] { ">Customer name</option>" } },
+                { "SystemSetting/ImportDict.aspx", new[] { "Business customer(2)&nbsp;&nbsp;&nbsp;</td>" } },
             };
-            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            using (WebFormsClient client = English())
             {
-                client.Get("LoginPage.aspx");
-                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
-                form["hdfCurrentLangKey"] = "1033";
-                client.Post(form);
                 foreach (KeyValuePair<string, string[]> page in pages)
                 {
                     string html = client.Get(page.Key);
@@ -55,10 +69,27 @@ namespace Lorrolio.CRMS.Tests.Common
                     {
                         string src = Regex.Match(m.Value, " src=\"([^\"]*)\"").Groups[1].Value;
                         Assert.True(src != "", page.Key + ": " + m.Value);
-                        client.Get(new Uri(at, WebUtility.HtmlDecode(src)).AbsoluteUri);
+                        string art = client.Get(new Uri(at, WebUtility.HtmlDecode(src)).AbsoluteUri);
                         Assert.True(client.Status == HttpStatusCode.OK, page.Key + ": " + src);
+                        // 16x16: the GIF's width and height at bytes 6 and 8, the PNG's at 19 and 23
+                        if (Regex.IsMatch(src, "\\.(gif|png)$")) Assert.True(art.StartsWith("GIF") ? art[6] == 16 && art[8] == 16 : art[19] == 16 && art[23] == 16, src);
                     }
                 }
+            }
+        }
+
+        [Fact]
+        public void RightsScreens_HeadTheirColumnsInTheLanguage()
+        {
+            string heads = "<th scope=\"col\">Execute</th><th scope=\"col\">Browse</th><th scope=\"col\">New</th><th scope=\"col\">Edit</th>"
+                + "<th scope=\"col\">Delete</th><th scope=\"col\">Review</th><th scope=\"col\">Approve</th><th scope=\"col\">Print</th>";
+            using (WebFormsClient client = English())
+            {
+                client.Get("SystemSetting/UserManage/UserPermission.aspx?UserID=admin");
+                Assert.Contains("<th scope=\"col\">Function</th>" + heads, client.Html);
+                client.Get("SystemSetting/Permission/AccessControl.aspx");
+                client.Post(new Dictionary<string, string> { { "radType", "radRole" }, { "drpRole", "1" }, { "btnFind", "" } });
+                Assert.Contains("<th scope=\"col\">Function</th><th scope=\"col\">No.</th>" + heads, client.Html);
             }
         }
     }

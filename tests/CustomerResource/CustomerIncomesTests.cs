@@ -44,6 +44,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                     { "txtEffDate", "" }, { "btnSave", "保存" } });
 
                 client.Get(List + key);
+                Assert.Contains("<th scope=\"col\">收入类型</th><th scope=\"col\">客户收入(万元)</th>", client.Html);
                 Assert.Matches("(?s)>年收入</span>\\s*</td><td>\\s*<span[^>]*>12.50万元</span>\\s*</td><td>.*?</td><td>2026/1/1</td>", client.Html);
                 Assert.Matches("(?s)>月收入</span>\\s*</td><td>\\s*<span[^>]*>1.50万元</span>\\s*</td><td>.*?</td><td></td>", client.Html);
                 Assert.Equal("14.00", Total(client.Html));
