@@ -111,6 +111,7 @@ public partial class SystemSetting_Permission_AccessControl : PageBase
         // the Term elements in PermissionTerm.xml.
         BoundField prog = new BoundField();
         prog.DataField = "uc_prog";
+        prog.HeaderText = GetMutillanguage("CustomerService_No");
         gvPermission.Columns.Add(prog);
         XmlDocument doc = new XmlDocument();
         doc.Load(Server.MapPath("~/SystemSetting/Files/PermissionTerm.xml"));
@@ -122,7 +123,7 @@ public partial class SystemSetting_Permission_AccessControl : PageBase
             // Every Term element must carry both datafield and name attributes, or this throws on
             // page load.
             column.DataField = term.Attributes["datafield"].Value;
-            column.HeaderText = term.Attributes["name"].Value;
+            column.HeaderText = GetMutillanguage(term.Attributes["name"].Value);
             gvPermission.Columns.Add(column);
         }
         doc = null;

@@ -81,7 +81,7 @@ public partial class SystemSetting_UserManage_UserPermission : PageBase
         {
             cbxField = new CustomCheckBoxField();
             cbxField.DataField = node.Attributes["datafield"].Value;
-            cbxField.HeaderText = node.Attributes["name"].Value;
+            cbxField.HeaderText = GetMutillanguage(node.Attributes["name"].Value);
             this.gvPermission.Columns.Add(cbxField);
         }
         xmlDoc = null;

@@ -1,13 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_Permission_AccessControl" %>
-<script runat="server">
-    // 权限列的表头：PermissionTerm.xml 的 name 作语言 KEY，同 UserGroupList；程序编号列的表头
-    protected void gvPermission_RowCreated(object sender, GridViewRowEventArgs e)
-    {
-        if (e.Row.RowType != DataControlRowType.Header) return;
-        foreach (TableCell cell in e.Row.Cells) cell.Text = GetMutillanguage(cell.Text);
-        e.Row.Cells[1].Text = GetMutillanguage("CustomerService_No");
-    }
-</script>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
@@ -47,7 +38,7 @@
             <tr>
                 <td><asp:TreeView ID="tvModel" runat="server" OnSelectedNodeChanged="tvModel_SelectedNodeChanged"></asp:TreeView></td>
                 <td>
-                    <asp:GridView ID="gvPermission" runat="server" AutoGenerateColumns="false" OnRowCreated="gvPermission_RowCreated">
+                    <asp:GridView ID="gvPermission" runat="server" AutoGenerateColumns="false">
                         <Columns>
                             <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_Function %>"><ItemTemplate><%# GetMutillanguage(Eval("uc_prog_nm").ToString()) %></ItemTemplate></asp:TemplateField>
                         </Columns>

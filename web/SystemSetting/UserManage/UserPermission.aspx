@@ -1,12 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="SystemSetting_UserManage_UserPermission" %>
-<script runat="server">
-    // 权限列的表头：PermissionTerm.xml 的 name 作语言 KEY，同 UserGroupList
-    protected void gvPermission_RowCreated(object sender, GridViewRowEventArgs e)
-    {
-        if (e.Row.RowType == DataControlRowType.Header)
-            foreach (TableCell cell in e.Row.Cells) cell.Text = GetMutillanguage(cell.Text);
-    }
-</script>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
@@ -23,7 +15,7 @@
             <tr>
                 <td><asp:TreeView ID="tvModel" runat="server" OnSelectedNodeChanged="tvModel_SelectedNodeChanged"></asp:TreeView></td>
                 <td>
-                    <asp:GridView ID="gvPermission" runat="server" AutoGenerateColumns="false" OnRowCreated="gvPermission_RowCreated">
+                    <asp:GridView ID="gvPermission" runat="server" AutoGenerateColumns="false">
                         <Columns>
                             <asp:TemplateField HeaderText="<%$ Lang:SystemSetting_Function %>"><ItemTemplate><%# GetMutillanguage(Eval("uc_prog_nm").ToString()) %></ItemTemplate></asp:TemplateField>
                         </Columns>
