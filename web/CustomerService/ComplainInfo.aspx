@@ -97,7 +97,7 @@
             <tr id="InformOthers" runat="server">
                 <td><ky:KYlabel ID="KYlabel9" runat="server" Lankey="CustomerService_ComplaintObject" /></td>
                 <td colspan="3"><asp:DropDownList ID="ddlObjectType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlObjectType_SelectedIndexChanged" />
-                    <asp:TextBox ID="txtObject" runat="server" />
+                    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Name %>" /> <asp:TextBox ID="txtObject" runat="server" />
                     <asp:Button ID="btnSearchEmp" runat="server" Text="..." CausesValidation="false" Visible="false" />
                     <ky:KYRequiredFieldValidator ID="Req3" runat="server" ControlToValidate="txtObject" ErrorMessage="*" EnableClientScript="false" /></td>
             </tr>

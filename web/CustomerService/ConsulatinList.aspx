@@ -16,7 +16,7 @@
         <input id="hfSortField" runat="server" type="hidden" />
         <input id="hfSortDirection" runat="server" type="hidden" value="0" />
         <div>
-            <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" /> <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
             <ky:KYButton ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
             <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
@@ -37,7 +37,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="ADV_KEY">
                     <ItemTemplate><asp:LinkButton ID="lbtnReqNo" runat="server" Text='<%# Eval("ADV_KEY") %>' OnClick="lbtnReqNo_Click" /></ItemTemplate>

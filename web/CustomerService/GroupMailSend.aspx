@@ -31,7 +31,7 @@
         <asp:HiddenField ID="hfSortField" runat="server" />
         <asp:HiddenField ID="hfSortDirection" runat="server" Value="0" />
         <div>
-            <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" /> <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
             <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
             <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
@@ -63,8 +63,8 @@
         </asp:GridView>
         <cc1:AspNetPager ID="pageCustomer" runat="server" OnPageChanged="pageCustomer_PageChanged"></cc1:AspNetPager>
         <div>
-            <asp:TextBox ID="txtTitle" runat="server"></asp:TextBox><img id="tips1" runat="server" alt="" src="~/images/Warn.gif" />
-            <asp:TextBox ID="txtSMSContent" runat="server" TextMode="MultiLine"></asp:TextBox><img id="tips2" runat="server" alt="" src="~/images/Warn.gif" /><img id="tips3" runat="server" alt="" src="~/images/Warn.gif" />
+            <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Subject %>" /> <asp:TextBox ID="txtTitle" runat="server"></asp:TextBox><img id="tips1" runat="server" alt="" src="~/images/Warn.gif" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MailContent %>" /> <asp:TextBox ID="txtSMSContent" runat="server" TextMode="MultiLine"></asp:TextBox><img id="tips2" runat="server" alt="" src="~/images/Warn.gif" /><img id="tips3" runat="server" alt="" src="~/images/Warn.gif" />
         </div>
         <div>
             <asp:Literal ID="ltAttach" runat="server"></asp:Literal>

@@ -21,7 +21,7 @@
         </table>
         <table>
             <tr>
-                <td rowspan="4"><asp:ListBox ID="listboxNode" runat="server" DataTextField="FP_NM" DataValueField="FP_KEY" AutoPostBack="true" OnSelectedIndexChanged="listboxNode_SelectedIndexChanged"></asp:ListBox></td>
+                <td rowspan="4"><asp:Literal runat="server" Text="<%$ Lang:FlowAudit_AuditNodeName %>" /><br /><asp:ListBox ID="listboxNode" runat="server" DataTextField="FP_NM" DataValueField="FP_KEY" AutoPostBack="true" OnSelectedIndexChanged="listboxNode_SelectedIndexChanged"></asp:ListBox></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ApprovalNode %>" /></td><td><asp:TextBox ID="txtNodeName" runat="server"></asp:TextBox><asp:Label ID="lblExistName" runat="server"></asp:Label></td>
             </tr>
             <tr>

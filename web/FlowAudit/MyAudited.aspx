@@ -16,7 +16,7 @@
                 <td id="condition" runat="server">
                     <ky:KYlabel ID="lblNo" runat="server" Lankey="FlowAudit_AuditObjectKey"></ky:KYlabel><asp:TextBox ID="txtNo" runat="server"></asp:TextBox>
                     <ky:KYlabel ID="KYlabel2" runat="server" Lankey="FlowAudit_AuditStatus"></ky:KYlabel><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList>
-                    <ky:KYlabel ID="KYlabel3" runat="server" Lankey="COMMON_EditInfo_CreateDT"></ky:KYlabel><ky:MinDate ID="txtStart" runat="server" /><ky:MaxDate ID="txtEnd" runat="server" />
+                    <ky:KYlabel ID="KYlabel3" runat="server" Lankey="COMMON_EditInfo_CreateDT"></ky:KYlabel><ky:MinDate ID="txtStart" runat="server" /> - <ky:MaxDate ID="txtEnd" runat="server" />
                     <ky:KYlabel ID="KYlabel4" runat="server" Lankey="FlowAudit_AuditObjectType"></ky:KYlabel><asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList>
                     <ky:KYlabel ID="lblProposer" runat="server" Lankey="FlowAudit_OBJ_Proposer"></ky:KYlabel><asp:TextBox ID="txtProposer" runat="server"></asp:TextBox>
                     <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />

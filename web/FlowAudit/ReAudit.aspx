@@ -8,7 +8,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtremark" runat="server" TextMode="MultiLine"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Remark %>" /> <asp:TextBox ID="txtremark" runat="server" TextMode="MultiLine"></asp:TextBox>
         <ky:KYButton ID="btnReject" runat="server" Text="<%$ Lang:Audit_Reaudit %>" />
         <asp:Button ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" />
     </form>

@@ -9,7 +9,9 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtStartDT" runat="server" /><asp:TextBox ID="txtEndDT" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_Birthday %>" /></td><td><asp:TextBox ID="txtStartDT" runat="server" /> - <asp:TextBox ID="txtEndDT" runat="server" /></td></tr>
+        </table>
         <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:HiddenField ID="hfLoad" runat="server" Value="0" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />

@@ -10,11 +10,12 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtCustName" runat="server" />
-        <ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" />
-        <asp:DropDownList ID="ddlType" runat="server" /><asp:DropDownList ID="ddlStatus" runat="server" /><asp:DropDownList ID="ddlSatis" runat="server" />
-        <asp:TextBox ID="txtCreator" runat="server" /><asp:TextBox ID="txtDealler" runat="server" />
-        <ky:MinDate ID="txtProcessDTMin" runat="server" /><ky:MaxDate ID="txtProcessDTMax" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /></td><td><asp:TextBox ID="txtCustName" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:Report_ComplaintDate %>" /></td><td><ky:MinDate ID="txtStartDT" runat="server" /> - <ky:MaxDate ID="txtEndDT" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_ComplainType %>" /></td><td><asp:DropDownList ID="ddlType" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_ComplaintState %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Report_Satisfaction %>" /></td><td><asp:DropDownList ID="ddlSatis" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_AskCreator %>" /></td><td><asp:TextBox ID="txtCreator" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_dealWith %>" /></td><td><asp:TextBox ID="txtDealler" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_ProcessDT %>" /></td><td><ky:MinDate ID="txtProcessDTMin" runat="server" /> - <ky:MaxDate ID="txtProcessDTMax" runat="server" /></td></tr>
+        </table>
         <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />
         <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>

@@ -11,11 +11,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtEscOwner" runat="server" /><asp:HiddenField ID="hdnEscOwner" runat="server" />
-        <ky:KYButton ID="btnSearchEmp" runat="server" Text="..." UseSubmitBehavior="false" />
-        <asp:TextBox ID="txtProvince" runat="server" /><asp:HiddenField ID="hdnProvince" runat="server" />
-        <asp:TextBox ID="txtCity" runat="server" /><asp:HiddenField ID="hdnCity" runat="server" />
-        <asp:DropDownList ID="drpTimeInteval" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Report_EscOwer %>" /></td><td><asp:TextBox ID="txtEscOwner" runat="server" /><asp:HiddenField ID="hdnEscOwner" runat="server" /><ky:KYButton ID="btnSearchEmp" runat="server" Text="..." UseSubmitBehavior="false" /></td><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Province %>" /></td><td><asp:TextBox ID="txtProvince" runat="server" /><asp:HiddenField ID="hdnProvince" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_City %>" /></td><td><asp:TextBox ID="txtCity" runat="server" /><asp:HiddenField ID="hdnCity" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:Report_DateInterval %>" /></td><td><asp:DropDownList ID="drpTimeInteval" runat="server" /></td></tr>
+        </table>
         <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <rsweb:ReportViewer ID="rptResult" runat="server" Visible="false"></rsweb:ReportViewer>
     </form>

@@ -10,9 +10,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" />
-        <asp:TextBox ID="txtEscOwner" runat="server" />
-        <asp:TextBox ID="txtCreatedBy" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Report_CreatedDate %>" /></td><td><ky:MinDate ID="txtStartDT" runat="server" /> - <ky:MaxDate ID="txtEndDT" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:Report_EscOwer %>" /></td><td><asp:TextBox ID="txtEscOwner" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Report_CreatedBy %>" /></td><td><asp:TextBox ID="txtCreatedBy" runat="server" /></td></tr>
+        </table>
         <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYButton ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Button_Print %>" OnClick="btnPrint_Click" />
         <ky:KYButton ID="btnExportToExcel" runat="server" Text="<%$ Lang:导出 %>" OnClick="btnExportToExcel_Click" />

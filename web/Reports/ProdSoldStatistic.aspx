@@ -10,8 +10,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" />
-        <asp:TextBox ID="txtProdNo" runat="server" /><asp:TextBox ID="txtProdName" runat="server" /><asp:DropDownList ID="ddlType" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Report_SalesDate %>" /></td><td><ky:MinDate ID="txtStartDT" runat="server" /> - <ky:MaxDate ID="txtEndDT" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Category %>" /></td><td><asp:DropDownList ID="ddlType" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductNO %>" /></td><td><asp:TextBox ID="txtProdNo" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductName %>" /></td><td><asp:TextBox ID="txtProdName" runat="server" /></td></tr>
+        </table>
         <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:HiddenField ID="hfLoad" runat="server" Value="0" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />

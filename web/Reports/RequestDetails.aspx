@@ -10,11 +10,13 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtCustName" runat="server" /><asp:TextBox ID="txtSubject" runat="server" />
-        <ky:MinDate ID="txtRequestDateStart" runat="server" /><ky:MaxDate ID="txtRequestDateEnd" runat="server" />
-        <asp:DropDownList ID="ddlRequestType" runat="server" /><asp:DropDownList ID="ddlStatus" runat="server" /><asp:DropDownList ID="ddlCustSatis" runat="server" />
-        <asp:TextBox ID="txtCreator" runat="server" /><asp:TextBox ID="txtProcessedBy" runat="server" />
-        <ky:MinDate ID="txtProcessedDateStart" runat="server" /><ky:MaxDate ID="txtProcessedDateEnd" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td><td><asp:TextBox ID="txtCustName" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_AskTitle %>" /></td><td><asp:TextBox ID="txtSubject" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_RequestDate %>" /></td><td><ky:MinDate ID="txtRequestDateStart" runat="server" /> - <ky:MaxDate ID="txtRequestDateEnd" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_RequestType %>" /></td><td><asp:DropDownList ID="ddlRequestType" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_Status %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:Report_Satisfaction %>" /></td><td><asp:DropDownList ID="ddlCustSatis" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_AskCreator %>" /></td><td><asp:TextBox ID="txtCreator" runat="server" /></td><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_dealWith %>" /></td><td><asp:TextBox ID="txtProcessedBy" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_ProcessDT %>" /></td><td><ky:MinDate ID="txtProcessedDateStart" runat="server" /> - <ky:MaxDate ID="txtProcessedDateEnd" runat="server" /></td></tr>
+        </table>
         <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYlabel ID="KYlbl_totals" runat="server" />
         <rsweb:ReportViewer ID="rptResult" runat="server"></rsweb:ReportViewer>

@@ -13,9 +13,11 @@
     <form id="form1" runat="server">
         <ky:KYButton ID="btnNewUp" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
         <ky:KYButton ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
-        <asp:TextBox ID="txtTitle" runat="server" />
-        <asp:DropDownList ID="ddlStatus" runat="server" />
-        <ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_Title %>" /></td><td><asp:TextBox ID="txtTitle" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Status %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_ReleasedTime %>" /></td><td colspan="3"><ky:MinDate ID="txtStartDT" runat="server" /> - <ky:MaxDate ID="txtEndDT" runat="server" /></td></tr>
+        </table>
         <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYGridView ID="gvBulletin" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="gvBulletin_RowDataBound" OnSorting="gvBulletin_Sorting">
             <Columns>
@@ -23,7 +25,7 @@
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:HiddenField ID="hfKey" runat="server" Value='<%# Eval("BUL_KEY") %>' /><asp:HiddenField ID="hfCreate" runat="server" Value='<%# Eval("BUL_CREATE_BY") %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="BUL_TITLE">
                     <ItemTemplate><asp:LinkButton ID="lbtnTitle" runat="server" Text='<%# Eval("BUL_TITLE") %>' CommandArgument='<%# Eval("IS_READED") %>' OnClick="lbtnTitle_Click"></asp:LinkButton></ItemTemplate>

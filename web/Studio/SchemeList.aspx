@@ -13,10 +13,12 @@
     <form id="form1" runat="server">
         <ky:KYButton ID="btnNewUp" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
         <ky:KYButton ID="btnDeleteUp" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
-        <asp:TextBox ID="txtTitle" runat="server" />
-        <asp:DropDownList ID="ddlPriority" runat="server" />
-        <asp:DropDownList ID="ddlStatus" runat="server" />
-        <ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_Title %>" /></td><td><asp:TextBox ID="txtTitle" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CODE_DESCR_SCH_PRIORITY_CAPTION %>" /></td><td><asp:DropDownList ID="ddlPriority" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_CurrentStatus %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><ky:MinDate ID="txtStartDT" runat="server" /> - <ky:MaxDate ID="txtEndDT" runat="server" /></td></tr>
+        </table>
         <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <ky:KYGridView ID="gvList" runat="server" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="gvList_RowDataBound" OnSorting="gvList_Sorting">
             <Columns>
@@ -24,7 +26,7 @@
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:HiddenField ID="hfKey" runat="server" Value='<%# Eval("SCH_KEY") %>' /><asp:HiddenField ID="hfCreate" runat="server" Value='<%# Eval("SCH_CREATE_BY") %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="SCH_TITLE">
                     <ItemTemplate><asp:LinkButton ID="lbtnTitle" runat="server" Text='<%# Eval("SCH_TITLE") %>' OnClick="lbtnTitle_Click"></asp:LinkButton></ItemTemplate>

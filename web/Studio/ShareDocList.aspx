@@ -10,8 +10,8 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <asp:TextBox ID="txtKeyWords" runat="server"></asp:TextBox>
-            <asp:DropDownList ID="ddlShareDocType" runat="server"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:Knowledge_Keyword %>" /> <asp:TextBox ID="txtKeyWords" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Type %>" /> <asp:DropDownList ID="ddlShareDocType" runat="server"></asp:DropDownList>
             <asp:Button ID="btnSearch" runat="server" Text="..." OnClick="btnSearch_Click" />
         </div>
         <div>

@@ -16,7 +16,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="topEditDiv" runat="server">
-            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" />
+            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" Text="<%$ Lang:COMMON_Button_Edit %>" />
         </div>
         <input id="CID" runat="server" type="hidden" />
         <asp:HiddenField ID="hfFlag" runat="server" />
@@ -31,7 +31,7 @@
                 <td><ky:KYlabel ID="lblCustName" runat="server" Lankey="Studio_GoToVisitCust_CustName" /></td>
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
-                    <asp:ImageButton ID="btnCustomerSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="btnCustomerSelect_Click" CausesValidation="false" />
+                    <asp:ImageButton ID="btnCustomerSelect" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" OnClick="btnCustomerSelect_Click" CausesValidation="false" />
                     <ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtCustName" ErrorMessage="*" Display="Dynamic" />
                 </td>
             </tr>
@@ -49,22 +49,20 @@
                 <td><ky:KYlabel ID="lblEmpName" runat="server" Lankey="Studio_GoToVisitCust_EMP" /></td>
                 <td>
                     <asp:TextBox ID="txtEmpName" runat="server" ReadOnly="true" />
-                    <asp:Image ID="btnEmpSelect" runat="server" ImageUrl="~/images/search.gif" />
+                    <asp:Image ID="btnEmpSelect" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" />
                     <ky:KYRequiredFieldValidator ID="Req3" runat="server" ControlToValidate="txtEmpName" ErrorMessage="*" Display="Dynamic" />
                 </td>
                 <td><ky:KYlabel ID="lblJoin" runat="server" Lankey="Studio_GoToVisitCust_Join" /></td>
                 <td>
                     <asp:TextBox ID="txtJoin" runat="server" ReadOnly="true" />
-                    <asp:ImageButton ID="ibtnMultiEmpSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnMultiEmpSelect_Click" CausesValidation="false" />
+                    <asp:ImageButton ID="ibtnMultiEmpSelect" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnMultiEmpSelect_Click" CausesValidation="false" />
                 </td>
             </tr>
             <tr>
-                <td>
-                    <ky:KYlabel ID="lblStatus" runat="server" Lankey="Studio_GoToVisitCust_Status" />
-                    <ky:KYlabel ID="lblAuditStatus" runat="server" Lankey="FlowAudit_AuditRecord" />
-                </td>
+                <td><ky:KYlabel ID="lblStatus" runat="server" Lankey="Studio_GoToVisitCust_Status" /></td>
                 <td colspan="3">
                     <asp:DropDownList ID="ddlStatus" runat="server" Enabled="false" />
+                    <ky:KYlabel ID="lblAuditStatus" runat="server" Lankey="FlowAudit_AuditStatus" />
                     <asp:DropDownList ID="ddlAuditStatus" runat="server" Enabled="false" />
                 </td>
             </tr>
@@ -81,10 +79,10 @@
             </tr>
         </table>
         <div id="divFlow" runat="server">
-            <asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY" />
+            <asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Flow %>" /> <asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY" />
         </div>
         <div id="divRecords" runat="server">
-            <asp:Image ID="imgHistory" runat="server" ImageUrl="~/images/search.gif" />
+            <asp:Image ID="imgHistory" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:FlowAudit_AuditRecord %>" />
             <ky:KYlabel ID="lblHistory" runat="server" Lankey="FlowAudit_AuditRecord" />
         </div>
         <ky:KYlabel ID="MessageInfo" runat="server" />

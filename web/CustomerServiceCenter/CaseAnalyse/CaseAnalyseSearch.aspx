@@ -18,26 +18,25 @@
         </asp:Menu>
         <asp:MultiView ID="mvType" runat="server">
             <asp:View ID="viewPro" runat="server">
-                <asp:TextBox ID="txtProduct" runat="server" ReadOnly="true" />
+                <asp:Literal runat="server" Text="<%$ Lang:产品 %>" /> <asp:TextBox ID="txtProduct" runat="server" ReadOnly="true" />
                 <asp:HiddenField ID="hfProductID" runat="server" />
-                <asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProduct_Click" />
-                <asp:TextBox ID="txtContent" runat="server" />
+                <asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_PROD_SELECT %>" OnClick="imgSelectProduct_Click" />
+                <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ComplaintContent %>" /> <asp:TextBox ID="txtContent" runat="server" />
                 <asp:Button ID="btnClear" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnClear_Click" />
             </asp:View>
             <asp:View ID="viewEmp" runat="server">
-                <asp:TextBox ID="txtEmpName" runat="server" ReadOnly="true" />
+                <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_PersonComplainedAbout %>" /> <asp:TextBox ID="txtEmpName" runat="server" ReadOnly="true" />
                 <asp:HiddenField ID="hfempID" runat="server" />
-                <asp:ImageButton ID="imgSelectEmp" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmp_Click" />
-                <asp:TextBox ID="txtComContent" runat="server" />
+                <asp:ImageButton ID="imgSelectEmp" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectEmp_Click" />
+                <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ComplaintContent %>" /> <asp:TextBox ID="txtComContent" runat="server" />
                 <asp:Button ID="btnCancelEMp" runat="server" Text="<%$ Lang:COMMON_Button_Empty %>" OnClick="btnCancelEMp_Click" />
             </asp:View>
             <asp:View ID="viewQue" runat="server">
-                <asp:DropDownList ID="ddlType" runat="server" />
-                <asp:TextBox ID="txtConContext" runat="server" />
+                <asp:Literal runat="server" Text="<%$ Lang:CustomerService_RequestType %>" /> <asp:DropDownList ID="ddlType" runat="server" />
+                <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ConsultationContent %>" /> <asp:TextBox ID="txtConContext" runat="server" />
             </asp:View>
         </asp:MultiView>
-        <asp:TextBox ID="txtBegDate" runat="server" />
-        <asp:TextBox ID="txtEndDate" runat="server" />
+        <asp:Literal runat="server" Text="<%$ Lang:Report_CreatedDate %>" /> <asp:TextBox ID="txtBegDate" runat="server" /> - <asp:TextBox ID="txtEndDate" runat="server" />
         <asp:CompareValidator ID="valcDate" runat="server" ControlToValidate="txtEndDate" ControlToCompare="txtBegDate"
             Operator="GreaterThanEqual" Type="Date" Text="*" />
         <asp:Button ID="btnconSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnconSearch_Click" />

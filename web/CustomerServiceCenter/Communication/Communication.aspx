@@ -37,7 +37,7 @@
                 <td>
                     <asp:TextBox ID="txtCreatedBy" runat="server" />
                     <asp:HiddenField ID="hfCreatedBy" runat="server" />
-                    <asp:ImageButton ID="ibtnSearchCreatedby" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearchCreatedby_Click" />
+                    <asp:ImageButton ID="ibtnSearchCreatedby" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSearchCreatedby_Click" />
                 </td>
             </tr>
             <tr>
@@ -59,7 +59,7 @@
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>">
                     <ItemTemplate><asp:LinkButton ID="lbtnKey" runat="server" Text='<%# Eval("CCMM_KEY") %>' /></ItemTemplate>

@@ -13,15 +13,15 @@
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" ReadOnly="true" />
                     <asp:HiddenField ID="hfCustKey" runat="server" />
-                    <asp:ImageButton ID="imgSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" />
+                    <asp:ImageButton ID="imgSelect" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" OnClick="imgSelect_Click" />
                 </td>
             </tr>
-            <tr><td></td><td><asp:TextBox ID="txtCustAddr" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CustomerAddress %>" /></td><td><asp:TextBox ID="txtCustAddr" runat="server" ReadOnly="true" /></td></tr>
             <tr>
-                <td></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlCustContactman" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustContactman_SelectedIndexChanged" />
-                    <asp:TextBox ID="txtContactmanPhone" runat="server" ReadOnly="true" />
+                    <asp:Literal runat="server" Text="<%$ Lang:SETWINDOW_SW_NAME_10020_4 %>" /> <asp:TextBox ID="txtContactmanPhone" runat="server" ReadOnly="true" />
                 </td>
             </tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CommunicationMethod %>" /></td><td><asp:DropDownList ID="ddlOfferMeth" runat="server" /></td></tr>

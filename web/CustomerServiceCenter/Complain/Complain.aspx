@@ -57,13 +57,13 @@
             </tr>
             <tr id="moreCondition" runat="server" style="display:none">
                 <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_dealWith %>" /></td>
-                <td><asp:TextBox ID="txtProcesser" runat="server" /><asp:ImageButton ID="imgProcesser" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" /></td>
+                <td><asp:TextBox ID="txtProcesser" runat="server" /><asp:ImageButton ID="imgProcesser" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelect_Click" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /></td>
-                <td><asp:TextBox ID="txtCreater" runat="server" /><asp:ImageButton ID="imgCreater" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" /></td>
+                <td><asp:TextBox ID="txtCreater" runat="server" /><asp:ImageButton ID="imgCreater" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelect_Click" /></td>
                 <td id="opsti" runat="server"><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProductComplainedAbout %>" /></td>
-                <td><asp:TextBox ID="txtProduct" runat="server" /><asp:HiddenField ID="hfProductID" runat="server" /><asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProduct_Click" /></td>
+                <td><asp:TextBox ID="txtProduct" runat="server" /><asp:HiddenField ID="hfProductID" runat="server" /><asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_PROD_SELECT %>" OnClick="imgSelectProduct_Click" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_PersonComplainedAbout %>" /></td>
-                <td><asp:TextBox ID="txtCompPerson" runat="server" /><asp:ImageButton ID="imgPerson" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" /></td>
+                <td><asp:TextBox ID="txtCompPerson" runat="server" /><asp:ImageButton ID="imgPerson" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelect_Click" /></td>
             </tr>
         </table>
         <asp:HiddenField ID="hfMoreCondition" runat="server" Value="0" />
@@ -79,7 +79,7 @@
                     <ItemTemplate><asp:CheckBox ID="cbItem" runat="server" /><asp:Label ID="lblNO" runat="server" Visible="false" Text='<%# Eval("CCMP_CCMP_NO") %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="imgEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="imgEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField HeaderText="<%$ Lang:CustomerService_ComplaintNo %>" DataField="CCMP_CCMP_NO" />
                 <asp:TemplateField HeaderText="<%$ Lang:CustomerService_CustName %>">

@@ -15,7 +15,7 @@
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
                     <asp:HiddenField ID="hfCustKey" runat="server" />
-                    <asp:ImageButton ID="imgSelectCust" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" />
+                    <asp:ImageButton ID="imgSelectCust" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" OnClick="imgSelect_Click" />
                 </td>
             </tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:DropDownList ID="ddlContact" runat="server" /></td></tr>
@@ -27,12 +27,12 @@
                     <asp:RadioButton ID="radlPerson" runat="server" GroupName="CompObject" Text="<%$ Lang:服务人员 %>" />
                     <asp:TextBox ID="txtCompEmployee" runat="server" />
                     <asp:HiddenField ID="hfCompEmployee" runat="server" />
-                    <asp:ImageButton ID="imgCompPerson" runat="server" ImageUrl="~/images/search.gif" OnClick="imgCompEmployee_Click" />
+                    <asp:ImageButton ID="imgCompPerson" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgCompEmployee_Click" />
                     <br />
                     <asp:RadioButton ID="radlProduct" runat="server" GroupName="CompObject" Text="<%$ Lang:产品 %>" />
                     <asp:TextBox ID="txtProduct" runat="server" />
                     <asp:HiddenField ID="hfProductID" runat="server" />
-                    <asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProduct_Click" />
+                    <asp:ImageButton ID="imgSelectProduct" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_PROD_SELECT %>" OnClick="imgSelectProduct_Click" />
                 </td>
             </tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td><td><asp:DropDownList ID="ddlUrgencyLevel" runat="server" /></td></tr>
@@ -50,7 +50,7 @@
                 <td>
                     <asp:TextBox ID="txtTo" runat="server" />
                     <asp:HiddenField ID="hfToEmployee" runat="server" />
-                    <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmployee_Click" />
+                    <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectEmployee_Click" />
                 </td>
             </tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Result %>" /></td><td><asp:TextBox ID="txtProcessResult" runat="server" TextMode="MultiLine" /></td></tr>

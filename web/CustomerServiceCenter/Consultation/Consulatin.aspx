@@ -60,10 +60,10 @@
         <div id="moreCondition" style="display:none">
             <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AnsweredBy %>" /> <asp:TextBox ID="txtProcessor" runat="server" />
             <asp:HiddenField ID="hfProcesserID" runat="server" />
-            <asp:ImageButton ID="imgSelectProcesser" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectProcesser_Click" />
+            <asp:ImageButton ID="imgSelectProcesser" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectProcesser_Click" />
             <asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /> <asp:TextBox ID="txtCreater" runat="server" />
             <asp:HiddenField ID="hfCreater" runat="server" />
-            <asp:ImageButton ID="imgCreater" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCreater_Click" />
+            <asp:ImageButton ID="imgCreater" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectCreater_Click" />
         </div>
         <asp:HiddenField ID="hfMoreCondition" runat="server" />
         <asp:Button ID="btnQuery" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnQuery_Click1" />
@@ -80,7 +80,7 @@
                     <ItemTemplate><asp:CheckBox ID="cbItem" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/Images/edit.png" OnClick="imgEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="imgEdit" runat="server" ImageUrl="~/Images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="imgEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_ConsultationNo %>">
                     <ItemTemplate><asp:Label ID="lblNO" runat="server" Text='<%# Eval("CCN_CONS_NO") %>' /></ItemTemplate>

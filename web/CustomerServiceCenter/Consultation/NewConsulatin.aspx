@@ -15,7 +15,7 @@
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
                     <asp:HiddenField ID="hfCustKey" runat="server" />
-                    <asp:ImageButton ID="imgSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelect_Click" />
+                    <asp:ImageButton ID="imgSelect" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" OnClick="imgSelect_Click" />
                 </td>
             </tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CCM_NAME %>" /></td><td><asp:DropDownList ID="ddlContact" runat="server" OnSelectedIndexChanged="ddlContact_SelectedIndexChanged" /></td></tr>
@@ -25,19 +25,19 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td><td><asp:DropDownList ID="ddlUrgencyLevel" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ConsultationContent %>" /></td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
             <tr>
-                <td></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ReplyRequested %>" /></td>
                 <td>
-                    <asp:RadioButton ID="radNoRequest" runat="server" GroupName="Request" Checked="true" />
-                    <asp:RadioButton ID="radRequest" runat="server" GroupName="Request" />
+                    <asp:RadioButton ID="radNoRequest" runat="server" GroupName="Request" Checked="true" Text="<%$ Lang:否 %>" />
+                    <asp:RadioButton ID="radRequest" runat="server" GroupName="Request" Text="<%$ Lang:是 %>" />
                 </td>
             </tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Result %>" /></td><td><asp:TextBox ID="txtProcessResult" runat="server" TextMode="MultiLine" /></td></tr>
             <tr>
-                <td></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RepliedBy %>" /></td>
                 <td>
                     <asp:TextBox ID="txtTo" runat="server" ReadOnly="true" />
                     <asp:HiddenField ID="hfToEmployee" runat="server" />
-                    <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmployee_Click" />
+                    <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectEmployee_Click" />
                 </td>
             </tr>
         </table>

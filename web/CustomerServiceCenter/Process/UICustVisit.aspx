@@ -45,7 +45,7 @@
             </tr>
             <tr id="trVisit" runat="server">
                 <td><asp:Literal runat="server" Text="<%$ Lang:Report_Satisfaction %>" /></td><td><asp:DropDownList ID="drp_Satisfaction" runat="server" /></td>
-                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_VisitingEmployee %>" /></td><td><asp:TextBox ID="txt_Create_By" runat="server" /><asp:ImageButton ID="btn_Find_Emp" runat="server" OnClick="btn_Find_Emp_Click" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_VisitingEmployee %>" /></td><td><asp:TextBox ID="txt_Create_By" runat="server" /><asp:ImageButton ID="btn_Find_Emp" runat="server" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="btn_Find_Emp_Click" /></td>
             </tr>
             <tr id="trDate" runat="server">
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_VisitStartTime %>" /></td><td><asp:TextBox ID="txt_Visit_StartDT" runat="server" /></td>

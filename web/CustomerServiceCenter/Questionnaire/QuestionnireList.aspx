@@ -19,7 +19,7 @@
                 <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td>
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
-                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" />
+                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" OnClick="ibtnSearch_Click" />
                 </td>
                 <td><asp:Label ID="lblCustAnswerStatus" runat="server" Text="<%$ Lang:COMMON_Markup_Surveyed %>" /></td>
                 <td>
@@ -42,7 +42,7 @@
                     <ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_QuestionnaireNo %>">
                     <ItemTemplate><asp:LinkButton ID="lbtnInvNo" runat="server" Text='<%# Eval("INV_ID") %>' OnClick="lbtnInvNo_Click" /></ItemTemplate>
@@ -53,10 +53,10 @@
                 <asp:BoundField HeaderText="<%$ Lang:Studio_StartDate %>" DataField="INV_START_DT" />
                 <asp:BoundField HeaderText="<%$ Lang:MarketAnalysis_EndDate %>" DataField="INV_END_DT" />
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnAdd" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnAdd_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnAdd" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Title_EditQuestionnaire %>" OnClick="ibtnAdd_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnAnswer" runat="server" ImageUrl="~/images/search.gif" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnAnswer" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_Title_QuestionnaireAnalysis %>" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="INV_ID" HeaderStyle-CssClass="hide" ItemStyle-CssClass="hide" />
             </Columns>

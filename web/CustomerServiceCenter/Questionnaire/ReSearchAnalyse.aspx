@@ -13,7 +13,7 @@
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuestionnaireName %>" /></td>
                 <td>
                     <asp:DropDownList ID="ddlQues" runat="server" />
-                    <asp:ImageButton ID="ibtnDetail" runat="server" ImageUrl="~/images/search.gif" />
+                    <asp:ImageButton ID="ibtnDetail" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_Title_QuestionnaireDetail %>" />
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:Cust_Import_Col_CUS_STAT_CD %>" /></td><td><asp:DropDownList ID="ddlCust" runat="server" /></td>
             </tr>

@@ -9,7 +9,7 @@
     <form id="form1" runat="server">
         <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Investigator %>" /> <asp:Label ID="lblEmployeeName" runat="server" />
         <asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /> <asp:TextBox ID="txtCustName" runat="server" ReadOnly="true" />
-        <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" />
+        <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" OnClick="ibtnSearch_Click" />
     </form>
 </body>
 </html>

@@ -23,10 +23,10 @@
                 <ItemTemplate><asp:CheckBox ID="chkItem" runat="server" /></ItemTemplate>
             </asp:TemplateField>
             <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_Options %>" DataField="InvQustItemText" />
-            <asp:CommandField ButtonType="Image" ShowEditButton="true" EditImageUrl="~/Images/edit.png" UpdateImageUrl="~/Images/save.gif" CancelImageUrl="~/Images/cancel.gif" />
+            <asp:CommandField ButtonType="Image" ShowEditButton="true" EditImageUrl="~/Images/edit.png" UpdateImageUrl="~/Images/save.gif" CancelImageUrl="~/Images/cancel.gif" EditText="<%$ Lang:COMMON_Button_Edit %>" UpdateText="<%$ Lang:COMMON_Button_Save %>" CancelText="<%$ Lang:COMMON_Button_Cancel %>" />
             <asp:TemplateField>
                 <ItemTemplate>
-                    <asp:ImageButton ID="imgBtnDel" runat="server" ImageUrl="~/Images/delete.gif" OnClick="imgBtnDel_Click" />
+                    <asp:ImageButton ID="imgBtnDel" runat="server" ImageUrl="~/Images/delete.gif" AlternateText="<%$ Lang:删除 %>" OnClick="imgBtnDel_Click" />
                 </ItemTemplate>
             </asp:TemplateField>
         </Columns>

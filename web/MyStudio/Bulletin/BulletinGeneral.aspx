@@ -9,18 +9,19 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtTitle" runat="server" />
-        <asp:TextBox ID="txtContent" runat="server" />
-        <input type="text" id="issueTime1" runat="server" />
-        <input type="text" id="issueTime2" runat="server" />
-        <input type="text" id="txtIssueMan" runat="server" readonly="readonly" />
-        <input type="hidden" id="iptHidEmpNo" runat="server" />
-        <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectEmployee_Click" />
-        <asp:DropDownList ID="ddlEff" runat="server">
-            <asp:ListItem Value="0" Text="<%$ Lang:有效 %>" />
-            <asp:ListItem Value="1" Text="<%$ Lang:无效 %>" />
-        </asp:DropDownList>
-        <asp:DropDownList ID="ddlState" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_Title %>" /></td><td><asp:TextBox ID="txtTitle" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Content %>" /></td><td><asp:TextBox ID="txtContent" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_ReleasedTime %>" /></td><td><input type="text" id="issueTime1" runat="server" /> - <input type="text" id="issueTime2" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_ReleasedBy %>" /></td><td><input type="text" id="txtIssueMan" runat="server" readonly="readonly" />
+                <input type="hidden" id="iptHidEmpNo" runat="server" />
+                <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectEmployee_Click" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_Validity %>" /></td><td><asp:DropDownList ID="ddlEff" runat="server">
+                <asp:ListItem Value="0" Text="<%$ Lang:有效 %>" />
+                <asp:ListItem Value="1" Text="<%$ Lang:无效 %>" />
+            </asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_CurrentStatus %>" /></td><td><asp:DropDownList ID="ddlState" runat="server" /></td></tr>
+        </table>
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" />
         <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAdd_Click" OnClientClick="window.showModalDialog('AddBulletin.aspx');" />

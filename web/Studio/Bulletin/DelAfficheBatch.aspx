@@ -7,7 +7,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <input type="text" id="iptDate" runat="server" />
+        <asp:Literal runat="server" Text="<%$ Lang:Studio_ValidUntil %>" /> <input type="text" id="iptDate" runat="server" />
         <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
     </form>
 </body>

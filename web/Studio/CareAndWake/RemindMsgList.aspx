@@ -12,15 +12,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="ddlAlertType" runat="server" />
+        <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_AwokeType %>" /> <asp:DropDownList ID="ddlAlertType" runat="server" />
         <asp:RadioButtonList ID="radlReceived" runat="server" RepeatDirection="Horizontal" RepeatLayout="Flow">
             <asp:ListItem Value="1" Text="<%$ Lang:COMMON_List_Read %>" />
             <asp:ListItem Value="0" Text="<%$ Lang:COMMON_List_Unread %>" Selected="True" />
             <asp:ListItem Value="" Text="<%$ Lang:全部 %>" />
         </asp:RadioButtonList>
-        <asp:TextBox ID="txtStartTime" runat="server" />
-        <asp:TextBox ID="txtEndTime" runat="server" />
-        <asp:TextBox ID="txtContent" runat="server" />
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerService_Date %>" /> <asp:TextBox ID="txtStartTime" runat="server" /> - <asp:TextBox ID="txtEndTime" runat="server" />
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Content %>" /> <asp:TextBox ID="txtContent" runat="server" />
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="Button1_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" />
         <asp:GridView ID="grList" runat="server" AutoGenerateColumns="False" AllowPaging="True" PagerSettings-Visible="False" OnRowDataBound="grList_RowDataBound">

@@ -11,8 +11,7 @@
 <body>
     <form id="form1" runat="server">
         <input type="hidden" id="txtPrompt" runat="server" />
-        <asp:TextBox ID="txtStartDate" runat="server" />
-        <asp:TextBox ID="txtEndDate" runat="server" />
+        <asp:Literal runat="server" Text="<%$ Lang:Studio_MemoTime %>" /> <asp:TextBox ID="txtStartDate" runat="server" /> - <asp:TextBox ID="txtEndDate" runat="server" />
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAdd_Click" />
         <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />

@@ -10,13 +10,14 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtTitle" runat="server" />
-        <input type="text" id="txtCreator" runat="server" readonly="readonly" />
-        <input type="hidden" id="iptHidEmpNo" runat="server" />
-        <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectEmployee_Click" />
-        <asp:DropDownList ID="ddlState" runat="server" />
-        <input type="text" id="iptStartDate1" runat="server" />
-        <input type="text" id="iptStartDate2" runat="server" />
+        <table>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_Title %>" /></td><td><asp:TextBox ID="txtTitle" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /></td><td><input type="text" id="txtCreator" runat="server" readonly="readonly" />
+                <input type="hidden" id="iptHidEmpNo" runat="server" />
+                <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="imgSelectEmployee_Click" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_CurrentStatus %>" /></td><td><asp:DropDownList ID="ddlState" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><input type="text" id="iptStartDate1" runat="server" /> - <input type="text" id="iptStartDate2" runat="server" /></td></tr>
+        </table>
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" />
         <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAdd_Click" OnClientClick="return OpenerSubFeature('AddPlanOrTask.aspx','750','450');" />
