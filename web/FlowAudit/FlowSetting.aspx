@@ -15,7 +15,7 @@
                     <asp:Repeater ID="repOrderflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="orderFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
                     </asp:Repeater>
-                    <div id="orderDiv" runat="server"><asp:CheckBox ID="chkOrderflow" runat="server" /><asp:CheckBox ID="chkOrderflow2" runat="server" /></div>
+                    <div id="orderDiv" runat="server"><asp:CheckBox ID="chkOrderflow" runat="server" Text="<%$ Lang:FlowAudit_UpdateSubDept %>" /><asp:CheckBox ID="chkOrderflow2" runat="server" Text="<%$ Lang:FlowAudit_UpdateUsers %>" /></div>
                 </td>
             </tr>
             <tr id="trQuotation" runat="server">
@@ -24,7 +24,7 @@
                     <asp:Repeater ID="repPriceflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="priceFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
                     </asp:Repeater>
-                    <div id="priceDiv" runat="server"><asp:CheckBox ID="chkPriceflow" runat="server" /><asp:CheckBox ID="chkPriceflow2" runat="server" /></div>
+                    <div id="priceDiv" runat="server"><asp:CheckBox ID="chkPriceflow" runat="server" Text="<%$ Lang:FlowAudit_UpdateSubDept %>" /><asp:CheckBox ID="chkPriceflow2" runat="server" Text="<%$ Lang:FlowAudit_UpdateUsers %>" /></div>
                 </td>
             </tr>
             <tr id="trContract" runat="server">
@@ -33,7 +33,7 @@
                     <asp:Repeater ID="repContactflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="contactFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
                     </asp:Repeater>
-                    <div id="contactDiv" runat="server"><asp:CheckBox ID="chkContactflow" runat="server" /><asp:CheckBox ID="chkContactflow2" runat="server" /></div>
+                    <div id="contactDiv" runat="server"><asp:CheckBox ID="chkContactflow" runat="server" Text="<%$ Lang:FlowAudit_UpdateSubDept %>" /><asp:CheckBox ID="chkContactflow2" runat="server" Text="<%$ Lang:FlowAudit_UpdateUsers %>" /></div>
                 </td>
             </tr>
             <tr id="trFee" runat="server">
@@ -42,7 +42,7 @@
                     <asp:Repeater ID="repFeesflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="feesFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
                     </asp:Repeater>
-                    <div id="feesDiv" runat="server"><asp:CheckBox ID="chkFeesflow" runat="server" /><asp:CheckBox ID="chkFeesflow2" runat="server" /></div>
+                    <div id="feesDiv" runat="server"><asp:CheckBox ID="chkFeesflow" runat="server" Text="<%$ Lang:FlowAudit_UpdateSubDept %>" /><asp:CheckBox ID="chkFeesflow2" runat="server" Text="<%$ Lang:FlowAudit_UpdateUsers %>" /></div>
                 </td>
             </tr>
             <tr id="trVisiting" runat="server">
@@ -51,7 +51,7 @@
                     <asp:Repeater ID="repVisitingflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="visitingFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
                     </asp:Repeater>
-                    <div id="visitingDiv" runat="server"><asp:CheckBox ID="chkVisitingflow" runat="server" /><asp:CheckBox ID="chkVisitingflow2" runat="server" /></div>
+                    <div id="visitingDiv" runat="server"><asp:CheckBox ID="chkVisitingflow" runat="server" Text="<%$ Lang:FlowAudit_UpdateSubDept %>" /><asp:CheckBox ID="chkVisitingflow2" runat="server" Text="<%$ Lang:FlowAudit_UpdateUsers %>" /></div>
                 </td>
             </tr>
             <tr id="trMarketing" runat="server">
@@ -60,7 +60,7 @@
                     <asp:Repeater ID="repMarketflow" runat="server">
                         <ItemTemplate><input type="checkbox" name="marketActivityFlow" value="<%# Eval("FLOW_KEY") %>" <%# IsUse(Eval("IS_USE")) ? "checked=\"checked\"" : "" %> /><%# Eval("FLOW_NAME") %></ItemTemplate>
                     </asp:Repeater>
-                    <div id="divMarketActivity" runat="server"><asp:CheckBox ID="chkMarketActivity" runat="server" /><asp:CheckBox ID="chkMarketActivity2" runat="server" /></div>
+                    <div id="divMarketActivity" runat="server"><asp:CheckBox ID="chkMarketActivity" runat="server" Text="<%$ Lang:FlowAudit_UpdateSubDept %>" /><asp:CheckBox ID="chkMarketActivity2" runat="server" Text="<%$ Lang:FlowAudit_UpdateUsers %>" /></div>
                 </td>
             </tr>
         </table>
