@@ -19,12 +19,12 @@
             document.getElementById('oCurrentValue').firstChild.innerHTML = item.innerHTML;
             document.getElementById('oOption').style.display = 'none';
         }
-        function DrawImage(img, w, h) { }
         function RefreshCode() {
             document.getElementById('imgCode').src = 'Validate.aspx?t=' + new Date().getTime();
             return false;
         }
     </script>
+    <script type="text/javascript" src="js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

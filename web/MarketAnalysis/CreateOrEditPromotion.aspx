@@ -6,6 +6,7 @@
     <title></title>
     <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
     <script type="text/javascript" src="../js/PageFunctions.js"></script>
+    <script type="text/javascript">var PageTexts = { warn: '<%= GetMutillanguageForScript("COMMON_Message_Select_Warn") %>' };</script>
 </head>
 <body>
     <form id="form1" runat="server">

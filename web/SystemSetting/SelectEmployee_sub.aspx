@@ -16,12 +16,8 @@
             window.returnValue = empNo + '|' + empName + '|' + mobile; window.close();
         }
         function CloseWindow() { window.returnValue = true; window.close(); }
-        function CheckSelected(gridId, message) {
-            var boxes = document.getElementById(gridId).getElementsByTagName('input');
-            for (var i = 0; i < boxes.length; i++) { if (boxes[i].type == 'checkbox' && boxes[i].checked) return true; }
-            alert(message); return false;
-        }
     </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

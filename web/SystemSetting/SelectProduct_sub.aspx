@@ -8,12 +8,8 @@
     <title></title>
     <script type="text/javascript">
         function returnVal() { window.returnValue = Array.prototype.join.call(arguments, '|'); window.close(); }
-        function CheckSelected(gridId, message) {
-            var boxes = document.getElementById(gridId).getElementsByTagName('input');
-            for (var i = 0; i < boxes.length; i++) { if (boxes[i].type == 'checkbox' && boxes[i].checked) return true; }
-            alert(message); return false;
-        }
     </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

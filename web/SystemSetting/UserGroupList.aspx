@@ -15,9 +15,6 @@
             document.getElementById("updateFlag").value = confirm(msg) ? "1" : "0";
             return true;
         }
-        function deleteChk(msg, errMsg) {
-            return confirm(msg);
-        }
         function onChangeSelect(index, classId) {
             document.getElementById("menuIndex").value = index;
             document.getElementById("menuKey").value = classId;
@@ -30,6 +27,7 @@
             }
         }
     </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

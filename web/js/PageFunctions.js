@@ -64,3 +64,167 @@ function CheckPhone(key, areaId, telId, extId, message, btnId) {
 function RefreshLeftWind(n) {
     if (window.parent && window.parent.frames['left']) window.parent.frames['left'].location.reload();
 }
+
+// 列表 (grid：其 id) 中已勾选的行数；列头 (th) 的全选框与不可改的勾选框不计，列表未显示 (无行) 时为 0
+function CheckedRows(grid) {
+    var table = document.getElementById(grid), boxes = table ? table.getElementsByTagName('input') : [], n = 0;
+    for (var i = 0; i < boxes.length; i++) {
+        var cell = boxes[i].parentNode;
+        while (cell && cell.tagName != 'TD' && cell.tagName != 'TH') cell = cell.parentNode;
+        if (boxes[i].type == 'checkbox' && boxes[i].checked && !boxes[i].disabled && cell && cell.tagName == 'TD') n++;
+    }
+    return n;
+}
+
+// 选择、移动、重新分配等按钮 (return CheckSelected('列表', '提示'))：列表中有勾选的行才回传，否则提示
+function CheckSelected(grid, message) {
+    if (CheckedRows(grid) > 0) return true;
+    alert(message);
+    return false;
+}
+
+// 导出 (CustListExport、ProductOutput 的 return CheckOper('gvList', '提示'))：同 CheckSelected，须勾选要导出的栏位
+function CheckOper(grid, message) {
+    return CheckSelected(grid, message);
+}
+
+// 删除等按钮 (return ShowConfirm('列表', '确认', '提示'))：列表中没有勾选的行时提示，不回传；有则询问，确定才回传。
+// 不带列表的 ShowConfirm() 只询问；不带文字的调用用页面以其语言给出的 PageTexts.confirm、PageTexts.warn
+function ShowConfirm(grid, message, warn) {
+    if (grid && !CheckSelected(grid, warn || PageTexts.warn)) return false;
+    return confirm(message || PageTexts.confirm);
+}
+
+// 删除按钮的 onclick (CustAlertsList、CustOtherNameList 的 return ShowConform()，ProductSearch 带确认与提示)：询问，同 ShowConfirm。
+// 保存后 (ExecuteClientFunction：客户预警与别名、产品的新增，订单的新建、审核、审批、修改、完成)：返回 true (打开它的列表回传刷新)，
+// 提示 message 后关闭窗口；message 问“是否继续?” (CreateOrder，服务器已备好下一张订单) 时确定则留下，取消则关闭
+function ShowConform(message, warn) {
+    if (window.event && window.event.type == 'click') return ShowConfirm(null, message, warn);
+    window.returnValue = true;
+    if (/[?？]$/.test(message)) {
+        if (confirm(message)) return;
+    }
+    else if (message) alert(message);
+    CloseWindow();
+}
+
+// 部门、用户组的删除 (return deleteChk('确认', …))：询问，确定才回传 (能否删除由服务器检查)
+function deleteChk(message) {
+    return confirm(message);
+}
+
+// 清除日志 (DeleteLog) 的删除：以警示图 imgWarn 的提示 (删除该日期之前的记录) 询问，确定才回传
+function BeforeDel() {
+    return confirm(document.getElementById('imgWarn').title);
+}
+
+// 促销效果分析 (CreateOrEditPromotion 试做中或终止未执行时)：须勾选客户群 (gvCustGroupList)，否则提示 PageTexts.warn
+function checkSelect() {
+    return CheckSelected('gvCustGroupList', PageTexts.warn);
+}
+
+// 单选产品 (ProductSearch 的 SEARCHSINGLE)：勾选一行时取消同一列表中其他行的勾选 (code 的 onclick 在勾选框外的 span 上)
+function CheckSingle(box) {
+    if (box.tagName != 'INPUT') box = box.getElementsByTagName('input')[0];
+    var table = box.parentNode;
+    while (table.tagName != 'TABLE') table = table.parentNode;
+    var boxes = table.getElementsByTagName('input');
+    for (var i = 0; i < boxes.length; i++) {
+        if (box.checked && boxes[i] != box && boxes[i].type == 'checkbox') boxes[i].checked = false;
+    }
+}
+
+// 员工 (EmployeeInfo) 的职位状态 ddlJobStatus 选离职 (2) 时其用户停用 (chkSuspend 勾上不可改，保存时服务器亦然)；
+// 订单、报价 (NewOrder、QuotationInfo)：不发邮件 (chkSendMail) 时不能附带附件 (chkSendAtt)
+function checkChange() {
+    var status = document.getElementById('ddlJobStatus');
+    if (status) {
+        var suspend = document.getElementById('chkSuspend');
+        if (status.value == '2') suspend.checked = true;
+        suspend.disabled = status.value == '2';
+        return;
+    }
+    var att = document.getElementById('chkSendAtt');
+    att.disabled = !document.getElementById('chkSendMail').checked;
+    if (att.disabled) att.checked = false;
+}
+
+// 员工 (EmployeeEdit) 的职位状态：离职 (2) 时不显示职位一行 (pnlJob，服务器此时也不取所选职位)
+function showJobInfo(select) {
+    document.getElementById('pnlJob').style.display = select.value == '2' ? 'none' : '';
+}
+
+// 客户群 (CreateCustomerGroup) 换客户类型 (radlCustType) 时服务器清空已有的逻辑表达式 (lstExpression)：
+// 已有表达式时先询问 (PageTexts.confirm)，取消则不换
+function chkExp(list) {
+    var expressions = document.getElementById('lstExpression');
+    return !expressions || expressions.options.length == 0 || confirm(PageTexts.confirm);
+}
+
+// 联系记录 (Track_ContactInfo) 保存前：拜访日期 (txtVisitDate)、下次行动日期 (txtActionDate) 不是日期的清空，
+// 拜访日期必填，其验证即不让保存
+function checkdatestr() {
+    var ids = ['txtVisitDate', 'txtActionDate'];
+    for (var i = 0; i < ids.length; i++) {
+        var box = document.getElementById(ids[i]);
+        if (box && isNaN(Date.parse(box.value.replace(/-/g, '/')))) box.value = '';
+    }
+}
+
+// 联系人 (ContactsInfo) 接收群发 (cbl_sms、cbl_email 的第一项)：所勾选的由服务器保存时读取，页面无须另做
+function ControlStatus() {
+}
+
+// 城市、国家、省份列表 (CityList、CountryList、ProvinceList) 删除失败的提示前：列表外的 div 与窗口同宽，列表较宽时在其中横向滚动
+function SetDivWidth(id) {
+    var div = document.getElementById(id);
+    div.style.width = document.body.clientWidth + 'px';
+    div.style.overflowX = 'auto';
+}
+
+// 公司标志、产品图片载入后 (onload)：按比例缩小到 w×h 之内
+function DrawImage(img, w, h) {
+    var scale = Math.min(1, w / img.naturalWidth, h / img.naturalHeight);
+    img.width = Math.round(img.naturalWidth * scale);
+    img.height = Math.round(img.naturalHeight * scale);
+}
+
+// 公司资料 (CompanyInfo) 选择标志文件时：图片 (imgId) 先显示所选的文件
+function LoadFile(file, imgId) {
+    if (file.files && file.files[0]) document.getElementById(imgId).src = URL.createObjectURL(file.files[0]);
+}
+
+// 查询页的“更多”按钮 (btnMore)：显示或隐藏更多条件一行 (trMore)，状态记在隐藏栏位 (id) 中 ('1' 显示，'none' 隐藏)，
+// 回传后由 showMoreCondition 恢复；SalesCostGeneral 只在显示时按其中的条件查询
+function onClick_show(id) {
+    var hid = document.getElementById(id);
+    hid.value = hid.value == '1' ? 'none' : '1';
+    showMoreCondition(hid.value);
+}
+function showMoreCondition(value) {
+    var row = document.getElementById('trMore');
+    if (row) row.style.display = value == '1' ? '' : 'none';
+}
+
+// 客户收入 (CustIncomeManager) 列出后：返回收入合计 (txtCount)，关闭后打开它的客户资料回传，重新读出合计
+function changeValue() {
+    window.returnValue = document.getElementById('txtCount').value;
+}
+
+// 新建客户 (CreateCustomer) 的客户来源 (ddlSource)：市场活动 (2) 时才选市场活动 (ddlTGHD)，保存时服务器只在此时记下所选
+function changeSource() {
+    var source = document.querySelector('select[id$=ddlSource]');
+    document.querySelector('select[id$=ddlTGHD]').disabled = source.value != '2';
+}
+
+// 活动 (ActivityInfo) 查看时：日期栏不再点开日期选择 (WdatePicker)
+function UnBindClick() {
+    var inputs = document.getElementsByTagName('input');
+    for (var i = 0; i < inputs.length; i++) {
+        if (/WdatePicker/.test(inputs[i].getAttribute('onclick'))) inputs[i].onclick = null;
+    }
+}
+
+// 销售报表 (SalesReport)：type 所指的查询面板 (订单、分析、业务员) 已由服务器载入页面，无须再选
+function SetChoisedPanle(type) {
+}

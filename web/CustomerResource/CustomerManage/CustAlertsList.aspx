@@ -4,6 +4,7 @@
 <head runat="server">
     <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_CustAlert %>" /></title>
     <script type="text/javascript" src="../../js/PageFunctions.js"></script>
+    <script type="text/javascript">var PageTexts = { confirm: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Confirm") %>', warn: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Warn") %>' };</script>
 </head>
 <body>
     <form id="form1" runat="server">

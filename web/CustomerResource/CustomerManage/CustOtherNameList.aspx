@@ -11,6 +11,7 @@
         }
     </script>
     <script type="text/javascript" src="../../js/PageFunctions.js"></script>
+    <script type="text/javascript">var PageTexts = { confirm: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Confirm") %>', warn: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Warn") %>' };</script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -5,18 +5,11 @@
     <title></title>
     <script type="text/javascript">
         var count = 0;
-        function showMoreCondition(value) {
-            document.getElementById("trMore").style.display = value == "1" ? "" : "none";
-        }
-        function onClick_show(id) {
-            var hid = document.getElementById(id);
-            hid.value = hid.value == "1" ? "0" : "1";
-            showMoreCondition(hid.value);
-        }
         function ShowMergerConfirm(gridId) {
             return true;
         }
     </script>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

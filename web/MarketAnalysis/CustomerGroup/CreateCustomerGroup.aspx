@@ -6,6 +6,7 @@
 <head runat="server">
     <title></title>
     <script type="text/javascript" src="../../js/PageFunctions.js"></script>
+    <script type="text/javascript">var PageTexts = { confirm: '<%= GetMutillanguageForScript("MarketAnalysis_ChangeCustType_Confirm") %>' };</script>
 </head>
 <body>
     <form id="form1" runat="server">

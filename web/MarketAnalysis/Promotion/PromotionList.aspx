@@ -6,11 +6,8 @@
 <head runat="server">
     <title><asp:Literal runat="server" Text="<%$ Lang:SMENUFUNC_MENUTEXT_2506 %>" /></title>
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
-    <script type="text/javascript">
-        function ShowConfirm(grid) {
-            return confirm("<%= Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_Message_IsSureToDelete") %>");
-        }
-    </script>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
+    <script type="text/javascript">var PageTexts = { confirm: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Confirm") %>', warn: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Warn") %>' };</script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -6,6 +6,7 @@
 <head runat="server">
     <title></title>
     <script type="text/javascript" src="../../js/PageFunctions.js"></script>
+    <script type="text/javascript">var PageTexts = { confirm: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Confirm") %>', warn: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Warn") %>' };</script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -7,18 +7,9 @@
     <title><asp:Literal runat="server" Text="<%$ Lang:KHXQ %>" /></title>
     <script type="text/javascript">
         var count = 0;
-        function showMoreCondition(value) {
-            document.getElementById("trMore").style.display = value == "1" ? "" : "none";
-        }
-        function onClick_show(id) {
-            var hid = document.getElementById(id);
-            hid.value = hid.value == "1" ? "0" : "1";
-            showMoreCondition(hid.value);
-        }
-        function ShowConfirm() {
-            return confirm("<%= Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_Message_IsSureToDelete") %>");
-        }
     </script>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
+    <script type="text/javascript">var PageTexts = { confirm: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Confirm") %>', warn: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Warn") %>' };</script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -1,0 +1,4 @@
+-- 107：页面函数所用、代码没有给出其键的文字 (CreateCustomerGroup 换客户类型时 chkExp 的询问)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_ChangeCustType_Confirm', 2052, N'更换客户类型将清空已有的逻辑表达式，确定吗？' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_ChangeCustType_Confirm' AND Lan_ID = 2052)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_ChangeCustType_Confirm', 1033, N'Changing the customer type clears the logical expressions entered. Continue?' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_ChangeCustType_Confirm' AND Lan_ID = 1033)
+INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_ChangeCustType_Confirm', 1028, N'更換客戶類型將清空已有的邏輯表達式，確定嗎？' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_ChangeCustType_Confirm' AND Lan_ID = 1028)
