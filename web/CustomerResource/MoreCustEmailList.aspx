@@ -4,7 +4,6 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
-    <script type="text/javascript">function CloseWindow() { window.close(); }</script>
     <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>

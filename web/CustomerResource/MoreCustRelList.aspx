@@ -4,7 +4,6 @@
 <head runat="server">
     <title></title>
     <script type="text/javascript" src="../js/ModalReturn.js"></script>
-    <script type="text/javascript">function CloseWindow() { window.close(); }</script>
     <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>

@@ -7,6 +7,7 @@
     <title></title>
     <script type="text/javascript" src="../js/ModalReturn.js"></script>
     <script type="text/javascript" src="../js/Region.js"></script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
     <script type="text/javascript">
         function byId(id) { return document.getElementById(id); }
         function chkPhone() { }
@@ -16,7 +17,6 @@
             byId(btnId).click();
             return false;
         }
-        function CloseWindow() { window.close(); }
     </script>
     <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
 </head>

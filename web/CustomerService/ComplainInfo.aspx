@@ -17,6 +17,7 @@
     </script>
     <script type="text/javascript" src="../js/AutoComplete.js"></script>
     <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

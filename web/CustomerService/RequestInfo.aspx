@@ -8,6 +8,7 @@
     <script type="text/javascript" src="../js/Region.js"></script>
     <script type="text/javascript" src="../js/AutoComplete.js"></script>
     <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

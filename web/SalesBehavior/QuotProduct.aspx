@@ -7,6 +7,7 @@
     <title></title>
     <script type="text/javascript" src="../js/ModalReturn.js"></script>
     <script type="text/javascript" src="../js/AutoComplete.js"></script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -5,6 +5,7 @@
 <html>
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
     <script type="text/javascript">
         function returnVal(empNo, empName, deptName) { window.returnValue = empNo + '|' + empName + '|' + deptName; window.close(); }
         // ForMobile (070's SendSMS): the clicked employee's mobile (the row's mobile column) is the last value; none: emptyMsg
@@ -15,7 +16,6 @@
             if (mobile == '') { alert(emptyMsg); return false; }
             window.returnValue = empNo + '|' + empName + '|' + mobile; window.close();
         }
-        function CloseWindow() { window.returnValue = true; window.close(); }
         function CheckSelected(gridId, message) {
             var boxes = document.getElementById(gridId).getElementsByTagName('input');
             for (var i = 0; i < boxes.length; i++) { if (boxes[i].type == 'checkbox' && boxes[i].checked) return true; }

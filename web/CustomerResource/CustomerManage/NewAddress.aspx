@@ -3,6 +3,7 @@
 <html>
 <head runat="server">
     <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CustomerAddress %>" /></title>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -5,8 +5,8 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head id="Head1" runat="server">
     <title><asp:Literal runat="server" Text="<%$ Lang:XSJH %>" /></title>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
     <script type="text/javascript">
-        function Close() { window.close(); }
         function DisableCreateSale() { document.getElementById("btnAdd").disabled = true; }
         function ShowConform(message) { if (message != "") alert(message); window.returnValue = 1; }
     </script>
