@@ -13,10 +13,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtAccessIndexOrEmail" runat="server" />
-        <asp:TextBox ID="txtUser" runat="server" />
-        <asp:TextBox ID="txtPassword" runat="server" TextMode="Password" />
-        <input id="txtCode" runat="server" type="text" />
+        <asp:Literal runat="server" Text="<%$ Lang:FrmCrossCompany_AccessIndexOrEmail %>" /> <asp:TextBox ID="txtAccessIndexOrEmail" runat="server" />
+        <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_UserID %>" /> <asp:TextBox ID="txtUser" runat="server" />
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Password %>" /> <asp:TextBox ID="txtPassword" runat="server" TextMode="Password" />
+        <asp:Literal runat="server" Text="<%$ Lang:LoginPage_Login_ValidCode %>" /> <input id="txtCode" runat="server" type="text" />
         <asp:HiddenField ID="hdfCurrentLangKey" runat="server" />
         <asp:Button ID="btnLogin" runat="server" Text="<%$ Lang:LoginPage_Button_Login %>" OnClick="btnLogin_Click" />
         <asp:Label ID="lblMsg" runat="server" />

@@ -37,12 +37,14 @@
         </div>
         <table>
             <tr>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_UserID %>" /></td>
                 <td>
                     <asp:TextBox ID="txtUser" runat="server" MaxLength="20"></asp:TextBox>
                     <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtUser" Display="Dynamic"></asp:RequiredFieldValidator>
                 </td>
             </tr>
             <tr>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Password %>" /></td>
                 <td>
                     <asp:TextBox ID="txtPassword" runat="server" TextMode="Password" MaxLength="20"></asp:TextBox>
                     <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtPassword" Display="Dynamic"></asp:RequiredFieldValidator>

@@ -82,7 +82,7 @@
             <asp:LinkButton ID="lkMoreComp" runat="server">&gt;&gt;</asp:LinkButton>
         </div>
         <div>
-            <asp:DropDownList ID="ddlTimeRange" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlTimeRange_SelectedIndexChanged"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:HandingEvent_DateTime %>" /> <asp:DropDownList ID="ddlTimeRange" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlTimeRange_SelectedIndexChanged"></asp:DropDownList>
             <asp:GridView ID="gvHandingEvent" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvHandingEvent_RowDataBound">
                 <Columns>
                     <asp:TemplateField>

@@ -15,8 +15,8 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_AddressType %>" /></td><td><asp:DropDownList ID="ddlAddressType" runat="server"></asp:DropDownList></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_CountryProvinceCity %>" /></td><td>
                 <asp:DropDownList ID="ddlCountry" runat="server"></asp:DropDownList>
-                <asp:DropDownList ID="ddlProvince" runat="server"></asp:DropDownList>
-                <asp:DropDownList ID="ddlCity" runat="server"></asp:DropDownList></td></tr>
+                <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Province %>" /> <asp:DropDownList ID="ddlProvince" runat="server"></asp:DropDownList>
+                <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_City %>" /> <asp:DropDownList ID="ddlCity" runat="server"></asp:DropDownList></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_ZipCode %>" /></td><td><asp:TextBox ID="txtZipCode" runat="server"></asp:TextBox></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblAddr %>" /></td><td><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox>
                 <asp:RequiredFieldValidator ID="rdfddress" runat="server" ControlToValidate="txtAddress" ErrorMessage="*" EnableClientScript="false"></asp:RequiredFieldValidator></td></tr>

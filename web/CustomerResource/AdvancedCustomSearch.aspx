@@ -7,8 +7,8 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
-        <asp:TextBox ID="txtSearchName" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" /> <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Name %>" /> <asp:TextBox ID="txtSearchName" runat="server"></asp:TextBox>
         <asp:Button ID="btnSetDefault" runat="server" Text="<%$ Lang:默认 %>" />
         <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" />
         <asp:Button ID="btnDeleteQuery" runat="server" Text="<%$ Lang:删除 %>" />

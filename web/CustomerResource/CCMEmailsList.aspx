@@ -25,7 +25,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate><asp:LinkButton ID="lbtnCustomerName" runat="server" Text='<%# Eval("CCE_EmailAddress") %>' OnClick="lbtnCustomerName_Click" /></ItemTemplate>

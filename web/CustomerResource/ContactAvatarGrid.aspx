@@ -11,7 +11,7 @@
         <ky:KYlabel ID="KYlabel40" runat="server" Lankey="Cust_Import_Col_CCM_NAME"></ky:KYlabel>
         <asp:Repeater ID="rptAvatar" runat="server" OnItemDataBound="rptAvatar_ItemDataBound">
             <ItemTemplate>
-                <asp:ImageButton ID="imgAvatar" runat="server" ImageUrl='<%# Eval("CCM_Avatar_URL") %>' OnClick="imgAvatar_Click" />
+                <asp:ImageButton ID="imgAvatar" runat="server" ImageUrl='<%# Eval("CCM_Avatar_URL") %>' AlternateText="<%$ Lang:CustomerResource_ContactAvatar %>" OnClick="imgAvatar_Click" />
                 <asp:LinkButton ID="lnkCCMName" runat="server" Text='<%# Eval("CCM_NAME") %>' CommandArgument='<%# Eval("CCM_KEY") %>' OnClick="lbtnName_Click" />
             </ItemTemplate>
         </asp:Repeater>

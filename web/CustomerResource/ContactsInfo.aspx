@@ -47,7 +47,7 @@
                 <td><ky:KYlabel ID="lblSuspendCheck" runat="server" Lankey="暂停"></ky:KYlabel></td><td><asp:CheckBox ID="chkSuspend" runat="server" /></td></tr>
             <tr><td><ky:KYlabel ID="lblRemarks" runat="server" Lankey="FlowAudit_FlowRemark"></ky:KYlabel><ky:KYlabel ID="lblLimitLenth" runat="server"></ky:KYlabel></td>
                 <td colspan="3"><asp:TextBox ID="txtRemarks" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
-            <tr><td colspan="4"><asp:FileUpload ID="RelatedFile" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ContactAvatar %>" /></td><td colspan="3"><asp:FileUpload ID="RelatedFile" runat="server" /></td></tr>
         </table>
         <ky:KYlabel ID="lblContactInfo" runat="server" Lankey="MarketAnalysis_Contact"></ky:KYlabel>
         <table>
@@ -78,7 +78,7 @@
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:HiddenField ID="hfKey" runat="server" Value='<%# Eval("COC_ID") %>' /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="COC_TYPE_NAME" />
                 <asp:BoundField DataField="COC_VALUE" />

@@ -11,7 +11,7 @@
         <table>
             <tr>
                 <td id="tdAction" runat="server">
-                    <asp:DropDownList ID="ddlContacts" runat="server"></asp:DropDownList>
+                    <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Contact %>" /> <asp:DropDownList ID="ddlContacts" runat="server"></asp:DropDownList>
                     <asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Markup_SetAsMainContact %>" OnClick="btnConfirm_Click" />
                     <asp:Button ID="btnNew" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnNew_Click" />
                     <asp:Button ID="btnDel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDel_Click" />
@@ -30,7 +30,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField></asp:TemplateField>
                 <asp:TemplateField>

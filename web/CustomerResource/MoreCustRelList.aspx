@@ -10,8 +10,8 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <asp:DropDownList ID="ddlRelationType" runat="server"></asp:DropDownList>
-            <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Relationship %>" /> <asp:DropDownList ID="ddlRelationType" runat="server"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /> <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
             <asp:HiddenField ID="hdnCustKey" runat="server" />
             <asp:Button ID="btnSearchCust" runat="server" Text="..." />
             <asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnConfirm_Click" />
@@ -28,7 +28,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="CCR_REL_TYP_NAME" />
                 <asp:TemplateField>

@@ -9,11 +9,11 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox>
-            <asp:TextBox ID="txtPhone" runat="server"></asp:TextBox>
-            <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
-            <asp:TextBox ID="txtOwner" runat="server"></asp:TextBox>
-            <asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:HandingEvent_DateTime %>" /> <asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_TelNo %>" /> <asp:TextBox ID="txtPhone" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /> <asp:TextBox ID="txtCustName" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:CustomerService_dealWith %>" /> <asp:TextBox ID="txtOwner" runat="server"></asp:TextBox>
+            <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Type %>" /> <asp:DropDownList ID="ddlType" runat="server"></asp:DropDownList>
             <asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
             <asp:Button ID="btnDeleteLog" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDeleteLog_Click" />
         </div>
@@ -33,7 +33,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="RE_PHONE">
                     <ItemTemplate><asp:LinkButton ID="lbtnPhone" runat="server" Text='<%# Eval("RE_PHONE") %>' OnClick="lbtnPhone_Click"></asp:LinkButton></ItemTemplate>

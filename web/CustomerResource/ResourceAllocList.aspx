@@ -16,7 +16,7 @@
         <asp:HiddenField ID="hfSortField" runat="server" />
         <asp:HiddenField ID="hfSortDirection" runat="server" Value="0" />
         <div>
-            <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" /> <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
             <asp:TextBox ID="Txt_justly" runat="server" style="display:none"></asp:TextBox>
             <asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />

@@ -10,10 +10,10 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox></td>
-                <td><asp:TextBox ID="txtPhone" runat="server"></asp:TextBox></td>
-                <td><asp:TextBox ID="txtSender" runat="server"></asp:TextBox></td>
-                <td><asp:DropDownList ID="ddlSendStatus" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_SendDateTime %>" /></td><td><asp:TextBox ID="txtStartDT" runat="server"></asp:TextBox> - <asp:TextBox ID="txtEndDT" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_SMSRecipient %>" /></td><td><asp:TextBox ID="txtPhone" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Sender %>" /></td><td><asp:TextBox ID="txtSender" runat="server"></asp:TextBox></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SMS_SendStatus %>" /></td><td><asp:DropDownList ID="ddlSendStatus" runat="server"></asp:DropDownList></td>
                 <td><asp:Button ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" /></td>
             </tr>
         </table>
@@ -31,7 +31,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="sr.SMS_CONTENT">
                     <ItemTemplate><asp:LinkButton ID="lbtnSMSContent" runat="server" Text='<%# Eval("SMS_CONTENT") %>' OnClick="lbtnSMSContent_Click"></asp:LinkButton></ItemTemplate>

@@ -22,7 +22,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="sr.SMS_CONTENT">
                     <ItemTemplate><asp:LinkButton ID="lbtnSMSContent" runat="server" Text='<%# Eval("SMS_CONTENT") %>' OnClick="lbtnSMSContent_Click"></asp:LinkButton></ItemTemplate>

@@ -17,8 +17,8 @@
     <form id="form1" runat="server">
         <table id="tbAssign" runat="server">
             <tr>
-                <td><asp:TextBox ID="txtEscOwnerName" runat="server"></asp:TextBox><asp:HiddenField ID="hdnEmpNo" runat="server" /> <asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td>
-                <td><asp:DropDownList ID="ddlRelationType" runat="server"></asp:DropDownList></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_RelationMgr %>" /></td><td><asp:TextBox ID="txtEscOwnerName" runat="server"></asp:TextBox><asp:HiddenField ID="hdnEmpNo" runat="server" /> <asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_SalesRelation %>" /></td><td><asp:DropDownList ID="ddlRelationType" runat="server"></asp:DropDownList></td>
                 <td><asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnConfirm_Click" /></td>
             </tr>
         </table>

@@ -16,7 +16,7 @@
         <asp:HiddenField ID="hfSortDirection" runat="server" Value="0" />
         <input id="hiddisplay" runat="server" type="hidden" />
         <div>
-            <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" /> <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
             <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
             <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />

@@ -22,9 +22,9 @@
         <asp:HiddenField ID="hfd_email" runat="server" />
         <asp:HiddenField ID="hfCCMKey" runat="server" />
         <table>
-            <tr><td><asp:TextBox ID="txtMailPerson" runat="server"></asp:TextBox></td></tr>
-            <tr><td><asp:TextBox ID="txtPerson" runat="server"></asp:TextBox></td></tr>
-            <tr><td><asp:TextBox ID="txtSMSContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_EmailTo %>" /></td><td><asp:TextBox ID="txtMailPerson" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Subject %>" /></td><td><asp:TextBox ID="txtPerson" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MailContent %>" /></td><td><asp:TextBox ID="txtSMSContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
         </table>
         <asp:Label ID="Label1" runat="server"></asp:Label>
         <asp:Button ID="btnSend" runat="server" Text="<%$ Lang:COMMON_Button_Send %>" OnClick="btnSend_Click" />

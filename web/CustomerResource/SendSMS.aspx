@@ -24,8 +24,8 @@
         <asp:HiddenField ID="hfd_mobile" runat="server" />
         <asp:HiddenField ID="hfCCMKey" runat="server" />
         <table>
-            <tr><td><span id="isMust" runat="server">*</span><asp:TextBox ID="txtPerson" runat="server"></asp:TextBox> <asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td></tr>
-            <tr><td><span id="isMust2" runat="server" visible="false">*</span><asp:TextBox ID="txtSMSContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_SMSRecipient %>" /></td><td><span id="isMust" runat="server">*</span><asp:TextBox ID="txtPerson" runat="server"></asp:TextBox> <asp:Button ID="btnSearchEmp" runat="server" Text="..." /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_SMSContent %>" /></td><td><span id="isMust2" runat="server" visible="false">*</span><asp:TextBox ID="txtSMSContent" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
         </table>
         <asp:Label ID="Label1" runat="server"></asp:Label>
         <asp:Button ID="btnSend" runat="server" Text="<%$ Lang:COMMON_Button_Send %>" OnClick="btnSend_Click" />

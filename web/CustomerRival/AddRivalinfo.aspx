@@ -18,13 +18,13 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <asp:TextBox ID="txt_NO" runat="server" ReadOnly="true" />
+            <asp:Literal runat="server" Text="<%$ Lang:CustomerService_No %>" /> <asp:TextBox ID="txt_NO" runat="server" ReadOnly="true" />
             <div id="ZAll">
-                <asp:TextBox ID="Txt_name" runat="server" />
-                <asp:TextBox ID="Txt_Master" runat="server" />
-                <asp:TextBox ID="Txt_area" runat="server" />
-                <asp:TextBox ID="Txt_trade" runat="server" />
-                <asp:TextBox ID="Txt_introduction" runat="server" TextMode="MultiLine" />
+                <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Name %>" /> <asp:TextBox ID="Txt_name" runat="server" />
+                <asp:Literal runat="server" Text="<%$ Lang:负责人 %>" /> <asp:TextBox ID="Txt_Master" runat="server" />
+                <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MarketArea %>" /> <asp:TextBox ID="Txt_area" runat="server" />
+                <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_TargetIndustry %>" /> <asp:TextBox ID="Txt_trade" runat="server" />
+                <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Summary %>" /> <asp:TextBox ID="Txt_introduction" runat="server" TextMode="MultiLine" />
                 <asp:Label ID="confineLength" runat="server" />
                 <asp:Label ID="Label1" runat="server" />
             </div>

@@ -10,14 +10,14 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <asp:TextBox ID="txt_Title" runat="server" />
-            <asp:TextBox ID="txt_dt" runat="server" />
-            <asp:TextBox ID="txt_place" runat="server" />
-            <asp:TextBox ID="txt_principal" runat="server" />
-            <asp:TextBox ID="txt_calss" runat="server" />
-            <asp:TextBox ID="txt_result" runat="server" TextMode="MultiLine" />
+            <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_PloyTitle %>" /> <asp:TextBox ID="txt_Title" runat="server" />
+            <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_HoldDate %>" /> <asp:TextBox ID="txt_dt" runat="server" />
+            <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_HoldPlace %>" /> <asp:TextBox ID="txt_place" runat="server" />
+            <asp:Literal runat="server" Text="<%$ Lang:负责人 %>" /> <asp:TextBox ID="txt_principal" runat="server" />
+            <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ActType %>" /> <asp:TextBox ID="txt_calss" runat="server" />
+            <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_PloyEffect %>" /> <asp:TextBox ID="txt_result" runat="server" TextMode="MultiLine" />
             <asp:Label ID="confineLength1" runat="server" />
-            <asp:TextBox ID="txt_text" runat="server" TextMode="MultiLine" />
+            <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_PloyContent %>" /> <asp:TextBox ID="txt_text" runat="server" TextMode="MultiLine" />
             <asp:Label ID="confineLength2" runat="server" />
             <asp:Label ID="alert" runat="server" />
             <uc1:ShowEditByInfo ID="ShowEditByInfo1" runat="server" />

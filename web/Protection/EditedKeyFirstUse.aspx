@@ -6,7 +6,7 @@
 </head>
 <body>
     <form id="form1" runat="server">
-    <asp:TextBox ID="txtEmpolyeeName" runat="server" ReadOnly="true" />
+    <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_EmpName %>" /> <asp:TextBox ID="txtEmpolyeeName" runat="server" ReadOnly="true" />
     <asp:Button ID="btnSearchEmp" runat="server" Text="..." OnClick="btnSearchEmp_Click" />
     <asp:Label ID="lbMsg" runat="server" />
     <asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnConfirm_Click" />

@@ -5,10 +5,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-    <asp:TextBox ID="txtKeyReadPwdHeight" runat="server" MaxLength="8" />
-    <asp:TextBox ID="txtKeyReadPwdLow" runat="server" MaxLength="8" />
-    <asp:TextBox ID="txtKeyWritePwdHeight" runat="server" MaxLength="8" />
-    <asp:TextBox ID="txtKeyWritePwdLow" runat="server" MaxLength="8" />
+    <asp:Literal runat="server" Text="<%$ Lang:Protection_ReadPwdHigh %>" /> <asp:TextBox ID="txtKeyReadPwdHeight" runat="server" MaxLength="8" />
+    <asp:Literal runat="server" Text="<%$ Lang:Protection_ReadPwdLow %>" /> <asp:TextBox ID="txtKeyReadPwdLow" runat="server" MaxLength="8" />
+    <asp:Literal runat="server" Text="<%$ Lang:Protection_WritePwdHigh %>" /> <asp:TextBox ID="txtKeyWritePwdHeight" runat="server" MaxLength="8" />
+    <asp:Literal runat="server" Text="<%$ Lang:Protection_WritePwdLow %>" /> <asp:TextBox ID="txtKeyWritePwdLow" runat="server" MaxLength="8" />
     <asp:Label ID="lbMsg" runat="server" />
     <asp:Button ID="btnConfirm" runat="server" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnConfirm_Click" />
     <asp:Button ID="btnClose" runat="server" />

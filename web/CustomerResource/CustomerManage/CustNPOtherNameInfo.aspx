@@ -8,8 +8,8 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:DropDownList ID="ddlNameType" runat="server" /></td></tr>
-            <tr><td><asp:TextBox ID="txtName" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Type %>" /><asp:DropDownList ID="ddlNameType" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtName" runat="server" /></td></tr>
             <tr><td><uc1:EditInfo ID="eiCustName" runat="server" /></td></tr>
         </table>
         <asp:Button ID="btnOK" Text="<%$ Lang:COMMON_Button_OK %>" runat="server" OnClick="btnOK_Click" />

@@ -8,11 +8,11 @@
     <form id="form1" runat="server">
         <asp:Panel ID="pnlInput" runat="server">
             <table>
-                <tr><td><asp:DropDownList ID="ddlAddrType" runat="server" /></td></tr>
-                <tr><td><select id="ddlCountry" runat="server"></select><select id="ddlProvince" runat="server"></select><select id="ddlCity" runat="server"></select>
+                <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_AddressType %>" /></td><td><asp:DropDownList ID="ddlAddrType" runat="server" /></td></tr>
+                <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Country %>" /></td><td><select id="ddlCountry" runat="server"></select> <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Province %>" /> <select id="ddlProvince" runat="server"></select> <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_City %>" /> <select id="ddlCity" runat="server"></select>
                     <asp:HiddenField ID="hdnCountry" runat="server" /><asp:HiddenField ID="hdnProvince" runat="server" /><asp:HiddenField ID="hdnCity" runat="server" /></td></tr>
-                <tr><td><asp:TextBox ID="txtAddress" runat="server" /></td></tr>
-                <tr><td><asp:TextBox ID="txtPostCode" runat="server" /></td></tr>
+                <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Address %>" /></td><td><asp:TextBox ID="txtAddress" runat="server" /></td></tr>
+                <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ZipCode %>" /></td><td><asp:TextBox ID="txtPostCode" runat="server" /></td></tr>
             </table>
         </asp:Panel>
         <uc1:EditInfo ID="eiAddress" runat="server" />

@@ -77,7 +77,7 @@
                     <HeaderTemplate><asp:CheckBox ID="chkHeader" runat="server" /></HeaderTemplate>
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:CustomerService_No %>">
                     <ItemTemplate>
                         <asp:LinkButton ID="lbtnKey" runat="server" Text='<%# Eval("CCMM_KEY") %>' />

@@ -5,7 +5,7 @@
         <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtCustName" runat="server" /></td>
         <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_TelNo %>" /><asp:TextBox ID="txtPhoneNo" runat="server" /></td>
         <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AssignStatus %>" /><asp:DropDownList ID="ddlAssignStatus" runat="server" /></td>
-        <td><asp:Literal runat="server" Text="<%$ Lang:员工 %>" /><asp:TextBox ID="txtEmployee" runat="server" /><asp:TextBox ID="txtEmpId" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:员工 %>" /><asp:TextBox ID="txtEmployee" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_EmpNo %>" /><asp:TextBox ID="txtEmpId" runat="server" /></td>
         <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Department %>" /><asp:DropDownList ID="ddlDepart" runat="server" /></td>
         <td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Post %>" /><asp:DropDownList ID="ddlJob" runat="server" /></td>
         <td><asp:Button ID="btSearch" Text="<%$ Lang:COMMON_Button_Query %>" runat="server" OnClick="btSearch_Click" /><asp:Button ID="btnAssign" Text="<%$ Lang:COMMON_Markup_Assign %>" runat="server" OnClick="btnAssign_Click" /></td>
