@@ -21,9 +21,9 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblAddr %>" /></td><td><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox></td></tr>
             <tr><td><asp:Label ID="labUserName" runat="server"></asp:Label></td></tr>
             <tr><td><asp:Label ID="labRole" runat="server"></asp:Label></td></tr>
-            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OldPassword %>" /></td><td><asp:TextBox ID="txtOldPassword" runat="server" TextMode="Password"></asp:TextBox></td></tr>
-            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_NewPassword %>" /></td><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password"></asp:TextBox></td></tr>
-            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ConfirmPassword %>" /></td><td><asp:TextBox ID="txtConfirmPassword" runat="server" TextMode="Password"></asp:TextBox> <asp:Label ID="labError" runat="server"></asp:Label></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_OldPassword %>" /></td><td><asp:TextBox ID="txtOldPassword" runat="server" TextMode="Password"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_NewPassword %>" /></td><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_ConfirmPassword %>" /></td><td><asp:TextBox ID="txtConfirmPassword" runat="server" TextMode="Password"></asp:TextBox> <asp:Label ID="labError" runat="server"></asp:Label></td></tr>
             <tr><td><asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Markup_SaveUserInformation %>" OnClick="btnSave_Click" /></td></tr>
         </table>
     </form>
