@@ -42,7 +42,7 @@
         <asp:Label ID="lbShow" Text="<%$ Lang:COMMON_Markup_Approver %>" runat="server"></asp:Label>
         <asp:TextBox ID="txtChecker" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:TextBox ID="txtEmployeeId" runat="server" style="display:none"></asp:TextBox>
-        <asp:ImageButton ID="ibtnSearchChecker" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchChecker_Click" />
+        <asp:ImageButton ID="ibtnSearchChecker" ImageUrl="~/Images/search.gif" runat="server" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSearchChecker_Click" />
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <asp:Button ID="btnSubmission" runat="server" Text="<%$ Lang:COMMON_Button_SubmitApproval %>" OnClick="btnSubmission_Click" />
     </form>

@@ -8,10 +8,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtOrderNumber" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtCustomerName" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtStartDate" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtEndDate" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OrderNo %>" /><asp:TextBox ID="txtOrderNumber" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtCustomerName" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_StartTime %>" /><asp:TextBox ID="txtStartDate" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndTime %>" /><asp:TextBox ID="txtEndDate" runat="server"></asp:TextBox>
         <asp:Button ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
         <asp:GridView ID="gvOrder" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrder_RowDataBound"><Columns>
 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_OrderNo %>"><ItemTemplate><asp:Label ID="lblOrderNo" runat="server" Visible="false" Text='<%# Eval("ODMT_NO") %>'></asp:Label><asp:LinkButton ID="lbtnOrderNo" runat="server" OnClick="lbtnOrderNo_Click" Text='<%# Eval("ODMT_NO") %>'></asp:LinkButton></ItemTemplate></asp:TemplateField>

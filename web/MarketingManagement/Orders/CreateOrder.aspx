@@ -14,9 +14,9 @@
         <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:DropDownList ID="ddlCustomer" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustomer_SelectedIndexChanged"></asp:DropDownList>
         <asp:TextBox ID="txtCustomerKey" runat="server" style="display:none"></asp:TextBox>
         <asp:TextBox ID="txtCustomerName" runat="server" style="display:none"></asp:TextBox>
-        <asp:ImageButton ID="ibtnSearchCustomer" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchCustomer_Click" />
+        <asp:ImageButton ID="ibtnSearchCustomer" ImageUrl="~/Images/search.gif" runat="server" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" OnClick="ibtnSearchCustomer_Click" />
         <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuotationNo %>" /><asp:TextBox ID="txtQuoteNumber" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:ImageButton ID="ibtnSearchQuot" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchQuot_Click" />
+        <asp:ImageButton ID="ibtnSearchQuot" ImageUrl="~/Images/search.gif" runat="server" AlternateText="<%$ Lang:SEARCH_QUTO %>" OnClick="ibtnSearchQuot_Click" />
         <asp:Literal runat="server" Text="<%$ Lang:销售机会 %>" /><asp:TextBox ID="txtSaleHap" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Address %>" /><asp:TextBox ID="txtAddress" runat="server"></asp:TextBox>
         <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Province %>" /><asp:TextBox ID="txtState" runat="server"></asp:TextBox>
@@ -28,7 +28,7 @@
         <asp:Label ID="lbtitle" runat="server"></asp:Label>
         <asp:TextBox ID="txtChecker" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:TextBox ID="txtEmployeeId" runat="server" style="display:none"></asp:TextBox>
-        <asp:ImageButton ID="ibtnSearchChecker" ImageUrl="~/Images/search.gif" runat="server" OnClick="ibtnSearchChecker_Click" />
+        <asp:ImageButton ID="ibtnSearchChecker" ImageUrl="~/Images/search.gif" runat="server" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnSearchChecker_Click" />
         <asp:GridView ID="gvOrderItem" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvOrderItem_RowDataBound"><Columns>
 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Select %>"><ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate></asp:TemplateField>
 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Button_Edit %>"><ItemTemplate><asp:ImageButton ID="ibtnEdit" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" runat="server" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>

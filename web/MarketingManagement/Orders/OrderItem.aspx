@@ -7,25 +7,25 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtProductNumber" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtProductName" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:ImageButton ID="imgbtnSearchProduct" ImageUrl="~/Images/search.gif" runat="server" OnClick="imgbtnSearchProduct_Click" CausesValidation="false" />
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductNO %>" /><asp:TextBox ID="txtProductNumber" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductName %>" /><asp:TextBox ID="txtProductName" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:ImageButton ID="imgbtnSearchProduct" ImageUrl="~/Images/search.gif" runat="server" AlternateText="<%$ Lang:COMMON_Button_FindProduct %>" OnClick="imgbtnSearchProduct_Click" CausesValidation="false" />
         <asp:RequiredFieldValidator ID="rfvProdName" runat="server" ControlToValidate="txtProductName" Text="*"></asp:RequiredFieldValidator>
-        <asp:TextBox ID="txtProductPrice" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtProductSpec" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtProductUnit" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UnitPrice %>" /><asp:TextBox ID="txtProductPrice" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_ProductSize %>" /><asp:TextBox ID="txtProductSpec" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Unit %>" /><asp:TextBox ID="txtProductUnit" runat="server" ReadOnly="true"></asp:TextBox>
         <asp:TextBox ID="txtProductUnitFlag" runat="server" Visible="false"></asp:TextBox>
-        <asp:TextBox ID="txtProductQTY" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Qty %>" /><asp:TextBox ID="txtProductQTY" runat="server"></asp:TextBox>
         <asp:RequiredFieldValidator ID="rfvQUIT_QTY" runat="server" ControlToValidate="txtProductQTY" Text="*"></asp:RequiredFieldValidator>
         <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="txtProductQTY" ValidationExpression="^\d+(\.\d+)?$" Text="*"></asp:RegularExpressionValidator>
         <asp:CompareValidator ID="CompareValidator2" runat="server" ControlToValidate="txtProductQTY" Operator="GreaterThan" ValueToCompare="0" Type="Double" Text="*"></asp:CompareValidator>
-        <asp:TextBox ID="txtProductDIS" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Discount %>" /><asp:TextBox ID="txtProductDIS" runat="server"></asp:TextBox>
         <asp:HiddenField ID="hfDis" runat="server" />
-        <input id="txtProductFactPrice" runat="server" type="text" />
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ActualPrice %>" /><input id="txtProductFactPrice" runat="server" type="text" />
         <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="txtProductDIS" ValidationExpression="^\d+(\.\d+)?$" Text="*"></asp:RegularExpressionValidator>
         <asp:CompareValidator ID="CompareValidator1" runat="server" ControlToValidate="txtProductDIS" Operator="LessThanEqual" ValueToCompare="100" Type="Double" Text="*"></asp:CompareValidator>
         <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtProductQTY" Text="*"></asp:RequiredFieldValidator>
-        <input id="txtProductTotal" runat="server" type="text" />
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Subtotal %>" /><input id="txtProductTotal" runat="server" type="text" />
         <asp:Button ID="btnCreate" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnCreate_Click" />
     </form>
 </body>

@@ -8,10 +8,10 @@
 </head>
 <body>
     <form id="form1" runat="server">
-        <asp:TextBox ID="txtQuotNo" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtQuotCustName" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtStartDate" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtEndDate" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuotationNo %>" /><asp:TextBox ID="txtQuotNo" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtQuotCustName" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_StartTime %>" /><asp:TextBox ID="txtStartDate" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_EndTime %>" /><asp:TextBox ID="txtEndDate" runat="server"></asp:TextBox>
         <asp:Button ID="btn_Searche" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btn_Searche_Click" />
         <asp:GridView ID="gvQuotation" runat="server" AutoGenerateColumns="false"><Columns>
 <asp:BoundField DataField="QUOT_CUST_KEY" HeaderText="<%$ Lang:CustomerResource_CustNo %>" />

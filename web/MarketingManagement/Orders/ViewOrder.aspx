@@ -11,20 +11,20 @@
 <body>
     <form id="form1" runat="server">
         <asp:HiddenField ID="hdOrderno" runat="server" />
-        <asp:TextBox ID="txtOrderNumber" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtEmployeeName" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtOrderDate" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtQuoteNumber" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtCustomerName" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtOrderStatus" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtSaleHap" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtAddress" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtState" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtCity" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtZip" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtPayMode" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:TextBox ID="txtPayTerm" runat="server" ReadOnly="true"></asp:TextBox>
-        <asp:Label ID="lblTotalMoney" runat="server"></asp:Label>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_OrderNo %>" /><asp:TextBox ID="txtOrderNumber" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblSalesman %>" /><asp:TextBox ID="txtEmployeeName" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblorderdate %>" /><asp:TextBox ID="txtOrderDate" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuotationNo %>" /><asp:TextBox ID="txtQuoteNumber" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /><asp:TextBox ID="txtCustomerName" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_OrderStatus %>" /><asp:TextBox ID="txtOrderStatus" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:销售机会 %>" /><asp:TextBox ID="txtSaleHap" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Address %>" /><asp:TextBox ID="txtAddress" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Province %>" /><asp:TextBox ID="txtState" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_City %>" /><asp:TextBox ID="txtCity" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ZipCode %>" /><asp:TextBox ID="txtZip" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_PayMethod %>" /><asp:TextBox ID="txtPayMode" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_PayCondition %>" /><asp:TextBox ID="txtPayTerm" runat="server" ReadOnly="true"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_TotalAmount %>" /><asp:Label ID="lblTotalMoney" runat="server"></asp:Label>
         <asp:GridView ID="gvOrderItem" runat="server" AutoGenerateColumns="false"><Columns>
 <asp:BoundField DataField="ODIT_SEQ" HeaderText="<%$ Lang:SalesBehavior_QuotSN %>" />
 <asp:BoundField DataField="ODIT_SKNO" HeaderText="<%$ Lang:SalesBehavior_ProductNO %>" />

@@ -33,7 +33,7 @@
             <ItemTemplate><asp:CheckBox ID="cbAlterItem" runat="server" /></ItemTemplate>
         </asp:TemplateField>
         <asp:TemplateField>
-            <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="eEdit" /></ItemTemplate>
+            <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CommandName="eEdit" /></ItemTemplate>
         </asp:TemplateField>
         <asp:HyperLinkField HeaderText="<%$ Lang:COMMON_Markup_ContractNo %>" DataTextField="SC_NO" />
         <asp:BoundField HeaderText="<%$ Lang:SalesBehavior_ContractSubject %>" DataField="SC_CONT_NAME" />

@@ -32,7 +32,7 @@
         </Columns>
     </asp:GridView>
     <cc1:AspNetPager ID="pagerNav" runat="server" ShowCustomInfo="true" OnPageChanged="pagerNav_PageChanged"></cc1:AspNetPager>
-    <asp:TextBox ID="txt_Total" runat="server" ReadOnly="true"></asp:TextBox>
+    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Total2 %>" /><asp:TextBox ID="txt_Total" runat="server" ReadOnly="true"></asp:TextBox>
     <asp:Label ID="lbl_Money" runat="server"></asp:Label>
 </asp:Panel>
 <asp:Panel ID="DetailEdit" runat="server" Visible="false">

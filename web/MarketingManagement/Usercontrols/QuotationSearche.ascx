@@ -25,7 +25,7 @@
             <ItemTemplate><asp:CheckBox ID="cbAlterItem" runat="server" /></ItemTemplate>
         </asp:TemplateField>
         <asp:TemplateField>
-            <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="eEdit" /></ItemTemplate>
+            <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CommandName="eEdit" /></ItemTemplate>
         </asp:TemplateField>
         <asp:HyperLinkField HeaderText="<%$ Lang:SalesBehavior_QuotationNo %>" DataTextField="QUOT_NO" />
         <asp:BoundField HeaderText="<%$ Lang:CustomerService_CustName %>" DataField="QUOT_CUST_NAME" />

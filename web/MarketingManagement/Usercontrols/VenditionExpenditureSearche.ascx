@@ -2,8 +2,8 @@
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
 <table>
     <tr>
-        <td><asp:TextBox ID="txt_SCS_COSTS_TYPE_CD" runat="server" /></td>
-        <td><asp:TextBox ID="txt_SCS_EMP_NO" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_FeeTpye %>" /></td><td><asp:TextBox ID="txt_SCS_COSTS_TYPE_CD" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Salesman %>" /></td><td><asp:TextBox ID="txt_SCS_EMP_NO" runat="server" /></td>
     </tr>
 </table>
 <asp:Button ID="btn_Searche" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btn_Searche_Click" />
@@ -17,7 +17,7 @@
             <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
         </asp:TemplateField>
         <asp:TemplateField>
-            <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="eEdit" /></ItemTemplate>
+            <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CommandName="eEdit" /></ItemTemplate>
         </asp:TemplateField>
         <asp:HyperLinkField DataTextField="QUOT_NO" />
     </Columns>

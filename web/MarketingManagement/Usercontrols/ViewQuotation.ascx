@@ -4,22 +4,22 @@
 <asp:Label ID="lb_PurchaseRequisition" runat="server" />
 <table>
     <tr>
-        <td><asp:TextBox ID="txt_QuotNo" runat="server" ReadOnly="true" /></td>
-        <td><asp:TextBox ID="txt_QuotCreateDt" runat="server" ReadOnly="true" /></td>
-        <td><asp:TextBox ID="txt_QuotCreateBy" runat="server" ReadOnly="true" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QuotationNo %>" /></td><td><asp:TextBox ID="txt_QuotNo" runat="server" ReadOnly="true" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_QuotationDate %>" /></td><td><asp:TextBox ID="txt_QuotCreateDt" runat="server" ReadOnly="true" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /></td><td><asp:TextBox ID="txt_QuotCreateBy" runat="server" ReadOnly="true" /></td>
     </tr>
     <tr>
-        <td><asp:TextBox ID="txt_QuotCustKey" runat="server" ReadOnly="true" /></td>
-        <td><asp:TextBox ID="txt_QuotCustName" runat="server" ReadOnly="true" /></td>
-        <td><asp:TextBox ID="txt_QuotPhone" runat="server" ReadOnly="true" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustNo %>" /></td><td><asp:TextBox ID="txt_QuotCustKey" runat="server" ReadOnly="true" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_CustName %>" /></td><td><asp:TextBox ID="txt_QuotCustName" runat="server" ReadOnly="true" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblTel %>" /></td><td><asp:TextBox ID="txt_QuotPhone" runat="server" ReadOnly="true" /></td>
     </tr>
     <tr>
-        <td><asp:TextBox ID="txt_QuotState" runat="server" ReadOnly="true" /></td>
-        <td><asp:TextBox ID="txt_QuotCity" runat="server" ReadOnly="true" /></td>
-        <td><asp:TextBox ID="txt_QuotZip" runat="server" ReadOnly="true" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Province %>" /></td><td><asp:TextBox ID="txt_QuotState" runat="server" ReadOnly="true" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_City %>" /></td><td><asp:TextBox ID="txt_QuotCity" runat="server" ReadOnly="true" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_ZipCode %>" /></td><td><asp:TextBox ID="txt_QuotZip" runat="server" ReadOnly="true" /></td>
     </tr>
-    <tr><td colspan="3"><div id="divAddr" runat="server"></div></td></tr>
-    <tr><td colspan="3"><div id="divMemo" runat="server"></div></td></tr>
+    <tr><td colspan="6"><div id="divAddr" runat="server"></div></td></tr>
+    <tr><td colspan="6"><div id="divMemo" runat="server"></div></td></tr>
 </table>
 <asp:Label ID="Label1" runat="server" />
 <asp:ImageButton ID="ibtn_Add" runat="server" Visible="false" />
@@ -39,7 +39,7 @@
     </Columns>
 </asp:GridView>
 <cc1:AspNetPager ID="pagerNav" runat="server" OnPageChanged="pagerNav_PageChanged" />
-<asp:TextBox ID="txt_Total" runat="server" ReadOnly="true" />
+<asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Total2 %>" /><asp:TextBox ID="txt_Total" runat="server" ReadOnly="true" />
 <asp:Label ID="lbl_Money" runat="server" />
 <uc1:EditInfo ID="EdInfo" runat="server" />
 <asp:Button ID="btnPrint" runat="server" Text="<%$ Lang:COMMON_Markup_PrintQuotation %>" />
