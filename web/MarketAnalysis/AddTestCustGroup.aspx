@@ -14,7 +14,7 @@
                 <td>
                     <asp:TextBox ID="txtCustGroupName" runat="server"></asp:TextBox>
                     <asp:HiddenField ID="hdfCustGroupCustCount" runat="server" />
-                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" />
+                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" AlternateText="<%$ Lang:MarketAnalysis_SelectCustGroup %>" />
                     <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtCustGroupName" ErrorMessage="*" EnableClientScript="false"></ky:KYRequiredFieldValidator>
                 </td>
             </tr>

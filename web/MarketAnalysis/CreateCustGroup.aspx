@@ -118,7 +118,7 @@
         <table>
             <tr>
                 <td>
-                    <asp:DropDownList ID="ddlCategory" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCategory_SelectedIndexChanged"></asp:DropDownList>
+                    <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Category %>" /><asp:DropDownList ID="ddlCategory" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCategory_SelectedIndexChanged"></asp:DropDownList>
                     <asp:GridView ID="gvColumnDefine" runat="server" AutoGenerateColumns="false" DataKeyNames="COL_ID" ShowHeader="false"
                         OnRowDataBound="gv_RowDataBound" OnSelectedIndexChanged="gvColumnDefine_SelectedIndexChanged">
                         <Columns><asp:TemplateField><ItemTemplate><%# GetMutillanguage(Convert.ToString(Eval("COL_BUS_NM"))) %></ItemTemplate></asp:TemplateField></Columns>
@@ -129,8 +129,8 @@
                         <asp:ListItem Value=" AND " Text="<%$ Lang:MarketAnalysis_AND %>"></asp:ListItem>
                         <asp:ListItem Value=" OR " Text="<%$ Lang:MarketAnalysis_OR %>"></asp:ListItem>
                     </asp:RadioButtonList>
-                    <asp:DropDownList ID="ddlOperator" runat="server"></asp:DropDownList>
-                    <asp:UpdatePanel ID="UpdatePanel4" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Operator %>" /><asp:DropDownList ID="ddlOperator" runat="server"></asp:DropDownList>
+                    <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Value %>" /><asp:UpdatePanel ID="UpdatePanel4" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
                     <ky:KYButton ID="btnOK" runat="server" CausesValidation="false" Text="<%$ Lang:COMMON_Button_OK %>" OnClick="btnOK_Click" />
                 </td>
             </tr>

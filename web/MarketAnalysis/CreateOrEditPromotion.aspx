@@ -68,7 +68,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandArgument='<%# Eval("RowGuid") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CommandArgument='<%# Eval("RowGuid") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate><asp:LinkButton ID="lbtnCustomerGroupName" runat="server" Text='<%# Eval("CustGroup.CG_GRP_DESC") %>' CommandArgument='<%# Eval("CustGroup.CG_CUST_GRP_KEY") %>' OnClick="lbtnCustomerGroupName_Click"></asp:LinkButton></ItemTemplate>

@@ -14,9 +14,9 @@
         <table>
             <tr>
                 <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CustomerGroupName %>" /></td><td><asp:TextBox ID="txtCustGroupName" runat="server"></asp:TextBox></td>
-                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateDT %>" /></td><td><ky:MinDate ID="dpkFrom" runat="server" /><ky:MaxDate ID="dpkTo" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateDT %>" /></td><td><ky:MinDate ID="dpkFrom" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RangeTo %>" /><ky:MaxDate ID="dpkTo" runat="server" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_EditInfo_CreateBy %>" /></td>
-                <td><input type="hidden" id="hdfCreateBy" /><asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox><asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" /></td>
+                <td><input type="hidden" id="hdfCreateBy" /><asp:TextBox ID="txtCreateBy" runat="server"></asp:TextBox><asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" /></td>
                 <td><ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
             </tr>
         </table>
@@ -35,7 +35,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandArgument='<%# Eval("CG_CUST_GRP_KEY") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CommandArgument='<%# Eval("CG_CUST_GRP_KEY") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="CG_GRP_DESC">
                     <ItemTemplate><asp:LinkButton ID="lbtnCustomerGroupName" runat="server" Text='<%# Eval("CG_GRP_DESC") %>' CommandArgument='<%# Eval("CG_CUST_GRP_KEY") %>' OnClick="lbtnCustomerGroupName_Click"></asp:LinkButton></ItemTemplate>

@@ -42,7 +42,7 @@
         <ky:KYGridView ID="gvLink" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvLink_RowDataBound">
             <Columns>
                 <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:HiddenField ID="hfKey" runat="server" Value='<%# Eval("RIVL_ID") %>' /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate></asp:TemplateField>
                 <asp:BoundField DataField="RIVL_VALUE" />
                 <asp:BoundField DataField="RIVL_TYPE_DESCR" />
             </Columns>
@@ -58,7 +58,7 @@
         <ky:KYGridView ID="gvProd" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvProd_RowDataBound">
             <Columns>
                 <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:HiddenField ID="hfKey" runat="server" Value='<%# Eval("RIVP_ID") %>' /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit2" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit2_Click" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit2" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit2_Click" /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField><ItemTemplate><asp:LinkButton ID="lbtnKey" runat="server" Text='<%# Eval("RIVP_NAME") %>' OnClick="lbl_Click"></asp:LinkButton></ItemTemplate></asp:TemplateField>
                 <asp:BoundField DataField="RIVP_CLASS" />
                 <asp:BoundField DataField="RIVP_TYPE" />
@@ -78,7 +78,7 @@
         <ky:KYGridView ID="gvPloy" runat="server" AutoGenerateColumns="false" OnRowDataBound="gvPloy_RowDataBound">
             <Columns>
                 <asp:TemplateField><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /><asp:HiddenField ID="hfKey" runat="server" Value='<%# Eval("RIVY_ID") %>' /></ItemTemplate></asp:TemplateField>
-                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit3" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit3_Click" /></ItemTemplate></asp:TemplateField>
+                <asp:TemplateField><ItemTemplate><asp:ImageButton ID="ibtnEdit3" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit3_Click" /></ItemTemplate></asp:TemplateField>
                 <asp:TemplateField><ItemTemplate><asp:LinkButton ID="lbtnKey" runat="server" Text='<%# Eval("RIVY_TITLE") %>' OnClick="lbtnKey_Click"></asp:LinkButton></ItemTemplate></asp:TemplateField>
                 <asp:BoundField DataField="RIVY_DT" DataFormatString="{0:yyyy-MM-dd}" />
                 <asp:BoundField DataField="RIVY_PLACE" />

@@ -14,7 +14,7 @@
         <asp:HiddenField ID="hfIsSearch" runat="server" />
         <asp:HiddenField ID="hiddisplay" runat="server" />
         <div>
-            <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" /><asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
             <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
             <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
@@ -35,7 +35,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandArgument='<%# Eval("PRO_PROM_ID") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CommandArgument='<%# Eval("PRO_PROM_ID") %>' OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField SortExpression="PRO_PROM_NM">
                     <ItemTemplate><asp:LinkButton ID="lbtnPromotionName" runat="server" Text='<%# Eval("PRO_PROM_NM") %>' OnClick="lbtnPromotionName_Click"></asp:LinkButton></ItemTemplate>

@@ -22,7 +22,7 @@
             <Columns>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandArgument='<%# Eval("AXS_XSELL_ID") %>' OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CommandArgument='<%# Eval("AXS_XSELL_ID") %>' OnClick="ibtnEdit_Click" />
                         <asp:HiddenField ID="hdfPromotionName" runat="server" Value='<%# Eval("PRO_PROM_NM") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>

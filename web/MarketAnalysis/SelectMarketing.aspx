@@ -18,8 +18,8 @@
                 <td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_Name %>" /></td><td><asp:TextBox ID="txtMarketName" runat="server"></asp:TextBox></td>
             </tr>
             <tr>
-                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><ky:MinDate ID="txtStartDT" runat="server" /><ky:MaxDate ID="txtEndDT" runat="server" /></td>
-                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /></td><td><ky:MinDate ID="txtStartDT2" runat="server" /><ky:MaxDate ID="txtEndDT2" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:Studio_StartDate %>" /></td><td><ky:MinDate ID="txtStartDT" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RangeTo %>" /><ky:MaxDate ID="txtEndDT" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_EndDate %>" /></td><td><ky:MinDate ID="txtStartDT2" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RangeTo %>" /><ky:MaxDate ID="txtEndDT2" runat="server" /></td>
             </tr>
             <tr>
                 <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Status %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server"></asp:DropDownList></td>

@@ -23,16 +23,16 @@
             <asp:ListItem Value="1" Text="<%$ Lang:COMMON_List_Individual %>"></asp:ListItem>
             <asp:ListItem Value="2" Text="<%$ Lang:COMMON_List_NonIndividual %>"></asp:ListItem>
         </asp:RadioButtonList>
-        <asp:ListBox ID="lstExpression" runat="server" AutoPostBack="True" OnSelectedIndexChanged="lstExpression_SelectedIndexChanged"></asp:ListBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Menu_LogicExpression %>" /><asp:ListBox ID="lstExpression" runat="server" AutoPostBack="True" OnSelectedIndexChanged="lstExpression_SelectedIndexChanged"></asp:ListBox>
         <asp:Button ID="btnAddExpression" runat="server" Text="<%$ Lang:新增 %>" OnClick="btnAddExpression_Click" />
         <asp:Button ID="btnUpdateExpression" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdateExpression_Click" />
         <asp:Button ID="btnRemoveExpression" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnRemoveExpression_Click" />
         <asp:Button ID="btnLogicAnd" runat="server" Text="<%$ Lang:MarketAnalysis_AND %>" OnClick="btnLogicAnd_Click" />
         <asp:Button ID="btnLogicOr" runat="server" Text="<%$ Lang:MarketAnalysis_OR %>" OnClick="btnLogicOr_Click" />
-        <asp:TextBox ID="txtSQL" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SQLStatement %>" /><asp:TextBox ID="txtSQL" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
             </asp:View>
             <asp:View ID="vSave" runat="server">
-        <asp:TextBox ID="txtCustGrpDesc" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CustomerGroupName %>" /><asp:TextBox ID="txtCustGrpDesc" runat="server"></asp:TextBox>
         <asp:Button ID="btnCount" runat="server" Text="<%$ Lang:COMMON_LABEL_Count %>" OnClick="btnCount_Click" />
         <asp:Button ID="btnExcute" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnExcute_Click" />
             </asp:View>
@@ -51,7 +51,7 @@
                     <ItemTemplate><asp:Label ID="lblCustType" runat="server" Text='<%# Eval("CUS_TYP_CD").ToString() == "1" ? Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_List_Individual") : Eval("CUS_TYP_CD").ToString() == "2" ? Lorrolio.CRMS.Common.MutiLanguageHelper.GetMutillanguage("COMMON_List_NonIndividual") : "" %>'></asp:Label></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>

@@ -15,9 +15,9 @@
             <asp:ListItem Value="1" Text="<%$ Lang:COMMON_List_Individual %>"></asp:ListItem>
             <asp:ListItem Value="2" Text="<%$ Lang:COMMON_List_NonIndividual %>"></asp:ListItem>
         </asp:RadioButtonList>
-        <asp:TextBox ID="txtCustGrpDesc" runat="server"></asp:TextBox>
-        <asp:TextBox ID="txtExpression" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
-        <asp:TextBox ID="txtSQL" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_CustomerGroupName %>" /><asp:TextBox ID="txtCustGrpDesc" runat="server"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Menu_LogicExpression %>" /><asp:TextBox ID="txtExpression" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
+        <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_SQLStatement %>" /><asp:TextBox ID="txtSQL" runat="server" TextMode="MultiLine" ReadOnly="True"></asp:TextBox>
         <uc1:EditInfo ID="EdInfo" runat="server" />
         <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnUpdate_Click" />
         <asp:Button ID="btnCount" runat="server" Text="<%$ Lang:COMMON_LABEL_Count %>" OnClick="btnCount_Click" />
@@ -45,7 +45,7 @@
                     <ItemTemplate><asp:Label ID="lblContactManKey" runat="server" Visible="False" Text='<%# Eval("CCM_KEY") %>'></asp:Label><asp:LinkButton ID="lbtnContactManName" runat="server" Text='<%# Eval("CCM_NAME") %>'></asp:LinkButton></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" /></ItemTemplate>
                 </asp:TemplateField>
             </Columns>
         </asp:GridView>

@@ -14,10 +14,10 @@
             </Items>
         </asp:Menu>
         <asp:Panel ID="pnlMain" runat="server">
-            <asp:DropDownList ID="ddlCategory" runat="server" AutoPostBack="True" OnSelectedIndexChanged="ddlCategory_SelectedIndexChanged"></asp:DropDownList>
-            <asp:DropDownList ID="ddlField" runat="server"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:SystemSetting_Category %>" /><asp:DropDownList ID="ddlCategory" runat="server" AutoPostBack="True" OnSelectedIndexChanged="ddlCategory_SelectedIndexChanged"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:FieldSet_FieldCaption %>" /><asp:DropDownList ID="ddlField" runat="server"></asp:DropDownList>
             <asp:Button ID="btnAddCond" runat="server" Text="<%$ Lang:COMMON_Button_Add %>" OnClick="btnAddCond_Click" />
-            <asp:ListBox ID="lstCond" runat="server" SelectionMode="Multiple"></asp:ListBox>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Menu_LogicExpression %>" /><asp:ListBox ID="lstCond" runat="server" SelectionMode="Multiple"></asp:ListBox>
             <asp:Button ID="btnRemoveCond" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnRemoveCond_Click" />
         </asp:Panel>
         <asp:MultiView ID="mvMain" runat="server">
@@ -34,7 +34,7 @@
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:Label ID="lblKey" runat="server" Visible="False" Text='<%# Eval("CG_CUST_GRP_KEY") %>'></asp:Label><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:Label ID="lblKey" runat="server" Visible="False" Text='<%# Eval("CG_CUST_GRP_KEY") %>'></asp:Label><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="CG_GRP_DESC" HeaderText="<%$ Lang:MarketAnalysis_CustomerGroupName %>" />
                 <asp:BoundField DataField="CG_CUST_GRP_CNT" HeaderText="<%$ Lang:MarketAnalysis_CustomerCount %>" />
@@ -61,7 +61,7 @@
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:Label ID="lblKey" runat="server" Visible="False" Text='<%# Eval("CG_CUST_GRP_KEY") %>'></asp:Label><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:Label ID="lblKey" runat="server" Visible="False" Text='<%# Eval("CG_CUST_GRP_KEY") %>'></asp:Label><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField DataField="CG_GRP_DESC" HeaderText="<%$ Lang:MarketAnalysis_CustomerGroupName %>" />
                 <asp:BoundField DataField="CG_CUST_GRP_CNT" HeaderText="<%$ Lang:MarketAnalysis_CustomerCount %>" />

@@ -14,17 +14,17 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_ProductName %>" /></td><td><asp:TextBox ID="txtProdName" runat="server"></asp:TextBox></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_LABEL_ProductClass %>" /></td><td><asp:DropDownList ID="ddlProdClass" runat="server"></asp:DropDownList></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_NetPrice %>" /></td><td><asp:TextBox ID="txtProdPrice" runat="server"></asp:TextBox></td></tr>
-            <tr><td></td><td><asp:TextBox ID="txtMinPrice" runat="server"></asp:TextBox></td></tr>
-            <tr><td></td><td><asp:DropDownList ID="ddlProdUM" runat="server"></asp:DropDownList></td></tr>
-            <tr><td></td><td><asp:TextBox ID="txtProdSpec" runat="server"></asp:TextBox></td></tr>
-            <tr><td></td><td><asp:DropDownList ID="ddlProdAuxUM" runat="server"></asp:DropDownList>
-                <asp:TextBox ID="txtAuxQty" runat="server"></asp:TextBox>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_LowestPrice %>" /></td><td><asp:TextBox ID="txtMinPrice" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Unit %>" /></td><td><asp:DropDownList ID="ddlProdUM" runat="server"></asp:DropDownList></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SystemSetting_ProductSize %>" /></td><td><asp:TextBox ID="txtProdSpec" runat="server"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_AuxiliaryUnit %>" /></td><td><asp:DropDownList ID="ddlProdAuxUM" runat="server"></asp:DropDownList>
+                <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ConversionQty %>" /><asp:TextBox ID="txtAuxQty" runat="server"></asp:TextBox>
                 <asp:RegularExpressionValidator ID="revProdAuxQty" runat="server" ControlToValidate="txtAuxQty" ValidationExpression="\d+(\.\d+)?" EnableClientScript="false"></asp:RegularExpressionValidator></td></tr>
-            <tr><td></td><td><asp:CheckBox ID="chkSaleStatus" runat="server" /></td></tr>
-            <tr><td></td><td><asp:TextBox ID="txtProdLongDesc" runat="server" TextMode="MultiLine"></asp:TextBox>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Discontinue %>" /></td><td><asp:CheckBox ID="chkSaleStatus" runat="server" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Description %>" /></td><td><asp:TextBox ID="txtProdLongDesc" runat="server" TextMode="MultiLine"></asp:TextBox>
                 <asp:Label ID="lblProdLongDesc" runat="server" Visible="false"></asp:Label></td></tr>
-            <tr><td></td><td id="tdDefault" runat="server"><asp:TextBox ID="txtProdDefault" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
-            <tr><td></td><td><img id="imgProd" runat="server" alt="" />
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Remark %>" /></td><td id="tdDefault" runat="server"><asp:TextBox ID="txtProdDefault" runat="server" TextMode="MultiLine"></asp:TextBox></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Picture %>" /></td><td><img id="imgProd" runat="server" alt="" />
                 <input id="flUpload" runat="server" type="file" />
                 <asp:RegularExpressionValidator ID="revProdPictureFile" runat="server" ControlToValidate="flUpload" ValidationExpression=".*\.(jpg|JPG|gif|GIF|png|PNG|bmp|BMP)" EnableClientScript="false"></asp:RegularExpressionValidator></td></tr>
         </table>

@@ -26,16 +26,16 @@
                 <td><asp:Literal runat="server" Text="<%$ Lang:KHQ %>" /></td>
                 <td>
                     <asp:TextBox ID="txtCustGroupName" runat="server" ReadOnly="true" />
-                    <asp:ImageButton ID="imgSelectCustGroup" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCustGroup_Click" />
+                    <asp:ImageButton ID="imgSelectCustGroup" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCustGroup_Click" AlternateText="<%$ Lang:MarketAnalysis_SelectCustGroup %>" />
                 </td>
             </tr>
-            <tr><td></td><td><asp:TextBox ID="txtStatus" runat="server" ReadOnly="true" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_TestStatus %>" /></td><td><asp:TextBox ID="txtStatus" runat="server" ReadOnly="true" /></td></tr>
             <tr id="trTestPec" runat="server">
-                <td>%</td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_TestPercent %>" />%</td>
                 <td><asp:TextBox ID="txtTestCustPec" runat="server" /><asp:RequiredFieldValidator ID="rfvTestCustPec" runat="server" ControlToValidate="txtTestCustPec" Text="*" /></td>
             </tr>
             <tr id="trTestCustCnt" runat="server">
-                <td></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_TestQty %>" /></td>
                 <td><asp:TextBox ID="txtTestCustCnt" runat="server" /><asp:CompareValidator ID="cvCustCnt" runat="server" ControlToValidate="txtTestCustCnt" Operator="DataTypeCheck" Type="Integer" Text="*" /></td>
             </tr>
             <tr id="trTestStartDT" runat="server">

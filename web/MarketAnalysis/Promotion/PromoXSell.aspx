@@ -23,7 +23,7 @@
             <Columns>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                         <asp:Label ID="lblXSELLID" runat="server" Visible="false" Text='<%# Eval("AXS_XSELL_ID") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>

@@ -21,7 +21,7 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:MarketAnalysis_PromotionStatus %>" /></td><td><asp:DropDownList ID="ddlStatus" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlStatus_SelectedIndexChanged" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:CODE_DESCR_AXS_REJ_REASON_CD_CAPTION %>" /></td><td><asp:DropDownList ID="ddlRej" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProcessingMethod %>" /></td><td><asp:DropDownList ID="ddlOfferMethod" runat="server" /></td></tr>
-            <tr><td></td><td><asp:TextBox ID="txtComment" runat="server" TextMode="MultiLine" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Remark %>" /></td><td><asp:TextBox ID="txtComment" runat="server" TextMode="MultiLine" /></td></tr>
         </table>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
         <input id="btnClose" runat="server" type="button" value="<%$ Lang:COMMON_Button_Close %>" />
