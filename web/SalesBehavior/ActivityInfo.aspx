@@ -65,12 +65,12 @@
                 <td><asp:DropDownList ID="drpActStatus" runat="server" /></td>
             </tr>
             <tr>
-                <td><asp:Label ID="lblContactMode" runat="server" /></td>
+                <td><asp:Label ID="lblContactMode" runat="server" Text="<%$ Lang:SalesBehavior_ContactMethod %>" /></td>
                 <td>
                     <asp:DropDownList ID="drpActContactMode" runat="server" />
-                    <asp:TextBox ID="txtActContactDesc" runat="server" />
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactMethodDetail %>" /><asp:TextBox ID="txtActContactDesc" runat="server" />
                 </td>
-                <td><asp:Label ID="txt" runat="server" /></td>
+                <td><asp:Label ID="txt" runat="server" Text="<%$ Lang:Activity_RelateModule_CD_DESC %>" /></td>
                 <td>
                     <asp:TextBox ID="txtRelateModuleName" runat="server" />
                     <asp:Button ID="btnSearchRelateModule" runat="server" Text="..." />
@@ -82,7 +82,7 @@
                 <td colspan="2">
                     <asp:CheckBox ID="chkRemind" runat="server" />
                     <kc:KYNumberBox ID="txtRemindValue" runat="server" />
-                    <asp:DropDownList ID="drpRemindType" runat="server" />
+                    <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Unit %>" /><asp:DropDownList ID="drpRemindType" runat="server" />
                 </td>
             </tr>
             <tr>
@@ -103,7 +103,7 @@
                 </td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="KYlabel9" runat="server" /></td>
+                <td><ky:KYlabel ID="KYlabel9" runat="server" Lankey="SalesBehavior_Remark" /></td>
                 <td colspan="3">
                     <ky:KYlabel ID="KYlabel10" runat="server" />
                     <asp:TextBox ID="txtActRemarks" runat="server" TextMode="MultiLine" />

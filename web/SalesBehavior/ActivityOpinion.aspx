@@ -9,7 +9,7 @@
 <body>
     <form id="form1" runat="server">
         <div>
-            <asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" Rows="8" Width="95%" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Opinion %>" /><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" Rows="8" Width="95%" />
         </div>
         <ky:KYlabel ID="lblMsg" runat="server" ForeColor="Red" />
         <div>

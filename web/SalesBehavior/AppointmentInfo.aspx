@@ -20,7 +20,7 @@
                 <td><ky:KYlabel ID="lblCustName" runat="server" Lankey="SalesBehavior_lblCustName" /></td>
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
-                    <asp:ImageButton ID="btnSearchCust" runat="server" ImageUrl="~/images/search.gif" OnClick="btnSearchCust_Click" CausesValidation="false" />
+                    <asp:ImageButton ID="btnSearchCust" runat="server" ImageUrl="~/images/search.gif" OnClick="btnSearchCust_Click" CausesValidation="false" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" />
                     <ky:KYRequiredFieldValidator ID="rvfCustName" runat="server" ControlToValidate="txtCustName" ErrorMessage="*" Display="Dynamic" />
                 </td>
                 <td><ky:KYlabel ID="lblSalesman" runat="server" Lankey="SalesBehavior_lblSalesman" /></td>
@@ -34,8 +34,8 @@
                 <td><ky:KYlabel ID="lblOpportunity" runat="server" Lankey="SalesBehavior_Opportunity" /></td>
                 <td>
                     <asp:DropDownList ID="ddlOppor" runat="server" />
-                    <asp:TextBox ID="txtOppor" runat="server" />
-                    <ky:KYImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" OnClick="ibtnOpporNew_Click" CausesValidation="false" />
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_NewOpportunity %>" /><asp:TextBox ID="txtOppor" runat="server" />
+                    <ky:KYImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" OnClick="ibtnOpporNew_Click" CausesValidation="false" AlternateText="<%$ Lang:COMMON_Markup_NewOpportunity %>" />
                 </td>
                 <td><ky:KYlabel ID="lblContact" runat="server" Lankey="SalesBehavior_lblContact" /></td>
                 <td><asp:DropDownList ID="ddlContact" runat="server" /></td>

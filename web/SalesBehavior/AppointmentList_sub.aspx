@@ -26,7 +26,7 @@
             <tr>
                 <td><ky:KYlabel ID="lblTime" runat="server" Lankey="SalesBehavior_PlannedTime" /></td>
                 <td><ky:DatePicker ID="txtTimeStart" runat="server" /></td>
-                <td><ky:DatePicker ID="txtTimeEnd" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RangeTo %>" /><ky:DatePicker ID="txtTimeEnd" runat="server" /></td>
                 <td><ky:KYlabel ID="lblSales" runat="server" Lankey="SalesBehavior_lblSalesman" /></td>
                 <td><asp:TextBox ID="txtSales" runat="server" /></td>
                 <td><ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
@@ -41,7 +41,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                         <asp:Label ID="Lkey" runat="server" style="display:none" Text='<%# Eval("SA_KEY") %>' />
                         <asp:Label ID="chancestatus" runat="server" style="display:none" Text='<%# Eval("SRF_STATUS") %>' />
                         <asp:Label ID="lblRel" runat="server" style="display:none" Text='<%# Eval("REL") %>' />

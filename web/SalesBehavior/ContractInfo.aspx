@@ -105,7 +105,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" CausesValidation="false" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" CausesValidation="false" />
                         <asp:Label ID="PayItemsKey" runat="server" style="display:none" Text='<%# Eval("SCP_KEY") %>' />
                         <asp:HiddenField ID="hfPayItemsKey" runat="server" Value='<%# Eval("SCP_KEY") %>' />
                         <asp:HiddenField ID="hfScNo" runat="server" Value='<%# Eval("SCP_SC_NO") %>' />
@@ -131,7 +131,7 @@
             <ky:KYButton ID="btndel" runat="server" Text="<%$ Lang:删除 %>" OnClick="btndel_Click" CausesValidation="false" />
         </div>
         <div id="historydiv" runat="server">
-            <input id="historyIMG" runat="server" type="image" src="../images/search.gif" onserverclick="historyIMG_ServerClick" />
+            <input id="historyIMG" runat="server" type="image" src="../images/search.gif" onserverclick="historyIMG_ServerClick" alt="<%$ Lang:SalesBehavior_RemitRecord %>" />
             <ky:KYLinkButton ID="historylbl" runat="server" Text="<%$ Lang:SalesBehavior_RemitRecord %>" OnClick="historylbl_Click" CausesValidation="false" />
             <asp:Label ID="lbl1" runat="server" />
             <asp:Label ID="lbl2" runat="server" />

@@ -17,7 +17,7 @@
         <input id="hfSortField" runat="server" type="hidden" />
         <input id="hfSortDirection" runat="server" type="hidden" value="0" />
         <div>
-            <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" /><asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
             <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" />
             <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
@@ -35,7 +35,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                         <asp:Label ID="Custkey" runat="server" style="display:none" Text='<%# Eval("SC_CUST_KEY") %>' />
                         <asp:Label ID="lblRel" runat="server" style="display:none" Text='<%# Eval("REL") %>' />
                         <asp:Label ID="Contact_STATUS" runat="server" style="display:none" Text='<%# Eval("SC_STATUS") %>' />

@@ -26,9 +26,9 @@
             </tr>
             <tr>
                 <td><ky:KYlabel ID="lblExpiry" runat="server" Lankey="SalesBehavior_EffectDT" /></td>
-                <td><ky:DatePicker ID="txtExpiryStart" runat="server" /><ky:DatePicker ID="txtExpiryEnd" runat="server" /></td>
+                <td><ky:DatePicker ID="txtExpiryStart" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RangeTo %>" /><ky:DatePicker ID="txtExpiryEnd" runat="server" /></td>
                 <td><ky:KYlabel ID="lblSignDT" runat="server" Lankey="SalesBehavior_ContractSignDT" /></td>
-                <td><ky:DatePicker ID="MinefectDate" runat="server" /><ky:DatePicker ID="MaxefectDate" runat="server" /></td>
+                <td><ky:DatePicker ID="MinefectDate" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RangeTo %>" /><ky:DatePicker ID="MaxefectDate" runat="server" /></td>
                 <td colspan="2"><ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /></td>
             </tr>
         </table>
@@ -41,7 +41,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                         <asp:Label ID="Contact_STATUS" runat="server" style="display:none" Text='<%# Eval("SC_STATUS") %>' />
                         <asp:Label ID="chanceStatus" runat="server" style="display:none" Text='<%# Eval("SRF_STATUS") %>' />
                         <asp:Label ID="Contract_AuditStatus" runat="server" style="display:none" Text='<%# Eval("SC_AUDIT_STATUS") %>' />

@@ -18,7 +18,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                         <asp:HiddenField ID="hfRemitKey" runat="server" Value='<%# Eval("SCR_KEY") %>' />
                         <asp:HiddenField ID="hfSCPKey" runat="server" Value='<%# Eval("SCR_SCP_KEY") %>' />
                     </ItemTemplate>

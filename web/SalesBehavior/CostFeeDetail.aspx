@@ -29,7 +29,7 @@
                 <td><ky:KYlabel ID="lblOpp" runat="server" Lankey="SalesBehavior_Opportunity" /></td>
                 <td>
                     <asp:DropDownList ID="ddlopp" runat="server" />
-                    <asp:ImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" OnClick="ibtnOpporNew_Click" />
+                    <asp:ImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" OnClick="ibtnOpporNew_Click" AlternateText="<%$ Lang:COMMON_Markup_NewOpportunity %>" />
                 </td>
             </tr>
             <tr>

@@ -28,11 +28,10 @@
                 <td><asp:TextBox ID="txtAmount" runat="server" ReadOnly="true" /></td>
                 <td>
                     <ky:KYlabel ID="lblStatus" runat="server" Lankey="SalesBehavior_FeePaystatus" />
-                    <ky:KYlabel ID="lblAuditStatus" runat="server" Lankey="FlowAudit_AuditRecord" />
                 </td>
                 <td>
                     <asp:DropDownList ID="ddlStatus" runat="server" Enabled="false" />
-                    <asp:DropDownList ID="ddlAuditStatus" runat="server" Enabled="false" />
+                    <ky:KYlabel ID="lblAuditStatus" runat="server" Lankey="FlowAudit_AuditStatus" /><asp:DropDownList ID="ddlAuditStatus" runat="server" Enabled="false" />
                 </td>
             </tr>
         </table>
@@ -48,7 +47,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                         <asp:Label ID="custkey" runat="server" style="display:none" Text='<%# Eval("SCI_CUST_KEY") %>' />
                     </ItemTemplate>
                 </asp:TemplateField>
@@ -65,7 +64,7 @@
             </Columns>
         </ky:KYGridView>
         <div id="divFlow" runat="server">
-            <asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY" />
+            <asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Flow %>" /><asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY" />
         </div>
         <div id="divRecords" runat="server">
             <asp:Image ID="imgHistory" runat="server" ImageUrl="~/images/search.gif" />

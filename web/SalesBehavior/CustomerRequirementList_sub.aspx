@@ -21,7 +21,7 @@
             <asp:DropDownList ID="ddlLevel" runat="server" />
             <ky:KYlabel ID="lblRecorder" runat="server" Lankey="SalesBehavior_lblrecorder" />
             <asp:TextBox ID="txtrecorder" runat="server" />
-            <ky:KYImageButton ID="btnrecorder" runat="server" ImageUrl="~/images/search.gif" OnClick="btnrecorder_Click" />
+            <ky:KYImageButton ID="btnrecorder" runat="server" ImageUrl="~/images/search.gif" OnClick="btnrecorder_Click" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" />
             <ky:KYlabel ID="lblQuestionTime" runat="server" Lankey="SalesBehavior_QuestionTime" />
             <ky:DatePicker ID="txtQuestionTime1" runat="server" /> - <ky:DatePicker ID="txtQuestionTime2" runat="server" />
             <ky:KYButton ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
@@ -35,7 +35,7 @@
                     <ItemTemplate><asp:CheckBox ID="chbSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><ky:KYImageButton ID="editbt" runat="server" ImageUrl="~/images/edit.png" OnClick="editbt_Click" /></ItemTemplate>
+                    <ItemTemplate><ky:KYImageButton ID="editbt" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="editbt_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>

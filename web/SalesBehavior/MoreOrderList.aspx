@@ -21,7 +21,7 @@
                     </ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><ky:KYImageButton ID="KYImageButton1" runat="server" ImageUrl="~/images/edit.png" OnClick="KYImageButton1_Click" /></ItemTemplate>
+                    <ItemTemplate><ky:KYImageButton ID="KYImageButton1" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="KYImageButton1_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>

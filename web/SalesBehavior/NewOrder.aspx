@@ -41,15 +41,15 @@
                 <td><ky:KYlabel ID="lblSales" runat="server" Lankey="SalesBehavior_lblSalesman" /></td>
                 <td>
                     <asp:DropDownList ID="ddlSales" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlSales_onchange" />
-                    <asp:TextBox ID="txtSaler" runat="server" />
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Salesman %>" /><asp:TextBox ID="txtSaler" runat="server" />
                 </td>
             </tr>
             <tr>
                 <td><ky:KYlabel ID="lblOppor" runat="server" Lankey="SalesBehavior_Opportunity" /></td>
                 <td>
                     <asp:DropDownList ID="ddlOppor" runat="server" />
-                    <asp:TextBox ID="txtOppor" runat="server" />
-                    <asp:ImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" OnClick="ibtnOpporNew_Click" CausesValidation="false" />
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_NewOpportunity %>" /><asp:TextBox ID="txtOppor" runat="server" />
+                    <asp:ImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" OnClick="ibtnOpporNew_Click" CausesValidation="false" AlternateText="<%$ Lang:COMMON_Markup_NewOpportunity %>" />
                 </td>
                 <td><ky:KYlabel ID="lblContact" runat="server" Lankey="SalesBehavior_lblContact" /></td>
                 <td><asp:TextBox ID="txtcontact" runat="server" /></td>
@@ -98,11 +98,10 @@
                 <td><asp:TextBox ID="txtmaker" runat="server" ReadOnly="true" /></td>
                 <td>
                     <ky:KYlabel ID="lblStatus" runat="server" Lankey="SalesBehavior_OrderStatus" />
-                    <ky:KYlabel ID="lblAuditStatus" runat="server" Lankey="FlowAudit_AuditStatus" />
                 </td>
                 <td>
                     <asp:DropDownList ID="ddlStatus" runat="server" Enabled="false" />
-                    <asp:DropDownList ID="ddlAuditStatus" runat="server" Enabled="false" />
+                    <ky:KYlabel ID="lblAuditStatus" runat="server" Lankey="FlowAudit_AuditStatus" /><asp:DropDownList ID="ddlAuditStatus" runat="server" Enabled="false" />
                 </td>
             </tr>
             <tr>
@@ -126,7 +125,7 @@
                     <ItemTemplate><asp:CheckBox ID="KYCheckBox1" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="btnedit" runat="server" ImageUrl="~/images/edit.png" OnClick="btnedit_Click" CausesValidation="false" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="btnedit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="btnedit_Click" CausesValidation="false" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate><%# Container.DataItemIndex + 1 %></ItemTemplate>
@@ -186,7 +185,7 @@
             <asp:CheckBox ID="chkSendAtt" runat="server" />
         </div>
         <div id="divFlow" runat="server">
-            <asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY" />
+            <asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Flow %>" /><asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY" />
         </div>
         <div id="divRecords" runat="server">
             <asp:Image ID="imgHistory" runat="server" ImageUrl="~/images/history.gif" />

@@ -29,7 +29,7 @@
                 <td><ky:KYlabel ID="lblCustName" runat="server" Lankey="SalesBehavior_lblCustName" /></td>
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
-                    <asp:ImageButton ID="btnSearchCust" runat="server" ImageUrl="~/images/search.gif" OnClick="btnSearchCust_Click" CausesValidation="false" />
+                    <asp:ImageButton ID="btnSearchCust" runat="server" ImageUrl="~/images/search.gif" OnClick="btnSearchCust_Click" CausesValidation="false" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" />
                     <ky:KYRequiredFieldValidator ID="Required2" runat="server" ControlToValidate="txtCustName" ErrorMessage="*" Display="Dynamic" />
                 </td>
                 <td><ky:KYlabel ID="lblContact" runat="server" Lankey="SalesBehavior_lblContact" /></td>

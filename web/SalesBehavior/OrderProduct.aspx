@@ -81,7 +81,7 @@
                 </td>
             </tr>
             <tr>
-                <td><ky:KYlabel ID="lblRealPrice" runat="server" Lankey="SalesBehavior_NetPrice" /></td>
+                <td><ky:KYlabel ID="lblRealPrice" runat="server" Lankey="COMMON_Markup_ActualPrice" /></td>
                 <td><st:NumberBox ID="txtRealPrice" runat="server" /></td>
             </tr>
             <tr>

@@ -14,10 +14,10 @@
             <asp:TextBox ID="txtorderno" runat="server" />
             <ky:KYlabel ID="lblCust" runat="server" Lankey="SalesBehavior_lblCustName" />
             <asp:TextBox ID="txtcust" runat="server" />
-            <asp:ImageButton ID="btnCustSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="btnCustSearch_Click" />
+            <asp:ImageButton ID="btnCustSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="btnCustSearch_Click" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" />
             <ky:KYlabel ID="lblOrderDate" runat="server" Lankey="SalesBehavior_lblorderdate" />
             <asp:TextBox ID="txtSubmitStart" runat="server" />
-            <asp:TextBox ID="txtSubmitend" runat="server" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RangeTo %>" /><asp:TextBox ID="txtSubmitend" runat="server" />
             <ky:KYButton ID="btSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
         </div>
         <ky:KYGridView ID="gvorder" runat="server" AutoGenerateColumns="False" Width="100%" OnRowDataBound="gvorder_RowDataBound">
@@ -45,9 +45,9 @@
             </Columns>
         </ky:KYGridView>
         <div id="dialogFooter" runat="server">
-            <asp:RadioButtonList ID="RedioNextType" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="RedioNextType_SelectedIndexChanged" />
-            <asp:DropDownList ID="ddlApproved" runat="server" />
-            <asp:TextBox ID="txtremark" runat="server" TextMode="MultiLine" />
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Next %>" /><asp:RadioButtonList ID="RedioNextType" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="RedioNextType_SelectedIndexChanged" />
+            <asp:Literal runat="server" Text="<%$ Lang:CustomerService_dealWith %>" /><asp:DropDownList ID="ddlApproved" runat="server" />
+            <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Remark %>" /><asp:TextBox ID="txtremark" runat="server" TextMode="MultiLine" />
             <ky:KYlabel ID="MessageInfo" runat="server" />
             <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:Check %>" OnClick="btnSave_Click" />
             <ky:KYButton ID="btnReject" runat="server" Text="<%$ Lang:SalesBehavior_OrderCheckStatus_2 %>" />

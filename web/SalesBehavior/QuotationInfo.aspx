@@ -47,7 +47,7 @@
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
                     <ky:KYRequiredFieldValidator ID="Required3" runat="server" ControlToValidate="txtCustName" EnableClientScript="false" Text="*" />
-                    <asp:ImageButton ID="btnSearchCust" runat="server" ImageUrl="~/images/search.gif" OnClick="btnSearchCust_Click" />
+                    <asp:ImageButton ID="btnSearchCust" runat="server" ImageUrl="~/images/search.gif" OnClick="btnSearchCust_Click" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" />
                 </td>
                 <td><ky:KYlabel ID="lblContact" runat="server" Lankey="SalesBehavior_lblContact" /></td>
                 <td><asp:TextBox ID="txtContact" runat="server" /></td>
@@ -67,12 +67,12 @@
                 <td><ky:KYlabel ID="lblOppor" runat="server" Lankey="SalesBehavior_Opportunity" /></td>
                 <td>
                     <asp:DropDownList ID="ddlOppor" runat="server" />
-                    <asp:TextBox ID="txtOppor" runat="server" />
-                    <asp:ImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" OnClick="ibtnOpporNew_Click" />
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_NewOpportunity %>" /><asp:TextBox ID="txtOppor" runat="server" />
+                    <asp:ImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" OnClick="ibtnOpporNew_Click" AlternateText="<%$ Lang:COMMON_Markup_NewOpportunity %>" />
                 </td>
             </tr>
             <tr>
-                <td></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_InvoiceType %>" /></td>
                 <td><asp:DropDownList ID="drpInvoiceType" runat="server" /></td>
                 <td><ky:KYlabel ID="lblReport" runat="server" Lankey="COMMON_EditInfo_CreateBy" /></td>
                 <td><asp:TextBox ID="txtreport" runat="server" ReadOnly="true" /></td>
@@ -110,7 +110,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                         <asp:HiddenField ID="hfKey" runat="server" Value='<%# Eval("QUIT_KEY") %>' />
                         <asp:HiddenField ID="hfProductNo" runat="server" Value='<%# Eval("QUIT_PROD_NO") %>' />
                         <asp:HiddenField ID="hfProductQuotPrice" runat="server" Value='<%# Eval("QUIT_PRICE") %>' />
@@ -158,7 +158,7 @@
             </tr>
         </table>
         <div id="divFlow" runat="server">
-            <asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY" />
+            <asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Flow %>" /><asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY" />
         </div>
         <div id="divRecords" runat="server">
             <asp:Image ID="imgHistory" runat="server" ImageUrl="~/images/search.gif" />

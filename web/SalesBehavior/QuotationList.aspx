@@ -17,7 +17,7 @@
         <input id="hfSortField" runat="server" type="hidden" />
         <input id="hfSortDirection" runat="server" type="hidden" value="0" />
         <div>
-            <asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
+            <asp:Literal runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" /><asp:DropDownList ID="drpAllSearch" runat="server" AutoPostBack="true"></asp:DropDownList>
             <uc1:GeneralSearchControl ID="GeneralSearchControl1" runat="server" />
             <ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btSearch_Click" />
             <ky:KYButton ID="btnAdvancedSearch" runat="server" Text="<%$ Lang:COMMON_Button_CustomQuery %>" />
@@ -35,7 +35,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                         <asp:HiddenField ID="hfCustKey" runat="server" Value='<%# Eval("QUOT_CUST_KEY") %>' />
                         <asp:HiddenField ID="hfRefStatus" runat="server" Value='<%# Eval("SRF_STATUS") %>' />
                         <asp:HiddenField ID="hfAudStatus" runat="server" Value='<%# Eval("QUOT_AUDIT_STATUS") %>' />

@@ -33,7 +33,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                         <asp:HiddenField ID="hfCustKey" runat="server" Value='<%# Eval("QUOT_CUST_KEY") %>' />
                         <asp:HiddenField ID="hfRefStatus" runat="server" Value='<%# Eval("SRF_STATUS") %>' />
                         <asp:HiddenField ID="hfAudStatus" runat="server" Value='<%# Eval("QUOT_AUDIT_STATUS") %>' />

@@ -20,7 +20,7 @@
                 <td><ky:KYlabel ID="lblCustName" runat="server" Lankey="SalesBehavior_lblCustName" /></td>
                 <td>
                     <asp:TextBox ID="txtCustomer" runat="server" />
-                    <ky:KYImageButton ID="SearchBtn" runat="server" ImageUrl="~/images/search.gif" OnClick="SearchBtn_Click" CausesValidation="false" />
+                    <ky:KYImageButton ID="SearchBtn" runat="server" ImageUrl="~/images/search.gif" OnClick="SearchBtn_Click" CausesValidation="false" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" />
                     <ky:KYRequiredFieldValidator ID="rdfCustName" runat="server" ControlToValidate="txtCustomer" ErrorMessage="*" Display="Dynamic" />
                 </td>
                 <td><ky:KYlabel ID="lblContact" runat="server" Lankey="SalesBehavior_lblContact" /></td>
@@ -42,8 +42,8 @@
                 <td><ky:KYlabel ID="lblOpportunity" runat="server" Lankey="SalesBehavior_Opportunity" /></td>
                 <td>
                     <asp:DropDownList ID="ddlOppor" runat="server" />
-                    <asp:TextBox ID="txtOppor" runat="server" />
-                    <ky:KYImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/new.gif" OnClick="ibtnOpporNew_Click" CausesValidation="false" />
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_NewOpportunity %>" /><asp:TextBox ID="txtOppor" runat="server" />
+                    <ky:KYImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/new.gif" OnClick="ibtnOpporNew_Click" CausesValidation="false" AlternateText="<%$ Lang:COMMON_Markup_NewOpportunity %>" />
                 </td>
             </tr>
             <tr>

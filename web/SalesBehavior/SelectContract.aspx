@@ -25,9 +25,9 @@
             </tr>
             <tr>
                 <td><ky:KYlabel ID="lblCityOrCounty" runat="server" Lankey="SalesBehavior_EffectDT" /></td>
-                <td><ky:MinDate ID="txtExpiryStart" runat="server" /><ky:MaxDate ID="txtExpiryEnd" runat="server" /></td>
+                <td><ky:MinDate ID="txtExpiryStart" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RangeTo %>" /><ky:MaxDate ID="txtExpiryEnd" runat="server" /></td>
                 <td><ky:KYlabel ID="KYlabel1" runat="server" Lankey="SalesBehavior_ContractSignDT" /></td>
-                <td><ky:MinDate ID="MinefectDate" runat="server" /><ky:MaxDate ID="MaxefectDate" runat="server" /></td>
+                <td><ky:MinDate ID="MinefectDate" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RangeTo %>" /><ky:MaxDate ID="MaxefectDate" runat="server" /></td>
                 <td><ky:KYlabel ID="KYlabel2" runat="server" Lankey="SalesBehavior_lblCustName" /></td>
                 <td><asp:TextBox ID="txtCustName" runat="server" /></td>
                 <td colspan="2"><ky:KYButton ID="btnSearch" runat="server" Text="<%$ Lang:COMMON_Button_Query %>" OnClick="btnSearch_Click" /><ky:KYButton ID="Reset1" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClientClick="this.form.reset();return false;" /></td>
@@ -42,7 +42,7 @@
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" />
+                        <asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" />
                         <asp:Label ID="Contact_STATUS" runat="server" style="display:none" Text='<%# Eval("SC_STATUS") %>' />
                         <asp:Label ID="chanceStatus" runat="server" style="display:none" Text='<%# Eval("SRF_STATUS") %>' />
                         <asp:Label ID="Contract_AuditStatus" runat="server" style="display:none" Text='<%# Eval("SC_AUDIT_STATUS") %>' />

@@ -16,7 +16,7 @@
         <div>
             <ky:KYlabel ID="lblemployee" runat="server" Lankey="SalesBehavior_lblemployee" />
             <asp:TextBox ID="txtemployee" runat="server" />
-            <ky:KYImageButton ID="SearchBtn" runat="server" ImageUrl="~/images/search.gif" OnClientClick="return false;" />
+            <ky:KYImageButton ID="SearchBtn" runat="server" ImageUrl="~/images/search.gif" OnClientClick="return false;" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" />
             <ky:KYlabel ID="lblTaskType" runat="server" Lankey="SalesBehavior_TaskType" />
             <asp:DropDownList ID="drpTaskType" runat="server" />
             <ky:KYlabel ID="KYlabel1" runat="server" Lankey="SalesBehavior_Remark" />
@@ -36,7 +36,7 @@
                     <ItemTemplate><asp:CheckBox ID="SelCheck" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><ky:KYImageButton ID="KYImageButton1" runat="server" ImageUrl="~/images/edit.png" OnClick="KYImageButton1_Click" /></ItemTemplate>
+                    <ItemTemplate><ky:KYImageButton ID="KYImageButton1" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="KYImageButton1_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>

@@ -18,7 +18,7 @@
                 <td><ky:KYlabel ID="lblemployee" runat="server" Lankey="SalesBehavior_lblemployee" /></td>
                 <td>
                     <asp:TextBox ID="txtemployee" runat="server" />
-                    <ky:KYImageButton ID="searchbtn" runat="server" ImageUrl="~/images/search.gif" OnClientClick="return false;" />
+                    <ky:KYImageButton ID="searchbtn" runat="server" ImageUrl="~/images/search.gif" OnClientClick="return false;" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" />
                     <ky:KYRequiredFieldValidator ID="reqemp" runat="server" ControlToValidate="txtemployee" ErrorMessage="*" Display="Dynamic" />
                 </td>
             </tr>

@@ -30,7 +30,7 @@
                     <ItemTemplate><asp:CheckBox ID="ckbSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><ky:KYImageButton ID="Editbtn" runat="server" ImageUrl="~/images/edit.png" OnClick="Editbtn_Click" /></ItemTemplate>
+                    <ItemTemplate><ky:KYImageButton ID="Editbtn" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="Editbtn_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate>

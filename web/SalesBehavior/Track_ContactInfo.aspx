@@ -26,7 +26,7 @@
                 <td><ky:KYlabel ID="lblCustName" runat="server" Lankey="SalesBehavior_lblCustName" /></td>
                 <td>
                     <asp:TextBox ID="txtCustName" runat="server" />
-                    <asp:ImageButton ID="btnCustomerSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="btnCustomerSelect_Click" CausesValidation="false" />
+                    <asp:ImageButton ID="btnCustomerSelect" runat="server" ImageUrl="~/images/search.gif" OnClick="btnCustomerSelect_Click" CausesValidation="false" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" />
                     <ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtCustName" ErrorMessage="*" Display="Dynamic" />
                 </td>
             </tr>
@@ -34,8 +34,8 @@
                 <td><ky:KYlabel ID="lblOpportunity" runat="server" Lankey="SalesBehavior_Opportunity" /></td>
                 <td>
                     <asp:DropDownList ID="ddlOppor" runat="server" />
-                    <asp:TextBox ID="txtOppor" runat="server" />
-                    <ky:KYImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" OnClick="ibtnOpporNew_Click" CausesValidation="false" />
+                    <asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_NewOpportunity %>" /><asp:TextBox ID="txtOppor" runat="server" />
+                    <ky:KYImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" OnClick="ibtnOpporNew_Click" CausesValidation="false" AlternateText="<%$ Lang:COMMON_Markup_NewOpportunity %>" />
                 </td>
                 <td><ky:KYlabel ID="lblVisitor" runat="server" Lankey="SalesBehavior_lblContact" /></td>
                 <td>

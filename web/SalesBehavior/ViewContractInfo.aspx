@@ -107,7 +107,7 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <asp:ImageButton ID="historyIMG" runat="server" ImageUrl="~/images/search.gif" />
+            <asp:ImageButton ID="historyIMG" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:SalesBehavior_RemitRecord %>" />
             <ky:KYLinkButton ID="historylbl" runat="server" Text="<%$ Lang:SalesBehavior_RemitRecord %>" />
             <asp:Label ID="lbl1" runat="server" />
             <asp:Label ID="lbl2" runat="server" />

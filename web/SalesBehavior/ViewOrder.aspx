@@ -22,7 +22,7 @@
                 <td><ky:KYlabel ID="lblCustName" runat="server" Lankey="SalesBehavior_lblCustName" /></td>
                 <td><asp:TextBox ID="txtCustName" runat="server" /></td>
                 <td><ky:KYlabel ID="lblSales" runat="server" Lankey="SalesBehavior_lblSalesman" /></td>
-                <td><asp:DropDownList ID="ddlSales" runat="server" /><asp:TextBox ID="txtSaler" runat="server" /></td>
+                <td><asp:DropDownList ID="ddlSales" runat="server" /><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Salesman %>" /><asp:TextBox ID="txtSaler" runat="server" /></td>
             </tr>
             <tr>
                 <td><ky:KYlabel ID="lblOppor" runat="server" Lankey="SalesBehavior_Opportunity" /></td>
@@ -89,7 +89,7 @@
                     <ItemTemplate><asp:CheckBox ID="KYCheckBox1" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="btnedit" runat="server" ImageUrl="~/images/edit.png" CausesValidation="false" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="btnedit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CausesValidation="false" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
                     <ItemTemplate><%# Container.DataItemIndex + 1 %></ItemTemplate>

@@ -68,13 +68,13 @@
                 <td>
                     <asp:DropDownList ID="ddlOppor" runat="server" />
                     <asp:TextBox ID="txtOppor" runat="server" />
-                    <ky:KYImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" />
+                    <ky:KYImageButton ID="ibtnOpporNew" runat="server" ImageUrl="~/images/add.gif" AlternateText="<%$ Lang:COMMON_Markup_NewOpportunity %>" />
                 </td>
             </tr>
             <tr>
                 <td><ky:KYlabel ID="lblShipTo" runat="server" Lankey="SalesBehavior_lblAddr" /></td>
                 <td><asp:TextBox ID="txtShipTo" runat="server" /></td>
-                <td><ky:KYlabel ID="KYlabel20" runat="server" /></td>
+                <td><ky:KYlabel ID="KYlabel20" runat="server" Lankey="SalesBehavior_InvoiceType" /></td>
                 <td><asp:DropDownList ID="drpInvoiceType" runat="server" /></td>
             </tr>
             <tr>
@@ -134,7 +134,7 @@
             </tr>
         </table>
         <div id="divFlow" runat="server">
-            <ky:KYlabel ID="KYlabel19" runat="server" />
+            <ky:KYlabel ID="KYlabel19" runat="server" Lankey="FlowAudit_Flow" />
             <asp:DropDownList ID="ddlFlow" runat="server" />
         </div>
         <div id="divRecords" runat="server">

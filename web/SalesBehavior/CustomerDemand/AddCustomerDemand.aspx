@@ -26,7 +26,7 @@
                 <td>
                     <input id="txtCustName" runat="server" type="text" readonly="readonly" />
                     <input id="hidEmployeeID" runat="server" type="hidden" />
-                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" />
+                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" />
                 </td>
             </tr>
             <tr>

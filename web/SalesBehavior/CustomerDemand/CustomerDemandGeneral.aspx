@@ -28,13 +28,13 @@
                 <td>
                     <input id="txtCustName" runat="server" type="text" readonly="readonly" />
                     <asp:TextBox ID="hidCustNo" runat="server" style="display:none" />
-                    <asp:ImageButton ID="imgSelectCust" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCust_Click" />
+                    <asp:ImageButton ID="imgSelectCust" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectCust_Click" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" />
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_RecordedBy %>" /></td>
                 <td>
                     <input id="txtCreator" runat="server" type="text" readonly="readonly" />
                     <input id="iptHidEmpNo" runat="server" type="hidden" />
-                    <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmployee_Click" />
+                    <asp:ImageButton ID="imgSelectEmployee" runat="server" ImageUrl="~/images/search.gif" OnClick="imgSelectEmployee_Click" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" />
                 </td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_UrgencyLevel %>" /></td>
                 <td><asp:DropDownList ID="ddlUrgency" runat="server" /></td>
@@ -64,7 +64,7 @@
                     <ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" OnClick="ibtnEdit_Click" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" OnClick="ibtnEdit_Click" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField HeaderText="<%$ Lang:COMMON_Markup_ProblemSubject %>">
                     <ItemTemplate>

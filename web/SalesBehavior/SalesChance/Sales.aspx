@@ -38,7 +38,7 @@
                     <ItemTemplate><asp:CheckBox ID="chkSingleSelect" runat="server" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:TemplateField>
-                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" CommandName="EditBind" /></ItemTemplate>
+                    <ItemTemplate><asp:ImageButton ID="ibtnEdit" runat="server" ImageUrl="~/images/edit.png" AlternateText="<%$ Lang:COMMON_Button_Edit %>" CommandName="EditBind" /></ItemTemplate>
                 </asp:TemplateField>
                 <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_OpportunityNo %>" DataField="SRF_NO" />
                 <asp:BoundField HeaderText="<%$ Lang:COMMON_Markup_OpportunitySubject %>" DataField="SRF_SUBJECT" />

@@ -26,7 +26,7 @@
             <tr>
                 <td><asp:Literal runat="server" Text="<%$ Lang:客户 %>" /></td>
                 <td><asp:DropDownList ID="ddlCustomer" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlCustomer_SelectedIndexChanged"></asp:DropDownList>
-                    <input type="text" id="txtCustName" runat="server" readonly="readonly" /><input type="hidden" id="iptCustNo" runat="server" />
+                    <asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /><input type="text" id="txtCustName" runat="server" readonly="readonly" /><input type="hidden" id="iptCustNo" runat="server" />
                     <asp:ImageButton ID="ibtnCustSel" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" OnClick="ibtnCustSel_Click" /></td>
                 <td><asp:Literal runat="server" Text="<%$ Lang:XSJH %>" /></td>
                 <td><asp:DropDownList ID="ddlSalewChance" runat="server"></asp:DropDownList><input type="hidden" id="iptSalesChance" runat="server" /></td>

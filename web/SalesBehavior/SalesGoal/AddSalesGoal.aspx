@@ -10,25 +10,25 @@
     <form id="form1" runat="server">
         <table>
             <tr>
-                <td><input id="txtTaskMan" type="text" runat="server" />
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_lblemployee %>" /></td><td><input id="txtTaskMan" type="text" runat="server" />
                     <asp:ImageButton ID="ibtnTaskManSel" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" OnClick="ibtnTaskManSel_Click" />
                     <input id="hidEmployeeID" type="hidden" runat="server" /></td>
             </tr>
             <tr>
-                <td><asp:DropDownList ID="ddlSalesType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlSalesType_SelectedIndexChanged" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_TaskType %>" /></td><td><asp:DropDownList ID="ddlSalesType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlSalesType_SelectedIndexChanged" /></td>
             </tr>
             <tr>
-                <td><asp:TextBox ID="txtTotalCount" runat="server" /><big id="big" runat="server"></big>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_target %>" /></td><td><asp:TextBox ID="txtTotalCount" runat="server" /><big id="big" runat="server"></big>
                     <asp:CustomValidator ID="ValidaCustom" runat="server" /></td>
             </tr>
             <tr>
-                <td><input id="iptEffDay" type="text" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_START_DATE %>" /></td><td><input id="iptEffDay" type="text" runat="server" /></td>
             </tr>
             <tr>
-                <td><asp:DropDownList ID="ddlPeriodUnit" runat="server" /></td>
+                <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Period %>" /></td><td><asp:DropDownList ID="ddlPeriodUnit" runat="server" /></td>
             </tr>
             <tr id="divTotalMoney" runat="server">
-                <td><asp:TextBox ID="txtTotalMoney" runat="server" />
+                <td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_TargetAmount %>" /></td><td><asp:TextBox ID="txtTotalMoney" runat="server" />
                     <asp:RequiredFieldValidator ID="RegMoneyNULL" runat="server" ControlToValidate="txtTotalMoney" Text="*" />
                     <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="txtTotalMoney" ValidationExpression="\d+(\.\d+)?" Text="*" /></td>
             </tr>

@@ -16,7 +16,7 @@
             <tr>
                 <td><asp:Literal runat="server" Text="<%$ Lang:CustomerService_CustName %>" /></td>
                 <td><asp:TextBox ID="txtCustName" runat="server" ReadOnly="true" />
-                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" />
+                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" />
                     <asp:Label ID="labCustNo" runat="server" /></td>
             </tr>
             <tr>
@@ -34,7 +34,7 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MessageReminder %>" /></td><td><asp:CheckBox ID="chkCreateWake" runat="server" /></td></tr>
             <tr id="resultInfo" runat="server">
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactResult %>" /></td>
-                <td><asp:TextBox ID="txtResult" runat="server" /><br /><asp:TextBox ID="txtDescript" runat="server" TextMode="MultiLine" /></td>
+                <td><asp:TextBox ID="txtResult" runat="server" /><br /><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Description %>" /><asp:TextBox ID="txtDescript" runat="server" TextMode="MultiLine" /></td>
             </tr>
             <tr id="resultDate" runat="server">
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactTime %>" /></td>

@@ -2,19 +2,19 @@
 <script type="text/javascript" src='<%= ResolveUrl("~/js/PageFunctions.js") %>'></script>
 <table>
     <tr>
-        <td><input id="txtStartDate" type="text" runat="server" /> - <input id="txtEndDate" type="text" runat="server" /></td>
+        <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QueryDate %>" /><input id="txtStartDate" type="text" runat="server" /> - <input id="txtEndDate" type="text" runat="server" /></td>
     </tr>
     <tr>
         <td><asp:RadioButtonList ID="radInterval" runat="server" RepeatDirection="Horizontal">
-            <asp:ListItem Value="Week" />
-            <asp:ListItem Value="Month" Selected="True" />
-            <asp:ListItem Value="Quarter" />
-            <asp:ListItem Value="Year" />
+            <asp:ListItem Value="Week" Text="<%$ Lang:周 %>" />
+            <asp:ListItem Value="Month" Selected="True" Text="<%$ Lang:月 %>" />
+            <asp:ListItem Value="Quarter" Text="<%$ Lang:COMMON_List_Quarter %>" />
+            <asp:ListItem Value="Year" Text="<%$ Lang:SalesBehavior_Year %>" />
         </asp:RadioButtonList></td>
     </tr>
     <tr>
-        <td><asp:RadioButton ID="radCustAll" runat="server" GroupName="Cust" Checked="true" />
-            <asp:RadioButton ID="radCustGroup" runat="server" GroupName="Cust" /></td>
+        <td><asp:RadioButton ID="radCustAll" runat="server" GroupName="Cust" Checked="true" Text="<%$ Lang:COMMON_List_AllCustomers %>" />
+            <asp:RadioButton ID="radCustGroup" runat="server" GroupName="Cust" Text="<%$ Lang:KHQ %>" /></td>
     </tr>
     <tr id="trCustAll" runat="server">
         <td></td>
