@@ -20,7 +20,7 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactType %>" /></td><td><asp:Label ID="labTrackType" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactSubject %>" /></td><td><asp:TextBox ID="txtTrackTheme" runat="server" ReadOnly="true" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_VisitContent %>" /></td><td><asp:TextBox ID="txtTrackContent" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
-            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactResult %>" /></td><td><asp:TextBox ID="txtResult" runat="server" ReadOnly="true" /><br /><asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Description %>" /><asp:TextBox ID="txtDescript" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactResult %>" /></td><td><asp:TextBox ID="txtResult" runat="server" ReadOnly="true" /><br /><asp:TextBox ID="txtDescript" runat="server" TextMode="MultiLine" ReadOnly="true" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ContactTime %>" /></td><td><asp:Label ID="labResultDate" runat="server" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_MessageReminder %>" /></td><td><asp:Label ID="labMessage" runat="server" /></td></tr>
         </table>
