@@ -7,6 +7,8 @@ function closeDialogWindow() {
     dialog.returnValue = window.returnValue;
     if (dialog == dialog.top) dialog.close();
 }
+// 对话窗口 iframe 中的页面自己的 window.close() (ShowSaveOk、程序的 "window.returnValue=…;window.close()") 同样关闭对话窗口
+if (window.name == 'frmDialog') window.close = closeDialogWindow;
 
 // 保存成功、选择之后 (所选在 Session) 或记录已不存在时 (ExecuteClientFunction("CloseWindow()"))：返回 true 并关闭对话窗口，
 // 打开它的页面回传 (ShowModalDialog2 的 == 1、GetReturnVal 的 true)，重新列出或读取所选
