@@ -5,6 +5,7 @@
 <html>
 <head id="Head1" runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -59,6 +59,62 @@ function CheckPhone(key, areaId, telId, extId, message, btnId) {
     return false;
 }
 
+// 日程 (CalendarList) 每次载入时：删除成功后 (隐藏栏位 txtPrompt 为 "save") 提示已删除 (message)，其他时候 ("justShow") 不提示
+function PromptWind(message) {
+    if (document.getElementById('txtPrompt').value == 'save') alert(message);
+}
+
+// 客户导出 (CustExport) 每次载入时：查询条件总是显示 (hiddisplay 只由查询记下，页面无收起条件的按钮)，无须再显示或隐藏
+function ConditiondisPlay(state) {
+}
+
+// 健康状况 (AddCustomerContact 的 drpHealthState，同 ContactsInfo 的 CheckIsHealth)：选“其他” (CCM_HEALTH_CD 的 4) 时描述 (descId) 方可填写，其他选项时只读
+function SetHealthDescrState(ddlId, descId) {
+    document.getElementById(descId).readOnly = document.getElementById(ddlId).value != '4';
+}
+
+// 客户电话 (AddCustPhone) 换国家时：国家代码栏 (boxId，不可输入) 显示所选国家的代码 (下拉框的值，保存时服务器亦取它)
+function SetTelCountryValue(ddlId, boxId) {
+    document.getElementById(boxId).value = document.getElementById(ddlId).value;
+}
+
+// 查找产品 (ProductSearch) 的选择按钮：产品列表 gvProduct 中有勾选的行才回传，否则提示 message
+function checkSelected(message) {
+    return CheckSelected('gvProduct', message);
+}
+
+// 合同回款 (ContractRemitInfo) 的回款金额 (txtPayAcount) 离开时：大于该付款条项未付的金额 (hfPayItemTotal；修改时加上本笔原来的金额) 时
+// 提示 hfmsg 并清空金额，其必填验证即不让保存
+function CheckAmtIsMax() {
+    var box = document.getElementById('txtPayAcount'), max = parseFloat(document.getElementById('hfPayItemTotal').value);
+    if (document.getElementById('hfOptype').value == '2') max += parseFloat(box.defaultValue) || 0;
+    if (parseFloat(box.value.replace(/,/g, '')) > max) {
+        alert(document.getElementById('hfmsg').value);
+        box.value = '';
+    }
+}
+
+// 投诉、咨询列表 (Complain、Consulatin) 与合同、报价查询 (ContractSearche、QuotationSearche) 的删除按钮 (调用不带 return)：
+// 表单中没有勾选的行时提示 warn，有则询问 message，否则不回传；按钮本身不删除的 (Consulatin) 确定后点隐藏的删除按钮 Button3
+function OnDelete(message, warn) {
+    var e = window.event, button = e.target || e.srcElement, del = document.getElementById('Button3');
+    var ok = ShowConfirm(button.form.id, message, warn);
+    if (ok && (!del || del == button)) return true;
+    e.preventDefault();
+    if (ok) del.click();
+    return false;
+}
+
+// 列表列头的全选框 (Communication、ServiceInfo、CustomerComments 的 showChecked(this))：同一列表中可改的勾选框随它勾上或取消
+function showChecked(box) {
+    var table = box.parentNode;
+    while (table.tagName != 'TABLE') table = table.parentNode;
+    var boxes = table.getElementsByTagName('input');
+    for (var i = 0; i < boxes.length; i++) {
+        if (boxes[i].type == 'checkbox' && !boxes[i].disabled) boxes[i].checked = box.checked;
+    }
+}
+
 // 公告、日程、计划或任务的列表增删改后 (BulletinGeneral 1、PlanOrTaskGeneral 2、CalendarList 5)：
 // 框架左边的面板 (LeftPanelPage，其中有公告、计划或任务与日程) 重新载入，显示变动
 function RefreshLeftWind(n) {

@@ -12,6 +12,7 @@
             window.open("/CRMLogin.aspx", "_top");
         }
     </script>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" method="post" runat="server">

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" MasterPageFile="~/CustomerResource/CustomerManage/CustomerHeadOne.Master" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_ServiceInfo" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <script type="text/javascript" src='<%= ResolveUrl("~/js/PageFunctions.js") %>'></script>
     <script type="text/javascript">
         // 服务列表的标题链接 (grServicesProcessList)：按服务的编号打开咨询或投诉的详细页
         function ViewConsuInfo(no) {

@@ -1,5 +1,6 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="CustomerResource_Usercontrols_CustomerComments" %>
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<script type="text/javascript" src='<%= ResolveUrl("~/js/PageFunctions.js") %>'></script>
 <asp:Panel ID="pnlControl" runat="server">
     <asp:Button ID="btnNew" Text="<%$ Lang:新建 %>" runat="server" OnClick="btnNew_Click" />
     <asp:Button ID="btnDelete" Text="<%$ Lang:删除 %>" runat="server" OnClick="btnDelete_Click" />

@@ -6,14 +6,7 @@
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
     <title><asp:Literal runat="server" Text="<%$ Lang:KHGT %>" /></title>
-    <script type="text/javascript">
-        function showChecked(header) {
-            var boxes = document.getElementsByTagName("input");
-            for (var i = 0; i < boxes.length; i++) {
-                if (boxes[i].type == "checkbox" && boxes[i] != header && !boxes[i].disabled) boxes[i].checked = header.checked;
-            }
-        }
-    </script>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -13,14 +13,8 @@
             row.style.display = show ? "" : "none";
             flag.value = show ? "1" : "0";
         }
-        function OnDelete(confirmText, warnText) {
-            var boxes = document.getElementsByTagName("input"), any = false;
-            for (var i = 0; i < boxes.length; i++) if (boxes[i].type == "checkbox" && boxes[i].checked) any = true;
-            if (!any) { alert(warnText); event.returnValue = false; return false; }
-            if (!confirm(confirmText)) { event.returnValue = false; return false; }
-            return true;
-        }
     </script>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -13,16 +13,8 @@
             div.style.display = show ? "" : "none";
             hf.value = show ? "1" : "0";
         }
-        function OnDelete(confirmText, warnText) {
-            if (window.event) window.event.preventDefault();
-            var boxes = document.getElementsByTagName("input"), n = 0;
-            for (var i = 0; i < boxes.length; i++) {
-                if (boxes[i].type == "checkbox" && boxes[i].name.indexOf("cbItem") >= 0 && boxes[i].checked) n++;
-            }
-            if (n == 0) { alert(warnText); return; }
-            if (confirm(confirmText)) document.getElementById("Button3").click();
-        }
     </script>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -1,5 +1,6 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="MarketingManagement_Usercontrols_ContractSearche" %>
 <%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="ValraLix" TagPrefix="cc1" %>
+<script type="text/javascript" src='<%= ResolveUrl("~/js/PageFunctions.js") %>'></script>
 <script type="text/javascript" src='<%= ResolveUrl("~/Javascripts/calendar.js") %>'></script>
 <table>
     <tr>
