@@ -32,6 +32,8 @@ namespace Lorrolio.CRMS.Tests.Common
                 string script = client.Get("js/AutoComplete.js");
                 Assert.Contains("function showdata(box, hidden, validator, P, type, filter, startIdx)", script);
                 Assert.Contains("function CheckData(box, type, Do, hiddenId, validator, P)", script);
+                // The names the boxes' scripts use are declared before PageBase's load script selects and blurs the first box.
+                Assert.Contains("document.addEventListener(\"focusin\", autoDeclare, true);", script);
                 Assert.Contains("\"itemid\":\"" + cust + "\",\"text\":\"" + name + "\"", client.Get("AutoCompleteAsyn.aspx?type=GetCustName&words=" + Uri.EscapeDataString(name.Substring(0, 5)) + "&condition="));
                 string key = Regex.Match(client.Get("AutoCompleteAsyn.aspx?type=CheckCustData&words=" + Uri.EscapeDataString(name) + "&condition="), "value:\"([^\"]*)\"").Groups[1].Value;
                 Assert.Equal(cust, key);

@@ -6,7 +6,7 @@ namespace Lorrolio.CRMS.Tests.Common
     /// <summary>
     /// Issue 109: what a page shows a user who works it by sight. Unlabelled lists the entry boxes (text, password,
     /// select, textarea; not hidden by their own style) that no text precedes since the previous box or the form's
-    /// start, so a box stands without a caption; Unseen lists the image buttons without alternate text.
+    /// start, so a box stands without a caption; Unseen lists the image buttons and image links without alternate text.
     /// </summary>
     public static class Captions
     {
@@ -38,9 +38,9 @@ namespace Lorrolio.CRMS.Tests.Common
         public static List<string> Unseen(string html)
         {
             List<string> bare = new List<string>();
-            foreach (Match m in Regex.Matches(html, "<input[^>]*type=\"image\"[^>]*>", RegexOptions.IgnoreCase))
+            foreach (Match m in Regex.Matches(html, "<input[^>]*type=\"image\"[^>]*>|<a\\b[^>]*>\\s*<img[^>]*>", RegexOptions.IgnoreCase))
                 if (!Regex.IsMatch(m.Value, "alt=\"[^\"]+\"") && !Regex.IsMatch(m.Value, "title=\"[^\"]+\""))
-                    bare.Add(Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value);
+                    bare.Add(Regex.Match(m.Value, "(?:name|id)=\"([^\"]*)\"").Groups[1].Value);
             return bare;
         }
     }

@@ -14,7 +14,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="topEditDiv" runat="server" visible="false">
-            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" />
+            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" Text="<%$ Lang:COMMON_Button_Edit %>" />
         </div>
         <asp:HiddenField ID="hfCustKey" runat="server" />
         <asp:HiddenField ID="hfCCMKey" runat="server" />

@@ -10,7 +10,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="topEditDiv" runat="server">
-            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" />
+            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" Text="<%$ Lang:COMMON_Button_Edit %>" />
         </div>
         <input id="Consumer_No" runat="server" type="hidden" />
         <table>

@@ -17,7 +17,7 @@
 <body>
     <form id="form1" runat="server" enctype="multipart/form-data">
         <div id="topEditDiv" runat="server">
-            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" />
+            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" Text="<%$ Lang:COMMON_Button_Edit %>" />
         </div>
         <asp:HiddenField ID="OpType" runat="server" />
         <asp:HiddenField ID="hfQuotNo" runat="server" />

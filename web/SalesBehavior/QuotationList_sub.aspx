@@ -49,7 +49,7 @@
                 </asp:TemplateField>
                 <asp:BoundField DataField="QUOT_DATE" SortExpression="QUOT_DATE" DataFormatString="{0:yyyy-MM-dd}" />
                 <asp:BoundField DataField="EMP_NAME" SortExpression="EMP_NAME" />
-                <asp:BoundField DataField="AUDIT_STATUS_DESC" SortExpression="QUOT_AUDIT_STATUS" />
+                <asp:BoundField DataField="AUDIT_STATUS_DESC" SortExpression="QUOT_AUDIT_STATUS" HeaderText="<%$ Lang:FlowAudit_AuditCurrentStatus %>" />
             </Columns>
         </ky:KYGridView>
         <div>

@@ -11,7 +11,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="topEditDiv" runat="server" visible="false">
-            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" />
+            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" Text="<%$ Lang:COMMON_Button_Edit %>" />
         </div>
         <asp:HiddenField ID="hdnCustKey" runat="server" />
         <asp:HiddenField ID="hdnSrfKey" runat="server" />

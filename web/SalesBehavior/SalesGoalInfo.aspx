@@ -32,7 +32,7 @@
             }
         </script>
         <div id="topEditDiv" runat="server" visible="false">
-            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" />
+            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" Text="<%$ Lang:COMMON_Button_Edit %>" />
         </div>
         <asp:HiddenField ID="hdnKey" runat="server" />
         <asp:HiddenField ID="hfCurrencyPrecision" runat="server" />

@@ -11,7 +11,7 @@
 <body>
     <form id="form1" runat="server">
         <div id="topEditDiv" runat="server" visible="false">
-            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" />
+            <ky:KYHyperLink ID="btnEdit" runat="server" ImageUrl="~/images/edit.png" Text="<%$ Lang:COMMON_Button_Edit %>" />
         </div>
         <input id="CID" runat="server" type="hidden" />
         <input id="chanceID" runat="server" type="hidden" />

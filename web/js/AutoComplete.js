@@ -87,11 +87,14 @@ function CheckData(box, type, Do, hiddenId, validator, P) {
     autoValidate(validator);
 }
 document.addEventListener("mousedown", function (e) { if (autoList && !autoList.contains(e.target)) autoClose(); });
-// 属性脚本以名称引用隐藏栏位和验证控件；服务器没有输出的控件 (如 Mono 下验证通过、不用客户端脚本的验证控件) 补为 null
-document.addEventListener("DOMContentLoaded", function () {
+// 属性脚本以名称引用隐藏栏位和验证控件；服务器没有输出的控件 (如 Mono 下验证通过、不用客户端脚本的验证控件) 补为 null，
+// 在第一次取得焦点前 (页面脚本载入时 select() 再 blur() 文本框) 即补上
+function autoDeclare() {
     var boxes = document.querySelectorAll("input[onkeyup^='showdata(']");
     for (var i = 0; i < boxes.length; i++) {
         var args = boxes[i].getAttribute("onkeyup").split(",");
         for (var j = 1; j <= 2; j++) if (/^\w+$/.test(args[j]) && !(args[j] in window)) window[args[j]] = null;
     }
-});
+}
+document.addEventListener("focusin", autoDeclare, true);
+document.addEventListener("DOMContentLoaded", autoDeclare);
