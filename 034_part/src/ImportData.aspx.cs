@@ -45,11 +45,13 @@ public class SystemSetting_ImportData : PageBase
             ddlImportTable.DataTextField = "IT_TABLE_DESC";
             ddlImportTable.DataValueField = "IT_TABLE_ID";
             ddlImportTable.DataBind();
+            foreach (ListItem item in ddlImportTable.Items) item.Text = GetMutillanguage(item.Text);
 
             ddlImportOut.DataSource = tblImport;
             ddlImportOut.DataTextField = "IT_TABLE_DESC";
             ddlImportOut.DataValueField = "IT_TABLE_ID";
             ddlImportOut.DataBind();
+            foreach (ListItem item in ddlImportOut.Items) item.Text = GetMutillanguage(item.Text);
 
             this.btnUpload.Attributes.Add("onclick", "return EnableUpload()");
         }

@@ -74,7 +74,7 @@ public partial class Studio_CareAndWake_RemindMsgList : PageBase
         txtEndTime.Text = endDayOfThisMonth.ToString("yyyy-MM-dd");
         txtContent.Text = string.Empty;
         UIHelper.BindCodesToDdl(ddlAlertType, "RMD_TYPE_CD", true);
-        ddlAlertType.Items[0].Text = "全部";
+        ddlAlertType.Items[0].Text = GetMutillanguage("全部");
         if (Request.QueryString["RMDTYPE"] != null)
         {
             ddlAlertType.SelectedIndex = -1;

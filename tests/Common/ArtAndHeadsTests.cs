@@ -56,6 +56,8 @@ namespace Lorrolio.CRMS.Tests.Common
                 { "MarketAnalysis/CustomerGroup/SelectCustomerGroup.aspx", new[] { ">Customer name</option>" } },
                 { "MarketAnalysis/CustomerGroup/ShowCustomerGroup.aspx", new[] { ">Customer name</option>" } },
                 { "SystemSetting/ImportDict.aspx", new[] { "Business customer(2)&nbsp;&nbsp;&nbsp;</td>" } },
+                { "SystemSetting/ImportData.aspx", new[] { ">Customer</option>" } },
+                { "Studio/CareAndWake/RemindMsgList.aspx", new[] { ">All</option>" } },
             };
             using (WebFormsClient client = English())
             {
@@ -75,6 +77,8 @@ namespace Lorrolio.CRMS.Tests.Common
                         if (Regex.IsMatch(src, "\\.(gif|png)$")) Assert.True(art.StartsWith("GIF") ? art[6] == 16 && art[8] == 16 : art[19] == 16 && art[23] == 16, src);
                     }
                 }
+                // the product's units in the user's language; the value saved stays the code's description
+                Assert.Contains("<option value=\"个\">Piece</option>", client.Get("MarketAnalysis/Product/ProductCreate.aspx"));
             }
         }
 
