@@ -36,12 +36,15 @@ namespace Lorrolio.CRMS.Tests
             return new Dictionary<string, string> { { "txtUser", user }, { "txtPassword", password }, { "txtCode", "" }, { "btnLogin", "login" } };
         }
 
-        /// <summary>A client logged in as the seeded administrator (admin/admin), on the frame page.</summary>
-        public static WebFormsClient LoggedIn(string baseUrl)
+        /// <summary>A client logged in as the seeded administrator (admin/admin), on the frame page; in the given
+        /// language (its LCID, as the login page's language list hands it over) or the default one.</summary>
+        public static WebFormsClient LoggedIn(string baseUrl, string language = null)
         {
             WebFormsClient client = new WebFormsClient(baseUrl);
             client.Get("LoginPage.aspx");
-            client.Post(LoginForm("admin", "admin"));
+            Dictionary<string, string> form = LoginForm("admin", "admin");
+            if (language != null) form["hdfCurrentLangKey"] = language;
+            client.Post(form);
             Assert.True(client.Location.AbsolutePath.EndsWith("/Default.aspx"),
                 "login refused: " + Regex.Match(client.Html, "id=\"lblMsg\"[^>]*>([^<]*)").Groups[1].Value);
             return client;

@@ -22,16 +22,6 @@ namespace Lorrolio.CRMS.Tests.Common
             this.site = site;
         }
 
-        private WebFormsClient English()
-        {
-            WebFormsClient client = new WebFormsClient(site.BaseUrl);
-            client.Get("LoginPage.aspx");
-            Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
-            form["hdfCurrentLangKey"] = "1033";
-            client.Post(form);
-            return client;
-        }
-
         [Fact]
         public void Screens_ShowTheirButtonsArt_AndHeadTheirData()
         {
@@ -59,7 +49,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 { "SystemSetting/ImportData.aspx", new[] { ">Customer</option>" } },
                 { "Studio/CareAndWake/RemindMsgList.aspx", new[] { ">All</option>" } },
             };
-            using (WebFormsClient client = English())
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl, "1033"))
             {
                 foreach (KeyValuePair<string, string[]> page in pages)
                 {
@@ -87,7 +77,7 @@ namespace Lorrolio.CRMS.Tests.Common
         {
             string heads = "<th scope=\"col\">Execute</th><th scope=\"col\">Browse</th><th scope=\"col\">New</th><th scope=\"col\">Edit</th>"
                 + "<th scope=\"col\">Delete</th><th scope=\"col\">Review</th><th scope=\"col\">Approve</th><th scope=\"col\">Print</th>";
-            using (WebFormsClient client = English())
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl, "1033"))
             {
                 client.Get("SystemSetting/UserManage/UserPermission.aspx?UserID=admin");
                 Assert.Contains("<th scope=\"col\">Function</th>" + heads, client.Html);

@@ -35,6 +35,13 @@ namespace Lorrolio.CRMS.Tests.Common
             return bare;
         }
 
+        /// <summary>Fails, naming the page and the boxes or buttons, when the page has an uncaptioned box or an unnamed image button.</summary>
+        public static void Check(string page, string html)
+        {
+            Xunit.Assert.True(Unlabelled(html).Count == 0, page + ": " + string.Join(", ", Unlabelled(html)));
+            Xunit.Assert.True(Unseen(html).Count == 0, page + ": " + string.Join(", ", Unseen(html)));
+        }
+
         public static List<string> Unseen(string html)
         {
             List<string> bare = new List<string>();

@@ -33,20 +33,17 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 "CustomerResource/CustomerManage/AddCustIncome.aspx?Action=ADD&CustKey={0}", "CustomerRival/AddRivalinfo.aspx?type=2",
                 "CustomerRival/UpdateRivalprod.aspx?type=1", "CustomerRival/UpdateRivalploy.aspx?type=1", "Protection/EditedKeyRWPass.aspx",
                 "UserInformation.aspx", "TodayErrand.aspx", "FrmCrossCompany.aspx" };
-            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            using (WebFormsClient start = new WebFormsClient(site.BaseUrl))
+                Assert.Empty(Captions.Unlabelled(start.Get("LoginPage.aspx")));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl, "1033"))
             {
-                Assert.Empty(Captions.Unlabelled(client.Get("LoginPage.aspx")));
-                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
-                form["hdfCurrentLangKey"] = "1033";
-                client.Post(form);
                 string key = CreateCustomerTests.NewCustomer(client, "题" + Guid.NewGuid().ToString("N").Substring(0, 8), "0755-109");
                 client.Get("CustomerResource/AddressInfo.aspx?op=new&custkey=" + key);
                 client.Post(new Dictionary<string, string> { { "txtAddress", "科技园109号" }, { "btnSave", "x" } });
                 foreach (string page in pages)
                 {
                     string html = client.Get(string.Format(page, key));
-                    Assert.True(Captions.Unlabelled(html).Count == 0, page + ": " + string.Join(", ", Captions.Unlabelled(html)));
-                    Assert.True(Captions.Unseen(html).Count == 0, page + ": " + string.Join(", ", Captions.Unseen(html)));
+                    Captions.Check(page, html);
                     if (page.StartsWith("CustomerResource/AddressList")) Assert.Contains("alt=\"Edit\"", html);
                     if (page == "UserInformation.aspx") Assert.Contains("<td>Old password</td>", html);
                 }

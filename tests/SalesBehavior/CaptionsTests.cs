@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Tests.Common;
 using Lorrolio.CRMS.Tests.MarketingManagement;
@@ -26,12 +25,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         {
             string cust = SalesChanceTests.NewCustomer();
             string product = MarketAnalysis.ProductTests.NewProduct(site.BaseUrl, "CAP" + Guid.NewGuid().ToString("N").Substring(0, 8), "10");
-            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl, "1033"))
             {
-                client.Get("LoginPage.aspx");
-                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
-                form["hdfCurrentLangKey"] = "1033";
-                client.Post(form);
                 SalesChanceTests.Create(client, cust, "Caption test", "10");
                 OrderTests.NewOrder(client, cust, product);
                 string order = Regex.Match(client.Html, "value=\"([^\"]*)\"[^>]*name=\"txtOrderNumber\"").Groups[1].Value;
@@ -45,8 +40,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 {
                     string html = client.Get(page);
                     Assert.True(client.Status == System.Net.HttpStatusCode.OK, page);
-                    Assert.True(Captions.Unlabelled(html).Count == 0, page + ": " + string.Join(", ", Captions.Unlabelled(html)));
-                    Assert.True(Captions.Unseen(html).Count == 0, page + ": " + string.Join(", ", Captions.Unseen(html)));
+                    Captions.Check(page, html);
                 }
                 Assert.Matches("Payment terms<input[^>]*name=\"txtPayTerm\"", client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + order));
                 Assert.Contains("alt=\"Find product\"", client.Get("MarketingManagement/Orders/OrderItem.aspx"));

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Net;
 using Lorrolio.CRMS.Tests.Common;
 using Xunit;
@@ -39,16 +38,11 @@ namespace Lorrolio.CRMS.Tests.Studio
         [InlineData("Reports/CustTrends.aspx", "<td>Period</td>")]
         public void EnglishScreen_CaptionsEachBoxAndNamesEachImageButton(string page, string english)
         {
-            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl, "1033"))
             {
-                client.Get("LoginPage.aspx");
-                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
-                form["hdfCurrentLangKey"] = "1033";
-                client.Post(form);
                 string html = client.Get(page);
                 Assert.Equal(HttpStatusCode.OK, client.Status);
-                Assert.Empty(Captions.Unlabelled(html));
-                Assert.Empty(Captions.Unseen(html));
+                Captions.Check(page, html);
                 Assert.Contains(english, html);
             }
         }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Lorrolio.CRMS.Tests.Common;
 using Xunit;
 
@@ -31,18 +30,13 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 "CustomWindowInfo.aspx", "SetCommonFunc.aspx", "LogList.aspx", "SysActionLog.aspx", "EmailRecord.aspx", "SMSRecordList.aspx",
                 "ProductExport.aspx", "ProductList.aspx", "ImportData.aspx", "UserIPInfo.aspx?op=new&userid=admin",
                 "SelectCustGroup.aspx?SearchType=multi" };
-            using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl, "1033"))
             {
-                client.Get("LoginPage.aspx");
-                Dictionary<string, string> form = WebFormsClient.LoginForm("admin", "admin");
-                form["hdfCurrentLangKey"] = "1033";
-                client.Post(form);
                 foreach (string page in pages)
                 {
                     string html = client.Get("SystemSetting/" + page);
                     Assert.True(client.Status == System.Net.HttpStatusCode.OK, page);
-                    Assert.True(Captions.Unlabelled(html).Count == 0, page + ": " + string.Join(", ", Captions.Unlabelled(html)));
-                    Assert.True(Captions.Unseen(html).Count == 0, page + ": " + string.Join(", ", Captions.Unseen(html)));
+                    Captions.Check(page, html);
                 }
                 string edit = client.Get("SystemSetting/EmployeeEdit.aspx?mode=1");
                 Assert.Contains("<td>Phone</td><td><input type=\"text\" name=\"txtTel\"", edit);
