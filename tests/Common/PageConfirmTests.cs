@@ -10,7 +10,8 @@ namespace Lorrolio.CRMS.Tests.Common
     /// The confirmations and selection checks of web/js/PageFunctions.js, over HTTP: PromotionList's delete
     /// (ShowConfirm without texts) warns when no row of its grid is ticked and asks otherwise, in the user's language;
     /// ShortcutList's move buttons (CheckSelected) post only with a ticked row; ShowConform answers true and closes
-    /// CustAlertInfo's dialog after a new alert, which the list then shows, and asks before CustAlertsList's delete.
+    /// CustAlertInfo's dialog after a new alert, which the list then shows, and asks before CustAlertsList's delete;
+    /// a grid's select-all box (doCheckAll) ticks its rows' boxes.
     /// </summary>
     [Collection("site")]
     public class PageConfirmTests
@@ -60,6 +61,11 @@ namespace Lorrolio.CRMS.Tests.Common
                 Assert.Matches("window.returnValue = true;\\s*if \\(/\\[\\?？\\]\\$/.test\\(message\\)\\) \\{\\s*if \\(confirm\\(message\\)\\) return;\\s*\\}\\s*else if \\(message\\) alert\\(message\\);\\s*CloseWindow\\(\\);",
                     client.Get("js/PageFunctions.js"));
                 string key = CreateCustomerTests.NewCustomer(client, tag, "0755-37");
+                // the grids' select-all box ticks the row boxes whose id ends with the name it gives
+                Assert.Contains("(!name || boxes[i].id.slice(-name.length) == name)) boxes[i].checked = box.checked;", client.Get("js/PageFunctions.js"));
+                client.Get("CustomerResource/SelectCustomer.aspx");
+                Assert.Contains("src=\"../js/PageFunctions.js\"", client.Html);
+                Assert.Matches("onclick=\"doCheckAll\\(this,'chkSelect'\\);\"[\\s\\S]*id=\"gvCustList_ctl02_chkSelect\"", client.Html);
                 client.Get(Dir + "CustAlertInfo.aspx?CUSTKEY=" + key);
                 Assert.Contains("src=\"../../js/PageFunctions.js\"", client.Html);
                 client.Post(new Dictionary<string, string> { { "ddlType", "1" }, { "rblAlertInd", "1" }, { "txtExplain", tag }, { "btnOK", "" } });

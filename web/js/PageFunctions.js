@@ -209,14 +209,18 @@ function OnDelete(message, warn) {
     return false;
 }
 
-// 列表列头的全选框 (Communication、ServiceInfo、CustomerComments 的 showChecked(this))：同一列表中可改的勾选框随它勾上或取消
-function showChecked(box) {
+// 列表列头的全选框 (列表标记的 doCheckAll(this, 'chkSelect')，Communication、ServiceInfo、CustomerComments 的 showChecked(this))：
+// 同一列表中可改的勾选框 (给出 name 时只是 id 以它结尾的) 随它勾上或取消
+function doCheckAll(box, name) {
     var table = box.parentNode;
     while (table.tagName != 'TABLE') table = table.parentNode;
     var boxes = table.getElementsByTagName('input');
     for (var i = 0; i < boxes.length; i++) {
-        if (boxes[i].type == 'checkbox' && !boxes[i].disabled) boxes[i].checked = box.checked;
+        if (boxes[i].type == 'checkbox' && !boxes[i].disabled && (!name || boxes[i].id.slice(-name.length) == name)) boxes[i].checked = box.checked;
     }
+}
+function showChecked(box) {
+    doCheckAll(box);
 }
 
 // 公告、日程、计划或任务的列表增删改后 (BulletinGeneral 1、PlanOrTaskGeneral 2、CalendarList 5)：
