@@ -50,6 +50,13 @@ namespace Lorrolio.CRMS.Tests
             return client;
         }
 
+        /// <summary>From now on sends a browser's User-Agent, for which the pages also render their validators' scripts.</summary>
+        public WebFormsClient AsBrowser()
+        {
+            http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0");
+            return this;
+        }
+
         public string Get(string path)
         {
             return Read(http.GetAsync(new Uri(baseUri, path)).Result);

@@ -124,5 +124,21 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Equal(name, Customer(key)["CUS_NM_LINE"]);
             }
         }
+
+        /// <summary>The new-customer, comment and phone dialogs show their form in ModalDialogFrame's frame (whose window the
+        /// caller opened) and send a window that nobody opened to the login page.</summary>
+        [Fact]
+        public void Dialogs_ReadTheirWindowsOpener_ElseGoToTheLoginPage()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                foreach (string page in new[] { Page, "CustomerResource/CustomerManage/NewCustomerComments.aspx?model=new&CustId=", "CustomerResource/CustomerManage/AddCustPhone.aspx?Action=ADD&CustKey=1" })
+                {
+                    Assert.Matches("if \\(!parent\\.opener \\|\\| parent\\.opener\\.closed\\) \\{\\s*window\\.open\\(\"/LoginPage\\.aspx\", \"_top\"\\);", client.Get(page));
+                    Assert.Matches("name=\"(CreateCustomer1\\$)?btnSave\"", client.Html);
+                }
+                Assert.Contains("id=\"txtUser\"", client.Get("LoginPage.aspx"));
+            }
+        }
     }
 }

@@ -61,9 +61,11 @@ namespace Lorrolio.CRMS.Tests.Studio
         [Fact]
         public void BulletinInfo_EmptyContentOrNoChosenReceiverIsRefused()
         {
-            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl).AsBrowser())
             {
                 Assert.Contains("<span id=\"Req2\" style=\"color:Red;\">*</span>", Save(client, "BT-empty", "", "1", true));
+                // The browser checks title and content first (the validators' script), before the code disables 保存.
+                Assert.Contains("Req1.controltovalidate = \"txtTitle\";", client.Html);
                 string html = Save(client, "BT-nobody", "to whom", "2", true);
                 Assert.Contains("<span id=\"Req3\" style=\"color:Red;\">*</span>", html);
                 Assert.DoesNotContain("CloseWindow()", html);

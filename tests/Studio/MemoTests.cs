@@ -60,11 +60,13 @@ namespace Lorrolio.CRMS.Tests.Studio
         [Fact]
         public void MemoInfo_EmptyTitleIsRefused()
         {
-            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl).AsBrowser())
             {
                 Save(client, "1", "", "2030-02-01 10:00", false);
                 Assert.Matches("<span id=\"Req1\" style=\"color:Red;\">\\*</span>", client.Html);
                 Assert.DoesNotContain("CloseWindow()", client.Html);
+                // The browser checks the title first (the validator's script), before the code disables 保存.
+                Assert.Contains("Req1.controltovalidate = \"txtTitle\";", client.Html);
             }
         }
     }

@@ -13,7 +13,7 @@
         <div id="topEditDiv" runat="server"><asp:HyperLink ID="btnEdit" runat="server" Text="<%$ Lang:COMMON_Button_Edit %>" /></div>
         <asp:Label ID="lblMsg" runat="server" />
         <table>
-            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_Title %>" /></td><td><asp:TextBox ID="txtTitle" runat="server" /><ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtTitle" Display="Dynamic" ErrorMessage="*" EnableClientScript="false" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_Title %>" /></td><td><asp:TextBox ID="txtTitle" runat="server" /><ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtTitle" Display="Dynamic" ErrorMessage="*" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_ReleasedBy %>" /></td><td><asp:TextBox ID="txtCreateBy" runat="server" ReadOnly="true" /></td></tr>
             <tr><td></td><td><asp:RadioButtonList ID="rblSendTo" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="rblSendTo_SelectedIndexChanged">
                 <asp:ListItem Value="1"></asp:ListItem>
@@ -22,9 +22,9 @@
             <tr id="trSendTo" runat="server" visible="false"><td><asp:Literal runat="server" Text="<%$ Lang:Studio_SendToSpec %>" /></td><td>
                 <asp:TextBox ID="txtSendTo" runat="server" ReadOnly="true" />
                 <ky:KYButton ID="btnSearchEmp" runat="server" Text="..." OnClick="btnSearchEmp_Click" />
-                <ky:KYRequiredFieldValidator ID="Req3" runat="server" ControlToValidate="txtSendTo" Display="Dynamic" ErrorMessage="*" EnableClientScript="false" />
+                <ky:KYRequiredFieldValidator ID="Req3" runat="server" ControlToValidate="txtSendTo" Display="Dynamic" ErrorMessage="*" />
             </td></tr>
-            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Content %>" /></td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /><ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtContent" Display="Dynamic" ErrorMessage="*" EnableClientScript="false" /></td></tr>
+            <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Content %>" /></td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /><ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtContent" Display="Dynamic" ErrorMessage="*" /></td></tr>
         </table>
         <uc1:AttachFile ID="AttachFile" runat="server" />
         <asp:CheckBox ID="chkRelease" runat="server" Text="<%$ Lang:COMMON_Markup_Publish %>" />

@@ -13,9 +13,9 @@
         <asp:Label ID="lblMsg" runat="server" />
         <table>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_MemoTitle %>" /></td><td><asp:TextBox ID="txtTitle" runat="server" />
-                <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtTitle" Display="Dynamic" ErrorMessage="*" EnableClientScript="false" /></td></tr>
+                <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtTitle" Display="Dynamic" ErrorMessage="*" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:Studio_MemoTime %>" /></td><td><asp:TextBox ID="txtMemoTime" runat="server" />
-                <ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtMemoTime" Display="Dynamic" ErrorMessage="*" EnableClientScript="false" /></td></tr>
+                <ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtMemoTime" Display="Dynamic" ErrorMessage="*" /></td></tr>
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Content %>" /></td><td><asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" /></td></tr>
             <tr><td><asp:CheckBox ID="chkRemind" runat="server" /></td><td><asp:TextBox ID="txtRemindValue" runat="server" />
                 <asp:Literal runat="server" Text="<%$ Lang:SalesBehavior_Unit %>" /> <asp:DropDownList ID="drpRemindType" runat="server" /></td></tr>

@@ -7,8 +7,8 @@
 <head id="Head1" runat="server">
     <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_CustManage %>" /></title>
     <script type="text/javascript">
-        if (!window.opener || window.opener.closed) {
-            window.open("/CRMLogin.aspx", "_top");
+        if (!parent.opener || parent.opener.closed) {
+            window.open("/LoginPage.aspx", "_top");
         }
     </script>
 </head>
