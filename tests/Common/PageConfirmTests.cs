@@ -9,7 +9,8 @@ namespace Lorrolio.CRMS.Tests.Common
     /// <summary>
     /// The confirmations and selection checks of web/js/PageFunctions.js, over HTTP: PromotionList's delete
     /// (ShowConfirm without texts) warns when no row of its grid is ticked and asks otherwise, in the user's language;
-    /// ShortcutList's move buttons (CheckSelected) post only with a ticked row; ShowConform answers true and closes
+    /// ProductSearch's delete (ShowConform with both texts) likewise; ShortcutList's move buttons (CheckSelected) post only
+    /// with a ticked row; ShowConform answers true and closes
     /// CustAlertInfo's dialog after a new alert, which the list then shows, and asks before CustAlertsList's delete;
     /// a grid's select-all box (doCheckAll) ticks its rows' boxes.
     /// </summary>
@@ -35,6 +36,19 @@ namespace Lorrolio.CRMS.Tests.Common
                 Assert.Contains("src=\"../../js/PageFunctions.js\"", client.Html);
                 Assert.Contains("var PageTexts = { confirm: '确定要删除选中的记录吗？', warn: '请选择要删除的记录' };", client.Html);
                 Assert.Matches("<input[^>]*name=\"btnDel\"[^>]*onclick=\"return ShowConfirm\\(&#39;gvPromotion&#39;\\);\"", client.Html);
+            }
+        }
+
+        /// <summary>ProductSearch's 删除 hands ShowConform the confirmation and the warning; clicked with a warning, ShowConform
+        /// looks for a ticked row in the button's form as ShowConfirm does (issue 112.4).</summary>
+        [Fact]
+        public void ProductDeleteWithoutTicks_Warns()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Assert.Contains("if (e && e.type == 'click') return ShowConfirm(warn && (e.target || e.srcElement).form.id, message, warn);", client.Get("js/PageFunctions.js"));
+                client.Get("MarketAnalysis/Product/ProductSearch.aspx");
+                Assert.Contains("onclick=\"return ShowConform(&#39;确认要删除吗?&#39;,&#39;删除警告&#39;);\"", client.Html);
             }
         }
 

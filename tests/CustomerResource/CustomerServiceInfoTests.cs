@@ -64,6 +64,19 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             }
         }
 
+        /// <summary>The follow-ups' 删除 (ShowConfirm with the list only) warns or asks with the page's PageTexts (issue 112.3).</summary>
+        [Fact]
+        public void FollowUpsDelete_HasItsTexts()
+        {
+            string cust = CustomerDetailsTests.NewCustomer("跟" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CustomerResource/CustomerManage/ServiceInfo.aspx?CustKey=" + cust + "&Status=EDIT");
+                Assert.Contains("onclick=\"return ShowConfirm(&#39;ctl00_ContentPlaceHolder1_gvResult&#39;);\"", client.Html);
+                Assert.Contains("var PageTexts = { confirm: '确定要删除选中的记录吗？', warn: '请选择要删除的记录' };", client.Html);
+            }
+        }
+
         /// <summary>The service list's title link of a complaint (page function ViewCompInfo2) opens the complaint's details.</summary>
         [Fact]
         public void AComplaintOfTheServiceList_OpensItsDetails()

@@ -112,6 +112,23 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             }
         }
 
+        /// <summary>The 删除 hands deleteChk the refusal, and AutoCompleteAsyn's checkexistusers, which deleteChk asks, tells a group
+        /// that has a user (made on EmployeeInfo) from an empty one (issue 112.5).</summary>
+        [Fact]
+        public void AGroupWithAUserIsToldFromAnEmptyOne()
+        {
+            string name = "组" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string login = GroupRightsTests.GroupAndUser(client, new Dictionary<int, string> { { 10010, "11000000" } });
+                NewGroup(client, name);
+                Assert.Contains("onclick=\"return deleteChk(&#39;确定要删除该用户组吗？&#39;,&#39;该用户组下有用户，不能删除！&#39;);\"", client.Get("SystemSetting/UserGroupList.aspx"));
+                Assert.Contains("../AutoCompleteAsyn.aspx?type=checkexistusers&words=\" + encodeURIComponent(document.getElementById('nodeValue').value)", client.Get("js/PageFunctions.js"));
+                Assert.Equal("({value:\"1\"})", client.Get("AutoCompleteAsyn.aspx?type=checkexistusers&words=" + db.ExecuteScalar("SELECT USER_GRP_ID FROM USERS WHERE USER_ID = N'" + login + "'")));
+                Assert.Equal("({value:\"0\"})", client.Get("AutoCompleteAsyn.aspx?type=checkexistusers&words=" + db.ExecuteScalar("SELECT UG_ID FROM USER_GROUP WHERE UG_GROUP_NAME = N'" + name + "'")));
+            }
+        }
+
         /// <summary>The programs and modules of the rights (USER_CONTL_DEFINE) are shown by name, here and in CustomWindowInfo's list.</summary>
         [Fact]
         public void ProgramsAndModulesAreShownByName()

@@ -259,11 +259,13 @@ function ShowConfirm(grid, message, warn) {
     return confirm(message || PageTexts.confirm);
 }
 
-// 删除按钮的 onclick (CustAlertsList、CustOtherNameList 的 return ShowConform()，ProductSearch 带确认与提示)：询问，同 ShowConfirm。
+// 删除按钮的 onclick (CustAlertsList、CustOtherNameList 的 return ShowConform()，ProductSearch 带确认与提示)：询问，同 ShowConfirm；
+// 带提示 warn 时按钮的表单中没有勾选的行则提示，不回传。
 // 保存后 (ExecuteClientFunction：客户预警与别名、产品的新增，订单的新建、审核、审批、修改、完成)：返回 true (打开它的列表回传刷新)，
 // 提示 message 后关闭窗口；message 问“是否继续?” (CreateOrder，服务器已备好下一张订单) 时确定则留下，取消则关闭
 function ShowConform(message, warn) {
-    if (window.event && window.event.type == 'click') return ShowConfirm(null, message, warn);
+    var e = window.event;
+    if (e && e.type == 'click') return ShowConfirm(warn && (e.target || e.srcElement).form.id, message, warn);
     window.returnValue = true;
     if (/[?？]$/.test(message)) {
         if (confirm(message)) return;
@@ -272,8 +274,18 @@ function ShowConform(message, warn) {
     CloseWindow();
 }
 
-// 部门、用户组的删除 (return deleteChk('确认', …))：询问，确定才回传 (能否删除由服务器检查)
-function deleteChk(message) {
+// 部门、用户组的删除 (return deleteChk('确认'[, '不能删除的提示']))：询问，确定才回传。给出提示时 (UserGroupList) 先问
+// AutoCompleteAsyn (checkexistusers) 所选用户组 (nodeValue) 下是否有用户，有则提示，不回传
+function deleteChk(message, err) {
+    if (err) {
+        var xhr = new XMLHttpRequest();
+        xhr.open("GET", "../AutoCompleteAsyn.aspx?type=checkexistusers&words=" + encodeURIComponent(document.getElementById('nodeValue').value), false);
+        xhr.send(null);
+        if (eval(xhr.responseText).value == '1') {
+            alert(err);
+            return false;
+        }
+    }
     return confirm(message);
 }
 

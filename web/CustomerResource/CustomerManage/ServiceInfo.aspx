@@ -1,6 +1,7 @@
 <%@ Page Language="C#" MasterPageFile="~/CustomerResource/CustomerManage/CustomerHeadOne.Master" AutoEventWireup="true" Inherits="CustomerResource_CustomerManage_ServiceInfo" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <script type="text/javascript" src='<%= ResolveUrl("~/js/PageFunctions.js") %>'></script>
+    <script type="text/javascript">var PageTexts = { confirm: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Confirm") %>', warn: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Warn") %>' };</script>
     <script type="text/javascript">
         // 服务列表的标题链接 (grServicesProcessList)：按服务的编号打开咨询或投诉的详细页
         function ViewConsuInfo(no) {
