@@ -11,6 +11,7 @@ namespace Lorrolio.CRMS.Tests.Common
     /// (the placeholders under web/images, web/Images), the pickers their alt by key, the grids head their data and the dictionary lists read English.
     /// Issue 109.2/3/4: the art is of icon size (16x16), the rights screens head their columns in the language, and the left panel's reminders,
     /// AddCustPhone's countries, the customer group searches' conditions and ImportDict's dictionary lines read English.
+    /// Issue 113.1/2/3: the quotation's, order's, appointment's, employee's and customer status setting's check boxes, companyInfoSet's logo box and CostInfo's picker show their text.
     /// </summary>
     [Collection("site")]
     public class ArtAndHeadsTests
@@ -48,6 +49,13 @@ namespace Lorrolio.CRMS.Tests.Common
                 { "SystemSetting/ImportDict.aspx", new[] { "Business customer(2)&nbsp;&nbsp;&nbsp;</td>" } },
                 { "SystemSetting/ImportData.aspx", new[] { ">Customer</option>" } },
                 { "Studio/CareAndWake/RemindMsgList.aspx", new[] { ">All</option>" } },
+                { "SalesBehavior/QuotationInfo.aspx?op=1", new[] { "<label for=\"chkSendMail\">Send e-mail</label>", "<label for=\"chkSendAtt\">With attachments</label>" } },
+                { "SalesBehavior/NewOrder.aspx?op=new", new[] { "<label for=\"chkSendMail\">Send e-mail</label>", "<label for=\"chkSendAtt\">With attachments</label>" } },
+                { "SalesBehavior/AppointmentInfo.aspx?op=new", new[] { "<label for=\"cbAddTits\">Message reminder</label>", "<label for=\"chstatus\">Completed</label>" } },
+                { "SalesBehavior/CostInfo.aspx?op=new&FeeNo=", new[] { "alt=\"Select employee\"" } },
+                { "SystemSetting/EmployeeEdit.aspx?mode=1", new[] { "<label for=\"cbxSMSService\">Accepts SMS</label>", "<label for=\"ckbIsUser\">System user</label>", "<label for=\"chkUnActive\">Disabled</label>" } },
+                { "SystemSetting/CustStatusSet.aspx", new[] { "<label for=\"chkAllowChangeStatus\">Allow changing the customer status</label>" } },
+                { "SystemSetting/companyInfoSet.aspx?operate=alter", new[] { ">Company logo</span>" } },
             };
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl, "1033"))
             {

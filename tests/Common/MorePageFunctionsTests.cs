@@ -32,7 +32,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 CalendarTests.Add(client, 2033, 5, 6, "09", "Prompt", "");
                 client.Get("Studio/MyCalendar/CalendarList.aspx?year=2033&month=5&day=6");
                 Assert.Contains("src=\"../../js/PageFunctions.js\"", client.Html);
-                Assert.Contains("PromptWind('删除','')", client.Html);
+                Assert.Contains("PromptWind('删除成功','')", client.Html);
                 Assert.Contains("id=\"txtPrompt\" type=\"hidden\" value=\"justShow\"", client.Html);
                 string box = Regex.Match(client.Html, "name=\"([^\"]*chkSelect)\"").Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDel", "删除" } });

@@ -136,7 +136,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 client.Get(edit);
                 Assert.Contains("初次投诉</textarea>", client.Html);
                 client.Post(new Dictionary<string, string> { { "ddlContact", ConsultationTests.Contact(cust) }, { "ddlUrgencyLevel", "1" }, { "txtContent", "再次投诉" }, { "btnSave", "保存" } });
-                Assert.Contains("alert('更新,');window.returnValue=1;window.close();", client.Html);
+                Assert.Contains("alert('更新成功,');window.returnValue=1;window.close();", client.Html);
                 client.Get("CustomerServiceCenter/Complain/ComplainDetail.aspx?CMPNO=" + saved);
                 Assert.Contains("再次投诉</textarea>", client.Html);
                 Assert.Contains("一般", client.Html);

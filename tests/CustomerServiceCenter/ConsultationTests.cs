@@ -101,7 +101,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 client.Get(Form + "?Action=EDIT&CCNNO=" + saved);
                 Assert.Matches(">\\s*价格是多少</textarea>", client.Html);
                 client.Post(new Dictionary<string, string> { { "ddlContact", cust[1] }, { "txtContent", "价格和运费" }, { "btnSave", "x" } });
-                Assert.Contains("alert('更新,');window.returnValue=1;", client.Html);
+                Assert.Contains("alert('更新成功,');window.returnValue=1;", client.Html);
 
                 Search(client, name);
                 Assert.Contains("<td>价格和运费</td>", client.Html);

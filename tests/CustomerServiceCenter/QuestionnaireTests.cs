@@ -106,7 +106,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 Assert.Contains("<td>您的建议</td><td class=\"hide\">2</td><td>文本</td>", client.Html);
                 string extra = Regex.Match(client.Html, "name=\"(gvQuestionList\\$ctl\\d+\\$chkSingleSelect)\"(?:(?!</tr>).)*>多余的问题<", RegexOptions.Singleline).Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { extra, "on" }, { "btnDelete", "删除" } });
-                Assert.Contains("alert('更新');", client.Html);
+                Assert.Contains("alert('更新成功');", client.Html);
                 Assert.DoesNotContain("多余的问题", client.Html);
                 client.Post(new Dictionary<string, string> { { "btnFinish", "完成" } });
                 Assert.True(File.Exists(Path.Combine(SiteFixture.Root, "web", "CustomerServiceCenter", "Files", first + ".html")));
@@ -121,7 +121,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 
                 string box = Regex.Match(client.Html, "name=\"(gvResult\\$ctl\\d+\\$chkSingleSelect)\"(?:(?!</tr>).)*>" + second + "<", RegexOptions.Singleline).Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDelete", "删除" } });
-                Assert.Contains("alert('更新');", client.Html);
+                Assert.Contains("alert('更新成功');", client.Html);
                 Assert.DoesNotContain(second, client.Html);
                 Assert.Contains(first, client.Html);
 

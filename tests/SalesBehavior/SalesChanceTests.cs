@@ -113,7 +113,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Contains("value=\"5000.00\" name=\"txtIntending\"", client.Html);
                 Assert.Contains("TrackInfo.aspx&amp;operate=Create&amp;SaleCustNo=" + first, client.Html);
                 client.Post(new Dictionary<string, string> { { "ddlImportance", "2" }, { "txtIntending", "6000" }, { "ddlPhase", "1" }, { "btnAdd", "保存" } });
-                Assert.Equal("更新", Alert(client.Html));
+                Assert.Equal("更新成功", Alert(client.Html));
 
                 string view = Regex.Replace(Regex.Replace(client.Get("SalesBehavior/SalesChance/ViewSales.aspx?salesNum=" + no), "<[^>]*>", "|"), "\\s*\\|[\\s|]*", "|");
                 Assert.Contains("|机会编号|" + no + "|机会主题|打印机采购|客户名称|客户" + first + "|联系人|张三|联系电话|0755-1|地址|深圳市|个人客户|来电|所属人|Chance Seller|", view);
@@ -144,7 +144,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Create(client, cust, "打印机采购", "", "");   // given to nobody: a sales manager may delete it
                 Assert.Single(Search(client, cust));
                 client.Post(new Dictionary<string, string> { { "gvResult$ctl02$chkSingleSelect", "on" }, { "drpPhase", "" }, { "btnDelete", "删除" } });
-                Assert.Equal("删除", Alert(client.Html));   // COMMON_MESSAGE_DELETE, the success text
+                Assert.Equal("删除成功", Alert(client.Html));   // COMMON_MESSAGE_DELETE, the success text
                 Assert.Empty(Search(client, cust));
             }
         }

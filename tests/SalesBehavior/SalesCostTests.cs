@@ -112,7 +112,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 // Delete the first.
                 string row = Regex.Match(client.Html, "name=\"(gvSalesCost\\$ctl\\d+)\\$chkSelect\"(?=(?:(?!</tr>).)*>" + first + "</span>)", RegexOptions.Singleline).Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { "ddlCostType", "-1" }, { row + "$chkSelect", "on" }, { "btnDel", "删除" } });
-                Assert.Equal("删除", Alert(client.Html));   // COMMON_MESSAGE_DELETE, the success text
+                Assert.Equal("删除成功", Alert(client.Html));   // COMMON_MESSAGE_DELETE, the success text
                 Assert.DoesNotContain(">" + first + "</span>", client.Html);
                 Assert.Contains(">" + second + "</span>", client.Html);
             }

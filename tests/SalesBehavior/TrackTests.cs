@@ -85,7 +85,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 
                 // The result with its date completes the follow-up: the list no longer offers to edit it.
                 string date = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + " 09:00";
-                Assert.Equal("更新", Alert(Edit(client, first, cust, "已下单", date)));
+                Assert.Equal("更新成功", Alert(Edit(client, first, cust, "已下单", date)));
                 Assert.Equal("|客户" + cust + "|张三|0755-1|上门演示|2026-12-20 10:00|" + date + "|已下单|Chance Seller|" + first + "|done", Search(client, cust)[1]);
 
                 string view = Text(client.Get("SalesBehavior/Track/TrackView.aspx?leadNo=" + first));
@@ -135,7 +135,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 
                 Assert.Single(Search(client, cust));
                 client.Post(new Dictionary<string, string> { { "gvResult$ctl02$chkSingleSelect", "on" }, { "btnDelete", "删除" } });
-                Assert.Equal("更新", Alert(client.Html));
+                Assert.Equal("更新成功", Alert(client.Html));
                 Assert.Empty(Search(client, cust));
 
                 client.Get("SalesBehavior/SalesChance/Sales.aspx");

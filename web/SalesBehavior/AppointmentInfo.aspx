@@ -68,8 +68,8 @@
             </tr>
             <tr>
                 <td colspan="4">
-                    <asp:CheckBox ID="cbAddTits" runat="server" />
-                    <asp:CheckBox ID="chstatus" runat="server" />
+                    <asp:CheckBox ID="cbAddTits" runat="server" Text="<%$ Lang:COMMON_Markup_MessageReminder %>" />
+                    <asp:CheckBox ID="chstatus" runat="server" Text="<%$ Lang:SalesBehavior_Completed %>" />
                 </td>
             </tr>
         </table>

@@ -20,7 +20,7 @@
                 <td><ky:KYlabel ID="lblSales" runat="server" Lankey="SalesBehavior_FeeEMP" /></td>
                 <td>
                     <asp:TextBox ID="txtSales" runat="server" />
-                    <asp:Image ID="btnSearchEmp" runat="server" ImageUrl="~/images/search.gif" />
+                    <asp:Image ID="btnSearchEmp" runat="server" ImageUrl="~/images/search.gif" AlternateText="<%$ Lang:COMMON_LABEL_EMP_SELECT %>" />
                 </td>
             </tr>
             <tr>

@@ -181,8 +181,8 @@
             </Columns>
         </ky:KYGridView>
         <div>
-            <asp:CheckBox ID="chkSendMail" runat="server" />
-            <asp:CheckBox ID="chkSendAtt" runat="server" />
+            <asp:CheckBox ID="chkSendMail" runat="server" Text="<%$ Lang:COMMON_Markup_SendEMail %>" />
+            <asp:CheckBox ID="chkSendAtt" runat="server" Text="<%$ Lang:SalesBehavior_WithAttachment %>" />
         </div>
         <div id="divFlow" runat="server">
             <asp:Literal runat="server" Text="<%$ Lang:FlowAudit_Flow %>" /><asp:DropDownList ID="ddlFlow" runat="server" DataTextField="FLOW_NAME" DataValueField="FLOW_KEY" />

@@ -164,8 +164,8 @@
             <asp:Image ID="imgHistory" runat="server" ImageUrl="~/images/search.gif" />
             <ky:KYlabel ID="lblHistory" runat="server" Lankey="FlowAudit_AuditRecord" />
         </div>
-        <asp:CheckBox ID="chkSendMail" runat="server" />
-        <asp:CheckBox ID="chkSendAtt" runat="server" />
+        <asp:CheckBox ID="chkSendMail" runat="server" Text="<%$ Lang:COMMON_Markup_SendEMail %>" />
+        <asp:CheckBox ID="chkSendAtt" runat="server" Text="<%$ Lang:SalesBehavior_WithAttachment %>" />
         <asp:Label ID="lblMsg" runat="server" />
         <div>
             <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />

@@ -141,8 +141,8 @@
             <img id="imgHistory" runat="server" src="~/images/search.gif" alt="" />
             <ky:KYlabel ID="lblHistory" runat="server" Lankey="FlowAudit_AuditRecord" />
         </div>
-        <ky:KYCheckBox ID="chkSendMail" runat="server" />
-        <ky:KYCheckBox ID="chkSendAtt" runat="server" />
+        <ky:KYCheckBox ID="chkSendMail" runat="server" Text="<%$ Lang:COMMON_Markup_SendEMail %>" />
+        <ky:KYCheckBox ID="chkSendAtt" runat="server" Text="<%$ Lang:SalesBehavior_WithAttachment %>" />
         <ky:KYlabel ID="KYlabel15" runat="server" />
         <asp:Label ID="lblMsg" runat="server" />
         <ky:KYButton ID="btnClose" runat="server" Text="<%$ Lang:COMMON_Button_Close %>" />

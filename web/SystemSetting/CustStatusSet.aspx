@@ -8,7 +8,7 @@
 <body>
     <form id="form1" runat="server">
         <table>
-            <tr><td><asp:CheckBox ID="chkAllowChangeStatus" runat="server" /></td></tr>
+            <tr><td><asp:CheckBox ID="chkAllowChangeStatus" runat="server" Text="<%$ Lang:SystemSetting_AllowChangeCustStatus %>" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
             <tr><td><asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" /></td></tr>
             <tr><td><asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" /></td></tr>

@@ -16,7 +16,7 @@
         <tr><td><asp:Literal runat="server" Text="<%$ Lang:CustomerResource_HomeUrl %>" /></td><td><asp:TextBox ID="txt_HomePage" runat="server" />
             <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="txt_HomePage" ValidationExpression="http(s)?://([\w-]+\.)+[\w-]+(/[\w- ./?%&amp;=]*)?" Text="*" /></td></tr>
         <tr><td id="servr_NO" runat="server"></td><td id="servr_NOs" runat="server"><asp:TextBox ID="txt_card" runat="server" /></td></tr>
-        <tr><td><asp:Label ID="lab_logo" runat="server" /></td><td><asp:FileUpload ID="UploadLogo" runat="server" /></td></tr>
+        <tr><td><asp:Label ID="lab_logo" runat="server" Text="<%$ Lang:SystemSetting_CompanyLogo %>" /></td><td><asp:FileUpload ID="UploadLogo" runat="server" /></td></tr>
         <tr><td></td><td><asp:Image ID="IMG" runat="server" ImageUrl="~/SystemSetting/Image.aspx" /></td></tr>
     </table>
     <asp:Button ID="but_update" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="but_update_Click" />

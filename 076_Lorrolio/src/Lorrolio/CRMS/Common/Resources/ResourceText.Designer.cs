@@ -56,7 +56,7 @@ namespace Lorrolio.CRMS.Common.Resources {
         }
         
         /// <summary>
-        ///   查找类似 “删除” 的本地化字符串。
+        ///   查找类似 “删除成功” 的本地化字符串。
         /// </summary>
         internal static string COMMON_MESSAGE_DELETE {
             get {
@@ -92,7 +92,7 @@ namespace Lorrolio.CRMS.Common.Resources {
         }
         
         /// <summary>
-        ///   查找类似 “新建” 的本地化字符串。
+        ///   查找类似 “新建成功” 的本地化字符串。
         /// </summary>
         internal static string COMMON_MESSAGE_NEW {
             get {
@@ -110,7 +110,7 @@ namespace Lorrolio.CRMS.Common.Resources {
         }
         
         /// <summary>
-        ///   查找类似 “更新” 的本地化字符串。
+        ///   查找类似 “更新成功” 的本地化字符串。
         /// </summary>
         internal static string COMMON_MESSAGE_UPDATE {
             get {
