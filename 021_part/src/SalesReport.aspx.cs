@@ -48,6 +48,7 @@ public partial class SalesBehavior_Reports_SalesReport :
         // first.
         ExecuteClientFunction("SetChoisedPanle('" + EscapeScriptString(Request.QueryString["type"]) + "')");
         phQuery.Controls.Add(uc);
+        ((IReportData)uc).CustomSetting(hidInfo.Value);
     }
 
     private static string EscapeScriptString(string value)

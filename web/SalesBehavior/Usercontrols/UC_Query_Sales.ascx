@@ -1,6 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="UC_Query_Sales" %>
 <script type="text/javascript" src='<%= ResolveUrl("~/js/PageFunctions.js") %>'></script>
-<script type="text/javascript">var PageTexts = { confirm: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Confirm") %>', warn: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Warn") %>' };</script>
+<script type="text/javascript">var PageTexts = { confirm: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Confirm") %>', warn: '<%= GetMutillanguageForScript("COMMON_Message_Delete_Warn") %>' };
+function SetCustPanel(all) { document.getElementById('hidInfo').value = all; document.getElementById('<%= trCustAll.ClientID %>').style.display = all ? '' : 'none'; document.getElementById('<%= trCustGroup.ClientID %>').style.display = all ? 'none' : ''; }</script>
 <table>
     <tr>
         <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_QueryDate %>" /><input id="txtStartDate" type="text" runat="server" /> - <input id="txtEndDate" type="text" runat="server" /></td>
@@ -14,13 +15,13 @@
         </asp:RadioButtonList></td>
     </tr>
     <tr>
-        <td><asp:RadioButton ID="radCustAll" runat="server" GroupName="Cust" Checked="true" Text="<%$ Lang:COMMON_List_AllCustomers %>" />
-            <asp:RadioButton ID="radCustGroup" runat="server" GroupName="Cust" Text="<%$ Lang:KHQ %>" /></td>
+        <td><asp:RadioButton ID="radCustAll" runat="server" GroupName="Cust" Checked="true" Text="<%$ Lang:COMMON_List_AllCustomers %>" onclick="SetCustPanel(true)" />
+            <asp:RadioButton ID="radCustGroup" runat="server" GroupName="Cust" Text="<%$ Lang:KHQ %>" onclick="SetCustPanel(false)" /></td>
     </tr>
     <tr id="trCustAll" runat="server">
         <td></td>
     </tr>
-    <tr id="trCustGroup" runat="server" style="display:none">
+    <tr id="trCustGroup" runat="server">
         <td>
             <asp:Button ID="btnAdd" runat="server" Text="<%$ Lang:MarketAnalysis_SelectCustGroup %>" OnClick="btnAdd_Click" />
             <asp:Button ID="btnDelete" runat="server" Text="<%$ Lang:删除 %>" OnClick="btnDelete_Click" />
