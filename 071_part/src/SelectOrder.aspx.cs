@@ -211,7 +211,7 @@ public partial class SalesBehavior_SelectOrder : PageBase
             Session["orderModel"] = order;
             // The script tells the opening window the pick succeeded and closes the dialog; return
             // skips the grid rebind since the page is going away.
-            Response.Write("<script>window.returnValue=true;window.close()</script>");
+            ExecuteClientFunction("window.returnValue=true;window.close()");
             return;
         }
         // When the order number no longer resolves, the grid reloads from page 1 so the list

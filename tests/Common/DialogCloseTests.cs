@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Tests.CustomerResource;
 using Xunit;
@@ -41,6 +42,30 @@ namespace Lorrolio.CRMS.Tests.Common
                 }
                 client.Post(new Dictionary<string, string> { { "btnNew", "x" } });      // the dialog answered true
                 Assert.Contains(title, client.Html);
+            }
+        }
+
+        /// <summary>The dialogs whose code closes them with CloseWindow() or window.close() (issue 112.2), opened as their callers open
+        /// them, load the script that hands that close from the dialog frame's iframe to the dialog window (checked in Chromium).</summary>
+        [Fact]
+        public void DialogsClosedByTheirCode_LoadTheScriptThatClosesTheDialogWindow()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                foreach (string page in new[] { "SalesBehavior/SelectOpportunity.aspx", "MarketAnalysis/CustomerGroup/SelectCustomerGroup.aspx",
+                    "MarketAnalysis/FellowTraderLink.aspx?op=1", "MarketAnalysis/FellowTraderPloy.aspx?op=1", "MarketAnalysis/FellowTraderProd.aspx?op=1",
+                    "CustomerServiceCenter/Complain/NewComplain.aspx?Action=ADD", "CustomerServiceCenter/Consultation/NewConsulatin.aspx?Action=ADD",
+                    "CustomerServiceCenter/Communication/NewCommunication.aspx?Action=ADD", "CustomerServiceCenter/Communication/CommunicationDetail.aspx?sKey=0",
+                    "MarketingManagement/Orders/OrderItem.aspx", "MarketingManagement/Orders/SearcheQuotation.aspx?custNO=0",
+                    "CustomerResource/CustomerManage/AddCustIncome.aspx?Action=ADD&CustKey=0", "CustomerRival/AddRivalinfo.aspx?type=2",
+                    "FlowAudit/Audit.aspx?adid=0&auid=0", "FlowAudit/ReAudit.aspx?auid=0&fpkey=0", "MarketAnalysis/CreateCustGroup.aspx",
+                    "SalesBehavior/ContractPayItems.aspx?op=new&orderNo=1000.00", "SalesBehavior/CustomerDemand/AddCustomerDemand.aspx",
+                    "SalesBehavior/CustomerDemand/ShowCustomerDemand.aspx?id=", "SalesBehavior/OrderProduct.aspx?SearchType=single&isUpdate=y&op=new",
+                    "SalesBehavior/QuotationSelect.aspx", "SalesBehavior/SelectOrder.aspx" })
+                {
+                    string up = new StringBuilder().Insert(0, "../", page.Split('?')[0].Split('/').Length - 1).ToString();
+                    Assert.Contains("<script type=\"text/javascript\" src=\"" + up + "js/PageFunctions.js\"></script>", client.Get(page));
+                }
             }
         }
 

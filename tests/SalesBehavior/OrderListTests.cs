@@ -69,7 +69,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 string target = Regex.Match(client.Html, "__doPostBack\\(&#39;(gvorder\\$ctl\\d+\\$LinkOrderNo)&#39;,&#39;&#39;\\)\">" + nos[1] + "<").Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", target } });
-                Assert.Contains("window.returnValue=true;window.close()", client.Html);
+                // The pick closes the dialog after the page has loaded the script that hands the close to the dialog window.
+                Assert.Matches("js/PageFunctions.js\"></script>[\\s\\S]*<script>window.returnValue=true;window.close\\(\\)</script>", client.Html);
                 // A completed order (3, confirmed on its page) is no longer offered for deletion.
                 NewOrderTests.Confirm(client, nos[1]);
                 Assert.Matches("<input[^>]*disabled=\"disabled\"[^>]*ckbSelect|ckbSelect[^>]*disabled=\"disabled\"",

@@ -14,6 +14,7 @@
             }
         }
     </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -108,6 +108,7 @@
         function and_or_2_click() { btnOKClickOnce = 1; btnAddExpressionClickOnce = 1; setValueCotrolEnable(needsValue()); cancelHightLight(); hightLightPart1(); }
     </script>
     <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -6,6 +6,7 @@
 <head runat="server">
     <title></title>
     <script type="text/javascript" src="../WdatePicker/WdatePicker.js"></script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

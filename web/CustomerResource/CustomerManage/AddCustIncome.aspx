@@ -4,6 +4,7 @@
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
     <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_CustIncome %>" /></title>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
