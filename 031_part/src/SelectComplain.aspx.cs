@@ -471,7 +471,7 @@ using Lorrolio.CRMS.BLL.CustomSearch;
             // The opening dialog takes the selected complaint from Session["Complaint"]. The
             // script sets returnValue to true and closes this window.
             Session["Complaint"] = complaint;
-            Response.Write("<script>window.returnValue=true;window.close()</script>");
+            ExecuteClientFunction("window.returnValue=true;window.close()");
         }
 
         protected void gvComplaint_Sorting(object sender, GridViewSortEventArgs e)

@@ -532,7 +532,7 @@ public partial class CustomerService_SelectRequest : PageBase
         // closes with returnValue true.
         Session["Advisor"] = advice;
         //点击询问号词条时关闭模态窗口给父窗口传值
-        Response.Write("<script>window.returnValue=true;window.close()</script>");
+        ExecuteClientFunction("window.returnValue=true;window.close()");
     }
     /// <summary>
     /// 分页事件

@@ -170,7 +170,7 @@ public partial class SelectCustomerGroup : PageBase,IRequiresSessionState
             }
         }
         Session["SelectedCustGroups"] = curCustGroups;
-        ClientScript.RegisterStartupScript(typeof(string), "close", "<script>window.close();</script>");
+        ClientScript.RegisterStartupScript(typeof(string), "close", "<script>CloseWindow();</script>");
 
     }
 
@@ -294,7 +294,7 @@ public partial class SelectCustomerGroup : PageBase,IRequiresSessionState
             }
         }
         Session["SelectedCustGroups"] = curCustGroups;
-        ClientScript.RegisterStartupScript(typeof(string), "close", "<script>window.close();</script>");
+        ClientScript.RegisterStartupScript(typeof(string), "close", "<script>CloseWindow();</script>");
     }
     protected void ibtnSearch_Click(object sender, ImageClickEventArgs e)
     {

@@ -516,7 +516,7 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
         if (Model != null)
         {
             Session["SearchContract"] = Model;
-            Response.Write("<script>window.returnValue=true;window.close()</script>");
+            ExecuteClientFunction("window.returnValue=true;window.close()");
         }
         else
         {

@@ -409,7 +409,7 @@ public partial class SystemSetting_SelectProduct : PageBase
             if (PE != null)
             {
                 this.Session["SearchProd"] = PE;
-                this.Response.Write("<script>window.returnValue=1;window.close();</script>");
+                this.ExecuteClientFunction("window.returnValue=1;window.close();");
             }
             else
             {

@@ -61,7 +61,16 @@ namespace Lorrolio.CRMS.Tests.Common
                     "FlowAudit/Audit.aspx?adid=0&auid=0", "FlowAudit/ReAudit.aspx?auid=0&fpkey=0", "MarketAnalysis/CreateCustGroup.aspx",
                     "SalesBehavior/ContractPayItems.aspx?op=new&orderNo=1000.00", "SalesBehavior/CustomerDemand/AddCustomerDemand.aspx",
                     "SalesBehavior/CustomerDemand/ShowCustomerDemand.aspx?id=", "SalesBehavior/OrderProduct.aspx?SearchType=single&isUpdate=y&op=new",
-                    "SalesBehavior/QuotationSelect.aspx", "SalesBehavior/SelectOrder.aspx" })
+                    "SalesBehavior/QuotationSelect.aspx", "SalesBehavior/SelectOrder.aspx",
+                    "SalesBehavior/SelectContract.aspx", "CustomerService/SelectRequest.aspx", "CustomerService/SelectComplain.aspx",
+                    "SystemSetting/SelectProduct.aspx?SearchType=multi", "SystemSetting/EmployeeSelect.aspx?SearchType=search",
+                    "CustomerRival/UpdateRivallink.aspx?type=1", "CustomerRival/UpdateRivalploy.aspx?type=1", "CustomerRival/UpdateRivalprod.aspx?type=1",
+                    "CustomerServiceCenter/Process/UICreateCustVisit.aspx?str=0|1|0|1||False", "CustomerServiceCenter/Process/UIServicesExecute.aspx",
+                    "MarketAnalysis/AddTestCustGroup.aspx?OP=ADD", "MarketAnalysis/CustomerGroup/CreateMarketSegment.aspx?SegmentType=1",
+                    "MarketAnalysis/CustomerGroup/LogicExpression.aspx?ActionMode=actAdd&CustType=0", "MarketAnalysis/SelectMarketing_sub.aspx",
+                    "MarketAnalysis/CustomerGroup/MarketSegmentProfile.aspx?SegmentType=1&ActionMode=Buffer&skey=0", "MarketAnalysis/Promotion/PromoXsellDetail.aspx?XSellID=0",
+                    "MarketingManagement/Orders/FindOrder.aspx?SearchType=search", "Studio/Bulletin/EditBulletin.aspx?id=", "SystemSetting/companyInfoSet.aspx?operate=alter",
+                    "CustomerService/RetureVisitInfo.aspx?relationKey=0&actionType=1&revType=1", "CustomerServiceCenter/Complain/ComplainDetail.aspx?CMPNO=0" })
                 {
                     string up = new StringBuilder().Insert(0, "../", page.Split('?')[0].Split('/').Length - 1).ToString();
                     Assert.Contains("<script type=\"text/javascript\" src=\"" + up + "js/PageFunctions.js\"></script>", client.Get(page));

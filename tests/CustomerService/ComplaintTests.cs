@@ -141,7 +141,7 @@ namespace Lorrolio.CRMS.Tests.CustomerService
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 string link = Regex.Match(Row(client.Html, key), "__doPostBack\\(&#39;(gvComplaint\\$ctl\\d+\\$lbtnComplaintNo)&#39;").Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", link } });
-                Assert.Contains("window.returnValue=true;window.close()", client.Html);
+                Assert.Matches("js/PageFunctions.js\"></script>[\\s\\S]*<script>window.returnValue=true;window.close\\(\\)</script>", client.Html);
             }
         }
     }

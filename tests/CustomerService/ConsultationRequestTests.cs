@@ -129,7 +129,7 @@ namespace Lorrolio.CRMS.Tests.CustomerService
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 string target = Regex.Match(Grid(client.Html), "__doPostBack\\(&#39;(gvRequest\\$ctl\\d+\\$lbtnReqNo)&#39;,&#39;&#39;\\)\">" + key + "<").Groups[1].Value;
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", target } });
-                Assert.Contains("window.returnValue=true;window.close()", client.Html);
+                Assert.Matches("js/PageFunctions.js\"></script>[\\s\\S]*<script>window.returnValue=true;window.close\\(\\)</script>", client.Html);
             }
         }
 

@@ -101,7 +101,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 client.Post(new Dictionary<string, string> { { "txtCustGroupName", tag + "新" }, { "btnQuery", "查询" } });
                 Assert.Contains(">" + tag + "新</td><td>1</td>", client.Html);
                 client.Post(new Dictionary<string, string> { { "gvCustGroupList$ctl02$chkSelect", "on" }, { "btnOk", "确定" } });
-                Assert.Contains("window.close()", client.Html);
+                Assert.Contains("<script>CloseWindow();</script>", client.Html);   // returns true: ShowModalDialog2's callers post back
 
                 client.Get("MarketAnalysis/CustomerGroup/ShowCustomerGroup.aspx");
                 client.Post(new Dictionary<string, string> { { "txtCustGroupName", tag }, { "btnQuery", "查询" } });

@@ -95,7 +95,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Contains(p + "乙", Grid(client.Html, "gvContractList"));
                 client.Get("SalesBehavior/SelectContract.aspx?custkey=" + first.Rows[0]["SC_CUST_KEY"]);
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*Contract_KEYLink)&#39;,&#39;&#39;\\)\">" + no + "<").Groups[1].Value } });
-                Assert.StartsWith("<script>window.returnValue=true;window.close()</script>", client.Html);
+                Assert.Matches("js/PageFunctions.js\"></script>[\\s\\S]*<script>window.returnValue=true;window.close\\(\\)</script>", client.Html);
 
                 client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30080");
                 client.Post(new Dictionary<string, string> { { "txtSearchName", p }, { "AdvancedSearchControl1$txtValue1", p }, { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });

@@ -6,6 +6,7 @@
 <head runat="server">
     <script type="text/javascript" src="../Javascripts/calendar.js"></script>
     <title></title>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

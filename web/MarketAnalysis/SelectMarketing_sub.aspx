@@ -5,6 +5,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
     <script type="text/javascript">
         function returnVal() { window.returnValue = Array.prototype.join.call(arguments, '|'); window.close(); }
     </script>

@@ -3,6 +3,7 @@
 <html>
 <head id="Head1" runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
     <script type="text/javascript">
         function returnWin() { window.returnValue = document.getElementById('hidIds').value + '|' + document.getElementById('hidName').value; window.close(); }
     </script>

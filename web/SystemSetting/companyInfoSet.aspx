@@ -2,6 +2,7 @@
 <html>
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

@@ -5,6 +5,7 @@
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
     <title><asp:Literal runat="server" Text="<%$ Lang:KHHF %>" /></title>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
     <script type="text/javascript">
         function closed() { window.returnValue = 1; window.close(); }
     </script>

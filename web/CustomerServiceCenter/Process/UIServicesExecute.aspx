@@ -5,6 +5,7 @@
 <head runat="server">
     <script type="text/javascript" src="../../Javascripts/calendar.js"></script>
     <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ServiceExecution %>" /></title>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">

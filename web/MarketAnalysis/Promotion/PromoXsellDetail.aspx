@@ -4,6 +4,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title><asp:Literal runat="server" Text="<%$ Lang:COMMON_Title_CrossSelling %>" /></title>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
     <script type="text/javascript">
         function saveClose() {
             window.returnValue = 1;

@@ -4,6 +4,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
+    <script type="text/javascript" src="../../js/PageFunctions.js"></script>
     <script type="text/javascript" src="../../js/DateCheck.js"></script>
     <script type="text/javascript">
         // 保存前：有效期可空 (长期有效)，填了须为日期 (程序把它转换为日期)
