@@ -421,6 +421,16 @@ public partial class SalesBehavior_ActivityInfo : PageBase
         ShowModalDialog2(btnSearchCust, "COMMON_LABEL_CUST_SELECT", "CustomerResource/SelectCustomer.aspx?SearchType=single&isUpdate=y", 863, 660);
         ShowModalDialogClientReturn(btnAssignTo, "COMMON_LABEL_EMP_SELECT", "SystemSetting/SelectEmployee_sub.aspx?SearchType=single", 863, 650, "hfAssignEmpNo|txtAssignTo", "reqAssignTo");
         ShowModalDialog2(btnAddOpinion, "SalesBehavior_SuperiorOpinion", "SalesBehavior/ActivityOpinion.aspx?ACT_KEY=" + ACT_KEY + "&op=" + (int)OperateOfPage.ADD, 600, 350);
+        // 关联模块的选择页 (btnSearchRelateModule_Click 读其 Session)
+        switch (hfRelataModuleID.Value)
+        {
+            case "1": ShowModalDialog2(btnSearchRelateModule, "COMMON_LABEL_CUST_SELECT", "CustomerResource/SelectCustomer.aspx?SearchType=single&isUpdate=y", 863, 660); break;
+            case "2": ShowModalDialog2(btnSearchRelateModule, "SMENUFUNC_MENUTEXT_6144", "SalesBehavior/SelectOpportunity.aspx", 863, 660); break;
+            case "3": ShowModalDialog2(btnSearchRelateModule, "SalesBehavior_SelectQuotion", "SalesBehavior/QuotationSelect.aspx?SearchType=single&isUpdate=y", 863, 660); break;
+            case "4": ShowModalDialog2(btnSearchRelateModule, "SalesBehavior_SelectOrder", "SalesBehavior/SelectOrder.aspx?SearchType=single&isUpdate=y&FromAct=1", 863, 660); break;
+            case "5": ShowModalDialog2(btnSearchRelateModule, "SMENUFUNC_MENUTEXT_3143", "CustomerService/SelectRequest.aspx", 863, 660); break;
+            case "6": ShowModalDialog2(btnSearchRelateModule, "SMENUFUNC_MENUTEXT_3153", "CustomerService/SelectComplain.aspx", 863, 660); break;
+        }
         if(drpActStatus.SelectedValue =="2")
         {
             ShowModalDialog2(btnSearchEmp, "COMMON_LABEL_EMP_SELECT", "SystemSetting/MuiltEmp.aspx?op=0&MsRalationClass=Activity&MsRalationKey=" + ACT_KEY + "&sessionName=ActMultiEmpList", 600, 450);

@@ -83,6 +83,21 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             }
         }
 
+        /// <summary>The activity of a record (as its RelateActivityList opens it) opens the picker of the record's module on 相关's "..."
+        /// (btnSearchRelateModule), whose postback reads the choice from the session.</summary>
+        [Fact]
+        public void RelateButton_OpensTheModulesPicker()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                foreach (string[] m in new[] { new[] { "2", "SalesBehavior/SelectOpportunity.aspx" }, new[] { "4", "SalesBehavior/SelectOrder.aspx" } })
+                {
+                    client.Get(Info + "?op=1&RelateModuleID=" + m[0] + "&RelateKey=X");
+                    Assert.Matches("name=\"btnSearchRelateModule\"[^>]*onclick=\"return window.showModalDialog\\([^>]*linkPath=" + m[1], client.Html);
+                }
+            }
+        }
+
         [Fact]
         public void AnotherEmployeesActivity_OffersNoEdit()
         {
