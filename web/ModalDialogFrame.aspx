@@ -8,6 +8,11 @@
         function LoadPage(url) {
             document.getElementById('frmDialog').src = url;
         }
+        // 对话窗口中的页面保存之后 (PageBase.RefreshParentPage 的 top.Refresh())：返回 true 并关闭对话窗口，打开它的页面回传，重新列出
+        function Refresh() {
+            window.returnValue = true;
+            window.close();
+        }
     </script>
 </head>
 <body style="margin: 0px;">

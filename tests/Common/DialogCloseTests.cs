@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Tests.CustomerResource;
+using Lorrolio.CRMS.Tests.CustomerServiceCenter;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Common
@@ -75,6 +76,26 @@ namespace Lorrolio.CRMS.Tests.Common
                     string up = new StringBuilder().Insert(0, "../", page.Split('?')[0].Split('/').Length - 1).ToString();
                     Assert.Contains("<script type=\"text/javascript\" src=\"" + up + "js/PageFunctions.js\"></script>", client.Get(page));
                 }
+            }
+        }
+
+        /// <summary>A save that calls PageBase.RefreshParentPage (top.Refresh()) in the dialog: ModalDialogFrame's Refresh answers true and
+        /// closes it (checked in Chromium), so the list's edit cell posts back; here the questionnaire renamed on Investigate.</summary>
+        [Fact]
+        public void QuestionnaireEditedInTheDialog_RefreshesTheList()
+        {
+            string name = "RF-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Assert.Matches("function Refresh\\(\\) \\{\\s*window.returnValue = true;\\s*window.close\\(\\);",
+                    client.Get("ModalDialogFrame.aspx?title=x&linkPath=CustomerServiceCenter/Questionnaire/Investigate.aspx"));
+                string no = QuestionnaireTests.Create(client, name);
+                client.Get("CustomerServiceCenter/Questionnaire/Investigate.aspx?invNo=" + no);
+                client.Post(new Dictionary<string, string> { { "txtName", name + "改" }, { "ddlType", "1" }, { "btnSave", "保存" } });
+                Assert.Matches("alert\\('更新问卷成功!'\\);</script>\\s*<script language=javascript>top.Refresh\\(\\);</script>", client.Html);
+                client.Get("CustomerServiceCenter/Questionnaire/QuestionnireList.aspx");
+                client.Post(new Dictionary<string, string> { { "txtName", name }, { "ddlType", "" }, { "ddlState", "" }, { "btnSearch", "查询" } });
+                Assert.Contains(">" + name + "改</td><td>未发布</td><td>市场调查</td>", client.Html);
             }
         }
 
