@@ -95,9 +95,11 @@ http {
   scgi_temp_path $RUN/nginx-scgi;
   client_max_body_size 20m;
   # Mono's fastcgi server now and then ends a response before its output (nginx: "upstream sent
-  # unexpected FastCGI record: 3", fastcgi.log: "Unable to reset abort"), at times twice in a row;
+  # unexpected FastCGI record: 3", fastcgi.log: "Unable to reset abort"), at times four times in a row;
   # nginx then asks it again, through the next entry.
   upstream mono {
+    server 127.0.0.1:$FCGI_PORT max_fails=0; server 127.0.0.1:$FCGI_PORT max_fails=0;
+    server 127.0.0.1:$FCGI_PORT max_fails=0; server 127.0.0.1:$FCGI_PORT max_fails=0;
     server 127.0.0.1:$FCGI_PORT max_fails=0; server 127.0.0.1:$FCGI_PORT max_fails=0;
     server 127.0.0.1:$FCGI_PORT max_fails=0; server 127.0.0.1:$FCGI_PORT max_fails=0;
   }
@@ -116,7 +118,7 @@ http {
       fastcgi_read_timeout 300;
       fastcgi_pass mono;
       fastcgi_next_upstream error timeout invalid_header non_idempotent;
-      fastcgi_next_upstream_tries 4;
+      fastcgi_next_upstream_tries 8;
     }
   }
 }
