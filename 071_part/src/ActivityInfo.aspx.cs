@@ -424,7 +424,6 @@ public partial class SalesBehavior_ActivityInfo : PageBase
         // 关联模块的选择页 (btnSearchRelateModule_Click 读其 Session)
         switch (hfRelataModuleID.Value)
         {
-            case "1": ShowModalDialog2(btnSearchRelateModule, "COMMON_LABEL_CUST_SELECT", "CustomerResource/SelectCustomer.aspx?SearchType=single&isUpdate=y", 863, 660); break;
             case "2": ShowModalDialog2(btnSearchRelateModule, "SMENUFUNC_MENUTEXT_6144", "SalesBehavior/SelectOpportunity.aspx", 863, 660); break;
             case "3": ShowModalDialog2(btnSearchRelateModule, "SalesBehavior_SelectQuotion", "SalesBehavior/QuotationSelect.aspx?SearchType=single&isUpdate=y", 863, 660); break;
             case "4": ShowModalDialog2(btnSearchRelateModule, "SalesBehavior_SelectOrder", "SalesBehavior/SelectOrder.aspx?SearchType=single&isUpdate=y&FromAct=1", 863, 660); break;
