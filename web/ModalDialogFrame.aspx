@@ -13,6 +13,11 @@
             window.returnValue = true;
             window.close();
         }
+        // 用户关闭对话窗口时：页面保存之后设的 window.returnValue (AddCustomerDemand、RequestInfo 的处理…) 在 frmDialog 的窗口上，交给对话窗口
+        window.onbeforeunload = function () {
+            var answer = document.getElementById('frmDialog').contentWindow.returnValue;
+            if (answer !== undefined) window.returnValue = answer;
+        };
     </script>
 </head>
 <body style="margin: 0px;">

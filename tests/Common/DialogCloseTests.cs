@@ -99,6 +99,31 @@ namespace Lorrolio.CRMS.Tests.Common
             }
         }
 
+        /// <summary>A dialog that answers true after its save and stays open (AddCustomerDemand, RequestInfo's 处理…): the answer is on
+        /// frmDialog's window, and ModalDialogFrame hands it to the dialog window when the user closes it (checked in Chromium), so the
+        /// list's 新建 posts back and lists the new demand.</summary>
+        [Fact]
+        public void DemandSavedInTheDialogClosedByHand_TheListShowsTheDemand()
+        {
+            string theme = "DH-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = CreateCustomerTests.NewCustomer(client, theme + "客", "0755-116");
+                Assert.Matches("window.onbeforeunload = function \\(\\) \\{\\s*var answer = document.getElementById\\('frmDialog'\\).contentWindow.returnValue;\\s*if \\(answer !== undefined\\) window.returnValue = answer;",
+                    client.Get("ModalDialogFrame.aspx?title=x&linkPath=SalesBehavior/CustomerDemand/AddCustomerDemand.aspx"));
+                client.Get("SalesBehavior/CustomerDemand/CustomerDemandGeneral.aspx");
+                Assert.Matches("name=\"Button1\"[^>]*linkPath=SalesBehavior/CustomerDemand/AddCustomerDemand.aspx[^>]*== 1 \\? true : false", client.Html);
+                using (WebFormsClient dialog = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    dialog.Get("SalesBehavior/CustomerDemand/AddCustomerDemand.aspx");
+                    dialog.Post(new Dictionary<string, string> { { "hidEmployeeID", cust }, { "ddlUrgency", "1" }, { "txtQestionTheme", theme }, { "txtDescript", "d" }, { "btnSave", "保存" } });
+                    Assert.Contains("alert('添加客户需求问题成功!'); window.returnValue = true;</script>", dialog.Html);
+                }
+                client.Post(new Dictionary<string, string> { { "Button1", "x" } });      // the dialog window answered true
+                Assert.Contains(">" + theme + "<", client.Html);
+            }
+        }
+
         [Fact]
         public void AddressSavedOnNewAddress_OffersTheNextEntry()
         {
