@@ -281,5 +281,31 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
                 Assert.Equal("900.00", Regex.Match(view, "id=\"lblTotalMoney\">([^<]*)<").Groups[1].Value);
             }
         }
+
+        [Fact]
+        public void AnItemsDiscountGivesItsActualPriceAndSubtotal()
+        {
+            string lens = Product("OT-Lens", "100");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string form = client.Get(Create);
+                Uri at = client.Location;
+                client.Get("MarketAnalysis/Product/ProductSearch.aspx?SearchType=SearchSingle");
+                client.Post(new Dictionary<string, string> { { "txtProdCD", lens }, { "btnSearch", "查询" } });
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvProduct$ctl02$lbtnProdCD" } });
+                string item = client.Get("MarketingManagement/Orders/OrderItem.aspx");
+                // The page's script, on the quantity's and the discount's change: hfDis, the actual price and the subtotal.
+                Assert.Matches("name=\"txtProductQTY\"[^>]*onchange=\"CountTotal\\(\\);\"", item);
+                Assert.Matches("name=\"txtProductDIS\"[^>]*onchange=\"CountTotal\\(\\);\"", item);
+                Assert.Contains("document.getElementById('hfDis').value = dis == \"\" ? \"100\" : dis;", item);
+                Assert.Contains("(document.getElementById('txtProductPrice').value * document.getElementById('hfDis').value / 100).toFixed(2)", item);
+                Assert.Contains("(factPrice * document.getElementById('txtProductQTY').value).toFixed(2)", item);
+                client.Post(new Dictionary<string, string> { { "imgbtnSearchProduct.x", "1" }, { "imgbtnSearchProduct.y", "1" } });
+                // 3 at 90 as the script leaves the boxes
+                client.Post(new Dictionary<string, string> { { "txtProductQTY", "3" }, { "txtProductDIS", "90" }, { "hfDis", "90" }, { "txtProductFactPrice", "90.00" }, { "txtProductTotal", "270.00" }, { "btnCreate", "Create" } });
+                Back(client, form, at);
+                Assert.Contains("<td>3</td><td>0.9</td><td>90.00</td><td>270.00</td>", client.Post(new Dictionary<string, string> { { "btnCreate", "Create" } }));
+            }
+        }
     }
 }
