@@ -67,8 +67,10 @@ namespace Lorrolio.CRMS.Tests.SendMail
 
             SendMailHost.Mail mail = Assert.Single(SendMailHost.MailsTo(address));
             Assert.Equal("备忘录：Title " + key, mail.Subject);
-            Assert.Contains("员工" + memo[0] + "：<br/>备忘录“Title " + key + "”", mail.Body);
-            Assert.Contains("Content " + key, mail.Body);
+            // plain text: the template's lines on lines of their own, no HTML tag
+            Assert.Contains("员工" + memo[0] + "：\n备忘录“Title " + key + "”", mail.Body.Replace("\r", ""));
+            Assert.Contains("\nContent " + key + "\n", mail.Body.Replace("\r", ""));
+            Assert.DoesNotContain("<br/>", mail.Body);
             Assert.DoesNotContain("[", mail.Body);
             Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_TYPE = 13 AND RMD_CUST_KEY = @p0 AND RMD_RECEIVED_FG = 1", memo[1])));
 

@@ -48,5 +48,24 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM Mail_Setting WHERE ENABLE = 1");
             }
         }
+
+        [Fact]
+        public void CancelWithANonNumberInThePortShowsTheSavedSettingsAgain()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl).AsBrowser())
+            {
+                Dictionary<string, string> form = new Dictionary<string, string> { { "txtDisplayName", "CRM" }, { "txtServer", "127.0.0.1" }, { "txtPort", "2525" },
+                    { "txtEmail", "crm@localhost" }, { "txtLoginID", "crm" }, { "txtPassword", "crm" }, { "pwdState", "1" } };
+                Assert.Contains("保存成功！", AdvancedSearchSettingTests.Save(client, "EmailServerInfo.aspx", form));
+                client.Post(new Dictionary<string, string> { { "btnUpdate", "修改" } });
+                // 取消 posts back without the port's validators (the browser's script would stop it on "abc")
+                Assert.Contains("<input type=\"submit\" name=\"btnCancel\" value=\"取消\" id=\"btnCancel\" />", client.Html);
+                Assert.Contains("value=\"2525\" name=\"txtPort\" disabled=\"disabled\"", client.Post(new Dictionary<string, string> { { "txtPort", "abc" }, { "btnCancel", "取消" } }));
+
+                client.Post(new Dictionary<string, string> { { "btnUpdate", "修改" } });
+                Assert.Contains("<span id=\"cvPort\" style=\"color:Red;\">*</span>", client.Post(new Dictionary<string, string> { { "txtPort", "abc" }, { "btnSave", "保存" } }));
+                Assert.Equal(2525, System.Convert.ToInt32(Scalar("SELECT PORT FROM Mail_Setting WHERE ENABLE = 1")));
+            }
+        }
     }
 }

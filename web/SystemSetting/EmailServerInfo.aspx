@@ -16,10 +16,10 @@
             <tr><td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_Password %>" /></td><td><asp:TextBox ID="txtPassword" runat="server" TextMode="Password" onchange="document.getElementById('pwdState').value='1'" /></td></tr>
             <tr><td><asp:HiddenField ID="pwdState" runat="server" /></td></tr>
             <tr><td><asp:Label ID="lblMsg" runat="server" /></td></tr>
-            <tr><td><asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" CausesValidation="false" /></td></tr>
             <tr><td><asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" /></td></tr>
-            <tr><td><asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" OnClick="btnCancel_Click" /></td></tr>
-            <tr><td><asp:Button ID="btnTest" runat="server" Text="<%$ Lang:测试 %>" OnClick="btnTest_Click" /></td></tr>
+            <tr><td><asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" OnClick="btnCancel_Click" CausesValidation="false" /></td></tr>
+            <tr><td><asp:Button ID="btnTest" runat="server" Text="<%$ Lang:测试 %>" OnClick="btnTest_Click" CausesValidation="false" /></td></tr>
         </table>
     </form>
 </body>
