@@ -2,6 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Tests.CustomerResource;
@@ -58,6 +63,13 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         /// <summary>A new order of the customer with the given products (no, name, price, qty, net price); the save's page.</summary>
         internal static string SaveOrder(WebFormsClient client, string custKey, string opportunity, params string[][] products)
         {
+            NewWithProducts(client, custKey, products);
+            return client.Post(new Dictionary<string, string> { { "txtOppor", opportunity }, { "btnSave", "保存" } });
+        }
+
+        /// <summary>NewOrder for the customer, the given products entered on OrderProduct and listed (新增) on it.</summary>
+        private static void NewWithProducts(WebFormsClient client, string custKey, params string[][] products)
+        {
             client.Get("SalesBehavior/NewOrder.aspx?op=new&custkey=" + custKey);
             string html = client.Html;
             Uri location = client.Location;
@@ -70,7 +82,29 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             }
             Back(client, html, location);
             client.Post(new Dictionary<string, string> { { "btnNew", "新增" } });
-            return client.Post(new Dictionary<string, string> { { "txtOppor", opportunity }, { "btnSave", "保存" } });
+        }
+
+        /// <summary>A text file uploaded (上传) on the order's page: its form posted as multipart with the file.</summary>
+        private static void Upload(WebFormsClient client, string fileName, string text)
+        {
+            MultipartFormDataContent body = new MultipartFormDataContent();
+            foreach (Match m in Regex.Matches(client.Html, "<input(?=[^>]*type=\"(?:hidden|text)\")[^>]*name=\"([^\"]*)\"[^>]*>"))
+                body.Add(new StringContent(Value(m.Value, m.Groups[1].Value), Encoding.UTF8), m.Groups[1].Value);
+            body.Add(new StringContent("上传", Encoding.UTF8), "btnUpload");
+            ByteArrayContent file = new ByteArrayContent(Encoding.UTF8.GetBytes(text));
+            file.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"RelatedFile\"", FileName = "\"" + fileName + "\"" };
+            body.Add(file);
+            HttpClient http = (HttpClient)typeof(WebFormsClient).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
+            Back(client, http.PostAsync(client.Location, body).Result.Content.ReadAsStringAsync().Result, client.Location);
+        }
+
+        /// <summary>The attachment links of the order's page: file name → its URL.</summary>
+        private static Dictionary<string, string> Attachments(string html)
+        {
+            Dictionary<string, string> links = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(Regex.Match(html, "<table[^>]*id=\"gvAttachment\".*?</table>", RegexOptions.Singleline).Value, "href=\"\\.\\./(UploadFiles/[^\"]+)\"[^>]*>([^<]+)<"))
+                links[m.Groups[2].Value] = m.Groups[1].Value;
+            return links;
         }
 
         /// <summary>Two orders (in progress and not audited; 2 of a product at 500 each) of a new customer named {prefix} entered on NewOrder:
@@ -135,6 +169,50 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.DoesNotContain(">" + orderNo + "<", client.Html);
                 Assert.Null(Row("SELECT 1 FROM SALES_ORDER_DETAIL WHERE SOD_ORDER_NO = @n", new SqlParameter("@n", orderNo)));
                 Assert.Null(Row("SELECT 1 FROM SALES_ORDER WHERE SO_ORDER_NO = @n", new SqlParameter("@n", orderNo)));
+            }
+        }
+
+        [Fact]
+        public void OrderAttachment_MovedUnderItsName_MailedWithIt_AndASecondAddedOnTheEdit()
+        {
+            string name = "附" + Guid.NewGuid().ToString("N").Substring(0, 6), address = "order-" + name.Substring(1) + "@localhost";
+            SendMail.SendMailHost.RunServers();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                // the administrator's own mail server (UserInfo), through which the order's mail goes
+                client.Get("SystemSetting/UserInfo.aspx");
+                client.Post(new Dictionary<string, string> { { "btnUpdate", "修改" } });
+                client.Post(new Dictionary<string, string> { { "txtTel", "021-6230" }, { "txtEmail", "admin@localhost" }, { "hfMailSettingRemark", "1" }, { "txtServer", "127.0.0.1" },
+                    { "txtPort", "2525" }, { "txtLoginID", "crm" }, { "txtMailSetAddr", "crm@localhost" }, { "txtPassword", "crm" }, { "pwdState", "1" }, { "btnSave", "保存" } });
+                try
+                {
+                    Assert.Contains("保存成功！", client.Html);
+                    NewWithProducts(client, OwnedCustomer(client, name), new[] { "P" + name, "甲" + name, "100", "1", "100" });
+                    Upload(client, "first.txt", "first " + name);
+                    client.Post(new Dictionary<string, string> { { "txtOppor", name + "商机" }, { "txtEmail", address }, { "chkSendMail", "on" }, { "chkSendAtt", "on" }, { "btnSave", "保存" } });
+                    Assert.Contains("保存成功！", client.Html);
+                    string orderNo = Value(client.Html, "txtOrderNO"), first = Attachments(client.Html)["first.txt"];
+                    Assert.Equal("first " + name, client.Get(first));
+                    SendMail.SendMailHost.Mail mail = Assert.Single(SendMail.SendMailHost.MailsTo(address));
+                    Assert.Contains(orderNo, mail.Subject);
+                    Assert.Contains(first.Substring(first.LastIndexOf('/') + 1), mail.Body);
+                    Assert.Contains(Convert.ToBase64String(Encoding.UTF8.GetBytes("first " + name)), mail.Body);
+
+                    client.Get("SalesBehavior/NewOrder.aspx?op=edit&status=1&key=" + orderNo + "&rmdType=0");
+                    Upload(client, "second.txt", "second " + name);
+                    client.Post(new Dictionary<string, string> { { "btnSave", "保存" } });
+                    Assert.Contains("保存成功！", client.Html);
+                    Dictionary<string, string> links = Attachments(client.Get("SalesBehavior/NewOrder.aspx?op=view&key=" + orderNo));
+                    Assert.Equal(new[] { "first.txt", "second.txt" }, links.Keys.OrderBy(k => k).ToArray());
+                    Assert.Equal("first " + name, client.Get(links["first.txt"]));
+                    Assert.Equal("second " + name, client.Get(links["second.txt"]));
+                }
+                finally
+                {
+                    // the seed's administrator again, without a mail server
+                    db.ExecuteNonquery("DELETE FROM PERSONAL_MAIL_SETTING WHERE EMP_EMP_NO = N'1'");
+                    db.ExecuteNonquery("UPDATE EMPLOYEE SET EMP_PHONE_NO = NULL, EMP_EMAIL = NULL, EMP_SEX_CD = NULL, EMP_ETHNIC_IND_CD = NULL WHERE EMP_EMP_NO = N'1'");
+                }
             }
         }
 

@@ -357,7 +357,8 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
             return true;
         }
         /// <summary>
-        /// 新上传的附件 (AT_STATUS 1) 记在订单下，文件名去掉临时前缀 temp_员工编号_；删除的 (2) 去掉
+        /// 新上传的附件 (AT_STATUS 1) 记在订单下，记下的文件名去掉临时前缀 temp_员工编号_
+        /// (页面对象的文件名留着前缀，页面随后据它把临时文件移到记下的名字)；删除的 (2) 去掉
         /// </summary>
         private void SaveAttachments(orderData model)
         {
@@ -371,8 +372,10 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
                 if (att.AT_STATUS == (int)ConstantEnum.DalActionCode.CREATE)
                 {
                     att.AT_RELATION_KEY = model.SO_ORDER_NO;
-                    att.AT_FILE_URL = att.AT_FILE_URL.Replace("temp_" + att.AT_UPLOAD_BY + "_", "");
+                    string tempUrl = att.AT_FILE_URL;
+                    att.AT_FILE_URL = tempUrl.Replace("temp_" + att.AT_UPLOAD_BY + "_", "");
                     attBl.Add(att);
+                    att.AT_FILE_URL = tempUrl;
                 }
                 else if (att.AT_STATUS == (int)ConstantEnum.DalActionCode.DELETE)
                 {
