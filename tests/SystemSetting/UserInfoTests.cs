@@ -53,6 +53,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                     client.Post(new Dictionary<string, string> { { "btnUpdate", "" } });
                     Assert.Matches("<input[^>]*name=\"txtBirthday\"[^>]*readonly=\"readonly\" onclick=\"WdatePicker\\(\\)\"", client.Html);   // the date picker's box
 
+                    // 保存 keeps the personal mail server while an SMTP server is given (hfMailSettingRemark 1), else removes it (0).
+                    Assert.Contains("document.getElementById('hfMailSettingRemark').value = document.getElementById('txtServer').value == '' ? '0' : '1';", client.Html.Replace("&#39;", "'"));
                     // No phone: the page's validators show and nothing is saved.
                     client.Post(new Dictionary<string, string> { { "txtTel", "" }, { "txtEmail", "me@example.com" }, { "btnSave", "" } });
                     Assert.Contains("<span id=\"reqTel\" style=\"color:Red;\">*", client.Html);

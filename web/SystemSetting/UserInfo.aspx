@@ -39,7 +39,8 @@
         </table>
         <asp:Label ID="lblMsg" runat="server" />
         <asp:Button ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" CausesValidation="false" OnClick="btnUpdate_Click" />
-        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" />
+        <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click"
+            OnClientClick="document.getElementById('hfMailSettingRemark').value = document.getElementById('txtServer').value == '' ? '0' : '1';" />
         <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" Visible="false" CausesValidation="false" OnClick="btnCancel_Click" />
         <asp:Button ID="btnChangePassword" runat="server" Text="<%$ Lang:COMMON_Button_ChangePassword %>" CausesValidation="false" OnClick="btnChangePassword_Click" />
         <asp:Button ID="btnTest" runat="server" Text="<%$ Lang:测试 %>" Visible="false" CausesValidation="false" OnClick="btnTest_Click" />
