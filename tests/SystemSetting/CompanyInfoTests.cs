@@ -71,6 +71,19 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             }
         }
 
+        /// <summary>Issue 116.4: the uploaded GIF is kept in CP_LOGO and the page's image (SystemSetting/Image.aspx) answers it.</summary>
+        [Fact]
+        public void Save_ShowsTheUploadedLogo()
+        {
+            byte[] gif = Convert.FromBase64String("R0lGODlhBAACAIAAAP8AAP///ywAAAAABAACAAACBQQIECBQADs=");
+            using (HttpClient http = LoggedIn())
+            {
+                Assert.Contains("alert('保存成功')", Save(http, new Dictionary<string, string>(), "logo.gif", gif));
+                string src = Regex.Match(http.GetStringAsync("SystemSetting/companyInfoSet.aspx").Result, "<img id=\"IMG\" src=\"([^\"]+)\"").Groups[1].Value;
+                Assert.Equal(gif, http.GetByteArrayAsync("SystemSetting/" + src).Result);
+            }
+        }
+
         [Fact]
         public void Save_RefusesALogoThatIsNoPicture()
         {
