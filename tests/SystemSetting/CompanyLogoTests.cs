@@ -3,7 +3,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 027: the company logo (SystemSetting/Image.aspx), served as an image; the default logo while none is kept.
+    /// The company logo (SystemSetting/Image.aspx, 034's copy: COMPANY_INFO.CP_LOGO, seeded with the default logo), served as an image.
     /// </summary>
     [Collection("site")]
     public class CompanyLogoTests
