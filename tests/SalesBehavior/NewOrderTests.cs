@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -87,15 +86,9 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         /// <summary>A text file uploaded (上传) on the order's page: its form posted as multipart with the file.</summary>
         private static void Upload(WebFormsClient client, string fileName, string text)
         {
-            MultipartFormDataContent body = new MultipartFormDataContent();
-            foreach (Match m in Regex.Matches(client.Html, "<input(?=[^>]*type=\"(?:hidden|text)\")[^>]*name=\"([^\"]*)\"[^>]*>"))
-                body.Add(new StringContent(Value(m.Value, m.Groups[1].Value), Encoding.UTF8), m.Groups[1].Value);
-            body.Add(new StringContent("上传", Encoding.UTF8), "btnUpload");
-            ByteArrayContent file = new ByteArrayContent(Encoding.UTF8.GetBytes(text));
-            file.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"RelatedFile\"", FileName = "\"" + fileName + "\"" };
-            body.Add(file);
             HttpClient http = (HttpClient)typeof(WebFormsClient).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
-            Back(client, http.PostAsync(client.Location, body).Result.Content.ReadAsStringAsync().Result, client.Location);
+            Back(client, Studio.SchemeAttachmentTests.Post(http, client.Location.ToString(), client.Html, new Dictionary<string, string> { { "btnUpload", "上传" } },
+                fileName, Encoding.UTF8.GetBytes(text), "RelatedFile"), client.Location);
         }
 
         /// <summary>The attachment links of the order's page: file name → its URL.</summary>

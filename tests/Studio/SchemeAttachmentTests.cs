@@ -31,7 +31,7 @@ namespace Lorrolio.CRMS.Tests.Studio
         }
 
         /// <summary>Posts the page's form as multipart (the form of a page carrying AttachFile), with a file when given.</summary>
-        internal static string Post(HttpClient http, string url, string html, Dictionary<string, string> fields, string fileName, byte[] data)
+        internal static string Post(HttpClient http, string url, string html, Dictionary<string, string> fields, string fileName, byte[] data, string fileField = "AttachFile$RelatedFile")
         {
             Dictionary<string, string> form = Fields(html);
             foreach (var kv in fields) form[kv.Key] = kv.Value;
@@ -40,7 +40,7 @@ namespace Lorrolio.CRMS.Tests.Studio
             if (fileName != null)
             {
                 ByteArrayContent file = new ByteArrayContent(data);
-                file.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"AttachFile$RelatedFile\"", FileName = "\"" + fileName + "\"" };
+                file.Headers.ContentDisposition = new System.Net.Http.Headers.ContentDispositionHeaderValue("form-data") { Name = "\"" + fileField + "\"", FileName = "\"" + fileName + "\"" };
                 body.Add(file);
             }
             return http.PostAsync(url, body).Result.Content.ReadAsStringAsync().Result;
