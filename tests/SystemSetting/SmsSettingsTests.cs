@@ -9,8 +9,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
     /// 062's SMSServerInfo (the SMS gateway account, SMS_SETTING) and SmsMailSettings (which message types go by SMS and
-    /// by mail, SYS_INFO 3 and 4): an account without a login name is not saved; an account saved, saved again with its
-    /// password untouched, and tested against the gateway; the message types ticked and saved.
+    /// by mail, SYS_INFO 3 and 4): 保存 disabled until 修改; an account without a login name is not saved; an account
+    /// saved, saved again with its password untouched, and tested against the gateway; the message types ticked and saved.
     /// </summary>
     [Collection("site")]
     public class SmsSettingsTests
@@ -36,6 +36,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("SystemSetting/SMSServerInfo.aspx");
+                Assert.Contains("disabled=\"disabled\" id=\"btnSave\"", client.Html);
                 client.Post(new Dictionary<string, string> { { "ddlSmsType", "0" }, { "btnUpdate", "修改" } });
                 client.Post(new Dictionary<string, string> { { "txtLoginID", "" }, { "ddlSmsType", "0" }, { "btnSave", "保存" } });
                 Assert.Contains("<span id=\"reqLoginID\" style=\"color:Red;\">*</span>", client.Html);

@@ -15,7 +15,7 @@
         </table>
         <asp:Label ID="lblMsg" runat="server"></asp:Label>
         <ky:KYButton ID="btnUpdate" runat="server" Text="<%$ Lang:修改 %>" OnClick="btnUpdate_Click" CausesValidation="false" />
-        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
+        <ky:KYButton ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" Enabled="false" OnClick="btnSave_Click" />
         <ky:KYButton ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Cancel %>" OnClick="btnCancel_Click" Visible="false" CausesValidation="false" />
         <ky:KYButton ID="btnTest" runat="server" Text="<%$ Lang:测试 %>" OnClick="btnTest_Click" CausesValidation="false" />
     </form>
