@@ -56,6 +56,9 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                     Assert.Equal("密码修改成功！", Message(client.Html));
 
                     client.Get("SystemSetting/SystemInit.aspx");
+                    // 初始化 shows hfSRmsg and stops while no module is ticked, else asks hfConfirmMsg.
+                    Assert.Contains("onclick=\"if (!checkInit()) return false;", client.Html);
+                    Assert.Contains("return confirm(document.getElementById(\"hfConfirmMsg\").value);\n            alert(document.getElementById(\"hfSRmsg\").value);\n            return false;", client.Html.Replace("\r", ""));
                     client.Post(new Dictionary<string, string> { { "txtPassword", "" }, { "Office", "on" }, { "btnInit", "初始化" } });
                     Assert.Contains("<span id=\"rfvPsd\" style=\"color:Red;\">*</span>", client.Html);
                     client.Post(new Dictionary<string, string> { { "txtPassword", "bad" }, { "Office", "on" }, { "btnInit", "初始化" } });
