@@ -130,6 +130,7 @@ public partial class SystemSetting_UserInfo : PageBase
             txtMailSetAddr.Text = setting.REPLYADDRESS;
             txtLoginID.Text = setting.LOGIN;
             txtPassword.Attributes.Add("value", "******");
+            pwdState.Value = "0";
             btnTest.Visible = true;
         }
 

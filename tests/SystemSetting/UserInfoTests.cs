@@ -72,6 +72,11 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                     Assert.Equal("1", Scalar("SELECT USER_GRP_ID FROM USERS WHERE USER_ID = N'" + login + "'"));
                     Assert.Equal("", Scalar("SELECT USER_GRP_ID FROM USERS WHERE USER_ID = N'" + other + "'"));
 
+                    // 修改 and 保存 again, the password box untouched (its mask posted): pwdState is set by typing only, the stored password stays.
+                    client.Post(new Dictionary<string, string> { { "btnUpdate", "" } });
+                    client.Post(new Dictionary<string, string> { { "hfMailSettingRemark", "1" }, { "btnSave", "" } });
+                    Assert.Equal("pw", Scalar("SELECT PASSOWORD FROM PERSONAL_MAIL_SETTING WHERE EMP_EMP_NO = N'" + emp + "'"));
+
                     // Saved again without the mail fields: the personal mail server is removed.
                     client.Post(new Dictionary<string, string> { { "btnUpdate", "" } });
                     client.Post(new Dictionary<string, string> { { "txtTel", "021-6230" }, { "txtEmail", "me@example.com" }, { "hfMailSettingRemark", "0" }, { "btnSave", "" } });
