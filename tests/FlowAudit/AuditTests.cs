@@ -12,8 +12,8 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
     /// <summary>
     /// 057's Audit page: orders submitted on NewOrder to a two-phase flow whose auditor is the administrator; one is passed
     /// through both phases from MyAuditting (after the first pass MyAudited offers its 重审), the other refused from the
-    /// home page's to-do link. The records, the audit and the order's audit state follow; the last pass mails the order's
-    /// creator the creator's text.
+    /// home page's to-do link. The records, the audit and the order's audit state follow; the first pass mails the next
+    /// node's auditor the seeded 订单待审核提醒 in lines of plain text, the last pass mails the order's creator the creator's text.
     /// </summary>
     [Collection("site")]
     public class AuditTests
@@ -63,17 +63,17 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             string flow;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                flow = FlowTests.AuditedFlow(client, name, "1", "admin", name + "经理");
+                flow = FlowTests.AuditedFlow(client, name, "1", "admin", name + "经理", name + "总经理");
                 client.Get("FlowAudit/FlowSetting.aspx?from=1&uid=1");
                 client.Post(new Dictionary<string, string> { { "orderFlow", flow }, { "priceFlow", "" }, { "btnSave", "保存" } });
             }
             string email = Scalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = @n", "1");
             db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_EMAIL = @e WHERE EMP_EMP_NO = N'1'", new SqlParameter("@e", address));
-            // The creator's (订单审核通知提交人) and the auditor's (订单待审核提醒) mails on, told apart by their subjects.
+            // The creator's (订单审核通知提交人) and the auditor's (订单待审核提醒, its seeded text) mails on, told apart by their subjects.
             SendMail.SendMailHost.RunServers();
             SendMail.SendMailHost.UseMailServer(2525);
             SendMail.SendMailHost.SetTemplate((int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, 1, 0, "订单已审核 " + name, "[Order Number]", "");
-            SendMail.SendMailHost.SetTemplate((int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderMemberAuditConfigure, 1, 0, "待审核 " + name, "[Order Number]", "");
+            SendMail.SendMailHost.Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = 1 WHERE SS_Class_ID = @p0", (int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderMemberAuditConfigure);
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
@@ -83,6 +83,13 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
                     int before = SendMail.SendMailHost.MailsTo(address).Count;
                     Audit(client, "FlowAudit/MyAuditting.aspx", orderNo, name + "经理", "2", "同意");
                     List<SendMail.SendMailHost.Mail> mails = null;
+                    for (int i = 0; i < 100 && (mails = SendMail.SendMailHost.MailsTo(address)).Count <= before; i++) System.Threading.Thread.Sleep(200);
+                    // plain text: the template's lines on lines of their own, no HTML tag
+                    Assert.Equal("订单等待您审核", mails[before].Subject);
+                    Assert.Contains("：\n客户" + name + "的订单" + orderNo + " (", mails[before].Body.Replace("\r", ""));
+                    Assert.DoesNotContain("<br/>", mails[before].Body);
+                    before = mails.Count;
+                    Audit(client, "FlowAudit/MyAuditting.aspx", orderNo, name + "总经理", "2", "同意");
                     for (int i = 0; i < 100 && (mails = SendMail.SendMailHost.MailsTo(address)).Count <= before; i++) System.Threading.Thread.Sleep(200);
                     Assert.Equal("订单已审核 " + name, mails.Skip(before).Select(m => m.Subject).FirstOrDefault());
                     Assert.Equal(orderNo, mails[before].Body.Trim());
