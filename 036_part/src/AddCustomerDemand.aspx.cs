@@ -192,6 +192,7 @@ public partial class SalesBehavior_CustomerDemand_AddCustomerDemand : PageBase
 
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        if (!Page.IsValid) return;
         seveDate(true);
     }
 

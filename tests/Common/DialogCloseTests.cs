@@ -116,7 +116,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 using (WebFormsClient dialog = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
                     dialog.Get("SalesBehavior/CustomerDemand/AddCustomerDemand.aspx");
-                    dialog.Post(new Dictionary<string, string> { { "hidEmployeeID", cust }, { "ddlUrgency", "1" }, { "txtQestionTheme", theme }, { "txtDescript", "d" }, { "btnSave", "保存" } });
+                    dialog.Post(new Dictionary<string, string> { { "hidEmployeeID", cust }, { "txtCustName", theme + "客" }, { "ddlUrgency", "1" }, { "txtQestionTheme", theme }, { "txtDescript", "d" }, { "btnSave", "保存" } });
                     Assert.Contains("alert('添加客户需求问题成功!'); window.returnValue = true;</script>", dialog.Html);
                 }
                 client.Post(new Dictionary<string, string> { { "Button1", "x" } });      // the dialog window answered true

@@ -32,12 +32,12 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return key;
         }
 
-        /// <summary>The new-demand dialog; the customer is the key the customer search leaves in hidEmployeeID.</summary>
-        private static string Create(WebFormsClient client, string cust, string urgency, string title)
+        /// <summary>The new-demand dialog; the customer is the key and name the customer search leaves in hidEmployeeID and txtCustName.</summary>
+        private static string Create(WebFormsClient client, string cust, string name, string urgency, string title)
         {
             client.Get(Form);
             string key = Regex.Match(client.Html, "<input[^>]*id=\"txtCustNo\"[^>]*>").Value;
-            client.Post(new Dictionary<string, string> { { "hidEmployeeID", cust }, { "ddlUrgency", urgency }, { "txtQestionTheme", title }, { "txtDescript", title + "的描述" }, { "btnSave", "保存" } });
+            client.Post(new Dictionary<string, string> { { "hidEmployeeID", cust }, { "txtCustName", name }, { "ddlUrgency", urgency }, { "txtQestionTheme", title }, { "txtDescript", title + "的描述" }, { "btnSave", "保存" } });
             Assert.Contains("alert('添加客户需求问题成功!')", client.Html);
             return Regex.Match(key, "value=\"([^\"]*)\"").Groups[1].Value;
         }
@@ -61,8 +61,8 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string cust = NewCustomer(client, name, "1");
-                string first = Create(client, cust, "2", "交货期");
-                string second = Create(client, cust, "1", "发票");
+                string first = Create(client, cust, name, "2", "交货期");
+                string second = Create(client, cust, name, "1", "发票");
                 List<string> rows = Search(client, cust);
                 Assert.Equal(2, rows.Count);
                 Assert.Contains(rows, r => r.Contains("|发票|||" + name + "||一般|"));
@@ -91,6 +91,20 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         [Fact]
+        public void AnEmptyDemandIsNotSavedAndTheListStillOpens()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get(Form);
+                client.Post(new Dictionary<string, string> { { "btnSave", "保存" } });
+                Assert.DoesNotContain("添加客户需求问题成功", client.Html);
+                Assert.Contains("<span id=\"Req2\" style=\"color:Red;\">*</span>", client.Html);
+                client.Get(List);
+                Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
+            }
+        }
+
+        [Fact]
         public void ADemandOnAnotherEmployeesCustomerCannotBeEditedOrDeleted()
         {
             string name = "客户" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -98,7 +112,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string cust = NewCustomer(client, name, other);
-                Create(client, cust, "1", "他人客户");
+                Create(client, cust, name, "1", "他人客户");
                 Assert.Single(Search(client, cust));
                 Assert.Matches("name=\"gvCustomerDemand\\$ctl02\\$chkSelect\" disabled=\"disabled\"", client.Html);
                 Assert.Matches("name=\"gvCustomerDemand\\$ctl02\\$ibtnEdit\"[^>]*disedit.png", client.Html);

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="SalesBehavior_CustomerDemand_AddCustomerDemand" %>
 <%@ Register Src="~/Usercontrols/EditInfo.ascx" TagName="EditInfo" TagPrefix="uc1" %>
+<%@ Register Assembly="Lorrolio.CRMS.Common" Namespace="Lorrolio.CRMS.Common.Controls" TagPrefix="ky" %>
 
 <!DOCTYPE html PUBLIC "-//W3C//DTD XHTML 1.0 Transitional//EN" "http://www.w3.org/TR/xhtml1/DTD/xhtml1-transitional.dtd">
 <html xmlns="http://www.w3.org/1999/xhtml">
@@ -27,7 +28,8 @@
                 <td>
                     <input id="txtCustName" runat="server" type="text" readonly="readonly" />
                     <input id="hidEmployeeID" runat="server" type="hidden" />
-                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" />
+                    <asp:ImageButton ID="ibtnSearch" runat="server" ImageUrl="~/images/search.gif" OnClick="ibtnSearch_Click" AlternateText="<%$ Lang:COMMON_LABEL_CUST_SELECT %>" CausesValidation="false" />
+                    <ky:KYRequiredFieldValidator ID="Req1" runat="server" ControlToValidate="txtCustName" ErrorMessage="*" Display="Dynamic" />
                 </td>
             </tr>
             <tr>
@@ -50,7 +52,10 @@
             </tr>
             <tr>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemSubject %>" /></td>
-                <td colspan="3"><asp:TextBox ID="txtQestionTheme" runat="server" /></td>
+                <td colspan="3">
+                    <asp:TextBox ID="txtQestionTheme" runat="server" />
+                    <ky:KYRequiredFieldValidator ID="Req2" runat="server" ControlToValidate="txtQestionTheme" ErrorMessage="*" Display="Dynamic" />
+                </td>
             </tr>
             <tr>
                 <td><asp:Literal runat="server" Text="<%$ Lang:COMMON_Markup_ProblemDescription %>" /></td>
@@ -96,7 +101,7 @@
             </tr>
         </table>
         <asp:Button ID="btnSave" runat="server" Text="<%$ Lang:COMMON_Button_Save %>" OnClick="btnSave_Click" />
-        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" />
+        <asp:Button ID="btnCancel" runat="server" Text="<%$ Lang:COMMON_Button_Reset %>" OnClick="btnCancel_Click" CausesValidation="false" />
         <asp:Button ID="btnOrder" runat="server" Text="<%$ Lang:COMMON_Markup_CreateOrder %>" Visible="false" />
         <asp:Button ID="btnAddPrice" runat="server" Text="<%$ Lang:报价 %>" Visible="false" />
         <asp:Button ID="btnBargain" runat="server" Text="<%$ Lang:COMMON_Markup_NewContract %>" Visible="false" />
