@@ -9,7 +9,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
     /// <summary>
     /// 036's customer demands: the new/edit dialog (AddCustomerDemand), the list with its search and
     /// delete (CustomerDemandGeneral) and the view dialog (ShowCustomerDemand). The customer is
-    /// entered as a row (the customer search dialog the code opens is not in the build).
+    /// made on CreateCustomer and posted as the customer search dialog leaves it.
     /// </summary>
     [Collection("site")]
     public class CustomerDemandTests
