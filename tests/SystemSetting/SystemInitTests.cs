@@ -57,8 +57,8 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
 
                     client.Get("SystemSetting/SystemInit.aspx");
                     // 初始化 shows hfSRmsg and stops while no module is ticked, else asks hfConfirmMsg.
-                    Assert.Contains("onclick=\"if (!checkInit()) return false;", client.Html);
-                    Assert.Contains("return confirm(document.getElementById(\"hfConfirmMsg\").value);\n            alert(document.getElementById(\"hfSRmsg\").value);\n            return false;", client.Html.Replace("\r", ""));
+                    Assert.Contains("onclick=\"if (!ShowConfirm(&#39;form1&#39;, document.getElementById(&#39;hfConfirmMsg&#39;).value, document.getElementById(&#39;hfSRmsg&#39;).value)) return false;", client.Html);
+                    Assert.Contains("src=\"../js/PageFunctions.js\"", client.Html);
                     client.Post(new Dictionary<string, string> { { "txtPassword", "" }, { "Office", "on" }, { "btnInit", "初始化" } });
                     Assert.Contains("<span id=\"rfvPsd\" style=\"color:Red;\">*</span>", client.Html);
                     client.Post(new Dictionary<string, string> { { "txtPassword", "bad" }, { "Office", "on" }, { "btnInit", "初始化" } });

@@ -4,16 +4,7 @@
 <html xmlns="http://www.w3.org/1999/xhtml">
 <head runat="server">
     <title></title>
-    <script type="text/javascript">
-        // 初始化：未选模块时提示 hfSRmsg，否则问 hfConfirmMsg
-        function checkInit() {
-            var inputs = document.getElementById("form1").getElementsByTagName("input");
-            for (var i = 0; i < inputs.length; i++)
-                if (inputs[i].type == "checkbox" && inputs[i].checked) return confirm(document.getElementById("hfConfirmMsg").value);
-            alert(document.getElementById("hfSRmsg").value);
-            return false;
-        }
-    </script>
+    <script type="text/javascript" src="../js/PageFunctions.js"></script>
 </head>
 <body>
     <form id="form1" runat="server">
@@ -32,7 +23,7 @@
             <tr><td id="tdMsg" runat="server"><asp:Label ID="LbMsg" runat="server"></asp:Label></td></tr>
         </table>
         <ky:KYButton ID="btnInit_Sub" runat="server" Text="<%$ Lang:COMMON_Markup_Initialize %>" OnClick="btnInit_Click" Visible="false" />
-        <ky:KYButton ID="btnInit" runat="server" Text="<%$ Lang:COMMON_Markup_Initialize %>" OnClick="btnInit_Click" OnClientClick="if (!checkInit()) return false;" />
+        <ky:KYButton ID="btnInit" runat="server" Text="<%$ Lang:COMMON_Markup_Initialize %>" OnClick="btnInit_Click" OnClientClick="if (!ShowConfirm('form1', document.getElementById('hfConfirmMsg').value, document.getElementById('hfSRmsg').value)) return false;" />
         <ky:KYButton ID="btnChangePassword" runat="server" Text="<%$ Lang:COMMON_Button_ChangeExecutePassword %>" CausesValidation="false" />
         <asp:HiddenField ID="hfSRmsg" runat="server" />
         <asp:HiddenField ID="hfConfirmMsg" runat="server" />
