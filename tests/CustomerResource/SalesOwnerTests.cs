@@ -5,12 +5,14 @@ using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Tests.SalesBehavior;
 using Xunit;
+using static Lorrolio.CRMS.Tests.SendMail.SendMailHost;
 
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
     /// 070: the owners of a customer (SalesList, which the customer card opens): employees added with their relation, each
-    /// reminded; a second add of the same employee refused; removed, but not one who still has an open sales opportunity
+    /// reminded, mailed 负责人提醒 (49) and the customer's contact 联系人提醒 (50) while their mail is switched on on
+    /// EmailNoteInfo; a second add of the same employee refused; removed, but not one who still has an open sales opportunity
     /// with the customer, over HTTP.
     /// </summary>
     [Collection("site")]
@@ -38,6 +40,24 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             return Regex.Match(row, "name=\"([^\"]*chbSelect)\"").Groups[1].Value;
         }
 
+        /// <summary>A customer entered on NewCustInfo (its owner the administrator who enters him) whose contact has the address and takes reminder mail (接收邮件's second box, 提醒); his key.</summary>
+        internal static string MailedCustomer(string name, string email)
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(CreateCustomerTests.BaseUrl))
+            {
+                client.Get("CustomerResource/NewCustInfo.aspx");
+                client.Post(new Dictionary<string, string> { { "txtCustName", name }, { "hdnCustNameKey", name }, { "txtContact", "联" + name }, { "txtAreaCode", "0755" }, { "txtTel", "81000005" },
+                    { "hdnCountry", "1" }, { "hfNewFG", "0" }, { "txtEmail", email }, { "chkMailList$1", "2" }, { "btnAdd", "" } });
+                Assert.Contains("CloseWindow()", client.Html);
+            }
+            return Convert.ToString(db.ExecuteScalar("SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'" + name + "'"));
+        }
+
+        private static string Email(string empNo)
+        {
+            return Convert.ToString(db.ExecuteScalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = '" + empNo + "'"));
+        }
+
         private static int Owners(string cust, string empNo)
         {
             return Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM CUST_EMP_REL WHERE CER_CUST_KEY = '" + cust + "' AND CER_EMP_NO = '" + empNo + "'"));
@@ -48,16 +68,26 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
             string first = SystemSetting.EmployeeListTests.NewEmployee("甲" + tag), second = SystemSetting.EmployeeListTests.NewEmployee("乙" + tag);
-            string cust = CustomerContactTests.NewCustomer("负责" + tag);
+            string contact = "c" + tag + "@example.com", cust = MailedCustomer("负责" + tag, contact);
+            RunServers();
+            UseMailServer(2525);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            try
             {
+                Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "负责人提醒", true, false));
+                Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "联系人提醒", true, false));
                 client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);
-                Assert.Equal("SetEscOwners('甲" + tag + "')", Add(client, first, "1"));
-                Assert.Equal("SetEscOwners('甲" + tag + ";乙" + tag + "')", Add(client, second, "2"));
+                Assert.Equal("SetEscOwners('admin;甲" + tag + "')", Add(client, first, "1"));
+                Assert.Contains("admin把客户负责" + tag + "交给您负责", Assert.Single(MailsTo(Email(first))).Body);
+                Assert.Contains("您的负责人是甲" + tag, Assert.Single(MailsTo(contact)).Body);
+                Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "负责人提醒", false, false));
+                client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);
+                Assert.Equal("SetEscOwners('admin;甲" + tag + ";乙" + tag + "')", Add(client, second, "2"));
+                Assert.Empty(MailsTo(Email(second)));
                 Assert.Contains("相关人员", client.Html);
                 // The page function SetEscOwners writes them into the customer form's owner box, the one that opens this list.
                 Assert.Contains("opener.document.getElementById('txtEscOwner').value = names;", client.Html);
-                Assert.Contains("value=\"甲" + tag + ";乙" + tag + "\" name=\"txtEscOwner\"", client.Get("CustomerResource/EditCustInfo.aspx?op=edit&custkey=" + cust));
+                Assert.Contains("value=\"admin;甲" + tag + ";乙" + tag + "\" name=\"txtEscOwner\"", client.Get("CustomerResource/EditCustInfo.aspx?op=edit&custkey=" + cust));
                 client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);
                 Assert.Equal("alert('您已是该客户的负责人！')", Add(client, first, "2"));
                 Assert.Equal(1, Owners(cust, first));
@@ -70,6 +100,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Equal(0, Owners(cust, first));
                 Assert.Equal(1, Owners(cust, second));
                 Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM SYS_REMIND WHERE RMD_EMP_ID = '" + first + "' AND RMD_CUSK_KEY = '" + cust + "'")));
+            }
+            finally
+            {
+                SystemSetting.EmailNoteInfoTests.Switch(client, "负责人提醒", false, false);
+                SystemSetting.EmailNoteInfoTests.Switch(client, "联系人提醒", false, false);
             }
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Xunit;
+using static Lorrolio.CRMS.Tests.SendMail.SendMailHost;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
@@ -10,7 +11,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
     /// 025's promotion form (CreateOrEditPromotion.aspx, opened from PromotionList) with the dialogs it opens: 062's
     /// SelectProduct (over a saved custom search of module 90030) and SelectCustGroup, and the trial customer group
     /// dialog (AddTestCustGroup). A promotion entered, edited and viewed; a trial group's checks; a trial, a launch
-    /// and the end of a promotion, and a page whose promotion was launched meanwhile. Customers are entered as
+    /// (which mails 市场推广通知 (40) to the group's contacts while its mail is switched on on EmailNoteInfo) and the end
+    /// of a promotion, and a page whose promotion was launched meanwhile. Customers are entered as
     /// rows (their screens are not in the build), products on 062's ProductInfo, groups on CreateCustGroup.
     /// </summary>
     [Collection("site")]
@@ -225,9 +227,15 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         public void Launch_NeedsOneGroup_StopsAPageLeftBehind_AndEnds()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string address = "p" + tag + "@example.com";
+            CustomerResource.SalesOwnerTests.MailedCustomer("群" + tag + "丙", address);
+            RunServers();
+            UseMailServer(2525);
             using (WebFormsClient stale = WebFormsClient.LoggedIn(site.BaseUrl))
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            try
             {
+                Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "市场推广通知", true, false));
                 string id = Enter(client, tag, "行" + tag);
                 stale.Get(Form + "?OP=EDIT&PromotionID=" + id);
                 client.Get(Form + "?OP=EDIT&PromotionID=" + id);
@@ -235,6 +243,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.Equal("请选择一个客户群执行！", Message(client.Html));
                 Launch(client, id);
                 Assert.Equal("2", State(id));
+                Assert.Contains("尊敬的联群" + tag + "丙：<br/>2030/3/1至2030/3/31推广：打印机。", Assert.Single(MailsTo(address)).Body);
 
                 stale.Post(new Dictionary<string, string> { { "txtPromotionName", "改" + tag }, { "btnSave", "保存" } });
                 Assert.Contains("alert('" + db.ExecuteScalar("SELECT Lan_Value FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Message_StateHasChanged' AND Lan_ID = 2052") + "')", stale.Html);
@@ -243,6 +252,10 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 client.Post(new Dictionary<string, string> { { "btnEndExcute", "终止" } });
                 Assert.Equal("推广已终止！", Message(client.Html));
                 Assert.Equal("3", State(id));
+            }
+            finally
+            {
+                SystemSetting.EmailNoteInfoTests.Switch(client, "市场推广通知", false, false);
             }
         }
     }

@@ -12,10 +12,23 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         private readonly SetRemidMsgDAL msgDal = new SetRemidMsgDAL();
 
         /// <summary>
-        /// 提醒所用的消息模板类别：与提醒同名的模板；没有同名模板的提醒不发
+        /// 提醒所用的消息模板类别：负责人提醒 (OWNER)、联系人提醒 (CONTACT) 与市场推广通知 (RemindMarketing) 为其调用处所发的
+        /// OTHERLANGUAGE_NO (49)、CHINESE_COUNTRY_NO (50) 与 Marketing (40)，其余为与提醒同名的模板；没有同名模板的提醒不发
         /// </summary>
         private static bool TemplateOf(ConstantEnum.MailRemind remind, out ConstantEnum.MailTemplateLanguage template)
         {
+            switch (remind)
+            {
+                case ConstantEnum.MailRemind.OWNER:
+                    template = ConstantEnum.MailTemplateLanguage.OTHERLANGUAGE_NO;
+                    return true;
+                case ConstantEnum.MailRemind.CONTACT:
+                    template = ConstantEnum.MailTemplateLanguage.CHINESE_COUNTRY_NO;
+                    return true;
+                case ConstantEnum.MailRemind.RemindMarketing:
+                    template = ConstantEnum.MailTemplateLanguage.Marketing;
+                    return true;
+            }
             return Enum.TryParse(remind.ToString(), out template);
         }
 
