@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
@@ -12,8 +11,9 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
     /// <summary>
     /// 057's Audit page: orders submitted on NewOrder to a two-phase flow whose auditor is the administrator; one is passed
     /// through both phases from MyAuditting (after the first pass MyAudited offers its 重审), the other refused from the
-    /// home page's to-do link. The records, the audit and the order's audit state follow; the first pass mails the next
-    /// node's auditor the seeded 订单待审核提醒 in lines of plain text, the last pass mails the order's creator the creator's text.
+    /// home page's to-do link. The records, the audit and the order's audit state follow; 提交审核 mails the first node's auditor
+    /// and the last pass the order's creator the seeded 订单审核进度通知 (the order's audit has moved on, not that it is audited),
+    /// the first pass the next node's auditor the seeded 订单待审核提醒, in lines of plain text.
     /// </summary>
     [Collection("site")]
     public class AuditTests
@@ -56,10 +56,19 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             Assert.Contains("window.returnValue=true", client.Html);
         }
 
+        /// <summary>The n-th mail (from 0) that the address got, waited for.</summary>
+        private static SendMail.SendMailHost.Mail Mailed(string address, int n)
+        {
+            List<SendMail.SendMailHost.Mail> mails = null;
+            for (int i = 0; i < 100 && (mails = SendMail.SendMailHost.MailsTo(address)).Count <= n; i++) System.Threading.Thread.Sleep(200);
+            return mails[n];
+        }
+
         [Fact]
-        public void TheLastPassMailsTheOrdersCreatorTheAuditedText()
+        public void TheSubmissionAndTheLastPassMailTheOrdersAuditProgress_NotThatItIsAudited()
         {
             string name = "终" + Guid.NewGuid().ToString("N").Substring(0, 6), address = "audited-" + name.Substring(1) + "@localhost";
+            int creatorClass = (int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, memberClass = (int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderMemberAuditConfigure;
             string flow;
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
@@ -69,37 +78,39 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             }
             string email = Scalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = @n", "1");
             db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_EMAIL = @e WHERE EMP_EMP_NO = N'1'", new SqlParameter("@e", address));
-            // The creator's (订单审核通知提交人) and the auditor's (订单待审核提醒, its seeded text) mails on, told apart by their subjects.
+            // The seeded 订单审核进度通知 (put back from the seed: other tests write their own text) and 订单待审核提醒, their mails on.
             SendMail.SendMailHost.RunServers();
             SendMail.SendMailHost.UseMailServer(2525);
-            SendMail.SendMailHost.SetTemplate((int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, 1, 0, "订单已审核 " + name, "[Order Number]", "");
-            SendMail.SendMailHost.Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = 1 WHERE SS_Class_ID = @p0", (int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderMemberAuditConfigure);
+            SendMail.SendMailHost.Exec("DELETE FROM SET_REMID_MSG WHERE SS_Class_ID = @p0", creatorClass);
+            SendMail.SendMailHost.Exec(System.IO.File.ReadAllText(System.IO.Path.Combine(SiteFixture.Root, "db", "seed", "062_remind_templates.sql")));
+            SendMail.SendMailHost.Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = 1 WHERE SS_Class_ID IN (@p0, @p1)", creatorClass, memberClass);
             try
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
                     string orderNo = Submit(client, name, flow);
-                    System.Threading.Thread.Sleep(2000);
-                    int before = SendMail.SendMailHost.MailsTo(address).Count;
+                    // 提交审核: the first node's auditor (the administrator) gets the creator's text: it names the order and does not say it was audited
+                    SendMail.SendMailHost.Mail mail = Mailed(address, 0);
+                    Assert.Contains("客户" + name + "的订单" + orderNo + " (", mail.Body);
+                    Assert.DoesNotContain("已审核", mail.Subject + mail.Body);
                     Audit(client, "FlowAudit/MyAuditting.aspx", orderNo, name + "经理", "2", "同意");
-                    List<SendMail.SendMailHost.Mail> mails = null;
-                    for (int i = 0; i < 100 && (mails = SendMail.SendMailHost.MailsTo(address)).Count <= before; i++) System.Threading.Thread.Sleep(200);
                     // plain text: the template's lines on lines of their own, no HTML tag
-                    Assert.Equal("订单等待您审核", mails[before].Subject);
-                    Assert.Contains("：\n客户" + name + "的订单" + orderNo + " (", mails[before].Body.Replace("\r", ""));
-                    Assert.DoesNotContain("<br/>", mails[before].Body);
-                    before = mails.Count;
+                    mail = Mailed(address, 1);
+                    Assert.Equal("订单等待您审核", mail.Subject);
+                    Assert.Contains("：\n客户" + name + "的订单" + orderNo + " (", mail.Body.Replace("\r", ""));
+                    Assert.DoesNotContain("<br/>", mail.Body);
                     Audit(client, "FlowAudit/MyAuditting.aspx", orderNo, name + "总经理", "2", "同意");
-                    for (int i = 0; i < 100 && (mails = SendMail.SendMailHost.MailsTo(address)).Count <= before; i++) System.Threading.Thread.Sleep(200);
-                    Assert.Equal("订单已审核 " + name, mails.Skip(before).Select(m => m.Subject).FirstOrDefault());
-                    Assert.Equal(orderNo, mails[before].Body.Trim());
+                    // the last pass: the creator gets the same text
+                    mail = Mailed(address, 2);
+                    Assert.Contains("客户" + name + "的订单" + orderNo + " (", mail.Body);
+                    Assert.DoesNotContain("已审核", mail.Subject + mail.Body);
                 }
             }
             finally
             {
                 db.ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
                 db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_EMAIL = @e WHERE EMP_EMP_NO = N'1'", new SqlParameter("@e", (object)email ?? DBNull.Value));
-                SendMail.SendMailHost.Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = 0 WHERE SS_Class_ID IN (@p0, @p1)", (int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderCreatorConfigure, (int)Lorrolio.CRMS.Entities.ConstantEnum.MailTemplateLanguage.OrderMemberAuditConfigure);
+                SendMail.SendMailHost.Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = 0 WHERE SS_Class_ID IN (@p0, @p1)", creatorClass, memberClass);
             }
         }
 
