@@ -28,12 +28,15 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             return Convert.ToString(db.ExecuteScalar("SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'" + name + "'"));
         }
 
-        /// <summary>A customer entered on NewCustInfo (as its save button's script posts it: the name key filled, the hidden add button); returns his key.</summary>
-        internal static string NewCustomer(WebFormsClient client, string name, string contact, string tel)
+        /// <summary>A customer entered on NewCustInfo (as its save button's script posts it: the name key filled, the hidden add button),
+        /// his contact given an address that takes reminder mail (接收邮件's second box, 提醒) when one is named; returns his key.</summary>
+        internal static string NewCustomer(WebFormsClient client, string name, string contact, string tel, string email = null)
         {
             client.Get("CustomerResource/NewCustInfo.aspx");
-            client.Post(new Dictionary<string, string> { { "txtCustName", name }, { "hdnCustNameKey", name.ToLower() }, { "txtContact", contact }, { "txtAreaCode", "0755" }, { "txtTel", tel },
-                { "hdnCountry", "1" }, { "hfNewFG", "0" }, { "btnAdd", "" } });
+            Dictionary<string, string> form = new Dictionary<string, string> { { "txtCustName", name }, { "hdnCustNameKey", name.ToLower() }, { "txtContact", contact }, { "txtAreaCode", "0755" }, { "txtTel", tel },
+                { "hdnCountry", "1" }, { "hfNewFG", "0" }, { "btnAdd", "" } };
+            if (email != null) { form["txtEmail"] = email; form["chkMailList$1"] = "2"; }
+            client.Post(form);
             Assert.Contains("CloseWindow()", client.Html);
             return KeyOf(name);
         }

@@ -40,19 +40,6 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             return Regex.Match(row, "name=\"([^\"]*chbSelect)\"").Groups[1].Value;
         }
 
-        /// <summary>A customer entered on NewCustInfo (its owner the administrator who enters him) whose contact has the address and takes reminder mail (接收邮件's second box, 提醒); his key.</summary>
-        internal static string MailedCustomer(string name, string email)
-        {
-            using (WebFormsClient client = WebFormsClient.LoggedIn(CreateCustomerTests.BaseUrl))
-            {
-                client.Get("CustomerResource/NewCustInfo.aspx");
-                client.Post(new Dictionary<string, string> { { "txtCustName", name }, { "hdnCustNameKey", name }, { "txtContact", "联" + name }, { "txtAreaCode", "0755" }, { "txtTel", "81000005" },
-                    { "hdnCountry", "1" }, { "hfNewFG", "0" }, { "txtEmail", email }, { "chkMailList$1", "2" }, { "btnAdd", "" } });
-                Assert.Contains("CloseWindow()", client.Html);
-            }
-            return Convert.ToString(db.ExecuteScalar("SELECT CUST_KEY FROM CUST WHERE CUS_NM_LINE = N'" + name + "'"));
-        }
-
         private static string Email(string empNo)
         {
             return Convert.ToString(db.ExecuteScalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = '" + empNo + "'"));
@@ -68,12 +55,14 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
             string first = SystemSetting.EmployeeListTests.NewEmployee("甲" + tag), second = SystemSetting.EmployeeListTests.NewEmployee("乙" + tag);
-            string contact = "c" + tag + "@example.com", cust = MailedCustomer("负责" + tag, contact);
+            string contact = "c" + tag + "@example.com";
             RunServers();
             UseMailServer(2525);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             try
             {
+                // entered on NewCustInfo, the administrator who enters him is his first owner
+                string cust = CustomerCardTests.NewCustomer(client, "负责" + tag, "联负责" + tag, "81000005", contact);
                 Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "负责人提醒", true, false));
                 Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "联系人提醒", true, false));
                 client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);

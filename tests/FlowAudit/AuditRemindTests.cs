@@ -59,9 +59,9 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             return Scalar("SELECT " + column + " FROM SALES_ORDER WHERE SO_ORDER_NO = @p0", order);
         }
 
-        /// <summary>Runs a reminder with the mail server (127.0.0.1:2525) as the enabled Mail_Setting row; gives the first
+        /// <summary>Runs a reminder (or the post of a screen that sends one) with the mail server (127.0.0.1:2525) as the enabled Mail_Setting row; gives the first
         /// new mail it took for the address within the wait, or null.</summary>
-        private static Mail Mailed(string address, Action remind, int waitMs)
+        internal static Mail Mailed(string address, Action remind, int waitMs)
         {
             RunServers();
             UseMailServer(2525);

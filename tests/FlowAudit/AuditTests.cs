@@ -56,14 +56,6 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             Assert.Contains("window.returnValue=true", client.Html);
         }
 
-        /// <summary>The n-th mail (from 0) that the address got, waited for.</summary>
-        private static SendMail.SendMailHost.Mail Mailed(string address, int n)
-        {
-            List<SendMail.SendMailHost.Mail> mails = null;
-            for (int i = 0; i < 100 && (mails = SendMail.SendMailHost.MailsTo(address)).Count <= n; i++) System.Threading.Thread.Sleep(200);
-            return mails[n];
-        }
-
         [Fact]
         public void TheSubmissionAndTheLastPassMailTheOrdersAuditProgress_NotThatItIsAudited()
         {
@@ -79,8 +71,6 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             string email = Scalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = @n", "1");
             db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_EMAIL = @e WHERE EMP_EMP_NO = N'1'", new SqlParameter("@e", address));
             // The seeded 订单审核进度通知 (put back from the seed: other tests write their own text) and 订单待审核提醒, their mails on.
-            SendMail.SendMailHost.RunServers();
-            SendMail.SendMailHost.UseMailServer(2525);
             SendMail.SendMailHost.Exec("DELETE FROM SET_REMID_MSG WHERE SS_Class_ID = @p0", creatorClass);
             SendMail.SendMailHost.Exec(System.IO.File.ReadAllText(System.IO.Path.Combine(SiteFixture.Root, "db", "seed", "062_remind_templates.sql")));
             SendMail.SendMailHost.Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = 1 WHERE SS_Class_ID IN (@p0, @p1)", creatorClass, memberClass);
@@ -88,20 +78,18 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             {
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                 {
-                    string orderNo = Submit(client, name, flow);
+                    string orderNo = null;
                     // 提交审核: the first node's auditor (the administrator) gets the creator's text: it names the order and does not say it was audited
-                    SendMail.SendMailHost.Mail mail = Mailed(address, 0);
+                    SendMail.SendMailHost.Mail mail = AuditRemindTests.Mailed(address, () => orderNo = Submit(client, name, flow), 20000);
                     Assert.Contains("客户" + name + "的订单" + orderNo + " (", mail.Body);
                     Assert.DoesNotContain("已审核", mail.Subject + mail.Body);
-                    Audit(client, "FlowAudit/MyAuditting.aspx", orderNo, name + "经理", "2", "同意");
                     // plain text: the template's lines on lines of their own, no HTML tag
-                    mail = Mailed(address, 1);
+                    mail = AuditRemindTests.Mailed(address, () => Audit(client, "FlowAudit/MyAuditting.aspx", orderNo, name + "经理", "2", "同意"), 20000);
                     Assert.Equal("订单等待您审核", mail.Subject);
                     Assert.Contains("：\n客户" + name + "的订单" + orderNo + " (", mail.Body.Replace("\r", ""));
                     Assert.DoesNotContain("<br/>", mail.Body);
-                    Audit(client, "FlowAudit/MyAuditting.aspx", orderNo, name + "总经理", "2", "同意");
                     // the last pass: the creator gets the same text
-                    mail = Mailed(address, 2);
+                    mail = AuditRemindTests.Mailed(address, () => Audit(client, "FlowAudit/MyAuditting.aspx", orderNo, name + "总经理", "2", "同意"), 20000);
                     Assert.Contains("客户" + name + "的订单" + orderNo + " (", mail.Body);
                     Assert.DoesNotContain("已审核", mail.Subject + mail.Body);
                 }

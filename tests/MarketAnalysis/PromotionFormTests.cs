@@ -228,13 +228,13 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
             string address = "p" + tag + "@example.com";
-            CustomerResource.SalesOwnerTests.MailedCustomer("群" + tag + "丙", address);
             RunServers();
             UseMailServer(2525);
             using (WebFormsClient stale = WebFormsClient.LoggedIn(site.BaseUrl))
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             try
             {
+                CustomerResource.CustomerCardTests.NewCustomer(client, "群" + tag + "丙", "联群" + tag + "丙", "81000005", address);
                 Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "市场推广通知", true, false));
                 string id = Enter(client, tag, "行" + tag);
                 stale.Get(Form + "?OP=EDIT&PromotionID=" + id);
