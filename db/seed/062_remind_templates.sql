@@ -43,11 +43,11 @@ INSERT INTO SET_REMID_MSG (SS_Class_ID, SS_Class_Name, SS_Mail_FG, SS_SMS_FG, SS
 费用[Fee Number] ([Fee Date]，业务员[Salesman]) 的审核进度有更新，请查看。
 [Company Name] [Send Date]', N'[Employee Name]：费用[Fee Number] 的审核进度有更新，请查看。[Company Name]' WHERE NOT EXISTS (SELECT 1 FROM SET_REMID_MSG WHERE SS_Class_ID = 60)
 INSERT INTO SET_REMID_MSG (SS_Class_ID, SS_Class_Name, SS_Mail_FG, SS_SMS_FG, SS_Mail_SubjectTemplet, SS_Mail_BodyTemplet, SS_SMS_Templet) SELECT 61, N'费用待审核提醒', 0, 0, N'费用等待您审核', N'[Employee Name]：
-客户[Customer Name]的费用[Fee Number] ([Fee Date]，业务员[Salesman]) 等待您审核。
-[Company Name] [Send Date]', N'[Employee Name]：客户[Customer Name]的费用[Fee Number] 等待您审核。[Company Name]' WHERE NOT EXISTS (SELECT 1 FROM SET_REMID_MSG WHERE SS_Class_ID = 61)
+费用[Fee Number] ([Fee Date]，业务员[Salesman]) 等待您审核。
+[Company Name] [Send Date]', N'[Employee Name]：费用[Fee Number] 等待您审核。[Company Name]' WHERE NOT EXISTS (SELECT 1 FROM SET_REMID_MSG WHERE SS_Class_ID = 61)
 INSERT INTO SET_REMID_MSG (SS_Class_ID, SS_Class_Name, SS_Mail_FG, SS_SMS_FG, SS_Mail_SubjectTemplet, SS_Mail_BodyTemplet, SS_SMS_Templet) SELECT 62, N'费用审核退回通知', 0, 0, N'费用已被退回', N'[Employee Name]：
-客户[Customer Name]的费用[Fee Number] ([Fee Date]，业务员[Salesman]) 已被退回。
-[Company Name] [Send Date]', N'[Employee Name]：客户[Customer Name]的费用[Fee Number] 已被退回。[Company Name]' WHERE NOT EXISTS (SELECT 1 FROM SET_REMID_MSG WHERE SS_Class_ID = 62)
+费用[Fee Number] ([Fee Date]，业务员[Salesman]) 已被退回。
+[Company Name] [Send Date]', N'[Employee Name]：费用[Fee Number] 已被退回。[Company Name]' WHERE NOT EXISTS (SELECT 1 FROM SET_REMID_MSG WHERE SS_Class_ID = 62)
 INSERT INTO SET_REMID_MSG (SS_Class_ID, SS_Class_Name, SS_Mail_FG, SS_SMS_FG, SS_Mail_SubjectTemplet, SS_Mail_BodyTemplet, SS_SMS_Templet) SELECT 63, N'外出审核进度通知', 0, 0, N'外出审核进度有更新', N'[Employee Name]：
 客户[Customer Name]的外出[Out Number] ([Out Date]，业务员[Salesman]) 的审核进度有更新，请查看。
 [Company Name] [Send Date]', N'[Employee Name]：客户[Customer Name]的外出[Out Number] 的审核进度有更新，请查看。[Company Name]' WHERE NOT EXISTS (SELECT 1 FROM SET_REMID_MSG WHERE SS_Class_ID = 63)

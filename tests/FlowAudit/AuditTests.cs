@@ -102,6 +102,59 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             }
         }
 
+        /// <summary>An employee's fees (CostInfo) submitted to a fee flow audited by the administrator, then by the employee: one passed at the first
+        /// node mails and texts him (the next auditor) 费用等待您审核, one refused there him (the creator) 费用已被退回; a fee has no customer to name.</summary>
+        [Fact]
+        public void AFeePassedAtTheFirstNodeAndOneRefused_MailAndTextTheSeededTextsAllFilledIn()
+        {
+            string name = "费审" + Guid.NewGuid().ToString("N").Substring(0, 6), address = "fee-" + name.Substring(2) + "@localhost", mobile = SendMail.SendMailHost.NewMobile();
+            string emp, flow;
+            string[] notes = { "费用待审核提醒", "费用审核退回通知" }, fees = new string[2];
+            SendMail.SendMailHost.UseSmsAccount();
+            using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                emp = AuditRemindTests.Employee(admin, name, address, mobile);
+                flow = FlowTests.AuditedFlow(admin, name, "4", "admin," + name, name + "经理", name + "总经理");
+                admin.Get("FlowAudit/FlowSetting.aspx?from=1&uid=" + emp);
+                admin.Post(new Dictionary<string, string> { { "feesFlow", flow }, { "btnSave", "保存" } });
+                foreach (string note in notes) Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(admin, note, true, true));
+                SystemSetting.GroupRightsTests.LogOut(admin);
+            }
+            try
+            {
+                using (WebFormsClient client = new WebFormsClient(site.BaseUrl))
+                {
+                    client.Get("LoginPage.aspx");
+                    client.Post(WebFormsClient.LoginForm(Scalar("SELECT USER_ID FROM USERS WHERE USER_EMP_KEY = @n", emp), "pw1"));
+                    CustomerResource.CreateCustomerTests.NewCustomer(client, name, "0755-125");
+                    string query = CostTests.Query(client, 2, name);
+                    for (int i = 0; i < 2; i++)
+                    {
+                        fees[i] = CostTests.NewCost(client, query, name, "80");
+                        client.Post(new Dictionary<string, string> { { "ddlFlow", flow }, { "btnSubmitToAudit", "提交审核" } });
+                        Assert.Contains("提交成功！", client.Html);
+                    }
+                    SystemSetting.GroupRightsTests.LogOut(client);
+                }
+                using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+                    for (int i = 0; i < 2; i++)
+                    {
+                        SendMail.SendMailHost.Mail mail = AuditRemindTests.Mailed(address, () => Audit(admin, "FlowAudit/MyAuditting.aspx", fees[i], name + "经理", i == 0 ? "2" : "3", "意见"), 20000);
+                        string sms = Convert.ToString(SendMail.SendMailHost.Scalar("SELECT SMS_CONTENT FROM SMS_RECORD WHERE SMS_TO = @p0 AND SMS_CONTENT LIKE @p1", mobile, "%" + fees[i] + "%"));
+                        Assert.Equal(i == 0 ? "费用等待您审核" : "费用已被退回", mail.Subject);
+                        Assert.Contains(name + "：\n费用" + fees[i] + " (", mail.Body.Replace("\r", ""));
+                        Assert.StartsWith(name + "：费用" + fees[i] + " ", sms);
+                        Assert.DoesNotContain("[", mail.Body + sms);
+                    }
+            }
+            finally
+            {
+                db.ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
+                using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
+                    foreach (string note in notes) SystemSetting.EmailNoteInfoTests.Switch(admin, note, false, false);
+            }
+        }
+
         [Fact]
         public void AnOrderIsPassedThroughItsFlow_AnotherRefusedFromTheHomePage()
         {
