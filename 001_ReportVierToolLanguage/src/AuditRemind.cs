@@ -763,10 +763,8 @@ public class AuditRemind
             if (MSes != null && MSes.Count > 0)
             {
                 MarketingBL obll = new MarketingBL();
-                // This path does not reload company_model. The Company Name tag uses whatever the
-                // shared field last held, which is the fresh empty instance when no other reminder
-                // ran first on this object.
                 Marketing model = obll.GetModel(audit.AU_REL_KEY);
+                company_model = cbl.GetModel();
                 MailTemplateLanguage mailTemplateLanguage = MailTemplateLanguage.ActiveCreatorConfigure;
                 MailRemind mailRemind = MailRemind.ActiveCreatorConfigure;
                 // Same mapping as the order reminder: 1 creator, 2 member audit, 3 reject. Any

@@ -1,14 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
+using Lorrolio.CRMS.Tests.FlowAudit;
 using Xunit;
+using static Lorrolio.CRMS.Tests.SendMail.SendMailHost;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// 025's marketing campaigns: MarketingInfo (saved, put in force, executed), MarketingList listed by a saved
-    /// custom query of module 40050 (a new one deleted, one in force kept), SelectMarketing (an executed one chosen), over HTTP.
+    /// custom query of module 40050 (a new one deleted, one in force kept), SelectMarketing (an executed one chosen), over HTTP;
+    /// one submitted to a two-node flow (提交审核) and passed at the first on Audit mails and texts the second node's auditor (AuditRemind's 67).
     /// </summary>
     [Collection("site")]
     public class MarketingTests
@@ -111,6 +115,42 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDelete", "删除" } });
                 Assert.Contains("资料状态已改变，不能删除！", client.Html);
                 Assert.Contains(name, Grid(client.Html));
+            }
+        }
+
+        [Fact]
+        public void CampaignPassedAtTheFirstNode_MailsAndTextsTheNextAuditorWithTheCompanyName()
+        {
+            string name = "审" + Guid.NewGuid().ToString("N").Substring(0, 8), address = "mkt-" + name.Substring(1) + "@localhost", mobile = NewMobile(), flow;
+            string company = new Lorrolio.CRMS.BLL.SystemSetting.CompanyInfoBL().GetModel().CP_NAME;
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                // the second node audited by an employee with a mail address and a mobile; the flow the administrator's on FlowSetting
+                AuditRemindTests.Employee(client, name + "人", address, mobile);
+                flow = FlowTests.AuditedFlow(client, name, "6", "admin," + name + "人", name + "经理", name + "总经理");
+                client.Get("FlowAudit/FlowSetting.aspx?from=1&uid=1");
+                client.Post(new Dictionary<string, string> { { "marketActivityFlow", flow }, { "btnSave", "保存" } });
+                UseSmsAccount();
+                Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "市场活动待审核提醒", true, true));
+            }
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    string no = NewCampaign(client, name);
+                    client.Post(new Dictionary<string, string> { { "ddlFlow", flow }, { "btnSubmitToAudit", "提交审核" } });
+                    Assert.Contains("提交审核成功！", client.Html);
+                    Mail mail = AuditRemindTests.Mailed(address, () => AuditTests.Audit(client, "FlowAudit/MyAuditting.aspx", no, name + "经理", "2", "同意"), 20000);
+                    Assert.Equal("市场活动等待您审核", mail.Subject);
+                    Assert.Contains("\n" + company + " ", mail.Body.Replace("\r", ""));
+                    Assert.EndsWith("等待您审核。" + company + "\"}", SmsRecorded().Split('\n').Single(l => l.Contains(mobile)));
+                }
+            }
+            finally
+            {
+                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                    SystemSetting.EmailNoteInfoTests.Switch(client, "市场活动待审核提醒", false, false);
             }
         }
     }
