@@ -12,8 +12,8 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
     /// <summary>
     /// 070: the owners of a customer (SalesList, which the customer card opens): employees added with their relation, each
     /// reminded, mailed 负责人提醒 (49) and the customer's contact 联系人提醒 (50) while their mail is switched on on
-    /// EmailNoteInfo; a second add of the same employee refused; removed, but not one who still has an open sales opportunity
-    /// with the customer, over HTTP.
+    /// EmailNoteInfo, and sent 49's SMS (the text SendSMS fills in for the contact) while its SMS is; a second add of the
+    /// same employee refused; removed, but not one who still has an open sales opportunity with the customer, over HTTP.
     /// </summary>
     [Collection("site")]
     public class SalesOwnerTests
@@ -54,20 +54,26 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         public void Owners_AddedOnceAndRemoved_ButNotOneWithAnOpenOpportunity()
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            string first = SystemSetting.EmployeeListTests.NewEmployee("甲" + tag), second = SystemSetting.EmployeeListTests.NewEmployee("乙" + tag);
-            string contact = "c" + tag + "@example.com";
+            string contact = "c" + tag + "@example.com", mobile = NewMobile();
             RunServers();
             UseMailServer(2525);
+            UseSmsAccount();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             try
             {
                 // entered on NewCustInfo, the administrator who enters him is his first owner
                 string cust = CustomerCardTests.NewCustomer(client, "负责" + tag, "联负责" + tag, "81000005", contact);
-                Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "负责人提醒", true, false));
+                string first = FlowAudit.AuditRemindTests.Employee(client, "甲" + tag, "o" + tag + "@example.com", mobile), second = SystemSetting.EmployeeListTests.NewEmployee("乙" + tag);
+                Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "负责人提醒", true, true));
                 Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "联系人提醒", true, false));
                 client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);
                 Assert.Equal("SetEscOwners('admin;甲" + tag + "')", Add(client, first, "1"));
                 Assert.Contains("admin把客户负责" + tag + "交给您负责", Assert.Single(MailsTo(Email(first))).Body);
+                // his SMS fills all of 49's SMS, as SendSMS (toPerson=emp, cky the customer's contact) fills its box with it
+                string sms = Regex.Match(SmsRecorded(), "\"to\": \"" + mobile + "\", \"content\": \"([^\"]*)\"").Groups[1].Value;
+                Assert.Equal("客户负责" + tag + "，联系人联负责" + tag + "，电话81000005", sms);
+                string ccm = Convert.ToString(db.ExecuteScalar("SELECT CCM_KEY FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = '" + cust + "'"));
+                Assert.Contains(sms + "</textarea>", client.Get("CustomerResource/SendSMS.aspx?toPerson=emp&cky=" + ccm));
                 Assert.Contains("您的负责人是甲" + tag, Assert.Single(MailsTo(contact)).Body);
                 Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "负责人提醒", false, false));
                 client.Get("CustomerResource/SalesList.aspx?custkey=" + cust);
