@@ -71,6 +71,35 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             }
         }
 
+        /// <summary>Checked on to a next checker (复核): while the mail of 订单待审核提醒 (订单复核) is switched on on EmailNoteInfo,
+        /// the checker is mailed its 订单待审核 (class 43).</summary>
+        [Fact]
+        public void Order_CheckedOnToANextChecker_IsMailedToHimUnderItsSwitch()
+        {
+            string name = "复" + Guid.NewGuid().ToString("N").Substring(0, 6), address = "check-" + name.Substring(1) + "@localhost";
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string checker = FlowAudit.AuditRemindTests.Employee(client, name, address, "");
+                string orderNo = Order(client, name, 2);
+                Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "订单待审核提醒 (订单复核)", true, false));
+                try
+                {
+                    SendMail.SendMailHost.Mail mail = FlowAudit.AuditRemindTests.Mailed(address, () =>
+                    {
+                        client.Get("SalesBehavior/Orderaudit.aspx?type=0");
+                        client.Post(new Dictionary<string, string> { { "txtorderno", orderNo }, { "btSearch", "查询" } });
+                        client.Post(new Dictionary<string, string> { { "gvorder$ctl02$ckbSelect", "on" }, { "ddlApproved", checker }, { "btnSave", "审核" } });
+                    }, 20000);
+                    Assert.Equal("订单待审核", mail.Subject);
+                    Assert.Contains("的订单" + orderNo + " (", mail.Body);
+                }
+                finally
+                {
+                    SystemSetting.EmailNoteInfoTests.Switch(client, "订单待审核提醒 (订单复核)", false, false);
+                }
+            }
+        }
+
         [Fact]
         public void Check_OfAnOrderWhoseStateMovedOn_IsRefused()
         {

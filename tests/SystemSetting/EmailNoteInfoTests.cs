@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
@@ -41,7 +42,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         }
 
         /// <summary>The program's messages (ConstantEnum.MailTemplateLanguage, 40 on) and SendMail_Crm's (its own numbers,
-        /// 1 the contact's birthday) are listed side by side; a flag-2 channel stays 2.</summary>
+        /// 1 the contact's birthday) are listed side by side, each under a name of its own; a flag-2 channel stays 2.</summary>
         [Fact]
         public void TheMailAndSmsSwitchesAreSaved()
         {
@@ -57,6 +58,10 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                     Assert.Equal("0|1", Flags((int)ConstantEnum.MailTemplateLanguage.ResourceAllocToEmployee));
                     Assert.Equal("1|2", Flags((int)ConstantEnum.MailTemplateLanguage.ORDER_COMPLATE_TO_ALL));
                     Assert.Equal("1|0", Flags(1));
+                    // 43 (Orderaudit's 订单复核) and 52 (the audit flow) were both 订单待审核提醒
+                    string[] names = Regex.Matches(client.Html, "<td>([^<]*)</td><td>(?:<span[^>]*>)?<input id=\"gvNote_").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+                    Assert.Contains("订单完成通知", names);
+                    Assert.Empty(names.GroupBy(n => n).Where(g => g.Count() > 1).Select(g => g.Key));
                 }
             }
             finally
