@@ -72,7 +72,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 // his SMS fills all of 49's SMS, as SendSMS (toPerson=emp, cky the customer's contact) fills its box with it
                 string sms = Regex.Match(SmsRecorded(), "\"to\": \"" + mobile + "\", \"content\": \"([^\"]*)\"").Groups[1].Value;
                 Assert.Equal("客户负责" + tag + "，联系人联负责" + tag + "，电话81000005", sms);
-                string ccm = Convert.ToString(db.ExecuteScalar("SELECT CCM_KEY FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = '" + cust + "'"));
+                string ccm = Convert.ToString(Scalar("SELECT CCM_KEY FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = @p0", cust));
                 Assert.Contains(sms + "</textarea>", client.Get("CustomerResource/SendSMS.aspx?toPerson=emp&cky=" + ccm));
                 Assert.Contains("您的负责人是甲" + tag, Assert.Single(MailsTo(contact)).Body);
                 Assert.Contains("保存成功！", SystemSetting.EmailNoteInfoTests.Switch(client, "负责人提醒", false, false));

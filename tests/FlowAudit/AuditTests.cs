@@ -13,7 +13,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
     /// through both phases from MyAuditting (after the first pass MyAudited offers its 重审), the other refused from the
     /// home page's to-do link. The records, the audit and the order's audit state follow; 提交审核 mails the first node's auditor
     /// and the last pass the order's creator the seeded 订单审核进度通知 (the order's audit has moved on, not that it is audited),
-    /// the first pass the next node's auditor the seeded 订单待审核提醒, in lines of plain text.
+    /// the first pass the next node's auditor the seeded 订单待审核提醒 (流程审批), in lines of plain text.
     /// </summary>
     [Collection("site")]
     public class AuditTests
@@ -70,7 +70,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             }
             string email = Scalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = @n", "1");
             db.ExecuteNonqueryWithParam("UPDATE EMPLOYEE SET EMP_EMAIL = @e WHERE EMP_EMP_NO = N'1'", new SqlParameter("@e", address));
-            // The seeded 订单审核进度通知 (put back from the seed: other tests write their own text) and 订单待审核提醒, their mails on.
+            // The seeded 订单审核进度通知 (put back from the seed: other tests write their own text) and 订单待审核提醒 (流程审批), their mails on.
             SendMail.SendMailHost.Exec("DELETE FROM SET_REMID_MSG WHERE SS_Class_ID = @p0", creatorClass);
             SendMail.SendMailHost.Exec(System.IO.File.ReadAllText(System.IO.Path.Combine(SiteFixture.Root, "db", "seed", "062_remind_templates.sql")));
             SendMail.SendMailHost.Exec("UPDATE SET_REMID_MSG SET SS_Mail_FG = 1 WHERE SS_Class_ID IN (@p0, @p1)", creatorClass, memberClass);
@@ -126,15 +126,21 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
                 {
                     client.Get("LoginPage.aspx");
                     client.Post(WebFormsClient.LoginForm(Scalar("SELECT USER_ID FROM USERS WHERE USER_EMP_KEY = @n", emp), "pw1"));
-                    CustomerResource.CreateCustomerTests.NewCustomer(client, name, "0755-125");
-                    string query = CostTests.Query(client, 2, name);
-                    for (int i = 0; i < 2; i++)
+                    try
                     {
-                        fees[i] = CostTests.NewCost(client, query, name, "80");
-                        client.Post(new Dictionary<string, string> { { "ddlFlow", flow }, { "btnSubmitToAudit", "提交审核" } });
-                        Assert.Contains("提交成功！", client.Html);
+                        CustomerResource.CreateCustomerTests.NewCustomer(client, name, "0755-125");
+                        string query = CostTests.Query(client, 2, name);
+                        for (int i = 0; i < 2; i++)
+                        {
+                            fees[i] = CostTests.NewCost(client, query, name, "80");
+                            client.Post(new Dictionary<string, string> { { "ddlFlow", flow }, { "btnSubmitToAudit", "提交审核" } });
+                            Assert.Contains("提交成功！", client.Html);
+                        }
                     }
-                    SystemSetting.GroupRightsTests.LogOut(client);
+                    finally
+                    {
+                        SystemSetting.GroupRightsTests.LogOut(client);
+                    }
                 }
                 using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
                     for (int i = 0; i < 2; i++)
@@ -149,7 +155,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             }
             finally
             {
-                db.ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
+                SendMail.SendMailHost.Exec("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = @p0", int.Parse(flow));
                 using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
                     foreach (string note in notes) SystemSetting.EmailNoteInfoTests.Switch(admin, note, false, false);
             }

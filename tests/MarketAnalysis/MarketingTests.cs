@@ -148,7 +148,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             }
             finally
             {
-                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = " + flow);
+                Exec("DELETE FROM FLOW_USER WHERE FU_FLOW_KEY = @p0", int.Parse(flow));
                 using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
                     SystemSetting.EmailNoteInfoTests.Switch(client, "市场活动待审核提醒", false, false);
             }
