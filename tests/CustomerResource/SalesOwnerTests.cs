@@ -42,7 +42,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
 
         private static string Email(string empNo)
         {
-            return Convert.ToString(db.ExecuteScalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = '" + empNo + "'"));
+            return Convert.ToString(Scalar("SELECT EMP_EMAIL FROM EMPLOYEE WHERE EMP_EMP_NO = @p0", empNo));
         }
 
         private static int Owners(string cust, string empNo)

@@ -106,7 +106,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
             Assert.Equal("Emp " + key + ": " + empAndOrder[1] + " of " + Convert.ToDateTime(Of(empAndOrder[1], "SO_ORDER_DT")).ToShortDateString() + ", Cust " + key + ", " + Of(empAndOrder[1], "SO_SALES_NAME") + ", " + Company(), mail.Body.Trim());
         }
 
-        private static string Company() { return new CompanyInfoBL().GetModel().CP_NAME; }
+        internal static string Company() { return new CompanyInfoBL().GetModel().CP_NAME; }
 
         [Fact]
         public void WithMailSwitchedOffTheOrderReminderGoesToTheMobileThroughTheSmsGatewayAndIsRecorded()

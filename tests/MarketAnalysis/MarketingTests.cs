@@ -122,7 +122,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         public void CampaignPassedAtTheFirstNode_MailsAndTextsTheNextAuditorWithTheCompanyName()
         {
             string name = "审" + Guid.NewGuid().ToString("N").Substring(0, 8), address = "mkt-" + name.Substring(1) + "@localhost", mobile = NewMobile(), flow;
-            string company = new Lorrolio.CRMS.BLL.SystemSetting.CompanyInfoBL().GetModel().CP_NAME;
+            string company = AuditRemindTests.Company();
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 // the second node audited by an employee with a mail address and a mobile; the flow the administrator's on FlowSetting
