@@ -126,11 +126,11 @@ public class AuditRemind
                                     MailSetting mailSetting = setRemidMsgBL.GetMaill_Setting();
                                     if (mailSetting == null)
                                     {
-                                        // Leaving here ends the whole method, not just this
-                                        // recipient. No later recipients get mail and the SMS pass
-                                        // below never runs. Mail already handed to threads for
+                                        // Leaving here ends the mail loop, not just this
+                                        // recipient. No later recipients get mail, but the SMS pass
+                                        // below still runs. Mail already handed to threads for
                                         // earlier recipients still goes out.
-                                        return;
+                                        break;
                                     }
 
                                     KYMailBody kyMailBody = new KYMailBody();
@@ -274,10 +274,9 @@ public class AuditRemind
                                     MailSetting mailSetting = setRemidMsgBL.GetMaill_Setting();
                                     if (mailSetting == null)
                                     {
-                                        // Returning here ends the whole method, so neither the
-                                        // remaining mail recipients nor any SMS recipients are
-                                        // handled once the mail setting is found missing.
-                                        return;
+                                        // Leaving here ends the mail loop, so the remaining mail
+                                        // recipients are skipped, but the SMS pass below still runs.
+                                        break;
                                     }
                                     KYMailBody kyMailBody = new KYMailBody();
                                     kyMailBody.MailSetting = mailSetting;
@@ -406,10 +405,9 @@ public class AuditRemind
                                     MailSetting mailSetting = setRemidMsgBL.GetMaill_Setting();
                                     if (mailSetting == null)
                                     {
-                                        // Returning here ends the whole method, so neither the
-                                        // remaining mail recipients nor any SMS recipients are
-                                        // handled once the mail setting is found missing.
-                                        return;
+                                        // Leaving here ends the mail loop, so the remaining mail
+                                        // recipients are skipped, but the SMS pass below still runs.
+                                        break;
                                     }
                                     KYMailBody kyMailBody = new KYMailBody();
                                     kyMailBody.MailSetting = mailSetting;
@@ -538,10 +536,9 @@ public class AuditRemind
                                     MailSetting mailSetting = setRemidMsgBL.GetMaill_Setting();
                                     if (mailSetting == null)
                                     {
-                                        // Returning here ends the whole method, so neither the
-                                        // remaining mail recipients nor any SMS recipients are
-                                        // handled once the mail setting is found missing.
-                                        return;
+                                        // Leaving here ends the mail loop, so the remaining mail
+                                        // recipients are skipped, but the SMS pass below still runs.
+                                        break;
                                     }
                                   
                                     KYMailBody kyMailBody = new KYMailBody();
@@ -684,10 +681,9 @@ public class AuditRemind
                                     MailSetting mailSetting = setRemidMsgBL.GetMaill_Setting();
                                     if (mailSetting == null)
                                     {
-                                        // Returning here ends the whole method, so neither the
-                                        // remaining mail recipients nor any SMS recipients are
-                                        // handled once the mail setting is found missing.
-                                        return;
+                                        // Leaving here ends the mail loop, so the remaining mail
+                                        // recipients are skipped, but the SMS pass below still runs.
+                                        break;
                                     }
 
                                     KYMailBody kyMailBody = new KYMailBody();
@@ -814,10 +810,9 @@ public class AuditRemind
                                     MailSetting mailSetting = setRemidMsgBL.GetMaill_Setting();
                                     if (mailSetting == null)
                                     {
-                                        // Returning here ends the whole method, so neither the
-                                        // remaining mail recipients nor any SMS recipients are
-                                        // handled once the mail setting is found missing.
-                                        return;
+                                        // Leaving here ends the mail loop, so the remaining mail
+                                        // recipients are skipped, but the SMS pass below still runs.
+                                        break;
                                     }
 
                                     KYMailBody kyMailBody = new KYMailBody();
