@@ -572,7 +572,7 @@ public class AutoCompleteAsyn
                 sb.Append(Method.FilterDisplayMsgChar(model.RmdRmindTitle));
                 sb.Append("\",");
                 sb.Append("\"time\":\"");
-                if (model.RmdRmindTime != null)
+                if (model.RmdPlanTime != null)
                 {
                     sb.Append(Method.FilterDisplayMsgChar(string.Format("{0:d} {0:HH:mm}", model.RmdPlanTime.Value)));
                 }
