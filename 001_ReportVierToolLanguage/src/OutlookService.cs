@@ -64,6 +64,10 @@ public class OutlookService : System.Web.Services.WebService
 
         string filePath = "";
         string extension = System.IO.Path.GetExtension(FileName);
+        if (IsServerExecutable(extension))
+        {
+            throw new ArgumentException("Invalid file name.", "FileName");
+        }
 
         AttachmentBl bll = new Lorrolio.CRMS.BLL.SystemSetting.AttachmentBl();
 
@@ -256,6 +260,19 @@ public class OutlookService : System.Web.Services.WebService
 
         return 0;
 
+    }
+
+    private static readonly string[] ServerExecutableExtensions = new string[]
+    {
+        ".aspx", ".asp", ".ashx", ".asmx", ".asax", ".ascx", ".axd", ".cshtml", ".vbhtml",
+        ".config", ".cer", ".cdx", ".shtml", ".shtm", ".stm", ".svc", ".soap", ".rem",
+        ".master", ".php", ".exe", ".dll", ".bat", ".cmd", ".htr", ".idc", ".asa", ".xamlx"
+    };
+
+    private static bool IsServerExecutable(string extension)
+    {
+        string ext = (extension ?? string.Empty).TrimEnd(' ', '.');
+        return ServerExecutableExtensions.Any(e => string.Equals(e, ext, StringComparison.OrdinalIgnoreCase));
     }
 
     private static bool IsInsideFolder(string baseFolder, string path)
