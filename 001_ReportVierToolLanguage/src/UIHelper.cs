@@ -70,6 +70,7 @@ public class UIHelper
     }
     public static void SetDropdowListValue(DropDownList ddlControl, string value)
     {
+        ddlControl.ClearSelection();
         foreach (ListItem item in ddlControl.Items)
         {
             if (item.Value == value)
@@ -460,8 +461,11 @@ public class UIHelper
             }
             else if (ctl is ImageButton)
             {
-                (ctl as ImageButton).Enabled = false;
-                (ctl as ImageButton).Attributes.Clear();
+                (ctl as ImageButton).Enabled = enable;
+                if (!enable)
+                {
+                    (ctl as ImageButton).Attributes.Clear();
+                }
             }
             else if (ctl.HasControls())
             {
@@ -528,8 +532,11 @@ public class UIHelper
                 }
                 else if (c is ImageButton)
                 {
-                    (c as ImageButton).Enabled = false;
-                    (c as ImageButton).Attributes.Clear();
+                    (c as ImageButton).Enabled = enable;
+                    if (!enable)
+                    {
+                        (c as ImageButton).Attributes.Clear();
+                    }
                 }
                 else if (c.HasControls())
                 {
@@ -824,7 +831,7 @@ public class UIHelper
 
         else if (ctl is ImageButton)
         {
-            (ctl as ImageButton).Enabled = false;
+            (ctl as ImageButton).Enabled = enable;
         }
         else if (ctl.HasControls())
         {
