@@ -16,7 +16,7 @@ public class UserControlBase : UserControl
         {
             if (Session["UserInfo"] == null)
             {
-                return new Lorrolio.CRMS.Entities.SystemSetting.EMPLOYEE() { USER_ID = "userid", EMP_EMP_NO = "EMP000001" };
+                return new Lorrolio.CRMS.Entities.SystemSetting.EMPLOYEE();
             }
             else
             {
