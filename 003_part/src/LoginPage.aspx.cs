@@ -273,15 +273,7 @@ public partial class LoginPage : PageBase
             string msg = string.Empty;
 
             #region IP验证
-            string ClientIP = string.Empty;
-            if (Context.Request.ServerVariables["HTTP_VIA"] != null)
-            {
-                ClientIP = ((string)Context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"]).FixToString();
-            }
-            else
-            {
-                ClientIP = ((string)Context.Request.ServerVariables["REMOTE_ADDR"]).FixToString();
-            }
+            string ClientIP = ((string)Context.Request.ServerVariables["REMOTE_ADDR"]).FixToString();
 
             UserIPBL userIPBLL = new UserIPBL();
             if (!string.IsNullOrEmpty(ClientIP))
@@ -396,15 +388,7 @@ public partial class LoginPage : PageBase
                 string msg = string.Empty;
 
                 #region IP验证
-                string ClientIP = string.Empty;
-                if (Context.Request.ServerVariables["HTTP_VIA"] != null)
-                {
-                    ClientIP = ((string)Context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"]).FixToString();
-                }
-                else
-                {
-                    ClientIP = ((string)Context.Request.ServerVariables["REMOTE_ADDR"]).FixToString();
-                }
+                string ClientIP = ((string)Context.Request.ServerVariables["REMOTE_ADDR"]).FixToString();
 
                 UserIPBL userIPBLL = new UserIPBL();
                 if (!string.IsNullOrEmpty(ClientIP))
@@ -445,7 +429,7 @@ public partial class LoginPage : PageBase
                     if (registerBLL.CheckLogin(userName, ref newGuid))
                     {
                         Session["LoginGuid"] = newGuid;
-                        string val = txtUser.Text.Trim() + "|" + newGuid;
+                        string val = userName + "|" + newGuid;
                         System.Web.HttpCookie c = new HttpCookie("CRM62", val);
                         c.Expires = System.DateTime.Now.AddHours(24);
                         HttpContext.Current.Response.Cookies.Add(c);
@@ -455,7 +439,7 @@ public partial class LoginPage : PageBase
                         Session["objects"] = new System.Collections.Hashtable();
                         Session["LoginGuid"] = newGuid;
                         Session["LogID"] = LogHelper.WriteSystemLog(LogClass.SystemLog, user.EMP_EMP_NO, LogEditType.Login, GetUserIpAddress());
-                        FormsAuthentication.SetAuthCookie(txtUser.Text.Trim(), true);
+                        FormsAuthentication.SetAuthCookie(userName, true);
                         Response.Redirect("~/Default.aspx");
                     }
                     else
