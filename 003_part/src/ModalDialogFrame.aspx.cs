@@ -33,8 +33,22 @@ partial class ModalDialogFrame : PageBase
 
         strScript = string.Format(strScript, HttpUtility.JavaScriptStringEncode(str));
 
-        Page.ClientScript.RegisterStartupScript(this.GetType(), "link", strScript);
+        if (IsLocalLink(urlstr) || (urlstr ?? "").StartsWith(GetHttpHostPath(""), StringComparison.OrdinalIgnoreCase))
+            Page.ClientScript.RegisterStartupScript(this.GetType(), "link", strScript);
 
         this.DataBind();
+    }
+
+    private static bool IsLocalLink(string url)
+    {
+        if (string.IsNullOrEmpty(url))
+            return true;
+        string path = url.Replace("\t", "").Replace("\r", "").Replace("\n", "").Replace('\\', '/');
+        while (path.Length > 0 && path[0] <= ' ')
+            path = path.Substring(1);
+        int end = path.IndexOfAny(new char[] { '?', '#' });
+        if (end >= 0)
+            path = path.Substring(0, end);
+        return !path.StartsWith("//") && path.IndexOf(':') < 0;
     }
 }
