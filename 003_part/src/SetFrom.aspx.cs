@@ -25,10 +25,10 @@ public partial class SetFrom : PageBase
 
                 if (markFg == "1")
                 {
-                    Response.Redirect(string.Format("LoginPage.aspx?from={0}&Servicefg={1}&UserName={2}&UserPwd={3}", Request.QueryString["from"].ToString(), markFg, userName, userPwd));
+                    Response.Redirect(string.Format("LoginPage.aspx?from={0}&Servicefg={1}&UserName={2}&UserPwd={3}", HttpUtility.UrlEncode(Request.QueryString["from"].ToString()), markFg, HttpUtility.UrlEncode(userName), HttpUtility.UrlEncode(userPwd)));
                     return;
                 }
-                Response.Redirect(string.Format("LoginPage.aspx?from={0}", Request.QueryString["from"]));
+                Response.Redirect(string.Format("LoginPage.aspx?from={0}", HttpUtility.UrlEncode(Request.QueryString["from"])));
                 return; 
             }
             else
