@@ -39,6 +39,11 @@ public partial class Protection_EditedKeyFirstUse : PageBase
         }
 
 
+        if (Session["EditedLock"] == null)
+        {
+            Response.Redirect("EditedKeyScan.aspx");
+        }
+
         Lock tempkey = Session["EditedLock"] as Lock;
         if (!string.IsNullOrEmpty(tempkey.UserEmployeeName))
         {
