@@ -46,15 +46,14 @@ public partial class Protection_EditedKeyRWPass : PageBase
                 }
                 else
                 {
-                    // An existing session key is reused so fields set earlier, such as a chosen
-                    // employee, survive; only the id halves are overwritten.
-                    if (Session["EditedLock"] != null)
+                    // A new key takes over only the employee chosen for it on the session key (as
+                    // EmployeeInfo sets it), not the passwords, flag or binding of an earlier key.
+                    Lock sessionLock = Session["EditedLock"] as Lock;
+                    tempLock = new Lock();
+                    if (sessionLock != null && !string.IsNullOrEmpty(sessionLock.UserEmployeeName))
                     {
-                        tempLock = Session["EditedLock"] as Lock;
-                    }
-                    else
-                    {
-                        tempLock = new Lock();
+                        tempLock.UserName = sessionLock.UserName;
+                        tempLock.UserEmployeeName = sessionLock.UserEmployeeName;
                     }
                     tempLock.IdHeight = IdHeight;
                     tempLock.IdLow = IdLow;
