@@ -146,7 +146,7 @@ public partial class MarketingManagement_Usercontrols_AddPaymentQuomodo : UserCo
             currenttotal = (decimal)Session["CurrentTotal"];
         }
         // The new percentage plus what is already assigned may not pass 100.
-        if (double.Parse(txt_SCP_PAY_PERC.Text) + total > 100)   //判断付款百分比不能超过合同总金额
+        if (decimal.Parse(txt_SCP_PAY_PERC.Text) + Convert.ToDecimal(total) > 100)   //判断付款百分比不能超过合同总金额
         {
             DisplayClientMessage("超过订单最大金额.");
             return false;
@@ -154,7 +154,7 @@ public partial class MarketingManagement_Usercontrols_AddPaymentQuomodo : UserCo
         // When the sum is exactly 100, the amount is the remaining total instead of a percentage.
         // For example, with a total of 1000 and 666.67 already assigned, this gives 333.33, so
         // rounding leftovers are absorbed.
-        if (double.Parse(txt_SCP_PAY_PERC.Text) + total == double.Parse("100"))   //付款百分比合计为100时取剩余金额
+        if (decimal.Parse(txt_SCP_PAY_PERC.Text) + Convert.ToDecimal(total) == 100)   //付款百分比合计为100时取剩余金额
         {
             txt_SCP_PAY_AMT.Text = Convert.ToString(percenttotal - currenttotal);
         }
