@@ -179,9 +179,9 @@ public partial class MarketingManagement_Usercontrols_QuotationSearche : UserCon
     protected void btn_Del_Click(object sender, EventArgs e)
     {
 
-        // i is the grid row position and is used directly as a table row index. This assumes the
-        // grid rows line up with table rows from index 0.
-        int i = 0;
+        // i is the table row index of the grid row: the grid shows the table's rows from its
+        // page's first row on.
+        int i = gv_Quotation.PageIndex * gv_Quotation.PageSize;
         DataTable dt = Quotation;
         bool hasCheck = false;
         foreach (GridViewRow gr in gv_Quotation.Rows)
@@ -310,6 +310,7 @@ public partial class MarketingManagement_Usercontrols_QuotationSearche : UserCon
                 if (startDate > endDate)
                 {
                     DisplayClientMessage("开始时间不能大于结束时间.");
+                    GridViewDataBing();
                     return;
                 }
             }
@@ -326,6 +327,7 @@ public partial class MarketingManagement_Usercontrols_QuotationSearche : UserCon
                     default:
                         break;
                 }
+                GridViewDataBing();
                 return;
             }
         }
