@@ -108,11 +108,12 @@ public partial class MarketingManagement_Usercontrols_VenditionExpenditureSearch
             gv_Order.HeaderRow.Cells[0].FindControl("chkSelectAll").Visible = false;
         }
 
-        // The pager counts all table rows. Its index is 1-based and the grid's is 0-based.
-        this.pagerNav.RecordCount = this.VenditionExpenditure.Rows.Count;
+        // The pager counts result rows, not the placeholder row. Its index is 1-based and the grid's is 0-based.
+        int recordCount = isNotProduct ? 0 : this.VenditionExpenditure.Rows.Count;
+        this.pagerNav.RecordCount = recordCount;
         pagerNav.PageSize = gv_Order.PageSize;
         pagerNav.CurrentPageIndex = gv_Order.PageIndex + 1;
-        pagerNav.CustomInfoText = string.Format("共 {0} 项数据", VenditionExpenditure.Rows.Count);
+        pagerNav.CustomInfoText = string.Format("共 {0} 项数据", recordCount);
     }
     #endregion
 
