@@ -19,8 +19,12 @@ public class Usercontrols_HeaderTop : System.Web.UI.UserControl
     {
         if (!IsPostBack)
         {
-            // Needs a UserDO in session under "UserInfo"; without one the next line fails.
+            // Needs a UserDO in session under "UserInfo"; without one the label stays empty.
             UserDO userInfo = Session["UserInfo"] as UserDO;
+            if (userInfo == null)
+            {
+                return;
+            }
             UserLogic userLogic = UserLogic.GetInstance();
             this.lblEmpInfo.Text = HttpUtility.HtmlEncode(userLogic.GetUserRoleName(userInfo.UserID) + "：" + userInfo.EmployeeName);
         }
