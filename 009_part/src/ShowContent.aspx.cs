@@ -15,7 +15,8 @@ public partial class Studio_ShowContent : System.Web.UI.Page
         ShowPnl = Request.QueryString["ShowPnl"];
         ShowId = Request.QueryString["ShowId"];
 
-        if (string.IsNullOrEmpty(ShowPnl)) {
+        if (string.IsNullOrEmpty(ShowPnl) || ShowPnl.Contains("..") || !ShowPnl.EndsWith(".ascx", StringComparison.OrdinalIgnoreCase)
+            || ("/" + ShowPnl).IndexOf("/Usercontrols/", StringComparison.OrdinalIgnoreCase) < 0) {
             return;
         }
 
