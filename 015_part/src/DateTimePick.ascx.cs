@@ -8,12 +8,13 @@ using System.Web.UI.HtmlControls;
 public partial class Studio_Usercontrols_DateTimePick : System.Web.UI.UserControl
 {
     /// <summary>
-    /// Called on every load, including postbacks, so each load adds further items unless view state
-    /// is off.
+    /// Called on every load, including postbacks; items are added only when the lists are empty,
+    /// so view state that restores them is not added to again.
     /// </summary>
     protected void Page_Load(object sender, EventArgs e)
     {
-        ddlBind();
+        if (ddlHour.Items.Count == 0 && ddlMinute.Items.Count == 0)
+            ddlBind();
     }
     public void ddlBind()
     {
