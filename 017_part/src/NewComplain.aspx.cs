@@ -68,7 +68,7 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
                     {
                         hfCustKey.Value = data.CustKey;
                         txtCustName.Text = data.CusNmLine;
-                        ProcessContacts(Request.QueryString["CustKey"].ToString(), data.CusNmLine);
+                        ProcessContacts(Request.QueryString["CustKey"].ToString(), data.CusAddrLine1);
 
                     }
                     this.txtServiceNo.Enabled = true;
@@ -345,8 +345,8 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
                 selectLi.Selected = true;
             }
 
-            this.txtContent.Text = compData.CcmpContent;
-            this.txtComment.Text = compData.CcmpCustComments;
+            this.txtContent.Text = Server.HtmlDecode(compData.CcmpContent);
+            this.txtComment.Text = Server.HtmlDecode(compData.CcmpCustComments);
 
             this.radlProcessNo.Checked = !compData.CcmpExecuteFg;
             this.radlProcessYes.Checked = compData.CcmpExecuteFg;
@@ -367,7 +367,7 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
                 CustDealServiceData serviceData = serive.GetModel("2", compData.CcmpCcmpNo);
                 if (serviceData.Tables[0].Rows.Count > 0)
                 {
-                    this.txtProcessResult.Text = serviceData.CdsDealContent;
+                    this.txtProcessResult.Text = Server.HtmlDecode(serviceData.CdsDealContent);
                 }
             }
 
@@ -800,7 +800,7 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
 
             if (!ClientScript.IsStartupScriptRegistered("ErrorMsgKey"))
             {
-                ClientScript.RegisterStartupScript(typeof(string), "ConfirmContinueKey", result);
+                ClientScript.RegisterStartupScript(typeof(string), "ErrorMsgKey", "<script>alert('" + result + "');</script>");
             }
             return;
 
