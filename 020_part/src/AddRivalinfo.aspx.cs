@@ -159,9 +159,9 @@ public partial class CustomerRival_AddRivalinfo : PageBase
         int pageSize = gr_ProductInfo.PageSize;
         // Ceiling division gives the page count, so a record just added by the dialog lands on the
         // last page: 21 rows at page size 10 give 3 pages, grid index 2, pager page 3. With zero
-        // rows this yields 0, so the grid index becomes -1.
+        // rows this yields 0, and the grid index is kept at 0.
         int i = (rowCount % pageSize == 0 ? rowCount / pageSize : rowCount / pageSize + 1);//总页数
-        gr_ProductInfo.PageIndex = i - 1;//第i页
+        gr_ProductInfo.PageIndex = Math.Max(i - 1, 0);//第i页
         // The pager counts pages from 1 while the GridView counts from 0, hence the off-by-one
         // between this line and the one above.
         pagerItem2.CurrentPageIndex = i;
@@ -193,9 +193,11 @@ public partial class CustomerRival_AddRivalinfo : PageBase
     private void deleteGRTempData(GridView grv, string lbl_id_no, string lbl_id, string ck_id, string tablename)
     {
 
-        // Rebinding inside the loop replaces grv.Rows while it is being enumerated, so in practice
-        // only the first checked row is removed per click.
-        foreach (GridViewRow row in grv.Rows)
+        // Rebinding inside the loop replaces grv.Rows, so the rows are copied first and every
+        // checked row is removed per click.
+        GridViewRow[] rows = new GridViewRow[grv.Rows.Count];
+        grv.Rows.CopyTo(rows, 0);
+        foreach (GridViewRow row in rows)
         {
             if (row.RowType == DataControlRowType.DataRow)
             {
@@ -283,7 +285,7 @@ public partial class CustomerRival_AddRivalinfo : PageBase
         int rowCount = dt.Rows.Count;
         int pageSize = gr_Rivallink.PageSize;
         int i = (rowCount % pageSize == 0 ? rowCount / pageSize : rowCount / pageSize + 1);//总页数
-        gr_Rivallink.PageIndex = i - 1;//第i页
+        gr_Rivallink.PageIndex = Math.Max(i - 1, 0);//第i页
         pagerItem1.CurrentPageIndex = i;
 
         pagerItem1.RecordCount = dt.Rows.Count;
@@ -310,7 +312,7 @@ public partial class CustomerRival_AddRivalinfo : PageBase
         int rowCount = dt.Rows.Count;
         int pageSize = gr_PloyInfo.PageSize;
         int i = (rowCount % pageSize == 0 ? rowCount / pageSize : rowCount / pageSize + 1);//总页数
-        gr_PloyInfo.PageIndex = i - 1;//第i页
+        gr_PloyInfo.PageIndex = Math.Max(i - 1, 0);//第i页
         pagerItem3.CurrentPageIndex = i;
 
         pagerItem3.RecordCount = dt.Rows.Count;
