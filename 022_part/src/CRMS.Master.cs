@@ -74,28 +74,28 @@ public class CRMSMaster : System.Web.UI.MasterPage
         {
             case "lbtn_CustManager":
                 lt_subMenu.Text = style + "新建客户</a></td>";                
-                lt_subMenu.Text = style + "客户概览</a></td>";
+                lt_subMenu.Text += style + "客户概览</a></td>";
                 lt_subMenu.Text += style + "新增联系人</a></td>";
                 lt_subMenu.Text += style + "联系人管理</a></td>";                
                 lt_subMenu.Text += style + "客户资源分配和转移</a></td>";
                 break;
             case "lbtn_CustService":
                 lt_subMenu.Text = style + "坐席服务</a></td>";
-                lt_subMenu.Text = style + "服务申请</a></td>";
+                lt_subMenu.Text += style + "服务申请</a></td>";
                 lt_subMenu.Text += style + "服务处理</a></td>";
                 lt_subMenu.Text += style + "咨询应答文稿</a></td>";
                 lt_subMenu.Text += style + "服务案例</a></td>";
                 break;
             case "lbtn_Vendition":
                 lt_subMenu.Text = style + "销售目标和计划</a></td>";                
-                lt_subMenu.Text = style + "销售机会管理</a></td>";
+                lt_subMenu.Text += style + "销售机会管理</a></td>";
                 lt_subMenu.Text += style + "行动沟通管理</a></td>";
                 lt_subMenu.Text += style + "客户需求管理</a></td>";
                 lt_subMenu.Text += style + "项目管理</a></td>";
                 break;
             case "lbtn_MarketManger":
                 lt_subMenu.Text = style + "市场分割管理</a></td>";
-                lt_subMenu.Text = style + "产品推广</a></td>";
+                lt_subMenu.Text += style + "产品推广</a></td>";
                 lt_subMenu.Text += style + "市场推广管理</a></td>";
                 lt_subMenu.Text += style + "竞争对手分析</a></td>";
                 lt_subMenu.Text += style + "产品管理</a></td>";
@@ -103,27 +103,27 @@ public class CRMSMaster : System.Web.UI.MasterPage
                 break;
             case "lbtn_Management":
                 lt_subMenu.Text = style + "销售预约</a></td>";
-                lt_subMenu.Text = style + "报价管理</a></td>";
+                lt_subMenu.Text += style + "报价管理</a></td>";
                 lt_subMenu.Text += style + "销售合同管理</a></td>";
                 lt_subMenu.Text += style + "订单管理</a></td>";
                 lt_subMenu.Text += style + "销售费用记录</a></td>";
                 break;
             case "lbtn_Atelier":
                 lt_subMenu.Text = style + "公告</a></td>";
-                lt_subMenu.Text = style + "提醒</a></td>";
+                lt_subMenu.Text += style + "提醒</a></td>";
                 lt_subMenu.Text += style + "任务管理</a></td>";
                 lt_subMenu.Text += style + "日程备忘录</a></td>";
                 break;
             case "lbtn_ReportManger":
                 lt_subMenu.Text = style + "报表中心2</a></td>";
-                lt_subMenu.Text = style + "我的文档2</a></td>";
+                lt_subMenu.Text += style + "我的文档2</a></td>";
                 break;
             case "lbtn_SysManger":
                 lt_subMenu.Text = style + "用户管理</a></td>";                
-                lt_subMenu.Text = style + "部门管理</a></td>";
+                lt_subMenu.Text += style + "部门管理</a></td>";
                 lt_subMenu.Text += style + "权限管理</a></td>";
                 lt_subMenu.Text += style + "产品管理</a></td>";
-                lt_subMenu.Text = style + "系统字典</a></td>";
+                lt_subMenu.Text += style + "系统字典</a></td>";
                 lt_subMenu.Text += style + "数据整合管理</a></td>";
                 break;
         }
