@@ -500,7 +500,7 @@ public partial class CustInfoCustPersonalInfo : UserControlBase
                 // which is then parsed back into a DateTime. The reminder is regenerated on every
                 // save, not only when the birth date changes.
                 DateTime dtBirthday = Convert.ToDateTime(remindDt.Append(DateTime.Now.Year).Append("-")
-                    .Append(percust.PerCustDob.Month).Append("-").Append(percust.PerCustDob.Day).ToString());
+                    .Append(percust.PerCustDob.Month).Append("-").Append(Math.Min(percust.PerCustDob.Day, DateTime.DaysInMonth(DateTime.Now.Year, percust.PerCustDob.Month))).ToString());
 
                 string remindCaption = percust.PerCustDob.Month + "月" + percust.PerCustDob.Day + "日是客户"
                     + txtName.Text + "的生日．";
