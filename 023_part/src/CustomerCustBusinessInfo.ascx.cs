@@ -702,7 +702,7 @@ public partial class CustomerCustBusinessInfo : UserControlBase
 
                 // The reminder date is this year's month and day of the founding date. For
                 // example, a founding date of 2001-05-12 saved during 2024 gives 2024-5-12.
-                DateTime dt = Convert.ToDateTime(sb1.Append(DateTime.Now.Year).Append("-").Append(tmpNonPerCust.NpCustDoi.Month).Append("-").Append(tmpNonPerCust.NpCustDoi.Day).ToString());
+                DateTime dt = new DateTime(DateTime.Now.Year, tmpNonPerCust.NpCustDoi.Month, Math.Min(tmpNonPerCust.NpCustDoi.Day, DateTime.DaysInMonth(DateTime.Now.Year, tmpNonPerCust.NpCustDoi.Month)));
                 remind.GenerateRemindMessage(RemindMessageType.CUSTOMERBIRTHDAY,     //提醒类型 
                     dt,        //实际时间
                     Convert.ToString(ViewState["EmpID"]),        //员工编号
@@ -715,7 +715,7 @@ public partial class CustomerCustBusinessInfo : UserControlBase
                 StringBuilder sb2 = new StringBuilder();
                 string message = (tmpCust.CusImportantDt.Month + "月" + tmpCust.CusImportantDt.Day + "日 是客户 " + this.txtName.Text + " 的纪念日");
 
-                DateTime dt = Convert.ToDateTime(sb2.Append(DateTime.Now.Year).Append("-").Append(tmpCust.CusImportantDt.Month).Append("-").Append(tmpCust.CusImportantDt.Day).ToString());
+                DateTime dt = new DateTime(DateTime.Now.Year, tmpCust.CusImportantDt.Month, Math.Min(tmpCust.CusImportantDt.Day, DateTime.DaysInMonth(DateTime.Now.Year, tmpCust.CusImportantDt.Month)));
                 remind.GenerateRemindMessage(RemindMessageType.ANNIVERSARY,     //提醒类型 
                     dt,        //实际时间
                     Convert.ToString(ViewState["EmpID"]),        //员工编号
