@@ -130,7 +130,7 @@ public partial class MyStudio_MyCalendar_AddCalendar : PageBase
 					returnPage = "CalendarList.aspx?year=" + System.DateTime.Now.Year.ToString() + "&month=" + System.DateTime.Now.Month.ToString() + "&day=" + System.DateTime.Now.Day.ToString();
 				}
 
-				this.ExecuteClientFunction("AddContinueConfirm_Return('日程备忘','" + returnPage + "',5)");
+				this.ExecuteClientFunction("AddContinueConfirm_Return('日程备忘','" + System.Web.HttpUtility.JavaScriptStringEncode(returnPage) + "',5)");
 				initPage();
 			}
 		}
