@@ -69,6 +69,12 @@ public partial class Studio_MyCalendar_EditCalendar : PageBase
 		myCalendarData = mycalendar.GetRealByCalendarId(id);
 
 		DataRow dr = myCalendarData.Tables["MY_CALENDAR"].Rows[0];
+		if (dr["MC_EMP_NO"].ToString().Trim() != this.UserInfo.EmployeeID.Trim())
+		{
+			this.DisplayClientMessageByKey("SYSTEM_PERMISSION_HAVENOT");
+			this.Page.RegisterStartupScript("colse", "<script lanuage=javascript>window.close();</script>");
+			return;
+		}
 		this.txtDate.Value = (DateTime.Parse (dr["MC_DT"].ToString())).Date.ToShortDateString(); 
 		this.txtTheme.Text = dr["MC_TITLE"].ToString();
 		this.txtContent.Text = dr["MC_CONTENT"].ToString();
@@ -98,6 +104,13 @@ public partial class Studio_MyCalendar_EditCalendar : PageBase
 		string empNo = this.UserInfo.EmployeeID;
 		MyCalendarData myCalendarData = new MyCalendarData();
 		MyCalendar mycalendar = new MyCalendar();
+		MyCalendarData existingData = mycalendar.GetRealByCalendarId(Int32.Parse(Request.QueryString["id"].ToString()));
+		if (existingData.Tables["MY_CALENDAR"].Rows.Count == 0
+			|| existingData.Tables["MY_CALENDAR"].Rows[0]["MC_EMP_NO"].ToString().Trim() != empNo.Trim())
+		{
+			this.DisplayClientMessageByKey("SYSTEM_PERMISSION_HAVENOT");
+			return;
+		}
 		
 		DataRow dr = myCalendarData.Tables["MY_CALENDAR"].NewRow();
 		DateTime date = DateTime.Parse(this.txtDate.Value.Trim() + " " + this.ddlHour.SelectedValue.ToString() + ":" + this.ddlMinite.SelectedValue.ToString());
