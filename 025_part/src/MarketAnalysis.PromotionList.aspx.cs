@@ -165,7 +165,7 @@ public partial class MarketAnalysis_PromotionList : PageBase
 
         DataTable _dt = (DataTable)gvPromotionList.DataSource;
 
-        if (_dt.Rows.Count == 1)
+        if (_dt != null && _dt.Rows.Count == 1)
         {
             string _url = "MarketAnalysis/CreateOrEditPromotion.aspx?OP={0}&PromotionID={1}";
             string _PromId = _dt.Rows[0]["PRO_PROM_ID"].ToString();
