@@ -177,6 +177,7 @@ public partial class MarketAnalysis_PromotionXsell : PageBase
     {
         lblMessage.Text = "";
         string remarks = "";
+        bool updateFailed = false;
         // Each data row is handled on its own. A failed update stops the loop, but rows already
         // updated stay updated, and the activity below is still recorded.
         foreach (GridViewRow gvr in gvXsell.Rows)
@@ -215,6 +216,7 @@ public partial class MarketAnalysis_PromotionXsell : PageBase
                         bool b = promotionBL.UpdateXsell(promotionID, promStatus, rejectReason, Promversion, Promremarks, UserInfo.EMP_EMP_NO);
                         if (!b)
                         {
+                            updateFailed = true;
                             lblMessage.Text = GetMutillanguage("COMMON_Message_Save_Faild");
                             BindgvXsell();
                             break;
@@ -282,10 +284,13 @@ public partial class MarketAnalysis_PromotionXsell : PageBase
             LogHelper.WriteBusinessLog(ConstantEnum.LogClass.MarketAnalysis_PromotionXsell, activity.ActKey, UserInfo.EMP_EMP_NO, ConstantEnum.LogEditType.ADD);
             // After a successful save the button is disabled and the close prompt no longer asks
             // to confirm.
-            CloseConfirm(btnClose, "COMMON_Button_Close", "", false);
-            btnSave.Enabled = false;
-            lblMessage.Text = GetMutillanguage("COMMON_Message_Save_OK");
             ExecuteClientFunction("window.returnValue = true;");
+            if (!updateFailed)
+            {
+                CloseConfirm(btnClose, "COMMON_Button_Close", "", false);
+                btnSave.Enabled = false;
+                lblMessage.Text = GetMutillanguage("COMMON_Message_Save_OK");
+            }
         }
         else
         {
