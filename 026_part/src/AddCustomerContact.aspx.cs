@@ -74,8 +74,8 @@ public partial class CustomerRelation_AddCustomerContact : PageBase
         {
             AuthorizationReview(Lorrolio.CRMS.Common.Function.ContactManMaintain);
 
-            // Without the change right the save button is disabled here, but ChangePageSatatus
-            // below re-enables it in new and edit mode.
+            // Without the change right the save button is disabled here, and ChangePageSatatus
+            // below keeps it disabled in new and edit mode.
             if (!Authorization.Validate(User_ID, Function.ContactManMaintain, Operate.Change))
             {
                 this.btnSave.Enabled = false;
@@ -152,7 +152,7 @@ public partial class CustomerRelation_AddCustomerContact : PageBase
                 btnSave.Visible = true;
                 btnReturn.Visible = true;
                 SetControlsEnable(true);
-                this.btnSave.Enabled = true;
+                this.btnSave.Enabled = Authorization.Validate(User_ID, Function.ContactManMaintain, Operate.Change);
                 this.btnReturn.Enabled = true;
                 // The customer field is always read-only; the customer comes from the query string
                 // or the loaded record.
@@ -227,9 +227,8 @@ public partial class CustomerRelation_AddCustomerContact : PageBase
         DataRow dr = ds.Tables["CUST_CONTACTMAN"].Rows[0];
         this.txtContactKey.Text = Convert.ToString(dr["CCM_KEY"]);
         this.txtName.Text = Convert.ToString(dr["CCM_NAME"]);
-        // An empty nickname shows a placeholder text, and that text is saved back as the nickname
-        // if the form is submitted.
-        this.txtNickName.Text = (Convert.ToString(dr["CCM_NICKNAME"]) == "") ? "暂无昵称" : Convert.ToString(dr["CCM_NICKNAME"]);
+        // An empty nickname shows a placeholder text only when browsing, where nothing is saved.
+        this.txtNickName.Text = (Convert.ToString(dr["CCM_NICKNAME"]) == "" && ActionMode.Equals("show", StringComparison.CurrentCultureIgnoreCase)) ? "暂无昵称" : Convert.ToString(dr["CCM_NICKNAME"]);
 
         // Clearing the selection first stops two items from being selected once the stored value
         // is marked.
@@ -535,7 +534,9 @@ public partial class CustomerRelation_AddCustomerContact : PageBase
     /// <param name="e"></param>
     protected void btnCancel_Click(object sender, EventArgs e)
     {
+        string contactKey = txtContactKey.Text;
         RestoreGuiData();
+        txtContactKey.Text = contactKey;
     }
 
 
