@@ -284,7 +284,7 @@ public partial class SystemSetting_SelectEmployee_sub : PageBase
             }
             if (lbtn.Enabled)
             {
-                lbtn.Attributes.Add("onclick", "returnVal('" + lbtn.CommandArgument.ToString() + "','" + hfEmpName.Value + "','" + hfDeptName.Value + "')");
+                lbtn.Attributes.Add("onclick", "returnVal('" + lbtn.CommandArgument.ToString() + "','" + HttpUtility.JavaScriptStringEncode(hfEmpName.Value) + "','" + HttpUtility.JavaScriptStringEncode(hfDeptName.Value) + "')");
             }
         }
     }
