@@ -107,7 +107,7 @@ public partial class SalesBehavior_SalesChance_Sales : PageBase
                 //判断市场专员
                 if (Authorization.VaildateMarketing(User_ID))
                 {
-                    if (e.Row.Cells[5].Text != "")
+                    if (e.Row.Cells[5].Text != "" && e.Row.Cells[5].Text != "&nbsp;")
                     {
                         CheckBox chk = e.Row.Cells[0].FindControl("chkSingleSelect") as CheckBox;
                         chk.Enabled = false;
