@@ -18,7 +18,6 @@ public partial class SalesBehavior_SalesChance_ViewSales : PageBase
     {
         if (!Page.IsPostBack)
         {
-            btnAssign.Enabled = (lblEmployee.Text == "");
             ShowModalDialog(this.btnAssign, "", "SystemSetting/EmployeeSelect.aspx?SearchType=search", 800, 600);
             string chanceNum = Request.QueryString["salesNum"];
 
@@ -39,7 +38,7 @@ public partial class SalesBehavior_SalesChance_ViewSales : PageBase
                 if (dtName.Rows.Count != 0)
                 {
                     lblImportent.Text = Method.GetStringVaule(dtName.Rows[0][0]);
-                    lblPhase.Text = Method.GetStringVaule(dtName.Rows[1][0]);
+                    lblPhase.Text = dtName.Rows.Count > 1 ? Method.GetStringVaule(dtName.Rows[1][0]) : "";
                 }
                 string custKey = Method.GetStringVaule(dt.Rows[0]["Customer"]);
                 ViewState["CustKey"] = custKey;
@@ -55,6 +54,7 @@ public partial class SalesBehavior_SalesChance_ViewSales : PageBase
                     lblForm.Text = Method.GetStringVaule(dtCreateJION.Rows[0]["custForm"]);
                 }
             }
+            btnAssign.Enabled = (lblEmployee.Text == "");
             ShowEditInfo();
         }
     }
