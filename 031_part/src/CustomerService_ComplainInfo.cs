@@ -948,6 +948,8 @@ public class CustomerService_ComplainInfo : PageBase
                             return;
                         }
                     }
+                    if (IsServerScriptExtension(Path.GetExtension(path)))
+                        return;
                     Guid guid = Guid.NewGuid();
                     path = guid.ToString() + Path.GetExtension(path);
                     newpath = this.upLoadPath + @"/temp_" + UserInfo.EMP_EMP_NO + "_" + path;
@@ -1145,6 +1147,15 @@ public class CustomerService_ComplainInfo : PageBase
     protected void btnChangeProduct_Click(object sender, EventArgs e)
     {
         this.GetReturnVisitInfo(this.hfKey.Value);
+    }
+
+    private static bool IsServerScriptExtension(string ext)
+    {
+        string[] blocked = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".cshtml", ".vbhtml",
+                             ".config", ".cer", ".asa", ".cdx", ".svc", ".rem", ".soap", ".shtml", ".shtm", ".stm",
+                             ".php", ".jsp", ".exe", ".dll", ".bat", ".cmd", ".ps1" };
+        string e = (ext ?? "").Split(':')[0].TrimEnd('.', ' ').ToLowerInvariant();
+        return Array.IndexOf(blocked, e) >= 0;
     }
     
 
