@@ -970,6 +970,10 @@ public class CustomerService_RequestInfo : global::PageBase, System.Web.SessionS
                         }
                     }
 
+                    string fileExt = Path.GetExtension(path).Trim().ToLowerInvariant();
+                    string[] blockedExts = new string[] { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".config", ".cshtml", ".vbhtml", ".svc", ".rem", ".soap", ".cer", ".shtml", ".stm", ".php", ".jsp", ".cgi", ".pl", ".exe", ".dll", ".com", ".bat", ".cmd", ".ps1", ".vbs", ".js" };
+                    if (fileExt.IndexOf(':') >= 0 || Array.IndexOf(blockedExts, fileExt) >= 0)
+                        return;
                     Guid fileId = System.Guid.NewGuid();
                     path = fileId.ToString() + Path.GetExtension(path);
                     destFilePhysicalPath = upLoadPath + "/temp_" + UserInfo.EMP_EMP_NO + "_" + path;
@@ -1173,7 +1177,7 @@ public class CustomerService_RequestInfo : global::PageBase, System.Web.SessionS
     {
         bool isCanEdit = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.CC_ADVISORS, ConstantEnum.Operate.EDIT);
         Advisories model = bll.GetModel(reqKey);
-        if (isCanEdit && model.ADV_STATUS == 1)
+        if (isCanEdit && model != null && model.ADV_STATUS == 1)
         {
             topEditDiv.Visible = true;
         }
