@@ -739,7 +739,10 @@ public partial class CustomerService_MailReceiverAdd : PageBase
         condition.Where = " WHERE 1=1 " + condition.Where;
         // SendObject is read from ViewState as it was set by the last BindGridView, not from the
         // uq just loaded, so the saved kind (1 customer, 2 contact) matches what the grid showed.
-        emailBL.SaveAllReceiver(condition, status, Convert.ToInt32(SendObject));
+        if (uq.ListUserQueryDetail != null && uq.ListUserQueryDetail.Count > 0)
+        {
+            emailBL.SaveAllReceiver(condition, status, Convert.ToInt32(SendObject));
+        }
 
         this.ExecuteClientFunction("CloseWindow()");
 
