@@ -57,7 +57,14 @@ public partial class CustomerRelation_CreateCustAndContactRel : PageBase
     {
         //建立联系人与客户关系
         CustCcmRel CustBLL = new CustCcmRel();
-        if (CustBLL.Exists(Int32.Parse(txtCustNum.Text), Convert.ToInt32(this.ViewState["ccm_key"])))
+        int custKey;
+        if (!Int32.TryParse(txtCustNum.Text, out custKey))
+        {
+            lblMsg.ForeColor = Color.Red;
+            lblMsg.Text = "请先选择客户";
+            return;
+        }
+        if (CustBLL.Exists(custKey, Convert.ToInt32(this.ViewState["ccm_key"])))
         {
             lblMsg.Text = Resource.GetString("CUST_CCM_REL_EXISTS_INFO");
         }
@@ -67,7 +74,7 @@ public partial class CustomerRelation_CreateCustAndContactRel : PageBase
             data.NewRow();
 
             data.Index = 0;
-            data.CustKey = Int32.Parse(txtCustNum.Text);
+            data.CustKey = custKey;
             data.CcmKey = Convert.ToInt32(this.ViewState["ccm_key"]);
             data.CcmDept = txtDepart.Text;
             data.CcmDuty = txtZhiWu.Text;
