@@ -77,12 +77,13 @@ public partial class SystemSetting_CustomWindowInfo : PageBase
         sysData.Tables["SETWINDOW"].DefaultView.RowFilter = " SW_SHOW_FG = 0";
         this.gvDontShow.DataSource = sysData.Tables["SETWINDOW"].DefaultView;
         this.gvDontShow.DataBind(); 
-        // This runs while gvCode's DataSource is still the shared view, now filtered to hidden
-        // rows, so its count is the hidden-row count.
-        this.ControlDirectionButton();
         this.PageDontShow.PageSize = this.gvDontShow.PageSize;
         this.PageDontShow.RecordCount = sysData.Tables["SETWINDOW"].DefaultView.Count;
         this.PageDontShow.CustomInfoText = string.Empty;
+        // gvCode's DataSource is the shared view, so it is filtered back to shown rows and its
+        // count is the shown-row count.
+        sysData.Tables["SETWINDOW"].DefaultView.RowFilter = " SW_SHOW_FG = 1";
+        this.ControlDirectionButton();
     }
 
     /// <summary>
@@ -134,7 +135,7 @@ public partial class SystemSetting_CustomWindowInfo : PageBase
         this.gvCode.SelectedIndex = -1;
         this.gvCode.PageIndex = 0;
         this.BindSetList(progID);
-        if (gridView.Rows.Count > 0)
+        if (this.gvCode.Rows.Count > 0)
         {
             this.gvCode.SelectedIndex = 0;
             this.gvCode.PageIndex = 0;
@@ -192,9 +193,8 @@ public partial class SystemSetting_CustomWindowInfo : PageBase
         else if (this.gvCode.PageIndex > 0)
         {
             this.gvCode.PageIndex -= 1;
-            // Rows.Count here is the count of the page being left, bound before the page index
-            // changed.
-            this.gvCode.SelectedIndex = this.gvCode.Rows.Count - 1;
+            // The previous page is always full, so its last row is at PageSize - 1.
+            this.gvCode.SelectedIndex = this.gvCode.PageSize - 1;
             this.pagerItem.CurrentPageIndex -= 1;
         }
         this.BindSetList(this.ViewState["ProgID"].ToString());
