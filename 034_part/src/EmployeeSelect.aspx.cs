@@ -181,6 +181,8 @@ public class SystemSetting_EmployeeSelect : PageBase
         htable.Add("=,user_role_id", this.drpRole.SelectedValue);
         htable.Add("=,user_state_cd", this.drpState.SelectedValue);
         ViewState["Parms"] = htable;
+        this.gvEmployee.PageIndex = 0;
+        this.pagerEmp.CurrentPageIndex = 1;
         Employee _empBL = new Employee();
         DataTable dt = null;
         switch (Request.QueryString["Sales"])
