@@ -17,9 +17,16 @@ public partial class SystemSetting_Image : PageBase
         // so more than one row yields concatenated images.
         Response.ContentType = "image/jpeg";
         SqlDataReader sdr = cpy.readImage();        
-        while (sdr.Read())
+        try
         {
-            Response.BinaryWrite((byte[])sdr["CP_LOGO"]);
-        }    
+            while (sdr.Read())
+            {
+                Response.BinaryWrite((byte[])sdr["CP_LOGO"]);
+            }
+        }
+        finally
+        {
+            sdr.Close();
+        }
     }
 }
