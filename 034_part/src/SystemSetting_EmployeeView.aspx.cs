@@ -96,6 +96,7 @@ public partial class SystemSetting_EmployeeView : PageBase
         ddlJobStetus.DataTextField = "CDE_CODE_DESCR";
         ddlJobStetus.DataValueField = "CDE_CODE";
         ddlJobStetus.DataBind();
+        ddlJobStetus.Items.Insert(0, new ListItem("", "-1"));
         ddlJobStetus.SelectedValue = Employee.Tables[0].Rows[0]["EMP_STATUS_CD"] is DBNull ? "-1" : Employee.EmpStatusCd.ToString();
         labJobState.Text = this.ddlJobStetus.SelectedItem.Text;
 
