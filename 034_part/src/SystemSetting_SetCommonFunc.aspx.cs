@@ -180,7 +180,7 @@ public partial class SystemSetting_SetCommonFunc : PageBase
             if (gvShutCutMenu.PageIndex > 0)
             {
                 gvShutCutMenu.PageIndex -= 1;
-                gvShutCutMenu.SelectedIndex = gvShutCutMenu.Rows.Count - 1;
+                gvShutCutMenu.SelectedIndex = gvShutCutMenu.PageSize - 1;
 
                 anpShorCutMenu.CurrentPageIndex -= 1;
             }
@@ -228,7 +228,7 @@ public partial class SystemSetting_SetCommonFunc : PageBase
     private void ControlDirectionButton()
     {
         int SelectedIndexTemp = gvShutCutMenu.PageIndex * 10 + gvShutCutMenu.SelectedIndex;
-        int rowsCount = gvShutCutMenu.Rows.Count;
+        int rowsCount = anpShorCutMenu.RecordCount;
 
         if (SelectedIndexTemp == 0 && SelectedIndexTemp == rowsCount - 1)
         {
