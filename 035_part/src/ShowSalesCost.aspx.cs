@@ -75,8 +75,8 @@ public partial class SalesBehavior_SalesCost_ShowSalesCost : PageBase
         gvSalesItem.DataSource = dt;
         gvSalesItem.DataBind();
         AspNetPager1.PageSize = gvSalesItem.PageSize;
-        AspNetPager1.RecordCount = gvSalesItem.Rows.Count;
-        AspNetPager1.CustomInfoText = string.Format(GetMessageByKey("COMMON_PAGE_CUSTOMER_TEXT"), gvSalesItem.Rows.Count.ToString(), AspNetPager1.PageCount.ToString());
+        AspNetPager1.RecordCount = dt.Rows.Count;
+        AspNetPager1.CustomInfoText = string.Format(GetMessageByKey("COMMON_PAGE_CUSTOMER_TEXT"), dt.Rows.Count.ToString(), AspNetPager1.PageCount.ToString());
         AspNetPager1.DataBind();
     }
 
