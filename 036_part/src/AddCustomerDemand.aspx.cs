@@ -398,6 +398,8 @@ public partial class SalesBehavior_CustomerDemand_AddCustomerDemand : PageBase
     { 
     }
 
+    private static readonly string[] scriptExtensions = { "aspx", "asp", "ashx", "asmx", "axd", "svc", "cshtml", "vbhtml", "php", "jsp", "shtml", "stm", "rem", "soap" };
+
     protected void btnUpload_Click1(object sender, EventArgs e)
     {
         string fName = fupFile.FileName.Trim();
@@ -409,7 +411,7 @@ public partial class SalesBehavior_CustomerDemand_AddCustomerDemand : PageBase
         if (fName != "")
         {
             string[] arr = fName.Split('.');
-            if (arr.Length == 1)
+            if (arr.Length == 1 || Array.IndexOf(scriptExtensions, arr[arr.Length - 1].ToLower()) >= 0)
             {
                 DisplayClientMessage("无法识别的文件");
                 return;
@@ -433,6 +435,8 @@ public partial class SalesBehavior_CustomerDemand_AddCustomerDemand : PageBase
                 DisplayClientMessage("文件名长度不能超过30！");
                 return;
             }
+            System.IO.Directory.CreateDirectory(destin_folder);
+            fupFile.SaveAs(filePathName);
             ViewState["fileName"] = filePath;
             ViewState["filePath"] = filePathName;
             Upload(filePath);
@@ -508,7 +512,7 @@ public partial class SalesBehavior_CustomerDemand_AddCustomerDemand : PageBase
                 if (fName != "")
                 {
                     string[] arr = fName.Split('.');
-                    if (arr.Length == 1)
+                    if (arr.Length == 1 || Array.IndexOf(scriptExtensions, arr[arr.Length - 1].ToLower()) >= 0)
                     {
                         DisplayClientMessage("无法识别的文件");
                         return;
