@@ -43,7 +43,7 @@ public partial class SalesBehavior_CustomerDemand_CustomerDemandGeneral : PageBa
         ShowModalDialog(imgSelectEmployee, "Employee_SERCHE_CUST", "SystemSetting/EmployeeSelect.aspx?SearchType=search", 800, 600, true);
         if (!Page.ClientScript.IsClientScriptBlockRegistered("showMore"))
         {
-            Page.ClientScript.RegisterStartupScript(typeof(string), "showMore", "<script language='javascript' type='text/javascript'>showMoreCondition('" + hidValue.Value + "');count=1;</script>");
+            Page.ClientScript.RegisterStartupScript(typeof(string), "showMore", "<script language='javascript' type='text/javascript'>showMoreCondition('" + HttpUtility.JavaScriptStringEncode(hidValue.Value) + "');count=1;</script>");
         }
         btnMore.Attributes["onclick"] = "onClick_show('" + hidValue.ClientID + "')";
         PageBase.ShowModalDialog2(Button1, "新建客户需求", "SalesBehavior/CustomerDemand/AddCustomerDemand.aspx", 700, 700, true);
