@@ -76,12 +76,12 @@ public partial class SalesBehavior_CustomerDemand_ShowCustomerDemand : PageBase
                         }
                     }
                     tdAskDate.InnerText = custData.ScqQuestDt.ToString("yyyy-MM-dd") == "1900-01-01" ? "" : custData.ScqQuestDt.ToString("yyyy-MM-dd");
-                    lbDescript.Text = custData.ScqQuestContent.ToString();
+                    lbDescript.Text = HttpUtility.HtmlEncode(custData.ScqQuestContent.ToString());
 
                     tdLastDate.InnerText = custData.ScqLastDealDt.ToString("yyyy-MM-dd") == "9999-01-01" ? "" : custData.ScqLastDealDt.ToString("yyyy-MM-dd");
                     tdQestionTheme.InnerText = custData.ScqQuestTitle.ToString();
                     lbRealDate.Text = custData.ScqResultDt.ToString("yyyy-MM-dd") == "9999-01-01" ? "" : custData.ScqResultDt.ToString("yyyy-MM-dd");
-                    lbSolveDecript.Text = custData.ScqResultContent.ToString();
+                    lbSolveDecript.Text = HttpUtility.HtmlEncode(custData.ScqResultContent.ToString());
                     lbUrgency.Text = custDemand.GetDictionaryNameByNo(custData.ScqQuestLevelCd.ToString(), "urgency");
 
                     DataTable dtFile = custDemand.GetUpFilesBLL(custDemandKey);
