@@ -340,6 +340,8 @@ public partial class Usercontrols_AttachFile : UserControlBase
                             return;
                         }
                     }
+                    if (IsBlockedExtension(strPath))
+                        return;
                     //使用员工工号+GUID来命名，防止用户上传中文名
                     strPath = UserInfo.EMP_EMP_NO + "_" + Guid.NewGuid().ToString() + System.IO.Path.GetExtension(strPath);
 
@@ -383,6 +385,14 @@ public partial class Usercontrols_AttachFile : UserControlBase
             LogHelper.WriteExceptionLog(ex);
             return;
         }
+    }
+
+    private static readonly string[] blockedExtensions = { ".aspx", ".asp", ".ashx", ".asmx", ".axd", ".svc", ".cshtml", ".vbhtml", ".php", ".jsp", ".shtml", ".stm", ".rem", ".soap" };
+
+    private static bool IsBlockedExtension(string path)
+    {
+        string ext = System.IO.Path.GetExtension(path).Trim().ToLowerInvariant();
+        return Array.IndexOf(blockedExtensions, ext) >= 0;
     }
 
     #endregion
