@@ -55,7 +55,9 @@ public partial class Usercontrols_HeaderTop : UserControlBase
         ddlLanguage.DataBind();
         // The list values are LCIDs, so the current culture's LCID has to be one of the bound
         // Lan_ID values for it to be selected.
-        ddlLanguage.SelectedValue = System.Threading.Thread.CurrentThread.CurrentCulture.LCID.ToString();
+        string currentLcid = System.Threading.Thread.CurrentThread.CurrentCulture.LCID.ToString();
+        if (ddlLanguage.Items.FindByValue(currentLcid) != null)
+            ddlLanguage.SelectedValue = currentLcid;
     }
     protected void btnSubmit_ServerClick(object sender, EventArgs e)
     {
