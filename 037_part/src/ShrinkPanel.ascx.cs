@@ -80,7 +80,7 @@ public partial class Usercontrols_ShrinkPanel : System.Web.UI.UserControl
 			{
 				if (StrinkPanelsControlArray[i]==o)
 				{
-					StrinkPanelsControlStatusArray[i]=(o.style.display=='')?'1':'0';
+					StrinkPanelsControlStatusArray[i]=(o.style.display=='block')?'1':'0';
 					if(o.style.display=='block')
                     {
                         o.style.display = 'none';
