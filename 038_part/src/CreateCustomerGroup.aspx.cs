@@ -23,11 +23,11 @@ public partial class CreateCustomerGroup : PageBase
 
     CustomerGroupBA bal = new CustomerGroupBA();
 
-    private static SQLBuilder objSQL;
+    private SQLBuilder objSQL;
 
     private DataTable dtCustData;
 
-    private static int lsIndex = -1;
+    private int lsIndex = -1;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -48,6 +48,7 @@ public partial class CreateCustomerGroup : PageBase
         }
         else
         {
+            objSQL = (SQLBuilder)Session["globalSQLBuilder"];
             lsIndex = lstExpression.SelectedIndex;
         }
 
