@@ -20,13 +20,13 @@ using Lorrolio.CRMS.Entities.CustomerGroupData;
 public partial class CreateMarketSegment : PageBase
 {
     private CustomerGroupData curMarketSegment = new CustomerGroupData();
-    private static colMarketSegment curSegments;
+    private colMarketSegment curSegments;
     CustomerGroupBA bal = new CustomerGroupBA();
 
-    private static SQLBuilder objSQL;
+    private SQLBuilder objSQL;
 
     private DataTable dtCustData;
-    private static int lsIndex = -1;
+    private int lsIndex = -1;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -73,6 +73,9 @@ public partial class CreateMarketSegment : PageBase
         else
         {
             lsIndex = lstExpression.SelectedIndex;
+            objSQL = (SQLBuilder)Session["globalSQLBuilder"];
+            string sSegKey = ViewState["SegmentType"].ToString() == "1" ? "globalSegments" : ViewState["SegmentType"].ToString() == "2" ? "globalSubSegments" : null;
+            curSegments = sSegKey != null ? (colMarketSegment)Session[sSegKey] : null;
         }
 
         string sPageURL = string.Format("MarketAnalysis/CustomerGroup/LogicExpression.aspx?ActionMode=actAdd&CustType={0}", "0");
