@@ -16,10 +16,26 @@ using Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression;
 public partial class LogicExpression : PageBase, IRequiresSessionState
 {
     private CustomerGroupBA bal = new CustomerGroupBA();
-    private static SQLBuilder objSQL;
-    private static string actionmode;
-    private static int curindex;
-    private static short custtype;
+    private SQLBuilder objSQL
+    {
+        get { return (SQLBuilder)Session["globalSQLBuilder"]; }
+        set { Session["globalSQLBuilder"] = value; }
+    }
+    private string actionmode
+    {
+        get { return ViewState["actionmode"] as string; }
+        set { ViewState["actionmode"] = value; }
+    }
+    private int curindex
+    {
+        get { return ViewState["curindex"] == null ? 0 : (int)ViewState["curindex"]; }
+        set { ViewState["curindex"] = value; }
+    }
+    private short custtype
+    {
+        get { return ViewState["custtype"] == null ? (short)0 : (short)ViewState["custtype"]; }
+        set { ViewState["custtype"] = value; }
+    }
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -509,7 +525,7 @@ public partial class LogicExpression : PageBase, IRequiresSessionState
                     txtValue.Text = Value;
                     break;
                 default:
-                    if (txtValue.Text.Equals(string.Empty))
+                    if ((ddlValue.Visible ? ddlValue.Text : txtValue.Text).Equals(string.Empty))
                     {
                         return "请输入正确的值!";
                        
@@ -518,6 +534,7 @@ public partial class LogicExpression : PageBase, IRequiresSessionState
                     {
                         Value = ddlValue.Text;
                         ValueDesc = Value;
+                        txtValue.Text = Value;
                     }
                     else
                     {
