@@ -23,8 +23,8 @@ public partial class MarketSegmentProfile : PageBase
     private CustomerGroupBA bal = new CustomerGroupBA();
     private DataTable dtCustData = null;//保存数据的DataTable
 
-    private static CustomerGroupData curMarketSegment = new CustomerGroupData();
-    private static colMarketSegment curSegments = null;
+    private CustomerGroupData curMarketSegment = new CustomerGroupData();
+    private colMarketSegment curSegments = null;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -75,6 +75,11 @@ public partial class MarketSegmentProfile : PageBase
                 }
                 InitData();
                 gvCustListBind();
+            }
+            else
+            {
+                curSegments = (colMarketSegment)(ViewState["SegmentType"].ToString() == "1" ? Session["globalSegments"]
+                    : ViewState["SegmentType"].ToString() == "2" ? Session["globalSubSegments"] : null);
             }
         }
         catch (Exception Ex)
