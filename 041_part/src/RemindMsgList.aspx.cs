@@ -24,9 +24,9 @@ public partial class Studio_CareAndWake_RemindMsgList : PageBase
         AuthorizationReview(Function.FuntionSchedule);
         if (!this.IsPostBack)
         {
-            if (Cache["SearchResult"] != null)
+            if (Session["SearchResult"] != null)
             {
-                Cache.Remove("SearchResult");
+                Session.Remove("SearchResult");
             }
             Initialize();
 
@@ -100,7 +100,7 @@ public partial class Studio_CareAndWake_RemindMsgList : PageBase
     {
         hidFieldPageIndex.Value = "1";
         DataSet result = GetDataSource();
-        Cache["SearchResult"] = result;
+        Session["SearchResult"] = result;
         grList.DataSource = result;
 
         pagerItem.RecordCount = result.Tables[0].Rows.Count;
@@ -229,9 +229,9 @@ public partial class Studio_CareAndWake_RemindMsgList : PageBase
     protected void pagerItem_PageChanged(object src, PageChangedEventArgs e)
     {
         DataSet result;
-        if (Cache["SearchResult"] != null)
+        if (Session["SearchResult"] != null)
         {
-            result = Cache["SearchResult"] as DataSet;
+            result = Session["SearchResult"] as DataSet;
         }
         else
         {
