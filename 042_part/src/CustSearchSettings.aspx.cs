@@ -471,6 +471,7 @@ public partial class SystemSetting_CustSearchSettings : PageBase
             }
             catch
             {
+                DisplayClientMessageByLanKey("COMMON_Message_Save_Faild");
                 return;
             }
         }
