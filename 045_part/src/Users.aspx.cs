@@ -48,8 +48,13 @@ public partial class SystemSetting_UserManage_Users :PageBase
         this.ViewState["Condition"] = alCondition;
         UserLogic user = UserLogic.GetInstance();
         DataTable dtResultSource = user.GetUsersList(alCondition);
+        gvResult.PageIndex = 0;
         gvResult.DataSource = dtResultSource;
         gvResult.DataBind();
+        pagerNav.RecordCount = dtResultSource.Rows.Count;
+        pagerNav.PageSize = gvResult.PageSize;
+        pagerNav.CurrentPageIndex = gvResult.PageIndex + 1;
+        pagerNav.CustomInfoText = string.Format("共 {0} 项数据", dtResultSource.Rows.Count);
         
 
     }
