@@ -42,7 +42,9 @@ public class Usercontrols_HeaderTop : UserControlBase
         ddlLanguage.DataBind();
         // Preselects the current culture, which works because list values are LCIDs as strings; a
         // culture not in the list cannot be selected.
-        ddlLanguage.SelectedValue = System.Threading.Thread.CurrentThread.CurrentCulture.LCID.ToString();
+        ListItem currentItem = ddlLanguage.Items.FindByValue(System.Threading.Thread.CurrentThread.CurrentCulture.LCID.ToString());
+        if (currentItem != null)
+            ddlLanguage.SelectedValue = currentItem.Value;
     }
 
     protected void btnSubmit_ServerClick(object sender, EventArgs e)
