@@ -86,9 +86,12 @@ public class Usercontrols_Header : UserControlBase
     private void CreateSubMenu(DataTable tb, string selectMenuCode, string ptCode)
     {
         StringBuilder sb = new StringBuilder();
-        // The top menu is fetched again here and Rows[0] is read without a count check, so an
-        // empty top menu throws.
+        // The top menu is fetched again here; when it has no rows no submenu is built.
         DataTable dtTopMenu = MenuNav.GetTopMenu();
+        if (dtTopMenu == null || dtTopMenu.Rows.Count == 0)
+        {
+            return;
+        }
         DataRow[] drs;
         string onClickJs = string.Empty;
         bool isFirst = true;
