@@ -76,6 +76,9 @@ public partial class KnowledgeWarehouse_DocTree : PageBase
    
     protected void tvShareDoc_TreeNodeExpanded(object sender, TreeNodeEventArgs e)
     {
-        e.Node.NavigateUrl = string.Format("ViewDoc.aspx?Key={0}&From=2", e.Node.Value.Trim()); 
+        foreach (TreeNode child in e.Node.ChildNodes)
+        {
+            child.NavigateUrl = string.Format("ViewDoc.aspx?Key={0}&From=2", child.Value.Trim());
+        }
     }
 }

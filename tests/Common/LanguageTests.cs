@@ -161,7 +161,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 Assert.Contains("<option value=\"1\">Hardware</option>", client.Html);
                 client.Post(new Dictionary<string, string> { { "txtProdName", pen }, { "btnSearch", "Search" } });
                 Assert.Matches(pen + "</td><td>Hardware</td>", client.Html);
-                Assert.Contains(">Product knowledge</a>", client.Get("KnowledgeWarehouse/DocTree.aspx"));
+                Assert.Contains(">Product knowledge</span>", client.Get("KnowledgeWarehouse/DocTree.aspx"));
                 client.Get("SystemSetting/DictionaryList.aspx");
                 string tree = client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "tvDictList" }, { "__EVENTARGUMENT", "ec|1" } });
                 Assert.Contains(">Customer resources</a>", tree);
