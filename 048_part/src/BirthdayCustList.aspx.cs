@@ -77,9 +77,9 @@ public partial class Reports_BirthdayCustList : PageBase
                 else
                 {
                     // Text without "/" is split on "-". Text without either separator leaves one
-                    // element, so index [1] throws.
+                    // element, which is read as MMDD.
                     strDates = txtStartDT.Text.Trim().Split('-');
-                    sqlstartDT = strDates[0].PadLeft(2, '0') + strDates[1].PadLeft(2, '0');
+                    sqlstartDT = strDates.Length > 1 ? strDates[0].PadLeft(2, '0') + strDates[1].PadLeft(2, '0') : strDates[0].PadLeft(4, '0');
                 }
 
                 filterListStr = filterListStr + txtStartDT.Text.Trim() + " -- ";
@@ -94,7 +94,7 @@ public partial class Reports_BirthdayCustList : PageBase
                 else
                 {
                     strDates = txtEndDT.Text.Trim().Split('-');
-                    sqlEndDT = strDates[0].PadLeft(2, '0') + strDates[1].PadLeft(2, '0');
+                    sqlEndDT = strDates.Length > 1 ? strDates[0].PadLeft(2, '0') + strDates[1].PadLeft(2, '0') : strDates[0].PadLeft(4, '0');
                 }
 
                 if (filterListStr!="")
