@@ -64,6 +64,10 @@ public partial class CustTrends : PageBase
 
             rptResult.LocalReport.Refresh();
         }
+        else
+        {
+            rptResult.Visible = false;
+        }
     }
     private void BindDrp()
     {
