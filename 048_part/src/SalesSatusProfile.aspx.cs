@@ -50,7 +50,7 @@ public partial class Reports_SalesSatusProfile : PageBase
                 txtEscOwner.Text = UserInfo.EMP_NAME;
                 strWhere.AppendFormat(" AND SR.SRF_EMP_NO = N'{0}' ",UserInfo.EMP_EMP_NO);
             }
-            else if (!Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.AlReadyOpenPoolOpportunity , ConstantEnum.Operate.READ))
+            else if (!Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.Report_SalesStatus, ConstantEnum.Operate.READ))
             {
                 strWhere.AppendFormat(" AND dbo.GetSRFEmpRel(SR.SRF_KEY,N'{0}')>0 ", UserInfo.EMP_EMP_NO);
             }
@@ -64,9 +64,10 @@ public partial class Reports_SalesSatusProfile : PageBase
                 strWhere.AppendFormat(" AND S.SO_EFFECTDT>=N'{0}' ", txtStartDT.Text.Trim().Replace("'", "''"));
                 strSalesDate = txtStartDT.Text.Trim() + " -- ";
             }
-            if (txtEndDT.Text.Trim() != "")
+            DateTime endDT;
+            if (txtEndDT.Text.Trim() != "" && DateTime.TryParse(txtEndDT.Text.Trim(), out endDT))
             {
-                strWhere.AppendFormat(" AND S.SO_EFFECTDT<N'{0}' ", Convert.ToDateTime(txtEndDT.Text.Trim()).AddDays(1).ToShortDateString());
+                strWhere.AppendFormat(" AND S.SO_EFFECTDT<N'{0}' ", endDT.AddDays(1).ToShortDateString());
                 if (strSalesDate != "")
                 {
                     strSalesDate += txtEndDT.Text.Trim();
