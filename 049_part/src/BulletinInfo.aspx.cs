@@ -208,7 +208,6 @@ public partial class Studio_BulletinInfo : PageBase
     {
         if ((this.ViewState["hasSave"] != null) && (this.ViewState["hasSave"].ToString() == "1"))
             return;
-        btnSave.Enabled = false;
         lblMsg.Text = "";
         if (string.IsNullOrEmpty(this.txtTitle.Text.Trim())
             || string.IsNullOrEmpty(this.txtContent.Text.Trim()))
@@ -222,6 +221,7 @@ public partial class Studio_BulletinInfo : PageBase
             this.Req3.IsValid = false;
             return;
         }
+        btnSave.Enabled = false;
         String Optype = this.hfOptype.Value;
         BindModel();
         if (Optype == "1" || Optype == "3")
@@ -263,6 +263,11 @@ public partial class Studio_BulletinInfo : PageBase
         else
         {
             Bulletin oldModel = bulBl.GetModel(this.hfBULKey.Value);
+            if (oldModel != null && (oldModel.BUL_CREATE_BY != UserInfo.EMP_EMP_NO || !Authorization.Validate(UserInfo.USER_ID, UserControl.BULLETIN_MAINTENANCE, Operate.UPDATE)))
+            {
+                lblMsg.Text = GetMutillanguage("COMMON_Message_Save_Faild");
+                return;
+            }
             if (oldModel != null)
             {
                 if (bulBl.Update(bullet))
