@@ -141,8 +141,6 @@ public partial class Studio_MemoInfo : PageBase
     {
         if ((this.ViewState["hasSave"] != null) && (this.ViewState["hasSave"].ToString() == "1"))
             return;
-        btnSave.Enabled = false;
-
         lblMsg.Text = "";
         String Optype = this.hfOptype.Value;
 
@@ -157,6 +155,7 @@ public partial class Studio_MemoInfo : PageBase
             this.Req1.IsValid = false;
             return;
         }
+        btnSave.Enabled = false;
         BindModel();
         if (Optype == "1")
         {
@@ -176,6 +175,11 @@ public partial class Studio_MemoInfo : PageBase
         else
         {
             Memo oldModel = memoBl.GetModel(this.hfKey.Value);
+            if (oldModel != null && (oldModel.MEMO_CREATE_BY != UserInfo.EMP_EMP_NO || !Authorization.Validate(UserInfo.USER_ID, UserControl.MEMO_MAINTENANCE, Operate.UPDATE)))
+            {
+                lblMsg.Text = GetMutillanguage("COMMON_Message_Save_Faild");
+                return;
+            }
 
             if (oldModel != null)
             {
