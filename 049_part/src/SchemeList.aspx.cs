@@ -111,9 +111,10 @@ public partial class Studio_SchemeList : PageBase
             {
                 strWhere.Append(string.Format(" AND S.SCH_START_DT >= N'{0}' ", base.FilterSql(txtStartDT.Text)));
             }
-            if (txtEndDT.Text.Trim() != "")
+            DateTime endDT;
+            if (txtEndDT.Text.Trim() != "" && DateTime.TryParse(txtEndDT.Text.Trim(), out endDT))
             {
-                strWhere.Append(string.Format(" AND S.SCH_START_DT < N'{0}' ", Convert.ToDateTime(txtEndDT.Text.Trim()).AddDays(1).ToShortDateString()));
+                strWhere.Append(string.Format(" AND S.SCH_START_DT < N'{0}' ", endDT.AddDays(1).ToShortDateString()));
             }
             this.ViewState["strWhere"] = strWhere.ToString();
         }
