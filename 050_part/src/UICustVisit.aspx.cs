@@ -190,7 +190,10 @@ public partial class CustomerServiceCenter_Process_UICustVisit : PageBase
         }
         if (txt_Create_By.Text.Trim().Length > 0)
         {
-            sb.Append(" v.cv_create_by ='" + ViewState["emp_Id"].ToString().Replace("'", "''") + "' AND ");
+            if (ViewState["emp_Id"] != null && txt_Create_By.Text == ViewState["emp_Name"] as string)
+                sb.Append(" v.cv_create_by ='" + ViewState["emp_Id"].ToString().Replace("'", "''") + "' AND ");
+            else
+                sb.Append(" emp.EMP_NAME LIKE '%" + UIHelper.CorrectText(txt_Create_By.Text) + "%' AND ");
         }
         if (drp_Services_Type.SelectedValue.Length > 0)
         {
@@ -253,6 +256,7 @@ public partial class CustomerServiceCenter_Process_UICustVisit : PageBase
             EmployeeExtend ext = Session["EmployeeExtend"] as EmployeeExtend;
             txt_Create_By.Text = ext.Name;
             ViewState["emp_Id"] = ext.EmployeeId;
+            ViewState["emp_Name"] = txt_Create_By.Text;
             Session.Remove("EmployeeExtend");
         }
     }
@@ -341,6 +345,7 @@ public partial class CustomerServiceCenter_Process_UICustVisit : PageBase
     {
         txt_Create_By.Text = string.Empty;
         ViewState["emp_Id"] = string.Empty;
+        ViewState["emp_Name"] = null;
         txt_Visit_EndDT.Text = string.Empty;
         txt_Visit_StartDT.Text = string.Empty;
         txt_Customer.Text = string.Empty;
