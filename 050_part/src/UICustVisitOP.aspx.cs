@@ -72,8 +72,8 @@ public class CustomerServiceCenter_Process_UICustVisitOP : PageBase
             this.txt_Customer.Text = dtCustVisitInfo.Rows[0]["CUS_NM_LINE"].ToString();
             this.txt_Contact_Tel.Text = dtCustVisitInfo.Rows[0]["CUS_PHONE_NO"].ToString();
             this.txt_Visit_DT.Text = ((DateTime)dtCustVisitInfo.Rows[0]["CV_VISIT_DT"]).ToShortDateString();
-            this.txt_Content.Text = dtCustVisitInfo.Rows[0]["CUS_PHONE_NO"].ToString();
-            this.drp_Satisfaction.SelectedValue = dtCustVisitInfo.Rows[0]["cv_content"].ToString();
+            this.txt_Content.Text = dtCustVisitInfo.Rows[0]["cv_content"].ToString();
+            this.drp_Satisfaction.SelectedValue = dtCustVisitInfo.Rows[0]["CV_SATISFACTION"].ToString();
             this.ViewState["cv_key"] = dtCustVisitInfo.Rows[0]["CV_KEY"].ToString();
         }
     }

@@ -228,7 +228,7 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
 
         public static DataTable GetCustVisitInfoBy(string cv_key)
         {
-            string cmdText = "SELECT c.CUST_KEY,c.CUS_NM_LINE,c.CUS_PHONE_NO,v.CV_KEY,v.cv_object_type_cd,v.CV_VISIT_DT,v.cv_content FROM Cust_visit v INNER JOIN CUST c ON c.CUST_KEY = v.CV_CUST_KEY WHERE CV_KEY = '" + Quote(cv_key) + "'";
+            string cmdText = "SELECT c.CUST_KEY,c.CUS_NM_LINE,c.CUS_PHONE_NO,v.CV_KEY,v.cv_object_type_cd,v.CV_VISIT_DT,v.cv_content,v.CV_SATISFACTION FROM Cust_visit v INNER JOIN CUST c ON c.CUST_KEY = v.CV_CUST_KEY WHERE CV_KEY = '" + Quote(cv_key) + "'";
             DataSet dataSet = new DataSet();
             database.LoadData(cmdText, dataSet, "custInfo");
             return dataSet.Tables[0];
