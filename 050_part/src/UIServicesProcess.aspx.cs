@@ -269,7 +269,7 @@ public partial class CustomerServiceCenter_Process_UIServicesProcess : PageBase
         updateStr.Append(",CDE_SOLUTION ='" + solution + "' ,CDS_DEAL_CONTENT='" + procContent
             + "',CDE_EXEC_DT='" + intendingDT + "',CDS_LST_MAINT_BY ='" + base.UserInfo.EmployeeID
             + "', CDS_LST_MAINT_DT ='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' ,CDS_DEAL_FG= " + isCompleted + " , CDS_DEAL_DT = '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
-            + "'  WHERE cds_object_type_Cd =" + ViewState["typeId"].ToString() + " AND cds_object_no='" + txt_Object_Id.Text.Replace("'", "''") + "';");
+            + "'  WHERE cds_object_type_Cd =" + int.Parse(ViewState["typeId"].ToString()).ToString() + " AND cds_object_no='" + txt_Object_Id.Text.Replace("'", "''") + "';");
         
         CustDealServiceDA serviceDA = new CustDealServiceDA();
         serviceDA.UpdateConsultation(updateStr.ToString());
