@@ -249,7 +249,7 @@ public partial class CustomerServiceCenter_Process_WaitProcessList : PageBase
             //内容查询条件
             if (!(this.txt_Content.Text.Equals("")))
             {
-                sb.Append(" left JOIN CUST_CONSULTATION cu ON cu.CCN_CUST_KEY = s.CDS_CUST_KEY ");
+                sb.Append(" left JOIN CUST_CONSULTATION cu ON cu.CCN_CONS_NO = s.CDS_OBJECT_NO ");
                 sbU.Append(" and cu.CCN_CONS_CONTENT like ");
                 sbU.Append("'%" + UIHelper.CorrectText(this.txt_Content.Text) + "%'");
             }
