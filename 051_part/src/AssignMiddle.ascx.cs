@@ -131,7 +131,7 @@ public partial class CustomerResource_Usercontrols_AssignMiddle : UserControlBas
             // The employee picked through the search button is read from session; it is expected
             // to be set before confirming.
             EmployeeExtend employee = Session["EmployeeExtend"] as EmployeeExtend;
-            for (int i = 0; i < gvCustomer.Rows.Count; i++)
+            for (int i = 0; employee != null && i < gvCustomer.Rows.Count; i++)
             {
                 this.gvCustomer.Rows[i].Cells[4].Text = employee.Name;
                 this.ViewState["one"] = employee.Name;
@@ -208,14 +208,12 @@ public partial class CustomerResource_Usercontrols_AssignMiddle : UserControlBas
         }
         // Caches the last looked-up employee and refetches only when the ID differs, so grid rows
         // for the same employee share one lookup.
-        if (EmployeeInfo == null)
+        EmployeeExtend info = EmployeeInfo;
+        if (info == null || info.EmployeeId != employeeid)
         {
-            EmployeeInfo = new Employee().GetEmployeeExtendById(employeeid);
+            info = new Employee().GetEmployeeExtendById(employeeid);
+            EmployeeInfo = info;
         }
-        if (EmployeeInfo.EmployeeId != employeeid)
-        {
-            EmployeeInfo = new Employee().GetEmployeeExtendById(employeeid);
-        }
-        return EmployeeInfo.Name;
+        return info.Name;
     }
 }
