@@ -39,7 +39,7 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
             this.txtServiceNo.Text = IDGenerator.GetID("7");
             this.Initialize();
             ViewState["Action"] = Request.QueryString["Action"];
-            if (Convert.ToString(ViewState["Action"]) == null && !Convert.ToString(ViewState["Action"]).Equals("EDIT") && !Convert.ToString(ViewState["Action"]).Equals("ADD"))
+            if (string.IsNullOrEmpty(Convert.ToString(ViewState["Action"])) && !Convert.ToString(ViewState["Action"]).Equals("EDIT") && !Convert.ToString(ViewState["Action"]).Equals("ADD"))
             {
                 ViewState["Action"] = "ADD";
             }
@@ -58,7 +58,7 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
                     {
                         this.hfCustKey.Value = custData.CustKey;
                         this.txtCustName.Text = custData.CusNmLine;
-                        this.ProcessContacts(Request.QueryString["CustKey"].ToString(), custData.CusNmLine);
+                        this.ProcessContacts(Request.QueryString["CustKey"].ToString(), custData.CusAddrLine1);
                     }
                 }
             }
@@ -178,7 +178,7 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
             urgencyLevelItem.Selected = true;
         }
 
-        this.txtContent.Text = consultation.CcnConsContent;
+        this.txtContent.Text = Server.HtmlDecode(consultation.CcnConsContent);
 
         this.radNoRequest.Checked = !consultation.CcnAnswerFg;
         this.radRequest.Checked = consultation.CcnAnswerFg;
@@ -196,7 +196,7 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
             CustDealService custDeal = new CustDealService();
             CustDealServiceData deal = custDeal.GetModel("1", consultation.CcnConsNo);
             if (deal.Tables[0].Rows.Count > 0)
-                this.txtProcessResult.Text = deal.CdsDealContent;
+                this.txtProcessResult.Text = Server.HtmlDecode(deal.CdsDealContent);
             this.txtTo.Text = string.Empty;
             this.hfToEmployee.Value = string.Empty;
         }
@@ -298,7 +298,7 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
                 return;
             }
         }
-        if (ddlContact.SelectedIndex < 0)
+        if (ddlContact.SelectedIndex < 0 || ddlContact.SelectedValue == "-1")
         {
             this.DisplayClientMessage("请选择联系人!");
             return;
