@@ -42,10 +42,30 @@ public partial class ModalDialogFrame : PageBase
         string loadStr = tmpLinkPath + "?" + ZalueStr;
         string scri = "<script language=javascript>LoadPage('{0}')</script>";
         scri = string.Format(scri, EncodeScriptString(loadStr));
-        Page.ClientScript.RegisterStartupScript(GetType(), "link", scri);
+        if (IsLocalPath(tmpLinkPath) || (tmpLinkPath ?? "").StartsWith(GetHttpHostPath(""), StringComparison.OrdinalIgnoreCase))
+            Page.ClientScript.RegisterStartupScript(GetType(), "link", scri);
 
  
         this.DataBind();
+    }
+
+    private static bool IsLocalPath(string path)
+    {
+        if (string.IsNullOrEmpty(path))
+            return false;
+        foreach (char c in path)
+        {
+            if (c < 0x20)
+                return false;
+        }
+        string p = path.Trim();
+        if (p.Length == 0 || p.StartsWith("//") || p.StartsWith("\\") || p.StartsWith("/\\"))
+            return false;
+        int colon = p.IndexOf(':');
+        if (colon < 0)
+            return true;
+        int sep = p.IndexOfAny(new char[] { '/', '\\', '?', '#' });
+        return sep >= 0 && sep < colon;
     }
 
     private static string EncodeScriptString(string value)
