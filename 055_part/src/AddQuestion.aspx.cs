@@ -63,9 +63,9 @@ public partial class CustomerServiceCenter_Questionnaire_AddQuestion : PageBase
                 plhUserControl.Controls.Add(uc);
                 break;
         }
-        // When editing, the control is filled from the saved question once, on first load only, so
-        // that postbacks keep the user's edits.
-        if (!Page.IsPostBack && quesNo != 0)
+        // When editing, or when adding a question of any type other than single choice, the control
+        // is filled once, on first load only, so that postbacks keep the user's edits.
+        if (!Page.IsPostBack && (quesNo != 0 || type != QuestionType.单选))
         {
             ddlType_SelectedIndexChanged(null, null);
         }
