@@ -223,6 +223,7 @@ public partial class CustomerServiceCenter_Questionnaire_QuestionnireList : Page
     protected void btnDelete_Click(object sender, EventArgs e)
     {
         string siv = "";
+        ArrayList invIds = new ArrayList();
         CheckBox chbx;
         foreach (GridViewRow gvr in gvResult.Rows)
         {
@@ -230,12 +231,16 @@ public partial class CustomerServiceCenter_Questionnaire_QuestionnireList : Page
             if (chbx.Checked)
             {
                 siv = siv + "'" + gvr.Cells[10].Text.Replace("'", "''") + "',";
+                invIds.Add(gvr.Cells[10].Text);
             }
         }
         siv += "''";
         if (logic.DeleteInv(siv))
         {
-            System.IO.File.Delete(Server.MapPath("~/CustomerServiceCenter/Files/" + siv + ".html"));
+            foreach (string invId in invIds)
+            {
+                System.IO.File.Delete(Server.MapPath("~/CustomerServiceCenter/Files/" + invId + ".html"));
+            }
             this.DisplayClientMessageByKey("COMMON_MESSAGE_UPDATE");
             RebindGridView();
         }
