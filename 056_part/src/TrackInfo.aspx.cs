@@ -127,6 +127,8 @@ public partial class SalesBehavior_Track_TrackInfo : PageBase
                     }
                     else
                     {
+                        ddlLinkMan.Items.Clear();
+                        ddlLinkMan.Items.Add("");
                         labTel.Text = "";
                     }
                 }
