@@ -353,7 +353,10 @@ public partial class FlowAudit_FlowInfo : PageBase
         phase.FLOW_AUDITOR = (this.Session["AUDITList"] as List<MultiSelect>);
         phase.FP_NEED_ALL_FG = radAuditType.SelectedItem == null ? false : (radAuditType.SelectedValue == "0" ? false : true);
         phase.FP_NM = nodeName;
-        phase.FP_KEY = flow.FLOW_PHASES.Count.ToString();
+        int nextKey = flow.FLOW_PHASES.Count;
+        while (FindFlowPhaseById(flow.FLOW_PHASES, nextKey.ToString()) != null)
+            nextKey++;
+        phase.FP_KEY = nextKey.ToString();
         flow.FLOW_PHASES.Add(phase);
         this.Session["CurrentFlow"] = flow;
         BindFlowNode();
