@@ -92,9 +92,9 @@ public partial class FlowAudit_MyAudited : PageBase
         }
 
         string dtEnd = txtEnd.Text;
-        if (!string.IsNullOrEmpty(dtEnd))
+        DateTime end;
+        if (!string.IsNullOrEmpty(dtEnd) && DateTime.TryParse(dtEnd, out end))
         {
-            DateTime end = DateTime.Parse(dtEnd);
             DateTime enda = end.AddDays(1);
             where += " and T2.AU_CREATE_DT<'" + enda.ToString("yyyy-MM-dd HH:mm:ss") + "'";
         }
