@@ -174,7 +174,7 @@ public partial class UserControls_SystemDictionary : UserControlBase
             this.btnAdd.Enabled = Authorization.Validate(User_ID, Function.XT_SYSD_YCZDWH, Operate.CREATE);
             this.btnDelete.Enabled = Authorization.Validate(User_ID, Function.XT_SYSD_YCZDWH, Operate.DELETE);
             // Stored in ViewState so RowDataBound can read it on every later postback. Without it
-            // the cast in RowDataBound would fail.
+            // the edit buttons would stay enabled.
             this.ViewState["Edit"] = Authorization.Validate(User_ID, Function.XT_SYSD_YCZDWH, Operate.LIST);
         }
     }
@@ -550,7 +550,7 @@ public partial class UserControls_SystemDictionary : UserControlBase
         {
             ImageButton ibtnEdit = e.Row.FindControl("ibtnEdit") as ImageButton;
 
-            if ((bool)ViewState["Edit"] == false)
+            if (ViewState["Edit"] != null && (bool)ViewState["Edit"] == false)
             {
                 ibtnEdit.ImageUrl = "~/images/disedit.png";
                 ibtnEdit.Enabled = false;
