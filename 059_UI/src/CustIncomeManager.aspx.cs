@@ -42,7 +42,7 @@ public partial class CustomerResource_CustomerManage_CustIncomeManager : PageBas
         DataSet ds = this.GetDataSource(custKey);
 
         //数据缓存
-        Cache["SearchResult"] = ds;
+        Cache["SearchResult" + custKey] = ds;
         grList.DataSource = ds;
 
         //设置AspNetPager
@@ -120,9 +120,9 @@ public partial class CustomerResource_CustomerManage_CustIncomeManager : PageBas
     protected void pagerItem_PageChanged(object src, ValraLix.PageChangedEventArgs e)
     {
         DataSet ds;
-        if (Cache["SearchResult"] != null)
+        if (Cache["SearchResult" + ViewState["CustKey"].ToString()] != null)
         {
-            ds = Cache["SearchResult"] as DataSet;
+            ds = Cache["SearchResult" + ViewState["CustKey"].ToString()] as DataSet;
         }
         else
         {
@@ -176,7 +176,7 @@ public partial class CustomerResource_CustomerManage_CustIncomeManager : PageBas
     protected void btnPostBask_Click(object sender, EventArgs e)
     {
         DataSet ds = this.GetDataSource(ViewState["CustKey"].ToString());
-        Cache["SearchResult"] = ds;
+        Cache["SearchResult" + ViewState["CustKey"].ToString()] = ds;
 
         pagerItem.CurrentPageIndex = Convert.ToInt32(hidFieldPageIndex.Value);
         grList.PageIndex = pagerItem.CurrentPageIndex - 1;
