@@ -88,7 +88,7 @@ public partial class CustomerResource_CustomerManage_CustMerger : PageBase
                         else 
                         zhi = cust.GetCodeValue(htCustMain[key].ToString(), strCodeType);
                     }
-                    this.litCustData.Text = litCustData.Text + row["CUST_CHNAME"].ToString().Trim() + "：" + zhi + "<br />";
+                    this.litCustData.Text = litCustData.Text + row["CUST_CHNAME"].ToString().Trim() + "：" + HttpUtility.HtmlEncode(zhi) + "<br />";
                 }
                 else if (CustType.ToString() == row["CUST_TYPE"].ToString())
                 {
@@ -102,7 +102,7 @@ public partial class CustomerResource_CustomerManage_CustMerger : PageBase
                         else 
                         zhi = cust.GetCodeValue(htCustOther[key].ToString(), strCodeType);
                     }
-                    this.litCustData.Text = litCustData.Text + row["CUST_CHNAME"].ToString().Trim() + "：" + zhi + "<br />";
+                    this.litCustData.Text = litCustData.Text + row["CUST_CHNAME"].ToString().Trim() + "：" + HttpUtility.HtmlEncode(zhi) + "<br />";
                 }
             }
         }
