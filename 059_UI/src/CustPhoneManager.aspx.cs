@@ -48,7 +48,7 @@ public partial class CustomerResource_CustomerManage_CustPhoneManager :PageBase
 
         DataSet ds = GetDataSource(custKey);
 
-        Cache["SearchResult"] = ds;
+        Cache["SearchResult_" + custKey] = ds;
         grList.DataSource = ds;
         pagerItem.RecordCount = ds.Tables[0].Rows.Count;
         this.grList.DataBind();
@@ -120,9 +120,9 @@ public partial class CustomerResource_CustomerManage_CustPhoneManager :PageBase
     protected void pagerItem_PageChanged(Object src, ValraLix.PageChangedEventArgs e)
     {
         DataSet dsTemp;
-        if (Cache["SearchResult"] != null)
+        if (Cache["SearchResult_" + ViewState["CustKey"].ToString()] != null)
         {
-            dsTemp = Cache["SearchResult"] as DataSet;
+            dsTemp = Cache["SearchResult_" + ViewState["CustKey"].ToString()] as DataSet;
         }
         else
         {
@@ -203,7 +203,7 @@ public partial class CustomerResource_CustomerManage_CustPhoneManager :PageBase
     {
         DataSet dsTemp = GetDataSource(ViewState["CustKey"].ToString());
 
-        Cache["SearchResult"] = dsTemp;
+        Cache["SearchResult_" + ViewState["CustKey"].ToString()] = dsTemp;
         //数据操作
         pagerItem.CurrentPageIndex = Convert.ToInt32(hidFieldPageIndex.Value);
         grList.PageIndex = pagerItem.CurrentPageIndex - 1;
