@@ -86,7 +86,7 @@ public partial class CustomerResource_CustomerManage_NewAddress : PageBase
         {
             InitData();
             //修改或详细显示时
-            if (Request.QueryString["model"].ToLower() == "update" || Request.QueryString["model"].ToLower() == "view")
+            if (string.Equals(Request.QueryString["model"], "update", StringComparison.OrdinalIgnoreCase) || string.Equals(Request.QueryString["model"], "view", StringComparison.OrdinalIgnoreCase))
             {
                 PageStatus = Request.QueryString["model"];
                 AddressId = Convert.ToInt32(Request.QueryString["AddrId"]);
@@ -129,20 +129,33 @@ public partial class CustomerResource_CustomerManage_NewAddress : PageBase
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("<script language='javascript' type='text/javascript'>");
-            sb.Append("SelectOption(selectCountry,'" + hdnCountry.Value + "');");
+            sb.Append("SelectOption(selectCountry,'" + JsEncode(hdnCountry.Value) + "');");
             if (hdnCountry.Value != "中国")
             {
                 sb.Append("ChangeDropDown('country');");
             }
-            sb.Append("SelectOption(selectProvince,'" + hdnProvince.Value + "');");
+            sb.Append("SelectOption(selectProvince,'" + JsEncode(hdnProvince.Value) + "');");
             sb.Append("ChangeDropDown('province');");
-            sb.Append("SelectOption(selectCity,'" + hdnCity.Value + "');");
-            sb.Append("txtZip.value='" + ViewState["zipCode"].ToString() + "';");
+            sb.Append("SelectOption(selectCity,'" + JsEncode(hdnCity.Value) + "');");
+            sb.Append("txtZip.value='" + JsEncode(ViewState["zipCode"].ToString()) + "';");
             sb.Append("</script>");
             if (!Page.ClientScript.IsClientScriptBlockRegistered("select"))
                 Page.ClientScript.RegisterStartupScript(typeof(string), "select", sb.ToString());
         }
 
+    }
+
+    private static string JsEncode(string s)
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (char c in s ?? string.Empty)
+        {
+            if (char.IsLetterOrDigit(c))
+                sb.Append(c);
+            else
+                sb.AppendFormat("\\u{0:x4}", (int)c);
+        }
+        return sb.ToString();
     }
 
     /// <summary>
