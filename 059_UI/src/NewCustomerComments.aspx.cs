@@ -175,6 +175,7 @@ public partial class CustomerResource_CustomerManage_NewCustomerComments : PageB
         DataTable dt = comments.GetCommentByKey(this.CommentId);
         if (dt.Rows.Count > 0)
         {
+            CustomerId = dt.Rows[0]["CCO_CUST_KEY"].ToString();
             txtComments.Text = dt.Rows[0]["CCO_CMNT_LINE"] == null ? string.Empty : dt.Rows[0]["CCO_CMNT_LINE"].ToString();
             txtUserTime.Text = dt.Rows[0]["CCO_CREATE_DT"] == null ? string.Empty : Convert.ToDateTime(dt.Rows[0]["CCO_CREATE_DT"]).ToShortDateString();
             txtUserId.Text = dt.Rows[0]["CCO_CREATE_BY"] == null ? string.Empty : Lorrolio.CRMS.Common.Method.GetEmpNameByID(dt.Rows[0]["CCO_CREATE_BY"].ToString());
