@@ -160,11 +160,11 @@ namespace UI
             custIncomeData.CiCustKey = ViewState["CustKey"].ToString();
             custIncomeData.CiIncTypCd = Convert.ToInt16(ddlIncomeType.SelectedValue);
             decimal incomeAmount = 0.00m;
-            // When the total does not parse, its fallback checks txtTopIncome, not
-            // txtIncomeAmount. If neither branch applies, the field keeps whatever NewRow gave it.
+            // When the total does not parse, its fallback checks whether txtIncomeAmount is
+            // empty. If neither branch applies, the field keeps whatever NewRow gave it.
             if (decimal.TryParse(txtIncomeAmount.Text, out incomeAmount))
                 custIncomeData.CiIncTotAmt = incomeAmount;
-            else if (txtTopIncome.Text.Trim().Equals(string.Empty))
+            else if (txtIncomeAmount.Text.Trim().Equals(string.Empty))
                 custIncomeData.CiIncTotAmt = 0.00m;
 
             if (decimal.TryParse(txtTopIncome.Text.Trim(), out incomeAmount))
