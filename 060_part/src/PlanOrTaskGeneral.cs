@@ -151,6 +151,7 @@ public class PlanOrTaskGeneral : PageBase, System.Web.SessionState.IRequiresSess
     protected void Page_Load(object sender, EventArgs e) {
         // The page-level access check runs on every request, including postbacks.
         base.AuthorizationReview(Function.PlanOrTask);
+        btnDel.Attributes["onclick"] = "return confirm('确认要删除吗?');";
         if (!this.Page.IsPostBack && !string.IsNullOrEmpty(base.UserInfo.EmployeeID) && base.UserInfo.EmployeeID != "") {
             if (!Authorization.Validate(base.User_ID, Function.PlanOrTask, Operate.Update)) {
                 // This is kept in ViewState because isUseContr reads it on later postbacks, when
@@ -271,9 +272,7 @@ public class PlanOrTaskGeneral : PageBase, System.Web.SessionState.IRequiresSess
         int successCount = 0;
         int failCount = 0;
         if (isSelectItem()) {
-            // This attribute changes the button's markup for later renders. The deletion in this
-            // request still goes ahead.
-            btnDel.Attributes.Add("onclick", "confirm('确认要删除吗?')");
+            btnDel.Attributes.Add("onclick", "return confirm('确认要删除吗?');");
         } else {
             base.DisplayClientMessageByKey("SYS_NO_DELETE_ITEM");
             return;
