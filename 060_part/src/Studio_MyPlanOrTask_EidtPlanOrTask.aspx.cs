@@ -151,7 +151,7 @@ public class Studio_MyPlanOrTask_EidtPlanOrTask : PageBase, System.Web.SessionSt
             }
         }
         saveeaRow["MTER_EMP_NO"] = strRM;
-        saveeaRow["MTER_MT_KEY"] = task.GetMaxId();
+        saveeaRow["MTER_MT_KEY"] = mtKey;
         mtERdata.Tables["MY_TASK_EMP_REL"].Rows.Add(saveeaRow);
 
         try
