@@ -297,7 +297,7 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
         {
             this.ViewState["UpdateAuth"] = Lorrolio.CRMS.Common.Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.合同查询, Lorrolio.CRMS.Entities.ConstantEnum.Operate.修改) ? "1" : "0";
             this.ViewState["DelAuth"] = Lorrolio.CRMS.Common.Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.合同查询, Lorrolio.CRMS.Entities.ConstantEnum.Operate.删除) ? "1" : "0";
-            this.ViewState["ShowAll"] = Lorrolio.CRMS.Common.Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.销售机会, Lorrolio.CRMS.Entities.ConstantEnum.Operate.查看本部门) ? "1" : "0";
+            this.ViewState["ShowAll"] = Lorrolio.CRMS.Common.Authorization.Validate(base.UserInfo.USER_ID, Lorrolio.CRMS.Entities.ConstantEnum.UserControl.合同查询, Lorrolio.CRMS.Entities.ConstantEnum.Operate.查看本部门) ? "1" : "0";
         }
 
         if (this.ViewState["sortStr"] != null)
