@@ -77,8 +77,8 @@ public partial class SalesBehavior_AppointmentList : PageBase
             btnDelete.Attributes["onclick"] = "return ShowConfirm('gvAppointMentList','" + this.GetMutillanguageForScript("COMMON_Message_Delete_Confirm") + "','" + this.GetMutillanguageForScript("COMMON_Message_Delete_Warn") + "')";
             btnDeleteUp.Attributes["onclick"] = "return ShowConfirm('gvAppointMentList','" + this.GetMutillanguageForScript("COMMON_Message_Delete_Confirm") + "','" + this.GetMutillanguageForScript("COMMON_Message_Delete_Warn") + "')";
 
-            PageBase.ShowModalDialog2(btnNew, "SalesBehavior_Appointment", "SalesBehavior/AppointmentInfo.aspx" + "&op=new", 600, 390, true);
-            PageBase.ShowModalDialog2(btnNewUp, "SalesBehavior_Appointment", "SalesBehavior/AppointmentInfo.aspx" + "&op=new", 600, 390, true);
+            PageBase.ShowModalDialog2(btnNew, "SalesBehavior_Appointment", "SalesBehavior/AppointmentInfo.aspx" + "?op=new", 600, 390, true);
+            PageBase.ShowModalDialog2(btnNewUp, "SalesBehavior_Appointment", "SalesBehavior/AppointmentInfo.aspx" + "?op=new", 600, 390, true);
 
             this.btnNew.Visible = Authorization.Validate(this.UserInfo.USER_ID, ConstantEnum.UserControl.SalesBehaviorAppointment, ConstantEnum.Operate.Add);
             this.btnNewUp.Visible = this.btnNew.Visible;
@@ -100,8 +100,8 @@ public partial class SalesBehavior_AppointmentList : PageBase
                     ViewState["UpdateAuth"] = Authorization.Validate(this.UserInfo.USER_ID, ConstantEnum.UserControl.SalesBehaviorAppointment, ConstantEnum.Operate.Modify) ? "1" : "0";
                     ViewState["DelAuth"] = Authorization.Validate(this.UserInfo.USER_ID, ConstantEnum.UserControl.SalesBehaviorAppointment, ConstantEnum.Operate.Delete) ? "1" : "0";
                     // Setting ShowAll here means BindGridView keeps these permission flags instead
-                    // of recomputing them, and Condition adds no employee-relationship filter.
-                    ViewState["ShowAll"] = "1";
+                    // of recomputing them.
+                    ViewState["ShowAll"] = Authorization.Validate(this.UserInfo.USER_ID, ConstantEnum.UserControl.TextTableVisitOrder, ConstantEnum.Operate.SpecialModify) ? "1" : "0";
                 }
                 #endregion
 
