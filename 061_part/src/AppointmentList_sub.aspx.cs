@@ -51,7 +51,7 @@ public partial class SalesBehavior_AppointmentList_sub : PageBase
                 if (Request.QueryString["custkey"] != null)
                 {
                     string custkey = Request.QueryString["custkey"];
-                    ShowModalDialog2(btnNew, "SalesBehavior_Appointment", "SalesBehavior/AppointmentInfo.aspx&op=new&custkey=" + custkey, 600, 400, true);
+                    ShowModalDialog2(btnNew, "SalesBehavior_Appointment", "SalesBehavior/AppointmentInfo.aspx?op=new&custkey=" + custkey, 600, 400, true);
 
                     string qry = string.Format(" AND b.CUST_KEY = N'{0}' ", Method.FilterSql(custkey));
                     ViewState["qryFilter"] = qry;
