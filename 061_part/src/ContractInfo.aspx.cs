@@ -1307,6 +1307,7 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
                 else
                 {
                     this.MessageInfo.Text = this.GetMutillanguage("COMMON_Message_Save_Faild");
+                    return;
                 }
             }
             else if (OP == "edit" || OP == "view")
@@ -1333,7 +1334,11 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
                     if (UPDATE_Contract(model))//保存成功
                     {
 
-                        SaveFile(model.SC_NO);//保存附件
+                        if (!SaveFile(model.SC_NO))//保存附件
+                        {
+                            MessageInfo.Text = GetMutillanguage("COMMON_Message_Save_Faild");
+                            return;
+                        }
                         Contract_DocItem = attBll.GetItems(model.SC_NO, (int)ConstantEnum.SalesBehavior.AttachmentType._2_CONTRACTTERMS);
 
 
@@ -1343,10 +1348,6 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
                         initPayItemGridView(model.SC_NO);
                     }
                     else
-                    {
-                        MessageInfo.Text = GetMutillanguage("COMMON_Message_Save_Faild");
-                    }
-                    if (!SaveFile(model.SC_NO))//保存附件
                     {
                         MessageInfo.Text = GetMutillanguage("COMMON_Message_Save_Faild");
                         return;
@@ -1630,6 +1631,7 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
     {
 
         DataTable dtPayItems = (DataTable)this.Session["ContractPatItems"];
+        DataRow[] visibleRows = dtPayItems != null ? dtPayItems.Select("LOAD_STATUS<>2") : new DataRow[0];
         for (int i = this.gvPayterms.Rows.Count - 1; i >= 0; i--)
         {
             int RownIndex = this.gvPayterms.Rows[i].RowIndex;
@@ -1638,20 +1640,21 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
             {
                 try
                 {
-                    if (dtPayItems.Rows[i]["LOAD_STATUS"].ToString() == "1")
+                    DataRow drItem = visibleRows[i];
+                    if (drItem["LOAD_STATUS"].ToString() == "1")
                     {
-                        dtPayItems.Rows.RemoveAt(i);
+                        dtPayItems.Rows.Remove(drItem);
                     }
-                    else if (dtPayItems.Rows[i]["LOAD_STATUS"].ToString() == "0")
+                    else if (drItem["LOAD_STATUS"].ToString() == "0")
                     {
                         ContractBL bll = new ContractBL();
-                        if (bll.IsHasPayItems(Method.FixToInt(dtPayItems.Rows[i]["SCP_KEy"].ToString())))//当该付款条项中有付款记录时不能删除
+                        if (bll.IsHasPayItems(Method.FixToInt(drItem["SCP_KEy"].ToString())))//当该付款条项中有付款记录时不能删除
                         {
                             break;
                         }
                         else
                         {
-                            dtPayItems.Rows[i]["LOAD_STATUS"] = "2";
+                            drItem["LOAD_STATUS"] = "2";
                         }
                     }
                 }
