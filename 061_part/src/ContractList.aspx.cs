@@ -90,9 +90,8 @@ public partial class SalesBehavior_ContractList : PageBase
             btnNewUp.Visible = btnNew.Visible;
             btnDeleteUp.Visible = btnDelete.Visible;
             InitLanguage();
-            // A customer key in the query string limits the list to that customer. ShowAll is
-            // forced to "1" and both rights are cached, so initGrid does not recompute them while
-            // ShowAll stays set.
+            // A customer key in the query string limits the list to that customer. ShowAll and
+            // both rights are cached, so initGrid does not recompute them while ShowAll stays set.
             if (Request.QueryString.Count > 0)
             {
                 hfLoad.Value = "1";
@@ -103,7 +102,7 @@ public partial class SalesBehavior_ContractList : PageBase
                     // literal.
                     string qryFilter = string.Format(" AND SC_CUST_KEY = N'{0}' ", custkey.Replace("'", "''"));
                     ViewState["qryFilter"] = qryFilter;
-                    ViewState["ShowAll"] = "1";
+                    ViewState["ShowAll"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.CUSTOMERRESOURCE_CUSTOMERINFO, ConstantEnum.Operate.SHOW) ? "1" : "0";
                     ViewState["UpdateAuth"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SALESBEHAVIOR_CONTRACT, ConstantEnum.Operate.UPDATE) ? "1" : "0";
                     ViewState["DelAuth"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SALESBEHAVIOR_CONTRACT, ConstantEnum.Operate.DELETE) ? "1" : "0";
                 }
