@@ -81,10 +81,9 @@ public partial class SalesBehavior_CustomerRequirementList : PageBase
                     // O'Neil becomes O''Neil inside N'...'.
                     string qryFilter = string.Format(" AND SCQ_CUST_KEY = N'{0}' ", custkey.Replace("'", "''"));
                     this.ViewState["qryFilter"] = qryFilter;
-                    // ShowAll is fixed to "1" here so the later check in Initgrid does not
-                    // overwrite it. That means the customer view skips the GetSRFEmpRel
-                    // restriction in BrindWhere.
-                    this.ViewState["ShowAll"] = "1";
+                    // ShowAll is set from the user's rights here, so the customer view keeps the
+                    // GetSRFEmpRel restriction in BrindWhere for users without the show-all right.
+                    this.ViewState["ShowAll"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.CRM_STAFF_AFFAIR, ConstantEnum.Operate.Show) ? "1" : "0";
                     this.ViewState["UpdateAuth"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.CUST_QUEST, ConstantEnum.Operate.Edit) ? "1" : "0";
                     this.ViewState["DelAuth"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.CUST_QUEST, ConstantEnum.Operate.Delete) ? "1" : "0";
                 }
@@ -508,14 +507,13 @@ public partial class SalesBehavior_CustomerRequirementList : PageBase
                     }
                 }
             }
-            // This runs inside the row loop, so the grid is rebound after every row. Later rows
-            // come from the rebound grid.
-            if (!ValidateIsSearch())
-            {
-                BindSearchControl();
-            }
-            Initgrid(pagerQuestion.CurrentPageIndex);
         }
+        // This runs after the row loop, so the grid is rebound once.
+        if (!ValidateIsSearch())
+        {
+            BindSearchControl();
+        }
+        Initgrid(pagerQuestion.CurrentPageIndex);
     }
 
     protected void btnrecorder_Click(object sender, ImageClickEventArgs e)
