@@ -2082,6 +2082,12 @@ public partial class SalesBehavior_NewOrder : PageBase
         StreamReader sr = null;
 
         string fileP = serverPath + path.Substring(path.IndexOf("temp_"));
+        if (!Path.GetFullPath(fileP).StartsWith(Path.GetFullPath(serverPath), StringComparison.OrdinalIgnoreCase))
+        {
+            path = OBL.Convert2Html(this.hfKey.Value, serverPath);
+            hfExportPath.Value = path;
+            fileP = serverPath + path.Substring(path.IndexOf("temp_"));
+        }
         using (sr = new StreamReader(fileP))
         {
             string s = null;
@@ -2216,6 +2222,11 @@ public partial class SalesBehavior_NewOrder : PageBase
 
     private void btnInvalid_Click(object sender, EventArgs e)
     {
+        if (!this.SetOrderStatus(this.CurrentOrderNo, (int)ConstantEnum.OrderStatus.USELESS))
+        {
+            this.MessageInfo.Text = this.GetMutillanguage("COMMON_Message_Save_Faild");
+            return;
+        }
         this.MessageInfo.Text = this.GetMutillanguage("SalesBehavior_InvalidSuccessMsg");
         this.CloseConfirm(this.btnClose, "COMMON_Button_Close");
         if (this.OBL.ExistContract(this.CurrentOrderNo))
