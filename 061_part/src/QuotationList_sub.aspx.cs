@@ -164,7 +164,7 @@ public partial class SalesBehavior_QuotationList_sub : PageBase
         {
             this.ViewState["UpdateAuth"] = Lorrolio.CRMS.Common.Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.QuotationInfo, ConstantEnum.Operate.Modify) ? "1" : "0";
             this.ViewState["DelAuth"] = Lorrolio.CRMS.Common.Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.QuotationInfo, ConstantEnum.Operate.Delete) ? "1" : "0";
-            this.ViewState["ShowAll"] = Lorrolio.CRMS.Common.Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.AddressInfo, ConstantEnum.Operate.View) ? "1" : "0";
+            this.ViewState["ShowAll"] = Lorrolio.CRMS.Common.Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.QuotationInfo, ConstantEnum.Operate.View) ? "1" : "0";
         }
         if (this.ViewState["sortStr"] != null)
         {
