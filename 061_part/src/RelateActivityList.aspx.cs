@@ -518,10 +518,9 @@ public partial class SalesBehavior_RelateActivityList : PageBase
             bool updateAuth = UpdateAuth;
             bool delAuth = DelAuth;
             // A row whose hidden employee relation value is 0, negative or not a number loses both
-            // edit and delete for that row, even if the user holds them for the module. If
-            // UpdateAuth is false, delAuth keeps the module-level value, so the row can still be
-            // selected for deletion.
-            if (updateAuth && Method.FixToInt(hfEmpRel.Value) <= 0)
+            // edit and delete for that row, even if the user holds them for the module. This
+            // applies whether or not UpdateAuth is held.
+            if (Method.FixToInt(hfEmpRel.Value) <= 0)
             {
                 updateAuth = false;
                 delAuth = false;
