@@ -313,7 +313,7 @@ public partial class SalesBehavior_RequirementInfo : PageBase
             txtrecordor.Text = new EmployeeBL().GetModel(Model.SCQ_CREATE_BY).EMP_NAME;
             if (Request["op"].ToString() == "edit")
             {
-                PageBase.ShowModalDialog2(this.ibtnOpporNew, "SalesBehavior_Opportunity", "SalesBehavior/OpportunityInfo.aspx?op=new&&key=&custkey=" + Model.SCQ_CUST_KEY + "&saleskey=" + modOpp.SRF_EMP_NO, 630, 390, true);
+                PageBase.ShowModalDialog2(this.ibtnOpporNew, "SalesBehavior_Opportunity", "SalesBehavior/OpportunityInfo.aspx?op=new&&key=&custkey=" + Model.SCQ_CUST_KEY + "&saleskey=" + (modOpp != null ? modOpp.SRF_EMP_NO : ddlSales.SelectedValue), 630, 390, true);
             } 
             ReopenButtonIsVisible(Model.SCQ_QUEST_STATUS_CD,modOpp);
         }
