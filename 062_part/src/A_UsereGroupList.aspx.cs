@@ -606,11 +606,11 @@ public partial class SystemSetting_A_UserGroupList : PageBase
         else
         {
             dtP = userGroupBl.GetDefaultAuthByClass(classId);
-            dtClassPermission = dtP;
+            dtClassPermission = dtP.Copy();
             dtClassPermission.PrimaryKey = new DataColumn[] { dtClassPermission.Columns["UC_PROG_CLASS"] ,dtClassPermission.Columns["UC_PROG"] }; 
             dtClassPermission.Merge(dtPermission,true);
             dtPermission = dtClassPermission.Copy();
-            dtClassPermission.Rows.Clear();
+            dtClassPermission = dtP.Copy();
         }
 
         //pr:转换dtP权限数据，添加并继承到dtSource
