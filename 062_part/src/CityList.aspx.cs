@@ -234,7 +234,7 @@ public partial class SystemSetting_CityList : PageBase
         // The pager's page size must match the grid's, or the page count will differ from what the
         // grid shows.
         pagerItem.PageSize = gdvCityList.PageSize;
-        pagerItem.RecordCount = dictCityData.Tables["DICT_CITIES"].Rows.Count;
+        pagerItem.RecordCount = dictCityData != null ? dictCityData.Tables["DICT_CITIES"].Rows.Count : 0;
         pagerItem.CurrentPageIndex = pageIndex;
         pagerItem.CustomInfoText = string.Format(GetMutillanguage("COMMON_GridView_Paging_Text"),
             pagerItem.RecordCount, pagerItem.PageCount);
