@@ -424,6 +424,7 @@ public partial class SystemSetting_DepartmentSet : PageBase
                 btnCancel_Up.Visible = btnCancel.Visible = false;
                 addNode.Select();
                 tvGroupList.SelectedNode.Value = deptId.ToString();
+                initPrinGrid();
             }
             else
             {
