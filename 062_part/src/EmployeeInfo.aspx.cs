@@ -219,7 +219,8 @@ public partial class SystemSetting_EmployeeInfo : PageBase
         this.txtLoginName.Text = emp.USER_ID;
         this.txtPassword.Attributes.Add("value", "000000");
         this.txtConfirmPassword.Attributes.Add("value", "000000");
-        this.hfPwd.Value = emp.USER_PASSWORD;
+        this.hfPwd.Value = string.Empty;
+        emp.USER_PASSWORD = null;
         this.ddlGroup.SelectedValue = emp.USER_GRP_ID.ToString();
         this.chkSuspend.Checked = emp.USER_STATE_CD == 0 ? false : true;
 
@@ -252,7 +253,8 @@ public partial class SystemSetting_EmployeeInfo : PageBase
         }
         else
         {
-            emp.EMP_DOB = DateTime.Parse(txtBirthday.Text);
+            DateTime dob;
+            if (DateTime.TryParse(txtBirthday.Text, out dob)) emp.EMP_DOB = dob;
         }
         emp.EMP_DEPT_NO = ddlDept.deptID;
 
@@ -422,7 +424,7 @@ public partial class SystemSetting_EmployeeInfo : PageBase
             }
             else
             {
-                emp.USER_PASSWORD = hfPwd.Value;
+                emp.USER_PASSWORD = empBll.GetModel(txtEmpNo.Text.Trim()).USER_PASSWORD;
             }
 
             if (empBll.Update(emp))
