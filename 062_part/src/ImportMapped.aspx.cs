@@ -237,11 +237,9 @@ public partial class ImportMapped : PageBase
                 if (ss[5].ToString() == "1")  
                 {  
                     //类型为数字  
-                    int tempInt = Method.FixToInt(lineText);  
-                    lineText = tempInt.ToString();  
                     if (ss[3].ToString() != "3" && ss[3].ToString() != "4" && ss[3].ToString() != "5")  
                     {  
-                        if (!UIHelper.IsNumber(lineText))  
+                        if (lineText.Length > 0 && !UIHelper.IsNumber(lineText))  
                         {  
                             errLineOut.Append(string.Format(GetMutillanguage("Cust_Import_Type_Number"), (rowCount), (int.Parse(ss[0].ToString()) + 1)) + newLine);  
                             errCount += 1;  
@@ -253,6 +251,8 @@ public partial class ImportMapped : PageBase
                             break;
                         }  
                     }
+                    int tempInt = Method.FixToInt(lineText);  
+                    lineText = tempInt.ToString();  
                     if (ss[2].ToString() == "CUS_STAT_CD") 
                     {
                         var temp = lineText;
