@@ -100,6 +100,10 @@ public partial class SystemSetting_MuiltEmp : PageBase
         {
             bool isAdded = false;
             Hashtable searchEmp = Session["SearchEmp"] as Hashtable;
+            if (SelectedList == null)
+            {
+                SelectedList = new List<MultiSelect>();
+            }
 
             foreach (DictionaryEntry item in searchEmp)
             {
