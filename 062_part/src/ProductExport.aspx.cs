@@ -262,13 +262,15 @@ public partial class SystemSetting_ProductExport : PageBase
 
     protected void btnExportUp_Click(object sender, EventArgs e)
     {
-        hfWhere.Value = hfWhere1.Value + GetSelectedProduct();
+        hfWhere.Value = Convert.ToString(this.ViewState["strWhere"]) + GetSelectedProduct();
+        Session["ProductExportWhere"] = hfWhere.Value;
         PageBase.ShowModalDialog2(btnExport, "COMMON_Button_ExportToExcel", "SystemSetting/ProductOutput.aspx", 480, 600, false);
 
     }
     protected void btnExport_Click(object sender, EventArgs e)
     {
-        hfWhere.Value = hfWhere1.Value + GetSelectedProduct();
+        hfWhere.Value = Convert.ToString(this.ViewState["strWhere"]) + GetSelectedProduct();
+        Session["ProductExportWhere"] = hfWhere.Value;
         PageBase.ShowModalDialog2(btnExportUp, "COMMON_Button_ExportToExcel", "SystemSetting/ProductOutput.aspx", 480, 600, false);
     }
 }
