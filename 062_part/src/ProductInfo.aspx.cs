@@ -60,7 +60,8 @@ public partial class SystemSetting_ProductInfo : PageBase
         {
             base.CloseConfirm(btnClose, "COMMON_Button_Cancel", "COMMON_Cancel_Message", true);
         }
-        else if (op == "edit")
+        else if (op == "edit" && Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.Apply_System_ProductRel,
+            ConstantEnum.Operate.Edit))
         {
             UIHelper.ChangeControlsEnable(txtProductNumber, false);
             btnClose.Text = GetMutillanguage("CODE_DESCR_CALL_REASON_CD_4");
@@ -220,7 +221,8 @@ public partial class SystemSetting_ProductInfo : PageBase
                 lblMsg.Text = GetMutillanguage("COMMON_Message_Save_Faild");
             }
         }
-        if (hfOptype.Value == "edit" || hfOptype.Value == "view")
+        if ((hfOptype.Value == "edit" || hfOptype.Value == "view") && Authorization.Validate(UserInfo.USER_ID,
+            ConstantEnum.UserControl.Apply_System_ProductRel, ConstantEnum.Operate.Edit))
         {
             if (!string.IsNullOrEmpty(temp))
             {
