@@ -175,9 +175,9 @@ public partial class SystemSetting_SMSServerInfo : PageBase
             string[] temp = sms.GetUserInfo().Split('/');
             info_result = temp[0].ToString();
 
-            // Fields 2 and 3 are read only when the code is not "000"; a reply with fewer parts
-            // throws and is reported as a connection error.
-            if (info_result != "000")
+            // Fields 2 and 3 are read only when the code is not "000" and the reply has them; an
+            // error reply such as "-01" has no further parts.
+            if (info_result != "000" && temp.Length > 3)
             {
                 sms_amt = Method.FixToDec(temp[2]);
                 max_scale = Method.FixToDec(temp[3]);
