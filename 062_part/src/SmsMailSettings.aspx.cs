@@ -117,7 +117,7 @@ public partial class SystemSetting_SmsMailSettings : PageBase
     private string getMsgType(CheckBoxList cbl)
     {
         // There are seven slots. The first two default to "0" and the rest to "9", which
-        // showMsgType reads as the end of the list. Unticked boxes keep their default.
+        // showMsgType reads as the end of the list. Each shown box writes "1" or "0" into its slot.
         string[] arr_val = new string[] { "0", "0", "9", "9", "9", "9", "9" };
         for (int i = 0; i < cbl.Items.Count; i++)
         {
@@ -126,6 +126,10 @@ public partial class SystemSetting_SmsMailSettings : PageBase
                 int selectedIndex = Convert.ToInt32(cbl.Items[i].Value);            
                 // Box values are 1-based positions, so value 2 writes slot index 1.
                 arr_val[selectedIndex - 1] = "1";
+            }
+            else
+            {
+                arr_val[Convert.ToInt32(cbl.Items[i].Value) - 1] = "0";
             }
         }
 
