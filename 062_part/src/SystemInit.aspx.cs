@@ -130,6 +130,8 @@ public partial class SystemSetting_SystemInit : global::PageBase
         }
         catch (Exception)
         {
+            LbMsg.Text = GetMutillanguage("System_InitFail");
+            return;
 
         }
 
