@@ -33,7 +33,7 @@ public partial class SystemSetting_CompanyInfo : PageBase
 
             ViewState["op"] = "view";
             GetCompanyInfo();
-            if (Request["op"] != null)
+            if (Request["op"] != null && Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.COMPANY_WINDOW_DEFAULT, ConstantEnum.Operate.Setup))
             {
                 ViewState["op"] = Request["op"];
             }
@@ -88,6 +88,10 @@ public partial class SystemSetting_CompanyInfo : PageBase
     #region 保存公司信息
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        if (!Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.COMPANY_WINDOW_DEFAULT, ConstantEnum.Operate.Setup))
+        {
+            return;
+        }
         COMPANY_INFO model = new COMPANY_INFO();
         model.CP_NAME = this.txtCompanyName.Text.Trim();
         model.CP_TEL = this.txtPhone.Text.Trim();
@@ -178,7 +182,7 @@ public partial class SystemSetting_CompanyInfo : PageBase
         }
         else
         {
-            model.CP_LOGO_URL = this.ViewState["fileName"].ToString();
+            model.CP_LOGO_URL = this.ViewState["fileName"] as string;
         }
 
         if (bll.UpdateCompanyInfo(model))
