@@ -127,8 +127,8 @@ public partial class SystemSetting_UserIPList : PageBase
         {
             AuthenticateUser();
             InitMuti();//初始化多语言显示
-            UserId = Request["userid"].ToString();
-            OP = Request["op"].ToString();
+            UserId = Request["userid"] ?? "";
+            OP = Request["op"] ?? "";
             btnNew.Visible = AddButtonVisible();
             btnDelete.Visible = DeleteButtonVisible();
 
