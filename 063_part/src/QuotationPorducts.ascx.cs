@@ -449,16 +449,17 @@ public partial class MarketingManagement_Usercontrols_QuotationPorducts : System
         DataTable dt = this.Quotitem;
         bool hasSelect = false;
        
-        // GridViewRow index i is used as the table row index. With paging, row i on page 2 is not
-        // table row i, so the mapping is only exact on the first page.
+        // GridViewRow index i is offset by the rows of the earlier pages to give the table row
+        // index, so row i on a later page maps to table row offset + i.
+        int offset = gv_Producets.PageIndex * gv_Producets.PageSize;
         for (i = gv_Producets.Rows.Count - 1; i >= 0;i--)
         {
             CheckBox chkSelect = gv_Producets.Rows[i].Cells[0].FindControl("chkSelect") as CheckBox;
             if (chkSelect != null && chkSelect.Checked)
             {
-                if (dt.Rows[i] != null)
+                if (dt.Rows[offset + i] != null)
                 {
-                    dt.Rows[i].Delete();
+                    dt.Rows[offset + i].Delete();
                 }
                 hasSelect = true;
             }
