@@ -18,6 +18,8 @@ public partial class MarketAnalysis_Product_ProdPicture : System.Web.UI.Page
             {
                 ProductBL ProdBL = new ProductBL();
                 byte[] Buffer = ProdBL.GetProdPicture(sProdCD);
+                Response.ContentType = "image/jpeg";
+                Response.AddHeader("X-Content-Type-Options", "nosniff");
                 if ((Buffer != null) && (Buffer.Length > 0)) Response.BinaryWrite(Buffer);
             }
         }
