@@ -214,12 +214,12 @@ using Lorrolio.CRMS.BLL.SystemSetting;
         string strProdUnitQty = this.txtAuxQty.Text.Trim();
         string strMinPrice = this.txtMinPrice.Text.Trim();
         string strProdCreateBy = "";
-        string strProdCreateDT = DateTime.Now.ToLongTimeString();
+        string strProdCreateDT = DateTime.Now.ToString();
         string strProdLstMaintBy = "";
-        string strProdLstMaintDT = DateTime.Now.ToLongTimeString();
+        string strProdLstMaintDT = DateTime.Now.ToString();
         string ProdDefault = this.txtProdDefault.Text.Trim();
 
-        strProdMaintDT = DateTime.Now.ToLongTimeString();
+        strProdMaintDT = DateTime.Now.ToString();
         byte[] ProdPicture = UploadFile();
         strProdCreateBy = UserInfo.EmployeeID;
         strProdLstMaintBy = UserInfo.EmployeeID;
