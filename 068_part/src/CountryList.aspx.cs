@@ -162,7 +162,7 @@ public partial class SystemSetting_CountryList : PageBase
             this.btnDelete.Enabled = false;
         }
         this.pagerItem.PageSize = this.gdvCountryList.PageSize;
-        this.pagerItem.RecordCount = countryDs.Tables["DICT_COUNTRIES"].Rows.Count;
+        this.pagerItem.RecordCount = countryDs != null ? countryDs.Tables["DICT_COUNTRIES"].Rows.Count : 0;
         this.pagerItem.CustomInfoText = string.Format(GetMutillanguage("COMMON_GridView_Paging_Text"), this.pagerItem.RecordCount, this.pagerItem.PageCount);
     }
 
