@@ -53,8 +53,7 @@ public partial class SystemSetting_ShortcutList : PageBase
     private void InitBindGridView()
     {
         
-        // GetMutillanguageDataTable is given the table before the null check below, and later
-        // Rows.Count is read with no null guard.
+        // GetMutillanguageDataTable is given the table before the null check below.
         DataTable showTable = bll.GetUserShortCutMenu(UserInfo.USER_ID);
         //多語
         GetMutillanguageDataTable(showTable, "MENU_TEXT");
@@ -80,7 +79,7 @@ public partial class SystemSetting_ShortcutList : PageBase
         gvShow.DataBind();
         // Leaving the empty list's move button disabled keeps the user from submitting with
         // nothing to move.
-        if (showTable.Rows.Count > 0)
+        if (showTable != null && showTable.Rows.Count > 0)
             btnLeft.Enabled = true;
         else
             btnLeft.Enabled = false;
