@@ -203,9 +203,8 @@ public partial class SystemSetting_ProvinceList : PageBase
 
 
         this.pagerItem.PageSize = gdvProvinceList.PageSize;
-        // This line reads dataset without a null check, even though the block above allows dataset
-        // to be null.
-        pagerItem.RecordCount = dataset.Tables["DICT_PROVINCES"].Rows.Count;
+        // A null dataset, which the block above allows, gives a record count of zero.
+        pagerItem.RecordCount = dataset != null ? dataset.Tables["DICT_PROVINCES"].Rows.Count : 0;
         pagerItem.CustomInfoText = string.Format(base.GetMutillanguage("COMMON_GridView_Paging_Text"), pagerItem.RecordCount, pagerItem.PageCount);
         // The add dialogs pass the selected country so that a new province is created under it.
         PageBase.ShowModalDialog2(btnNew, "SystemSetting_Province", "SystemSetting/ProvinceInfo.aspx?key=&countryID=" + ddlCountry.SelectedValue, 400, 285, true);
