@@ -313,6 +313,9 @@ public partial class SystemSetting_UserIPInfo : PageBase
             //回發
             return;
         }
+        Page.Validate();
+        if (!Page.IsValid)
+            return;
         // Stops a second write after a successful save on the same page.
         if (HasSave == "1")
             return;
