@@ -75,7 +75,7 @@ public partial class CustomerResource_RecordShow : PageBase
         "<param name='enableErrorDialogs' value='0' /> \r\n" +
         "<param name='_cx' value='10742' /> \r\n" +
         "<param name='_cy' value='1799' /> \r\n" +
-        "<param name='URL' value='" + url + "'/>" +
+        "<param name='URL' value='" + HttpUtility.HtmlAttributeEncode(url) + "'/>" +
         "</object>";
         return str;
 
