@@ -399,6 +399,7 @@ public partial class CustomerResource_SelectCustomer_sub : PageBase
         }
         string sortStr = this.hfSortField.Value + sortDirect;
         this.ViewState["sortStr"] = sortStr;
+        SortConditions = sortStr;
         BindGridView(1);
     }
 
@@ -418,6 +419,7 @@ public partial class CustomerResource_SelectCustomer_sub : PageBase
         this.hfSortField.Value = "";
         this.hfSortDirection.Value = "0";
         this.ViewState["sortStr"] = "";
+        SortConditions = "";
     }
 
     protected void gvCustList_RowDataBound(object sender, GridViewRowEventArgs e)
