@@ -191,7 +191,7 @@ public partial class CustomerResource_AddressInfo : PageBase
             custaddr.CA_LST_MAINT_DT = DateTime.Now;
 
             //新增加
-            if (this.ViewState["op"].ToString() == "new")
+            if (Convert.ToString(this.ViewState["op"]) == "new")
             {
                 if (custaddrbll.Add(custaddr))
                 {
@@ -207,7 +207,7 @@ public partial class CustomerResource_AddressInfo : PageBase
             else//修改
             {
                 CustAddr addr = custaddrbll.SearchCustAddrByKey(custaddr.CA_KEY);
-                if (addr == null)
+                if (addr == null || !string.Equals(Convert.ToString(addr.CA_CUST_KEY).Trim(), custaddr.CA_CUST_KEY.Trim(), StringComparison.OrdinalIgnoreCase))
                 {
                     DisplayClientMessageByLanKey("COMMON_Message_HasDelete");
                     ExecuteClientFunction("CloseWindow()");
