@@ -49,8 +49,8 @@ public partial class CustomerResource_ContactsInfoList : PageBase
     /// </summary>
     public bool SortByCustName
     {
-        get { return _sortbycustname; }
-        set { _sortbycustname = value; }
+        get { return ViewState["SortByCustName"] != null ? Convert.ToBoolean(ViewState["SortByCustName"]) : _sortbycustname; }
+        set { _sortbycustname = value; ViewState["SortByCustName"] = value; }
     }
 
     protected void Page_Load(object sender, EventArgs e)
@@ -480,6 +480,7 @@ public partial class CustomerResource_ContactsInfoList : PageBase
         hfSortDirection.Value = "0";
         ViewState["sortStr"] = "";
         ViewState["sortjoinstr"] = "";
+        SortByCustName = false;
     }
     #endregion
     protected void lbtnName_Click(object sender, System.EventArgs e)
