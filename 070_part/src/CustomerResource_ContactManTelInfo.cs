@@ -149,7 +149,7 @@ public partial class CustomerResource_ContactManTelInfo : PageBase
 
 
         // Any op other than "new", including a missing one, is treated as an edit.
-        if (ViewState["op"].ToString() == "new")            //当是添加数据时
+        if (Convert.ToString(ViewState["op"]) == "new")            //当是添加数据时
         {
             if (ccmPhonebl.Add(tel))
             {
