@@ -113,6 +113,7 @@ public partial class CustomerResource_ResetResourceInfo : PageBase
             bool updated = false;
             foreach (GridViewRow row in gvResourceAlloc.Rows)
             {
+                updated = false;
                 Label lblCustKey = row.FindControl("lblCustKey") as Label;
                 Label lblCustName = row.FindControl("lblCustname") as Label;
                 // A customer deleted since the list page was opened stops the whole batch at this
@@ -178,9 +179,8 @@ public partial class CustomerResource_ResetResourceInfo : PageBase
                     updated = true;
                     LogHelper.WriteBusinessLog(ConstantEnum.LogClass.ResourceMove, lblCustKey.Text.Trim(), UserInfo.EMP_EMP_NO, ConstantEnum.LogEditType.Edit);
                 }
-                // updated is set once and never reset inside the loop, so after the first
-                // successful row every later row that changed owner is notified, even if its own
-                // update returned false.
+                // updated is reset for each row, so only a row that changed owner and whose own
+                // update succeeded is notified.
                 if (!isSameOwner && updated)
                 {
                     RemindCust(hdnEmpNo.Value.Trim(), lblCustKey.Text.Trim());
