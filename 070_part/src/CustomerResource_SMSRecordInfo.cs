@@ -111,6 +111,8 @@ public partial class CustomerResource_SMSRecordInfo : PageBase
 
     protected void btnSave_Click(object sender, EventArgs e)
     {
+        if (!Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SMSRecord, ConstantEnum.Operate.Update))
+            return;
         SMSRecord model = new SMSRecord();
         model.SMS_ID = SMSId;
         model.SMS_CUST_KEY = hfCustKey.Value;
