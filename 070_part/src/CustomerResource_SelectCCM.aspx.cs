@@ -38,12 +38,17 @@ public partial class CustomerResource_SelectCCM : PageBase
     {
         get
         {
+            if (ViewState["SortByCustName"] != null)
+            {
+                return Convert.ToBoolean(ViewState["SortByCustName"]);
+            }
             return _sortbycustname;
         }
 
         set
         {
             _sortbycustname = value;
+            ViewState["SortByCustName"] = value;
         }
     }
 
@@ -513,6 +518,7 @@ public partial class CustomerResource_SelectCCM : PageBase
         hfSortDirection.Value = "0";
         ViewState["sortStr"] = "";
         ViewState["sortjoinstr"] = "";
+        SortByCustName = false;
         SortJoinConditions = "";
         SortConditions = "";
     }
