@@ -34,7 +34,11 @@ public partial class CustomerResource_EditCustInfo : PageBase
         {
             txtOriginInfo.Attributes["readOnly"] = "readOnly";
 
-            AuthorizationReview(ConstantEnum.UserControl.CustomerList);
+            if (!AuthorizationReview(ConstantEnum.UserControl.CustomerList))
+            {
+                this.ExecuteClientFunction("CloseWindow()");
+                return;
+            }
             DictionaryHelper.GetDefault(this.hdnCountry, this.hdnProvince, this.hdnCity);
             if (Request.QueryString["op"] == null) return;
 
@@ -693,6 +697,7 @@ public partial class CustomerResource_EditCustInfo : PageBase
     {
         //公用判断
         if (Page.IsValid == false) return;
+        if (!AuthorizationReview(ConstantEnum.UserControl.CustomerList) || !GetCustEmpRelation()) return;
         if (UIHelper.CheckIsNullOrEmpty(txtCustName, txtTel)) return;
         if (ddlOrigin.SelectedValue =="2" || ddlOrigin.SelectedValue == "3")
         {
