@@ -216,8 +216,8 @@ public partial class CustomerResource_MoreCustRelList : PageBase
                         else
                         {
                             RefreshCustInfo(ViewState["custkey"].ToString());
-                            WriteBusinessLog(ConstantEnum.LogClass.RELATION_EDIT, _case, UserInfo.EMP_EMP_NO, ConstantEnum.LogEditType.ADD);
-                            WriteBusinessLog(ConstantEnum.LogClass.RELATION_EDIT, lblOppKey_1.Text, UserInfo.EMP_EMP_NO, ConstantEnum.LogEditType.ADD);
+                            WriteBusinessLog(ConstantEnum.LogClass.RELATION_EDIT, _case, UserInfo.EMP_EMP_NO, ConstantEnum.LogEditType.DELETE);
+                            WriteBusinessLog(ConstantEnum.LogClass.RELATION_EDIT, lblOppKey_1.Text, UserInfo.EMP_EMP_NO, ConstantEnum.LogEditType.DELETE);
                         }
                     }
                 }
