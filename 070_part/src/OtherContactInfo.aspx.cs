@@ -161,7 +161,7 @@ public partial class CustomerResource_OtherContactInfo : PageBase
             if (optype == 1)
             {
                 suc = contactManbll.AddOtherContact(cocEntity);
-                if (!Othercontacts.Contains(cocEntity))
+                if (Othercontacts != null && !Othercontacts.Contains(cocEntity))
                 {
                     cocEntity.COC_ID = Othercontacts.Count + 1;
                     Othercontacts.Add(cocEntity);
@@ -179,7 +179,7 @@ public partial class CustomerResource_OtherContactInfo : PageBase
                 cocEntity.COC_ID = CocID;
                 suc = contactManbll.UpdateOtherContact(cocEntity);
                 
-                for (int i = 0; i < Othercontacts.Count; i++)
+                for (int i = 0; Othercontacts != null && i < Othercontacts.Count; i++)
                 {
                     if (Othercontacts[i].COC_ID == CocID)
                     {
