@@ -127,9 +127,9 @@ public partial class CustomerResource_RecordInfo : PageBase
 
         txtCallNo.Text = model.RE_PHONE.ToString();
         txtCallTime.Text = model.RE_CALL_TIME.ToString();
-        txtCustName.Text = model.Re_cust_name.ToString();
-        txtClientName.Text = model.Re_link_name.ToString();
-        txtOwner.Text = model.Re_emp_name.ToString();
+        txtCustName.Text = Convert.ToString(model.Re_cust_name);
+        txtClientName.Text = Convert.ToString(model.Re_link_name);
+        txtOwner.Text = Convert.ToString(model.Re_emp_name);
         if (model.CallType != null)
         {
             ddlType.SelectedValue = model.CallType.ToString();
@@ -203,6 +203,8 @@ public partial class CustomerResource_RecordInfo : PageBase
 
     protected void btnSave1_Click1(object sender, EventArgs e)
     {
+        if (!Authorization.Validate(UserInfo.USER_ID, UserControl.Recording, Operate.Update))
+            return;
         if (string.IsNullOrEmpty(txtCustName.Text.Trim()))
         {
             Page.Validate();
