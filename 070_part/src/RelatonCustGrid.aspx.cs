@@ -36,8 +36,8 @@ public partial class CustomerResource_RelatonCustGrid : PageBase
                 ViewState["HasOpen"] = (Request["HasOpen"]).ToString();
             }
             BindGrid();
-            ShowModalDialog2(btnNew, "CustomerResource_RelatonCust", "CustomerResource/MoreCustRelList.aspx?custkey=" + Request["custkey"].ToString().Trim(), 715, 530, true);
-            ShowModalDialog2(btnMoreRevalant, "CustomerResource_RelatonCust", "CustomerResource/MoreCustRelList.aspx?custkey=" + Request["custkey"].ToString().Trim(), 715, 530, true);
+            ShowModalDialog2(btnNew, "CustomerResource_RelatonCust", "CustomerResource/MoreCustRelList.aspx?custkey=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(Request["custkey"].ToString().Trim())), 715, 530, true);
+            ShowModalDialog2(btnMoreRevalant, "CustomerResource_RelatonCust", "CustomerResource/MoreCustRelList.aspx?custkey=" + HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(Request["custkey"].ToString().Trim())), 715, 530, true);
         }
 
     }
