@@ -164,6 +164,7 @@ public partial class CustomerResource_ResourceMoveList : PageBase
         {
             int recordCount = 0;
             int userqueryID = Method.FixToInt(drpAllSearch.SelectedValue);
+            int pageSize = PageBase.DefaultPageSize >Method.max_allocklist?Method.max_allocklist:UIHelper.DefaultPageSize;
 
            
             UserQuery uq = new UserQuery();
@@ -207,7 +208,7 @@ public partial class CustomerResource_ResourceMoveList : PageBase
                 {
                     return;
                 }
-                dt = custbll.Get_ResourseMove_List(DefaultPageSize, pageIndex, ref recordCount, strWhere, sortjoinstr, sortString, isallview, UserInfo.EMP_EMP_NO, strjoincount);
+                dt = custbll.Get_ResourseMove_List(pageSize, pageIndex, ref recordCount, strWhere, sortjoinstr, sortString, isallview, UserInfo.EMP_EMP_NO, strjoincount);
             }
             else
             {
@@ -223,8 +224,8 @@ public partial class CustomerResource_ResourceMoveList : PageBase
             btnReAlloc.Enabled = UIHelper.CtrlDeleteBtnEnable(this.gvResourceAlloc, "chbSelect");
             btnReAlloc_Up.Enabled = btnReAlloc.Enabled;
             // The pager size is capped at Method.max_allocklist when the default page size exceeds
-            // it. The grid and the query are not given this cap.
-            pager.PageSize =PageBase.DefaultPageSize >Method.max_allocklist?Method.max_allocklist:UIHelper.DefaultPageSize;
+            // it. The query uses the same capped size; the grid is not given this cap.
+            pager.PageSize = pageSize;
             pager.CurrentPageIndex = pageIndex;
             pager.RecordCount = recordCount;
             pager.CustomInfoText = String.Format(GetMutillanguage("COMMON_GridView_Paging_Text"), pager.RecordCount, pager.PageCount);
@@ -340,7 +341,7 @@ public partial class CustomerResource_ResourceMoveList : PageBase
                 {
                     // Single quotes are doubled so that a value containing "'" stays inside its
                     // DataTable.Select string literal.
-                    strEmpNos = strEmpNos + " CER_EMP_NO = '" + lblEmpID.Text.Trim().Replace("'", "''") + "' or ";
+                    strEmpNos = strEmpNos + " (CER_EMP_NO = '" + lblEmpID.Text.Trim().Replace("'", "''") + "' and CUST_KEY = '" + lblCustKey.Text.Trim().Replace("'", "''") + "') or ";
                     strCKeys = strCKeys + " CUST_KEY = '" + lblCustKey.Text.Trim().Replace("'", "''") + "' or ";
                 }
 
@@ -362,9 +363,9 @@ public partial class CustomerResource_ResourceMoveList : PageBase
                 if (dt != null)
                 {
                     // Each checked row adds one clause to both lists. Example: with rows (E1,K1)
-                    // and (E2,K2) selected, the filter is "(CER_EMP_NO='E1' or CER_EMP_NO='E2')
-                    // and (CUST_KEY='K1' or CUST_KEY='K2')". It can therefore also match a cached
-                    // row that pairs E1 with K2.
+                    // and (E2,K2) selected, the filter is "((CER_EMP_NO='E1' and CUST_KEY='K1') or
+                    // (CER_EMP_NO='E2' and CUST_KEY='K2')) and (CUST_KEY='K1' or CUST_KEY='K2')".
+                    // It matches only the selected pairs.
                     drs = dt.Select("(" + strEmpNos + ")and (" + strCKeys + ")");
                 }
                 if (drs != null)
@@ -490,7 +491,7 @@ public partial class CustomerResource_ResourceMoveList : PageBase
             {
                 ViewState["sortjoinstr"] = sortjoinstr;
             }
-            else if (ViewState["sortjoinstr"].ToString().IndexOf(sortjointable) == -1)
+            else if (ViewState["sortjoinstr"].ToString().IndexOf(sortjointable + " ") == -1)
             {
                 ViewState["sortjoinstr"] = ViewState["sortjoinstr"].ToString() + " " + sortjoinstr;
             }
