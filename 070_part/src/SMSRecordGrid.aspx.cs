@@ -143,7 +143,7 @@ public partial class CustomerResource_SMSRecordGrid : PageBase
             //联系人信息的电话号码     
             Label lblCCMName = new Label();
             lblCCMName.ID = "lblCCMName_" + gvr.RowIndex.ToString();
-            lblCCMName.Text = "&lt;" + hfPhone.Value + "&gt;";
+            lblCCMName.Text = "&lt;" + HttpUtility.HtmlEncode(hfPhone.Value) + "&gt;";
             gvr.Cells[1].Controls.Add(lblCCMName);
 
         }
