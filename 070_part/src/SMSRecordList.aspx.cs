@@ -362,7 +362,7 @@ public partial class CustomerResource_SMSRecordList : PageBase
             }
             foreachLbl = new Label();
             foreachLbl.ID = "lblCCMName_" + row.RowIndex.ToString();
-            foreachLbl.Text = "&lt;"+foreachPhone.Value+"&gt;";
+            foreachLbl.Text = "&lt;"+HttpUtility.HtmlEncode(foreachPhone.Value)+"&gt;";
             row.Cells[3].Controls.Add(foreachLbl);
         }
     }
