@@ -252,11 +252,11 @@ public partial class SystemSetting_EmailRecord : PageBase
                     lbl.ID = "lblCcmKey" + i.ToString();
                     if (i == (ccmKeys.Length - 1))
                     {
-                        lbl.Text = "&lt;" + toEmails[i] + "&gt;";
+                        lbl.Text = "&lt;" + System.Web.HttpUtility.HtmlEncode(toEmails[i]) + "&gt;";
                     }
                     else
                     {
-                        lbl.Text = "&lt;" + toEmails[i] + "&gt;;";
+                        lbl.Text = "&lt;" + System.Web.HttpUtility.HtmlEncode(toEmails[i]) + "&gt;;";
                     }
                     row.Cells[4].Controls.Add(lbl);
                     if(custKeys!=null && custKeys.Length>i)
