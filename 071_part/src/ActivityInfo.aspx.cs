@@ -132,6 +132,7 @@ public partial class SalesBehavior_ActivityInfo : PageBase
                 }
                 Session.Remove("NextCustKey");
             }
+            Session.Remove("NextCCMKey");
         }
     }
 
@@ -673,6 +674,10 @@ public partial class SalesBehavior_ActivityInfo : PageBase
         if (!string.IsNullOrEmpty(drpContactName.SelectedValue))
         {
             Session["NextCCMKey"] = drpContactName.SelectedValue;
+        }
+        else
+        {
+            Session.Remove("NextCCMKey");
         }
         if (!string.IsNullOrEmpty(txtAssignTo.Text) && !string.IsNullOrEmpty(hfAssignEmpNo.Value))
         {
