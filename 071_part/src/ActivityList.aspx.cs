@@ -544,7 +544,7 @@ public partial class SalesBehavior_ActivityList : PageBase
             bool deleteAuth = this.DelAuth;
             // Rows with EmpRel of 0 or less lose edit and delete even when the user holds those
             // page rights.
-            if (updateAuth && Method.FixToInt(hfEmpRel.Value) <= 0)//不是当前员工相关的活动，则不允许编辑和删除
+            if (Method.FixToInt(hfEmpRel.Value) <= 0)//不是当前员工相关的活动，则不允许编辑和删除
             {
                 updateAuth = false;
                 deleteAuth = false;
