@@ -749,6 +749,7 @@ public partial class SalesBehavior_CostInfo : PageBase
         catch (Exception ex)
         {
             base.WriteExceptionLog(ex);
+            throw;
         }
     }
 
@@ -765,6 +766,7 @@ public partial class SalesBehavior_CostInfo : PageBase
         catch (Exception ex)
         {
             base.WriteExceptionLog(ex);
+            throw;
         }
     }
 
