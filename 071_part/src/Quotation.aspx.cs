@@ -1197,7 +1197,7 @@ public partial class SalesBehavior_Quotation : PageBase
                 topEditDiv.Visible = IsEnableEdit();
                 btnCopy.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.Sls_Behavior_Quotation, ConstantEnum.Operate.Add);
             }
-            ShowModalDialog2(ibtnOpporNew, "SalesBehavior_Opportunity", String.Format("SalesBehavior/OpportunityInfo.aspx?op=new&&key=&custkey=" + quotation.QUOT_CUST_KEY + "&saleskey=" + od.SRF_EMP_NO));
+            ShowModalDialog2(ibtnOpporNew, "SalesBehavior_Opportunity", String.Format("SalesBehavior/OpportunityInfo.aspx?op=new&&key=&custkey=" + quotation.QUOT_CUST_KEY + "&saleskey=" + (od != null ? od.SRF_EMP_NO : "")));
             BindGrid();
             return true;
         }
