@@ -57,8 +57,8 @@ public partial class SalesBehavior_QuotationList : PageBase
                     string custKey = Request.QueryString["custkey"];
                     string qryFilter = string.Format(" AND QUOT_CUST_KEY = N'{0}' ", custKey.Replace("'", "''"));
                     ViewState["qryFilter"] = qryFilter;
-                    //第一次默认查看全部报价单
-                    ViewState["ShowAll"] = "1";
+                    //第一次按查看权限显示报价单
+                    ViewState["ShowAll"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.CusResCustInfo, ConstantEnum.Operate.View) ? "1" : "0";
                     ViewState["UpdateAuth"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SalBehQuot, ConstantEnum.Operate.Update) ? "1" : "0";
                     ViewState["DelAuth"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SalBehQuot, ConstantEnum.Operate.Delete) ? "1" : "0";
                 }
