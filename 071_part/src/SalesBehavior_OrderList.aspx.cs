@@ -240,8 +240,8 @@ public partial class SalesBehavior_OrderList : PageBase
                 // Single quotes are doubled so the employee number stays inside the N'...'
                 // literal. A null employee number becomes an empty string.
                 string empNo = (UserInfo.EMP_EMP_NO ?? "").Replace("'", "''");
-                // Any other rmdType value leaves only " where 1=1 ", with no employee or status
-                // restriction.
+                // Any other rmdType value leaves " where 1=1 " with no status restriction, plus the
+                // employee relation restriction for users without the query-all right.
                 if (Request["rmdType"].Trim() == "31")
                 {
                     strWhere += " AND d.SRF_EMP_NO=N'" + empNo + "' and SO_ORDER_STATUS = 8 and (a.SO_AUDIT_STATUS=1 OR a.SO_AUDIT_STATUS=0) and d.SRF_STATUS =0 AND EXISTS(SELECT 1 FROM SETREMID WHERE SR_ID=25 AND SR_FG=1)  AND EXISTS(SELECT 1 FROM dbo.SYS_REMIND WHERE RMD_TYPE=827 AND RMD_CUST_KEY=a.SO_ORDER_NO) ";
@@ -249,6 +249,10 @@ public partial class SalesBehavior_OrderList : PageBase
                 else if (Request["rmdType"].Trim() == "27")
                 {
                     strWhere += " AND d.SRF_EMP_NO=N'" + empNo + "' and SO_ORDER_STATUS = 8 AND SO_ORDER_NO IN (SELECT SOD_ORDER_NO FROM dbo.SALES_ORDER_DETAIL sod LEFT JOIN dbo.PRODUCT p ON p.PROD_PROD_NO =sod.SOD_PROD_NO WHERE p.PROD_TYP_CD=2 and sod.SOD_ORDER_NO=SO_ORDER_NO and  ISNULL(sod.SOD_PROD_ED,0)!=0  and exists(select 1 from SETREMID where SR_ID=21 and  SR_FG=1 AND sod.SOD_PROD_ED is not null AND dateadd(day,-SETREMID.SR_BEF_DAY,sod.SOD_PROD_ED)<=cast(convert(char(10),'" + System.DateTime.Now.ToShortDateString() + "',112) as DATETIME)  AND sod.SOD_PROD_ED>=cast(convert(char(10),'" + System.DateTime.Now.ToShortDateString() + "',112) as DATETIME))) ";
+                }
+                else if (ViewState["ShowAll"].ToString() != "1")
+                {
+                    strWhere += string.Format(@" and (dbo.GetSRFEmpRel(d.SRF_KEY,N'{0}')>0 ) ", empNo);
                 }
             }
             else
