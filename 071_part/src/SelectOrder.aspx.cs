@@ -258,6 +258,7 @@ public partial class SalesBehavior_SelectOrder : PageBase
         
         gvorder.DataSource = orderlist;
         gvorder.DataBind();
+        gvorder.Visible = true;
         pager.CurrentPageIndex = currentIndex;
         pager.PageSize = DefaultPageSize;
         if (FromAct)
