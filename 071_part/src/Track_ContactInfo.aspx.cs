@@ -159,16 +159,19 @@ public partial class SalesBehavior_Track_ContactInfo : PageBase
             {
                 string custKey = Request["custkey"].ToString();
                 Cust cust = new CustBLL().SearchCustByKey(custKey);
-                txtCustName.Text = cust.CUS_NM_LINE;
-                CID.Value = cust.CUST_KEY;
-                txtVisitor.Text = cust.ContactMan.CCM_NAME;
-                UIHelper.BindSalesToDdl(ddlSales, custKey);
-                ListItem currItem = ddlSales.Items.FindByValue(UserInfo.EMP_EMP_NO);
-                if (currItem != null)
+                if (cust != null)
                 {
-                    currItem.Selected = true;
+                    txtCustName.Text = cust.CUS_NM_LINE;
+                    CID.Value = cust.CUST_KEY;
+                    txtVisitor.Text = cust.ContactMan.CCM_NAME;
+                    UIHelper.BindSalesToDdl(ddlSales, custKey);
+                    ListItem currItem = ddlSales.Items.FindByValue(UserInfo.EMP_EMP_NO);
+                    if (currItem != null)
+                    {
+                        currItem.Selected = true;
+                    }
+                    ChangeSales();
                 }
-                ChangeSales();
             }
             if (Request["RefKey"] != null)
             {
