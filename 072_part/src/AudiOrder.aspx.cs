@@ -12,7 +12,7 @@ public partial class MarketingManagement_Orders_AudiOrder : PageBase
 {
     Lorrolio.CRMS.BLL.MarketingManagement.OrderBLL order = new Lorrolio.CRMS.BLL.MarketingManagement.OrderBLL();
     SysslbDA sys = new SysslbDA();
-    protected static string ORDERNUMBER;
+    protected string ORDERNUMBER { get { return this.ViewState["ORDERNUMBER"] as string; } set { this.ViewState["ORDERNUMBER"] = value; } }
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
