@@ -11,7 +11,11 @@ using Lorrolio.CRMS.DAL.SystemSetting;
 public partial class MarketingManagement_Orders_CheckOrder : PageBase
 {
     Lorrolio.CRMS.BLL.MarketingManagement.OrderBLL order = new Lorrolio.CRMS.BLL.MarketingManagement.OrderBLL();
-    protected static string ORDERNUMBER;
+    protected string ORDERNUMBER
+    {
+        get { return this.ViewState["ORDERNUMBER"] as string; }
+        set { this.ViewState["ORDERNUMBER"] = value; }
+    }
 
     protected void Page_Load(object sender, EventArgs e)
     {
