@@ -12,7 +12,7 @@ public partial class MarketingManagement_Orders_EditOrder : PageBase
     Lorrolio.CRMS.BLL.MarketingManagement.OrderBLL order = new Lorrolio.CRMS.BLL.MarketingManagement.OrderBLL();
     protected static string PAYMODE = "PAYMODE";
     protected static string PAYTERM = "PAYTERM";
-    protected static string orderNumber;
+    protected string orderNumber;
     protected void Page_Load(object sender, EventArgs e)
     {
         if (!IsPostBack)
@@ -231,7 +231,7 @@ public partial class MarketingManagement_Orders_EditOrder : PageBase
             dr["PRODUCTNUMBER"] = row["ODIT_SKNO"].ToString();
             dr["PRODUCTPRICE"] = Convert.ToDecimal(row["ODIT_PRICE"].ToString() == "" ? "0" : row["ODIT_PRICE"].ToString());
             dr["PRODUCTSPEC"] = row["ODIT_SPEC"].ToString();
-            dr["PRODUCTFACTPRICE"] = Convert.ToDecimal(row["ODIT_QTY"].ToString() == "0" ? "0" : Convert.ToDecimal(Convert.ToDecimal(row["ODIT_STOT"]) / Convert.ToDecimal(row["ODIT_QTY"])).ToString()); 
+            dr["PRODUCTFACTPRICE"] = Convert.ToDecimal((row["ODIT_QTY"].ToString() == "" || row["ODIT_QTY"].ToString() == "0") ? "0" : Convert.ToDecimal(Convert.ToDecimal(row["ODIT_STOT"]) / Convert.ToDecimal(row["ODIT_QTY"])).ToString()); 
             dr["PRODUCTTOTAL"] = Convert.ToDecimal(row["ODIT_STOT"].ToString() == "" ? "0" : row["ODIT_STOT"].ToString()); 
             dr["PRODUCTUNIT"] = row["ODIT_UNIT"].ToString(); 
             dr["PRODUCTUNITFLAG"] = true;
