@@ -10,11 +10,12 @@ using Lorrolio.CRMS.Entities.MarketAnalysis;
 
 public partial class MarketingManagement_Orders_OrderItem : PageBase
 {
-    private static string NUMBER;
+    private string NUMBER;
 
     protected void Page_Load(object sender, EventArgs e)
     {
         this.Page.Response.Expires = -1;
+        NUMBER = Request["Number"] == null ? null : Request["Number"].ToString();
         if (!IsPostBack)
         {
             if (Request["Number"] != null)
