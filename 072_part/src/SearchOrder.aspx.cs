@@ -106,8 +106,13 @@ public partial class MarketingManagement_Orders_SearchOrder : PageBase
         string odmt_cust_name = txtCustomerName.Text;
         string odmt_status = drpOrderStatus.SelectedValue;//得到订单的全部状态
         string startTime = txtStartDate.Text.Trim() == "" ? "1900-01-01" : txtStartDate.Text.Replace("'", "''");
+        DateTime startDate;
+        startTime = DateTime.TryParse(startTime, out startDate) ? startDate.ToString("yyyy-MM-dd") : "1900-01-01";
         string endTime = string.IsNullOrEmpty(this.txtEndDate.Text.Trim()) ? DateTime.Now.ToShortDateString() : txtEndDate.Text;
-        endTime = Convert.ToDateTime(endTime).AddDays(1).ToShortDateString();
+        DateTime endDate;
+        if (!DateTime.TryParse(endTime, out endDate))
+            endDate = DateTime.Now;
+        endTime = endDate.AddDays(1).ToShortDateString();
 
 
         StringBuilder whereSBuilder = new StringBuilder();
