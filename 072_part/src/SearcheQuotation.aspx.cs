@@ -15,7 +15,7 @@ public partial class MarketingManagement_Orders_SearcheQuotation : PageBase
 {
     private OrderBLL order = new OrderBLL();
     private Customer cust = new Customer();
-    private static String custNO = "";
+    private String custNO = "";
     protected void Page_Load(object sender, EventArgs e)
     {
 
@@ -37,8 +37,9 @@ public partial class MarketingManagement_Orders_SearcheQuotation : PageBase
         string empId = UserInfo.EmployeeID;//服务器端用户ID
         string quit_no = txtQuotNo.Text;
         string quit_cust_name = txtQuotCustName.Text;
-        string startTime = txtStartDate.Text.Trim() == "" ? "1900-01-01" : txtStartDate.Text.Replace("'", "''");
-        string endTime = string.IsNullOrEmpty(this.txtEndDate.Text.Trim()) ? DateTime.Now.AddDays(1).ToShortDateString() : txtEndDate.Text.Replace("'", "''");
+        DateTime startDate, endDate;
+        string startTime = DateTime.TryParse(txtStartDate.Text.Trim(), out startDate) ? startDate.ToString("yyyy-MM-dd") : "1900-01-01";
+        string endTime = DateTime.TryParse(txtEndDate.Text.Trim(), out endDate) ? endDate.ToString("yyyy-MM-dd") : DateTime.Now.AddDays(1).ToShortDateString();
 
         //业务员
         bool isSale = Lorrolio.CRMS.Common.Authorization.ValidateSales(this.User_ID);//是否为业务员
