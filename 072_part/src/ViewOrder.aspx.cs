@@ -10,7 +10,7 @@ using Lorrolio.CRMS.Entities.CustomerData;
 public partial class MarketingManagement_Orders_ViewOrder : PageBase
 {
     OrderBLL order = new OrderBLL();
-    protected static string ORDERNUMBER;
+    protected string ORDERNUMBER;
     protected void Page_Load(object sender, EventArgs e)
     {
         Response.Expires = -1;
