@@ -223,6 +223,9 @@ namespace SendMail_Crm
                 DataTable table = service.GetStoreMail();
                 if (table != null && table.Rows.Count > 0)
                 {
+                    // Email_BodyFormat must be an integer; a non-numeric value throws here, before
+                    // the queue table is created, and no batch is queued.
+                    int MessageBodyFormat = int.Parse(table.Rows[0]["Email_BodyFormat"].ToString());
                     // The queue table keeps one row per recipient. Each row carries everything the
                     // special timer needs, so it can send without going back to the stored-mail
                     // query.
@@ -252,9 +255,6 @@ namespace SendMail_Crm
                     string toEmails = table.Rows[0]["ToEmails"].ToString();
                     string fromEmail = table.Rows[0]["Email_from"].ToString();
                     string attachment = service.GetStoreMailAttachments(mailKey);
-                    // Email_BodyFormat must be an integer; a non-numeric value throws here and no
-                    // batch is queued.
-                    int MessageBodyFormat = int.Parse(table.Rows[0]["Email_BodyFormat"].ToString());
                     string empNo = table.Rows[0]["Email_EmpNo"].ToString();
                     string[] tos = toEmails.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (string oneEmail in tos)
@@ -273,6 +273,13 @@ namespace SendMail_Crm
                         row["DBString"] = service.ConnectionString;
                         row["EmpNo"] = empNo;
                         specialMailTable.Rows.Add(row);
+                    }
+                    // A stored mail with no recipients has nothing to send; it is marked done and
+                    // the queue table is cleared so later stored mails can be queued.
+                    if (specialMailTable.Rows.Count == 0)
+                    {
+                        service.UpdateStoreMailStatus(1, int.Parse(mailKey));
+                        specialMailTable = null;
                     }
                 }
                 // The batch is started only if rows were actually queued. Setting the index to 0
