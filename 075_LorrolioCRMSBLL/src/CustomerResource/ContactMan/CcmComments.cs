@@ -113,7 +113,7 @@ namespace Lorrolio.CRMS.BLL.CustomerResource.ContactMan
             int iMaxKey = 0;
             try
             {
-                dal.GetMaxKey();
+                iMaxKey = Convert.ToInt32(dal.GetMaxKey());
             }
             catch (Exception ex)
             {
