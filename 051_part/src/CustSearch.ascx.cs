@@ -569,15 +569,13 @@ public partial class CustInfo_CustSearch : UserControlBase
         {
             return string.Empty;
         }
-        if (EmployeeInfoCust == null)
+        EmployeeExtend info = EmployeeInfoCust;
+        if (info == null || info.EmployeeId != EmployeeId)
         {
-            EmployeeInfoCust =new Lorrolio.CRMS.BLL.SystemSetting.Employee().GetEmployeeExtendById(EmployeeId);
+            info = new Lorrolio.CRMS.BLL.SystemSetting.Employee().GetEmployeeExtendById(EmployeeId);
+            EmployeeInfoCust = info;
         }
-        if (EmployeeInfoCust.EmployeeId != EmployeeId)
-        {
-            EmployeeInfoCust = new Lorrolio.CRMS.BLL.SystemSetting.Employee().GetEmployeeExtendById(EmployeeId);
-        }
-        return EmployeeInfoCust.Name;
+        return info.Name;
     }
     #endregion
 
