@@ -122,15 +122,13 @@ public partial class CustomerResource_Usercontrols_TranCustomer : UserControlBas
         {
             return string.Empty;
         }
-        if (EmployeeInfo == null)
+        EmployeeExtend info = EmployeeInfo;
+        if (info == null || info.EmployeeId != employeeid)
         {
-            EmployeeInfo = new Lorrolio.CRMS.BLL.SystemSetting.Employee().GetEmployeeExtendById(employeeid);
+            info = new Lorrolio.CRMS.BLL.SystemSetting.Employee().GetEmployeeExtendById(employeeid);
+            EmployeeInfo = info;
         }
-        if (EmployeeInfo.EmployeeId != employeeid)
-        {
-            EmployeeInfo = new Lorrolio.CRMS.BLL.SystemSetting.Employee().GetEmployeeExtendById(employeeid);
-        }
-        return EmployeeInfo.Name;
+        return info.Name;
     }
     /// <summary>
     /// 根据概要表客户的分配状态  返回 分配状态的显示文本
