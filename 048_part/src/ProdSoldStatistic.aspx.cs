@@ -64,9 +64,10 @@ public partial class Reports_ProdSoldStatistic : PageBase
                 strWhere.AppendFormat(" AND S.SO_EFFECTDT>=N'{0}' ", FilterSql(txtStartDT.Text.Trim()));
                 date = txtStartDT.Text.Trim() + " -- ";
             }
-            if (txtEndDT.Text.Trim() != "")
+            DateTime endDT;
+            if (txtEndDT.Text.Trim() != "" && DateTime.TryParse(txtEndDT.Text.Trim(), out endDT))
             {
-                strWhere.AppendFormat(" AND S.SO_EFFECTDT<N'{0}' ", Convert.ToDateTime(txtEndDT.Text.Trim()).AddDays(1).ToShortDateString());
+                strWhere.AppendFormat(" AND S.SO_EFFECTDT<N'{0}' ", endDT.AddDays(1).ToShortDateString());
                 if (date != "")
                 {
                     date += txtEndDT.Text.Trim();
