@@ -54,9 +54,10 @@ public partial class Reports_CustComplaintList : PageBase
             {
                 strWhere.AppendFormat(" AND C.CLP_DATE>=N'{0}' ", txtStartDT.Text.Trim().Replace("'", "''"));
             }
-            if (txtEndDT.Text.Trim() != "")
+            DateTime endDT;
+            if (txtEndDT.Text.Trim() != "" && DateTime.TryParse(txtEndDT.Text.Trim(), out endDT))
             {
-                strWhere.AppendFormat(" AND C.CLP_DATE<N'{0}' ", Convert.ToDateTime(txtEndDT.Text.Trim()).AddDays(1).ToShortDateString()); 
+                strWhere.AppendFormat(" AND C.CLP_DATE<N'{0}' ", endDT.AddDays(1).ToShortDateString()); 
             }
             if (!string.IsNullOrEmpty(ddlType.SelectedValue))
             {
