@@ -57,9 +57,10 @@ public partial class Reports_DealDoneList : PageBase
                 strWhere.AppendFormat(" AND S.SO_EFFECTDT>=N'{0}' ", txtStartDT.Text.Trim().Replace("'", "''"));
                 sSalesDate = txtStartDT.Text.Trim() + " -- ";
             }
-            if (txtEndDT.Text.Trim() != "")//订单生效日期
+            DateTime endDT;
+            if (txtEndDT.Text.Trim() != "" && DateTime.TryParse(txtEndDT.Text.Trim(), out endDT))//订单生效日期
             {
-                strWhere.AppendFormat(" AND S.SO_EFFECTDT<N'{0}' ", Convert.ToDateTime(txtEndDT.Text.Trim()).AddDays(1).ToShortDateString());
+                strWhere.AppendFormat(" AND S.SO_EFFECTDT<N'{0}' ", endDT.AddDays(1).ToShortDateString());
                 if (sSalesDate != "")
                 {
                     sSalesDate += txtEndDT.Text.Trim();
