@@ -70,9 +70,10 @@ public partial class MarketAnalysis_SelectMarketing : PageBase
             {
                 strWhere.Append(string.Format(" AND MKT_BEGIN_DATE >= N'{0}' ", Convert.ToDateTime(txtStartDT.Text.Trim()).ToShortDateString()));
             }
-            if (txtEndDT.Text.Trim() != "")
+            DateTime endDT;
+            if (txtEndDT.Text.Trim() != "" && DateTime.TryParse(txtEndDT.Text.Trim(), out endDT))
             {
-                strWhere.Append(string.Format(" AND MKT_BEGIN_DATE < N'{0}' ", Convert.ToDateTime(txtEndDT.Text.Trim()).AddDays(1).ToShortDateString()));
+                strWhere.Append(string.Format(" AND MKT_BEGIN_DATE < N'{0}' ", endDT.AddDays(1).ToShortDateString()));
             }
             if (txtStartDT2.Text.Trim() != "")
             {
