@@ -117,9 +117,10 @@ public partial class Studio_MemoList : PageBase
                 {
                     strWhere.Append(string.Format(" AND MEMO_DT >= N'{0}' ", base.FilterSql(txtStartDT.Text)));
                 }
-                if (txtEndDT.Text.Trim() != "")
+                DateTime endDT;
+                if (txtEndDT.Text.Trim() != "" && DateTime.TryParse(txtEndDT.Text.Trim(), out endDT))
                 {
-                    strWhere.Append(string.Format(" AND MEMO_DT < N'{0}' ", Convert.ToDateTime(txtEndDT.Text.Trim()).AddDays(1).ToShortDateString()));
+                    strWhere.Append(string.Format(" AND MEMO_DT < N'{0}' ", endDT.AddDays(1).ToShortDateString()));
                 }
             }
             else
