@@ -90,9 +90,9 @@ public class FlowAudit_MyAuditting : PageBase
             strWhere += " and T2.AU_CREATE_DT >='" + strStart.Replace("'", "''") + "'";
         }
         string strEnd = txtEnd.Text;
-        if (!string.IsNullOrEmpty(strEnd))
+        DateTime dtEnd;
+        if (!string.IsNullOrEmpty(strEnd) && DateTime.TryParse(strEnd, out dtEnd))
         {
-            DateTime dtEnd = DateTime.Parse(strEnd);
             DateTime today = dtEnd.AddDays(1);
             strWhere += " and T2.AU_CREATE_DT<'" + today.ToString("yyyy-MM-dd HH:mm:ss") + "'";
         }
