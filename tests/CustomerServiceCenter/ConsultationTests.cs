@@ -150,5 +150,23 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 Assert.Contains("alert('服务咨询编号已存在,请重新输入.');", client.Html);
             }
         }
+
+        [Fact]
+        public void AnEditedConsultationKeepsItsContentAsWritten()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string[] cust = CustomerWithContact(client, "咨询客户" + Guid.NewGuid().ToString("N").Substring(0, 6));
+                string no = Enter(client, cust, "价格 & 运费", "btnSave");
+
+                client.Get(Form + "?Action=EDIT&CCNNO=" + no);
+                string shown = System.Net.WebUtility.HtmlDecode(Regex.Match(client.Html, "name=\"txtContent\"[^>]*>\\s*([^<]*)</textarea>").Groups[1].Value);
+                Assert.Equal("价格 & 运费", shown);
+                client.Post(new Dictionary<string, string> { { "ddlContact", cust[1] }, { "txtContent", shown }, { "btnSave", "x" } });
+                Assert.Contains("alert('更新成功,');", client.Html);
+                client.Get(Form + "?Action=EDIT&CCNNO=" + no);
+                Assert.Matches(">\\s*价格 &amp; 运费</textarea>", client.Html);
+            }
+        }
     }
 }

@@ -42,5 +42,20 @@ namespace Lorrolio.CRMS.Tests.Reports
                 Assert.DoesNotContain(name, Search(client, "3-1", "11-30"));
             }
         }
+
+        [Fact]
+        public void BirthdayCustList_TakesMonthDaysWrittenWithoutSeparator()
+        {
+            string name = "BN" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = CreateCustomerTests.NewCustomer(client, name, "0755-22");
+                CustomerContactTests.SaveNew(client, cust, new Dictionary<string, string> { { "txtName", name + "-mar" }, { "rblSex", "1" }, { "txtBirthday", "1982-03-05" } });
+
+                string html = Search(client, "0301", "0331");
+                Assert.Contains("<td>" + name + "-mar</td>", html);
+                Assert.DoesNotContain(name + "-mar", Search(client, "0401", "0430"));
+            }
+        }
     }
 }

@@ -71,5 +71,16 @@ namespace Lorrolio.CRMS.Tests.Studio
                 Assert.DoesNotContain("CloseWindow()", html);
             }
         }
+
+        [Fact]
+        public void BulletinInfo_CanBeSavedOnceTheRefusedInputIsCorrected()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl).AsBrowser())
+            {
+                string html = Save(client, "BT-later", "to whom", "2", false);
+                Assert.Contains("<span id=\"Req3\" style=\"color:Red;\">*</span>", html);
+                Assert.DoesNotMatch("<input[^>]*name=\"btnSave\"[^>]*disabled", html);
+            }
+        }
     }
 }
