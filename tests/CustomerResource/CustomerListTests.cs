@@ -105,5 +105,26 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains("CloseWindow()", client.Html);
             }
         }
+
+        [Fact]
+        public void SelectCustomers_AreSortedByName()
+        {
+            string name = "序" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                CreateCustomerTests.NewCustomer(client, name + "A", "0755-56");
+                CreateCustomerTests.NewCustomer(client, name + "B", "0755-57");
+                string query = NameQuery(client, name);
+
+                client.Get("CustomerResource/SelectCustomer_sub.aspx?SearchType=multi");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvCustList" }, { "__EVENTARGUMENT", "Sort$CUS_NM_LINE" } });
+                string grid = Grid(client.Html);
+                Assert.True(grid.IndexOf(name + "A") >= 0 && grid.IndexOf(name + "A") < grid.IndexOf(name + "B"), grid);
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvCustList" }, { "__EVENTARGUMENT", "Sort$CUS_NM_LINE" } });
+                grid = Grid(client.Html);
+                Assert.True(grid.IndexOf(name + "B") >= 0 && grid.IndexOf(name + "B") < grid.IndexOf(name + "A"), grid);
+            }
+        }
     }
 }
