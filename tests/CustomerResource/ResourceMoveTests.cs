@@ -76,5 +76,56 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Equal(1, Owns("客户B" + tag, emp));
             }
         }
+
+        [Fact]
+        public void ResourceMove_HandsOnOnlyTheChosenOwnerOfACustomer()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            string first = SystemSetting.EmployeeListTests.NewEmployee("移" + tag + "甲");
+            string second = SystemSetting.EmployeeListTests.NewEmployee("移" + tag + "乙");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CustomerResource/SalesList.aspx?custkey=" + CustomerContactTests.NewCustomer("客户A" + tag));
+                Assert.StartsWith("SetEscOwners", SalesOwnerTests.Add(client, first, "1"));
+                string b = CustomerContactTests.NewCustomer("客户B" + tag);
+                foreach (string emp in new[] { first, second })
+                {
+                    client.Get("CustomerResource/SalesList.aspx?custkey=" + b);
+                    Assert.StartsWith("SetEscOwners", SalesOwnerTests.Add(client, emp, "1"));
+                }
+                client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=10005");
+                client.Post(new Dictionary<string, string> { { "txtSearchName", "移" + tag }, { "AdvancedSearchControl1$txtValue1", "移" + tag },
+                    { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
+                string query = Regex.Match(client.Html, "value=\"(\\d+)\">移" + tag + "<").Groups[1].Value;
+
+                client.Get("CustomerResource/ResourceMoveList.aspx");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                string grid = Grid(client.Html);
+                Assert.Equal(3, Regex.Matches(grid, "移" + tag).Count);
+                client.Post(new Dictionary<string, string> { { Box(grid, "客户A" + tag, "移" + tag + "甲"), "on" }, { Box(grid, "客户B" + tag, "移" + tag + "乙"), "on" },
+                    { "btnReAlloc", "资源移转" } });
+                string chosen = Grid(client.Html);
+                Assert.Equal(Regex.Matches(chosen, "客户A" + tag).Count, Regex.Matches(chosen, "客户B" + tag).Count);
+
+                string to = SystemSetting.EmployeeListTests.NewEmployee("新" + tag);
+                client.Post(new Dictionary<string, string> { { "hdnEmpNo", to }, { "txtEmployeeName", "新" + tag }, { "btnOk", "确定" } });
+                Assert.Equal(1, Owns("客户A" + tag, to));
+                Assert.Equal(1, Owns("客户B" + tag, to));
+                Assert.Equal(1, Owns("客户B" + tag, first));
+                Assert.Equal(0, Owns("客户B" + tag, second));
+            }
+        }
+
+        private static string Box(string grid, string customer, string owner)
+        {
+            foreach (Match row in Regex.Matches(grid, "<tr.*?</tr>", RegexOptions.Singleline))
+            {
+                if (row.Value.Contains(customer) && row.Value.Contains(owner))
+                {
+                    return Regex.Match(row.Value, "name=\"([^\"]*chbSelect)\"").Groups[1].Value;
+                }
+            }
+            return "";
+        }
     }
 }
