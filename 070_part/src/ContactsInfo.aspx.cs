@@ -192,7 +192,7 @@ public partial class CustomerResource_ContactsInfo : PageBase
         if (Request["key"] != null)
         {
             ShowModalDialog2(btnMoreEmail, "SystemSetting_Email", "CustomerResource/CCMEmailsList.aspx?CCM_key=" + Request["key"].Trim(), 715, 520, true);
-            ShowModalDialog2(btnTel, "CustomerResource_ContactTel", "CustomerResource/ContactManTelList.aspx?CCM_key=" + Request["key"].ToString().Trim() + "&custkey=" + Request["custkey"].ToString(), 465, 457, true);
+            ShowModalDialog2(btnTel, "CustomerResource_ContactTel", "CustomerResource/ContactManTelList.aspx?CCM_key=" + HttpUtility.UrlEncode(Request["key"].ToString().Trim()) + "&custkey=" + HttpUtility.UrlEncode(Request["custkey"].ToString()), 465, 457, true);
             // SendMail and SendSMS read the contact's name, address or mobile and key from this page (their opener)
             ShowModalDialog2(btnEmail, "COMMON_LABEL_EMAIL", "CustomerResource/SendMail.aspx", 600, 450, true);
             ShowModalDialog2(btnSMS, "SystemSetting_SMSContent", "CustomerResource/SendSMS.aspx?toPerson=cust", 600, 400, true);
