@@ -34,7 +34,7 @@ public partial class CustomerResource_BusinessGrid :PageBase
                 //商机新增
                 ShowModalDialog2(btnNew, "SMENUFUNC_MENUTEXT_10003_7", "SalesBehavior/NewOrder.aspx?op=new&custkey=" + Request["custKey"].ToString(), 860, 695, true);
                 //更多商机列表
-                ShowModalDialog2(btnBusinessMore, "CODE_DESCR_LOG_CLASS_CD_30017", "SalesBehavior/MoreOrderList.aspx?custkey=" + Request["custkey"].ToString().Trim(), 715, 495, true);
+                ShowModalDialog2(btnBusinessMore, "CODE_DESCR_LOG_CLASS_CD_30017", "SalesBehavior/MoreOrderList.aspx?custkey=" + HttpUtility.UrlEncode(Request["custkey"].ToString().Trim()), 715, 495, true);
             }                
         }
     }
