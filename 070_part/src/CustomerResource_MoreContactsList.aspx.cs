@@ -36,7 +36,7 @@ public partial class CustomerResource_MoreContactsList : PageBase
 
                 tdAction.Visible = authorization;
 
-                ShowModalDialog2(btnNew, "CustomerResource_ContactManage", "CustomerResource/ContactsInfo.aspx?op=new&custkey=" + Request["custkey"].ToString().Trim(), PageWidthHeight.Width_ContactInfo, PageWidthHeight.Height_ContactInfo, true);
+                ShowModalDialog2(btnNew, "CustomerResource_ContactManage", "CustomerResource/ContactsInfo.aspx?op=new&custkey=" + HttpUtility.UrlEncode(Request["custkey"].ToString().Trim()), PageWidthHeight.Width_ContactInfo, PageWidthHeight.Height_ContactInfo, true);
                 BindGridView(ViewState["custkey"].ToString());
             }
             btnDel.Attributes["onclick"] = "return ShowConfirm('" + gvContactList.ClientID + "','"+                     
