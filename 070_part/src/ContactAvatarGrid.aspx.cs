@@ -36,10 +36,10 @@ public partial class CustomerResource_ContactAvatarGrid : PageBase
             ImageButton img=e.Item.FindControl("imgAvatar") as ImageButton;
             if (lbtnName != null)
             {
-                ShowModalDialog2(lbtnName, "CustomerResource_ContactManage", "CustomerResource/ContactsInfo.aspx?op=view&custkey=" + Request["custkey"].ToString() +
+                ShowModalDialog2(lbtnName, "CustomerResource_ContactManage", "CustomerResource/ContactsInfo.aspx?op=view&custkey=" + HttpUtility.UrlEncode(Request["custkey"].ToString()) +
                     "&key=" + lbtnName.CommandArgument, PageWidthHeight.Width_ContactInfo, PageWidthHeight.Height_ContactInfo, true);
 
-                ShowModalDialog2(img, "CustomerResource_ContactManage", "CustomerResource/ContactsInfo.aspx?op=view&custkey=" + Request["custkey"].ToString() +
+                ShowModalDialog2(img, "CustomerResource_ContactManage", "CustomerResource/ContactsInfo.aspx?op=view&custkey=" + HttpUtility.UrlEncode(Request["custkey"].ToString()) +
                     "&key=" + lbtnName.CommandArgument, PageWidthHeight.Width_ContactInfo, PageWidthHeight.Height_ContactInfo, true);
             }
         }
@@ -81,7 +81,7 @@ public partial class CustomerResource_ContactAvatarGrid : PageBase
         {
             LinkButton lbtnName = e.Row.FindControl("lbtnName") as LinkButton;
             Label lblkey = e.Row.FindControl("lblKey") as Label;
-            ShowModalDialog2(lbtnName, "CustomerResource_ContactManage", "CustomerResource/ContactsInfo.aspx?op=view&custkey=" + Request["custkey"].ToString() +
+            ShowModalDialog2(lbtnName, "CustomerResource_ContactManage", "CustomerResource/ContactsInfo.aspx?op=view&custkey=" + HttpUtility.UrlEncode(Request["custkey"].ToString()) +
                 "&key=" + lblkey.Text.Trim(), PageWidthHeight.Width_ContactInfo, PageWidthHeight.Height_ContactInfo, true);
         }
     }
