@@ -40,7 +40,7 @@ public class CustomerResource_ContactTelList : PageBase
                 bool chk = CheckCustAuth(custAuth.Substring(1, 1), Authorization.ValidateCustEsc(ViewState["custkey"].ToString(), UserInfo.EMP_EMP_NO));
                 btnNew.Visible = btnDelete.Visible = chk;
 
-                ShowModalDialog2(btnNew, "CustomerResource_ContactTelInfo", "CustomerResource/ContactTelInfo.aspx?op=new&custkey=" + Request["custkey"].ToString().Trim(), 320, 290, true);
+                ShowModalDialog2(btnNew, "CustomerResource_ContactTelInfo", "CustomerResource/ContactTelInfo.aspx?op=new&custkey=" + HttpUtility.UrlEncode(Request["custkey"].ToString().Trim()), 320, 290, true);
 
                 BindGridView(ViewState["custkey"].ToString());
             }
