@@ -157,7 +157,7 @@ public class CustomerResource_ContactTelInfo : PageBase
         phone.CPH_LST_MAINT_BY = UserInfo.EMP_EMP_NO;
         phone.CPH_LST_MAINT_DT = DateTime.Now;
 
-        if (ViewState["op"].ToString() == "new")
+        if (Convert.ToString(ViewState["op"]) == "new")
         {
             if (custPhonesbll.Add(phone))
             {
