@@ -32,9 +32,9 @@ public partial class MarketingManagement_Orders_CheckOrderList : PageBase
         string empId = UserInfo.EmployeeID;//服务器端用户ID
         string odmt_no = txtOrderNumber.Text;
         string odmt_cust_name = txtCustomerName.Text;
-        string startTime = txtStartDate.Text.Trim() == "" ? "1900-01-01" : txtStartDate.Text.Replace("'", "''");
-        string endTime = string.IsNullOrEmpty(this.txtEndDate.Text.Trim()) ? DateTime.Now.ToShortDateString() : txtEndDate.Text;
-        endTime = Convert.ToDateTime(endTime).AddDays(1).ToShortDateString();
+        DateTime startDate, endDate;
+        string startTime = DateTime.TryParse(txtStartDate.Text.Trim(), out startDate) ? startDate.ToString("yyyy-MM-dd") : "1900-01-01";
+        string endTime = (DateTime.TryParse(txtEndDate.Text.Trim(), out endDate) ? endDate : DateTime.Now).AddDays(1).ToShortDateString();
         StringBuilder whereSBuilder = new StringBuilder();
 
 
