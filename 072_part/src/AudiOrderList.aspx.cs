@@ -31,10 +31,10 @@ public partial class MarketingManagement_Orders_AudiOrderList : PageBase
         string orderNo = txtOrderNumber.Text;
         string custName = txtCustomerName.Text;
 
-        string postDate = txtStartDate.Text.Trim() == "" ? "1900-01-01" : Convert.ToDateTime(txtStartDate.Text).ToShortDateString();
-        string ePosttDate = txtEndDate.Text.Trim() == "" ? DateTime.Now.ToShortDateString() : txtEndDate.Text;
+        DateTime startDate, endDate;
+        string postDate = DateTime.TryParse(txtStartDate.Text.Trim(), out startDate) ? startDate.ToShortDateString() : "1900-01-01";
         StringBuilder str;
-        string dateTime = Convert.ToDateTime(ePosttDate).AddDays(1).ToShortDateString();
+        string dateTime = (DateTime.TryParse(txtEndDate.Text.Trim(), out endDate) ? endDate : DateTime.Now).AddDays(1).ToShortDateString();
         str = new StringBuilder();
         str.Append("a.ODMT_CHECKED=4");
         str.Append(" and a.ODMT_STATUS=0 and a.ODMT_COMPLETE=0 ");
