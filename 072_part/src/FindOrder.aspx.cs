@@ -47,10 +47,10 @@ public partial class MarketingManagement_Orders_FindOrder : PageBase
         string custName = txtCustomerName.Text;
         string statu = drpOrderStatus.SelectedValue;
 
-        string postDate = txtStartDate.Text.Trim() == "" ? "1900-01-01" : Convert.ToDateTime(txtStartDate.Text).ToShortDateString();
-        string ePosttDate = txtEndDate.Text.Trim() == "" ? DateTime.Now.ToShortDateString() : txtEndDate.Text;
+        DateTime startDate, endDate;
+        string postDate = DateTime.TryParse(txtStartDate.Text.Trim(), out startDate) ? startDate.ToShortDateString() : "1900-01-01";
         StringBuilder str;
-        string dateTime = Convert.ToDateTime(ePosttDate).AddDays(1).ToShortDateString();
+        string dateTime = (DateTime.TryParse(txtEndDate.Text.Trim(), out endDate) ? endDate : DateTime.Now).AddDays(1).ToShortDateString();
         str = new StringBuilder();
 
         //如果为经理或管理员则显示全部数据
