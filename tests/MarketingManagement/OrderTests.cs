@@ -199,6 +199,42 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         }
 
         [Fact]
+        public void TwoOrdersCheckedSideBySideEachGetTheirOwnCheck()
+        {
+            string p7 = Product("OT-Monitor", "150");
+            string first = SalesChanceTests.NewCustomer(), second = SalesChanceTests.NewCustomer();
+            Flow("Y", "Y");
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                using (WebFormsClient other = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    string[] nos = new string[2];
+                    string[] custs = { first, second };
+                    for (int i = 0; i < 2; i++)
+                    {
+                        SalesChanceTests.Create(client, custs[i], "显示器采购", "300");
+                        NewOrder(client, custs[i], p7);
+                        nos[i] = Value(client.Html, "txtOrderNumber");
+                        Assert.Contains("ShowConform('新建订单成功并且已经提交审核,编号：" + nos[i] + ",是否继续?')",
+                            client.Post(new Dictionary<string, string> { { "ddlCustomer", custs[i] }, { "drpOrderStatus", "0" }, { "drpPayMode", "1" }, { "drpPayTerm", "1" }, { "txtEmployeeId", "1" }, { "btnSubmission", "Submission" } }));
+                    }
+                    // The first order is opened for its check, then someone else opens the second one.
+                    client.Get("MarketingManagement/Orders/CheckOrder.aspx?orderNumber=" + nos[0]);
+                    other.Get("MarketingManagement/Orders/CheckOrder.aspx?orderNumber=" + nos[1]);
+                    Assert.Contains("ShowConform('订单审核成功并且已经提交审批编号：" + nos[0] + "')",
+                        client.Post(new Dictionary<string, string> { { "rbtnlCheckFlag", "1" }, { "txtCheckContent", "价格合适" }, { "txtEmployeeId", "1" }, { "btnSubmission", "Submission" } }));
+                    Assert.DoesNotContain(">" + nos[0] + "<", Search(client, "CheckOrderList", first));
+                    Assert.Contains(">" + nos[1] + "<", Search(client, "CheckOrderList", second));
+                }
+            }
+            finally
+            {
+                Flow("N", "N");
+            }
+        }
+
+        [Fact]
         public void ACompletedOrderShowsItsState()
         {
             string lamp = Product("OT-Lamp", "30");
