@@ -120,6 +120,38 @@ namespace Lorrolio.CRMS.Tests.SendMail
         }
 
         [Fact]
+        public void StoredMailWithoutRecipientsIsMarkedSentAndTheNextOneGoesOut()
+        {
+            string key = SendMailHost.NewKey().ToLowerInvariant();
+            object gap = SendMailHost.Scalar("SELECT SYS_VALUE FROM SYS_INFO WHERE SYS_ID = 24");
+            SendMailHost.Exec("UPDATE SYS_INFO SET SYS_VALUE = '3600' WHERE SYS_ID = 24");
+            SendMailHost.Exec("UPDATE Email SET Email_Status = 1 WHERE Email_Subject LIKE 'Bulk %' AND Email_Status = 0");
+            // the older one has no recipient left, the newer one has one
+            for (int day = 1; day <= 2; day++)
+                SendMailHost.Exec("INSERT INTO Email (Email_Subject, Email_Body, Email_BodyFormat, Email_Create_DT, Email_from, Email_Send_Time, Email_Status) " +
+                                  "VALUES (@p0, @p1, 0, @p2, 'crm@localhost', @p3, 0)",
+                                  "Bulk " + day + " " + key, "Body " + key, new DateTime(2000, 1, day), DateTime.Now.AddMinutes(-5));
+            int empty = Convert.ToInt32(SendMailHost.Scalar("SELECT Email_Key FROM Email WHERE Email_Subject = @p0", "Bulk 1 " + key));
+            int next = Convert.ToInt32(SendMailHost.Scalar("SELECT Email_Key FROM Email WHERE Email_Subject = @p0", "Bulk 2 " + key));
+            string to = "a-" + key + "@localhost";
+            SendMailHost.Exec("INSERT INTO EmailRelation (ER_Email_Key, ER_EmailType, ER_EmailAddress) VALUES (@p0, 1, @p1)", next, to);
+
+            try
+            {
+                host.Call("mailFunc", SendMailHost.ConnectionString);
+                Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT Email_Status FROM Email WHERE Email_Key = @p0", empty)));
+                host.Call("mailFunc", SendMailHost.ConnectionString);
+                host.Call("SpecialEmailSendTimer_Elapsed", null, null);
+            }
+            finally
+            {
+                SendMailHost.Exec("UPDATE SYS_INFO SET SYS_VALUE = @p0 WHERE SYS_ID = 24", gap);
+            }
+            Assert.Equal("Bulk 2 " + key, SendMailHost.MailsTo(to).Single().Subject);
+            Assert.Equal(1, Convert.ToInt32(SendMailHost.Scalar("SELECT Email_Status FROM Email WHERE Email_Key = @p0", next)));
+        }
+
+        [Fact]
         public void SmsReminderReachesTheGateway()
         {
             string key = SendMailHost.NewKey();
