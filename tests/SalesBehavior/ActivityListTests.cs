@@ -83,5 +83,21 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Contains("disedit.png", row);
             }
         }
+
+        [Fact]
+        public void AnotherEmployeesActivity_IsNotOfferedForDeletionToAUserWhoMayDeleteButNotEdit()
+        {
+            string key = "C" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                ActivityInfoTests.NewActivity(client, CreateCustomerTests.NewCustomer(client, key, "0755-75"), key + "管理员的", new Dictionary<string, string>());
+            string act = ActivityInfoTests.Activity(key + "管理员的")["ACT_KEY"].ToString();
+            // a user of a group that may review and delete activities, not edit them
+            Lorrolio.CRMS.Tests.SystemSetting.GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 30100, "11001000" } }, (user, login) =>
+            {
+                string row = Row(Listed(user, key), act);
+                Assert.Contains(act, row);
+                Assert.Matches("<input[^>]*chkSelect\"[^>]*disabled=\"disabled\"", row);
+            });
+        }
     }
 }
