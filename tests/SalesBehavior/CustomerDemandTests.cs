@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Tests.CustomerResource;
 using Xunit;
@@ -87,6 +90,24 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Single(rows);
                 Assert.Contains("|交货期|", rows[0]);
                 Assert.DoesNotContain("id=" + second, client.Html);
+            }
+        }
+
+        [Fact]
+        public void AFileUploadedOnTheFormIsKeptAndItsLinkGivesIt()
+        {
+            string name = "客户" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string key = Create(client, NewCustomer(client, name, "1"), name, "1", "附件");
+                HttpClient http = (HttpClient)typeof(WebFormsClient).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
+                string url = site.BaseUrl + Form + "?id=" + key;
+                string html = Studio.SchemeAttachmentTests.Post(http, url, http.GetStringAsync(url).Result, new Dictionary<string, string> { { "btnUpload", "上传" } },
+                    "need.txt", Encoding.ASCII.GetBytes("demand file"), "fupFile");
+                Assert.Contains("文件上传成功", html);
+                string link = Regex.Match(html, "<a href=(File/need_\\d+\\.txt) ").Groups[1].Value;
+                Assert.NotEqual("", link);
+                Assert.Equal("demand file", http.GetStringAsync(site.BaseUrl + "SalesBehavior/CustomerDemand/" + link).Result);
             }
         }
 
