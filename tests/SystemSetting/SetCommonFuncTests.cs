@@ -65,5 +65,52 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains(b, Texts(Grid(client.Html, "gvUnsettingMenu")));
             }
         }
+
+        [Fact]
+        public void TheLastShortcutOfAFullPage_MovesDownToTheNextPage()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get(Page);
+                List<string> chosen = new List<string>();
+                try
+                {
+                    // Eleven shortcuts: a full first page of ten and one on the second.
+                    while (chosen.Count < 11)
+                    {
+                        string unset = Grid(client.Html, "gvUnsettingMenu");
+                        Dictionary<string, string> form = new Dictionary<string, string> { { "btnSetShutCutMenu", "x" } };
+                        foreach (string text in Texts(unset))
+                            if (chosen.Count < 11)
+                            {
+                                form[Box(unset, text)] = "on";
+                                chosen.Add(text);
+                            }
+                        client.Post(form);
+                    }
+                    Assert.Equal(chosen.GetRange(0, 10), Texts(Grid(client.Html, "gvShutCutMenu")));
+
+                    // The first moved down to the last row of the first page can still move on to the second page.
+                    for (int i = 0; i < 9; i++)
+                        client.Post(new Dictionary<string, string> { { "ibtnDown.x", "1" }, { "ibtnDown.y", "1" } });
+                    Assert.Equal(chosen[0], Texts(Grid(client.Html, "gvShutCutMenu"))[9]);
+                    Assert.Contains("id=\"ibtnDown\"", client.Html);
+                    client.Post(new Dictionary<string, string> { { "ibtnDown.x", "1" }, { "ibtnDown.y", "1" } });
+                    Assert.Equal(new[] { chosen[0] }, Texts(Grid(client.Html, "gvShutCutMenu")));
+                }
+                finally
+                {
+                    for (int i = 0; i < 2; i++)
+                    {
+                        string shortcuts = Grid(client.Get(Page), "gvShutCutMenu");
+                        Dictionary<string, string> form = new Dictionary<string, string> { { "btnUnsetShutCutMenu", "x" } };
+                        foreach (string text in Texts(shortcuts))
+                            if (chosen.Contains(text))
+                                form[Box(shortcuts, text)] = "on";
+                        client.Post(form);
+                    }
+                }
+            }
+        }
     }
 }
