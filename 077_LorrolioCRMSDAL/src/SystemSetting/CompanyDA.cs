@@ -140,7 +140,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             comm.CommandText = "select CP_LOGO from COMPANY_INFO";
             comm.Connection = conn;
             conn.Open();
-            return comm.ExecuteReader();
+            return comm.ExecuteReader(CommandBehavior.CloseConnection);
         }
 
 
