@@ -76,5 +76,19 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Equal(DateTime.Now.Date.AddDays(7), Convert.ToDateTime(db.ExecuteScalar("SELECT RMD_TRUE_DT FROM SYS_REMIND WHERE RMD_TYPE = 6 AND RMD_CUSK_KEY = N'" + key + "'")).Date);
             }
         }
+
+        [Fact]
+        public void PersonalInfo_ABirthdayOn29FebruaryIsSavedWithItsReminder()
+        {
+            string key = NewCustomer("闰" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + key + "&Status=EDIT");
+                client.Post(new Dictionary<string, string> { { Uc + "txtBirthDay", "2000-2-29" }, { Uc + "btnSave", "x" } });
+                Assert.Contains("alert('更新工作室记录成功！')", client.Html);
+                int year = DateTime.Now.Year;
+                Assert.Equal(new DateTime(year, 2, DateTime.DaysInMonth(year, 2)), Convert.ToDateTime(db.ExecuteScalar("SELECT RMD_TRUE_DT FROM SYS_REMIND WHERE RMD_TYPE = 0 AND RMD_CUSK_KEY = N'" + key + "'")).Date);
+            }
+        }
     }
 }
