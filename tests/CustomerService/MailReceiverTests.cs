@@ -129,5 +129,22 @@ namespace Lorrolio.CRMS.Tests.CustomerService
                 Assert.Contains("disabled", Regex.Match(client.Html, "<input[^>]*name=\"btnDeleteAll\"[^>]*>").Value);
             }
         }
+
+        [Fact]
+        public void Receivers_AddAllWithoutAQueryAddsNobody()
+        {
+            string cust = "邮件客户" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string key = CreateCustomerTests.NewCustomer(client, cust, "0755-0");
+                const string Uc = "ctl00$ContentPlaceHolder1$CustPersonalInfo1$";
+                client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + key + "&Status=EDIT");
+                client.Post(new Dictionary<string, string> { { Uc + "txtEmail", key + "@crm.cn" }, { Uc + "btnSave", "x" } });
+                client.Get(Add);
+                client.Post(new Dictionary<string, string> { { "btnAll", "x" } });
+                Assert.Contains("CloseWindow()", client.Html);
+                Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(*) FROM RECEIVER WHERE RCV_CUST_KEY = '" + key + "'")));
+            }
+        }
     }
 }
