@@ -990,6 +990,11 @@ public partial class CustomerService_GroupMailSend : global::PageBase
                                 return;
                             }
                         }
+                        string[] blockedExts = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".config", ".cshtml", ".vbhtml", ".svc", ".rem", ".soap", ".cer", ".asa", ".cdx", ".shtml", ".shtm", ".stm", ".php", ".jsp" };
+                        if (Array.IndexOf(blockedExts, Path.GetExtension(fname1).Trim().ToLowerInvariant()) >= 0)
+                        {
+                            return;
+                        }
                         fname = this.UserInfo.EMP_EMP_NO + "_" + Guid.NewGuid().ToString() + Path.GetExtension(fname);//renaming the filename
                         addPath = upLoadPath + "/" + fname1;
                         if (!IsDirectChildOf(upLoadPath, addPath))
