@@ -148,5 +148,19 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Empty(Search(client, cust));
             }
         }
+
+        [Fact]
+        public void TheViewOffersTheAssignOnlyForAChanceGivenToNobody()
+        {
+            string given = NewCustomer(), free = NewCustomer();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Create(client, given, "打印机采购", "5000");
+                Create(client, free, "复印机采购", "800", "");
+                Func<string, string> assign = cust => Regex.Match(client.Get("SalesBehavior/SalesChance/ViewSales.aspx?salesNum=" + Chances(cust)[0]), "<input[^>]*name=\"btnAssign\"[^>]*>").Value;
+                Assert.Contains("disabled", assign(given));
+                Assert.DoesNotContain("disabled", assign(free));
+            }
+        }
     }
 }
