@@ -313,7 +313,7 @@ public class Studio_TrackOutContactList : PageBase
             bool showAll = ViewState["ShowAll"].ToString() == "1";
 
             //不是业务员不能编辑拜访客户
-            if (updateAuth && Method.FixToInt(hfEmpRel.Value) <= 0)
+            if (Method.FixToInt(hfEmpRel.Value) <= 0)
             {
                 updateAuth = false;
                 DelAuth = false;
