@@ -62,8 +62,8 @@ public partial class SalesBehavior_TrackAndContactList : PageBase
                                         GetMutillanguageForScript("COMMON_Message_Delete_Warn")
                                         + "')";
 
-            // A custkey query string limits the list to that customer and sets ShowAll to "1", so
-            // InitGrid keeps these rights and ConditionStr skips the employee relation filter.
+            // A custkey query string limits the list to that customer and sets ShowAll, so
+            // InitGrid keeps these rights.
             if (Request.QueryString.Count > 0)
             {
                 ViewState["IsPostBacktrack"] = "0";
@@ -73,7 +73,7 @@ public partial class SalesBehavior_TrackAndContactList : PageBase
                     // Single quotes in custkey are doubled to keep it inside the N'...' literal.
                     string qryFilter = string.Format(" AND b.CUST_KEY = N'{0}' ", custkey.Replace("'", "''"));
                     ViewState["qryFilter"] = qryFilter;
-                    ViewState["ShowAll"] = "1";
+                    ViewState["ShowAll"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.CompetitionProduct, ConstantEnum.Operate.View) ? "1" : "0";
                     ViewState["UpdateAuth"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.TrackContact,
                                                                 ConstantEnum.Operate.Modify) ? "1" : "0";
                     ViewState["DelAuth"] = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.TrackContact,
