@@ -209,6 +209,41 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             }
         }
 
+        /// <summary>An order in force (confirmed while AuditProcessInfo lets an order take effect on its confirmation) made void with
+        /// 作废 on its page: the void status is saved, not only shown.</summary>
+        [Fact]
+        public void OrderInForce_MadeVoid_IsSavedVoid()
+        {
+            string name = "废" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                SaveOrder(client, OwnedCustomer(client, name), name + "商机", new[] { "P" + name, "甲" + name, "100", "1", "100" });
+                string orderNo = Value(client.Html, "txtOrderNO");
+                string before = Convert.ToString(db.ExecuteScalar("SELECT SY_VALUE FROM SYSSLB WHERE SY_NO = 9"));
+                Action<string> effect = flag =>
+                {
+                    client.Get("SystemSetting/AuditProcessInfo.aspx");
+                    client.Post(new Dictionary<string, string> { { "btnUpate", "修改" } });
+                    client.Post(new Dictionary<string, string> { { "ddlOrderEffFlag", flag }, { "btnSave", "保存" } });
+                };
+                effect("0");
+                try
+                {
+                    Confirm(client, orderNo);
+                }
+                finally
+                {
+                    effect(before);
+                }
+                Func<string> status = () => Convert.ToString(db.ExecuteScalar("SELECT SO_ORDER_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = N'" + orderNo + "'"));
+                Assert.Equal("8", status());
+
+                client.Get("SalesBehavior/NewOrder.aspx?op=view&key=" + orderNo);
+                client.Post(new Dictionary<string, string> { { "btnInvalid", "作废" } });
+                Assert.Equal("9", status());
+            }
+        }
+
         [Fact]
         public void OrderWithoutProducts_IsRefusedWithTheCodesMessage()
         {
