@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using Lorrolio.CRMS.Common;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.CustomerResource
@@ -62,6 +63,27 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 client.Post(new Dictionary<string, string> { { box, "on" }, { Uc + "btnDelete", "" } });
                 Assert.DoesNotContain("服务很好", Grid(client.Html));
                 Assert.Contains("<td>送货慢了两天</td>", Grid(client.Html));
+            }
+        }
+
+        /// <summary>An edited comment dates the customer's last activity today, as a new one does (the customer's activity dated in
+        /// the past first).</summary>
+        [Fact]
+        public void AnEditedCommentDatesTheCustomersActivityToday()
+        {
+            SqlHelper db = SqlHelper.GetInstance();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string key = CreateCustomerTests.NewCustomer(client, "意见" + Guid.NewGuid().ToString("N").Substring(0, 6), "0755-72");
+                client.Get(Form + "?model=new&CustId=" + key);
+                client.Post(new Dictionary<string, string> { { "txtComments", "包装破损" }, { "btnSave", "保存" } });
+                string id = Convert.ToString(db.ExecuteScalar("SELECT CCO_KEY FROM CUST_COMMENTS WHERE CCO_CUST_KEY = N'" + key + "'"));
+                db.ExecuteNonquery("UPDATE CUST SET CUS_LST_ACTIVITY_DT = '2020-01-01' WHERE CUST_KEY = N'" + key + "'");
+
+                client.Get(Form + "?model=Update&CommId=" + id);
+                client.Post(new Dictionary<string, string> { { "txtComments", "包装破损已换货" }, { "btnSave", "保存" } });
+                Assert.Contains("window.returnValue = true;window.close();", client.Html);
+                Assert.Equal(DateTime.Today, Convert.ToDateTime(db.ExecuteScalar("SELECT CUS_LST_ACTIVITY_DT FROM CUST WHERE CUST_KEY = N'" + key + "'")).Date);
             }
         }
 
