@@ -113,6 +113,27 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             }
         }
 
+        /// <summary>On the contract's edit its two payment items are deleted one after the other, each the first row the grid shows.</summary>
+        [Fact]
+        public void PayItems_DeletedOneAfterTheOther_OnTheEdit_AreBothGone()
+        {
+            string p = "删" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string[] nos;
+                string orders = NewOrderTests.Orders(client, p, out nos);
+                NewContract(client, orders, nos[0], p, "600", "400");
+                string no = Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'").Rows[0]["SC_NO"].ToString();
+                client.Get(Info + "?op=edit&key=" + no);
+                Assert.Contains("400.00", Grid(client.Html, "gvPayterms"));
+                client.Post(new Dictionary<string, string> { { "gvPayterms$ctl02$chkSelect", "on" }, { "btndel", "删除" } });
+                Assert.DoesNotContain("600.00", Grid(client.Html, "gvPayterms"));
+                Assert.Contains("400.00", Grid(client.Html, "gvPayterms"));
+                client.Post(new Dictionary<string, string> { { "gvPayterms$ctl02$chkSelect", "on" }, { "btndel", "删除" } });
+                Assert.DoesNotContain("400.00", Grid(client.Html, "gvPayterms"));
+            }
+        }
+
         [Fact]
         public void PayItemsShortOfTheTotal_OrASecondContractOfTheOrder_AreRefused()
         {
