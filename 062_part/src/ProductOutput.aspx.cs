@@ -70,7 +70,7 @@ public partial class SystemSetting_ProductOutput : PageBase
         LogHelper.WriteBusinessLog(LogClass.COMMON, "", this.UserInfo.EMP_EMP_NO , LogEditType.Import);
 
         ProductListBL bl = new ProductListBL();
-        DataTable dt = bl.GetExportList(where, hfFdOrder.Value, hfWhere.Value, out formatstr);
+        DataTable dt = bl.GetExportList(where, hfFdOrder.Value, Convert.ToString(Session["ProductExportWhere"]), out formatstr);
         ExportToExcel export = new ExportToExcel();
         export.Title = GetMutillanguage("SystemSetting_ProductInfo"); ;
         export.FormatStr = formatstr;
