@@ -85,6 +85,28 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         }
 
         [Fact]
+        public void AProductTickedOnTheSecondPage_IsTheOneDeleted()
+        {
+            SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM PRODUCT WHERE PROD_SHORT_DESC = N'QP-Pen'");
+            string pen = MarketAnalysis.ProductTests.NewProduct(site.BaseUrl, "QP-Pen", "1");
+            using (WebFormsClient list = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                list.Get(List);
+                // Eleven rows of quantities 1 to 11: ten on the first page, the eleventh on the second.
+                for (int qty = 1; qty <= 11; qty++)
+                {
+                    Assert.Contains("window.parent.close()", Add(list, pen, "QP-Pen", "个", qty.ToString(), "1"));
+                    list.Post(new Dictionary<string, string> { { "ctl02$btn_Add", "增加" } });
+                }
+                Assert.Contains("value=\"66.00\" readonly=\"ReadOnly\" name=\"ctl02$txt_Total\"", list.Html);
+                list.Post(new Dictionary<string, string> { { "__EVENTTARGET", "ctl02$pagerNav" }, { "__EVENTARGUMENT", "2" } });
+                Assert.Contains("<td>11</td><td>" + pen + "</td><td>QP-Pen</td><td>个</td><td>11</td>", list.Html);
+                list.Post(new Dictionary<string, string> { { "ctl02$gv_Producets$ctl02$chkSelect", "on" }, { "ctl02$btn_Del", "删除" } });
+                Assert.Contains("value=\"55.00\" readonly=\"ReadOnly\" name=\"ctl02$txt_Total\"", list.Html);
+            }
+        }
+
+        [Fact]
         public void TheProductLookup_AnswersWithTheProductOrNothing()
         {
             SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM PRODUCT WHERE PROD_SHORT_DESC = N'QP-Chair'");
