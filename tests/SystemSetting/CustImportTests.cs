@@ -110,6 +110,26 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             http.Dispose();
         }
 
+        [Fact]
+        public void AWordInAWholeNumberColumn_IsLoggedNotImported()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            HttpClient http = ProductInfoTests.LoggedIn(site.BaseUrl);
+            byte[] book = ImportProductInfoTests.Workbook(new[] {
+                new[] { "公司", "客户类型" }, new[] { "类型甲" + tag, "2" }, new[] { "类型乙" + tag, "大客户" } });
+            Dictionary<string, string> form = Hidden(Configure(http, book, "custs.xls"));
+            form["hiddenField"] = "0|公司|CUS_NM_LINE|0|CUST|2|200#1|客户类型|CUS_TYP_CD|0|CUST|1|0";
+            form["btnImport"] = "导入";
+            string html = http.PostAsync("SystemSetting/ImportMapped.aspx", new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+            string mainId = Regex.Match(html, "IMN_MAINID=([0-9]+)").Groups[1].Value;
+
+            SqlHelper db = SqlHelper.GetInstance();
+            Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("SELECT CUS_TYP_CD FROM CUST WHERE CUS_NM_LINE = N'类型甲" + tag + "'")));
+            Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM CUST WHERE CUS_NM_LINE = N'类型乙" + tag + "'")));
+            Assert.Contains("第3行第2列：须为整数。", Convert.ToString(db.ExecuteScalar("SELECT IMN_REMARK FROM Import_Main WHERE IMN_MAINID = " + mainId)));
+            http.Dispose();
+        }
+
         private static string StandardImport(HttpClient http, byte[] file, string overWrite)
         {
             MultipartFormDataContent body = new MultipartFormDataContent();
