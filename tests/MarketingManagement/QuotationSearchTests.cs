@@ -96,6 +96,23 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         }
 
         [Fact]
+        public void AQuotationChosenOnTheSecondPage_IsTheOneDeleted()
+        {
+            for (int i = 1; i <= 11; i++)
+                EnterQuotation("QP-" + i.ToString("00"), "QP翻页客户");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Assert.Equal(10, Search(client, "", "QP翻页").Count);
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*pagerNav)&#39;,&#39;2&#39;\\)").Groups[1].Value }, { "__EVENTARGUMENT", "2" } });
+                KeyValuePair<string, string> last = Assert.Single(Rows(client.Html));
+                client.Post(new Dictionary<string, string> { { last.Value, "on" }, { Field(client.Html, "btn_Del"), "删除" } });
+                Assert.Contains("alert('已删除指定的报价单!')", client.Html);
+                Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM QUOTMAST WHERE QUOT_NO = N'" + last.Key + "'")));
+                Assert.Equal(10, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM QUOTMAST WHERE QUOT_NO LIKE N'QP-%'")));
+            }
+        }
+
+        [Fact]
         public void AQuotationAnOrderUses_CannotBeChosen_AndTheSearchDatesAreChecked()
         {
             EnterQuotation("QS-20", "QS订单客户");
