@@ -100,7 +100,8 @@ public partial class CustomerResource_CustExport : PageBase
     /// </summary>
     public void btnExport_Click(object sender, EventArgs e)
     {
-        hfWhere.Value = hfWhere1.Value + GetSelectedCust();
+        hfWhere.Value = Convert.ToString(this.ViewState["strWhere"]) + GetSelectedCust();
+        Session["CustExportWhere"] = hfWhere.Value;
         ShowModalDialog2(this.btnExport, "COMMON_Button_ExportToExcel", "CustomerResource/CustListExport.aspx", 480, 600, false);
     }
 
@@ -109,7 +110,8 @@ public partial class CustomerResource_CustExport : PageBase
     /// </summary>
     public void btnExport_Up_Click(object sender, EventArgs e)
     {
-        hfWhere.Value = hfWhere1.Value + GetSelectedCust();
+        hfWhere.Value = Convert.ToString(this.ViewState["strWhere"]) + GetSelectedCust();
+        Session["CustExportWhere"] = hfWhere.Value;
         ShowModalDialog2(this.btnExport_Up, "COMMON_Button_ExportToExcel", "CustomerResource/CustListExport.aspx", 480, 600, false);
     }
     /// <summary>
