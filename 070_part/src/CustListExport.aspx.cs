@@ -86,7 +86,7 @@ public partial class CustomerResource_CustListExport : PageBase
         CustBLL bll = new CustBLL();
         string fdValue = "";
         bool ifExportTel = Authorization.Validate(UserInfo.USER_ID, UserControl.导出电话, Operate.执行);
-        DataTable dt = bll.GetExportList(fdOrder, hfFdOrder.Value, Method.FixToInt(hfViewType.Value), UserInfo.EMP_EMP_NO, hfWhere.Value,ifExportTel, ref fdValue);
+        DataTable dt = bll.GetExportList(fdOrder, hfFdOrder.Value, Method.FixToInt(hfViewType.Value), UserInfo.EMP_EMP_NO, Convert.ToString(Session["CustExportWhere"]),ifExportTel, ref fdValue);
 
         ExportToExcel export = new ExportToExcel();
         export.Title = GetMutillanguage("SMENUFUNC_MENUTEXT_10001_1");   //客户资源管理
