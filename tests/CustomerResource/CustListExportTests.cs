@@ -31,19 +31,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 CreateCustomerTests.NewCustomer(client, name + "丙", "0755-85");
 
                 // The list page (CustExport) lists the three by a saved query and hands on the condition of the two chosen.
-                client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=2");
-                client.Post(new Dictionary<string, string> { { "txtSearchName", name }, { "AdvancedSearchControl1$txtValue0", name }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
-                string query = Regex.Match(client.Html, "value=\"(\\d+)\">" + name + "<").Groups[1].Value;
+                string query = CustomerListTests.NameQuery(client, name);
                 client.Get("SystemSetting/CustExport.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
-                string grid = Regex.Match(client.Html, "<table[^>]*id=\"gvCustList\".*?</table>", RegexOptions.Singleline).Value;
-                Dictionary<string, string> export = new Dictionary<string, string> { { "btnExport", "导出" } };
-                foreach (string key in new[] { first, second })
-                {
-                    string row = Regex.Match(grid, "<tr>(?:(?!</tr>).)*" + key + ".*?</tr>", RegexOptions.Singleline).Value;
-                    export[Regex.Match(row, "name=\"([^\"]*chkSelect)\"").Groups[1].Value] = "on";
-                }
-                client.Post(export);
+                string grid = CustomerListTests.Grid(client.Html);
+                client.Post(new Dictionary<string, string> { { CustomerListTests.Box(grid, first), "on" }, { CustomerListTests.Box(grid, second), "on" }, { "btnExport", "导出" } });
 
                 client.Get("CustomerResource/CustListExport.aspx");
                 MatchCollection boxes = Regex.Matches(client.Html, "name=\"([^\"]*chkSelect)\"");

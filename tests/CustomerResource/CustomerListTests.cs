@@ -23,19 +23,19 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         }
 
         /// <summary>A query of the customer module whose customer name contains the given text; its id.</summary>
-        private static string NameQuery(WebFormsClient client, string name)
+        internal static string NameQuery(WebFormsClient client, string name)
         {
             client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=2");
             client.Post(new Dictionary<string, string> { { "txtSearchName", name }, { "AdvancedSearchControl1$txtValue0", name }, { "AdvancedSearchControl1$chkDisplay0", "on" }, { "btnSave", "保存" } });
             return Regex.Match(client.Html, "value=\"(\\d+)\">" + name + "<").Groups[1].Value;
         }
 
-        private static string Grid(string html)
+        internal static string Grid(string html)
         {
             return Regex.Match(html, "<table[^>]*id=\"gvCustList\".*?</table>", RegexOptions.Singleline).Value;
         }
 
-        private static string Box(string grid, string text)
+        internal static string Box(string grid, string text)
         {
             string row = Regex.Match(grid, "<tr>(?:(?!</tr>).)*" + text + ".*?</tr>", RegexOptions.Singleline).Value;
             return Regex.Match(row, "name=\"([^\"]*chkSelect)\"").Groups[1].Value;

@@ -45,10 +45,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                     client.Get("CustomerResource/SalesList.aspx?custkey=" + CustomerContactTests.NewCustomer(name));
                     Assert.StartsWith("SetEscOwners", SalesOwnerTests.Add(client, emp, "1"));
                 }
-                client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=10005");
-                client.Post(new Dictionary<string, string> { { "txtSearchName", "移" + tag }, { "AdvancedSearchControl1$txtValue1", "移" + tag },
-                    { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
-                string query = Regex.Match(client.Html, "value=\"(\\d+)\">移" + tag + "<").Groups[1].Value;
+                string query = OwnerQuery(client, "移" + tag);
 
                 client.Get("CustomerResource/ResourceMoveList.aspx");
                 Assert.DoesNotContain(tag, Grid(client.Html));
@@ -93,10 +90,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                     client.Get("CustomerResource/SalesList.aspx?custkey=" + b);
                     Assert.StartsWith("SetEscOwners", SalesOwnerTests.Add(client, emp, "1"));
                 }
-                client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=10005");
-                client.Post(new Dictionary<string, string> { { "txtSearchName", "移" + tag }, { "AdvancedSearchControl1$txtValue1", "移" + tag },
-                    { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
-                string query = Regex.Match(client.Html, "value=\"(\\d+)\">移" + tag + "<").Groups[1].Value;
+                string query = OwnerQuery(client, "移" + tag);
 
                 client.Get("CustomerResource/ResourceMoveList.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
@@ -114,6 +108,15 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Equal(1, Owns("客户B" + tag, first));
                 Assert.Equal(0, Owns("客户B" + tag, second));
             }
+        }
+
+        /// <summary>A saved query of the resource move (10005) whose second column (the owner) contains the text; its id.</summary>
+        private static string OwnerQuery(WebFormsClient client, string owner)
+        {
+            client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=10005");
+            client.Post(new Dictionary<string, string> { { "txtSearchName", owner }, { "AdvancedSearchControl1$txtValue1", owner },
+                { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
+            return Regex.Match(client.Html, "value=\"(\\d+)\">" + owner + "<").Groups[1].Value;
         }
 
         private static string Box(string grid, string customer, string owner)

@@ -32,23 +32,11 @@ namespace Lorrolio.CRMS.Tests.Reports
                 nos[n - 1] = NewOrderTests.Value(client.Html, "txtOrderNO");
             }
             if (made != null) made(nos);
-            string before = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT SY_VALUE FROM SYSSLB WHERE SY_NO = 9"));
-            Action<string> effect = flag =>
-            {
-                client.Get("SystemSetting/AuditProcessInfo.aspx");
-                client.Post(new Dictionary<string, string> { { "btnUpate", "修改" } });
-                client.Post(new Dictionary<string, string> { { "ddlOrderEffFlag", flag }, { "btnSave", "保存" } });
-            };
-            effect("0");
-            try
+            NewOrderTests.InForceOnConfirmation(client, () =>
             {
                 foreach (string no in new[] { nos[0], nos[1] })
                     Assert.Contains("window.returnValue = true;", NewOrderTests.Confirm(client, no));
-            }
-            finally
-            {
-                effect(before);
-            }
+            });
             return nos;
         }
 

@@ -124,6 +124,28 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return client.Post(new Dictionary<string, string> { { "btnSubmitToComplete", "确认" } });
         }
 
+        /// <summary>The confirmations done while AuditProcessInfo lets an order take effect on its confirmation (so the orders are in
+        /// force), the setting put back after them.</summary>
+        internal static void InForceOnConfirmation(WebFormsClient client, Action confirm)
+        {
+            string before = Convert.ToString(db.ExecuteScalar("SELECT SY_VALUE FROM SYSSLB WHERE SY_NO = 9"));
+            Action<string> effect = flag =>
+            {
+                client.Get("SystemSetting/AuditProcessInfo.aspx");
+                client.Post(new Dictionary<string, string> { { "btnUpate", "修改" } });
+                client.Post(new Dictionary<string, string> { { "ddlOrderEffFlag", flag }, { "btnSave", "保存" } });
+            };
+            effect("0");
+            try
+            {
+                confirm();
+            }
+            finally
+            {
+                effect(before);
+            }
+        }
+
         /// <summary>A saved query of the order module (30070) for the customer's name; its id.</summary>
         internal static string OrderQuery(WebFormsClient client, string custName)
         {
@@ -219,22 +241,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             {
                 SaveOrder(client, OwnedCustomer(client, name), name + "商机", new[] { "P" + name, "甲" + name, "100", "1", "100" });
                 string orderNo = Value(client.Html, "txtOrderNO");
-                string before = Convert.ToString(db.ExecuteScalar("SELECT SY_VALUE FROM SYSSLB WHERE SY_NO = 9"));
-                Action<string> effect = flag =>
-                {
-                    client.Get("SystemSetting/AuditProcessInfo.aspx");
-                    client.Post(new Dictionary<string, string> { { "btnUpate", "修改" } });
-                    client.Post(new Dictionary<string, string> { { "ddlOrderEffFlag", flag }, { "btnSave", "保存" } });
-                };
-                effect("0");
-                try
-                {
-                    Confirm(client, orderNo);
-                }
-                finally
-                {
-                    effect(before);
-                }
+                InForceOnConfirmation(client, () => Confirm(client, orderNo));
                 Func<string> status = () => Convert.ToString(db.ExecuteScalar("SELECT SO_ORDER_STATUS FROM SALES_ORDER WHERE SO_ORDER_NO = N'" + orderNo + "'"));
                 Assert.Equal("8", status());
 
