@@ -50,7 +50,7 @@ namespace Lorrolio.CRMS.BLL.CustomerServiceCenter
 
         public static DataTable GetCustVisitInfoByTypeAndObject(int typeID, string objectNo)
         {
-            return GetCustVisitInfoByTypeAndObject(typeID, objectNo);
+            return CustDealServiceDA.GetCustVisitInfoByTypeAndObject(typeID, objectNo);
         }
 
         public void Update(CustDealServiceData model)
