@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 
 namespace Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression
 {
@@ -251,12 +252,12 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression
                                             if (OneTerm.SqlFunc == "1")
                                             {
                                                 TermSQL = " WHERE " + OneTerm.FieldName
-                                                       + " " + OneTerm.Operator + " " + OneTerm.Value + "  ";
+                                                       + " " + OneTerm.Operator + " " + NumericLiteral(OneTerm.Value) + "  ";
                                             }
                                             else
                                             {
                                                 TermSQL = " WHERE " + OneTerm.TableName + "." + OneTerm.FieldName
-                                                       + " " + OneTerm.Operator + " " + OneTerm.Value + "  ";
+                                                       + " " + OneTerm.Operator + " " + NumericLiteral(OneTerm.Value) + "  ";
                                             }
                                         }
                                     }
@@ -267,12 +268,12 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression
                                             if (OneTerm.SqlFunc == "1")
                                             {
                                                 TermSQL = TermSQL + OneTerm.LogicValue + OneTerm.FieldName + " "
-                                                           + OneTerm.Operator + " " + OneTerm.Value + "  ";
+                                                           + OneTerm.Operator + " " + NumericLiteral(OneTerm.Value) + "  ";
                                             }
                                             else
                                             {
                                                 TermSQL = TermSQL + OneTerm.LogicValue + OneTerm.TableName + "." + OneTerm.FieldName + " "
-                                                       + OneTerm.Operator + " " + OneTerm.Value + "  ";
+                                                       + OneTerm.Operator + " " + NumericLiteral(OneTerm.Value) + "  ";
                                             }
                                         }
                                         else
@@ -297,11 +298,11 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression
                             if ((string.IsNullOrEmpty(GroupbySQL)))
                             {
                                 GroupbySQL = " GROUP BY CUST.CUST_KEY HAVING " + OneTerm.SqlFunc + " "
-                                                + OneTerm.Operator + OneTerm.Value + " ";
+                                                + OneTerm.Operator + NumericLiteral(OneTerm.Value) + " ";
                             }
                             else
                             {
-                                GroupbySQL = GroupbySQL + OneTerm.LogicValue + " " + OneTerm.SqlFunc + OneTerm.Operator + OneTerm.Value + " ";
+                                GroupbySQL = GroupbySQL + OneTerm.LogicValue + " " + OneTerm.SqlFunc + OneTerm.Operator + NumericLiteral(OneTerm.Value) + " ";
                             }
                         }
                     }
@@ -310,7 +311,7 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression
 
                     if (!blFirST)
                     {
-                        FinalSQL = FinalSQL + " WHERE CUST_KEY IN (" + LogicTemp + ")";
+                        FinalSQL = FinalSQL + " WHERE (CUST_KEY IN (" + LogicTemp + ")";
                         blFirST = true;
                     }
                     else
@@ -318,6 +319,7 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression
                         FinalSQL = FinalSQL + SQLTerm.LogicOperate + " CUST_KEY IN (" + LogicTemp + ")";
                     }
                 }
+                FinalSQL = FinalSQL + ")";
                 switch (CustType)
                 {
                     case "1":
@@ -447,6 +449,17 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression
         private static string EscapeLiteral(string value)
         {
             return value == null ? string.Empty : value.Replace("'", "''");
+        }
+
+        private static string NumericLiteral(string value)
+        {
+            decimal number;
+            if (string.IsNullOrEmpty(value)) return string.Empty;   // IS NULL / IS NOT NULL on an aggregate take no value
+            if (!decimal.TryParse(value.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            {
+                throw new ArgumentException("Value must be numeric.", "value");
+            }
+            return value.Trim();
         }
 
         private bool CheckTableName(string TableName)
