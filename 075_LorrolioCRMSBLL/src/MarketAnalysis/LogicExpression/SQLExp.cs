@@ -148,13 +148,13 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression
 			bool Hunt = false;
 			List<Int32> lngDel = new List<Int32>();
 
-			// Collection indexes are 1-based here, so both loops run from 1 to Count inclusive.
-			i = 1;
-			while (i <= _SQLTables.Count)
+			// Collection indexes are 0-based here, so both loops run from 0 to Count exclusive.
+			i = 0;
+			while (i < _SQLTables.Count)
 			{
 				Hunt = false;
-				j = 1;
-				while (j <= _SQLFields.Count)
+				j = 0;
+				while (j < _SQLFields.Count)
 				{
 					if (_SQLTables[i].TableName == _SQLFields[j].TableName)
 					{
@@ -166,15 +166,13 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.LogicExpression
 				if (!Hunt) lngDel.Add(i);
 				i++;
 			}
-			// Removal is by the indexes recorded before any removal. If colSQLTable.Remove is
-			// positional, each removal shifts the later items; with 3 tables where 1 and 2 must
-			// go, removing 1 moves the old 2 into slot 1, so the second removal deletes the old 3
-			// instead.
-			i = 0;
-			while(i<lngDel.Count)
+			// Removal is by the indexes recorded before any removal, taken from the highest down,
+			// so a positional removal never shifts an index still waiting to be removed.
+			i = lngDel.Count - 1;
+			while(i>=0)
 			{
 				_SQLTables.Remove(lngDel[i]);
-				i++;
+				i--;
 			}
 			return _SQLTables.Count;
 		}
