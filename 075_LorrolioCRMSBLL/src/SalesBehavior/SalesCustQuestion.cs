@@ -41,7 +41,11 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
                 if (set != null)
                 {
                     DataTable table = set.Tables["SALES_CUST_QUESTION"];
-                    if (table.Rows[0]["SCQ_CREATE_BY"].ToString() == userId)
+                    if (table.Rows.Count == 0)
+                    {
+                        num = 0;
+                    }
+                    else if (table.Rows[0]["SCQ_CREATE_BY"].ToString() == userId)
                     {
                         if (table.Rows[0]["SCQ_QUEST_STATUS_CD"].ToString() == "1")
                         {
