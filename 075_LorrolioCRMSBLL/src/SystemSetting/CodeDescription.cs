@@ -300,9 +300,8 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
 			{
 				if (ExceptionManager.HandleException(ex, "CRMS"))
 					throw;
-				// If the handler absorbs the error, result keeps its prior value, which is still
-				// true when the failure came from the delete call itself.
-				return result;
+				// If the handler absorbs the error, the delete is reported as failed.
+				return false;
 			}
 			return result;
 		}
