@@ -34,7 +34,7 @@ namespace Lorrolio.CRMS.Common
 
             if (cell.Controls.Count > 0)
             {
-                if (!value.Equals(DBNull.Value))
+                if (value != null && !value.Equals(DBNull.Value))
                 {
                     Calendar c1 = (Calendar)cell.Controls[0];
                     DateTime selectedDate = Convert.ToDateTime(value);
@@ -58,7 +58,7 @@ namespace Lorrolio.CRMS.Common
                 // Add the Calendar to the cell
                 cell.Controls.Add(checkBox);
                 // Bind the DataBinding event of the cell to OnDataBindField event handler.
-                if (this.DataField.Length > 0)
+                if (this.DataField.Length > 0 && (rowState & DataControlRowState.Insert) == 0)
                     cell.DataBinding += new EventHandler(OnDataBindField);
             }
             else
