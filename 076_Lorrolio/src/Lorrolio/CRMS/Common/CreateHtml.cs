@@ -45,7 +45,7 @@ namespace Lorrolio.CRMS.Common
             strCharset += "<fieldset><legend>问卷调查</legend>";
             strCharset += "<table width='100%' valign=top border=0 cellspacing=0 cellpadding=3 align=center>";
             strCharset += "<tr><td>";
-            strCharset += ques.InvName;
+            strCharset += HttpUtility.HtmlEncode(ques.InvName);
             strCharset += "</td></tr>";
             strCharset += "</table>";
 
@@ -66,7 +66,7 @@ namespace Lorrolio.CRMS.Common
                 {
                     strContext += "</font>";
                 }
-                strContext += ques.Questions[i].InvQustText;
+                strContext += HttpUtility.HtmlEncode(ques.Questions[i].InvQustText);
                 strContext += "</td></tr>";
                 switch (ques.Questions[i].InvQustTypeCd)
                 {
@@ -79,7 +79,7 @@ namespace Lorrolio.CRMS.Common
                             String strItem = "<input id='{0}' name='{1}' type='radio' value='{2}'/>";
                             strItem = String.Format(strItem, "rad" + sQust.Options[j].InvQustItemId, sQust.InvQustId, sQust.Options[j].InvQustItemSeq);
                             strContext += strItem;
-                            strContext += sQust.Options[j].InvQustItemText;
+                            strContext += HttpUtility.HtmlEncode(sQust.Options[j].InvQustItemText);
                             strContext += "</td></tr>";
                         }
                         break;
@@ -92,7 +92,7 @@ namespace Lorrolio.CRMS.Common
                             String strItem = "<input id='{0}' name='{1}' type='checkbox' value='{2}'/>";
                             strItem = String.Format(strItem, "chk" + mQust.Options[j].InvQustItemId, mQust.InvQustId, mQust.Options[j].InvQustItemSeq);
                             strContext += strItem;
-                            strContext += mQust.Options[j].InvQustItemText;
+                            strContext += HttpUtility.HtmlEncode(mQust.Options[j].InvQustItemText);
                             strContext += "</td></tr>";
                         }
                         break;
@@ -139,7 +139,7 @@ namespace Lorrolio.CRMS.Common
             strCharset += "<fieldset><legend>问卷调查</legend>";
             strCharset += "<table width='100%' valign=top border=0 cellspacing=0 cellpadding=3 align=center>";
             strCharset += "<tr><td>";
-            strCharset += ques.InvName;
+            strCharset += HttpUtility.HtmlEncode(ques.InvName);
             strCharset += "</td></tr>";
             strCharset += "</table>";
 
@@ -160,7 +160,7 @@ namespace Lorrolio.CRMS.Common
                 {
                     strContext += "</font>";
                 }
-                strContext += ques.Questions[i].InvQustText;
+                strContext += HttpUtility.HtmlEncode(ques.Questions[i].InvQustText);
                 strContext += "</td></tr>";
                 switch (ques.Questions[i].InvQustTypeCd)
                 {
@@ -173,7 +173,7 @@ namespace Lorrolio.CRMS.Common
                             String strItem = "<input id='{0}' name='{1}' type='radio' value='{2}'/>";
                             strItem = String.Format(strItem, "rad" + sQust.Options[j].InvQustItemId, sQust.InvQustId, sQust.Options[j].InvQustItemSeq);
                             strContext += strItem;
-                            strContext += sQust.Options[j].InvQustItemText;
+                            strContext += HttpUtility.HtmlEncode(sQust.Options[j].InvQustItemText);
                             strContext += "</td></tr>";
                         }
                         break;
@@ -186,7 +186,7 @@ namespace Lorrolio.CRMS.Common
                             String strItem = "<input id='{0}' name='{1}' type='checkbox' value='{2}'/>";
                             strItem = String.Format(strItem, "chk" + mQust.Options[j].InvQustItemId, mQust.InvQustId, mQust.Options[j].InvQustItemSeq);
                             strContext += strItem;
-                            strContext += mQust.Options[j].InvQustItemText;
+                            strContext += HttpUtility.HtmlEncode(mQust.Options[j].InvQustItemText);
                             strContext += "</td></tr>";
                         }
                         break;
