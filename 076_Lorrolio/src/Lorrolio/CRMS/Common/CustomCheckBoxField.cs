@@ -51,7 +51,7 @@ namespace Lorrolio.CRMS.Common
 			// cell has no controls, the base BoundField binding is used instead.
 			if (cell.Controls.Count > 0)
 			{
-				if (!o.Equals(DBNull.Value))
+				if (o != null && !o.Equals(DBNull.Value))
 				{
 					CheckBox chkb = (CheckBox)cell.Controls[0];
 
