@@ -43,6 +43,9 @@ namespace Lorrolio.CRMS.Common
                 case DateInterval.Hour:
                     type = "小时";
                     break;
+                case DateInterval.Day:
+                    type = "天";
+                    break;
                 case DateInterval.Week:
                     type = "周";
                     break;

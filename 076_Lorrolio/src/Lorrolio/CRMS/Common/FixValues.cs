@@ -85,8 +85,7 @@ namespace Lorrolio.CRMS.Common
 public enum DateInterval
 {
     /// <summary>
-    /// The members are implicitly numbered 0 to 7. Day has no name in GetDateIntervalName, so it
-    /// gives an empty string there.
+    /// The members are implicitly numbered 0 to 7.
     /// </summary>
     Second,
     Minute,
