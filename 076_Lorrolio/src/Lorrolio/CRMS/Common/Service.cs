@@ -24,6 +24,7 @@ namespace Lorrolio.CRMS.Common
         /// user "u1" with report 3 gives "u13sqltext".
         /// </summary>
         private static Hashtable warehouse;
+        private static readonly object _syncRoot = new object();
         private string _userID;
         private Function _reportID;
 
@@ -73,12 +74,12 @@ namespace Lorrolio.CRMS.Common
             // order must not change.
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(System.Web.HttpContext.Current.Server.MapPath("~/Files/ReportIndex.xml"));
             string xpath = "index/user[@name = \"{0}\"]";
             xpath = string.Format(xpath, UserID);
             XmlNode node;
-            lock (doc)
+            lock (_syncRoot)
             {
+                doc.Load(System.Web.HttpContext.Current.Server.MapPath("~/Files/ReportIndex.xml"));
                 node = doc.SelectSingleNode(xpath);
                 if (node != null)
                 {
@@ -144,13 +145,13 @@ namespace Lorrolio.CRMS.Common
         {
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(System.Web.HttpContext.Current.Server.MapPath("~/Files/ReportIndex.xml"));
             // When the user has no node for this report, nothing is stored.
             string xpath = "index/user[@name = \"{0}\"]/report[@id= \"{1}\"]";
             xpath = string.Format(xpath, UserID, ReportID.ToString("D"));
             XmlNode node;
-            lock (doc)
+            lock (_syncRoot)
             {
+                doc.Load(System.Web.HttpContext.Current.Server.MapPath("~/Files/ReportIndex.xml"));
                 node = doc.SelectSingleNode(xpath);
                 if (node != null)
                 {
@@ -176,12 +177,12 @@ namespace Lorrolio.CRMS.Common
         {
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(System.Web.HttpContext.Current.Server.MapPath("~/Files/ReportIndex.xml"));
             string xpath = "index/user[@name = \"{0}\"]/report[@id = \"{1}\"]";
             xpath = string.Format(xpath, UserID, ReportID.ToString("D"));
             XmlNode node;
-            lock (doc)
+            lock (_syncRoot)
             {
+                doc.Load(System.Web.HttpContext.Current.Server.MapPath("~/Files/ReportIndex.xml"));
                 node = doc.SelectSingleNode(xpath);
                 if (node != null)
                 {
@@ -206,12 +207,12 @@ namespace Lorrolio.CRMS.Common
         {
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(System.Web.HttpContext.Current.Server.MapPath("~/Files/ReportIndex.xml"));
             string xpath = "index/user[@name = \"{0}\"]/report[@id = \"{1}\"]";
             xpath = string.Format(xpath, UserID, ReportID.ToString("D"));
             XmlNode node;
-            lock (doc)
+            lock (_syncRoot)
             {
+                doc.Load(System.Web.HttpContext.Current.Server.MapPath("~/Files/ReportIndex.xml"));
                 node = doc.SelectSingleNode(xpath);
                 if (node != null)
                 {
@@ -244,7 +245,10 @@ namespace Lorrolio.CRMS.Common
             // returned.
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(System.Web.HttpContext.Current.Server.MapPath("~/Files/ReportIndex.xml"));
+            lock (_syncRoot)
+            {
+                doc.Load(System.Web.HttpContext.Current.Server.MapPath("~/Files/ReportIndex.xml"));
+            }
             string xpath = "index/user[@name = \"{0}\"]/report[@id = \"{1}\"]";
             xpath = string.Format(xpath, UserID, ReportID.ToString("D"));
 
@@ -372,7 +376,7 @@ namespace Lorrolio.CRMS.Common
             {
                 // Puts context in place of the placeholder and keeps its trailing semicolon. For
                 // example, "template2;" becomes "Link;" when context is "Link".
-                orgHead = orgHead.Replace("template" + order, context);
+                orgHead = orgHead.Replace("template" + order + ";", context + ";");
             }
             else
             {
