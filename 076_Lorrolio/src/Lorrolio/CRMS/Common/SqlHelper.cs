@@ -20,6 +20,7 @@ namespace Lorrolio.CRMS.Common
         private Database database;
         private static SqlHelper sqlHelper = null;
         private static SqlHelper sqlHelperWithPara = null;
+        private string databaseName;
 
         /// <summary>
         /// 数据库的连接字串
@@ -67,16 +68,18 @@ namespace Lorrolio.CRMS.Common
         }
 
         /// <summary>
-        /// The named instance is cached on first use, so later calls return that first database
-        /// whatever provider name they pass.
+        /// The named instance is cached, and a new one is created when a different provider name
+        /// is passed.
         /// </summary>
         public static SqlHelper GetInstance(string databaseProvider)
         {
-            if (sqlHelperWithPara == null)
+            SqlHelper helper = sqlHelperWithPara;
+            if (helper == null || helper.databaseName != databaseProvider)
             {
-                sqlHelperWithPara = new SqlHelper(databaseProvider);
+                helper = new SqlHelper(databaseProvider);
+                sqlHelperWithPara = helper;
             }
-            return sqlHelperWithPara;
+            return helper;
         }
 
 
@@ -85,6 +88,7 @@ namespace Lorrolio.CRMS.Common
             // databaseProvider names a database entry in the block's configuration, not a provider
             // type.
             this.database = DatabaseFactory.CreateDatabase(databaseProvider);
+            this.databaseName = databaseProvider;
         }
 
         #endregion
