@@ -305,7 +305,7 @@ namespace ValraLix
 					tessss=Int32.Parse(s1);
 					// Only a number within 1..PageCount is kept. Anything else leaves
 					// InputPageNumber unchanged and raises no event. Text that cannot be parsed
-					// throws a FormatException, which the general catch rewraps.
+					// is ignored the same way.
 					if(tessss>0 && tessss<=this.PageCount)
 					{
 						this.InputPageNumber=s1;
@@ -313,6 +313,12 @@ namespace ValraLix
 						// The GO submit postback carries no event argument.
 						Page.RegisterRequiresRaiseEvent(this);
 					}
+				}
+				catch(FormatException)
+				{
+				}
+				catch(OverflowException)
+				{
 				}
 				catch(InvalidCastException)
 				{
