@@ -88,9 +88,9 @@ namespace ValraLix
 						{
 							// With a custom style set, the info text is replaced by a per-page and
 							// page x/y summary before being rendered.
-							p.CustomInfoText = "<font style=\"font-name:宋体;font-size:11pt;\">每页：" + 
+							string infoText = "<font style=\"font-name:宋体;font-size:11pt;\">每页：" + 
 								p.PageSize + "条记录, 当前页/总页数：" + p.CurrentPageIndex + "/" + p.PageCount + "</font>";
-							new LiteralControl("<font style=\"" + p.CustomInfoStyle + "\">" + p.CustomInfoText + "</font>").RenderControl(writer2);
+							new LiteralControl("<font style=\"" + p.CustomInfoStyle + "\">" + infoText + "</font>").RenderControl(writer2);
 						}
 					}
 					new LiteralControl("</tr></td><td align='right'>").RenderControl(writer2);
@@ -493,9 +493,9 @@ namespace ValraLix
 						}
 						else
 						{
-							p.CustomInfoText = "<font style=\"font-name:宋体;font-size:11pt;\">每页：" + 
+							string infoText = "<font style=\"font-name:宋体;font-size:11pt;\">每页：" + 
 								p.PageSize + "条记录, 当前页/总页数：" + p.CurrentPageIndex + "/" + p.PageCount + "</font>";
-							new LiteralControl("<font style=\"" + p.CustomInfoStyle + "\">" + p.CustomInfoText + "</font>").RenderControl(writer2);
+							new LiteralControl("<font style=\"" + p.CustomInfoStyle + "\">" + infoText + "</font>").RenderControl(writer2);
 						}
 					}
 				
