@@ -77,7 +77,7 @@ public enum type_Mode
 			else
 			{
 				///如果设为多文件上传，则执行此循环
-				if(System.IO.File.Exists(Page.Server.MapPath(Http + ddl_View.SelectedItem.Value)) == true && IsInUploadFolder(Http + ddl_View.SelectedItem.Value))
+				if(ddl_View.SelectedItem != null && System.IO.File.Exists(Page.Server.MapPath(Http + ddl_View.SelectedItem.Value)) == true && IsInUploadFolder(Http + ddl_View.SelectedItem.Value))
 				{
 					str_Value = Http + ddl_View.SelectedItem.Value;
 					str_Text = Http + ddl_View.SelectedItem.Text;
@@ -372,15 +372,15 @@ public enum type_Mode
 					str_Value = Text.Split(',');
 					for(i = 0; i < str_Text.Length; i++)
 					{
-						ListItem list = new ListItem(str_Value[i],str_Text[i]);
+						ListItem list = new ListItem(str_Value[i].Replace(Http,""),str_Text[i].Replace(Http,""));
 						newDdl_View.Items.Add(list);
 					}
 					newTxt_View.Text = Text.Replace(Http,"");
 					newBtn_Del.Enabled = true;
-					newBtn_UpFile.Enabled = false;
+					newBtn_UpFile.Enabled = true;
 				}
 				newBtn_Del.Enabled = true;
-				newBtn_UpFile.Enabled = false;
+				newBtn_UpFile.Enabled = true;
 			}
 			Controls.Add(new LiteralControl("</td></tr></table></td></tr><tr><td colSpan='2'><TABLE cellSpacing='0' cellPadding='0' width='100%' height='100%' border='0'><tr  height='28'><td  style='FILTER: dropshadow(color=#F2F8DA,offx=1,offy=1);' vAlign='center'><FONT face='宋体' size='2' color='#666666'>&nbsp;&nbsp;"));
 			//创建附加信息控件
@@ -407,6 +407,7 @@ public enum type_Mode
 			string str_DataRandom;
 			str_DataRandom = DateTime.Now.ToString();
 			str_DataRandom = str_DataRandom.Replace(":","");
+			str_DataRandom = str_DataRandom.Replace("/","");
 			str_DataRandom = str_DataRandom.Replace("-","");
 			str_DataRandom = str_DataRandom.Replace(" ","");
 			Random ran = new Random();
