@@ -96,8 +96,9 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.ContactMan
         public int GetMaxKey()
         {
             string strSql = "select max(CCO_KEY) from CCM_COMMENTS";
-            // On an empty table MAX returns NULL, which Convert.ToInt32 turns into 0.
-            return Convert.ToInt32( database.ExecuteScalar(strSql));
+            // On an empty table MAX returns NULL, which is returned as 0.
+            object maxKey = database.ExecuteScalar(strSql);
+            return maxKey == DBNull.Value ? 0 : Convert.ToInt32(maxKey);
         }
         public DataTable GetListByKey(string key)
         {
