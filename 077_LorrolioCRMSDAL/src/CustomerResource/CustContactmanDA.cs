@@ -258,7 +258,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             strSql.Append("SELECT \r\n\t                            [CCM_KEY],[CCM_NAME],[CCM_NICKNAME],\r\n\t                            (SELECT CDE_CODE_DESCR FROM CODE_DESCR WHERE CDE_INT_TYP_CD = 'CCM_LEVEL' AND CDE_CODE=[CCM_LEVEL]) [CCM_LEVEL],\r\n\t                            [CCM_OFC_TEL],[CCM_MOB],[CCM_HOME_TEL],[CCM_EMAIL],[CCM_HOMEPAGE],[CCM_QQ],[CCM_MSN],\r\n\t                            (SELECT CDE_CODE_DESCR FROM CODE_DESCR WHERE CDE_INT_TYP_CD = 'PER_MARIT_STAT_CD' AND CDE_CODE=[CCM_MARIT_STAT_CD]) [CCM_MARIT_STAT_CD],\r\n\t                            (SELECT CDE_CODE_DESCR FROM CODE_DESCR WHERE CDE_INT_TYP_CD = 'PER_EDUC_LEVEL_CD' AND CDE_CODE=[CCM_STUDENT_CD]) [CCM_STUDENT_CD],\r\n\t                            (SELECT CDE_CODE_DESCR FROM CODE_DESCR WHERE CDE_INT_TYP_CD = 'CCM_HEALTH_CD' AND CDE_CODE=[CCM_HEALTH_CD]) [CCM_HEALTH_CD],\r\n\t                            [CCM_DEFORMITY],[CCM_CR_DT],[CCM_UP_DT] \r\n                            FROM CUST_CONTACTMAN \r\n            ");
             if (strWhere.Trim() != "")
             {
-                strSql.Append(" where CCM_DEL_FG<>1 and" + strWhere);
+                strSql.Append(" where CCM_DEL_FG<>1 and " + strWhere);
             }
             else
             {
