@@ -36,7 +36,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                     new SqlParameter("@CUS_ID_NO",SqlDbType.NVarChar),               //varchar
                     new SqlParameter("@CUS_ID_SRC",SqlDbType.NVarChar),                //varchar
                     new SqlParameter("@CUS_ID_EXP_DT",SqlDbType.DateTime),                  // date
-                    new SqlParameter("@CUS_ID_MAINT_DT",SqlDbType.SmallInt),                // sys_maint
+                    new SqlParameter("@CUS_ID_MAINT_DT",SqlDbType.DateTime),                // sys_maint
                     new SqlParameter("@CUS_ID_ISSUE_CNTRY",SqlDbType.NVarChar),        // varchar
                
                     new SqlParameter("@CUS_NM_TYP_CD",SqlDbType.SmallInt),                  // typ
@@ -67,7 +67,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
               
                     new SqlParameter("@CUS_LISTING_IND",SqlDbType.SmallInt),                    // ind
                     new SqlParameter("@CUS_STAT_CD",SqlDbType.SmallInt),                    // typ   
-                    new SqlParameter("@CUS_STAT_MAINT_DT",SqlDbType.SmallInt),              // sys_maint
+                    new SqlParameter("@CUS_STAT_MAINT_DT",SqlDbType.DateTime),              // sys_maint
                     new SqlParameter("@CUS_POTENTAIL_IND",SqlDbType.SmallInt),              // ind
                     new SqlParameter("@CUS_EMP_FLG",SqlDbType.SmallInt),                    //integeger
                     new SqlParameter("@CUS_GOOD_STND_IND",SqlDbType.SmallInt),              //ind
@@ -207,7 +207,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                     new SqlParameter("@CUS_ID_NO",SqlDbType.NVarChar),               //varchar
                     new SqlParameter("@CUS_ID_SRC",SqlDbType.NVarChar),                //varchar
                     new SqlParameter("@CUS_ID_EXP_DT",SqlDbType.DateTime),                  // date
-                    new SqlParameter("@CUS_ID_MAINT_DT",SqlDbType.SmallInt),                // sys_maint
+                    new SqlParameter("@CUS_ID_MAINT_DT",SqlDbType.DateTime),                // sys_maint
                     new SqlParameter("@CUS_ID_ISSUE_CNTRY",SqlDbType.NVarChar),        // varchar
                
                     new SqlParameter("@CUS_NM_TYP_CD",SqlDbType.SmallInt),                  // typ
@@ -238,7 +238,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
               
                     new SqlParameter("@CUS_LISTING_IND",SqlDbType.SmallInt),                    // ind
                     new SqlParameter("@CUS_STAT_CD",SqlDbType.SmallInt),                    // typ   
-                    new SqlParameter("@CUS_STAT_MAINT_DT",SqlDbType.SmallInt),              // sys_maint
+                    new SqlParameter("@CUS_STAT_MAINT_DT",SqlDbType.DateTime),              // sys_maint
                     new SqlParameter("@CUS_POTENTAIL_IND",SqlDbType.SmallInt),              // ind
                     new SqlParameter("@CUS_EMP_FLG",SqlDbType.SmallInt),                    //integeger
                     new SqlParameter("@CUS_GOOD_STND_IND",SqlDbType.SmallInt),              //ind
@@ -614,7 +614,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
                 blnSuccess = UpdateCustomer(baseCust);
                 blnSuccess &= new PersonalCustomerInfo().UpdatePerCustomer(per);
                 blnSuccess &= UpdateCustomerLike(custKey, ht);
-                return true;
+                return blnSuccess;
             }
             catch
             {
@@ -633,7 +633,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             {
                 bool blnSuccess = UpdateCustomer(baseCust);
                 blnSuccess &= new CustomerNonProperty().UpdateCustomerProperty(nonPer);
-                return true;
+                return blnSuccess;
             }
             catch
             {
