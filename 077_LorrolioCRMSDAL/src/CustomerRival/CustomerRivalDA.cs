@@ -62,7 +62,7 @@ namespace Lorrolio.CRMS.DAL.CustomerRival
         {
 
             StringBuilder sb = new StringBuilder();
-            sb.Append("insert into RIVALIFO values(@Riva_no,");
+            sb.Append("insert into RIVALIFO (Riva_no,Riva_name,Riva_principal,Riva_mark_area,Riva_industry,Riva_intro,Riva_default) values(@Riva_no,");
             sb.Append("@Riva_name,@Riva_principal,@Riva_mark_area,@Riva_industry,@Riva_intro,@Riva_default)");
 
             SqlParameter[] parameter =
@@ -89,7 +89,7 @@ namespace Lorrolio.CRMS.DAL.CustomerRival
         {
 
             StringBuilder sb = new StringBuilder();
-            sb.Append("insert into RIVALLINK values(@RIVL_NO,@RIVL_ID,");
+            sb.Append("insert into RIVALLINK (RIVL_NO,RIVL_ID,RIVL_TYPE_CD,RIVL_VALUE,RIVL_DEFAULT) values(@RIVL_NO,@RIVL_ID,");
             sb.Append("@RIVL_TYPE_CD,@RIVL_VALUE,@RIVL_DEFAULT)");
 
             SqlParameter[] parameter =
@@ -112,7 +112,7 @@ namespace Lorrolio.CRMS.DAL.CustomerRival
         {
 
             StringBuilder sb = new StringBuilder();
-            sb.Append("insert into RIVALPROD values(@RIVP_NO,@RIVP_ID,");
+            sb.Append("insert into RIVALPROD (RIVP_NO,RIVP_ID,RIVP_NAME,RIVP_CLASS,RIVP_SPEC,RIVP_TYPE,RIVP_PRICE,RIVP_UNIT,RIVP_INTRO,RIVP_COME_DT,RIVP_CUR_INTRO,RIVP_MERIT,RIVP_FLAW,RIVP_DEFAULT,RIVP_MAIN) values(@RIVP_NO,@RIVP_ID,");
             sb.Append("@RIVP_NAME ,@RIVP_CLASS ,@RIVP_SPEC ,@RIVP_TYPE ,@RIVP_PRICE ,@RIVP_UNIT ,@RIVP_INTRO ,@RIVP_COME_DT ,@RIVP_CUR_INTRO ,@RIVP_MERIT,@RIVP_FLAW,@RIVP_DEFAULT,@RIVP_MAIN )");
 
             SqlParameter[] parameter =
@@ -156,7 +156,7 @@ namespace Lorrolio.CRMS.DAL.CustomerRival
         {
 
             StringBuilder sb = new StringBuilder();
-            sb.Append("insert into RIVALPLOY values( @RIVY_NO,@RIVY_ID,");
+            sb.Append("insert into RIVALPLOY (RIVY_NO,RIVY_ID,RIVY_TITLE,RIVY_DT,RIVY_PLACE,RIVY_PRINCIPAL,RIVY_CLASS,RIVY_TEXT,RIVY_RESULT,RIVY_DEFAULT) values( @RIVY_NO,@RIVY_ID,");
             sb.Append("@RIVY_TITLE,@RIVY_DT,@RIVY_PLACE,@RIVY_PRINCIPAL,@RIVY_CLASS,@RIVY_TEXT,@RIVY_RESULT,@RIVY_DEFAULT)");
 
             SqlParameter[] parameter =
