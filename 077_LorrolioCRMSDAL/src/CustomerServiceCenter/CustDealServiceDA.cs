@@ -212,7 +212,7 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
 
         public static DataTable GetCustInfoById(string custId)
         {
-            string cmdText = "SELECT c.CUST_KEY,c.CUS_NM_LINE,c.CUS_PHONE_NO,v.CV_KEY,v.cv_object_type_cd,v.CV_VISIT_DT,v.cv_content FROM CUST c LEFT JOIN Cust_visit v ON c.CUST_KEY = v.cv_Key WHERE c.CUST_KEY = '" + Quote(custId) + "'";
+            string cmdText = "SELECT c.CUST_KEY,c.CUS_NM_LINE,c.CUS_PHONE_NO,v.CV_KEY,v.cv_object_type_cd,v.CV_VISIT_DT,v.cv_content FROM CUST c LEFT JOIN Cust_visit v ON c.CUST_KEY = v.CV_CUST_KEY WHERE c.CUST_KEY = '" + Quote(custId) + "'";
             DataSet dataSet = new DataSet();
             database.LoadData(cmdText, dataSet, "custInfo");
             return dataSet.Tables[0];
