@@ -183,16 +183,16 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
                 {
                     // A column with no placeholder is appended to the end as an extra " and "
                     // condition.
-                    if (sql.IndexOf("@" + words[1]) < 0)
+                    if (ReplaceOutsideLiterals(sql, "@" + words[1], "") == sql)
                     {
                         sql = sql + " and " + words[1] + " " + words[0] + " '" + EscapeSql(Convert.ToString(parm.Value)) + "'";
                     }
                     else
                     {
-                        sql = sql.Replace("@" + words[1], words[1] + " " + words[0] + " '" + EscapeSql(Convert.ToString(parm.Value)) + "'");
+                        sql = ReplaceOutsideLiterals(sql, "@" + words[1], words[1] + " " + words[0] + " '" + EscapeSql(Convert.ToString(parm.Value)) + "'");
                     }
                 }
-                else { sql = sql.Replace("@" + words[1], "1 = 1"); }
+                else { sql = ReplaceOutsideLiterals(sql, "@" + words[1], "1 = 1"); }
                 i++;
             }
 
@@ -281,16 +281,16 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
                 {
                     // A column with no placeholder in the query is appended as an extra " and "
                     // condition. This lets callers filter on columns the base query does not name.
-                    if (sql.IndexOf("@" + words[1]) < 0)
+                    if (ReplaceOutsideLiterals(sql, "@" + words[1], "") == sql)
                     {
                         sql = sql + " and " + words[1] + " " + words[0] + " '" + EscapeSql(Convert.ToString(parm.Value)) + "'";
                     }
                     else
                     {
-                        sql = sql.Replace("@" + words[1], words[1] + " " + words[0] + " '" + EscapeSql(Convert.ToString(parm.Value)) + "'");
+                        sql = ReplaceOutsideLiterals(sql, "@" + words[1], words[1] + " " + words[0] + " '" + EscapeSql(Convert.ToString(parm.Value)) + "'");
                     }
                 }
-                else { sql = sql.Replace("@" + words[1], "1 = 1"); }
+                else { sql = ReplaceOutsideLiterals(sql, "@" + words[1], "1 = 1"); }
                 i++;
             }
             //分页参数
@@ -957,6 +957,31 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
             // Doubles each single quote so a value can sit inside a quoted SQL literal: O'Neil
             // becomes O''Neil. Null is returned as null.
             return value == null ? null : value.Replace("'", "''");
+        }
+
+        /// <summary>
+        /// 仅替换SQL字符串常量之外的占位符
+        /// </summary>
+        internal static string ReplaceOutsideLiterals(string sql, string token, string replacement)
+        {
+            StringBuilder result = new StringBuilder();
+            bool inLiteral = false;
+            int i = 0;
+            while (i < sql.Length)
+            {
+                if (!inLiteral && string.CompareOrdinal(sql, i, token, 0, token.Length) == 0)
+                {
+                    result.Append(replacement);
+                    i += token.Length;
+                }
+                else
+                {
+                    if (sql[i] == '\'') inLiteral = !inLiteral;
+                    result.Append(sql[i]);
+                    i++;
+                }
+            }
+            return result.ToString();
         }
 
         /// <summary>
