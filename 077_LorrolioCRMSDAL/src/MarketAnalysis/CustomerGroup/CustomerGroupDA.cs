@@ -180,6 +180,8 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
             {
                 
 
+                transaction.Dispose();
+                connection.Close();
             }
         }
 
@@ -231,6 +233,8 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
             finally
             {
                
+                transaction.Dispose();
+                connection.Close();
             }
         }
 
@@ -310,18 +314,29 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
             whereCondition = whereCondition.Substring(0, whereCondition.LastIndexOf("OR",whereCondition.Length ));
             whereCondition1 = whereCondition1.Substring(0, whereCondition1.LastIndexOf("OR",whereCondition1.Length ));
             int ret = int.MinValue;
+            DbConnection connection = database.Conn;
+            connection.Open();
+            DbTransaction transaction = connection.BeginTransaction();
             try
             {
-                ret = database.ExecuteNonquery(" DELETE CUSTOMER_GROUP WHERE " + whereCondition);
-                ret = database.ExecuteNonquery(" DELETE CUST_CUST_GRP_REL WHERE " + whereCondition1);
+                ret = database.ExecuteNonquery(CommandType.Text, " DELETE CUSTOMER_GROUP WHERE " + whereCondition, transaction);
+                database.ExecuteNonquery(CommandType.Text, " DELETE CUST_CUST_GRP_REL WHERE " + whereCondition1, transaction);
+                transaction.Commit();
 
             }
             catch (Exception e)
             {
+                 transaction.Rollback();
+                 ret = int.MinValue;
                  if (ExceptionManager.HandleException(e, "CRMS"))
                  {
                      throw;
                  }
+            }
+            finally
+            {
+                transaction.Dispose();
+                connection.Close();
             }
 
             return ret > 0;
@@ -365,11 +380,17 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
             }
             catch (Exception ex)
             {
+                transaction.Rollback();
+                ret = int.MinValue;
                 if (ExceptionManager.HandleException(ex, "CRMS"))
                 {
-                    transaction.Rollback();
                     throw ex;
                 }
+            }
+            finally
+            {
+                transaction.Dispose();
+                connection.Close();
             }
             
 
@@ -550,6 +571,8 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
             finally
             {
                 
+                transaction.Dispose();
+                connection.Close();
             }
         }
 
@@ -588,6 +611,8 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.CustomerGroup
             finally
             {
                 
+                transaction.Dispose();
+                connection.Close();
             }
         }
 
