@@ -176,6 +176,11 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
                 catch
                 {
                     trans.Rollback();
+                    conn.Close();
+                    strSql = "DELETE FROM PROMOTION WHERE PRO_PROM_ID=@PRO_PROM_ID";
+                    SqlParameter[] parmsDel = { new SqlParameter("@PRO_PROM_ID", SqlDbType.Int) };
+                    parmsDel[0].Value = NewPromoId;
+                    database.ExecuteNonqueryWithParam(CommandType.Text, strSql, parmsDel);
                     return 0;
                 }
                 finally
@@ -411,7 +416,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
                 else
                     parms2[2].Value = Convert.ToDateTime(EndDT);
                 parms2[3].Value = CustGroupKey;
-                database.ExecuteNonqueryWithParam(CommandType.Text, strSql,parms2); 
+                database.ExecuteNonqueryWithParam(CommandType.Text, strSql, trans, parms2); 
                 
                 //更新Promotion状态--测试中
                 strSql = "Update Promotion set pro_stat_cd=1 where pro_prom_id=@PROMOID";
@@ -420,7 +425,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
                     new SqlParameter("@PROMOID", SqlDbType.Int)
                 };
                 parms3[0].Value = Convert.ToInt32(PromoId);
-                database.ExecuteNonqueryWithParam(CommandType.Text, strSql, parms3);
+                database.ExecuteNonqueryWithParam(CommandType.Text, strSql, trans, parms3);
 
                 //更新Promotion CUSTGROUP 状态 --测试中
                 strSql = "UPDATE prom_cust_grp_rel set pcgr_status_flg = 1 WHERE pcgr_prom_id=@PROMID AND pcgr_grp_key=@CustGroupKey";
@@ -431,7 +436,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
                 };
                 parms4[0].Value = Convert.ToInt32(PromoId);
                 parms4[1].Value = CustGroupKey;
-                database.ExecuteNonqueryWithParam(CommandType.Text, strSql, parms4);
+                database.ExecuteNonqueryWithParam(CommandType.Text, strSql, trans, parms4);
 
                 trans.Commit();
                 return true;
@@ -478,7 +483,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
                 };
                 parms2[0].Value = Convert.ToInt32(PromoId);
                 parms2[1].Value = CustGroupKey;
-                database.ExecuteNonqueryWithParam(CommandType.Text, strSql, parms2);
+                database.ExecuteNonqueryWithParam(CommandType.Text, strSql, trans, parms2);
 
                 trans.Commit();
                 return true;
@@ -632,7 +637,8 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
             catch(Exception e)
             {
                 string strErr = e.ToString();
-                trans.Rollback();
+                if (trans.Connection != null)
+                    trans.Rollback();
                 return false;
             }
             finally
