@@ -234,7 +234,11 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                 trans.Commit();
                 //发送短信
                 SMSFunctions smsFuncions = new SMSFunctions();
-                smsFuncions.SendSMS(dr, dtPayMent, userID);
+                try
+                {
+                    smsFuncions.SendSMS(dr, dtPayMent, userID);
+                }
+                catch { }
                 return true;
              }
              catch
@@ -337,8 +341,13 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                 new SqlParameter("@SCP_SC_NO", drNew["SC_NO"].ToString())
             };
             // The schedule is replaced wholesale: every stored row is deleted, then the current
-            // rows are inserted. These statements run without a transaction.
-            database.ExecuteNonqueryWithParam(sql, parametersDelete);
+            // rows are inserted. These statements run in one transaction.
+            SqlConnection con = database.Conn as SqlConnection;
+            con.Open();
+            SqlTransaction trans = con.BeginTransaction();
+            try
+            {
+            database.ExecuteNonqueryWithParam(CommandType.Text, sql, trans, parametersDelete);
 
             sql = @"insert into SALES_CONT_PAY(SCP_SC_NO,SCP_SEQ,SCP_PAY_PERC,SCP_PAY_AMT,SCP_PAY_DT) values
                             (@SCP_SC_NO,@SCP_SEQ,@SCP_PAY_PERC,@SCP_PAY_AMT,@SCP_PAY_DT)";
@@ -350,8 +359,19 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                  if (dtPayMent.Rows[i]["SCP_SC_NO"] is DBNull) continue;
                  dtPayMent.Rows[i]["SCP_SC_NO"] = drNew["SC_NO"].ToString();
                  SqlParameter[] parametersPayMent = GetParameters(dtPayMent, i);
-                 database.ExecuteNonqueryWithParam(sql, parametersPayMent);
+                 database.ExecuteNonqueryWithParam(CommandType.Text, sql, trans, parametersPayMent);
              }
+                trans.Commit();
+            }
+            catch
+            {
+                trans.Rollback();
+                return false;
+            }
+            finally
+            {
+                con.Close();
+            }
             //发送短信
             SMSFunctions smsFuncions = new SMSFunctions();
             smsFuncions.SendSMS(drNew, dtPayMent, userID);
@@ -493,6 +513,10 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                 trans.Rollback();
                 return false;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -531,6 +555,10 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
             {
                 trans.Rollback();
                 return false;
+            }
+            finally
+            {
+                con.Close();
             }
         }
     }
