@@ -25,9 +25,9 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
 		                            a.* 
                             FROM Quotitem a
                                 inner join CODE_DESCR b on a.QUIT_PAYMODE=b.CDE_CODE  --付款方式
-                                left join CODE_DESCR c on a.QUIT_PAYTERM=c.CDE_CODE --付款条件
+                                left join CODE_DESCR c on a.QUIT_PAYTERM=c.CDE_CODE and c.CDE_INT_TYP_CD='PAYTERM' --付款条件
                             WHERE QUIT_NO=@QUIT_NO 
-	                            and b.CDE_INT_TYP_CD='PAYMODE' and c.CDE_INT_TYP_CD='PAYTERM' order by quit_seq ";
+	                            and b.CDE_INT_TYP_CD='PAYMODE' order by quit_seq ";
             SqlParameter[] parameters = { new SqlParameter("@QUIT_NO", quitNo) };
             QuotitemData quotitem = new QuotitemData();
             DataTable quotitemTable = quotitem.QuotitemTable;
@@ -241,7 +241,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                             SELECT @QUOT_NO=MAX(QUOT_NO) FROM QUOTMAST
                             IF (@QUOT_NO IS NULL)
                             BEGIN
-                                SET @QUOT_NO=Convert(varchar(10),'" + DateTime.Now.ToString() + @"',112)+'0001'
+                                SET @QUOT_NO='" + DateTime.Now.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) + @"0001'
                             END ELSE 
                             BEGIN
 	                            DECLARE @QUOT_NO_DATE varchar(8)
@@ -428,8 +428,9 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
             SqlTransaction trans = conn.BeginTransaction();
             try
             {
+                database.ExecuteNonquery(CommandType.Text, sql, trans, parameters);
                 //删除报价单明细
-                database.ExecuteNonquery(CommandType.Text, sql1, trans, parameters);
+                database.ExecuteNonquery(CommandType.Text, sql1, trans, new SqlParameter[] { new SqlParameter("@QUIT_NO", quotmast.QuotmastTable.Rows[0]["QUOT_NO"]) });
 
                 if (quotitem != null)
                 {
