@@ -20,7 +20,7 @@ namespace Lorrolio.CRMS.DAL
             {
                 // DISTINCT turns the many submenu rows that share a main menu into one row per
                 // menutitle and menukey pair.
-                sql = @"select distinct menutitle,menukey from dbo.USER_SMENU ,dbo.SMENUFUNC where uc_prog = review_prog and user_id = @USER_ID  order by menukey ";
+                string sql = @"select distinct menutitle,menukey from dbo.USER_SMENU ,dbo.SMENUFUNC where uc_prog = review_prog and user_id = @USER_ID  order by menukey ";
                 SqlParameter[] pms = new SqlParameter[]{
                         new SqlParameter("@USER_ID",SqlDbType.NVarChar)
                     };
@@ -63,7 +63,7 @@ namespace Lorrolio.CRMS.DAL
         public static DataTable GetDataRefUserID(decimal menuCode, string userId)
         {
             // A row matches only when both the menu code and the user match.
-            sql = @"SELECT * FROM SMENUFUNC WHERE MENUCODE=@MENUCODE AND USER_ID=@USER_ID ORDER BY PTCODE";
+            string sql = @"SELECT * FROM SMENUFUNC WHERE MENUCODE=@MENUCODE AND USER_ID=@USER_ID ORDER BY PTCODE";
             SqlParameter[] pms = new SqlParameter[]{
                         new SqlParameter("@MENUCODE",SqlDbType.Decimal),
                         new SqlParameter("@USER_ID",SqlDbType.NVarChar,20)
