@@ -32,7 +32,9 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 					new SqlParameter("@SCS_KEY", SqlDbType.VarChar)			};
             parameters[0].Value = SCS_KEY;
 
-            return database.Exists(strSql.ToString());
+            DataTable dt = new DataTable();
+            database.LoadData(CommandType.Text, strSql.ToString(), ref dt, parameters);
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
 
         public string Add(Lorrolio.CRMS.Entities.SalesBehavior.SalesCostData model)
@@ -189,12 +191,14 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 					new SqlParameter("@SCI_KEY", SqlDbType.VarChar)			};
             parameters[0].Value = SCI_KEY;
 
-            return database.Exists(strSql.ToString());
+            DataTable dt = new DataTable();
+            database.LoadData(CommandType.Text, strSql.ToString(), ref dt, parameters);
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
 
         public string Add1(Lorrolio.CRMS.Entities.SalesBehavior.SalesCostsItemData model)
         {
-            model.SciKey = GetMaxId1().ToString();
+            model.SciId = GetMaxId1(model.SciKey);
             StringBuilder strSql = new StringBuilder();
             strSql.Append("insert into SALES_COSTS_ITEM(");
             strSql.Append("SCI_KEY,SCI_ID,SCI_COSTS_CONTENT,SCI_COSTS_TYPE_CD,SCI_COSTS_AMT,SCI_REMARK,SCI_DEFAULT,SCS_CUST_KEY,SCS_REFF_KEY)");
@@ -356,7 +360,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                 {
                     DataRow DaR = scItemReal.Tables["SALES_COSTS_ITEM"].Rows[i];
 
-                    DaR["SCI_KEY"] = GetMaxId1().ToString();
+                    DaR["SCI_KEY"] = scReal.ScsKey;
 
                     sb.Append("insert into SALES_COSTS_ITEM(");
                     sb.Append("SCI_KEY,SCI_ID,SCI_COSTS_CONTENT,SCI_COSTS_TYPE_CD,SCI_COSTS_AMT,SCI_REMARK,SCI_DEFAULT,SCS_CUST_KEY,SCS_REFF_KEY)");
@@ -392,6 +396,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             catch
             {
                 trans.Rollback();
+                throw;
             }
             finally
             {
@@ -458,7 +463,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                     if (scItemTb.Rows.Count > 0 && !String.IsNullOrEmpty(scItemTb.Rows[0][0].ToString()))
                     {
                         string strSql1 = "SELECT * FROM SALES_COSTS_ITEM ";
-                        UpdateReader(strSql1, scItemTb);
+                        UpdateReader(strSql1, scItemTb, trans);
                     }
                 }
 
@@ -469,6 +474,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             catch
             {
                 trans.Rollback();
+                throw;
             }
             finally
             {
@@ -589,6 +595,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                 
                 string errMessage = ex.Message;
                 trans.Rollback();
+                throw;
             }
             finally
             {
@@ -725,6 +732,19 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             cb.DataAdapter = myRead;
 
             myRead.SelectCommand = new SqlCommand(strSql, (SqlConnection)database.Conn);
+            myRead.Update(dt);
+        }
+
+        /// <summary>
+        /// 在事务中更新记录
+        /// </summary>
+        private void UpdateReader(string strSql, DataTable dt, System.Data.Common.DbTransaction trans)
+        {
+            SqlDataAdapter myRead = new SqlDataAdapter();
+            myRead.SelectCommand = new SqlCommand(strSql, (SqlConnection)trans.Connection, (SqlTransaction)trans);
+            SqlCommandBuilder cb = new SqlCommandBuilder(myRead);
+            myRead.InsertCommand = cb.GetInsertCommand();
+            myRead.InsertCommand.Transaction = (SqlTransaction)trans;
             myRead.Update(dt);
         }
 
