@@ -75,6 +75,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             {
                 //回滚事务
                 tran.Rollback();
+                throw;
             }
             finally
             {
@@ -176,7 +177,9 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 					new SqlParameter("@SCQ_KEY", SqlDbType.VarChar)			};
             parameters[0].Value = SCQ_KEY;
 
-            return database.Exists(strSql.ToString());
+            DataTable dt = new DataTable();
+            database.LoadData(CommandType.Text, strSql.ToString(), ref dt, parameters);
+            return Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
 
 
