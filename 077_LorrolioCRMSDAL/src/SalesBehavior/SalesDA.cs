@@ -227,10 +227,16 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                 {
                     Int32 rs = database.ExecuteNonqueryWithParam(CommandType.Text, sql, parameters);
 
-                    SMSService.SMSFunctions smsFunction = new SMSService.SMSFunctions();
-                    if (smsFunction.SendSMS(parameters, userName))
+                    try
                     {
-                        if (rs > 0) return 2;
+                        SMSService.SMSFunctions smsFunction = new SMSService.SMSFunctions();
+                        if (smsFunction.SendSMS(parameters, userName))
+                        {
+                            if (rs > 0) return 2;
+                        }
+                    }
+                    catch
+                    {
                     }
 
                     return 1;
