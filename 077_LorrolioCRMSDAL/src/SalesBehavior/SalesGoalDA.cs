@@ -33,7 +33,9 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 					new SqlParameter("@SGO_KEY", SqlDbType.Int,4)			};
 			parameters[0].Value = SGO_KEY;
 
-			return database.Exists(strSql.ToString());
+			DataTable dt = new DataTable();
+			database.LoadData(CommandType.Text, strSql.ToString(), ref dt, parameters);
+			return Convert.ToInt32(dt.Rows[0][0]) > 0;
 		}
 
 
@@ -231,7 +233,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         {
             long diff = DateTimeEx.DateDiff(DateInterval.Day, dateEff, DateTime.Now);
 
-            long n = diff / Convert.ToInt64(3);
+            long n = diff % Convert.ToInt64(3);
 
             switch (n)
             { 
@@ -312,14 +314,14 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                 {
                     case "0":
                         sqlString = "select isnull(count(*),0) from SALES_REFERRL where SRF_STATUS =1  and convert(char(10),SRF_LST_MAINT_DT,21)>=convert(char(10),'" + Convert.ToDateTime(this.beginDate).ToString("yyyy-MM-dd") + "',21) and convert(char(10),SRF_LST_MAINT_DT,21)<=convert(char(10),'"
-                           + Convert.ToDateTime(this.endDate) + "',21) and convert(char(10),SRF_LST_MAINT_DT,21)>=convert(char(10),'" + Convert.ToDateTime(effDay).ToString("yyyy-MM-dd") + "',21)and SRF_EMP_ID ='" + EscapeSql(salesManNo) + "'";
+                           + Convert.ToDateTime(this.endDate).ToString("yyyy-MM-dd") + "',21) and convert(char(10),SRF_LST_MAINT_DT,21)>=convert(char(10),'" + Convert.ToDateTime(effDay).ToString("yyyy-MM-dd") + "',21)and SRF_EMP_ID ='" + EscapeSql(salesManNo) + "'";
 
                         break;
                    
                     case "1":
                         sqlString = @"select isnull(count(*),0) from SALES_LEAD where SL_STATUS =1 
                                      and convert(char(10),SL_RESULT_DT,21)>=convert(char(10),'" + Convert.ToDateTime(this.beginDate).ToString("yyyy-MM-dd") + @"',21) and convert(char(10),SL_RESULT_DT,21)<=convert(char(10),'"
-                       + Convert.ToDateTime(this.endDate) + "',21) and convert(char(10),SL_RESULT_DT,21)>=convert(char(10),'" + Convert.ToDateTime(effDay).ToString("yyyy-MM-dd") + "',21) and SL_EMP_NO ='" + EscapeSql(salesManNo) + "'";
+                       + Convert.ToDateTime(this.endDate).ToString("yyyy-MM-dd") + "',21) and convert(char(10),SL_RESULT_DT,21)>=convert(char(10),'" + Convert.ToDateTime(effDay).ToString("yyyy-MM-dd") + "',21) and SL_EMP_NO ='" + EscapeSql(salesManNo) + "'";
 
                         break;
                   
@@ -327,7 +329,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                         sqlString = "select isnull(count(*),0),isnull(sum(isnull(o.ODMT_TOTAL,0)),0) from ORDERMAST o inner join  cust c on o.ODMT_CUST_KEY = c.cust_key" +
                                     @" where o.ODMT_STATUS = 1 
                                      and convert(char(10),o.ODMT_EFFICIENT_DT,21)>=convert(char(10),'" + Convert.ToDateTime(this.beginDate).ToString("yyyy-MM-dd") + @"',21) and convert(char(10),o.ODMT_EFFICIENT_DT,21)<=convert(char(10),'"
-                       + Convert.ToDateTime(this.endDate) + @"',21) and convert(char(10),o.ODMT_EFFICIENT_DT,21)>=convert(char(10),'" + Convert.ToDateTime(effDay).ToString("yyyy-MM-dd") + @"',21) 
+                       + Convert.ToDateTime(this.endDate).ToString("yyyy-MM-dd") + @"',21) and convert(char(10),o.ODMT_EFFICIENT_DT,21)>=convert(char(10),'" + Convert.ToDateTime(effDay).ToString("yyyy-MM-dd") + @"',21) 
                                                 and c.CUS_EMP_ID ='" + EscapeSql(salesManNo) + "'";
                         break;
                     default:
