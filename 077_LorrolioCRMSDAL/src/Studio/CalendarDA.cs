@@ -4,6 +4,7 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities.Studio;
 using System.Text;
 using System.Data.SqlClient;
+using System.Globalization;
 
 namespace Lorrolio.CRMS.DAL.Studio
 {
@@ -25,7 +26,7 @@ namespace Lorrolio.CRMS.DAL.Studio
 
         public bool Exists(DateTime calendarDate, string userId, string calendarTitle)
         {
-            return database.Exists(string.Format(EXIST_SQL, calendarDate, EscapeSql(userId), EscapeSql(calendarTitle)));
+            return database.Exists(string.Format(EXIST_SQL, calendarDate.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture), EscapeSql(userId), EscapeSql(calendarTitle)));
         }
 
         public int GetMaxId()
