@@ -181,13 +181,14 @@ namespace Lorrolio.CRMS.DAL.Studio
                     DataTable dt = GetReaderToDtByAfficheId(newReceiverList, int.Parse(mrow["MA_KEY"].ToString()), rearderNo);
                     string strSql1 = String.Format("SELECT * FROM MY_AFFICHE_READER_REL WHERE MARR_MA_KEY = {0} ", int.Parse(mrow["MA_KEY"].ToString()));
                     if (dt != null)
-                         UpdateReader(strSql1, dt);
+                         UpdateReader(strSql1, dt, tran);
                 }
                 tran.Commit();
             }
             catch
             {
                 tran.Rollback();
+                throw;
             }
             finally
             {
@@ -218,7 +219,7 @@ namespace Lorrolio.CRMS.DAL.Studio
             return dt;
         }
 
-        private void UpdateReader(string strSql, DataTable dt)
+        private void UpdateReader(string strSql, DataTable dt, System.Data.Common.DbTransaction tran)
         {
             SqlCommandBuilder builder = new SqlCommandBuilder();
             SqlDataAdapter adapter = new SqlDataAdapter();
@@ -226,7 +227,8 @@ namespace Lorrolio.CRMS.DAL.Studio
 
             adapter.SelectCommand = new SqlCommand();
             adapter.SelectCommand.CommandText = strSql;
-            adapter.SelectCommand.Connection = (SqlConnection)database.Conn;
+            adapter.SelectCommand.Connection = (SqlConnection)tran.Connection;
+            adapter.SelectCommand.Transaction = (SqlTransaction)tran;
             adapter.Update(dt);
         }
 
