@@ -237,6 +237,7 @@ namespace Lorrolio.CRMS.DAL.Studio
             catch
             {
                 dbTrans.Rollback();
+                throw;
             }
             finally
             {
