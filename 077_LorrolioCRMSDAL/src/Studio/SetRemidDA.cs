@@ -137,13 +137,17 @@ namespace Lorrolio.CRMS.DAL.Studio
             // An empty table does nothing.
             if (dt.Rows.Count > 0)
             {
-                string updateSql = UPDATE_SQL;
+                string updateSql = "UPDATE SETREMID SET SR_FG = @SR_FG,SR_BEF_DAY = @SR_BEF_DAY,SR_PERIODCALLY = @SR_PERIODCALLY WHERE SR_TYPE = @SR_TYPE ";
                 SqlDataAdapter adapter = new SqlDataAdapter();
                 SqlCommandBuilder cmdBuilder = new SqlCommandBuilder();
                 cmdBuilder.DataAdapter = adapter;
                 adapter.UpdateCommand = new SqlCommand();
                 adapter.UpdateCommand.CommandText = updateSql;
-                adapter.SelectCommand.Connection = (SqlConnection)database.Conn;
+                foreach (string column in new[] { "SR_FG", "SR_BEF_DAY", "SR_PERIODCALLY", "SR_TYPE" })
+                {
+                    adapter.UpdateCommand.Parameters.Add(new SqlParameter { ParameterName = "@" + column, SourceColumn = column });
+                }
+                adapter.UpdateCommand.Connection = (SqlConnection)database.Conn;
                 adapter.Update(dt);
             }
         }
