@@ -45,7 +45,7 @@ namespace Lorrolio.CRMS.DAL.Studio
             strSql.Append("'" + model.RmdStartDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("'" + model.RmdTrueDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("'" + EscapeSql(model.RmdEmpId) + "',");
-            strSql.Append("" + model.RmdReceivedFg + ",");
+            strSql.Append("" + System.Convert.ToInt32(model.RmdReceivedFg) + ",");
             strSql.Append("'" + EscapeSql(model.RmdKey) + "',");
             strSql.Append("'" + EscapeSql(model.RmdText) + "'");
             strSql.Append(")");
@@ -64,7 +64,7 @@ namespace Lorrolio.CRMS.DAL.Studio
             strSql.Append("RMD_START_DT='" + model.RmdStartDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("RMD_TRUE_DT='" + model.RmdTrueDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
             strSql.Append("RMD_EMP_ID='" + EscapeSql(model.RmdEmpId) + "',");
-            strSql.Append("RMD_RECEIVED_FG=" + model.RmdReceivedFg + ",");
+            strSql.Append("RMD_RECEIVED_FG=" + System.Convert.ToInt32(model.RmdReceivedFg) + ",");
             strSql.Append("RMD_KEY='" + EscapeSql(model.RmdKey) + "',");
             strSql.Append("RMD_TEXT='" + EscapeSql(model.RmdText) + "'");
             strSql.Append(" where RMD_NO='" + EscapeSql(model.RmdNo) + "'");
