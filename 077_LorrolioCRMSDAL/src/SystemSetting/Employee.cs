@@ -317,9 +317,9 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 }
                 catch
                 {
-                    // This assumes the return value has been filled even though the call threw.
-                    // The cast needs a boxed int there.
-                    if ((int)arParameters[16].Value == 2)
+                    // The return value may be unset when the call threw, so it is checked for an
+                    // int before the cast.
+                    if (arParameters[16].Value is int && (int)arParameters[16].Value == 2)
                     {
                         return 2;
                     }
@@ -427,7 +427,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 }
                 catch
                 {
-                    if ((int)arParameters[16].Value == 2)
+                    if (arParameters[16].Value is int && (int)arParameters[16].Value == 2)
                     {
                         return 2;
                     }
@@ -515,6 +515,11 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             {
                 trans.Rollback();
                 if (ExceptionManager.HandleException(ex, "CRMS")) throw ex;
+            }
+            finally
+            {
+                trans.Dispose();
+                conn.Close();
             }
             return result;
         }
