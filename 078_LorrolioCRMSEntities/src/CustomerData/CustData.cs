@@ -770,9 +770,7 @@ public class CustData : System.Data.DataSet
 
 	public System.Byte CusPhoneSmsservice {
 		get {
-			// Byte is not among ObjectToString's type names, so an unset cell reaches
-			// Convert.ToByte as DBNull's text rather than as a numeric default. Set this column
-			// before reading it.
+			// An unset cell comes back as 0 through ObjectToString.
 			if(this._index < this.CustTable.Rows.Count && this._index >=0) return Convert.ToByte(this.ObjectToString(this.Tables[CUST_TABLE].Rows[this.Index][CUS_PHONE_SMSSERVICE], typeof(System.Byte)));
 			else
 			{
@@ -1475,6 +1473,8 @@ public class CustData : System.Data.DataSet
                     // Convert.ToInt32("-99") = -99. Code that reads these properties must treat
                     // -99 as "no value", so -99 should not be used as a real code.
                     return "-99";
+                case "byte":
+                    return "0";
                 case "byte[]":
                     Byte[] b = new Byte[1];
                     return b.ToString();
