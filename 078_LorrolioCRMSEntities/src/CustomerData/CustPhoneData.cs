@@ -429,8 +429,7 @@ namespace Lorrolio.CRMS.Entities.CustomerData
 		{
 			get
 			{
-				// A null byte column never matches a case in ObjectToString, so o.ToString() on
-				// DBNull yields an empty string and Convert.ToByte throws FormatException.
+				// A null byte column maps to "0" in ObjectToString, so an unset value reads as 0.
 				if (_index < CustPhoneTable.Rows.Count && _index >= 0)
 					return Convert.ToByte(ObjectToString(Tables[CUST_PHONES_TABLE].Rows[Index][CPH_PHONE_SMSSERVICE],typeof(byte) ));
 				else
@@ -514,6 +513,7 @@ namespace Lorrolio.CRMS.Entities.CustomerData
 					case "int32":
 					case "int16":
 					case "short":
+					case "byte":
 					case "folat":
 					case "decemal":
 					case "double":
