@@ -270,10 +270,10 @@ namespace Lorrolio.CRMS.Entities.CustomerGroupData
             }
             set 
             {
-                // This setter also adds no row, so writing it first on an empty table fails,
-                // unlike CgCreateBy.
+                // Like CgCreateBy, this setter first creates row 0 when the table is empty.
                 if (value != null && value.Length > 20)
                     throw new System.ArgumentOutOfRangeException("Invalid value for CgLastMainBy", value, value.ToString());
+                if (Tables[CUSTOMER_GROUP_TABLE].Rows.Count == 0) NewRow();
                 Tables[CUSTOMER_GROUP_TABLE].Rows [Index][CG_LAST_MAINT_BY] = value;
             } 
         }
