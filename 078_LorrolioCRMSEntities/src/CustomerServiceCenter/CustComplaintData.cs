@@ -215,7 +215,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
         }
 
         /// <summary>
-        /// An empty value reads as true, not false, because ObjectToString returns "True" for a
+        /// An empty value reads as false because ObjectToString returns "False" for a
         /// null boolean.
         /// </summary>
         public bool CcmpExecuteFg
@@ -403,14 +403,14 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
             }
         }
         /// <summary>
-        /// Unlike the other getters, this one has no range check and no null handling. A DBNull
-        /// value, which is what a fresh NewRow leaves, makes the cast throw InvalidCastException.
+        /// Unlike the other getters, this one has no range check. A DBNull
+        /// value, which is what a fresh NewRow leaves, reads as false.
         /// </summary>
         public bool CcmpVisitedFg
         {
             get
             {
-                return (bool)this.Tables[CUST_COMPLAINTS_TABLE].Rows[Index][CCMP_VISITED_FG];
+                return Convert.ToBoolean(ObjectToString(Tables[CUST_COMPLAINTS_TABLE].Rows[Index][CCMP_VISITED_FG], typeof(bool)));
             }
             set
             {
@@ -419,14 +419,14 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
         }
 
         /// <summary>
-        /// Same as CcmpVisitedFg: a direct cast, so an empty visit date throws instead of reading
-        /// as a default.
+        /// Same as CcmpVisitedFg: no range check, and an empty visit date reads as
+        /// 1900-01-01, like the other date getters.
         /// </summary>
         public DateTime CcmpVisitedDt
         {
             get
             {
-                return (DateTime)this.Tables[CUST_COMPLAINTS_TABLE].Rows[Index][CCMP_VISITED_DT];
+                return Convert.ToDateTime(ObjectToString(Tables[CUST_COMPLAINTS_TABLE].Rows[Index][CCMP_VISITED_DT], typeof(DateTime)));
             }
             set
             {
@@ -493,7 +493,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 
         /// <summary>
         /// Maps DBNull or null to a text default so the Convert call can parse it: string gives "",
-        /// numeric names give "0", datetime gives "1900-1-1", and boolean gives "True".
+        /// numeric names give "0", datetime gives "1900-1-1", and boolean gives "False".
         /// </summary>
         private string ObjectToString(Object o, Type t)
         {
@@ -529,7 +529,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
                         }
                     case "boolean":
                         {
-                            return true.ToString();
+                            return false.ToString();
                         }
                 }
             }
