@@ -118,7 +118,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_CUST_KEY];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_CUST_KEY] as string;
 				
 				else
 				{
@@ -163,7 +163,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_OBJECT_NO];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_OBJECT_NO] as string;
 				
 				else
 				{
@@ -184,7 +184,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_DEAL_CONTENT];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_DEAL_CONTENT] as string;
 				
 				else
 				{
@@ -224,7 +224,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_DEAL_EMP_NO];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_DEAL_EMP_NO] as string;
 				
 				else
 				{
@@ -267,7 +267,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_CREATE_BY];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_CREATE_BY] as string;
 				
 				else
 				{
@@ -306,7 +306,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_LST_MAINT_BY];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_LST_MAINT_BY] as string;
 				
 				else
 				{
@@ -345,7 +345,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_REMARK];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_REMARK] as string;
 				
 				else
 				{
@@ -367,7 +367,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if (_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_DEFAULT];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_DEFAULT] as string;
 				
 				else
 				{
@@ -389,7 +389,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_TITLE];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_TITLE] as string;
 				
 				else
 				{
@@ -411,7 +411,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_EXECUTE_EMP_NO];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDS_EXECUTE_EMP_NO] as string;
 				
 				else
 				{
@@ -468,7 +468,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDE_SOLUTION];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDE_SOLUTION] as string;
 				
 				else
 				{
@@ -489,7 +489,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDE_CONTENT];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDE_CONTENT] as string;
 				
 				else
 				{
@@ -564,7 +564,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get
 			{
 				if(_index < CustDealServiceTable.Rows.Count && _index >= 0)
-					return (string)Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDE_RESULT];
+					return Tables[CUST_DEAL_SERVICE_TABLE].Rows[Index][CDE_RESULT] as string;
 				
 				else
 				{
