@@ -162,7 +162,7 @@ namespace Lorrolio.CRMS.Entities.MarketingData
 				// Getters check the row count, so with no rows every read throws
 				// ArgumentOutOfRangeException("Index").
 				if( _index < MarketingTable.Rows.Count && _index >= 0 )
-            		return (string) Tables[MARKETING_TABLE].Rows[Index][MKT_KEY];
+            		return Tables[MARKETING_TABLE].Rows[Index][MKT_KEY] as string;
             	else
             	{
             		throw new ArgumentOutOfRangeException("Index");
@@ -187,7 +187,7 @@ namespace Lorrolio.CRMS.Entities.MarketingData
 		{
 			get {
 				if( _index < MarketingTable.Rows.Count && _index >= 0 )
-            		return (string) Tables[MARKETING_TABLE].Rows[Index][MKT_NAME];
+            		return Tables[MARKETING_TABLE].Rows[Index][MKT_NAME] as string;
             	else
             	{
             		throw new ArgumentOutOfRangeException("Index");
@@ -250,7 +250,7 @@ namespace Lorrolio.CRMS.Entities.MarketingData
 		{
 			get {
 				if( _index < MarketingTable.Rows.Count && _index >= 0 )
-            		return (string) Tables[MARKETING_TABLE].Rows[Index][MKT_TARGET];
+            		return Tables[MARKETING_TABLE].Rows[Index][MKT_TARGET] as string;
             	else
             	{
             		throw new ArgumentOutOfRangeException("Index");
@@ -271,7 +271,7 @@ namespace Lorrolio.CRMS.Entities.MarketingData
 		{
 			get {
 				if( _index < MarketingTable.Rows.Count && _index >= 0 )
-            		return (string) Tables[MARKETING_TABLE].Rows[Index][MKT_GOAL];
+            		return Tables[MARKETING_TABLE].Rows[Index][MKT_GOAL] as string;
             	else
             	{
             		throw new ArgumentOutOfRangeException("Index");
@@ -292,7 +292,7 @@ namespace Lorrolio.CRMS.Entities.MarketingData
 		{
 			get {
 				if( _index < MarketingTable.Rows.Count && _index >= 0 )
-            		return (string) Tables[MARKETING_TABLE].Rows[Index][MKT_DESC];
+            		return Tables[MARKETING_TABLE].Rows[Index][MKT_DESC] as string;
             	else
             	{
             		throw new ArgumentOutOfRangeException("Index");
@@ -454,7 +454,7 @@ namespace Lorrolio.CRMS.Entities.MarketingData
 		{
 			get {
 				if( _index < MarketingTable.Rows.Count && _index >= 0 )
-            		return (string) Tables[MARKETING_TABLE].Rows[Index][MKT_CHARGE_EMP_NO];
+            		return Tables[MARKETING_TABLE].Rows[Index][MKT_CHARGE_EMP_NO] as string;
             	else
             	{
             		throw new ArgumentOutOfRangeException("Index");
@@ -475,7 +475,7 @@ namespace Lorrolio.CRMS.Entities.MarketingData
 		{
 			get {
 				if( _index < MarketingTable.Rows.Count && _index >= 0 )
-            		return (string) Tables[MARKETING_TABLE].Rows[Index][MKT_CREATE_BY];
+            		return Tables[MARKETING_TABLE].Rows[Index][MKT_CREATE_BY] as string;
             	else
             	{
             		throw new ArgumentOutOfRangeException("Index");
@@ -516,7 +516,7 @@ namespace Lorrolio.CRMS.Entities.MarketingData
 		{
 			get {
 				if( _index < MarketingTable.Rows.Count && _index >= 0 )
-            		return (string) Tables[MARKETING_TABLE].Rows[Index][MKT_LST_MAINT_BY];
+            		return Tables[MARKETING_TABLE].Rows[Index][MKT_LST_MAINT_BY] as string;
             	else
             	{
             		throw new ArgumentOutOfRangeException("Index");
