@@ -127,10 +127,9 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 		{
 			get 
 			{
-				// This getter skips ObjectToString and casts directly, so a DBNull picture throws
-				// InvalidCastException.
+				// This getter skips ObjectToString, so a DBNull picture is returned as null.
 				if (this._index < this.ProductTable.Rows.Count && this._index >= 0)
-				return (byte[])Tables[PRODUCT_TABLE].Rows[Index][PROD_PICTURE]; 
+				return Tables[PRODUCT_TABLE].Rows[Index][PROD_PICTURE] as byte[]; 
 				else
 				{
 					throw new ArgumentOutOfRangeException("Index");
@@ -158,8 +157,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 		{
 			get 
 			{
-				// "byte" has no case in ObjectToString, so a DBNull cell falls through to
-				// DBNull.ToString(), which is "". Convert.ToByte("") then throws FormatException.
+				// A null autosize comes back from ObjectToString as "0" and converts to 0.
 				if (this._index < this.ProductTable.Rows.Count && this._index >= 0)
 				return Convert.ToByte(this.ObjectToString(Tables[PRODUCT_TABLE].Rows[Index][PROD_AUTOSIZE], typeof(byte))); 
 				else
@@ -509,6 +507,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
                     case "int32":
                     case "int16":
                     case "short":
+                    case "byte":
                     case "folat":
                     case "decimal":
                     case "double":
