@@ -88,7 +88,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
                 // The getter checks _index against the row count, but the setters do not, so an
                 // out-of-range Index on write fails inside DataRowCollection instead.
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (string)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_NO];
+                            return GetValue<string>(QUIT_NO);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -109,7 +109,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (Int32)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_SEQ];
+                            return GetValue<Int32>(QUIT_SEQ);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -126,7 +126,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (string)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_SKNO];
+                            return GetValue<string>(QUIT_SKNO);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -145,7 +145,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (string)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_SKNAME];
+                            return GetValue<string>(QUIT_SKNAME);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -166,7 +166,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (string)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_SPEC];
+                            return GetValue<string>(QUIT_SPEC);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -185,7 +185,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (decimal)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_PRICE];
+                            return GetValue<decimal>(QUIT_PRICE);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -202,7 +202,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (string)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_UNIT];
+                            return GetValue<string>(QUIT_UNIT);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -223,7 +223,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
                 // Quantity is stored as double, while price and subtotal are decimal, so
                 // arithmetic between them needs an explicit conversion.
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (double)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_QTY];
+                            return GetValue<double>(QUIT_QTY);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -240,7 +240,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (bool)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_UNIT_FG];
+                            return GetValue<bool>(QUIT_UNIT_FG);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -259,7 +259,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
                 // Discount is an Int16 column, so its range is -32768 to 32767; a larger value
                 // cannot be assigned through this property.
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (Int16)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_DIS];
+                            return GetValue<Int16>(QUIT_DIS);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -276,7 +276,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (decimal)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_STOT];
+                            return GetValue<decimal>(QUIT_STOT);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -295,7 +295,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (string)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_REMARK];
+                            return GetValue<string>(QUIT_REMARK);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -314,7 +314,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (Int16)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_PAYMODE];
+                            return GetValue<Int16>(QUIT_PAYMODE);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -333,7 +333,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (Int16)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_PAYTERM];
+                            return GetValue<Int16>(QUIT_PAYTERM);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -350,7 +350,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (string)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_WHSE];
+                            return GetValue<string>(QUIT_WHSE);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -369,7 +369,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
             get
             {
                 if (_index < QuotitemTable.Rows.Count  && _index >= 0)
-                            return (string)Tables[QUOTITEM_TABLE].Rows[Index][QUIT_DEFUALT];
+                            return GetValue<string>(QUIT_DEFUALT);
                             else 
                     throw new ArgumentOutOfRangeException("Index");
 
@@ -439,6 +439,13 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
         {
             DataRow dr = Tables[QUOTITEM_TABLE].NewRow();
             Tables[QUOTITEM_TABLE].Rows.Add(dr);
+        }
+
+        // 現在行の列値取得（未設定の場合は既定値）
+        private T GetValue<T>(string column)
+        {
+            object value = Tables[QUOTITEM_TABLE].Rows[Index][column];
+            return Convert.IsDBNull(value) ? default(T) : (T)value;
         }
         #endregion
     }
