@@ -93,7 +93,7 @@ namespace Lorrolio.CRMS.Entities.Studio
 			get
 			{
 				if (_index < MyTaskEmpRelTable.Rows.Count && _index >= 0)
-					return (string) Tables[MY_TASK_EMP_REL_TABLE].Rows[Index][MTER_EMP_NO];
+					return Tables[MY_TASK_EMP_REL_TABLE].Rows[Index][MTER_EMP_NO] as string;
 				else
 				{
 					throw (new ArgumentOutOfRangeException("Index"));
