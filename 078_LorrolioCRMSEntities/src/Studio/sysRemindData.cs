@@ -140,7 +140,7 @@ namespace Lorrolio.CRMS.Entities.Studio
 				
 				
 				
-				// A DBNull value yields "True", so a missing flag reads as true, not false.
+				// A DBNull value yields "False", so a missing flag reads as false.
 				if (_index<SysRemindTable.Rows.Count && _index >= 0)
 				return Convert.ToBoolean(ObjectToString(Tables[SYS_REMIND_TABLE].Rows[Index][RMD_RECEIVED_FG],typeof(bool)));
 				else
@@ -256,7 +256,7 @@ namespace Lorrolio.CRMS.Entities.Studio
 					case "datetime":
 						return "1900-1-1";
 					case "boolean":
-						return true.ToString(); 
+						return false.ToString(); 
 							
 				}
 			}
