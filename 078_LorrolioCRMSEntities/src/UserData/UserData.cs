@@ -11,7 +11,7 @@ namespace Lorrolio.CRMS.Entities.UserData
     public class UserData: DataSet
     {
         public const string USER_TABLE = "users" ;
-        public const string USER_ID = "USER_ID ";
+        public const string USER_ID = "USER_ID";
         public const string USER_PASSWORD = "USER_PASSWORD";
         public const string USER_NAME = "USER_NAME";
         public const string USER_EMP_KEY = "USER_EMP_KEY";
