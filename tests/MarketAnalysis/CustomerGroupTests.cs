@@ -31,17 +31,17 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 
         /// <summary>On CreateCustomerGroup: the condition "customer name contains <paramref name="part"/>"
         /// saved in the dialog (opened in the same session), then taken over by the page.</summary>
-        private static void AddNameCondition(WebFormsClient client, string part)
+        private static void AddNameCondition(WebFormsClient client, string part, string mode = "actAdd", string custType = "0", string button = "btnAddExpression")
         {
             string pageHtml = client.Html;
             Uri pageUri = client.Location;
-            client.Get("MarketAnalysis/CustomerGroup/LogicExpression.aspx?ActionMode=actAdd&CustType=0");
+            client.Get("MarketAnalysis/CustomerGroup/LogicExpression.aspx?ActionMode=" + mode + "&CustType=" + custType);
             client.Post(new Dictionary<string, string> { { "ddlCategory", "1" }, { "ddlField", NameField }, { "ddlOperator", "LIKE '%~v~%'" },
                 { "txtValue", part }, { "btnSave", "保存" } });
             Assert.Contains("(客户名称 包含 " + part + ")", client.Html);
             typeof(WebFormsClient).GetProperty("Html").SetValue(client, pageHtml);
             typeof(WebFormsClient).GetProperty("Location").SetValue(client, pageUri);
-            client.Post(new Dictionary<string, string> { { "btnAddExpression", "新增" } });
+            client.Post(new Dictionary<string, string> { { button, "x" } });
         }
 
         private static string GroupKey(string name)
@@ -110,6 +110,27 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.DoesNotContain(tag, Regex.Match(client.Html, "<table[^>]*id=\"gvCustGroupList\".*?</table>", RegexOptions.Singleline).Value);
             }
             Assert.Equal(0, Convert.ToInt32(SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(*) FROM CUST_CUST_GRP_REL WHERE CGR_GRP_KEY = " + key)));
+        }
+
+        [Fact]
+        public void APersonalGroupOfTwoConditionsJoinedByOr_TakesNoBusinessCustomer()
+        {
+            string tag = "群" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                CreateCustomerTests.NewCustomer(client, tag + "乙", "0755-4");
+                client.Get("CustomerResource/CustomerManage/CreateCustomer.aspx");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "CreateCustomer1$rbtLstCustomer$1" }, { "CreateCustomer1$rbtLstCustomer", "2" } });
+                client.Post(new Dictionary<string, string> { { "CreateCustomer1$txtCommerceName", tag + "甲" }, { "CreateCustomer1$txtLinkman", tag + "经办" }, { "CreateCustomer1$btnSave", "x" } });
+
+                client.Get(Create);
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "radlCustType$1" }, { "radlCustType", "1" } });
+                AddNameCondition(client, tag + "甲", "actAdd", "1");
+                AddNameCondition(client, tag + "乙", "actOr", "1", "btnLogicOr");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "menuNav" }, { "__EVENTARGUMENT", "1" } });
+                client.Post(new Dictionary<string, string> { { "txtCustGrpDesc", tag }, { "btnCount", "计数" } });
+                Assert.Equal("找到1条记录!", Alert(client.Html));   // 乙 only: 甲 is a business customer
+            }
         }
 
         [Fact]
