@@ -90,5 +90,23 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Equal(new DateTime(year, 2, DateTime.DaysInMonth(year, 2)), Convert.ToDateTime(db.ExecuteScalar("SELECT RMD_TRUE_DT FROM SYS_REMIND WHERE RMD_TYPE = 0 AND RMD_CUSK_KEY = N'" + key + "'")).Date);
             }
         }
+
+        [Fact]
+        public void PersonalInfo_ACustomerDeletedMeanwhileIsNotReportedSaved()
+        {
+            string name = "删" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string key = NewCustomer(name);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            using (WebFormsClient other = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + key + "&Status=EDIT");
+                string query = CustomerListTests.NameQuery(other, name);     // the customer deleted on CustInfoList meanwhile
+                other.Get("CustomerResource/CustInfoList.aspx");
+                other.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                other.Post(new Dictionary<string, string> { { CustomerListTests.Box(CustomerListTests.Grid(other.Html), name), "on" }, { "btnDelete", "删除" } });
+                client.Post(new Dictionary<string, string> { { Uc + "btnSave", "x" } });
+                Assert.Contains("alert('更新工作室记录失败！')", client.Html);
+            }
+        }
     }
 }
