@@ -72,6 +72,20 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         }
 
         [Fact]
+        public void APhoneEnteredOnContactTelInfoOpensForEditing()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string key = CreateCustomerTests.NewCustomer(client, "电话" + Guid.NewGuid().ToString("N").Substring(0, 6), "0755-64");
+                client.Get("CustomerResource/ContactTelInfo.aspx?custkey=" + key + "&op=new");     // 070's form sets no SMS service
+                client.Post(new Dictionary<string, string> { { "txtAreaCode", "0755" }, { "txtTel", "26000064" }, { "btnAdd", "保存" } });
+                client.Get(List + key);
+                client.Get(Form + "Action=EDIT&CustKey=" + key + "&PhoneKey=" + PhoneKey(client.Html, "26000064"));
+                Assert.Contains("value=\"26000064\"", client.Html);
+            }
+        }
+
+        [Fact]
         public void DeletingNeedsATickedPhoneAndTheListACustomer()
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
