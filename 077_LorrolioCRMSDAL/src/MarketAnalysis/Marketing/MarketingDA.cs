@@ -246,14 +246,14 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
                 if ((de.Value as string) != "" && (de.Value as string) != "-1" && (de.Value as string) != "%" && (de.Value as string) != "%%")
                 {
                     string value = Convert.ToString(de.Value).Replace("'", "''");
-                    if (strSql.IndexOf("@" + keys[1]) >= 0)
-                        strSql = strSql.Replace("@" + keys[1], keys[1] + " " + keys[0] + " '" + value + "'");
+                    if (CustomerServiceCenter.QuestionnaireAccess.ReplaceOutsideLiterals(strSql, "@" + keys[1], "") != strSql)
+                        strSql = CustomerServiceCenter.QuestionnaireAccess.ReplaceOutsideLiterals(strSql, "@" + keys[1], keys[1] + " " + keys[0] + " '" + value + "'");
                     else
                         strSql = strSql + " and " + keys[1] + " " + keys[0] + " '" + value + "'";
                 }
                 else
                 {
-                    strSql = strSql.Replace("@" + keys[1], "1 = 1");
+                    strSql = CustomerServiceCenter.QuestionnaireAccess.ReplaceOutsideLiterals(strSql, "@" + keys[1], "1 = 1");
                 }
                 count++;
             }
