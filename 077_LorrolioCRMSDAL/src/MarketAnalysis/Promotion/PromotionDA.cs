@@ -334,9 +334,9 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
                 if (where.Value as string != "" && where.Value as string != "-1" && where.Value as string != "%" && where.Value as string != "%%")
                 {
                     string strValue = Convert.ToString(where.Value).Replace("'", "''");
-                    if (strQ.IndexOf("@" + arrName[1]) >= 0)
+                    if (CustomerServiceCenter.QuestionnaireAccess.ReplaceOutsideLiterals(strQ, "@" + arrName[1], "") != strQ)
                     {
-                        strQ = strQ.Replace("@" + arrName[1], arrName[1] + " " + arrName[0] + " '" + strValue + "'");
+                        strQ = CustomerServiceCenter.QuestionnaireAccess.ReplaceOutsideLiterals(strQ, "@" + arrName[1], arrName[1] + " " + arrName[0] + " '" + strValue + "'");
                     }
                     else
                     {
@@ -345,7 +345,7 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Promotion
                 }
                 else
                 {
-                    strQ = strQ.Replace("@" + arrName[1], "1 = 1");
+                    strQ = CustomerServiceCenter.QuestionnaireAccess.ReplaceOutsideLiterals(strQ, "@" + arrName[1], "1 = 1");
                 }
                 groupCount = groupCount + 1;
             }
