@@ -31,13 +31,13 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 
                 if (he.Value as string != "" && he.Value as string != "-1" && he.Value as string != "%" && he.Value as string != "%%")
                 {
-                    if (strSQL.IndexOf("@" + kArray[1]) >= 0)
-                        strSQL = strSQL.Replace("@" + kArray[1], kArray[1] + " " + kArray[0] + @" '" + EscapeQuote(Convert.ToString(he.Value)) + "'");
+                    if (CustomerServiceCenter.QuestionnaireAccess.ReplaceOutsideLiterals(strSQL, "@" + kArray[1], "") != strSQL)
+                        strSQL = CustomerServiceCenter.QuestionnaireAccess.ReplaceOutsideLiterals(strSQL, "@" + kArray[1], kArray[1] + " " + kArray[0] + @" '" + EscapeQuote(Convert.ToString(he.Value)) + "'");
                     else
                         strSQL = strSQL + " and " + kArray[1] + " " + kArray[0] + @" '" + EscapeQuote(Convert.ToString(he.Value)) + "'";
                 }
                 else
-                    strSQL = strSQL.Replace("@" + kArray[1], "1 = 1");
+                    strSQL = CustomerServiceCenter.QuestionnaireAccess.ReplaceOutsideLiterals(strSQL, "@" + kArray[1], "1 = 1");
                 i++;
             }
 
