@@ -20,7 +20,7 @@ public partial class CustomerServiceCenter_Questionnaire_Question : PageBase
             string invNo = Request.QueryString["invNo"];
             Questionnaire inv = logic.GetInvestigateByInvNo(invNo);
             lblNo.Text = inv.InvId;
-            lblName.Text = inv.InvName;
+            lblName.Text = HttpUtility.HtmlEncode(inv.InvName);
             lblState.Text = inv.InvStateDescr;
             lblType.Text = inv.InvTypeDescr;
             lblStartDate.Text = inv.IvnStartDt;
