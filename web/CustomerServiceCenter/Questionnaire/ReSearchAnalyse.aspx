@@ -35,10 +35,10 @@
             <Columns>
                 <asp:TemplateField>
                     <ItemTemplate>
-                        <div><%# Eval("INV_QUST_SEQ") %>. <%# Eval("INV_QUST_TEXT") %></div>
+                        <div><%# Eval("INV_QUST_SEQ") %>. <%# HttpUtility.HtmlEncode(Eval("INV_QUST_TEXT")) %></div>
                         <asp:Repeater ID="rptItems" runat="server" DataSource='<%# GetDataSource(Eval("INV_QUST_ID").ToString()) %>'>
                             <ItemTemplate>
-                                <div class="item"><%# GetWord(Eval("seq").ToString()) %>. <%# Eval("INV_QUST_ITEM_TEXT") %>: <%# Eval("seqcount") %> (<%# GetLong(Eval("seqcount").ToString(), Eval("total").ToString()) %>%)
+                                <div class="item"><%# GetWord(Eval("seq").ToString()) %>. <%# HttpUtility.HtmlEncode(Eval("INV_QUST_ITEM_TEXT")) %>: <%# Eval("seqcount") %> (<%# GetLong(Eval("seqcount").ToString(), Eval("total").ToString()) %>%)
                                     <span style="display:inline-block;background:red;height:8px;width:<%# GetDivLong(GetLong(Eval("seqcount").ToString(), Eval("total").ToString())) %>px"></span></div>
                             </ItemTemplate>
                         </asp:Repeater>
