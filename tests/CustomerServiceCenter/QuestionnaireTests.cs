@@ -160,6 +160,24 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         }
 
         [Fact]
+        public void TextsWithAngleBracketsShowAsWrittenOnTheQuestionnairesPages()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string no = Create(client, "<CRM> 版本问卷");
+                AddChoice(client, no, "<CRM> 好用吗", "<b>好用</b>", "不好用");
+                client.Get(Dir + "Question.aspx?invNo=" + no);
+                Assert.Contains("<span id=\"lblName\">&lt;CRM&gt; 版本问卷</span>", client.Html);
+                client.Get(Dir + "QuestionList.aspx?invNo=" + no);
+                client.Post(new Dictionary<string, string> { { "btnFinish", "完成" } });
+                client.Get("CustomerServiceCenter/Files/" + no + ".html");
+                Assert.Contains("&lt;CRM&gt; 版本问卷", client.Html);
+                Assert.Contains("&lt;CRM&gt; 好用吗", client.Html);
+                Assert.Contains("&lt;b&gt;好用&lt;/b&gt;", client.Html);
+            }
+        }
+
+        [Fact]
         public void AQuestionNeedsItsTextAndAChoiceTwoOptionsNoneEmpty()
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
