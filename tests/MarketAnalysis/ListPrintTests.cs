@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
@@ -55,6 +58,25 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.Matches("\\|客户名称\\|\\|沟通方式\\|.*\\|印甲" + id + "\\|.*\\|沟通PA" + id + "\\|.*\\|印甲" + id + "\\|.*\\|沟通PA" + id + "\\|", print);
                 Assert.DoesNotContain("印乙" + id, print);
             }
+        }
+
+        [Fact]
+        public void SearchAndPrint_InSeveralWindowsAtOnce_EachShowsItsPage()
+        {
+            List<WebFormsClient> clients = Enumerable.Range(0, 6).Select(i => WebFormsClient.LoggedIn(site.BaseUrl)).ToList();
+            Parallel.ForEach(clients, new ParallelOptions { MaxDegreeOfParallelism = 6 }, client =>
+            {
+                for (int k = 0; k < 5; k++)
+                {
+                    client.Get("MarketAnalysis/Product/ProductSearch.aspx");
+                    client.Post(new Dictionary<string, string> { { "txtProdCD", "PR" }, { "btnSearch", "查询" } });
+                    Assert.Equal(HttpStatusCode.OK, client.Status);
+                    Assert.Contains("reportID=40110", client.Html);
+                    client.Get("Print.aspx?reportID=40110");
+                    Assert.Equal(HttpStatusCode.OK, client.Status);
+                }
+                client.Dispose();
+            });
         }
     }
 }
