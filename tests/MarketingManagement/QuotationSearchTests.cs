@@ -96,6 +96,18 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         }
 
         [Fact]
+        public void AnItemWithoutPaymentTermOrSubtotal_IsShownOnTheView()
+        {
+            EnterQuotation("QS-30", "QS条件客户");
+            db.ExecuteNonquery("INSERT INTO QUOTITEM (QUIT_NO, QUIT_SEQ, QUIT_SKNO, QUIT_SKNAME, QUIT_PRICE, QUIT_QTY, QUIT_PAYMODE) VALUES (N'QS-30', 1, N'P-30', N'Lamp', 20, 1, 1)");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CommonPage.aspx?Val=MarketingManagement/Usercontrols/ViewQuotation.ascx&No=QS-30");
+                Assert.Contains("<td>Lamp</td><td>", client.Html);
+            }
+        }
+
+        [Fact]
         public void AQuotationChosenOnTheSecondPage_IsTheOneDeleted()
         {
             for (int i = 1; i <= 11; i++)
