@@ -117,5 +117,21 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Contains(">" + second + "</span>", client.Html);
             }
         }
+
+        [Fact]
+        public void ACostWhoseItemCannotBeStored_IsNotReportedSaved()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = CreateCustomerTests.NewCustomer(client, "Long Cost " + Guid.NewGuid().ToString("N").Substring(0, 6), "0755-79");
+                SalesChanceTests.Create(client, cust, "chance", "100", "1");
+                client.Get(Add);
+                string no = Regex.Match(client.Html, "name=\"txtCostNo\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
+                Item(client, cust, SalesChanceTests.Chances(cust)[0], "1", "100", new string('x', 600));   // longer than SCI_COSTS_CONTENT holds
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", "-1" }, { "ddlCostType", "1" }, { "btnSave", "保存" } });
+                Assert.DoesNotContain("AddContinueConfirm('销售费用')", client.Html);
+                Assert.Equal(0, Convert.ToInt32(SqlHelper.GetInstance().ExecuteScalar("SELECT COUNT(1) FROM SALES_COSTS WHERE SCS_KEY = N'" + no + "'")));
+            }
+        }
     }
 }
