@@ -230,7 +230,7 @@ namespace Lorrolio.CRMS.DAL.Studio
                 string selTaskEmpSql = string.Format(SEL_TASK_EMP, taskReal.MtKey);
                 DataTable dt = GetNewEmpDT(taskEmpReal.MterEmpNo, taskReal.MtKey, maxtaskId);
                 if (dt != null)
-                    UpdateEmp(selTaskEmpSql, dt);
+                    UpdateEmp(selTaskEmpSql, dt, dbTrans);
 
                 dbTrans.Commit();
             }
@@ -283,7 +283,7 @@ namespace Lorrolio.CRMS.DAL.Studio
             return dt;
         }
 
-        private void UpdateEmp(string strSql, DataTable dt)
+        private void UpdateEmp(string strSql, DataTable dt, DbTransaction dbTrans)
         {
             //创建SqlDataAdapter
             SqlCommandBuilder cb = new SqlCommandBuilder();
@@ -291,7 +291,8 @@ namespace Lorrolio.CRMS.DAL.Studio
             cb.DataAdapter = adapter;
             adapter.SelectCommand = new SqlCommand();
             adapter.SelectCommand.CommandText = strSql;
-            adapter.SelectCommand.Connection = (SqlConnection)database.Conn;
+            adapter.SelectCommand.Connection = (SqlConnection)dbTrans.Connection;
+            adapter.SelectCommand.Transaction = (SqlTransaction)dbTrans;
             adapter.Update(dt);
         }
 
