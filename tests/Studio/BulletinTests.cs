@@ -139,6 +139,31 @@ namespace Lorrolio.CRMS.Tests.Studio
         }
 
         [Fact]
+        public void ABulletinForChosenReaders_IsEditedWithItsReadersOrSaysItIsNot()
+        {
+            string title = "BT Readers " + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("MyStudio/Bulletin/AddBulletin.aspx");
+                client.Post(new Dictionary<string, string> { { "txtTheme", title }, { "rblType", "1" }, { "__EVENTTARGET", "rblType$1" } });
+                client.Post(new Dictionary<string, string> { { "hidEmployeeIds", "admin" }, { "hidEmployeeNOs", "1" }, { "btnSelectMen", "选择" } });
+                client.Post(new Dictionary<string, string> { { "btnSave", "保存" } });
+                string key = Regex.Match(client.Get(List), "ShowBullentin.aspx\\?id=(\\d+)' target=\"_blank\">" + title + "<").Groups[1].Value;
+                // the edit saves the bulletin and its readers in one transaction
+                client.Get("Studio/Bulletin/EditBulletin.aspx?id=" + key);
+                client.Post(new Dictionary<string, string> { { "txtContent", "Changed" }, { "btnSave", "保存" } });
+                Assert.Contains(string.Format(ResourceManager.Resource.GetString("STUDIO_UPDATE_SUCCESS"), "公告"), client.Html);
+                client.Get("Studio/Bulletin/ShowBullentin.aspx?id=" + key);
+                Assert.Contains(">Changed</span>", client.Html);
+                Assert.Contains(">公告接收人: admin,</span>", client.Html);
+                // a title longer than MA_TITLE's 200 characters is not saved, and the page does not say it is
+                client.Get("Studio/Bulletin/EditBulletin.aspx?id=" + key);
+                client.Post(new Dictionary<string, string> { { "txtTheme", new string('x', 201) }, { "btnSave", "保存" } });
+                Assert.DoesNotContain(string.Format(ResourceManager.Resource.GetString("STUDIO_UPDATE_SUCCESS"), "公告"), client.Html);
+            }
+        }
+
+        [Fact]
         public void ABulletinForChosenReadersWithoutReaders_IsRefused()
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))

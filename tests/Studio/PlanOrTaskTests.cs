@@ -112,6 +112,21 @@ namespace Lorrolio.CRMS.Tests.Studio
         }
 
         [Fact]
+        public void AnEditThatIsNotSaved_IsNotReportedSaved()
+        {
+            string title = "PT Long note " + System.Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Add(client, title, "2031-06-01", "0", false);
+                string key = Rows(client.Get(List))[title].Split(' ')[0];
+                // a remark longer than MT_REMARK's 500 characters: the update fails and the page does not say it is saved
+                client.Get("Studio/MyPlanOrTask/EidtPlanOrTask.aspx?id=" + key);
+                client.Post(new Dictionary<string, string> { { "txtMemo", new string('x', 501) }, { "btnSave", "保存" } });
+                Assert.DoesNotContain(string.Format(ResourceManager.Resource.GetString("STUDIO_UPDATE_SUCCESS"), "计划或任务"), client.Html);
+            }
+        }
+
+        [Fact]
         public void DeleteWithNothingTicked_GivesTheCodesMessage()
         {
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
