@@ -8,7 +8,6 @@ namespace Lorrolio.CRMS.DAL
 {
     public class MenuNvaDA
     {
-        private static string sql = string.Empty;
         private static SqlHelper help = SqlHelper.GetInstance();
 
         /// <summary>

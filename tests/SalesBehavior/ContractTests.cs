@@ -59,6 +59,14 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return Save(client, client.Html, client.Location, subject, amounts);
         }
 
+        /// <summary>A contract of a new order with payment items of 600 and 400; its number.</summary>
+        private static string ContractOf600And400(WebFormsClient client, string p)
+        {
+            string[] nos;
+            NewContract(client, NewOrderTests.Orders(client, p, out nos), nos[0], p, "600", "400");
+            return Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'").Rows[0][0].ToString();
+        }
+
         private static DataTable Rows(string sql)
         {
             DataTable dt = new DataTable();
@@ -120,10 +128,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string p = "删" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string[] nos;
-                string orders = NewOrderTests.Orders(client, p, out nos);
-                NewContract(client, orders, nos[0], p, "600", "400");
-                string no = Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'").Rows[0]["SC_NO"].ToString();
+                string no = ContractOf600And400(client, p);
                 client.Get(Info + "?op=edit&key=" + no);
                 Assert.Contains("400.00", Grid(client.Html, "gvPayterms"));
                 client.Post(new Dictionary<string, string> { { "gvPayterms$ctl02$chkSelect", "on" }, { "btndel", "删除" } });
@@ -160,10 +165,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             string p = "款" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string[] nos;
-                string orders = NewOrderTests.Orders(client, p, out nos);
-                NewContract(client, orders, nos[0], p, "600", "400");
-                string no = Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'").Rows[0][0].ToString();
+                string no = ContractOf600And400(client, p);
                 string item = Rows("SELECT MIN(SCP_KEY) FROM SALES_CONT_PAY WHERE SCP_SC_NO = N'" + no + "'").Rows[0][0].ToString();
 
                 client.Get("SalesBehavior/ContractRemitInfo.aspx?op=1&SCP_KEY=" + item + "&ContractNo=" + no);

@@ -32,9 +32,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 					new SqlParameter("@SCS_KEY", SqlDbType.VarChar)			};
             parameters[0].Value = SCS_KEY;
 
-            DataTable dt = new DataTable();
-            database.LoadData(CommandType.Text, strSql.ToString(), ref dt, parameters);
-            return Convert.ToInt32(dt.Rows[0][0]) > 0;
+            return database.Exists(strSql.ToString(), parameters);
         }
 
         public string Add(Lorrolio.CRMS.Entities.SalesBehavior.SalesCostData model)
@@ -191,9 +189,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 					new SqlParameter("@SCI_KEY", SqlDbType.VarChar)			};
             parameters[0].Value = SCI_KEY;
 
-            DataTable dt = new DataTable();
-            database.LoadData(CommandType.Text, strSql.ToString(), ref dt, parameters);
-            return Convert.ToInt32(dt.Rows[0][0]) > 0;
+            return database.Exists(strSql.ToString(), parameters);
         }
 
         public string Add1(Lorrolio.CRMS.Entities.SalesBehavior.SalesCostsItemData model)
@@ -725,26 +721,13 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         /// <summary>
         /// 更新记录
         /// </summary>
-        private void UpdateReader(string strSql, DataTable dt)
+        private void UpdateReader(string strSql, DataTable dt, System.Data.Common.DbTransaction trans)
         {
             SqlCommandBuilder cb = new SqlCommandBuilder();
             SqlDataAdapter myRead = new SqlDataAdapter();
             cb.DataAdapter = myRead;
 
-            myRead.SelectCommand = new SqlCommand(strSql, (SqlConnection)database.Conn);
-            myRead.Update(dt);
-        }
-
-        /// <summary>
-        /// 在事务中更新记录
-        /// </summary>
-        private void UpdateReader(string strSql, DataTable dt, System.Data.Common.DbTransaction trans)
-        {
-            SqlDataAdapter myRead = new SqlDataAdapter();
             myRead.SelectCommand = new SqlCommand(strSql, (SqlConnection)trans.Connection, (SqlTransaction)trans);
-            SqlCommandBuilder cb = new SqlCommandBuilder(myRead);
-            myRead.InsertCommand = cb.GetInsertCommand();
-            myRead.InsertCommand.Transaction = (SqlTransaction)trans;
             myRead.Update(dt);
         }
 

@@ -177,9 +177,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 					new SqlParameter("@SCQ_KEY", SqlDbType.VarChar)			};
             parameters[0].Value = SCQ_KEY;
 
-            DataTable dt = new DataTable();
-            database.LoadData(CommandType.Text, strSql.ToString(), ref dt, parameters);
-            return Convert.ToInt32(dt.Rows[0][0]) > 0;
+            return database.Exists(strSql.ToString(), parameters);
         }
 
 

@@ -33,9 +33,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 					new SqlParameter("@SGO_KEY", SqlDbType.Int,4)			};
 			parameters[0].Value = SGO_KEY;
 
-			DataTable dt = new DataTable();
-			database.LoadData(CommandType.Text, strSql.ToString(), ref dt, parameters);
-			return Convert.ToInt32(dt.Rows[0][0]) > 0;
+			return database.Exists(strSql.ToString(), parameters);
 		}
 
 

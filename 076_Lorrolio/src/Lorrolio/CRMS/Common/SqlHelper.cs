@@ -503,11 +503,13 @@ namespace Lorrolio.CRMS.Common
         /// <summary>
         /// 是否存在该记录
         /// </summary>
-        public bool Exists(string strSql)
+        public bool Exists(string strSql, params object[] parameterValues)
         {
             // The query is expected to return a single count-like integer; any non-zero value
             // means the record exists.
-            object obj = this.database.ExecuteScalar(CommandType.Text, strSql);
+            DbCommand command = this.database.GetSqlStringCommand(strSql);
+            command.Parameters.AddRange(parameterValues);
+            object obj = this.ExecuteScalar(command);
             int cmdresult;
             // A null or DBNull result counts as zero, so the method returns false when no row
             // comes back.
