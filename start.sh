@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts the CRM on this machine: PostgreSQL (a cluster of the project's own under .run/pg),
 # the SQL Server stand-in (stubs/SqlServer) in front of it, the mail server and SMS gateway
-# stand-in that the site's sends use (073_SendMailCrm/service.sh servers), fastcgi-mono-server4
+# stand-in that the site's sends use (SendMail_Crm/service.sh servers), fastcgi-mono-server4
 # on web/ and nginx on 127.0.0.1:$SITE_PORT.   ./start.sh [start|stop|status]
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")" && pwd)
@@ -129,7 +129,7 @@ CONF
 }
 
 stop_all() {
-  "$ROOT/073_SendMailCrm/service.sh" stop >/dev/null 2>&1 || true
+  "$ROOT/SendMail_Crm/service.sh" stop >/dev/null 2>&1 || true
   [ -f "$RUN/nginx.pid" ] && { kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true; rm -f "$RUN/nginx.pid"; }
   for p in fastcgi sqlserver licence; do
     if pidof_file $p; then kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true; fi
@@ -150,7 +150,7 @@ case "${1:-start}" in
       as_pg "$PGBIN/dropdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres --if-exists crms
       as_pg "$PGBIN/createdb" -h "$PGDATA_DIR" -p "$PG_PORT" -U postgres crms
     fi
-    start_sql; start_licence; "$ROOT/073_SendMailCrm/service.sh" servers >/dev/null; start_site
+    start_sql; start_licence; "$ROOT/SendMail_Crm/service.sh" servers >/dev/null; start_site
     # The first requests compile the site and its web services; wait for ASP.NET to answer.
     for page in LoginPage.aspx TestService.asmx OutlookService.asmx; do
       curl -s -o /dev/null -m 300 "http://127.0.0.1:$SITE_PORT/$page" || true

@@ -13,12 +13,12 @@ namespace Lorrolio.CRMS.Tests.SendMail
 {
     /// <summary>
     /// SendMail_Crm's service object (RemaidMail), with its timers stopped so that only the test runs
-    /// its timer methods; the tests' App.config holds the settings of SendMail_Crm.exe.config. Also starts the mail server and SMS gateway (073_SendMailCrm/service.sh servers).
+    /// its timer methods; the tests' App.config holds the settings of SendMail_Crm.exe.config. Also starts the mail server and SMS gateway (SendMail_Crm/service.sh servers).
     /// </summary>
     public sealed class SendMailHost
     {
         public static readonly string Root = SiteFixture.Root;
-        public static readonly string BinDir = Path.Combine(Root, "073_SendMailCrm", "bin", "Debug", "net48");
+        public static readonly string BinDir = Path.Combine(Root, "SendMail_Crm", "bin", "Debug", "net48");
         public const string ConnectionString = "Data Source=127.0.0.1,14330;Initial Catalog=CRMS;User ID=crms;Password=crms;";
 
         private readonly Type type;
@@ -59,10 +59,10 @@ namespace Lorrolio.CRMS.Tests.SendMail
             }
         }
 
-        /// <summary>Starts the mail server and the SMS gateway stand-in where they do not run yet (073_SendMailCrm/service.sh servers).</summary>
+        /// <summary>Starts the mail server and the SMS gateway stand-in where they do not run yet (SendMail_Crm/service.sh servers).</summary>
         public static void RunServers()
         {
-            ProcessStartInfo start = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "073_SendMailCrm", "service.sh") + "\" servers")
+            ProcessStartInfo start = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "SendMail_Crm", "service.sh") + "\" servers")
             {
                 UseShellExecute = false,
                 WorkingDirectory = Root,
