@@ -157,7 +157,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             {
                 return false;
             }
-            // The user gets the seeded role (the first of user_role), which 045's UserPermission and UserInfo join.
+            // The user gets the seeded role (the first of user_role), which the UserPermission and UserInfo screens join.
             return database.ExecuteNonqueryWithParam(CommandType.Text,
                 @"INSERT INTO USERS (USER_ID, USER_NAME, USER_PASSWORD, USER_EMP_KEY, USER_GRP_ID, USER_ROLE_ID, USER_STATE_CD, USER_KEY_LOGIN)
  VALUES (@USER_ID, @EMP_NAME, @USER_PASSWORD, @EMP_EMP_NO, @USER_GRP_ID, (SELECT MIN(UR_ID) FROM user_role), @USER_STATE_CD, @USER_KEY_LOGIN)",

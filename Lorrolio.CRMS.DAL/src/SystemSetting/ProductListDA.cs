@@ -106,8 +106,8 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         }
 
         /// <summary>
-        /// 新增产品 (图片为文件名)；编号、名称也记入 064 产品画面与推广读的 PROD_PROD_CD、PROD_SHORT_DESC，修改时名称同步；
-        /// 销售状态 PORD_SALES_STATUS 记 0 (在售)，064 的产品选择 (SearchType) 只列在售产品
+        /// 新增产品 (图片为文件名)；编号、名称也记入市场分析的产品画面与推广读的 PROD_PROD_CD、PROD_SHORT_DESC，修改时名称同步；
+        /// 销售状态 PORD_SALES_STATUS 记 0 (在售)，市场分析的产品选择 (SearchType) 只列在售产品
         /// </summary>
         public bool Add(ProductListE model)
         {
