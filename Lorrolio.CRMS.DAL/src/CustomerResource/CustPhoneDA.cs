@@ -258,7 +258,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             strSql.AppendFormat(" where CPH_KEY IN ({0})  AND CPH_CUST_KEY = @CPH_CUST_KEY", inList.ToString());
             parameters[keys.Length] = new SqlParameter("@CPH_CUST_KEY", SqlDbType.NVarChar);
             // A null custKey is sent as an empty string rather than as DBNull.
-            parameters[keys.Length].Value = (object)custKey ?? string.Empty;
+            parameters[keys.Length].Value = custKey ?? string.Empty;
             database.ExecuteNonqueryWithParam(strSql.ToString(), parameters);
         }
         #endregion

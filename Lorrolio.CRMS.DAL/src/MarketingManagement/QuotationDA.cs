@@ -296,7 +296,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                             new SqlParameter("@QUOT_AUDI_MEMO",quotmast.QuotmastTable.Rows[0]["QUOT_AUDI_MEMO"]),
                             new SqlParameter("@QUOT_REMARK",quotmast.QuotmastTable.Rows[0]["QUOT_REMARK"]),
                             new SqlParameter("@QUOT_DEFAULT",quotmast.QuotmastTable.Rows[0]["QUOT_DEFAULT"]),
-                            new SqlParameter("@QUOT_NO_VALUE",(object)quotmast.QuotNo ?? string.Empty),
+                            new SqlParameter("@QUOT_NO_VALUE",quotmast.QuotNo ?? string.Empty),
                         parameter};
             parameters = parameters2;
             SqlConnection conn = database.Conn as SqlConnection;
@@ -362,7 +362,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                     sql += " and quot_cust_key in (select cust_key from cust where cus_emp_id=(select user_emp_key from users where [user_id]=@SALES_USER_ID))";
                     List<SqlParameter> parameterList = new List<SqlParameter>();
                     if (parameters != null) parameterList.AddRange(parameters);
-                    parameterList.Add(new SqlParameter("@SALES_USER_ID", (object)userID ?? string.Empty));
+                    parameterList.Add(new SqlParameter("@SALES_USER_ID", userID ?? string.Empty));
                     parameters = parameterList.ToArray();
                 }
 
@@ -546,7 +546,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
         {
             //检查订单有没有这个报价号
             string sql = "select odmt_no from ordermast where odmt_quot_no=@ODMT_QUOT_NO";
-            SqlParameter[] parameters = { new SqlParameter("@ODMT_QUOT_NO", (object)quotNo ?? string.Empty) };
+            SqlParameter[] parameters = { new SqlParameter("@ODMT_QUOT_NO", quotNo ?? string.Empty) };
             DataTable result = new DataTable();
             database.LoadData(CommandType.Text, sql, ref result, parameters);
             if (result.Rows.Count == 0) return false;

@@ -161,9 +161,9 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 					new SqlParameter("@SCS_LST_MAINT_BY", SqlDbType.NVarChar),
 					new SqlParameter("@SCS_LST_MAINT_DT", SqlDbType.DateTime),
 					new SqlParameter("@SCS_KEY", SqlDbType.NVarChar)};
-            parameters[0].Value = (object)editBy ?? string.Empty;
+            parameters[0].Value = editBy ?? string.Empty;
             parameters[1].Value = System.DateTime.Now;
-            parameters[2].Value = (object)custKey ?? string.Empty;
+            parameters[2].Value = custKey ?? string.Empty;
             database.ExecuteNonqueryWithParam(strSql, parameters);
         }
         #endregion SalesCosts
@@ -528,7 +528,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             sbD.Append("DELETE SALES_COSTS_ITEM WHERE SCI_KEY = @SCI_KEY");
             SqlParameter[] deleteParameters = {
 					new SqlParameter("@SCI_KEY", SqlDbType.NVarChar)};
-            deleteParameters[0].Value = (object)scReal.ScsKey ?? string.Empty;
+            deleteParameters[0].Value = scReal.ScsKey ?? string.Empty;
 
 
             #endregion
@@ -661,14 +661,14 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                 strSql.Append("DELETE SALES_COSTS WHERE SCS_KEY = @SCS_KEY");
                 SqlParameter[] parameters = {
 					new SqlParameter("@SCS_KEY", SqlDbType.NVarChar)};
-                parameters[0].Value = (object)salesCostKey ?? string.Empty;
+                parameters[0].Value = salesCostKey ?? string.Empty;
 
 
                 StringBuilder sbD = new StringBuilder();
                 sbD.Append("DELETE SALES_COSTS_ITEM WHERE SCI_KEY = @SCI_KEY");
                 SqlParameter[] itemParameters = {
 					new SqlParameter("@SCI_KEY", SqlDbType.NVarChar)};
-                itemParameters[0].Value = (object)salesCostKey ?? string.Empty;
+                itemParameters[0].Value = salesCostKey ?? string.Empty;
 
                 System.Data.Common.DbConnection conn = database.Conn;
                 if (conn.State == ConnectionState.Closed)

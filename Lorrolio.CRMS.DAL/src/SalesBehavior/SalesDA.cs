@@ -128,8 +128,8 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                  new SqlParameter("@empID", SqlDbType.NVarChar),
                  new SqlParameter("@orderNo", SqlDbType.NVarChar)
                  };
-            cmdParams[0].Value = (object)empID ?? string.Empty;
-            cmdParams[1].Value = (object)orderNo ?? string.Empty;
+            cmdParams[0].Value = empID ?? string.Empty;
+            cmdParams[1].Value = orderNo ?? string.Empty;
 
             DataTable dt = new DataTable();
             database.LoadData(CommandType.Text, sql, out dt, cmdParams);
@@ -212,7 +212,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             SqlParameter[] checkParams = new SqlParameter[]{
                  new SqlParameter("@custKey", SqlDbType.NVarChar)
                  };
-            checkParams[0].Value = (object)custKey ?? string.Empty;
+            checkParams[0].Value = custKey ?? string.Empty;
             DataTable dt = new DataTable();
 
             database.LoadData(CommandType.Text, sqlExec, out dt, checkParams);
@@ -316,7 +316,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             SqlParameter[] cmdParams = new SqlParameter[]{
                  new SqlParameter("@custKey", SqlDbType.NVarChar)
                  };
-            cmdParams[0].Value = (object)custKey ?? string.Empty;
+            cmdParams[0].Value = custKey ?? string.Empty;
 
             return database.ExecuteNonqueryWithParam(CommandType.Text, sql, cmdParams);
         }
@@ -327,7 +327,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             SqlParameter[] cmdParams = new SqlParameter[]{
                  new SqlParameter("@custKey", SqlDbType.NVarChar)
                  };
-            cmdParams[0].Value = (object)custKey ?? string.Empty;
+            cmdParams[0].Value = custKey ?? string.Empty;
 
             DataTable res = new DataTable();
 
@@ -343,8 +343,8 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                  new SqlParameter("@employeeID", SqlDbType.NVarChar),
                  new SqlParameter("@custKey", SqlDbType.NVarChar)
                  };
-            cmdParams[0].Value = (object)employeeID ?? string.Empty;
-            cmdParams[1].Value = (object)custKey ?? string.Empty;
+            cmdParams[0].Value = employeeID ?? string.Empty;
+            cmdParams[1].Value = custKey ?? string.Empty;
 
             return database.ExecuteNonqueryWithParam(CommandType.Text, sql, cmdParams);
         }
@@ -356,9 +356,9 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                  new SqlParameter("@custKey", SqlDbType.NVarChar),
                  new SqlParameter("@salesNo", SqlDbType.NVarChar)
                  };
-            cmdParams[0].Value = (object)employeeID ?? string.Empty;
-            cmdParams[1].Value = (object)custKey ?? string.Empty;
-            cmdParams[2].Value = (object)salesNo ?? string.Empty;
+            cmdParams[0].Value = employeeID ?? string.Empty;
+            cmdParams[1].Value = custKey ?? string.Empty;
+            cmdParams[2].Value = salesNo ?? string.Empty;
 
             return database.ExecuteNonqueryWithParam(CommandType.Text, sql, cmdParams);
         }
@@ -383,7 +383,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             SqlParameter[] cmdParams = new SqlParameter[]{
                  new SqlParameter("@custKey", SqlDbType.NVarChar)
                  };
-            cmdParams[0].Value = (object)custKey ?? string.Empty;
+            cmdParams[0].Value = custKey ?? string.Empty;
             DataTable dt = new DataTable();
 
             database.LoadData(CommandType.Text, sqlExec, out dt, cmdParams);

@@ -446,7 +446,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.ContactMan
             strSql.Append("UPDATE CUST_CONTACTMAN SET CCM_DEL_FG=1 WHERE CCM_KEY=@CCM_KEY");
             SqlParameter[] parameters = {
 					new SqlParameter("@CCM_KEY", SqlDbType.NVarChar,18)		};
-            parameters[0].Value = (object)ccmKey;
+            parameters[0].Value = ccmKey;
 
             database.ExecuteNonqueryWithParam(strSql.ToString(), parameters);
         }
