@@ -81,8 +81,7 @@ namespace Lorrolio.CRMS.DAL
         {
             // These are the same rows as GetData, common entries included, and exceptions
             // propagate here.
-            DataTable dt = GetData(menuCode, userId);
-            return dt;
+            return GetData(menuCode, userId);
         }
 
             // A row shows to a group with all rights, with the row in USER_GROUP_MENU, or with a right on the program of the

@@ -44,8 +44,7 @@ namespace Lorrolio.CRMS.DAL
 			database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, strSprocName, arParms);		
 
 			//返回结果	
-			int result = Convert.ToInt32(((SqlParameter)arParms.GetValue(2)).Value);
-			return result;
+			return Convert.ToInt32(((SqlParameter)arParms.GetValue(2)).Value);
 		}
 
         /// <summary>

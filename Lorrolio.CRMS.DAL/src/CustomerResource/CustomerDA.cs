@@ -545,8 +545,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             if (string.IsNullOrEmpty(userID.Trim()))
                 throw new ArgumentNullException();
 
-            string employeeID = database.ExecuteScalar(string.Format(GET_EMPLOYEE_BY_USER_SQL, EscapeSql(userID))).ToString().Trim();
-            return employeeID;
+            return database.ExecuteScalar(string.Format(GET_EMPLOYEE_BY_USER_SQL, EscapeSql(userID))).ToString().Trim();
         }
 
 

@@ -674,8 +674,7 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
         {
             string sql = "select count(*) from INV_QUSTION_VALUE where INV_ID='{0}' and INV_CUST_KEY = '{1}' and COMPANY_NO = '{2}'";
             sql = string.Format(sql, EscapeSql(invNo), EscapeSql(custKey), EscapeSql(companyNo));
-            int count = (int)database.ExecuteScalar(sql);
-            return count;
+            return (int)database.ExecuteScalar(sql);
         }
 
         /// <summary>
@@ -927,8 +926,7 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
 
             string sql = "select count(*) from INV_QUSTION_VALUE where INV_ID = '{0}'";
             sql = string.Format(sql, EscapeSql(invID));
-            int count = (int)database.ExecuteScalar(sql);
-            return count;
+            return (int)database.ExecuteScalar(sql);
         }
 
         /// <summary>

@@ -246,8 +246,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             strSql = string.Format(strSql, EscapeQuote(ccmKey));
             try
             {
-                string tel = database.ExecuteScalar(strSql).ToString();
-                return tel;
+                return database.ExecuteScalar(strSql).ToString();
             }
             catch
             {

@@ -129,8 +129,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, spName, prams);
             // If the procedure leaves the output as DBNull, Convert.ToString turns it into an
             // empty string, not null.
-            string strResult = Convert.ToString(((SqlParameter)prams.GetValue(1)).Value);
-            return strResult;
+            return Convert.ToString(((SqlParameter)prams.GetValue(1)).Value);
         }
     }
 }

@@ -122,9 +122,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
 
 			string strTableName = GetImportTableNameById(intImportTableId);
 
-			string strSql = "Insert Into "+strTableName+" ("+strColumnName+") VALUES ("+strColumnValue+")";
-
-			return strSql;
+			return "Insert Into "+strTableName+" ("+strColumnName+") VALUES ("+strColumnValue+")";
 	
 		}
 

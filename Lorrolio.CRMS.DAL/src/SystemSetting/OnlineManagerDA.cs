@@ -124,8 +124,7 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         public DataTable GetLoginedUsers()
         {
             string strSQL = "Select User_ID,USER_LastActiveTime from USER_ONLINE Where USER_ISLOGOUT=0";
-            DataTable tbl = GetDataTable(strSQL);
-            return tbl;
+            return GetDataTable(strSQL);
         }
 
         /// <summary>
