@@ -1086,9 +1086,9 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             foreach (System.Collections.DictionaryEntry de in htCust)
             {
                 SqlParameter p = new SqlParameter();
-                string[] s = de.Key.ToString().Split('|');
-                p.ParameterName = "@" + s[0];
-                switch (s[1])
+                string[] keyParts = de.Key.ToString().Split('|');
+                p.ParameterName = "@" + keyParts[0];
+                switch (keyParts[1])
                 {
                     case "String": p.SqlDbType = SqlDbType.NVarChar; break;
                     case "Int16": p.SqlDbType = SqlDbType.SmallInt; break;
@@ -1144,9 +1144,9 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             foreach (System.Collections.DictionaryEntry de in htCustPers)
             {
                 SqlParameter p = new SqlParameter();
-                string[] s = de.Key.ToString().Split('|');
-                p.ParameterName = "@" + s[0];
-                switch (s[1])
+                string[] keyParts = de.Key.ToString().Split('|');
+                p.ParameterName = "@" + keyParts[0];
+                switch (keyParts[1])
                 {
                     case "String": p.SqlDbType = SqlDbType.NVarChar; break;
                     case "Int16": p.SqlDbType = SqlDbType.SmallInt; break;
@@ -1199,9 +1199,9 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             foreach (System.Collections.DictionaryEntry de in htNonPers)
             {
                 SqlParameter p = new SqlParameter();
-                string[] s = de.Key.ToString().Split('|');
-                p.ParameterName = "@" + s[0];
-                switch (s[1])
+                string[] keyParts = de.Key.ToString().Split('|');
+                p.ParameterName = "@" + keyParts[0];
+                switch (keyParts[1])
                 {
                     case "String": p.SqlDbType = SqlDbType.NVarChar; break;
                     case "Int16": p.SqlDbType = SqlDbType.SmallInt; break;

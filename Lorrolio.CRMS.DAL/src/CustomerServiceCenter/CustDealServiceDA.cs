@@ -99,64 +99,64 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
         {
             string cmdText = "update CUST_COMPLAINTS set CCMP_STATUS_CD = 3 ,CCMP_DEAL_DT ='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCMP_CCMP_NO = '{0}'";
             cmdText = string.Format(cmdText, Quote(complanintsID));
-            bool flag = true;
+            bool succeeded = true;
             try
             {
                 database.ExecuteNonquery(cmdText);
             }
             catch
             {
-                flag = false;
+                succeeded = false;
             }
-            return flag;
+            return succeeded;
         }
 
         public bool UpdateCompVisitedStatus(string ComplaintID)
         {
             StringBuilder builder = new StringBuilder();
             builder.AppendFormat(" update CUST_COMPLAINTS set CCMP_VISITED_FG=1 ,CCMP_VISITED_DT ='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCMP_CCMP_NO = '{0}'", Quote(ComplaintID));
-            bool flag = true;
+            bool succeeded = true;
             try
             {
                 database.ExecuteNonquery(builder.ToString());
             }
             catch
             {
-                flag = false;
+                succeeded = false;
             }
-            return flag;
+            return succeeded;
         }
 
         public bool UpdateConsultationStauts(string consultationID)
         {
             string cmdText = "update CUST_CONSULTATION set CCN_STATUS_CD = 3 ,CCN_ANSWER_DT ='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCN_CONS_NO = '{0}'";
             cmdText = string.Format(cmdText, Quote(consultationID));
-            bool flag = true;
+            bool succeeded = true;
             try
             {
                 database.ExecuteNonquery(cmdText);
             }
             catch
             {
-                flag = false;
+                succeeded = false;
             }
-            return flag;
+            return succeeded;
         }
 
         public bool UpdateVisitedStatus(string consultationID)
         {
             string cmdText = "update CUST_CONSULTATION set CCN_VISITED_FG = 1 ,CCN_VISITED_DT ='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' where CCN_CONS_NO = '{0}'";
             cmdText = string.Format(cmdText, Quote(consultationID));
-            bool flag = true;
+            bool succeeded = true;
             try
             {
                 database.ExecuteNonquery(cmdText);
             }
             catch
             {
-                flag = false;
+                succeeded = false;
             }
-            return flag;
+            return succeeded;
         }
 
         public int UpdateConsultation(string cmdText)
@@ -170,11 +170,11 @@ namespace Lorrolio.CRMS.DAL.CustomerServiceCenter
             builder.Append("update CUST_DEAL_SERVICE set ");
             builder.Append("CDS_DEAL_CONTENT='" + Quote(model.CdsDealContent) + "',");
             builder.Append("CDS_DEAL_DT='" + model.CdsDealDt.ToString("yyyy-MM-dd HH:mm:ss") + "',");
-            string str = model.CdsDealFg ? "1" : "0";
-            builder.Append(" CDS_DEAL_FG =" + str + ",");
+            string dealFg = model.CdsDealFg ? "1" : "0";
+            builder.Append(" CDS_DEAL_FG =" + dealFg + ",");
             builder.Append("CDS_DEAL_EMP_NO='" + Quote(model.CdsDealEmpNo) + "',");
-            string str2 = model.CdsExecuteFg ? "1" : "0";
-            builder.Append("CDS_EXECUTE_FG=" + str2 + ",");
+            string executeFg = model.CdsExecuteFg ? "1" : "0";
+            builder.Append("CDS_EXECUTE_FG=" + executeFg + ",");
             builder.Append("CDS_LST_MAINT_BY='" + Quote(model.CdsLstMaintBy) + "',");
             builder.Append("CDS_LST_MAINT_DT='" + model.CdsLstMaintDt.ToString("yyyy-MM-dd HH:mm:ss") + "' ");
             builder.AppendFormat(" where CDS_OBJECT_TYPE_CD='{0}' AND CDS_OBJECT_NO='{1}'", Quote(model.CdsObjectTypeCd), Quote(model.CdsObjectNo));

@@ -231,10 +231,10 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
         {
             SqlParameter[] parameters = null;
             SqlParameter[] parameters1 = null;
-            string a = string.Empty;
+            string setGivenQuotNo = string.Empty;
             if (!string.IsNullOrEmpty(quotmast.QuotNo))
             {
-                a = " SET @QUOT_NO=@QUOT_NO_VALUE ";
+                setGivenQuotNo = " SET @QUOT_NO=@QUOT_NO_VALUE ";
             }
             string sql = null;
             sql = @"DECLARE @QUOT_NO nvarchar(50)
@@ -255,7 +255,7 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                                         SET @QUOT_NO_SEARIA='0001'
                                     END
                                 SET @QUOT_NO=@QUOT_NO_DATE+CAST(@QUOT_NO_SEARIA AS VARCHAR(4))
-                            END " + a +
+                            END " + setGivenQuotNo +
                             @"INSERT INTO QUOTMAST(QUOT_NO,QUOT_CUST_KEY,QUOT_CUST_NAME,QUOT_ADDR,QUOT_STATE,QUOT_CITY,QUOT_ZIP,
                                 QUOT_PHONE,QUOT_CREATE_BY,QUOT_CREATE_DT,QUOT_LST_MAINT_BY,QUOT_LST_MAINT_DT,
                                 QUOT_TOTAL,QUOT_CHECKER,QUOT_CHECKED,QUOT_AUDI,QUOT_DSCN_RATE,QUOT_SALES_TAX_AMT,
@@ -304,14 +304,14 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
             SqlTransaction trans = conn.BeginTransaction();
             try
             {
-                object temp;
+                object quotNo;
                 //主表中
-                temp = database.ExecuteScalar(CommandType.Text, sql, trans, parameters);
+                quotNo = database.ExecuteScalar(CommandType.Text, sql, trans, parameters);
                 if (quotitem != null)
                 {
                     for (int i = 0; i < quotitem.Tables[0].Rows.Count; i++)
                     {
-                        quotitem.QuotitemTable.Rows[i]["QUIT_NO"] = temp.ToString();
+                        quotitem.QuotitemTable.Rows[i]["QUIT_NO"] = quotNo.ToString();
                         parameters1 = GetParameters(quotitem, i);
                         database.ExecuteNonqueryWithParam(CommandType.Text, sql1, trans, parameters1);
                     }

@@ -142,8 +142,8 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
         {
             try
             {
-                string s = "SELECT COUNT(*) FROM SALES_CUST_ATTACHED WHERE SCA_KEY = '" + EscapeSql(sca_key) + "' AND SCA_ATTACHED_FILE_NAME = '" + EscapeSql(fileName) + "'";
-                object count = database.ExecuteScalar(s);
+                string sql = "SELECT COUNT(*) FROM SALES_CUST_ATTACHED WHERE SCA_KEY = '" + EscapeSql(sca_key) + "' AND SCA_ATTACHED_FILE_NAME = '" + EscapeSql(fileName) + "'";
+                object count = database.ExecuteScalar(sql);
                 if (count != null)
                 {
                     return Convert.ToInt32(count) > 0;

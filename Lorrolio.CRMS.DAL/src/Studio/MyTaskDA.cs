@@ -88,7 +88,7 @@ namespace Lorrolio.CRMS.DAL.Studio
         public bool ExistEmpList(string newEmpList, int taskId)
         {
             string getEmpListSql = string.Format(SEL_TASK_EMP, taskId);
-            string tmpStr = "";
+            string oldEmpList = "";
             DataSet oldDS = new DataSet();
             database.LoadData(getEmpListSql, oldDS, "MY_TASK_EMP_REL");
             DataTable oldEmpDT = oldDS.Tables["MY_TASK_EMP_REL"];
@@ -97,13 +97,13 @@ namespace Lorrolio.CRMS.DAL.Studio
                 for (int i = 0; i < oldEmpDT.Rows.Count; i++)
                 {
                     if (i == 0)
-                        tmpStr = oldEmpDT.Rows[i]["MTER_EMP_NO"].ToString();
+                        oldEmpList = oldEmpDT.Rows[i]["MTER_EMP_NO"].ToString();
                     else
-                        tmpStr = tmpStr + "," + oldEmpDT.Rows[i]["MTER_EMP_NO"].ToString();
+                        oldEmpList = oldEmpList + "," + oldEmpDT.Rows[i]["MTER_EMP_NO"].ToString();
                 }
-                tmpStr = tmpStr + ",";
+                oldEmpList = oldEmpList + ",";
             }
-            if (newEmpList == tmpStr)
+            if (newEmpList == oldEmpList)
                 return true;
             else
                 return false;
@@ -153,8 +153,8 @@ namespace Lorrolio.CRMS.DAL.Studio
                     string insertEmpSql = "";
                     int maxTaskKey = 0;
                     DataRow drEmp = taskEmpReal.Tables["MY_TASK_EMP_REL"].Rows[0];
-                    string[] tmpArr = drEmp["MTER_EMP_NO"].ToString().Split(',');
-                    if (tmpArr.Length > 0)
+                    string[] empNos = drEmp["MTER_EMP_NO"].ToString().Split(',');
+                    if (empNos.Length > 0)
                     {
                         for (int i = 0; i < drEmp["MTER_EMP_NO"].ToString().Split(',').Length - 1; i++)
                         {

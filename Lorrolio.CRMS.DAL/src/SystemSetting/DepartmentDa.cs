@@ -34,16 +34,16 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         //删除部门
         public int DeleDepartment(string[] deptIds)
         {
-            string tempStr = string.Empty;
+            string whereClause = string.Empty;
             foreach (string deptId in deptIds)
             {
-                tempStr += " DEPT_NO = '" + EscapeSql(deptId) + "' OR ";
+                whereClause += " DEPT_NO = '" + EscapeSql(deptId) + "' OR ";
             }
 
-            if (string.IsNullOrEmpty(tempStr)) return 1;
+            if (string.IsNullOrEmpty(whereClause)) return 1;
 
-            tempStr = tempStr.Substring(0, tempStr.LastIndexOf("OR", tempStr.Length));
-            string strSql = " DELETE DEPARTMENT WHERE " + tempStr;
+            whereClause = whereClause.Substring(0, whereClause.LastIndexOf("OR", whereClause.Length));
+            string strSql = " DELETE DEPARTMENT WHERE " + whereClause;
             int result = int.MinValue;
 
             try

@@ -112,10 +112,10 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             foreach (DictionaryEntry pr in parms)
             {
                 SqlParameter param = new SqlParameter();
-                string tmp = pr.Key as string;
-                string[] tp = tmp.Split(',');
+                string key = pr.Key as string;
+                string[] keyParts = key.Split(',');
 
-                param.ParameterName = "@" + tp[1];
+                param.ParameterName = "@" + keyParts[1];
                 param.SqlDbType = SqlDbType.NVarChar;
                 param.Size = 100;
                 param.Value = pr.Value as string;
@@ -127,14 +127,14 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
                 // it becomes "1 = 1".
                 if ((pr.Value as string) != "" && (pr.Value as string) != "-1" && (pr.Value as string) != "%" && (pr.Value as string) != "%%")
                 {
-                    cmdString = cmdString.Replace("@" + tp[1], tp[1] + " " + tp[0] + " @" + tp[1]);
+                    cmdString = cmdString.Replace("@" + keyParts[1], keyParts[1] + " " + keyParts[0] + " @" + keyParts[1]);
                 }
                 else
                 {
                     // Every placeholder left in the text must be replaced. Placeholders with no
                     // matching key stay as a bare "@name" term and make the SQL invalid, so
                     // callers must supply all eight keys.
-                    cmdString = cmdString.Replace("@" + tp[1], "1 = 1");
+                    cmdString = cmdString.Replace("@" + keyParts[1], "1 = 1");
                 }
                 #endregion
                 arParams[j] = param;
@@ -187,10 +187,10 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
             foreach (DictionaryEntry pr in parms)
             {
                 SqlParameter param = new SqlParameter();
-                string tmp = pr.Key as string;
-                string[] tp = tmp.Split(',');
+                string key = pr.Key as string;
+                string[] keyParts = key.Split(',');
 
-                param.ParameterName = "@" + tp[1];
+                param.ParameterName = "@" + keyParts[1];
                 param.SqlDbType = SqlDbType.NVarChar;
                 param.Size = 100;
                 param.Value = pr.Value as string;
@@ -199,11 +199,11 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
 
                 if ((pr.Value as string) != "" && (pr.Value as string) != "-1" && (pr.Value as string) != "%" && (pr.Value as string) != "%%")
                 {
-                    cmdString = cmdString.Replace("@" + tp[1], tp[1] + " " + tp[0] + " @" + tp[1]);
+                    cmdString = cmdString.Replace("@" + keyParts[1], keyParts[1] + " " + keyParts[0] + " @" + keyParts[1]);
                 }
                 else
                 {
-                    cmdString = cmdString.Replace("@" + tp[1], "1 = 1");
+                    cmdString = cmdString.Replace("@" + keyParts[1], "1 = 1");
                 }
                 #endregion
                 arParams[j] = param;

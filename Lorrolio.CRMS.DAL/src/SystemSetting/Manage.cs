@@ -187,11 +187,11 @@ namespace Lorrolio.CRMS.DAL.SystemSetting
         public string GetUserRoleName(string userId)
         {
             string strSql = "select ur_desc from users inner join user_role on ur_id=user_role_id where user_id='" + EscapeSql(userId) + "'";
-            object temp = database.ExecuteScalar(strSql);
-            if (object.Equals(temp, null))
+            object roleName = database.ExecuteScalar(strSql);
+            if (object.Equals(roleName, null))
                 return "";
             else
-                return temp.ToString();
+                return roleName.ToString();
         }
     }
 }

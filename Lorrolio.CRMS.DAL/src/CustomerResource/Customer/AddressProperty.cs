@@ -50,12 +50,12 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.Customer
                             CUS_ADDR_CITY AS CA_ADDR_CITY,CUS_ADDR_STATE AS CA_ADDR_STATE,
                             CUS_ADDR_ZIP_CD AS CA_ADDR_ZIP_CD,CUS_ADDR_COUNTRY AS CA_ADDR_COUNTRY,CUS_LST_MAINT_DT AS CA_LST_MAINT_DT
                             FROM CUST WHERE CUST_KEY='" + safeCustId+"'";
-            DataTable dt1=null;
-            database.LoadData(sql, ref dt1);
+            DataTable mainAddress=null;
+            database.LoadData(sql, ref mainAddress);
             // Extra addresses from CUST_ADDR are merged into the main-address table, so the main
             // address comes first in the result.
-            dt1.Merge(dt);
-            return dt1;
+            mainAddress.Merge(dt);
+            return mainAddress;
             
         }
 

@@ -34,8 +34,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.Customer
             // failing.
             otherPms[0].Value = CustKey ?? "";
 
-            DataTable temp = new DataTable();
-            database.LoadData(CommandType.Text, strsql, ref temp, otherPms);
+            DataTable otherNames = new DataTable();
+            database.LoadData(CommandType.Text, strsql, ref otherNames, otherPms);
             strsql = @"select CN_KEY=0,cust_key as CN_CUST_KEY,
                         case CUS_TYP_CD 
                             WHEN 1 THEN (SELECT CDE_CODE_DESCR FROM CODE_DESCR WHERE CDE_CODE=isnull(CUS_NM_TYP_CD,0) AND CDE_INT_TYP_CD='CN_CUS_NM_TYP_CD' )
@@ -51,7 +51,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource.Customer
             // merged after it. Callers treat CN_KEY 0 as the main name, which is how
             // GetCustOtherNameInfo and UpdateCustOtherName tell the CUST table apart from
             // cust_other_names.
-            dt.Merge(temp);
+            dt.Merge(otherNames);
             return dt;
         }
 

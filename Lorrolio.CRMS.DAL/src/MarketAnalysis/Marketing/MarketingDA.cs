@@ -76,14 +76,14 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
             try
             {
                 database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param);
-                string[] str = strEmpNo.Split('|');
-                foreach (string str1 in str)
+                string[] empNos = strEmpNo.Split('|');
+                foreach (string empNo in empNos)
                 {
                     sql = @"insert into marketing_emp_rel (MER_MKT_KEY,MER_EMP_NO) values(@MER_MKT_KEY,@MER_EMP_NO)";
                     SqlParameter[] param1 = new SqlParameter[2]{
                 new SqlParameter("@MER_EMP_NO", SqlDbType.NVarChar,18),
                 new SqlParameter("@MER_MKT_KEY", SqlDbType.NVarChar,18)};
-                    param1[0].Value = str1;
+                    param1[0].Value = empNo;
                     param1[1].Value = marketKey;
                     database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param1);
                 }
@@ -131,14 +131,14 @@ namespace Lorrolio.CRMS.DAL.MarketAnalysis.Marketing
                 param2[0].Value = marketKey;
                 database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param2);
                 //更新员工关系数据
-                string[] str = strEmpNo.Split('|');
-                foreach (string str1 in str)
+                string[] empNos = strEmpNo.Split('|');
+                foreach (string empNo in empNos)
                 {
                     sql = @"insert into marketing_emp_rel (MER_MKT_KEY,MER_EMP_NO) values(@MER_MKT_KEY,@MER_EMP_NO)";
                     SqlParameter[] param1 = new SqlParameter[2]{
                 new SqlParameter("@MER_EMP_NO", SqlDbType.NVarChar,18),
                 new SqlParameter("@MER_MKT_KEY", SqlDbType.NVarChar,18)};
-                    param1[0].Value = str1;
+                    param1[0].Value = empNo;
                     param1[1].Value = marketKey;
                     database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, param1);
                 }
