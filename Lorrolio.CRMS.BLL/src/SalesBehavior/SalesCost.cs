@@ -129,9 +129,9 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         #region 删除费用单子项
         public void Delete_Item(int itemId)
         {
-            // Maps to the data layer method Delete1, which takes the numeric item id rather than
+            // Maps to the data layer method DeleteItem, which takes the numeric item id rather than
             // the form key.
-            dal.Delete1(itemId);
+            dal.DeleteItem(itemId);
         }
         #endregion
 
@@ -151,7 +151,7 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         /// <returns>最大子项id</returns>
         public int GetMaxId1(string costKey)
         {
-            return dal.GetMaxId1(costKey);
+            return dal.GetMaxItemId(costKey);
         }
         #endregion
 

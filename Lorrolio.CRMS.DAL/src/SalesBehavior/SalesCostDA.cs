@@ -170,17 +170,17 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 
         #region SalesCostsItem
         //获取费用主键
-        public int GetMaxId1(string costKey)
+        public int GetMaxItemId(string costKey)
         {
             return database.GetMaxID("SCI_ID", "SALES_COSTS_ITEM", "SCI_KEY", costKey);
         }
 
-        public int GetMaxId1()
+        public int GetMaxItemId()
         {
             return database.GetMaxID("SCI_ID", "SALES_COSTS_ITEM");
         }
 
-        public bool Exists1(string SCI_KEY)
+        public bool ItemExists(string SCI_KEY)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select count(1) from SALES_COSTS_ITEM");
@@ -192,9 +192,9 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             return database.Exists(strSql.ToString(), parameters);
         }
 
-        public string Add1(Lorrolio.CRMS.Entities.SalesBehavior.SalesCostsItemData model)
+        public string AddItem(Lorrolio.CRMS.Entities.SalesBehavior.SalesCostsItemData model)
         {
-            model.SciId = GetMaxId1(model.SciKey);
+            model.SciId = GetMaxItemId(model.SciKey);
             StringBuilder strSql = new StringBuilder();
             strSql.Append("insert into SALES_COSTS_ITEM(");
             strSql.Append("SCI_KEY,SCI_ID,SCI_COSTS_CONTENT,SCI_COSTS_TYPE_CD,SCI_COSTS_AMT,SCI_REMARK,SCI_DEFAULT,SCS_CUST_KEY,SCS_REFF_KEY)");
@@ -224,7 +224,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             return model.SciKey;
         }
 
-        public void Update1(Lorrolio.CRMS.Entities.SalesBehavior.SalesCostsItemData model)
+        public void UpdateItem(Lorrolio.CRMS.Entities.SalesBehavior.SalesCostsItemData model)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("update SALES_COSTS_ITEM set ");
@@ -260,7 +260,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.ExecuteNonqueryWithParam(strSql.ToString(), parameters);
         }
 
-        public void Delete1(int SCI_ID)
+        public void DeleteItem(int SCI_ID)
         {
 
             StringBuilder strSql = new StringBuilder();
@@ -273,7 +273,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
             database.ExecuteNonqueryWithParam(strSql.ToString(), parameters);
         }
 
-        public DataSet GetList1(string strWhere)
+        public DataSet GetItemList(string strWhere)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select * from SALES_COSTS_ITEM ");
