@@ -185,9 +185,9 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             //客户分派日期
             param[66].Value = cust_row["CUS_ASSIGN_DT"];
 
-            int i = database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, "CreateCustomer", param);
+            int rows = database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, "CreateCustomer", param);
 
-            return (i > 0);
+            return (rows > 0);
         }
 
         /// <summary>
@@ -341,8 +341,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
 
             param[60].Value = cust_row["CUS_PHONE_SMSSERVICE"];
 
-            int i = database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, "UpdateCustomer", param);
-            return (i > 0);
+            int rows = database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, "UpdateCustomer", param);
+            return (rows > 0);
         }
 
         /// <summary>
@@ -677,9 +677,9 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             string perWhere = where.Replace("CUST_KEY", "PER_CUST_KEY");
             string npWhere = where.Replace("CUST_KEY", "NP_CUST_KEY");
 
-            int i = database.ExecuteNonquery(" delete CUST_NON_PERS where " + npWhere +
+            int rows = database.ExecuteNonquery(" delete CUST_NON_PERS where " + npWhere +
                 " delete CUST_PERS where " + perWhere + " delete CUST where " + where);
-            return (i > 0);
+            return (rows > 0);
         }
 
         /// <summary>
@@ -711,7 +711,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         /// <returns></returns>
         public bool AssignCustomer(string CustomerList, string EmployeeId, string CreateBy)
         {
-            int i = 0;
+            int rows = 0;
             SqlParameter[] param =
             {
                 new SqlParameter("@ECR_CUST_KEY",SqlDbType.NVarChar,200),
@@ -729,14 +729,14 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             param[5].Value = DateTime.Now.ToShortDateString();
             try
             {
-                i = database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, "AssignCustomer", param);
+                rows = database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, "AssignCustomer", param);
 
             }
             catch (Exception ex)
             {
                 if (ExceptionManager.HandleException(ex, "CRMS")) throw ex;
             }
-            return i > 0;
+            return rows > 0;
         }
 
         /// <summary>
@@ -749,10 +749,10 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         /// <returns></returns>
         public bool AssignCustomer(string CustWhere, string EmployeeId, string LST_MAINT_BY, string LST_ACTIVITY_DT)
         {
-            int i = 0;
+            int rows = 0;
             try
             {
-                i = database.ExecuteNonquery("Update CUST SET CUS_EMP_ID = '" + EscapeSql(EmployeeId) +
+                rows = database.ExecuteNonquery("Update CUST SET CUS_EMP_ID = '" + EscapeSql(EmployeeId) +
                     "', cus_LST_MAINT_BY = '" + EscapeSql(LST_MAINT_BY) + "',cus_LST_ACTIVITY_DT ='" + EscapeSql(LST_ACTIVITY_DT) + "',CUS_ASSIGN_DT='" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "'  where " + CustWhere);
 
                 //更新作废机会点相关员工信息
@@ -770,7 +770,7 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             {
                 if (ExceptionManager.HandleException(ex, "CRMS")) throw ex;
             }
-            return i > 0;
+            return rows > 0;
         }
 
         /// <summary>

@@ -117,8 +117,8 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
             param[22].Value = rowCustPer["PER_OTH_HDCAP_DESC"];
             param[23].Value = rowCustPer["PER_FAMILY_QTY"];
             param[24].Value = rowCustPer["PER_EMP_DEPT"];
-            int t = database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, "UpdatePerCustomer", param);
-            return t > 0;
+            int rows = database.ExecuteNonqueryWithParam(CommandType.StoredProcedure, "UpdatePerCustomer", param);
+            return rows > 0;
         }
     }
 }
