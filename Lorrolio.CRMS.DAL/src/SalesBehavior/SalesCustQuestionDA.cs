@@ -49,7 +49,7 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
                         delFileInfo = "DELETE SALES_CUST_ATTACHED WHERE SCA_KEY = @SCA_KEY";
                         parameters = new SqlParameter[]{
 						 new SqlParameter("@SCA_KEY",SqlDbType.NVarChar)		};
-                        parameters[0].Value = valueOLD.Rows[0][1].ToString().ToString();
+                        parameters[0].Value = valueOLD.Rows[0][1].ToString();
                         database.ExecuteNonqueryWithParam(CommandType.Text, delFileInfo, tran, parameters);
                     }
                 }
@@ -63,9 +63,9 @@ namespace Lorrolio.CRMS.DAL.SalesBehavior
 						 new SqlParameter("@SCA_KEY",SqlDbType.NVarChar),
 						 new SqlParameter("@SCA_ATTACHED_FILE_NAME",SqlDbType.NVarChar),
 						 new SqlParameter("@SCA_ATTACHED_FILE_URL",SqlDbType.NVarChar)		};
-                        parameters[0].Value = value.Rows[i][1].ToString().ToString();
-                        parameters[1].Value = value.Rows[i][2].ToString().ToString();
-                        parameters[2].Value = value.Rows[i][3].ToString().ToString();
+                        parameters[0].Value = value.Rows[i][1].ToString();
+                        parameters[1].Value = value.Rows[i][2].ToString();
+                        parameters[2].Value = value.Rows[i][3].ToString();
                         database.ExecuteNonqueryWithParam(CommandType.Text, sbAdd, tran, parameters);
                     }
                 }

@@ -162,7 +162,7 @@ namespace Lorrolio.CRMS.DAL.Studio
                                 maxTaskKey = database.GetMaxID("MTER_KEY", "MY_TASK_EMP_REL");
                             else
                                 maxTaskKey++;
-                            insertEmpSql = string.Format(INSERT_TASK_EMP, maxTaskKey, dr["MT_KEY"], EscapeSql(drEmp["MTER_EMP_NO"].ToString().Split(',')[i].ToString()));
+                            insertEmpSql = string.Format(INSERT_TASK_EMP, maxTaskKey, dr["MT_KEY"], EscapeSql(drEmp["MTER_EMP_NO"].ToString().Split(',')[i]));
                             if (insertEmpSql.Trim() != "")
                                 database.ExecuteNonquery(CommandType.Text, insertEmpSql.ToString(), dbTrans);
                         }
@@ -276,7 +276,7 @@ namespace Lorrolio.CRMS.DAL.Studio
                 DataRow dr = dt.NewRow();
                 dr[0] = startEmpId;
                 dr[1] = taskId;
-                dr[2] = newEmpNo.Split(',')[i].ToString(); ;
+                dr[2] = newEmpNo.Split(',')[i]; ;
                 dt.Rows.Add(dr);
             }
 
