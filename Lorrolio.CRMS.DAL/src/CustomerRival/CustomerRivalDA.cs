@@ -553,7 +553,7 @@ namespace Lorrolio.CRMS.DAL.CustomerRival
         }
 
        
-        public void UpdateAll(string rial_no, DataTable ra, DataTable rl, DataTable rd, DataTable ry)
+        public void UpdateAll(string rial_no, DataTable rivalInfo, DataTable rivalLinks, DataTable rivalProds, DataTable rivalPloys)
         {
           
             SqlConnection conn = database.Conn as SqlConnection;
@@ -594,21 +594,21 @@ namespace Lorrolio.CRMS.DAL.CustomerRival
                     database.ExecuteNonquery(CommandType.Text, sql4, tran);
                 }
                 //竞争对手基本信息
-                parameter5[0].Value = ra.Rows[0][0].ToString();
-                parameter5[1].Value = ra.Rows[0][1].ToString();
-                parameter5[2].Value = ra.Rows[0][2].ToString();
-                parameter5[3].Value = ra.Rows[0][3].ToString();
-                parameter5[4].Value = ra.Rows[0][4].ToString();
-                parameter5[5].Value = ra.Rows[0][5].ToString();
-                parameter5[6].Value = ra.Rows[0][6].ToString();
-                parameter5[7].Value = ra.Rows[0][7];
-                parameter5[8].Value = ra.Rows[0][8].ToString();
-                parameter5[9].Value = ra.Rows[0][9];
-                parameter5[10].Value = ra.Rows[0][10].ToString();
+                parameter5[0].Value = rivalInfo.Rows[0][0].ToString();
+                parameter5[1].Value = rivalInfo.Rows[0][1].ToString();
+                parameter5[2].Value = rivalInfo.Rows[0][2].ToString();
+                parameter5[3].Value = rivalInfo.Rows[0][3].ToString();
+                parameter5[4].Value = rivalInfo.Rows[0][4].ToString();
+                parameter5[5].Value = rivalInfo.Rows[0][5].ToString();
+                parameter5[6].Value = rivalInfo.Rows[0][6].ToString();
+                parameter5[7].Value = rivalInfo.Rows[0][7];
+                parameter5[8].Value = rivalInfo.Rows[0][8].ToString();
+                parameter5[9].Value = rivalInfo.Rows[0][9];
+                parameter5[10].Value = rivalInfo.Rows[0][10].ToString();
                 database.ExecuteNonqueryWithParam(CommandType.Text, sql5, tran, parameter5);
 
                 //竞争对手联系信息
-                for (int i = 0; i < rl.Rows.Count; i++)
+                for (int i = 0; i < rivalLinks.Rows.Count; i++)
                 {
                     SqlParameter[] parameter6 =
                     {
@@ -622,21 +622,21 @@ namespace Lorrolio.CRMS.DAL.CustomerRival
                 new SqlParameter("@RIVL_LST_MAINT_DT",SqlDbType.DateTime),
                 new SqlParameter("@RIVL_LST_MAINT_BY",SqlDbType.NVarChar)};
 
-                    parameter6[0].Value = rl.Rows[i][0].ToString();
-                    parameter6[1].Value = Convert.ToInt32(rl.Rows[i][1].ToString());
-                    parameter6[2].Value = Convert.ToInt16(rl.Rows[i][2].ToString());
-                    parameter6[3].Value = rl.Rows[i][3].ToString();
-                    parameter6[4].Value = rl.Rows[i][4].ToString();
-                    parameter6[5].Value = rl.Rows[i][5];
-                    parameter6[6].Value = rl.Rows[i][6].ToString();
-                    parameter6[7].Value = rl.Rows[i][7];
-                    parameter6[8].Value = rl.Rows[i][8].ToString();
+                    parameter6[0].Value = rivalLinks.Rows[i][0].ToString();
+                    parameter6[1].Value = Convert.ToInt32(rivalLinks.Rows[i][1].ToString());
+                    parameter6[2].Value = Convert.ToInt16(rivalLinks.Rows[i][2].ToString());
+                    parameter6[3].Value = rivalLinks.Rows[i][3].ToString();
+                    parameter6[4].Value = rivalLinks.Rows[i][4].ToString();
+                    parameter6[5].Value = rivalLinks.Rows[i][5];
+                    parameter6[6].Value = rivalLinks.Rows[i][6].ToString();
+                    parameter6[7].Value = rivalLinks.Rows[i][7];
+                    parameter6[8].Value = rivalLinks.Rows[i][8].ToString();
 
                     database.ExecuteNonqueryWithParam(CommandType.Text, sql6, tran, parameter6);
                 }
 
                 //竞争对手产品信息
-                for (int i = 0; i < rd.Rows.Count; i++)
+                for (int i = 0; i < rivalProds.Rows.Count; i++)
                 {
                     SqlParameter[] parameter7 =
                     {
@@ -661,30 +661,30 @@ namespace Lorrolio.CRMS.DAL.CustomerRival
                 new SqlParameter("@RIVP_LST_MAINT_BY",SqlDbType.NVarChar)};
 
 
-                    parameter7[0].Value = rd.Rows[i][0].ToString();
-                    parameter7[1].Value = Convert.ToInt16(rd.Rows[i][1].ToString());
-                    parameter7[2].Value = (rd.Rows[i][2].ToString());
-                    parameter7[3].Value = (rd.Rows[i][3].ToString());
-                    parameter7[4].Value = (rd.Rows[i][4].ToString());
-                    parameter7[5].Value = (rd.Rows[i][5].ToString());
-                    parameter7[6].Value = Convert.ToDecimal((rd.Rows[i][6].ToString())).ToString("0.00");
-                    parameter7[7].Value = (rd.Rows[i][7].ToString());
-                    parameter7[8].Value = (rd.Rows[i][8].ToString());
-                    parameter7[9].Value = rd.Rows[i][9];
-                    parameter7[10].Value = (rd.Rows[i][10].ToString());
-                    parameter7[11].Value = (rd.Rows[i][11].ToString());
-                    parameter7[12].Value = (rd.Rows[i][12].ToString());
-                    parameter7[13].Value = (rd.Rows[i][13].ToString());
-                    parameter7[14].Value = rd.Rows[i][14].ToString() == "是" ? 1 : 0;
-                    parameter7[15].Value = (rd.Rows[i][15]);
-                    parameter7[16].Value = (rd.Rows[i][16].ToString());
-                    parameter7[17].Value = (rd.Rows[i][17]);
-                    parameter7[18].Value = (rd.Rows[i][18].ToString());
+                    parameter7[0].Value = rivalProds.Rows[i][0].ToString();
+                    parameter7[1].Value = Convert.ToInt16(rivalProds.Rows[i][1].ToString());
+                    parameter7[2].Value = (rivalProds.Rows[i][2].ToString());
+                    parameter7[3].Value = (rivalProds.Rows[i][3].ToString());
+                    parameter7[4].Value = (rivalProds.Rows[i][4].ToString());
+                    parameter7[5].Value = (rivalProds.Rows[i][5].ToString());
+                    parameter7[6].Value = Convert.ToDecimal((rivalProds.Rows[i][6].ToString())).ToString("0.00");
+                    parameter7[7].Value = (rivalProds.Rows[i][7].ToString());
+                    parameter7[8].Value = (rivalProds.Rows[i][8].ToString());
+                    parameter7[9].Value = rivalProds.Rows[i][9];
+                    parameter7[10].Value = (rivalProds.Rows[i][10].ToString());
+                    parameter7[11].Value = (rivalProds.Rows[i][11].ToString());
+                    parameter7[12].Value = (rivalProds.Rows[i][12].ToString());
+                    parameter7[13].Value = (rivalProds.Rows[i][13].ToString());
+                    parameter7[14].Value = rivalProds.Rows[i][14].ToString() == "是" ? 1 : 0;
+                    parameter7[15].Value = (rivalProds.Rows[i][15]);
+                    parameter7[16].Value = (rivalProds.Rows[i][16].ToString());
+                    parameter7[17].Value = (rivalProds.Rows[i][17]);
+                    parameter7[18].Value = (rivalProds.Rows[i][18].ToString());
                     database.ExecuteNonqueryWithParam(CommandType.Text, sql7, tran, parameter7);
                 }
 
                 //竞争对手产品活动信息
-                for (int i = 0; i < ry.Rows.Count; i++)
+                for (int i = 0; i < rivalPloys.Rows.Count; i++)
                 {
                     SqlParameter[] parameter8 =
                     {
@@ -704,20 +704,20 @@ namespace Lorrolio.CRMS.DAL.CustomerRival
                 new SqlParameter("@RIVY_LST_MAINT_BY",SqlDbType.NVarChar)};
 
 
-                    parameter8[0].Value = ry.Rows[i][0].ToString();
-                    parameter8[1].Value = Convert.ToInt32(ry.Rows[i][1].ToString());
-                    parameter8[2].Value = ry.Rows[i][2].ToString();
-                    parameter8[3].Value = ry.Rows[i][3];
-                    parameter8[4].Value = ry.Rows[i][4].ToString();
-                    parameter8[5].Value = ry.Rows[i][5].ToString();
-                    parameter8[6].Value = ry.Rows[i][6].ToString();
-                    parameter8[7].Value = ry.Rows[i][7].ToString();
-                    parameter8[8].Value = ry.Rows[i][8].ToString();
-                    parameter8[9].Value = ry.Rows[i][9].ToString();
-                    parameter8[10].Value = ry.Rows[i][10];
-                    parameter8[11].Value = ry.Rows[i][11].ToString();
-                    parameter8[12].Value = ry.Rows[i][12];
-                    parameter8[13].Value = ry.Rows[i][13].ToString();
+                    parameter8[0].Value = rivalPloys.Rows[i][0].ToString();
+                    parameter8[1].Value = Convert.ToInt32(rivalPloys.Rows[i][1].ToString());
+                    parameter8[2].Value = rivalPloys.Rows[i][2].ToString();
+                    parameter8[3].Value = rivalPloys.Rows[i][3];
+                    parameter8[4].Value = rivalPloys.Rows[i][4].ToString();
+                    parameter8[5].Value = rivalPloys.Rows[i][5].ToString();
+                    parameter8[6].Value = rivalPloys.Rows[i][6].ToString();
+                    parameter8[7].Value = rivalPloys.Rows[i][7].ToString();
+                    parameter8[8].Value = rivalPloys.Rows[i][8].ToString();
+                    parameter8[9].Value = rivalPloys.Rows[i][9].ToString();
+                    parameter8[10].Value = rivalPloys.Rows[i][10];
+                    parameter8[11].Value = rivalPloys.Rows[i][11].ToString();
+                    parameter8[12].Value = rivalPloys.Rows[i][12];
+                    parameter8[13].Value = rivalPloys.Rows[i][13].ToString();
                     
                     database.ExecuteNonqueryWithParam(CommandType.Text, sql8, tran, parameter8);
                 }
