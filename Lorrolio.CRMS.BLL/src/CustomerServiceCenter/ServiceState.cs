@@ -21,11 +21,11 @@ namespace Lorrolio.CRMS.BLL.CustomerServiceCenter
         /// 完结
        /// </summary>
         Finished = 3,
-        // The names 017's NewComplain uses: saved only, handed to an employee, handled at once.
+        // The names NewComplain uses: saved only, handed to an employee, handled at once.
         Todo = NewRequest,
         NoDeal = HasSubmit,
         Processed = Finished,
-        // The names the consultation form (052) uses: saved, handed to an employee to answer (the
+        // The names the consultation form uses: saved, handed to an employee to answer (the
         // SMS to that employee goes for status 1), answered at once.
         NeedProcess = NewRequest,
         Process = HasSubmit,

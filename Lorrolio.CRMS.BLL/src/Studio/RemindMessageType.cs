@@ -38,12 +38,12 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// 客户需求待解决
         /// </summary>
         NeedForDeal,
-        // The name 017's NewComplain uses for the reminder to the employee a complaint is handed to.
+        // The name NewComplain uses for the reminder to the employee a complaint is handed to.
         CustomerService = ServiceProcess,
-        // The name the consultation form (052) uses for the reminder that hands a consultation to
+        // The name the consultation form uses for the reminder that hands a consultation to
         // an employee; its reminders open through Responsepage as the service-flow ones do.
         TextPopUp = ServiceProcess,
-        // The names the customer's detail controls (023) use: a person's birthday or a business's
+        // The names the customer's detail controls use: a person's birthday or a business's
         // founding day, its important day (CUS_IMPORTANT_DT) and the contact cycle.
         CUSTOMER_BIRTH = CustomerBirthday,
         CUSTOMERBIRTHDAY = CustomerBirthday,
