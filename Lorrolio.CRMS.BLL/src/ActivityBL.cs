@@ -70,7 +70,7 @@ namespace Lorrolio.CRMS.BLL
         /// </summary>
         public DataTable GetList(int pageIndex, string strSort, string empNo, string strWhere, ref int recordCount)
         {
-            SysInfo info = new SysInfoBL().Select(10);
+            SysInfo info = new SysInfoBL().Select((int)ConstantEnum.SysInfoEnum.PageSize);
             int size = info == null ? 0 : Method.FixToInt(info.Sys_Value);
             return dal.GetList(pageIndex, size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size, strSort, empNo, strWhere, out recordCount);
         }

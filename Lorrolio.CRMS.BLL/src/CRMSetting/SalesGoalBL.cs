@@ -203,7 +203,7 @@ namespace Lorrolio.CRMS.BLL.CRMSetting
         {
             get
             {
-                Lorrolio.CRMS.Entities.SystemSetting.SysInfo info = new SystemSetting.SysInfoBL().Select(10);
+                Lorrolio.CRMS.Entities.SystemSetting.SysInfo info = new SystemSetting.SysInfoBL().Select((int)Lorrolio.CRMS.Entities.ConstantEnum.SysInfoEnum.PageSize);
                 int size = info == null ? 0 : Method.FixToInt(info.Sys_Value);
                 return size == 0 ? Method.FixToInt(System.Configuration.ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
             }

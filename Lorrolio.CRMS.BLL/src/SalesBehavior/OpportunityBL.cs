@@ -146,7 +146,7 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             get
             {
-                SysInfo info = new SysInfoBL().Select(10);
+                SysInfo info = new SysInfoBL().Select((int)ConstantEnum.SysInfoEnum.PageSize);
                 int size = info == null ? 0 : Method.FixToInt(info.Sys_Value);
                 return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
             }

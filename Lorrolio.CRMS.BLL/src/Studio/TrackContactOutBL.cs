@@ -148,7 +148,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         {
             get
             {
-                SysInfo info = new Lorrolio.CRMS.BLL.SystemSetting.SysInfoBL().Select(10);
+                SysInfo info = new Lorrolio.CRMS.BLL.SystemSetting.SysInfoBL().Select((int)ConstantEnum.SysInfoEnum.PageSize);
                 int size = info == null ? 0 : Method.FixToInt(info.Sys_Value);
                 return size == 0 ? Method.FixToInt(ConfigurationManager.AppSettings["DefaultPageSize"]) : size;
             }
