@@ -107,11 +107,11 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
             {
                 foreach (ContractPayItems item in model.PayItems)
                 {
-                    if (item.LOAD_STATUS == 1)
+                    if (item.LOAD_STATUS == (int)ConstantEnum.DalActionCode.CREATE)
                     {
                         dal.AddPayItem(model.SC_NO, item);
                     }
-                    else if (item.LOAD_STATUS == 2)
+                    else if (item.LOAD_STATUS == (int)ConstantEnum.DalActionCode.DELETE)
                     {
                         dal.DeletePayItem(item.SCP_KEY);
                     }
@@ -126,13 +126,13 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
                 AttachmentBl attachments = new AttachmentBl();
                 foreach (ATTACHMENT at in model.SC_ATTACHMENTS)
                 {
-                    if (at.AT_STATUS == 1)
+                    if (at.AT_STATUS == (int)ConstantEnum.DalActionCode.CREATE)
                     {
                         at.AT_RELATION_KEY = model.SC_NO;
-                        at.AT_STATUS = 0;
+                        at.AT_STATUS = (int)ConstantEnum.DalActionCode.NORMAL;
                         attachments.Add(at);
                     }
-                    else if (at.AT_STATUS == 2)
+                    else if (at.AT_STATUS == (int)ConstantEnum.DalActionCode.DELETE)
                     {
                         attachments.Delete(at.AT_ID);
                     }
