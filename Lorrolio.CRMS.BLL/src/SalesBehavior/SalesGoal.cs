@@ -85,10 +85,10 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
 				dc = new Lorrolio.CRMS.DAL.SystemSetting.Employee();
 				ds = new Lorrolio.CRMS.Entities.SystemSetting.EmployeeData();
 				dc.GetEmployeeById(ds, empId);
-				if(((DataSet)ds).Tables["EMPLOYEE"].Rows.Count>0)
+				if(ds.Tables["EMPLOYEE"].Rows.Count>0)
 				{
 					// Takes the first matching EMPLOYEE row.
-					str = ((DataSet)ds).Tables["EMPLOYEE"].Rows[0]["EMP_NAME"].ToString();
+					str = ds.Tables["EMPLOYEE"].Rows[0]["EMP_NAME"].ToString();
 				}
 				else
 				{

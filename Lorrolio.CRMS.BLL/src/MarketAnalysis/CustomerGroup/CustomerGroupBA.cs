@@ -249,7 +249,7 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.CustomerGroup
             {
                 throw new ArgumentNullException();
             }
-            return dal.BuildMarketSegment((colCustomerGroupData)segments);
+            return dal.BuildMarketSegment(segments);
         }
 
 
@@ -260,7 +260,7 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.CustomerGroup
         /// <returns></returns>
         public DataTable GetMarketSegmentOddCust(colMarketSegment segments)
         {
-            return this.dal.GetMarketSegmentOddCust((colCustomerGroupData)segments);
+            return this.dal.GetMarketSegmentOddCust(segments);
         }
         /// <summary>
         /// 取剩余记录数（没有进入自己细分的）
@@ -269,7 +269,7 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.CustomerGroup
         /// <returns></returns>
         public int GetMarketSegmentOddCustCnt(colMarketSegment segments)
         {
-            return this.dal.GetMarketSegmentOddCustCnt((colCustomerGroupData)segments);
+            return this.dal.GetMarketSegmentOddCustCnt(segments);
         }
         /// <summary>
         /// 删除Segment数据
@@ -291,7 +291,7 @@ namespace Lorrolio.CRMS.BLL.MarketAnalysis.CustomerGroup
 
         public DataTable GetCustbySegmentIndex(colMarketSegment segments, int Index)
         {
-            return this.dal.GetCustbySegmentIndex((colCustomerGroupData)segments, Index);
+            return this.dal.GetCustbySegmentIndex(segments, Index);
         }
         /// <summary>
         /// 检查客户组或细分的描述是否已存在
