@@ -13,14 +13,12 @@ namespace Lorrolio.CRMS.BLL.SMSService
         public string ConsultationSend(CustConsultationData model, string userID)
         {
             string sendto = "";
-            string strReturn = "";
             try
             {
                 sendto = sfun.SendSMS(model, userID);
                 if (sendto != "")
                 {
-                    strReturn = " 消息已发送至:" + sendto + " ";
-                    return strReturn;
+                    return " 消息已发送至:" + sendto + " ";
                 }
                 else
                     return "";
@@ -37,14 +35,12 @@ namespace Lorrolio.CRMS.BLL.SMSService
         public string ComplainSend(CustComplaintData model, string userID)
         {
             string sendto = "";
-            string strReturn = "";
             try
             {
                 sendto = sfun.SendSMS(model, userID);
                 if (sendto != "")
                 {
-                    strReturn = " 消息已发送至:" + sendto + " ";
-                    return strReturn;
+                    return " 消息已发送至:" + sendto + " ";
                 }
                 else
                     return "";

@@ -159,8 +159,7 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
 			}
 			// parms must contain "custKey", or the indexer returns null and ToString throws after
 			// all parameters were built.
-			int salesNo = da.CreateNew(sqlParms,parms["custKey"].ToString(),userName);
-			return salesNo;
+			return da.CreateNew(sqlParms,parms["custKey"].ToString(),userName);
 		}
 
 		/// <summary>
@@ -212,8 +211,7 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
 		/// <returns></returns>
 		public DataTable GetUpdateInfo(string salesNum)
 		{
-			DataTable dt = da.GetUpdateInfo(salesNum);
-			return dt;
+			return da.GetUpdateInfo(salesNum);
 		}
 
 		/// <summary>

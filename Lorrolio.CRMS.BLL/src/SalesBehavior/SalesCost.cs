@@ -255,11 +255,9 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         public string GetDictionaryNameByNo(string dictionaryNo)
         {
             CodeDescription codeBO = new CodeDescription();
-            string dictName = "";
             // Always looks up the expense type dictionary, the same as the "costType" case of the
             // two-argument overload.
-            dictName = codeBO.GetCodeDescrName("SCS_COSTS_TYPE_CD", dictionaryNo);
-            return dictName;
+            return codeBO.GetCodeDescrName("SCS_COSTS_TYPE_CD", dictionaryNo);
         }      
         #endregion
 

@@ -137,8 +137,7 @@ namespace Lorrolio.CRMS.BLL.Studio
 			strWhere.Append(string.IsNullOrEmpty(content) ? " " : " AND MT_CONTENT like '%" + content.Replace("'", "''") + "%'");
 			strWhere.Append(string.IsNullOrEmpty(startDate1) ? " " : " AND MT_BEGIN_DT >= '"+startDate1.Replace("'", "''")+"'");
 			strWhere.Append(string.IsNullOrEmpty(startDate2) ? " " : " AND MT_BEGIN_DT < '" + startDate2.Replace("'", "''") + "'");
-			string strwhere = strWhere.ToString().Trim();
-			dal.SearchPlanOrTask(strwhere, planOrTask);
+			dal.SearchPlanOrTask(strWhere.ToString().Trim(), planOrTask);
 			return planOrTask;
 		}
 
@@ -150,8 +149,7 @@ namespace Lorrolio.CRMS.BLL.Studio
 		/// <returns>0为正常</returns>
 		public int SearchPlanOrTask(string pUserId, int getNum, MyTaskData planOrTask)
 		{
-			int i = dal.SearchPlanOrTask(pUserId, getNum, planOrTask);
-			return i;
+			return dal.SearchPlanOrTask(pUserId, getNum, planOrTask);
 		}
 
 		/// <summary>
@@ -167,8 +165,7 @@ namespace Lorrolio.CRMS.BLL.Studio
 		/// <returns>0为正常</returns>
 		public int GetListByUserId(string userId, string title, string content, string creator, int state, string beginDt1, string beginDt2, MyTaskData taskDS)
 		{
-			int i = dal.GetListByUserId(userId, title, content, creator, state, beginDt1, beginDt2, taskDS);
-			return i;
+			return dal.GetListByUserId(userId, title, content, creator, state, beginDt1, beginDt2, taskDS);
 		}
 
 		/// <summary>

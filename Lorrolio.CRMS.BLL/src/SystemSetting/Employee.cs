@@ -219,8 +219,7 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
 		/// </summary>
 		public int UpdateEmployee(EmployeeData empt, string userId, string pwd, string userRole, string userState)
         {
-			int result =  EmpOption.UpdateEmployee(empt, userId, pwd, userRole, userState);
-			return result;
+			return EmpOption.UpdateEmployee(empt, userId, pwd, userRole, userState);
 		}
 
 		/// <summary>
@@ -228,8 +227,7 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
 		/// </summary>
 		public int InsertEmployee(EmployeeData empt, string userId, string pwd, string userRole, string userState)
 		{
-			int result =  EmpOption.InsertEmployee(empt, userId, pwd, userRole, userState);
-			return result;
+			return EmpOption.InsertEmployee(empt, userId, pwd, userRole, userState);
 		}
 
 		public bool DeleteEmployee(string[] emplIds)

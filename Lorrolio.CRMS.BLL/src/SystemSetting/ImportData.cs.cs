@@ -17,8 +17,7 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         public DataTable GetImportTable()
         {
 
-            DataTable dtTables=dalImportData.GetImportTable();
-            return dtTables;
+            return dalImportData.GetImportTable();
            
         }
 
