@@ -21,21 +21,21 @@ namespace Lorrolio.CRMS.BLL.CustomerResource.Customer
             int index = 0;
             foreach (DictionaryEntry entry in parms)
             {
-                SqlParameter cmd = new SqlParameter();
+                SqlParameter parameter = new SqlParameter();
                 if (entry.Key as string == "CCMM_LST_MAINT_DT" || entry.Key as string == "CCMM_CREATE_DT")
                 {
-                    cmd.ParameterName = "@" + entry.Key;
-                    cmd.SqlDbType = SqlDbType.DateTime;
-                    cmd.Value = Convert.ToDateTime(entry.Value);
+                    parameter.ParameterName = "@" + entry.Key;
+                    parameter.SqlDbType = SqlDbType.DateTime;
+                    parameter.Value = Convert.ToDateTime(entry.Value);
                 }
                 else
                 {
-                    cmd.ParameterName = "@" + entry.Key;
-                    cmd.SqlDbType = SqlDbType.NVarChar;
-                    cmd.Size = 500;
-                    cmd.Value = entry.Value as string;
+                    parameter.ParameterName = "@" + entry.Key;
+                    parameter.SqlDbType = SqlDbType.NVarChar;
+                    parameter.Size = 500;
+                    parameter.Value = entry.Value as string;
                 }
-                parameters[index] = cmd;
+                parameters[index] = parameter;
                 index++;
             }
             return dal.CreateCustCommunication(parameters);
@@ -52,21 +52,21 @@ namespace Lorrolio.CRMS.BLL.CustomerResource.Customer
             int index = 0;
             foreach (DictionaryEntry entry in parms)
             {
-                SqlParameter cmd = new SqlParameter();
+                SqlParameter parameter = new SqlParameter();
                 if (entry.Key as string == "CCMM_LST_MAINT_DT" || entry.Key as string == "CCMM_CREATE_DT")
                 {
-                    cmd.ParameterName = "@" + entry.Key;
-                    cmd.SqlDbType = SqlDbType.DateTime;
-                    cmd.Value = Convert.ToDateTime(entry.Value);
+                    parameter.ParameterName = "@" + entry.Key;
+                    parameter.SqlDbType = SqlDbType.DateTime;
+                    parameter.Value = Convert.ToDateTime(entry.Value);
                 }
                 else
                 {
-                    cmd.ParameterName = "@" + entry.Key;
-                    cmd.SqlDbType = SqlDbType.NVarChar;
-                    cmd.Size = 500;
-                    cmd.Value = entry.Value as string;
+                    parameter.ParameterName = "@" + entry.Key;
+                    parameter.SqlDbType = SqlDbType.NVarChar;
+                    parameter.Size = 500;
+                    parameter.Value = entry.Value as string;
                 }
-                parameters[index] = cmd;
+                parameters[index] = parameter;
                 index++;
             }
             return dal.SearchCommunicationList(parameters);
@@ -103,21 +103,21 @@ namespace Lorrolio.CRMS.BLL.CustomerResource.Customer
             int index = 0;
             foreach (DictionaryEntry entry in parms)
             {
-                SqlParameter cmd = new SqlParameter();
+                SqlParameter parameter = new SqlParameter();
                 if (entry.Key as string == "CCMM_LST_MAINT_DT" || entry.Key as string == "CCMM_CREATE_DT")
                 {
-                    cmd.ParameterName = "@" + entry.Key;
-                    cmd.SqlDbType = SqlDbType.DateTime;
-                    cmd.Value = Convert.ToDateTime(entry.Value);
+                    parameter.ParameterName = "@" + entry.Key;
+                    parameter.SqlDbType = SqlDbType.DateTime;
+                    parameter.Value = Convert.ToDateTime(entry.Value);
                 }
                 else
                 {
-                    cmd.ParameterName = "@" + entry.Key;
-                    cmd.SqlDbType = SqlDbType.NVarChar;
-                    cmd.Size = 500;
-                    cmd.Value = entry.Value as string;
+                    parameter.ParameterName = "@" + entry.Key;
+                    parameter.SqlDbType = SqlDbType.NVarChar;
+                    parameter.Size = 500;
+                    parameter.Value = entry.Value as string;
                 }
-                parameters[index] = cmd;
+                parameters[index] = parameter;
                 index++;
             }
             return dal.UpdateCustCommunication(parameters);

@@ -50,21 +50,21 @@ namespace Lorrolio.CRMS.BLL.CustomerResource.Customer
             int index = 0;
             foreach (DictionaryEntry entry in parms)
             {
-                SqlParameter cmd = new SqlParameter();
+                SqlParameter parameter = new SqlParameter();
                 if (entry.Key as string == "CN_CREATE_DT" || entry.Key as string == "CN_LST_MAINT_DT")
                 {
-                    cmd.ParameterName = "@" + entry.Key;
-                    cmd.SqlDbType = SqlDbType.DateTime;
-                    cmd.Value = Convert.ToDateTime(entry.Value);
+                    parameter.ParameterName = "@" + entry.Key;
+                    parameter.SqlDbType = SqlDbType.DateTime;
+                    parameter.Value = Convert.ToDateTime(entry.Value);
                 }
                 else
                 {
-                    cmd.ParameterName = "@" + entry.Key;
-                    cmd.SqlDbType = SqlDbType.NVarChar;
-                    cmd.Size = 500;
-                    cmd.Value = entry.Value as string;
+                    parameter.ParameterName = "@" + entry.Key;
+                    parameter.SqlDbType = SqlDbType.NVarChar;
+                    parameter.Size = 500;
+                    parameter.Value = entry.Value as string;
                 }
-                parameters[index] = cmd;
+                parameters[index] = parameter;
                 index++;
             }
             return da.CreateCustOtherName(parameters);
@@ -82,21 +82,21 @@ namespace Lorrolio.CRMS.BLL.CustomerResource.Customer
             int index = 0;
             foreach (DictionaryEntry entry in parms)
             {
-                SqlParameter cmd = new SqlParameter();
+                SqlParameter parameter = new SqlParameter();
                 if (entry.Key as string == "CN_CREATE_DT" || entry.Key as string == "CN_LST_MAINT_DT")
                 {
-                    cmd.ParameterName = "@" + entry.Key;
-                    cmd.SqlDbType = SqlDbType.DateTime;
-                    cmd.Value = Convert.ToDateTime(entry.Value);
+                    parameter.ParameterName = "@" + entry.Key;
+                    parameter.SqlDbType = SqlDbType.DateTime;
+                    parameter.Value = Convert.ToDateTime(entry.Value);
                 }
                 else
                 {
-                    cmd.ParameterName = "@" + entry.Key;
-                    cmd.SqlDbType = SqlDbType.NVarChar;
-                    cmd.Size = 500;
-                    cmd.Value = entry.Value as string;
+                    parameter.ParameterName = "@" + entry.Key;
+                    parameter.SqlDbType = SqlDbType.NVarChar;
+                    parameter.Size = 500;
+                    parameter.Value = entry.Value as string;
                 }
-                parameters[index] = cmd;
+                parameters[index] = parameter;
                 index++;
             }
 
