@@ -127,13 +127,13 @@ namespace Lorrolio.CRMS.BLL.Studio
     /// </summary>
     public class MyAffiche
     {
-        private MyAfficheDA dal1;
-        private MyAfficheReaderRelDA dal2;
+        private MyAfficheDA afficheDal;
+        private MyAfficheReaderRelDA readerRelDal;
 
         public MyAffiche()
         {
-            dal1 = new MyAfficheDA();
-            dal2 = new MyAfficheReaderRelDA();
+            afficheDal = new MyAfficheDA();
+            readerRelDal = new MyAfficheReaderRelDA();
         }
 
         private static string EscapeSql(string value)
@@ -146,7 +146,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         public int GetMaxId()
         {
-            return dal1.GetMaxId();
+            return afficheDal.GetMaxId();
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         public bool ExistAffiche(string title, string effdt)
         {
-            return dal1.Exists(title, effdt);
+            return afficheDal.Exists(title, effdt);
         }
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         public bool receiverListExist(string newReceiveList, int afficheId)
         {
-            return dal1.receiverListExist(newReceiveList, afficheId);
+            return afficheDal.receiverListExist(newReceiveList, afficheId);
         }
 
         /// <summary>
@@ -170,7 +170,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         public void AddAffiche(MyAfficheData afficheReal)
         {
-            dal1.Add(afficheReal);
+            afficheDal.Add(afficheReal);
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         public void UpdateAffiche(MyAfficheData afficheReal, MyAfficheReaderRelData readerReal)
         {
-            dal1.Update(afficheReal, readerReal);
+            afficheDal.Update(afficheReal, readerReal);
         }
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         public void IssueAffiche(int afficheId)
         {
-            dal1.IssueAffiche(afficheId);
+            afficheDal.IssueAffiche(afficheId);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Lorrolio.CRMS.BLL.Studio
             // Always true for an int, so the delete is never skipped.
             if (afficheId.ToString() != "")
             {
-                dal1.DelteAfficheAndReciver(afficheId, empId);
+                afficheDal.DelteAfficheAndReciver(afficheId, empId);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         {
             // Trim runs on the returned list before the try, so a null from the data layer throws
             // here rather than reaching the handler below.
-            string afficheIds = dal1.GetAfficheIdByEffDate(dateStr, empId).Trim();
+            string afficheIds = afficheDal.GetAfficheIdByEffDate(dateStr, empId).Trim();
             try
             {
                 if (afficheIds != "")
@@ -218,7 +218,7 @@ namespace Lorrolio.CRMS.BLL.Studio
                     // loop.
                     if (afficheIds.IndexOf(',') <= 0)
                     {
-                        dal1.DelteAfficheAndReciver(int.Parse(afficheIds), empId);
+                        afficheDal.DelteAfficheAndReciver(int.Parse(afficheIds), empId);
                     }
                     else
                     {
@@ -226,7 +226,7 @@ namespace Lorrolio.CRMS.BLL.Studio
                         // is trimmed before parsing, so "3, 7" yields 3 and 7.
                         for (int i = 0; i < afficheIds.Split(',').Length; i++)
                         {
-                            dal1.DelteAfficheAndReciver(int.Parse(afficheIds.Split(',')[i].Trim()), empId);
+                            afficheDal.DelteAfficheAndReciver(int.Parse(afficheIds.Split(',')[i].Trim()), empId);
                         }
                     }
                 }
@@ -262,7 +262,7 @@ namespace Lorrolio.CRMS.BLL.Studio
                 sb.Append(" or (a.MA_STATUS_CD = 1 and a.MA_TYPE_CD=1 and '" + EscapeSql(userId) + "' =b.MARR_EMP_NO )");
 
                 // A count of 0 is passed here, while the overload below passes showNum.
-                return dal1.GetAuthorList(sb.ToString(), 0);
+                return afficheDal.GetAuthorList(sb.ToString(), 0);
             }
             else return null;
         }
@@ -291,7 +291,7 @@ namespace Lorrolio.CRMS.BLL.Studio
                 // effective on the 12th, today the 10th gives 12 - 10 = 2 days ahead... the
                 // expression returns -2, so it passes.
                 sb.Append("and datediff(day,convert(char(10),MA_EFF_DT,21),convert(char(10),'" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "',21))<=0 ");
-                return dal1.GetAuthorList(sb.ToString(), showNum);
+                return afficheDal.GetAuthorList(sb.ToString(), showNum);
             }
             else
             {
@@ -340,7 +340,7 @@ namespace Lorrolio.CRMS.BLL.Studio
                 // type.
                 if (afficheState.Trim() != "-1") sb.Append(" and MA_STATUS_CD = '" + EscapeSql(afficheState) + "'");  //公告状态
 
-                return dal1.GetAuthorList(sb.ToString(), 0);
+                return afficheDal.GetAuthorList(sb.ToString(), 0);
             }
             else return null;
         }
@@ -351,7 +351,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         public MyAfficheData GetRealByAfficheId(int id)
         {
             MyAfficheData afficheReal = new MyAfficheData();
-            dal1.GetRealByAfficheId(id, afficheReal);
+            afficheDal.GetRealByAfficheId(id, afficheReal);
             return afficheReal;
         }
 
@@ -360,7 +360,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         public void AddAfficheReceive(MyAfficheReaderRelData afficheReaderRelReal)
         {
-            dal2.Add(afficheReaderRelReal);
+            readerRelDal.Add(afficheReaderRelReal);
         }
 
         /// <summary>
@@ -368,7 +368,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         public void UpdateAfficheReceive(MyAfficheReaderRelData afficheReaderRelReal)
         {
-            dal2.Update(afficheReaderRelReal);
+            readerRelDal.Update(afficheReaderRelReal);
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         public void DelReciverListById(int afficheReciverId)
         {
-            dal2.Delete(afficheReciverId);
+            readerRelDal.Delete(afficheReciverId);
         }
 
         /// <summary>
@@ -388,7 +388,7 @@ namespace Lorrolio.CRMS.BLL.Studio
             DataTable dt = new DataTable();
             // Each reader row is deleted by its own MARR_KEY, one call per row, with no shared
             // transaction here.
-            dt = dal2.GetReceiveList(afficheId).Tables["MY_AFFICHE_READER_REL"];
+            dt = readerRelDal.GetReceiveList(afficheId).Tables["MY_AFFICHE_READER_REL"];
             if (dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -412,7 +412,7 @@ namespace Lorrolio.CRMS.BLL.Studio
 
             if (Authorization.Validate(authorUserId, Function.OfficeAffiche_Query, action))
             {
-                DataSet ds = dal1.isUpdateAndDelete(allowFunc, userId, id);
+                DataSet ds = afficheDal.isUpdateAndDelete(allowFunc, userId, id);
                 if (ds != null)
                 {
                     DataTable dt = ds.Tables["MY_AFFICHE"];
@@ -437,7 +437,7 @@ namespace Lorrolio.CRMS.BLL.Studio
         {
             string list = string.Empty;
             DataTable dt = new DataTable();
-            dt = dal2.GetReceiveList(afficheId).Tables["MY_AFFICHE_READER_REL"];
+            dt = readerRelDal.GetReceiveList(afficheId).Tables["MY_AFFICHE_READER_REL"];
             if (dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -457,7 +457,7 @@ namespace Lorrolio.CRMS.BLL.Studio
             string empId = string.Empty;
             Employee emp = new Employee();
             DataTable dt = new DataTable();
-            dt = dal2.GetReceiveList(afficheId).Tables["MY_AFFICHE_READER_REL"];
+            dt = readerRelDal.GetReceiveList(afficheId).Tables["MY_AFFICHE_READER_REL"];
             if (dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -496,7 +496,7 @@ namespace Lorrolio.CRMS.BLL.Studio
             string reList = "";
             Employee emp = new Employee();
             DataTable dt = new DataTable();
-            dt = dal2.GetReceiveList(afficheId).Tables["MY_AFFICHE_READER_REL"];
+            dt = readerRelDal.GetReceiveList(afficheId).Tables["MY_AFFICHE_READER_REL"];
             if (dt.Rows.Count > 0)
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -526,7 +526,7 @@ namespace Lorrolio.CRMS.BLL.Studio
             string reName = "";
             Employee emp = new Employee();
             DataTable dt = new DataTable();
-            dt = dal2.GetReceiveList(afficheId).Tables["MY_AFFICHE_READER_REL"];
+            dt = readerRelDal.GetReceiveList(afficheId).Tables["MY_AFFICHE_READER_REL"];
 
             if (dt.Rows.Count > 0)
             {
