@@ -72,22 +72,22 @@ namespace Lorrolio.CRMS.BLL.Studio
 		/// </summary>
 		public string GetEmpByTaskId(int taskId)
 		{
-			string empName=string.Empty;
+			string empNo=string.Empty;
 			StringBuilder estrEmpId=new StringBuilder();
 			StringBuilder estrEmpName=new StringBuilder();
 			Lorrolio.CRMS.DAL.SystemSetting.Employee employeeDA = new Lorrolio.CRMS.DAL.SystemSetting.Employee();
 			MyTaskEmpRelData recEmp=new MyTaskEmpRelData();
 			dal.GetEmpByTaskId(taskId,recEmp);
-			DataTable d=recEmp.Tables["MY_TASK_EMP_REL"];
-			if (d.Rows.Count>0)
+			DataTable taskEmps=recEmp.Tables["MY_TASK_EMP_REL"];
+			if (taskEmps.Rows.Count>0)
 			{
-				for(int i=0;i<d.Rows.Count;i++)
+				for(int i=0;i<taskEmps.Rows.Count;i++)
 				{                    
 				    EmployeeData empData = new EmployeeData();
                     try
                     {
-                        empName = d.Rows[i]["MTER_EMP_NO"].ToString();
-                        employeeDA.GetEmployeeById(empData,empName);
+                        empNo = taskEmps.Rows[i]["MTER_EMP_NO"].ToString();
+                        employeeDA.GetEmployeeById(empData,empNo);
                         if (empData.Tables["EMPLOYEE"].Rows.Count > 0)
                         {
                             estrEmpName.Append(empData.EmpName);
@@ -96,11 +96,11 @@ namespace Lorrolio.CRMS.BLL.Studio
 
 					 if (i==0)
 					 {  
-						estrEmpId.Append(d.Rows[i]["MTER_EMP_NO"]);
+						estrEmpId.Append(taskEmps.Rows[i]["MTER_EMP_NO"]);
 					 }
 					 else
 					 {
-						estrEmpId.Append(d.Rows[i]["MTER_EMP_NO"]);
+						estrEmpId.Append(taskEmps.Rows[i]["MTER_EMP_NO"]);
 					 }
 					 estrEmpId.Append(","); 
 					}
