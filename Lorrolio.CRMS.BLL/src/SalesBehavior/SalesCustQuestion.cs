@@ -127,17 +127,17 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         public string GetDictionaryNameByNo(string dictionaryNo, string dictScript)
         {
             CodeDescription description = new CodeDescription();
-            string str = "";
+            string descr = "";
             switch (dictScript)
             {
                 case "urgency":
-                    str = description.GetCodeDescrName("SCS_QUEST_LEVEL_CD", dictionaryNo);
+                    descr = description.GetCodeDescrName("SCS_QUEST_LEVEL_CD", dictionaryNo);
                     break;
                 case "state":
-                    str = description.GetCodeDescrName("SCS_QUEST_STATUS_CD", dictionaryNo);
+                    descr = description.GetCodeDescrName("SCS_QUEST_STATUS_CD", dictionaryNo);
                     break;
             }
-            return str;
+            return descr;
         }
 
         public SalesCustQuestionData GetListByDemandKey(string custDemandKey)

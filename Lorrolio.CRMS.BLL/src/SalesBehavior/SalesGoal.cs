@@ -77,24 +77,24 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
 		}
 		public string GetEmpNameByEmpNo(string empId)
 		{
-			Lorrolio.CRMS.DAL.SystemSetting.Employee dc;
-			Lorrolio.CRMS.Entities.SystemSetting.EmployeeData ds;
-			string str;
+			Lorrolio.CRMS.DAL.SystemSetting.Employee empDA;
+			Lorrolio.CRMS.Entities.SystemSetting.EmployeeData empData;
+			string empName;
 			try
 			{
-				dc = new Lorrolio.CRMS.DAL.SystemSetting.Employee();
-				ds = new Lorrolio.CRMS.Entities.SystemSetting.EmployeeData();
-				dc.GetEmployeeById(ds, empId);
-				if(ds.Tables["EMPLOYEE"].Rows.Count>0)
+				empDA = new Lorrolio.CRMS.DAL.SystemSetting.Employee();
+				empData = new Lorrolio.CRMS.Entities.SystemSetting.EmployeeData();
+				empDA.GetEmployeeById(empData, empId);
+				if(empData.Tables["EMPLOYEE"].Rows.Count>0)
 				{
 					// Takes the first matching EMPLOYEE row.
-					str = ds.Tables["EMPLOYEE"].Rows[0]["EMP_NAME"].ToString();
+					empName = empData.Tables["EMPLOYEE"].Rows[0]["EMP_NAME"].ToString();
 				}
 				else
 				{
 					// No matching employee gives this placeholder. A swallowed exception gives an
 					// empty string instead.
-					str = "未知";
+					empName = "未知";
 				}
 				
 			}
@@ -103,18 +103,18 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
 				if (ExceptionManager.HandleException(ex, "CRMS")) throw;
 				return "";
 			}
-			return str;
+			return empName;
 		}
 		public string GetDictionaryNameByNo(string dictionaryNo,string dicScript)
 		{
-			BLL.SystemSetting.CodeDescription dc = new BLL.SystemSetting.CodeDescription();
+			BLL.SystemSetting.CodeDescription codeBO = new BLL.SystemSetting.CodeDescription();
 			string dicDescr = "";
 			// "type" looks up SCS_SALE_PLAN_CD and "period" looks up SGO_PERIOD. Any other
 			// dicScript returns an empty string.
 			if(dicScript == "type")
-				dicDescr = dc.GetCodeDescrName("SCS_SALE_PLAN_CD",dictionaryNo);
+				dicDescr = codeBO.GetCodeDescrName("SCS_SALE_PLAN_CD",dictionaryNo);
 			if(dicScript == "period")
-				dicDescr = dc.GetCodeDescrName("SGO_PERIOD",dictionaryNo);
+				dicDescr = codeBO.GetCodeDescrName("SGO_PERIOD",dictionaryNo);
 			return dicDescr;
 		}
 	}

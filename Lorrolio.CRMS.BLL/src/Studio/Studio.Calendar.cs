@@ -20,20 +20,20 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// </summary>
         public string GetEmpNameByEmpNo(string empId)
         {
-            string str;
+            string empName;
 
             try
             {
-                Employee empData = new Employee();
+                Employee empDA = new Employee();
                 EmployeeData employeeData = new EmployeeData();
-                empData.GetEmployeeById(employeeData, empId);
+                empDA.GetEmployeeById(employeeData, empId);
                 if (employeeData.Tables["EMPLOYEE"].Rows.Count > 0)
                 {
-                    str = employeeData.Tables["EMPLOYEE"].Rows[0]["EMP_NAME"].ToString();
+                    empName = employeeData.Tables["EMPLOYEE"].Rows[0]["EMP_NAME"].ToString();
                 }
                 else
                 {
-                    str = "未知";
+                    empName = "未知";
                 }
             }
             catch (Exception ex)
@@ -44,7 +44,7 @@ namespace Lorrolio.CRMS.BLL.Studio
                 return "";
             }
 
-            return str;
+            return empName;
         }
 
         /// <summary>
@@ -55,26 +55,26 @@ namespace Lorrolio.CRMS.BLL.Studio
         /// <returns>Dictionary Value</returns>
         public string GetDictionaryNameByNo(string dictionaryNo, string dictScript)
         {
-            Lorrolio.CRMS.BLL.SystemSetting.CodeDescription cco = new Lorrolio.CRMS.BLL.SystemSetting.CodeDescription();
-            string str = "";
+            Lorrolio.CRMS.BLL.SystemSetting.CodeDescription codeBO = new Lorrolio.CRMS.BLL.SystemSetting.CodeDescription();
+            string dictName = "";
             switch (dictScript)
             {
                 case "costType":    //费用类型
-                    str = cco.GetCodeDescrName("SCS_COSTS_TYPE_CD", dictionaryNo);
+                    dictName = codeBO.GetCodeDescrName("SCS_COSTS_TYPE_CD", dictionaryNo);
                     break;
                 case "costState":    //费用状态
-                    str = dictionaryNo;
-                    if (str == "True")
+                    dictName = dictionaryNo;
+                    if (dictName == "True")
                     {
-                        str = "已核销";
+                        dictName = "已核销";
                     }
                     else
                     {
-                        str = "未核销";
+                        dictName = "未核销";
                     }
                     break;
             }
-            return str;
+            return dictName;
         }
         /// <summary>
         /// 根据客户Key得到客户名称
