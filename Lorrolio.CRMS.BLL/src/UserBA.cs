@@ -21,7 +21,7 @@ namespace Lorrolio.CRMS.BLL
         /// <returns>true/false</returns>
         public bool LoginUser(string strUserName, string strPwd, ref string errMsg, ref UserDO user)
         {
-            bool b = true;
+            bool success = true;
             try
             {
                 int result = UserDA.LoginUser(strUserName, strPwd);
@@ -31,33 +31,33 @@ namespace Lorrolio.CRMS.BLL
                     case 1:
                         errMsg = Resource.GetString("LOGIN_0001");
                         user = GetMyUserByID(strUserName.Trim());
-                        b = true;
+                        success = true;
                         break;
                     case 2:
                         errMsg = Resource.GetString("LOGIN_0002");
-                        b = false;
+                        success = false;
                         break;
                     case 3:
                         errMsg = Resource.GetString("LOGIN_0003");
-                        b = false;
+                        success = false;
                         break;
                     case 4:
                         errMsg = Resource.GetString("LOGIN_0004");
-                        b = false;
+                        success = false;
                         break;
                     case 5:
                         errMsg = Resource.GetString("LOGIN_0005");
-                        b = false;
+                        success = false;
                         break;
                     default:
-                        b = false;
+                        success = false;
                         errMsg = Resource.GetString("INFOR_0006");
                         break;
                 }
             }
             catch (Exception ex)
             {
-                b = false;
+                success = false;
 
                 if (ExceptionManager.HandleException(ex, "CRMS"))
                 {
@@ -65,7 +65,7 @@ namespace Lorrolio.CRMS.BLL
                 }
             }
 
-            return b;
+            return success;
 
         }
 

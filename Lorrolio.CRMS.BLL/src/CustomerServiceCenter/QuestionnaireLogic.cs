@@ -258,16 +258,16 @@ namespace Lorrolio.CRMS.BLL.CustomerServiceCenter
                  // callers cannot tell the two apart by runtime type and must use InvQustTypeCd.
                  case QuestionType.SingleQuestion:
                  case QuestionType.MultiQuestion:
-                    MultiQuestion q = new MultiQuestion(dtOption.Rows.Count);
-                    q.InvId = dtQues.Rows[0]["INV_ID"].ToString();
-                    q.InvQustId = Int16.Parse(dtQues.Rows[0]["INV_QUST_ID"].ToString());
-                    q.InvQustText = dtQues.Rows[0]["INV_QUST_TEXT"].ToString();
-                    q.InvQustTypeCd = Int16.Parse(dtQues.Rows[0]["INV_QUST_TYPE_CD"].ToString());
+                    MultiQuestion multiQuestion = new MultiQuestion(dtOption.Rows.Count);
+                    multiQuestion.InvId = dtQues.Rows[0]["INV_ID"].ToString();
+                    multiQuestion.InvQustId = Int16.Parse(dtQues.Rows[0]["INV_QUST_ID"].ToString());
+                    multiQuestion.InvQustText = dtQues.Rows[0]["INV_QUST_TEXT"].ToString();
+                    multiQuestion.InvQustTypeCd = Int16.Parse(dtQues.Rows[0]["INV_QUST_TYPE_CD"].ToString());
                     // CompanyNo is set to the fixed "0000" on the question and each option, not
                     // read from the row.
-                    q.CompanyNo = "0000";
-                    q.InvQuesSeq = Int16.Parse(dtQues.Rows[0]["INV_QUST_SEQ"].ToString());
-                    q.InvQustMust = bool.Parse(dtQues.Rows[0]["INV_QUST_MUST"].ToString());
+                    multiQuestion.CompanyNo = "0000";
+                    multiQuestion.InvQuesSeq = Int16.Parse(dtQues.Rows[0]["INV_QUST_SEQ"].ToString());
+                    multiQuestion.InvQustMust = bool.Parse(dtQues.Rows[0]["INV_QUST_MUST"].ToString());
                     for (int i=0; i<=dtOption.Rows.Count-1;i++)
                     {
                         QuestionOption option = new QuestionOption();
@@ -277,9 +277,9 @@ namespace Lorrolio.CRMS.BLL.CustomerServiceCenter
                         option.InvQustItemText = Method.GetStringVaule(dtOption.Rows[i]["INV_QUST_ITEM_TEXT"]);
                         option.InvQustItemSeq = Int16.Parse(Method.GetStringVaule(dtOption.Rows[i]["INV_QUST_ITEM_SEQ"]));
                         option.CompanyNo = "0000";
-                        q.Options[i] = option;
+                        multiQuestion.Options[i] = option;
                     }
-                    ques = q;
+                    ques = multiQuestion;
                     break;
                  case QuestionType.TextQuestion:
                     TextQuestion textQuestion=new TextQuestion();

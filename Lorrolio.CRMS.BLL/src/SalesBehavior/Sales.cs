@@ -123,7 +123,7 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
 			// The array is sized to parms.Count and filled in Hashtable enumeration order, so
 			// parameter order is not stable; the data layer has to bind by name, not position.
 			SqlParameter[] sqlParms = new SqlParameter[parms.Count];
-			int z =0;
+			int index =0;
 			SqlParameter sqlParm;
 			foreach(DictionaryEntry de in parms)
 			{
@@ -154,8 +154,8 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
 						sqlParm.Value = 0;
 					}
 				}
-				sqlParms[z] = sqlParm;
-				z++;
+				sqlParms[index] = sqlParm;
+				index++;
 			}
 			// parms must contain "custKey", or the indexer returns null and ToString throws after
 			// all parameters were built.
@@ -173,7 +173,7 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
 			// Same mapping as CreateNew: "intending" is Money with empty mapped to 0, and every
 			// other key is NVarChar(500).
 			SqlParameter[] sqlParms = new SqlParameter[parms.Count];
-			int z =0;
+			int index =0;
 			SqlParameter sqlParm;
 			foreach(DictionaryEntry de in parms)
 			{
@@ -198,8 +198,8 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
 						sqlParm.Value = 0;
 					}
 				}
-				sqlParms[z] = sqlParm;
-				z++;
+				sqlParms[index] = sqlParm;
+				index++;
 			}
 			return da.UpdateInfo(sqlParms, userName);
 		}

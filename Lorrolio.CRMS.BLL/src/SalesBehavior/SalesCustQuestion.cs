@@ -17,8 +17,8 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
 
         public bool AddCustQuestion(string employeeID, DateTime occurDate, string reminObjectKey, string content, string relCustKey)
         {
-            SysRemind bll = new SysRemind();
-            string arg = bll.GenerateRemindMessage(RemindMessageType.CustomerProblem, occurDate, employeeID, reminObjectKey, content, relCustKey);
+            SysRemind sysRemind = new SysRemind();
+            string remindKey = sysRemind.GenerateRemindMessage(RemindMessageType.CustomerProblem, occurDate, employeeID, reminObjectKey, content, relCustKey);
             return true;
         }
 
@@ -72,8 +72,8 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
                 if (table.Rows.Count > 0)
                 {
                     string custKey = table.Rows[0]["SCQ_CUST_KEY"].ToString();
-                    string str2 = CustomerDA.GetCustomerEmployeeNo(custKey);
-                    if (str2 == employeeId)
+                    string custEmpNo = CustomerDA.GetCustomerEmployeeNo(custKey);
+                    if (custEmpNo == employeeId)
                     {
                         if (table.Rows[0]["SCQ_QUEST_STATUS_CD"].ToString() == "1")
                         {
@@ -144,8 +144,8 @@ namespace Lorrolio.CRMS.BLL.SalesBehavior
         {
             if (!string.IsNullOrEmpty(custDemandKey))
             {
-                string cmdText = " SCQ_KEY = '" + custDemandKey.Replace("'", "''") + "' ";
-                return this.dal.GetList(cmdText);
+                string strWhere = " SCQ_KEY = '" + custDemandKey.Replace("'", "''") + "' ";
+                return this.dal.GetList(strWhere);
             }
             return null;
         }

@@ -81,9 +81,9 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
             long val = 0;
             foreach (string part in parts)
             {
-                int b;
-                if (!int.TryParse(part, out b) || b < 0 || b > 255) return -1;
-                val = val * 256 + b;
+                int octet;
+                if (!int.TryParse(part, out octet) || octet < 0 || octet > 255) return -1;
+                val = val * 256 + octet;
             }
             return val;
         }
