@@ -88,9 +88,9 @@ namespace Lorrolio.CRMS.BLL.Studio
                     remindData.RmdKey = reminObjectKey;
                     remindData.RmdText = content;
                     remindData.RmdCuskKey = relCustKey;
-                    string wh = string.Format(" RMD_TYPE = {0} AND  RMD_EMP_ID = '{1}' AND RMD_KEY = '{2}' AND RMD_CUSK_KEY='{3}' ", Convert.ToInt32(msgType), EscapeSql(employeeID), EscapeSql(reminObjectKey), EscapeSql(relCustKey));
-                    SysRemindData isExists = GetList(wh);
-                    if (isExists.Tables["SYS_REMIND"].Rows.Count > 0 && msgType != RemindMessageType.TodayPayment)//已经存在
+                    string where = string.Format(" RMD_TYPE = {0} AND  RMD_EMP_ID = '{1}' AND RMD_KEY = '{2}' AND RMD_CUSK_KEY='{3}' ", Convert.ToInt32(msgType), EscapeSql(employeeID), EscapeSql(reminObjectKey), EscapeSql(relCustKey));
+                    SysRemindData existing = GetList(where);
+                    if (existing.Tables["SYS_REMIND"].Rows.Count > 0 && msgType != RemindMessageType.TodayPayment)//已经存在
                     {
                         if (msgType == RemindMessageType.CircleAlertMessage)//联系周期
                         {
@@ -101,8 +101,8 @@ namespace Lorrolio.CRMS.BLL.Studio
                         {
                             remindData.RmdStartDt = CalculateAlertStartDate(msgType, remindData.RmdTrueDt);
                         }
-                        isExists.Index = 0;
-                        remindData.RmdNo = isExists.RmdNo;//更新以前的ID为了下面返回
+                        existing.Index = 0;
+                        remindData.RmdNo = existing.RmdNo;//更新以前的ID为了下面返回
 
                         dal.Update(remindData);
                     }
@@ -141,22 +141,22 @@ namespace Lorrolio.CRMS.BLL.Studio
 
         public void Delete(RemindMessageType msgType, DateTime occurDate,string employeeID,string reminObjectKey)
         {
-            string wh = " RMD_TYPE = {0} AND RMD_TRUE_DT = '{1:yyyy-MM-dd HH:mm:ss}' AND RMD_EMP_ID = '{2}' AND RMD_KEY = '{3}' ";
-            SysRemindData isExists = GetList(string.Format(wh, Convert.ToInt32(msgType), occurDate, EscapeSql(employeeID), EscapeSql(reminObjectKey)));
-            if (isExists.Tables["SYS_REMIND"].Rows.Count > 0)//已经存在
+            string where = " RMD_TYPE = {0} AND RMD_TRUE_DT = '{1:yyyy-MM-dd HH:mm:ss}' AND RMD_EMP_ID = '{2}' AND RMD_KEY = '{3}' ";
+            SysRemindData existing = GetList(string.Format(where, Convert.ToInt32(msgType), occurDate, EscapeSql(employeeID), EscapeSql(reminObjectKey)));
+            if (existing.Tables["SYS_REMIND"].Rows.Count > 0)//已经存在
             {
-                isExists.Index = 0;
-                dal.Delete(isExists.RmdNo);
+                existing.Index = 0;
+                dal.Delete(existing.RmdNo);
             }
         }
 
         public void Delete(RemindMessageType msgType, string cusKey)
         {
-            SysRemindData isExists = GetList(string.Format(" RMD_TYPE = {0}  AND RMD_CUSK_KEY = '{1}' ", Convert.ToInt32(msgType), EscapeSql(cusKey)));
-            if (isExists.Tables["SYS_REMIND"].Rows.Count > 0)//已经存在
+            SysRemindData existing = GetList(string.Format(" RMD_TYPE = {0}  AND RMD_CUSK_KEY = '{1}' ", Convert.ToInt32(msgType), EscapeSql(cusKey)));
+            if (existing.Tables["SYS_REMIND"].Rows.Count > 0)//已经存在
             {
-                isExists.Index = 0;
-                dal.Delete(isExists.RmdNo);
+                existing.Index = 0;
+                dal.Delete(existing.RmdNo);
             }
             
         }
