@@ -127,16 +127,15 @@ namespace Lorrolio.CRMS.BLL.CustomerRival
         {
             if (dt.Rows.Count > 0)
             {
-                int num2;
-                int num = num2 = Convert.ToInt32(dt.Rows[0][1].ToString());
+                int max = Convert.ToInt32(dt.Rows[0][1].ToString());
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    if (num < Convert.ToInt32(dt.Rows[i][1].ToString()))
+                    if (max < Convert.ToInt32(dt.Rows[i][1].ToString()))
                     {
-                        num = num2 = Convert.ToInt32(dt.Rows[i][1].ToString());
+                        max = Convert.ToInt32(dt.Rows[i][1].ToString());
                     }
                 }
-                return (num2 + 1);
+                return (max + 1);
             }
             return 1;
         }
