@@ -42,21 +42,21 @@ namespace Lorrolio.CRMS.BLL
 
 			// The new row takes the table's schema but is added only after its fields are copied.
 			DataRow customerIdRow = customerIdData.Tables["CUST_IDS"].NewRow();
-			CustIdData tempData = new CustIdData();
-			customerIdInfo.LoadBasicCustomerIdInfoByCustomerId(customerId, tempData);
+			CustIdData basicData = new CustIdData();
+			customerIdInfo.LoadBasicCustomerIdInfoByCustomerId(customerId, basicData);
 			// Rows[0] throws when the basic load returns no row, so this method needs the customer
 			// to have a basic record.
-			DataRow tempRow = tempData.Tables["CUST_IDS"].Rows[0];
+			DataRow basicRow = basicData.Tables["CUST_IDS"].Rows[0];
 
 			// Only these seven columns are copied; the other columns of the new row keep their
 			// defaults.
-			customerIdRow["CDE_CODE_DESCR"] = tempRow["CDE_CODE_DESCR"];
-			customerIdRow["CID_ID"] = tempRow["CID_ID"];
-			customerIdRow["CID_ID_EXP_DT"] = tempRow["CID_ID_EXP_DT"];
-			customerIdRow["CID_ID_SRC"] = tempRow["CID_ID_SRC"];
-			customerIdRow["CID_ISSUE_ST_CNTRY"] = tempRow["CID_ISSUE_ST_CNTRY"];
-			customerIdRow["CID_LST_MAINT_DT"] = tempRow["CID_LST_MAINT_DT"];
-			customerIdRow["CID_TYP_CD"] = tempRow["CID_TYP_CD"];
+			customerIdRow["CDE_CODE_DESCR"] = basicRow["CDE_CODE_DESCR"];
+			customerIdRow["CID_ID"] = basicRow["CID_ID"];
+			customerIdRow["CID_ID_EXP_DT"] = basicRow["CID_ID_EXP_DT"];
+			customerIdRow["CID_ID_SRC"] = basicRow["CID_ID_SRC"];
+			customerIdRow["CID_ISSUE_ST_CNTRY"] = basicRow["CID_ISSUE_ST_CNTRY"];
+			customerIdRow["CID_LST_MAINT_DT"] = basicRow["CID_LST_MAINT_DT"];
+			customerIdRow["CID_TYP_CD"] = basicRow["CID_TYP_CD"];
 
 			// Inserted at position 0 so the basic record comes before the rows loaded above.
 			customerIdData.Tables["CUST_IDS"].Rows.InsertAt(customerIdRow,0);

@@ -74,12 +74,12 @@ namespace Lorrolio.CRMS.BLL.SystemSetting
         /// <returns></returns>
         public DataTable GetTableBody(int ImportTableId)
         {
-            DataTable dtTemp = null;
+            DataTable dtColumns = null;
             //获取数据表列的名称
-            dtTemp =GetImportTableColumn(ImportTableId);
+            dtColumns =GetImportTableColumn(ImportTableId);
             string strSql = "Select ";
 
-            foreach (DataRow dr in dtTemp.Rows)
+            foreach (DataRow dr in dtColumns.Rows)
             {
                 strSql += dr["ITC_COLUMN_NAME"].ToString() + ",";
             }
