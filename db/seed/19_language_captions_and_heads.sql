@@ -1,4 +1,4 @@
--- issue 109: captions and heads without a key before (简体中文、英文、繁体中文): CustIncomeManager's income type column, AccessControl's group of a role, the condition field of the customer group searches
+-- captions and heads without a key before (简体中文、英文、繁体中文): CustIncomeManager's income type column, AccessControl's group of a role, the condition field of the customer group searches
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Markup_IncomeType', 2052, N'收入类型' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Markup_IncomeType' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Markup_IncomeType', 1033, N'Income type' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Markup_IncomeType' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Markup_IncomeType', 1028, N'收入類型' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Markup_IncomeType' AND Lan_ID = 1028)

@@ -1,4 +1,4 @@
--- issue 113: texts of the check boxes and the logo box that no key held (简体中文、英文、繁体中文): the quotation's and order's mail with attachments, EmployeeEdit's system user, CustStatusSet's permission to change a customer's status, companyInfoSet's logo
+-- texts of the check boxes and the logo box that no key held (简体中文、英文、繁体中文): the quotation's and order's mail with attachments, EmployeeEdit's system user, CustStatusSet's permission to change a customer's status, companyInfoSet's logo
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_WithAttachment', 2052, N'附带附件' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_WithAttachment' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_WithAttachment', 1033, N'With attachments' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_WithAttachment' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_WithAttachment', 1028, N'附帶附件' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_WithAttachment' AND Lan_ID = 1028)

@@ -1,4 +1,4 @@
--- 109.1 画面的输入框标题 (客户、联系人、竞争对手、加密锁、登录与用户资料画面；标记以 <%$ Lang:KEY %> 取用)：简体中文、英文、繁体中文
+-- 画面的输入框标题 (客户、联系人、竞争对手、加密锁、登录与用户资料画面；标记以 <%$ Lang:KEY %> 取用)：简体中文、英文、繁体中文
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'FrmCrossCompany_AccessIndexOrEmail', 2052, N'访问标识或电子邮件' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'FrmCrossCompany_AccessIndexOrEmail' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'FrmCrossCompany_AccessIndexOrEmail', 1033, N'Access ID or e-mail' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'FrmCrossCompany_AccessIndexOrEmail' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'FrmCrossCompany_AccessIndexOrEmail', 1028, N'訪問標識或電子郵件' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'FrmCrossCompany_AccessIndexOrEmail' AND Lan_ID = 1028)

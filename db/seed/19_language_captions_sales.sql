@@ -1,4 +1,4 @@
--- 109.1: captions of the entry boxes under SalesBehavior, MarketingManagement and MarketAnalysis where no key held the text
+-- captions of the entry boxes under SalesBehavior, MarketingManagement and MarketAnalysis where no key held the text
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Markup_RangeTo', 2052, N'至' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Markup_RangeTo' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Markup_RangeTo', 1033, N'to' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Markup_RangeTo' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Markup_RangeTo', 1028, N'至' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Markup_RangeTo' AND Lan_ID = 1028)

@@ -1,4 +1,4 @@
--- issue 109: captions of the entry boxes of the studio, customer service, report and flow screens, by key (简体中文、英文、繁体中文)
+-- captions of the entry boxes of the studio, customer service, report and flow screens, by key (简体中文、英文、繁体中文)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Report_SalesDate', 2052, N'销售日期' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Report_SalesDate' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Report_SalesDate', 1033, N'Sales date' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Report_SalesDate' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Report_SalesDate', 1028, N'銷售日期' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Report_SalesDate' AND Lan_ID = 1028)

@@ -1,4 +1,4 @@
--- 画面的栏位标题 (issue 109)：web/SystemSetting 下各画面输入栏旁的标题，程序、同类画面与列表表头都没有的字串 (2052/1033/1028)
+-- 画面的栏位标题：web/SystemSetting 下各画面输入栏旁的标题，程序、同类画面与列表表头都没有的字串 (2052/1033/1028)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_OldPassword', 2052, N'旧密码' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_OldPassword' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_OldPassword', 1033, N'Old password' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_OldPassword' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_OldPassword', 1028, N'舊密碼' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_OldPassword' AND Lan_ID = 1028)
