@@ -7,11 +7,11 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Common
 {
     /// <summary>
-    /// Issue 104.3/4/5/6: in English the listed screens' image buttons and images show art that answers
+    /// In English the listed screens' image buttons and images show art that answers
     /// (the placeholders under web/images, web/Images), the pickers their alt by key, the grids head their data and the dictionary lists read English.
-    /// Issue 109.2/3/4: the art is of icon size (16x16), the rights screens head their columns in the language, and the left panel's reminders,
+    /// The art is of icon size (16x16), the rights screens head their columns in the language, and the left panel's reminders,
     /// AddCustPhone's countries, the customer group searches' conditions and ImportDict's dictionary lines read English.
-    /// Issue 113.1/2/3: the quotation's, order's, appointment's, employee's and customer status setting's check boxes, companyInfoSet's logo box and CostInfo's picker show their text.
+    /// The quotation's, order's, appointment's, employee's and customer status setting's check boxes, companyInfoSet's logo box and CostInfo's picker show their text.
     /// </summary>
     [Collection("site")]
     public class ArtAndHeadsTests

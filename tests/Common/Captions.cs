@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 namespace Lorrolio.CRMS.Tests.Common
 {
     /// <summary>
-    /// Issue 109: what a page shows a user who works it by sight. Unlabelled lists the entry boxes (text, password,
+    /// What a page shows a user who works it by sight. Unlabelled lists the entry boxes (text, password,
     /// select, textarea; not hidden by their own style) that no text precedes since the previous box or the form's
     /// start, so a box stands without a caption; Unseen lists the image buttons and image links without alternate text.
     /// </summary>

@@ -46,7 +46,7 @@ namespace Lorrolio.CRMS.Tests.Common
             }
         }
 
-        /// <summary>The dialogs whose code closes them with CloseWindow() or window.close() (issue 112.2), opened as their callers open
+        /// <summary>The dialogs whose code closes them with CloseWindow() or window.close(), opened as their callers open
         /// them, load the script that hands that close from the dialog frame's iframe to the dialog window (checked in Chromium).</summary>
         [Fact]
         public void DialogsClosedByTheirCode_LoadTheScriptThatClosesTheDialogWindow()

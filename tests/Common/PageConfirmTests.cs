@@ -40,7 +40,7 @@ namespace Lorrolio.CRMS.Tests.Common
         }
 
         /// <summary>ProductSearch's 删除 hands ShowConform the confirmation and the warning; clicked with a warning, ShowConform
-        /// looks for a ticked row in the button's form as ShowConfirm does (issue 112.4).</summary>
+        /// looks for a ticked row in the button's form as ShowConfirm does.</summary>
         [Fact]
         public void ProductDeleteWithoutTicks_Warns()
         {

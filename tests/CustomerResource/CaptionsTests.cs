@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// Issue 109.1/109.2: in English the customer, contact, rival, key and login screens caption each entry box by key
+    /// In English the customer, contact, rival, key and login screens caption each entry box by key
     /// (no box without text before it) and give each image button its alternate text.
     /// </summary>
     [Collection("site")]

@@ -64,7 +64,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             }
         }
 
-        /// <summary>The follow-ups' 删除 (ShowConfirm with the list only) warns or asks with the page's PageTexts (issue 112.3).</summary>
+        /// <summary>The follow-ups' 删除 (ShowConfirm with the list only) warns or asks with the page's PageTexts.</summary>
         [Fact]
         public void FollowUpsDelete_HasItsTexts()
         {

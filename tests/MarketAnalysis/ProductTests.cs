@@ -79,7 +79,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             using (HttpClient http = LoggedIn())
             {
                 string html = Save(http, new Dictionary<string, string> { { "txtProdName", "PTA-lamp" }, { "txtProdPrice", "12.5" } }, Encoding.ASCII.GetBytes("GIF89a-lamp"));
-                Assert.Contains("ShowConform('新建成功')", html);   // issue 113.4: the success, not only the action (COMMON_MESSAGE_NEW)
+                Assert.Contains("ShowConform('新建成功')", html);   // the success, not only the action (COMMON_MESSAGE_NEW)
                 Assert.Matches("value=\"" + DateTime.Now.ToString("yyyyMMdd") + "\\d{4}\" name=\"txtProdCD\"", html);   // the next number
                 Assert.Contains("ShowConform", Save(http, new Dictionary<string, string> { { "txtProdName", "PTA-desk" }, { "ddlProdClass", "2" } }, null));
                 string lamp = Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT PROD_PROD_CD FROM PRODUCT WHERE PROD_SHORT_DESC = N'PTA-lamp'"));

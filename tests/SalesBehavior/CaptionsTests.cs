@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// Issue 109.1/109.2: the sales, order and market screens, after an English login, give each entry box a caption and
+    /// The sales, order and market screens, after an English login, give each entry box a caption and
     /// each image button its alternate text (072's ViewOrder of an order made on CreateOrder, its item dialog, the search lists).
     /// </summary>
     [Collection("site")]

@@ -66,7 +66,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 string cust = NewOrderTests.OwnedCustomer(client, name);
                 string first = NewOpportunity(client, cust, name + "甲", "1200.50", "0");
                 Assert.Contains("保存成功！", client.Html);
-                Assert.Matches("id=\"btnEdit\"[^>]*><img[^>]*alt=\"编辑\"", client.Html);   // the edit link's image has its alternate text (issue 109)
+                Assert.Matches("id=\"btnEdit\"[^>]*><img[^>]*alt=\"编辑\"", client.Html);   // the edit link's image has its alternate text
                 string second = NewOpportunity(client, cust, name + "乙", "800", "0");
                 DataRow row = Opportunity(first);
                 Assert.Equal(name + "甲", row["SRF_SUBJECT"]);

@@ -5,7 +5,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>
-    /// Issue 109: the studio, customer service, report and flow screens, opened in English, caption each entry box
+    /// The studio, customer service, report and flow screens, opened in English, caption each entry box
     /// by language key (no box without text before it) and give each image button its alternate text.
     /// </summary>
     [Collection("site")]

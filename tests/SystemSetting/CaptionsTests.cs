@@ -4,7 +4,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// Issue 109 (web/SystemSetting): in English each entry box of the system settings' screens has its caption before it
+    /// In English each entry box of the system settings' screens has its caption before it
     /// and each image button its alternate text; EmployeeEdit tells the phone from the extension.
     /// </summary>
     [Collection("site")]

@@ -71,7 +71,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             }
         }
 
-        /// <summary>Issue 116.4: the uploaded GIF is kept in CP_LOGO and the page's image (SystemSetting/Image.aspx) answers it.</summary>
+        /// <summary>The uploaded GIF is kept in CP_LOGO and the page's image (SystemSetting/Image.aspx) answers it.</summary>
         [Fact]
         public void Save_ShowsTheUploadedLogo()
         {

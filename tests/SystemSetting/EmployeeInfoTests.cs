@@ -35,7 +35,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             {
                 client.Get("SystemSetting/EmployeeInfo.aspx?op=1");
                 Assert.Contains("自动编号", client.Html);
-                // Each box has its caption (issue 109); the nation list holds 汉族 once (issue 108.6).
+                // Each box has its caption; the nation list holds 汉族 once.
                 Assert.Empty(Lorrolio.CRMS.Tests.Common.Captions.Unlabelled(client.Html));
                 Assert.Matches("<option value=\"0\">汉族</option>\\s*<option value=\"1\">少数民族</option>\\s*</select>", client.Html);
                 // A click on a department of the tree: setdeptvalue puts its number into ddlDept$hfdeptid, which the save reads.

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>Rights as a user meets them (issue 99): a group made on 062's UserGroupList with the boxes of some programs,
+    /// <summary>Rights as a user meets them: a group made on 062's UserGroupList with the boxes of some programs,
     /// an employee with a log-in in it made on EmployeeInfo; logged in as him (admin logged out first, as the unregistered
     /// install admits one user at a time) he sees the menu rows, screens and buttons of the rights given and no others.</summary>
     [Collection("site")]

@@ -113,7 +113,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         }
 
         /// <summary>The 删除 hands deleteChk the refusal, and AutoCompleteAsyn's checkexistusers, which deleteChk asks, tells a group
-        /// that has a user (made on EmployeeInfo) from an empty one (issue 112.5).</summary>
+        /// that has a user (made on EmployeeInfo) from an empty one.</summary>
         [Fact]
         public void AGroupWithAUserIsToldFromAnEmptyOne()
         {
