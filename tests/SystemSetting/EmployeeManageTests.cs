@@ -33,8 +33,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
         /// <summary>The list's row of an employee number: its cells' text.</summary>
         private static string Row(string html, string no)
         {
-            string row = Regex.Match(html, "<tr>\\s*<td>(?:(?!</tr>).)*<td>" + no + "</td>.*?</tr>", RegexOptions.Singleline).Value;
-            return row;
+            return Regex.Match(html, "<tr>\\s*<td>(?:(?!</tr>).)*<td>" + no + "</td>.*?</tr>", RegexOptions.Singleline).Value;
         }
 
         [Fact]
