@@ -23,21 +23,21 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
         [Fact]
         public void NewCompetitorWithTwoProductsIsSavedThenEdited()
         {
-            using (WebFormsClient c = WebFormsClient.LoggedIn(site.BaseUrl))
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 10);
-                Assert.Contains("linkPath=CustomerRival/AddRivalinfo.aspx&amp;type=2", c.Get("MarketFlow.aspx"));   // its dialog link
-                c.Get("CustomerRival/AddRivalinfo.aspx?type=2");
-                string no = Value(c.Html, "txt_NO");
+                Assert.Contains("linkPath=CustomerRival/AddRivalinfo.aspx&amp;type=2", client.Get("MarketFlow.aspx"));   // its dialog link
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string no = Value(client.Html, "txt_NO");
                 Assert.Matches("^G\\d{6}$", no);
-                Assert.Contains("window.returnValue=1", Dialog(c, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P-A", "12.5", true)));
-                Dialog(c, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P-B", "", false));
-                c.Post(new Dictionary<string, string> { { "but_NewProduct", "x" } });
-                Assert.Contains(">P-A<", c.Html);
-                Assert.Contains(">P-B<", c.Html);
-                c.Post(Form(name, "short", "But_save"));
-                Assert.Contains("保存成功,是否继续?", c.Html);
-                Assert.NotEqual(no, Value(c.Html, "txt_NO"));   // a fresh number for the next competitor
+                Assert.Contains("window.returnValue=1", Dialog(client, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P-A", "12.5", true)));
+                Dialog(client, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P-B", "", false));
+                client.Post(new Dictionary<string, string> { { "but_NewProduct", "x" } });
+                Assert.Contains(">P-A<", client.Html);
+                Assert.Contains(">P-B<", client.Html);
+                client.Post(Form(name, "short", "But_save"));
+                Assert.Contains("保存成功,是否继续?", client.Html);
+                Assert.NotEqual(no, Value(client.Html, "txt_NO"));   // a fresh number for the next competitor
                 Assert.Equal(name, db.ExecuteScalar("SELECT RIVA_NAME FROM RIVALIFO WHERE RIVA_NO = '" + no + "'"));
                 DataTable prods = Products(no);
                 Assert.Equal(2, prods.Rows.Count);
@@ -47,16 +47,16 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
 
                 // Edit: the form shows the stored competitor and who created it; a product is changed in
                 // its dialog, the other deleted from the grid, and all is saved together.
-                c.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + no);
-                Assert.Equal(name, Value(c.Html, "Txt_name"));
-                Assert.Matches("id=\"ShowEditByInfo1_lblCreateBy\">admin<", c.Html);
-                string edit = Dialog(c, "CustomerRival/UpdateRivalprod.aspx?index=0&type=2", new Dictionary<string, string> { { "txt_Pprice", "20" }, { "chk_ismain", "on" }, { "Button1", "x" } });
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + no);
+                Assert.Equal(name, Value(client.Html, "Txt_name"));
+                Assert.Matches("id=\"ShowEditByInfo1_lblCreateBy\">admin<", client.Html);
+                string edit = Dialog(client, "CustomerRival/UpdateRivalprod.aspx?index=0&type=2", new Dictionary<string, string> { { "txt_Pprice", "20" }, { "chk_ismain", "on" }, { "Button1", "x" } });
                 Assert.Contains("window.returnValue=1", edit);
-                string row = Regex.Match(c.Html, "<tr[^>]*>(?:(?!</tr>).)*>P-B<.*?</tr>", RegexOptions.Singleline).Value;
-                c.Post(new Dictionary<string, string> { { Regex.Match(row, "name=\"([^\"]*ckb_select)\"").Groups[1].Value, "on" }, { "but_deletePro", "x" } });
-                Assert.Contains("操作成功,请保存删除结果", c.Html);
-                c.Post(Form(name + "x", "edited", "But_save"));
-                Assert.Contains("更新成功", c.Html);
+                string row = Regex.Match(client.Html, "<tr[^>]*>(?:(?!</tr>).)*>P-B<.*?</tr>", RegexOptions.Singleline).Value;
+                client.Post(new Dictionary<string, string> { { Regex.Match(row, "name=\"([^\"]*ckb_select)\"").Groups[1].Value, "on" }, { "but_deletePro", "x" } });
+                Assert.Contains("操作成功,请保存删除结果", client.Html);
+                client.Post(Form(name + "x", "edited", "But_save"));
+                Assert.Contains("更新成功", client.Html);
                 DataTable rival = Rows("SELECT RIVA_NAME, RIVA_CREATE_BY, RIVA_LST_MAINT_BY FROM RIVALIFO WHERE RIVA_NO = '" + no + "'");
                 Assert.Equal(name + "x", rival.Rows[0]["RIVA_NAME"]);
                 Assert.Equal("1", rival.Rows[0]["RIVA_CREATE_BY"]);
@@ -73,30 +73,30 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
         [Fact]
         public void NewCompetitorWithTwoContacts_OneEdited_IsSaved()
         {
-            using (WebFormsClient c = WebFormsClient.LoggedIn(site.BaseUrl))
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string name = "L" + Guid.NewGuid().ToString("N").Substring(0, 10);
-                c.Get("CustomerRival/AddRivalinfo.aspx?type=2");
-                string no = Value(c.Html, "txt_NO");
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string no = Value(client.Html, "txt_NO");
                 // A contact without its value is refused; two are added, the first then changed in its edit dialog.
-                Assert.DoesNotContain("window.returnValue=1", Dialog(c, "CustomerRival/UpdateRivallink.aspx?type=1", Link("1", "")));
-                Assert.Contains("window.returnValue=1", Dialog(c, "CustomerRival/UpdateRivallink.aspx?type=1", Link("1", "0755-1")));
-                Dialog(c, "CustomerRival/UpdateRivallink.aspx?type=1", Link("4", "a@b.c"));
-                string form = c.Html;
-                Uri at = c.Location;
-                Assert.Contains("value=\"0755-1\"", c.Get("CustomerRival/UpdateRivallink.aspx?index=0&type=2"));
-                Assert.Contains(">电子邮件</option>", c.Html);
-                Assert.Contains("window.returnValue=1", c.Post(Link("2", "138")));
-                typeof(WebFormsClient).GetProperty("Html").SetValue(c, form);
-                typeof(WebFormsClient).GetProperty("Location").SetValue(c, at);
-                c.Post(Form(name, "", "But_save"));
-                Assert.Contains("保存成功,是否继续?", c.Html);
+                Assert.DoesNotContain("window.returnValue=1", Dialog(client, "CustomerRival/UpdateRivallink.aspx?type=1", Link("1", "")));
+                Assert.Contains("window.returnValue=1", Dialog(client, "CustomerRival/UpdateRivallink.aspx?type=1", Link("1", "0755-1")));
+                Dialog(client, "CustomerRival/UpdateRivallink.aspx?type=1", Link("4", "a@b.c"));
+                string form = client.Html;
+                Uri at = client.Location;
+                Assert.Contains("value=\"0755-1\"", client.Get("CustomerRival/UpdateRivallink.aspx?index=0&type=2"));
+                Assert.Contains(">电子邮件</option>", client.Html);
+                Assert.Contains("window.returnValue=1", client.Post(Link("2", "138")));
+                typeof(WebFormsClient).GetProperty("Html").SetValue(client, form);
+                typeof(WebFormsClient).GetProperty("Location").SetValue(client, at);
+                client.Post(Form(name, "", "But_save"));
+                Assert.Contains("保存成功,是否继续?", client.Html);
                 DataTable links = Rows("SELECT RIVL_ID, RIVL_TYPE_CD, RIVL_VALUE, RIVL_DEFAULT, RIVL_CREATE_BY, RIVL_LST_MAINT_BY FROM RIVALLINK WHERE RIVL_NO = '" + no + "' ORDER BY RIVL_ID");
                 Assert.Equal(2, links.Rows.Count);
                 Assert.Equal("2 138 是 1 1", string.Join(" ", links.Rows[0]["RIVL_TYPE_CD"], links.Rows[0]["RIVL_VALUE"], links.Rows[0]["RIVL_DEFAULT"], links.Rows[0]["RIVL_CREATE_BY"], links.Rows[0]["RIVL_LST_MAINT_BY"]));
                 Assert.Equal("4 a@b.c", links.Rows[1]["RIVL_TYPE_CD"] + " " + links.Rows[1]["RIVL_VALUE"]);
-                c.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + no);
-                Assert.Contains(">138<", c.Html);
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + no);
+                Assert.Contains(">138<", client.Html);
             }
         }
 
@@ -108,27 +108,27 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
         [Fact]
         public void DuplicateNamesAndTooLongTextAreRefused()
         {
-            using (WebFormsClient c = WebFormsClient.LoggedIn(site.BaseUrl))
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string name = "D" + Guid.NewGuid().ToString("N").Substring(0, 10);
-                c.Get("CustomerRival/AddRivalinfo.aspx?type=2");
-                string first = Value(c.Html, "txt_NO");
-                c.Post(Form(name, "", "But_save"));
-                c.Get("CustomerRival/AddRivalinfo.aspx?type=2");
-                string second = Value(c.Html, "txt_NO");
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string first = Value(client.Html, "txt_NO");
+                client.Post(Form(name, "", "But_save"));
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string second = Value(client.Html, "txt_NO");
                 // The same product name twice in one competitor.
-                Dialog(c, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P", "", false));
-                Assert.Contains("alert('已存在重复产品名称')", Dialog(c, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P", "", false)));
-                c.Post(Form(name + "2", new string('x', 501), "But_save"));
-                Assert.Matches("id=\"Label1\">内容过长<", c.Html);
-                c.Post(Form(name, "", "But_save"));
-                Assert.Contains("alert('已存在的同行名称')", c.Html);
+                Dialog(client, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P", "", false));
+                Assert.Contains("alert('已存在重复产品名称')", Dialog(client, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P", "", false)));
+                client.Post(Form(name + "2", new string('x', 501), "But_save"));
+                Assert.Matches("id=\"Label1\">内容过长<", client.Html);
+                client.Post(Form(name, "", "But_save"));
+                Assert.Contains("alert('已存在的同行名称')", client.Html);
                 Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM RIVALIFO WHERE RIVA_NO = '" + second + "'")));
-                c.Post(Form(name + "2", "", "But_save"));
+                client.Post(Form(name + "2", "", "But_save"));
                 // Renaming the second to the first's name is refused as well.
-                c.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + second);
-                c.Post(Form(name, "", "But_save"));
-                Assert.Contains("alert('同行名称已存在')", c.Html);
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + second);
+                client.Post(Form(name, "", "But_save"));
+                Assert.Contains("alert('同行名称已存在')", client.Html);
                 Assert.Equal(name + "2", db.ExecuteScalar("SELECT RIVA_NAME FROM RIVALIFO WHERE RIVA_NO = '" + second + "'"));
                 Assert.Equal(name, db.ExecuteScalar("SELECT RIVA_NAME FROM RIVALIFO WHERE RIVA_NO = '" + first + "'"));
             }
@@ -148,14 +148,14 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
 
         /// <summary>Opens a dialog of the current form in the same session, posts it, and returns to the
         /// form as the browser does when the dialog closes; gives the dialog's answer.</summary>
-        internal static string Dialog(WebFormsClient c, string url, Dictionary<string, string> values)
+        internal static string Dialog(WebFormsClient client, string url, Dictionary<string, string> values)
         {
-            string html = c.Html;
-            Uri location = c.Location;
-            c.Get(url);
-            string answer = c.Post(values);
-            typeof(WebFormsClient).GetProperty("Html").SetValue(c, html);
-            typeof(WebFormsClient).GetProperty("Location").SetValue(c, location);
+            string html = client.Html;
+            Uri location = client.Location;
+            client.Get(url);
+            string answer = client.Post(values);
+            typeof(WebFormsClient).GetProperty("Html").SetValue(client, html);
+            typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
             return answer;
         }
 

@@ -26,17 +26,17 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
         {
             // Two activities of a competitor entered in its form's dialog (UpdateRivalploy), the second edited afterwards.
             string no;
-            using (WebFormsClient c = WebFormsClient.LoggedIn(site.BaseUrl))
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string name = "S" + Guid.NewGuid().ToString("N").Substring(0, 10);
-                c.Get("CustomerRival/AddRivalinfo.aspx?type=2");
-                no = RivalFormTests.Value(c.Html, "txt_NO");
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                no = RivalFormTests.Value(client.Html, "txt_NO");
                 foreach (string title in new[] { "t1", "t2" })
-                    RivalFormTests.Dialog(c, "CustomerRival/UpdateRivalploy.aspx?type=1", new Dictionary<string, string> { { "txt_Title", title }, { "Button2", "x" } });
-                c.Post(RivalFormTests.Form(name, "", "But_save"));
-                c.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + no);
-                RivalFormTests.Dialog(c, "CustomerRival/UpdateRivalploy.aspx?index=1&type=2", new Dictionary<string, string> { { "txt_Title", "t2x" }, { "Button2", "x" } });
-                c.Post(RivalFormTests.Form(name, "", "But_save"));
+                    RivalFormTests.Dialog(client, "CustomerRival/UpdateRivalploy.aspx?type=1", new Dictionary<string, string> { { "txt_Title", title }, { "Button2", "x" } });
+                client.Post(RivalFormTests.Form(name, "", "But_save"));
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=1&ID=" + no);
+                RivalFormTests.Dialog(client, "CustomerRival/UpdateRivalploy.aspx?index=1&type=2", new Dictionary<string, string> { { "txt_Title", "t2x" }, { "Button2", "x" } });
+                client.Post(RivalFormTests.Form(name, "", "But_save"));
             }
 
             // As UpdateRivalploy sets the control: RIVALPLOY by RIVY_NO and RIVY_ID.
