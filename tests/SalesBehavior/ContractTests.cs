@@ -60,10 +60,10 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         }
 
         /// <summary>A contract of a new order with payment items of 600 and 400; its number.</summary>
-        private static string ContractOf600And400(WebFormsClient client, string p)
+        private static string ContractOf600And400(WebFormsClient client, string prefix)
         {
             string[] nos;
-            NewContract(client, NewOrderTests.Orders(client, p, out nos), nos[0], p, "600", "400");
+            NewContract(client, NewOrderTests.Orders(client, prefix, out nos), nos[0], prefix, "600", "400");
             return Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'").Rows[0][0].ToString();
         }
 
@@ -82,41 +82,41 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         [Fact]
         public void Contracts_MadeFromOrders_ListedAndDeleted()
         {
-            string p = "合" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string prefix = "合" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string[] nos;
-                string orders = NewOrderTests.Orders(client, p, out nos);
-                Assert.Contains("保存成功！", NewContract(client, orders, nos[0], p + "甲", "600", "400"));
-                NewContract(client, orders, nos[1], p + "乙", "1000");
+                string orders = NewOrderTests.Orders(client, prefix, out nos);
+                Assert.Contains("保存成功！", NewContract(client, orders, nos[0], prefix + "甲", "600", "400"));
+                NewContract(client, orders, nos[1], prefix + "乙", "1000");
                 DataTable first = Rows("SELECT SC_NO, SC_CONT_NAME, SC_TOTAL_AMT, SC_STATUS, SC_CUST_KEY FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'");
                 string no = first.Rows[0]["SC_NO"].ToString();
-                Assert.Equal(p + "甲", first.Rows[0]["SC_CONT_NAME"]);
+                Assert.Equal(prefix + "甲", first.Rows[0]["SC_CONT_NAME"]);
                 Assert.Equal(1000m, Convert.ToDecimal(first.Rows[0]["SC_TOTAL_AMT"]));
                 Assert.Equal(1, Convert.ToInt32(first.Rows[0]["SC_STATUS"]));
                 Assert.Equal(2, Rows("SELECT SCP_KEY FROM SALES_CONT_PAY WHERE SCP_SC_NO = N'" + no + "'").Rows.Count);
 
                 client.Get(Info + "?op=view&key=" + no);
-                Assert.Contains(p + "甲", client.Html);
+                Assert.Contains(prefix + "甲", client.Html);
                 Assert.Contains("600.00", Grid(client.Html, "gvPayterms"));
                 client.Get("SalesBehavior/ContractList_sub.aspx?custkey=" + first.Rows[0]["SC_CUST_KEY"]);
-                Assert.Contains(p + "乙", Grid(client.Html, "gvContractList"));
+                Assert.Contains(prefix + "乙", Grid(client.Html, "gvContractList"));
                 client.Get("SalesBehavior/SelectContract.aspx?custkey=" + first.Rows[0]["SC_CUST_KEY"]);
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*Contract_KEYLink)&#39;,&#39;&#39;\\)\">" + no + "<").Groups[1].Value } });
                 Assert.Matches("js/PageFunctions.js\"></script>[\\s\\S]*<script>window.returnValue=true;window.close\\(\\)</script>", client.Html);
 
                 client.Get("CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30080");
-                client.Post(new Dictionary<string, string> { { "txtSearchName", p }, { "AdvancedSearchControl1$txtValue1", p }, { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
-                string query = Regex.Match(client.Html, "value=\"(\\d+)\">" + p + "<").Groups[1].Value;
+                client.Post(new Dictionary<string, string> { { "txtSearchName", prefix }, { "AdvancedSearchControl1$txtValue1", prefix }, { "AdvancedSearchControl1$chkDisplay1", "on" }, { "btnSave", "保存" } });
+                string query = Regex.Match(client.Html, "value=\"(\\d+)\">" + prefix + "<").Groups[1].Value;
                 client.Get("SalesBehavior/ContractList.aspx");
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
                 string grid = Grid(client.Html, "gvContractList");
-                Assert.Contains(p + "甲", grid);
-                Assert.Contains(p + "乙", grid);
-                string row = Regex.Match(grid, "<tr>(?:(?!</tr>).)*" + p + "甲.*?</tr>", RegexOptions.Singleline).Value;
+                Assert.Contains(prefix + "甲", grid);
+                Assert.Contains(prefix + "乙", grid);
+                string row = Regex.Match(grid, "<tr>(?:(?!</tr>).)*" + prefix + "甲.*?</tr>", RegexOptions.Singleline).Value;
                 client.Post(new Dictionary<string, string> { { Regex.Match(row, "name=\"([^\"]*chkSelect)\"").Groups[1].Value, "on" }, { "btnDelete", "删除" } });
-                Assert.DoesNotContain(p + "甲", Grid(client.Html, "gvContractList"));
-                Assert.Contains(p + "乙", Grid(client.Html, "gvContractList"));
+                Assert.DoesNotContain(prefix + "甲", Grid(client.Html, "gvContractList"));
+                Assert.Contains(prefix + "乙", Grid(client.Html, "gvContractList"));
                 Assert.Equal(0, Rows("SELECT SCP_KEY FROM SALES_CONT_PAY WHERE SCP_SC_NO = N'" + no + "'").Rows.Count);
             }
         }
@@ -125,10 +125,10 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         [Fact]
         public void PayItems_DeletedOneAfterTheOther_OnTheEdit_AreBothGone()
         {
-            string p = "删" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string prefix = "删" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string no = ContractOf600And400(client, p);
+                string no = ContractOf600And400(client, prefix);
                 client.Get(Info + "?op=edit&key=" + no);
                 Assert.Contains("400.00", Grid(client.Html, "gvPayterms"));
                 client.Post(new Dictionary<string, string> { { "gvPayterms$ctl02$chkSelect", "on" }, { "btndel", "删除" } });
@@ -142,19 +142,19 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         [Fact]
         public void PayItemsShortOfTheTotal_OrASecondContractOfTheOrder_AreRefused()
         {
-            string p = "缺" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string prefix = "缺" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string[] nos;
-                string orders = NewOrderTests.Orders(client, p, out nos);
-                Assert.Contains("付款条项的金额合计与合同金额不符！", NewContract(client, orders, nos[0], p, "600"));
+                string orders = NewOrderTests.Orders(client, prefix, out nos);
+                Assert.Contains("付款条项的金额合计与合同金额不符！", NewContract(client, orders, nos[0], prefix, "600"));
                 Assert.Equal(0, Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'").Rows.Count);
                 // a second form on the same order, left open while the first contract is saved
                 OpenWithOrder(client, orders, nos[0]);
                 string form = client.Html;
                 Uri page = client.Location;
-                NewContract(client, orders, nos[0], p, "1000");
-                Assert.Contains("该订单已有合同！", Save(client, form, page, p + "二", "1000"));
+                NewContract(client, orders, nos[0], prefix, "1000");
+                Assert.Contains("该订单已有合同！", Save(client, form, page, prefix + "二", "1000"));
                 Assert.Equal(1, Rows("SELECT SC_NO FROM SALES_CONTRACT WHERE SC_ORDER_NO = N'" + nos[0] + "'").Rows.Count);
             }
         }
@@ -162,10 +162,10 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
         [Fact]
         public void Remittances_RecordedListedAndDeleted_AndAWonContractIsKept()
         {
-            string p = "款" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string prefix = "款" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                string no = ContractOf600And400(client, p);
+                string no = ContractOf600And400(client, prefix);
                 string item = Rows("SELECT MIN(SCP_KEY) FROM SALES_CONT_PAY WHERE SCP_SC_NO = N'" + no + "'").Rows[0][0].ToString();
 
                 client.Get("SalesBehavior/ContractRemitInfo.aspx?op=1&SCP_KEY=" + item + "&ContractNo=" + no);

@@ -65,9 +65,9 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
             return new[] { e1, e2, group };
         }
 
-        private static object[] Row(DataTable t, int i, params string[] columns)
+        private static object[] Row(DataTable table, int i, params string[] columns)
         {
-            return columns.Select(c => t.Rows[i][c] is decimal d ? (object)Math.Round(d, 2) : t.Rows[i][c].ToString()).ToArray();
+            return columns.Select(c => table.Rows[i][c] is decimal d ? (object)Math.Round(d, 2) : table.Rows[i][c].ToString()).ToArray();
         }
 
         [Fact]

@@ -33,21 +33,21 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 {
                     client.Get("SystemSetting/AwareInfo.aspx");
                     string html = client.Post(new Dictionary<string, string> { { "btnUpdate", "修改" } });
-                    string b = Regex.Match(html, "<td>客户生日</td><td><input id=\"(gvAwoke_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
-                    string p = Regex.Match(html, "<td>服务流程</td><td><input id=\"(gvAwoke_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
+                    string birthday = Regex.Match(html, "<td>客户生日</td><td><input id=\"(gvAwoke_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
+                    string process = Regex.Match(html, "<td>服务流程</td><td><input id=\"(gvAwoke_ctl\\d+)_").Groups[1].Value.Replace('_', '$');
                     // The test client posts a ticked box's empty value, i.e. unticked: every other type's switch is ticked.
                     Dictionary<string, string> form = new Dictionary<string, string>();
                     foreach (Match m in Regex.Matches(html, "name=\"(gvAwoke\\$ctl\\d+\\$chbIsAwoke)\"")) form[m.Groups[1].Value] = "on";
-                    form[b + "$chbIsAwoke"] = "";
-                    form[b + "$txtDays"] = "3";
-                    form[b + "$chbIsCycle"] = "on";
-                    form[p + "$txtDays"] = "";
+                    form[birthday + "$chbIsAwoke"] = "";
+                    form[birthday + "$txtDays"] = "3";
+                    form[birthday + "$chbIsCycle"] = "on";
+                    form[process + "$txtDays"] = "";
                     form["btnSave"] = "保存";
                     html = client.Post(form);
                     Assert.Contains("保存成功！", html);
                     Assert.Equal("0|3|1", Row(0));
                     Assert.Equal("1|0|0", Row(1));
-                    Assert.Contains("value=\"3\" name=\"" + b + "$txtDays\" disabled=\"disabled\"", client.Get("SystemSetting/AwareInfo.aspx"));
+                    Assert.Contains("value=\"3\" name=\"" + birthday + "$txtDays\" disabled=\"disabled\"", client.Get("SystemSetting/AwareInfo.aspx"));
                 }
             }
             finally
