@@ -183,8 +183,8 @@ namespace SqlServerStandIn.Engine
                 case IfStatement i:
                     if (_schemaOnly)
                     {
-                        var r1 = Exec(i.ThenStatement, f, text);
-                        return i.ElseStatement != null ? Exec(i.ElseStatement, f, text) : r1;
+                        var thenResult = Exec(i.ThenStatement, f, text);
+                        return i.ElseStatement != null ? Exec(i.ElseStatement, f, text) : thenResult;
                     }
                     if (Test(i.Predicate, f)) return Exec(i.ThenStatement, f, text);
                     if (i.ElseStatement != null) return Exec(i.ElseStatement, f, text);
