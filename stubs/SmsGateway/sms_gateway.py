@@ -31,9 +31,9 @@ def main():
 
         def do_GET(self):
             url = urlparse(self.path)
-            q = {k: v[0] for k, v in parse_qs(url.query).items()}
+            query = {k: v[0] for k, v in parse_qs(url.query).items()}
             if url.path == '/balance':
-                self.answer('-01' if not q.get('uid') else str(state['balance']))
+                self.answer('-01' if not query.get('uid') else str(state['balance']))
             elif url.path == '/messages':
                 try:
                     with open(args.file, encoding='utf-8') as f:
@@ -49,10 +49,10 @@ def main():
                 return
             length = int(self.headers.get('Content-Length') or 0)
             body = self.rfile.read(length).decode('utf-8')
-            f = {k: v[0] for k, v in parse_qs(body, keep_blank_values=True).items()}
-            to = [n for n in f.get('to', '').replace(';', ',').split(',') if n.strip()]
+            form = {k: v[0] for k, v in parse_qs(body, keep_blank_values=True).items()}
+            to = [n for n in form.get('to', '').replace(';', ',').split(',') if n.strip()]
             with lock:
-                if not f.get('uid'):
+                if not form.get('uid'):
                     code = '-01'
                 elif not to:
                     code = '-02'
@@ -62,9 +62,9 @@ def main():
                     state['balance'] -= len(to)
                     code = '000'
                     with open(args.file, 'a', encoding='utf-8') as out:
-                        out.write(json.dumps({'time': time.strftime('%Y-%m-%d %H:%M:%S'), 'uid': f.get('uid'),
-                                              'type': f.get('type'), 'to': f.get('to'),
-                                              'content': f.get('content', '')}, ensure_ascii=False) + '\n')
+                        out.write(json.dumps({'time': time.strftime('%Y-%m-%d %H:%M:%S'), 'uid': form.get('uid'),
+                                              'type': form.get('type'), 'to': form.get('to'),
+                                              'content': form.get('content', '')}, ensure_ascii=False) + '\n')
             self.answer(code)
 
         def log_message(self, fmt, *a):
