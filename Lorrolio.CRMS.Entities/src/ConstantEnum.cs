@@ -656,7 +656,7 @@ namespace Lorrolio.CRMS.Entities
             _3_DEL = 3
         }
 
-        /// <summary>SET_REMID_MSG.SS_Class_ID of the program's templates, from 40 on: 073's SendMail_Crm reads the same
+        /// <summary>SET_REMID_MSG.SS_Class_ID of the program's templates, from 40 on: the SendMail_Crm service reads the same
         /// table under its own numbers (CRMService.Enums.MailTemplateLanguage, 1-37).</summary>
         public enum MailTemplateLanguage
         {

@@ -3,7 +3,7 @@ using System;
 namespace Lorrolio.CRMS.Entities
 {
     /// <summary>
-    /// 实体类 SALES_CUST_QUESTION (客户需求，新版；036 的旧版画面用 Entities.SalesBehavior.SalesCustQuestionData)：SCQ_QUEST_STATUS_CD 1 已关闭，SCQ_QUEST_LEVEL_CD 紧急程度
+    /// 实体类 SALES_CUST_QUESTION (客户需求，新版；客户需求的旧版画面用 Entities.SalesBehavior.SalesCustQuestionData)：SCQ_QUEST_STATUS_CD 1 已关闭，SCQ_QUEST_LEVEL_CD 紧急程度
     /// </summary>
     [Serializable]
     public class SalesCustQuestion

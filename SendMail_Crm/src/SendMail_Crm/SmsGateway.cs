@@ -6,7 +6,7 @@ using System.Text;
 namespace SendMail_Crm
 {
     /// <summary>
-    /// The SMS gateway's protocol, shared by SendMail_Crm's SendSMSBll and the site's (075 links this file):
+    /// The SMS gateway's protocol, shared by SendMail_Crm's SendSMSBll and the site's (the BLL project links this file):
     /// GET {url}balance?uid=&amp;pwd= answers the number of messages left;
     /// POST {url}send (uid, pwd, type, to, content) answers "000" when sent, else an error code.
     /// </summary>

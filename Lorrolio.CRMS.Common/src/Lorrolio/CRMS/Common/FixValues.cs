@@ -63,7 +63,7 @@ namespace Lorrolio.CRMS.Common
         /// 完成单据
         /// </summary>
         CompleteOrder,
-        // The names the order screens (072) use: a draft, an order sent back at approval, and a
+        // The names the order screens use: a draft, an order sent back at approval, and a
         // completed order (which ODMT_CHECKED holds once ContractDA.SetCompleInformation ran); the
         // order view offers completion after the check (flow 1) or the approval (flows 2, 3).
         NoSubmission = NewOrder,
@@ -95,7 +95,7 @@ public enum DateInterval
     Month,
     Quarter,
     Year,
-    // The names of Visual Basic's DateInterval that the report controls (004) use.
+    // The names of Visual Basic's DateInterval that the report controls use.
     WeekOfYear = Week,
     DayOfYear = Day
 }

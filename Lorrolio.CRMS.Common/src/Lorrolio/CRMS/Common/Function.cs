@@ -80,7 +80,7 @@ namespace Lorrolio.CRMS.Common
         SL200 = DD,
         合同查询 = XSHT,
         OfficeAffiche_Query = 60050,
-        // The names 022's flow pages use for functions the codes above already stand for.
+        // The names the flow pages (Flow, CustServiceFlow, MarketFlow) use for functions the codes above already stand for.
         CustomerManage = KHZL,
         F_CustManagementInfo = KHZL,
         F_CreateCustomer = XJKH,
@@ -101,111 +101,111 @@ namespace Lorrolio.CRMS.Common
         ServiceQuestionnaire = DCWJGL,
         ProductAnalysis = CPFX,
         CustomerSalesAmountRank = KHFX,
-        // The names the market-analysis report pages (066) use.
+        // The names the market-analysis report pages use.
         MA_CUSTOMER_REPORT = KHFX,
         MA_PRODUCT_REPORT = CPFX,
-        // The report data of the sales reports (021), under the sales analysis.
+        // The report data of the sales reports, under the sales analysis.
         SalesBehavior_Reports_ReportDataDetail = XSFX,
         F_XsQuoProduct = BJD,
         F_ContractManage = XSHT,
         F_OrderInterface = DD,
         F_SalesCost = XSFY,
-        // The names the customer-service screens of 040 and 014 use.
+        // The names the customer service's case-analysis and communication screens use.
         CommentAndComplaintAnalyse = FWALFX,
         CUST_COMMUNICATION = KHGT,
-        // The name the sales-goal pages (013) give the sales goal function.
+        // The name the sales-goal pages give the sales goal function.
         SystemSetting_SalesGoalSetting = XSMB,
-        // The names the contact screens (026, 032, 051) use for contact management.
+        // The names the contact screens use for contact management.
         OM_CONTACTMAN_QUERY = LXRGL,
         ContactManMaintain = LXRGL,
         LINKMAN = LXRGL,
-        // The name the older marketing search (033) gives the function whose report MarketingDA saves.
+        // The name the older marketing search (SharchMarketing) gives the function whose report MarketingDA saves.
         F_MARKETING = MARKET_SEARCH,
-        // The names the older product screens (064) give the product functions.
+        // The names the older product screens give the product functions.
         ProductInfo = CPGL,
         SalesProdSearch = ProdMgmt,
-        // The names the sales-cost pages (035) use: the function whose report SalesCostDA saves.
+        // The names the sales-cost pages use: the function whose report SalesCostDA saves.
         SCS = FUNC_SALE_COST,
         MONEYCOST_ADDORDER = FUNC_SALE_COST,
-        // The names the older customer screens (051) give the customer functions.
+        // The names the older customer screens give the customer functions.
         CUSTOMER_SEARCH = KHZL,
         CUSTOMER_ALL_SEARCH = CKQBZl,
         CUSTOMER_QUERY_ONLY_RIGHT = CKQBZl,
         CUST_NEW = XJKH,
         UNITE_CUSTOMER = KHHB,
         CUSTOMER = FPKHZY,
-        // The name 059's customer search page (which hosts 051's CustSearch) gives the function.
+        // The name the customer search page (which hosts the CustSearch control) gives the function.
         CustomerQuery = KHZL,
-        // The name 059's customer merger page (which CustSearch's merge button opens) gives the merge function.
+        // The name the customer merger page (which CustSearch's merge button opens) gives the merge function.
         客户资料合并 = KHHB,
-        // The name 059's new-customer page (which hosts 051's CreateCustomer) gives the function.
+        // The name the new-customer page (which hosts the CreateCustomer control) gives the function.
         Owner = XJKH,
-        // The names 059's pages that host 051's assignment controls give the assignment functions.
+        // The names the pages that host the customer assignment controls give the assignment functions.
         AssignCustomer = FPKHZY,
         AssignCustAndSuppl = ZYFP,
-        // The names the studio screens (015, 041) use: the portal's bulletin, care and reminders,
+        // The names the studio screens use: the portal's bulletin, care and reminders,
         // plans or tasks and calendar blocks, and the reminder list.
         TDD0010601 = GG,
         TDD0010602 = TX,
         TDD0010603 = RWGL,
         TDD0010604 = RCBW,
         FuntionSchedule = TX,
-        // The names the complaint screens of 017 and the detail controls of 028 use.
+        // The names the complaint screens and the complaint detail control use.
         ComplaintManagement_ComplaintManage = KYTS,
         Custom_ServiceCenter = KYTS,
         MODULE_CUST_CONSULT_MNTN = KYZX,
         CUST_CONSULTATION = KYZX,
         AdminiSafeSetting_Security_ViewOfficerCustomer = CKQBZl,
-        // The names the sales-chance (030) and follow-up (056) pages use.
+        // The names the sales-chance and follow-up pages use.
         SB_SALESCHANCE = XSJH,
         SaleTrackInfo = GZJC,
         SALE_ASSIGN = ZP,
         FIND_EMPLOYEE = FPXSJH,
         总经理视图 = 90060,
         销售经理视图 = 90070,
-        // The names the contract and quotation lists (006) use.
+        // The names the contract and quotation lists use.
         销售合同 = XSHT,
         MarketQuotation = BJD,
-        // The names 058's settings user controls give the system dictionary and the reminders.
+        // The names the settings user controls give the system dictionary and the reminders.
         XT_SYSD_YCZDWH = XTZD,
-        // The name the system dictionary page (034's SystemDescrption, the host of 058's control) uses.
+        // The name the system dictionary page (SystemDescrption, the host of the SystemDictionary control) uses.
         Dictionary = XTZD,
         YC_DEMO_020 = TX,
-        // The names the studio's calendar, bulletin and plan-or-task screens (024, 039, 060) use.
+        // The names the studio's calendar, bulletin and plan-or-task screens use.
         MYSTUDIO_PERSONAL_SCHEDULE = RCBW,
         STUDIO_AFFICHE = GG,
         Bulletin = GG,
         STUD_MY_PLAN = RWGL,
         PlanOrTask = RWGL,
-        // The names the customer-demand screens (036) use: the demand itself, and the order,
+        // The names the customer-demand screens use: the demand itself, and the order,
         // quotation and contract they may open.
         CUSTOMER_DEMAND_QUERY = KHXQ,
         F30040 = KHXQ,
         F50020 = BJD,
         F50030 = XSHT,
         F50040 = DD,
-        // The names the promotion screens (011) use: the product promotion, and the sales chance
+        // The names the promotion screens use: the product promotion, and the sales chance
         // and track a customer's cross-sell may open.
         PRODUCT_PROMOTION_SEARCH = CPTG,
         Saleschance_Management = XSJH,
         Track_Management = GZJC,
-        // The names the service process and visit screens (050) use.
+        // The names the service process and visit screens use.
         ServiceProcessManage = FWCL,
         ServiceViewAll = FPFWCL,
         CusVisit = KHHF,
-        // The names the consultation screens (052) use: the consultation and the view of other staff's customers.
+        // The names the consultation screens use: the consultation and the view of other staff's customers.
         PostConsultation = KYZX,
         CustomerConsultation = KYZX,
         OtherCustInfoQuery = CKQBZl,
-        // The names the questionnaire screens (055) use: the service questionnaire (opened with type from
+        // The names the questionnaire screens use: the service questionnaire (opened with type from
         // the service pages), the questionnaire management, and the customer groups.
         QUESTIONNAIRE_MANAGE = DCWJ,
         MANAGE_POWER = DCWJGL,
         SelectCustGroup = KHQ,
-        // The names the customer-group and market-segment screens (038) use.
+        // The names the customer-group and market-segment screens use.
         CUSTOMER_GROUP_SEARCH = KHQ,
         ShowCustGroup = SCFG,
-        // The names the customer's detail and service pages (023, 044) use: 10010 is the customer
+        // The names the customer's detail and service pages use: 10010 is the customer
         // data, 200xx01 the customer-service codes 200x0 (consultation, complaint, service process,
         // communication), F300030 the follow-up 30030, F200030201 the service questionnaire.
         CUSTOMER_EDIT = KHZL,
@@ -217,15 +217,15 @@ namespace Lorrolio.CRMS.Common
         F200020801 = KHGT,
         F300030 = GZJC,
         F200030201 = DCWJ,
-        // The names the order screens (072) use: the order, its check and its approval.
+        // The names the order screens use: the order, its check and its approval.
         SALE_ORDER_QUERY = DD,
         SO_CREATE = DD,
         MarketingMgtOrder = DD,
         ORDER_CHECK = DD,
         ORDER_AUDI = DD,
-        // The name 034's auto-number settings use (a system parameter).
+        // The name the auto-number settings use (a system parameter).
         SystemSetting自动编号配置 = XTCS,
-        // The names 034's other settings pages use: the system parameters, base, reminder and note
+        // The names the other settings pages use: the system parameters, base, reminder and note
         // settings, the employees and their rights, the company info.
         CRMS_SYSTEM_SET = XTCS,
         RfmEmployee = HYGL,

@@ -17,72 +17,72 @@ namespace Lorrolio.CRMS.Common
         Read=Review,
         Search=Review,
         Design=11,
-        // The names 022's flow pages use for the operations above.
+        // The names the flow pages use for the operations above.
         Add=Create,
         Modify=Update,
         O_Write=Create,
         O_Query=Search,
-        // The names 014's communication screens use.
+        // The names the communication screens use.
         Insert=Create,
         Query=Search,
-        // The name the sales-goal pages (013) use.
+        // The name the sales-goal pages use.
         View=Read,
-        // The names the contact screens (026, 051) use for the change of a contact.
+        // The names the contact screens use for the change of a contact.
         MODIFY=Update,
         Change=Update,
-        // The names the older marketing search (033) uses.
+        // The names the older marketing search uses.
         ADD=Create,
         UPDATE=Update,
         DELETE=Delete,
-        // The name the older product screens (064) use (and View).
+        // The name the older product screens use (and View).
         Edit=Update,
-        // The names the sales-cost pages (035) use.
+        // The names the sales-cost pages use.
         NEW=Create,
         EDIT=Update,
         Show=Read,
-        // The names the older customer screens (051) use.
+        // The names the older customer screens use.
         BROWSE=Read,
         SELECT=Search,
         ACCESS=Execute,
         OPERATE=Execute,
         EMPLOYEE_ASSIGN=Execute,
-        // The name the studio screens (015, 041) use for viewing (and View).
+        // The name the studio screens use for viewing (and View).
         view=Read,
-        // The names 017's complaint screens and 028's detail controls use (and View).
+        // The names the complaint screens and the complaint detail control use (and View).
         READ=Read,
         Save=Update,
         Write=Create,
-        // The names the sales-chance pages (030) use.
+        // The names the sales-chance pages use.
         新增=Create,
         修改=Update,
         删除=Delete,
         显示=Read,
-        // The names 058's settings user controls use.
+        // The names the settings user controls use.
         CREATE=Create,
         VIEW=Read,
         LIST=Search,
-        // The names the studio's calendar, bulletin and plan-or-task screens (024, 039, 060) use (and SELECT, VIEW).
+        // The names the studio's calendar, bulletin and plan-or-task screens use (and SELECT, VIEW).
         ENQUIRY=Search,
         APPEND=Create,
         INSERT=Create,
-        // The bulletin list (039) asks this right before it lists.
+        // The bulletin list asks this right before it lists.
         TransferToCenter=Search,
-        // The name the customer-demand view (036) uses.
+        // The name the customer-demand view uses.
         QUERY=Search,
-        // The name the service process list (050) uses.
+        // The name the service process list uses.
         Browse=Read,
-        // The names the customer's detail and service pages (023, 044) use.
+        // The names the customer's detail and service pages use.
         VISIT=Read,
         SAVE=Update,
         INQUERY=Search,
         AUDIT=Check,
-        // The names the order screens (072) use: approve an order, and the check and approval links.
+        // The names the order screens use: approve an order, and the check and approval links.
         Audit=Approve,
         REJECT_SP=Check,
         APPROVE_SP=Approve,
-        // The name 034's auto-number settings use.
+        // The name the auto-number settings use.
         查询=Search,
-        // The name 034's settings pages use.
+        // The name the settings pages use.
         CRMS_UPDATE=Update
 	}
 }

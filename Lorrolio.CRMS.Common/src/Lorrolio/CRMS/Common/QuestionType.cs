@@ -13,7 +13,7 @@ namespace Lorrolio.CRMS.Common
         SingleQuestion = Single,
         MultiQuestion = Multi,
         TextQuestion = Text,
-        // The names the question form (055's AddQuestion) uses.
+        // The names the question form (AddQuestion) uses.
         单选 = Single,
         多选 = Multi,
         文本 = Text
