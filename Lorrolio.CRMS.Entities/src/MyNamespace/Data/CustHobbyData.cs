@@ -4,7 +4,7 @@ using System.Data;
 
 
 
-namespace MyNamespace.Data
+namespace Lorrolio.CRMS.Entities.CustomerData
 
 {
 
