@@ -113,7 +113,7 @@ namespace Lorrolio.CRMS.Entities.CustomerData
                         throw new ArgumentOutOfRangeException("Invalid value for CiCustKey", value, value.ToString());
                 // Setters rely on the DataRowCollection indexer for range errors rather than the
                 // Index check used by the getters.
-                this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_CUST_KEY] = (System.String)value;
+                this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_CUST_KEY] = value;
             }
         }
 
@@ -261,7 +261,7 @@ namespace Lorrolio.CRMS.Entities.CustomerData
                 if (value != null)
                     if (value.Length > 18)
                         throw new ArgumentOutOfRangeException("Invalid value for CiLstMaintBy", value, value.ToString());
-                this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_LST_MAINT_BY] = (System.String)value;
+                this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_LST_MAINT_BY] = value;
             }
         }
 
@@ -281,7 +281,7 @@ namespace Lorrolio.CRMS.Entities.CustomerData
                 if (value != null)
                     if (value.Length > 18)
                         throw new ArgumentOutOfRangeException("Invalid value for CiCreateBy", value, value.ToString());
-                this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_CREATE_BY] = (System.String)value;
+                this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_CREATE_BY] = value;
             }
         }
 

@@ -65,7 +65,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get { return (string)Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CONS_NO]; }
 			// Only non-null strings longer than 18 characters are rejected. Null is written
 			// through as-is, and a string of exactly 18 characters is accepted.
-			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for CcnConsNo", (object)value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CONS_NO] = value; }
+			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for CcnConsNo", value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CONS_NO] = value; }
 		}
 
 		/// <summary>
@@ -87,7 +87,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 		public string CcnCcmKey
 		{
 			get { return (string)Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CCM_KEY]; }
-			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for CcnCcmKey", (object)value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CCM_KEY] = value; }
+			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for CcnCcmKey", value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CCM_KEY] = value; }
 		}
 
 		/// <summary>
@@ -117,7 +117,7 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 			get { return (string)Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CONS_CONTENT]; }
 			// Content and CcnDefault allow up to 500 characters, CcnRemark up to 100, and the key
 			// and audit fields up to 18.
-			set { if (value != null && value.Length>500) throw new ArgumentOutOfRangeException("Invalid value for CcnConsContent", (object)value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CONS_CONTENT] = value; }
+			set { if (value != null && value.Length>500) throw new ArgumentOutOfRangeException("Invalid value for CcnConsContent", value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CONS_CONTENT] = value; }
 		}
 
 		public bool CcnAnswerFg
@@ -162,25 +162,25 @@ namespace Lorrolio.CRMS.Entities.CustomerServiceCenter
 		public string CcnCreateBy
 		{
 			get { return (string)Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CREATE_BY]; }
-			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for CcnCreateBy", (object)value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CREATE_BY] = value; }
+			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for CcnCreateBy", value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_CREATE_BY] = value; }
 		}
 
 		public string CcnLstMaintBy
 		{
 			get { return (string)Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_LST_MAINT_BY]; }
-			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for CcnLstMaintBy", (object)value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_LST_MAINT_BY] = value; }
+			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for CcnLstMaintBy", value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_LST_MAINT_BY] = value; }
 		}
 
 		public string CcnRemark
 		{
 			get { return (string)Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_REMARK]; }
-			set { if (value != null && value.Length>100) throw new ArgumentOutOfRangeException("Invalid value for CcnRemark", (object)value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_REMARK] = value; }
+			set { if (value != null && value.Length>100) throw new ArgumentOutOfRangeException("Invalid value for CcnRemark", value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_REMARK] = value; }
 		}
 
 		public string CcnDefault
 		{
 			get { return (string)Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_DEFAULT]; }
-			set { if (value != null && value.Length>500) throw new ArgumentOutOfRangeException("Invalid value for CcnDefault", (object)value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_DEFAULT] = value; }
+			set { if (value != null && value.Length>500) throw new ArgumentOutOfRangeException("Invalid value for CcnDefault", value, value.ToString()); else this.Tables[CUST_CONSULTATION_TABLE].Rows[Index][CCN_DEFAULT] = value; }
 		}
 
 		/// <summary>

@@ -92,7 +92,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 			}
 			// Setters do not repeat the bounds check, so an invalid Index fails inside the row
 			// collection instead.
-			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for ProdProdCd", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_PROD_CD] = value; }
+			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for ProdProdCd", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_PROD_CD] = value; }
 		}
 
 		public string ProdShortDesc
@@ -106,7 +106,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 					throw new ArgumentOutOfRangeException("Index");
 				}
 			}
-			set { if (value != null && value.Length>50) throw new ArgumentOutOfRangeException("Invalid value for ProdShortDesc", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_SHORT_DESC] = value; }
+			set { if (value != null && value.Length>50) throw new ArgumentOutOfRangeException("Invalid value for ProdShortDesc", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_SHORT_DESC] = value; }
 		}
 
 		public string ProdLongDesc
@@ -120,7 +120,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 					throw new ArgumentOutOfRangeException("Index");
 				}
 			}
-			set { if (value != null && value.Length>500) throw new ArgumentOutOfRangeException("Invalid value for ProdLongDesc", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_LONG_DESC] = value; }
+			set { if (value != null && value.Length>500) throw new ArgumentOutOfRangeException("Invalid value for ProdLongDesc", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_LONG_DESC] = value; }
 		}
 
 		public byte[] ProdPicture
@@ -193,7 +193,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 					throw new ArgumentOutOfRangeException("Index");
 				}
 			}
-			set { if (value != null && value.Length>20) throw new ArgumentOutOfRangeException("Invalid value for ProdProdSerial", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_PROD_SERIAL] = value; }
+			set { if (value != null && value.Length>20) throw new ArgumentOutOfRangeException("Invalid value for ProdProdSerial", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_PROD_SERIAL] = value; }
 		}
 
 		public string ProdUnitMeasure
@@ -207,7 +207,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 					throw new ArgumentOutOfRangeException("Index");
 				}
 			}
-			set { if (value != null && value.Length>8) throw new ArgumentOutOfRangeException("Invalid value for ProdUnitMeasure", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_UNIT_MEASURE] = value; }
+			set { if (value != null && value.Length>8) throw new ArgumentOutOfRangeException("Invalid value for ProdUnitMeasure", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_UNIT_MEASURE] = value; }
 		}
 
 		public string ProdRemark
@@ -221,7 +221,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 					throw new ArgumentOutOfRangeException("Index");
 				}
 			}
-			set { if (value != null && value.Length>100) throw new ArgumentOutOfRangeException("Invalid value for ProdRemark", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_REMARK] = value; }
+			set { if (value != null && value.Length>100) throw new ArgumentOutOfRangeException("Invalid value for ProdRemark", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_REMARK] = value; }
 		}
 
 		public DateTime ProdMaintDt
@@ -265,7 +265,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 					throw new ArgumentOutOfRangeException("Index");
 				}
 			}
-			set { if (value != null && value.Length>250) throw new ArgumentOutOfRangeException("Invalid value for ProdSpec", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_SPEC] = value; }
+			set { if (value != null && value.Length>250) throw new ArgumentOutOfRangeException("Invalid value for ProdSpec", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_SPEC] = value; }
 		}
 
 		public int PordSalesStatus
@@ -336,7 +336,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 					throw new ArgumentOutOfRangeException("Index");
 				}
 			}
-			set { if (value != null && value.Length>8) throw new ArgumentOutOfRangeException("Invalid value for ProdAuxUnit", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_AUX_UNIT] = value; }
+			set { if (value != null && value.Length>8) throw new ArgumentOutOfRangeException("Invalid value for ProdAuxUnit", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_AUX_UNIT] = value; }
 		}
 
 		public double ProdAuxQuty
@@ -379,7 +379,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 					throw new ArgumentOutOfRangeException("Index");
 				}
 			}
-			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for ProdCreateBy", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_CREATE_BY] = value; }
+			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for ProdCreateBy", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_CREATE_BY] = value; }
 		}
 
 		public DateTime ProdCreateDt
@@ -407,7 +407,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 					throw new ArgumentOutOfRangeException("Index");
 				}
 			}
-			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for ProdLstMaintBy", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_LST_MAINT_BY] = value; }
+			set { if (value != null && value.Length>18) throw new ArgumentOutOfRangeException("Invalid value for ProdLstMaintBy", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_LST_MAINT_BY] = value; }
 		}
 
 		public DateTime ProdLstMaintDt
@@ -435,7 +435,7 @@ namespace Lorrolio.CRMS.Entities.MarketingManagement
 					throw new ArgumentOutOfRangeException("Index");
 				}
 			}
-			set { if (value != null && value.Length>500) throw new ArgumentOutOfRangeException("Invalid value for ProdDefault", (object)value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_DEFAULT] = value; }
+			set { if (value != null && value.Length>500) throw new ArgumentOutOfRangeException("Invalid value for ProdDefault", value, value.ToString()); else this.Tables[PRODUCT_TABLE].Rows[Index][PROD_DEFAULT] = value; }
 		}
 
 		private int _index = 0;

@@ -100,7 +100,7 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
                         throw new ArgumentOutOfRangeException("Invalid value for SwProg", value, value.ToString());
                 // Setters do not check Index themselves. An out-of-range Index makes the
                 // DataRowCollection indexer throw instead.
-                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_PROG] = (System.String)value;
+                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_PROG] = value;
             }
         }
 
@@ -156,7 +156,7 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
                 if (value!=null)
                     if (value.Length >30)
                         throw new ArgumentOutOfRangeException("Invalid value for SwField", value, value.ToString());
-                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_FIELD] = (System.String)value;
+                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_FIELD] = value;
             }
         }
 
@@ -176,7 +176,7 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
                 if (value!=null)
                     if (value.Length >60)
                         throw new ArgumentOutOfRangeException("Invalid value for SwName", value, value.ToString());
-                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_NAME] = (System.String)value;
+                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_NAME] = value;
             }
         }
 
@@ -234,7 +234,7 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
                 if (value!=null)
                     if (value.Length >30)
                         throw new ArgumentOutOfRangeException("Invalid value for SwTable", value, value.ToString());
-                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_TABLE] = (System.String)value;
+                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_TABLE] = value;
             }
         }
 
@@ -254,7 +254,7 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
                 if (value!=null)
                     if (value.Length >255)
                         throw new ArgumentOutOfRangeException("Invalid value for SwDefault", value, value.ToString());
-                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_DEFAULT] = (System.String)value;
+                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_DEFAULT] = value;
             }
         }
 
@@ -274,7 +274,7 @@ namespace Lorrolio.CRMS.Entities.SystemSetting
                 if (value!=null)
                     if (value.Length >60)
                         throw new ArgumentOutOfRangeException("Invalid value for SwShowName", value, value.ToString());
-                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_SHOW_NAME] = (System.String)value;
+                this.Tables[SETWINDOW_TABLE].Rows[this.Index][SW_SHOW_NAME] = value;
             }
         }
 
