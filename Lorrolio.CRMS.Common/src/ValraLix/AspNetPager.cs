@@ -387,8 +387,7 @@ namespace ValraLix
 
 				// Convert the CommandArgument to an integer, and
 				// raise the PageChanged event
-				int i1 = Int32.Parse(args);
-				OnPageChanged(new PageChangedEventArgs(i1));
+				OnPageChanged(new PageChangedEventArgs(Int32.Parse(args)));
 			}
 			catch(InvalidCastException)
 			{

@@ -73,8 +73,7 @@ namespace SendMail_Crm
             try
             {
                 double minute = System.Convert.ToDouble(System.Configuration.ConfigurationManager.AppSettings["SendInterVal"].Trim());
-                double timinterval = minute * 1000 * 60;
-                this.EmailSendSwitch.Interval = timinterval;
+                this.EmailSendSwitch.Interval = minute * 1000 * 60;
             }
             catch
             {

@@ -447,8 +447,7 @@ namespace SendMail_Crm
         /// </summary>
         public SqlConnection GetConnectStr()
         {
-            SqlConnection conn = new SqlConnection(connectionString);
-            return conn;
+            return new SqlConnection(connectionString);
         }
 
         /// <summary>

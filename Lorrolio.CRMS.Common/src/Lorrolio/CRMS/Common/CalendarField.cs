@@ -36,9 +36,8 @@ namespace Lorrolio.CRMS.Common
             {
                 if (value != null && !value.Equals(DBNull.Value))
                 {
-                    Calendar c1 = (Calendar)cell.Controls[0];
-                    DateTime selectedDate = Convert.ToDateTime(value);
-                    c1.SelectedDate = selectedDate;
+                    Calendar calendar = (Calendar)cell.Controls[0];
+                    calendar.SelectedDate = Convert.ToDateTime(value);
                 }
             }
             else

@@ -24,8 +24,7 @@ namespace Lorrolio.CRMS.Common
 			try
 			{
 				// A null obj throws here and is caught, so null becomes an empty string.
-				string strRes=obj.ToString();
-				return strRes;
+				return obj.ToString();
 			}
 			catch
 			{				
@@ -79,8 +78,7 @@ namespace Lorrolio.CRMS.Common
 		public static int GetDefaultPageSize()
 		{
 			// Throws if the DefaultPageSize setting is missing or not an integer.
-			int pageSize = int.Parse(ConfigurationManager.AppSettings["DefaultPageSize"]);
-			return pageSize;
+			return int.Parse(ConfigurationManager.AppSettings["DefaultPageSize"]);
 		}
 
         public static string SubString(string content, int length)
