@@ -51,11 +51,11 @@ namespace ValraLix
 		/// <summary>
 		/// 获取页数之间间隔字符的个数
 		/// </summary>
-		/// <param name="j1">页数之间间隔字符的个数</param>
+		/// <param name="count">页数之间间隔字符的个数</param>
 		/// <param name="writer">HtmlTextWriter对象</param>
-		protected void GetNbsp(int j1, HtmlTextWriter writer)
+		protected void GetNbsp(int count, HtmlTextWriter writer)
 		{
-			for (int i1 = 1; i1 <= j1; i1++)
+			for (int i = 1; i <= count; i++)
 			{
 				writer.Write("&nbsp;");
 			}
@@ -125,12 +125,12 @@ namespace ValraLix
 		{
 			
 			// Numbers are shown in fixed blocks of NumericButtonCount pages. With the default of
-			// 10 and current page 13, i1 = 1, i2 = 10 and i3 = min(20, PageCount). The block then
+			// 10 and current page 13, blockIndex = 1, blockStart = 10 and blockEnd = min(20, PageCount). The block then
 			// shows pages 11..20, or stops at PageCount on the final block.
-			int i1 = (CurrentPageIndex - 1) / NumericButtonCount; //获取当前CurrentPageIndex所在要显示的页面集的索引
-			int i2 = i1 * NumericButtonCount;						 //获取当前页面集的记录开始的索引
-			int i3 = ((i2 + this.NumericButtonCount) > this.PageCount) ? this.PageCount : (i2 + this.NumericButtonCount); //获取当前页面集的记录结束的索引
-			int i4,i5,i6, i7,i8;
+			int blockIndex = (CurrentPageIndex - 1) / NumericButtonCount; //获取当前CurrentPageIndex所在要显示的页面集的索引
+			int blockStart = blockIndex * NumericButtonCount;						 //获取当前页面集的记录开始的索引
+			int blockEnd = ((blockStart + this.NumericButtonCount) > this.PageCount) ? this.PageCount : (blockStart + this.NumericButtonCount); //获取当前页面集的记录结束的索引
+			int prevPage,forwardPage,page, backPage,nextPage;
 
 			//显示首页和上一页信息
 			if (CurrentPageIndex > 1)
@@ -146,8 +146,8 @@ namespace ValraLix
 				}
 				if (this.ShowPrevNext)
 				{
-					i4 = this.CurrentPageIndex - 1;
-					writer.AddAttribute(HtmlTextWriterAttribute.Href, this.Page.GetPostBackClientHyperlink(this, i4.ToString()));
+					prevPage = this.CurrentPageIndex - 1;
+					writer.AddAttribute(HtmlTextWriterAttribute.Href, this.Page.GetPostBackClientHyperlink(this, prevPage.ToString()));
 					writer.AddAttribute("title", "上一页");
 					writer.RenderBeginTag(HtmlTextWriterTag.A);
 					writer.Write(this.PrevPageText);
@@ -175,11 +175,11 @@ namespace ValraLix
 				if (this.ShowForwardBack)
 				{
 					// This jumps to the first page of the previous block. With block size 10 and
-					// i2 = 10, it gives 10 - 10 + 1 = 1. The branch is only reached when
-					// CurrentPageIndex > NumericButtonCount, so i2 >= NumericButtonCount and the
+					// blockStart = 10, it gives 10 - 10 + 1 = 1. The branch is only reached when
+					// CurrentPageIndex > NumericButtonCount, so blockStart >= NumericButtonCount and the
 					// target is at least 1.
-					i5 = i2 - this.NumericButtonCount + 1;
-					writer.AddAttribute(HtmlTextWriterAttribute.Href, this.Page.GetPostBackClientHyperlink(this,  i5.ToString()));
+					forwardPage = blockStart - this.NumericButtonCount + 1;
+					writer.AddAttribute(HtmlTextWriterAttribute.Href, this.Page.GetPostBackClientHyperlink(this,  forwardPage.ToString()));
 					writer.AddAttribute("title", "向前翻");
 					writer.RenderBeginTag(HtmlTextWriterTag.A);
 					writer.Write(this.ForwardText);
@@ -198,36 +198,36 @@ namespace ValraLix
 
 			if (this.ShowPageIndex)
 			{
-				for (i6 = i2 + 1; i6 <= i3; i6++)
+				for (page = blockStart + 1; page <= blockEnd; page++)
 				{
-					if (i6 == this.CurrentPageIndex)
+					if (page == this.CurrentPageIndex)
 					{
 						// The current page is written as bold text rather than a link, so clicking
 						// it cannot post back.
-						writer.Write("<font style=" + PageSelectStyle + " title='第" + i6.ToString() + "页'><b>" + string.Format(this.NumericButtonTextFormatString, i6.ToString()) + "</b></font>");
+						writer.Write("<font style=" + PageSelectStyle + " title='第" + page.ToString() + "页'><b>" + string.Format(this.NumericButtonTextFormatString, page.ToString()) + "</b></font>");
 						GetNbsp(PagingButtonSpacing, writer);
 					}
 					else
 					{
-						writer.AddAttribute("href", this.Page.GetPostBackClientHyperlink(this, i6.ToString()));
-						writer.AddAttribute("title", "第" + i6.ToString() + "页");
+						writer.AddAttribute("href", this.Page.GetPostBackClientHyperlink(this, page.ToString()));
+						writer.AddAttribute("title", "第" + page.ToString() + "页");
 						writer.AddAttribute("Style", PageStyle);
 						writer.RenderBeginTag("a");
-						writer.Write(string.Format(this.NumericButtonTextFormatString, i6.ToString()));
+						writer.Write(string.Format(this.NumericButtonTextFormatString, page.ToString()));
 						writer.RenderEndTag();
 						GetNbsp(PagingButtonSpacing, writer);
 					}
 				}
 			}
-			// The "back" link is shown only when there are pages beyond the current block. i3 + 1
-			// is then the first page of the next block. On the final block i3 equals PageCount, so
+			// The "back" link is shown only when there are pages beyond the current block. blockEnd + 1
+			// is then the first page of the next block. On the final block blockEnd equals PageCount, so
 			// a plain label is written instead.
-			if (this.PageCount > this.NumericButtonCount && i3 < this.PageCount)
+			if (this.PageCount > this.NumericButtonCount && blockEnd < this.PageCount)
 			{
 				if (this.ShowForwardBack)
 				{
-					i7 = i3 + 1;
-					writer.AddAttribute(HtmlTextWriterAttribute.Href, this.Page.GetPostBackClientHyperlink(this,  i7.ToString()));
+					backPage = blockEnd + 1;
+					writer.AddAttribute(HtmlTextWriterAttribute.Href, this.Page.GetPostBackClientHyperlink(this,  backPage.ToString()));
 					writer.AddAttribute("title", "向后翻");
 					writer.RenderBeginTag(HtmlTextWriterTag.A);
 					writer.Write(this.BackText);
@@ -249,8 +249,8 @@ namespace ValraLix
 			{
 				if (this.ShowPrevNext)
 				{
-					i8 = this.CurrentPageIndex + 1;
-					writer.AddAttribute(HtmlTextWriterAttribute.Href, this.Page.GetPostBackClientHyperlink(this, i8.ToString()));
+					nextPage = this.CurrentPageIndex + 1;
+					writer.AddAttribute(HtmlTextWriterAttribute.Href, this.Page.GetPostBackClientHyperlink(this, nextPage.ToString()));
 					writer.AddAttribute("title", "下一页");
 					writer.RenderBeginTag(HtmlTextWriterTag.A);
 					writer.Write(this.NextPageText);
@@ -296,19 +296,19 @@ namespace ValraLix
 		{
 			// The page box posts under UniqueID + "_input". The GO button posts under UniqueID
 			// itself, which is how ASP.NET routes the postback to this control.
-			string s1=pcol[this.UniqueID+"_input"];
-			int tessss;
-			if(s1!=null&& s1.Trim().Length>0)
+			string inputText=pcol[this.UniqueID+"_input"];
+			int inputPage;
+			if(inputText!=null&& inputText.Trim().Length>0)
 			{
 				try
 				{
-					tessss=Int32.Parse(s1);
+					inputPage=Int32.Parse(inputText);
 					// Only a number within 1..PageCount is kept. Anything else leaves
 					// InputPageNumber unchanged and raises no event. Text that cannot be parsed
 					// is ignored the same way.
-					if(tessss>0 && tessss<=this.PageCount)
+					if(inputPage>0 && inputPage<=this.PageCount)
 					{
-						this.InputPageNumber=s1;
+						this.InputPageNumber=inputText;
 						// The page number is kept in ViewState so RaisePostBackEvent can read it.
 						// The GO submit postback carries no event argument.
 						Page.RegisterRequiresRaiseEvent(this);
@@ -359,13 +359,13 @@ namespace ValraLix
 			// GO button's onclick calls docheck. The script embeds PageCount as of PreRender, so
 			// RecordCount and PageSize must be set before this stage.
 			ShowInput=ShowInputBox;
-			string bb="<script language=\"Javascript\">function docheck(el){var r=new RegExp(\"^\\\\s*(\\\\d+)\\\\s*$\");if(r.test(el.value)){"
+			string checkScript="<script language=\"Javascript\">function docheck(el){var r=new RegExp(\"^\\\\s*(\\\\d+)\\\\s*$\");if(r.test(el.value)){"
 				+"if(RegExp.$1<1||RegExp.$1>"+PageCount.ToString()+"){alert(\"页数必须介于1和"+PageCount.ToString()+"之间！\");el.select();el.focus();"
 				+"return false;}return true;}alert(\"输入的页索引无效！\");el.select();el.focus();return false;}</script>";
 
 			if(ShowInput && !this.Page.IsClientScriptBlockRegistered("checkinput"))
 			{
-				Page.RegisterClientScriptBlock("checkinput", bb);
+				Page.RegisterClientScriptBlock("checkinput", checkScript);
 			}
 			base.OnPreRender(e);
 		}

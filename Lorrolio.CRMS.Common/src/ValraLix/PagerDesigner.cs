@@ -37,15 +37,14 @@ namespace ValraLix
 			{
 
 				AspNetPager p = (AspNetPager)this.Component;
-                int fbc = p.NumericButtonCount;
 
-				StringWriter writer1 = new StringWriter() ;
-				HtmlTextWriter writer2 = new HtmlTextWriter(writer1) ;
+				StringWriter stringWriter = new StringWriter() ;
+				HtmlTextWriter writer = new HtmlTextWriter(stringWriter) ;
 
 				// A fixed record count gives the preview several pages to draw; this sets the
 				// property on the design-time component itself.
 				p.RecordCount = 225;
-				int KuoLi = p.NumericButtonCount;
+				int buttonCount = p.NumericButtonCount;
                 int PageCount = p.PageCount;
                 
 
@@ -55,14 +54,12 @@ namespace ValraLix
 				if ( p.CurrentPageIndex <=0)
 					p.CurrentPageIndex =1;
 
-				int RecordCount = p.RecordCount;
-				int CurrentPageIndex = p.CurrentPageIndex;
 				// Pages are shown in blocks of NumericButtonCount; with 10 buttons and page 13,
 				// Block = 1, so pages 11 to 20 are listed, cut down to PageCount. A
 				// NumericButtonCount of 0 throws here and ends in the error placeholder.
-				int Block = ( p.CurrentPageIndex -1) / KuoLi ;
-				int StartPageBlock = Block * KuoLi ;
-				int EndPageBlock = StartPageBlock + KuoLi ;
+				int Block = ( p.CurrentPageIndex -1) / buttonCount ;
+				int StartPageBlock = Block * buttonCount ;
+				int EndPageBlock = StartPageBlock + buttonCount ;
                 EndPageBlock = EndPageBlock > PageCount ? PageCount : EndPageBlock;
 				int i;
 
@@ -76,13 +73,13 @@ namespace ValraLix
 				if ( p.CustomInfoAlign == Align.Left)
 				{
 					new LiteralControl("<table width=100%><tr><td align='left' width='" + 
-						p.CustomInfoSelectionWidth.ToString() + "%'>").RenderControl(writer2);
+						p.CustomInfoSelectionWidth.ToString() + "%'>").RenderControl(writer);
 
 					if ( p.ShowCustomInfo == true )
 					{
 						if (p.CustomInfoStyle == "")
 						{
-							new LiteralControl(p.CustomInfoText).RenderControl(writer2);
+							new LiteralControl(p.CustomInfoText).RenderControl(writer);
 						}
 						else
 						{
@@ -90,10 +87,10 @@ namespace ValraLix
 							// page x/y summary before being rendered.
 							string infoText = "<font style=\"font-name:宋体;font-size:11pt;\">每页：" + 
 								p.PageSize + "条记录, 当前页/总页数：" + p.CurrentPageIndex + "/" + p.PageCount + "</font>";
-							new LiteralControl("<font style=\"" + p.CustomInfoStyle + "\">" + infoText + "</font>").RenderControl(writer2);
+							new LiteralControl("<font style=\"" + p.CustomInfoStyle + "\">" + infoText + "</font>").RenderControl(writer);
 						}
 					}
-					new LiteralControl("</tr></td><td align='right'>").RenderControl(writer2);
+					new LiteralControl("</tr></td><td align='right'>").RenderControl(writer);
 	
 					//----------上一级和第一页---------------------------
 					if ( p.CurrentPageIndex > 1 )
@@ -105,8 +102,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.FirstPageText;
 							a.HRef = p.FirstPageText;
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 
 						//上一页功能是否打开
@@ -116,8 +113,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.PrevPageText;
 							a.HRef = p.PrevPageText;
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 					}
 					else
@@ -127,8 +124,8 @@ namespace ValraLix
 						{   
 							//加入第一页
 							new LiteralControl("<font title='第一页'>" +
-								p.FirstPageText + "</font>").RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+								p.FirstPageText + "</font>").RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 
 						//上一页功能是否打开
@@ -136,8 +133,8 @@ namespace ValraLix
 						{
 							//加入上一页
 							new LiteralControl("<font title='上一页'>" +
-								p.PrevPageText + "</font>").RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+								p.PrevPageText + "</font>").RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 
 					}
@@ -151,8 +148,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.ForwardText;
 							a.HRef = p.ForwardText;
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 					}
 					else
@@ -161,8 +158,8 @@ namespace ValraLix
 						if ( p.ShowForwardBack == true )
 						{                                             
 							new LiteralControl("<font title='向前翻'>" +
-								p.ForwardText + "</font>").RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);;
+								p.ForwardText + "</font>").RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);;
 						}
 					}
 
@@ -180,8 +177,8 @@ namespace ValraLix
 								// Format string gets the page number as a string, so number format
 								// specifiers in it have no effect.
 								new LiteralControl("<font style=" + p.PageSelectStyle + " title='第"  
-									+ i.ToString() + "页'><b>" + string.Format(p.NumericButtonTextFormatString,i.ToString()) + "</b></font>").RenderControl ( writer2 );
-								new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+									+ i.ToString() + "页'><b>" + string.Format(p.NumericButtonTextFormatString,i.ToString()) + "</b></font>").RenderControl ( writer );
+								new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 							}
 							else
 							{
@@ -189,8 +186,8 @@ namespace ValraLix
 								a.InnerHtml =  string.Format(p.NumericButtonTextFormatString,i.ToString());						
 								a.HRef =  string.Format(p.NumericButtonTextFormatString,i.ToString());	
                                 a.Attributes.Add("style", p.PageStyle);	
-								a.RenderControl( writer2 );
-								new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+								a.RenderControl( writer );
+								new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 							}
 						}
 					}
@@ -205,8 +202,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.BackText;
 							a.HRef = "向后翻";
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 					}
 					else
@@ -215,8 +212,8 @@ namespace ValraLix
 						if ( p.ShowForwardBack == true )
 						{						
 							new LiteralControl("<font title='向后翻'>" +
-								p.BackText + "</font>").RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+								p.BackText + "</font>").RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 					}
 			
@@ -231,8 +228,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.NextPageText;
 							a.HRef = "下一页";
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 
 						//最后一页功能是否打开
@@ -242,8 +239,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.LastPageText;
 							a.HRef = "最后一页";
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 					}
 					else
@@ -252,14 +249,14 @@ namespace ValraLix
 						if ( p.ShowPrevNext == true )
 						{
 							new LiteralControl("<font title='下一页'>" +
-								p.NextPageText + "</font>").RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+								p.NextPageText + "</font>").RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 						//最后一页功能是否打开
 						if ( p.ShowFirstLast == true )
 						{
 							new LiteralControl("<font title='最后一页'>" +
-								p.LastPageText + "</font>").RenderControl( writer2 );
+								p.LastPageText + "</font>").RenderControl( writer );
 						}
 					}
 
@@ -267,12 +264,12 @@ namespace ValraLix
 					if ( p.ShowInputBox == true )
 					{
 						//--8个空格的空隙-------
-						new LiteralControl("&nbsp;&nbsp;&nbsp;&nbsp;").RenderControl(writer2);
+						new LiteralControl("&nbsp;&nbsp;&nbsp;&nbsp;").RenderControl(writer);
 						//加入选择页
 						SelectPage = new HtmlInputText("Text");
 						SelectPage.Size = 1;
 						SelectPage.Attributes.Add("style",  p.InputBoxStyle);
-						SelectPage.RenderControl ( writer2 );
+						SelectPage.RenderControl ( writer );
 
 						GO = new HtmlInputButton("Submit");
 						// An empty SubmitButtonText falls back to GO.
@@ -285,14 +282,14 @@ namespace ValraLix
 							GO.Value = p.SubmitButtonText;
 						}
 						GO.Attributes.Add("style", p.SubmitButtonStyle);
-						GO.RenderControl ( writer2 );
-						new LiteralControl("</td></tr></table>").RenderControl ( writer2 );
+						GO.RenderControl ( writer );
+						new LiteralControl("</td></tr></table>").RenderControl ( writer );
 					}
 				}
 				else
 				{
 					// Right-aligned layout: buttons and input box first, info cell last.
-					new LiteralControl("<table width=100%><tr><td align='left'>").RenderControl ( writer2 );
+					new LiteralControl("<table width=100%><tr><td align='left'>").RenderControl ( writer );
 
 					//----------上一级和第一页---------------------------
 					if ( p.CurrentPageIndex > 1 )
@@ -304,8 +301,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.FirstPageText;
 							a.HRef = p.FirstPageText;
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 
 						//上一页功能是否打开
@@ -315,8 +312,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.PrevPageText;
 							a.HRef = p.PrevPageText;
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 					}
 					else
@@ -326,8 +323,8 @@ namespace ValraLix
 						{   
 							//加入第一页
 							new LiteralControl("<font title='第一页'>" +
-								p.FirstPageText + "</font>").RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+								p.FirstPageText + "</font>").RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 
 						//上一页功能是否打开
@@ -335,8 +332,8 @@ namespace ValraLix
 						{
 							//加入上一页
 							new LiteralControl("<font title='上一页'>" +
-								p.PrevPageText + "</font>").RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+								p.PrevPageText + "</font>").RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 
 					}
@@ -350,8 +347,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.ForwardText;
 							a.HRef = p.ForwardText;
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 					}
 					else
@@ -360,8 +357,8 @@ namespace ValraLix
 						if ( p.ShowForwardBack == true )
 						{                                             
 							new LiteralControl("<font title='向前翻'>" +
-								p.ForwardText + "</font>").RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);;
+								p.ForwardText + "</font>").RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);;
 						}
 					}
 
@@ -375,8 +372,8 @@ namespace ValraLix
 							if ( i == p.CurrentPageIndex )
 							{
 								new LiteralControl("<font style=" + p.PageSelectStyle + " title='第"  
-									+ i.ToString() + "页'><b>" + string.Format(p.NumericButtonTextFormatString,i.ToString()) + "</b></font>").RenderControl ( writer2 );
-								new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+									+ i.ToString() + "页'><b>" + string.Format(p.NumericButtonTextFormatString,i.ToString()) + "</b></font>").RenderControl ( writer );
+								new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 							}
 							else
 							{
@@ -384,8 +381,8 @@ namespace ValraLix
 								a.InnerHtml =  string.Format(p.NumericButtonTextFormatString,i.ToString());	
                                 a.Attributes.Add("style", p.PageStyle);							
 								a.HRef =  string.Format(p.NumericButtonTextFormatString,i.ToString());	
-								a.RenderControl( writer2 );
-								new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+								a.RenderControl( writer );
+								new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 							}
 						}
 					}
@@ -398,8 +395,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.BackText;
 							a.HRef = "向后翻";
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 					}
 					else
@@ -408,8 +405,8 @@ namespace ValraLix
 						if ( p.ShowForwardBack == true )
 						{						
 							new LiteralControl("<font title='向后翻'>" +
-								p.BackText + "</font>").RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+								p.BackText + "</font>").RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 					}
 			
@@ -424,8 +421,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.NextPageText;
 							a.HRef = "下一页";
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 
 						//最后一页功能是否打开
@@ -435,8 +432,8 @@ namespace ValraLix
 							a = new HtmlAnchor();
 							a.InnerHtml = p.LastPageText;
 							a.HRef = "最后一页";
-							a.RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+							a.RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 					}
 					else
@@ -445,14 +442,14 @@ namespace ValraLix
 						if ( p.ShowPrevNext == true )
 						{
 							new LiteralControl("<font title='下一页'>" +
-								p.NextPageText + "</font>").RenderControl( writer2 );
-							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer2);
+								p.NextPageText + "</font>").RenderControl( writer );
+							new LiteralControl(GetNbsp(p.PagingButtonSpacing)).RenderControl(writer);
 						}
 						//最后一页功能是否打开
 						if ( p.ShowFirstLast == true )
 						{
 							new LiteralControl("<font title='最后一页'>" +
-								p.LastPageText + "</font>").RenderControl( writer2 );
+								p.LastPageText + "</font>").RenderControl( writer );
 						}
 					}
 
@@ -460,13 +457,13 @@ namespace ValraLix
 					if ( p.ShowInputBox == true )
 					{
 						//--8个空格的空隙-------
-						new LiteralControl("&nbsp;&nbsp;&nbsp;&nbsp;").RenderControl(writer2);
+						new LiteralControl("&nbsp;&nbsp;&nbsp;&nbsp;").RenderControl(writer);
 						//加入选择页
 						SelectPage = new HtmlInputText("Text");
 						SelectPage.Attributes.Add("style",  p.InputBoxStyle);
 					
 						SelectPage.Size = 1;
-						SelectPage.RenderControl ( writer2 );
+						SelectPage.RenderControl ( writer );
 
 						GO = new HtmlInputButton("Submit");
 						if ( p.SubmitButtonText == "")
@@ -478,33 +475,33 @@ namespace ValraLix
 							GO.Value = p.SubmitButtonText;
 						}
 						GO.Attributes.Add("style",  p.SubmitButtonStyle);
-						GO.RenderControl ( writer2 );
+						GO.RenderControl ( writer );
 
 						// The info column's width is only written when the input box is shown.
 						new LiteralControl("</tr></td><td align='right' width='" + 
-							p.CustomInfoSelectionWidth.ToString() + "%'>").RenderControl ( writer2 );
+							p.CustomInfoSelectionWidth.ToString() + "%'>").RenderControl ( writer );
 					}
 
 					if ( p.ShowCustomInfo == true )
 					{
 						if (p.CustomInfoStyle == "")
 						{
-							new LiteralControl(p.CustomInfoText).RenderControl(writer2);
+							new LiteralControl(p.CustomInfoText).RenderControl(writer);
 						}
 						else
 						{
 							string infoText = "<font style=\"font-name:宋体;font-size:11pt;\">每页：" + 
 								p.PageSize + "条记录, 当前页/总页数：" + p.CurrentPageIndex + "/" + p.PageCount + "</font>";
-							new LiteralControl("<font style=\"" + p.CustomInfoStyle + "\">" + infoText + "</font>").RenderControl(writer2);
+							new LiteralControl("<font style=\"" + p.CustomInfoStyle + "\">" + infoText + "</font>").RenderControl(writer);
 						}
 					}
 				
-					new LiteralControl("</tr></td><td align='right'>").RenderControl ( writer2 );
+					new LiteralControl("</tr></td><td align='right'>").RenderControl ( writer );
 				
-					new LiteralControl("</td></tr></table>").RenderControl ( writer2 );
+					new LiteralControl("</td></tr></table>").RenderControl ( writer );
 				}
 
-				return writer1.ToString() ;
+				return stringWriter.ToString() ;
 			}
 
 			catch ( Exception ex )
@@ -531,12 +528,12 @@ namespace ValraLix
 		/// <summary>
 		/// 返回一个由“&amp;nbsp”组成的字符串
 		/// </summary>
-		/// <param name="j1"></param>
+		/// <param name="count"></param>
 		/// <returns></returns>
-		protected string GetNbsp ( int j1 )
+		protected string GetNbsp ( int count )
 		{
 			string nbsp = "";
-			for ( int j=1; j <= j1 ; j++)
+			for ( int j=1; j <= count ; j++)
 			{
 				nbsp = nbsp + "&nbsp";
 			}
