@@ -143,8 +143,8 @@ public enum type_Mode
 					//如果指定了文件类型限制则执行
 					if(Type != "")
 					{
-						string str_Type = GetLastStr(FileUp.PostedFile.FileName,".").ToLower();
-						if(Type.IndexOf(str_Type) == -1)
+						string str_Extension = GetLastStr(FileUp.PostedFile.FileName,".").ToLower();
+						if(Type.IndexOf(str_Extension) == -1)
 						{
 							lbl_Msg.Text = "请上传" + Type + "类型的文件!";
 							return;
@@ -368,11 +368,11 @@ public enum type_Mode
 				newDdl_View.Visible = true;
 				if(Value != "" && Text != "")
 				{
-					str_Text = Value.Split(',');
-					str_Value = Text.Split(',');
-					for(i = 0; i < str_Text.Length; i++)
+					str_Value = Value.Split(',');
+					str_Text = Text.Split(',');
+					for(i = 0; i < str_Value.Length; i++)
 					{
-						ListItem list = new ListItem(str_Value[i].Replace(Http,""),str_Text[i].Replace(Http,""));
+						ListItem list = new ListItem(str_Text[i].Replace(Http,""),str_Value[i].Replace(Http,""));
 						newDdl_View.Items.Add(list);
 					}
 					newTxt_View.Text = Text.Replace(Http,"");
