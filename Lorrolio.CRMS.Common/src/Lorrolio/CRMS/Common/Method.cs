@@ -184,16 +184,16 @@ namespace Lorrolio.CRMS.Common
         /// <returns>Num被Val除后的上界整数值</returns>
         public static int Divide(int num, int val)
         {
-            int x = 0;
+            int remainder = 0;
             // DivRem gives the ceiling for positive values: 25 with 10 gives 2 remainder 5, which
             // returns 3. A val of 0 throws DivideByZeroException.
-            int y = Math.DivRem(num, val, out x);  //除，求余
+            int quotient = Math.DivRem(num, val, out remainder);  //除，求余
 
-            if (x > 0)
+            if (remainder > 0)
             {
-                return y + 1;
+                return quotient + 1;
             }
-            else { return y; }
+            else { return quotient; }
 
         }
 

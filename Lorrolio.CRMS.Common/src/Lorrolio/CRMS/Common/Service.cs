@@ -260,8 +260,7 @@ namespace Lorrolio.CRMS.Common
                 result.SQLText = Method.GetStringVaule(warehouse[node.ChildNodes[1].InnerText]);
                 // Parameters are stored as the array passed to SetReportSQL, so a missing entry
                 // gives null here.
-                SqlParameter[] p = warehouse[node.ChildNodes[2].InnerText] == null ? null : (SqlParameter[])warehouse[node.ChildNodes[2].InnerText];
-                result.Parameters = p;
+                result.Parameters = warehouse[node.ChildNodes[2].InnerText] == null ? null : (SqlParameter[])warehouse[node.ChildNodes[2].InnerText];
                 result.Filter = Method.GetStringVaule(warehouse[node.ChildNodes[3].InnerText]);
                 result.GridViewHead = Method.GetStringVaule(warehouse[node.ChildNodes[4].InnerText]);
                 result.ReportID = node.Attributes["id"].Value;
