@@ -171,7 +171,7 @@ namespace SendMail_Crm
                 // passed. The caller should change the status through UpdateTimingSMSStatus to
                 // stop the row being picked up again.
                 string cmdText = @"SELECT SMS_ID,SMS_CONTENT,SMS_TO FROM dbo.SMS_RECORD WHERE SMS_STATUS_CD=2 AND SMS_SEND_DT<=GETDATE()";
-                return DataAccess.ExecuteDataset(GetConnectStr(), System.Data.CommandType.Text, cmdText).Tables[0];
+                return DataAccess.ExecuteDataset(GetConnection(), System.Data.CommandType.Text, cmdText).Tables[0];
             }
             catch (System.Exception ex)
             {
@@ -187,7 +187,7 @@ namespace SendMail_Crm
                 // Also overwrites SMS_SEND_DT with the current time, so the stored time becomes
                 // the actual send time rather than the scheduled one.
                 string cmdText = string.Format(@"UPDATE dbo.SMS_RECORD SET SMS_STATUS_CD={0},SMS_SEND_DT=GETDATE() WHERE SMS_ID={1}", paraStatus, paraId);
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, cmdText);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, cmdText);
             }
             catch (System.Exception ex)
             {
@@ -208,7 +208,7 @@ namespace SendMail_Crm
                 // Passes today's date at midnight, built by a round trip through the short date
                 // string, so the procedure compares on whole days.
                 para[1].Value = Convert.ToDateTime(DateTime.Now.ToShortDateString());
-                DataSet dsResult = DataAccess.ExecuteDataset(GetConnectStr(), System.Data.CommandType.StoredProcedure, "UP_CRM62MailContent", para);
+                DataSet dsResult = DataAccess.ExecuteDataset(GetConnection(), System.Data.CommandType.StoredProcedure, "UP_CRM62MailContent", para);
                 if (dsResult != null && dsResult.Tables.Count > 0)
                     return dsResult.Tables[0];
                 return null;
@@ -252,7 +252,7 @@ namespace SendMail_Crm
                 // using the current culture, matching the culture that produced the string above.
                 arrPara[1].Value = DT;
                 arrPara[2].Value = relationKey;
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, sqlstr, arrPara);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, sqlstr, arrPara);
             }
             catch (System.Exception ex)
             {
@@ -284,7 +284,7 @@ namespace SendMail_Crm
                 arrPara[1].Value = DT;
                 arrPara[2].Value = relationKey;
                 arrPara[3].Value = empNo;
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, sqlstr, arrPara);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, sqlstr, arrPara);
             }
             catch (System.Exception ex)
             {
@@ -320,7 +320,7 @@ namespace SendMail_Crm
             parameters[7].Value = status;
             try
             {
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, strSql.ToString(), parameters);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, strSql.ToString(), parameters);
                 return 1;
             }
             catch (System.Exception ex)
@@ -352,7 +352,7 @@ namespace SendMail_Crm
                 arrPara[0].Value = type;
                 arrPara[1].Value = DT;
                 arrPara[2].Value = relationKey;
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, sqlstr, arrPara);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, sqlstr, arrPara);
             }
             catch (System.Exception ex)
             {
@@ -385,7 +385,7 @@ namespace SendMail_Crm
                 arrPara[1].Value = DT;
                 arrPara[2].Value = relationKey;
                 arrPara[3].Value = empNo;
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, sqlstr, arrPara);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, sqlstr, arrPara);
             }
             catch (System.Exception ex)
             {
@@ -402,7 +402,7 @@ namespace SendMail_Crm
             // SMS are removed. With @dt at noon on the 10th, rows dated at or before noon on the
             // 7th are deleted.
             string sql = "delete from sys_remind where rmd_type in (1,2,3,12,13,14,15) and (RMD_RECEIVED_SMS_FG=1 or RMD_RECEIVED_FG=1) and rmd_start_dt <=DATEADD(day,-3,@dt)";
-            DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, sql, arr);
+            DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, sql, arr);
         }
         public void AfterSendSMS(int type, string relationKey, string relationKey2, string DT)
         {
@@ -431,7 +431,7 @@ namespace SendMail_Crm
                 arrPara[1].Value = DT;
                 arrPara[2].Value = relationKey;
                 arrPara[3].Value = relationKey2;
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, sqlstr, arrPara);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, sqlstr, arrPara);
             }
             catch (System.Exception ex)
             {
@@ -442,10 +442,9 @@ namespace SendMail_Crm
         #region --Common--
 
         /// <summary>
-        /// Returns a new, unopened connection on each call. Despite the name, it returns a
-        /// SqlConnection and not a string.
+        /// Returns a new, unopened connection on each call.
         /// </summary>
-        public SqlConnection GetConnectStr()
+        public SqlConnection GetConnection()
         {
             return new SqlConnection(connectionString);
         }
@@ -473,29 +472,29 @@ namespace SendMail_Crm
                 strSql.Append(" where ENABLE=1 ");
                 CRMService_MailSetting.MailSetting model = new CRMService_MailSetting.MailSetting();
                 SqlParameter[] par = new SqlParameter[]{
-                    new SqlParameter("@SYS_ID",24)
+                    new SqlParameter("@SYS_ID",(int)Enums.SysConfig.SendMailInterval)
                 };
-                DataSet Sdr = DataAccess.ExecuteDataset(GetConnectStr(), System.Data.CommandType.Text, strSql.ToString(),par);
+                DataSet ds = DataAccess.ExecuteDataset(GetConnection(), System.Data.CommandType.Text, strSql.ToString(),par);
                 // Tables[0] is indexed before its existence is checked. The catch turns any such
                 // failure into null, meaning no enabled mail setting is available.
-                if (Sdr != null && Sdr.Tables[0].Rows.Count > 0)
+                if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    model.DISPLAYNAME = Sdr.Tables[0].Rows[0]["DISPLAYNAME"].ToString();
-                    model.HOST = Sdr.Tables[0].Rows[0]["HOST"].ToString();
-                    if (Sdr.Tables[0].Rows[0]["PORT"].ToString() != "")
+                    model.DISPLAYNAME = ds.Tables[0].Rows[0]["DISPLAYNAME"].ToString();
+                    model.HOST = ds.Tables[0].Rows[0]["HOST"].ToString();
+                    if (ds.Tables[0].Rows[0]["PORT"].ToString() != "")
                     {
-                        model.PORT = int.Parse(Sdr.Tables[0].Rows[0]["PORT"].ToString());
+                        model.PORT = int.Parse(ds.Tables[0].Rows[0]["PORT"].ToString());
                     }
-                    model.LOGIN = Sdr.Tables[0].Rows[0]["LOGIN"].ToString();
-                    model.PASSOWORD = Sdr.Tables[0].Rows[0]["PASSOWORD"].ToString();
-                    model.MAILINFO_KEY = Sdr.Tables[0].Rows[0]["MAILINFO_KEY"].ToString();
-                    model.MAILINFO_NAME = Sdr.Tables[0].Rows[0]["MAILINFO_NAME"].ToString();
-                    if (Sdr.Tables[0].Rows[0]["ENABLE"].ToString() != "")
+                    model.LOGIN = ds.Tables[0].Rows[0]["LOGIN"].ToString();
+                    model.PASSOWORD = ds.Tables[0].Rows[0]["PASSOWORD"].ToString();
+                    model.MAILINFO_KEY = ds.Tables[0].Rows[0]["MAILINFO_KEY"].ToString();
+                    model.MAILINFO_NAME = ds.Tables[0].Rows[0]["MAILINFO_NAME"].ToString();
+                    if (ds.Tables[0].Rows[0]["ENABLE"].ToString() != "")
                     {
-                        model.ENABLE = int.Parse(Sdr.Tables[0].Rows[0]["ENABLE"].ToString());
+                        model.ENABLE = int.Parse(ds.Tables[0].Rows[0]["ENABLE"].ToString());
                     }
-                    model.REPLYADDRESS = Sdr.Tables[0].Rows[0]["REPLYADDRESS"].ToString();
-                    model.Interval = int.Parse(Sdr.Tables[0].Rows[0]["MAILINFO_INTERVAL"].ToString());
+                    model.REPLYADDRESS = ds.Tables[0].Rows[0]["REPLYADDRESS"].ToString();
+                    model.Interval = int.Parse(ds.Tables[0].Rows[0]["MAILINFO_INTERVAL"].ToString());
                     return model;
                 }
                 return null;
@@ -523,24 +522,24 @@ namespace SendMail_Crm
                 SqlParameter[] par = new SqlParameter[]{
                     new SqlParameter("@EMP_NO",(object)employeeNo ?? DBNull.Value)
                 };
-                DataSet Sdr = DataAccess.ExecuteDataset(GetConnectStr(), System.Data.CommandType.Text, strSql.ToString(), par);
-                if (Sdr != null && Sdr.Tables[0].Rows.Count > 0)
+                DataSet ds = DataAccess.ExecuteDataset(GetConnection(), System.Data.CommandType.Text, strSql.ToString(), par);
+                if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    model.DISPLAYNAME = Sdr.Tables[0].Rows[0]["DISPLAYNAME"].ToString();
-                    model.HOST = Sdr.Tables[0].Rows[0]["HOST"].ToString();
-                    if (Sdr.Tables[0].Rows[0]["PORT"].ToString() != "")
+                    model.DISPLAYNAME = ds.Tables[0].Rows[0]["DISPLAYNAME"].ToString();
+                    model.HOST = ds.Tables[0].Rows[0]["HOST"].ToString();
+                    if (ds.Tables[0].Rows[0]["PORT"].ToString() != "")
                     {
-                        model.PORT = int.Parse(Sdr.Tables[0].Rows[0]["PORT"].ToString());
+                        model.PORT = int.Parse(ds.Tables[0].Rows[0]["PORT"].ToString());
                     }
-                    model.LOGIN = Sdr.Tables[0].Rows[0]["LOGIN"].ToString();
-                    model.PASSOWORD = Sdr.Tables[0].Rows[0]["PASSOWORD"].ToString();
-                    model.MAILINFO_KEY = Sdr.Tables[0].Rows[0]["MAILINFO_KEY"].ToString();
-                    model.MAILINFO_NAME = Sdr.Tables[0].Rows[0]["MAILINFO_NAME"].ToString();
-                    if (Sdr.Tables[0].Rows[0]["ENABLE"].ToString() != "")
+                    model.LOGIN = ds.Tables[0].Rows[0]["LOGIN"].ToString();
+                    model.PASSOWORD = ds.Tables[0].Rows[0]["PASSOWORD"].ToString();
+                    model.MAILINFO_KEY = ds.Tables[0].Rows[0]["MAILINFO_KEY"].ToString();
+                    model.MAILINFO_NAME = ds.Tables[0].Rows[0]["MAILINFO_NAME"].ToString();
+                    if (ds.Tables[0].Rows[0]["ENABLE"].ToString() != "")
                     {
-                        model.ENABLE = int.Parse(Sdr.Tables[0].Rows[0]["ENABLE"].ToString());
+                        model.ENABLE = int.Parse(ds.Tables[0].Rows[0]["ENABLE"].ToString());
                     }
-                    model.REPLYADDRESS = Sdr.Tables[0].Rows[0]["REPLYADDRESS"].ToString();
+                    model.REPLYADDRESS = ds.Tables[0].Rows[0]["REPLYADDRESS"].ToString();
                     // Per-employee settings carry no interval, so it is fixed at 0.
                     model.Interval = 0;
                     return model;
@@ -564,14 +563,14 @@ namespace SendMail_Crm
             {
                 string sql = "SELECT TOP 1 SMS_LOGINID,SMS_LOGINPWD,SMS_TYPE FROM SMS_SETTING WHERE SMS_ENABLE=1";
                 CRMService_MailSetting.SMSSetting model = new CRMService_MailSetting.SMSSetting();
-                DataSet Sdr = DataAccess.ExecuteDataset(GetConnectStr(), System.Data.CommandType.Text, sql);
-                if (Sdr != null && Sdr.Tables[0].Rows.Count > 0)
+                DataSet ds = DataAccess.ExecuteDataset(GetConnection(), System.Data.CommandType.Text, sql);
+                if (ds != null && ds.Tables[0].Rows.Count > 0)
                 {
-                    model.LOGIN = Sdr.Tables[0].Rows[0]["SMS_LOGINID"].ToString();
-                    model.PASSOWORD = Sdr.Tables[0].Rows[0]["SMS_LOGINPWD"].ToString();
+                    model.LOGIN = ds.Tables[0].Rows[0]["SMS_LOGINID"].ToString();
+                    model.PASSOWORD = ds.Tables[0].Rows[0]["SMS_LOGINPWD"].ToString();
                     // SMS_TYPE must be numeric. The int is cast to the enum without a range check,
                     // so an undefined value passes through.
-                    model.TYPE = (CRMService_MailSetting.SMSSetting.SmsType)Convert.ToInt32(Sdr.Tables[0].Rows[0]["SMS_TYPE"].ToString());
+                    model.TYPE = (CRMService_MailSetting.SMSSetting.SmsType)Convert.ToInt32(ds.Tables[0].Rows[0]["SMS_TYPE"].ToString());
                     return model;
                 }
                 return null;
@@ -588,7 +587,7 @@ namespace SendMail_Crm
             try
             {
                 string sql = @"SELECT COUNT(1) FROM SMS_SETTING WHERE SMS_ENABLE=1";
-                object o = DataAccess.ExecuteScalar(GetConnectStr(), System.Data.CommandType.Text, sql);
+                object o = DataAccess.ExecuteScalar(GetConnection(), System.Data.CommandType.Text, sql);
                 if (o != null)
                 {
                     // Convert.ToInt16 overflows for counts above 32767, and the catch then returns
@@ -617,37 +616,37 @@ namespace SendMail_Crm
                                              new SqlParameter("@SS_Class_ID",SqlDbType.SmallInt)};
                 Parameters[0].Value = (int)SS_Class_ID;
                 CRMService.MailTemplate model = new CRMService.MailTemplate();
-                DataSet Sdr = DataAccess.ExecuteDataset(GetConnectStr(), System.Data.CommandType.Text, strSql.ToString(), Parameters);
-                // There is no null check on Sdr, so a null result throws and the catch returns
+                DataSet ds = DataAccess.ExecuteDataset(GetConnection(), System.Data.CommandType.Text, strSql.ToString(), Parameters);
+                // There is no null check on ds, so a null result throws and the catch returns
                 // null.
-                if (Sdr.Tables[0].Rows.Count > 0)
+                if (ds.Tables[0].Rows.Count > 0)
                 {
-                    if (Sdr.Tables[0].Rows[0]["SS_Class_ID"].ToString() != "")
+                    if (ds.Tables[0].Rows[0]["SS_Class_ID"].ToString() != "")
                     {
-                        model.SS_Class_ID = int.Parse(Sdr.Tables[0].Rows[0]["SS_Class_ID"].ToString());
+                        model.SS_Class_ID = int.Parse(ds.Tables[0].Rows[0]["SS_Class_ID"].ToString());
                     }
-                    model.SS_Mail_SubjectTemplet = Sdr.Tables[0].Rows[0]["SS_Mail_SubjectTemplet"].ToString();
-                    model.SS_Mail_SubjectConfig = Sdr.Tables[0].Rows[0]["SS_Mail_SubjectConfig"].ToString();
-                    model.SS_Mail_BodyContent = Sdr.Tables[0].Rows[0]["SS_Mail_BodyContent"].ToString();
-                    model.SS_Mail_BodyTemplet = Sdr.Tables[0].Rows[0]["SS_Mail_BodyTemplet"].ToString();
-                    model.SS_Mail_BodyConfig = Sdr.Tables[0].Rows[0]["SS_Mail_BodyConfig"].ToString();
-                    model.SS_Class_Name = Sdr.Tables[0].Rows[0]["SS_Class_Name"].ToString();
-                    if (Sdr.Tables[0].Rows[0]["SS_SMS_FG"].ToString() != "")
+                    model.SS_Mail_SubjectTemplet = ds.Tables[0].Rows[0]["SS_Mail_SubjectTemplet"].ToString();
+                    model.SS_Mail_SubjectConfig = ds.Tables[0].Rows[0]["SS_Mail_SubjectConfig"].ToString();
+                    model.SS_Mail_BodyContent = ds.Tables[0].Rows[0]["SS_Mail_BodyContent"].ToString();
+                    model.SS_Mail_BodyTemplet = ds.Tables[0].Rows[0]["SS_Mail_BodyTemplet"].ToString();
+                    model.SS_Mail_BodyConfig = ds.Tables[0].Rows[0]["SS_Mail_BodyConfig"].ToString();
+                    model.SS_Class_Name = ds.Tables[0].Rows[0]["SS_Class_Name"].ToString();
+                    if (ds.Tables[0].Rows[0]["SS_SMS_FG"].ToString() != "")
                     {
-                        model.SS_SMS_FG = int.Parse(Sdr.Tables[0].Rows[0]["SS_SMS_FG"].ToString());
+                        model.SS_SMS_FG = int.Parse(ds.Tables[0].Rows[0]["SS_SMS_FG"].ToString());
                     }
-                    if (Sdr.Tables[0].Rows[0]["SS_Mail_FG"].ToString() != "")
+                    if (ds.Tables[0].Rows[0]["SS_Mail_FG"].ToString() != "")
                     {
-                        model.SS_Mail_FG = int.Parse(Sdr.Tables[0].Rows[0]["SS_Mail_FG"].ToString());
+                        model.SS_Mail_FG = int.Parse(ds.Tables[0].Rows[0]["SS_Mail_FG"].ToString());
                     }
-                    if (Sdr.Tables[0].Rows[0]["SS_Content_Edit_FG"].ToString() != "")
+                    if (ds.Tables[0].Rows[0]["SS_Content_Edit_FG"].ToString() != "")
                     {
-                        model.SS_Content_Edit_FG = int.Parse(Sdr.Tables[0].Rows[0]["SS_Content_Edit_FG"].ToString());
+                        model.SS_Content_Edit_FG = int.Parse(ds.Tables[0].Rows[0]["SS_Content_Edit_FG"].ToString());
                     }
-                    model.SS_SMS_Content = Sdr.Tables[0].Rows[0]["SS_SMS_Content"].ToString();
-                    model.SS_SMS_Templet = Sdr.Tables[0].Rows[0]["SS_SMS_Templet"].ToString();
-                    model.SS_SMS_Config = Sdr.Tables[0].Rows[0]["SS_SMS_Config"].ToString();
-                    model.SS_Mail_Subject = Sdr.Tables[0].Rows[0]["SS_Mail_Subject"].ToString();
+                    model.SS_SMS_Content = ds.Tables[0].Rows[0]["SS_SMS_Content"].ToString();
+                    model.SS_SMS_Templet = ds.Tables[0].Rows[0]["SS_SMS_Templet"].ToString();
+                    model.SS_SMS_Config = ds.Tables[0].Rows[0]["SS_SMS_Config"].ToString();
+                    model.SS_Mail_Subject = ds.Tables[0].Rows[0]["SS_Mail_Subject"].ToString();
                     return model;
                 }
                 return null;
@@ -667,7 +666,7 @@ namespace SendMail_Crm
         {
             bool b = false;
             string sql = "SELECT SS_Mail_FG FROM SET_REMID_MSG WHERE SS_Class_ID=" + ((int)index);
-            object flag = DataAccess.ExecuteScalar(GetConnectStr(), System.Data.CommandType.Text, sql);
+            object flag = DataAccess.ExecuteScalar(GetConnection(), System.Data.CommandType.Text, sql);
             if (flag != null)
             {
                 // Mail is on only when the flag is exactly 1. SMS below accepts any positive
@@ -690,7 +689,7 @@ namespace SendMail_Crm
         {
             bool b = false;
             string sql = "SELECT SS_SMS_FG FROM SET_REMID_MSG WHERE SS_Class_ID=" + ((int)index);
-            object flag = DataAccess.ExecuteScalar(GetConnectStr(), System.Data.CommandType.Text, sql);
+            object flag = DataAccess.ExecuteScalar(GetConnection(), System.Data.CommandType.Text, sql);
             if (flag != null)
             {
                 if (Convert.ToInt32(flag) > 0)
@@ -706,7 +705,7 @@ namespace SendMail_Crm
             {
                 string sql = "SELECT TOP 1 * FROM COMPANY_INFO";
                 DataSet ds = new DataSet();
-                ds = DataAccess.ExecuteDataset(GetConnectStr(), System.Data.CommandType.Text, sql);
+                ds = DataAccess.ExecuteDataset(GetConnection(), System.Data.CommandType.Text, sql);
                 // Tables.Count can never be negative, so an empty DataSet falls through to
                 // Tables[0] and throws, which the catch turns into "".
                 if (ds == null || ds.Tables.Count < 0) return "";
@@ -744,7 +743,7 @@ namespace SendMail_Crm
                                left join Employee emp on emp.Emp_EMP_NO= EmaiL_EmpNo 
                                where Email_Send_Time<GETDATE() and Email_Status=0 
                                order by Email_Create_DT asc;";
-                 DataSet ds = DataAccess.ExecuteDataset(GetConnectStr(), System.Data.CommandType.Text, cmdText);
+                 DataSet ds = DataAccess.ExecuteDataset(GetConnection(), System.Data.CommandType.Text, cmdText);
                  if (ds != null && ds.Tables.Count > 0) 
                  {
                      DataTable dt = ds.Tables[0];
@@ -794,7 +793,7 @@ namespace SendMail_Crm
             sql = string.Format("SELECT ISNULL(ER_EmailAddress,'') FROM dbo.EmailRelation WHERE ER_EmailType={0} AND ER_Email_Key={1}",
                 mailType,
                 mailKey);
-            using (SqlDataReader reader = DataAccess.ExecuteReader(GetConnectStr(), CommandType.Text, sql))
+            using (SqlDataReader reader = DataAccess.ExecuteReader(GetConnection(), CommandType.Text, sql))
             {
                 if (reader != null)
                     while (reader.Read())
@@ -817,7 +816,7 @@ namespace SendMail_Crm
                 SqlParameter[] par = new SqlParameter[]{
                     new SqlParameter("@AT_RELATION_KEY",(object)mailKey ?? DBNull.Value)
                 };
-                DataSet ds = DataAccess.ExecuteDataset(GetConnectStr(), System.Data.CommandType.Text, cmdText, par);
+                DataSet ds = DataAccess.ExecuteDataset(GetConnection(), System.Data.CommandType.Text, cmdText, par);
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     DataTable dtAttachment = ds.Tables[0];
@@ -855,7 +854,7 @@ namespace SendMail_Crm
             Parameters[1].Value = mailKey;
             try
             {
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, cmdText, Parameters);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, cmdText, Parameters);
             }
             catch (System.Exception ex)
             {
@@ -873,7 +872,7 @@ namespace SendMail_Crm
                 SqlParameter[] par = new SqlParameter[]{
                     new SqlParameter("@Email_Key",(object)mailKey ?? DBNull.Value)
                 };
-                object o = DataAccess.ExecuteScalar(GetConnectStr(), System.Data.CommandType.Text, cmdText, par);
+                object o = DataAccess.ExecuteScalar(GetConnection(), System.Data.CommandType.Text, cmdText, par);
                 // If no row matches, o is null and ToString throws, so the caller gets
                 // string.Empty from the catch.
                 return o.ToString();
@@ -892,7 +891,7 @@ namespace SendMail_Crm
                 // The key is matched as a Unicode string literal because MS_RALATION_KEY is
                 // compared as text. flowid is an int, so only digits enter the SQL.
                 string sql = @"delete from MULTI_SELECT where MS_RALATION_CLASS='MAIL_STATION' AND MS_RALATION_KEY=N'" + flowid.ToString() + "'";
-                return DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, sql);
+                return DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, sql);
             }
             catch (System.Exception ex)
             {
@@ -906,7 +905,7 @@ namespace SendMail_Crm
             try
             {
                 string sql = "delete from MAIL_STATION where FlowID =" + flowid;
-                return DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, sql);
+                return DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, sql);
             }
             catch (System.Exception ex)
             {
@@ -921,7 +920,7 @@ namespace SendMail_Crm
                 // Style 120 writes the time as yyyy-mm-dd hh:mi:ss into SYS_INFO row 9, acting as
                 // a heartbeat of the last service run.
                 string sql = @"update SYS_INFO set SYS_VALUE=CONVERT(nvarchar, getdate(), 120 ) WHERE SYS_ID=9";
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, sql);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, sql);
             }
             catch (System.Exception ex)
             {
@@ -936,9 +935,9 @@ namespace SendMail_Crm
         {
             try
             {
-                SqlConnection myConnectionString = new SqlConnection(connectionStr);
+                SqlConnection connection = new SqlConnection(connectionStr);
                 string cmdText = @"select SYS_VALUE from SYS_INFO where SYS_ID=7";
-                return Convert.ToString(DataAccess.ExecuteScalar(myConnectionString, System.Data.CommandType.Text, cmdText));
+                return Convert.ToString(DataAccess.ExecuteScalar(connection, System.Data.CommandType.Text, cmdText));
             }
             catch (System.Exception ex)
             {
@@ -955,7 +954,7 @@ namespace SendMail_Crm
             try
             {
                 string cmdText = @"select SYS_VALUE from SYS_INFO where SYS_ID=7";
-                return Convert.ToString(DataAccess.ExecuteScalar(GetConnectStr(), System.Data.CommandType.Text, cmdText));
+                return Convert.ToString(DataAccess.ExecuteScalar(GetConnection(), System.Data.CommandType.Text, cmdText));
             }
             catch (System.Exception ex)
             {
@@ -972,7 +971,7 @@ namespace SendMail_Crm
             para[0].Value = System.DateTime.Now;
             try
             {
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.StoredProcedure, "UP_CustFollowUpCycle", para);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.StoredProcedure, "UP_CustFollowUpCycle", para);
             }
             catch (System.Exception ex)
             {
@@ -993,7 +992,7 @@ namespace SendMail_Crm
             DataTable dt = new DataTable();
             // Not wrapped in try, so a failure in the stored procedure propagates to the caller
             // instead of being logged.
-            DataSet ds = DataAccess.ExecuteDataset(GetConnectStr(), System.Data.CommandType.StoredProcedure, "UP_CustRecordingClean", para);
+            DataSet ds = DataAccess.ExecuteDataset(GetConnection(), System.Data.CommandType.StoredProcedure, "UP_CustRecordingClean", para);
             // result is never read from the @Result output parameter, so this check never returns
             // early; the cleanup relies only on the returned rows.
             if (result.Equals(1)) return;
@@ -1001,7 +1000,7 @@ namespace SendMail_Crm
             dt = ds.Tables[0];
             // Gets a fresh connection that is separate from the one used for the stored procedure
             // call, so the deletes run in their own transaction.
-            SqlConnection connection = GetConnectStr();
+            SqlConnection connection = GetConnection();
             connection.Open();
             SqlTransaction transaction = connection.BeginTransaction();
             try
@@ -1075,7 +1074,7 @@ namespace SendMail_Crm
             parameters[4].Value = result;
             try
             {
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, strSql.ToString(), parameters);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, strSql.ToString(), parameters);
             }
             catch (System.Exception ex)
             {
@@ -1118,7 +1117,7 @@ namespace SendMail_Crm
             parameters[4].Value = status;
             try
             {
-                DataAccess.ExecuteNonQuery(GetConnectStr(), System.Data.CommandType.Text, strSql.ToString(), parameters);
+                DataAccess.ExecuteNonQuery(GetConnection(), System.Data.CommandType.Text, strSql.ToString(), parameters);
             }
             catch (System.Exception ex)
             {
