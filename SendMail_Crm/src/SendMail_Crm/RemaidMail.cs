@@ -358,7 +358,7 @@ namespace SendMail_Crm
                                         service.Send(body, Subject, ToMails, ms);
                                         // The send is recorded only after Send returns, so a row
                                         // whose Send throws is not recorded.
-                                        service.AfterSend(1, dataTable.Rows[i]["CCM_KEY"].ToString(), DateTime.Now.ToShortDateString());
+                                        service.AfterSend((int)Enums.RemindType.CustBirthday, dataTable.Rows[i]["CCM_KEY"].ToString(), DateTime.Now.ToShortDateString());
                                     }
                                 }
                                 catch (System.Exception e)
@@ -408,7 +408,7 @@ namespace SendMail_Crm
                                     Subject = Subject.Replace("[Company Name]", CompanyName);
 
                                     service.Send(body, Subject, ToMails, ms);
-                                    service.AfterSend(12, dataTable.Rows[i]["SA_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
+                                    service.AfterSend((int)Enums.RemindType.CustAppointment, dataTable.Rows[i]["SA_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
                                 }
                                 catch (System.Exception e)
                                 {
@@ -461,7 +461,7 @@ namespace SendMail_Crm
                                     ToMails = dataTable.Rows[i]["CCM_EMAIL"].ToString();
 
                                     service.Send(body, Subject, ToMails, ms);
-                                    service.AfterSend(2, dataTable.Rows[i]["scp_sc_no"].ToString(), System.DateTime.Now.ToShortDateString());
+                                    service.AfterSend((int)Enums.RemindType.Gathering_Cust, dataTable.Rows[i]["scp_sc_no"].ToString(), System.DateTime.Now.ToShortDateString());
                                 }
                                 catch (System.Exception e)
                                 {
@@ -507,7 +507,7 @@ namespace SendMail_Crm
                                     ToMails = dataTable.Rows[i]["emp_email"].ToString().Trim();
 
                                     service.Send(body, Subject, ToMails, ms);
-                                    service.AfterSend(3, dataTable.Rows[i]["scp_sc_no"].ToString(), System.DateTime.Now.ToShortDateString());
+                                    service.AfterSend((int)Enums.RemindType.Gathering_Saler, dataTable.Rows[i]["scp_sc_no"].ToString(), System.DateTime.Now.ToShortDateString());
                                 }
                                 catch (System.Exception e)
                                 {
@@ -554,7 +554,7 @@ namespace SendMail_Crm
                                     service.Send(body, Subject, ToMails, ms);
                                     // This record also carries the employee number, because one
                                     // activity can produce a mail for each of several employees.
-                                    service.AfterSend(19, dataTable.Rows[i]["ACT_KEY"].ToString().Trim(), System.DateTime.Now.ToShortDateString(), dataTable.Rows[i]["EMP_EMP_NO"].ToString());
+                                    service.AfterSend((int)Enums.RemindType.Activity, dataTable.Rows[i]["ACT_KEY"].ToString().Trim(), System.DateTime.Now.ToShortDateString(), dataTable.Rows[i]["EMP_EMP_NO"].ToString());
                                 }
                             }
                             catch (Exception e)
@@ -598,7 +598,7 @@ namespace SendMail_Crm
                                 body = body.Replace("[Send Date]", System.DateTime.Now.ToShortDateString());
                                 body = body.Replace("[Company Name]", CompanyName);
                                 service.Send(body, Subject, ToMails, ms);
-                                service.AfterSend(13, dataTable.Rows[i]["MEMO_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
+                                service.AfterSend((int)Enums.RemindType.Memo, dataTable.Rows[i]["MEMO_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
                             }
                         }
                     }
@@ -647,7 +647,7 @@ namespace SendMail_Crm
                                     Subject = Subject.Replace("[Order No]", dataTable.Rows[i]["SO_ORDER_NO"].ToString().Trim());
 
                                     service.Send(body, Subject, ToMails, ms);
-                                    service.AfterSend(17, dataTable.Rows[i]["SOD_KEY"].ToString(), DateTime.Now.ToShortDateString());
+                                    service.AfterSend((int)Enums.RemindType.SO_Order_NotifySales, dataTable.Rows[i]["SOD_KEY"].ToString(), DateTime.Now.ToShortDateString());
                                 }
                                 catch (System.Exception e)
                                 {
@@ -692,7 +692,7 @@ namespace SendMail_Crm
                                 Subject = Subject.Replace("[Order No]", dataTable.Rows[i]["SO_ORDER_NO"].ToString().Trim());
 
                                 service.Send(body, Subject, ToMails, ms);
-                                service.AfterSend(18, dataTable.Rows[i]["SOD_KEY"].ToString(), DateTime.Now.ToShortDateString());
+                                service.AfterSend((int)Enums.RemindType.SO_Order_NotifyCust, dataTable.Rows[i]["SOD_KEY"].ToString(), DateTime.Now.ToShortDateString());
                             }
                             catch (System.Exception e)
                             {
@@ -770,7 +770,7 @@ namespace SendMail_Crm
                                     if (ss != null)
                                     {
                                         sendSMS.SendSMS(tmpMobiles, tmpBody, checkBalance);
-                                        service.AfterSendSMS(1, dataTable.Rows[i]["CCM_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
+                                        service.AfterSendSMS((int)Enums.RemindType.CustBirthday, dataTable.Rows[i]["CCM_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
                                     }
                                 }
                             }
@@ -804,7 +804,7 @@ namespace SendMail_Crm
                                         sendSMS.SendSMS(tmpMobiles, tmpBody, checkBalance);
                                         // This record stores both the contact key and the employee
                                         // number, so each employee notice is recorded separately.
-                                        service.AfterSendSMS(15, dataTable.Rows[i]["CCM_KEY"].ToString(), dataTable.Rows[i]["EMP_EMP_NO"].ToString(), System.DateTime.Now.ToShortDateString());
+                                        service.AfterSendSMS((int)Enums.RemindType.CBNotifiesEmployee, dataTable.Rows[i]["CCM_KEY"].ToString(), dataTable.Rows[i]["EMP_EMP_NO"].ToString(), System.DateTime.Now.ToShortDateString());
                                     }
                                 }
                                 catch (System.Exception e)
@@ -841,7 +841,7 @@ namespace SendMail_Crm
                                     if (ss != null)
                                     {
                                         sendSMS.SendSMS(tmpMobiles, tmpBody, checkBalance);
-                                        service.AfterSendSMS(12, dataTable.Rows[i]["SA_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
+                                        service.AfterSendSMS((int)Enums.RemindType.CustAppointment, dataTable.Rows[i]["SA_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
                                     }
                                 }
                                 catch (System.Exception e)
@@ -883,7 +883,7 @@ namespace SendMail_Crm
                                 if (ss != null)
                                 {
                                     sendSMS.SendSMS(tmpMobiles, tmpBody, checkBalance);
-                                    service.AfterSendSMS(2, dataTable.Rows[i]["scp_sc_no"].ToString(), System.DateTime.Now.ToShortDateString());
+                                    service.AfterSendSMS((int)Enums.RemindType.Gathering_Cust, dataTable.Rows[i]["scp_sc_no"].ToString(), System.DateTime.Now.ToShortDateString());
                                 }
                             }
                         }
@@ -915,7 +915,7 @@ namespace SendMail_Crm
                                 if (ss != null)
                                 {
                                     sendSMS.SendSMS(tmpMobiles, tmpBody, checkBalance);
-                                    service.AfterSendSMS(3, dataTable.Rows[i]["scp_sc_no"].ToString(), System.DateTime.Now.ToShortDateString());
+                                    service.AfterSendSMS((int)Enums.RemindType.Gathering_Saler, dataTable.Rows[i]["scp_sc_no"].ToString(), System.DateTime.Now.ToShortDateString());
                                 }
                             }
                         }
@@ -944,7 +944,7 @@ namespace SendMail_Crm
                                 if (ss != null)
                                 {
                                     sendSMS.SendSMS(tmpMobiles, tmpBody, checkBalance);
-                                    service.AfterSendSMS(13, dataTable.Rows[i]["MEMO_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
+                                    service.AfterSendSMS((int)Enums.RemindType.Memo, dataTable.Rows[i]["MEMO_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
                                 }
                             }
                         }
@@ -976,7 +976,7 @@ namespace SendMail_Crm
                                 if (ss != null)
                                 {
                                     sendSMS.SendSMS(tmpMobiles, tmpBody, checkBalance);
-                                    service.AfterSendSMS(14, dataTable.Rows[i]["CUST_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
+                                    service.AfterSendSMS((int)Enums.RemindType.Contactperiod, dataTable.Rows[i]["CUST_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
                                 }
                             }
                         }
@@ -1012,7 +1012,7 @@ namespace SendMail_Crm
                                     if (ss != null)
                                     {
                                         sendSMS.SendSMS(tmpMobiles, tmpBody, checkBalance);
-                                        service.AfterSendSMS(17, dataTable.Rows[i]["SOD_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
+                                        service.AfterSendSMS((int)Enums.RemindType.SO_Order_NotifySales, dataTable.Rows[i]["SOD_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
                                     }
                                 }
                                 catch (System.Exception e)
@@ -1053,7 +1053,7 @@ namespace SendMail_Crm
                                 if (ss != null)
                                 {
                                     sendSMS.SendSMS(tmpMobiles, tmpBody, checkBalance);
-                                    service.AfterSendSMS(18, dataTable.Rows[i]["SOD_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
+                                    service.AfterSendSMS((int)Enums.RemindType.SO_Order_NotifyCust, dataTable.Rows[i]["SOD_KEY"].ToString(), System.DateTime.Now.ToShortDateString());
                                 }
                             }
                             catch (System.Exception e)
@@ -1094,7 +1094,7 @@ namespace SendMail_Crm
                                 if (ss != null)
                                 {
                                     sendSMS.SendSMS(tmpMobiles, tmpBody, checkBalance);
-                                    service.AfterSendSMSWithEmpNo(19, dataTable.Rows[i]["ACT_KEY"].ToString().Trim(), System.DateTime.Now.ToShortDateString(), dataTable.Rows[i]["EMP_EMP_NO"].ToString());
+                                    service.AfterSendSMSWithEmpNo((int)Enums.RemindType.Activity, dataTable.Rows[i]["ACT_KEY"].ToString().Trim(), System.DateTime.Now.ToShortDateString(), dataTable.Rows[i]["EMP_EMP_NO"].ToString());
                                 }
                             }
                             catch (System.Exception e)
