@@ -32,9 +32,9 @@ namespace Lorrolio.CRMS.Entities.CustomerData
 			dtTable.Columns.Add(CATEGORYID, typeof(Int32));
 			dtTable.Columns.Add(LOGID, typeof(Int32));
 			// CategoryLogID is the primary key, so duplicate or null IDs are rejected on add.
-			DataColumn[] pk3 = new DataColumn[1];
-			pk3[0] = dtTable.Columns[CATEGORYLOGID];
-			dtTable.PrimaryKey = pk3;
+			DataColumn[] pk = new DataColumn[1];
+			pk[0] = dtTable.Columns[CATEGORYLOGID];
+			dtTable.PrimaryKey = pk;
 			Tables.Add(dtTable);
 		}
 

@@ -45,9 +45,9 @@ namespace Lorrolio.CRMS.Entities.CustomerData
 			dtTable.Columns.Add(CCO_LST_MAINT_DT, typeof(DateTime));
 			// CCO_KEY is the primary key, so adding a row with a duplicate or null key throws, and
 			// Rows.Find works by key.
-			DataColumn[] pk1 = new DataColumn[1];
-			pk1[0] = dtTable.Columns[CCO_KEY];
-			dtTable.PrimaryKey = pk1;
+			DataColumn[] pk = new DataColumn[1];
+			pk[0] = dtTable.Columns[CCO_KEY];
+			dtTable.PrimaryKey = pk;
 			Tables.Add(dtTable);
 		}
 
