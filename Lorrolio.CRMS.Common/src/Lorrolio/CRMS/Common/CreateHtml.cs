@@ -70,7 +70,7 @@ namespace Lorrolio.CRMS.Common
                 strContext += "</td></tr>";
                 switch (ques.Questions[i].InvQustTypeCd)
                 {
-                    case 0:
+                    case (short)QuestionType.Single:
                         SingleQuestion sQust = ques.Questions[i] as SingleQuestion;
                         for (int j = 0; j <= sQust.Options.Length - 1; j++)
                         {
@@ -83,7 +83,7 @@ namespace Lorrolio.CRMS.Common
                             strContext += "</td></tr>";
                         }
                         break;
-                    case 1:
+                    case (short)QuestionType.Multi:
                         MultiQuestion mQust = ques.Questions[i] as MultiQuestion;
                         for (int j = 0; j <= mQust.Options.Length - 1; j++)
                         {
@@ -96,7 +96,7 @@ namespace Lorrolio.CRMS.Common
                             strContext += "</td></tr>";
                         }
                         break;
-                    case 2:
+                    case (short)QuestionType.Text:
                         strContext += "<tr><td style='width:30px'></td>";
                         strContext += "<td>";
                         strContext += "<textarea id='" + ques.Questions[i].InvQustId + "' name='" + ques.Questions[i].InvQustId + "' rows='6' cols='6' style='width: 360px'></textarea>";
@@ -164,7 +164,7 @@ namespace Lorrolio.CRMS.Common
                 strContext += "</td></tr>";
                 switch (ques.Questions[i].InvQustTypeCd)
                 {
-                    case 0:
+                    case (short)QuestionType.Single:
                         SingleQuestion sQust = ques.Questions[i] as SingleQuestion;
                         for (int j = 0; j <= sQust.Options.Length - 1; j++)
                         {
@@ -177,7 +177,7 @@ namespace Lorrolio.CRMS.Common
                             strContext += "</td></tr>";
                         }
                         break;
-                    case 1:
+                    case (short)QuestionType.Multi:
                         MultiQuestion mQust = ques.Questions[i] as MultiQuestion;
                         for (int j = 0; j <= mQust.Options.Length - 1; j++)
                         {
@@ -190,7 +190,7 @@ namespace Lorrolio.CRMS.Common
                             strContext += "</td></tr>";
                         }
                         break;
-                    case 2:
+                    case (short)QuestionType.Text:
                         strContext += "<tr><td style='width:30px'></td>";
                         strContext += "<td>";
                         strContext += "<textarea id='" + ques.Questions[i].InvQustId + "' name='" + ques.Questions[i].InvQustId + "' rows='6' cols='6' style='width: 360px'></textarea>";
