@@ -69,11 +69,11 @@ namespace Lorrolio.CRMS.Common
             if (cell.Controls.Count > 0)
             {
                 object value = null;
-                Calendar c = cell.Controls[0] as Calendar;
-                if (c == null)
+                Calendar calendar = cell.Controls[0] as Calendar;
+                if (calendar == null)
                     throw new InvalidOperationException("CalendarField could not extract control.");
 
-                value = c.SelectedDate;
+                value = calendar.SelectedDate;
 
                 if (dictionary.Contains(this.DataField))
                     dictionary[this.DataField] = value;

@@ -45,18 +45,17 @@ namespace Lorrolio.CRMS.Common
 		protected override void OnDataBindField(Object sender, EventArgs e){
 			DataControlFieldCell cell = sender as DataControlFieldCell;
 			IDataItemContainer container = (IDataItemContainer)(cell.Parent);
-			object val = container.DataItem;
-			object o = DataBinder.Eval(val, this.DataField);
+			object dataItem = container.DataItem;
+			object value = DataBinder.Eval(dataItem, this.DataField);
 			// The check box added in InitializeDataCell is expected as the first control. If the
 			// cell has no controls, the base BoundField binding is used instead.
 			if (cell.Controls.Count > 0)
 			{
-				if (o != null && !o.Equals(DBNull.Value))
+				if (value != null && !value.Equals(DBNull.Value))
 				{
 					CheckBox chkb = (CheckBox)cell.Controls[0];
 
-					string str = o.ToString();
-					switch (str)
+					switch (value.ToString())
 					{
 						case "0":
 							chkb.Checked = false;
@@ -97,11 +96,11 @@ namespace Lorrolio.CRMS.Common
 
 				// The first control must be a CheckBox, otherwise an InvalidOperationException is
 				// thrown.
-				CheckBox txt = cell.Controls[0] as CheckBox;
-				if (txt == null)
+				CheckBox checkBox = cell.Controls[0] as CheckBox;
+				if (checkBox == null)
 					throw new InvalidOperationException("CalendarField could not extract control.");
 
-				values = txt.Checked;
+				values = checkBox.Checked;
 
 				// The check box value is written as a bool under DataField. An existing key is
 				// replaced rather than duplicated.
