@@ -34,7 +34,6 @@ namespace Lorrolio.CRMS.Common.Fucntions
             // The file name is URL-encoded as UTF-8 so non-ASCII names survive the header; the
             // body is tab-separated text served under an Excel content type.
             response.AppendHeader("content-disposition", "attachment; filename=" + HttpUtility.UrlEncode(FileName, System.Text.Encoding.UTF8));                                                                            //以字符流的形式下载文件
-            DataRow dr,drhead;
             //写标题
 
             if(header!="")
@@ -54,13 +53,11 @@ namespace Lorrolio.CRMS.Common.Fucntions
                 response.Write("\t");
             }
             response.Write("\n");
-            foreach(DataRow Row in dtBody.Rows)
+            foreach(DataRow dr in dtBody.Rows)
             {
-                dr = Row;
                 //按显示的列名输出
-                foreach(DataRow DataRow in dtHeader.Rows)
+                foreach(DataRow drhead in dtHeader.Rows)
                 {
-                    drhead = DataRow;
                     // DBNull values write nothing but still emit the tab, keeping cells aligned
                     // under their headers.
                     if(dr[drhead[0].ToString()]!=System.DBNull.Value)
