@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Common
 {
     /// <summary>
-    /// 001's auto-complete boxes (AutoCompleteAsyn.SetAttribute): the page loads js/AutoComplete.js, whose showdata lists
+    /// The auto-complete boxes (AutoCompleteAsyn.SetAttribute): the page loads js/AutoComplete.js, whose showdata lists
     /// the host's matches and whose CheckData puts the key the host answers for the name into the hidden field; a
     /// consultation entered from the list (no customer in the URL) is then the customer's, over HTTP.
     /// </summary>

@@ -166,7 +166,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 string tree = client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "tvDictList" }, { "__EVENTARGUMENT", "ec|1" } });
                 Assert.Contains(">Customer resources</a>", tree);
                 Assert.Contains(">Contact level</a>", tree);
-                // 025 CreateCustGroup: the category and field names it stores in Chinese, by that text as key
+                // CreateCustGroup: the category and field names it stores in Chinese, by that text as key
                 string group = client.Get("MarketAnalysis/CreateCustGroup.aspx");
                 Assert.Contains(">Customer basic information</option>", group);
                 Assert.Contains(">City</td>", group);
@@ -187,7 +187,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 form["hdfCurrentLangKey"] = "1033";
                 client.Post(form);
 
-                // 023's personal customer page (CustInfoCustPersonalInfo.ascx): its buttons and choices
+                // The personal customer page (CustInfoCustPersonalInfo.ascx): its buttons and choices
                 string info = client.Get("CustomerResource/CustomerManage/PersonalInfoNew.aspx?CustKey=" + person + "&Status=EDIT");
                 Assert.Contains("name=\"" + Uc + "btnSave\" value=\"Save\"", info);
                 Assert.Contains("name=\"" + Uc + "btnReturn\" value=\"Back\"", info);
@@ -195,7 +195,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 Assert.Contains(">Male</label>", info);
                 Assert.Contains("CustomerComments1$btnNew\" value=\"New\"", info);
 
-                // 072's order list: buttons, links and the heads of an order found
+                // The order list: buttons, links and the heads of an order found
                 SalesChanceTests.Create(client, buyer, "笔", "30");
                 OrderTests.NewOrder(client, buyer, pen);
                 OrderTests.Save(client, buyer);
@@ -207,7 +207,7 @@ namespace Lorrolio.CRMS.Tests.Common
                     Assert.Contains(">" + head + "</th>", list);
                 Assert.DoesNotContain("ODMT_", Regex.Replace(list, "<[^>]*>", ""));
 
-                // 072's order picker and order view: their heads and buttons by the keys SearchOrder/EditOrder use
+                // The order picker and order view: their heads and buttons by the keys SearchOrder/EditOrder use
                 string found = client.Get("MarketingManagement/Orders/FindOrder.aspx?SearchType=Search&CustName=" + Uri.EscapeDataString("客户" + buyer));
                 Assert.Contains("name=\"btnSearch\" value=\"Search\"", found);
                 foreach (string head in new[] { "Order no.", "Customer name", "Salesperson", "Order status", "Amount", "Created on" })
@@ -216,7 +216,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 foreach (string head in new[] { "No.", "Product no.", "Product name", "Unit price", "Quantity", "Discount", "Actual unit price", "Subtotal" })
                     Assert.Contains(">" + head + "</th>", view);
                 Assert.Contains(">LT-Pen", view);
-                // 072's quotation picker: its heads and button (no screen enters these quotations: a row, as OrderTests has it)
+                // The quotation picker: its heads and button (no screen enters these quotations: a row, as OrderTests has it)
                 SqlHelper.GetInstance().ExecuteNonqueryWithParam("INSERT INTO QUOTMAST (QUOT_NO, QUOT_CUST_KEY, QUOT_CUST_NAME, QUOT_CREATE_BY, QUOT_CREATE_DT) VALUES (@c, @c, @c, N'1', GETDATE())", new System.Data.SqlClient.SqlParameter("@c", buyer));
                 string quots = client.Get("MarketingManagement/Orders/SearcheQuotation.aspx?custNO=" + buyer);
                 Assert.Contains("name=\"btn_Searche\" value=\"Search\"", quots);

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a customer's addresses (AddressList with the AddressInfo form it opens): entered, listed, changed,
+    /// A customer's addresses (AddressList with the AddressInfo form it opens): entered, listed, changed,
     /// deleted, and an empty address refused, over HTTP.
     /// </summary>
     [Collection("site")]

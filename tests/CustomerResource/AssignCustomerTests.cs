@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 051: choosing customers to assign (CustomerManage/CustomerAssign with TranCustomer) or to transfer
+    /// Choosing customers to assign (CustomerManage/CustomerAssign with TranCustomer) or to transfer
     /// (CustomerManage/TransferCustomer with AssignCustomer) to an employee, and the next step that shows them
     /// (CustomerManage/AssignMiddle with AssignMiddle), over HTTP.
     /// </summary>

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 069: the call recordings (RecordList, RecordShow): searched by phone and customer, shown, deleted, over HTTP.
+    /// The call recordings (RecordList, RecordShow): searched by phone and customer, shown, deleted, over HTTP.
     /// </summary>
     [Collection("site")]
     public class CallRecordTests

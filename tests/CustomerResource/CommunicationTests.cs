@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: communications with a customer: entered and changed on CommunicationInfo, the latest shown in the
+    /// Communications with a customer: entered and changed on CommunicationInfo, the latest shown in the
     /// customer form's CommunicateGrid, listed in CommunicationList by a saved custom query of module 1 and
     /// deleted there; a communication without subject is refused.
     /// </summary>

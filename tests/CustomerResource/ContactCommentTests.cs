@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 067: a contact's comment (ContactManManage/NewLinkComment): a new one, then the same one changed, over HTTP.
+    /// A contact's comment (ContactManManage/NewLinkComment): a new one, then the same one changed, over HTTP.
     /// </summary>
     [Collection("site")]
     public class ContactCommentTests

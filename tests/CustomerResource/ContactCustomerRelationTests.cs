@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 026/032: a contact saved on 026's contact form gets a number that 032's CreateCustAndContactRel reads as a whole
+    /// A contact saved on the contact form gets a number that CreateCustAndContactRel reads as a whole
     /// number, so he is related to another customer there, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a contact's further e-mail addresses (CCMEmailsList with the CCMEmailInfo form it opens): entered,
+    /// A contact's further e-mail addresses (CCMEmailsList with the CCMEmailInfo form it opens): entered,
     /// changed, one made the main address (the former main one takes its place), deleted; an empty one refused.
     /// </summary>
     [Collection("site")]

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the contact lists of module 10020 (here the customer's MoreContactsList) head their columns with the labels of
+    /// The contact lists of module 10020 (here the customer's MoreContactsList) head their columns with the labels of
     /// the list's fields (SETWINDOW.SW_NAME), over HTTP.
     /// </summary>
     [Collection("site")]
@@ -41,7 +41,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
         [Fact]
         public void ContactGrid_HeadsTheFieldsInTheChosenLanguage()
         {
-            // 051's LinkManGridView (here on SearchContact) heads its columns with SETWINDOW's stored names, language keys
+            // LinkManGridView (here on SearchContact) heads its columns with SETWINDOW's stored names, language keys
             string name = "繁" + Guid.NewGuid().ToString("N").Substring(0, 8);
             CustomerContactTests.NewCustomer(name);
             using (WebFormsClient client = new WebFormsClient(site.BaseUrl))

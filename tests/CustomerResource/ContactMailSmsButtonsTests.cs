@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a contact's page (ContactsInfo) opens SendMail and SendSMS (toPerson=cust) from its 发邮件/发短信 buttons, and
+    /// A contact's page (ContactsInfo) opens SendMail and SendSMS (toPerson=cust) from its 发邮件/发短信 buttons, and
     /// the two pages take the contact's name, address or mobile and key from the fields of that page, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: further phones of a contact (ContactManTelList with the ContactManTelInfo form it opens): entered,
+    /// Further phones of a contact (ContactManTelList with the ContactManTelInfo form it opens): entered,
     /// changed, deleted; an empty number refused.
     /// </summary>
     [Collection("site")]

@@ -6,9 +6,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 051's contact controls, which no page of the project hosts: they open in CommonPage.aspx?Val=...
+    /// The contact controls, which no page of the project hosts: they open in CommonPage.aspx?Val=...
     /// with the contact's key: his base details (ContactManBaseInfo) and the customers he is related
-    /// to (ContactManRelateCust, ContactManAttachInfo), after a relation entered on 032's screen with a customer of the
+    /// to (ContactManRelateCust, ContactManAttachInfo), after a relation entered on CreateCustAndContactRel with a customer of the
     /// customer list, whose key (0000001…) the screen writes as a number.
     /// </summary>
     [Collection("site")]
@@ -39,7 +39,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 string link = Regex.Match(client.Html, "showModalDialog\\(&#39;([^&]*CreateCustAndContactRel.aspx\\?ccm_key=" + contact + ")&#39;").Groups[1].Value;
                 client.Get(new Uri(client.Location, link).PathAndQuery.TrimStart('/'));   // the link as the host page resolves it
                 Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
-                Assert.Contains("function selectCustomer(custNumId, custNameId)", client.Html);      // the … picker: 069's customer picker
+                Assert.Contains("function selectCustomer(custNumId, custNameId)", client.Html);      // the … picker: the customer picker
                 Assert.Contains("linkPath=CustomerResource/SelectCustomer_sub.aspx", client.Html);
                 client.Post(new Dictionary<string, string> { { "txtCustNum", other }, { "txtDepart", "销售部" },
                     { "txtZhiWu", "经理" }, { "txtLeader", "王五" }, { "radIsMain", "1" }, { "Button1", "x" } });

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 032: the contact search (CustomerRelation/SearchContact, with 051's LinkManGridView) and the
+    /// The contact search (CustomerRelation/SearchContact, with LinkManGridView) and the
     /// relation of a contact to another customer (ContactManManage/CreateCustAndContactRel), over HTTP.
     /// </summary>
     [Collection("site")]
@@ -57,7 +57,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             return new Dictionary<string, string> { { "txtName", name }, { "btnSearch", "x" } };
         }
 
-        /// <summary>A customer with a main contact and another one, entered on the contact screen (026).</summary>
+        /// <summary>A customer with a main contact and another one, entered on the contact screen.</summary>
         private static void NewContacts(WebFormsClient client, string name)
         {
             string custKey = CustomerContactTests.NewCustomer(name);

@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a customer's contacts: the contact form (ContactsInfo, a multipart form for the avatar) enters and
+    /// A customer's contacts: the contact form (ContactsInfo, a multipart form for the avatar) enters and
     /// changes them, the customer form's grids (ContactGrid, ContactAvatarGrid) and the contact list
     /// (ContactsInfoList, by a saved custom query of module 10020) show them; an empty name is refused.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 051/023: the new-customer form (CreateCustomer) and a customer's personal and business details (PersonalInfoNew,
+    /// The new-customer form (CreateCustomer) and a customer's personal and business details (PersonalInfoNew,
     /// Business) saved with the country their page script puts into the country select (中国, 1), as a browser posts them.
     /// </summary>
     [Collection("site")]

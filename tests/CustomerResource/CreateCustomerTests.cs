@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 051: a new customer with his contact person (CustomerManage/CreateCustomer, hosting 051's CreateCustomer), over HTTP.
+    /// A new customer with his contact person (CustomerManage/CreateCustomer, hosting the CreateCustomer control), over HTTP.
     /// </summary>
     [Collection("site")]
     public class CreateCustomerTests

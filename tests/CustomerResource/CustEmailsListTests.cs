@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a customer's further e-mail addresses listed (CustEmailsList, entries made in 069's CustEmailInfo):
+    /// A customer's further e-mail addresses listed (CustEmailsList, entries made in CustEmailInfo):
     /// one made the main address, the former main one taking its place, and one deleted.
     /// </summary>
     [Collection("site")]
@@ -51,7 +51,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             }
         }
 
-        /// <summary>069 CustEmailInfo's save button: its page function CheckEmailExist asks AutoCompleteAsyn
+        /// <summary>CustEmailInfo's save button: its page function CheckEmailExist asks AutoCompleteAsyn
         /// (checkcustmoreemailexists) whether the customer has the address already: 1 for one he has, 0 for a new one.</summary>
         [Fact]
         public void AnAddressTheCustomerHas_IsFoundBeforeSaving()

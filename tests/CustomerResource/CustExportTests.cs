@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
-    /// <summary>068: the customer export list (CustExport): customers listed by a saved query, the chosen ones handed to the export.</summary>
+    /// <summary>The customer export list (CustExport): customers listed by a saved query, the chosen ones handed to the export.</summary>
     [Collection("site")]
     public class CustExportTests
     {

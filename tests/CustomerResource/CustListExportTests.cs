@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the customer list export (CustListExport, opened from 068's CustExport with its condition): the chosen
+    /// The customer list export (CustListExport, opened from CustExport with its condition): the chosen
     /// columns of the chosen customers, as tab-separated text under an Excel type.
     /// </summary>
     [Collection("site")]

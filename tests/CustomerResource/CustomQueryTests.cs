@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 069: the customer module's saved custom queries (AdvancedCustomSearch): saved under a name, made the default,
+    /// The customer module's saved custom queries (AdvancedCustomSearch): saved under a name, made the default,
     /// deleted; a system query is not deleted, over HTTP.
     /// </summary>
     [Collection("site")]

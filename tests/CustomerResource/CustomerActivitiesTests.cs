@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the latest three activities of a customer on his card (RelateActivity), over HTTP.
+    /// The latest three activities of a customer on his card (RelateActivity), over HTTP.
     /// </summary>
     [Collection("site")]
     public class CustomerActivitiesTests

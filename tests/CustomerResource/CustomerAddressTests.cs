@@ -6,8 +6,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 051: a customer's addresses (CustomerManage/AddressInfo with AddressProperty): the main one of the customer
-    /// and further ones, entered and edited on 059's NewAddress, which can be deleted, over HTTP.
+    /// A customer's addresses (CustomerManage/AddressInfo with AddressProperty): the main one of the customer
+    /// and further ones, entered and edited on NewAddress, which can be deleted, over HTTP.
     /// </summary>
     [Collection("site")]
     public class CustomerAddressTests
@@ -19,7 +19,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             this.site = site;
         }
 
-        /// <summary>A further address, entered on 059's NewAddress (AddressProperty's new button).</summary>
+        /// <summary>A further address, entered on NewAddress (AddressProperty's new button).</summary>
         private static void NewAddress(WebFormsClient client, string custKey, string line)
         {
             client.Get("CustomerResource/CustomerManage/NewAddress.aspx?model=new&CustId=" + custKey);

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 059: a customer's alerts, listed on CustAlertsList (CustomerHead's alert button) and entered,
+    /// A customer's alerts, listed on CustAlertsList (CustomerHead's alert button) and entered,
     /// edited and viewed on the CustAlertInfo dialog it opens; deleted from the list.
     /// </summary>
     [Collection("site")]

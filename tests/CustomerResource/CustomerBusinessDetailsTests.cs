@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 044/023: a business customer's details (CustomerManage/Business, hosting 023's CustomerCustBusinessInfo):
+    /// A business customer's details (CustomerManage/Business, hosting CustomerCustBusinessInfo):
     /// the customer's row and the company particulars saved, over HTTP.
     /// </summary>
     [Collection("site")]

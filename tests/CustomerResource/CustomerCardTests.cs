@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the customer card: a customer created with his main contact (NewCustInfo), opened and changed (EditCustInfo),
+    /// The customer card: a customer created with his main contact (NewCustInfo), opened and changed (EditCustInfo),
     /// and refused without a name, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -7,8 +7,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// A customer's comments: 051's CustomerComments list on the customer's details (044's
-    /// PersonalInfoNew with 023's control) and 059's NewCustomerComments form it opens, new and edit.
+    /// A customer's comments: the CustomerComments list on the customer's details
+    /// (PersonalInfoNew with the CustInfoCustPersonalInfo control) and the NewCustomerComments form it opens, new and edit.
     /// </summary>
     [Collection("site")]
     public class CustomerCommentsTests

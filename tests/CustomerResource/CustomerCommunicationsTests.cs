@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: all communications with a customer (MoreCommunicateList): listed, one of the user's deleted, another employee's
+    /// All communications with a customer (MoreCommunicateList): listed, one of the user's deleted, another employee's
     /// kept out of reach, over HTTP.
     /// </summary>
     [Collection("site")]

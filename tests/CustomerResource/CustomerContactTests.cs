@@ -10,8 +10,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 026: a customer's contact (ContactManManage/AddCustomerContact: new, edit, show) and the comments
-    /// kept on him (051's ContactManComments on that screen, with 067's NewLinkComment), over HTTP.
+    /// A customer's contact (ContactManManage/AddCustomerContact: new, edit, show) and the comments
+    /// kept on him (ContactManComments on that screen, with NewLinkComment), over HTTP.
     /// </summary>
     [Collection("site")]
     public class CustomerContactTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: all contacts of a customer (MoreContactsList): another contact made the main one, the former main contact
+    /// All contacts of a customer (MoreContactsList): another contact made the main one, the former main contact
     /// deleted, a contact in use kept with the code's message, over HTTP.
     /// </summary>
     [Collection("site")]

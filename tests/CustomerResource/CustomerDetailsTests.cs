@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 044/023: a personal customer's details (CustomerManage/PersonalInfoNew, hosting 023's CustInfoCustPersonalInfo):
+    /// A personal customer's details (CustomerManage/PersonalInfoNew, hosting CustInfoCustPersonalInfo):
     /// the customer's row and his particulars saved, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 069: a customer's further e-mail address (CustEmailInfo): entered, changed, and refused empty, over HTTP.
+    /// A customer's further e-mail address (CustEmailInfo): entered, changed, and refused empty, over HTTP.
     /// </summary>
     [Collection("site")]
     public class CustomerEmailTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the mails of a customer on his card (RelationCustEmail) and all of them (MoreCustEmailList, one taken off the
+    /// The mails of a customer on his card (RelationCustEmail) and all of them (MoreCustEmailList, one taken off the
     /// customer), with a mail's attachment downloaded (EmailAttachmentDownload), over HTTP.
     /// </summary>
     [Collection("site")]

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 059: a customer's incomes, listed with their total on CustIncomeManager (the customer
+    /// A customer's incomes, listed with their total on CustIncomeManager (the customer
     /// details' income button) and entered, edited and viewed on the AddCustIncome dialog it opens.
     /// </summary>
     [Collection("site")]

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 044/023: a customer's contacts (CustomerManage/CustomerLinkMan, hosting 023's CustomerLinkMan): the list,
+    /// A customer's contacts (CustomerManage/CustomerLinkMan, hosting the CustomerLinkMan control): the list,
     /// the main contact chosen, a delete with nothing chosen, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 069: my customers (CustInfoList) and the customer selection (SelectCustomer_sub) listed by a saved custom
+    /// My customers (CustInfoList) and the customer selection (SelectCustomer_sub) listed by a saved custom
     /// query (AdvancedCustomSearch), a customer deleted, one with an order kept, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 059's customer merger (CustomerManage/CustMerger, opened by the merge button of 051's CustSearch on
+    /// The customer merger (CustomerManage/CustMerger, opened by the merge button of CustSearch on
     /// CustomerGeneral): two customers entered on CreateCustomer, their particulars on PersonalInfoNew,
     /// merged into the first one ticked, which keeps his values and takes the other's where his are empty.
     /// </summary>

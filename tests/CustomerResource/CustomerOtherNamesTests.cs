@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 059: a customer's other names, listed on CustOtherNameList (the customer details' name
+    /// A customer's other names, listed on CustOtherNameList (the customer details' name
     /// button; his own name first) and entered, edited and viewed on the CustOtherNameInfo dialog.
     /// </summary>
     [Collection("site")]

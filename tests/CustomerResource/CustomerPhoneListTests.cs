@@ -4,7 +4,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: further phones of a customer (ContactTelList with the ContactTelInfo form it opens): entered,
+    /// Further phones of a customer (ContactTelList with the ContactTelInfo form it opens): entered,
     /// changed, deleted; an empty number refused.
     /// </summary>
     [Collection("site")]

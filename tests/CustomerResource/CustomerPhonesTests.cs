@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 059: a customer's phones, listed on CustPhoneManager (the customer's main number first) and
+    /// A customer's phones, listed on CustPhoneManager (the customer's main number first) and
     /// entered, edited and viewed on the AddCustPhone dialog it opens; deleted from the list.
     /// </summary>
     [Collection("site")]
@@ -77,7 +77,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string key = CreateCustomerTests.NewCustomer(client, "电话" + Guid.NewGuid().ToString("N").Substring(0, 6), "0755-64");
-                client.Get("CustomerResource/ContactTelInfo.aspx?custkey=" + key + "&op=new");     // 070's form sets no SMS service
+                client.Get("CustomerResource/ContactTelInfo.aspx?custkey=" + key + "&op=new");     // the form sets no SMS service
                 client.Post(new Dictionary<string, string> { { "txtAreaCode", "0755" }, { "txtTel", "26000064" }, { "btnAdd", "保存" } });
                 client.Get(List + key);
                 client.Get(Form + "Action=EDIT&CustKey=" + key + "&PhoneKey=" + PhoneKey(client.Html, "26000064"));

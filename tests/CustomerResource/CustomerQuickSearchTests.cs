@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the customer search (CustSearchList): customers found by name, by phone and by contact, and a search without a
+    /// The customer search (CustSearchList): customers found by name, by phone and by contact, and a search without a
     /// condition refused with the code's message, over HTTP.
     /// </summary>
     [Collection("site")]

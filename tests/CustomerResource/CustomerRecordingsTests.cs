@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a customer's call recordings on his card (RecordGrid, the latest three), all of them (MoreCustRecordList, one
+    /// A customer's call recordings on his card (RecordGrid, the latest three), all of them (MoreCustRecordList, one
     /// taken off the customer) and one recording changed to another customer (RecordInfo), over HTTP.
     /// </summary>
     [Collection("site")]

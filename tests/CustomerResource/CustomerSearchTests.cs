@@ -6,8 +6,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 059's customer search page (CustomerGeneral, hosting 051's CustSearch): customers searched
-    /// by name and phone, opened, several taken at once ("more", read back on 059's Test page), deleted.
+    /// The customer search page (CustomerGeneral, hosting CustSearch): customers searched
+    /// by name and phone, opened, several taken at once ("more", read back on the CustomerManage/Test page), deleted.
     /// </summary>
     [Collection("site")]
     public class CustomerSearchTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 044: a customer's service page (CustomerManage/ServiceInfo): the complaints entered for him in 017's
+    /// A customer's service page (CustomerManage/ServiceInfo): the complaints entered for him in the
     /// complaint dialog, listed and deleted, over HTTP.
     /// </summary>
     [Collection("site")]

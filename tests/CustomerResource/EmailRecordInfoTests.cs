@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the e-mail view of the customer card (CustomerResource/EmailRecordInfo, opened from RelationCustEmail): the mail,
+    /// The e-mail view of the customer card (CustomerResource/EmailRecordInfo, opened from RelationCustEmail): the mail,
     /// its recipients and its attachment, which being gone sends the notice file; in edit mode a recipient's customer is
     /// cleared, over HTTP. The mail is entered directly, as the Outlook link stores it.
     /// </summary>

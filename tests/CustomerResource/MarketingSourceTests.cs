@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a new customer whose source (客户来源) is a marketing activity: NewCustInfo's picker (MarketAnalysis/SelectMarketing_sub)
+    /// A new customer whose source (客户来源) is a marketing activity: NewCustInfo's picker (MarketAnalysis/SelectMarketing_sub)
     /// lists the activities and returns the chosen one as "number|name", and the customer is saved with it, over HTTP.
     /// The activities are entered on MarketingInfo: one made effective and run, one only made effective.
     /// </summary>

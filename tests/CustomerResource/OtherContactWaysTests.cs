@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a contact's other ways of contact (OtherContactInfo): one kept for a contact being entered, the same one
+    /// A contact's other ways of contact (OtherContactInfo): one kept for a contact being entered, the same one
     /// refused, one saved for a contact and changed, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 023/044: the 编辑 button of a personal customer browsed on PersonalInfoNew leads, through CustomerInfoNew, to his
+    /// The 编辑 button of a personal customer browsed on PersonalInfoNew leads, through CustomerInfoNew, to his
     /// details ready to edit, over HTTP.
     /// </summary>
     [Collection("site")]

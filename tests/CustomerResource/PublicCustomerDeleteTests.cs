@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a customer of the public pool (CustPublicList) is chosen and deleted with the list's 删除 button, over HTTP.
+    /// A customer of the public pool (CustPublicList) is chosen and deleted with the list's 删除 button, over HTTP.
     /// </summary>
     [Collection("site")]
     public class PublicCustomerDeleteTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the public customers: an inactive customer given up on his card (EditCustInfo, set to public) is listed in the
+    /// The public customers: an inactive customer given up on his card (EditCustInfo, set to public) is listed in the
     /// public pool (CustPublicList, by a saved query of module 10090) and taken back; the limit of customers per salesman
     /// refuses a taking, over HTTP.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// The province and city selects of the customer card (070's NewCustInfo and EditCustInfo; ComplainInfo, RequestInfo and
+    /// The province and city selects of the customer card (NewCustInfo and EditCustInfo; ComplainInfo, RequestInfo and
     /// AddressInfo share the page functions of js/Region.js): a country's provinces and a province's cities come from the
     /// AutoCompleteAsyn host as the page script asks them, and the customer is saved with the province and city chosen.
     /// </summary>

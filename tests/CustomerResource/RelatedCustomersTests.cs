@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a customer's related customers: related (MoreCustRelList, as the customer selection fills the chosen one),
+    /// A customer's related customers: related (MoreCustRelList, as the customer selection fills the chosen one),
     /// shown on both cards (RelatonCustGrid), a relation removed, and a customer no longer there refused, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: customers allocated to a salesman: chosen in the allocation list (ResourceAllocList, by a saved query of module
+    /// Customers allocated to a salesman: chosen in the allocation list (ResourceAllocList, by a saved query of module
     /// 10030) and given to an employee entered on the employee form (ResetResourceInfo); a second allocation to the same
     /// employee refused, over HTTP.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the resource move (ResourceMoveList): the customers an employee owns, found by a saved custom query of module
+    /// The resource move (ResourceMoveList): the customers an employee owns, found by a saved custom query of module
     /// 10005 on the owner's name, sorted, and the chosen ones handed to the re-assignment (ResetResourceInfo), which moves them to another employee, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 044: a customer's purchases (CustomerManage/SalesInfo): the order found by date carries its number into the link
+    /// A customer's purchases (CustomerManage/SalesInfo): the order found by date carries its number into the link
     /// that opens the order (MarketingManagement/Orders/ViewOrder), over HTTP. The order is entered on the older
     /// order screen (CreateOrder), which writes it.
     /// </summary>

@@ -10,7 +10,7 @@ using static Lorrolio.CRMS.Tests.SendMail.SendMailHost;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the owners of a customer (SalesList, which the customer card opens): employees added with their relation, each
+    /// The owners of a customer (SalesList, which the customer card opens): employees added with their relation, each
     /// reminded, mailed 负责人提醒 (49) and the customer's contact 联系人提醒 (50) while their mail is switched on on
     /// EmailNoteInfo, and sent 49's SMS (the text SendSMS fills in for the contact) while its SMS is; a second add of the
     /// same employee refused; removed, but not one who still has an open sales opportunity with the customer, over HTTP.

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: a mail to a customer's contact (SendMail, through the company mail server): sent, kept among the mail records
+    /// A mail to a customer's contact (SendMail, through the company mail server): sent, kept among the mail records
     /// and in the customer's mails with the contact; the code's message without a mail server, over HTTP.
     /// </summary>
     [Collection("site")]

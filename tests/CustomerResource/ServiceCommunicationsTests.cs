@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 044: the communications on a customer's service page (CustomerManage/ServiceInfo), entered in 014's new-communication
+    /// The communications on a customer's service page (CustomerManage/ServiceInfo), entered in the new-communication
     /// dialog: listed with the links that open and edit them, and one deleted, over HTTP.
     /// </summary>
     [Collection("site")]

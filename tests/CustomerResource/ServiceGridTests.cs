@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the service panel of the customer card (ServiceGrid): the customer's newest three consultations and complaints,
+    /// The service panel of the customer card (ServiceGrid): the customer's newest three consultations and complaints,
     /// entered through the forms its buttons open, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -5,7 +5,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the customers of a calling number (ShowCustInfoByPhone): all customers with the number listed; a number of one
+    /// The customers of a calling number (ShowCustInfoByPhone): all customers with the number listed; a number of one
     /// customer opens his card at once, over HTTP.
     /// </summary>
     [Collection("site")]

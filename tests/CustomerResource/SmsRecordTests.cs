@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerResource
 {
     /// <summary>
-    /// 070: the SMS to a customer's contact (SendSMS through the SMS gateway stand-in) and its records: the customer card's
+    /// The SMS to a customer's contact (SendSMS through the SMS gateway stand-in) and its records: the customer card's
     /// SMS panel (SMSRecordGrid), the SMS list (SMSRecordList), the record form (SMSRecordInfo) that links it to another
     /// contact picked in SelectCCM, and the customer's full list (SMSRecordMore) that deletes one, over HTTP.
     /// </summary>

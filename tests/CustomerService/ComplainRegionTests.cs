@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerService
 {
     /// <summary>
-    /// 031 ComplainInfo: after the complaint type's postback the page calls its BindDDl, which asks the host again for the
+    /// ComplainInfo: after the complaint type's postback the page calls its BindDDl, which asks the host again for the
     /// province and city lists of the choice the hidden fields keep and selects it; the complaint is saved with that
     /// province and city, over HTTP.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerService
 {
     /// <summary>
-    /// 031: the complaints (ComplainList with the ComplainInfo form it opens, SelectComplain): complaints entered in
+    /// The complaints (ComplainList with the ComplainInfo form it opens, SelectComplain): complaints entered in
     /// ComplainInfo, listed by a saved custom query of the list, closed and reopened, deleted, chosen; over HTTP.
     /// </summary>
     [Collection("site")]

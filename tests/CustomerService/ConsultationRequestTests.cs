@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerService
 {
     /// <summary>
-    /// 031: consultations (RequestInfo entered from a customer, ConsulatinList listed by a saved custom query of module 20100, one closed and
+    /// Consultations (RequestInfo entered from a customer, ConsulatinList listed by a saved custom query of module 20100, one closed and
     /// kept from change, another deleted; SelectRequest chooses one; MoreRequstList lists a customer's consultations and complaints), over HTTP.
     /// </summary>
     [Collection("site")]

@@ -9,7 +9,7 @@ using static Lorrolio.CRMS.Tests.CustomerService.MailReceiverTests;
 namespace Lorrolio.CRMS.Tests.CustomerService
 {
     /// <summary>
-    /// 031: the group mail (GroupMailSend): the contacts found by a saved group-send query are all chosen (those who
+    /// The group mail (GroupMailSend): the contacts found by a saved group-send query are all chosen (those who
     /// refuse group mail left out) and the mail is sent; the unregistered install may not store a group mail, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -9,7 +9,7 @@ using static Lorrolio.CRMS.Tests.CustomerService.MailReceiverTests;
 namespace Lorrolio.CRMS.Tests.CustomerService
 {
     /// <summary>
-    /// 031 GroupMailSend: un-ticking 全选 empties the recipients and the page's CheckAllNoWithcheckBoxName un-ticks the
+    /// GroupMailSend: un-ticking 全选 empties the recipients and the page's CheckAllNoWithcheckBoxName un-ticks the
     /// contacts' boxes the postback brought back ticked; a send then mails nobody, over HTTP.
     /// </summary>
     [Collection("site")]

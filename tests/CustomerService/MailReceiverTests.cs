@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerService
 {
     /// <summary>
-    /// 031: the mail receivers (MailReceiverList with its MailReceiverAdd dialog): contacts found by a saved
+    /// The mail receivers (MailReceiverList with its MailReceiverAdd dialog): contacts found by a saved
     /// group-send query (module 3) are added, listed, deleted one by one and all at once, over HTTP.
     /// </summary>
     [Collection("site")]

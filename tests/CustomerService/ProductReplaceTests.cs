@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerService
 {
     /// <summary>
-    /// 031: the product replacement that a complaint's form opens (ProductReplace): the serial number of a carried-out
+    /// The product replacement that a complaint's form opens (ProductReplace): the serial number of a carried-out
     /// order's product is replaced and the change recorded with the complaint; an unknown or taken serial is refused.
     /// No screen in the build enters sales orders with serial numbers, so the order is written here.
     /// </summary>

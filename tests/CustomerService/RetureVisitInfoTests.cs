@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerService
 {
     /// <summary>
-    /// 031: 处理 and 回访 of a complaint and of a consultation (RetureVisitInfo, opened by ComplainInfo's and RequestInfo's
+    /// 处理 and 回访 of a complaint and of a consultation (RetureVisitInfo, opened by ComplainInfo's and RequestInfo's
     /// buttons): the record is written and listed on the complaint's or consultation's form; a record without a result is refused.
     /// </summary>
     [Collection("site")]

@@ -7,7 +7,7 @@ using static Lorrolio.CRMS.Tests.CustomerService.MailReceiverTests;
 namespace Lorrolio.CRMS.Tests.CustomerService
 {
     /// <summary>
-    /// 031: the SMS receivers (SMSReceiverList with its SMSReceiverAdd dialog): contacts with a mobile found by a
+    /// The SMS receivers (SMSReceiverList with its SMSReceiverAdd dialog): contacts with a mobile found by a
     /// saved group-send query are added with their mobile, listed apart from the mail receivers and deleted, over HTTP.
     /// </summary>
     [Collection("site")]

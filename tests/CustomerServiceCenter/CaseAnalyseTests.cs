@@ -8,9 +8,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 {
     /// <summary>
-    /// 040's case analysis: complaints by the product or employee complained about, and enquiries
-    /// by type, filtered by content and date. The complaints are entered in 017's complaint dialog,
-    /// the enquiries on 052's consultation form.
+    /// The case analysis: complaints by the product or employee complained about, and enquiries
+    /// by type, filtered by content and date. The complaints are entered in the complaint dialog,
+    /// the enquiries on the consultation form.
     /// </summary>
     [Collection("site")]
     public class CaseAnalyseTests
@@ -24,7 +24,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             this.site = site;
         }
 
-        /// <summary>A complaint against an employee (type 2), entered in 017's new-complaint dialog; one
+        /// <summary>A complaint against an employee (type 2), entered in the new-complaint dialog; one
         /// created on another day gets that date afterwards (the dialog stamps the present).</summary>
         private static string AddComplaint(WebFormsClient client, string custKey, string empNo, string content, DateTime created)
         {
@@ -45,7 +45,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 string cust = ConsultationTests.NewCustomer(client);
-                // Enquiries entered on 052's consultation form.
+                // Enquiries entered on the consultation form.
                 string enquiry = ConsultationTests.Enter(client, new[] { cust, ConsultationTests.Contact(cust) }, word + " 产品价格", "btnSave");
                 string otherType = ConsultationTests.Enter(client, new[] { cust, ConsultationTests.Contact(cust) }, word + " 服务时间", "btnSave", type: "2");
                 string first = AddComplaint(client, cust, "1", word + " 服务态度差", DateTime.Now);

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 {
     /// <summary>
-    /// 014's customer communications: the list with its filters, the new-communication dialog, the
+    /// The customer communications: the list with its filters, the new-communication dialog, the
     /// detail dialog that edits one, and deleting the user's own records. The customer is entered
     /// on the new-customer screen.
     /// </summary>

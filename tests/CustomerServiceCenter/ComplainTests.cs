@@ -10,7 +10,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 {
     /// <summary>
-    /// 017's customer complaints: the new-complaint dialog (saved, handled at once, or handed to an
+    /// The customer complaints: the new-complaint dialog (saved, handled at once, or handed to an
     /// employee), the list with its filters, editing and deleting a saved complaint, and the detail
     /// page. The customer with his contact and the product are entered on their screens; the complained-about employee is the administrator (EMP_EMP_NO 1).
     /// </summary>
@@ -36,7 +36,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             return key;
         }
 
-        /// <summary>A product entered on 062's product form; returns its number.</summary>
+        /// <summary>A product entered on the product form; returns its number.</summary>
         private string NewProduct()
         {
             string code = "P" + Guid.NewGuid().ToString("N").Substring(0, 12);
@@ -114,7 +114,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 Assert.Contains("打印机卡纸", page);
                 Assert.Contains("已更换", page);
                 Assert.Contains("showType('2')", client.Html);
-                // 028's detail control: a complaint handed over shows the employee it went to.
+                // The detail control: a complaint handed over shows the employee it went to.
                 client.Get("CustomerServiceCenter/Complain/ComplainDetail.aspx?CMPNO=" + handedOver);
                 Assert.Matches("id=\"ComplainDetail1_lblToEmployee\">admin<", client.Html);
                 Assert.Contains("showType('1')", client.Html);

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 {
     /// <summary>
-    /// 052's consultations: entered on NewConsulatin (opened for a customer, as the customer's
+    /// The consultations: entered on NewConsulatin (opened for a customer, as the customer's
     /// service page opens it), listed and searched on Consulatin, edited and deleted while untouched.
     /// </summary>
     [Collection("site")]
@@ -30,7 +30,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             return Regex.Match(input, "value=\"([^\"]*)\"").Groups[1].Value;
         }
 
-        /// <summary>A customer named 客户KEY, himself his contact (0755-1234), entered on 051's new-customer screen; returns his key.</summary>
+        /// <summary>A customer named 客户KEY, himself his contact (0755-1234), entered on the new-customer screen; returns his key.</summary>
         internal static string NewCustomer(WebFormsClient client)
         {
             client.Get("CustomerResource/CustomerManage/CreateCustomer.aspx");
@@ -46,7 +46,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             return Convert.ToString(db.ExecuteScalar("SELECT MIN(CCM_KEY) FROM CUST_CONTACTMAN WHERE CCM_CUST_KEY = '" + custKey + "'"));
         }
 
-        /// <summary>A customer with one more contact (entered on 026's contact form); returns the customer key and the contact key.</summary>
+        /// <summary>A customer with one more contact (entered on the contact form); returns the customer key and the contact key.</summary>
         internal static string[] CustomerWithContact(WebFormsClient client, string name)
         {
             string custKey = CreateCustomerTests.NewCustomer(client, name, "0755-1234");
@@ -116,7 +116,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 client.Get(Regex.Match(client.Html, "var url = '/([^']*)'").Groups[1].Value);
                 Assert.Equal("/" + "CustomerServiceCenter/Consultation/ConsulatinDetail.aspx", client.Location.AbsolutePath);
                 Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
-                // It hosts 028's detail control: the consultation's number, content and result.
+                // It hosts the detail control: the consultation's number, content and result.
                 Assert.Contains("<span id=\"ConsulatinDetail1_lblServiceNO\">" + handled + "</span>", client.Html);
                 Assert.Matches(">\\s*保修多久</textarea>", client.Html);
                 Assert.Matches(">\\s*保修一年</textarea>", client.Html);

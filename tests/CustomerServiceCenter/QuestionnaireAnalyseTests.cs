@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 {
     /// <summary>
-    /// 055's analysis of a finished questionnaire: ReSearchAnalyse (the list's analyse button)
+    /// The analysis of a finished questionnaire: ReSearchAnalyse (the list's analyse button)
     /// counts the customers who answered and each option's share, JoinCustList lists those
     /// customers and ViewCustAnswer shows one's answers. The customers are entered on the new-customer
     /// screen and answer on the questionnaire's page (as in QuestionnaireAnswerTests).

@@ -8,8 +8,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 {
     /// <summary>
-    /// 055's Result: a finished questionnaire answered for a customer chosen on the review's head
-    /// (ReviewHead opens 059's customer search, CustomerGeneral?SearchType=search), its saved page
+    /// Result: a finished questionnaire answered for a customer chosen on the review's head
+    /// (ReviewHead opens the customer search, CustomerGeneral?SearchType=search), its saved page
     /// posted to Result, the answers counted by the analysis; a customer answers once.
     /// </summary>
     [Collection("site")]

@@ -7,9 +7,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 {
     /// <summary>
-    /// 055's questionnaires: entered on Investigate (the market flow's "new questionnaire" dialog),
+    /// The questionnaires: entered on Investigate (the market flow's "new questionnaire" dialog),
     /// listed, searched and deleted on QuestionnireList (the market flow's link), their questions
-    /// entered and edited on AddQuestion (028's question controls), listed on Question/QuestionList
+    /// entered and edited on AddQuestion (the question controls), listed on Question/QuestionList
     /// and the questionnaire finished there, then reviewed.
     /// </summary>
     [Collection("site")]

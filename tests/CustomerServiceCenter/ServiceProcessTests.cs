@@ -9,11 +9,11 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
 {
     /// <summary>
-    /// 050's service process and visits: complaints handed to the administrator (017's dialog) wait in
+    /// The service process and visits: complaints handed to the administrator (the complaint dialog) wait in
     /// the process list, are processed (and, where execution is asked, executed) in its dialogs, then
     /// visited from the visit list. The customer with his contact is entered on the new-customer screen
     /// (the visit form's own customer CUST0047, a key no screen gives, as a row); so is the executor,
-    /// whom the process dialog picks in 034's employee selector, not in the build either.
+    /// whom the process dialog picks in the employee selector, not in the build either.
     /// </summary>
     [Collection("site")]
     public class ServiceProcessTests
@@ -38,7 +38,7 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
             return key;
         }
 
-        /// <summary>A complaint handed to the administrator in 017's dialog: its number.</summary>
+        /// <summary>A complaint handed to the administrator in the complaint dialog: its number.</summary>
         internal static string HandedOver(WebFormsClient client, string cust, string content)
         {
             client.Get("CustomerServiceCenter/Complain/NewComplain.aspx?Action=ADD&CustKey=" + cust);

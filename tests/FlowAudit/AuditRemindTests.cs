@@ -17,7 +17,7 @@ using static Lorrolio.CRMS.Tests.SendMail.SendMailHost;
 namespace Lorrolio.CRMS.Tests.FlowAudit
 {
     /// <summary>
-    /// AuditRemind (001): the approval reminders of an order, a quotation and a visit, each built from its
+    /// AuditRemind: the approval reminders of an order, a quotation and a visit, each built from its
     /// SET_REMID_MSG template and the rows it names, sent through the enabled Mail_Setting row's server.
     /// </summary>
     [Collection("site")]

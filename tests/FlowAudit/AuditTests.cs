@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.FlowAudit
 {
     /// <summary>
-    /// 057's Audit page: orders submitted on NewOrder to a two-phase flow whose auditor is the administrator; one is passed
+    /// The Audit page: orders submitted on NewOrder to a two-phase flow whose auditor is the administrator; one is passed
     /// through both phases from MyAuditting (after the first pass MyAudited offers its 重审), the other refused from the
     /// home page's to-do link. The records, the audit and the order's audit state follow; 提交审核 mails the first node's auditor
     /// and the last pass the order's creator the seeded 订单审核进度通知 (the order's audit has moved on, not that it is audited),
@@ -196,7 +196,7 @@ namespace Lorrolio.CRMS.Tests.FlowAudit
                     Assert.Contains("价格可以", client.Html);
                     Assert.Contains("同意签约", client.Html);
                     Assert.Contains("审核通过", client.Html);
-                    // An attachment of the first audit is listed and downloads through 062's DownloadFile.
+                    // An attachment of the first audit is listed and downloads through DownloadFile.
                     string folder = System.IO.Path.Combine(SiteFixture.Root, "web", "UploadFiles");
                     System.IO.Directory.CreateDirectory(folder);
                     System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "audit-" + name + ".txt"), "AUDIT-ATT");

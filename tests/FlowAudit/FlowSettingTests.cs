@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.FlowAudit
 {
-    /// <summary>057's FlowSetting: the flows a department (from 062's DepartmentSet) or an employee may use, by type
+    /// <summary>FlowSetting: the flows a department (from DepartmentSet) or an employee may use, by type
     /// (FLOW_DEPT, FLOW_USER). A department's choice can go down to its departments and to their employees.</summary>
     [Collection("site")]
     public class FlowSettingTests

@@ -6,9 +6,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.FlowAudit
 {
     /// <summary>
-    /// 057: audit flows: a flow and its nodes entered on FlowInfo (new, then edit), listed on ViewFlow.
+    /// Audit flows: a flow and its nodes entered on FlowInfo (new, then edit), listed on ViewFlow.
     /// (A browser posts a checked box as "on"; the test client posts the box's empty value, so the tests give "on".)
-    /// The nodes here have no auditors; AuditedFlow picks them in the employee selection dialogs (SelectEmployee, 062's MuiltEmp).
+    /// The nodes here have no auditors; AuditedFlow picks them in the employee selection dialogs (SelectEmployee, MuiltEmp).
     /// </summary>
     [Collection("site")]
     public class FlowTests

@@ -5,8 +5,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.FlowAudit
 {
     /// <summary>
-    /// 057: the audits I have audited (MyAudited) and taking back my pass (ReAudit, opened from MyAudited).
-    /// The contracts are made from orders on 061's ContractInfo and submitted there to contract flows of FlowInfo/FlowSetting, passed on Audit.
+    /// The audits I have audited (MyAudited) and taking back my pass (ReAudit, opened from MyAudited).
+    /// The contracts are made from orders on ContractInfo and submitted there to contract flows of FlowInfo/FlowSetting, passed on Audit.
     /// </summary>
     [Collection("site")]
     public class MyAuditedTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.FlowAudit
 {
     /// <summary>
-    /// 057: the audits waiting for me (MyAuditting: search by number, type, state) and an audit's record (AuditRecord).
+    /// The audits waiting for me (MyAuditting: search by number, type, state) and an audit's record (AuditRecord).
     /// The audits stand as rows: the order, quotation and contract screens that submit them are not in the build.
     /// </summary>
     [Collection("site")]

@@ -7,8 +7,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// A campaign saved on 025's MarketingInfo with a principal chosen in the people picker, put in force and executed,
-    /// is found by 033's campaign search (SearchMarketing.aspx, MarketFlow's link) with its principal and its state 执行,
+    /// A campaign saved on MarketingInfo with a principal chosen in the people picker, put in force and executed,
+    /// is found by the campaign search (SearchMarketing.aspx, MarketFlow's link) with its principal and its state 执行,
     /// and its number there opens it in MarketingInfo; an unsent one opened for edit from the search is saved.
     /// </summary>
     [Collection("site")]

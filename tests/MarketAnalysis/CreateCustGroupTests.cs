@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// 025's new customer group (CreateCustGroup.aspx, opened from CustGroupList): a condition on the customer name
+    /// The new customer group (CreateCustGroup.aspx, opened from CustGroupList): a condition on the customer name
     /// built, joined into the final expression, its customers counted, the group saved and listed; a group on the name and
     /// the city (the city's row clicked: its own post back); no name and a name taken give the code's messages.
     /// </summary>

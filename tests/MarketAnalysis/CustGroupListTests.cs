@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// 025's customer group list (CustGroupList.aspx): groups made on 038's CreateCustomerGroup searched by name,
+    /// The customer group list (CustGroupList.aspx): groups made on CreateCustomerGroup searched by name,
     /// one deleted, one a promotion uses kept. The promotion is entered on the promotion form (CreateOrEditPromotion).
     /// </summary>
     [Collection("site")]

@@ -7,8 +7,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// The customer-group pages 025 opens: CustGroupList's group link and CreateCustGroup's 查看客户 open the group in
-    /// 038's CustomerGroupProfile with its customers; the promotion form's 查看相关客户 opens ParticipateTestCustList with
+    /// The customer-group pages the MarketAnalysis screens open: CustGroupList's group link and CreateCustGroup's 查看客户 open the group in
+    /// CustomerGroupProfile with its customers; the promotion form's 查看相关客户 opens ParticipateTestCustList with
     /// the customers a launched promotion reached.
     /// </summary>
     [Collection("site")]

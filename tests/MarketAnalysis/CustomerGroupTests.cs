@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// 038: customer groups. CreateCustomerGroup with its condition built in the LogicExpression dialog,
+    /// Customer groups. CreateCustomerGroup with its condition built in the LogicExpression dialog,
     /// the list ShowCustomerGroup, the group's CustomerGroupProfile and the dialog SelectCustomerGroup; a condition on the
     /// customer's creation date, entered in the dialog's date box.
     /// </summary>

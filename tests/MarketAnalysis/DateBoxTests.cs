@@ -4,7 +4,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// The read-only date boxes of 004's report controls (and 038's LogicExpression, 011's and 033's searches) call
+    /// The read-only date boxes of the report controls (and LogicExpression, the searches of MarketAnalysis/Promotion and SearchMarketing) call
     /// calendar() on click: the page loads the shared Javascripts/calendar.js, which hands the box to the WdatePicker
     /// stand-in: it puts the date asked for into the box (a mistyped one leaves the box as it was).
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// 025's competitors: FellowTraderInfo (add, edit, view) and FellowTraderList listed by a saved custom
+    /// The competitors: FellowTraderInfo (add, edit, view) and FellowTraderList listed by a saved custom
     /// query of module 40040 (AdvancedCustomSearch), one deleted, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -8,8 +8,8 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
-    /// <summary>003's Print.aspx given a list's reportID: the list the user searched (064's ProductSearch, which stores its
-    /// query, head and filters through 076's Service; 014's Communication, whose data class stores the query under an alias
+    /// <summary>Print.aspx given a list's reportID: the list the user searched (ProductSearch, which stores its
+    /// query, head and filters through Lorrolio.CRMS.Common's Service; Communication, whose data class stores the query under an alias
     /// of the list's function) printed under its column heads.</summary>
     [Collection("site")]
     public class ListPrintTests

@@ -6,8 +6,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// The market analysis reports (066's CustomerAnalysis and ProductAnalysis with 004's report controls, and
-    /// the ReportData dialog): lost and active customers, a product's sales by month, a 062 product picked in 064's
+    /// The market analysis reports (CustomerAnalysis and ProductAnalysis with the report controls, and
+    /// the ReportData dialog): lost and active customers, a product's sales by month, a product picked in the product
     /// search dialog, the code's checks.
     /// </summary>
     [Collection("site")]
@@ -19,7 +19,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         {
             this.site = site;
             // Old-generation customers and orders stay rows: no screen writes an order's effective date, and a customer's close date only
-            // as the moment an order is saved (the months counted here are set ones); the product is entered on 062's product form.
+            // as the moment an order is saved (the months counted here are set ones); the product is entered on the product form.
             foreach (string sql in new[] {
                 "DELETE FROM ORDERITEM WHERE ODIT_NO IN (N'MAO1', N'MAO2', N'MAO3')", "DELETE FROM ORDERMAST WHERE ODMT_NO IN (N'MAO1', N'MAO2', N'MAO3')",
                 "DELETE FROM CUST WHERE CUST_KEY IN (N'900000101', N'900000102')", "DELETE FROM PRODUCT WHERE PROD_PROD_NO = N'MAP1'",
@@ -87,7 +87,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
             {
                 client.Get("MarketAnalysis/Reports/ProductAnalysis.aspx");
-                // The product search dialog (064) leaves its choice in the hidden field.
+                // The product search dialog leaves its choice in the hidden field.
                 client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "menuNav" }, { "__EVENTARGUMENT", "3" } });
                 Dictionary<string, string> form = Query("RptSingleProductSalesQuantity", "2031-01-01", "2031-03-31");
                 form["RptSingleProductSalesQuantity$hfProductID"] = "MAP1";

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// 038: market segments. ShowMarketSegment with the fields a segment may test, its segments made in
+    /// Market segments. ShowMarketSegment with the fields a segment may test, its segments made in
     /// CreateMarketSegment (the condition built in LogicExpression), saved, and one seen in MarketSegmentProfile.
     /// </summary>
     [Collection("site")]

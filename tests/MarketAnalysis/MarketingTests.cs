@@ -10,7 +10,7 @@ using static Lorrolio.CRMS.Tests.SendMail.SendMailHost;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// 025's marketing campaigns: MarketingInfo (saved, put in force, executed), MarketingList listed by a saved
+    /// The marketing campaigns: MarketingInfo (saved, put in force, executed), MarketingList listed by a saved
     /// custom query of module 40050 (a new one deleted, one in force kept), SelectMarketing (an executed one chosen), over HTTP;
     /// one submitted to a two-node flow (提交审核) and passed at the first on Audit mails and texts the second node's auditor (AuditRemind's 67).
     /// </summary>

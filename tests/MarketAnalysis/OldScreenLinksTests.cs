@@ -8,7 +8,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
     /// The older screens' links to the promotion and campaign forms open the newer forms: MarketFlow's 新建市场推广 and
-    /// 新建推广方案 (MarketingInfo, CreateOrEditPromotion), 011's PromotionList edit and view links (CreateOrEditPromotion).
+    /// 新建推广方案 (MarketingInfo, CreateOrEditPromotion), Promotion/PromotionList's edit and view links (CreateOrEditPromotion).
     /// </summary>
     [Collection("site")]
     public class OldScreenLinksTests

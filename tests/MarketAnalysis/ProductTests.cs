@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
-    /// <summary>064's older product screens: ProductCreate.aspx (a multipart form, for its picture), ProductSearch.aspx
+    /// <summary>The older product screens: ProductCreate.aspx (a multipart form, for its picture), ProductSearch.aspx
     /// (search, delete) and ProdPicture.aspx (the picture's bytes).</summary>
     [Collection("site")]
     public class ProductTests

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
-    /// <summary>064's ProductSearch: a product's number opens it read-only in ProductCreate through the page's ShowProd.</summary>
+    /// <summary>ProductSearch: a product's number opens it read-only in ProductCreate through the page's ShowProd.</summary>
     [Collection("site")]
     public class ProductViewTests
     {

@@ -8,12 +8,12 @@ using static Lorrolio.CRMS.Tests.SendMail.SendMailHost;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// 025's promotion form (CreateOrEditPromotion.aspx, opened from PromotionList) with the dialogs it opens: 062's
+    /// The promotion form (CreateOrEditPromotion.aspx, opened from PromotionList) with the dialogs it opens:
     /// SelectProduct (over a saved custom search of module 90030) and SelectCustGroup, and the trial customer group
     /// dialog (AddTestCustGroup). A promotion entered, edited and viewed; a trial group's checks; a trial, a launch
     /// (which mails 市场推广通知 (40) to the group's contacts while its mail is switched on on EmailNoteInfo) and the end
     /// of a promotion, and a page whose promotion was launched meanwhile. Customers are entered as
-    /// rows (their screens are not in the build), products on 062's ProductInfo, groups on CreateCustGroup.
+    /// rows (their screens are not in the build), products on ProductInfo, groups on CreateCustGroup.
     /// </summary>
     [Collection("site")]
     public class PromotionFormTests
@@ -27,7 +27,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             this.site = site;
         }
 
-        /// <summary>A product entered on 062's product form (ProductInfo), picked on SelectProduct through a saved custom search of its number.</summary>
+        /// <summary>A product entered on the product form (ProductInfo), picked on SelectProduct through a saved custom search of its number.</summary>
         private static void PickProduct(WebFormsClient client, string tag)
         {
             NewProduct(client.Location.GetLeftPart(UriPartial.Authority) + "/", "PF" + tag, "打印机", "100");
@@ -40,7 +40,7 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             Assert.Contains("window.returnValue = true;window.close();", client.Html);
         }
 
-        /// <summary>A product entered on 062's product form (ProductInfo).</summary>
+        /// <summary>A product entered on the product form (ProductInfo).</summary>
         internal static void NewProduct(string baseUrl, string no, string name, string price)
         {
             using (System.Net.Http.HttpClient http = Lorrolio.CRMS.Tests.SystemSetting.ProductInfoTests.LoggedIn(baseUrl))

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// 025's promotion list (PromotionList.aspx) listed by a saved custom query of module 40020: a new promotion
+    /// The promotion list (MarketAnalysis/PromotionList.aspx) listed by a saved custom query of module 40020: a new promotion
     /// deleted, a running one kept. Promotions are entered and launched on the promotion form (CreateOrEditPromotion).
     /// </summary>
     [Collection("site")]

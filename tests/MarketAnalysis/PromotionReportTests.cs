@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
-    /// <summary>025's promotion report (PromotionReport.aspx): the period it is given, printed through Print.aspx.</summary>
+    /// <summary>The promotion report (PromotionReport.aspx): the period it is given, printed through Print.aspx.</summary>
     [Collection("site")]
     public class PromotionReportTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
-    /// <summary>The promotion statistic (066's MarketAnalysis/Promotion/Default.aspx): per customer group, who bought the promotion's products in the period.</summary>
+    /// <summary>The promotion statistic (MarketAnalysis/Promotion/Default.aspx): per customer group, who bought the promotion's products in the period.</summary>
     [Collection("site")]
     public class PromotionStatisticTests
     {

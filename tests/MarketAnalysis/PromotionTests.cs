@@ -7,9 +7,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// 011's promotions: the promotion list (search, delete), a customer's cross-sells with their
+    /// The promotions of MarketAnalysis/Promotion: the promotion list (search, delete), a customer's cross-sells with their
     /// detail dialog, and the test customers of a promotion. Promotions, their cross-sell prompts and
-    /// customers are entered as rows (the customer screens are not in the build), products on 062's ProductInfo.
+    /// customers are entered as rows (the customer screens are not in the build), products on ProductInfo.
     /// </summary>
     [Collection("site")]
     public class PromotionTests

@@ -7,8 +7,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
     /// <summary>
-    /// 025's cross-sell screen (PromotionXsell.aspx?CustKey=...): a customer's current offers, one refused with a
-    /// reason and saved with an activity. Customers, promotions and their offers are entered as rows, products on 062's ProductInfo.
+    /// The cross-sell screen (PromotionXsell.aspx?CustKey=...): a customer's current offers, one refused with a
+    /// reason and saved with an activity. Customers, promotions and their offers are entered as rows, products on ProductInfo.
     /// </summary>
     [Collection("site")]
     public class PromotionXsellTests

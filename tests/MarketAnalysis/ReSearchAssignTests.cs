@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
-    /// <summary>ReSearchAssign (007): the published questionnaires, page by page, assigned to a customer group and taken off it.</summary>
+    /// <summary>ReSearchAssign: the published questionnaires, page by page, assigned to a customer group and taken off it.</summary>
     [Collection("site")]
     public class ReSearchAssignTests
     {
@@ -16,8 +16,8 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
         public ReSearchAssignTests(SiteFixture site)
         {
             this.site = site;
-            // The customer groups are entered on 038's CreateCustomerGroup (NewGroups), the market segment on 038's
-            // ShowMarketSegment, the questionnaires on 055's Investigate (with a question, published by QuestionList's finish).
+            // The customer groups are entered on CreateCustomerGroup (NewGroups), the market segment on
+            // ShowMarketSegment, the questionnaires on Investigate (with a question, published by QuestionList's finish).
             SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM INV_CUST_GRP_REL WHERE CG_CUST_GRP_KEY IN (SELECT CG_CUST_GRP_KEY FROM CUSTOMER_GROUP WHERE CG_GRP_DESC LIKE N'RSA group %'); "
                 + "DELETE FROM CUSTOMER_GROUP WHERE CG_GRP_DESC LIKE N'RSA group %'; DELETE FROM INVESTIGATION WHERE INV_NAME LIKE N'RSA %'");
             using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.MarketAnalysis
 {
-    /// <summary>033's older marketing search (class SharchMarketing, at SearchMarketing.aspx, the URL MarketFlow opens): search, page and delete campaigns.
+    /// <summary>The older marketing search (class SharchMarketing, at SearchMarketing.aspx, the URL MarketFlow opens): search, page and delete campaigns.
     /// The campaigns (of the older generation's states) go in through MarketingBA.InsertMarketData.</summary>
     [Collection("site")]
     public class SharchMarketingTests

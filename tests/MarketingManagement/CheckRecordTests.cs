@@ -8,8 +8,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketingManagement
 {
     /// <summary>
-    /// 006's check record (ViewCheckRecord) shows an order's latest two review (type 0) or approval (type 1)
-    /// opinions. Its hosts, the order pages of 072, are not in the build yet, and it opens only with the order
+    /// The check record (ViewCheckRecord) shows an order's latest two review (type 0) or approval (type 1)
+    /// opinions. Its hosts, the order pages of MarketingManagement/Orders, are not in the build yet, and it opens only with the order
     /// number and type they give it: tested through the business class it calls (OrderBLL.GetOrderOpinion), on
     /// opinions the order's review and approval (OrderBLL.updateOrderCheck/updateOrderAudi) write.
     /// </summary>

@@ -12,7 +12,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketingManagement
 {
     /// <summary>
-    /// 006's contract list (ContractSearche, in CommonPage): search, delete. No screen in the build enters
+    /// The contract list (ContractSearche, in CommonPage): search, delete. No screen in the build enters
     /// contracts (NewContract.ascx is not in the code): they are entered through ContractBLL.Save, their
     /// customers as rows.
     /// </summary>

@@ -9,9 +9,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketingManagement
 {
     /// <summary>
-    /// 072's orders: CreateOrder.aspx with its item dialog (OrderItem.aspx, whose product comes from 064's
+    /// The orders: CreateOrder.aspx with its item dialog (OrderItem.aspx, whose product comes from
     /// ProductSearch.aspx), the list SearchOrder.aspx and the view ViewOrder.aspx. The customer and its sales
-    /// chance come as 030's tests enter them; the products are entered on 064's ProductCreate.
+    /// chance come as SalesChanceTests enters them; the products are entered on ProductCreate.
     /// </summary>
     [Collection("site")]
     public class OrderTests
@@ -42,7 +42,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
             typeof(WebFormsClient).GetProperty("Location").SetValue(client, location);
         }
 
-        /// <summary>A product with the given name and price entered on 064's ProductCreate (one of an earlier run removed first); its number.</summary>
+        /// <summary>A product with the given name and price entered on ProductCreate (one of an earlier run removed first); its number.</summary>
         private string Product(string name, string price)
         {
             db.ExecuteNonqueryWithParam("DELETE FROM PRODUCT WHERE PROD_SHORT_DESC = @n", new SqlParameter("@n", name));
@@ -140,7 +140,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
             }
         }
 
-        /// <summary>The order flow of the system settings (SYSSLB 4 check, 5 approval: Y/N), as 034's settings page keeps it.</summary>
+        /// <summary>The order flow of the system settings (SYSSLB 4 check, 5 approval: Y/N), as SysBaseSetting keeps it.</summary>
         private static void Flow(string check, string approve)
         {
             db.ExecuteNonqueryWithParam("UPDATE SYSSLB SET SY_VALUE = @c WHERE SY_NO = 4; UPDATE SYSSLB SET SY_VALUE = @a WHERE SY_NO = 5",

@@ -9,8 +9,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketingManagement
 {
     /// <summary>
-    /// 063: a contract's payment terms (PaymentQuomodo, in CommonPage) with 006's edit form. No screen in
-    /// the build enters contracts: the contract comes through ContractBLL, as 010's tests enter it.
+    /// A contract's payment terms (PaymentQuomodo, in CommonPage) with the edit form. No screen in
+    /// the build enters contracts: the contract comes through ContractBLL, as PrintTests enters it.
     /// </summary>
     [Collection("site")]
     public class PaymentTermsTests
@@ -55,7 +55,7 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
 
                 client.Get(List + "&No=PQ-SC1");
                 Assert.Equal(new[] { "30/300.00", "70/700.00" }, Percents(client.Html));
-                Assert.Contains("AddPaymentQuomodo.ascx", client.Html);   // the add button opens 006's dialog
+                Assert.Contains("AddPaymentQuomodo.ascx", client.Html);   // the add button opens its dialog
 
                 // Edit the second term: the form opens with its values; the code's checks hold.
                 client.Post(new Dictionary<string, string> { { "ctl02$gv_Payment$ctl03$ibtnEdit.x", "1" }, { "ctl02$gv_Payment$ctl03$ibtnEdit.y", "1" } });

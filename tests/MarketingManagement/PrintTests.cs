@@ -10,7 +10,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketingManagement
 {
     /// <summary>
-    /// 010: the print pages of an order (with its Excel export), a contract (with its Word export) and a
+    /// The print pages of an order (with its Excel export), a contract (with its Word export) and a
     /// quotation. No screen in the build enters orders, contracts or quotations yet: the orders and the
     /// contract are entered through their business classes (OrderBLL, ContractBLL), the quotation as rows.
     /// </summary>

@@ -7,8 +7,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketingManagement
 {
     /// <summary>
-    /// 063: a quotation's products (QuotationPorducts, in CommonPage) with 006's add dialog
-    /// (AddQuotationPorducts) and its product lookup. The products are entered on 064's ProductCreate.
+    /// A quotation's products (QuotationPorducts, in CommonPage) with the add dialog
+    /// (AddQuotationPorducts) and its product lookup. The products are entered on ProductCreate.
     /// </summary>
     [Collection("site")]
     public class QuotationProductsTests

@@ -11,9 +11,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketingManagement
 {
     /// <summary>
-    /// 006's quotation list (QuotationSearche, in CommonPage) with its view (ViewQuotation): search, paging,
+    /// The quotation list (QuotationSearche, in CommonPage) with its view (ViewQuotation): search, paging,
     /// view, delete. No screen in the build enters quotations (Quotation.ascx is not in the code): they are
-    /// entered as rows, as 010's print test does.
+    /// entered as rows, as PrintTests does.
     /// </summary>
     [Collection("site")]
     public class QuotationSearchTests

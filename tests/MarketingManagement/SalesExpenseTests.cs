@@ -5,7 +5,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.MarketingManagement
 {
     /// <summary>
-    /// 006's sales expenses: the list (VenditionExpenditureSearche) and its new dialog (NewVenditionExpenditure),
+    /// The sales expenses: the list (VenditionExpenditureSearche) and its new dialog (NewVenditionExpenditure),
     /// both in CommonPage. The dialog's handlers are empty in the code, and the list searches the dictionary
     /// table by the expense's columns, which it does not hold: a search finds nothing and the list shows its
     /// empty row.

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Protection
 {
     /// <summary>
-    /// 005: a USB key bound to an employee, listed, disabled and enabled, its passwords changed, and unbound. The key
+    /// A USB key bound to an employee, listed, disabled and enabled, its passwords changed, and unbound. The key
     /// is read by the page script, which is not rebuilt: the tests open the pages with the id a key gives.
     /// </summary>
     [Collection("site")]

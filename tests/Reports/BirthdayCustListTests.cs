@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the customer birthdays report (Reports/BirthdayCustList.aspx) over customers and contacts entered on
+    /// <summary>The customer birthdays report (Reports/BirthdayCustList.aspx) over customers and contacts entered on
     /// CreateCustomer and AddCustomerContact.</summary>
     [Collection("site")]
     public class BirthdayCustListTests

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the customer complaints report (Reports/CustComplaintList.aspx) on complaints entered in ComplainInfo (031).</summary>
+    /// <summary>The customer complaints report (Reports/CustComplaintList.aspx) on complaints entered in ComplainInfo.</summary>
     [Collection("site")]
     public class CustComplaintListTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the customer value distribution (Reports/CustFromList.aspx) of customers entered on CreateCustomer.</summary>
+    /// <summary>The customer value distribution (Reports/CustFromList.aspx) of customers entered on CreateCustomer.</summary>
     [Collection("site")]
     public class CustFromListTests
     {

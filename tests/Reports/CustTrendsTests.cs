@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the customer trends report (Reports/CustTrends.aspx): new customers entered on CreateCustomer counted per month and year.</summary>
+    /// <summary>The customer trends report (Reports/CustTrends.aspx): new customers entered on CreateCustomer counted per month and year.</summary>
     [Collection("site")]
     public class CustTrendsTests
     {

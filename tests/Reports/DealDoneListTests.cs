@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the deals done report (Reports/DealDoneList.aspx); the customer is entered on CreateCustomer, his orders on NewOrder.</summary>
+    /// <summary>The deals done report (Reports/DealDoneList.aspx); the customer is entered on CreateCustomer, his orders on NewOrder.</summary>
     [Collection("site")]
     public class DealDoneListTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the expense statistics (Reports/ExpenseStatistics.aspx) over costs entered on 071's CostInfo.</summary>
+    /// <summary>The expense statistics (Reports/ExpenseStatistics.aspx) over costs entered on CostInfo.</summary>
     [Collection("site")]
     public class ExpenseStatisticsTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the new customers report (Reports/NewCustList.aspx) over customers entered on CreateCustomer.</summary>
+    /// <summary>The new customers report (Reports/NewCustList.aspx) over customers entered on CreateCustomer.</summary>
     [Collection("site")]
     public class NewCustListTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the visits-out statistics (Reports/OutStatistics.aspx); the customer is entered on CreateCustomer, the visits on
+    /// <summary>The visits-out statistics (Reports/OutStatistics.aspx); the customer is entered on CreateCustomer, the visits on
     /// TrackOutContactInfo.</summary>
     [Collection("site")]
     public class OutStatisticsTests

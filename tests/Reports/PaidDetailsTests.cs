@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the payment details (Reports/PaidDetails.aspx) over the contracts of PaidProfileTests.Contracts.</summary>
+    /// <summary>The payment details (Reports/PaidDetails.aspx) over the contracts of PaidProfileTests.Contracts.</summary>
     [Collection("site")]
     public class PaidDetailsTests
     {

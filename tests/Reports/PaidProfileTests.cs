@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the payments profile (Reports/PaidProfile.aspx) over the orders of DealDoneListTests.Orders. Their contracts
+    /// <summary>The payments profile (Reports/PaidProfile.aspx) over the orders of DealDoneListTests.Orders. Their contracts
     /// and remittances stand as rows: the contract screens that enter them are not in the build.</summary>
     [Collection("site")]
     public class PaidProfileTests

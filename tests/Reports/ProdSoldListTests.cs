@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the products sold report (Reports/ProdSoldList.aspx) over the orders of DealDoneListTests.Orders.</summary>
+    /// <summary>The products sold report (Reports/ProdSoldList.aspx) over the orders of DealDoneListTests.Orders.</summary>
     [Collection("site")]
     public class ProdSoldListTests
     {

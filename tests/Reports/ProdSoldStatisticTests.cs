@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the products sold statistic (Reports/ProdSoldStatistic.aspx) over the orders of DealDoneListTests.Orders.</summary>
+    /// <summary>The products sold statistic (Reports/ProdSoldStatistic.aspx) over the orders of DealDoneListTests.Orders.</summary>
     [Collection("site")]
     public class ProdSoldStatisticTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the consultation details report (Reports/RequestDetails.aspx) on consultations entered in RequestInfo (031).</summary>
+    /// <summary>The consultation details report (Reports/RequestDetails.aspx) on consultations entered in RequestInfo.</summary>
     [Collection("site")]
     public class RequestDetailsTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Reports
 {
-    /// <summary>048: the sales status profile (Reports/SalesSatusProfile.aspx) over the orders of DealDoneListTests.Orders.</summary>
+    /// <summary>The sales status profile (Reports/SalesSatusProfile.aspx) over the orders of DealDoneListTests.Orders.</summary>
     [Collection("site")]
     public class SalesSatusProfileTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 071: the activity form (ActivityInfo: new for a customer with a reminder, view, edit, done), over HTTP.
+    /// The activity form (ActivityInfo: new for a customer with a reminder, view, edit, done), over HTTP.
     /// </summary>
     [Collection("site")]
     public class ActivityInfoTests
@@ -60,7 +60,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 Assert.Equal("1", row["ACT_ASSIGN_TO"]);
                 Assert.Equal(new DateTime(2030, 1, 2, 9, 0, 0), Convert.ToDateTime(row["RMD_RMIND_TIME"]));
 
-                // A superior's opinion entered on the dialog the form opens (061's ActivityOpinion) is shown on the form.
+                // A superior's opinion entered on the dialog the form opens (ActivityOpinion) is shown on the form.
                 client.Get("SalesBehavior/ActivityOpinion.aspx?ACT_KEY=" + key + "&op=1");
                 client.Post(new Dictionary<string, string> { { "txtContent", name + "意见" }, { "btnSave", "保存" } });
                 client.Get(Info + "?op=0&ACT_KEY=" + key);

@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 071: the activity list (ActivityList listed by a saved custom query of the activity module, an activity deleted with
+    /// The activity list (ActivityList listed by a saved custom query of the activity module, an activity deleted with
     /// its members and reminder; another's activity kept from editing and deletion). The activities stand as rows: their form
     /// (ActivityInfo) is not in the build; the customer is entered on CreateCustomer.
     /// </summary>

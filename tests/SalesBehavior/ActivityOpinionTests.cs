@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>061: a superior's opinion on an activity (ActivityOpinion, the dialog ActivityInfo opens: new, then edit), over HTTP.</summary>
+    /// <summary>A superior's opinion on an activity (ActivityOpinion, the dialog ActivityInfo opens: new, then edit), over HTTP.</summary>
     [Collection("site")]
     public class ActivityOpinionTests
     {

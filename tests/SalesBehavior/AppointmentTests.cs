@@ -10,7 +10,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 061: appointments (AppointmentInfo: new with the opportunity it creates, view, edit; AppointmentList: listed by a
+    /// Appointments (AppointmentInfo: new with the opportunity it creates, view, edit; AppointmentList: listed by a
     /// saved custom query of module 30030, deleted; AppointmentList_sub: a customer's appointments), over HTTP.
     /// </summary>
     [Collection("site")]

@@ -8,7 +8,7 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
     /// The sales, order and market screens, after an English login, give each entry box a caption and
-    /// each image button its alternate text (072's ViewOrder of an order made on CreateOrder, its item dialog, the search lists).
+    /// each image button its alternate text (MarketingManagement/Orders/ViewOrder of an order made on CreateOrder, its item dialog, the search lists).
     /// </summary>
     [Collection("site")]
     public class CaptionsTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 061: contracts made from an order (ContractInfo with the order picked in SelectOrder and its payment items entered
+    /// Contracts made from an order (ContractInfo with the order picked in SelectOrder and its payment items entered
     /// in ContractPayItems; ContractList listed by a saved custom query of module 30080, deleted; ContractList_sub),
     /// the contract selection (SelectContract), and their remittances (ContractRemitInfo, ContractRemit, the paid sum on ViewContractInfo), over HTTP.
     /// The orders are entered on NewOrder.

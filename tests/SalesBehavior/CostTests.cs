@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 071: costs (CostInfo with its lines from CostFeeDetail, the customer chosen in SelectCustomer; CostList listed by a
+    /// Costs (CostInfo with its lines from CostFeeDetail, the customer chosen in SelectCustomer; CostList listed by a
     /// saved custom query of the cost module, a line deleted; a cost taken into effect and then kept from deletion), over HTTP.
     /// </summary>
     [Collection("site")]

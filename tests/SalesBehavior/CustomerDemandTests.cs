@@ -10,7 +10,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 036's customer demands: the new/edit dialog (AddCustomerDemand), the list with its search and
+    /// The customer demands: the new/edit dialog (AddCustomerDemand), the list with its search and
     /// delete (CustomerDemandGeneral) and the view dialog (ShowCustomerDemand). The customer is
     /// made on CreateCustomer and posted as the customer search dialog leaves it.
     /// </summary>

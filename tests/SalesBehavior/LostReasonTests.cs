@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>061: an opportunity set lost with its reason (LostReason), and the code's message for one that is not there.</summary>
+    /// <summary>An opportunity set lost with its reason (LostReason), and the code's message for one that is not there.</summary>
     [Collection("site")]
     public class LostReasonTests
     {

@@ -14,7 +14,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 061: an order made on NewOrder with its products entered on OrderProduct (its opportunity made from the typed
+    /// An order made on NewOrder with its products entered on OrderProduct (its opportunity made from the typed
     /// subject), listed on the customer's MoreOrderList, shown on ViewOrder and deleted from the list; an order
     /// without products refused. The customer is entered on CreateCustomer; his owner relation, which the salesman list
     /// reads, is entered by a step not joined, so it stands as a row.

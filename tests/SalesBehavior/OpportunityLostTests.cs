@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>071: 流失 on an opportunity's view opens 061's LostReason dialog for it and, when that returns 1, posts back:
+    /// <summary>流失 on an opportunity's view opens the LostReason dialog for it and, when that returns 1, posts back:
     /// the opportunity ends up lost with its reason.</summary>
     [Collection("site")]
     public class OpportunityLostTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 071: opportunities (OpportunityInfo: new, view, edit; OpportunityList: listed by a saved custom query of
+    /// Opportunities (OpportunityInfo: new, view, edit; OpportunityList: listed by a saved custom query of
     /// the opportunity module, deleted), over HTTP.
     /// </summary>
     [Collection("site")]

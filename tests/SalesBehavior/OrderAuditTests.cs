@@ -7,10 +7,10 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 061: the order check flow. An order made on NewOrder, sent for checking to the administrator, is checked on
+    /// The order check flow. An order made on NewOrder, sent for checking to the administrator, is checked on
     /// Orderaudit without a next checker (it takes effect, SYSSLB 9 = 2), shown on OrderAuditHistory and re-audited on
     /// OrderReAudit; a check of an order whose state moved on is refused. An order is also submitted on NewOrder to an audit
-    /// flow of its maker (made on 057's FlowInfo and FlowSetting), which then waits on the auditor's MyAuditting list. The check rows
+    /// flow of its maker (made on FlowInfo and FlowSetting), which then waits on the auditor's MyAuditting list. The check rows
     /// (ORDER_CHECK_FLOW) stand as rows: nothing in the build submits an order to the check flow (NewOrder's Submit is never called).
     /// </summary>
     [Collection("site")]

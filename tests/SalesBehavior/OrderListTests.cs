@@ -9,9 +9,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 071: orders (OrderList listed by a saved custom query of the order module, an order deleted with its products, one
+    /// Orders (OrderList listed by a saved custom query of the order module, an order deleted with its products, one
     /// with a contract kept; SelectOrder picks an order). The sales orders and the contract stand as rows: the screens that
-    /// write SALES_ORDER and SALES_CONTRACT (061's NewOrder, ContractInfo) are not in the build; the customer is entered on
+    /// write SALES_ORDER and SALES_CONTRACT (NewOrder, ContractInfo) are not in the build; the customer is entered on
     /// CreateCustomer.
     /// </summary>
     [Collection("site")]

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 061's OrderProduct loads jQuery 3 (web/js, the npm package's dist file) for the serial rows its code shows and hides,
+    /// OrderProduct loads jQuery 3 (web/js, the npm package's dist file) for the serial rows its code shows and hides,
     /// and its page functions: CheckSerialUnique (the serial box's onchange) asks AutoCompleteAsyn whether the serial is
     /// taken, GetProductExpiry (the start date's change) asks it for the service end date; over HTTP.
     /// </summary>

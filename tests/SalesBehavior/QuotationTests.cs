@@ -16,7 +16,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 071/061: quotations (QuotationInfo: new, edit, take effect; ViewQuotationInfo; QuotationList: listed by a saved
+    /// Quotations (QuotationInfo: new, edit, take effect; ViewQuotationInfo; QuotationList: listed by a saved
     /// custom query of the quotation module, deleted; a customer's quotations in QuotationList_sub, MoreQuotationList
     /// and the QuotationSelect pick), over HTTP.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>061: the activities of a record (RelateActivityList, opened from an opportunity, a quotation, an order, a customer ...):
+    /// <summary>The activities of a record (RelateActivityList, opened from an opportunity, a quotation, an order, a customer ...):
     /// those of the record listed, one deleted, over HTTP.</summary>
     [Collection("site")]
     public class RelateActivityListTests

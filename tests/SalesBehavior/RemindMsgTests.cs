@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 071: the due reminders (RemindMsg) of an activity assigned to the administrator and of his memo, each cleared,
+    /// The due reminders (RemindMsg) of an activity assigned to the administrator and of his memo, each cleared,
     /// over HTTP; the activity is entered on ActivityInfo, the memo on MemoInfo.
     /// </summary>
     [Collection("site")]

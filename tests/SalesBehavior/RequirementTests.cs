@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>061: customer requirements (RequirementInfo: new on a new opportunity and on that one, edit, closed with its result;
+    /// <summary>Customer requirements (RequirementInfo: new on a new opportunity and on that one, edit, closed with its result;
     /// CustomerRequirementList through a saved query of module 30050; CustomerRequirementList_sub on a customer's page), over HTTP.</summary>
     [Collection("site")]
     public class RequirementTests

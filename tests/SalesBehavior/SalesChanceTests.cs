@@ -11,7 +11,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 030's sales chances: the list (Sales.aspx) with its search and delete, the new/edit dialog
+    /// The sales chances: the list (Sales.aspx) with its search and delete, the new/edit dialog
     /// (CreateNewSale.aspx) and the view (ViewSales.aspx). Customers and their contacts are entered
     /// as rows (no customer screen of the build enters them).
     /// </summary>

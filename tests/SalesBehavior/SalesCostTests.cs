@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 035: sales costs: a cost and its items entered on AddSalesCost, listed and searched on SalesCostGeneral,
+    /// Sales costs: a cost and its items entered on AddSalesCost, listed and searched on SalesCostGeneral,
     /// shown on ShowSalesCost, written off (核销) and deleted. The customers are entered on CreateCustomer, the chance on CreateNewSale.
     /// </summary>
     [Collection("site")]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>022: the sales start page (flow.aspx) shows its links to a new follow-up, the follow-ups and the sales costs,
+    /// <summary>The sales start page (flow.aspx) shows its links to a new follow-up, the follow-ups and the sales costs,
     /// and the follow-ups' link loads their list.</summary>
     [Collection("site")]
     public class SalesFlowLinksTests

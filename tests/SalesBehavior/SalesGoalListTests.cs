@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>061: yearly sales goals (SalesGoalList with its SalesGoalInfo: new, edit, search, delete; a goal removed meanwhile;
+    /// <summary>Yearly sales goals (SalesGoalList with its SalesGoalInfo: new, edit, search, delete; a goal removed meanwhile;
     /// the save button's CheckTarget and the host's answer it asks), over HTTP.</summary>
     [Collection("site")]
     public class SalesGoalListTests

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>013: a salesman's goals set on AddSalesGoal.aspx (new and edit) and shown on ShowSalesGoal.aspx.</summary>
+    /// <summary>A salesman's goals set on AddSalesGoal.aspx (new and edit) and shown on ShowSalesGoal.aspx.</summary>
     [Collection("site")]
     public class SalesGoalPagesTests
     {

@@ -10,9 +10,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 012: the figures behind the sales report's query panels (UC_Query_Sales, UC_Query_Analyse,
-    /// UC_Query_SalesEmployeeAnalyse), through ReportLogic as the panels call it. Their host page (021's
-    /// SalesReport) is not in this build. Orders are entered through OrderBLL, salesmen, customers and their group on
+    /// The figures behind the sales report's query panels (UC_Query_Sales, UC_Query_Analyse,
+    /// UC_Query_SalesEmployeeAnalyse), through ReportLogic as the panels call it. Their host page
+    /// (SalesReport) is not in this build. Orders are entered through OrderBLL, salesmen, customers and their group on
     /// their screens, the follow-ups (dated in 2020) as rows.
     /// </summary>
     [Collection("site")]

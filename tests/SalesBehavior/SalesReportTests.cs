@@ -11,7 +11,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// The sales report (021's SalesReport with 012's query panel for the sales totals) and its report data dialog
+    /// The sales report (SalesReport with the query panel for the sales totals) and its report data dialog
     /// (ReportDataDetail). Orders are entered through OrderBLL, their customer on CreateCustomer.
     /// </summary>
     [Collection("site")]

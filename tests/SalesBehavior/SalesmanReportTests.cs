@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>The per-salesman report (021 SalesReport, UC_Query_SalesEmployeeAnalyse): two employees made on EmployeeInfo (each in a
-    /// group made on UserGroupList with the sales analysis' review) and given the sales right (program 90030) on 045's UserPermission are
+    /// <summary>The per-salesman report (SalesReport, UC_Query_SalesEmployeeAnalyse): two employees made on EmployeeInfo (each in a
+    /// group made on UserGroupList with the sales analysis' review) and given the sales right (program 90030) on UserPermission are
     /// offered by EmployeeSelect's salesman list, and the report runs for them, here run by the first of them logged in.</summary>
     [Collection("site")]
     public class SalesmanReportTests

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>061: the opportunity selection (SelectOpportunity, through a saved query of module 30020): opportunities listed, one chosen,
+    /// <summary>The opportunity selection (SelectOpportunity, through a saved query of module 30020): opportunities listed, one chosen,
     /// one deleted, and one in the tracking stage refused with the code's message, over HTTP.</summary>
     [Collection("site")]
     public class SelectOpportunityTests

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>061: an employee's task plans (TargetAndPlanList with its Target_PlanInfo: new, edit, delete, and Target_PlanInfoDetail),
+    /// <summary>An employee's task plans (TargetAndPlanList with its Target_PlanInfo: new, edit, delete, and Target_PlanInfoDetail),
     /// their completion counted from his opportunities and orders in the plan's period, over HTTP.</summary>
     [Collection("site")]
     public class TargetPlanTests

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
-    /// <summary>061: the follow-up contacts list (TrackAndContactList, through a saved query of module 30040; TrackAndContactList_sub,
+    /// <summary>The follow-up contacts list (TrackAndContactList, through a saved query of module 30040; TrackAndContactList_sub,
     /// a customer's contacts as his page opens them): contacts entered on Track_ContactInfo listed, searched and deleted, over HTTP.</summary>
     [Collection("site")]
     public class TrackAndContactListTests

@@ -10,7 +10,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 071: follow-up contacts (Track_ContactInfo: new for a customer, with a new opportunity typed in or an open one
+    /// Follow-up contacts (Track_ContactInfo: new for a customer, with a new opportunity typed in or an open one
     /// chosen, view, edit; a contact on an opportunity removed meanwhile refused), over HTTP.
     /// </summary>
     [Collection("site")]

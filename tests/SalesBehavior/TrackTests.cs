@@ -8,9 +8,9 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SalesBehavior
 {
     /// <summary>
-    /// 056's follow-ups of a sales chance: the list (TrackManager.aspx) with its search and delete,
+    /// The follow-ups of a sales chance: the list (TrackManager.aspx) with its search and delete,
     /// the new/edit dialog (TrackInfo.aspx), the view (TrackView.aspx) and the reminder screen
-    /// (Wake.aspx). Customers are rows (see SalesChanceTests); the chance is entered on 030's dialog.
+    /// (Wake.aspx). Customers are rows (see SalesChanceTests); the chance is entered on the sales chance dialog.
     /// The reminder switch for customer bookings (SETREMID type 4) is the seeded one.
     /// </summary>
     [Collection("site")]

@@ -99,14 +99,14 @@ namespace Lorrolio.CRMS.Tests.SendMail
             }
         }
 
-        /// <summary>The company mail server, entered on its settings screen (062 EmailServerInfo) as 127.0.0.1:port.</summary>
+        /// <summary>The company mail server, entered on its settings screen (EmailServerInfo) as 127.0.0.1:port.</summary>
         public static void UseMailServer(int port)
         {
             Save("EmailServerInfo.aspx", new Dictionary<string, string> { { "txtDisplayName", "CRM" }, { "txtServer", "127.0.0.1" }, { "txtPort", port.ToString() },
                 { "txtEmail", "crm@localhost" }, { "txtLoginID", "crm" }, { "txtPassword", "crm" }, { "pwdState", "1" } });
         }
 
-        /// <summary>The SMS gateway account, entered on its settings screen (062 SMSServerInfo).</summary>
+        /// <summary>The SMS gateway account, entered on its settings screen (SMSServerInfo).</summary>
         public static void UseSmsAccount()
         {
             Save("SMSServerInfo.aspx", new Dictionary<string, string> { { "txtLoginID", "crm-test" }, { "txtPassword", "secret" }, { "pwdState", "1" }, { "ddlSmsType", "0" } });

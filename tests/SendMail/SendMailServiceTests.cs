@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SendMail
 {
     /// <summary>
-    /// SendMail_Crm (073) through its service object RemaidMail: its timer methods mailFunc, SMSFunc
+    /// SendMail_Crm through its service object RemaidMail: its timer methods mailFunc, SMSFunc
     /// and SpecialEmailSendTimer_Elapsed, on the SQL Server stand-in, the mail server on
     /// 127.0.0.1:2525 and the SMS gateway stand-in on 127.0.0.1:8025.
     /// </summary>

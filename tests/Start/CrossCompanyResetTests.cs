@@ -5,7 +5,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Start
 {
     /// <summary>
-    /// 003's FrmCrossCompany: its reset-password link calls the page's openwindow with web.config's ResetPasswordURL,
+    /// FrmCrossCompany: its reset-password link calls the page's openwindow with web.config's ResetPasswordURL,
     /// which opens a screen of the site, over HTTP.
     /// </summary>
     [Collection("site")]

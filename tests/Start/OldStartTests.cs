@@ -4,7 +4,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Start
 {
     /// <summary>
-    /// 022's start pages: Main sends the user to the flow page of his role, ClosePage exits him.
+    /// The older-generation start pages: Main sends the user to the flow page of his role, ClosePage exits him.
     /// </summary>
     [Collection("site")]
     public class OldStartTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Start
 {
     /// <summary>
-    /// 003's sales-goal home page (SalesGoalErrand): its script asks the AutoCompleteAsyn host for the figures of the
+    /// The sales-goal home page (SalesGoalErrand): its script asks the AutoCompleteAsyn host for the figures of the
     /// employee in hdnEmpNo (the team's when 团队 is chosen) and shows them; the user's goal this month and an order of
     /// today count in them. The goal is written as SalesGoalInfo saves it (SalesGoalTests).
     /// </summary>

@@ -12,7 +12,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Start
 {
     /// <summary>
-    /// The program's start (003, 037, 001): log in, the frame, log out, language, dialogs, user-control
+    /// The program's start: log in, the frame, log out, language, dialogs, user-control
     /// screens, captcha, error page and the web services, driven over HTTP like a user.
     /// </summary>
     [Collection("site")]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
-    /// <summary>049: the bulletins (Studio/BulletinList.aspx) and a bulletin (Studio/BulletinInfo.aspx, opened from the list).</summary>
+    /// <summary>The bulletins (Studio/BulletinList.aspx) and a bulletin (Studio/BulletinInfo.aspx, opened from the list).</summary>
     [Collection("site")]
     public class BulletinInfoTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>
-    /// 039's bulletins: the list (MyStudio/Bulletin/BulletinGeneral.aspx) with its add dialog
+    /// The bulletins: the list (MyStudio/Bulletin/BulletinGeneral.aspx) with its add dialog
     /// (AddBulletin.aspx), the edit, show and batch-delete dialogs under Studio/Bulletin/. Admin is
     /// employee 1 ("admin").
     /// </summary>

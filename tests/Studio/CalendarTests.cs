@@ -9,8 +9,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>
-    /// 024's calendar (Studio/MyCalendar/): the day's list of the logged-in employee (admin is
-    /// employee 1), reached from 015's calendar block, with its add, edit and detail dialogs.
+    /// The calendar (Studio/MyCalendar/): the day's list of the logged-in employee (admin is
+    /// employee 1), reached from the calendar block, with its add, edit and detail dialogs.
     /// </summary>
     [Collection("site")]
     public class CalendarTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>
-    /// Care and reminders: 015's counts (CareAndWake.ascx, AllRemindMsgCount.ascx) of the logged-in
+    /// Care and reminders: the counts (CareAndWake.ascx, AllRemindMsgCount.ascx) of the logged-in
     /// employee's unread reminders (admin is employee 1). The reminders come from SysRemind's
     /// generator, which no screen in the build calls, so the test writes them with the reminder
     /// settings (SETREMID) that switch each type on.

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
-    /// <summary>024's AddCalendar and EditCalendar and 060's AddPlanOrTask and EidtPlanOrTask check the dates their save converts
+    /// <summary>AddCalendar and EditCalendar and AddPlanOrTask and EidtPlanOrTask check the dates their save converts
     /// in the page functions their save buttons call (FormCheck, CheckForm), which js/DateCheck.js holds.</summary>
     [Collection("site")]
     public class DateFormCheckTests

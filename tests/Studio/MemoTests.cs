@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
-    /// <summary>049: the memo book (Studio/MemoList.aspx) and a memo (Studio/MemoInfo.aspx, opened from the list).</summary>
+    /// <summary>The memo book (Studio/MemoList.aspx) and a memo (Studio/MemoInfo.aspx, opened from the list).</summary>
     [Collection("site")]
     public class MemoTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>
-    /// The add and edit buttons of 024's CalendarList (and 060's PlanOrTaskGeneral) call OpenerSubFeature of
+    /// The add and edit buttons of CalendarList (and PlanOrTaskGeneral) call OpenerSubFeature of
     /// js/OpenerSubFeature.js: it opens the add page of the list's day, and the button's postback then lists what was
     /// entered there (the list opened again, as the dialog's close leaves it), over HTTP.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>
-    /// 060's plans or tasks (Studio/MyPlanOrTask/): the list of the logged-in employee's plans or
+    /// The plans or tasks (Studio/MyPlanOrTask/): the list of the logged-in employee's plans or
     /// tasks (admin is employee 1, "admin") with its add, edit and detail dialogs. States
     /// (STD_FINISH_STAT_CD): 0 未开始, 1 进行中, 2 暂停, 3 已完成; priorities 0 低, 1 中, 2 高.
     /// </summary>

@@ -8,10 +8,10 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>
-    /// 015's portal blocks in the sections of 019's LeftStudioPanel, which the frame's left panel
+    /// The portal blocks in the sections of LeftStudioPanel, which the frame's left panel
     /// (LeftPanelPage.aspx) hosts: the latest bulletins, the plans or tasks and the calendar of the
-    /// logged-in employee (admin is employee 1). Bulletins, plans or tasks and calendar entries are entered through the add
-    /// dialogs of 039, 060 and 024.
+    /// logged-in employee (admin is employee 1). Bulletins, plans or tasks and calendar entries are entered through their add
+    /// dialogs.
     /// </summary>
     [Collection("site")]
     public class PortalBlockTests

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
-    /// <summary>041's reminder list: the 打开 link of a reminder of type 0, 5 or 6 (a customer's founding day,
+    /// <summary>The reminder list: the 打开 link of a reminder of type 0, 5 or 6 (a customer's founding day,
     /// anniversary, contact cycle; RMD_KEY the customer) opens the customer through RemindMsgRedirector, one of type 1
     /// (service flow; RMD_KEY "number&amp;Type=2") the complaint through Responsepage, by the seeded SETREMID URLs.</summary>
     [Collection("site")]

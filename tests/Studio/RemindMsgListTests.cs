@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>
-    /// 041's reminder list (Studio/CareAndWake/RemindMsgList.aspx): search the logged-in employee's
+    /// The reminder list (Studio/CareAndWake/RemindMsgList.aspx): search the logged-in employee's
     /// reminders by type, read flag and content, open one (SysRemindDetail.aspx, which marks it read)
     /// or go to its record (RemindMsgRedirector.aspx). The reminders are those of CareAndWakeTests.
     /// </summary>

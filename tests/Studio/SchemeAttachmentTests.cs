@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
-    /// <summary>037's AttachFile on 049's SchemeInfo: an attachment uploaded with a new scheme is kept when the scheme
+    /// <summary>AttachFile on SchemeInfo: an attachment uploaded with a new scheme is kept when the scheme
     /// is opened again (AttachFile deletes the user's unsaved uploads on opening) and its link gives the file; a saved
     /// attachment removed (X) on the edited scheme is deleted with the save.</summary>
     [Collection("site")]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
-    /// <summary>049: the work schemes (Studio/SchemeList.aspx) and a scheme (Studio/SchemeInfo.aspx, opened from the list).</summary>
+    /// <summary>The work schemes (Studio/SchemeList.aspx) and a scheme (Studio/SchemeInfo.aspx, opened from the list).</summary>
     [Collection("site")]
     public class SchemeTests
     {

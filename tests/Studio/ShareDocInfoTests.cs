@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
-    /// <summary>047: a shared document (KnowledgeWarehouse/ShareDocInfo.aspx, opened by ShareDocList's new, edit and
+    /// <summary>A shared document (KnowledgeWarehouse/ShareDocInfo.aspx, opened by ShareDocList's new, edit and
     /// title buttons) is entered, edited and viewed, and shows in ShareDocList and DocTree.</summary>
     [Collection("site")]
     public class ShareDocInfoTests

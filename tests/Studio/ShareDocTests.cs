@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
-    /// <summary>047: the shared documents (Studio/ShareDocList.aspx) and the knowledge base (KnowledgeWarehouse/DocTree,
+    /// <summary>The shared documents (Studio/ShareDocList.aspx) and the knowledge base (KnowledgeWarehouse/DocTree,
     /// ViewDoc). The documents are entered on ShareDocInfo (as in ShareDocInfoTests), one user's and another's.</summary>
     [Collection("site")]
     public class ShareDocTests
@@ -21,7 +21,7 @@ namespace Lorrolio.CRMS.Tests.Studio
             this.site = site;
         }
 
-        /// <summary>Enters a document on 047's ShareDocInfo as the client's user, with an attachment uploaded first when given.</summary>
+        /// <summary>Enters a document on ShareDocInfo as the client's user, with an attachment uploaded first when given.</summary>
         private void Enter(WebFormsClient client, Dictionary<string, string> fields, string file)
         {
             HttpClient http = (HttpClient)typeof(WebFormsClient).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.Studio
 {
-    /// <summary>009's content viewer (Studio/ShowContent.aspx): shows the user control named by ShowPnl.</summary>
+    /// <summary>The content viewer (Studio/ShowContent.aspx): shows the user control named by ShowPnl.</summary>
     [Collection("site")]
     public class ShowContentTests
     {

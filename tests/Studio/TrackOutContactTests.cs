@@ -10,7 +10,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.Studio
 {
     /// <summary>
-    /// 049: out-visits (TrackOutContactInfo: new for a customer typed in or chosen in the customer selection, which brings his
+    /// Out-visits (TrackOutContactInfo: new for a customer typed in or chosen in the customer selection, which brings his
     /// contact, take effect, edit; TrackOutContactList listed by a saved custom query of module 50010, a visit deleted), over HTTP.
     /// </summary>
     [Collection("site")]

@@ -4,8 +4,8 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>042's AdvancedSearchSetting: whether advanced searches open expanded (SYS_INFO 23). Like 042's other
-    /// settings pages it opens read-only; Update unlocks it and Save writes the row.</summary>
+    /// <summary>AdvancedSearchSetting: whether advanced searches open expanded (SYS_INFO 23). Like CustSearchSettings, DecimalNumSet and
+    /// RecordingSettings it opens read-only; Update unlocks it and Save writes the row.</summary>
     [Collection("site")]
     public class AdvancedSearchSettingTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's ApplyRegister: the online edition's registration application (ONLINE_REG of the access
+    /// <summary>ApplyRegister: the online edition's registration application (ONLINE_REG of the access
     /// cookie that SetFrom.aspx sets) takes the company's details; the edition and status stay as they were.</summary>
     [Collection("site")]
     public class ApplyRegisterTests

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's AuditProcessInfo: when an order takes effect (SYSSLB 9, CDE_ORDER_EFF_FLAG); Cancel puts the
+    /// <summary>AuditProcessInfo: when an order takes effect (SYSSLB 9, CDE_ORDER_EFF_FLAG); Cancel puts the
     /// stored choice back.</summary>
     [Collection("site")]
     public class AuditProcessInfoTests

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's AutoIDInfo: the prefix, start value and digits of each auto-number class (SYS_AUTOID).
+    /// <summary>AutoIDInfo: the prefix, start value and digits of each auto-number class (SYS_AUTOID).
     /// A date-prefixed class (SAI_TYPE 1) keeps its prefix whatever is typed.</summary>
     [Collection("site")]
     public class AutoIDInfoTests

@@ -5,7 +5,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034: the auto-number settings (SystemSetting/AutoIDSetting): change a class's first number and length, over HTTP.
+    /// The auto-number settings (SystemSetting/AutoIDSetting): change a class's first number and length, over HTTP.
     /// </summary>
     [Collection("site")]
     public class AutoIDSettingTests

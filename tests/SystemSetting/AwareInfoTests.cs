@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's AwareInfo: each reminder type's switch, days ahead and periodic flag (SETREMID); a blank
+    /// <summary>AwareInfo: each reminder type's switch, days ahead and periodic flag (SETREMID); a blank
     /// number of days is saved as 0.</summary>
     [Collection("site")]
     public class AwareInfoTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034: the reminder settings (SystemSetting/AwareSetting, under 058's set.master): days ahead and repeat of
+    /// The reminder settings (SystemSetting/AwareSetting, under set.master): days ahead and repeat of
     /// a reminder type, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's BackUpRestoreSet: the database backed up to a file in the chosen directory (listed in
+    /// <summary>BackUpRestoreSet: the database backed up to a file in the chosen directory (listed in
     /// App_Data/DataBaseBackupList.xml), a customer added afterwards is gone once that backup is restored, and the
     /// listed backup is deleted with its file.</summary>
     [Collection("site")]

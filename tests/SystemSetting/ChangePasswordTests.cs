@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>068's ChangePassword: the logged-in user's password, changed when the old one matches (MD5 in USERS); opened from
-    /// its menu row and, at SystemSetting/UserPasswordRework.aspx, from 062's 个人信息 (UserInfo) 修改密码 button.</summary>
+    /// <summary>ChangePassword: the logged-in user's password, changed when the old one matches (MD5 in USERS); opened from
+    /// its menu row and, at SystemSetting/UserPasswordRework.aspx, from the 个人信息 (SystemSetting/UserInfo) 修改密码 button.</summary>
     [Collection("site")]
     public class ChangePasswordTests
     {

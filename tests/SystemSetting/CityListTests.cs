@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's CityList with the CityInfo dialog it opens: the cities of a country's province, named per
+    /// <summary>CityList with the CityInfo dialog it opens: the cities of a country's province, named per
     /// language (DICT_CITIES.CITY holds the language key), are added, edited and deleted.</summary>
     [Collection("site")]
     public class CityListTests

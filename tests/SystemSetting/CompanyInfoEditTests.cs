@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's CompanyInfo: the company's details (COMPANY_INFO), shown read-only and edited in the dialog
+    /// <summary>CompanyInfo: the company's details (COMPANY_INFO), shown read-only and edited in the dialog
     /// the page opens on itself (op=edit).</summary>
     [Collection("site")]
     public class CompanyInfoEditTests

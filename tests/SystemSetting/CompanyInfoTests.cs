@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034: the company info (SystemSetting/companyInfoSet, a multipart form for its logo): its dialog
+    /// The company info (SystemSetting/companyInfoSet, a multipart form for its logo): its dialog
     /// (operate=alter) saves the details, over HTTP.
     /// </summary>
     [Collection("site")]

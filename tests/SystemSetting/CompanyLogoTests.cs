@@ -3,7 +3,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// The company logo (SystemSetting/Image.aspx, 034's copy: COMPANY_INFO.CP_LOGO, seeded with the default logo), served as an image.
+    /// The company logo (SystemSetting/Image.aspx, the built copy: COMPANY_INFO.CP_LOGO, seeded with the default logo), served as an image.
     /// </summary>
     [Collection("site")]
     public class CompanyLogoTests

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>068: countries (CountryList with its CountryInfo form, names per language) and provinces (ProvinceList).</summary>
+    /// <summary>Countries (CountryList with its CountryInfo form, names per language) and provinces (ProvinceList).</summary>
     [Collection("site")]
     public class CountryProvinceTests
     {

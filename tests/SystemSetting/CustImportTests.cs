@@ -10,7 +10,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's customer import wizard: ImportConfig (the file and the repeat settings) → ImportMapped (file columns mapped to
+    /// The customer import wizard: ImportConfig (the file and the repeat settings) → ImportMapped (file columns mapped to
     /// customer and contact fields) → ImportTip (the counts), the batch then listed on ImportItem; a customer that exists
     /// by name is not imported and is named in the batch's log; a file that is no .xls gives the page's message.
     /// ImportInfo imports the standard format at once: a row without a name is named, an existing customer is named or,

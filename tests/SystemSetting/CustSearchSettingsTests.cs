@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>042's CustSearchSettings: the least lengths of the same-customer check (SYS_INFO 29) and the keywords
+    /// <summary>CustSearchSettings: the least lengths of the same-customer check (SYS_INFO 29) and the keywords
     /// left out of customer names (CUST_NAME_ILG_ANALYSIS), which Reset takes out of every customer's name key.</summary>
     [Collection("site")]
     public class CustSearchSettingsTests

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's CustomWindowInfo: a user picks and orders the fields a program's list shows (USER_SETWINDOW);
+    /// <summary>CustomWindowInfo: a user picks and orders the fields a program's list shows (USER_SETWINDOW);
     /// other users keep the program's shown fields (SETWINDOW.SW_SHOW_FG).</summary>
     [Collection("site")]
     public class CustomWindowInfoTests

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's customer settings: the follow-up cycle (SYS_INFO 14), the most customers of a salesman (15),
+    /// <summary>The customer settings: the follow-up cycle (SYS_INFO 14), the most customers of a salesman (15),
     /// whether a customer's status may change (26) and the discount type (13, DISCOUNT_TYPE_CD). Each page opens
     /// read-only; Update unlocks it, Save writes the row, Cancel puts back what is stored.</summary>
     [Collection("site")]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>042's DecimalNumSet: the decimal places of amounts and quantities, "amount,quantity" in SYS_INFO 28.</summary>
+    /// <summary>DecimalNumSet: the decimal places of amounts and quantities, "amount,quantity" in SYS_INFO 28.</summary>
     [Collection("site")]
     public class DecimalNumSetTests
     {

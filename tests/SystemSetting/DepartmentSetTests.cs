@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's DepartmentSet: the department tree (DEPT), a department entered under the company or another
+    /// <summary>DepartmentSet: the department tree (DEPT), a department entered under the company or another
     /// department, renamed, and deleted only when it holds no department or employee.</summary>
     [Collection("site")]
     public class DepartmentSetTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034: departments of the older classes (SystemSetting/Department with DepartmentEdit, DepartmentView):
+    /// Departments of the older classes (SystemSetting/Department with DepartmentEdit, DepartmentView):
     /// enter two, change one, delete one, over HTTP.
     /// </summary>
     [Collection("site")]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's DictionaryList with the DictionaryInfo dialog it opens: the codes of a dictionary type are
+    /// <summary>DictionaryList with the DictionaryInfo dialog it opens: the codes of a dictionary type are
     /// added with a name per language (CODE_DESCR holds the language key), edited, moved and deleted.</summary>
     [Collection("site")]
     public class DictionaryListTests

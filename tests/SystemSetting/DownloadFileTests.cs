@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's DownloadFile: a stored attachment (ATTACHMENT, by atId) or a file under UploadFiles (by fileName)
+    /// <summary>DownloadFile: a stored attachment (ATTACHMENT, by atId) or a file under UploadFiles (by fileName)
     /// is sent as a download; a path outside UploadFiles is not. The import templates the import pages link (atId=LFMT) are
     /// workbooks; a file that is gone gives the notice file.</summary>
     [Collection("site")]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's EmailNoteInfo: whether each reminder message (SET_REMID_MSG, the templates the reminders are
+    /// <summary>EmailNoteInfo: whether each reminder message (SET_REMID_MSG, the templates the reminders are
     /// built from, one seeded for each ConstantEnum.MailTemplateLanguage and each class of SendMail_Crm) goes by mail and
     /// by SMS; a channel a message does not support (flag 2) stays as it is.</summary>
     [Collection("site")]

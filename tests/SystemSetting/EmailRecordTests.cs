@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's EmailRecord (the mail sent: everyone's with modelType=pb, mine with ps) and DeleteLog, the
+    /// <summary>EmailRecord (the mail sent: everyone's with modelType=pb, mine with ps) and DeleteLog, the
     /// dialog it opens, which deletes the records before a date (everyone's or mine), or the logs (op 1, 2).
     /// The records are written by the screens that send mail, as MAIL_RECORD rows.</summary>
     [Collection("site")]

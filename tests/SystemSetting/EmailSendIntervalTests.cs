@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>068's EmailSendInterval: the seconds between mails, SYS_INFO 24, shown with the company's enabled mail server.</summary>
+    /// <summary>EmailSendInterval: the seconds between mails, SYS_INFO 24, shown with the company's enabled mail server.</summary>
     [Collection("site")]
     public class EmailSendIntervalTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's EmailServerInfo: the company's outgoing mail server (the enabled Mail_Setting row): entered when
+    /// <summary>EmailServerInfo: the company's outgoing mail server (the enabled Mail_Setting row): entered when
     /// there is none, then changed; the password is kept unless it was typed again.</summary>
     [Collection("site")]
     public class EmailServerInfoTests

@@ -6,8 +6,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062: an employee with his log-in account entered in the employee form (SystemSetting/EmployeeInfo, opened from
-    /// 068's EmployeeList), then edited; a log-in name taken already is refused with the code's message.
+    /// An employee with his log-in account entered in the employee form (SystemSetting/EmployeeInfo, opened from
+    /// EmployeeList), then edited; a log-in name taken already is refused with the code's message.
     /// </summary>
     [Collection("site")]
     public class EmployeeInfoTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 068: the employee list (EmployeeList) and the employee selection (SelectEmployee), both listed by a saved
+    /// The employee list (EmployeeList) and the employee selection (SelectEmployee), both listed by a saved
     /// custom query of the employee module (90020), an employee deleted, one chosen.
     /// </summary>
     [Collection("site")]

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034 EmployeeEdit: an employee saved without a login gets one later: the page's showUserInfo shows the login rows
+    /// EmployeeEdit: an employee saved without a login gets one later: the page's showUserInfo shows the login rows
     /// the server hid when 系统用户 is ticked, btnSave_onClick lets the save through with a login name and matching
     /// passwords, and the employee's user is written with that password, over HTTP.
     /// </summary>

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034: the employees (SystemSetting/EmployeeManage, its dialog EmployeeEdit and EmployeeView): new employees
+    /// The employees (SystemSetting/EmployeeManage, its dialog EmployeeEdit and EmployeeView): new employees
     /// with and without a login, the list and its search, an edit, the view, a delete, over HTTP.
     /// </summary>
     [Collection("site")]

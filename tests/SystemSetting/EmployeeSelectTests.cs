@@ -8,8 +8,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034: choosing an employee in SystemSetting/EmployeeSelect, which hands him to the calling screen
-    /// through Session["EmployeeExtend"] (here 035's sales costs), over HTTP.
+    /// Choosing an employee in SystemSetting/EmployeeSelect, which hands him to the calling screen
+    /// through Session["EmployeeExtend"] (here the sales costs), over HTTP.
     /// </summary>
     [Collection("site")]
     public class EmployeeSelectTests

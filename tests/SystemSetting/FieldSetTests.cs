@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>068's FieldSet: the fields of the customer form (program 10010) moved between shown and not shown (FIELD_SET).</summary>
+    /// <summary>FieldSet: the fields of the customer form (program 10010) moved between shown and not shown (FIELD_SET).</summary>
     [Collection("site")]
     public class FieldSetTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>Rights as a user meets them: a group made on 062's UserGroupList with the boxes of some programs,
+    /// <summary>Rights as a user meets them: a group made on UserGroupList with the boxes of some programs,
     /// an employee with a log-in in it made on EmployeeInfo; logged in as him (admin logged out first, as the unregistered
     /// install admits one user at a time) he sees the menu rows, screens and buttons of the rights given and no others.</summary>
     [Collection("site")]
@@ -143,7 +143,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             });
         }
 
-        /// <summary>A user's own rights, saved on 045's UserPermission (USER_CONTROL), count beside his group's: in a
+        /// <summary>A user's own rights, saved on UserPermission (USER_CONTROL), count beside his group's: in a
         /// group with no rights, given every box of 10010, he sees the customer menu rows and the list with its buttons.</summary>
         [Fact]
         public void OwnRightsSavedOnUserPermission_OpenTheMenuRowsAndButtons()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>034's ImportData (the older import screen): it lists the import tables (IMPORT_TABLE) and exports the
+    /// <summary>ImportData (the older import screen): it lists the import tables (IMPORT_TABLE) and exports the
     /// chosen table's columns (IMPORT_TABLE_COLUMN) as tab-separated rows under the title and the column headers.</summary>
     [Collection("site")]
     public class ImportDataTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's ImportList with its customer import batches (ImportItem) and the batch log download (ImportAttDown): the
+    /// ImportList with its customer import batches (ImportItem) and the batch log download (ImportAttDown): the
     /// user's own batches are listed with their state, an undo for a finished one and a log for one with failed rows;
     /// another employee's batch is not listed. The batches are rows here (another employee's batch cannot be entered through
     /// the import wizard, CustImportTests).

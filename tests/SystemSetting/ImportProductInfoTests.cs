@@ -11,7 +11,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's ImportProductInfo: products imported from an Excel workbook (a title row, then number, name, class, spec,
+    /// ImportProductInfo: products imported from an Excel workbook (a title row, then number, name, class, spec,
     /// unit, price; the class named as ProductInfo offers it); a row without a name and a row whose number exists are left out and named; a file that is no
     /// workbook and no file at all give the page's warnings.
     /// </summary>

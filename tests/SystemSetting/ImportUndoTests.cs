@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's ImportItem: a batch's undo link runs the page's undo(id), which asks the AutoCompleteAsyn host to undo the import
+    /// ImportItem: a batch's undo link runs the page's undo(id), which asks the AutoCompleteAsyn host to undo the import
     /// (undoimport) and reloads: the batch's customers are gone and the batch is listed as undone. The batch is written here
     /// as the import wizard writes it (CustImportTests).
     /// </summary>

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062: which of orders, quotations and contracts may not go below the minimum price (SystemSetting/LessMiniPriceSetting, SYS_INFO 27).
+    /// Which of orders, quotations and contracts may not go below the minimum price (SystemSetting/LessMiniPriceSetting, SYS_INFO 27).
     /// </summary>
     [Collection("site")]
     public class LessMiniPriceSettingTests

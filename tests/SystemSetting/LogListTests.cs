@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's LogList: the business log (BUSINESS_LOG rows of a class other than 0) that settings screens write, searched by function and employee.</summary>
+    /// <summary>LogList: the business log (BUSINESS_LOG rows of a class other than 0) that settings screens write, searched by function and employee.</summary>
     [Collection("site")]
     public class LogListTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034: the users logged in (SystemSetting/LoginedUsers), over HTTP. The unregistered install admits
+    /// The users logged in (SystemSetting/LoginedUsers), over HTTP. The unregistered install admits
     /// one user at a time, so the list holds the administrator, whom the screen does not let force himself out.
     /// </summary>
     [Collection("site")]

@@ -7,8 +7,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062: a sent mail (found in EmailRecord) and a sent SMS shown in SystemSetting/MessageRecordInfo, with the mail's attachments by file name.
-    /// The SMS is sent on SendSMS; the mail record with its attachment list stands as the mail service (073) writes it.
+    /// A sent mail (found in EmailRecord) and a sent SMS shown in SystemSetting/MessageRecordInfo, with the mail's attachments by file name.
+    /// The SMS is sent on SendSMS; the mail record with its attachment list stands as the mail service writes it.
     /// </summary>
     [Collection("site")]
     public class MessageRecordInfoTests

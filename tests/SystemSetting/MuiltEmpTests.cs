@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062: the people picker (SystemSetting/MuiltEmp) that 025's MarketingInfo, 057's FlowInfo and 071's ActivityInfo open:
+    /// The people picker (SystemSetting/MuiltEmp) that MarketingInfo, FlowInfo and ActivityInfo open:
     /// employees chosen in SelectEmployee are added to the list (by name), one is removed, the list is handed back.
     /// </summary>
     [Collection("site")]

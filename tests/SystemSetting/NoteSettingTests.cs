@@ -5,7 +5,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034: the SMS reminder settings (SystemSetting/NoteSetting, under 058's set.master): switch reminder
+    /// The SMS reminder settings (SystemSetting/NoteSetting, under set.master): switch reminder
     /// classes on and off, over HTTP.
     /// </summary>
     [Collection("site")]

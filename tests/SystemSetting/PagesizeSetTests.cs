@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062: the page size (SystemSetting/PagesizeSet, SYS_INFO 10) changed and saved; a size over MaxPageSize shows the validator's message.
+    /// The page size (SystemSetting/PagesizeSet, SYS_INFO 10) changed and saved; a size over MaxPageSize shows the validator's message.
     /// </summary>
     [Collection("site")]
     public class PagesizeSetTests

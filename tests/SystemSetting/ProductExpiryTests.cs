@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062: the default product type and service-period unit (SystemSetting/ProductExpiry, SYS_INFO 12 and 11) changed and saved.
+    /// The default product type and service-period unit (SystemSetting/ProductExpiry, SYS_INFO 12 and 11) changed and saved.
     /// </summary>
     [Collection("site")]
     public class ProductExpiryTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's ProductExport and its dialog ProductOutput: products entered on the product form, searched, exported with the
+    /// ProductExport and its dialog ProductOutput: products entered on the product form, searched, exported with the
     /// chosen columns (SETWINDOW program 90030); the checked products only, else all the search found.
     /// </summary>
     [Collection("site")]

@@ -10,7 +10,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062: a product entered in the product form (SystemSetting/ProductInfo, a multipart form for its picture) with a number of
+    /// A product entered in the product form (SystemSetting/ProductInfo, a multipart form for its picture) with a number of
     /// its own and one numbered by the program, then edited; a product without a name is not saved.
     /// </summary>
     [Collection("site")]

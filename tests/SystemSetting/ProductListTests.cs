@@ -9,7 +9,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's ProductList: products entered on the product form, listed through a saved custom search (module 90030), one
+    /// ProductList: products entered on the product form, listed through a saved custom search (module 90030), one
     /// deleted; a product a promotion offers is not deleted and gives the code's message.
     /// </summary>
     [Collection("site")]

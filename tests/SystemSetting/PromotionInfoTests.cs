@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's PromotionInfo: whether promotions and marketing activities end by themselves when due (PROMOTION_SET, read by 025's lists).</summary>
+    /// <summary>PromotionInfo: whether promotions and marketing activities end by themselves when due (PROMOTION_SET, read by MarketAnalysis/PromotionList and MarketingList).</summary>
     [Collection("site")]
     public class PromotionInfoTests
     {

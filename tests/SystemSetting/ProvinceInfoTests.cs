@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's ProvinceInfo, the province form of 068's ProvinceList: provinces of a country entered (names per language),
+    /// ProvinceInfo, the province form of ProvinceList: provinces of a country entered (names per language),
     /// listed and renamed; another province of the country with the same name is refused with the code's message.
     /// </summary>
     [Collection("site")]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>042's RecordingSettings: the folder of call recordings (SYS_INFO 21, created on save) and the
+    /// <summary>RecordingSettings: the folder of call recordings (SYS_INFO 21, created on save) and the
     /// interval (22).</summary>
     [Collection("site")]
     public class RecordingSettingsTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's Register (opened from About): a registration without serial number and company name is not sent; one with
+    /// Register (opened from About): a registration without serial number and company name is not sent; one with
     /// them gets the licence server's refusal (the stand-in refuses everything) in the code's words, and the install
     /// stays unregistered with nothing saved.
     /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 058's reminder panel (SystemSetting/Usercontrols/AwareShow.ascx, the old left panel's, which no page
+    /// The reminder panel (SystemSetting/Usercontrols/AwareShow.ascx, the old left panel's, which no page
     /// hosts: it opens in CommonPage.aspx?Val=...): the logged-in employee's due, unread reminders counted
     /// by type, the types switched off left out. The reminders are those of CareAndWakeTests.
     /// </summary>

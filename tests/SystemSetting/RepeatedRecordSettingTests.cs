@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's RepeatedRecordSetting: whether customers may share a name (SYS_INFO 25: 1 allowed, 0 not).</summary>
+    /// <summary>RepeatedRecordSetting: whether customers may share a name (SYS_INFO 25: 1 allowed, 0 not).</summary>
     [Collection("site")]
     public class RepeatedRecordSettingTests
     {

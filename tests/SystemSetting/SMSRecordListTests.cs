@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's SMSRecordList: the SMS records (SMS_RECORD, written by the SMS sending screens and service; admin is employee 1) searched,
+    /// <summary>SystemSetting/SMSRecordList: the SMS records (SMS_RECORD, written by the SMS sending screens and service; admin is employee 1) searched,
     /// all of them (pb) or the user's own (ps).</summary>
     [Collection("site")]
     public class SMSRecordListTests

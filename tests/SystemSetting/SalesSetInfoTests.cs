@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's SalesSetInfo: the values of the sales parameters (SALES_SET), edited in the list and saved.</summary>
+    /// <summary>SalesSetInfo: the values of the sales parameters (SALES_SET), edited in the list and saved.</summary>
     [Collection("site")]
     public class SalesSetInfoTests
     {

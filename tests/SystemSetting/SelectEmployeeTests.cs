@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062: picking employees in the selection dialog (SystemSetting/SelectEmployee_sub), listed by a saved query
+    /// Picking employees in the selection dialog (SystemSetting/SelectEmployee_sub), listed by a saved query
     /// of the employee module, one or several, over HTTP.
     /// </summary>
     [Collection("site")]

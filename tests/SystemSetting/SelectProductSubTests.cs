@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's SelectProduct_sub, the product picker the order, quotation and service forms open: products entered on the
+    /// SelectProduct_sub, the product picker the order, quotation and service forms open: products entered on the
     /// product form, found through a saved custom search; one picked (single: its fields handed back to the opener, a
     /// stopped product not pickable) or several ticked (multi).
     /// </summary>

@@ -5,7 +5,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034: the user's shortcut functions (SystemSetting/SetCommonFunc): set two, move one, take them off again, over HTTP.
+    /// The user's shortcut functions (SystemSetting/SetCommonFunc): set two, move one, take them off again, over HTTP.
     /// </summary>
     [Collection("site")]
     public class SetCommonFuncTests

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's SetFieldCaption (opened from 068's FieldSet): a field's caption in each language, refused when another field of the form has it;
+    /// <summary>SetFieldCaption (opened from FieldSet): a field's caption in each language, refused when another field of the form has it;
     /// a reserved field of the customer form, hidden until named, named and shown there.</summary>
     [Collection("site")]
     public class SetFieldCaptionTests

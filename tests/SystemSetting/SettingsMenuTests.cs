@@ -4,8 +4,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 058's settings menu (SystemSetting/Usercontrols/NoteSetting.ascx, which no page registers: it opens in
-    /// CommonPage.aspx?Val=...): each item leads to its settings page of 034, where set.master marks it chosen.
+    /// The settings menu (SystemSetting/Usercontrols/NoteSetting.ascx, which no page registers: it opens in
+    /// CommonPage.aspx?Val=...): each item leads to its settings page, where set.master marks it chosen.
     /// </summary>
     [Collection("site")]
     public class SettingsMenuTests

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>068's ShortcutList: menus moved into and out of the user's shortcuts (USER_SHORTCUT_MENU).</summary>
+    /// <summary>ShortcutList: menus moved into and out of the user's shortcuts (USER_SHORTCUT_MENU).</summary>
     [Collection("site")]
     public class ShortcutListTests
     {

@@ -5,8 +5,8 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 058's shortcut panel (SystemSetting/Usercontrols/CommonFunc.ascx, the old left panel's, which no page
-    /// hosts: it opens in CommonPage.aspx?Val=...): the user's shortcut functions, set on 034's SetCommonFunc,
+    /// The shortcut panel (SystemSetting/Usercontrols/CommonFunc.ascx, the old left panel's, which no page
+    /// hosts: it opens in CommonPage.aspx?Val=...): the user's shortcut functions, set on SetCommonFunc,
     /// in his order, each a link into the main frame with the default icon where the function has none.
     /// </summary>
     [Collection("site")]

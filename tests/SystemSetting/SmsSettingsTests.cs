@@ -8,7 +8,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's SMSServerInfo (the SMS gateway account, SMS_SETTING) and SmsMailSettings (which message types go by SMS and
+    /// SMSServerInfo (the SMS gateway account, SMS_SETTING) and SmsMailSettings (which message types go by SMS and
     /// by mail, SYS_INFO 3 and 4): 保存 disabled until 修改; an account without a login name is not saved; an account
     /// saved, saved again with its password untouched, and tested against the gateway; the message types ticked and saved.
     /// </summary>
@@ -51,7 +51,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
 
                 client.Post(new Dictionary<string, string> { { "ddlSmsType", "0" }, { "btnTest", "测试" } });
                 Assert.Equal("短信余额充足！", Message(client.Html));
-                // the menu leads to this page, not to 062's unfinished EmailAndSMSParSetting, which reads the account otherwise
+                // the menu leads to this page, not to the unfinished EmailAndSMSParSetting, which reads the account otherwise
                 client.Get("Default.aspx");
                 Assert.Contains("SystemSetting/SMSServerInfo.aspx", client.Html);
                 Assert.DoesNotContain("EmailAndSMSParSetting", client.Html);

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's SysActionLog: the login log (BUSINESS_LOG rows of class 0) searched by employee and date.</summary>
+    /// <summary>SysActionLog: the login log (BUSINESS_LOG rows of class 0) searched by employee and date.</summary>
     [Collection("site")]
     public class SysActionLogTests
     {

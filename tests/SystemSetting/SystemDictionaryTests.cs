@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>058's SystemDictionary on its page (034's SystemDescrption): the codes of a dictionary type are
+    /// <summary>SystemDictionary on its page (SystemDescrption): the codes of a dictionary type are
     /// added, edited, moved and deleted (CODE_DESCR, ordered by CDE_CODE_NUM).</summary>
     [Collection("site")]
     public class SystemDictionaryTests

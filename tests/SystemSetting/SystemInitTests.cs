@@ -7,7 +7,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's SystemInit and its execute password (SystemInitPasswordRework, SYS_INFO 20): the password is changed only
+    /// SystemInit and its execute password (SystemInitPasswordRework, SYS_INFO 20): the password is changed only
     /// with the right old one; an initialisation with a wrong password gives the code's message and clears nothing.
     /// The whole initialisation runs App_Data/Initialize_DB.sql (written by start.sh from db/): business rows go, the
     /// seed comes back and admin/admin logs in as on a new install.

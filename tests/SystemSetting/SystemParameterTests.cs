@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 034: the system parameters (SYSSLB): the base settings (SysBaseSetting, under 058's set.master) and the
+    /// The system parameters (SYSSLB): the base settings (SysBaseSetting, under set.master) and the
     /// parameter list (SysParaSetting), over HTTP.
     /// </summary>
     [Collection("site")]

@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's UserGroupList: user groups with their rights per program (USER_GROUP_RIGHT, the rows Authorization.Validate
-    /// reads: bit n of a program's string is operation n) and a user's own rights (USER_CONTROL, opened from 068's EmployeeList).</summary>
+    /// <summary>UserGroupList: user groups with their rights per program (USER_GROUP_RIGHT, the rows Authorization.Validate
+    /// reads: bit n of a program's string is operation n) and a user's own rights (USER_CONTROL, opened from EmployeeList).</summary>
     [Collection("site")]
     public class UserGroupListTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>068's UserIPInfo: the addresses a user may log in from (USER_IP), entered, viewed and edited.</summary>
+    /// <summary>UserIPInfo: the addresses a user may log in from (USER_IP), entered, viewed and edited.</summary>
     [Collection("site")]
     public class UserIPInfoTests
     {

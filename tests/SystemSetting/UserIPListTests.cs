@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
-    /// <summary>062's UserIPList: the addresses a user may log in from, listed and deleted (entered through 068's UserIPInfo).</summary>
+    /// <summary>UserIPList: the addresses a user may log in from, listed and deleted (entered through UserIPInfo).</summary>
     [Collection("site")]
     public class UserIPListTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace Lorrolio.CRMS.Tests.SystemSetting
 {
     /// <summary>
-    /// 062's UserInfo: the logged-in user's own record and personal mail server (PERSONAL_MAIL_SETTING), a save writes the
+    /// SystemSetting/UserInfo: the logged-in user's own record and personal mail server (PERSONAL_MAIL_SETTING), a save writes the
     /// login fields back to the login it read only, not over another login of the same employee.
     /// </summary>
     [Collection("site")]
@@ -32,7 +32,7 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
             string emp = EmployeeListTests.NewEmployee(name), login = Scalar("SELECT USER_ID FROM USERS WHERE USER_EMP_KEY = N'" + emp + "'");
             using (WebFormsClient admin = WebFormsClient.LoggedIn(site.BaseUrl))
             {
-                // 045's user screen makes a login for the employee picked in its dialog: he has a second login.
+                // SystemSetting/UserManage/UserInfo makes a login for the employee picked in its dialog: he has a second login.
                 Dictionary<string, string> create = new Dictionary<string, string> { { "txtUserID", other }, { "txtPassWord", "pw" }, { "drpRole", "1" }, { "drpState", "0" }, { "btnCreate", "" } };
                 UserManageTests.PickEmployee(admin, name);
                 admin.Get("SystemSetting/UserManage/UserInfo.aspx");
