@@ -1,4 +1,4 @@
--- A new customer with his contact person (CustomerDA.CreateCustomer, from 051's CreateCustomer): the CUST row and
+-- A new customer with his contact person (CustomerDA.CreateCustomer, from CreateCustomer): the CUST row and
 -- the customer's main contact in CUST_CONTACTMAN. The rows written are counted: the caller takes none as a failure.
 -- CUS_ID_MAINT_DT and CUS_STAT_MAINT_DT come in as small numbers the screen never sets; they stay empty.
 CREATE PROCEDURE CreateCustomer

@@ -1,6 +1,6 @@
--- Whether customers A and B can be merged (CustomerDA.MergerCustRule, for 059's CustMerger): @ReturnValue
+-- Whether customers A and B can be merged (CustomerDA.MergerCustRule, for CustMerger): @ReturnValue
 -- 0 = yes, 1 = not of the same type (CUS_TYP_CD), 2 = A does not exist, 3 = B does not exist, -1 = not both have
--- the particulars of their type (CUST_PERS for type 1, else CUST_NON_PERS; saved on 023's detail pages) to merge;
+-- the particulars of their type (CUST_PERS for type 1, else CUST_NON_PERS; saved on the detail pages) to merge;
 -- @CUST_KEY_RESULT the customer that is kept (A, the first one ticked), whose values win over B's.
 CREATE PROCEDURE CustMergerRule
     @CUST_KEY_A nvarchar(18),

@@ -1,4 +1,4 @@
--- The customers to assign or transfer (CustomerDA.SearchCustomerAssign, from 051's AssignCustomer and TranCustomer):
+-- The customers to assign or transfer (CustomerDA.SearchCustomerAssign, from AssignCustomer and TranCustomer):
 -- page @curPageIndex (from 1) of @pageSize customers meeting @condition, ordered by @orderBy (" ORDER BY ..."); with
 -- @roleID 0 only those of the employee @employeeID, with 1 all. Then the number of such customers.
 CREATE PROCEDURE GetCustomerAssign

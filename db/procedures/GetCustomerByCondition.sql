@@ -1,4 +1,4 @@
--- The customer search (CustomerDA.SearchCustomerByEmployeeID, from 051's CustSearch): page @curPageIndex (from 1)
+-- The customer search (CustomerDA.SearchCustomerByEmployeeID, from CustSearch): page @curPageIndex (from 1)
 -- of @pageSize customers meeting @condition, the latest follow-up first; with @roleID 0 only those of the employee
 -- @employeeID, with 1 all. Then the number of such customers.
 CREATE PROCEDURE GetCustomerByCondition

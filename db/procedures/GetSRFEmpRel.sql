@@ -1,4 +1,4 @@
--- 商机与员工的关系 (061 TrackAndContactList 等的条件 dbo.GetSRFEmpRel(商机, 员工) > 0)：
+-- 商机与员工的关系 (TrackAndContactList 等的条件 dbo.GetSRFEmpRel(商机, 员工) > 0)：
 -- 1 = 员工是商机的业务员 (SALES_REFERRL.SRF_EMP_NO)，2 = 员工与商机的客户有关系 (客户的负责人或 CUST_EMP_REL)，0 = 无关。
 CREATE FUNCTION GetSRFEmpRel (@SrfKey nvarchar(20), @EmpNo nvarchar(20))
 RETURNS int

@@ -1,4 +1,4 @@
--- Employee.InsertEmployee (034 EmployeeEdit, mode 1): a new employee and, when a login name is given, his
+-- Employee.InsertEmployee (EmployeeEdit, mode 1): a new employee and, when a login name is given, his
 -- user; a login name already taken ends the insert of the user on its key and returns 2 (nothing written).
 CREATE PROCEDURE InsertEmployee
     @EmptNo nvarchar(18),

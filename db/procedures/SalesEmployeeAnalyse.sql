@@ -1,4 +1,4 @@
--- 业务员分析 (旧版 ReportData.GetSalesEmployeeAnalyse；012 UC_Query_SalesEmployeeAnalyse)：@employeeKeys 为逗号分隔
+-- 业务员分析 (旧版 ReportData.GetSalesEmployeeAnalyse；UC_Query_SalesEmployeeAnalyse)：@employeeKeys 为逗号分隔
 -- (可带结尾逗号) 的员工编号，每人一行：employeeName 姓名，trackCust @startDate 至 @endDate 间跟踪完成 (SALES_LEAD，
 -- SL_STATUS 1，按 SL_RESULT_DT，同 SalesGoalDA) 的不同客户数，factCust 同期其客户 (CUST.CUS_EMP_ID) 有成交订单
 -- (ORDERMAST.ODMT_STATUS 1，按 ODMT_EFFICIENT_DT) 的不同客户数

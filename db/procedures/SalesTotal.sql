@@ -1,4 +1,4 @@
--- 销售统计 (旧版 ReportData.GetSalesTotalData；012 UC_Query_Sales)：@StartDate 至 @EndDate 按 @Interval (Week、Month、
+-- 销售统计 (旧版 ReportData.GetSalesTotalData；UC_Query_Sales)：@StartDate 至 @EndDate 按 @Interval (Week、Month、
 -- Quarter、Year) 每期一行 (至多 50 期)：Interval 期首日 (yyyy-mm-dd)，total 该期成交订单 (ORDERMAST.ODMT_STATUS 1，按生效日
 -- ODMT_EFFICIENT_DT，同 SalesGoalDA) 的金额合计；@CustGroupID 为逗号分隔的客户群号 (CUST_CUST_GRP_REL)，空为全部客户
 CREATE PROCEDURE SalesTotal

@@ -1,4 +1,4 @@
--- 同比分析 (旧版 ReportData.GetSalesAnalyseData；012 UC_Query_Analyse)：@StartDate 为所选起日的前一年 (控件已提前一年)，
+-- 同比分析 (旧版 ReportData.GetSalesAnalyseData；UC_Query_Analyse)：@StartDate 为所选起日的前一年 (控件已提前一年)，
 -- 所选期间 (起日一年后至 @EndDate，同一年度) 按 @Interval (Month、Quarter) 每期一行：Interval 期首月份 (1-12)，
 -- SelfTotal 本期、PrecTotal 上年同期成交订单 (ORDERMAST.ODMT_STATUS 1，按 ODMT_EFFICIENT_DT) 的金额合计；
 -- @CustGroupID 为逗号分隔的客户群号，空为全部客户

@@ -1,4 +1,4 @@
--- The rows SendMail_Crm (073) builds reminder mail (@who 0,1,2,4,9,12,13,16) and SMS
+-- The rows SendMail_Crm builds reminder mail (@who 0,1,2,4,9,12,13,16) and SMS
 -- (@who 3,5,6,7,8,10,11,14,15,17) from, for the day @CurrentDT (midnight).
 -- A reminder is due when its date falls within the days ahead set for its reminder type in
 -- SETREMID (SR_BEF_DAY, 0 = that day only); memos and activities when their REMIND time has come.

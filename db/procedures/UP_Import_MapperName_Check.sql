@@ -1,4 +1,4 @@
--- 保存对应方案前 (062 ImportMapped)：同名的旧方案连同明细删除，由新方案取代
+-- 保存对应方案前 (ImportMapped)：同名的旧方案连同明细删除，由新方案取代
 CREATE PROCEDURE UP_Import_MapperName_Check
     @IMR_NAME nvarchar(100)
 AS

@@ -1,4 +1,4 @@
--- A customer's row changed on 023's detail controls (CustomerDA.UpdateCustomer), his contact cycle (ddlLnkTerm) too: the values
+-- A customer's row changed on the detail controls (CustomerDA.UpdateCustomer), his contact cycle (ddlLnkTerm) too: the values
 -- the control leaves empty (null) keep the customer's; CUS_ID_MAINT_DT and CUS_STAT_MAINT_DT come in as small numbers and are not written.
 CREATE PROCEDURE UpdateCustomer
     @CUST_KEY nvarchar(200),

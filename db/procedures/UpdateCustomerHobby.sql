@@ -1,4 +1,4 @@
--- A personal customer's interests from 023's CustInfoCustPersonalInfo (CustomerDA.UpdateCustomerLike): @hobbyList
+-- A personal customer's interests from CustInfoCustPersonalInfo (CustomerDA.UpdateCustomerLike): @hobbyList
 -- holds the HOBBY_DEF numbers ticked, joined by commas; they replace the customer's earlier ones.
 CREATE PROCEDURE UpdateCustomerHobby
     @custKey nvarchar(18),

@@ -1,4 +1,4 @@
--- Employee.UpdateEmployee (034 EmployeeEdit, mode 2): the employee's details; his user's role, state and (when
+-- Employee.UpdateEmployee (EmployeeEdit, mode 2): the employee's details; his user's role, state and (when
 -- given) password, or a new user when he had none and a login name is given (a name already taken returns 2).
 CREATE PROCEDURE UpdateEmployee
     @EmptNo nvarchar(18),

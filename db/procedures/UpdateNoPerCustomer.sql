@@ -1,4 +1,4 @@
--- A business customer's particulars from 023's CustomerCustBusinessInfo (CustomerNonProperty.UpdateCustomerProperty):
+-- A business customer's particulars from CustomerCustBusinessInfo (CustomerNonProperty.UpdateCustomerProperty):
 -- the CUST_NON_PERS row of the customer, entered the first time it is saved.
 CREATE PROCEDURE UpdateNoPerCustomer
     @NP_CUST_KEY nvarchar(18),

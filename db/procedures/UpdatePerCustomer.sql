@@ -1,4 +1,4 @@
--- A personal customer's particulars from 023's CustInfoCustPersonalInfo (PersonalCustomerInfo.UpdatePerCustomer):
+-- A personal customer's particulars from CustInfoCustPersonalInfo (PersonalCustomerInfo.UpdatePerCustomer):
 -- the CUST_PERS row of the customer, entered the first time it is saved.
 CREATE PROCEDURE UpdatePerCustomer
     @PER_CUST_KEY nvarchar(18),

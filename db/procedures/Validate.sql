@@ -1,7 +1,7 @@
 -- Authorization.Validate(userName, Common.Function, Common.Operate): @result 1 when the user is active and
 -- his group has all rights, or a USER_GROUP_RIGHT row for the function's code and the operation's number
 -- (UGR_FUNCTION = (int)Function, UGR_OPERATE = (int)Operate, both as text), or his own USER_CONTROL row (UC_TYPE 0, saved on
--- 045's UserPermission) for the function with the operation's character of UC_CNTL set; otherwise 0.
+-- UserPermission) for the function with the operation's character of UC_CNTL set; otherwise 0.
 CREATE PROCEDURE [dbo].[Validate]
     @userName varchar(20),
     @function varchar(10),

@@ -1,4 +1,4 @@
--- 003 销售目标首页 (SalesGoalErrand)：个人、团队的选择 (rblSales)
+-- 销售目标首页 (SalesGoalErrand)：个人、团队的选择 (rblSales)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_SalespersonProduction', 2052, N'个人' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_SalespersonProduction' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_SalespersonProduction', 1033, N'Personal' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_SalespersonProduction' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_SalespersonProduction', 1028, N'個人' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_SalespersonProduction' AND Lan_ID = 1028)

@@ -1,4 +1,4 @@
--- 007 (ReSearchAssign): the questionnaire states and types its list shows (QuestionnaireAccess.FilterQues)
+-- ReSearchAssign: the questionnaire states and types its list shows (QuestionnaireAccess.FilterQues)
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'INV_STATE_CD', N'0', 0, N'未发布')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'INV_STATE_CD', N'1', 1, N'完成')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'INV_TYPE_CD', N'1', 1, N'市场调查')

@@ -1,4 +1,4 @@
--- 011: 产品推广的状态 (CODE_DESCR 'PRO_STAT_CD'：0 新建可删改，AutoFinishPromotion 把到期的 2 置为 3)、推广客户群的状态 ('PCGR_STATUS_FLG')、交叉销售的推广状态 ('AXS_STATUS_CD'：0 未处理，1 拒绝时可选拒绝原因) 与拒绝原因 ('AXS_REJ_REASON_CD')
+-- 产品推广的状态 (CODE_DESCR 'PRO_STAT_CD'：0 新建可删改，AutoFinishPromotion 把到期的 2 置为 3)、推广客户群的状态 ('PCGR_STATUS_FLG')、交叉销售的推广状态 ('AXS_STATUS_CD'：0 未处理，1 拒绝时可选拒绝原因) 与拒绝原因 ('AXS_REJ_REASON_CD')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'PRO_STAT_CD', N'0', 0, N'新建')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'PRO_STAT_CD', N'1', 1, N'测试')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'PRO_STAT_CD', N'2', 2, N'执行')

@@ -1,4 +1,4 @@
--- 013 销售目标 (AddSalesGoal, ShowSalesGoal)：目标类型与周期的字典 (SalesGoalDA.GoalRelativeInfo：类型 0 销售机会、
+-- 销售目标 (AddSalesGoal, ShowSalesGoal)：目标类型与周期的字典 (SalesGoalDA.GoalRelativeInfo：类型 0 销售机会、
 -- 1 跟踪、2 订单成交；GetDate：周期 1 日、2 三日、3 周、4 月、5 季)，EditInfo 的标签
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) SELECT N'SCS_SALE_PLAN_CD', N'2', 1, N'销售成交' WHERE NOT EXISTS (SELECT 1 FROM CODE_DESCR WHERE CDE_INT_TYP_CD = N'SCS_SALE_PLAN_CD' AND CDE_CODE = N'2')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) SELECT N'SCS_SALE_PLAN_CD', N'0', 2, N'销售机会' WHERE NOT EXISTS (SELECT 1 FROM CODE_DESCR WHERE CDE_INT_TYP_CD = N'SCS_SALE_PLAN_CD' AND CDE_CODE = N'0')

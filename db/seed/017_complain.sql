@@ -1,4 +1,4 @@
--- 017 客户投诉 (CustomerServiceCenter/Complain)：投诉类型 (CUST_COMPLAINTS.CCMP_TYPE_CD = 投诉对象类型)，紧急程度，
+-- 客户投诉 (CustomerServiceCenter/Complain)：投诉类型 (CUST_COMPLAINTS.CCMP_TYPE_CD = 投诉对象类型)，紧急程度，
 -- 投诉状态 (ServiceState)；转交处理时的服务流程提醒 (RemindMessageType.ServiceProcess = 1；SR_ID = SR_TYPE + 1)，
 -- 其 RMD_KEY 为 "服务单号&Type=2" (投诉) 或 "&Type=1" (咨询)，由 Responsepage 打开投诉或咨询的详情
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'CCMP_COMP_TYPE_CD', N'1', 1, N'产品')

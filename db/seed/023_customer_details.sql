@@ -1,4 +1,4 @@
--- 023: the name types a customer's name is shown under on the detail controls (CustomerDA.GetCustName joins the
+-- the name types a customer's name is shown under on the detail controls (CustomerDA.GetCustName joins the
 -- customer's CUS_NM_TYP_CD, 0 where none is set): CN_CUS_NM_TYP_CD of a person, CN_CUS_NM_TYP_CD2 of a business.
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) SELECT N'CN_CUS_NM_TYP_CD', N'0', 0, N'本名' WHERE NOT EXISTS (SELECT 1 FROM CODE_DESCR WHERE CDE_INT_TYP_CD = N'CN_CUS_NM_TYP_CD' AND CDE_CODE = N'0')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) SELECT N'CN_CUS_NM_TYP_CD2', N'0', 0, N'法定名称' WHERE NOT EXISTS (SELECT 1 FROM CODE_DESCR WHERE CDE_INT_TYP_CD = N'CN_CUS_NM_TYP_CD2' AND CDE_CODE = N'0')
@@ -8,7 +8,7 @@ INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) 
 INSERT INTO SETREMID (SR_ID, SR_TYPE, SR_FG, SR_BEF_DAY, SR_URL) SELECT 2301, 0, 1, 0, N'~/CustomerResource/CustomerManage/CustomerInfoNew.aspx?CustKey={0}' WHERE NOT EXISTS (SELECT 1 FROM SETREMID WHERE SR_ID = 2301 OR SR_TYPE = 0)
 INSERT INTO SETREMID (SR_ID, SR_TYPE, SR_FG, SR_BEF_DAY, SR_URL) SELECT 2302, 5, 1, 0, N'~/CustomerResource/CustomerManage/CustomerInfoNew.aspx?CustKey={0}' WHERE NOT EXISTS (SELECT 1 FROM SETREMID WHERE SR_ID = 2302 OR SR_TYPE = 5)
 INSERT INTO SETREMID (SR_ID, SR_TYPE, SR_FG, SR_BEF_DAY, SR_URL) SELECT 2303, 6, 1, 0, N'~/CustomerResource/CustomerManage/CustomerInfoNew.aspx?CustKey={0}' WHERE NOT EXISTS (SELECT 1 FROM SETREMID WHERE SR_ID = 2303 OR SR_TYPE = 6)
--- 023 联系周期 (ddlLnkTerm，代码表 CUS_CON_CYC_CD)：1 一天、2 三天、3 一周、4 一个月、5 三个月，下次联系的间隔
+-- 联系周期 (ddlLnkTerm，代码表 CUS_CON_CYC_CD)：1 一天、2 三天、3 一周、4 一个月、5 三个月，下次联系的间隔
 -- (SysRemindDA.getDay、DateTimeEx.getDays、SendMail_Crm 的 UP_CRM62MailContent 按此计算)；说明即语言键
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) SELECT N'CUS_CON_CYC_CD', N'1', 1, N'一天' WHERE NOT EXISTS (SELECT 1 FROM CODE_DESCR WHERE CDE_INT_TYP_CD = N'CUS_CON_CYC_CD' AND CDE_CODE = N'1')
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'一天', 2052, N'一天' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'一天' AND Lan_ID = 2052)

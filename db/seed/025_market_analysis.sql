@@ -1,4 +1,4 @@
--- 025 市场分析：竞争对手 (FellowTraderList, 模块 40040) 的菜单与客制查询可查询列；画面所显示的字串
+-- 市场分析：竞争对手 (FellowTraderList, 模块 40040) 的菜单与客制查询可查询列；画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (2501, 5, N'SMENUFUNC_MENUTEXT_2501', N'MarketAnalysis/FellowTraderList.aspx', 25)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_2501', 2052, N'竞争对手' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_2501' AND Lan_ID = 2052)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (2502, 5, N'SMENUFUNC_MENUTEXT_2502', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=40040', 25)
@@ -119,8 +119,8 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_M
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_AddCustomerGroupSuccess', 2052, N'新建客户群成功！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_AddCustomerGroupSuccess' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'MarketAnalysis_AddCustomerGroupFailure', 2052, N'新建客户群失败！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'MarketAnalysis_AddCustomerGroupFailure' AND Lan_ID = 2052)
 
--- 推广的新建、修改、查看 (CreateOrEditPromotion) 与其试做客户群 (AddTestCustGroup)、选择产品 (062 SelectProduct，客制查询模块 90030：
--- ProductListBL.GetCondition 9003001 产品编号、9003002 产品名称) 与选择客户群 (062 SelectCustGroup) 的菜单、可查询列与字串
+-- 推广的新建、修改、查看 (CreateOrEditPromotion) 与其试做客户群 (AddTestCustGroup)、选择产品 (SelectProduct，客制查询模块 90030：
+-- ProductListBL.GetCondition 9003001 产品编号、9003002 产品名称) 与选择客户群 (SelectCustGroup) 的菜单、可查询列与字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (2509, 5, N'SMENUFUNC_MENUTEXT_2509', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=90030', 25)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (9003001, 90030, N'SystemSetting_lblProductNumber', 0, 1, 1)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (9003002, 90030, N'SystemSetting_lblProductName', 0, 1, 2)

@@ -1,4 +1,4 @@
--- 027: 检索员工画面 (SystemSetting/SelectEmployee_sub.aspx) 的用户状态与显示的字串
+-- 检索员工画面 (SystemSetting/SelectEmployee_sub.aspx) 的用户状态与显示的字串
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) SELECT N'USER_STATE_CD', N'1', 2, N'停用' WHERE NOT EXISTS (SELECT 1 FROM CODE_DESCR WHERE CDE_INT_TYP_CD = N'USER_STATE_CD' AND CDE_CODE = N'1')
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_EmpName', 2052, N'姓名' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_EmpName' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_UserID', 2052, N'登录帐号' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_UserID' AND Lan_ID = 2052)

@@ -1,4 +1,4 @@
--- 030 销售机会 (SalesBehavior/SalesChance)：销售阶段 (SRF_PHASE：跟踪时 TrackAccess 置 1，成单时 SalesDA 置 2) 与重要级别的字典，
+-- 销售机会 (SalesBehavior/SalesChance)：销售阶段 (SRF_PHASE：跟踪时 TrackAccess 置 1，成单时 SalesDA 置 2) 与重要级别的字典，
 -- 机会编号的编号类别 '6'
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'SRF_PHASE', N'0', 0, N'销售机会')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'SRF_PHASE', N'1', 1, N'销售跟踪')

@@ -1,4 +1,4 @@
--- 031 客户服务：邮件与短信的接收人 (MailReceiverList、SMSReceiverList 及其加入画面) 与群发邮件 (GroupMailSend) 的菜单；群发对象的客制查询 (模块 3) 的可查询列
+-- 客户服务：邮件与短信的接收人 (MailReceiverList、SMSReceiverList 及其加入画面) 与群发邮件 (GroupMailSend) 的菜单；群发对象的客制查询 (模块 3) 的可查询列
 -- (CustBLL.GetGroupMailSendCondition：301 发送对象 1 客户、2 联系人，302 客户名称，303 联系人，304 负责人，305 查看范围 1 本人负责、2 本部门)；画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3101, 6, N'SMENUFUNC_MENUTEXT_3101', N'CustomerService/MailReceiverList.aspx', 3101)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_3101', 2052, N'邮件接收人' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_3101' AND Lan_ID = 2052)
@@ -40,7 +40,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_AddAttach
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_processing', 2052, N'处理中……' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_processing' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Message_IsSureToDelete', 2052, N'确定要删除吗？' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Message_IsSureToDelete' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_FileExiste', 2052, N'该文件已存在！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_FileExiste' AND Lan_ID = 2052)
--- 031 客户服务：投诉 (ComplainList 与其开启的 ComplainInfo、SelectComplain、ProductReplace) 的菜单 (投诉列表、选择投诉与两者的客制查询：模块 20090 ComplainList、
+-- 客户服务：投诉 (ComplainList 与其开启的 ComplainInfo、SelectComplain、ProductReplace) 的菜单 (投诉列表、选择投诉与两者的客制查询：模块 20090 ComplainList、
 -- 20020 CustomerServiceComplaintList)；客制查询的可查询列 (ComplainBL.GetCondition：2201/2211 投诉编号、2202/2212 客户名称、2203/2213 主题)；
 -- 投诉类型 (COMP_TYP_CD，0 产品投诉)、状态 (COMP_STATE_CD，1 处理中、2 结案)、来源、问题类型、投诉对象类型 (COMP_OBJ_TYP_CD，2 员工)、产品类别、处理方式 (COMP_PROCESS_TYPE) 的字典；画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3151, 6, N'SMENUFUNC_MENUTEXT_3151', N'CustomerService/ComplainList.aspx', 3151)
@@ -103,7 +103,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_Qt
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_NetPrice', 2052, N'单价' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_NetPrice' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_TotalAmount', 2052, N'金额' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_TotalAmount' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_10003_7', 2052, N'订单' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_10003_7' AND Lan_ID = 2052)
--- 031 客户服务：客户咨询 (ConsulatinList 与其打开的 RequestInfo，选择咨询 SelectRequest) 的菜单与两者的客制查询 (模块 20100 Advisories、20010 GridViewRequest_CustomerRequest)；
+-- 客户服务：客户咨询 (ConsulatinList 与其打开的 RequestInfo，选择咨询 SelectRequest) 的菜单与两者的客制查询 (模块 20100 Advisories、20010 GridViewRequest_CustomerRequest)；
 -- 其可查询列 (AdvisoriesBL.GetCondition：2601/20011 客户名称，2602/20012 主题) (状态、来源、产品类别、问题类型的字典同投诉，见上)；画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (3141, 6, N'SMENUFUNC_MENUTEXT_3141', N'CustomerService/ConsulatinList.aspx', 3141)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_3141', 2052, N'客户咨询' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_3141' AND Lan_ID = 2052)

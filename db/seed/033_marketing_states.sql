@@ -1,4 +1,4 @@
--- 市场推广的状态 (MarketingDA: 0 未发送, PostAudi 1, Audi 3 通过 / 2 不通过, Exec 4, Finish 5; 025's MarketingInfo, the screen that sets them: 1 生效, 5 执行, 6 完成, so 1, 5 and 6 bear its names)
+-- 市场推广的状态 (MarketingDA: 0 未发送, PostAudi 1, Audi 3 通过 / 2 不通过, Exec 4, Finish 5; MarketingInfo, the screen that sets them: 1 生效, 5 执行, 6 完成, so 1, 5 and 6 bear its names)
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'MKT_STATUS_CD', N'0', 1, N'未发送')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'MKT_STATUS_CD', N'1', 2, N'生效')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'MKT_STATUS_CD', N'2', 3, N'审核未通过')

@@ -1,4 +1,4 @@
--- 038 (customer groups, market segments): the condition fields LogicExpression and ShowMarketSegment offer
+-- Customer groups, market segments: the condition fields LogicExpression and ShowMarketSegment offer
 INSERT INTO CATEGORY_USAGE (CU_ID, CU_NM) VALUES (1, N'客户基本信息')
 INSERT INTO COLUMN_DEF (COL_TBL_NM, COL_NM, COL_BUS_NM, COL_LEN, COL_INT_TYP_CD, COL_SQLFUNC) VALUES (N'CUST', N'CUS_NM_LINE', N'客户名称', 200, N'202', NULL)
 INSERT INTO COLUMN_DEF (COL_TBL_NM, COL_NM, COL_BUS_NM, COL_LEN, COL_INT_TYP_CD, COL_SQLFUNC) VALUES (N'CUST', N'CUS_ADDR_CITY', N'城市', 100, N'202', NULL)

@@ -1,3 +1,3 @@
--- 040 案件分析 (CustomerServiceCenter/CaseAnalyse/CaseAnalyseSearch.aspx)：咨询类型 (CUST_CONSULTATION.CCN_CONS_TYPE_CD)
+-- 案件分析 (CustomerServiceCenter/CaseAnalyse/CaseAnalyseSearch.aspx)：咨询类型 (CUST_CONSULTATION.CCN_CONS_TYPE_CD)
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'CCN_CONS_TYPE_CD', N'1', 1, N'产品咨询')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'CCN_CONS_TYPE_CD', N'2', 2, N'服务咨询')

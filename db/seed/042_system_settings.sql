@@ -1,4 +1,4 @@
--- 042 系统设置：高级查询设置、客户搜索设置、小数位数设置、录音设置
+-- 系统设置：高级查询设置、客户搜索设置、小数位数设置、录音设置
 -- SYS_INFO：21 录音文件夹、22 录音间隔、29 客户查重最少字数 "名称,电话,联系人" (画面只修改已有的行)
 INSERT INTO SYS_INFO (SYS_ID, SYS_VALUE) SELECT 21, NULL WHERE NOT EXISTS (SELECT 1 FROM SYS_INFO WHERE SYS_ID = 21);
 INSERT INTO SYS_INFO (SYS_ID, SYS_VALUE) SELECT 22, NULL WHERE NOT EXISTS (SELECT 1 FROM SYS_INFO WHERE SYS_ID = 22);

@@ -1,4 +1,4 @@
--- 047: 知识库文档的类别 (DocTree 的树, ShareDocList 的类别)
+-- 知识库文档的类别 (DocTree 的树, ShareDocList 的类别)
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'Knowledge_CD', N'1', 1, N'产品知识')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'Knowledge_CD', N'2', 2, N'常见问题')
 -- 工作台下的菜单：共享文档列表、知识库文档树

@@ -1,4 +1,4 @@
--- 056 跟踪接触 (SalesBehavior/Track)：接触编号的编号类别 '5'，提醒页 (WakeAccess) 读的接触方式字典 SL_LEAD_TYPE_CD
+-- 跟踪接触 (SalesBehavior/Track)：接触编号的编号类别 '5'，提醒页 (WakeAccess) 读的接触方式字典 SL_LEAD_TYPE_CD
 -- (接触的方式取自 AXS_OFFER_METHOD，代码相同)
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'SL_LEAD_TYPE_CD', N'1', 1, N'电话')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'SL_LEAD_TYPE_CD', N'2', 2, N'邮件')

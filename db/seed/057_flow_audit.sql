@@ -1,4 +1,4 @@
--- 057 流程审批：流程类别 (CODE_DESCR 'FlowAudit_TYP_CD'，即审批对象类型 ObjectType)、审批方式 ('FlowAudit_AuditWay_CD'：0 一人通过即可，1 全部通过)，
+-- 流程审批：流程类别 (CODE_DESCR 'FlowAudit_TYP_CD'，即审批对象类型 ObjectType)、审批方式 ('FlowAudit_AuditWay_CD'：0 一人通过即可，1 全部通过)，
 -- 菜单 (新建流程、各类流程的浏览) 与画面的文字
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'FlowAudit_TYP_CD', N'1', 1, N'订单')
 INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) VALUES (N'FlowAudit_TYP_CD', N'2', 2, N'报价单')

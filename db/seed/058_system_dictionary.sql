@@ -1,4 +1,4 @@
--- 058 系统字典 (SystemDictionary)：列出 CDE_CLASS 为画面类别 (SystemWordbookClass：1 客户资源、3 销售行动) 的字典类型，
+-- 系统字典 (SystemDictionary)：列出 CDE_CLASS 为画面类别 (SystemWordbookClass：1 客户资源、3 销售行动) 的字典类型，
 -- CDE_CAPTION 为类型名称
 UPDATE CODE_DESCR SET CDE_CLASS = 1, CDE_CAPTION = N'联络人级别' WHERE CDE_INT_TYP_CD = N'CCM_LEVEL'
 UPDATE CODE_DESCR SET CDE_CLASS = 1, CDE_CAPTION = N'学历' WHERE CDE_INT_TYP_CD = N'PER_EDUC_LEVEL_CD'

@@ -1,4 +1,4 @@
--- 061 销售：预约列表 (AppointmentList, 模块 30030) 与其客制查询的菜单；预约模块的客制查询可查询列 (AppointmentBL.GetCondition)；画面所显示的字串
+-- 销售：预约列表 (AppointmentList, 模块 30030) 与其客制查询的菜单；预约模块的客制查询可查询列 (AppointmentBL.GetCondition)；画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6101, 3, N'SMENUFUNC_MENUTEXT_6101', N'SalesBehavior/AppointmentList.aspx', 61)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_6101', 2052, N'预约' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_6101' AND Lan_ID = 2052)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6102, 3, N'SMENUFUNC_MENUTEXT_6102', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30030', 61)
@@ -13,7 +13,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_Vi
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_10003_4', 2052, N'跟踪接触' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_10003_4' AND Lan_ID = 2052)
 INSERT INTO SYS_AUTOID (SAI_CLASS, SAI_PRE, SAI_SINCE, SAI_LONG, SAI_TYPE) SELECT N'OpporContactPlan', N'', 1, 4, 1 WHERE NOT EXISTS (SELECT 1 FROM SYS_AUTOID WHERE SAI_CLASS = N'OpporContactPlan')
 
--- 061 销售：合同列表 (ContractList, 模块 30080) 与其客制查询的菜单；合同模块的客制查询可查询列 (ContractBL.GetCondition)；合同号的编号类别 _CONTRACT；
+-- 销售：合同列表 (ContractList, 模块 30080) 与其客制查询的菜单；合同模块的客制查询可查询列 (ContractBL.GetCondition)；合同号的编号类别 _CONTRACT；
 -- 合同状态 (ContractStatus_CD：1 跟进中，2 生效，3 终止，4 完成签约)、发票类型 (InvoiceType_CD) 的字典；合同、付款条项与回款画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6103, 3, N'SMENUFUNC_MENUTEXT_6103', N'SalesBehavior/ContractList.aspx', 61)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_6103', 2052, N'合同' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_6103' AND Lan_ID = 2052)

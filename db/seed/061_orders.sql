@@ -1,4 +1,4 @@
--- 061 订单：订单复核、紧急订单审核 (Orderaudit type 0/1) 与订单反审核 (OrderReAudit) 的菜单 (别的画面不打开它们)；
+-- 订单：订单复核、紧急订单审核 (Orderaudit type 0/1) 与订单反审核 (OrderReAudit) 的菜单 (别的画面不打开它们)；
 -- 订单状态、付款条件、运送方式、发票类型、签核种类的字典；订单画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6120, 3, N'SMENUFUNC_MENUTEXT_6120', N'SalesBehavior/Orderaudit.aspx?type=0', 61)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_6120', 2052, N'订单复核' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_6120' AND Lan_ID = 2052)

@@ -1,4 +1,4 @@
--- 062 系统设置 (画面 2/3)：客户导入向导 (ImportItem 的导入 → ImportConfig 选文件与设置 → ImportMapped 对应栏位并导入 → ImportTip 结果；ImportDict 字典参考)
+-- 系统设置 (画面 2/3)：客户导入向导 (ImportItem 的导入 → ImportConfig 选文件与设置 → ImportMapped 对应栏位并导入 → ImportTip 结果；ImportDict 字典参考)
 INSERT INTO Import_Module (IM_MODULE_ID, IM_MODULE_NAME) SELECT 1, N'CUST' WHERE NOT EXISTS (SELECT 1 FROM Import_Module WHERE IM_MODULE_ID = 1)
 -- 客户模块可导入的栏位：表、栏位、名称、地区类型 (3 国家，4 省份，5 城市)、查编号的语句、资料类型 (1 整数，2 文字，3 日期，4 金额)、长度、必须、顺序
 INSERT INTO Import_Column (IC_MODULE_ID, IC_TABLE_NAME, IC_COL_NAME, IC_COL_CAPTION, IC_COL_TYPE, IC_COL_EXT, IC_DATA_TYPE, IC_LENGTH, IC_REQUIRED_FG, IC_ORDER) SELECT 1, N'CUST', N'CUS_NM_LINE', N'Cust_Import_Col_CUS_NM_LINE', 0, NULL, 2, 200, 1, 1 WHERE NOT EXISTS (SELECT 1 FROM Import_Column WHERE IC_MODULE_ID = 1 AND IC_COL_NAME = N'CUS_NM_LINE')

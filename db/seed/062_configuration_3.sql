@@ -1,4 +1,4 @@
--- 062 系统设置 (画面 3/3)
+-- 系统设置 (画面 3/3)
 -- 登录日志 (SysActionLog，BUSINESS_LOG 的 LOG_CLASS_ID = 0)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6261, 10, N'SMENUFUNC_MENUTEXT_6261', N'SystemSetting/SysActionLog.aspx', 62)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_6261', 2052, N'登录日志' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_6261' AND Lan_ID = 2052)
@@ -22,7 +22,7 @@ INSERT INTO CODE_DESCR (CDE_INT_TYP_CD, CDE_CODE, CDE_CODE_NUM, CDE_CODE_DESCR) 
 INSERT INTO SYS_INFO (SYS_ID, SYS_VALUE) SELECT 25, N'1' WHERE NOT EXISTS (SELECT 1 FROM SYS_INFO WHERE SYS_ID = 25);
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6264, 10, N'SMENUFUNC_MENUTEXT_6264', N'SystemSetting/RepeatedRecordSetting.aspx', 62)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_6264', 2052, N'重复资料设置' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_6264' AND Lan_ID = 2052)
--- 栏位名称设置 (SetFieldCaption，由 068 FieldSet 打开)
+-- 栏位名称设置 (SetFieldCaption，由 FieldSet 打开)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'FieldSet_CaptionExist', 2052, N'栏位名称已存在！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'FieldSet_CaptionExist' AND Lan_ID = 2052)
 -- 个人信息 (UserInfo：本人资料与个人发信服务器 PERSONAL_MAIL_SETTING)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6265, 10, N'SMENUFUNC_MENUTEXT_6265', N'SystemSetting/UserInfo.aspx', 62)
@@ -64,7 +64,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_SERVICE_T
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_SERVICE_Testing_04', 2052, N'短信余额充足！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_SERVICE_Testing_04' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_SERVICE_TestingError', 2052, N'服务器异常，请联系管理员！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_SERVICE_TestingError' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Register_Msg_ConnRegServerError', 2052, N'连接服务器失败！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Register_Msg_ConnRegServerError' AND Lan_ID = 2052)
--- 产品注册 (Register，由 003 About 打开)：注册服务器的应答 (失败代码 1 序列号，2 公司名称，3 服务器错误，4 机器码，9 无法连接，10 保存失败)
+-- 产品注册 (Register，由 About 打开)：注册服务器的应答 (失败代码 1 序列号，2 公司名称，3 服务器错误，4 机器码，9 无法连接，10 保存失败)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Register_Msg_RegCodeCantNull', 2052, N'注册码不能为空！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Register_Msg_RegCodeCantNull' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Register_Msg_RegCodeError', 2052, N'注册码错误！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Register_Msg_RegCodeError' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Register_Msg_SaveRegisterInfoError', 2052, N'注册信息保存失败！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Register_Msg_SaveRegisterInfoError' AND Lan_ID = 2052)
@@ -92,7 +92,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTE
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_ParameterDescription', 2052, N'参数说明' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_ParameterDescription' AND Lan_ID = 2052)
 INSERT INTO SALES_SET (SSET_ID, SSET_TYPE_NAME, SSET_TYPE_VALUE) VALUES (1, N'销售参数 1', 0)
 INSERT INTO SALES_SET (SSET_ID, SSET_TYPE_NAME, SSET_TYPE_VALUE) VALUES (2, N'销售参数 2', 0)
--- 用户组权限 (UserGroupList，由 068 EmployeeList 的权限设定打开)：权限字串每一位的名称 (App_Data/permissionTerm.xml 的 Term name) 与提示
+-- 用户组权限 (UserGroupList，由 EmployeeList 的权限设定打开)：权限字串每一位的名称 (App_Data/permissionTerm.xml 的 Term name) 与提示
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_UpdateAuthConfirm', 2052, N'是否同时更新该组用户的权限？' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_UpdateAuthConfirm' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_GroupExists', 2052, N'该用户组已存在！' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_GroupExists' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_UserGrpDelConfirm', 2052, N'确定要删除该用户组吗？' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_UserGrpDelConfirm' AND Lan_ID = 2052)

@@ -1,4 +1,4 @@
--- 062 UserGroupList 的程序清单 (USER_CONTL_DEFINE) 中新一代画面的程序：ConstantEnum.UserControl 的程序编号 (模块为其首位)，
+-- UserGroupList 的程序清单 (USER_CONTL_DEFINE) 中新一代画面的程序：ConstantEnum.UserControl 的程序编号 (模块为其首位)，
 -- 名称为语言 KEY SystemSetting_Prog_<编号> (简体中文、英文、繁体中文)。与旧程序 (045_usermanage.sql) 同号的程序 (如 10040、50010) 不另列，
 -- 勾选后新旧两个画面 (Common.Function 同一数值) 都有该权限，其行的名称列出两代画面 (文末)。模块 8 (报表) 的名称 SystemSetting_ProgClass_8。
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SystemSetting_ProgClass_8', 2052, N'统计报表' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SystemSetting_ProgClass_8' AND Lan_ID = 2052)

@@ -1,4 +1,4 @@
--- 提醒消息模板 (SET_REMID_MSG)：ConstantEnum.MailTemplateLanguage 的每一类 (SS_Class_ID 为其值，40 起；1–37 为 073 SendMail_Crm 的各类，见 73_sendmail.sql)，名称、邮件与短信开关 (1 提醒，0 不提醒 (初始)，2 不支持)、
+-- 提醒消息模板 (SET_REMID_MSG)：ConstantEnum.MailTemplateLanguage 的每一类 (SS_Class_ID 为其值，40 起；1–37 为 SendMail_Crm 的各类，见 73_sendmail.sql)，名称、邮件与短信开关 (1 提醒，0 不提醒 (初始)，2 不支持)、
 -- 主旨、内容与短信模板 (方括号内为各读取程序替换的栏位)；EmailNoteInfo 列出并修改开关；40–50 的邮件以 HTML 发出，内容以 <br/> 分行，51–68 的由 AuditRemind 以纯文本发出，内容的换行即字符串中的换行；
 -- 其中 51、54、57、60、63、66 (各单据的提交人配置，AuditRemind 的类型 1 及 1–3 以外的类型) 在提交审核时发给第一节点的审核人、反审核时发给该节点及此前各节点的审核人 (反审核人除外) 与提交人、审核通过最后一关时发给提交人，故只说该单据的审核进度有更新、请查看
 INSERT INTO SET_REMID_MSG (SS_Class_ID, SS_Class_Name, SS_Mail_FG, SS_SMS_FG, SS_Mail_SubjectTemplet, SS_Mail_BodyTemplet, SS_SMS_Templet) SELECT 40, N'市场推广通知', 0, 2, N'[Company Name] 推广活动', N'尊敬的[Main contact name]：<br/>[Start Date]至[End Date]推广：[product information]。<br/>负责人 [Esc. Owner]，电话 [Telephone]<br/>[Company Name] [Send Date]', NULL WHERE NOT EXISTS (SELECT 1 FROM SET_REMID_MSG WHERE SS_Class_ID = 40)

@@ -1,4 +1,4 @@
--- 067 联系人意见 (ContactManManage/NewLinkComment)：编辑信息 (EditInfo) 的标签
+-- 联系人意见 (ContactManManage/NewLinkComment)：编辑信息 (EditInfo) 的标签
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_EditInfo_CreateBy', 2052, N'创建人' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_EditInfo_CreateBy' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_EditInfo_CreateDT', 2052, N'创建日期' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_EditInfo_CreateDT' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_EditInfo_EditBy', 2052, N'最后修改人' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_EditInfo_EditBy' AND Lan_ID = 2052)

@@ -1,4 +1,4 @@
--- 068 系统设置：修改密码、邮件发送间隔 (SYS_INFO 24，73_sendmail.sql 所设的行)、快捷菜单设置；系统设置下的菜单与画面的文字
+-- 系统设置：修改密码、邮件发送间隔 (SYS_INFO 24，73_sendmail.sql 所设的行)、快捷菜单设置；系统设置下的菜单与画面的文字
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6801, 10, N'SMENUFUNC_MENUTEXT_6801', N'SystemSetting/ChangePassword.aspx', 68)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6802, 10, N'SMENUFUNC_MENUTEXT_6802', N'SystemSetting/EmailSendInterval.aspx', 68)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6803, 10, N'SMENUFUNC_MENUTEXT_6803', N'SystemSetting/ShortcutList.aspx', 68)

@@ -1,4 +1,4 @@
--- 070 客户资源 (画面之一)：联系人列表 (ContactsInfoList, 模块 10020) 与联系记录列表 (CommunicationList, 模块 1) 及其客制查询的菜单
+-- 客户资源 (画面之一)：联系人列表 (ContactsInfoList, 模块 10020) 与联系记录列表 (CommunicationList, 模块 1) 及其客制查询的菜单
 -- (两者别无画面开启)；两者客制查询的可查询列 (CustContactManBLL.GetCondition 7001-7003, CustCommunicationBL.GetCondition 7011-7013)；
 -- 联系人列表 (10020) 各栏位所显示的资料列 (SW_FIELD_SHOW)；画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (7001, 2, N'SMENUFUNC_MENUTEXT_7001', N'CustomerResource/ContactsInfoList.aspx', 70)

@@ -1,4 +1,4 @@
--- 070 客户资源 (画面 2/3)：公共客户、资源分配、客户查询的菜单；代码 CUSTTYPE、CER_REL_CD、RELATIONSHIP_CD、LINK_TYPE_CD；画面所显示的字串；公共客户与资源分配的客制查询列与列表字段
+-- 客户资源 (画面 2/3)：公共客户、资源分配、客户查询的菜单；代码 CUSTTYPE、CER_REL_CD、RELATIONSHIP_CD、LINK_TYPE_CD；画面所显示的字串；公共客户与资源分配的客制查询列与列表字段
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (7030, 2, N'SMENUFUNC_MENUTEXT_7030', N'CustomerResource/CustPublicList.aspx', 70)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_7030', 2052, N'公共客户' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_7030' AND Lan_ID = 2052)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (7031, 2, N'SMENUFUNC_MENUTEXT_7031', N'CustomerResource/ResourceAllocList.aspx', 70)
@@ -73,7 +73,7 @@ INSERT INTO SETWINDOW (SW_PROG, SW_ID, SW_SEQ, SW_FIELD, SW_NAME, SW_SHOW_FG, SW
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (1003001, 10030, N'CustomerResource_CustName', 0, 1, 1)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (1003002, 10030, N'CustomerResource_TelNo', 0, 1, 2)
 INSERT INTO MODULE_COLUMN (MC_ColumnID, MC_ModuleID, MC_ColumnName, MC_ControlType, MC_ShowFG, MC_Order) VALUES (1003003, 10030, N'CustomerResource_Owner', 0, 1, 3)
--- 客户的联系人 (MoreContactsList, 程序 10020 = CUST_CONTACTS_MAN)：新版列表按 SW_FIELD_SHOW 显示 032 的字段
+-- 客户的联系人 (MoreContactsList, 程序 10020 = CUST_CONTACTS_MAN)：新版列表按 SW_FIELD_SHOW 显示 032_contacts.sql 的字段
 UPDATE SETWINDOW SET SW_FIELD_SHOW = SW_FIELD WHERE SW_PROG = N'10020' AND SW_FIELD_SHOW IS NULL
 -- 客户资料 (程序 10010) 的沟通记录框 ifrCommunicate：EditCustInfo 按栏位 DB_FieldName.Communicate (0) 的名称决定是否显示
 SET IDENTITY_INSERT FIELD_SET ON

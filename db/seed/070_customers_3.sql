@@ -1,4 +1,4 @@
--- 070 (3 of 3)：短信记录、资源移转、发短信的菜单行；所显示的字串；
+-- 客户资源 (3 of 3)：短信记录、资源移转、发短信的菜单行；所显示的字串；
 -- 资源移转 (模块 10005) 的可查询列；联系人列表字段 (SETWINDOW 10020) 的数据列与排序列，及联系人选择所显示的客户名称
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (7060, 2, N'SMENUFUNC_MENUTEXT_7060', N'CustomerResource/SMSRecordList.aspx', 70)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_7060', 2052, N'短信记录' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_7060' AND Lan_ID = 2052)

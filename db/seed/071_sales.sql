@@ -1,4 +1,4 @@
--- 071 销售：商机列表 (OpportunityList, 模块 30020) 与其客制查询的菜单；商机状态 (SRF_STATUS：0 进行中，2 流失) 的字典；
+-- 销售：商机列表 (OpportunityList, 模块 30020) 与其客制查询的菜单；商机状态 (SRF_STATUS：0 进行中，2 流失) 的字典；
 -- 商机模块的客制查询可查询列 (OpportunityBL.GetCondition)；画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (7101, 3, N'SMENUFUNC_MENUTEXT_7101', N'SalesBehavior/OpportunityList.aspx', 71)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_7101', 2052, N'商机' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_7101' AND Lan_ID = 2052)
@@ -139,7 +139,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_Ac
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesBehavior_ActRealEndDt', 2052, N'实际结束时间' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesBehavior_ActRealEndDt' AND Lan_ID = 2052)
 
 -- 报价单 (QuotationList, 模块 30060 SalBehQuot) 与其客制查询的菜单；报价单编号规则 (AutoIDType.QUOTATION)；报价单状态 (QUOT_STATUS：0 未生效，1 生效)、
--- (发票类型 InvoiceType_CD 见 061 的合同)；报价单模块的客制查询可查询列 (QuotationBL.GetCondition)；画面所显示的字串
+-- (发票类型 InvoiceType_CD 见 061_contracts.sql 的合同)；报价单模块的客制查询可查询列 (QuotationBL.GetCondition)；画面所显示的字串
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (7110, 3, N'SMENUFUNC_MENUTEXT_7110', N'SalesBehavior/QuotationList.aspx', 71)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_7110', 2052, N'报价单' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_7110' AND Lan_ID = 2052)
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (7111, 3, N'SMENUFUNC_MENUTEXT_7111', N'CustomerResource/AdvancedCustomSearch.aspx?ModuleID=30060', 71)

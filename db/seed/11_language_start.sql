@@ -1,5 +1,5 @@
--- 语言字串 (MUTI_LANGUAGE)：起始画面 (003 LoginPage, Default, LeftPanelPage, TodayErrand, ModalDialogFrame, ErrorPage;
--- 037 Header, HeaderTop) 与 001 PageBase 所显示的字串，默认语言简体中文 (2052)。其他语言没有的字串取默认语言。
+-- 语言字串 (MUTI_LANGUAGE)：起始画面 (LoginPage, Default, LeftPanelPage, TodayErrand, ModalDialogFrame, ErrorPage;
+-- Header, HeaderTop) 与 PageBase 所显示的字串，默认语言简体中文 (2052)。其他语言没有的字串取默认语言。
 -- 每行只在该 KEY/语言尚不存在时写入，别的部分可以写同一 KEY 而不冲突。
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'About_Prod_Expiried', 2052, N'产品已过期' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'About_Prod_Expiried' AND Lan_ID = 2052);
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Header_Label_FreeVer', 2052, N'免费版' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Header_Label_FreeVer' AND Lan_ID = 2052);

@@ -1,4 +1,4 @@
--- 画面控件的按钮、栏位与列头文字 (旧客户画面、072 订单画面、020 竞争对手、知识库)：简体中文、英文、繁体中文
+-- 画面控件的按钮、栏位与列头文字 (旧客户画面、MarketingManagement/Orders 订单画面、CustomerRival 竞争对手、知识库)：简体中文、英文、繁体中文
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_SubmitApproval', 2052, N'提交审批' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_SubmitApproval' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_SubmitApproval', 1033, N'Submit for approval' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_SubmitApproval' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Button_SubmitApproval', 1028, N'提交審批' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Button_SubmitApproval' AND Lan_ID = 1028)

@@ -1,5 +1,5 @@
--- 画面标记中余下的中文文字与 003 销售目标首页 (SalesGoalErrand) 各表的标题、栏头 (标记以 <%$ Lang:KEY %> 或 KYlabel 的 Lankey 取用)：简体中文、英文、繁体中文
--- 003 SalesGoalErrand：表的标题 (caption) 与栏头
+-- 画面标记中余下的中文文字与销售目标首页 (SalesGoalErrand) 各表的标题、栏头 (标记以 <%$ Lang:KEY %> 或 KYlabel 的 Lankey 取用)：简体中文、英文、繁体中文
+-- SalesGoalErrand：表的标题 (caption) 与栏头
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_CaptionItems', 2052, N'本月销售目标' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_CaptionItems' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_CaptionItems', 1033, N'Sales goal of this month' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_CaptionItems' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SalesGoalErrand_CaptionItems', 1028, N'本月銷售目標' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SalesGoalErrand_CaptionItems' AND Lan_ID = 1028)
@@ -324,7 +324,7 @@ INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Menu_Prod
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Menu_ProductSalesAmountReport', 2052, N'产品销售额分析报表' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Menu_ProductSalesAmountReport' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Menu_ProductSalesAmountReport', 1033, N'Product sales amount report' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Menu_ProductSalesAmountReport' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'COMMON_Menu_ProductSalesAmountReport', 1028, N'產品銷售額分析報表' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'COMMON_Menu_ProductSalesAmountReport' AND Lan_ID = 1028)
--- 022 流程页 (flow、MarketFlow、CustServiceFlow) 打开的对话框的标题 (ShowModalDialog2 的 title，ModalDialogFrame 以之为语言键)
+-- 流程页 (flow、MarketFlow、CustServiceFlow) 打开的对话框的标题 (ShowModalDialog2 的 title，ModalDialogFrame 以之为语言键)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CUST_CREATE', 2052, N'新建客户' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'CUST_CREATE' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CUST_CREATE', 1033, N'New customer' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'CUST_CREATE' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'CUST_CREATE', 1028, N'新建客戶' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'CUST_CREATE' AND Lan_ID = 1028)

@@ -1,4 +1,4 @@
--- 各模块的顶层菜单 (MENU_PARENT_ID 0)；各部分的菜单行挂在其下。8 为统计报表：框架 (037 Header、003 LeftPanelPage) 在 8 的子菜单
+-- 各模块的顶层菜单 (MENU_PARENT_ID 0)；各部分的菜单行挂在其下。8 为统计报表：框架 (Header、LeftPanelPage) 在 8 的子菜单
 -- 的 MENU_URL 前加 ReportPath，故其行的 URL 相对于 ReportPath；系统设置为 10
 INSERT INTO MENU (MENU_ID, MENU_PARENT_ID, MENU_TEXT, MENU_URL, MENU_ORDER) VALUES (6, 0, N'SMENUFUNC_MENUTEXT_6', NULL, 6)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'SMENUFUNC_MENUTEXT_6', 2052, N'客户服务' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'SMENUFUNC_MENUTEXT_6' AND Lan_ID = 2052)

@@ -1,4 +1,4 @@
--- SendMail_Crm (073): its last-run mark and the seconds between two recipients of a stored bulk mail.
+-- SendMail_Crm: its last-run mark and the seconds between two recipients of a stored bulk mail.
 INSERT INTO SYS_INFO (SYS_ID, SYS_VALUE) VALUES (9, NULL)
 INSERT INTO SYS_INFO (SYS_ID, SYS_VALUE) VALUES (24, '30')
 -- 其提醒消息模板 (SET_REMID_MSG，SS_Class_ID 为 Enums.MailTemplateLanguage 之值)：RemaidMail 的 mailFunc / SMSFunc 读取的各类，

@@ -1,4 +1,4 @@
--- 090: 繁體中文 (1028) strings of every key the seed holds in 2052 (OpenCC s2tw of the 2052 texts)
+-- 繁體中文 (1028) strings of every key the seed holds in 2052 (OpenCC s2tw of the 2052 texts)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'About_Prod_Expiried', 1028, N'產品已過期' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'About_Prod_Expiried' AND Lan_ID = 1028)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Activity_ClearRemind', 1028, N'清除提醒' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Activity_ClearRemind' AND Lan_ID = 1028)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Activity_RelateModule_CD_DESC', 1028, N'關聯模塊' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Activity_RelateModule_CD_DESC' AND Lan_ID = 1028)

@@ -1,4 +1,4 @@
--- 090: English (1033) strings of every key the seed holds in 2052
+-- English (1033) strings of every key the seed holds in 2052
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'About_Prod_Expiried', 1033, N'The product has expired' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'About_Prod_Expiried' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Activity_ClearRemind', 1033, N'Clear reminder' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Activity_ClearRemind' AND Lan_ID = 1033)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'Activity_RelateModule_CD_DESC', 1033, N'Related module' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'Activity_RelateModule_CD_DESC' AND Lan_ID = 1033)

@@ -1,4 +1,4 @@
--- 090: the dictionary descriptions (CODE_DESCR.CDE_CODE_DESCR) are language keys; the seed's Chinese texts
+-- The dictionary descriptions (CODE_DESCR.CDE_CODE_DESCR) are language keys; the seed's Chinese texts
 -- in 简体中文 (2052), English (1033) and 繁體中文 (1028)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'一般', 2052, N'一般' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'一般' AND Lan_ID = 2052)
 INSERT INTO MUTI_LANGUAGE (Lan_Key, Lan_ID, Lan_Value) SELECT N'一般', 1033, N'Normal' WHERE NOT EXISTS (SELECT 1 FROM MUTI_LANGUAGE WHERE Lan_Key = N'一般' AND Lan_ID = 1033)

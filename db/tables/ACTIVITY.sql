@@ -1,4 +1,4 @@
--- Activities (071 ActivityList); ACT_ASSIGN_TO the employee it is assigned to, more employees in
+-- Activities (ActivityList); ACT_ASSIGN_TO the employee it is assigned to, more employees in
 -- MULTI_SELECT ('Activity'); ACT_TYPE ActType_CD; ACT_STATUS ActStatus_CD, 2 closed; with ACT_REMIND_FG a REMIND row (type 1) says when to remind.
 CREATE TABLE ACTIVITY (
     ACT_KEY nvarchar(18) NOT NULL PRIMARY KEY,
@@ -23,7 +23,7 @@ CREATE TABLE ACTIVITY (
     ACT_CONTACT_DESC nvarchar(500) NULL,
     ACT_REMARKS nvarchar(2000) NULL,
     ACT_DESCRIPTION nvarchar(2000) NULL,
-    -- 071 ActivityInfo: contact mode, remind ACT_REMIND_TIME units (ActRmdType_CD) before the planned start
+    -- ActivityInfo: contact mode, remind ACT_REMIND_TIME units (ActRmdType_CD) before the planned start
     ACT_CONTACT_MODE int NULL,
     ACT_REMIND_TIME int NULL,
     ACT_REMIND_TYPE int NULL

@@ -1,4 +1,4 @@
--- 活动的上级意见 (061 ActivityOpinion，071 ActivityInfo 以对话框打开)：AO_ACT_KEY 为 ACTIVITY.ACT_KEY
+-- 活动的上级意见 (ActivityOpinion，ActivityInfo 以对话框打开)：AO_ACT_KEY 为 ACTIVITY.ACT_KEY
 CREATE TABLE ACTIVITY_OPINIONS (
     AO_KEY            int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     AO_ACT_KEY        nvarchar(18)   NULL,

@@ -1,4 +1,4 @@
--- The comments kept on a contact (CcmCommentsDA; NewLinkComment, 051's ContactManComments): CCO_CCM_KEY the contact.
+-- The comments kept on a contact (CcmCommentsDA; NewLinkComment, ContactManComments): CCO_CCM_KEY the contact.
 CREATE TABLE CCM_COMMENTS (
     CCO_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CCO_CCM_KEY nvarchar(18) NULL,

@@ -1,4 +1,4 @@
--- 客户投诉 (Complaint，031 ComplainInfo/ComplainList/SelectComplain)；CLP_TYPE 投诉类型 (COMP_TYP_CD，0 产品投诉时 CLP_TARGET 为产品编号)，
+-- 客户投诉 (Complaint，ComplainInfo/ComplainList/SelectComplain)；CLP_TYPE 投诉类型 (COMP_TYP_CD，0 产品投诉时 CLP_TARGET 为产品编号)，
 -- CLP_STATUS 状态 (COMP_STATE_CD，1 处理中，2 结案)，CLP_EMP_NO 建立人，CLP_CURRENT_PROC_BY 当前处理人
 CREATE TABLE COMPLAINT (
     CLP_KEY              nvarchar(20)   NOT NULL PRIMARY KEY,

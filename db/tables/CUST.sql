@@ -1,6 +1,6 @@
--- Customers: the columns of the entity CustData (078); CUS_EMP_ID is the owning employee, CUS_LST_ACTIVITY_DT the last follow-up;
+-- Customers: the columns of the entity CustData; CUS_EMP_ID is the owning employee, CUS_LST_ACTIVITY_DT the last follow-up;
 -- the newer Cust entity: CUS_ADDR_LINE and the DICT_* ids of the address, CUS_NAME_KEY (the name without the keywords of CUST_NAME_ILG_ANALYSIS, for the same-name check);
--- 070's customer card (NewCustInfo, EditCustInfo): fax, follow-up cycle, origin, the personal and company details, the reserved fields, closing and the e-mail consent.
+-- The customer card (NewCustInfo, EditCustInfo): fax, follow-up cycle, origin, the personal and company details, the reserved fields, closing and the e-mail consent.
 CREATE TABLE CUST (
     CUST_KEY nvarchar(18) NOT NULL PRIMARY KEY,
     CUS_TYP_CD smallint NULL,

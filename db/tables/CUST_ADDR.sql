@@ -1,5 +1,5 @@
--- Further addresses of a customer: the columns of the entity CustAddrData (078) and what AddressProperty (077)
--- and the customer import (062 ImportMapped) write; CA_CUST_KEY holds CUST.CUST_KEY.
+-- Further addresses of a customer: the columns of the entity CustAddrData and what AddressProperty
+-- and the customer import (ImportMapped) write; CA_CUST_KEY holds CUST.CUST_KEY.
 CREATE TABLE CUST_ADDR (
     CA_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CA_CUST_KEY nvarchar(18) NULL,
@@ -29,7 +29,7 @@ CREATE TABLE CUST_ADDR (
     CA_LST_MAINT_BY nvarchar(18) NULL,
     CA_CREATE_BY nvarchar(18) NULL,
     CA_CREATE_DT datetime NULL,
-    -- the newer generation's address (070's AddressInfo, entity CustAddr): ids of DICT_COUNTRIES/PROVINCES/CITIES and one address line
+    -- the newer generation's address (AddressInfo, entity CustAddr): ids of DICT_COUNTRIES/PROVINCES/CITIES and one address line
     CA_ADDR_COUNTRY_ID int NULL,
     CA_ADDR_STATE_ID int NULL,
     CA_ADDR_CITY_ID int NULL,

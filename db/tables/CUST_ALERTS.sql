@@ -1,4 +1,4 @@
--- A customer's alerts (059's CustAlertsList, CustAlertInfo and CustomerHead.Master's alert image: CustAlertsDA).
+-- A customer's alerts (CustAlertsList, CustAlertInfo and CustomerHead.Master's alert image: CustAlertsDA).
 CREATE TABLE CUST_ALERTS (
     CAL_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CAL_CUST_KEY nvarchar(18) NOT NULL,

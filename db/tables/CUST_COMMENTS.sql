@@ -1,4 +1,4 @@
--- The comments kept on a customer (CustomerComments DAL; 051's CustomerComments list, 059's NewCustomerComments):
+-- The comments kept on a customer (CustomerComments DAL; CustomerComments list, NewCustomerComments):
 -- CCO_CUST_KEY the customer.
 CREATE TABLE CUST_COMMENTS (
     CCO_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,

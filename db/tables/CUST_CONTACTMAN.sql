@@ -1,4 +1,4 @@
--- Contacts of a customer: the columns of the entity CustContactmanData (078) and the mobile and consent
+-- Contacts of a customer: the columns of the entity CustContactmanData and the mobile and consent
 -- flags that SendMail_Crm reads (CCM_ACCEPT_EMAIL / CCM_ACCEPT_SMS: comma list, 2nd entry '1' = accepts reminders).
 CREATE TABLE CUST_CONTACTMAN (
     CCM_KEY nvarchar(18) NOT NULL PRIMARY KEY,
@@ -36,14 +36,14 @@ CREATE TABLE CUST_CONTACTMAN (
     CCM_MOBILE_PHONE nvarchar(50) NULL,
     CCM_ACCEPT_EMAIL nvarchar(20) NULL,
     CCM_ACCEPT_SMS nvarchar(20) NULL,
-    -- the older generation's phones and dates (CustContactmanDA/LinkmanDal.GetTranCodeModel, 051's ContactManBaseInfo)
+    -- the older generation's phones and dates (CustContactmanDA/LinkmanDal.GetTranCodeModel, ContactManBaseInfo)
     CCM_OFC_TEL nvarchar(100) NULL,
     CCM_MOB nvarchar(100) NULL,
     CCM_HOME_TEL nvarchar(100) NULL,
     CCM_CR_DT datetime NULL,
     CCM_UP_DT datetime NULL,
     CCM_Avatar_URL nvarchar(200) NULL,
-    -- the newer generation's contact form (070's ContactsInfo, entity CustContactMan): job, status, department, id number, suspension, Skype
+    -- the newer generation's contact form (ContactsInfo, entity CustContactMan): job, status, department, id number, suspension, Skype
     CCM_JOB_CD nvarchar(100) NULL,
     CCM_Status int NULL,
     CCM_Dept_CD smallint NULL,

@@ -1,4 +1,4 @@
--- 客户与客户的关系 (CustCustRelData 的栏位；070 的相关客户 RelatonCustGrid、MoreCustRelList)：CCR_REL_TYP_CD 代码 RELATIONSHIP_CD
+-- 客户与客户的关系 (CustCustRelData 的栏位；相关客户 RelatonCustGrid、MoreCustRelList)：CCR_REL_TYP_CD 代码 RELATIONSHIP_CD
 CREATE TABLE CUST_CUST_REL (
     CCR_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CCR_CUST_KEY nvarchar(18) NOT NULL,

@@ -18,7 +18,7 @@ CREATE TABLE CUST_DEAL_SERVICE (
     CDS_CREATE_DT       datetime       NULL,
     CDS_LST_MAINT_BY    nvarchar(20)   NULL,
     CDS_LST_MAINT_DT    datetime       NULL,
-    -- 处理时定下的执行 (050)：执行方式 (CDE_TYPE_CD)、预计执行日期、解决方案；执行后的日期、内容、结果与执行完毕标记
+    -- 处理时定下的执行：执行方式 (CDE_TYPE_CD)、预计执行日期、解决方案；执行后的日期、内容、结果与执行完毕标记
     CDE_TYPE_CD         smallint       NULL,
     CDE_EXEC_DT         datetime       NULL,
     CDE_SOLUTION        nvarchar(500)  NULL,

@@ -1,4 +1,4 @@
--- A personal customer's interests (HOBBY_DEF rows; 023's CustInfoCustPersonalInfo ticks them).
+-- A personal customer's interests (HOBBY_DEF rows; CustInfoCustPersonalInfo ticks them).
 CREATE TABLE CUST_HOBBY (
     CUST_KEY nvarchar(18) NOT NULL,
     CUST_HBY_NO int NOT NULL

@@ -1,5 +1,5 @@
--- A customer's incomes (CustomerDA.GetCustTotalIncome, which 023's CustInfoCustPersonalInfo shows as the total;
--- 059's CustIncomeManager lists them, AddCustIncome enters and edits one: CustIncomeDA).
+-- A customer's incomes (CustomerDA.GetCustTotalIncome, which CustInfoCustPersonalInfo shows as the total;
+-- CustIncomeManager lists them, AddCustIncome enters and edits one: CustIncomeDA).
 CREATE TABLE CUST_INCOME (
     CI_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CI_CUST_KEY nvarchar(18) NOT NULL,

@@ -1,4 +1,4 @@
--- A business customer's particulars (CustNonPerData; 023's CustomerCustBusinessInfo reads them with the customer).
+-- A business customer's particulars (CustNonPerData; CustomerCustBusinessInfo reads them with the customer).
 CREATE TABLE CUST_NON_PERS (
     NP_CUST_KEY nvarchar(18) NOT NULL PRIMARY KEY,
     NP_BUS_REG_NO int NULL,

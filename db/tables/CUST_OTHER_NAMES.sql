@@ -1,4 +1,4 @@
--- A customer's other names (059's CustOtherNameList, CustOtherNameInfo, CustNPOtherNameInfo: CustOtherNameDA);
+-- A customer's other names (CustOtherNameList, CustOtherNameInfo, CustNPOtherNameInfo: CustOtherNameDA);
 -- the columns as CUST's name columns.
 CREATE TABLE CUST_OTHER_NAMES (
     CN_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- A personal customer's particulars (CustPerData; 023's CustInfoCustPersonalInfo reads them with the customer).
+-- A personal customer's particulars (CustPerData; CustInfoCustPersonalInfo reads them with the customer).
 CREATE TABLE CUST_PERS (
     PER_CUST_KEY nvarchar(18) NOT NULL PRIMARY KEY,
     PER_CUST_DOB datetime NULL,

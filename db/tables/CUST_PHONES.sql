@@ -1,4 +1,4 @@
--- More phone numbers of a customer: the columns of the entity CustPhoneData (078).
+-- More phone numbers of a customer: the columns of the entity CustPhoneData.
 CREATE TABLE CUST_PHONES (
     CPH_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CPH_CUST_KEY nvarchar(18) NULL,

@@ -1,4 +1,4 @@
--- The customer fields 059's CustMerger shows for the two customers to merge (Customer.GetCustProperty):
+-- The customer fields CustMerger shows for the two customers to merge (Customer.GetCustProperty):
 -- CUST_TYPE 0 = a CUST column, else the CUS_TYP_CD whose particulars hold it (1 CUST_PERS, 2 CUST_NON_PERS);
 -- CUST_FIELD the key of the merged values ("column|type"), CUST_CHNAME its caption, CUST_DESCR how the value
 -- is shown: 0 as it is, 2 the customer group's name, EMPID the employee's name, else the CODE_DESCR type.

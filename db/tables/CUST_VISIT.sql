@@ -1,4 +1,4 @@
--- 客户回访 (050)：对已处理/已执行的咨询 (CV_OBJECT_TYPE_CD 1) 或投诉 (2) 的回访
+-- 客户回访：对已处理/已执行的咨询 (CV_OBJECT_TYPE_CD 1) 或投诉 (2) 的回访
 CREATE TABLE CUST_VISIT (
     CV_KEY             nvarchar(20)   NOT NULL PRIMARY KEY,
     CV_CUST_KEY        nvarchar(20)   NULL,

@@ -1,5 +1,5 @@
 -- The cross-sell prompts a promotion leaves with each customer of its groups for each of its products (PromotionDA;
--- FindXsell, which 044's Business and PersonalInfoNew ask before they open PromoXSell): AXS_ST_FLG 0 an open offer.
+-- FindXsell, which Business and PersonalInfoNew ask before they open PromoXSell): AXS_ST_FLG 0 an open offer.
 CREATE TABLE CUST_XSELL_PROMPT (
     AXS_XSELL_ID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     AXS_C_CUST_KEY nvarchar(18) NULL,

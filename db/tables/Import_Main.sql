@@ -1,4 +1,4 @@
--- 客户导入批次 (062 ImportMapped 写入, Cust_ImportItem 列出, AutoCompleteAsyn undoimport 撤消)：
+-- 客户导入批次 (ImportMapped 写入, Cust_ImportItem 列出, AutoCompleteAsyn undoimport 撤消)：
 -- IMN_MAINID 由 IDGenerator 给出；IMN_STATUS 1 完成, 2 已撤消, 3 因错误中止；IMN_REMARK 导入日志
 CREATE TABLE Import_Main (
     IMN_MAINID          int            NOT NULL PRIMARY KEY,

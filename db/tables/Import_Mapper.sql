@@ -1,4 +1,4 @@
--- 导入时保存的字段对应方案 (062 ImportMapped 写入；AutoCompleteAsyn deletemappername 删除)
+-- 导入时保存的字段对应方案 (ImportMapped 写入；AutoCompleteAsyn deletemappername 删除)
 CREATE TABLE Import_Mapper (
     IMR_MAP_ID     int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     IMR_MODULE_ID  int            NULL,

@@ -1,4 +1,4 @@
--- 对应方案的明细 (062 ImportMapped 写入；AutoCompleteAsyn getmapperdetails 读出)：
+-- 对应方案的明细 (ImportMapped 写入；AutoCompleteAsyn getmapperdetails 读出)：
 -- IMD_CSV_Col 存系统字段名, IMD_Sys_Col 存文件的列序号 (ImportMapped 如此写入)
 CREATE TABLE Import_Mapper_Detail (
     IMD_Mapper_ID  int            NOT NULL,

@@ -1,4 +1,4 @@
--- 订单明细 (旧版 OrderDA、ContractDA；010 PrintOrder、PrintContract)：ODIT_DIS 折扣 (乘数)，ODIT_STOT 小计
+-- 订单明细 (旧版 OrderDA、ContractDA；PrintOrder、PrintContract)：ODIT_DIS 折扣 (乘数)，ODIT_STOT 小计
 CREATE TABLE ORDERITEM (
     ODIT_NO       nvarchar(18)  NOT NULL,
     ODIT_SEQ      int           NOT NULL,

@@ -1,4 +1,4 @@
--- 订单主表 (旧版 OrderDA、ContractDA；010 PrintOrder)：ODMT_CHECKED 签核状态 (CODE_DESCR ORDER_STATUS)，
+-- 订单主表 (旧版 OrderDA、ContractDA；PrintOrder)：ODMT_CHECKED 签核状态 (CODE_DESCR ORDER_STATUS)，
 -- ODMT_PAYMODE/ODMT_PAYTERM 付款方式/条件 (CODE_DESCR PAYMODE/PAYTERM)，ODMT_TOTAL 各明细小计之和
 CREATE TABLE ORDERMAST (
     ODMT_NO            nvarchar(18)   NOT NULL PRIMARY KEY,

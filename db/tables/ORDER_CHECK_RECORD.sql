@@ -1,4 +1,4 @@
--- 订单签核意见 (旧版 OrderDA：复核 ODCK_TYPE 0、审批 1；006 ViewCheckRecord 显示最新两笔)：ODCK_EMP 签核员工编号，
+-- 订单签核意见 (旧版 OrderDA：复核 ODCK_TYPE 0、审批 1；ViewCheckRecord 显示最新两笔)：ODCK_EMP 签核员工编号，
 -- ODCK_PASS_FG 是否通过
 CREATE TABLE ORDER_CHECK_RECORD (
     ODCK_KEY      int IDENTITY(1,1) NOT NULL PRIMARY KEY,

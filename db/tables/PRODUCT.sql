@@ -1,6 +1,6 @@
 -- 产品 (ProductListE)：PROD_UNIT_MEASURE 为 CODE_DESCR 'MEASURE' 的代码；PROD_TYP_CD 2 为服务类产品，
 -- 服务期限为 PROD_EXPIRY 个 PROD_EXPIRY_UNIT；PORD_STOP_FG 停售
--- The older generation (ProductDA, 064's product screens) keeps its products in the same table under its own
+-- The older generation (ProductDA, the older product screens) keeps its products in the same table under its own
 -- column names: code PROD_PROD_CD, name PROD_SHORT_DESC, PROD_CLASS_ID a CODE_DESCR 'PROD_CLASS_ID' code,
 -- PORD_SALES_STATUS 1 stopped, the picture's bytes in PROD_PICTURE; so the newer key and name may be empty.
 CREATE TABLE PRODUCT (

@@ -1,4 +1,4 @@
--- 报价单明细 (旧版 QuotationDA、QuotitemData；010 PrintQuot)：QUIT_PAYMODE/QUIT_PAYTERM 付款方式/条件
+-- 报价单明细 (旧版 QuotationDA、QuotitemData；PrintQuot)：QUIT_PAYMODE/QUIT_PAYTERM 付款方式/条件
 -- (CODE_DESCR PAYMODE/PAYTERM)，QUIT_STOT 小计
 CREATE TABLE QUOTITEM (
     QUIT_NO       nvarchar(50)   NOT NULL,

@@ -1,4 +1,4 @@
--- 报价单主表 (旧版 QuotationDA、QuotmastData；010 PrintQuot)
+-- 报价单主表 (旧版 QuotationDA、QuotmastData；PrintQuot)
 CREATE TABLE QUOTMAST (
     QUOT_NO             nvarchar(50)   NOT NULL PRIMARY KEY,
     QUOT_CUST_KEY       nvarchar(18)   NULL,

@@ -1,4 +1,4 @@
--- Appointments with a customer's contact (the entity AppointmentData of the 061 screens):
+-- Appointments with a customer's contact (the entity AppointmentData of the SalesBehavior screens):
 -- SA_EMP_NO the employee who keeps it, SA_CONTACT_DT when, SA_STATUS set once done.
 CREATE TABLE SALES_APPOINTMENT (
     SA_KEY nvarchar(18) NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
--- 订单产品的序列号更换记录 (SalesChangeProduct，031 ProductReplace)
+-- 订单产品的序列号更换记录 (SalesChangeProduct，ProductReplace)
 CREATE TABLE SALES_CHANGE_PRODUCT (
     SCP_ID              int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     SCP_ORDER_NO        nvarchar(50)  NULL,

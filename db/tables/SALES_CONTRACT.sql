@@ -1,4 +1,4 @@
--- Sales contracts (ContractDA, 077); SC_SIGNED_EMP_NAME holds the signing employee's number,
+-- Sales contracts (ContractDA); SC_SIGNED_EMP_NAME holds the signing employee's number,
 -- SC_CONT_STATUS_CD 1 in force; SC_STATUS (ContractStatus_CD) 1 following, 4 put in force, 2 won, 3 stopped;
 -- SC_AUDIT_STATUS 0 not submitted, 2 auditing, 1 passed, 3 rejected.
 CREATE TABLE SALES_CONTRACT (

@@ -1,4 +1,4 @@
--- The payment items of a sales contract (ContractDA, OrderDA in 077): share in percent, amount, due day.
+-- The payment items of a sales contract (ContractDA, OrderDA in Lorrolio.CRMS.DAL): share in percent, amount, due day.
 CREATE TABLE SALES_CONT_PAY (
     SCP_KEY int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     SCP_SC_NO nvarchar(50) NOT NULL,

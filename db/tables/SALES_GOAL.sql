@@ -1,4 +1,4 @@
--- 销售目标 (061 SalesGoalInfo / SalesGoalList)：一名员工 (SGO_TYPE_CD 1，SGO_EMP_NO 员工编号) 或一个团队
+-- 销售目标 (SalesGoalInfo / SalesGoalList)：一名员工 (SGO_TYPE_CD 1，SGO_EMP_NO 员工编号) 或一个团队
 -- (SGO_TYPE_CD 2，SGO_EMP_NO 部门 DEPT_ID) 一年的目标，由 SGO_CREATE_BY 设定；各月金额在 SALES_GOAL_DETAIL
 CREATE TABLE SALES_GOAL (
     SGO_KEY           int IDENTITY(1,1) NOT NULL PRIMARY KEY,

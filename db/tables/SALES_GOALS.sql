@@ -1,6 +1,6 @@
--- 销售目标 (旧版 SalesGoalDA, 013 AddSalesGoal/ShowSalesGoal)：SGO_EMP_ID 任务人(员工编号)，SGO_GOAL_TYP_CD 目标类型
+-- 销售目标 (旧版 SalesGoalDA, AddSalesGoal/ShowSalesGoal)：SGO_EMP_ID 任务人(员工编号)，SGO_GOAL_TYP_CD 目标类型
 -- (CODE_DESCR SCS_SALE_PLAN_CD)，SGO_PERIOD 周期 (CODE_DESCR SGO_PERIOD)，SGO_CALL_CNT 次数，SGO_TRAN_AMT 金额；
--- 任务计划 (061 TargetAndPlanList / Target_PlanInfo，TargetAndPlanDA)：SGO_EMP_NO 任务人，SGO_GOAL_TYP_CD 类型 (CODE_DESCR SGO_GOAL_TYP_CD)，
+-- 任务计划 (TargetAndPlanList / Target_PlanInfo，TargetAndPlanDA)：SGO_EMP_NO 任务人，SGO_GOAL_TYP_CD 类型 (CODE_DESCR SGO_GOAL_TYP_CD)，
 -- SGO_START_DT 至 SGO_END_DT 期间，SGO_DEFAULT 备注
 CREATE TABLE SALES_GOALS (
     SGO_KEY           int            NOT NULL PRIMARY KEY,

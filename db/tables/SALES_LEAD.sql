@@ -1,5 +1,5 @@
--- 跟踪 (旧版 TrackAccess、SalesGoalDA；012 SalesEmployeeAnalyse 的接触客户)：SL_EMP_NO 跟踪人，SL_CUST_KEY 客户，
--- SL_STATUS 1 已完成 (SL_RESULT_DT 完成日)；接触记录 (071 Track_ContactInfo，TrackContact)：SL_REF_KEY 商机 (SRF_KEY)，SL_EMP_NAME 业务员姓名，
+-- 跟踪 (旧版 TrackAccess、SalesGoalDA；SalesEmployeeAnalyse 的接触客户)：SL_EMP_NO 跟踪人，SL_CUST_KEY 客户，
+-- SL_STATUS 1 已完成 (SL_RESULT_DT 完成日)；接触记录 (Track_ContactInfo，TrackContact)：SL_REF_KEY 商机 (SRF_KEY)，SL_EMP_NAME 业务员姓名，
 -- SL_VISIT_PERSON 接触的人，SL_LEAD_DT 接触日，SL_NEXT_ACT_TYP/SL_NEXT_ACT_DT 下次行动及其时间，SL_CUST_REQ 客户需求
 CREATE TABLE SALES_LEAD (
     SL_KEY             nvarchar(50)    NOT NULL PRIMARY KEY,

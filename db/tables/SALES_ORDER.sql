@@ -1,4 +1,4 @@
--- Sales orders (the order screens of 061 and SendMail_Crm's order service reminders);
+-- Sales orders (the order screens of SalesBehavior and SendMail_Crm's order service reminders);
 -- SO_ORDER_STATUS 8 carried out, 9 cancelled; SO_SALES_NO the salesman's employee number.
 CREATE TABLE SALES_ORDER (
     SO_ORDER_NO nvarchar(50) NOT NULL PRIMARY KEY,

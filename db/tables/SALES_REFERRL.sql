@@ -1,4 +1,4 @@
--- 销售机会 (OpportunityBL, 首页)：SRF_STATUS 0 进行中；旧版的销售机会 (SalesDA, 030) 以 SRF_NO 为键、SRF_EMP_ID 为所属人，
+-- 销售机会 (OpportunityBL, 首页)：SRF_STATUS 0 进行中；旧版的销售机会 (SalesDA) 以 SRF_NO 为键、SRF_EMP_ID 为所属人，
 -- 两版各写各的列，故两版的键都可为空
 CREATE TABLE SALES_REFERRL (
     SRF_KEY            nvarchar(20)   NULL,

@@ -1,5 +1,5 @@
 -- The fields a list shows, per program (SW_PROG, the function code: 10020 the contact list of LinkManGridView),
--- in the order SW_SEQ, with their headers; the columns of the entity SetwindowData (078).
+-- in the order SW_SEQ, with their headers; the columns of the entity SetwindowData.
 CREATE TABLE SETWINDOW (
     SW_PROG nvarchar(20) NOT NULL,
     SW_ID smallint NOT NULL,
