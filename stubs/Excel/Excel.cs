@@ -1,5 +1,5 @@
 // Stand-in for Microsoft Excel's COM automation (namespace Excel of its interop assembly), which needs Excel
-// installed on the host: the members 034's ImportData calls. Workbooks.Open reads the workbook's cells through the
+// installed on the host: the members SystemSetting/ImportData calls. Workbooks.Open reads the workbook's cells through the
 // NuGet package ExcelDataReader; the cells are read only, so Save writes nothing and Close/Quit let go of nothing.
 // These are plain .NET objects, no COM objects: Marshal.ReleaseComObject refuses them.
 using System.Collections.Generic;

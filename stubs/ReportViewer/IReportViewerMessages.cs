@@ -1,6 +1,6 @@
 // Stands in for the Report Viewer's IReportViewerMessages (Microsoft.Reporting.WebForms): the texts
 // a viewer shows on its toolbar and prompts, which a site hands in to replace the built-in ones
-// (001's ReportViewerMessagesLanguage implements it). Only the interface is here: the stand-in viewer (ReportViewer.cs) has no toolbar or prompts.
+// (ReportViewerMessagesLanguage implements it). Only the interface is here: the stand-in viewer (ReportViewer.cs) has no toolbar or prompts.
 namespace Microsoft.Reporting.WebForms
 {
     public interface IReportViewerMessages

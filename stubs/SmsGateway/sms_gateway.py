@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-# Stand-in for the SMS gateway that SendMail_Crm (073, SendSMSBll) sends SMS through.
+# Stand-in for the SMS gateway that SendMail_Crm (SendSMSBll) sends SMS through.
 # It delivers nothing: it records every message it is sent, one JSON line each, in a file.
 #   GET  /balance?uid=&pwd=   -> number of messages the account has left (-01: no account given)
 #   POST /send  uid, pwd, type, to, content (form, UTF-8) -> "000" sent, "-01" no account,
