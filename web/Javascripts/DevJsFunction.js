@@ -1,4 +1,4 @@
-// 问卷页面 (076 CreateHtml 生成于 CustomerServiceCenter/Files/) 所载的脚本。
+// 问卷页面 (CreateHtml 生成于 CustomerServiceCenter/Files/) 所载的脚本。
 // 提交 (ValidateMustFill)：必答题 (ids 为以逗号分隔的题号) 都已作答才把表单交给 Result.aspx 保存答案。
 function ValidateMustFill(ids) {
     var list = ids.split(",");

@@ -8,7 +8,7 @@
     <script type="text/javascript" src="../js/PageFunctions.js"></script>
     <script type="text/javascript">
         function returnVal(empNo, empName, deptName) { window.returnValue = empNo + '|' + empName + '|' + deptName; window.close(); }
-        // ForMobile (070's SendSMS): the clicked employee's mobile (the row's mobile column) is the last value; none: emptyMsg
+        // ForMobile (SendSMS): the clicked employee's mobile (the row's mobile column) is the last value; none: emptyMsg
         function returnMobileVal(empNo, empName, deptName, emptyMsg) {
             var e = window.event, tr = e && (e.srcElement || e.target);
             while (tr && tr.tagName != 'TR') tr = tr.parentNode;

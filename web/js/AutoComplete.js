@@ -1,4 +1,4 @@
-// 自动匹配文本框 (001 AutoCompleteAsyn.SetAttribute…：客户、员工、产品等名称框) 的页面函数。输入时 (showdata) 向
+// 自动匹配文本框 (AutoCompleteAsyn.SetAttribute…：客户、员工、产品等名称框) 的页面函数。输入时 (showdata) 向
 // AutoCompleteAsyn 取以所输文字开头的项 (type 为取项函数名，如 GetCustName)，列在框下；点选，或上下键再回车选定后，
 // 文本框填名称、隐藏栏位填其键值。离开文本框 (CheckData) 时文字若有改变，按检查函数 (如 CheckCustData) 取该名称的
 // 键值填入隐藏栏位，取不到时清空 Do 所列的栏位 ('id1','id2',…)。

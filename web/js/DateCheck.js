@@ -1,4 +1,4 @@
-// 日程 (024 AddCalendar, EditCalendar)、计划或任务 (060 AddPlanOrTask, EidtPlanOrTask) 与公告 (039 AddBulletin, EditBulletin 的有效期) 保存前检查日期：
+// 日程 (AddCalendar, EditCalendar)、计划或任务 (AddPlanOrTask, EidtPlanOrTask) 与公告 (AddBulletin, EditBulletin 的有效期) 保存前检查日期：
 // 保存按钮调用 FormCheck() / CheckForm()，程序再把日期栏转换为日期
 // yyyy-M-d、yyyy/M/d，或英文 (en-US) 浏览器时程序填入的短日期 M/d/yyyy
 function IsDate(value) {

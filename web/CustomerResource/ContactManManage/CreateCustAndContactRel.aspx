@@ -6,7 +6,7 @@
     <title></title>
     <script type="text/javascript" src="../../js/ModalReturn.js"></script>
     <script type="text/javascript">
-        // 客户的 … (hrefSearchCust)：069 的客户选择页 (SelectCustomer_sub) 带回 客户编号|客户名称，填入两个文本框
+        // 客户的 … (hrefSearchCust)：客户选择页 (SelectCustomer_sub) 带回 客户编号|客户名称，填入两个文本框
         function selectCustomer(custNumId, custNameId) {
             var returnValue = window.showModalDialog('../../ModalDialogFrame.aspx?title=COMMON_LABEL_CUST_SELECT&linkPath=CustomerResource/SelectCustomer_sub.aspx&SearchType=single&isUpdate=y', window, 'scroll:0;dialogWidth:857px;dialogHeight:614px;');
             return GetReturnVal(custNumId + '|' + custNameId, returnValue);
