@@ -760,8 +760,7 @@ public class AutoCompleteAsyn
         ProductListBL bll = new ProductListBL();
         System.Data.DataTable dt = new System.Data.DataTable();
         dt = bll.GetProductList(where, " top 10 ", "ORDER BY PROD_PROD_NO");
-        string result = datasource(dt, "PROD_PROD_NO", "PROD_PROD_NO");
-        return result;
+        return datasource(dt, "PROD_PROD_NO", "PROD_PROD_NO");
     }
 
     //产品名称  联想
@@ -771,8 +770,7 @@ public class AutoCompleteAsyn
         ProductListBL bll = new ProductListBL();
         System.Data.DataTable dt = new System.Data.DataTable();
         dt = bll.GetProductList(where, " top 10 ", "ORDER BY PROD_NAME");
-        string result = datasource(dt, "PROD_NAME", "PROD_PROD_NO");
-        return result;
+        return datasource(dt, "PROD_NAME", "PROD_PROD_NO");
     }
 
     //判断产品是否正确
@@ -1115,8 +1113,7 @@ public class AutoCompleteAsyn
 
         string CountryWhere = " Lan_ID=N'" + lanID + "' AND Lan_Value like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%'";
         DataTable dt = DictionaryHelper.GetCountryListByName(CountryWhere, " TOP 10 ", "PY_CODE");
-        string result = datasource(dt, "Lan_Value", "COUNTRY_ID");
-        return result;
+        return datasource(dt, "Lan_Value", "COUNTRY_ID");
     }
 
     /// <summary>
@@ -1130,8 +1127,7 @@ public class AutoCompleteAsyn
 
         string ProvinceWhere = " Lan_ID=N'" + lanID + "' AND Lan_Value like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%'";
         DataTable dt = DictionaryHelper.GetProviceListByName(ProvinceWhere, " TOP 10 ", "PY_CODE");
-        string result = datasource(dt, "Lan_Value", "PROVINCE_ID");
-        return result;
+        return datasource(dt, "Lan_Value", "PROVINCE_ID");
     }
 
     //根据城市名称查询城市
@@ -1143,8 +1139,7 @@ public class AutoCompleteAsyn
 
         where = " Lan_ID=N'" + lanID + "' AND Lan_Value like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%'" + this.Condition;
         DataTable dt = DictionaryHelper.GetCitiesListByName(where, " TOP 10 ", "PY_CODE");
-        string result = datasource(dt, "Lan_Value", "CITY_ID");
-        return result;
+        return datasource(dt, "Lan_Value", "CITY_ID");
     }
 
     /// <summary>
@@ -1296,8 +1291,7 @@ public class AutoCompleteAsyn
                 }
                 CustNameKey = Method.FilterDisplayMsgChar(CustNameKey);
                 {
-                    string result = "{custNameKey:\"" + Method.FilterDisplayMsgChar( CustNameKey) + "\",Msg:\"" + strMsg + "\"}";
-                    return result;
+                    return "{custNameKey:\"" + Method.FilterDisplayMsgChar( CustNameKey) + "\",Msg:\"" + strMsg + "\"}";
                 }
             }
         }
@@ -1581,8 +1575,7 @@ public class AutoCompleteAsyn
         DataTable dt = new DataTable();
 
         dt = new ImportMapperDetailBL().GetList(where).Tables[0];
-        string result = datasource(dt, "IMD_CSV_Col", "IMD_Sys_Col");
-        return result;
+        return datasource(dt, "IMD_CSV_Col", "IMD_Sys_Col");
     }
 
     public string GetEndDate(string words)

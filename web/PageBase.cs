@@ -145,8 +145,7 @@ public class PageBase : System.Web.UI.Page
     {
         get
         {
-            string path = "~/UploadFiles";
-            return path;
+            return "~/UploadFiles";
         }
     }
     /// <summary>
@@ -167,8 +166,7 @@ public class PageBase : System.Web.UI.Page
     {
         get
         {
-            string path = "~/UploadFiles";
-            return path;
+            return "~/UploadFiles";
         }
     }
     /// <summary>

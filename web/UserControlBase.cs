@@ -45,8 +45,7 @@ public class UserControlBase : UserControl
     {
         get
         {
-            string path = "~/UploadFiles";
-            return path;
+            return "~/UploadFiles";
         }
     }
     protected string PublicUploadMapPath
@@ -63,8 +62,7 @@ public class UserControlBase : UserControl
     {
         get
         {
-            string path = "~/UploadFiles";
-            return path;
+            return "~/UploadFiles";
         }
     }
     protected string UploadMapPath

@@ -60,8 +60,7 @@ public partial class CustomerService_GroupMailSend : global::PageBase
     {
         get
         {
-            string uPath = this.UploadMapPath + "/SendGroupEmail/" + this.UserInfo.EMP_EMP_NO;
-            return uPath;
+            return this.UploadMapPath + "/SendGroupEmail/" + this.UserInfo.EMP_EMP_NO;
         }
     }
 

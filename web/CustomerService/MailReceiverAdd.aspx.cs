@@ -59,8 +59,7 @@ public partial class CustomerService_MailReceiverAdd : PageBase
     {
         get
         {
-            string path = base.UploadMapPath + "/SendGroupEmail/" + base.UserInfo.EMP_EMP_NO;
-            return path;
+            return base.UploadMapPath + "/SendGroupEmail/" + base.UserInfo.EMP_EMP_NO;
         }
     }
 

@@ -223,8 +223,7 @@ public class CustomerService_RequestInfo : global::PageBase, System.Web.SessionS
     {
         get
         {
-            string uploadPath = UploadMapPath + "/CustomerConsultation";
-            return uploadPath;
+            return UploadMapPath + "/CustomerConsultation";
         }
     }
     

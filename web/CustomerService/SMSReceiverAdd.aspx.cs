@@ -61,8 +61,7 @@ public partial class CustomerService_SMSReceiverAdd : PageBase
     {
         get
         {
-            string path = base.UploadMapPath + "/SendGroupEmail/" + base.UserInfo.EMP_EMP_NO;
-            return path;
+            return base.UploadMapPath + "/SendGroupEmail/" + base.UserInfo.EMP_EMP_NO;
         }
     }
     protected void Page_Load(object sender, EventArgs e)

@@ -200,7 +200,6 @@ public partial class Reports_BirthdayCustList : PageBase
     {
         string lb = GetMutillanguage("COMMON_GridView_Paging_Text");
         string prev = lb.Split('/')[0];
-        string end = string.Format(prev, val);
-        return end;
+        return string.Format(prev, val);
     }
 }

@@ -144,10 +144,9 @@ public partial class Reports_CustComplaintList : PageBase
     private string getPartMullanague(string val)
     {
         string str = GetMutillanguage("COMMON_GridView_Paging_Text");
-        string str1, str2;
+        string str1;
 
         str1 = str.Split('/')[0];
-        str2 = string.Format(str1, val);
-        return str2;
+        return string.Format(str1, val);
     }
 }

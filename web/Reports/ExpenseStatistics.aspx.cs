@@ -150,8 +150,7 @@ public partial class Reports_ExpenseStatistics : PageBase
     {
         string outPutTotal = base.GetMutillanguage("COMMON_GridView_Paging_Text");
         string strFirst = outPutTotal.Split('/')[0];
-        string totalLabel = string.Format(strFirst, val);
-        return totalLabel;
+        return string.Format(strFirst, val);
     }
     #endregion
 

@@ -231,7 +231,6 @@ public partial class Reports_PaidProfile : PageBase
         // The paging text holds a "/" separator. Only the part before it is kept and used as the
         // format string for the row count.
         string prev = lb.Split('/')[0];
-        string end = string.Format(prev, val);
-        return end;
+        return string.Format(prev, val);
     }
 }

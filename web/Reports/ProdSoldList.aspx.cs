@@ -167,8 +167,7 @@ public partial class Reports_ProdSoldList : PageBase
     {
         string _multiLanguageAll = GetMutillanguage("COMMON_GridView_Paging_Text");
         string _first = _multiLanguageAll.Split('/')[0];
-        string _muLanguageText = string.Format(_first, val);
-        return _muLanguageText;
+        return string.Format(_first, val);
     }
 
     #endregion

@@ -149,8 +149,7 @@ public partial class Reports_ProdSoldStatistic : PageBase
     {
         string totalStr = GetMutillanguage("COMMON_GridView_Paging_Text");
         string part1 = totalStr.Split('/')[0];
-        string str = string.Format(part1, val);
-        return str;
+        return string.Format(part1, val);
     }
     #endregion
 }

@@ -183,10 +183,9 @@ public partial class Reports_RequestDetails : PageBase
     private string GetPartMullanague(string val)
     {
         string str = GetMutillanguage("COMMON_GridView_Paging_Text");
-        string str1, str2;
+        string str1;
 
         str1 = str.Split('/')[0];
-        str2 = string.Format(str1, val);
-        return str2;
+        return string.Format(str1, val);
     }
 }

@@ -170,8 +170,7 @@ public partial class CustomerServiceCenter_Communication_Communication : PageBas
         ht.Add("CCMM_END_DT", strEndDate);
         ht.Add("CCMM_CREATE_BY", strCreateBy);
 
-        DataSet dsReturn = bal.SearchCommunicationList(ht);
-        return dsReturn;
+        return bal.SearchCommunicationList(ht);
     }
     #region 选择沟通人员
     protected void ibtnSearchCreatedby_Click(object sender, ImageClickEventArgs e)

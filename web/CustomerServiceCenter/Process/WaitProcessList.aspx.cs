@@ -483,8 +483,7 @@ public partial class CustomerServiceCenter_Process_WaitProcessList : PageBase
     private DataSet SearchList(string sqlText)
     {
         CustDealServiceDA CustDealServiceDA = new CustDealServiceDA();
-        DataSet ds = CustDealServiceDA.GetServices(sqlText);
-        return ds;
+        return CustDealServiceDA.GetServices(sqlText);
     }
 
     #endregion

@@ -72,8 +72,7 @@ public partial class ShowCustomerGroup : PageBase
       {
           sb.Append(" and CG_CREATE_BY ='" + hfCreateBy.Value.Replace("'", "''") + "'");
       }
-      string where = "Where CG_GRP_TYP='0'" + sb.ToString() + " Order by CG_CREATE_DT Desc";
-      return where;
+      return "Where CG_GRP_TYP='0'" + sb.ToString() + " Order by CG_CREATE_DT Desc";
     }
     public void gvCustGroupListBind()
     {

@@ -57,8 +57,7 @@ public partial class SalesBehavior_Usercontrols_UC_Query_Analyse : UserControlBa
         // The range must be normalized before the fetch, because the report is queried with the
         // adjusted dates, not the raw text box values.
         ValidataDateInterval(this.txtStartDate.Value, this.txtEndDate.Value, out _factStartDate, out _factEndDate);
-        DataTable reportdata = report.GetSalesAnalyseData(radInterval.SelectedValue, _factStartDate, _factEndDate, strCustGroupKey);
-        return reportdata;
+        return report.GetSalesAnalyseData(radInterval.SelectedValue, _factStartDate, _factEndDate, strCustGroupKey);
     }
 
     public string FactStartDate

@@ -50,8 +50,7 @@ public partial class UC_Query_Sales : UserControlBase, IReportData
         }
         // The totals are fetched for the capped range, not for the raw input.
         ValidataDateInterval(this.txtStartDate.Value, this.txtEndDate.Value, out _factStartDate, out _factEndDate);
-        DataTable reportdata = report.GetSalesTotalData(radInterval.SelectedValue, _factStartDate, _factEndDate, strCustGroupKey);
-        return reportdata;
+        return report.GetSalesTotalData(radInterval.SelectedValue, _factStartDate, _factEndDate, strCustGroupKey);
     }
 
     public string FactStartDate

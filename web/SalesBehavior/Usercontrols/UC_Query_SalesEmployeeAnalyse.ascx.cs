@@ -45,8 +45,7 @@ public partial class SalesBehavior_Usercontrols_UC_Query_SalesEmployeeAnalyse : 
         SessionState["StartDate"] = this.txtStartDate.Value;
         SessionState["EndDate"] = this.txtEndDate.Value;
         SessionState["ErrorMessage"] = "";
-        DataTable reportdata = report.GetSalesEmployeeAnalyse(strEmployeeKey,this.txtStartDate.Value, this.txtEndDate.Value);
-        return reportdata;
+        return report.GetSalesEmployeeAnalyse(strEmployeeKey,this.txtStartDate.Value, this.txtEndDate.Value);
 
     }
 
