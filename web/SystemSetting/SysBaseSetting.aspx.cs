@@ -133,7 +133,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
          this.txtMoney.Text = sysBL.GetListById(3).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
         for (int i = 0; i < rblOrderCheck.Items.Count; i++)
         {
-            if (rblOrderCheck.Items[i].Value.ToString() == ((DataTable)sysBL.GetListById(4).Tables["SYSSLB"]).Rows[0]["SY_VALUE"].ToString())
+            if (rblOrderCheck.Items[i].Value.ToString() == sysBL.GetListById(4).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 rblOrderCheck.Items[i].Selected = true;
                 break;
@@ -142,7 +142,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
         }
         for (int i = 0; i < rblOrderAgree.Items.Count; i++)
         {
-            if (rblOrderAgree.Items[i].Value.ToString() == ((DataTable)sysBL.GetListById(5).Tables["SYSSLB"]).Rows[0]["SY_VALUE"].ToString())
+            if (rblOrderAgree.Items[i].Value.ToString() == sysBL.GetListById(5).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 rblOrderAgree.Items[i].Selected = true;
                 break;
@@ -150,7 +150,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
         }
         for (int i = 0; i < rblPriceCheck.Items.Count; i++)
         {
-            if (rblPriceCheck.Items[i].Value.ToString() == ((DataTable)sysBL.GetListById(6).Tables["SYSSLB"]).Rows[0]["SY_VALUE"].ToString())
+            if (rblPriceCheck.Items[i].Value.ToString() == sysBL.GetListById(6).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 rblPriceCheck.Items[i].Selected = true;
                 break;
@@ -158,7 +158,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
         }
         for (int i = 0; i < rblPriceAgree.Items.Count; i++)
         {
-            if (rblPriceAgree.Items[i].Value.ToString() == ((DataTable)sysBL.GetListById(7).Tables["SYSSLB"]).Rows[0]["SY_VALUE"].ToString())
+            if (rblPriceAgree.Items[i].Value.ToString() == sysBL.GetListById(7).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 rblPriceAgree.Items[i].Selected = true;
                 break;
@@ -167,7 +167,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
 
         for (int i = 0; i < ddlOrderFinishFlag.Items.Count; i++)
         {
-            if (ddlOrderFinishFlag.Items[i].Value.ToString() == ((DataTable)sysBL.GetListById(8).Tables["SYSSLB"]).Rows[0]["SY_VALUE"].ToString())
+            if (ddlOrderFinishFlag.Items[i].Value.ToString() == sysBL.GetListById(8).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 ddlOrderFinishFlag.Items[i].Selected = true;
                 break;
@@ -177,7 +177,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
 
         for (int i = 0; i < ddlOrderEffFlag.Items.Count; i++)
         {
-            if (ddlOrderEffFlag.Items[i].Value.ToString() == ((DataTable)sysBL.GetListById(9).Tables["SYSSLB"]).Rows[0]["SY_VALUE"].ToString())
+            if (ddlOrderEffFlag.Items[i].Value.ToString() == sysBL.GetListById(9).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 ddlOrderEffFlag.Items[i].Selected = true;
                 break;
@@ -201,7 +201,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
         this.ddlOrderEffFlag.SelectedValue = Convert.ToString(sysBL.GetInureFlag());
         for (int i = 0; i < ddlOrderFinishFlag.Items.Count; i++)
         {
-            if (ddlOrderFinishFlag.Items[i].Value.ToString() == ((DataTable)sysBL.GetListById(8).Tables["SYSSLB"]).Rows[0]["SY_VALUE"].ToString())
+            if (ddlOrderFinishFlag.Items[i].Value.ToString() == sysBL.GetListById(8).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 ddlOrderFinishFlag.Items[i].Selected = true;
                 break;
@@ -210,7 +210,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
 
         for (int i = 0; i < ddlOrderEffFlag.Items.Count; i++)
         {
-            if (ddlOrderEffFlag.Items[i].Value.ToString() == ((DataTable)sysBL.GetListById(9).Tables["SYSSLB"]).Rows[0]["SY_VALUE"].ToString())
+            if (ddlOrderEffFlag.Items[i].Value.ToString() == sysBL.GetListById(9).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 ddlOrderEffFlag.Items[i].Selected = true;
                 break;

@@ -28,7 +28,7 @@ public partial class SystemSetting_SysParaSetting : PageBase
         Sysslb sslbBLNew = new Sysslb();
         // GetList is called twice, once to bind and once to count, so there are two queries per
         // bind.
-        this.gvSysSetting.DataSource = ((DataSet)sslbBLNew.GetList(sslbReal)).Tables["SYSSLB"];
+        this.gvSysSetting.DataSource = sslbBLNew.GetList(sslbReal).Tables["SYSSLB"];
         this.gvSysSetting.DataBind();
         this.AspNetPager1.PageSize = this.gvSysSetting.PageSize;
         this.AspNetPager1.RecordCount = sslbBLNew.GetList(sslbReal).Tables["SYSSLB"].Rows.Count;
