@@ -67,25 +67,25 @@ public partial class SystemSetting_SysBaseSetting : PageBase
             ArrayList array = new ArrayList();
             ArrayList arrayStatusCd = new ArrayList();
             array.Add(txtMoney.Text.ToString());
-            arrayStatusCd.Add(3);
+            arrayStatusCd.Add(Sysslb.MONEY_NO);
             OrderBLL orderBll = new OrderBLL();
             bool IsNoComplete = orderBll.GetNoCompleteOrder(1);
             if (IsNoComplete)
             {
                 array.Add(ckCheck.Checked ? "Y" : "N");
-                arrayStatusCd.Add(4);
+                arrayStatusCd.Add(Sysslb.ORDER_CHECK);
 
                 array.Add(ckAudi.Checked ? "Y" : "N");
-                arrayStatusCd.Add(5);
+                arrayStatusCd.Add(Sysslb.ORDER_AGREE);
 
                 array.Add(ckPriceCheck.Checked ? "Y" : "N");
-                arrayStatusCd.Add(6);
+                arrayStatusCd.Add(Sysslb.PRICE_CHECK);
                 array.Add(ckPriceAgree.Checked ? "Y" : "N");
-                arrayStatusCd.Add(7);
+                arrayStatusCd.Add(Sysslb.PRICE_AGREE);
                 array.Add(ddlOrderFinishFlag.SelectedValue.ToString());
-                arrayStatusCd.Add(8);
+                arrayStatusCd.Add(Sysslb.ORDER_FINISH_FLAG);
                 array.Add(ddlOrderEffFlag.SelectedValue.ToString());
-                arrayStatusCd.Add(9);
+                arrayStatusCd.Add(Sysslb.ORDER_EFF_FLAG);
             }
             if (sysBL.UpdateBatch(array, arrayStatusCd))
             {
@@ -130,10 +130,10 @@ public partial class SystemSetting_SysBaseSetting : PageBase
     {
         DataTable dtSysParam = new DataTable();
 
-         this.txtMoney.Text = sysBL.GetListById(3).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
+         this.txtMoney.Text = sysBL.GetListById(Sysslb.MONEY_NO).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
         for (int i = 0; i < rblOrderCheck.Items.Count; i++)
         {
-            if (rblOrderCheck.Items[i].Value.ToString() == sysBL.GetListById(4).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
+            if (rblOrderCheck.Items[i].Value.ToString() == sysBL.GetListById(Sysslb.ORDER_CHECK).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 rblOrderCheck.Items[i].Selected = true;
                 break;
@@ -142,7 +142,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
         }
         for (int i = 0; i < rblOrderAgree.Items.Count; i++)
         {
-            if (rblOrderAgree.Items[i].Value.ToString() == sysBL.GetListById(5).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
+            if (rblOrderAgree.Items[i].Value.ToString() == sysBL.GetListById(Sysslb.ORDER_AGREE).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 rblOrderAgree.Items[i].Selected = true;
                 break;
@@ -150,7 +150,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
         }
         for (int i = 0; i < rblPriceCheck.Items.Count; i++)
         {
-            if (rblPriceCheck.Items[i].Value.ToString() == sysBL.GetListById(6).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
+            if (rblPriceCheck.Items[i].Value.ToString() == sysBL.GetListById(Sysslb.PRICE_CHECK).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 rblPriceCheck.Items[i].Selected = true;
                 break;
@@ -158,7 +158,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
         }
         for (int i = 0; i < rblPriceAgree.Items.Count; i++)
         {
-            if (rblPriceAgree.Items[i].Value.ToString() == sysBL.GetListById(7).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
+            if (rblPriceAgree.Items[i].Value.ToString() == sysBL.GetListById(Sysslb.PRICE_AGREE).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 rblPriceAgree.Items[i].Selected = true;
                 break;
@@ -167,7 +167,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
 
         for (int i = 0; i < ddlOrderFinishFlag.Items.Count; i++)
         {
-            if (ddlOrderFinishFlag.Items[i].Value.ToString() == sysBL.GetListById(8).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
+            if (ddlOrderFinishFlag.Items[i].Value.ToString() == sysBL.GetListById(Sysslb.ORDER_FINISH_FLAG).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 ddlOrderFinishFlag.Items[i].Selected = true;
                 break;
@@ -177,22 +177,22 @@ public partial class SystemSetting_SysBaseSetting : PageBase
 
         for (int i = 0; i < ddlOrderEffFlag.Items.Count; i++)
         {
-            if (ddlOrderEffFlag.Items[i].Value.ToString() == sysBL.GetListById(9).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
+            if (ddlOrderEffFlag.Items[i].Value.ToString() == sysBL.GetListById(Sysslb.ORDER_EFF_FLAG).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 ddlOrderEffFlag.Items[i].Selected = true;
                 break;
             }
         }
 
-        this.txtMoney.Text = sysBL.GetListById(3).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
-        string strOrderCheck = sysBL.GetListById(4).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
+        this.txtMoney.Text = sysBL.GetListById(Sysslb.MONEY_NO).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
+        string strOrderCheck = sysBL.GetListById(Sysslb.ORDER_CHECK).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
 
         ckOrderCheck.Checked = strOrderCheck=="Y"?true:false ;
-        string strOrderAgree = sysBL.GetListById(5).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
+        string strOrderAgree = sysBL.GetListById(Sysslb.ORDER_AGREE).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
         ckOrderAgree.Checked = strOrderAgree == "Y" ? true : false;
-        string strPriceCheck = sysBL.GetListById(6).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
+        string strPriceCheck = sysBL.GetListById(Sysslb.PRICE_CHECK).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
         ckPriceCheck.Checked = strPriceCheck == "Y" ? true : false;
-        string strPriceAgree = sysBL.GetListById(7).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
+        string strPriceAgree = sysBL.GetListById(Sysslb.PRICE_AGREE).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString();
         ckPriceAgree.Checked = strPriceAgree == "Y" ? true : false;
 
         this.ckCheck.Checked = sysBL.GetCheckFlag().ToString().ToUpper().Equals("Y") ? true : false;
@@ -201,7 +201,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
         this.ddlOrderEffFlag.SelectedValue = Convert.ToString(sysBL.GetInureFlag());
         for (int i = 0; i < ddlOrderFinishFlag.Items.Count; i++)
         {
-            if (ddlOrderFinishFlag.Items[i].Value.ToString() == sysBL.GetListById(8).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
+            if (ddlOrderFinishFlag.Items[i].Value.ToString() == sysBL.GetListById(Sysslb.ORDER_FINISH_FLAG).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 ddlOrderFinishFlag.Items[i].Selected = true;
                 break;
@@ -210,7 +210,7 @@ public partial class SystemSetting_SysBaseSetting : PageBase
 
         for (int i = 0; i < ddlOrderEffFlag.Items.Count; i++)
         {
-            if (ddlOrderEffFlag.Items[i].Value.ToString() == sysBL.GetListById(9).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
+            if (ddlOrderEffFlag.Items[i].Value.ToString() == sysBL.GetListById(Sysslb.ORDER_EFF_FLAG).Tables["SYSSLB"].Rows[0]["SY_VALUE"].ToString())
             {
                 ddlOrderEffFlag.Items[i].Selected = true;
                 break;
