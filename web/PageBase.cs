@@ -1025,7 +1025,7 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
-    /// 同上，功能以 Function 的数值给出 (034 的系统参数、提醒、短信设置页)
+    /// 同上，功能以 Function 的数值给出 (系统参数、提醒、短信设置页)
     /// </summary>
     public void AuthorizationReview(int function)
     {

@@ -59,44 +59,44 @@ public enum RowType
     /// </summary>
     Variable,
 
-    // The name 014's CommunicationDetail uses: the four edit fields side by side in one row.
+    // The name CommunicationDetail uses: the four edit fields side by side in one row.
     Horizontal = FourRow,
 
     /// <summary>
-    /// 编辑画面 (013, 017, 052, 059 set it): laid out as FourRow
+    /// 编辑画面 (the sales-goal, complaint, consultation and customer other-name pages set it): laid out as FourRow
     /// </summary>
     Edit = FourRow,
-    // The name the older product screen (064) uses: the four-row layout, which GetType gives any other value.
+    // The name the older product screen uses: the four-row layout, which GetType gives any other value.
     ReadOnly = FourRow,
-    // The names the sales-cost pages (035) use: the four-row layout.
+    // The names the sales-cost pages use: the four-row layout.
     Notes = FourRow,
     Detail = FourRow,
-    // The names 028's detail controls use.
+    // The names the complaint and consultation detail controls use.
     ServerDataBase = TwoRow,
     PropertyGrid = TwoRow,
 
-    // The names the sales-chance (030) and follow-up (056) pages use: laid out as FourRow.
+    // The names the sales-chance and follow-up pages use: laid out as FourRow.
     SALE = FourRow,
     FreeByRow = FourRow,
     OpenTable = FourRow,
-    // The names the customer-demand pages (036) use: the four-row layout, as any other value.
+    // The names the customer-demand pages use: the four-row layout, as any other value.
     AfterUpdate = FourRow,
     eNoRow = FourRow,
 
-    // The name the quotation view (006) uses: laid out as FourRow.
+    // The name the quotation view uses: laid out as FourRow.
     编辑 = FourRow,
-    // The names the customer-group and market-segment profiles (038) use: laid out as FourRow.
+    // The names the customer-group and market-segment profiles use: laid out as FourRow.
     BasicInfo = FourRow,
     Dimension = FourRow,
-    // The names the customer's detail controls (023) use: laid out as FourRow.
+    // The names the customer's detail controls use: laid out as FourRow.
     NORMAL = FourRow,
     Cust = FourRow,
-    // The name the order edit (072) uses: the four-row layout, as any other value.
+    // The name the order edit uses: the four-row layout, as any other value.
     Authenticated = FourRow,
-    // The names 034's employee edit and view use: the four-row layout, as any other value.
+    // The names the employee edit and view use: the four-row layout, as any other value.
     Row = FourRow,
     EmpView = FourRow,
-    // The names 059's customer pages (phones, incomes, comments, addresses, alerts, other names) use:
+    // The names the customer pages (phones, incomes, comments, addresses, alerts, other names) use:
     // the four-row layout, as any other value.
     EditRow = FourRow,
     EditContact = FourRow,

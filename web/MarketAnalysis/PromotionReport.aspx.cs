@@ -81,7 +81,7 @@ public class MarketAnalysis_PromotionReport : PageBase, System.Web.SessionState.
             lblNo.Text = (e.Row.RowIndex + 1).ToString();
             LinkButton lbtnCustGroupName = (LinkButton)e.Row.FindControl("lbtnCustGroupName");
             string url = "MarketAnalysis/CustomerGroup/CustomerGroupProfile.aspx?custgroupkey={0}&Enabled={1}";
-            // The group link opens the customer-group page (038's CustomerGroupProfile) read-only, keyed by the row's
+            // The group link opens the customer-group page (CustomerGroupProfile) read-only, keyed by the row's
             // CommandArgument.
             ShowModalDialog2(lbtnCustGroupName, "MarketAnalysis_ViewCustomerGroup", string.Format(url, lbtnCustGroupName.CommandArgument, "false"), 755, 580, true);
         }
