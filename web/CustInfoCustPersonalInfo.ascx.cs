@@ -919,33 +919,33 @@ public partial class CustInfoCustPersonalInfo : UserControlBase
 
     protected void btnAddress_Click(object sender, EventArgs e)
     {
-        string cnid = "";
-        string prid = "";
+        string country = "";
+        string city = "";
         string zip = "";
-        string cyid = "";
-        string addr = "";
+        string state = "";
+        string phoneAreaId = "";
         // The address parts come back through out parameters. The script below reselects the lists
         // by name and rewrites the hidden fields after the rebuild.
-        string a = custBll.GetCustAddr(custKey, out cnid, out prid, out zip, out cyid, out addr);
-        txtAddress.Text = a;
-        hdnCountry.Value = cnid;
-        hdnProvince.Value = cyid;
-        hdnCity.Value = prid;
+        string address = custBll.GetCustAddr(custKey, out country, out city, out zip, out state, out phoneAreaId);
+        txtAddress.Text = address;
+        hdnCountry.Value = country;
+        hdnProvince.Value = state;
+        hdnCity.Value = city;
         lblPoseCode.Text = zip;
-        lblAddress.Text = a;
+        lblAddress.Text = address;
         StringBuilder script = new StringBuilder();
         script.Append("<" + @"script language='javascript' type='text/javascript'>");
-        script.Append("SelectOption(selectCountry,'" + HttpUtility.JavaScriptStringEncode(cnid) + "');");
-        script.Append("SelectOption(selectProvince,'" + HttpUtility.JavaScriptStringEncode(cyid) + "');");
+        script.Append("SelectOption(selectCountry,'" + HttpUtility.JavaScriptStringEncode(country) + "');");
+        script.Append("SelectOption(selectProvince,'" + HttpUtility.JavaScriptStringEncode(state) + "');");
         script.Append("ChangeDropDown('PROVINCE');");
-        script.Append("SelectOption(selectCity,'" + HttpUtility.JavaScriptStringEncode(prid) + "');");
+        script.Append("SelectOption(selectCity,'" + HttpUtility.JavaScriptStringEncode(city) + "');");
         string hiddenArea = "document.all('{0}').value = '{1}';";
         hiddenArea = string.Format(hiddenArea, txtPostId.ClientID, HttpUtility.JavaScriptStringEncode(zip));
         script.Append(hiddenArea);
-        script.AppendFormat("document.all('{0}').value = '{1}';", txtPhoneAreaId.ClientID, HttpUtility.JavaScriptStringEncode(addr));
-        script.Append("hdnCountry.value='" + HttpUtility.JavaScriptStringEncode(cnid) + "';");
-        script.Append("hdnProvince.value='" + HttpUtility.JavaScriptStringEncode(cyid) + "';");
-        script.Append("hdnCity.value='" + HttpUtility.JavaScriptStringEncode(prid) + "';");
+        script.AppendFormat("document.all('{0}').value = '{1}';", txtPhoneAreaId.ClientID, HttpUtility.JavaScriptStringEncode(phoneAreaId));
+        script.Append("hdnCountry.value='" + HttpUtility.JavaScriptStringEncode(country) + "';");
+        script.Append("hdnProvince.value='" + HttpUtility.JavaScriptStringEncode(state) + "';");
+        script.Append("hdnCity.value='" + HttpUtility.JavaScriptStringEncode(city) + "';");
         script.Append("</" + "script>");
         if (!Page.ClientScript.IsClientScriptBlockRegistered("refselect"))
         {
@@ -954,16 +954,16 @@ public partial class CustInfoCustPersonalInfo : UserControlBase
     }
     protected void btnPhone_Click(object sender, EventArgs e)
     {
-        string ar = "";
-        string et = "";
-        bool ss = false;
+        string areaId = "";
+        string ext = "";
+        bool isSmsService = false;
         // The area-code box is also rewritten on the client, so the value survives the cascade
         // script that clears it on load.
-        string tel = custBll.GetCustPhone(custKey, out ar, out et, out ss);
+        string tel = custBll.GetCustPhone(custKey, out areaId, out ext, out isSmsService);
         txtPhone.Text = tel;
-        txtPhoneAreaId.Text = ar;
-        txt_ext.Text = et;
-        cbxSmsService.Checked = ss;
+        txtPhoneAreaId.Text = areaId;
+        txt_ext.Text = ext;
+        cbxSmsService.Checked = isSmsService;
         StringBuilder script = new StringBuilder();
         script.Append("<" + @"script>");
         script.AppendFormat("document.all('{0}').value = '{1}';", txtPhoneAreaId.ClientID, HttpUtility.JavaScriptStringEncode(txtPhoneAreaId.Text));

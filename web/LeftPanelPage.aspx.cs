@@ -65,30 +65,30 @@ public partial class LeftPanelPage : PageBase
         }
 
         ///初始化提醒
-        DataTable dt2 = new DataTable();
+        DataTable reminders = new DataTable();
         AwokeBL bllAwoke = new AwokeBL();
-        dt2 = bllAwoke.GetListForAwake(UserInfo.EMP_EMP_NO);
+        reminders = bllAwoke.GetListForAwake(UserInfo.EMP_EMP_NO);
 
-        if (dt2 != null)
+        if (reminders != null)
         {
-            GetMutillanguageDataTable(dt2, "RMD_TYPE_DESCR");
-            System.Text.StringBuilder str2 = new System.Text.StringBuilder();
-            str2.AppendLine("<table border=\"0\"  width=\"100%\" cellpadding=\"0\" cellspacing=\"0\">");
-            foreach (DataRow dr2 in dt2.Rows)
+            GetMutillanguageDataTable(reminders, "RMD_TYPE_DESCR");
+            System.Text.StringBuilder reminderHtml = new System.Text.StringBuilder();
+            reminderHtml.AppendLine("<table border=\"0\"  width=\"100%\" cellpadding=\"0\" cellspacing=\"0\">");
+            foreach (DataRow reminder in reminders.Rows)
             {
                 string id = "td_" + i;
-                string url = dr2["RMD_LINK"] + "&rmdType=" + dr2["RMD_TYPE"];
-                string mess = string.Format(dr2["RMD_TYPE_DESCR"] + "({0})", dr2["NUMBERS"]);
-                str2.AppendFormat(" <tr onclick =\"FocusLeftMenu(1,this,'{1}')\" id =\"{0}\" ><td class=\"dot_1\" style=\"width: 23px; text-align: center\">", id, url);
-                str2.AppendLine("    <img src=\"images/LeftMenu/dot.gif\" id=\"IMG1\"></td>");
-                str2.AppendLine("<td style=\"height: 20px\" nowrap=\"nowrap\">");
-                str2.AppendFormat("<a class=\"hyper\" style =\"cursor: pointer;\"   target=\"main\">{0}</a>", mess);
-                str2.AppendLine("</td></tr>");
+                string url = reminder["RMD_LINK"] + "&rmdType=" + reminder["RMD_TYPE"];
+                string mess = string.Format(reminder["RMD_TYPE_DESCR"] + "({0})", reminder["NUMBERS"]);
+                reminderHtml.AppendFormat(" <tr onclick =\"FocusLeftMenu(1,this,'{1}')\" id =\"{0}\" ><td class=\"dot_1\" style=\"width: 23px; text-align: center\">", id, url);
+                reminderHtml.AppendLine("    <img src=\"images/LeftMenu/dot.gif\" id=\"IMG1\"></td>");
+                reminderHtml.AppendLine("<td style=\"height: 20px\" nowrap=\"nowrap\">");
+                reminderHtml.AppendFormat("<a class=\"hyper\" style =\"cursor: pointer;\"   target=\"main\">{0}</a>", mess);
+                reminderHtml.AppendLine("</td></tr>");
                 i++;
             }
-            str2.AppendLine("</table>");
-            literReminder.Text = str2.ToString();
-            if (dt2.Rows.Count != 0)
+            reminderHtml.AppendLine("</table>");
+            literReminder.Text = reminderHtml.ToString();
+            if (reminders.Rows.Count != 0)
             {
                 divReminder.Style["display"] = "block";
                 lblReminder.Style["display"] = "block";

@@ -58,9 +58,9 @@ public partial class MarketAnalysis_ReSearchAssign : PageBase
         gvQuesListSelect.DataBind();
     }
     protected void gvCustGropList_SelectedIndexChanged(object sender, EventArgs e) {        
-        string ss=gvCustGropList.DataKeys[gvCustGropList.SelectedIndex].Value.ToString();
-        this.ViewState["GroupID"] = ss;
-        DataBindSelectQues(Convert.ToInt32(ss));
+        string groupId=gvCustGropList.DataKeys[gvCustGropList.SelectedIndex].Value.ToString();
+        this.ViewState["GroupID"] = groupId;
+        DataBindSelectQues(Convert.ToInt32(groupId));
     }
     protected void btnSelect_Click(object sender, EventArgs e) {
         #region 是否选择存利要开展的调研

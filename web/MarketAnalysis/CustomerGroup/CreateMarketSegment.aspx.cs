@@ -116,14 +116,14 @@ public partial class CreateMarketSegment : PageBase
 
             if (objSQL != null)
             {
-                int m = 0;
+                int removed = 0;
                 for (int i = 0; i < objSQL.SQLTerms.Count; i++)
                 {
-                    colSQLField o = objSQL.SQLTerms[i - m];
-                    if (o.Count <= 0)
+                    colSQLField term = objSQL.SQLTerms[i - removed];
+                    if (term.Count <= 0)
                     {
-                        objSQL.SQLTerms.Remove(i - m);
-                        m++;
+                        objSQL.SQLTerms.Remove(i - removed);
+                        removed++;
                     }
                 }
 

@@ -367,12 +367,12 @@ public partial class MarketingManagement_Usercontrols_QuotationSearche : UserCon
         dictionyEnumerator.Reset();//重置枚举器
         string condition = string.Empty;//保存查询条件
         object[] value = new object[searcheDictiony.Count];//保存专项查询参数
-        int a = 0;
+        int valueIndex = 0;
         while (dictionyEnumerator.MoveNext())
         {
             condition += dictionyEnumerator.Current.Key + " and ";//获取查询条件
-            value[a] = dictionyEnumerator.Current.Value;
-            a++;
+            value[valueIndex] = dictionyEnumerator.Current.Value;
+            valueIndex++;
         }
         // 1=1 closes the trailing " and ", for example "A and B and 1=1".
         condition += "1=1";//组合查询条件
