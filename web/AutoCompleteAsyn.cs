@@ -672,9 +672,7 @@ public class AutoCompleteAsyn
 
         System.Data.DataTable dt = new System.Data.DataTable();
         dt = new PageBase().GetCustListByAuth(where, " top 10 ", "");
-        string result = datasource(dt, "CUS_NM_LINE", "CUST_KEY");
-
-        return result;
+        return datasource(dt, "CUS_NM_LINE", "CUST_KEY");
     }
 
     private string CheckCustData(string words)
@@ -741,9 +739,7 @@ public class AutoCompleteAsyn
         System.Data.DataTable dt = new System.Data.DataTable();
         EmployeeBL bll = new EmployeeBL();
         dt = bll.GetListForautocomplete(where, 10);
-        string result = datasource(dt, "EMP_NAME", "EMP_EMP_NO");
-
-        return result;
+        return datasource(dt, "EMP_NAME", "EMP_EMP_NO");
     }
 
     //判断员工姓名是否正确

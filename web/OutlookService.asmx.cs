@@ -31,9 +31,7 @@ public class OutlookService : System.Web.Services.WebService
     {
         get
         {
-            string path = "~/UploadFiles";
-
-            return path;
+            return "~/UploadFiles";
         }
     }
 

@@ -258,9 +258,7 @@ public class PageBase : System.Web.UI.Page
     {
         get
         {
-            Page aspxPage = HttpContext.Current.Handler as Page;
-
-            return aspxPage;
+            return HttpContext.Current.Handler as Page;
         }
     }
 

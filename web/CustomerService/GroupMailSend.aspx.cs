@@ -775,12 +775,11 @@ public partial class CustomerService_GroupMailSend : global::PageBase
         item.ListAttachmentsForOutlook = GetAttachs();
 
         #region 所有收件人关系
-        string[] r = recipient;
         // 保存CRM联系人相关的邮箱。
         Lorrolio.CRMS.Entities.CustomerResource.CustContactMan ccmModel = new Lorrolio.CRMS.Entities.CustomerResource.CustContactMan();
         Lorrolio.CRMS.BLL.CustomerResource.CustContactManBLL ccmBll = new Lorrolio.CRMS.BLL.CustomerResource.CustContactManBLL();
         List<EmailRelation> relations = new List<EmailRelation>();
-        foreach (string re in r)
+        foreach (string re in recipient)
         {
             string[] dModel = re.Split(new string[] { "{|$^" }, StringSplitOptions.None);
             ccmModel = ccmBll.GetCustContactManByKey(dModel[0].ToString());

@@ -271,8 +271,6 @@ public partial class NewCustList : PageBase
         string MullanagueInfo = this.GetMutillanguage("COMMON_GridView_Paging_Text");
         string MullanagueInfoFirstPart = MullanagueInfo.Split('/')[0];
 
-        string MullanagueInfoFirstPartTemp = string.Format(MullanagueInfoFirstPart, val);
-
-        return MullanagueInfoFirstPartTemp;
+        return string.Format(MullanagueInfoFirstPart, val);
     }
 }

@@ -284,9 +284,7 @@ public partial class Reports_PaidDetails : PageBase
         string MullanagueInfo = this.GetMutillanguage("COMMON_GridView_Paging_Text");
         string MullanagueInfoFirstPart = MullanagueInfo.Split('/')[0];
 
-        string MullanagueInfoFirstPartTemp = string.Format(MullanagueInfoFirstPart, val);
-
-        return MullanagueInfoFirstPartTemp;
+        return string.Format(MullanagueInfoFirstPart, val);
     }
 
     #endregion

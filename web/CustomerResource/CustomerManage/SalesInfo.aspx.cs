@@ -117,9 +117,7 @@ public partial class CustomerResource_CustomerManage_SalesInfo : PageBase
         endDate = Convert.ToDateTime(endDate).AddDays(1).ToShortDateString();
         StringBuilder where = new StringBuilder();
         where.Append(" a.ODMT_CREATE_DT between '" + startDate + "' and '" + endDate + "'");
-        string temp = where.ToString();
-
-        return temp;
+        return where.ToString();
     }
 
     private static string ScriptUrlValue(string value)
