@@ -76,8 +76,7 @@ public partial class MarketAnalysis_Usercontrols_RptCustLost : UserControlBase
         // match the period counts.
         lostType = this.ddlLostDef.SelectedIndex + 1;
 
-        string radlCyc;
-        switch ((radlCyc = this.radlCyc.SelectedValue))
+        switch (this.radlCyc.SelectedValue)
         {
             case "byWeek":
                 // The weekly list ends with twenty and thirty weeks at positions 11 and 12, which
@@ -199,27 +198,27 @@ public partial class MarketAnalysis_Usercontrols_RptCustLost : UserControlBase
     /// </summary>
     private long GetCycCnt(DateTime StartDate, DateTime EndDate, string CycType)
     {
-        long num=0;
+        long cycles=0;
         if (DateTimeEx.DateDiff(DateInterval.Day, StartDate, EndDate) <= 0) return 0;
         switch (CycType )
         {
             case "byWeek":
-                num = DateTimeEx.DateDiff(DateInterval.WeekOfYear, StartDate, EndDate.AddDays(1));                
+                cycles = DateTimeEx.DateDiff(DateInterval.WeekOfYear, StartDate, EndDate.AddDays(1));                
                 break;
 
             case "byMonth":
-                num = DateTimeEx.DateDiff(DateInterval.Month, StartDate, EndDate.AddDays(1));
+                cycles = DateTimeEx.DateDiff(DateInterval.Month, StartDate, EndDate.AddDays(1));
                 break;
 
             case "byQuarter":
-                num = DateTimeEx.DateDiff(DateInterval.Quarter, StartDate, EndDate.AddDays(1));
+                cycles = DateTimeEx.DateDiff(DateInterval.Quarter, StartDate, EndDate.AddDays(1));
                 break;
 
             case "byYear":
-                num = DateTimeEx.DateDiff(DateInterval.Year, StartDate, EndDate.AddDays(1));
+                cycles = DateTimeEx.DateDiff(DateInterval.Year, StartDate, EndDate.AddDays(1));
                 break;
         }
-        return num;
+        return cycles;
     }
    
     /// <summary>
@@ -303,8 +302,7 @@ public partial class MarketAnalysis_Usercontrols_RptCustLost : UserControlBase
         {
             DateTime dSDate = Convert.ToDateTime(this.txtStartDate.Text);
             DateTime dEDate = Convert.ToDateTime(this.txtEndDate.Text);
-            string radlCyc;
-            switch ((radlCyc = this.radlCyc.SelectedValue))
+            switch (this.radlCyc.SelectedValue)
             {
                 case "byWeek":
                     // Moves the end to the Saturday of its week, e.g. a Wednesday (3) gains 3
@@ -324,25 +322,20 @@ public partial class MarketAnalysis_Usercontrols_RptCustLost : UserControlBase
                     // twelve months, e.g. end Dec 31 gives start Jan 1.
                     if (DateTimeEx.DateDiff(DateInterval.Month, dSDate, dEDate) >= 12L)
                     {
-                        DateTime time;
-                        time = dEDate.AddMonths(-12);
-                        dSDate = time.AddDays(1);
+                        dSDate = dEDate.AddMonths(-12).AddDays(1);
                     }
                     break;
 
                 case "byQuarter":
                     {
-                        int num2 = dEDate.Year;
                         // Moves the end to the last day of its quarter's final month, e.g. May 10
                         // becomes Jun 30.
-                        dEDate = DateTimeEx.GetEndofMonthDate(Convert.ToDateTime(num2.ToString() + "-" + Convert.ToString(DateTimeEx.Quarter(dEDate) * 3) + "-1"));
+                        dEDate = DateTimeEx.GetEndofMonthDate(Convert.ToDateTime(dEDate.Year.ToString() + "-" + Convert.ToString(DateTimeEx.Quarter(dEDate) * 3) + "-1"));
                         // At twelve quarters or more, the range is cut to 36 months ending at the
                         // end date.
                         if (DateTimeEx.DateDiff(DateInterval.Quarter, dSDate, dEDate) >= 12L)
                         {
-                            DateTime time2;
-                            time2 = dEDate.AddMonths(-36);
-                            dSDate = time2.AddDays(1);
+                            dSDate = dEDate.AddMonths(-36).AddDays(1);
                         }
                         break;
                     }
@@ -372,8 +365,7 @@ public partial class MarketAnalysis_Usercontrols_RptCustLost : UserControlBase
         {
             DateTime dSDate = Convert.ToDateTime(this.txtStartDate.Text);
             DateTime dEDate = Convert.ToDateTime(this.txtEndDate.Text);
-            string radlCyc;
-            switch ((radlCyc = this.radlCyc.SelectedValue))
+            switch (this.radlCyc.SelectedValue)
             {
                 case "byWeek":
                     // DayOfWeek counts Sunday as 0, so this moves the start back to Sunday.
@@ -388,28 +380,22 @@ public partial class MarketAnalysis_Usercontrols_RptCustLost : UserControlBase
 
                 case "byMonth":
                     {
-                        int num = dSDate.Year;
-                        dSDate = Convert.ToDateTime(num.ToString() + "-" + dSDate.Month.ToString() + "-01");
+                        dSDate = Convert.ToDateTime(dSDate.Year.ToString() + "-" + dSDate.Month.ToString() + "-01");
                         if (DateTimeEx.DateDiff(DateInterval.Month, dSDate, dEDate) >= 12L)
                         {
-                            DateTime time;
-                            time = dSDate.AddMonths(12);
-                            dEDate = time.AddDays(-1);
+                            dEDate = dSDate.AddMonths(12).AddDays(-1);
                         }
                         break;
                     }
                     
                 case "byQuarter":
                     {
-                        int num = dSDate.Year;
                         // Quarter * 3 - 2 gives the quarter's first month, e.g. quarter 2 gives
                         // April.
-                        dSDate = Convert.ToDateTime(num.ToString() + "-" + Convert.ToString(DateTimeEx.Quarter(dSDate) * 3 - 2) + "-01");
+                        dSDate = Convert.ToDateTime(dSDate.Year.ToString() + "-" + Convert.ToString(DateTimeEx.Quarter(dSDate) * 3 - 2) + "-01");
                         if (DateTimeEx.DateDiff(DateInterval.Quarter, dSDate, dEDate) >= 12L)
                         {
-                            DateTime time2;
-                            time2 = dSDate.AddMonths(36);
-                            dEDate = time2.AddDays(-1);
+                            dEDate = dSDate.AddMonths(36).AddDays(-1);
                         }
                         break;
                     }
