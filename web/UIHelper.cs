@@ -891,8 +891,7 @@ public class UIHelper
         if (string.IsNullOrEmpty(inputData)) return true;
 
         Regex reg1 = new Regex("^[0-9]*$");//整数
-        Match m1 = reg1.Match(inputData);
-        return m1.Success;
+        return reg1.Match(inputData).Success;
     }
     /// <summary>
     /// 判断是否为小数
@@ -904,8 +903,7 @@ public class UIHelper
         if (string.IsNullOrEmpty(inputData)) return true;
 
         Regex reg2 = new Regex("^[0-9]+[.]?[0-9]+$");//小数
-        Match m2 = reg2.Match(inputData);
-        return m2.Success;
+        return reg2.Match(inputData).Success;
     }
     /// <summary>
     /// 判断是否为金额,小数或整数
