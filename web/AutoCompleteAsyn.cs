@@ -1019,9 +1019,9 @@ public class AutoCompleteAsyn
         string result = "1";
         if (words.Trim() != "" && this.Condition.Trim() != "")
         {
-            DateTime dt1 =Method.FixToDateTime(this.Condition);
-            DateTime dt2 =Method.FixToDateTime(words);
-            if (dt1.CompareTo(dt2) <= 0)
+            DateTime conditionDate =Method.FixToDateTime(this.Condition);
+            DateTime enteredDate =Method.FixToDateTime(words);
+            if (conditionDate.CompareTo(enteredDate) <= 0)
             {
                 result = "1";
             }

@@ -489,15 +489,15 @@ public partial class CustomerRival_AddRivalinfo : PageBase
 
             // RIVY_TEXT is cut to 5 characters plus ".." in the Label1 control, so "abcdefg"
             // displays as "abcde..".
-            string str1 = DataBinder.Eval(e.Row.DataItem, "RIVY_TEXT").ToString();
+            string content = DataBinder.Eval(e.Row.DataItem, "RIVY_TEXT").ToString();
 
-            if (str1.Length > 5)
+            if (content.Length > 5)
             {
-                lb.Text = str1.Substring(0, 5) + "..";
+                lb.Text = content.Substring(0, 5) + "..";
             }
             else
             {
-                lb.Text = str1;
+                lb.Text = content;
             }
             if (linkview.Text.Length > 10)
             {

@@ -472,10 +472,10 @@ public class MarketAnalysis_MarketingInfo : PageBase
                 item.Selected = false;
             }
         }
-        ListItem item1 = ddlStatus.Items.FindByValue(Status.ToString());
-        if (item1 != null)
+        ListItem statusItem = ddlStatus.Items.FindByValue(Status.ToString());
+        if (statusItem != null)
         {
-            item1.Selected = true;
+            statusItem.Selected = true;
         }
 
         foreach (ListItem item in ddlAuditStatus.Items)
@@ -485,10 +485,10 @@ public class MarketAnalysis_MarketingInfo : PageBase
                 item.Selected = false;
             }
         }
-        ListItem item2 = ddlAuditStatus.Items.FindByValue(AuditStatus.ToString());
-        if (item2 != null)
+        ListItem auditStatusItem = ddlAuditStatus.Items.FindByValue(AuditStatus.ToString());
+        if (auditStatusItem != null)
         {
-            item2.Selected = true;
+            auditStatusItem.Selected = true;
         }
     }
     /// <summary>

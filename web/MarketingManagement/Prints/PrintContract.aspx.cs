@@ -80,18 +80,18 @@ public partial class MarketingManagement_Prints_PrintContract : System.Web.UI.Pa
         this.td_SC_CONT_CONTENT.Style.Add("word-break", "break-all");
         // The line items come from the order number just written into td_OrderNo, so this must
         // stay after that assignment.
-        DataTable dt1 = ContractBLL.GetOrderDetailByNo(this.td_OrderNo.InnerText);
-        this.gv_Order.DataSource = dt1;
+        DataTable orderItems = ContractBLL.GetOrderDetailByNo(this.td_OrderNo.InnerText);
+        this.gv_Order.DataSource = orderItems;
         this.gv_Order.DataBind();
-        DataTable dt2 = null;
-        dt2 = ContractBLL.GetContractPayMentDataByContractNo(contractNo);
+        DataTable payments = null;
+        payments = ContractBLL.GetContractPayMentDataByContractNo(contractNo);
         StringBuilder sb = new StringBuilder();
         sb.Append("<table width=\"100%\" border=\"1\" cellpadding=\"5\" cellspacing=\"0\" style=\"background-color:Transparent;border-color:Black;border-width:1px;border-style:solid;width:100%;border-collapse:collapse;\" >\n");
 
         sb.Append("<tr style=\"font-weight:bold;\"><td  align=center>序号</td> <td align=center>付款百分比</td><td colspan=\"2\" align=center> 付款金额 </td><td colspan=\"3\" align=center>付款时间 </td></tr>\n");
         // Each text cell is HTML-encoded because the table is set as raw InnerHtml. The amount is
         // formatted as a decimal and must not be null.
-        foreach (DataRow row in dt2.Rows)
+        foreach (DataRow row in payments.Rows)
         {
             sb.Append("<tr>\n");
             sb.AppendFormat("<td align=center>{0}</td>\n", HttpUtility.HtmlEncode(Convert.ToString(row["SCP_SEQ"])));

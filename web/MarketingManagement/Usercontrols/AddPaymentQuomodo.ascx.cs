@@ -233,12 +233,12 @@ public partial class MarketingManagement_Usercontrols_AddPaymentQuomodo : UserCo
         // A new entry fills row 0 of the table from ContractBLL and hands it over through
         // Session["PaymentMode"].
         dt = ContractBLL.GetPaymentModeDataTable(true);
-        DataRow dr1 = dt.Rows[0];
+        DataRow newRow = dt.Rows[0];
 
 
-        dr1["SCP_PAY_PERC"] = Convert.ToDouble(txt_SCP_PAY_PERC.Text);
-        dr1["SCP_PAY_AMT"] = Convert.ToDecimal(txt_SCP_PAY_AMT.Text);
-        dr1["SCP_PAY_DT"] = Convert.ToDateTime(txt_SCP_PAY_DT.Text);        
+        newRow["SCP_PAY_PERC"] = Convert.ToDouble(txt_SCP_PAY_PERC.Text);
+        newRow["SCP_PAY_AMT"] = Convert.ToDecimal(txt_SCP_PAY_AMT.Text);
+        newRow["SCP_PAY_DT"] = Convert.ToDateTime(txt_SCP_PAY_DT.Text);        
         Session["PaymentMode"] = dt;
         // The script closes the dialog window. The registered-key check keeps it from being added
         // twice on one page.

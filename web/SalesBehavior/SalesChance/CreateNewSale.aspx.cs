@@ -331,15 +331,15 @@ public class SalesBehavior_SalesChance_CreateNewSale : PageBase, System.Web.Sess
 
     private void FilterCust(string custKey)
     {
-        using (DataTable dt1 = sales.GetCustofEmployee(custKey))
+        using (DataTable owners = sales.GetCustofEmployee(custKey))
         {
-            if (dt1.Rows.Count == 1)
+            if (owners.Rows.Count == 1)
             {
-                txtAdscription.Text = Method.GetStringVaule(dt1.Rows[0]["emp_name"]);
-                hidEmployeeID.Value = Method.GetStringVaule(dt1.Rows[0]["cus_emp_id"]);
+                txtAdscription.Text = Method.GetStringVaule(owners.Rows[0]["emp_name"]);
+                hidEmployeeID.Value = Method.GetStringVaule(owners.Rows[0]["cus_emp_id"]);
                 btnAssign.Enabled = false;
             }
-            if (dt1.Rows.Count == 0)
+            if (owners.Rows.Count == 0)
             {
                 if (Authorization.Validate(User_ID, Function.FIND_EMPLOYEE, Operate.Add))
                 {
