@@ -83,10 +83,10 @@ public partial class CustomerServiceCenter_Communication_Communication : PageBas
         //客户沟通的起始日期
         txtRequestStartDate.Attributes["onclick"] = "calendar()";
         txtRequestEndDate.Attributes["onclick"] = "calendar()";
-        DateTime time = System.DateTime.Now.AddMonths(-1);
-        DateTime time1 = System.DateTime.Now;
-        txtRequestStartDate.Text = time.ToShortDateString();
-        txtRequestEndDate.Text = time1.ToShortDateString();
+        DateTime startDate = System.DateTime.Now.AddMonths(-1);
+        DateTime endDate = System.DateTime.Now;
+        txtRequestStartDate.Text = startDate.ToShortDateString();
+        txtRequestEndDate.Text = endDate.ToShortDateString();
 
         //“新建客户沟通按钮”的客户端调用语句
         ShowModalDialog(btnNew, "新建客户沟通", "CustomerServiceCenter/Communication/NewCommunication.aspx?Action=ADD", 750, 480, true);
@@ -195,10 +195,10 @@ public partial class CustomerServiceCenter_Communication_Communication : PageBas
         this.txtCustName.Text = string.Empty;
         this.ddlMethod.SelectedIndex = 0;
         //客户沟通的起始日期
-        DateTime time = System.DateTime.Now.AddMonths(-1);
-        DateTime time1 = System.DateTime.Now;
-        txtRequestStartDate.Text = time.ToShortDateString();
-        txtRequestEndDate.Text = time1.ToShortDateString();
+        DateTime startDate = System.DateTime.Now.AddMonths(-1);
+        DateTime endDate = System.DateTime.Now;
+        txtRequestStartDate.Text = startDate.ToShortDateString();
+        txtRequestEndDate.Text = endDate.ToShortDateString();
         this.ddlRequestAnswer.SelectedIndex = 0;
         this.txtResult.Text = string.Empty;
         this.txtContent.Text = string.Empty;

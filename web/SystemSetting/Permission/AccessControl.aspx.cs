@@ -22,7 +22,7 @@ public partial class SystemSetting_Permission_AccessControl : PageBase
     /// <summary>
     /// 私有变量，标识输入的用户是否通过验证并已加载权限数据
     /// </summary>
-    private bool flag = false;
+    private bool userValidated = false;
     /// <summary>
     /// 页面加载
     /// </summary>
@@ -160,10 +160,10 @@ public partial class SystemSetting_Permission_AccessControl : PageBase
             if (initData.ValidateUserID(txtUser.Text.Trim()))
             {
                 dtPermission = BuildAccessString.GetAccessString(tvModel.SelectedValue, txtUser.Text.Trim(), UC_Type.User, PerminssionLength);
-                // flag lives only for this request; it is set here and read by btnFind_Click in
+                // userValidated lives only for this request; it is set here and read by btnFind_Click in
                 // the same postback, so the role row is shown only when the user ID passed
                 // validation.
-                flag = true;
+                userValidated = true;
             }
             else
             {
@@ -203,7 +203,7 @@ public partial class SystemSetting_Permission_AccessControl : PageBase
             // this line throw; the blank "-1" item covers only that value.
             drpGroup.Items.FindByValue(group).Selected = true;
         }
-        if (radUser.Checked && flag)
+        if (radUser.Checked && userValidated)
         {
             property.Rows[0].Visible = false;
             property.Rows[1].Visible = true;
