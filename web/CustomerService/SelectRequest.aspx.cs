@@ -437,8 +437,8 @@ public partial class CustomerService_SelectRequest : PageBase
             Lorrolio.CRMS.BLL.SystemSetting.AttachmentBl attbll = new Lorrolio.CRMS.BLL.SystemSetting.AttachmentBl();
             // The attachment list is read before DeleteRel removes the relation rows, since the
             // file paths come from that list.
-            DataTable atts = attbll.GetItems(requestno, 20010);
-            attbll.DeleteRel(requestno, 20010);
+            DataTable atts = attbll.GetItems(requestno, (int)ConstantEnum.AttachmentTypeEnum.Request);
+            attbll.DeleteRel(requestno, (int)ConstantEnum.AttachmentTypeEnum.Request);
             string filepath = "";
             if (atts.Rows.Count > 0)
             {
