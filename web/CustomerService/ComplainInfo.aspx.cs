@@ -535,7 +535,7 @@ public class CustomerService_ComplainInfo : PageBase
             foreach (ATTACHMENT attach in tempattachments)
             {
                 ATTACHMENT attch = attach;
-                if (attch.AT_STATUS != 0)
+                if (attch.AT_STATUS != (int)ConstantEnum.AttachmentStatus.NoChange)
                 {
                     needToSave.Add(attch);
                 }
@@ -942,7 +942,7 @@ public class CustomerService_ComplainInfo : PageBase
                         ATTACHMENT attach = att.Find(attch => attch.AT_FILE_NAME == docName);
                         // The same name may be used again only if the earlier file is marked for
                         // deletion.
-                        if (attach != null && attach.AT_STATUS != 2)
+                        if (attach != null && attach.AT_STATUS != (int)ConstantEnum.AttachmentStatus.Del)
                         {
                             ExecuteClientFunction("ShowMessage('" + GetMutillanguageForScript("SalesBehavior_FileExiste") + "')");
                             return;
@@ -966,7 +966,7 @@ public class CustomerService_ComplainInfo : PageBase
                     attach1.AT_TYPE = (int)ConstantEnum.AttachmentType.CustomerComplaint;
                     attach1.AT_UPLOAD_BY = UserInfo.EMP_EMP_NO;
                     attach1.AT_UPLOAD_DT = System.DateTime.Now;
-                    attach1.AT_STATUS = 1;
+                    attach1.AT_STATUS = (int)ConstantEnum.AttachmentStatus.New;
                     attach1.AT_RELATION_KEY = this.hfKey.Value;
                     att.Add(attach1);
                     this.ViewState["Attachments"] = att;
@@ -1006,9 +1006,9 @@ public class CustomerService_ComplainInfo : PageBase
                 // The id comes from the row's hidden field and matches AT_ID, negative for pending
                 // uploads and positive for stored ones.
                 ATTACHMENT attach = attList.Find(attch => attch.AT_ID == Method.FixToInt(hfID.Value));
-                if (attach.AT_STATUS == 0)
+                if (attach.AT_STATUS == (int)ConstantEnum.AttachmentStatus.NoChange)
                 {
-                    attach.AT_STATUS = 2;//标记删除，存数据库的时候再删除数据库记录，否则只是过程中删除
+                    attach.AT_STATUS = (int)ConstantEnum.AttachmentStatus.Del;//标记删除，存数据库的时候再删除数据库记录，否则只是过程中删除
                 }
                 else
                 {
@@ -1044,7 +1044,7 @@ public class CustomerService_ComplainInfo : PageBase
             foreach (ATTACHMENT attach in attList)
             {
                 ATTACHMENT attch = attach;
-                if (attch.AT_STATUS != 2)
+                if (attch.AT_STATUS != (int)ConstantEnum.AttachmentStatus.Del)
                 {
                     attNeedToBind.Add(attch);
                 }
@@ -1067,7 +1067,7 @@ public class CustomerService_ComplainInfo : PageBase
             foreach (ATTACHMENT attach in model.SO_ATTACHMENTS)
             {
                 attach.AT_RELATION_KEY = model.CLP_KEY;
-                if (attach.AT_STATUS == 1)
+                if (attach.AT_STATUS == (int)ConstantEnum.AttachmentStatus.New)
                 {
                     string oldFilename = UploadMapPath + "/" + attach.AT_FILE_URL;
                     // Only this user's prefix is removed. The temp file was named with the same
@@ -1088,7 +1088,7 @@ public class CustomerService_ComplainInfo : PageBase
                         WriteExceptionLog(ex);
                     }
                 }
-                else if (attach.AT_STATUS == 2)//when delete the attachments
+                else if (attach.AT_STATUS == (int)ConstantEnum.AttachmentStatus.Del)//when delete the attachments
                 {
                     string filepath = UploadMapPath + "/" + attach.AT_FILE_URL;
                     try
@@ -1117,7 +1117,7 @@ public class CustomerService_ComplainInfo : PageBase
             foreach (ATTACHMENT attach in tempattachments)
             {
                 ATTACHMENT attch = attach;
-                if (attch.AT_STATUS != 0)
+                if (attch.AT_STATUS != (int)ConstantEnum.AttachmentStatus.NoChange)
                 {
                     needToSave.Add(attch);
                 }

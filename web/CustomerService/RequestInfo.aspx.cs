@@ -582,7 +582,7 @@ public class CustomerService_RequestInfo : global::PageBase, System.Web.SessionS
         {
             foreach (ATTACHMENT attach in attList)
             {
-                if (attach.AT_STATUS != 0)
+                if (attach.AT_STATUS != (int)ConstantEnum.AttachmentStatus.NoChange)
                 {
                     newattList.Add(attach);
                 }
@@ -962,7 +962,7 @@ public class CustomerService_RequestInfo : global::PageBase, System.Web.SessionS
                     if (attList != null && attList.Count > 0)
                     {
                         ATTACHMENT attch = attList.Find(item => item.AT_FILE_NAME == docName);
-                        if (attch != null && attch.AT_STATUS != 2)
+                        if (attch != null && attch.AT_STATUS != (int)ConstantEnum.AttachmentStatus.Del)
                         {
                             ExecuteClientFunction("ShowMessage('" + this.GetMutillanguageForScript("SalesBehavior_FileExiste") + "')");
                             return;
@@ -1133,7 +1133,7 @@ public class CustomerService_RequestInfo : global::PageBase, System.Web.SessionS
         {
             foreach (ATTACHMENT attach in attList)
             {
-                if (attach.AT_STATUS != 0)
+                if (attach.AT_STATUS != (int)ConstantEnum.AttachmentStatus.NoChange)
                 {
                     newattList.Add(attach);
                 }
