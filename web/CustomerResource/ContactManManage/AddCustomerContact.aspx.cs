@@ -102,7 +102,7 @@ public partial class CustomerRelation_AddCustomerContact : PageBase
             {
                 // New mode takes a fresh key at once so hobbies saved with it share the same key.
                 this.ActionMode = "New";
-                this.txtContactKey.Text = IDGenerator.GetID("1");
+                this.txtContactKey.Text = IDGenerator.GetID(Lorrolio.CRMS.Entities.ConstantEnum.AutoIDType.CustContactMan);
                 this.txtCustId.Text = getCustLine(CustId);
             }
             // On the first request this always sets the count to 1, because the else branch cannot
@@ -457,7 +457,7 @@ public partial class CustomerRelation_AddCustomerContact : PageBase
                     DisplayClientMessage(Lorrolio.CRMS.Common.Resources.ResourceManager.Resource.GetString("ERROR_0003"));
                 // A new key is issued after both success and failure, so the next entry never
                 // reuses the one just tried.
-                txtContactKey.Text = IDGenerator.GetID("1");
+                txtContactKey.Text = IDGenerator.GetID(Lorrolio.CRMS.Entities.ConstantEnum.AutoIDType.CustContactMan);
             }
             else
             {

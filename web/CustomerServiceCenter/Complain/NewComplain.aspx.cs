@@ -34,7 +34,7 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
 
             EditInfo1.Visible = false;
             this.txtServiceNo.Enabled = false;
-            this.txtServiceNo.Text = IDGenerator.GetID("8");//自动生成服务编号
+            this.txtServiceNo.Text = IDGenerator.GetID(Lorrolio.CRMS.Entities.ConstantEnum.AutoIDType.CustomerComplaint);//自动生成服务编号
 
             Initialize();
 
@@ -573,7 +573,7 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
                 cmpData.CcmpStatusCd = Convert.ToInt16(ServiceState.Processed);
                 cmpData.CcmpDealEmpNo = UserInfo.EmployeeID;
                 cmpData.CcmpDealDt = System.DateTime.Now;
-                txtServiceNo.Text = IDGenerator.GetID("8");
+                txtServiceNo.Text = IDGenerator.GetID(Lorrolio.CRMS.Entities.ConstantEnum.AutoIDType.CustomerComplaint);
             }
 
 
@@ -751,7 +751,7 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
                     remind.GenerateRemindMessage(RemindMessageType.CustomerService, System.DateTime.Now.Date, hfToEmployee.Value, this.txtServiceNo.Text + "&Type=2", remindMessage, hfCustKey.Value);
 
                     //generate serviceNO
-                    this.txtServiceNo.Text = IDGenerator.GetID("8");
+                    this.txtServiceNo.Text = IDGenerator.GetID(Lorrolio.CRMS.Entities.ConstantEnum.AutoIDType.CustomerComplaint);
 
                     Lorrolio.CRMS.BLL.SMSService.SMSServiceBLL smsBll = new Lorrolio.CRMS.BLL.SMSService.SMSServiceBLL();
 
@@ -761,7 +761,7 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
             }
             else
             {
-                this.txtServiceNo.Text = IDGenerator.GetID("8");
+                this.txtServiceNo.Text = IDGenerator.GetID(Lorrolio.CRMS.Entities.ConstantEnum.AutoIDType.CustomerComplaint);
                 string result = "保存客户投诉成功,";
                 sbContinue = new StringBuilder("<script> if(!confirm('" + result + "是否继续?" + "')) window.close();</script>");
             }

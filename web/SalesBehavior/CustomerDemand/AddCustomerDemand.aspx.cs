@@ -368,7 +368,7 @@ public partial class SalesBehavior_CustomerDemand_AddCustomerDemand : PageBase
 
     private string GetCustDemandNo()
     {
-        return IDGenerator.GetID("9");
+        return IDGenerator.GetID(Lorrolio.CRMS.Entities.ConstantEnum.AutoIDType.CustomerRequirement);
 
     }
 

@@ -169,7 +169,7 @@ public class SalesBehavior_SalesChance_CreateNewSale : PageBase, System.Web.Sess
         else
         {
 
-            txtChanceNumber.Text = IDGenerator.GetID("6");
+            txtChanceNumber.Text = IDGenerator.GetID(ConstantEnum.AutoIDType.Opportunity);
         }
     }
 
