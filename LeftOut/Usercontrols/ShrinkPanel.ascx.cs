@@ -21,14 +21,14 @@ public partial class Usercontrols_ShrinkPanel : System.Web.UI.UserControl
             // on the page; 1 means collapsed and 0 means expanded.
             string str = Request.Form["__StrinkPanels"];
             char[] cha = { ',' };
-            string[] res = str.Split(cha);
-            foreach (string r in res)
+            string[] entries = str.Split(cha);
+            foreach (string entry in entries)
             {
                 // This is a substring match on the ClientID, so any entry whose id contains this
                 // ClientID is taken. When several entries match, the last one wins.
-                if (r.IndexOf(this.ClientID) != -1)
+                if (entry.IndexOf(this.ClientID) != -1)
                 {
-                    string[] data = r.Split('=');
+                    string[] data = entry.Split('=');
                     // The value is parsed as an integer first, so only numeric flags are accepted:
                     // "1" gives true and "0" gives false.
                     _isShrink = Convert.ToBoolean(Convert.ToInt32(data[1]));

@@ -136,18 +136,18 @@ public class Usercontrols_ShrinkStudioPanel : UserControl
 			// "ctl00_A_Content=1,ctl00_B_Content=0"; a flag of 1 means shrunk.
 			string str_StrinkPanels = (Request.Form["__StrinkPanels"]);
 			char[] _char = { ',' };
-			string[] _STRS = str_StrinkPanels.Split(_char);
-			foreach (string _str in _STRS)
+			string[] entries = str_StrinkPanels.Split(_char);
+			foreach (string entry in entries)
 			{
 				// Substring match on the control's ClientID; each pair's key is the inner Content
 				// cell's id, which contains this ID as a prefix.
-				if (_str.IndexOf(this.ClientID)!=-1)
+				if (entry.IndexOf(this.ClientID)!=-1)
 				{
 					char[] _char2 = { '=' };
-					string[] temp = _str.Split(_char2);
+					string[] keyAndFlag = entry.Split(_char2);
 					// "1" becomes true (shrunk), "0" false; the value the client posted overrides
 					// the default of shrunk.
-					_isShrink = Convert.ToBoolean(Convert.ToInt32(temp[1]));
+					_isShrink = Convert.ToBoolean(Convert.ToInt32(keyAndFlag[1]));
 				}
 			}
 		}

@@ -23,14 +23,14 @@ public partial class Usercontrols_ShrinkStudioPanel : System.Web.UI.UserControl
             string str = Request.Form["__StrinkPanels"];
             char[] cha = { ',' };
             // The posted field is split on commas into per-panel entries.
-            string[] res = str.Split(cha);
-            foreach (string r in res)
+            string[] entries = str.Split(cha);
+            foreach (string entry in entries)
             {
                 // This is a substring match on the ClientID. When several entries match, the last
                 // one wins.
-                if (r.IndexOf(this.ClientID) != -1)
+                if (entry.IndexOf(this.ClientID) != -1)
                 {
-                    string[] data = r.Split('=');
+                    string[] data = entry.Split('=');
                     // The flag is parsed as an integer first, so "1" gives true and "0" gives
                     // false.
                     _isShrink = Convert.ToBoolean(Convert.ToInt32(data[1]));
