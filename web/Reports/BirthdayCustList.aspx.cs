@@ -198,8 +198,8 @@ public partial class Reports_BirthdayCustList : PageBase
 
     private string getPartMullanague(string val)
     {
-        string lb = GetMutillanguage("COMMON_GridView_Paging_Text");
-        string prev = lb.Split('/')[0];
-        return string.Format(prev, val);
+        string pagingText = GetMutillanguage("COMMON_GridView_Paging_Text");
+        string firstPart = pagingText.Split('/')[0];
+        return string.Format(firstPart, val);
     }
 }

@@ -143,10 +143,10 @@ public partial class Reports_CustComplaintList : PageBase
 
     private string getPartMullanague(string val)
     {
-        string str = GetMutillanguage("COMMON_GridView_Paging_Text");
-        string str1;
+        string pagingText = GetMutillanguage("COMMON_GridView_Paging_Text");
+        string firstPart;
 
-        str1 = str.Split('/')[0];
-        return string.Format(str1, val);
+        firstPart = pagingText.Split('/')[0];
+        return string.Format(firstPart, val);
     }
 }

@@ -227,10 +227,10 @@ public partial class Reports_PaidProfile : PageBase
     /// <returns></returns>
     private string GetPartMullanague(string val)
     {
-        string lb = GetMutillanguage("COMMON_GridView_Paging_Text");
+        string pagingText = GetMutillanguage("COMMON_GridView_Paging_Text");
         // The paging text holds a "/" separator. Only the part before it is kept and used as the
         // format string for the row count.
-        string prev = lb.Split('/')[0];
-        return string.Format(prev, val);
+        string firstPart = pagingText.Split('/')[0];
+        return string.Format(firstPart, val);
     }
 }
