@@ -1817,8 +1817,8 @@ public class AutoCompleteAsyn
 
         int flag = Lorrolio.CRMS.Common.Method.FixToInt(analysis[0]); //标识，0：不匹配；1：匹配;2:需要部边处的内容加入不匹配表
         string words_ = analysis[1];
-        Lorrolio.CRMS.BLL.CustomerResource.CustNameIlgAnalysisBL index = new Lorrolio.CRMS.BLL.CustomerResource.CustNameIlgAnalysisBL();
-        bool result = index.Exist(flag, words_);
+        Lorrolio.CRMS.BLL.CustomerResource.CustNameIlgAnalysisBL analysisBL = new Lorrolio.CRMS.BLL.CustomerResource.CustNameIlgAnalysisBL();
+        bool result = analysisBL.Exist(flag, words_);
 
         return "{\"success\":\"" + result + "\"}";
     }
