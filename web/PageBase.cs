@@ -426,8 +426,7 @@ public class PageBase : System.Web.UI.Page
         message = message.Replace("'", "\\'");
         message = message.Replace("\n", "");
         message = message.Replace("\r", "");
-        string no = string.Format("return confirm('{0}');", message);
-        ctrl.Attributes["onclick"] = no;
+        ctrl.Attributes["onclick"] = string.Format("return confirm('{0}');", message);
 
     }
     #endregion
