@@ -299,7 +299,7 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
             }
 
             Employee emp = new Employee();
-            string empTelephone, email;
+            string userId, pwd;
             EmployeeData empData = new EmployeeData();
             CustComplaintsObjectData complaintsObjectData = new CustComplaintsObject().GetByCmpNo(compData.CcmpCcmpNo);
 
@@ -316,7 +316,7 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
                 {
 
 
-                    compEmpData = emp.GetEmployeeById(complaintsObjectData.CmoObjectId, out empTelephone, out email);
+                    compEmpData = emp.GetEmployeeById(complaintsObjectData.CmoObjectId, out userId, out pwd);
                     this.hfCompEmployee.Value = compEmpData.EmpEmpNo;
                     this.txtCompEmployee.Text = compEmpData.EmpName;
 
@@ -356,7 +356,7 @@ public partial class CustomerServiceCenter_Complain_NewComplain : PageBase
             {
                 this.txtProcessResult.Text = string.Empty;
 
-                empData = emp.GetEmployeeById(compData.CcmpDealEmpNo, out empTelephone, out email);
+                empData = emp.GetEmployeeById(compData.CcmpDealEmpNo, out userId, out pwd);
                 this.txtTo.Text = empData.EmpName;
                 this.hfToEmployee.Value = compData.CcmpDealEmpNo;
             }

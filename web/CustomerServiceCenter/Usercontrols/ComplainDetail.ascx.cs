@@ -93,15 +93,15 @@ public partial class CustomerServiceCenter_Usercontrols_ComplainDetail : UserCon
 
 
         Employee emp = new Employee();
-        string font1;
-        string font2;
+        string userId;
+        string pwd;
         EmployeeData empData;
 
         // Executed complaints show the handling employee; the others show the recorded result. The
         // client script showType switches the matching row, '1' or '2'.
         if (ccd.CcmpExecuteFg)
         {
-            empData = emp.GetEmployeeById(ccd.CcmpDealEmpNo, out font1, out font2);
+            empData = emp.GetEmployeeById(ccd.CcmpDealEmpNo, out userId, out pwd);
             if (empData != null && empData.Tables[0].Rows.Count > 0)
             {
                 lblToEmployee.Text = empData.EmpName;
@@ -127,7 +127,7 @@ public partial class CustomerServiceCenter_Usercontrols_ComplainDetail : UserCon
         }
         // The operator is the employee who created the complaint; when not found, the label is
         // cleared.
-        empData = emp.GetEmployeeById(ccd.CcmpCreateBy, out font1, out font2);
+        empData = emp.GetEmployeeById(ccd.CcmpCreateBy, out userId, out pwd);
         if (empData != null && empData.Tables[0].Rows.Count > 0)
         {
             lblOperator.Text = empData.EmpName;

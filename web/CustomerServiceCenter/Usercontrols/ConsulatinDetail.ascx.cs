@@ -108,8 +108,8 @@ public partial class CustomerServiceCenter_Usercontrols_ConsulatinDetail : UserC
             lblIsRequest.Text = "否";
         }
         Employee bllEmp = new Employee();        
-        string msg =string.Empty;
-        string empName = string.Empty;
+        string userId =string.Empty;
+        string pwd = string.Empty;
         Lorrolio.CRMS.Entities.SystemSetting.EmployeeData entityEmp;
         // The answer flag chooses the branch: when it is set, show the answering employee; when it
         // is not, show the handling result stored in CUST_DEAL_SERVICE.
@@ -117,7 +117,7 @@ public partial class CustomerServiceCenter_Usercontrols_ConsulatinDetail : UserC
         {
             //处理结果
             txtProcessResult.Text = string.Empty;
-            entityEmp = bllEmp.GetEmployeeById(entityCust.CcnAnswerEmpNo, out msg, out empName);
+            entityEmp = bllEmp.GetEmployeeById(entityCust.CcnAnswerEmpNo, out userId, out pwd);
             if (entityEmp != null && entityEmp.Tables[0].Rows.Count > 0)
             {
                 lblToEnginer.Text = entityEmp.EmpName;
@@ -146,7 +146,7 @@ public partial class CustomerServiceCenter_Usercontrols_ConsulatinDetail : UserC
             this.Page.ClientScript.RegisterStartupScript(typeof(string), "HiddenLine", "<script>showType('2');</script>");
         }
         //坐席人员姓名
-        entityEmp = bllEmp.GetEmployeeById(entityCust.CcnCreateBy, out msg, out empName);
+        entityEmp = bllEmp.GetEmployeeById(entityCust.CcnCreateBy, out userId, out pwd);
         if (entityEmp != null && entityEmp.Tables[0].Rows.Count > 0)
         {
             lblAgent.Text = entityEmp.EmpName;
