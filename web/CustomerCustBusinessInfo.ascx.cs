@@ -897,11 +897,11 @@ public partial class CustomerCustBusinessInfo : UserControlBase
         string postId = "";
         string state = "";
         string phoneAreaID = "";
-        string tmpAddress = custBll.GetCustAddr(this.CustKey, out country, out city, out postId, out state, out phoneAreaID);
+        string address = custBll.GetCustAddr(this.CustKey, out country, out city, out postId, out state, out phoneAreaID);
         hdnCountry.Value = country;
         hdnProvince.Value = state;
         hdnCity.Value = city;
-        this.txtAddress.Text = tmpAddress;
+        this.txtAddress.Text = address;
 
         StringBuilder sb1 = new StringBuilder();
         sb1.Append("<script language='javascript' type='text/javascript'>");
@@ -939,10 +939,10 @@ public partial class CustomerCustBusinessInfo : UserControlBase
     protected void btnPhone_Click(object sender, EventArgs e)
     {
         string areaId = "";
-        string smsService = "";
+        string ext = "";
         bool isSmsService = false;
-        string tmpPhone = custBll.GetCustPhone(CustKey, out  areaId, out  smsService, out  isSmsService);
-        this.txtPhone.Text = tmpPhone;
+        string phone = custBll.GetCustPhone(CustKey, out  areaId, out  ext, out  isSmsService);
+        this.txtPhone.Text = phone;
         this.txtPhoneAreaId.Text = areaId;
         this.cbxSmsService.Checked = isSmsService;
         StringBuilder sb1 = new StringBuilder();
