@@ -877,10 +877,10 @@ public partial class CustomerCustBusinessInfo : UserControlBase
     protected void FillCustName()
     {
 
-        string s;
-        this.txtName.Text = custBll.GetCustName(CustKey, out  s, "2");
+        string custNameType;
+        this.txtName.Text = custBll.GetCustName(CustKey, out  custNameType, "2");
 
-        this.lbName.Text = GetMutillanguage(s);
+        this.lbName.Text = GetMutillanguage(custNameType);
 
 
     }
