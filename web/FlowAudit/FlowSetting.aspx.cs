@@ -269,14 +269,14 @@ public partial class FlowAudit_FlowSetting : PageBase
 
             foreach (string strvalues in valuesArray)
             {
-                int flag = 0;
+                int flowKey = 0;
                 // Each row repeats the department, type and propagation flags of its parent
                 // setting.
-                if (int.TryParse(strvalues, out flag))
+                if (int.TryParse(strvalues, out flowKey))
                 {
                     FLOW_DEPT fd = new FLOW_DEPT();
                     fd.FD_DEPT_ID = dept;
-                    fd.FD_FLOW_KEY = flag;
+                    fd.FD_FLOW_KEY = flowKey;
                     fd.FD_TYP_CD = flowType;
                     fd.Is_Update_Sub = IsUpdatesub;
                     fd.Is_Update_User = IsUpdateUser;
@@ -300,12 +300,12 @@ public partial class FlowAudit_FlowSetting : PageBase
 
         foreach (string strvalues in valuesArray)
         {
-            int flag = 0;
-            if (int.TryParse(strvalues, out flag))
+            int flowKey = 0;
+            if (int.TryParse(strvalues, out flowKey))
             {
                 FLOW_DEPT fd = new FLOW_DEPT();
                 fd.FU_EMP_NO = empNo;
-                fd.FD_FLOW_KEY = flag;
+                fd.FD_FLOW_KEY = flowKey;
                 fd.FD_TYP_CD = flowType;
                 list.Add(fd);
             }
@@ -451,10 +451,10 @@ public partial class FlowAudit_FlowSetting : PageBase
             {
                 // Matching compares strings, so item values must be the plain decimal form of the
                 // ints. For example, "05" would not match 5.
-                int flag = values.Count;
+                int valueCount = values.Count;
                 foreach (ListItem item in chkList.Items)
                 {
-                    for (int i = 0; i < flag; i++)
+                    for (int i = 0; i < valueCount; i++)
                     {
                         if (item.Value == values[i].ToString())
                         {
