@@ -95,7 +95,7 @@ public partial class ImportMapped : PageBase
 
     private bool saveMapperName(string[] arr)
     {
-        string[] ss = null;
+        string[] colMapping = null;
         bool isSave = false;
         StringBuilder sbSQL = new StringBuilder();
         if (chkIsMapper.Checked)
@@ -104,8 +104,8 @@ public partial class ImportMapped : PageBase
             sbSQL.Append(string.Format(SQLImport_MapperTemplate, modelIS.IM_MODULE_ID, txtMapName.Value.Trim().Replace("'", "''"), UserInfo.EMP_EMP_NO, DateTime.Now.ToString(DateTimeEx.DATETIME_FORMAT)));
             for (int i = 0; i < arr.Length; i++)
             {
-                ss = arr[i].ToString().Split('|');
-                sbSQL.Append(string.Format(SQLImport_Mapper_DetailTemplate, ss[2].ToString().Replace("'", "''"), ss[0].ToString().Replace("'", "''")));
+                colMapping = arr[i].ToString().Split('|');
+                sbSQL.Append(string.Format(SQLImport_Mapper_DetailTemplate, colMapping[2].ToString().Replace("'", "''"), colMapping[0].ToString().Replace("'", "''")));
             }
             list.Add(sbSQL.ToString());
             try
@@ -131,7 +131,7 @@ public partial class ImportMapped : PageBase
         dtExcel = bllIM.ExecleDs(modelIS, Server.MapPath(UploadPath + "\\ExcelImport\\" + modelIS.RealName), true, false);
         string strHidden = hiddenField.Value;  
         string[] cols = strHidden.Split('#');  
-        string[] ss = null;  
+        string[] colMapping = null;  
         //map名称  
         if(!saveMapperName(cols))  
         {  
@@ -165,7 +165,7 @@ public partial class ImportMapped : PageBase
         int errCount = 0;  
         int startIndex = 0;
         //其他变量  
-        bool flag = true;  
+        bool isNewCust = true;  
         bool isMatch = false;  
         bool exit_flag = false;  
         bool recordTime = false;  
@@ -207,43 +207,43 @@ public partial class ImportMapped : PageBase
             do  
             {  
                 //excel列对应字列的对应关系  
-                ss = cols[startIndex].ToString().Split('|');  
-                if (ss[2] == "CCM_REMARK")  
+                colMapping = cols[startIndex].ToString().Split('|');  
+                if (colMapping[2] == "CCM_REMARK")  
                 {  
-                    lineText = dr[int.Parse(ss[0].ToString())].ToString();  
+                    lineText = dr[int.Parse(colMapping[0].ToString())].ToString();  
                 }  
-                else if (ss[2] == "CUS_REMARK")  
+                else if (colMapping[2] == "CUS_REMARK")  
                 {  
-                    lineText = dr[int.Parse(ss[0].ToString())].ToString();  
+                    lineText = dr[int.Parse(colMapping[0].ToString())].ToString();  
                 }  
                 else  
                 {  
-                    lineText = Method.FilterSpecialChar(dr[int.Parse(ss[0].ToString())].ToString());  
+                    lineText = Method.FilterSpecialChar(dr[int.Parse(colMapping[0].ToString())].ToString());  
                 }  
                 //文件字符的超长截取处理  
-                lineText = bllIM.InputText(lineText, int.Parse(ss[6].ToString()), ss[5].ToString());  
+                lineText = bllIM.InputText(lineText, int.Parse(colMapping[6].ToString()), colMapping[5].ToString());  
   
-                if (ss[2].ToString() == "CUS_STAT_CD" && !IsNumber(lineText))
+                if (colMapping[2].ToString() == "CUS_STAT_CD" && !IsNumber(lineText))
                 {
                     errLineOut.Append(string.Format(GetMutillanguage("CUST_IMPORT_STATUS_ERROR"), (rowCount), custNM) + newLine);
                     errCount += 1;
-                    if (ss[4].ToString() == "CUST")
+                    if (colMapping[4].ToString() == "CUST")
                     {
                         isFinish = true;
                     }
                     isRowError = true;
                     break;
                 }
-                if (ss[5].ToString() == "1")  
+                if (colMapping[5].ToString() == "1")  
                 {  
                     //类型为数字  
-                    if (ss[3].ToString() != "3" && ss[3].ToString() != "4" && ss[3].ToString() != "5")  
+                    if (colMapping[3].ToString() != "3" && colMapping[3].ToString() != "4" && colMapping[3].ToString() != "5")  
                     {  
                         if (lineText.Length > 0 && !UIHelper.IsNumber(lineText))  
                         {  
-                            errLineOut.Append(string.Format(GetMutillanguage("Cust_Import_Type_Number"), (rowCount), (int.Parse(ss[0].ToString()) + 1)) + newLine);  
+                            errLineOut.Append(string.Format(GetMutillanguage("Cust_Import_Type_Number"), (rowCount), (int.Parse(colMapping[0].ToString()) + 1)) + newLine);  
                             errCount += 1;  
-                            if (ss[4].ToString() == "CUST")  
+                            if (colMapping[4].ToString() == "CUST")  
                             {  
                                 isFinish = true;  
                             }
@@ -253,14 +253,14 @@ public partial class ImportMapped : PageBase
                     }
                     int tempInt = Method.FixToInt(lineText);  
                     lineText = tempInt.ToString();  
-                    if (ss[2].ToString() == "CUS_STAT_CD") 
+                    if (colMapping[2].ToString() == "CUS_STAT_CD") 
                     {
                         var temp = lineText;
                         if (temp != "1" && temp != "0")
                         {
                             errLineOut.Append(string.Format(GetMutillanguage("CUST_IMPORT_STATUS_ERROR"), (rowCount), custNM) + newLine);
                             errCount += 1;
-                            if (ss[4].ToString() == "CUST")
+                            if (colMapping[4].ToString() == "CUST")
                             {
                                 isFinish = true;
                             }
@@ -269,15 +269,15 @@ public partial class ImportMapped : PageBase
                         }
                     }
                 }  
-                else if (ss[5].ToString() == "3")  
+                else if (colMapping[5].ToString() == "3")  
                 {  
                     //日期类型的合法性判断  
                     if (UIHelper.isDateTime(lineText) == false)  
                     {  
-                        errLineOut.Append(string.Format(GetMutillanguage("Cust_Import_Type_Datetime"), (rowCount), (int.Parse(ss[0].ToString()) + 1)) + newLine);  
+                        errLineOut.Append(string.Format(GetMutillanguage("Cust_Import_Type_Datetime"), (rowCount), (int.Parse(colMapping[0].ToString()) + 1)) + newLine);  
                         errCount += 1;  
   
-                        if (ss[4].ToString() == "CUST")  
+                        if (colMapping[4].ToString() == "CUST")  
                         {  
                             isFinish = true;  
                         }
@@ -295,14 +295,14 @@ public partial class ImportMapped : PageBase
                         }  
                     }  
                 }  
-                else if (ss[5].ToString() == "4")  
+                else if (colMapping[5].ToString() == "4")  
                 {  
                     if (UIHelper.IsMoney(lineText) == false)  
                     {  
-                        errLineOut.Append(string.Format(GetMutillanguage("Cust_Import_Type_Decimal"), (rowCount), (int.Parse(ss[0].ToString()) + 1)) + newLine);  
+                        errLineOut.Append(string.Format(GetMutillanguage("Cust_Import_Type_Decimal"), (rowCount), (int.Parse(colMapping[0].ToString()) + 1)) + newLine);  
                         errCount += 1;  
   
-                        if (ss[4].ToString() == "CUST")  
+                        if (colMapping[4].ToString() == "CUST")  
                         {  
                             isFinish = true;  
                         }
@@ -312,7 +312,7 @@ public partial class ImportMapped : PageBase
                 }  
   
                 //取出判断重复的数据  
-                if (ss[2].ToString() == "CUS_NM_LINE")  
+                if (colMapping[2].ToString() == "CUS_NM_LINE")  
                 {  
                     if (lineText == "")  
                     {  
@@ -323,44 +323,44 @@ public partial class ImportMapped : PageBase
                         {  
                             custNM = cust.CUS_NM_LINE;                          
                         }  
-                        flag = false;  
+                        isNewCust = false;  
                     }  
                     else  
                     {  
-                        flag = true;  
+                        isNewCust = true;  
                         custNM = lineText;  
                     }  
                 }  
-                else if (ss[2].ToString() == "CUS_EMAIL")  
+                else if (colMapping[2].ToString() == "CUS_EMAIL")  
                 {  
                     custeMail = lineText;  
                 }  
-                else if (ss[2].ToString() == "CUS_PHONE_NO")  
+                else if (colMapping[2].ToString() == "CUS_PHONE_NO")  
                 {  
                     custPhone_no = lineText;  
                 }  
                 if (lineText.Length > 0)  
                 {  
-                    if (ss[4].ToString() == "CUST")  
+                    if (colMapping[4].ToString() == "CUST")  
                     {  
-                        colCust += "," + quoteColumnName(ss[2]);  
-                        if (int.Parse(ss[3].ToString()) == 3)  
+                        colCust += "," + quoteColumnName(colMapping[2]);  
+                        if (int.Parse(colMapping[3].ToString()) == 3)  
                         {  
                             valCust += ", N'" + bllIC.getCountryID(ColCountryTemplate, lineText) + "' ";  
                         }  
-                        else if (int.Parse(ss[3].ToString()) == 4)  
+                        else if (int.Parse(colMapping[3].ToString()) == 4)  
                         {  
                             valCust += ", N'" + bllIC.getProvinceID(ColProvinceTemplate, lineText) + "' ";  
                         }  
-                        else if (int.Parse(ss[3].ToString()) == 5)  
+                        else if (int.Parse(colMapping[3].ToString()) == 5)  
                         {  
                             valCust += ", N'" + bllIC.getCityID(ColCityTemplate, lineText) + "' ";  
                         }  
-                        else if (ss[5].ToString() == "3")  
+                        else if (colMapping[5].ToString() == "3")  
                         {  
                             valCust += ", N'" + lineText + "' ";  
                         }  
-                        else if (ss[5].ToString() == "4")  
+                        else if (colMapping[5].ToString() == "4")  
                         {  
                             valCust += ",N'" + lineText.Replace("'", "''") + "' ";  
                         }  
@@ -369,28 +369,28 @@ public partial class ImportMapped : PageBase
                             valCust += ",N'" + lineText.Replace("'", "''") + "' ";  
                         }  
                     }  
-                    else if (ss[4].ToString() == "CUST_CONTACTMAN")  
+                    else if (colMapping[4].ToString() == "CUST_CONTACTMAN")  
                     {  
-                        if (isFinish == false || flag)  
+                        if (isFinish == false || isNewCust)  
                         {  
-                            colCustContactMan += "," + quoteColumnName(ss[2]);  
+                            colCustContactMan += "," + quoteColumnName(colMapping[2]);  
                             valCustContactMan += ",N'" + lineText.Replace("'", "''") + "' ";  
                         }  
                     }  
-                    else if (ss[4].ToString() == "CUST_ADDR")  
+                    else if (colMapping[4].ToString() == "CUST_ADDR")  
                     {  
-                        if (isFinish == false || flag)  
+                        if (isFinish == false || isNewCust)  
                         {  
-                            colCustAddr += "," + quoteColumnName(ss[2]);  
-                            if (int.Parse(ss[3].ToString()) == 3)  
+                            colCustAddr += "," + quoteColumnName(colMapping[2]);  
+                            if (int.Parse(colMapping[3].ToString()) == 3)  
                             {  
                                 valCustAddr += ", N'" + bllIC.getCountryID(ColCountryTemplate, lineText) + "' ";  
                             }  
-                            else if (int.Parse(ss[3].ToString()) == 4)  
+                            else if (int.Parse(colMapping[3].ToString()) == 4)  
                             {  
                                 valCustAddr += ", N'" + bllIC.getProvinceID(ColProvinceTemplate, lineText) + "' ";  
                             }  
-                            else if (int.Parse(ss[3].ToString()) == 5)  
+                            else if (int.Parse(colMapping[3].ToString()) == 5)  
                             {  
                                 valCustAddr += ", N'" + bllIC.getCityID(ColCityTemplate, lineText) + "' ";  
                             }  
@@ -400,11 +400,11 @@ public partial class ImportMapped : PageBase
                             }  
                         }  
                     }  
-                    else if (ss[4].ToString() == "CUST_PHONES")  
+                    else if (colMapping[4].ToString() == "CUST_PHONES")  
                     {  
-                        if (isFinish == false || flag)  
+                        if (isFinish == false || isNewCust)  
                         {  
-                            colCustPhone += "," + quoteColumnName(ss[2]);  
+                            colCustPhone += "," + quoteColumnName(colMapping[2]);  
                             valCustPhone += ", N'" + lineText.Replace("'", "''") + "' ";  
                         }  
                     }  
@@ -416,7 +416,7 @@ public partial class ImportMapped : PageBase
             {  
                 continue;  
             }  
-            if (flag)  
+            if (isNewCust)  
             {  
                 isMatch = bllIM.isCustomerRepeated(modelIS, custNM, custeMail, custPhone_no);  
                 if (isMatch)  
@@ -429,7 +429,7 @@ public partial class ImportMapped : PageBase
                     continue;  
                 }  
             }  
-            if (!flag)  
+            if (!isNewCust)  
             {  
                 if (recordTime && bllIM.getImportLineStr(valCust) == "")  
                 {  
@@ -441,15 +441,15 @@ public partial class ImportMapped : PageBase
                 if (bllIM.getImportLineStr(valCust) != "" && custNM == "")  
                 {  
                     errLineOut.Append(string.Format(GetMutillanguage("Cust_Import_CUST_NULL"), (rowCount), custNM) + newLine);  
-                    if (flag)  
+                    if (isNewCust)  
                     {  
                         isFinish = true;  
                     }  
                 }  
-                else if (isFinish == false || flag)  
+                else if (isFinish == false || isNewCust)  
                 {  
                     //导入客户信息  
-                    if (flag && colCust != "")  
+                    if (isNewCust && colCust != "")  
                     {  
                         custKey = IDGenerator.GetID(AutoIDType.CUST_CST_Key);  
                         custKey1 = custKey;  
@@ -464,7 +464,7 @@ public partial class ImportMapped : PageBase
                     {  
                         colCustContactMan = "CCM_CUST_KEY,CCM_KEY,CCM_CREATE_BY,CCM_CREATE_DT" + colCustContactMan; 
                         valCustContactMan = "'" + custKey + "','" + IDGenerator.GetID(AutoIDType.CRT_CustContact_Key) + "',N'" + UserInfo.EMP_EMP_NO + "','" + DateTime.Now.ToString(DateTimeEx.DATETIME_FORMAT) + "'" + valCustContactMan; 
-                        if (flag)  
+                        if (isNewCust)  
                         {  
                             //第一联系人  
                             colCustContactMan = colCustContactMan + ",CCM_CHIEFLY_FG";
@@ -489,7 +489,7 @@ public partial class ImportMapped : PageBase
                     //导入客户负责人  
                     if (modelIS.Owner != null)  
                     {  
-                        if (flag)  
+                        if (isNewCust)  
                         {  
                             string strRel = string.Format(SQLCUST_REL_Template, custKey, modelIS.CER_REL_CD.ToString(), modelIS.Owner, UserInfo.EMP_EMP_NO, DateTime.Now.ToString(DateTimeEx.DATETIME_FORMAT));  
                             list.Add(strRel);  
@@ -685,16 +685,16 @@ public partial class ImportMapped : PageBase
         }
         CustNameIlgAnalysisBL custnameilgbl = new CustNameIlgAnalysisBL();
         DataTable dt = custnameilgbl.GetList();
-        string temp = custname;
+        string nameKey = custname;
         if (dt != null)
         {
             foreach (DataRow dr in dt.Rows)
             {
-                temp = temp.Replace(dr["CNIA_NAME_KEY"].ToString().ToLower().Trim(), "").Trim();
+                nameKey = nameKey.Replace(dr["CNIA_NAME_KEY"].ToString().ToLower().Trim(), "").Trim();
             }
         }
-        temp = temp.Replace(" ", "");
-        return temp;
+        nameKey = nameKey.Replace(" ", "");
+        return nameKey;
 
     }
     /// <summary>
@@ -713,8 +713,8 @@ public partial class ImportMapped : PageBase
                 {
                     tempname = dr["CUS_NM_LINE"].ToString().Trim();
                     tempname = tempname.Replace(" ", "");
-                    string temp = this.GetCustNameKey(tempname);
-                    this.bllIC.UpdateCustNamaKey(temp, tempname);
+                    string nameKey = this.GetCustNameKey(tempname);
+                    this.bllIC.UpdateCustNamaKey(nameKey, tempname);
                 }
             }
         }
