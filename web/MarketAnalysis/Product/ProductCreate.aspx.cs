@@ -18,8 +18,8 @@ using Lorrolio.CRMS.BLL.SystemSetting;
             if (!Authorization.Validate(UserInfo.UserID, Function.ProductInfo, Operate.View))
             {
                 DisplayClientMessageByKey("SYSTEM_PERMISSION_HAVENOT");
-                var p3 = (System.Web.UI.Page) HttpContext.Current.Handler;
-                p3.ClientScript.RegisterStartupScript(p3.GetType(), "click", "<script language='javascript'>window.close();</script>");
+                var page = (System.Web.UI.Page) HttpContext.Current.Handler;
+                page.ClientScript.RegisterStartupScript(page.GetType(), "click", "<script language='javascript'>window.close();</script>");
                 return;
             }
             if (!Authorization.Validate(UserInfo.UserID, Function.ProductInfo, Operate.Add))
@@ -27,8 +27,8 @@ using Lorrolio.CRMS.BLL.SystemSetting;
                 if ((object.Equals(Request["Type"], null) || Request["Type"].ToString().ToUpper() == "NEW"))
                 {
                     DisplayClientMessageByKey("SYSTEM_PERMISSION_HAVENOT");
-                    var p4 = (System.Web.UI.Page) HttpContext.Current.Handler;
-                    p4.ClientScript.RegisterStartupScript(p4.GetType(), "click", "<script language='javascript'>window.close();</script>");
+                    var page = (System.Web.UI.Page) HttpContext.Current.Handler;
+                    page.ClientScript.RegisterStartupScript(page.GetType(), "click", "<script language='javascript'>window.close();</script>");
                     btnAdd.Visible = false;
                     return;
                 }
