@@ -366,7 +366,7 @@ public partial class CustInfo_CustSearch : UserControlBase
         string sEmpId = Session["USER_ID"].ToString();
 
         count = this.cust.SearchCustomerByEmployeeID(sEmpId, BringWhere(), IsManager, this.pageCustomer.PageSize, curPageIndex, custData);
-        dataSource = ((DataSet)custData).Tables["CUST"];
+        dataSource = custData.Tables["CUST"];
         //自定义排序
         DataView sortDataView = dataSource.DefaultView;
         if (ViewState["SortExpression"] != null && ViewState["SortDirection"] != null)

@@ -79,7 +79,7 @@ public partial class CustomerResource_MoreCustEmailList : PageBase
     {
         int count = 0;
         //客户是否删除
-        ViewState["IsCustDel"] = (object)null;
+        ViewState["IsCustDel"] = null;
         Cust c = new CustBLL().SearchCustByKey(ViewState["custkey"].ToString());
         if (c == null)
         {

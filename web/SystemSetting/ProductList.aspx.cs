@@ -155,7 +155,7 @@ public partial class SystemSetting_ProductList : PageBase
         }
         //重新获得查询条件
         Lorrolio.CRMS.BLL.CustomSearch.UserQueryBL userQueryBL = new Lorrolio.CRMS.BLL.CustomSearch.UserQueryBL();
-        Lorrolio.CRMS.Entities.UserQuery objUserQuery = userQueryBL.GetUserQuery(UserQueryKey, (int)ModuleID, false);
+        Lorrolio.CRMS.Entities.UserQuery objUserQuery = userQueryBL.GetUserQuery(UserQueryKey, ModuleID, false);
         if (objUserQuery != null)
         {
             objUserQuery.EMP_NO = UserInfo.EMP_EMP_NO;//绑定查询用户个人材料

@@ -75,7 +75,7 @@ public partial class SystemSetting_Usercontrols_AwareSetting : System.Web.UI.Use
             SetRemid remid = new SetRemid();
             SetRemidData data = new SetRemidData();
             // int.Parse throws on a non-numeric id. The catch below then returns an empty string.
-            DataTable dt = ((DataSet)remid.GetRecordById(int.Parse(awareTypeID))).Tables["SETREMID"];
+            DataTable dt = remid.GetRecordById(int.Parse(awareTypeID)).Tables["SETREMID"];
             if (dt.Rows.Count > 0)
             {
                 // Builds "SR_FG,,SR_BEF_DAY,SR_PERIODCALLY" with an empty second field, e.g.
