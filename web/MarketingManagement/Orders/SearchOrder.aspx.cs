@@ -43,9 +43,9 @@ public partial class MarketingManagement_Orders_SearchOrder : PageBase
             bool reject_sp = Lorrolio.CRMS.Common.Authorization.Validate(this.User_ID, Lorrolio.CRMS.Common.Function.SALE_ORDER_QUERY, Lorrolio.CRMS.Common.Operate.REJECT_SP);
             bool approve_sp = Lorrolio.CRMS.Common.Authorization.Validate(this.User_ID, Lorrolio.CRMS.Common.Function.SALE_ORDER_QUERY, Lorrolio.CRMS.Common.Operate.APPROVE_SP);
             SysslbDA sysslbDA = new SysslbDA();
-            string flag1 = sysslbDA.GetListById(4).Tables[0].Rows[0]["SY_VALUE"].ToString();
-            string flag2 = sysslbDA.GetListById(5).Tables[0].Rows[0]["SY_VALUE"].ToString();
-            if (flag1.ToUpper() == "Y")
+            string rejectSpSetting = sysslbDA.GetListById(4).Tables[0].Rows[0]["SY_VALUE"].ToString();
+            string approveSpSetting = sysslbDA.GetListById(5).Tables[0].Rows[0]["SY_VALUE"].ToString();
+            if (rejectSpSetting.ToUpper() == "Y")
             {
                 if (reject_sp)
                 {
@@ -60,7 +60,7 @@ public partial class MarketingManagement_Orders_SearchOrder : PageBase
             {
                 this.linkCheck.Visible = false;
             }
-            if (flag2.ToUpper() == "Y")
+            if (approveSpSetting.ToUpper() == "Y")
             {
                 if (approve_sp)
                 {
@@ -242,17 +242,17 @@ public partial class MarketingManagement_Orders_SearchOrder : PageBase
             //根据单据状态来判断
             string odmt_checked = e.Row.Cells[8].Text;
             //拿到数据源的值
-            object obj = dataRow["CustEmpID"];
+            object custEmpId = dataRow["CustEmpID"];
 
             //订单创建人
             object createUser = dataRow["odmt_create_by"];
 
             //得到订单审批流程标志 
-            Sysslb s = new Sysslb();
-            object flag = s.GetFlowFlag();
+            Sysslb sysslb = new Sysslb();
+            object flowFlag = sysslb.GetFlowFlag();
 
             //根据订单的状态判断是否可编辑 
-            bool flg = false;
+            bool canEdit = false;
 
             //注册订单编辑和查看事件
             if (lbtnOrderNo != null)
@@ -269,25 +269,25 @@ public partial class MarketingManagement_Orders_SearchOrder : PageBase
 
             if (isSale)
             {
-                if (Convert.ToInt32(flag) == 1 || Convert.ToInt32(flag) == 2)
+                if (Convert.ToInt32(flowFlag) == 1 || Convert.ToInt32(flowFlag) == 2)
                 {
                     if (odmt_checked == "2")
                     {
-                        flg = true;
+                        canEdit = true;
                     }
                 }
-                if (Convert.ToInt32(flag) == 3)
+                if (Convert.ToInt32(flowFlag) == 3)
                 {
                     if (odmt_checked == "5")
                     {
-                        flg = true;
+                        canEdit = true;
                     }
                 }
                 if (odmt_checked == "0")//草稿
                 {
-                    flg = true;
+                    canEdit = true;
                 }
-                if (!flg)
+                if (!canEdit)
                 {
                     ibtnEdit.Enabled = false;
                     ibtnEdit.ImageUrl = "~/images/disedit.png";
@@ -301,29 +301,29 @@ public partial class MarketingManagement_Orders_SearchOrder : PageBase
                     }
                 }
             }
-            else if (obj != null && Convert.ToString(obj) == UserInfo.EmployeeID ||
+            else if (custEmpId != null && Convert.ToString(custEmpId) == UserInfo.EmployeeID ||
                 createUser != null && Convert.ToString(createUser) == UserInfo.EmployeeID)
             {
-                if (Convert.ToInt32(flag) == 1 || Convert.ToInt32(flag) == 2)
+                if (Convert.ToInt32(flowFlag) == 1 || Convert.ToInt32(flowFlag) == 2)
                 {
                     if (odmt_checked == "2")
                     {
-                        flg = true;
+                        canEdit = true;
                     }
                 }
-                if (Convert.ToInt32(flag) == 3)
+                if (Convert.ToInt32(flowFlag) == 3)
                 {
                     if (odmt_checked == "5")
                     {
-                        flg = true;
+                        canEdit = true;
                     }
                 }
                 if (odmt_checked == "0")
                 {
-                    flg = true;
+                    canEdit = true;
                 }
 
-                if (!flg)
+                if (!canEdit)
                 {
                     ibtnEdit.Enabled = false;
                     ibtnEdit.ImageUrl = "~/images/disedit.png";
