@@ -102,15 +102,15 @@ public partial class FlowAudit_MyAudited : PageBase
         string status = ddlStatus.SelectedValue;
         if (!string.IsNullOrEmpty(status))
         {
-            int s = Method.FixToInt(ddlStatus.SelectedValue);
-            where += " and T2.AU_STAT_CD=" + s;
+            int statusCode = Method.FixToInt(ddlStatus.SelectedValue);
+            where += " and T2.AU_STAT_CD=" + statusCode;
         }
 
         string type = ddlType.SelectedValue;
         if (!string.IsNullOrEmpty(type))
         {
-            int t = Method.FixToInt(ddlType.SelectedValue);
-            where += " and T2.FLOW_TYP_CD=" + t;
+            int typeCode = Method.FixToInt(ddlType.SelectedValue);
+            where += " and T2.FLOW_TYP_CD=" + typeCode;
         }
 
         string proposer = txtProposer.Text;
