@@ -465,7 +465,7 @@ public partial class SystemSetting_EmployeeInfo : PageBase
     protected bool IsEnableEdit()
     {
         bool isEnable = false;
-        string lookingUser = Request["empNo"].ToString().Trim() as string;
+        string lookingUser = Request["empNo"].ToString().Trim();
         bool op1 = Authorization.Validate(UserInfo.USER_ID, UserControl.FUNC_NETSY_USERINFO, Operate.USER_EDIT);
         bool op2 = lookingUser == UserInfo.EMP_EMP_NO ? false : true;
         isEnable = (!op1) ? false : op2;
