@@ -466,9 +466,9 @@ public partial class SystemSetting_EmployeeInfo : PageBase
     {
         bool isEnable = false;
         string lookingUser = Request["empNo"].ToString().Trim();
-        bool op1 = Authorization.Validate(UserInfo.USER_ID, UserControl.FUNC_NETSY_USERINFO, Operate.USER_EDIT);
-        bool op2 = lookingUser == UserInfo.EMP_EMP_NO ? false : true;
-        isEnable = (!op1) ? false : op2;
+        bool canEditUsers = Authorization.Validate(UserInfo.USER_ID, UserControl.FUNC_NETSY_USERINFO, Operate.USER_EDIT);
+        bool isOtherEmployee = lookingUser == UserInfo.EMP_EMP_NO ? false : true;
+        isEnable = (!canEditUsers) ? false : isOtherEmployee;
         return isEnable;
     }
 }
