@@ -75,7 +75,7 @@ public partial class FlowAudit_AuditRecord : PageBase
             {
                 HyperLink hplk = new HyperLink();
                 hplk.ID = "hplnkAttachment" + i.ToString();
-                hplk.Text = string.Format("{0}; ", dr["AT_FILE_NAME"].ToString().ToString());
+                hplk.Text = string.Format("{0}; ", dr["AT_FILE_NAME"].ToString());
                 hplk.NavigateUrl = "~/SystemSetting/DownloadFile.aspx?atId=" + dr["AT_ID"].ToString();
                 e.Row.Cells[4].Controls.Add(hplk);
                 i++;
