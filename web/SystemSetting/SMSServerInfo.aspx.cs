@@ -83,10 +83,10 @@ public partial class SystemSetting_SMSServerInfo : PageBase
         int length = string.IsNullOrEmpty(txtBatchLength.Text) ? 1 : int.Parse(txtBatchLength.Text);
         string split = string.IsNullOrEmpty(txtSplit.Text) ? "," : txtSplit.Text;
 
-        bool b = sb.AddOrUpdate(txtLoginID.Text.Trim(), pwdStr, type, length, split);
+        bool saved = sb.AddOrUpdate(txtLoginID.Text.Trim(), pwdStr, type, length, split);
         // Kept even when the save fails, so a retry without retyping resends this same password.
         ViewState["pwdstr"] = pwdStr;
-        if (b == true)
+        if (saved == true)
         {
             LogHelper.WriteBusinessLog(ConstantEnum.LogClass.SystemSetting_SMSServer, "", UserInfo.EMP_EMP_NO, ConstantEnum.LogEditType.Update);
 

@@ -217,22 +217,22 @@ public partial class SystemSetting_UserIPInfo : PageBase
     /// </summary>
     private bool SaveButtonVisible()
     {
-        bool b = true;
+        bool visible = true;
         switch (OP)
         {
             case "new":
                 // Any op other than new, edit or view leaves the button visible; the save handler
                 // still checks rights before writing.
-                if (!CreateAuth) b = false;
+                if (!CreateAuth) visible = false;
                 break;
             case "edit":
-                if (!UpdateAuth) b = false;
+                if (!UpdateAuth) visible = false;
                 break;
             case "view":
-                b = false;
+                visible = false;
                 break;
         }
-        return b;
+        return visible;
     }
     /// <summary>
     /// 控制modify按鈕
@@ -251,13 +251,13 @@ public partial class SystemSetting_UserIPInfo : PageBase
     /// </summary>
     private void BingData()
     {
-        UserIP Tmp = ipBll.Get(CurrentIPId);
-        if (Tmp != null)
+        UserIP ipRecord = ipBll.Get(CurrentIPId);
+        if (ipRecord != null)
         {
             // Throws if the stored type code is not among the bound list items.
-            ddlIPType.SelectedValue = Tmp.IP_TYPE_CD.ToString();
-            txtIPStart.Text = Tmp.IP_VAL_START;
-            txtIPEnd.Text = Tmp.IP_VAL_END;
+            ddlIPType.SelectedValue = ipRecord.IP_TYPE_CD.ToString();
+            txtIPStart.Text = ipRecord.IP_VAL_START;
+            txtIPEnd.Text = ipRecord.IP_VAL_END;
 
             ShowEndIPControl();
         }
@@ -343,11 +343,11 @@ public partial class SystemSetting_UserIPInfo : PageBase
         ip.IP_CREATE_DT = DateTime.Now;
         ip.IP_LAST_MAINT_BY = UserInfo.EMP_EMP_NO;
         ip.IP_LAST_MAINT_DT = DateTime.Now;
-        bool r = false;
+        bool saved = false;
         if (OP == "new")
         {
-            r = ipBll.Add(ip);
-            if (r)
+            saved = ipBll.Add(ip);
+            if (saved)
             {
                 HasSave = "1";
                 LogHelper.WriteBusinessLog(LogClass.User_Manager, UserId, UserInfo.EMP_EMP_NO, LogEditType.Create);
@@ -362,8 +362,8 @@ public partial class SystemSetting_UserIPInfo : PageBase
             if (ipBll.Exist(CurrentIPId))
             {
                 ip.IP_ID = CurrentIPId;
-                r = ipBll.Update(ip);
-                if (r)
+                saved = ipBll.Update(ip);
+                if (saved)
                 {
                     HasSave = "1";
                     LogHelper.WriteBusinessLog(LogClass.User_Manager, UserId, UserInfo.EMP_EMP_NO, LogEditType.Modify);
