@@ -37,29 +37,29 @@ public partial class SystemSetting_ImportList : PageBase
     /// </summary>
     private void AuthorizationMenu()
     {
-        bool i1 = true;
-        bool i2 = true;
+        bool canImport = true;
+        bool canExport = true;
 
         if (!Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SYSTEM_SET_IMPORT_LIST, ConstantEnum.Operate.Access))
         {
             GeoMenu0.Visible = false;
             GeoMenu1.Visible = false;
-            i1 = false;
+            canImport = false;
         }
 
         if (!Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.SYSTEM_SET_EXPORT_LIST, ConstantEnum.Operate.Access))
         {
             GeoMenu2.Visible = false;
             GeoMenu3.Visible = false;
-            i2 = false;
+            canExport = false;
         }
 
-        if (!i1 && !i2)
+        if (!canImport && !canExport)
         {
             AuthorizationReview(ConstantEnum.UserControl.IMPORT_LIST);
             return;
         }
-        else if (!i1)
+        else if (!canImport)
         {
             DefaultSrc = "CustExport.aspx";
             GeoMenu2.Attributes["class"] = "LeftSysSetReion_1";
