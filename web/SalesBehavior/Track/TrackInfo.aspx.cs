@@ -115,15 +115,15 @@ public partial class SalesBehavior_Track_TrackInfo : PageBase
                         labSalesNo.Text = "";
                         labEmployeeNo.Text = "";
                     }
-                    DataTable d = ds.Tables["contactman"];
-                    if (d.Rows.Count >= 1)
+                    DataTable contactMen = ds.Tables["contactman"];
+                    if (contactMen.Rows.Count >= 1)
                     {
                         ddlLinkMan.DataTextField = "ccm_name";
                         ddlLinkMan.DataValueField = "ccm_key";
-                        ddlLinkMan.DataSource = d;
+                        ddlLinkMan.DataSource = contactMen;
                         ddlLinkMan.DataBind();
 
-                        labTel.Text = Method.GetStringVaule(d.Rows[0]["ccm_tel"]);
+                        labTel.Text = Method.GetStringVaule(contactMen.Rows[0]["ccm_tel"]);
                     }
                     else
                     {
@@ -211,8 +211,8 @@ public partial class SalesBehavior_Track_TrackInfo : PageBase
                     Lorrolio.CRMS.BLL.SalesBehavior.WakeLogic wake = new Lorrolio.CRMS.BLL.SalesBehavior.WakeLogic();
                     try
                     {
-                        string s = "接触编号 " + labNO.Text + " 提醒你与客户 " + txtCustName.Text + " 预约" ;
-                        wake.CreateWake(UserInfo.EmployeeID, labNO.Text, s, labCustNo.Text , txtTrackDate.Value );
+                        string wakeText = "接触编号 " + labNO.Text + " 提醒你与客户 " + txtCustName.Text + " 预约" ;
+                        wake.CreateWake(UserInfo.EmployeeID, labNO.Text, wakeText, labCustNo.Text , txtTrackDate.Value );
                     }
                     catch
                     {
@@ -244,8 +244,8 @@ public partial class SalesBehavior_Track_TrackInfo : PageBase
                     Lorrolio.CRMS.BLL.SalesBehavior.WakeLogic wake = new Lorrolio.CRMS.BLL.SalesBehavior.WakeLogic();
                     try
                     {
-                        string s = "接触编号 " + labNO.Text + " 提醒你与客户 " + txtCustName.Text + " 预约";
-                        wake.CreateWake(labEmployeeNo.Text, labNO.Text, s, labCustNo.Text, txtTrackDate.Value);
+                        string wakeText = "接触编号 " + labNO.Text + " 提醒你与客户 " + txtCustName.Text + " 预约";
+                        wake.CreateWake(labEmployeeNo.Text, labNO.Text, wakeText, labCustNo.Text, txtTrackDate.Value);
                     }
                     catch
                     {

@@ -79,17 +79,17 @@ public partial class SalesBehavior_Track_TrackManager : PageBase
 
     protected void btnDelete_Click(object sender, EventArgs e)
     {
-        string s = "";
+        string trackKeys = "";
         foreach (GridViewRow row in gvResult.Rows)
         {
             CheckBox chk = (CheckBox)row.Cells[0].FindControl("chkSingleSelect");
             if (chk.Checked)
             {
-                s += "'" + row.Cells[row.Cells.Count - 1].Text + "',";
+                trackKeys += "'" + row.Cells[row.Cells.Count - 1].Text + "',";
             }
         }
-        s += "''";
-        if (track.DeleteTrack(s))
+        trackKeys += "''";
+        if (track.DeleteTrack(trackKeys))
         {
             DisplayClientMessageByKey("COMMON_MESSAGE_UPDATE");
             RebindGridView();
@@ -162,10 +162,10 @@ public partial class SalesBehavior_Track_TrackManager : PageBase
     private void SaveReportInformation()
     {
         //返回当前页保存报表需要的信息
-        string s = "";
+        string gridHead = "";
         Service serv = new Service(this.User_ID, Function.SaleTrackInfo);
-        s = serv.BuildGridviewHead(gvResult, 2);
-        serv.SetGridviewHead(s);
+        gridHead = serv.BuildGridviewHead(gvResult, 2);
+        serv.SetGridviewHead(gridHead);
         serv.ClearFilter();
         serv.SetFilter("客户名称", txtCustName.Text);
         serv.SetFilter("联系人", txtLinkMan.Text);
