@@ -145,13 +145,13 @@ public class FlowAudit_MyAuditting : PageBase
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
             LinkButton lnb_key = e.Row.Cells[1].FindControl("lbtnTitle") as LinkButton;
-            LinkButton lnb1 = e.Row.Cells[5].FindControl("lnbToAudit") as LinkButton;
-            LinkButton lnb2 = e.Row.Cells[6].FindControl("lnbRecord") as LinkButton;
-            LinkButton lnb3 = e.Row.FindControl("lkbtnNode") as LinkButton;
+            LinkButton lnbToAudit = e.Row.Cells[5].FindControl("lnbToAudit") as LinkButton;
+            LinkButton lnbRecord = e.Row.Cells[6].FindControl("lnbRecord") as LinkButton;
+            LinkButton lkbtnNode = e.Row.FindControl("lkbtnNode") as LinkButton;
             HiddenField hfNode = e.Row.FindControl("hidNode") as HiddenField;
             string strNo = lnb_key.Text;
-            string strAuId = lnb2.CommandArgument;
-            string strAdId = lnb1.CommandArgument;
+            string strAuId = lnbRecord.CommandArgument;
+            string strAdId = lnbToAudit.CommandArgument;
             int type = Method.FixToInt(lnb_key.CommandArgument);
             switch (type)
             {
@@ -175,9 +175,9 @@ public class FlowAudit_MyAuditting : PageBase
                     break;
                 default: lnb_key.Enabled = false; break;
             }
-            ShowModalDialog2(lnb2, "FlowAudit_AuditRecord", "FlowAudit/AuditRecord.aspx?auid=" + strAuId + "&no=" + strNo + "&type=" + type, 620, 400, true);
-            ShowModalDialog2(lnb1, "FlowAudit_ToAudit", "FlowAudit/Audit.aspx?adid=" + strAdId + "&auid=" + strAuId + "", 890, 700, true);
-            ShowModalDialog2(lnb3, "FlowAudit_FlowView", "FlowAudit/ViewAudit.aspx?node=" + hfNode.Value + "&key=" + lnb3.CommandArgument, 660, 600, true);
+            ShowModalDialog2(lnbRecord, "FlowAudit_AuditRecord", "FlowAudit/AuditRecord.aspx?auid=" + strAuId + "&no=" + strNo + "&type=" + type, 620, 400, true);
+            ShowModalDialog2(lnbToAudit, "FlowAudit_ToAudit", "FlowAudit/Audit.aspx?adid=" + strAdId + "&auid=" + strAuId + "", 890, 700, true);
+            ShowModalDialog2(lkbtnNode, "FlowAudit_FlowView", "FlowAudit/ViewAudit.aspx?node=" + hfNode.Value + "&key=" + lkbtnNode.CommandArgument, 660, 600, true);
 
         }
     }

@@ -88,8 +88,8 @@ public class FlowAudit_ViewFlow : PageBase
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
             HiddenField hf = e.Row.FindControl("hfCCKey") as HiddenField;
-            LinkButton lbtn1 = e.Row.Cells[2].FindControl("lbtnTitle") as LinkButton;
-            ShowModalDialog2(lbtn1, "FlowAudit_AddFlow", "FlowAudit/FlowInfo.aspx?op=0&key=" + hf.Value, 660, 600, true);
+            LinkButton lbtnTitle = e.Row.Cells[2].FindControl("lbtnTitle") as LinkButton;
+            ShowModalDialog2(lbtnTitle, "FlowAudit_AddFlow", "FlowAudit/FlowInfo.aspx?op=0&key=" + hf.Value, 660, 600, true);
         }
     }
 }
