@@ -124,27 +124,27 @@ public partial class SalesBehavior_AppointmentInfo : PageBase
                 if (Request["RefKey"] != null)
                 {
                     string key = Request["RefKey"].Trim();
-                    OpportunityData m = OBL.GetModel(key);
-                    if (m != null && m.SRF_STATUS == 0)
+                    OpportunityData opportunity = OBL.GetModel(key);
+                    if (opportunity != null && opportunity.SRF_STATUS == 0)
                     {
                         Lorrolio.CRMS.Entities.CustomerResource.Cust c = new Lorrolio.CRMS.Entities.CustomerResource.Cust();
-                        Lorrolio.CRMS.BLL.CustomerResource.CustBLL bl1 = new Lorrolio.CRMS.BLL.CustomerResource.CustBLL();
-                        c = bl1.SearchCustByKey(m.SRF_CUST_KEY);
-                        CID.Value = m.SRF_CUST_KEY;
+                        Lorrolio.CRMS.BLL.CustomerResource.CustBLL custBll = new Lorrolio.CRMS.BLL.CustomerResource.CustBLL();
+                        c = custBll.SearchCustByKey(opportunity.SRF_CUST_KEY);
+                        CID.Value = opportunity.SRF_CUST_KEY;
                         txtCustName.Text = c.CUS_NM_LINE;
                         txtAddress.Text = c.CUS_ADDRESS_DETAILS;
                         DllContact(CID.Value.Trim());
                         txtTel.Text = c.ContactMan.CCM_TEL;
                         UIHelper.BindSalesToDdl(ddlSales, c.CUST_KEY);
-                        String emp_no = m.SRF_EMP_NO;
-                        DataTable dt1 = OBL.GetOpperBySales(m.SRF_CUST_KEY, m.SRF_EMP_NO);
-                        ddlOpporBind(dt1, key);
-                        ListItem li1 = ddlSales.Items.FindByValue(emp_no);
-                        if (li1 != null)
+                        String emp_no = opportunity.SRF_EMP_NO;
+                        DataTable opportunities = OBL.GetOpperBySales(opportunity.SRF_CUST_KEY, opportunity.SRF_EMP_NO);
+                        ddlOpporBind(opportunities, key);
+                        ListItem salesItem = ddlSales.Items.FindByValue(emp_no);
+                        if (salesItem != null)
                         {
-                            li1.Selected = true;
+                            salesItem.Selected = true;
                         }
-                        ShowModalDialog2(ibtnOpporNew, "SalesBehavior_Opportunity", "SalesBehavior/OpportunityInfo.aspx?op=new&&key=&custkey=" + m.SRF_CUST_KEY + "&saleskey=" + m.SRF_EMP_NO, 630, 390, true);
+                        ShowModalDialog2(ibtnOpporNew, "SalesBehavior_Opportunity", "SalesBehavior/OpportunityInfo.aspx?op=new&&key=&custkey=" + opportunity.SRF_CUST_KEY + "&saleskey=" + opportunity.SRF_EMP_NO, 630, 390, true);
                     }
                 }
                 if (Request["custKey"] != null)
@@ -158,10 +158,10 @@ public partial class SalesBehavior_AppointmentInfo : PageBase
                     DllContact(CID.Value.Trim());
                     txtTel.Text = c.ContactMan.CCM_TEL;
                     UIHelper.BindSalesToDdl(ddlSales, c.CUST_KEY);
-                    ListItem li1 = ddlSales.Items.FindByValue(UserInfo.EMP_EMP_NO);
-                    if (li1 != null)
+                    ListItem salesItem = ddlSales.Items.FindByValue(UserInfo.EMP_EMP_NO);
+                    if (salesItem != null)
                     {
-                        li1.Selected = true;
+                        salesItem.Selected = true;
                     }
                     ChangeSales();
                     ShowModalDialog2(ibtnOpporNew, "SalesBehavior_Opportunity", "SalesBehavior/OpportunityInfo.aspx?op=new&&key=&custkey=" + CID.Value + "&saleskey=" + UserInfo.EMP_EMP_NO, 630, 390, true);
@@ -182,10 +182,10 @@ public partial class SalesBehavior_AppointmentInfo : PageBase
         {
             Lorrolio.CRMS.Entities.CustomerResource.Cust c = new Lorrolio.CRMS.Entities.CustomerResource.Cust();
             Lorrolio.CRMS.BLL.CustomerResource.CustBLL bl = new Lorrolio.CRMS.BLL.CustomerResource.CustBLL();
-            OpportunityBL bl1 = new OpportunityBL();
+            OpportunityBL opportunityBll = new OpportunityBL();
             c = bl.SearchCustByKey(Model.SA_CUST_KEY);
             OpportunityData srf = new OpportunityData();
-            srf = bl1.GetModel(Model.SA_SRF_KEY);
+            srf = opportunityBll.GetModel(Model.SA_SRF_KEY);
             if (srf.SRF_STATUS == 0)
             {
                 btnNewVisit.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.TrackContactPlanInfo, ConstantEnum.Operate.New);
@@ -202,7 +202,7 @@ public partial class SalesBehavior_AppointmentInfo : PageBase
 
             DllContact(Model.SA_CUST_KEY);
             txtCustName.Text = Model.CUS_NM_LINE == null ? "" : Model.CUS_NM_LINE;
-            DataTable dsOppor = bl1.GetOpperBySales(c.CUST_KEY, srf.SRF_EMP_NO);
+            DataTable dsOppor = opportunityBll.GetOpperBySales(c.CUST_KEY, srf.SRF_EMP_NO);
             ddlOpporBind(dsOppor, Model.SA_SRF_KEY);
             ddlContact.SelectedValue = Model.SA_CCM_KEY == null ? "" : Model.SA_CCM_KEY;
             txtTel.Text = ccm_model == null ? "" : ccm_model.CCM_TEL;
@@ -432,10 +432,10 @@ public partial class SalesBehavior_AppointmentInfo : PageBase
             txtCustName.Text = cust.CUS_NM_LINE;
             CID.Value = cust.CUST_KEY;
             UIHelper.BindSalesToDdl(ddlSales, cust.CUST_KEY);
-            ListItem li1 = ddlSales.Items.FindByValue(UserInfo.EMP_EMP_NO);
-            if (li1 != null)
+            ListItem salesItem = ddlSales.Items.FindByValue(UserInfo.EMP_EMP_NO);
+            if (salesItem != null)
             {
-                li1.Selected = true;
+                salesItem.Selected = true;
             }
             DataTable dt = bl.GetOpperBySales(cust.CUST_KEY, UserInfo.EMP_EMP_NO);
             ddlOpporBind(dt, "");
@@ -454,8 +454,8 @@ public partial class SalesBehavior_AppointmentInfo : PageBase
             }
             else
             {
-                ListItem li1 = ddlSales.Items.FindByValue(UserInfo.EMP_EMP_NO);
-                if (li1 != null)
+                ListItem salesItem = ddlSales.Items.FindByValue(UserInfo.EMP_EMP_NO);
+                if (salesItem != null)
                 {
                     ddlSales.SelectedValue = UserInfo.EMP_EMP_NO;
                 }
