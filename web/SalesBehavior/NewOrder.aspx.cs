@@ -748,9 +748,9 @@ public partial class SalesBehavior_NewOrder : PageBase
     /// </summary>
     private bool IsEnableEdit()
     {
-        bool flag = Authorization.Validate(this.UserInfo.USER_ID, ConstantEnum.UserControl.NewOrder, ConstantEnum.Operate.SPEC);
+        bool hasSpecRight = Authorization.Validate(this.UserInfo.USER_ID, ConstantEnum.UserControl.NewOrder, ConstantEnum.Operate.SPEC);
 
-        if (flag == false)
+        if (hasSpecRight == false)
         {
             return false;
         }
@@ -1248,25 +1248,25 @@ public partial class SalesBehavior_NewOrder : PageBase
                 DataTable ordloads = OBL.GetListProduct(hfKey.Value);
 
                 DataRow[] datrow = prods.Select("LOAD_STATUS<>1", "SOD_KEY");
-                bool flag = false;
+                bool productsChanged = false;
                 if (datrow.Length == ordloads.Rows.Count)
                 {
-                    int tt = 0;
+                    int loadIndex = 0;
                     foreach (DataRow loadrow in datrow)
                     {
-                        if (loadrow["SOD_KEY"].ToString() != ordloads.Rows[tt]["SOD_KEY"].ToString())
+                        if (loadrow["SOD_KEY"].ToString() != ordloads.Rows[loadIndex]["SOD_KEY"].ToString())
                         {
-                            flag = true;
+                            productsChanged = true;
                             break;
                         }
-                        tt++;
+                        loadIndex++;
                     }
                 }
                 else
                 {
-                    flag = true;
+                    productsChanged = true;
                 }
-                if (flag)
+                if (productsChanged)
                 {
                     this.MessageInfo.Text = this.GetMutillanguage("SalesBehavior_OrderProductHasChange");
                     this.btnSave.Enabled = true;
@@ -1847,25 +1847,25 @@ public partial class SalesBehavior_NewOrder : PageBase
             CheckBox cbd = (CheckBox)this.gvorder.Rows[i].FindControl("KYCheckBox1");
             if (cbd != null && cbd.Checked == true)
             {
-                int t = i;
+                int tableIndex = i;
                 for (int ts = 0; ts < ordloads.Rows.Count; ts++)
                 {
                     if (ordloads.Rows[ts]["LOAD_STATUS"].ToString() == ((int)ConstantEnum.DalActionCode.DELETE).ToString())
                     {
-                        t++;
+                        tableIndex++;
                     }
                     else
                     {
-                        if (t <= ts) break;
+                        if (tableIndex <= ts) break;
                     }
                 }
-                if (ordloads.Rows[t]["LOAD_STATUS"].ToString() == ((int)ConstantEnum.DalActionCode.CREATE).ToString())
+                if (ordloads.Rows[tableIndex]["LOAD_STATUS"].ToString() == ((int)ConstantEnum.DalActionCode.CREATE).ToString())
                 {
-                    ordloads.Rows.RemoveAt(t);
+                    ordloads.Rows.RemoveAt(tableIndex);
                 }
-                else if (ordloads.Rows[t]["LOAD_STATUS"].ToString() == ((int)ConstantEnum.DalActionCode.NORMAL).ToString())
+                else if (ordloads.Rows[tableIndex]["LOAD_STATUS"].ToString() == ((int)ConstantEnum.DalActionCode.NORMAL).ToString())
                 {
-                    ordloads.Rows[t]["LOAD_STATUS"] = ((int)ConstantEnum.DalActionCode.DELETE).ToString();
+                    ordloads.Rows[tableIndex]["LOAD_STATUS"] = ((int)ConstantEnum.DalActionCode.DELETE).ToString();
                 }
             }
         }
@@ -2090,10 +2090,10 @@ public partial class SalesBehavior_NewOrder : PageBase
         }
         using (sr = new StreamReader(fileP))
         {
-            string s = null;
-            while ((s = sr.ReadLine()) != null)
+            string line = null;
+            while ((line = sr.ReadLine()) != null)
             {
-                sBuilder.Append(s);
+                sBuilder.Append(line);
             }
             sr.Close();
         }
