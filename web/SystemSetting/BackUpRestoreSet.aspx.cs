@@ -274,7 +274,7 @@ public partial class SystemSetting_BackUpRestoreSet : PageBase
     /// <param name="e"></param>
     protected void btnDelete_Click(object sender, EventArgs e)
     {
-        bool flag = false;
+        bool lastDeleted = false;
         string errMsg = "";
         string path = Server.MapPath(@"~/App_Data/DataBaseBackupList.xml");
         XmlDocument xmlDoc = new XmlDocument();
@@ -312,19 +312,19 @@ public partial class SystemSetting_BackUpRestoreSet : PageBase
                     {
                         File.Delete(filePath);
                     }
-                    flag = true;
+                    lastDeleted = true;
                     WriteBusinessLog(LogClass.DataBase_Maintenance, lblFileCD.Text, LogEditType.Delete);
                 }
                 catch (Exception)
                 {
                     errMsg += (lblFileCD.Text + "|");
-                    flag = false;
+                    lastDeleted = false;
                 }
 
             }
 
         }
-        if (flag)
+        if (lastDeleted)
         {
             BindGvList();
         }

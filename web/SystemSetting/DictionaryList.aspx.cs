@@ -286,7 +286,7 @@ public partial class SystemSetting_DictionaryList : PageBase
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
             //判断是否有修改的权限，没有屏蔽掉
-            bool flag = Authorization.Validate(this.UserInfo.USER_ID,
+            bool canUpdate = Authorization.Validate(this.UserInfo.USER_ID,
                 ConstantEnum.UserControl.SystemSetting_WordbookManageList,
                 ConstantEnum.Operate.Update);
 
@@ -296,7 +296,7 @@ public partial class SystemSetting_DictionaryList : PageBase
                 Label lbl = e.Row.FindControl("lblStateID") as Label;
                 // State "1" marks built-in codes; they, and users without update rights, get a
                 // disabled edit button.
-                if (lbl.Text == "1"||flag==false)//系统内置不可编辑
+                if (lbl.Text == "1"||canUpdate==false)//系统内置不可编辑
                 {
                     ibtnEdit.ImageUrl = "~/images/disedit.png";
                     ibtnEdit.Enabled = false;

@@ -428,7 +428,7 @@ public partial class SystemSetting_SelectProduct_sub : PageBase, System.Web.Sess
         Conditions = string.Empty;
         SortConditions = string.Empty;
 
-        bool flag = true;
+        bool removeListResult = true;
         // Only the advanced-search button keeps the session result list; any other sender removes
         // it.
         if (sender is System.Web.UI.WebControls.Button)
@@ -436,10 +436,10 @@ public partial class SystemSetting_SelectProduct_sub : PageBase, System.Web.Sess
             KYButton btn = sender as KYButton;
             if (btn != null && btn.ID == "btnAdvancedSearch")
             {
-                flag = false;
+                removeListResult = false;
             }
         }
-        if (flag)
+        if (removeListResult)
         {
             Session.Remove("ListResult");
         }
