@@ -610,7 +610,7 @@ bool flag_queryDetails = false;
     /// </summary>
     protected void btnDelete_Click(object sender, EventArgs e)
     {
-        bool flag = false;
+        bool anyDeleted = false;
         foreach (GridViewRow row in this.gvCustList.Rows)
         {
             CheckBox chkSelect = (CheckBox)row.FindControl("chkSelect");//获取CheckBox 并判断是否被选中
@@ -623,7 +623,7 @@ bool flag_queryDetails = false;
 
                 if (custbll.Delete(lblCustKey.Text) == 1)
                 {
-                    flag = true;
+                    anyDeleted = true;
                     WriteBusinessLog(ConstantEnum.LogClass.CRM入口_客戶刪除, lblCustKey.Text, ConstantEnum.LogEditType.Delete);
                     DeleteOldAvatar(dt);
                 }
@@ -635,7 +635,7 @@ bool flag_queryDetails = false;
                 }
             }
         }
-        if (flag)
+        if (anyDeleted)
         {
             if (hfIsSearch.Value != "1")
             {

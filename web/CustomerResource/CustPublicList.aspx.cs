@@ -176,7 +176,7 @@ public partial class CustomerResource_CustPublicList : PageBase, System.Web.Sess
         CO.CER_LST_MAINT_BY = base.UserInfo.EMP_EMP_NO;
 
         bool hasSave = false;
-        bool flag;
+        bool saved;
         foreach (string item in keys)
         {
             CO.CER_CUST_KEY = item;
@@ -187,8 +187,8 @@ public partial class CustomerResource_CustPublicList : PageBase, System.Web.Sess
             }
 
             //添加至客户关系表
-            flag = COBL.AddCustOwner(CO);
-            if (!flag)
+            saved = COBL.AddCustOwner(CO);
+            if (!saved)
             {
                 base.DisplayClientMessageByLanKey("COMMON_Message_Save_Faild");
                 break;
@@ -337,20 +337,20 @@ public partial class CustomerResource_CustPublicList : PageBase, System.Web.Sess
 
         hfWhere.Value = strWhere;
 
-        DataTable s = new DataTable();
+        DataTable custList = new DataTable();
 
-        bool flag = false;
+        bool hasQueryDetail = false;
 
         if (uq.ListUserQueryDetail != null && uq.ListUserQueryDetail.Count > 0)
         {
-            flag = true;
+            hasQueryDetail = true;
         }
         else
         {
             GeneralSearchControl1.Controls.Clear();
         }
 
-        if (flag)
+        if (hasQueryDetail)
         {
             if (!base.ConditionLengthIsValid(strWhere))
             {
@@ -358,9 +358,9 @@ public partial class CustomerResource_CustPublicList : PageBase, System.Web.Sess
             }
 
             //撈出行數
-            s = custbll.GetPublicList(pageIndex, sortStr, Method.FixToInt(hfViewType.Value), base.UserInfo.EMP_EMP_NO, strWhere, ShowAll, ref cusCount,strJoin);
+            custList = custbll.GetPublicList(pageIndex, sortStr, Method.FixToInt(hfViewType.Value), base.UserInfo.EMP_EMP_NO, strWhere, ShowAll, ref cusCount,strJoin);
         }
-        this.gvCustList.DataSource = s;
+        this.gvCustList.DataSource = custList;
         this.gvCustList.DataBind();
         //控制按鈕enable
         btnAllocToYourself.Enabled = btnAllocToYourselfUp.Enabled  = UIHelper.CtrlDeleteBtnEnable(gvCustList, "chkSelect");
@@ -566,13 +566,13 @@ public partial class CustomerResource_CustPublicList : PageBase, System.Web.Sess
 
     protected void btnDelete_Click(object sender, EventArgs e)
     {
-        bool flag = false;
+        bool anyDeleted = false;
         foreach (GridViewRow gvr in gvCustList.Rows)
         {
-            CheckBox c = (CheckBox)gvr.FindControl("chkSelect");
-            if (c == null)
+            CheckBox chkSelect = (CheckBox)gvr.FindControl("chkSelect");
+            if (chkSelect == null)
                 break;
-            if (c.Checked)
+            if (chkSelect.Checked)
             {
                 Label lblCustKey = gvr.FindControl("lblCustKey") as Label;
 
@@ -580,7 +580,7 @@ public partial class CustomerResource_CustPublicList : PageBase, System.Web.Sess
 
                 if (custbll.Delete(lblCustKey.Text) == 1)
                 {
-                    flag = true;
+                    anyDeleted = true;
                     base.WriteBusinessLog(ConstantEnum.LogClass.CUSTOMER, lblCustKey.Text, ConstantEnum.LogEditType.DATA);//加日志
                 }
                 else if (custbll.Delete(lblCustKey.Text) == 2)
@@ -597,7 +597,7 @@ public partial class CustomerResource_CustPublicList : PageBase, System.Web.Sess
             BindSearchControl();
         }
 
-        if (flag)
+        if (anyDeleted)
         {
             this.BindGridView(1);
         }
