@@ -534,8 +534,7 @@ public partial class CustomerResource_CustPublicList : PageBase, System.Web.Sess
             sortD = " DESC ";
         }
 
-        string v = hfSortField.Value + sortD;
-        this.ViewState["sortStr"] = v;
+        this.ViewState["sortStr"] = hfSortField.Value + sortD;
 
         if (!ValidateIsSearch())//不是查询
         {
