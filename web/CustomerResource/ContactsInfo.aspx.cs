@@ -657,8 +657,7 @@ public partial class CustomerResource_ContactsInfo : PageBase
         {
             if (this.Session["Othercontacts"] != null)
             {
-                List<CustOtherContact> lco = this.Session["Othercontacts"] as List<CustOtherContact>;
-                return lco;
+                return this.Session["Othercontacts"] as List<CustOtherContact>;
             }
             else
                 return null;
@@ -710,7 +709,6 @@ public partial class CustomerResource_ContactsInfo : PageBase
     protected bool IsEnableEdit()
     {
         string authStr = AuthorizationForCust();
-        bool result = CheckCustAuth(authStr.Substring(1, 1), Lorrolio.CRMS.Common.Authorization.ValidateCustEsc(ViewState["custkey"].ToString(), UserInfo.EMP_EMP_NO));
-        return result;
+        return CheckCustAuth(authStr.Substring(1, 1), Lorrolio.CRMS.Common.Authorization.ValidateCustEsc(ViewState["custkey"].ToString(), UserInfo.EMP_EMP_NO));
     }
 }

@@ -1025,8 +1025,7 @@ public partial class CustomerResource_EditCustInfo : PageBase
     {
         string CustKey = Method.FixToString(Request["custkey"]);
         int RelationId = custbll.GetCustEmpRel(CustKey, this.UserInfo.EMP_EMP_NO);
-        bool canEdit = base.CheckCustAuth(base.AuthorizationForCust().Substring(1, 1), RelationId);
-        return canEdit;
+        return base.CheckCustAuth(base.AuthorizationForCust().Substring(1, 1), RelationId);
     }
 
     protected void btnSave_Click(object sender, EventArgs e)

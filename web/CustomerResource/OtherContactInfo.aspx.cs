@@ -33,8 +33,7 @@ public partial class CustomerResource_OtherContactInfo : PageBase
         {
             if (Session["Othercontacts"] != null)
             {
-                List<CustOtherContact> lst = Session["Othercontacts"] as List<CustOtherContact>;
-                return lst;
+                return Session["Othercontacts"] as List<CustOtherContact>;
             }
             else
             {

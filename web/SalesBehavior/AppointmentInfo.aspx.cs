@@ -358,8 +358,7 @@ public partial class SalesBehavior_AppointmentInfo : PageBase
     }
     public DataTable DllCon(string CCM_CUST_KEY)
     {
-        DataTable dt = AppointBL.ContactList(CCM_CUST_KEY);
-        return dt;
+        return AppointBL.ContactList(CCM_CUST_KEY);
     }
     private void DllContact(string CCM_CUST_KEY)
     {

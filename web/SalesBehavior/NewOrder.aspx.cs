@@ -97,8 +97,7 @@ public partial class SalesBehavior_NewOrder : PageBase
     {
         get
         {
-            string path = base.UploadMapPath + "\\Order\\";
-            return path;
+            return base.UploadMapPath + "\\Order\\";
         }
     }
 

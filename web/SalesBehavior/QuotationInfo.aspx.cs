@@ -56,8 +56,7 @@ public partial class SalesBehavior_Quotation : PageBase
     {
         get
         {
-            string upLoadPath = UploadMapPath + "\\Quotation\\";
-            return upLoadPath;
+            return UploadMapPath + "\\Quotation\\";
         }
     }
 

@@ -866,8 +866,7 @@ public partial class SalesBehavior_RequirementInfo : PageBase
 
     public DataTable DllCon(string CCM_CUST_KEY)
     {
-        DataTable DtContact = AppointBL.ContactList(CCM_CUST_KEY);
-        return DtContact;
+        return AppointBL.ContactList(CCM_CUST_KEY);
     }
 
     private void DllContact(string CCM_CUST_KEY)

@@ -52,8 +52,7 @@ public partial class SalesBehavior_ViewOrder : PageBase
     {
         get
         {
-            string ServerPath = UploadMapPath + "\\Order\\";
-            return ServerPath;
+            return UploadMapPath + "\\Order\\";
         }
     }
     public string OrderNo

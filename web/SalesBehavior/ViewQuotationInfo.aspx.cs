@@ -37,8 +37,7 @@ public partial class SalesBehavior_ViewQuotationInfo : PageBase
     {
         get
         {
-            string uploadPath = UploadMapPath + "\\Quotation\\";
-            return uploadPath;
+            return UploadMapPath + "\\Quotation\\";
         }
     }
 

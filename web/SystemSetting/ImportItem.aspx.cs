@@ -18,8 +18,7 @@ public partial class ImportItem : PageBase
     {
         get
         {
-            string str = "../UploadFiles";
-            return str;
+            return "../UploadFiles";
         }
     }
     protected string deleteTipText

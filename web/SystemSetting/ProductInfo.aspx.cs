@@ -270,8 +270,7 @@ public partial class SystemSetting_ProductInfo : PageBase
     {
         get
         {
-            string reString = base.UploadMapPath + "/Product/";
-            return reString;
+            return base.UploadMapPath + "/Product/";
         }
     }
 

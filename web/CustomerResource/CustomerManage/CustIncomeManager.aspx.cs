@@ -57,8 +57,7 @@ public partial class CustomerResource_CustomerManage_CustIncomeManager : PageBas
     protected DataSet GetDataSource(string custKey)
     {
         CustIncome custIncome = new CustIncome();
-        DataSet ds = custIncome.GetCustIncomeList(custKey);
-        return ds;
+        return custIncome.GetCustIncomeList(custKey);
     }
 
     /// <summary>

@@ -64,8 +64,7 @@ public partial class CustomerResource_CustomerManage_CustPhoneManager :PageBase
     protected DataSet GetDataSource(string custKey)
     {
         CustPhone custphone = new CustPhone();
-        DataSet dsTemp = custphone.GetListByCustKey(custKey);
-        return dsTemp;
+        return custphone.GetListByCustKey(custKey);
     }
 
     #endregion

@@ -197,8 +197,7 @@ public partial class MarketAnalysis_Product_ProductSearch : PageBase
         }
         SaveReportInformation();
 
-        DataTable dt = prodBL.SearchProduct(sSearch, parameterList);
-        return dt;
+        return prodBL.SearchProduct(sSearch, parameterList);
     }
 
 

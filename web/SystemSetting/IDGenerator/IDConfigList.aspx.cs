@@ -29,8 +29,7 @@ public partial class SystemSetting_IDGenerator_IDConfigList : PageBase
     protected SysAutoIDData GetConfigList()
     {
         Lorrolio.CRMS.BLL.SystemSetting.SysAutoID data = new Lorrolio.CRMS.BLL.SystemSetting.SysAutoID();
-        SysAutoIDData rtn = data.GetAllIDConfig();
-        return rtn;
+        return data.GetAllIDConfig();
     }
 
     /// <summary>
