@@ -169,7 +169,7 @@ public partial class CustomerResource_ResourceAllocList : PageBase
         }
 
         bool showAll = this.ViewState["ShowAll"].ToString() == "1";
-        bool showPublic = uq.AllocateStatus == "2"; //#90604 PUBLIC = 1,PUBLIC_PART = 2（公海和部门公海）
+        bool showPublic = uq.AllocateStatus == "2"; // PUBLIC = 1,PUBLIC_PART = 2（公海和部门公海）
 
         StringBuilder strWhere = new StringBuilder();
         if (this.ViewState["strWhere"] != null)
@@ -205,7 +205,7 @@ public partial class CustomerResource_ResourceAllocList : PageBase
         gvResourceAlloc.DataSource = dt;
         ViewState["recordCount"] = recordCount;
         gvResourceAlloc.DataBind();
-        this.btnReAlloc.Enabled = UIHelper.CtrlDeleteBtnEnable(gvResourceAlloc, "chbSelect"); //#157915 点击重置后未选择客户，显示【移交】按钮亮的问题；注：【移交】按钮在selectedindexchanged事件中控制
+        this.btnReAlloc.Enabled = UIHelper.CtrlDeleteBtnEnable(gvResourceAlloc, "chbSelect"); //点击重置后未选择客户，显示【移交】按钮亮的问题；注：【移交】按钮在selectedindexchanged事件中控制
         this.btnReAlloc_Up.Enabled = this.btnReAlloc.Enabled;
 
         pager.PageSize = UIHelper.DefaultPageSize > Method.max_allocklist ? Method.max_allocklist : UIHelper.DefaultPageSize;//每页个数不超过max_allocklist
@@ -273,7 +273,7 @@ public partial class CustomerResource_ResourceAllocList : PageBase
                 dtClone.DefaultView.Sort = sortStr;
                 dtClone = dtClone.DefaultView.ToTable();
 
-                //将选中的数据保存到session中 32955 点击“移交”时，只移交一半
+                //将选中的数据保存到session中 点击“移交”时，只移交一半
                 Session["SelectCustDT"] = dtClone;
                 Response.Redirect("ResetResourceInfo.aspx?op=1");
             }

@@ -77,7 +77,7 @@ public partial class CustomerResource_SMSRecordGrid : PageBase
         this.gvSMSList.DataSource = dt;
         this.gvSMSList.DataBind();
 
-        //绑定联系人信息 #77779
+        //绑定联系人信息
         BindRecipition();
 
     }

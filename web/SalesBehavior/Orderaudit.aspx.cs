@@ -363,7 +363,7 @@ public partial class SalesBehavior_Orderaudit : PageBase, System.Web.UI.ICallbac
                         
                         if (hidcheck_type != model.CF_CHECK_TYPE.ToString())
                         {
-                            #region 更新订单相关状态 LCR0520
+                            #region 更新订单相关状态
                             if (!syslbBL.OrderNeedApprove())
                             {
                                 order_blo.ChangeOrderStatus(orderno, 4);
@@ -387,7 +387,7 @@ public partial class SalesBehavior_Orderaudit : PageBase, System.Web.UI.ICallbac
                         int effectstatus = syslbBL.GetOrederEffectStatus();
                         if (hidcheck_type == "0")
                         {
-                            if (effectstatus == 2)  //在审核通过新增订单LCR0520
+                            if (effectstatus == 2)  //在审核通过新增订单
                             {
                                 order_blo.ChangeOrderStatus(orderno, 8);
                                 awBLL.AddRemind(order_date.SO_SALES_NO, orderno, 4);
@@ -404,7 +404,7 @@ public partial class SalesBehavior_Orderaudit : PageBase, System.Web.UI.ICallbac
                         }
                         else
                         {
-                            if (effectstatus == 3)    //非审核通过新增订单LCR0520
+                            if (effectstatus == 3)    //非审核通过新增订单
                             {
                                 order_blo.ChangeOrderStatus(orderno, 8);
                                 awBLL.AddRemind(order_date.SO_SALES_NO, orderno, 4);
