@@ -298,7 +298,7 @@ public partial class SalesBehavior_MoreOrderList : PageBase
                 orderBl.DelOrderProduct(lbtnOrderNo.Text.Trim());
 
                 //删除审核流程记录
-                new FlowAudit.AuditFlowBLL().DeleteAudit(lbtnOrderNo.Text.Trim(), 1);
+                new FlowAudit.AuditFlowBLL().DeleteAudit(lbtnOrderNo.Text.Trim(), (int)ConstantEnum.AuditRelateType.ORDER);
 
                 //删除订单下的所有附件
                 DelAttachments(lbtnOrderNo.Text.Trim());

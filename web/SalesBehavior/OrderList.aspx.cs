@@ -624,7 +624,7 @@ public partial class SalesBehavior_OrderList : PageBase
                 this.OBL.DelOrderProduct(LOrder.Text.Trim());
                 
                 //删除订单的审核流信息
-                new AuditFlowBLL().DeleteAudit(LOrder.Text.Trim(), 1);
+                new AuditFlowBLL().DeleteAudit(LOrder.Text.Trim(), (int)Lorrolio.CRMS.Entities.ConstantEnum.AuditRelateType.ORDER);
                 DelAttachments(LOrder.Text.Trim());
                 this.OBL.DelOrder(LOrder.Text.Trim());
                 this.WriteBusinessLog(LogClass.OrderList, LOrder.Text.Trim(), LogEditType.Delete);

@@ -524,7 +524,7 @@ public partial class SalesBehavior_QuotationList : PageBase
                     {
                         quotBl.Delete(lkb.Text);
                         AuditFlowBLL flowbll = new AuditFlowBLL();
-                        flowbll.DeleteAudit(lkb.Text, 2);
+                        flowbll.DeleteAudit(lkb.Text, (int)ConstantEnum.AuditRelateType.QUOTATION);
                         //写日志
                         WriteBusinessLog(ConstantEnum.LogClass.QUOTATION, lkb.Text, ConstantEnum.LogEditType.Delete);
                     }

@@ -253,7 +253,7 @@ public partial class SalesBehavior_QuotationList_sub : PageBase
                 if (this.quotBl.GetModel(lkQuotNo.Text.Trim()) != null)
                 {
                     quotBl.Delete(lkQuotNo.Text);
-                    new Lorrolio.CRMS.BLL.FlowAudit.AuditFlowBLL().DeleteAudit(lkQuotNo.Text, 2);
+                    new Lorrolio.CRMS.BLL.FlowAudit.AuditFlowBLL().DeleteAudit(lkQuotNo.Text, (int)ConstantEnum.AuditRelateType.QUOTATION);
                     base.WriteBusinessLog(ConstantEnum.LogClass.QuotDel, lkQuotNo.Text, ConstantEnum.LogEditType.Delete);
                 }
             }
