@@ -567,7 +567,7 @@ public partial class SalesBehavior_ContractList : PageBase
                     if (DeleteContractAttachmentFile(Contract_KEYLink.Text.Trim()))
                     {
                         cbll.Del(Contract_KEYLink.Text.Trim());
-                        new AuditFlowBLL().DeleteAudit(Contract_KEYLink.Text.Trim(), 3);
+                        new AuditFlowBLL().DeleteAudit(Contract_KEYLink.Text.Trim(), (int)AuditRelateType.CONTRACT);
                         WriteBusinessLog(LogClass.CONTRACT_MANAGE, Contract_KEYLink.Text.Trim(), LogEditType.DELETE);
                     }
                 }
@@ -596,7 +596,7 @@ public partial class SalesBehavior_ContractList : PageBase
         {
             AttachmentBl attBl = new AttachmentBl();
             // Type 2 selects the contract attachments. Files already missing count as removed.
-            DataTable dt = attBl.GetItems(ContractNo, 2);
+            DataTable dt = attBl.GetItems(ContractNo, (int)Lorrolio.CRMS.Entities.DataControl.ItemType.SCAttachment);
             string path = "";
             for (int i = 0; i < dt.Rows.Count; i++)
             {

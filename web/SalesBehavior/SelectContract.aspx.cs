@@ -453,7 +453,7 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
                 Lorrolio.CRMS.Entities.SalesBehavior.Contract model = bll.GetModel(lkid.Text.Trim());
                 if (model != null)
                 {
-                    if (model.SC_STATUS == 2)
+                    if (model.SC_STATUS == (int)Lorrolio.CRMS.Entities.ConstantEnum.ContractStatus.SUCCEED)
                     {
                         DisplayClientMessageByLanKey("COMMON_Message_StateChangedWarn");
                         break;
@@ -464,7 +464,7 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
                         bll.Del(lkid.Text.Trim());
                         //删除流程附属信息
                         Lorrolio.CRMS.BLL.FlowAudit.AuditFlowBLL wv_bll_flow = new Lorrolio.CRMS.BLL.FlowAudit.AuditFlowBLL();
-                        wv_bll_flow.DeleteAudit(lkid.Text.Trim(),3);
+                        wv_bll_flow.DeleteAudit(lkid.Text.Trim(),(int)Lorrolio.CRMS.Entities.ConstantEnum.AuditRelateType.CONTRACT);
 
                         WriteBusinessLog(Lorrolio.CRMS.Entities.ConstantEnum.LogClass.合同管理, lkid.Text.Trim(), Lorrolio.CRMS.Entities.ConstantEnum.LogEditType.删除);
                     }
@@ -479,7 +479,7 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
         try
         {
             Lorrolio.CRMS.BLL.SystemSetting.AttachmentBl TableBll = new Lorrolio.CRMS.BLL.SystemSetting.AttachmentBl();
-            DataTable dt = TableBll.GetItems(ContractNo, 2);
+            DataTable dt = TableBll.GetItems(ContractNo, (int)Lorrolio.CRMS.Entities.DataControl.ItemType.SCAttachment);
             string fileName = "";
             for (int i = 0; i < dt.Rows.Count; i++)
             {
