@@ -463,8 +463,8 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
                     {
                         bll.Del(lkid.Text.Trim());
                         //删除流程附属信息
-                        Lorrolio.CRMS.BLL.FlowAudit.AuditFlowBLL wv_bll_flow = new Lorrolio.CRMS.BLL.FlowAudit.AuditFlowBLL();
-                        wv_bll_flow.DeleteAudit(lkid.Text.Trim(),(int)Lorrolio.CRMS.Entities.ConstantEnum.AuditRelateType.CONTRACT);
+                        Lorrolio.CRMS.BLL.FlowAudit.AuditFlowBLL auditFlowBll = new Lorrolio.CRMS.BLL.FlowAudit.AuditFlowBLL();
+                        auditFlowBll.DeleteAudit(lkid.Text.Trim(),(int)Lorrolio.CRMS.Entities.ConstantEnum.AuditRelateType.CONTRACT);
 
                         WriteBusinessLog(Lorrolio.CRMS.Entities.ConstantEnum.LogClass.合同管理, lkid.Text.Trim(), Lorrolio.CRMS.Entities.ConstantEnum.LogEditType.删除);
                     }
@@ -823,14 +823,14 @@ public class SalesBehavior_QuotProduct : PageBase, System.Web.SessionState.IRequ
             ShowModalDialogClientReturn(btnSearchProd, "COMMON_LABEL_PROD_SELECT", "SystemSetting/SelectProduct_sub.aspx?SearchType=single", 863, 630, "txtPartNumber|txtproductname|txtPrice|txtunit|txtProductSpec|txtProductSpec", "Required1");
             AutoCompleteAsyn.SetAttribute(txtproductname, this.txtPartNumber.ID, this.Required1.ID, "QuotProduct", "GetProductInfoByName", "CheckProductData", "'txtPartNumber','txtproductname','txtProductSpec'");
 
-            int wv_iDigitNum = Lorrolio.CRMS.BLL.CRMSetting.FormatManager.GetSystemDigitNumForQty();
-            string wv_regexRule = "";
-            if (wv_iDigitNum > 0)
+            int digitNum = Lorrolio.CRMS.BLL.CRMSetting.FormatManager.GetSystemDigitNumForQty();
+            string regexRule = "";
+            if (digitNum > 0)
             {
-                wv_regexRule = "1," + wv_iDigitNum;
+                regexRule = "1," + digitNum;
             }
-            wv_regexRule = wv_regexRule.TrimEnd(',');
-            this.vailqty.ValidationExpression = @"^(([1-9]\d{0,8})|(0))(\.\d{" + wv_regexRule + "})?$";
+            regexRule = regexRule.TrimEnd(',');
+            this.vailqty.ValidationExpression = @"^(([1-9]\d{0,8})|(0))(\.\d{" + regexRule + "})?$";
             this.vailqty.ErrTip = string.Format(GetMutillanguage("SalesBehavior_QtyDigitNumValidMsg"), Lorrolio.CRMS.BLL.CRMSetting.FormatManager.GetErrorMsgForInvalidQty());
 
         }
@@ -841,11 +841,11 @@ public class SalesBehavior_QuotProduct : PageBase, System.Web.SessionState.IRequ
     {
         if (!Page.IsValid) return;
         lblMsg.Text = "";
-        string wv_priceStr = Convert.ToDecimal(this.txtPrice.Text.Trim()).ToString();
-        decimal price = Method.FixToDec(wv_priceStr);
+        string priceStr = Convert.ToDecimal(this.txtPrice.Text.Trim()).ToString();
+        decimal price = Method.FixToDec(priceStr);
 
-        string wv_qtyStr = string.IsNullOrEmpty(this.txtQty.Text.Trim()) ? "" : Lorrolio.CRMS.BLL.CRMSetting.FormatManager.FormatQty(Method.FixToDec(this.txtQty.Text.Trim()));
-        decimal qty = Method.FixToDec(wv_qtyStr);
+        string qtyStr = string.IsNullOrEmpty(this.txtQty.Text.Trim()) ? "" : Lorrolio.CRMS.BLL.CRMSetting.FormatManager.FormatQty(Method.FixToDec(this.txtQty.Text.Trim()));
+        decimal qty = Method.FixToDec(qtyStr);
 
         decimal Amt = price * qty;
         if (Amt > 922337203685477)
@@ -874,25 +874,25 @@ public class SalesBehavior_QuotProduct : PageBase, System.Web.SessionState.IRequ
         }
         else
         {
-            Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM wv_QuotItem = new Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM();
+            Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM quotItem = new Lorrolio.CRMS.Entities.SalesBehavior.QUOT_ITEM();
             int maxQuitKey = 1;
             if (product_in_quot.Count > 0)
             {
                 maxQuitKey = product_in_quot[product_in_quot.Count - 1].QUIT_KEY + 1;
             }
-            wv_QuotItem.QUIT_KEY = maxQuitKey;
-            wv_QuotItem.QUIT_SEQ = maxQuitKey;
-            wv_QuotItem.QUIT_QUOT_NO = "";
-            wv_QuotItem.QUIT_PROD_NO = txtPartNumber.Text.Trim();
-            wv_QuotItem.QUIT_PROD_NAME = this.txtproductname.Text.Trim();
-            wv_QuotItem.QUIT_PRICE = price;
-            wv_QuotItem.QUIT_UNIT = this.txtunit.Text.Trim();
-            wv_QuotItem.QUIT_QTY = qty;
-            wv_QuotItem.QUIT_AMT = Amt;
-            wv_QuotItem.QUIT_REMARK = this.txtInstruction.Text.Trim();
-            wv_QuotItem.QUIT_STATUS = (int)Lorrolio.CRMS.Entities.ConstantEnum.RowAddEditOrg.行新增数据;
-            wv_QuotItem.PROD_SPEC = this.txtProductSpec.Text.Trim();
-            product_in_quot.Add(wv_QuotItem);
+            quotItem.QUIT_KEY = maxQuitKey;
+            quotItem.QUIT_SEQ = maxQuitKey;
+            quotItem.QUIT_QUOT_NO = "";
+            quotItem.QUIT_PROD_NO = txtPartNumber.Text.Trim();
+            quotItem.QUIT_PROD_NAME = this.txtproductname.Text.Trim();
+            quotItem.QUIT_PRICE = price;
+            quotItem.QUIT_UNIT = this.txtunit.Text.Trim();
+            quotItem.QUIT_QTY = qty;
+            quotItem.QUIT_AMT = Amt;
+            quotItem.QUIT_REMARK = this.txtInstruction.Text.Trim();
+            quotItem.QUIT_STATUS = (int)Lorrolio.CRMS.Entities.ConstantEnum.RowAddEditOrg.行新增数据;
+            quotItem.PROD_SPEC = this.txtProductSpec.Text.Trim();
+            product_in_quot.Add(quotItem);
         }
         this.Session["quotList"] = product_in_quot;
         ExecuteClientFunction("CloseWindow()");
