@@ -973,8 +973,7 @@ public partial class SalesBehavior_Quotation : PageBase
             {
                 if (quit.QUIT_STATUS != 0)
                 {
-                    QUOT_ITEM q = quit;
-                    qListForSave.Add(q);
+                    qListForSave.Add(quit);
                 }
             }
             quotation.QUOT_LIST = qListForSave;
@@ -992,8 +991,7 @@ public partial class SalesBehavior_Quotation : PageBase
             {
                 if (attch.AT_STATUS != 0)
                 {
-                    ATTACHMENT attchTemp = attch;
-                    attachForSave.Add(attchTemp);
+                    attachForSave.Add(attch);
                 }
             }
             if (attachForSave.Count > 0)
@@ -1681,8 +1679,7 @@ public partial class SalesBehavior_Quotation : PageBase
                 if (quit.QUIT_STATUS != 4)
                 {
 
-                    QUOT_ITEM q = quit;
-                    qtList.Add(q);
+                    qtList.Add(quit);
                 }
             }
         }
