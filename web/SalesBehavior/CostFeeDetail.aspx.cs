@@ -84,8 +84,8 @@ public partial class SalesBehavior_CostFeeDetail : PageBase
                 // The amount is capped below the decimal type's own range; any value above this
                 // limit, or text that Convert.ToDecimal cannot parse or that overflows decimal,
                 // gets the same "too big" message and nothing is saved.
-                decimal kk = 922337203685476;
-                if (TxtMoneyVal > kk)
+                decimal maxAmount = 922337203685476;
+                if (TxtMoneyVal > maxAmount)
                 {
                     DisplayClientMessage(GetMutillanguageForScript("SalesBehavior_FeeExpense") + " " + GetMutillanguageForScript("COMMON_TooBig"));
                     return;

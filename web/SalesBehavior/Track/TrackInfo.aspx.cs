@@ -86,8 +86,7 @@ public partial class SalesBehavior_Track_TrackInfo : PageBase
     }
     protected void ibtnSearch_Click(object sender, ImageClickEventArgs e)
     {
-        CustomerDO cdo = CustomerInfoByKey;
-        FillCustInfo(cdo);
+        FillCustInfo(CustomerInfoByKey);
     }
 
     private void FillCustInfo(CustomerDO custInfo)
