@@ -377,8 +377,8 @@ public partial class FlowAudit_MyAudited : PageBase
         { return false; }
 
         //报价是否终擦
-        Lorrolio.CRMS.BLL.SalesBehavior.OpportunityBL op = new Lorrolio.CRMS.BLL.SalesBehavior.OpportunityBL();
-        Entities.OpportunityData opModle = op.GetModel(quot.QUOT_REF_KEY);
+        Lorrolio.CRMS.BLL.SalesBehavior.OpportunityBL opportunityBll = new Lorrolio.CRMS.BLL.SalesBehavior.OpportunityBL();
+        Entities.OpportunityData opModle = opportunityBll.GetModel(quot.QUOT_REF_KEY);
         if (opModle == null)
         { return false; }
 

@@ -555,11 +555,11 @@ public partial class SalesBehavior_RequirementInfo : PageBase
             {
                 if (srcFilePath != "")
                 {
-                    string[] temp = srcFilePath.Split('.');
+                    string[] nameParts = srcFilePath.Split('.');
                     fileName = srcFilePath.Substring(srcFilePath.LastIndexOf("\\") + 1);
 
                     //判断是否没有扩展名   比如： README
-                    if (temp.Length == 1)
+                    if (nameParts.Length == 1)
                     {
                         //没有扩展名则不上传
                         return;

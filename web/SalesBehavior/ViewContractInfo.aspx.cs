@@ -196,7 +196,7 @@ public partial class SalesBehavior_ViewContractInfo : PageBase
     {
         Contract c = new Contract();
         ContractBL bl = new ContractBL();
-        orderBL ol = new orderBL();
+        orderBL orderBll = new orderBL();
         c = bl.GetModel(ContractNo);
         hfSrKey.Value = bl.GetSrfKeyByContractNo(ContractNo);
         if(c!=null)
@@ -210,7 +210,7 @@ public partial class SalesBehavior_ViewContractInfo : PageBase
             txtSignDate.Text = Method.FixToDateTime(c.SC_SIGNED_DT).ToShortDateString();
             txtsignor.Text = c.SC_SIGNED_EMP_NAME;
             Signorno.Value = c.SC_SIGNED_EMP_NO;
-            orderData ordatr = ol.GetOrderModel(c.SC_ORDER_NO);
+            orderData ordatr = orderBll.GetOrderModel(c.SC_ORDER_NO);
             if (ordatr != null)
             {
                 txtCustName.Text = ordatr.SO_CUST_NAME;
@@ -258,11 +258,11 @@ public partial class SalesBehavior_ViewContractInfo : PageBase
     }
     private void BindUpGvFiles()
     {
-        DataRow[] ds = Contract_DocItem.Select("AT_STATUS<>2");
+        DataRow[] liveRows = Contract_DocItem.Select("AT_STATUS<>2");
 
         DataTable ntable = Contract_DocItem.Clone();
 
-        foreach (DataRow item in ds)
+        foreach (DataRow item in liveRows)
         {
             ntable.Rows.Add(item.ItemArray);
         }
