@@ -8,7 +8,7 @@ using Lorrolio.CRMS.Common;
 public partial class CustomerResource_Usercontrols_LinkManGridView : UserControlBase 
 {
     private LinkMan Link;
-    DataTable col;
+    DataTable dataSource;
     public CustomerResource_Usercontrols_LinkManGridView()
     {
 
@@ -34,11 +34,11 @@ public partial class CustomerResource_Usercontrols_LinkManGridView : UserControl
     {
         get
         {
-            return col;
+            return dataSource;
         }
         set
         {
-            col = value;
+            dataSource = value;
         }
     }
 
