@@ -647,24 +647,24 @@ public partial class SalesBehavior_OrderList : PageBase
 
         try
         {
-            DataTable dt1;
+            DataTable attachments;
             SystemSetting.AttachmentBl abl = new SystemSetting.AttachmentBl();
-            dt1 = abl.GetItems(OrderNo, (int)UserControl.new_orderlist);
+            attachments = abl.GetItems(OrderNo, (int)UserControl.new_orderlist);
             // The attachment links are removed before the files, and the file list is read first
             // so the paths are still known. Any exception is logged and swallowed, so the order is
             // deleted even if a file removal fails.
             abl.DeleteRel(OrderNo, (int)UserControl.new_orderlist);
-            string file1 = "";
-            if (dt1.Rows.Count > 0)
+            string filePath = "";
+            if (attachments.Rows.Count > 0)
             {
-                for (int i = 0; i < dt1.Rows.Count; i++)
+                for (int i = 0; i < attachments.Rows.Count; i++)
                 {
                     // Each file path is the upload root, a slash, and the stored AT_FILE_URL. A
                     // file that is already missing is skipped.
-                    file1 = UploadMapPath + "/" + dt1.Rows[i]["AT_FILE_URL"].ToString();
-                    if (File.Exists(file1))
+                    filePath = UploadMapPath + "/" + attachments.Rows[i]["AT_FILE_URL"].ToString();
+                    if (File.Exists(filePath))
                     {
-                        File.Delete(file1);
+                        File.Delete(filePath);
                     }
                 }
             }
@@ -683,15 +683,15 @@ public partial class SalesBehavior_OrderList : PageBase
         {
             return;
         }
-        foreach (DataControlField ss in gvorder.Columns)
+        foreach (DataControlField column in gvorder.Columns)
         {
-            if (ss.SortExpression == hfSortField.Value)
+            if (column.SortExpression == hfSortField.Value)
             {
-                ss.HeaderStyle.Font.Bold = false;
+                column.HeaderStyle.Font.Bold = false;
             }
-            if (ss.SortExpression == e.SortExpression)
+            if (column.SortExpression == e.SortExpression)
             {
-                ss.HeaderStyle.Font.Bold = true;
+                column.HeaderStyle.Font.Bold = true;
             }
         }
         if (hfSortField.Value == e.SortExpression)
@@ -740,10 +740,10 @@ public partial class SalesBehavior_OrderList : PageBase
     /// </summary>
     private void ResetSort()
     {
-        foreach (DataControlField ss in gvorder.Columns)
+        foreach (DataControlField column in gvorder.Columns)
         {
-            if (ss.SortExpression == hfSortField.Value)
-            { ss.HeaderStyle.Font.Bold = false; break; }
+            if (column.SortExpression == hfSortField.Value)
+            { column.HeaderStyle.Font.Bold = false; break; }
         }
         hfSortField.Value = "";
         hfSortDirection.Value = "0";
