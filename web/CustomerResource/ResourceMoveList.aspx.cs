@@ -474,15 +474,15 @@ public partial class CustomerResource_ResourceMoveList : PageBase
                 hfSortDirection.Value = "0";
             }
             //排序枚举
-            string n = "";
+            string direction = "";
             if (hfSortDirection.Value == "1")
             {
-                n = " DESC ";
+                direction = " DESC ";
             }
             string sortColumn = GetSortColunm(hfSortField.Value);
             // An unknown sort field gives an empty sort string, so no column text from the client
             // reaches the query.
-            string sortexpression = string.IsNullOrEmpty(sortColumn) ? "" : sortColumn + n;
+            string sortexpression = string.IsNullOrEmpty(sortColumn) ? "" : sortColumn + direction;
             ViewState["sortStr"] = sortexpression;
 
             string sortjoinstr = GetSortjoinstr(hfSortField.Value);

@@ -172,9 +172,9 @@ public partial class SalesBehavior_QuotationList : PageBase
                 stat_cd = Lorrolio.CRMS.Common.Method.FixToInt(row["AU_STAT_CD"].ToString());
                 if (!string.IsNullOrEmpty(audStatus) && !stat_cd.Equals(0))
                 {
-                    int n = Convert.ToInt32(audStatus);
+                    int quotAuditStatus = Convert.ToInt32(audStatus);
                     //如果报价单为审核通过的状态，需要判断流程审批表中该报价单对应的验收申请审核流程记录的最近的审批步骤的结果
-                    if (n == 2) //下推之后和暂存之后都为审核中的状态
+                    if (quotAuditStatus == 2) //下推之后和暂存之后都为审核中的状态
                     {
                         auditBll.SetQuotationAuditStatus(quotNo, stat_cd);
                     }

@@ -471,13 +471,13 @@ public partial class CustomerResource_CustExport : PageBase
             this.hfSortField.Value = e.SortExpression;
             this.hfSortDirection.Value = "0";
         }
-        string str = "";
+        string direction = "";
         if (this.hfSortDirection.Value == "1")
         {
-            str = " DESC ";
+            direction = " DESC ";
         }
 
-        string sortStr = this.hfSortField.Value + str;
+        string sortStr = this.hfSortField.Value + direction;
 
 
         this.ViewState["sortStr"] = sortStr;
