@@ -492,7 +492,7 @@ public partial class SalesBehavior_ActivityList : PageBase
         }
 
         //判断是否是点击高级搜索按钮
-        bool flag = true;
+        bool removeListResult = true;
         // Only a KYButton with the ID btnAdvancedSearch keeps the session condition cache. Any
         // other sender clears it.
         if (sender is Button)
@@ -500,11 +500,11 @@ public partial class SalesBehavior_ActivityList : PageBase
             KYButton btn = sender as KYButton;
             if (btn != null && btn.ID == "btnAdvancedSearch")
             {
-                flag = false;
+                removeListResult = false;
             }
         }
         //如果是点击查询按钮，则刷新会话里的查询条件，如果是高级搜索返回，则跳过会话
-        if (flag)
+        if (removeListResult)
         {
             Session.Remove("ListResult");
         }
@@ -635,8 +635,8 @@ public partial class SalesBehavior_ActivityList : PageBase
             CheckBox chkSelect = row.FindControl("chkSelect") as CheckBox;
             if (chkSelect != null && chkSelect.Checked && lnkActKey != null && !string.IsNullOrEmpty(lnkActKey.Text))
             {
-                var b = activityBll.Delete(lnkActKey.Text);
-                if (!b)
+                var deleted = activityBll.Delete(lnkActKey.Text);
+                if (!deleted)
                 {
                     base.DisplayClientMessageByLanKey("COMMON_Message_Delete_Failed");
                     break;

@@ -36,14 +36,14 @@ public partial class SystemSetting_CustStatusSet : PageBase
     /// </summary>
     private void InitData()
     {
-        SysInfo temp = sysInfoBl.Select((int)ConstantEnum.SysInfoType.AllowChangeStatus);
-        if (temp != null)
+        SysInfo setting = sysInfoBl.Select((int)ConstantEnum.SysInfoType.AllowChangeStatus);
+        if (setting != null)
         {
-            bool b;
-            // A missing or unparsable value leaves b false, so the box shows unchecked rather than
+            bool allowChange;
+            // A missing or unparsable value leaves allowChange false, so the box shows unchecked rather than
             // failing.
-            bool.TryParse(temp.Sys_Value, out b);
-            chkAllowChangeStatus.Checked = b;
+            bool.TryParse(setting.Sys_Value, out allowChange);
+            chkAllowChangeStatus.Checked = allowChange;
         }
         // The box stays read-only until Update is clicked; only btnUpdate_Click re-enables it.
         chkAllowChangeStatus.Enabled = false;

@@ -31,8 +31,8 @@ public partial class SystemSetting_RepeatedRecordSetting : PageBase
     protected void btnSave_Click(object sender, EventArgs e)
     {
         var notAllowFlag = cbNotAllow.Checked ? "0" : "1";
-        var flag = sysInfoBl.Update(25, notAllowFlag);
-        if (flag > 0)
+        var updatedRows = sysInfoBl.Update(25, notAllowFlag);
+        if (updatedRows > 0)
         {
             LogHelper.WriteBusinessLog(ConstantEnum.LogClass.SETTING_REPEATEDTTING, "", this.UserInfo.EMP_EMP_NO, ConstantEnum.LogEditType.MODIFY);
             cbNotAllow.Enabled = false;
