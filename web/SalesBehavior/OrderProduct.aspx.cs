@@ -83,15 +83,15 @@ public partial class SalesBehavior_OrderProduct : PageBase
     private void SetDisplayFormat()
     {
         int qtylen = FormatManager.GetSystemDigitNumForQty();
-        string tmp = "";
+        string regexRule = "";
         if (qtylen > 0)
         {
-            tmp = "1," + qtylen;
+            regexRule = "1," + qtylen;
         }
-        tmp = tmp.TrimEnd(',');
+        regexRule = regexRule.TrimEnd(',');
 
-        feerange.ValidationExpression = @"^(((([1-9][0-9]?)|(0))(\.\d{" + tmp + @"})?)|((100)(\.(0){" + tmp + @"})?))$";
-        vailqty.ValidationExpression = @"^(([1-9]\d{0,8})|(0))(\.\d{" + tmp + @"})?$";
+        feerange.ValidationExpression = @"^(((([1-9][0-9]?)|(0))(\.\d{" + regexRule + @"})?)|((100)(\.(0){" + regexRule + @"})?))$";
+        vailqty.ValidationExpression = @"^(([1-9]\d{0,8})|(0))(\.\d{" + regexRule + @"})?$";
         vailqty.ErrTip = string.Format(GetMutillanguage("SalesBehavior_QtyDigitNumValidMsg"), FormatManager.GetErrorMsgForInvalidQty());
         hfCurrencyPrecision.Value = FormatManager.GetSystemDigitNumForCurrency().ToString();
     }
@@ -212,8 +212,8 @@ public partial class SalesBehavior_OrderProduct : PageBase
             AutoCompleteAsyn com = new AutoCompleteAsyn();
             bool isOrderNormel = false;
             com.Condition = hfRowID.Value;
-            string flag = com.CheckSerialUnique(txtSerial.Text.Trim());
-            if (flag.Contains("NO"))
+            string checkResult = com.CheckSerialUnique(txtSerial.Text.Trim());
+            if (checkResult.Contains("NO"))
             {
                 isOrderNormel = true;
             }

@@ -388,15 +388,15 @@ public partial class MarketingManagement_Orders_CreateOrder : PageBase
             return;
         }
         //订单产品管理，产品编号不能相同
-        DataTable dt1 = (DataTable)Session["OrderItemTable"];
-        for (int i = 0; i < dt1.Rows.Count; i++)
+        DataTable orderItems = (DataTable)Session["OrderItemTable"];
+        for (int i = 0; i < orderItems.Rows.Count; i++)
         {
-            string productNumber = dt1.Rows[i]["PRODUCTNUMBER"].ToString();
-            for (int j = 0; j < dt1.Rows.Count; j++)
+            string productNumber = orderItems.Rows[i]["PRODUCTNUMBER"].ToString();
+            for (int j = 0; j < orderItems.Rows.Count; j++)
             {
                 if (i != j)
                 {
-                    if (String.Equals(productNumber, dt1.Rows[j]["PRODUCTNUMBER"].ToString()))
+                    if (String.Equals(productNumber, orderItems.Rows[j]["PRODUCTNUMBER"].ToString()))
                     {
 
                         DisplayClientMessage("产品编号[" + productNumber + "]存在多条记录,请筛出选一条记录!");

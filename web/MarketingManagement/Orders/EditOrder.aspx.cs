@@ -25,8 +25,8 @@ public partial class MarketingManagement_Orders_EditOrder : PageBase
             {
                 orderNumber = Request["orderNumber"];
                 hdOrderno.Value = orderNumber; 
-                Lorrolio.CRMS.Entities.MarketingManagement.OrderItem o = new Lorrolio.CRMS.Entities.MarketingManagement.OrderItem();
-                Session["OrderItemTable"] = o.OrderItemTable;
+                Lorrolio.CRMS.Entities.MarketingManagement.OrderItem orderItem = new Lorrolio.CRMS.Entities.MarketingManagement.OrderItem();
+                Session["OrderItemTable"] = orderItem.OrderItemTable;
                 bindDropDownList();
                 initOrder();
                 initOrderItem();
@@ -397,7 +397,7 @@ public partial class MarketingManagement_Orders_EditOrder : PageBase
                 }
             }
         }
-        bool flag = true;
+        bool saved = true;
         string message = "";
         if (Auditing)
         {
@@ -419,16 +419,16 @@ public partial class MarketingManagement_Orders_EditOrder : PageBase
                 DisplayClientMessage(checkMessage);
                 return;
             }
-            flag = order.updateOrder(OrderNumber, Quotation, SalesMeeting, CustomerKey, CustomerName, Address, State, City, Zip,
+            saved = order.updateOrder(OrderNumber, Quotation, SalesMeeting, CustomerKey, CustomerName, Address, State, City, Zip,
             Daxie, CreateBy, PayMode, PayTerm, Checker, Checked, Status, Completion, (DataTable)Session["OrderItemTable"]);
         }
         else
         {
-            flag = order.updateOrder(OrderNumber, Quotation, SalesMeeting, CustomerKey, CustomerName, Address, State, City, Zip,
+            saved = order.updateOrder(OrderNumber, Quotation, SalesMeeting, CustomerKey, CustomerName, Address, State, City, Zip,
           Daxie, CreateBy, PayMode, PayTerm, Status, Completion, Checked, (DataTable)Session["OrderItemTable"]);
             message = "修改订单成功,编号：" + OrderNumber;
         }
-        if (flag)
+        if (saved)
         {
             Lorrolio.CRMS.BLL.Customer customerBll = new Lorrolio.CRMS.BLL.Customer();
             customerBll.UpdateCustActiveDate(CustomerKey, DateTime.Now);
