@@ -29,10 +29,10 @@ public partial class CustomerResource_ContactManTelList : PageBase
                     , true);
 
                 string cust = AuthorizationForCust();
-                bool b = base.CheckCustAuth(cust.Substring(1, 1), Authorization.ValidateCustEsc(ViewState["custkey"].ToString(), UserInfo.EMP_EMP_NO));
+                bool canEdit = base.CheckCustAuth(cust.Substring(1, 1), Authorization.ValidateCustEsc(ViewState["custkey"].ToString(), UserInfo.EMP_EMP_NO));
 
                 btnNew.Visible
-                    = btnDelete.Visible = b;
+                    = btnDelete.Visible = canEdit;
 
                 BindGridView(ViewState["CCM_key"].ToString());
 

@@ -218,11 +218,11 @@ public partial class CustomerResource_MoreCustRecordList : PageBase
             HyperLink hyperLnkRedio = e.Row.FindControl("lnkRedio") as HyperLink;
             string text = RE_FILE_PATH.Value;
 
-            string a = Server.UrlEncode(text.Replace("\\", "/"));
+            string encodedPath = Server.UrlEncode(text.Replace("\\", "/"));
 
             ShowModalDialog2(lbtnPhone, "CODE_DESCR_RECORDLIST", "CustomerResource/RecordInfo.aspx?op=" + 0 + "&re_Key=" + RE_KEY.Value + "", 360, 320, true);
 
-            if (a == "")
+            if (encodedPath == "")
             {
                 hyperLnkRedio.Text = HtmlEcodeToText(hyperLnkRedio.Text);
                 hyperLnkRedio.Enabled = false;

@@ -151,7 +151,7 @@ public partial class SystemSetting_ProductInfo : PageBase
         model.PROD_TYP_CD = Method.FixToInt(ddlProType.SelectedValue);
         model.PROD_EXPIRY = Method.FixToInt(txtExpiry.Text.Trim());
         model.PROD_EXPIRY_UNIT = Method.FixToInt(ddlExpiryType.SelectedValue);
-        string temp = "";
+        string pictureName = "";
         if (flUpload.PostedFile.FileName.Trim() != "")
         {
             string fileName = flUpload.PostedFile.FileName.Trim();
@@ -162,7 +162,7 @@ public partial class SystemSetting_ProductInfo : PageBase
                 DisplayClientMessageByLanKey("SystemSetting_SelectRightFile");
                 return;
             }
-            temp = Guid.NewGuid().ToString() + System.IO.Path.GetExtension(flUpload.PostedFile.FileName.Trim());
+            pictureName = Guid.NewGuid().ToString() + System.IO.Path.GetExtension(flUpload.PostedFile.FileName.Trim());
 
             try
             {
@@ -173,7 +173,7 @@ public partial class SystemSetting_ProductInfo : PageBase
             }
             catch { }
 
-            flUpload.PostedFile.SaveAs(upLoadPath + temp);
+            flUpload.PostedFile.SaveAs(upLoadPath + pictureName);
         }
 
 
@@ -181,7 +181,7 @@ public partial class SystemSetting_ProductInfo : PageBase
         if (hfOptype.Value == "new")
         {
 
-            model.PROD_PICTURE = temp;
+            model.PROD_PICTURE = pictureName;
             model.PROD_CREATE_BY = base.UserInfo.EMP_EMP_NO;
             model.PROD_CREATE_DT = DateTime.Now;
             string productNo = "";
@@ -224,9 +224,9 @@ public partial class SystemSetting_ProductInfo : PageBase
         if ((hfOptype.Value == "edit" || hfOptype.Value == "view") && Authorization.Validate(UserInfo.USER_ID,
             ConstantEnum.UserControl.Apply_System_ProductRel, ConstantEnum.Operate.Edit))
         {
-            if (!string.IsNullOrEmpty(temp))
+            if (!string.IsNullOrEmpty(pictureName))
             {
-                model.PROD_PICTURE = temp;
+                model.PROD_PICTURE = pictureName;
                 try
                 {
                     if (ViewState["fileName"].ToString() != "" && System.IO.File.Exists(upLoadPath + ViewState["fileName"].ToString()))

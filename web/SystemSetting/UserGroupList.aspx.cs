@@ -391,10 +391,10 @@ public partial class SystemSetting_A_UserGroupList : PageBase
             }
             for (int i = 0; i < tvGroupList.Nodes.Count; i++)
             {
-                DataTable dt2 = userGroupBl.GetUserListByID(Convert.ToInt32(tvGroupList.Nodes[i].Value));
-                if (dt2.Rows.Count > 0)
+                DataTable groupUsers = userGroupBl.GetUserListByID(Convert.ToInt32(tvGroupList.Nodes[i].Value));
+                if (groupUsers.Rows.Count > 0)
                 {
-                    foreach (DataRow dr in dt2.Rows)
+                    foreach (DataRow dr in groupUsers.Rows)
                     {
                         TreeNode tn = new TreeNode();
                         tn.Text = HtmlEcodeToText(dr["EMP_NAME"].ToString().Trim());
