@@ -431,8 +431,8 @@ public partial class CustomerResource_ContactsInfo : PageBase
         }
         else
         {
-            CustContactMan ccm1 = contactManbll.GetCustContactManByKey(ccm.CCM_KEY);
-            if (ccm1 == null)
+            CustContactMan storedContact = contactManbll.GetCustContactManByKey(ccm.CCM_KEY);
+            if (storedContact == null)
             {
                 DisplayClientMessageByLanKey("COMMON_Message_HasDelete");
                 ExecuteClientFunction("CloseWindow()");

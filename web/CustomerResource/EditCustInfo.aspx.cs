@@ -414,29 +414,29 @@ public partial class CustomerResource_EditCustInfo : PageBase
         ddlCountry.Items.Insert(0, new ListItem(GetMutillanguage("DICT_COUNTRIES_NONE"), "0"));
         ddlCountry.SelectedValue = iCountryID.ToString();
         //省份
-        DictProvinceData p = DictionaryHelper.GetProvinceListByCountryID(iCountryID.ToString());
-        GetMutillanguageDataTable(p, new string[] { "PROVINCE" });
+        DictProvinceData provinces = DictionaryHelper.GetProvinceListByCountryID(iCountryID.ToString());
+        GetMutillanguageDataTable(provinces, new string[] { "PROVINCE" });
         ddlProvince.DataTextField = "PROVINCE";
         ddlProvince.DataValueField = "PROVINCE_ID";
-        if (p != null && p.Tables.Count > 0)
+        if (provinces != null && provinces.Tables.Count > 0)
         {
-            DataView dv2 = p.Tables[0].DefaultView;
-            ddlProvince.DataSource = dv2.ToTable();
+            DataView provinceView = provinces.Tables[0].DefaultView;
+            ddlProvince.DataSource = provinceView.ToTable();
             ddlProvince.DataBind();
         }
         ddlProvince.Items.Insert(0, new ListItem(GetMutillanguage("DICT_PROVINCES_NONE"), "0"));
         ddlProvince.SelectedValue = iProvieceID.ToString();
 
         //城市
-        DictCityData c = DictionaryHelper.GetCityListByProvinceID(iProvieceID);
-        GetMutillanguageDataTable(c, new string[] { "CITY" });
+        DictCityData cities = DictionaryHelper.GetCityListByProvinceID(iProvieceID);
+        GetMutillanguageDataTable(cities, new string[] { "CITY" });
         ddlCity.DataTextField = "CITY";
         ddlCity.DataValueField = "CITY_ID";
-        if (c != null && c.Tables.Count > 0)
+        if (cities != null && cities.Tables.Count > 0)
         {
-            DataView dv3 = c.Tables[0].DefaultView;
-            dv3.Sort = "CITY";
-            ddlCity.DataSource = dv3.ToTable();
+            DataView cityView = cities.Tables[0].DefaultView;
+            cityView.Sort = "CITY";
+            ddlCity.DataSource = cityView.ToTable();
             ddlCity.DataBind();
         }
         ddlCity.Items.Insert(0, new ListItem(GetMutillanguage("DICT_CITIES_NONE"), "0"));

@@ -931,10 +931,10 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
                 item.Selected = false;
             }
         }
-        ListItem li2 = ddlAuditStatus.Items.FindByValue(AuditStatus.ToString());
-        if (li2 != null)
+        ListItem auditStatusItem = ddlAuditStatus.Items.FindByValue(AuditStatus.ToString());
+        if (auditStatusItem != null)
         {
-            li2.Selected = true;
+            auditStatusItem.Selected = true;
         }
     }
 
@@ -1473,17 +1473,17 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
         {
             DataTable dt = (DataTable)this.Session["ContractPatItems"];
             ContractBL bll = new ContractBL();
-            DataTable dt2 = bll.GetContractPayItemsList(this.txtcontractNo.Text.Trim());
+            DataTable savedPayItems = bll.GetContractPayItemsList(this.txtcontractNo.Text.Trim());
             bool IsAlteredPayItems = false;
-            if (dt != null && dt2 != null)
+            if (dt != null && savedPayItems != null)
             {
                 DataRow[] newSelect = dt.Select("LOAD_STATUS<>1", "SCP_KEY");
-                if (newSelect.Length == dt2.Rows.Count)
+                if (newSelect.Length == savedPayItems.Rows.Count)
                 {
                     int i = 0;
                     foreach (DataRow dr in newSelect)
                     {
-                        if (dr["SCP_KEY"].ToString() != dt2.Rows[i]["SCP_KEY"].ToString())
+                        if (dr["SCP_KEY"].ToString() != savedPayItems.Rows[i]["SCP_KEY"].ToString())
                         {
                             IsAlteredPayItems = true;
                             break;
@@ -2117,13 +2117,13 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
         string _OrderNo = txtorderno.Text.Trim();
         orderData order = OrderBll.GetOrderModel(_OrderNo);
         #region -----对订单收款总额和付款计划的付款总金额做对比
-        int k = ADD_ContractPayItems(txtcontractNo.Text.Trim());
-        if (k == 2)
+        int payItemsCheck = ADD_ContractPayItems(txtcontractNo.Text.Trim());
+        if (payItemsCheck == 2)
         {
             MessageInfo.Text = GetMutillanguage("SalesBehavior_ContractPayItemsHasChange");
             return;
         }
-        else if (k == 0)
+        else if (payItemsCheck == 0)
         {
             MessageInfo.Text = GetMutillanguage("SalesBehavior_Order_notequer_Contract");
             return;
