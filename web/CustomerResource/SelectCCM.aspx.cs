@@ -547,49 +547,49 @@ public partial class CustomerResource_SelectCCM : PageBase
         // Every call resets SortByCustName; only the customer-name sort turns it back on, which
         // tells BrindWhere to drop the query join.
         SortByCustName = false;
-        string str = string.Empty;
+        string joinClause = string.Empty;
         switch (val.Trim().ToUpper())
         {
             // Each alias here must match the one GetSortColunm uses for the same key, or the ORDER
             // BY will point at a table that was never joined.
             case "CUS_NM_LINE": //客户名称 
-                str = " INNER JOIN CUST ON CUST_KEY = CCM_CUST_KEY ";
+                joinClause = " INNER JOIN CUST ON CUST_KEY = CCM_CUST_KEY ";
                 SortByCustName = true;
                 break;
             case "CCM_LEVEL_SORT": //排序，联系人层级 
-                str = " LEFT JOIN CODE_DESCR a ON a.CDE_INT_TYP_CD = 'CCM_LEVEL' AND a.CDE_CODE = CCM_LEVEL ";
+                joinClause = " LEFT JOIN CODE_DESCR a ON a.CDE_INT_TYP_CD = 'CCM_LEVEL' AND a.CDE_CODE = CCM_LEVEL ";
                 break;
             case "CCM_STUDENT_SORT":
-                str = " LEFT JOIN CODE_DESCR c ON c.CDE_INT_TYP_CD = 'PER_EDUC_LEVEL_CD' AND c.CDE_CODE = CCM_STUDENT_CD ";
+                joinClause = " LEFT JOIN CODE_DESCR c ON c.CDE_INT_TYP_CD = 'PER_EDUC_LEVEL_CD' AND c.CDE_CODE = CCM_STUDENT_CD ";
                 break;
             case "CCM_MARIT_SORT":
-                str = " LEFT JOIN CODE_DESCR b ON b.CDE_INT_TYP_CD = 'PER_MARIT_STAT_CD' AND b.CDE_CODE = CCM_MARIT_STAT_CD ";
+                joinClause = " LEFT JOIN CODE_DESCR b ON b.CDE_INT_TYP_CD = 'PER_MARIT_STAT_CD' AND b.CDE_CODE = CCM_MARIT_STAT_CD ";
                 break;
             case "CCM_HEALTH_SORT":
-                str = " LEFT JOIN CODE_DESCR d ON d.CDE_INT_TYP_CD = 'CCM_HEALTH_CD' AND d.CDE_CODE = CCM_HEALTH_CD ";
+                joinClause = " LEFT JOIN CODE_DESCR d ON d.CDE_INT_TYP_CD = 'CCM_HEALTH_CD' AND d.CDE_CODE = CCM_HEALTH_CD ";
                 break;
             case "CCM_SEX_NAME":
-                str = " LEFT JOIN CODE_DESCR e ON e.CDE_INT_TYP_CD = 'PER_SEX_CD' AND e.CDE_CODE = CCM_SEX_CD ";
+                joinClause = " LEFT JOIN CODE_DESCR e ON e.CDE_INT_TYP_CD = 'PER_SEX_CD' AND e.CDE_CODE = CCM_SEX_CD ";
                 break;
             case "CCM_CREATE_NAME":
-                str = " LEFT JOIN EMPLOYEE emp ON emp.EMP_EMP_NO = CUST_CONTACTMAN.CCM_CREATE_BY ";
+                joinClause = " LEFT JOIN EMPLOYEE emp ON emp.EMP_EMP_NO = CUST_CONTACTMAN.CCM_CREATE_BY ";
                 break;
             case "CCM_LST_MAINT_NAME":
-                str = " LEFT JOIN EMPLOYEE emp1 ON emp1.EMP_EMP_NO = CUST_CONTACTMAN.CCM_LST_MAINT_BY ";
+                joinClause = " LEFT JOIN EMPLOYEE emp1 ON emp1.EMP_EMP_NO = CUST_CONTACTMAN.CCM_LST_MAINT_BY ";
                 break;
             case "CCM_CHIEFLY_NAME":
-                str = " LEFT JOIN CODE_DESCR f ON f.CDE_INT_TYP_CD = 'YESORNO' AND f.CDE_CODE = CCM_CHIEFLY_FG ";
+                joinClause = " LEFT JOIN CODE_DESCR f ON f.CDE_INT_TYP_CD = 'YESORNO' AND f.CDE_CODE = CCM_CHIEFLY_FG ";
                 break;
             case "CCM_STATUS_NAME":
-                str = " LEFT JOIN CODE_DESCR gg ON gg.CDE_INT_TYP_CD = 'ContactManStatus_CD' AND gg.CDE_CODE = CCM_Status ";
+                joinClause = " LEFT JOIN CODE_DESCR gg ON gg.CDE_INT_TYP_CD = 'ContactManStatus_CD' AND gg.CDE_CODE = CCM_Status ";
                 break;
             case "CCM_DEPT_CD_NAME":
-                str = " LEFT JOIN CODE_DESCR cdDept ON cdDept.CDE_INT_TYP_CD='CCM_Dept_CD' AND CCM_Dept_CD=cdDept.CDE_CODE  ";
+                joinClause = " LEFT JOIN CODE_DESCR cdDept ON cdDept.CDE_INT_TYP_CD='CCM_Dept_CD' AND CCM_Dept_CD=cdDept.CDE_CODE  ";
                 break;
             default:
                 break;
         }
-        return str;
+        return joinClause;
     }
     private string GetSortColunm(string val)
     {

@@ -60,28 +60,28 @@ public partial class SystemSetting_EmailAndSMSParSetting : PageBase
 
     private void SetMsgType(CheckBoxList cbl, string val)
     {
-        string[] str =val.Split(',');
+        string[] flags =val.Split(',');
         for (int i = 0; i < cbl.Items.Count; i++)
         {
-            cbl.Items[i].Selected = (str[i].ToString()=="1" ? true : false);
+            cbl.Items[i].Selected = (flags[i].ToString()=="1" ? true : false);
         }
     }
 
     private string GetMsgType(CheckBoxList cbl)
     {
-        string str = string.Empty;
+        string flags = string.Empty;
         for (int i = 0; i < cbl.Items.Count; i++)
         {
             if (cbl.Items[i].Selected)
             {
-                str += "1,";
+                flags += "1,";
             }
             else
             {
-                str += "0,";
+                flags += "0,";
             }
         }
-        return str + "9,9,9,9,9";
+        return flags + "9,9,9,9,9";
     }
 
 

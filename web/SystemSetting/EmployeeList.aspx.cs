@@ -438,13 +438,13 @@ public partial class SystemSetting_EmployeeList : PageBase
 
         // The sort text is passed to the data layer as "<expression> ASC|DESC".
         string sortDerection = CurrentSortDirection == SortDirection.Ascending ? "ASC" : "DESC";
-        string str = string.Empty;
+        string sortText = string.Empty;
         if (!string.IsNullOrEmpty(CurrentSortExpression))
         {
-            str = CurrentSortExpression + " " + sortDerection;
+            sortText = CurrentSortExpression + " " + sortDerection;
 
         }
-        SortConditions = str;
+        SortConditions = sortText;
         ChangeHeaders();
 
         // Sorting always goes back to the first page.

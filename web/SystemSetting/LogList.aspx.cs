@@ -206,47 +206,47 @@ public partial class SystemSetting_LogList : PageBase
     /// <param name="val"></param>
     /// <returns></returns>
     private string GetSortjoinstr( string val) {
-        string str = string.Empty;
+        string joinClause = string.Empty;
         switch (val.Trim().ToUpper())
         {
             case "LOG_CLASS_SORT":
-                str = " LEFT JOIN CODE_DESCR C ON BL.LOG_CLASS_ID = C.CDE_CODE AND C.CDE_INT_TYP_CD = 'LOG_CLASS_CD' ";
+                joinClause = " LEFT JOIN CODE_DESCR C ON BL.LOG_CLASS_ID = C.CDE_CODE AND C.CDE_INT_TYP_CD = 'LOG_CLASS_CD' ";
                 break;
             case "OPERATE_TYPE_SORT":
-                str = " LEFT JOIN CODE_DESCR D ON BL.LOG_OPERATE_TYPE = D.CDE_CODE AND D.CDE_INT_TYP_CD = N'OPER_CLASS_CD' ";
+                joinClause = " LEFT JOIN CODE_DESCR D ON BL.LOG_OPERATE_TYPE = D.CDE_CODE AND D.CDE_INT_TYP_CD = N'OPER_CLASS_CD' ";
                 break;
             case"EMP_NAME":
-                str = " LEFT JOIN EMPLOYEE E ON BL.LOG_EMP_NO=E.EMP_EMP_NO ";
+                joinClause = " LEFT JOIN EMPLOYEE E ON BL.LOG_EMP_NO=E.EMP_EMP_NO ";
                 break;
             default:
                
                 break;
         }
-        return str;
+        return joinClause;
     }
 
 
     private string GetSortColunm(string val)
     {
-        string str = string.Empty;
+        string sortColumn = string.Empty;
         switch (val.Trim().ToUpper())
         {
             case "LOG_CLASS_SORT":
-                str = "C.CDE_CODE_NUM";
+                sortColumn = "C.CDE_CODE_NUM";
                 break;
             case "OPERATE_TYPE_SORT":
-                str = "D.CDE_CODE_NUM";
+                sortColumn = "D.CDE_CODE_NUM";
                 break;
 
             case "EMP_NAME":
-                str = "E.EMP_NAME";
+                sortColumn = "E.EMP_NAME";
                 break;
 
             default:
-                str = IsGridSortExpression(val) ? val : string.Empty;
+                sortColumn = IsGridSortExpression(val) ? val : string.Empty;
                 break;
         }
-        return str;
+        return sortColumn;
     }
 
     private bool IsGridSortExpression(string val)

@@ -114,12 +114,12 @@ public partial class CustomerServiceCenter_Consultation_Consulatin : PageBase
         //打印框
         ShowModalDialog2(btnPrint, "打印", "Print.aspx?reportID=" + ((int)Function.PostConsultation).ToString("D"), 800, 500, true);
 
-        String str = "";
+        String gridHead = "";
         Service ser = new Service(User_ID, Function.PostConsultation);
-        str = ser.BuildGridviewHead(grList, 2);
-        str = ser.SetGridviewTemplateField("客户名称,CUS_NM_LINE", 3, str);//设置添加硬链接单元格
+        gridHead = ser.BuildGridviewHead(grList, 2);
+        gridHead = ser.SetGridviewTemplateField("客户名称,CUS_NM_LINE", 3, gridHead);//设置添加硬链接单元格
         //设置grdView的head
-        ser.SetGridviewHead(str);
+        ser.SetGridviewHead(gridHead);
 
         ser.ClearFilter();
 
