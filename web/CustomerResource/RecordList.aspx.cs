@@ -326,7 +326,7 @@ public partial class CustomerResource_RecordList : global::PageBase
            
 
             string filename = HidPath.Value;
-            string str = Server.UrlEncode(filename.Replace("\\", "/"));
+            string encodedPath = Server.UrlEncode(filename.Replace("\\", "/"));
 
             ShowModalDialog2(phone, "CODE_DESCR_RECORDLIST", "CustomerResource/RecordInfo.aspx?op=0&re_Key=" + HidRekey.Value + "" , 360, 320, true);
            
@@ -343,7 +343,7 @@ public partial class CustomerResource_RecordList : global::PageBase
                 ShowModalDialog2(lbtnName, "CustomerResource_ContactManage", "CustomerResource/ContactsInfo.aspx?op=view&custkey=" + HidCustKey.Value + "&key=" + HidKey.Value, PageWidthHeight.Width_ContactInfo, PageWidthHeight.Height_ContactInfo, true);
            
             }
-             if (str == "")
+             if (encodedPath == "")
             {
                 LinkShow.Text = HtmlEcodeToText(LinkShow.Text);
                 LinkShow.Enabled = false;

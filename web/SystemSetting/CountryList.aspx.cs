@@ -268,10 +268,10 @@ public partial class SystemSetting_CountryList : PageBase
                 }
                 else
                 {
-                    string str = "SystemSetting/CountryInfo.aspx?op=edit&key={0}";
+                    string editUrl = "SystemSetting/CountryInfo.aspx?op=edit&key={0}";
                     Label lblCountryID = e.Row.FindControl("lblCountryID") as Label;
-                    str = string.Format(str, lblCountryID.Text.Trim());
-                    ShowModalDialog2(ibtnEdit, "SystemSetting_Country", str, 320, 300);
+                    editUrl = string.Format(editUrl, lblCountryID.Text.Trim());
+                    ShowModalDialog2(ibtnEdit, "SystemSetting_Country", editUrl, 320, 300);
                 }
             }
         }

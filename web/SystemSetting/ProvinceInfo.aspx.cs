@@ -237,20 +237,20 @@ public partial class SystemSetting_ProvinceInfo : PageBase
     {
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
-            RequiredFieldValidator val1 = (RequiredFieldValidator)e.Row.FindControl("rfvLangData");
-            Label val2 = e.Row.FindControl("lblMsg") as Label;
-            Label val3 = e.Row.FindControl("lblLangID") as Label;
+            RequiredFieldValidator rfvLangData = (RequiredFieldValidator)e.Row.FindControl("rfvLangData");
+            Label lblRowMsg = e.Row.FindControl("lblMsg") as Label;
+            Label lblLangID = e.Row.FindControl("lblLangID") as Label;
             // Only the row whose language ID equals the current thread culture's LCID is required
             // and shows its marker. Every other language may be left blank.
-            if (val3.Text == System.Threading.Thread.CurrentThread.CurrentCulture.LCID.ToString())
+            if (lblLangID.Text == System.Threading.Thread.CurrentThread.CurrentCulture.LCID.ToString())
             {
-                val2.Visible = true;
-                val1.Enabled = true;
+                lblRowMsg.Visible = true;
+                rfvLangData.Enabled = true;
             }
             else
             {
-                val2.Visible = false;
-                val1.Enabled = false;
+                lblRowMsg.Visible = false;
+                rfvLangData.Enabled = false;
             }
         }
     }

@@ -62,8 +62,8 @@ using Lorrolio.CRMS.BLL.SystemSetting;
                 if (Request["ProdCD"] == null)
                 {
                     btnAdd.Visible = false;
-                    string str = GetMessageByKey("PROD_CD_NULL");
-                    string jscript = "ShowErr('" + str + "')";
+                    string message = GetMessageByKey("PROD_CD_NULL");
+                    string jscript = "ShowErr('" + message + "')";
                     ExecuteClientFunction(jscript);
                     return;
                 }
