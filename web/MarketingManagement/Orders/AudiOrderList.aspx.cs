@@ -42,9 +42,7 @@ public partial class MarketingManagement_Orders_AudiOrderList : PageBase
         str.Append(" and a.ODMT_NO like '%" + orderNo.Replace("'", "''") + "%'");
         str.Append(" and a.ODMT_CUST_NAME like '%" + custName.Replace("'", "''") + "%'");
         str.Append(" and a.ODMT_CREATE_DT between '" + postDate + "' and '" + dateTime + "'");
-        string where = str.ToString();
-
-        return where;
+        return str.ToString();
     }
 
     private void DataBinding(int NewPageIndex)

@@ -70,9 +70,7 @@ public partial class MarketingManagement_Orders_FindOrder : PageBase
         str.Append(" a.ODMT_NO like '%" + orderNo.Replace("'", "''") + "%'");
         str.Append(" and a.ODMT_CUST_NAME like '%" + custName.Replace("'", "''") + "%'");
         str.Append(" and a.ODMT_CREATE_DT between '" + postDate + "' and '" + dateTime + "'");
-        string where = str.ToString();
-
-        return where;
+        return str.ToString();
     }
 
     protected void btnSearch_Click(object sender, EventArgs e)
