@@ -33,16 +33,16 @@ public partial class MarketingManagement_Orders_AudiOrderList : PageBase
 
         DateTime startDate, endDate;
         string postDate = DateTime.TryParse(txtStartDate.Text.Trim(), out startDate) ? startDate.ToShortDateString() : "1900-01-01";
-        StringBuilder str;
+        StringBuilder where;
         string dateTime = (DateTime.TryParse(txtEndDate.Text.Trim(), out endDate) ? endDate : DateTime.Now).AddDays(1).ToShortDateString();
-        str = new StringBuilder();
-        str.Append("a.ODMT_CHECKED=4");
-        str.Append(" and a.ODMT_STATUS=0 and a.ODMT_COMPLETE=0 ");
-        str.Append(" and a.ODMT_AUDI='" + UserInfo.EmployeeID + "'");
-        str.Append(" and a.ODMT_NO like '%" + orderNo.Replace("'", "''") + "%'");
-        str.Append(" and a.ODMT_CUST_NAME like '%" + custName.Replace("'", "''") + "%'");
-        str.Append(" and a.ODMT_CREATE_DT between '" + postDate + "' and '" + dateTime + "'");
-        return str.ToString();
+        where = new StringBuilder();
+        where.Append("a.ODMT_CHECKED=4");
+        where.Append(" and a.ODMT_STATUS=0 and a.ODMT_COMPLETE=0 ");
+        where.Append(" and a.ODMT_AUDI='" + UserInfo.EmployeeID + "'");
+        where.Append(" and a.ODMT_NO like '%" + orderNo.Replace("'", "''") + "%'");
+        where.Append(" and a.ODMT_CUST_NAME like '%" + custName.Replace("'", "''") + "%'");
+        where.Append(" and a.ODMT_CREATE_DT between '" + postDate + "' and '" + dateTime + "'");
+        return where.ToString();
     }
 
     private void DataBinding(int NewPageIndex)

@@ -49,28 +49,28 @@ public partial class MarketingManagement_Orders_FindOrder : PageBase
 
         DateTime startDate, endDate;
         string postDate = DateTime.TryParse(txtStartDate.Text.Trim(), out startDate) ? startDate.ToShortDateString() : "1900-01-01";
-        StringBuilder str;
+        StringBuilder where;
         string dateTime = (DateTime.TryParse(txtEndDate.Text.Trim(), out endDate) ? endDate : DateTime.Now).AddDays(1).ToShortDateString();
-        str = new StringBuilder();
+        where = new StringBuilder();
 
         //如果为经理或管理员则显示全部数据
         if (!Authorization.VaildateSalesManager(UserInfo.UserID))
         {
-            str.Append("ct.CUS_EMP_ID = '" + base.UserInfo.EmployeeID + "' and ");
+            where.Append("ct.CUS_EMP_ID = '" + base.UserInfo.EmployeeID + "' and ");
         }
 
         if (drpOrderStatus.SelectedValue != "")
         {
-            str.Append("a.ODMT_CHECKED = '" + statu.Replace("'", "''") + "' and ");
+            where.Append("a.ODMT_CHECKED = '" + statu.Replace("'", "''") + "' and ");
         }
 
         if (Request.QueryString["SearchType"] == null)
-            str.Append(" a.ODMT_NO not in(select SC_ORDER_NO from SALES_CONTRACT ) and ");
+            where.Append(" a.ODMT_NO not in(select SC_ORDER_NO from SALES_CONTRACT ) and ");
 
-        str.Append(" a.ODMT_NO like '%" + orderNo.Replace("'", "''") + "%'");
-        str.Append(" and a.ODMT_CUST_NAME like '%" + custName.Replace("'", "''") + "%'");
-        str.Append(" and a.ODMT_CREATE_DT between '" + postDate + "' and '" + dateTime + "'");
-        return str.ToString();
+        where.Append(" a.ODMT_NO like '%" + orderNo.Replace("'", "''") + "%'");
+        where.Append(" and a.ODMT_CUST_NAME like '%" + custName.Replace("'", "''") + "%'");
+        where.Append(" and a.ODMT_CREATE_DT between '" + postDate + "' and '" + dateTime + "'");
+        return where.ToString();
     }
 
     protected void btnSearch_Click(object sender, EventArgs e)
