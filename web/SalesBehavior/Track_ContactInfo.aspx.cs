@@ -85,11 +85,11 @@ public partial class SalesBehavior_Track_ContactInfo : PageBase
     /// <param name="value">选中的值</param>
     private void ddlOpporValue(string value)
     {
-        foreach (ListItem l in ddlOppor.Items)
+        foreach (ListItem item in ddlOppor.Items)
         {
-            if (l.Value == value)
+            if (item.Value == value)
             {
-                l.Selected = true;
+                item.Selected = true;
             }
         }
     }

@@ -17,9 +17,9 @@ public partial class CustomerResource_CustomerManage_Test : PageBase
 
         LinkMan linkman = new LinkMan();
 
-        string y = "CustomerResource/CustomerManage/CustomerGeneral.aspx?SearchType=search&more=more";
+        string url = "CustomerResource/CustomerManage/CustomerGeneral.aspx?SearchType=search&more=more";
 
-        ShowModalDialog(Button3, "", y, 800, 600, true);
+        ShowModalDialog(Button3, "", url, 800, 600, true);
     }
 
     protected void Button3_Click(object sender, EventArgs e)
