@@ -96,9 +96,9 @@ public partial class SystemSetting_IDGenerator_IDConfigList : PageBase
 
     protected string GetIDType(object oValue)
     {
-        int i = Convert.ToInt32(oValue);
+        int idType = Convert.ToInt32(oValue);
         // Type 0 is plain numbering; any other value is shown as date plus serial number.
-        return i == 0 ? "常规编号" : "日期加流水号";
+        return idType == 0 ? "常规编号" : "日期加流水号";
     }
 
     /// <summary>

@@ -20,8 +20,8 @@ public partial class SystemSetting_Usercontrols_set : System.Web.UI.MasterPage
         {
             // The value is used as a zero-based menu index. A non-numeric value throws on
             // conversion, and an out-of-range index throws on Items.
-            int i = Convert.ToInt32(Request["type"]);
-            menuNote.Items[i].Selected = true;
+            int menuIndex = Convert.ToInt32(Request["type"]);
+            menuNote.Items[menuIndex].Selected = true;
         }
         else
         {
