@@ -1282,8 +1282,8 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
                     return;
                 }
 
-                int i = ADD_ContractPayItems(model.SC_NO);
-                if (i == 0)
+                int payItemsCheck = ADD_ContractPayItems(model.SC_NO);
+                if (payItemsCheck == 0)
                 {
                     MessageInfo.Text = GetMutillanguage("SalesBehavior_Order_notequer_Contract");
                     return;
@@ -1320,13 +1320,13 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
                         MessageInfo.Text = GetMutillanguage("SalesBehavior_HasConctract");
                         return;
                     }
-                    int i = ADD_ContractPayItems(model.SC_NO);
-                    if (i == 2)
+                    int payItemsCheck = ADD_ContractPayItems(model.SC_NO);
+                    if (payItemsCheck == 2)
                     {
                         MessageInfo.Text = GetMutillanguage("SalesBehavior_ContractPayItemsHasChange");
                         return;
                     }
-                    else if (i == 0)
+                    else if (payItemsCheck == 0)
                     {
                         MessageInfo.Text = GetMutillanguage("SalesBehavior_Order_notequer_Contract");
                         return;

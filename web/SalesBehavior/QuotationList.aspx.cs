@@ -141,13 +141,13 @@ public partial class SalesBehavior_QuotationList : PageBase
     /// </summary>
     private void BindSearchControl()
     {
-        int i = Method.FixToInt(drpAllSearch.SelectedValue);
-        if (i.Equals(0))
+        int queryId = Method.FixToInt(drpAllSearch.SelectedValue);
+        if (queryId.Equals(0))
         {
             return;
         }
         UserQueryBL uqb = new UserQueryBL();
-        UserQuery uq = uqb.GetUserQuery(i, ModuleID, false);
+        UserQuery uq = uqb.GetUserQuery(queryId, ModuleID, false);
         if (uq != null)
         {
             uq.EMP_NO = UserInfo.EMP_EMP_NO;

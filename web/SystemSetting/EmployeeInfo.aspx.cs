@@ -378,8 +378,8 @@ public partial class SystemSetting_EmployeeInfo : PageBase
             password = FormsAuthentication.HashPasswordForStoringInConfigFile(txtPassword.Text.Trim(), "MD5");
             emp.USER_PASSWORD = password;
 
-            int i = empBll.Add(emp);
-            switch (i)
+            int addResult = empBll.Add(emp);
+            switch (addResult)
             {
                 case 0:
                     lblMsg.Text = GetMutillanguage("COMMON_Message_Save_Faild");
