@@ -327,8 +327,8 @@ public partial class SalesBehavior_OrderList : PageBase
                 //如果sales_order的审核状态没有同审核流的便宜
                 if (!string.IsNullOrEmpty(strAuditStatus) && !string.IsNullOrEmpty(strStatCD))
                 {
-                    int strAudit = Method.FixToInt(strAuditStatus);
-                    if (strAudit == (int)OrderAlternativeAuditStatus.Aproving)
+                    int auditStatus = Method.FixToInt(strAuditStatus);
+                    if (auditStatus == (int)OrderAlternativeAuditStatus.Aproving)
                     {
                         //调用审核方法
                         aub.SetOrderAuditStatus(strOrderNo, Method.FixToInt(strStatCD));

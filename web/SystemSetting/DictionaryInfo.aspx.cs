@@ -74,8 +74,8 @@ public partial class SystemSetting_DictionaryInfo : PageBase
         }
         else
         {
-            string isRight = new CodeDescription().GetCodeDescrName(ViewState["TypeID"].ToString(), ViewState["cdeCode"].ToString());
-            if (string.IsNullOrEmpty(isRight))
+            string codeDescr = new CodeDescription().GetCodeDescrName(ViewState["TypeID"].ToString(), ViewState["cdeCode"].ToString());
+            if (string.IsNullOrEmpty(codeDescr))
             {
                 //需要修改的内容在main表中不存在，关闭界面
                 DisplayClientMessageByLanKey("COMMON_Message_HasDelete");
@@ -189,8 +189,8 @@ public partial class SystemSetting_DictionaryInfo : PageBase
         {
             // The entry is checked again at save time because it may have been deleted after the
             // page was loaded.
-            string isRight = new CodeDescription().GetCodeDescrName(ViewState["TypeID"].ToString(), ViewState["cdeCode"].ToString());
-            if (string.IsNullOrEmpty(isRight))
+            string codeDescr = new CodeDescription().GetCodeDescrName(ViewState["TypeID"].ToString(), ViewState["cdeCode"].ToString());
+            if (string.IsNullOrEmpty(codeDescr))
             {
                 //需要修改的内容在main表中不存在，关闭界面
                 DisplayClientMessageByLanKey("COMMON_Message_HasDelete");

@@ -366,8 +366,8 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
         }
         consultation.CcnVisitedFg = false;
 
-        string isContinue;
-        string isConfirm;
+        string savedMessage;
+        string sendResult;
         try
         {
             if (this.ViewState["Action"].Equals("ADD"))
@@ -390,10 +390,10 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
                     this.ViewState["Action"] = "EDIT";
             }
 
-            isConfirm = "";
+            sendResult = "";
             if (isProcess)
             {
-                isContinue = "处理客户咨询成功,";
+                savedMessage = "处理客户咨询成功,";
                 if (consultation.CcnAnswerFg)
                 {
                     SysRemind remind = new SysRemind();
@@ -405,19 +405,19 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
 
 
                     SMSServiceBLL bulletion = new SMSServiceBLL();
-                    isConfirm = bulletion.ConsultationSend(consultation, this.UserInfo.EmployeeID);
+                    sendResult = bulletion.ConsultationSend(consultation, this.UserInfo.EmployeeID);
                 }
             }
             else
             {
                 this.txtServiceNo.Text = IDGenerator.GetID("7");
-                isContinue = "保存客户咨询成功,";
+                savedMessage = "保存客户咨询成功,";
             }
 
             Customer cust = new Customer();
             cust.UpdateCustActiveDate(consultation.CcnCustKey, System.DateTime.Now);
 
-            StringBuilder sb = new StringBuilder("<script> if(confirm('" + isContinue + "是否继续?" + isConfirm + "')){}else window.close();</script>");
+            StringBuilder sb = new StringBuilder("<script> if(confirm('" + savedMessage + "是否继续?" + sendResult + "')){}else window.close();</script>");
             if (actionType.Equals("ADD"))
             {
                 if (!Page.ClientScript.IsStartupScriptRegistered("ConfirmContinueKey"))
@@ -429,7 +429,7 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
             {
                 if (!Page.ClientScript.IsStartupScriptRegistered("ConfirmContinueKey"))
                 {
-                    Page.ClientScript.RegisterStartupScript(typeof(string), "ConfirmContinueKey", string.Format("<script>alert('{0},{1}');window.returnValue=1;window.close();</script>", this.GetMessageByKey("COMMON_MESSAGE_UPDATE"), isConfirm));
+                    Page.ClientScript.RegisterStartupScript(typeof(string), "ConfirmContinueKey", string.Format("<script>alert('{0},{1}');window.returnValue=1;window.close();</script>", this.GetMessageByKey("COMMON_MESSAGE_UPDATE"), sendResult));
                 }
             }
 
