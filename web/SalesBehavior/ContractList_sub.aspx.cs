@@ -269,7 +269,7 @@ public partial class SalesBehavior_ContractList_sub : PageBase
                 Lorrolio.CRMS.Entities.SalesBehavior.Contract ct = bll.GetModel(delLinkBtn.Text.Trim());
                 if (ct != null)
                 {
-                    if (ct.SC_STATUS == 2)
+                    if (ct.SC_STATUS == (int)ConstantEnum.ContractStatus.SUCCEED)
                     {
                         DisplayClientMessageByLanKey("COMMON_Message_StateChangedWarn");
                         break;
