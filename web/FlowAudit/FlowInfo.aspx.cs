@@ -272,10 +272,10 @@ public partial class FlowAudit_FlowInfo : PageBase
 
     private FLOW_PHASE FindFlowPhaseById(List<FLOW_PHASE> list, string fid)
     {
-        foreach (FLOW_PHASE o in list)
+        foreach (FLOW_PHASE phase in list)
         {
-            if (o.FP_KEY == fid)
-                return o;
+            if (phase.FP_KEY == fid)
+                return phase;
         }
         return null;
     }

@@ -269,8 +269,8 @@ public partial class SalesBehavior_QuotationList : PageBase
             
             // The quotation number link always opens the view dialog (op=0), whatever the user's
             // rights.
-            string url2 = "SalesBehavior/QuotationInfo.aspx?op=0&quotNo=" + link.Text;
-            ShowModalDialog2(link, "SalesBehavior_Quotation", url2, 875, 620, true);
+            string viewUrl = "SalesBehavior/QuotationInfo.aspx?op=0&quotNo=" + link.Text;
+            ShowModalDialog2(link, "SalesBehavior_Quotation", viewUrl, 875, 620, true);
         }
     }
     /// <summary>

@@ -122,7 +122,7 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
             this.Clear();
             return;
         }
-        Employee e = new Employee();
+        Employee employeeBll = new Employee();
         string areaName = null;
         string deptNm = null;
         EmployeeData employee = new EmployeeData();
@@ -187,7 +187,7 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
         {
             this.txtProcessResult.Text = string.Empty;
 
-            employee = e.GetEmployeeById(consultation.CcnAnswerEmpNo, out areaName, out deptNm);
+            employee = employeeBll.GetEmployeeById(consultation.CcnAnswerEmpNo, out areaName, out deptNm);
             this.txtTo.Text = employee.EmpName;
             this.hfToEmployee.Value = consultation.CcnAnswerEmpNo;
         }

@@ -300,8 +300,8 @@ public partial class MarketingManagement_Orders_EditOrder : PageBase
             CheckBox ck = (CheckBox)row.Cells[0].FindControl("chkSingleSelect");
             if (ck.Checked)
             {
-                DataRow[] dr = ((DataTable)Session["OrderItemTable"]).Select("NUMBER='" + row.Cells[2].Text + "'");
-                foreach (DataRow r in dr)
+                DataRow[] rows = ((DataTable)Session["OrderItemTable"]).Select("NUMBER='" + row.Cells[2].Text + "'");
+                foreach (DataRow r in rows)
                 {
                     r.Delete();
                 }
@@ -503,8 +503,8 @@ public partial class MarketingManagement_Orders_EditOrder : PageBase
         if (e.Row.RowType == DataControlRowType.DataRow)
         {
             ImageButton ibtn = e.Row.Cells[1].FindControl("ibtnEdit") as ImageButton;
-            string str = "MarketingManagement/Orders/OrderItem.aspx?Number=" + e.Row.Cells[2].Text.Trim();
-            ShowModalDialog(ibtn, "ORDER_ITEM", str, 350, 300, true);
+            string editUrl = "MarketingManagement/Orders/OrderItem.aspx?Number=" + e.Row.Cells[2].Text.Trim();
+            ShowModalDialog(ibtn, "ORDER_ITEM", editUrl, 350, 300, true);
             if (ViewState["EditStatu"].ToString().ToUpper() == "FALSE")
             {
                 ibtn.Enabled = false;
