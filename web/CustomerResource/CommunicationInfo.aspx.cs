@@ -560,9 +560,9 @@ public partial class CustomerResource_CommunicationInfo : PageBase
     {
         DataRow[] drs = DocItem.Select("AT_STATUS<>2");
         DataTable tb = DocItem.Clone();
-        foreach (DataRow d in drs)
+        foreach (DataRow row in drs)
         {
-            tb.Rows.Add(d.ItemArray);
+            tb.Rows.Add(row.ItemArray);
         }
         gvCommuDocInfo.DataSource = tb;
         gvCommuDocInfo.DataBind();

@@ -587,10 +587,10 @@ public partial class CustomerResource_ContactsInfoList : PageBase
         // Columns 2 and 3 are the template columns for customer name and contact name. They are
         // taken out and reinserted at the positions set by the user's settings, so the markup must
         // keep them at these indexes.
-        DataControlField col1 = gvLink.Columns[2];//客户名称
-        DataControlField col2 = gvLink.Columns[3];//姓名
-        gvLink.Columns.Remove(col1);
-        gvLink.Columns.Remove(col2);
+        DataControlField custNameColumn = gvLink.Columns[2];//客户名称
+        DataControlField nameColumn = gvLink.Columns[3];//姓名
+        gvLink.Columns.Remove(custNameColumn);
+        gvLink.Columns.Remove(nameColumn);
         int count = 0;
         BoundField field = null;
         foreach (DataRow dr in dt.Rows)
@@ -598,16 +598,16 @@ public partial class CustomerResource_ContactsInfoList : PageBase
             count++;
             if (dr["SW_FIELD_SHOW"].ToString().Trim().ToUpper() == "CUS_NM_LINE")
             {
-                col1.HeaderText = dr["SW_NAME"].ToString();
+                custNameColumn.HeaderText = dr["SW_NAME"].ToString();
                 // Each configured column goes to index count + 1, so the first one lands at index
                 // 2, after the two leading fixed columns. Settings rows are therefore placed in
                 // the order they are returned.
-                gvLink.Columns.Insert(count + 1, col1);
+                gvLink.Columns.Insert(count + 1, custNameColumn);
             }
             else if (dr["SW_FIELD_SHOW"].ToString().Trim().ToUpper() == "CCM_NAME")
             {
-                col2.HeaderText = dr["SW_NAME"].ToString();
-                gvLink.Columns.Insert(count + 1, col2);
+                nameColumn.HeaderText = dr["SW_NAME"].ToString();
+                gvLink.Columns.Insert(count + 1, nameColumn);
             }
             else
             {

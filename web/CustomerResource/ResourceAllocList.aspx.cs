@@ -369,15 +369,15 @@ public partial class CustomerResource_ResourceAllocList : PageBase
 
     protected void gvResourceAlloc_Sorting(object sender, GridViewSortEventArgs e)
     {
-        foreach (DataControlField d in gvResourceAlloc.Columns)
+        foreach (DataControlField column in gvResourceAlloc.Columns)
         {
-            if (d.SortExpression == this.hfSortField.Value)
+            if (column.SortExpression == this.hfSortField.Value)
             {
-                d.HeaderStyle.Font.Bold = false;
+                column.HeaderStyle.Font.Bold = false;
             }
-            if (d.SortExpression == e.SortExpression)
+            if (column.SortExpression == e.SortExpression)
             {
-                d.HeaderStyle.Font.Bold = true;
+                column.HeaderStyle.Font.Bold = true;
             }
         }
 
@@ -412,11 +412,11 @@ public partial class CustomerResource_ResourceAllocList : PageBase
 
     private void ResetSort()
     {
-        foreach (DataControlField d in gvResourceAlloc.Columns)
+        foreach (DataControlField column in gvResourceAlloc.Columns)
         {
-            if (d.SortExpression == this.hfSortField.Value)
+            if (column.SortExpression == this.hfSortField.Value)
             {
-                d.HeaderStyle.Font.Bold = false;
+                column.HeaderStyle.Font.Bold = false;
                 break;
             }
         }

@@ -328,16 +328,16 @@ public partial class SalesBehavior_SalesGoalList : PageBase
     protected void gvTargetAndPlan_Sorting(object sender, GridViewSortEventArgs e)
     {
         //取消列标题原样式
-        foreach (DataControlField s in gvSalesGoal.Columns)
+        foreach (DataControlField column in gvSalesGoal.Columns)
         {
-            if (s.SortExpression == hfSortField.Value)
+            if (column.SortExpression == hfSortField.Value)
             {
-                s.HeaderStyle.Font.Bold = false;
+                column.HeaderStyle.Font.Bold = false;
             }
             //着色当前点击列标题(须指定列标题style="background-color:#a0a0a0")
-            if (s.SortExpression == e.SortExpression)
+            if (column.SortExpression == e.SortExpression)
             {
-                s.HeaderStyle.Font.Bold = true;
+                column.HeaderStyle.Font.Bold = true;
             }
         }
 
@@ -368,11 +368,11 @@ public partial class SalesBehavior_SalesGoalList : PageBase
     private void ResetSort()
     {
         //取消列标题原样式
-        foreach (DataControlField s in gvSalesGoal.Columns)
+        foreach (DataControlField column in gvSalesGoal.Columns)
         {
-            if (s.SortExpression == hfSortField.Value)
+            if (column.SortExpression == hfSortField.Value)
             {
-                s.HeaderStyle.Font.Bold = false;
+                column.HeaderStyle.Font.Bold = false;
                 break;
             }
         }

@@ -508,10 +508,10 @@ public class SalesBehavior_SelectContract : PageBase, System.Web.SessionState.IR
     /// </summary>
     protected void Contract_KEYLink_Click(object sender, EventArgs e)
     {
-        LinkButton b = (LinkButton)sender;
+        LinkButton contractLink = (LinkButton)sender;
 
         Lorrolio.CRMS.BLL.SalesBehavior.ContractBL bll = new Lorrolio.CRMS.BLL.SalesBehavior.ContractBL();
-        Lorrolio.CRMS.Entities.SalesBehavior.Contract Model = bll.GetModel(b.Text);
+        Lorrolio.CRMS.Entities.SalesBehavior.Contract Model = bll.GetModel(contractLink.Text);
         Session.Remove("SearchContract");
         if (Model != null)
         {
