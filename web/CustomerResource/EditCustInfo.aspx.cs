@@ -305,8 +305,8 @@ public partial class CustomerResource_EditCustInfo : PageBase
         string comLink = fsBll.GetCaptionLanKey((int)ConstantEnum.UserControl.CustomerList, (int)ConstantEnum.DB_FieldName.Communicate);
         if (string.IsNullOrEmpty(comLink))
         {
-            HtmlGenericControl c = (HtmlGenericControl)Page.FindControl("ifrCommunicate");
-            c.Visible = false;
+            HtmlGenericControl communicateFrame = (HtmlGenericControl)Page.FindControl("ifrCommunicate");
+            communicateFrame.Visible = false;
         }
         DataTable unShowWorkFlow = new DataTable();
         //取某一模块下的不显示列后，根据fs_field查pageContext列表中的字段，
@@ -319,16 +319,16 @@ public partial class CustomerResource_EditCustInfo : PageBase
             {
                 if (dr["FS_FIELD"].ToString().StartsWith("tr"))
                 {
-                    HtmlTableRow c = (HtmlTableRow)tabInfo.FindControl(dr["FS_FIELD"].ToString());
-                    if (c != null)
-                    c.Style["display"] = "none";
+                    HtmlTableRow fieldRow = (HtmlTableRow)tabInfo.FindControl(dr["FS_FIELD"].ToString());
+                    if (fieldRow != null)
+                    fieldRow.Style["display"] = "none";
                 }
                 else
                 {
-                    HtmlGenericControl c = (HtmlGenericControl)Page.FindControl(dr["FS_FIELD"].ToString());
-                    if (c!=null)
+                    HtmlGenericControl fieldControl = (HtmlGenericControl)Page.FindControl(dr["FS_FIELD"].ToString());
+                    if (fieldControl!=null)
                     {
-                        c.Visible = false;
+                        fieldControl.Visible = false;
                     }
 
                 }

@@ -468,20 +468,20 @@ public partial class SalesBehavior_ContractList : PageBase
     private string conditionstr(UserQuery uq)
     {
         //记录过滤
-        StringBuilder str = new StringBuilder();
+        StringBuilder where = new StringBuilder();
         // The clause starts with "and", so callers append it after their own WHERE.
-        str.Append(" and 1=1 ");
+        where.Append(" and 1=1 ");
 
         //频幕参数传递
         if (ViewState["qryFilter"] != null)
         {
-            str.Append(ViewState["qryFilter"].ToString());
+            where.Append(ViewState["qryFilter"].ToString());
         }
 
         #region 通用查询
         if (null != uq && !string.IsNullOrEmpty(uq.UQ_WhereString))
         {
-            str.Append(uq.UQ_WhereString);
+            where.Append(uq.UQ_WhereString);
         }
         #endregion
 
@@ -489,7 +489,7 @@ public partial class SalesBehavior_ContractList : PageBase
         // holds "0".
         if (hfLoad.Value == "0")
         {
-            str.Append(" and d.SRF_EMP_NO=N'" + UserInfo.EMP_EMP_NO + "'");
+            where.Append(" and d.SRF_EMP_NO=N'" + UserInfo.EMP_EMP_NO + "'");
         }
 
         bool canViewPeerReport = ViewState["ShowAll"].ToString() == "1";
@@ -497,10 +497,10 @@ public partial class SalesBehavior_ContractList : PageBase
         {
             // Without ShowAll, only rows related to the current employee through GetSRFEmpRel are
             // listed.
-            str.AppendFormat(" and dbo.GetSRFEmpRel(d.SRF_KEY,N'{0}')>0  ", UserInfo.EMP_EMP_NO);
+            where.AppendFormat(" and dbo.GetSRFEmpRel(d.SRF_KEY,N'{0}')>0  ", UserInfo.EMP_EMP_NO);
         }
 
-        return str.ToString();
+        return where.ToString();
     }
     #endregion
 

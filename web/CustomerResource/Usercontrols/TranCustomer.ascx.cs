@@ -176,13 +176,13 @@ public partial class CustomerResource_Usercontrols_TranCustomer : UserControlBas
         }
         if (rows !=null)
         {
-            DataTable temp = data.Copy();
-            temp.Rows.Clear();
+            DataTable selectedCusts = data.Copy();
+            selectedCusts.Rows.Clear();
             foreach (DataRow row in rows)
             {
-                temp.Rows.Add(row.ItemArray);
+                selectedCusts.Rows.Add(row.ItemArray);
             }
-            this.List = temp;
+            this.List = selectedCusts;
         }
         if (this.List != null) Server.Transfer("../CustomerManage/AssignMiddle.aspx?from=tran");
     }
