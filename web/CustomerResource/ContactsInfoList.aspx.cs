@@ -24,7 +24,7 @@ public partial class CustomerResource_ContactsInfoList : PageBase
 
     private SetWindowBL swbl = new SetWindowBL();
 
-    public int ModuleID = 10020;
+    public int ModuleID = (int)ConstantEnum.UserControl.CustomerContactsQuery;
 
     protected bool fromFg
     {

@@ -26,7 +26,7 @@ public partial class CustomerResource_CustInfoList : PageBase
     private SelectCondition condition = new SelectCondition();
     private SetWindowBL swbl = new SetWindowBL();
     //功能代號
-    public int ModuleID = 2;
+    public int ModuleID = (int)ConstantEnum.ModuleEnum.Customer;
     /// <summary>
     /// 來自待辦事項
     /// </summary>

@@ -23,7 +23,7 @@ public partial class CustomerResource_CustPublicList : PageBase, System.Web.Sess
     private CustBLL custbll = new CustBLL();
     private SelectCondition condition = new SelectCondition();
     private SetWindowBL swbl = new SetWindowBL();
-    public int ModuleID = 10090;
+    public int ModuleID = (int)ConstantEnum.UserControl.CUSTPUBLIC;
 
     /// <summary>
     /// 设置是否从WF过来，如果是，那么显示内容不分页

@@ -21,7 +21,7 @@ public partial class CustomerResource_ResourceAllocList : PageBase
 {
     private CustBLL custbll = new CustBLL();
 
-    public int ModuleID = 10030;
+    public int ModuleID = (int)ConstantEnum.UserControl.CUST_ALLOCATE;
 
 
     /// <summary>

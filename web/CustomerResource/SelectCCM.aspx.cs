@@ -13,7 +13,7 @@ using Lorrolio.CRMS.Entities.CustomerResource;
 
 public partial class CustomerResource_SelectCCM : PageBase
 {
-    public int ModuleID = 10020;
+    public int ModuleID = (int)ConstantEnum.UserControl.CustomerContactMan;
     public CustomerResource_SelectCCM()
     {
     }

@@ -21,7 +21,7 @@ public partial class CustomerResource_SelectCustomer : PageBase
     CustBLL custbll = new CustBLL();
     SetWindowBL swbl = new SetWindowBL();
 
-    public int ModuleID = 2;
+    public int ModuleID = (int)ConstantEnum.ModuleEnum.Customer;
 
     #region 关联ViewState
     public string Conditions

@@ -25,7 +25,7 @@ public partial class SalesBehavior_AppointmentList : PageBase
     AppointmentData Model = new AppointmentData();   // 查询    
     AppointmentBL ABL = new AppointmentBL();
 
-    public int ModuleID = 30030;    //module id
+    public int ModuleID = (int)ConstantEnum.UserControl.SalesBehaviorAppointment;    //module id
 
     protected bool fromFg
     {

@@ -30,7 +30,7 @@ public partial class SalesBehavior_ContractList : PageBase
     /// This key selects the saved searches, the custom search conditions and the hidden module
     /// field for this list.
     /// </summary>
-    public int ModuleID = 30080;
+    public int ModuleID = (int)ConstantEnum.UserControl.SALESBEHAVIOR_CONTRACT;
     #endregion
 
     #region Properties

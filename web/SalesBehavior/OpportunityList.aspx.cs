@@ -36,7 +36,7 @@ public class SalesBehavior_OpportunityList : PageBase
 
     private OpportunityBL OpporBLL = new OpportunityBL();
     private OpportunityData Model = new OpportunityData();
-    public int ModuleID = 30020;
+    public int ModuleID = (int)ConstantEnum.UserControl.SalesBehavior_Opportunity;
 
     public SalesBehavior_OpportunityList()
     {

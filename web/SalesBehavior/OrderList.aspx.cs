@@ -52,7 +52,7 @@ public partial class SalesBehavior_OrderList : PageBase
         }
         set { ViewState["FromFg"] = value;  }
     }
-    public int ModuleID = 30070;
+    public int ModuleID = (int)UserControl.new_orderlist;
   
     
     protected void Page_Load(object sender, EventArgs e)

@@ -16,7 +16,7 @@ using Lorrolio.CRMS.BLL.CustomerResource;
 
 public partial class SalesBehavior_QuotationSelect : PageBase
 {
-    public int ModuleID = 30060;
+    public int ModuleID = (int)ConstantEnum.UserControl.Quotation;
     /// <summary>
     /// 定义条件
     /// </summary>

@@ -29,7 +29,7 @@ public partial class SalesBehavior_SelectOrder : PageBase
         get { return Method.QueryStringToInt("FromAct") == 1; }
     }
 
-    public int ModuleID = 30070;
+    public int ModuleID = (int)ConstantEnum.UserControl.new_orderlist;
     /// <summary>
     /// 查询条件
     /// </summary>

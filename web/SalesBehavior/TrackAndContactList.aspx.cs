@@ -20,7 +20,7 @@ public partial class SalesBehavior_TrackAndContactList : PageBase
     /// <summary>
     /// 模块地址
     /// </summary>
-    public int ModuleID = 30040;
+    public int ModuleID = (int)ConstantEnum.UserControl.TrackContact;
     TrackContactData Model = new TrackContactData();
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -24,7 +24,7 @@ public partial class CustomerResource_CustExport : PageBase
     SetWindowBL swbl = new SetWindowBL();
 
 
-    public int ModuleID = 2;
+    public int ModuleID = (int)ConstantEnum.ModuleEnum.Customer;
 
     #region Session
 

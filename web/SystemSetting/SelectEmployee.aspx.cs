@@ -16,7 +16,7 @@ public partial class SystemSetting_SelectEmployee : PageBase
 
     #region 全局变量
     private EmployeeBL employeeBll = new EmployeeBL();
-    public int ModuleID = 90020;
+    public int ModuleID = (int)ConstantEnum.UserControl.EmployeeSetting;
     public string Conditions
     {
         get

@@ -64,7 +64,7 @@ public partial class SystemSetting_SelectEmployee_sub : PageBase
     private EmployeeBL employeeBll = new EmployeeBL();
 
     //模块编号
-    public int ModuleID = 90020;
+    public int ModuleID = (int)ConstantEnum.UserControl.EmployeeSetting;
 
     protected void Page_Load(object sender, EventArgs e)
     {

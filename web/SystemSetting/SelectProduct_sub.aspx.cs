@@ -28,7 +28,7 @@ public partial class SystemSetting_SelectProduct_sub : PageBase, System.Web.Sess
     /// <summary>
     /// 模組編號
     /// </summary>
-    public int ModuleID = 90030;
+    public int ModuleID = (int)ConstantEnum.UserControl.Select_ProductList;
 
     /// <summary>
     /// 是否單選產品
