@@ -22,7 +22,7 @@ using Lorrolio.CRMS.BLL.MarketAnalysis;
 
 public partial class CustomerResource_EditCustInfo : PageBase
 {
-    private int ProgID = 10010; //功能ID，对应权限表
+    private int ProgID = (int)ConstantEnum.UserControl.CustomerList; //功能ID，对应权限表
     private CustBLL custbll = new CustBLL();
     private CustOwnerBL cob = new CustOwnerBL();
     private Lorrolio.CRMS.BLL.SystemSetting.SysInfoBL sysInfoBl = new Lorrolio.CRMS.BLL.SystemSetting.SysInfoBL();

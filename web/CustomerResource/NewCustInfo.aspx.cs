@@ -14,7 +14,7 @@ using Lorrolio.CRMS.Entities.SystemSetting;
 
 public partial class CustomerResource_NewCustInfo : PageBase
 {
-    private int ProgID = 10010;
+    private int ProgID = (int)ConstantEnum.UserControl.CustomerList;
     private CustBLL custbll = new CustBLL();
     private SysInfoBL sysInfoBl = new SysInfoBL();
 

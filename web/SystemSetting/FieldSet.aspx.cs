@@ -13,7 +13,7 @@ public partial class SystemSetting_FieldSet : PageBase
     /// <summary>
     /// This fixed program ID selects which screen's field list this page edits.
     /// </summary>
-    private int ProgID = 10010;
+    private int ProgID = (int)ConstantEnum.UserControl.CustomerList;
 
     protected void Page_Load(object sender, EventArgs e)
     {

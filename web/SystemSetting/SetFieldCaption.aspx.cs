@@ -19,7 +19,7 @@ public partial class SystemSetting_SetFieldCaption : PageBase
     /// for the duplicate check on save.
     /// </summary>
     LanguageSetBA bll = new LanguageSetBA();
-    int ProgID = 10010;
+    int ProgID = (int)ConstantEnum.UserControl.CustomerList;
 
     protected void Page_Load(object sender, EventArgs e)
     {
