@@ -75,6 +75,12 @@ public partial class LoginPage : PageBase
                 EMPLOYEE user = new EMPLOYEE();
                 EmployeeBL userBLL = new EmployeeBL();
 
+                string clientIP = ((string)Context.Request.ServerVariables["REMOTE_ADDR"]).FixToString();
+                if (!string.IsNullOrEmpty(clientIP) && !new UserIPBL().IsAllowedIP(clientIP, userName))
+                {
+                    return;
+                }
+
                 if (userBLL.LoginUser(userName, userPwd, ref msg, ref user))
                 {
                     if (Response.Cookies["ServiceCookie"] != null)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
 using Lorrolio.CRMS.Common;
 using Xunit;
 
@@ -66,6 +67,36 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                     client.Post(new Dictionary<string, string> { { "ddlIPType", "1" }, { "txtIPStart", "127.0.0.2" }, { "txtIPEnd", "127.0.0.9" }, { "btnSave", "" } });
                     Assert.Contains("该资料已被删除！", client.Html);
                 }
+            }
+            finally
+            {
+                SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM USER_IP WHERE IP_USER_ID = N'admin'");
+            }
+        }
+
+        /// <summary>LoginPage's service login (servicefg=0, the password as its MD5 hash): its cookie names the employee
+        /// only from an address the user may log in from.</summary>
+        [Fact]
+        public void TheServiceLogin_KeepsToTheUsersAddresses()
+        {
+            Func<string> serviceCookie = () =>
+            {
+                using (HttpClient http = new HttpClient(new HttpClientHandler { UseCookies = false }))
+                {
+                    HttpResponseMessage response = http.GetAsync(new Uri(new Uri(site.BaseUrl), "LoginPage.aspx?servicefg=0&userName=admin&userPwd=21232F297A57A5A743894A0E4A801FC3")).Result;
+                    IEnumerable<string> cookies;
+                    return response.Headers.TryGetValues("Set-Cookie", out cookies) ? string.Join(";", cookies) : "";
+                }
+            };
+            SqlHelper.GetInstance().ExecuteNonquery("DELETE FROM USER_IP WHERE IP_USER_ID = N'admin'");
+            try
+            {
+                Assert.Contains("ServiceCookie=1", serviceCookie());
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    New(client, "0", "10.0.0.1");
+                }
+                Assert.DoesNotContain("ServiceCookie", serviceCookie());
             }
             finally
             {
