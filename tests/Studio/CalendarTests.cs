@@ -105,5 +105,23 @@ namespace Lorrolio.CRMS.Tests.Studio
                 Assert.DoesNotContain("value=\"Rights check\"", client.Html);
             });
         }
+
+        [Fact]
+        public void TheDetailOfAnotherEmployeesEntry_IsRefusedWithTheCodesMessage()
+        {
+            string key = null;
+            SystemSetting.GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 60040, "11100000" } }, (user, login) =>
+            {
+                Add(user, 2031, 5, 6, "09", "Own note", "Kept to himself");
+                user.Get("Studio/MyCalendar/CalendarList.aspx?year=2031&month=5&day=6");
+                key = Key(user.Html, "Own note");
+            });
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("Studio/MyCalendar/MyCalendarDetail.aspx?id=" + key);
+                Assert.Contains("alert('" + ResourceManager.Resource.GetString("SYSTEM_PERMISSION_HAVENOT") + "')", client.Html);
+                Assert.DoesNotContain("Kept to himself", client.Html);
+            }
+        }
     }
 }

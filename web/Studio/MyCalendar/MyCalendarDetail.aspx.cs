@@ -42,6 +42,12 @@ public partial class Studio_MyCalendar_MyCalendarDetail : PageBase
 		myCalendarData = mycalendar.GetRealByCalendarId(id);
 
 		DataRow dr = myCalendarData.Tables["MY_CALENDAR"].Rows[0];
+		if (dr["MC_EMP_NO"].ToString().Trim() != this.UserInfo.EmployeeID.Trim())
+		{
+			this.DisplayClientMessageByKey("SYSTEM_PERMISSION_HAVENOT");
+			this.Page.RegisterStartupScript("colse", "<script lanuage=javascript>window.close();</script>");
+			return;
+		}
 
 		this.lblCalendarDate.Text = dr["MC_DT"].ToString();
 		this.lblTitle.Text = dr["MC_TITLE"].ToString();
