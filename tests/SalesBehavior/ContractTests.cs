@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using System.Net.Http;
+using System.Reflection;
+using System.Text;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Tests.CustomerResource;
@@ -190,6 +194,23 @@ namespace Lorrolio.CRMS.Tests.SalesBehavior
                 client.Post(new Dictionary<string, string> { { box, "on" }, { "btnDel", "删除" } });
                 Assert.DoesNotContain("600.00", Grid(client.Html, "gvRemit"));
                 Assert.Equal(0, Rows("SELECT SCR_KEY FROM SALES_CONT_REMIT WHERE SCR_SC_NO = N'" + no + "'").Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void AnAttachmentNamedAsAServerPage_IsNotStored()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get(Info + "?op=new&key=");
+                HttpClient http = (HttpClient)typeof(WebFormsClient).GetField("http", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(client);
+                string html = Studio.SchemeAttachmentTests.Post(http, client.Location.ToString(), client.Html, new Dictionary<string, string> { { "btnUpload", "上传" } },
+                    "x.txt", Encoding.UTF8.GetBytes("terms"), "RelatedFile");
+                Assert.Contains("x.txt", Grid(html, "gvContractAttachment"));
+                html = Studio.SchemeAttachmentTests.Post(http, client.Location.ToString(), html, new Dictionary<string, string> { { "btnUpload", "上传" } },
+                    "x.aspx", Encoding.UTF8.GetBytes("<%@ Page Language=\"C#\" %>"), "RelatedFile");
+                Assert.DoesNotContain("x.aspx", Grid(html, "gvContractAttachment"));
+                Assert.Empty(Directory.GetFiles(Path.Combine(SiteFixture.Root, "web", "UploadFiles", "ContractTerms"), "*.aspx"));
             }
         }
     }

@@ -1815,6 +1815,10 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
                         }
 
                     }
+                    if (IsBlockedExtension(Path.GetExtension(tempFileName)))
+                    {
+                        return;
+                    }
 
                     tempFileName = base.UserInfo.EMP_EMP_NO + "_" + System.Guid.NewGuid().ToString() + Path.GetExtension(tempFileName);
 
@@ -1850,6 +1854,14 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
         {
             Lorrolio.CRMS.Common.LogHelper.WriteExceptionLog(ex);
         }
+    }
+
+    //服务器可执行的扩展名不允许上传
+    private static bool IsBlockedExtension(string ext)
+    {
+        string[] blocked = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".asa", ".axd", ".cer", ".cshtml", ".vbhtml", ".config", ".master", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".cs", ".vb", ".dll", ".exe", ".bat", ".cmd", ".com", ".php", ".jsp", ".pl", ".cgi", ".htr", ".idc", ".xamlx", ".ps1", ".vbs", ".wsf" };
+        ext = (ext ?? "").Trim().TrimEnd('.', ' ').ToLowerInvariant();
+        return ext.IndexOf(':') >= 0 || Array.IndexOf(blocked, ext) >= 0;
     }
 
     /// <summary>
