@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.IO;
 using System.Text.RegularExpressions;
 using Lorrolio.CRMS.Common;
 using Xunit;
@@ -68,6 +69,33 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 grid = Grid(client.Html);
                 Assert.Contains(phone + "1", grid);
                 Assert.DoesNotContain(phone + "2", grid);
+            }
+        }
+
+        [Fact]
+        public void APostedFilePathOutsideTheRecordingsFolder_IsNotDeleted()
+        {
+            string name = "录" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string outside = Path.Combine(SiteFixture.Root, "web", "UploadFiles", name + ".wav");
+            File.WriteAllText(outside, "kept");
+            try
+            {
+                using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+                {
+                    string key = CreateCustomerTests.NewCustomer(client, name, "0755-42");
+                    NewRecording(key, "07557654321", Path.Combine(SiteFixture.Root, "web", "UploadFiles", "Recording", name + ".wav"));
+                    client.Get("CustomerResource/RecordList.aspx");
+                    client.Post(new Dictionary<string, string> { { "txtCustName", name }, { "btSearch", "查询" } });
+                    string grid = Grid(client.Html);
+                    client.Post(new Dictionary<string, string> { { Regex.Match(grid, "name=\"([^\"]*chkSelect)\"").Groups[1].Value, "on" },
+                        { Regex.Match(grid, "name=\"([^\"]*RE_FILE_PATH)\"").Groups[1].Value, outside }, { "btnDeleteLog", "删除" } });
+                    Assert.DoesNotContain(name, Grid(client.Html));
+                    Assert.True(File.Exists(outside));
+                }
+            }
+            finally
+            {
+                File.Delete(outside);
             }
         }
     }

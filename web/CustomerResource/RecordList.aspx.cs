@@ -13,6 +13,9 @@ using Lorrolio.CRMS.Common;
 using Lorrolio.CRMS.Entities;
 using Lorrolio.CRMS.Common.Controls;
 using Lorrolio.CRMS.BLL.CustomerResource;
+using Lorrolio.CRMS.BLL.SystemSetting;
+using Lorrolio.CRMS.Entities.CustomerResource;
+using Lorrolio.CRMS.Entities.SystemSetting;
 using System.IO;
 using ValraLix;
 
@@ -277,7 +280,14 @@ public partial class CustomerResource_RecordList : global::PageBase
                     {
                         try
                         {
-                            File.Delete(HidFile.Value);
+                            //只删除录音目录内的文件
+                            SysInfo sysInfo = new SysInfoBL().Select(SysInfoEnum.RecordingPath);
+                            string folder = Path.GetFullPath(Method.GetRecordingPath(sysInfo != null && !string.IsNullOrEmpty(sysInfo.Sys_Value) ? sysInfo.Sys_Value : Server.MapPath(UploadPath + "/Recording")))
+                                .TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                            if (Path.GetFullPath(HidFile.Value).StartsWith(folder, StringComparison.OrdinalIgnoreCase))
+                            {
+                                File.Delete(HidFile.Value);
+                            }
                         }
                         catch (Exception ex)
                         {
