@@ -668,7 +668,7 @@ public class AutoCompleteAsyn
     //客户名称联想
     private string GetCustName(string words)
     {
-        string where = " CUS_NM_LINE like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%' " + this.Condition;
+        string where = " CUS_NM_LINE like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%' ";
 
         System.Data.DataTable dt = new System.Data.DataTable();
         dt = new PageBase().GetCustListByAuth(where, " top 10 ", "");
@@ -735,7 +735,7 @@ public class AutoCompleteAsyn
     //员工姓名联想
     private string GetEmpName(string words)
     {
-        string where = " EMP_NAME like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%' " + this.Condition;
+        string where = " EMP_NAME like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%' ";
         System.Data.DataTable dt = new System.Data.DataTable();
         EmployeeBL bll = new EmployeeBL();
         dt = bll.GetListForautocomplete(where, 10);
@@ -752,7 +752,7 @@ public class AutoCompleteAsyn
     //产品编号  联想
     private string GetProductInfo(string words)
     {
-        string where = " AND PROD_PROD_NO like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%' " + this.Condition;
+        string where = " AND PROD_PROD_NO like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%' ";
         ProductListBL bll = new ProductListBL();
         System.Data.DataTable dt = new System.Data.DataTable();
         dt = bll.GetProductList(where, " top 10 ", "ORDER BY PROD_PROD_NO");
@@ -762,7 +762,7 @@ public class AutoCompleteAsyn
     //产品名称  联想
     private string GetProductInfoByName(string words)
     {
-        string where = " AND PROD_NAME like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%' " + this.Condition;
+        string where = " AND PROD_NAME like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%' ";
         ProductListBL bll = new ProductListBL();
         System.Data.DataTable dt = new System.Data.DataTable();
         dt = bll.GetProductList(where, " top 10 ", "ORDER BY PROD_NAME");
@@ -1133,7 +1133,7 @@ public class AutoCompleteAsyn
         string where = string.Empty;
         string lanID = System.Threading.Thread.CurrentThread.CurrentCulture.LCID.ToString();
 
-        where = " Lan_ID=N'" + lanID + "' AND Lan_Value like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%'" + this.Condition;
+        where = " Lan_ID=N'" + lanID + "' AND Lan_Value like N'" + Method.FilterSql(words).TrimEnd(" ".ToCharArray()) + "%'";
         DataTable dt = DictionaryHelper.GetCitiesListByName(where, " TOP 10 ", "PY_CODE");
         return datasource(dt, "Lan_Value", "CITY_ID");
     }

@@ -47,5 +47,18 @@ namespace Lorrolio.CRMS.Tests.Common
                 Assert.Equal(cust, Convert.ToString(SqlHelper.GetInstance().ExecuteScalar("SELECT ADV_CUST_KEY FROM ADVISORIES WHERE ADV_PRO_SUMMAR = N'" + name + "咨询'")));
             }
         }
+
+        [Fact]
+        public void NameLists_TakeNoSqlFromTheRequestsCondition()
+        {
+            string name = "条" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = CustomerCardTests.NewCustomer(client, name, "张" + name, "81000042");
+                string condition = "&condition=" + Uri.EscapeDataString(" AND 1=0");
+                Assert.Contains("\"itemid\":\"" + cust + "\"", client.Get("AutoCompleteAsyn.aspx?type=GetCustName&words=" + Uri.EscapeDataString(name) + condition));
+                Assert.Contains("\"text\":\"admin\"", client.Get("AutoCompleteAsyn.aspx?type=GetEmpName&words=adm" + condition));
+            }
+        }
     }
 }
