@@ -882,7 +882,7 @@ public class AutoCompleteAsyn
     {
         string result = "0";
         CustBLL bll = new CustBLL();
-        if (bll.CheckPhoneExists(words.Trim(), this.Condition))
+        if (bll.CheckPhoneExists(words.Trim(), ""))
         {
             result = "1";
         }
@@ -903,7 +903,7 @@ public class AutoCompleteAsyn
     {
         string result = "0";
         CustContactManBLL bll = new CustContactManBLL();
-        if (bll.CheckPhoneExists(words.Trim(), this.Condition))
+        if (bll.CheckPhoneExists(words.Trim(), ""))
         {
             result = "1";
         }
@@ -924,7 +924,7 @@ public class AutoCompleteAsyn
     {
         string result = "0";
         CustPhonesBLL bll = new CustPhonesBLL();
-        if (bll.CheckPhoneExists(Method.FixToInt(words), this.Condition))
+        if (bll.CheckPhoneExists(Method.FixToInt(words), ""))
         {
             result = "1";
         }
@@ -945,7 +945,7 @@ public class AutoCompleteAsyn
     {
         string result = "0";
         CustContactManPhoneBL bll = new CustContactManPhoneBL();
-        if (bll.CheckContactManPhoneExists(Method.FixToInt(words), this.Condition))
+        if (bll.CheckContactManPhoneExists(Method.FixToInt(words), ""))
         {
             result = "1";
         }
@@ -1161,7 +1161,7 @@ public class AutoCompleteAsyn
     //检查城市是否合法
     private string CheckCity(string words)
     {
-        return FormatValue(DictionaryHelper.ExistCityName(System.Threading.Thread.CurrentThread.CurrentCulture.LCID, words, Condition));
+        return FormatValue(DictionaryHelper.ExistCityName(System.Threading.Thread.CurrentThread.CurrentCulture.LCID, words, ""));
     }
 
     /// <summary>
@@ -1174,7 +1174,7 @@ public class AutoCompleteAsyn
         StringBuilder SbResult = new StringBuilder();
         if (words.Trim() != "")
         {
-            string CityExists = DictionaryHelper.ExistsCityInCondition(Method.FixToInt(words),this.Condition);
+            string CityExists = DictionaryHelper.ExistsCityInCondition(Method.FixToInt(words),"");
             SbResult.Append("{CITY_EXISTS:\"" + CityExists + "\"}");
         }
 

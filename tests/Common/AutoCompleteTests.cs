@@ -60,5 +60,17 @@ namespace Lorrolio.CRMS.Tests.Common
                 Assert.Contains("\"text\":\"admin\"", client.Get("AutoCompleteAsyn.aspx?type=GetEmpName&words=adm" + condition));
             }
         }
+
+        [Fact]
+        public void PhoneCheck_TakesNoSqlFromTheRequestsCondition()
+        {
+            string name = "话" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string tel = "8" + new Random().Next(1000000, 9999999);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                CustomerCardTests.NewCustomer(client, name, "张" + name, tel);
+                Assert.Contains("value:\"1\"", client.Get("AutoCompleteAsyn.aspx?type=CheckCustPhoneExists&words=" + tel + "&condition=" + Uri.EscapeDataString(" AND 1=0")));
+            }
+        }
     }
 }
