@@ -50,5 +50,12 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains("自动编号配置更新成功", client.Html);
             }
         }
+
+        [Fact]
+        public void AUserWithoutTheUpdateRight_CannotStartAnEdit()
+        {
+            GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 70040, "11000000" } }, (user, login) =>
+                Assert.Matches("name=\"" + Regex.Escape(P) + "btnUpdate\"[^>]*disabled=\"disabled\"", user.Get(Page)));
+        }
     }
 }

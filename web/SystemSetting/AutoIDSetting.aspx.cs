@@ -25,7 +25,7 @@ public class SystemSetting_AutoIDSetting : PageBase
             this.AuthorizationReview(Lorrolio.CRMS.Common.Function.SystemSetting自动编号配置);
             AutoIDSetting(); //初始化编号配置
             HideButton();
-            btnUpdate.Enabled = Lorrolio.CRMS.Common.Authorization.Validate(this.User_ID, Lorrolio.CRMS.Common.Function.SystemSetting自动编号配置, Lorrolio.CRMS.Common.Operate.查询);
+            btnUpdate.Enabled = Lorrolio.CRMS.Common.Authorization.Validate(this.User_ID, Lorrolio.CRMS.Common.Function.SystemSetting自动编号配置, Lorrolio.CRMS.Common.Operate.CRMS_UPDATE);
 
         }
     }
