@@ -130,5 +130,17 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
                 Assert.Contains("PTC-ordered", html);
             }
         }
+
+        [Fact]
+        public void Update_OpensReadOnlyForAUserWithoutTheEditRight()
+        {
+            string no = NewProduct(site.BaseUrl, "PTD-" + Guid.NewGuid().ToString("N").Substring(0, 6), "1");
+            Lorrolio.CRMS.Tests.SystemSetting.GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 40060, "11000000" } }, (user, login) =>
+            {
+                string html = user.Get(Create + "?Type=UPDATE&ProdCD=" + no);
+                Assert.Contains("name=\"txtProdName\" disabled=\"disabled\"", html);
+                Assert.DoesNotContain("name=\"btnAdd\"", html);
+            });
+        }
     }
 }

@@ -122,7 +122,7 @@ using Lorrolio.CRMS.BLL.SystemSetting;
             imgProd.Src = ("~/MarketAnalysis/Product/ProdPicture.aspx?ProdCD=" + prodCD);
             imgProd.Alt = this.txtProdName.Text.ToString();
             this.txtProdDefault.Text = dtProductInfo.Rows[0]["PROD_DEFAULT"].ToString();
-            if (Request["Type"].ToString() == "UPDATE")
+            if (Request["Type"].ToString() == "UPDATE" && Authorization.Validate(UserInfo.UserID, Function.ProductInfo, Operate.Edit))
             {
                 ViewState["optType"] = "UPDATE";
             }
