@@ -86,5 +86,19 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Equal(count, Codes(client.Post(new Dictionary<string, string> { { "sdCustResource$btnDelete", "删除" } })).Length);
             }
         }
+
+        [Fact]
+        public void AUserWithoutTheUpdateRight_SeesTheEditButtonsDisabled()
+        {
+            GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 70050, "11000000" } }, (user, login) =>
+            {
+                string html = user.Get("SystemSetting/SystemDescrption.aspx");
+                string type = Regex.Match(html, "__doPostBack\\(&#39;(sdCustResource\\$gvTypeList\\$ctl\\d+\\$lbtnType)&#39;").Groups[1].Value;
+                html = user.Post(new Dictionary<string, string> { { "__EVENTTARGET", type } });
+                Assert.NotEmpty(Codes(html));
+                Assert.Contains("images/disedit.png", html);
+                Assert.DoesNotContain("images/edit.png", html);
+            });
+        }
     }
 }

@@ -175,7 +175,7 @@ public partial class UserControls_SystemDictionary : UserControlBase
             this.btnDelete.Enabled = Authorization.Validate(User_ID, Function.XT_SYSD_YCZDWH, Operate.DELETE);
             // Stored in ViewState so RowDataBound can read it on every later postback. Without it
             // the edit buttons would stay enabled.
-            this.ViewState["Edit"] = Authorization.Validate(User_ID, Function.XT_SYSD_YCZDWH, Operate.LIST);
+            this.ViewState["Edit"] = Authorization.Validate(User_ID, Function.XT_SYSD_YCZDWH, Operate.UPDATE);
         }
     }
     //编辑
