@@ -48,5 +48,16 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 SqlHelper.GetInstance().ExecuteNonquery("UPDATE SYS_INFO SET SYS_VALUE = N'1' WHERE SYS_ID = 25");
             }
         }
+
+        [Fact]
+        public void AUserWithoutTheUpdateRight_SeesNoEditButton()
+        {
+            GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 90210, "11000000" } }, (user, login) =>
+            {
+                string html = user.Get("SystemSetting/RepeatedRecordSetting.aspx");
+                Assert.Contains("name=\"cbNotAllow\"", html);
+                Assert.DoesNotContain("name=\"btnUpdate\"", html);
+            });
+        }
     }
 }

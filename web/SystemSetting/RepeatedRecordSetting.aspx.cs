@@ -25,7 +25,7 @@ public partial class SystemSetting_RepeatedRecordSetting : PageBase
             cbNotAllow.Enabled = false;
             btnSave.Enabled = false;
             btnCancel.Visible = false;
-            btnSave.Visible = btnUpdate.Visible = Authorization.Validate(this.UserInfo.USER_ID, ConstantEnum.UserControl.KYREPEATEDSERTTING, ConstantEnum.Operate.BROWSE);
+            btnSave.Visible = btnUpdate.Visible = Authorization.Validate(this.UserInfo.USER_ID, ConstantEnum.UserControl.KYREPEATEDSERTTING, ConstantEnum.Operate.Update);
         }
     }
     protected void btnSave_Click(object sender, EventArgs e)
