@@ -57,7 +57,7 @@ namespace Lorrolio.CRMS.Common
         修改=Update,
         删除=Delete,
         显示=Read,
-        // The names the settings user controls use.
+        // The names the settings user controls use (CREATE and VIEW; no screen uses LIST).
         CREATE=Create,
         VIEW=Read,
         LIST=Search,
@@ -80,7 +80,7 @@ namespace Lorrolio.CRMS.Common
         Audit=Approve,
         REJECT_SP=Check,
         APPROVE_SP=Approve,
-        // The name the auto-number settings use.
+        // The name the customer merge and the server settings use.
         查询=Search,
         // The name the settings pages use.
         CRMS_UPDATE=Update
