@@ -78,11 +78,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains("return CheckEmailExist(&#39;0&#39;,&#39;txtEmail&#39;", client.Html);
                 Assert.Contains("var owner = '" + ccm + "';", client.Html);
                 Assert.Contains("AutoCompleteAsyn.aspx?type=checkccmmoreemailexists&words=\" + key", client.Html);
-                Assert.Contains("\" AND CCE_EmailAddress = N'\" + email + \"' AND CCE_CCM_KEY = N'\" + owner + \"'\"", client.Html);
+                Assert.Contains("encodeURIComponent(owner + \",\" + email)", client.Html);
                 foreach (string[] mail in new[] { new[] { "a", "1" }, new[] { "b", "0" } })
                 {
                     client.Get("AutoCompleteAsyn.aspx?type=checkccmmoreemailexists&words=0&condition="
-                        + Uri.EscapeDataString(" AND CCE_EmailAddress = N'" + mail[0] + "@" + name + ".cn' AND CCE_CCM_KEY = N'" + ccm + "'"));
+                        + Uri.EscapeDataString(ccm + "," + mail[0] + "@" + name + ".cn"));
                     Assert.Equal("({value:\"" + mail[1] + "\"})", client.Html);
                 }
             }

@@ -65,11 +65,11 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 client.Get("CustomerResource/CustEmailInfo.aspx?op=1&CustKey=" + key);
                 Assert.Contains("return CheckEmailExist(&#39;0&#39;,&#39;txtEmail&#39;", client.Html);
                 Assert.Contains("var owner = '" + key + "';", client.Html);
-                Assert.Contains("\" AND CE_EmailAddress = N'\" + email + \"' AND CE_CUST_KEY = N'\" + owner + \"'\"", client.Html);
+                Assert.Contains("encodeURIComponent(owner + \",\" + email)", client.Html);
                 foreach (string[] mail in new[] { new[] { "a", "1" }, new[] { "b", "0" } })
                 {
                     client.Get("AutoCompleteAsyn.aspx?type=checkcustmoreemailexists&words=0&condition="
-                        + Uri.EscapeDataString(" AND CE_EmailAddress = N'" + mail[0] + "@" + name + ".cn' AND CE_CUST_KEY = N'" + key + "'"));
+                        + Uri.EscapeDataString(key + "," + mail[0] + "@" + name + ".cn"));
                     Assert.Equal("({value:\"" + mail[1] + "\"})", client.Html);
                 }
             }

@@ -8,13 +8,13 @@
 <body>
     <form id="form1" runat="server">
         <script type="text/javascript">
-            // 保存前向 AutoCompleteAsyn 查同一客户/联系人 (owner) 在本记录 (key) 以外是否已有此 Email (checkcustmoreemailexists)：已有则提示 (warning)，不保存
+            // 保存前向 AutoCompleteAsyn 查同一客户/联系人 (owner) 在本记录 (key) 以外是否已有此 Email (condition 为 "owner,Email"; checkcustmoreemailexists)：已有则提示 (warning)，不保存
             function CheckEmailExist(key, emailId, warning, addId) {
-                var email = document.getElementById(emailId).value.replace(/^\s+|\s+$/g, '').replace(/'/g, "''");
-                var owner = '<%= HttpUtility.JavaScriptStringEncode((Request.QueryString["CustKey"] ?? "").Replace("'", "''")) %>';
+                var email = document.getElementById(emailId).value.replace(/^\s+|\s+$/g, '');
+                var owner = '<%= HttpUtility.JavaScriptStringEncode(Request.QueryString["CustKey"] ?? "") %>';
                 var xhr = new XMLHttpRequest();
                 xhr.open("GET", "../AutoCompleteAsyn.aspx?type=checkcustmoreemailexists&words=" + key + "&condition="
-                    + encodeURIComponent(" AND CE_EmailAddress = N'" + email + "' AND CE_CUST_KEY = N'" + owner + "'"), false);
+                    + encodeURIComponent(owner + "," + email), false);
                 xhr.send(null);
                 if (eval(xhr.responseText).value == "1") { alert(warning); return false; }
                 return true;

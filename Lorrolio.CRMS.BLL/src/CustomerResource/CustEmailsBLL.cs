@@ -13,11 +13,12 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         private readonly CustEmailsDAL dal = new CustEmailsDAL();
 
         /// <summary>
-        /// 除编号为 key 的记录外，是否有符合条件 strWhere 的记录
+        /// 除编号为 key 的记录外，客户是否已有此 Email；condition 为 "客户键值,Email"
         /// </summary>
-        public bool CheckEmailExists(int key, string strWhere)
+        public bool CheckEmailExists(int key, string condition)
         {
-            return dal.CheckEmailExists(key, strWhere);
+            string[] values = (condition ?? string.Empty).Split(new[] { ',' }, 2);
+            return values.Length == 2 && dal.CheckEmailExists(key, values[0], values[1]);
         }
         public bool Add(CUST_Emails model)
         {

@@ -14,13 +14,14 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         private static SqlHelper database = SqlHelper.GetInstance();
 
         /// <summary>
-        /// 除编号为 key 的记录外，是否有符合条件的记录；strWhere 为调用方拼好的条件 (如 " AND ...")
+        /// 除编号为 key 的记录外，联系人 ownerKey 是否已有 Email email
         /// </summary>
-        public bool CheckEmailExists(int key, string strWhere)
+        public bool CheckEmailExists(int key, string ownerKey, string email)
         {
-            string sql = "SELECT COUNT(1) FROM CCM_EMAILS WHERE CCE_KEY <> @CCE_KEY " + strWhere;
+            string sql = "SELECT COUNT(1) FROM CCM_EMAILS WHERE CCE_KEY <> @CCE_KEY AND CCE_EmailAddress = @CCE_EmailAddress AND CCE_CCM_KEY = @CCE_CCM_KEY";
             DataTable dt = null;
-            database.LoadData(CommandType.Text, sql, ref dt, SqlHelperExtensions.Param("@CCE_KEY", key));
+            database.LoadData(CommandType.Text, sql, ref dt, SqlHelperExtensions.Param("@CCE_KEY", key),
+                SqlHelperExtensions.Param("@CCE_EmailAddress", email), SqlHelperExtensions.Param("@CCE_CCM_KEY", ownerKey));
             return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
     

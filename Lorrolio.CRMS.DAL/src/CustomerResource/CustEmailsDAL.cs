@@ -14,13 +14,14 @@ namespace Lorrolio.CRMS.DAL.CustomerResource
         private static SqlHelper database = SqlHelper.GetInstance();
 
         /// <summary>
-        /// 除编号为 key 的记录外，是否有符合条件的记录；strWhere 为调用方拼好的条件 (如 " AND ...")
+        /// 除编号为 key 的记录外，客户 ownerKey 是否已有 Email email
         /// </summary>
-        public bool CheckEmailExists(int key, string strWhere)
+        public bool CheckEmailExists(int key, string ownerKey, string email)
         {
-            string sql = "SELECT COUNT(1) FROM CUST_EMAILS WHERE CE_KEY <> @CE_KEY " + strWhere;
+            string sql = "SELECT COUNT(1) FROM CUST_EMAILS WHERE CE_KEY <> @CE_KEY AND CE_EmailAddress = @CE_EmailAddress AND CE_CUST_KEY = @CE_CUST_KEY";
             DataTable dt = null;
-            database.LoadData(CommandType.Text, sql, ref dt, SqlHelperExtensions.Param("@CE_KEY", key));
+            database.LoadData(CommandType.Text, sql, ref dt, SqlHelperExtensions.Param("@CE_KEY", key),
+                SqlHelperExtensions.Param("@CE_EmailAddress", email), SqlHelperExtensions.Param("@CE_CUST_KEY", ownerKey));
             return dt != null && dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
         }
         /// <summary>
