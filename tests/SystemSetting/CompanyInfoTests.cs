@@ -94,5 +94,12 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.DoesNotContain("021-5559999", http.GetStringAsync("SystemSetting/companyInfoSet.aspx").Result);
             }
         }
+
+        [Fact]
+        public void AUserWithoutTheUpdateRight_CannotStartAnEdit()
+        {
+            GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 70070, "11000000" } }, (user, login) =>
+                Assert.Matches("name=\"but_alter\"[^>]*disabled=\"disabled\"", user.Get("SystemSetting/companyInfoSet.aspx")));
+        }
     }
 }

@@ -40,7 +40,7 @@ public class SystemSetting_companyInfoSet : PageBase
 
             this.AuthorizationReview(Function.SystemSetting服务器设置); ///权限验证
 
-            but_alter.Enabled = Authorization.Validate(User_ID, Function.SystemSetting服务器设置, Operate.查询);
+            but_alter.Enabled = Authorization.Validate(User_ID, Function.SystemSetting服务器设置, Operate.CRMS_UPDATE);
             servr_NO.Visible = false;
             servr_NOs.Visible = false;
 

@@ -80,7 +80,7 @@ namespace Lorrolio.CRMS.Common
         Audit=Approve,
         REJECT_SP=Check,
         APPROVE_SP=Approve,
-        // The name the customer merge and the server settings use.
+        // The name the customer merge uses.
         查询=Search,
         // The name the settings pages use.
         CRMS_UPDATE=Update
