@@ -77,5 +77,18 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Equal(0, System.Convert.ToInt32(Scalar("SELECT COUNT(1) FROM DEPT WHERE DEPT_NAME = N'DS-测试'")));
             }
         }
+
+        [Fact]
+        public void AUserWithoutTheUpdateRight_CannotChangeADepartment()
+        {
+            GroupRightsTests.AsUserWith(site.BaseUrl, new Dictionary<int, string> { { 90140, "11000000" } }, (user, login) =>
+            {
+                user.Get(Page);
+                string html = Select(user, "总部");
+                Assert.Contains("readonly=\"ReadOnly\" name=\"txtDeptName\"", html);
+                Assert.DoesNotContain("name=\"btnSave\"", html);
+                Assert.DoesNotContain("name=\"btnAdd\"", html);
+            });
+        }
     }
 }

@@ -67,9 +67,9 @@ public partial class SystemSetting_DepartmentSet : PageBase
             InitDetail();
             btnNew_Up.Visible = btnNew.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.ADD);
             btnDelete_Up.Visible = btnDelete.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.DELETE);
-            btnSave_Up.Visible = btnSave.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.BROWSE);
-            btnAdd.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.BROWSE);
-            btnEmpDelete.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.BROWSE);
+            btnSave_Up.Visible = btnSave.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.Update);
+            btnAdd.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.Update);
+            btnEmpDelete.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.Update);
             ShowModalDialog2(btnAdd, "COMMON_LABEL_EMP_SELECT", "SystemSetting/SelectEmployee.aspx?SearchType=SINGLE", 863, 650, true);
 
             btnEmpDelete.Attributes["onclick"] = "return ShowConfirm('GrvPrin','" + GetMutillanguageForScript("COMMON_Message_Delete_Confirm") + "','"
@@ -286,7 +286,7 @@ public partial class SystemSetting_DepartmentSet : PageBase
     }
     protected void tvGroupList_SelectedNodeChanged(object sender, EventArgs e)
     {
-        btnSave_Up.Visible = btnSave.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.BROWSE);
+        btnSave_Up.Visible = btnSave.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.Update);
         leaders = null;
         Editleaders = null;
         HiddenFields();
@@ -431,7 +431,7 @@ public partial class SystemSetting_DepartmentSet : PageBase
                 lblMsg.Text = GetMutillanguage("COMMON_Message_New_Failed");
             }
             btnDelete_Up.Enabled = btnDelete.Enabled = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.DELETE);
-            btnSave_Up.Visible = btnSave.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.BROWSE);
+            btnSave_Up.Visible = btnSave.Visible = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.Update);
         }
         else
         {
@@ -481,7 +481,7 @@ public partial class SystemSetting_DepartmentSet : PageBase
 
     private void AuthorizationControl()
     {
-        bool result = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.BROWSE);
+        bool result = Authorization.Validate(UserInfo.USER_ID, ConstantEnum.UserControl.KYDEPTSET, ConstantEnum.Operate.Update);
         if (!result)
         {
             txtDeptName.ReadOnly = true;
