@@ -337,7 +337,7 @@ public class AutoCompleteAsyn
 
     private string _conditon = "";
     /// <summary>
-    /// sql where 条件
+    /// 请求所带的条件 (condition)，各检查取其值，不拼入 SQL
     /// </summary>
     public string Condition
     {

@@ -1856,14 +1856,6 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
         }
     }
 
-    //服务器可执行的扩展名不允许上传
-    private static bool IsBlockedExtension(string ext)
-    {
-        string[] blocked = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".asa", ".axd", ".cer", ".cshtml", ".vbhtml", ".config", ".master", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".cs", ".vb", ".dll", ".exe", ".bat", ".cmd", ".com", ".php", ".jsp", ".pl", ".cgi", ".htr", ".idc", ".xamlx", ".ps1", ".vbs", ".wsf" };
-        ext = (ext ?? "").Trim().TrimEnd('.', ' ').ToLowerInvariant();
-        return ext.IndexOf(':') >= 0 || Array.IndexOf(blocked, ext) >= 0;
-    }
-
     /// <summary>
     /// 更新文件浏览控件
     /// </summary>

@@ -17,7 +17,7 @@ namespace Lorrolio.CRMS.BLL.CustomerResource
         /// </summary>
         public bool CheckEmailExists(int key, string condition)
         {
-            string[] values = (condition ?? string.Empty).Split(new[] { ',' }, 2);
+            string[] values = condition.Split(new[] { ',' }, 2);
             return values.Length == 2 && dal.CheckEmailExists(key, values[0], values[1]);
         }
         public bool Add(CUST_Emails model)
