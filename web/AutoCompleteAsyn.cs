@@ -1268,7 +1268,7 @@ public class AutoCompleteAsyn
         }
         CustNameKey = CustNameKey.Replace(" ", "");
 
-        ilngTable = custBll.GetList("CUS_NAME_KEY=N'" + CustNameKey.Replace("'", "''") + "'"+ this._conditon, "TOP 4", "");
+        ilngTable = custBll.GetList("CUS_NAME_KEY=N'" + CustNameKey.Replace("'", "''") + "'", "TOP 4", "");
         {
             string strMsg = "";
             {

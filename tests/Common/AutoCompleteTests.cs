@@ -58,6 +58,7 @@ namespace Lorrolio.CRMS.Tests.Common
                 string condition = "&condition=" + Uri.EscapeDataString(" AND 1=0");
                 Assert.Contains("\"itemid\":\"" + cust + "\"", client.Get("AutoCompleteAsyn.aspx?type=GetCustName&words=" + Uri.EscapeDataString(name) + condition));
                 Assert.Contains("\"text\":\"admin\"", client.Get("AutoCompleteAsyn.aspx?type=GetEmpName&words=adm" + condition));
+                Assert.Contains("Msg:\"1. " + name + "\\r\\n\"", client.Get("AutoCompleteAsyn.aspx?type=GetSameCustName&words=" + Uri.EscapeDataString(name) + condition));
             }
         }
 
