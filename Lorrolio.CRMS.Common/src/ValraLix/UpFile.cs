@@ -150,6 +150,13 @@ public enum type_Mode
 							return;
 						}
 					}
+					//服务器可执行的文件 (如 aspx) 不论是否指定了类型都不允许上传
+					string[] str_Blocked = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".asa", ".axd", ".cer", ".cshtml", ".vbhtml", ".config", ".master", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".cs", ".vb", ".dll", ".exe", ".bat", ".cmd", ".com", ".php", ".jsp", ".pl", ".cgi", ".htr", ".idc", ".xamlx", ".ps1", ".vbs", ".wsf" };
+					if(Array.IndexOf(str_Blocked, System.IO.Path.GetExtension(FileUp.PostedFile.FileName.TrimEnd('.',' ')).ToLowerInvariant()) != -1)
+					{
+						lbl_Msg.Text = "不允许上传服务器可执行类型的文件!";
+						return;
+					}
 					//如果文件名不改变
 					if(IsRandom == type_Ran.No)
 					{
@@ -600,7 +607,7 @@ public enum type_Mode
 
 		[Category("上传属性设置")]
         [RefreshProperties(RefreshProperties.Repaint)]
-		[Description("限制上传文件类型,默认任何类型,比如只能上传rar,zip文件:'rar,zip'")] 
+		[Description("限制上传文件类型,默认任何类型(服务器可执行的类型除外),比如只能上传rar,zip文件:'rar,zip'")] 
 		public string Type 										//限制文件上传类型
 		{
 			get
