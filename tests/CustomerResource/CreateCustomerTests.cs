@@ -125,6 +125,18 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
             }
         }
 
+        [Fact]
+        public void CreateCustomer_CountryWithAnApostropheKeepsTheLocationArrayWhole()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                SystemSetting.CountryProvinceTests.NewCountry(client, "O'" + tag, tag.Substring(0, 3));
+                string id = SystemSetting.CountryProvinceTests.Id("O''" + tag);   // the name as a SQL literal
+                Assert.Contains("[" + id + ", 'O\\u0027" + tag + "', '", client.Get(Page));
+            }
+        }
+
         /// <summary>The new-customer, comment and phone dialogs show their form in ModalDialogFrame's frame (whose window the
         /// caller opened) and send a window that nobody opened to the login page.</summary>
         [Fact]

@@ -405,9 +405,9 @@ public partial class CustomerResource_Usercontrols_CreateCustomer :UserControlBa
             // box.
             string itemCountry = "[{0}, '{1}', '{2}', '{3}']";
             itemCountry = string.Format(itemCountry, row["COUNTRY_ID"].ToString(),		//国家序列号
-                row["COUNTRY"].ToString(),				//国家名
-                row["PY_CODE"].ToString(),				//拼写码
-                row["COUNTRY_CODE"].ToString());		//国家代码   
+                HttpUtility.JavaScriptStringEncode(row["COUNTRY"].ToString()),				//国家名
+                HttpUtility.JavaScriptStringEncode(row["PY_CODE"].ToString()),				//拼写码
+                HttpUtility.JavaScriptStringEncode(row["COUNTRY_CODE"].ToString()));		//国家代码   
             sbCountry.Append(itemCountry);
             index++;
             // The comma goes between entries only, so the last entry ends the array literal
@@ -429,9 +429,9 @@ public partial class CustomerResource_Usercontrols_CreateCustomer :UserControlBa
             // for numeric comparison on the client.
             string itemProvince = "[{0}, '{1}', {2}, '{3}']";
             itemProvince = string.Format(itemProvince, row["PROVINCE_ID"].ToString(),		//省自动编码
-                row["PROVINCE"].ToString(),			//省名
+                HttpUtility.JavaScriptStringEncode(row["PROVINCE"].ToString()),			//省名
                 row["COUNTRY_ID"].ToString(),		//国家软键
-                row["PY_CODE"].ToString());		//拼写码
+                HttpUtility.JavaScriptStringEncode(row["PY_CODE"].ToString()));		//拼写码
             sbProvince.Append(itemProvince);
             index++;
             if (index < provinceData.Tables["DICT_PROVINCES"].Rows.Count)
@@ -451,12 +451,12 @@ public partial class CustomerResource_Usercontrols_CreateCustomer :UserControlBa
             // reads indexes 3 to 6.
             string itemCity = "[{0}, '{1}', '{2}', {3}, {4}, '{5}', '{6}']";
             itemCity = string.Format(itemCity, row["CITY_ID"].ToString(),		//城市自动编码
-                row["CITY"].ToString(),		//城市名
-                row["PY_CODE"].ToString(),		//拼写码
+                HttpUtility.JavaScriptStringEncode(row["CITY"].ToString()),		//城市名
+                HttpUtility.JavaScriptStringEncode(row["PY_CODE"].ToString()),		//拼写码
                 row["COUNTRY_ID"].ToString() ,		//国家软键
                 row["PROVINCE_ID"].ToString(), 	//省自动编码
-                row["AREA_Code"].ToString(), 		//地区码
-                row["ZIP"].ToString());			//邮政编码 
+                HttpUtility.JavaScriptStringEncode(row["AREA_Code"].ToString()), 		//地区码
+                HttpUtility.JavaScriptStringEncode(row["ZIP"].ToString()));			//邮政编码 
             sbCity.Append(itemCity);
             index++;
             if (index < cityData.Tables["DICT_CITIES"].Rows.Count)
