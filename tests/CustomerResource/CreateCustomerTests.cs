@@ -121,6 +121,7 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 client.Post(Personal(name, "0755-3"));
                 client.Post(Personal(name + "又", "0755-4"));
                 Assert.Contains("alert('系统提示, 请仔细检查数据！数据可能有存在重复．')", client.Html);
+                Assert.DoesNotContain("ConfirmMessage(", client.Html);
                 Assert.Equal(name, Customer(key)["CUS_NM_LINE"]);
             }
         }

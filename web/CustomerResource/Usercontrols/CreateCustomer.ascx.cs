@@ -169,6 +169,7 @@ public partial class CustomerResource_Usercontrols_CreateCustomer :UserControlBa
             if (!custBLL.CreatCustomer(custData, linkManData))
             {
                 this.DisplayClientMessage(string.Format(this.GetMessageByKey("INFOR_0008"), "客户") + ", 请仔细检查数据！数据可能有存在重复．");
+                return;
             }
             //保存且关闭
             Page.ClientScript.RegisterClientScriptBlock(typeof(string), "window", "<script language=\"javascript\" type=\"text/javascript\">window.returnValue = true;</script>");
