@@ -774,42 +774,42 @@ public class UIHelper
         else if (ctl is KYTextBoxSearch)//客户
         {
             KYTextBoxSearch kyTxt = ctl as KYTextBoxSearch;
-            kyTxt.ReadOnly = enable;
+            kyTxt.ReadOnly = !enable;
         }
         else if (ctl is KYTextBoxSearchWithDrp)//账号
         {
             KYTextBoxSearchWithDrp kyTxt = ctl as KYTextBoxSearchWithDrp;
-            kyTxt.ReadOnly = enable;
+            kyTxt.ReadOnly = !enable;
         }
         else if (ctl is KYNumRange)//金额
         {
             KYNumRange kyTxt = ctl as KYNumRange;
-            kyTxt.ReadOnly = enable;
+            kyTxt.ReadOnly = !enable;
         }
         else if (ctl is KYDatePicker)//日期
         {
             KYDatePicker kyTxt = ctl as KYDatePicker;
-            kyTxt.ReadOnly = enable;
+            kyTxt.ReadOnly = !enable;
         }
         else if (ctl is KYTextBoxForCust)//客户地址
         {
             KYTextBoxForCust kyTxt = ctl as KYTextBoxForCust;
-            kyTxt.ReadOnly = enable;
+            kyTxt.ReadOnly = !enable;
         }
         else if (ctl is KYProvince)//省
         {
             KYProvince kyTxt = ctl as KYProvince;
-            kyTxt.ReadOnly = enable;
+            kyTxt.ReadOnly = !enable;
         }
         else if (ctl is KYCity)//市
         {
             KYCity kyTxt = ctl as KYCity;
-            kyTxt.ReadOnly = enable;
+            kyTxt.ReadOnly = !enable;
         }
         else if (ctl is KYCountry)//国家
         {
             KYCountry kyTxt = ctl as KYCountry;
-            kyTxt.ReadOnly = enable;
+            kyTxt.ReadOnly = !enable;
         }
         else if (ctl is DropDownList)//下拉菜单
         {
