@@ -75,12 +75,12 @@ public class Usercontrols_Header : UserControlBase
     protected void Page_Load(object sender, EventArgs e)
     {
         DataTable dt = null;
+        // Sub-menus are built on every request, postbacks included: dynamically added rows are
+        // not recreated from view state.
+        dt = MenuNav.GetSubMenuData(new decimal(10001), UserID);
+        this.CreateSubMenu(dt, "", "");
         if (!IsPostBack)
         {
-            // Sub-menus are built only on the first request; on postback the rows rely on view
-            // state.
-            dt = MenuNav.GetSubMenuData(new decimal(10001), UserID);
-            this.CreateSubMenu(dt, "", "");
             // RoleID must parse as an integer; roles 1 and 4, 2 and 5, 3 and 6 share a flow page,
             // and any other role gets no click handler.
             switch (int.Parse(base.UserInfo.RoleID))
