@@ -87,5 +87,27 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains("returnVal(&#39;" + no + "&#39;,&#39;在" + login + "&#39;", Grid(client.Html));
             }
         }
+
+        [Theory]
+        [InlineData(Page)]
+        [InlineData("SystemSetting/SelectEmployee.aspx")]
+        public void ClickingTheNameHeader_SortsByNameUpThenDown(string page)
+        {
+            string name = "序" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            EmployeeListTests.NewEmployee(name + "B");
+            EmployeeListTests.NewEmployee(name + "A");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string query = EmployeeListTests.NameQuery(client, name);
+                client.Get(page + "?SearchType=multi");
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "drpAllSearch" }, { "drpAllSearch", query } });
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvEmployee" }, { "__EVENTARGUMENT", "Sort$EMP_NAME" } });
+                string grid = Grid(client.Html);
+                Assert.True(grid.IndexOf(name + "A") >= 0 && grid.IndexOf(name + "A") < grid.IndexOf(name + "B"), grid);
+                client.Post(new Dictionary<string, string> { { "__EVENTTARGET", "gvEmployee" }, { "__EVENTARGUMENT", "Sort$EMP_NAME" } });
+                grid = Grid(client.Html);
+                Assert.True(grid.IndexOf(name + "B") >= 0 && grid.IndexOf(name + "B") < grid.IndexOf(name + "A"), grid);
+            }
+        }
     }
 }

@@ -386,6 +386,8 @@ public partial class SystemSetting_SelectEmployee : PageBase
         {
             this.PrevSortExpression = e.SortExpression;
         }
+        this.CurrentSortDirection = e.SortDirection;
+        this.CurrentSortExpression = e.SortExpression;
         // 排序
         string sortDir = this.CurrentSortDirection == SortDirection.Ascending ? "ASC" : "DESC";
         string newOrderStatment = string.Empty;
@@ -395,8 +397,6 @@ public partial class SystemSetting_SelectEmployee : PageBase
 
         }
         SortConditions = newOrderStatment;
-        this.CurrentSortDirection = e.SortDirection;
-        this.CurrentSortExpression = e.SortExpression;
         this.ChangeHeaders();
         BindGrid(1);
     }

@@ -387,6 +387,8 @@ public partial class SystemSetting_SelectEmployee_sub : PageBase
         {
             PrevSortExpression = e.SortExpression;
         }
+        CurrentSortDirection = e.SortDirection;
+        CurrentSortExpression = e.SortExpression;
         string _sortDirection = (CurrentSortDirection == SortDirection.Ascending) ? "ASC" : "DESC";
         string _orderBy = string.Empty;
         if (!string.IsNullOrEmpty(CurrentSortExpression))
@@ -395,8 +397,6 @@ public partial class SystemSetting_SelectEmployee_sub : PageBase
         }
         SortConditions = _orderBy;
 
-        CurrentSortDirection = e.SortDirection;
-        CurrentSortExpression = e.SortExpression;
         ChangeHeaders();
         BindGrid(1);
     }
