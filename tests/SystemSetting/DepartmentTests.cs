@@ -61,5 +61,20 @@ namespace Lorrolio.CRMS.Tests.SystemSetting
                 Assert.Contains("部门" + no + "丙", Grid(client.Html));
             }
         }
+
+        [Fact]
+        public void TheViewPage_StillShowsTheDepartmentOnPostBack()
+        {
+            string no = "D" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                Save(client, no, "部门" + no, "一");
+                client.Get("SystemSetting/DepartmentView.aspx?deptId=" + no);
+                client.Post(new Dictionary<string, string>());
+                Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
+                Assert.Contains("部门" + no, client.Html);
+                Assert.Contains("DepartmentEdit.aspx?deptId=" + no + "&amp;mode=2", client.Html);
+            }
+        }
     }
 }

@@ -20,13 +20,11 @@ public partial class SystemSetting_DepartmentView : System.Web.UI.Page
                 return;
             }
 
-            string deptId = Request.QueryString["deptId"];
-            Department department = new Department();
-
-            this.dataSourceDept = department.GetDepartmentByDepartmentId(deptId);
-
             this.Header.Title = "部门详细";
         }
+        string deptId = Request.QueryString["deptId"];
+        Department department = new Department();
+        this.dataSourceDept = department.GetDepartmentByDepartmentId(deptId);
         this.btnModify.Attributes["onclick"] = "javascript:window.showModalDialog('DepartmentEdit.aspx?deptId=" + this.ObjectToString(DepatmentDataById.DeptNo) + "&mode=2','','dialogWidth:560px,dialogHeight:100px');window.close();";
     }
     #endregion
