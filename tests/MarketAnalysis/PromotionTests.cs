@@ -94,6 +94,23 @@ namespace Lorrolio.CRMS.Tests.MarketAnalysis
             }
         }
 
+        /// <summary>A customer without a contact (the new-customer screen always saves one with him) in the group answers with an offer method too.</summary>
+        [Fact]
+        public void ACustomerWithoutContactsAnswersWithAnOfferMethod()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string cust = new Random().Next(900000000, 999999999).ToString();
+            db.ExecuteNonquery("INSERT INTO CUST (CUST_KEY, CUS_NM_LINE, CUS_TYP_CD, CUS_ADDR_LINE1) VALUES (N'" + cust + "', N'群" + tag + "丙', 2, N'深圳市')");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                PromotionFormTests.Offered(client, tag, "交叉" + tag);   // the group 群tag takes him in too
+                client.Get("MarketAnalysis/Promotion/PromoXSell.aspx?CustKey=" + cust);
+                client.Post(new Dictionary<string, string> { { "gvXSell$ctl02$ddlPromStatus", "2" }, { "ddlOfferMeth", "1" }, { "txtContent", "推荐打印机" }, { "btnSave", "保存" } });
+                Assert.Contains("alert('保存成功！')", client.Html);
+                Assert.Equal("1", db.ExecuteScalar("SELECT CCMM_METHOD_CD FROM CUST_COMMUNICATION WHERE CCMM_CUST_KEY = N'" + cust + "'").ToString().Trim());
+            }
+        }
+
         [Fact]
         public void TheTestCustomersAreAtMostTheTestCount()
         {

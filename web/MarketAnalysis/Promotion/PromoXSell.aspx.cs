@@ -63,8 +63,8 @@ public partial class MarketAnalysis_Promotion_PromoXSell : PageBase
         txtCustAddr.Text = custInfo.CustAddress;
 
         DataTable dt = lkmBll.GetByCustKey(custKey).Tables[0];
-        // The offer-method list is bound only when the customer has at least one contact, so with
-        // no contacts it stays empty.
+        // The contact list is bound only when the customer has at least one contact; the
+        // offer-method list is bound either way.
         if (dt.Rows.Count > 0)
         {
             ddlCustContactman.DataSource = dt;
@@ -76,8 +76,8 @@ public partial class MarketAnalysis_Promotion_PromoXSell : PageBase
             // dropdown selects by default after binding.
             DataRow dr = dt.Rows[0];
             txtContactmanPhone.Text = dr["CCM_TEL"].ToString();
-            UIHelper.BindCodesToDdl(ddlOfferMeth, "AXS_OFFER_METHOD",false);//处理方式
         }
+        UIHelper.BindCodesToDdl(ddlOfferMeth, "AXS_OFFER_METHOD",false);//处理方式
     }
 
     /// <summary>
