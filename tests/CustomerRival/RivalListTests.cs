@@ -85,6 +85,21 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
             }
         }
 
+        [Fact]
+        public void AnEditRefusedForADuplicateTitleKeepsTheActivity()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string no = Value(client.Html, "txt_NO");
+                Dialog(client, "CustomerRival/UpdateRivalploy.aspx?type=1", Ploy("T1", ""));
+                Dialog(client, "CustomerRival/UpdateRivalploy.aspx?type=1", Ploy("T2", ""));
+                Assert.Contains("alert('重复的活动名')", Dialog(client, "CustomerRival/UpdateRivalploy.aspx?index=0&type=2", new Dictionary<string, string> { { "txt_Title", "T2" }, { "Button2", "x" } }));
+                client.Post(Form("K" + Guid.NewGuid().ToString("N").Substring(0, 10), "", "But_save"));
+                Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("SELECT COUNT(1) FROM RIVALPLOY WHERE RIVY_NO = '" + no + "'")));
+            }
+        }
+
         private static Dictionary<string, string> Ploy(string title, string date)
         {
             return new Dictionary<string, string> { { "txt_Title", title }, { "txt_dt", date }, { "txt_place", "p" }, { "txt_text", "text" }, { "Button2", "x" } };

@@ -148,9 +148,6 @@ public partial class CustomerRival_UpdateRivalploy : PageBase
         }
         else
         {
-            // An edit removes the old row and adds a rebuilt one, so the edited entry moves to the
-            // end of the table.
-            dt.Rows.RemoveAt(Convert.ToInt32(ViewState["index"]));
             DataRow row = dt.NewRow();
             // The edited row's own id is passed so its current title is not counted as a
             // duplicate.
@@ -164,6 +161,9 @@ public partial class CustomerRival_UpdateRivalploy : PageBase
                 DisplayClientMessage("已存在重复的产品名,此产品名称可能被抢录");
                 return;
             }
+            // An edit removes the old row and adds a rebuilt one, so the edited entry moves to the
+            // end of the table.
+            dt.Rows.RemoveAt(Convert.ToInt32(ViewState["index"]));
             row["RIVY_NO"] = ViewState["NO"].ToString();
             row["RIVY_ID"] = ViewState["ID"].ToString();
             row["RIVY_TITLE"] = Method.FilterChar(txt_Title.Text.Trim());
