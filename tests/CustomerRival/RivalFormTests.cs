@@ -134,6 +134,21 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
             }
         }
 
+        [Fact]
+        public void AnEditRefusedForADuplicateNameKeepsTheProduct()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string no = Value(client.Html, "txt_NO");
+                Dialog(client, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P-A", "", false));
+                Dialog(client, "CustomerRival/UpdateRivalprod.aspx?type=1", Prod("P-B", "", false));
+                Assert.Contains("alert('已存在重复产品名称')", Dialog(client, "CustomerRival/UpdateRivalprod.aspx?index=0&type=2", new Dictionary<string, string> { { "txt_Pname", "P-B" }, { "Button1", "x" } }));
+                client.Post(Form("K" + Guid.NewGuid().ToString("N").Substring(0, 10), "", "But_save"));
+                Assert.Equal(2, Products(no).Rows.Count);
+            }
+        }
+
         internal static Dictionary<string, string> Form(string name, string intro, string button)
         {
             return new Dictionary<string, string> { { "Txt_name", name }, { "Txt_Master", "m" }, { "Txt_area", "a" }, { "Txt_trade", "t" }, { "Txt_introduction", intro }, { button, "x" } };

@@ -188,10 +188,6 @@ public partial class CustomerRival_UpdateRivalprod : PageBase
         }
         else
         {
-            // The old row is removed and a rebuilt row is appended at the end, so an edited
-            // product moves to the last position and the rows after it shift down by one. For
-            // example, editing index 1 of 4 rows leaves it at index 3.
-            dt.Rows.RemoveAt(Convert.ToInt32(ViewState["index"]));
             dr = dt.NewRow();
             if (cll.distinctValue(dt, txt_Pname.Text, ViewState["ID"].ToString()))
             {
@@ -204,6 +200,10 @@ public partial class CustomerRival_UpdateRivalprod : PageBase
                 DisplayClientMessage("已存在重复的产品名,此产品名称已被抢录");
                 return;
             }
+            // The old row is removed and a rebuilt row is appended at the end, so an edited
+            // product moves to the last position and the rows after it shift down by one. For
+            // example, editing index 1 of 4 rows leaves it at index 3.
+            dt.Rows.RemoveAt(Convert.ToInt32(ViewState["index"]));
             dr["RIVP_NO"] = ViewState["NO"].ToString();
             dr["RIVP_ID"] = ViewState["ID"].ToString();
             dr["RIVP_NAME"] = Lorrolio.CRMS.Common.Method.FilterChar(txt_Pname.Text.Trim());
