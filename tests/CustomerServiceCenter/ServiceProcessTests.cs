@@ -167,6 +167,17 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
         }
 
         [Fact]
+        public void TheVisitDialogOpensForAVisitNoLongerStored()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                client.Get("CustomerServiceCenter/Process/UICreateCustVisit.aspx?str=0|2|0|2|F0|True");
+                Assert.Equal(System.Net.HttpStatusCode.OK, client.Status);
+                Assert.Contains("name=\"txt_CV_Content\"", client.Html);
+            }
+        }
+
+        [Fact]
         public void TheVisitFormEntersAVisitForItsCustomer()
         {
             // The form visits the customer its code names (CUST0047).

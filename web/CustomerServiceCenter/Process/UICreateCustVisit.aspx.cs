@@ -62,14 +62,14 @@ public partial class CustomerServiceCenter_Process_UICreateCustVisit : PageBase
             if (dtcontent.Rows.Count > 0)
             {
                 txt_Visit_DT.Text = ((DateTime)dtcontent.Rows[0]["cv_visit_DT"]).ToShortDateString();
-            }
-            txt_CreateBy.Text = dtcontent.Rows[0]["EMP_NAME"].ToString();
-            txt_CV_Content.Text = dtcontent.Rows[0]["cv_content"].ToString();
-            drp_Satisfaction.SelectedValue = dtcontent.Rows[0]["cv_satisfaction"].ToString();
+                txt_CreateBy.Text = dtcontent.Rows[0]["EMP_NAME"].ToString();
+                txt_CV_Content.Text = dtcontent.Rows[0]["cv_content"].ToString();
+                drp_Satisfaction.SelectedValue = dtcontent.Rows[0]["cv_satisfaction"].ToString();
 
-            if (!UserInfo.EmployeeID.Equals(dtcontent.Rows[0]["CV_CREATE_BY"].ToString()))
-            {
-                btn_Save.Enabled = false;
+                if (!UserInfo.EmployeeID.Equals(dtcontent.Rows[0]["CV_CREATE_BY"].ToString()))
+                {
+                    btn_Save.Enabled = false;
+                }
             }
         }
     }
