@@ -58,5 +58,19 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Matches("<td>" + name + "甲</td>(<td>[^<]*</td>){2}<td>销售部</td><td>经理</td>", client.Html);
             }
         }
+
+        [Fact]
+        public void TheBaseDetailsShowTheHealthAndTheDeformityEachInItsLabel()
+        {
+            string custKey = CustomerContactTests.NewCustomer("健康客户");
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string contact = CustomerContactTests.SaveNew(client, custKey, new Dictionary<string, string> { { "txtName", "赵六" }, { "rblSex", "1" },
+                    { "drpHealthState", "4" }, { "txtHealthDesc", "左腿不便" } });
+                client.Get(Control("ContactManBaseInfo", int.Parse(contact)));
+                Assert.Contains("<span id=\"ctl02_lblHealth\">其他</span>", client.Html);
+                Assert.Contains("<span id=\"ctl02_lblDeformity\">左腿不便</span>", client.Html);
+            }
+        }
     }
 }

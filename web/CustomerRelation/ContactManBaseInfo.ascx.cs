@@ -35,7 +35,7 @@ public partial class CustomerRelation_ContactManBaseInfo : System.Web.UI.UserCon
         lblMsn.Text = Convert.ToString(row["CCM_MSN"]);
         lblMarried.Text = Convert.ToString(row["CCM_MARIT_STAT_CD"]);
         lblHealth.Text = Convert.ToString(row["CCM_HEALTH_CD"]);
-        lblDeformity.Text  = Convert.ToString(row["CCM_HEALTH_CD"]);
+        lblDeformity.Text  = Convert.ToString(row["CCM_DEFORMITY"]);
 
         
     }
