@@ -119,5 +119,17 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 SendMailHost.UseSmsAccount();
             }
         }
+
+        [Fact]
+        public void SendSms_ToSeveralNumbers_OneRefused_GivesTheGatewaysCode()
+        {
+            SendMailHost.RunServers();
+            SendMailHost.UseSmsAccount();
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                // the blank number between the commas is refused (-02), the last one is sent
+                Assert.Equal("-02", Send(client, "13800000001, ," + SendMailHost.NewMobile(), "", "一个被拒"));
+            }
+        }
     }
 }

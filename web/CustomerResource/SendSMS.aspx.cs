@@ -70,6 +70,7 @@ public partial class CustomerResource_SendSMS : PageBase
         }
         bool result = false;
         string error = "";
+        string sendError = "";
         //获得联系人
         string mobile = string.Empty;
         if (hfd_mobile.Value.Length == 0)
@@ -110,7 +111,8 @@ public partial class CustomerResource_SendSMS : PageBase
             }
             try
             {
-                result = sendbl.SendSMS(sms, true, ref error);
+                result = sendbl.SendSMS(sms, true, ref sendError) && error.Length == 0;
+                error = error.Length > 0 ? error : sendError;
             }
             catch (Exception ex)
             {
