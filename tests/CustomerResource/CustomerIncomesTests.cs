@@ -83,5 +83,20 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.StartsWith("未提供客户编号参数", client.Html);
             }
         }
+
+        [Fact]
+        public void AnAmountThatIsNoNumberIsSavedAsZeroLikeAnEmptyOne()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string key = CreateCustomerTests.NewCustomer(client, "收入" + Guid.NewGuid().ToString("N").Substring(0, 6), "0755-53");
+                client.Get(Form + "Action=ADD&CustKey=" + key);
+                client.Post(new Dictionary<string, string> { { "ddlIncomeType", "1" }, { "txtIncomeAmount", "3" }, { "txtTopIncome", "不详" },
+                    { "ddlIncomeSource", "1" }, { "txtEffDate", "2026-01-01" }, { "btnSave", "保存" } });
+                Assert.Contains("confirm('新增客户收入成功,是否继续?')", client.Html);
+                client.Get(List + key);
+                Assert.Equal("3.00", Total(client.Html));
+            }
+        }
     }
 }

@@ -138,11 +138,9 @@ namespace Lorrolio.CRMS.Entities.CustomerData
         {
             get
             {
-                // Unlike most getters, the raw cell goes straight to Convert.ToDecimal.
-                // Convert.ToDecimal on DBNull throws InvalidCastException, so this field must hold
-                // a value before it is read.
+                // An empty amount reads as 0 through ObjectToString, as the other numeric fields do.
                 if ((this._index < CustIncomeTable.Rows.Count) && (this._index >= 0))
-                    return Convert.ToDecimal(this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_INC_TOT_AMT]);
+                    return Convert.ToDecimal(ObjectToString(this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_INC_TOT_AMT], typeof(System.Decimal)));
                 else
                 {
                     throw new ArgumentOutOfRangeException("Index");
@@ -158,10 +156,9 @@ namespace Lorrolio.CRMS.Entities.CustomerData
         {
             get
             {
-                // Same direct conversion as CiIncTotAmt. An empty cell throws rather than reading
-                // as 0.
+                // Same conversion as CiIncTotAmt: an empty amount reads as 0.
                 if ((this._index < CustIncomeTable.Rows.Count) && (this._index >= 0))
-                    return Convert.ToDecimal(this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_INC_HIGH_AMT]);
+                    return Convert.ToDecimal(ObjectToString(this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_INC_HIGH_AMT], typeof(System.Decimal)));
                 else
                 {
                     throw new ArgumentOutOfRangeException("Index");
@@ -177,10 +174,9 @@ namespace Lorrolio.CRMS.Entities.CustomerData
         {
             get
             {
-                // Same direct conversion as CiIncTotAmt. An empty cell throws rather than reading
-                // as 0.
+                // Same conversion as CiIncTotAmt: an empty amount reads as 0.
                 if ((this._index < CustIncomeTable.Rows.Count) && (this._index >= 0))
-                    return Convert.ToDecimal(this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_INC_LOW_AMT]);
+                    return Convert.ToDecimal(ObjectToString(this.Tables[CUST_INCOME_TABLE].Rows[this.Index][CI_INC_LOW_AMT], typeof(System.Decimal)));
                 else
                 {
                     throw new ArgumentOutOfRangeException("Index");
@@ -342,8 +338,7 @@ namespace Lorrolio.CRMS.Entities.CustomerData
         }
 
         /// <summary>
-        /// Adds a row with every field DBNull without moving Index. The three amount fields must be
-        /// set before their getters are used.
+        /// Adds a row with every field DBNull without moving Index.
         /// </summary>
         public void NewRow()
         {
