@@ -97,9 +97,9 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
                             left join EMPLOYEE d on a.ODMT_AUDI=d.EMP_EMP_NO 
                             left join CODE_DESCR c on a.ODMT_CHECKED=c.CDE_CODE and c.CDE_INT_TYP_CD='ORDER_STATUS'   ");
 
+            strSql.Append(" where a.ODMT_CUST_KEY ='" + Method.FilterChar(custKey) + "'");
             if (strWhere.Trim() != "")
             {
-                strSql.Append(" where a.ODMT_CUST_KEY ='" + Method.FilterChar(custKey) + "'");
                 strSql.Append(" and " + strWhere);
             }
 
