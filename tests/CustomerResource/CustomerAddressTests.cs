@@ -94,5 +94,18 @@ namespace Lorrolio.CRMS.Tests.CustomerResource
                 Assert.Contains("alert('客户编号错误')", client.Html);
             }
         }
+
+        [Fact]
+        public void NewAddress_ACountryWithAnApostropheKeepsTheLocationArrayWhole()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                SystemSetting.CountryProvinceTests.NewCountry(client, "O'" + tag, tag.Substring(0, 3));
+                string id = SystemSetting.CountryProvinceTests.Id("O''" + tag);   // the name as a SQL literal
+                string key = CreateCustomerTests.NewCustomer(client, "址" + tag, "0755-23");
+                Assert.Contains("[" + id + ", 'O\\u0027" + tag + "', '", client.Get("CustomerResource/CustomerManage/NewAddress.aspx?model=new&CustId=" + key));
+            }
+        }
     }
 }

@@ -349,7 +349,7 @@ public partial class CustomerResource_CustomerManage_NewAddress : PageBase
         string sArr;
         foreach (DataRow drCountry in ddtCountry.Tables["DICT_COUNTRIES"].Rows)
         {
-            sArr = string.Format("[{0}, '{1}', '{2}', '{3}']", drCountry["COUNTRY_ID"].ToString(), drCountry["COUNTRY"].ToString(), drCountry["PY_CODE"].ToString(), drCountry["COUNTRY_CODE"].ToString());
+            sArr = string.Format("[{0}, '{1}', '{2}', '{3}']", drCountry["COUNTRY_ID"].ToString(), HttpUtility.JavaScriptStringEncode(drCountry["COUNTRY"].ToString()), HttpUtility.JavaScriptStringEncode(drCountry["PY_CODE"].ToString()), HttpUtility.JavaScriptStringEncode(drCountry["COUNTRY_CODE"].ToString()));
             sbCountryArray.Append(sArr);
 
             k += 1;
@@ -362,7 +362,7 @@ public partial class CustomerResource_CustomerManage_NewAddress : PageBase
         string province;
         foreach (DataRow drProvince in ddtProvinces.Tables["DICT_PROVINCES"].Rows)
         {
-            province = string.Format("[{0}, '{1}', {2}, '{3}']", drProvince["PROVINCE_ID"].ToString(), drProvince["PROVINCE"].ToString(), drProvince["COUNTRY_ID"].ToString(), drProvince["PY_CODE"].ToString());
+            province = string.Format("[{0}, '{1}', {2}, '{3}']", drProvince["PROVINCE_ID"].ToString(), HttpUtility.JavaScriptStringEncode(drProvince["PROVINCE"].ToString()), drProvince["COUNTRY_ID"].ToString(), HttpUtility.JavaScriptStringEncode(drProvince["PY_CODE"].ToString()));
             sbProvinceArray.Append(province);
 
             k += 1;
@@ -375,7 +375,7 @@ public partial class CustomerResource_CustomerManage_NewAddress : PageBase
         string sCity;
         foreach (DataRow drCity in ddtCities.Tables["DICT_CITIES"].Rows)
         {
-            sCity = string.Format("[{0}, '{1}', '{2}', {3}, {4}, '{5}', '{6}']", drCity["CITY_ID"].ToString(), drCity["CITY"].ToString(), drCity["PY_CODE"].ToString(), drCity["COUNTRY_ID"].ToString(), drCity["PROVINCE_ID"].ToString(), drCity["AREA_Code"].ToString(), drCity["ZIP"].ToString());
+            sCity = string.Format("[{0}, '{1}', '{2}', {3}, {4}, '{5}', '{6}']", drCity["CITY_ID"].ToString(), HttpUtility.JavaScriptStringEncode(drCity["CITY"].ToString()), HttpUtility.JavaScriptStringEncode(drCity["PY_CODE"].ToString()), drCity["COUNTRY_ID"].ToString(), drCity["PROVINCE_ID"].ToString(), HttpUtility.JavaScriptStringEncode(drCity["AREA_Code"].ToString()), HttpUtility.JavaScriptStringEncode(drCity["ZIP"].ToString()));
             sbCityArray.Append(sCity);
             k += 1;
             if (k < ddtCities.Tables["DICT_CITIES"].Rows.Count)
