@@ -181,16 +181,6 @@ public class PageBase : System.Web.UI.Page
     }
 
     /// <summary>
-    /// 服务器可执行的扩展名不允许上传 (CommunicationInfo、ContractInfo 的附件)
-    /// </summary>
-    protected static bool IsBlockedExtension(string ext)
-    {
-        string[] blocked = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".asa", ".axd", ".cer", ".cshtml", ".vbhtml", ".config", ".master", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".cs", ".vb", ".dll", ".exe", ".bat", ".cmd", ".com", ".php", ".jsp", ".pl", ".cgi", ".htr", ".idc", ".xamlx", ".ps1", ".vbs", ".wsf" };
-        ext = (ext ?? "").Trim().TrimEnd('.', ' ').ToLowerInvariant();
-        return ext.IndexOf(':') >= 0 || Array.IndexOf(blocked, ext) >= 0;
-    }
-
-    /// <summary>
     /// 公司名称 (同 UserControlBase.CompanyName)
     /// </summary>
     protected string CompanyName

@@ -509,7 +509,7 @@ public partial class CustomerResource_CommunicationInfo : PageBase
                             return;
                         }
                     }
-                    if (IsBlockedExtension(Path.GetExtension(fileName)))
+                    if (Method.IsBlockedExtension(Path.GetExtension(fileName)))
                     {
                         return;
                     }

@@ -1815,7 +1815,7 @@ public class SalesBehavior_ContractInfo : PageBase, IRequiresSessionState
                         }
 
                     }
-                    if (IsBlockedExtension(Path.GetExtension(tempFileName)))
+                    if (Method.IsBlockedExtension(Path.GetExtension(tempFileName)))
                     {
                         return;
                     }

@@ -151,8 +151,7 @@ public enum type_Mode
 						}
 					}
 					//服务器可执行的文件 (如 aspx) 不论是否指定了类型都不允许上传
-					string[] str_Blocked = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".asa", ".axd", ".cer", ".cshtml", ".vbhtml", ".config", ".master", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".cs", ".vb", ".dll", ".exe", ".bat", ".cmd", ".com", ".php", ".jsp", ".pl", ".cgi", ".htr", ".idc", ".xamlx", ".ps1", ".vbs", ".wsf" };
-					if(Array.IndexOf(str_Blocked, System.IO.Path.GetExtension(FileUp.PostedFile.FileName.TrimEnd('.',' ')).ToLowerInvariant()) != -1)
+					if(Lorrolio.CRMS.Common.Method.IsBlockedExtension(System.IO.Path.GetExtension(FileUp.PostedFile.FileName.TrimEnd('.',' '))))
 					{
 						lbl_Msg.Text = "不允许上传服务器可执行类型的文件!";
 						return;

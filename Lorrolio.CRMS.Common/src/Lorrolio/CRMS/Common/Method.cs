@@ -204,5 +204,15 @@ namespace Lorrolio.CRMS.Common
         {
             return text.Replace("&", "&amp;").Replace(" ", "&nbsp;").Replace("<", "&lt;").Replace(">", "&gt;");
         }
+
+        /// <summary>
+        /// 服务器可执行的扩展名不允许上传 (CommunicationInfo、ContractInfo 的附件, UpFile)
+        /// </summary>
+        public static bool IsBlockedExtension(string ext)
+        {
+            string[] blocked = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".asa", ".axd", ".cer", ".cshtml", ".vbhtml", ".config", ".master", ".svc", ".soap", ".rem", ".shtml", ".shtm", ".stm", ".cs", ".vb", ".dll", ".exe", ".bat", ".cmd", ".com", ".php", ".jsp", ".pl", ".cgi", ".htr", ".idc", ".xamlx", ".ps1", ".vbs", ".wsf" };
+            ext = (ext ?? "").Trim().TrimEnd('.', ' ').ToLowerInvariant();
+            return ext.IndexOf(':') >= 0 || Array.IndexOf(blocked, ext) >= 0;
+        }
     }
 }
