@@ -290,6 +290,34 @@ namespace Lorrolio.CRMS.Tests.MarketingManagement
         }
 
         [Fact]
+        public void AnEditSavedAfterTheOrderWasCompletedChangesNothing()
+        {
+            string p8 = Product("OT-Cable", "10");
+            string p9 = Product("OT-Plug", "4");
+            string name = "锁" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string cust = Lorrolio.CRMS.Tests.CustomerResource.CreateCustomerTests.NewCustomer(client, name, "0755-8");
+                SalesChanceTests.Create(client, cust, "线缆采购", "30", "1");
+                NewOrder(client, cust, p8, p9);
+                string no = Value(client.Html, "txtOrderNumber");
+                Save(client, cust);
+
+                // The edit page is open when the order is completed from its view.
+                string form = client.Get("MarketingManagement/Orders/EditOrder.aspx?orderNumber=" + no);
+                Uri at = client.Location;
+                client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no);
+                Assert.Contains("ShowConform('订单已完成！')", client.Post(new Dictionary<string, string> { { "btnComplete", "Complete" } }));
+                Back(client, form, at);
+                client.Post(new Dictionary<string, string> { { "ddlCustomer", cust }, { "drpPayMode", "2" }, { "drpPayTerm", "1" }, { "gvOrderItem$ctl02$chkSingleSelect", "on" }, { "btnDelete", "Delete" } });
+                Assert.Equal("修改订单失败！", Alert(client.Post(new Dictionary<string, string> { { "ddlCustomer", cust }, { "drpPayMode", "2" }, { "drpPayTerm", "1" }, { "btnSave", "Save" } })));
+                string view = client.Get("MarketingManagement/Orders/ViewOrder.aspx?orderNumber=" + no);
+                Assert.Contains(">OT-Cable<", view);
+                Assert.Equal("28.00", Regex.Match(view, "id=\"lblTotalMoney\">([^<]*)<").Groups[1].Value);
+            }
+        }
+
+        [Fact]
         public void AQuotationPickedFillsTheOrder()
         {
             string cust = SalesChanceTests.NewCustomer(), quot = "OT-Q" + Guid.NewGuid().ToString("N").Substring(0, 8);

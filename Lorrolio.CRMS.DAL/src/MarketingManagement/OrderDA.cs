@@ -737,7 +737,12 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
 
             try
             {
-                database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, prams);
+                if (database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, prams) <= 0)
+                {
+                    tran.Rollback();
+
+                    return false;
+                }
 
                 decimal totalMoney = new decimal(0); //订单总额
 
@@ -919,7 +924,12 @@ namespace Lorrolio.CRMS.DAL.MarketingManagement
 
             try
             {
-                database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, prams);
+                if (database.ExecuteNonqueryWithParam(CommandType.Text, sql, tran, prams) <= 0)
+                {
+                    tran.Rollback();
+
+                    return false;
+                }
 
                 decimal totalMoney = new decimal(0); //订单总额
 
