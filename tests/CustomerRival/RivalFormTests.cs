@@ -100,6 +100,27 @@ namespace Lorrolio.CRMS.Tests.CustomerRival
             }
         }
 
+        [Fact]
+        public void ANewCompetitorRefusedByTheDatabaseKeepsItsNumberAndContact()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string name = "F" + Guid.NewGuid().ToString("N").Substring(0, 10);
+                client.Get("CustomerRival/AddRivalinfo.aspx?type=2");
+                string no = Value(client.Html, "txt_NO");
+                Dialog(client, "CustomerRival/UpdateRivallink.aspx?type=1", Link("1", "0755-2"));
+                Dictionary<string, string> form = Form(name, "", "But_save");
+                form["Txt_Master"] = new string('m', 51);   // longer than RIVA_PRINCIPAL holds
+                client.Post(form);
+                Assert.Contains("保存失败", client.Html);
+                Assert.Equal(no, Value(client.Html, "txt_NO"));
+                client.Post(Form(name, "", "But_save"));
+                Assert.Contains("保存成功,是否继续?", client.Html);
+                Assert.Equal(name, db.ExecuteScalar("SELECT RIVA_NAME FROM RIVALIFO WHERE RIVA_NO = '" + no + "'"));
+                Assert.Equal("0755-2", db.ExecuteScalar("SELECT RIVL_VALUE FROM RIVALLINK WHERE RIVL_NO = '" + no + "'"));
+            }
+        }
+
         private static Dictionary<string, string> Link(string type, string value)
         {
             return new Dictionary<string, string> { { "ddl_Ltype", type }, { "txt_Lvalue", value }, { "chk_default", "on" }, { "Button1", "x" } };

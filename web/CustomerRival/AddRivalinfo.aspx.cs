@@ -640,13 +640,7 @@ public partial class CustomerRival_AddRivalinfo : PageBase
             // record number instead.
             cda.UpdateAll("", dt_rifo, dt_linkd, dt_prodd, dt_ployd);
             RegisterStartupScript("", "<script>window.returnValue=1;if(confirm('保存成功,是否继续?')){ClearAll('ZAll');}else{window.close();}</script>");
-        }
-        catch
-        {
-            RegisterStartupScript("", "<script>alert(' 保存失败 ');</script>");
-        }
-        finally
-        {
+
             gr_PloyInfo.DataSource = null;
             gr_PloyInfo.DataBind();
             gr_ProductInfo.DataSource = null;
@@ -661,14 +655,23 @@ public partial class CustomerRival_AddRivalinfo : PageBase
             SessionState["RY_id"] = null;
             SessionState["RD_id"] = null;
 
-            dt_rifo.Clear();
             dt_linkd.Clear();
             dt_prodd.Clear();
             dt_ployd.Clear();
             
-            // A fresh record number and empty tables prepare the form for the "continue" choice in
-            // the confirm dialog.
+            // Only a saved record clears the form: a fresh record number and empty tables prepare
+            // it for the "continue" choice in the confirm dialog, while a failed save keeps the
+            // number and the rows entered so the user can correct and save again.
             addRivalInfoData();
+        }
+        catch
+        {
+            RegisterStartupScript("", "<script>alert(' 保存失败 ');</script>");
+        }
+        finally
+        {
+            // The main row is built anew from the text boxes on every save, so it goes either way.
+            dt_rifo.Clear();
         }
     }
     protected void pagerItem1_PageChanged(object src, ValraLix.PageChangedEventArgs e)
