@@ -168,5 +168,21 @@ namespace Lorrolio.CRMS.Tests.CustomerServiceCenter
                 Assert.Matches(">\\s*价格 &amp; 运费</textarea>", client.Html);
             }
         }
+
+        [Fact]
+        public void AnEditedResultTooLongOnceStoredIsRefusedAndTheOldResultKept()
+        {
+            using (WebFormsClient client = WebFormsClient.LoggedIn(site.BaseUrl))
+            {
+                string[] cust = CustomerWithContact(client, "咨询客户" + Guid.NewGuid().ToString("N").Substring(0, 6));
+                string no = Enter(client, cust, "价格是多少", "btnSave", "已答复");
+                // 500 characters, the & stored as &amp;.
+                client.Get(Form + "?Action=EDIT&CCNNO=" + no);
+                client.Post(new Dictionary<string, string> { { "ddlContact", cust[1] }, { "txtProcessResult", new string('好', 499) + "&" }, { "btnSave", "x" } });
+                Assert.Contains("alert('处理结果内容过长');", client.Html);
+                client.Get(Form + "?Action=EDIT&CCNNO=" + no);
+                Assert.Matches(">\\s*已答复</textarea>", client.Html);
+            }
+        }
     }
 }

@@ -264,13 +264,13 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
     /// <param name="e"></param>
     protected void btnSave_Click(object sender, EventArgs e)
     {
-        if (this.txtContent.Text.Length > 500)
+        if (Server.HtmlEncode(this.txtContent.Text).Length > 500)
         {
             this.DisplayClientMessage("咨询内容过长");
             return;
         }
 
-        if (this.txtProcessResult.Text.Length > 500)
+        if (Server.HtmlEncode(this.txtProcessResult.Text).Length > 500)
         {
             DisplayClientMessage("处理结果内容过长");
             return;
@@ -447,7 +447,7 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
             }
             if (!Page.ClientScript.IsStartupScriptRegistered("ErrorMsgKey"))
             {
-                Page.ClientScript.RegisterStartupScript(typeof(string), "ConfirmContinueKey", messagekey);
+                Page.ClientScript.RegisterStartupScript(typeof(string), "ErrorMsgKey", "<script>alert('" + messagekey + "');</script>");
 
             }
             return;
@@ -524,13 +524,13 @@ public partial class CustomerServiceCenter_Consultation_NewConsulatin : PageBase
     /// <param name="e"></param>
     protected void btnProcess_Click(object sender, EventArgs e)
     {
-        if (this.txtContent.Text.Length > 500)
+        if (Server.HtmlEncode(this.txtContent.Text).Length > 500)
         {
             this.DisplayClientMessage("咨询内容过长");
             return;
         }
 
-        if (this.txtProcessResult.Text.Length > 500)
+        if (Server.HtmlEncode(this.txtProcessResult.Text).Length > 500)
         {
             this.DisplayClientMessage("处理结果内容过长");
             return;
